@@ -1,0 +1,12 @@
+namespace Fensanix.Foundation.Sbo.AddOnLoader
+{
+    using System.Windows.Forms;
+    
+    /// <summary>
+    /// Status form
+    /// </summary>
+    public partial class StatusForm : Form
+    {
+
+    }
+}

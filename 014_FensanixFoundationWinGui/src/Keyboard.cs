@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using Fensanix.Foundation.Globalization;
+using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Win32;
+using Fensanix.Foundation.Utilities;
+
+namespace Fensanix.Foundation.WinGui
+{
+	/// <summary>
+	/// On-screen keyboard. It picks a layout from KeyMappings by state and sends presses as
+	/// synthesized input.
+	/// </summary>
+	public class Keyboard : UserControl
+	{
+		// member variables...
+		private KeyboardStates m_state;
+		private IDictionary<KeyboardStates, IDictionary<int, KeyBehavior>> m_keyMappings = new TordeniaDictionary<KeyboardStates, IDictionary<int, KeyBehavior>>();
+		private IDictionary<int, KeyBehavior> m_currentKeyMapping;
+		private IContainer components;
+
+		// constructors...
+		public Keyboard()
+		{
+			InitializeComponent();
+		}
+
+		// methods...
+		protected override void OnLoad(EventArgs e)
+		{
+			// Wires the buttons present at load, at any depth. Buttons added later are not wired.
+			HookupChildControls(this);
+
+			// KeyMappings must be filled before load, or every button starts blank.
+			SetState(KeyboardStates.None);
+
+			base.OnLoad(e);
+		}
+
+		private void HookupChildControls(Control parentControl)
+		{
+			foreach (Control control in parentControl.Controls)
+			{
+				HookupChildControls(control);
+
+				KeyboardButton button = control as KeyboardButton;
+				if (button != null)
+				{
+					button.Click += delegate(object sender, EventArgs eventArgs)
+					{
+						ProcessKeyStroke(((KeyboardButton) sender).KeyCode);
+					};
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Keys are states with CapsLock folded into Shift, so no entry is needed for CapsLock.
+		/// </summary>
+		protected internal IDictionary<KeyboardStates, IDictionary<int, KeyBehavior>> KeyMappings
+		{
+			get { return m_keyMappings; }
+		}
+
+		public KeyboardStates State
+		{
+			get { return m_state; }
+		}
+
+		private void ProcessKeyStroke(int keyCode)
+		{
+			KeyBehavior behavior = TryFindBehavior(keyCode);
+			if (behavior == null)
+			{
+				return;
+			}
+
+			// A modifier only toggles state and sends nothing. A virtual key is sent and leaves
+			// the modifiers as they are.
+			if (behavior.StateModifier != null)
+			{
+				ProcessStateModifier(behavior.StateModifier.Value);
+				return;
+			}
+
+			if (behavior.Character != null)
+			{
+				ProcessCharacter(behavior.Character.Value);
+				// Shift, Control and SpecialCharacters last for one character. CapsLock stays
+				// until pressed again.
+				ClearOneShotStateModifiers();
+				return;
+			}
+
+			if (behavior.VirtualKeyCode != null)
+			{
+				ProcessVirtualKeyCode(behavior.VirtualKeyCode.Value);
+			}
+		}
+
+		private void ClearOneShotStateModifiers()
+		{
+			KeyboardStates state = m_state;
+			state &= ~KeyboardStates.SpecialCharacters;
+			state &= ~KeyboardStates.Shift;
+			state &= ~KeyboardStates.Control;
+
+			SetState(state);
+		}
+
+		private void ProcessStateModifier(KeyboardStates state)
+		{
+			KeyboardStates currentState = m_state;
+			// XOR toggles the flag. For example, None ^ Shift gives Shift, and pressing Shift
+			// again gives None.
+			KeyboardStates newState = currentState ^ state;
+			SetState(newState);
+		}
+
+		private static void ProcessCharacter(char character)
+		{
+			// With the Unicode flag and wVk 0, the character is sent as-is whatever input layout
+			// is active.
+			SendKeyboardInput(new KEYBDINPUT() { wVk = 0, wScan = character, dwFlags = (uint)KEYEVENTF.UNICODE });
+		}
+
+		private static void ProcessVirtualKeyCode(int keyCode)
+		{
+			SendKeyboardInput(new KEYBDINPUT() { wVk = (ushort)keyCode, wScan = 0, dwFlags = 0 });
+		}
+
+		private static void SendKeyboardInput(KEYBDINPUT keybdInput)
+		{
+			// The INPUT layout differs by process bitness, and the size passed must match the
+			// array element type.
+			if (RuntimeHelperDesktop.IsX64())
+			{
+				SendKeyboardInputx64(keybdInput);
+			}
+			else
+			{
+				INPUT input = new INPUT();
+				input.type = (uint)InputType.Keyboard;
+				input.ki = keybdInput;
+
+				NativeMethods.SendInput(1, new INPUT[] { input }, Marshal.SizeOf(typeof(INPUT)));
+			}
+		}
+
+		private static void SendKeyboardInputx64(KEYBDINPUT keybdInput)
+		{
+			INPUTx64 input = new INPUTx64();
+			input.type = (uint) InputType.Keyboard;
+			input.ki = keybdInput;
+
+			NativeMethods.SendInput(1, new INPUTx64[] { input }, Marshal.SizeOf(typeof(INPUTx64)));
+		}
+
+		private void SetState(KeyboardStates state)
+		{
+			m_state = state;
+			KeyboardStates keyMappingState = m_state;
+
+			// Shift, CapsLock or both all pick the shift layout. For example, Shift|CapsLock maps
+			// to Shift, not back to normal.
+			bool shiftActive = ((m_state & KeyboardStates.Shift) != 0) || ((m_state & KeyboardStates.CapsLock) != 0);
+
+			keyMappingState &= ~KeyboardStates.Shift;
+			keyMappingState &= ~KeyboardStates.CapsLock;
+
+			if (shiftActive == true)
+			{
+				keyMappingState |= KeyboardStates.Shift;
+			}
+
+			// With no mapping for the state, every button goes blank and presses are ignored.
+			if (m_keyMappings.TryGetValue(keyMappingState, out m_currentKeyMapping) == false)
+			{
+				m_currentKeyMapping = null;
+			}
+
+			UpdateKeyboardButtons();
+		}
+
+		private void UpdateKeyboardButtons()
+		{
+			UpdateChildKeyboardButtons(this);
+		}
+
+		private void UpdateChildKeyboardButtons(Control parentControl)
+		{
+			foreach (Control control in parentControl.Controls)
+			{
+				UpdateChildKeyboardButtons(control);
+				
+				KeyboardButton button = control as KeyboardButton;
+				if (button != null)
+				{
+					KeyBehavior behavior = TryFindBehavior(button.KeyCode);
+					if (behavior == null)
+					{
+						button.Text = string.Empty;
+						continue;
+					}
+
+					button.Text = behavior.DisplayText;
+
+					if (behavior.StateModifier != null)
+					{
+						// Both Shift buttons, 44 and 57, share one flag, so they light together.
+						if ((behavior.StateModifier.Value & m_state) != 0)
+						{
+							button.Highlighted = true;
+						}
+						else
+						{
+							button.Highlighted = false;
+						}
+					}
+				}
+			}
+		}
+
+		private KeyBehavior TryFindBehavior(int keyCode)
+		{
+			KeyBehavior behavior = null;
+			if (m_currentKeyMapping != null)
+			{
+				m_currentKeyMapping.TryGetValue(keyCode, out behavior);
+			}
+
+			return behavior;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+		}
+	}
+}

@@ -1,0 +1,3 @@
+namespace Fensanix.Foundation.CommandLine
+{
+}

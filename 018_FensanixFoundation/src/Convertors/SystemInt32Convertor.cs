@@ -1,0 +1,78 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using Fensanix.Foundation.Diagnostics;
+
+namespace Fensanix.Foundation.Convertors;
+
+public class SystemInt32Convertor : IConvertor
+{
+    private static readonly ILog s_log = LogProviderCommon.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+    public Type ObjectType => typeof(int);
+
+    public object ConvertStringToObject(string stringRepresentation)
+    {
+        Validate.IsNotNullOrEmpty(stringRepresentation, "stringRepresentation");
+        return int.Parse(stringRepresentation, CultureInfo.InvariantCulture);
+    }
+
+    public string ConvertObjectToString(object obj)
+    {
+        Validate.IsNotNull(obj, "obj");
+        Validate.IsOfType(obj.GetType(), "obj", typeof(int), typeof(Enum));
+        return ((int)obj).ToString(CultureInfo.InvariantCulture);
+    }
+
+    public static int ObjectToInt(object o, int DefaultIfEmpty, int DefaultIfError)
+    {
+        if (o == null || o == DBNull.Value || string.IsNullOrEmpty(o.ToString()))
+        {
+            return DefaultIfEmpty;
+        }
+        try
+        {
+            return Convert.ToInt32(o);
+        }
+        catch (Exception ex)
+        {
+            s_log.DebugFormat("Exception: {0}", ex.ToString());
+        }
+        return DefaultIfError;
+    }
+
+    public static int? ObjectToIntOrNull(object o)
+    {
+        if (o == null || o == DBNull.Value || string.IsNullOrEmpty(o.ToString()))
+        {
+            return null;
+        }
+        try
+        {
+            return Convert.ToInt32(o);
+        }
+        catch (Exception ex)
+        {
+            s_log.DebugFormat("Exception: {0}", ex.ToString());
+        }
+        return null;
+    }
+
+    public static int? ObjectToIntOrNull(object o, int altNullValue)
+    {
+        if (o == null || o == DBNull.Value || string.IsNullOrEmpty(o.ToString()))
+        {
+            return null;
+        }
+        try
+        {
+            int num = Convert.ToInt32(o);
+            return num == altNullValue ? ((int?)null) : num;
+        }
+        catch (Exception ex)
+        {
+            s_log.DebugFormat("Exception: {0}", ex.ToString());
+        }
+        return null;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Fensanix.Foundation.GS1
+{
+  /// <summary>
+  /// GetQuantityForMeasureType matches these values exactly. Any other value yields the default.
+  /// </summary>
+  public enum TordeniaItemGS1MeasureType
+  {
+    Count = 1,
+    NetWeightKilo = 2,
+    NetWeightPound = 4,
+  }
+}

@@ -1,0 +1,143 @@
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
+    using System;
+    using System.CodeDom.Compiler;
+    using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
+    using Fensanix.Foundation.Data.Sbo.Attributes;
+
+    /// <summary>
+    /// No description available
+    /// </summary>
+    [Fensanix.Foundation.Data.Sbo.Attributes.SboCertificationDocGenColumnDescrAttribute(typeof(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables.SboUserTableMasterDataColumns))]
+    public partial class TordeniaOseAttributeTypeTable {
+
+        /// <summary>
+        /// The table name.
+        /// </summary>
+        public const string NAME = "@TORDENIA_OSAT";
+
+        /// <summary>
+        /// The table description.
+        /// </summary>
+        public const string DESCR = "Fensanix Location Attribute Types";
+
+        /// <summary>
+        /// The log table name.
+        /// </summary>
+        public const string LOG_TABLE_NAME = "@APMX_OSAT";
+
+        /// <summary>
+        /// The table columns.
+        /// </summary>
+        public partial class Columns {
+        
+            /// <summary>
+            /// No description available
+            /// </summary>
+            public partial class Convertor {
+
+                /// <summary>
+                /// The column name.
+                /// </summary>
+                public const string NAME = "U_Convertor";
+        
+                /// <summary>
+                /// The column description.
+                /// </summary>
+                public const string DESCR = "Convertor";
+        
+                /// <summary>
+                /// The column type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+        
+                /// <summary>
+                /// The column size.
+                /// </summary>
+                public const int SIZE = 8;
+        
+                /// <summary>
+                /// The column sub-type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None;
+            }
+
+            /// <summary>
+            /// No description available
+            /// </summary>
+            public partial class Sequence {
+
+                /// <summary>
+                /// The column name.
+                /// </summary>
+                public const string NAME = "U_Sequence";
+        
+                /// <summary>
+                /// The column description.
+                /// </summary>
+                public const string DESCR = "Sequence";
+        
+                /// <summary>
+                /// The column type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric;
+        
+                /// <summary>
+                /// The column size.
+                /// </summary>
+                public const int SIZE = 11;
+        
+                /// <summary>
+                /// The column sub-type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None;
+            }
+
+            /// <summary>
+            /// No description available
+            /// </summary>
+            public static partial class Code {
+
+                /// <summary>
+                /// The column name.
+                /// </summary>
+                public const string NAME = "Code";
+        
+                /// <summary>
+                /// The column description.
+                /// </summary>
+                public const string DESCR = "Code";
+        
+                /// <summary>
+                /// The column type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+        
+                /// <summary>
+                /// The column size.
+                /// </summary>
+                public const int SIZE = 50;
+            }
+
+            /// <summary>
+            /// No description available
+            /// </summary>
+            public static partial class Name {
+
+                /// <summary>
+                /// The column name.
+                /// </summary>
+                public const string NAME = "Name";
+        
+                /// <summary>
+                /// The column description.
+                /// </summary>
+                public const string DESCR = "Name";
+        
+                /// <summary>
+                /// The column type.
+                /// </summary>
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.Providers;
+
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
+{
+    /// <summary>
+    /// TORDENIA User group authorization class.
+    /// </summary>
+    [SboUserDefinedObject("@TORDENIA_UGAU", "Link Usergroup To Authorization Table",
+        CanCreateDefaultForm = true, CanFind = true)]
+    [SboTableDefinition("@TORDENIA_UGAU", "Link Usergroup To Authorization Table", SboUserTableType.boutMasterData)]
+    public class TordeniaUserGroupAuthorization
+    {
+        /// <summary>
+        /// Gets or sets user group code.
+        /// </summary>
+        [SboColumnDefinition("Code", "Code", SboFieldType.db_Alpha, IsPrimaryKey = true, IsUserField = false)]
+        [SboUserDefinedObjectField(true, true)]
+        public string Code { get; set; }
+
+        /// <summary>
+        /// Gets or sets user group name.
+        /// </summary>
+        [SboColumnDefinition("Name", "Name", SboFieldType.db_Alpha, IsUserField = false)]
+        [SboUserDefinedObjectField(true)]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets user group code.
+        /// </summary>
+        [SboColumnDefinition("U_UserGroupCode", "UserGroupCode", SboFieldType.db_Alpha, 50, SboFieldSubType.st_None,
+            LinkedTable = "@TORDENIA_USGR")]
+        [SboUserDefinedObjectField(true, true)]
+        public string UserGroup { get; set; }
+
+        /// <summary>
+        /// Gets or sets user authorization code.
+        /// </summary>
+        [SboColumnDefinition("U_UserAuthCode", "UserAuthorizationCode", SboFieldType.db_Alpha, 50, SboFieldSubType.st_None,
+            LinkedTable = "@TORDENIA_UAUT")]
+        [SboUserDefinedObjectField(true, true)]
+        public string Authorization { get; set; }
+
+        /// <summary>
+        /// Gets or sets authorization value.
+        /// </summary>
+        [SboColumnDefinition("U_Value", "Value", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None, DefaultValue = "E",
+            SboBOColumnConverterType = typeof(TordeniaUserGroupAuthorizationValueConvertor))]
+        [SboUserDefinedObjectField(true, true)]
+        public TordeniaUserGroupAuthorizationCodes Value { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
+{
+	/// <summary>
+	/// User query names used for lookups. Most use the TORDENIA_ prefix, while the later entries are
+	/// display-style names with spaces and colons.
+	/// </summary>
+	public static class TordeniaUserQueryName
+	{
+		public const string LOCATIONS = "TORDENIA_LOCATIONS";
+		public const string LOCATIONS_FOR_WAREHOUSE = "TORDENIA_LOCATIONS_FOR_WAREHOUSE";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_GOODS_IN = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_GOODS_IN";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_GOODS_OUT = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_GOODS_OUT";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_PURCHASES_IN = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_PURCHASES_IN";
+        public const string LOCATIONS_FOR_WAREHOUSE_ON_PURCHASES_OUT = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_PURCHASES_OUT";
+        public const string LOCATIONS_FOR_WAREHOUSE_ON_SALES_IN = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_SALES_IN";
+        public const string LOCATIONS_FOR_WAREHOUSE_ON_SALES_OUT = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_SALES_OUT";
+        public const string ROUTE_TEMPLATES = "TORDENIA_ROUTE_TEMPLATES";
+        public const string USERS = "TORDENIA_USER";
+        public const string PRODUCTION_ORDERS = "TORDENIA_PRODUCTION_ORDERS";
+		public const string TORDENIA_WOR1_FROM_ITT1_TORDENIA_QTYTOLPCT = "TORDENIA_WOR1_FROM_ITT1_TORDENIA_QTYTOLPCT";
+		public const string TORDENIA_WOR1_FROM_ITT1_TORDENIA_HBLU = "TORDENIA_WOR1_FROM_ITT1_TORDENIA_HBLU";
+		public const string TORDENIA_WOR1_FROM_ITT1_TORDENIA_OPTI = "TORDENIA_WOR1_FROM_ITT1_TORDENIA_OPTI";
+		public const string TORDENIA_WOR1_FROM_ITT1_TORDENIA_OWORSTARTCOND = "TORDENIA_WOR1_FROM_ITT1_TORDENIA_OWORSTARTCOND";
+		public const string QUALITY_STATUSES = "TORDENIA_QUALITY_STATUSES";
+		public const string SEVESO_ON_STOCK = "TORDENIA_SEVESO_ON_STOCK";
+		public const string OITM_UDFS_PRICE_QUANTITY = "TORDENIA_OITM_UDFS_PRICE_QUANTITY";
+		public const string OITM_UDFS_DATE_ALPHANUM_MEMO = "TORDENIA_OITM_UDFS_DATE_ALPHANUM_MEMO";
+		public const string TORDENIA_UOM = "TORDENIA_UOM";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_TRANSFER = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_TRANSFER";
+		public const string SOURCE_LOCATIONS_FOR_WAREHOUSE_ON_TRANSFER = "TORDENIA_SOURCE_LOCATIONS_FOR_WAREHOUSE_ON_TRANSFER";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_CREDIT_IN = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_CREDIT_IN";
+		public const string LOCATIONS_FOR_WAREHOUSE_ON_CREDIT_OUT = "TORDENIA_LOCATIONS_FOR_WAREHOUSE_ON_CREDIT_OUT";
+		/// <summary>
+		/// Names with "TORDENIA: " are matched on their exact text, including spaces.
+		/// </summary>
+		public const string CONTAINER_BY_DOCENTRY = "TORDENIA: Containers";
+		public const string MOVE_ORDER_SOURCE_LOCATION = "TORDENIA: MO: Source location";
+		public const string MOVE_ORDER_DESTINATION_LOCATION = "TORDENIA: MO: Destination location";
+		public const string ALL_PICKLIST_TYPES = "TORDENIA: All PickList Types";
+		public const string ACTIVE_LOCATIONS = "TORDENIA: Active locations";
+    }
+}

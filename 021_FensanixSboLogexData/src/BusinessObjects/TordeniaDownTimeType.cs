@@ -1,0 +1,34 @@
+using System;
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects
+{
+    /// <summary>
+    /// Lookup table of downtime types.
+    /// </summary>
+    [SboTableDefinition("@TORDENIA_DTTY", "Down time types")]
+    [SboUserDefinedObject("@TORDENIA_DTTY", "Down time types", CanCreateDefaultForm = true)]
+    public class TordeniaDownTimeType
+    {
+        /// <summary>
+        /// Unlike the other lookup tables, Code here is not marked IsPrimaryKey.
+        /// </summary>
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboUserDefinedObjectField(true, true)]
+        public string Code
+        {
+            get;
+            set;
+        }
+
+
+        [SboColumnDefinition("Name", "The name", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboUserDefinedObjectField(true)]
+        public String Name
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation;
+
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects
+{
+    /// <summary>
+    /// Stores a serial number format per code, up to 254 characters.
+    /// </summary>
+    [SboTableDefinition("@TORDENIA_ISFT", "Fensanix Item Serialnumber Format.", SboUserTableType.DocHeader)]
+    [SboUserDefinedObject("@TORDENIA_ISFT", "Fensanix Item Serialnumber Format.", CanCreateDefaultForm = true)]
+    public class TordeniaItemSerialFormat
+    {
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
+        [SboUserDefinedObjectField(true)]
+        public string Code { get; set; }
+
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
+        [SboUserDefinedObjectField(true)]
+        public string Name { get; set; }
+
+        private string m_serialFormat;
+        /// <summary>
+        /// The setter has no length check, so a value over 254 characters is only rejected when
+        /// written.
+        /// </summary>
+        [SboColumnDefinition("U_TORDENIA_SNFO", "Serial Format", SboFieldType.Alpha, size: 254, subType: SboFieldSubType.NONE)]
+        [SboUserDefinedObjectField(true)]
+        public string SerialFormat
+        {
+            get { return m_serialFormat; }
+            set { m_serialFormat = value; }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects
+{
+    using Fensanix.Foundation.Data.Sbo.Attributes;
+    using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+
+    /// <summary>
+    /// Master table whose Code column is flagged as the locatable key of the user-defined object.
+    /// </summary>
+    [SboTableDefinition("@TORDENIA_PMTY"
+                        , "Fensanix measure types."
+                        , SboUserTableType.Master
+                        )]
+    [SboUserDefinedObject("@TORDENIA_PMTY"
+                            , "Fensanix measure types."
+                            , CanCreateDefaultForm = true)]
+    public class TordeniaMeasureType
+    {
+        [SboColumnDefinition("Code", "Measure type code", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboUserDefinedObjectField(true, true)]
+        public string Code { get; set; }
+
+        [SboColumnDefinition("Name", "Measure type description", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboUserDefinedObjectField(true)]
+        public string Name { get; set; }
+    }
+}

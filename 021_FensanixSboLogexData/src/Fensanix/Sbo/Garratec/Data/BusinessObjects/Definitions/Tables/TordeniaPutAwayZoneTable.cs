@@ -1,0 +1,137 @@
+using System;
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
+using Fensanix.Foundation.Data.Sbo.Connection;
+
+namespace Fensanix.Sbo.Garratec.Data.BusinessObjects.Definitions.Tables
+{
+    /// <summary>
+    /// The Put away zone table (@TORDENIA_PAZO).
+    /// </summary>
+    [SboCertificationDocGenColumnDescr(typeof(SboUserTableMasterDataColumns))]
+    public class TordeniaPutAwayZoneTable
+    {
+        #region Static Fields
+
+        /// <summary>
+        /// Name.
+        /// </summary>
+        public const string NAME = "@TORDENIA_PAZO";
+
+        /// <summary>
+        /// Description.
+        /// </summary>
+        public const string DESCR = "Put away zone";
+
+        /// <summary>
+        /// Table name of history table.
+        /// </summary>
+        public const string LOG_TABLE_NAME = "@APMX_PAZO";
+
+        #endregion
+
+        #region Nested Types
+
+        ///<inheritdoc />
+        public class Columns
+        {
+            #region Class Methods
+
+            #endregion
+
+            #region Nested Types
+
+            /// <summary>
+            /// Canceled.
+            /// </summary>
+            public static class Canceled
+            {
+                #region Static Fields
+
+                /// <summary>
+                /// Name.
+                /// </summary>
+                public const string NAME = "Canceled";
+
+                /// <summary>
+                /// Description.
+                /// </summary>
+                public const string DESCR = "Canceled";
+
+                /// <summary>
+                /// Length.
+                /// </summary>
+                public const Int32 SIZE = 1;
+
+                /// <summary>
+                /// Type of field.
+                /// </summary>
+                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+
+                #endregion
+            }
+
+            /// <summary>
+            /// Code.
+            /// </summary>
+            public static class Code
+            {
+                #region Static Fields
+
+                /// <summary>
+                /// Name.
+                /// </summary>
+                public const string NAME = "Code";
+
+                /// <summary>
+                /// Description.
+                /// </summary>
+                public const string DESCR = "Code";
+
+                /// <summary>
+                /// Length.
+                /// </summary>
+                public const Int32 SIZE = 50;
+
+                /// <summary>
+                /// Type of field.
+                /// </summary>
+                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+
+                #endregion
+            }
+
+            /// <summary>
+            /// Name.
+            /// </summary>
+            public static class Name
+            {
+                #region Static Fields
+
+                /// <summary>
+                /// Name.
+                /// </summary>
+                public const string NAME = "Name";
+
+                /// <summary>
+                /// Description.
+                /// </summary>
+                public const string DESCR = "Name";
+
+                /// <summary>
+                /// Type of field.
+                /// </summary>
+                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+
+                #endregion
+            }
+
+            #endregion
+        }
+
+        #endregion
+
+    }
+}

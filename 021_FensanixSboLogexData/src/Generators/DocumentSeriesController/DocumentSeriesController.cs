@@ -1,0 +1,74 @@
+using Fensanix.Foundation.Collections;
+using System;
+using System.Reflection;
+using Fensanix.Foundation.Diagnostics;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Providers;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+
+
+using Fensanix.Sbo.Logex.Data.Common;
+
+namespace Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController
+{
+	public class DocumentSeriesController : SboProvider, IDocumentSeriesController
+	{
+		#region Initialization
+
+		/// <summary>
+		/// Without a connection argument, Connection stays unset until assigned elsewhere.
+		/// </summary>
+		public DocumentSeriesController()
+		{
+		}
+
+		public DocumentSeriesController(Fensanix.Foundation.Data.Sbo.SboConnection conn)
+		{
+			// The cast only succeeds when the passed connection is a TordeniaDbConnection; any other
+			// SboConnection throws InvalidCastException here.
+			Connection = (TordeniaDbConnection)conn;
+		}
+
+		#endregion
+
+		#region Constants
+
+		public static class Grouping
+		{
+			public const string General = "General";
+		}
+
+		public static class IDs
+		{
+			public const string ExtCode = "DEDOCSER";
+		}
+
+		#endregion
+
+		#region Logging
+
+		private static readonly Fensanix.Foundation.Diagnostics.ILog s_log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+
+		#endregion
+
+		
+
+		#region Public methods
+
+		/// <summary>
+		/// The parameters, object type and first item code are not read; every call returns null,
+		/// so callers must handle a missing series.
+		/// </summary>
+		public Int32? GetDocumentSeries(TordeniaDictionary<String, TordeniaParameterValue> parameters, String objectType, String firstItemCode)
+		{
+            Int32? result = default(Int32?);
+
+
+			return result;
+		}
+
+        
+
+		#endregion Public methods
+	}
+}

@@ -1,0 +1,206 @@
+namespace Fensanix.Sbo.Logex.Data.Providers
+{
+    #region using block
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Data.Common;
+    using System.Reflection;
+    using Fensanix.Foundation;
+    using Fensanix.Foundation.Collections;
+    using Fensanix.Foundation.Data;
+    using Fensanix.Foundation.Data.Sbo;
+    using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+    using Fensanix.Foundation.Data.Sbo.Collections;
+    using Fensanix.Foundation.Data.Sbo.Providers;
+    using Fensanix.Foundation.Data.Sbo.Providers.Generics;
+    using Fensanix.Foundation.Data.Sbo.Utilities;
+    using Fensanix.Foundation.Data.SqlClient;
+    using Fensanix.Foundation.Diagnostics;
+    using Fensanix.Sbo.Logex.Data.BusinessObjects;
+    using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+    using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
+    using Fensanix.Sbo.Logex.Data.SboAddon;
+    #endregion
+    /// <summary>
+    /// Provides functionality for users.
+    /// </summary>
+    public class TordeniaUserProvider : SboUserProvider<TordeniaUser>
+    {
+        #region Private fields
+        private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+
+        private 
+        static
+        SortedList<int, string> m_visibleItemGroups;
+        #endregion
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TordeniaUserProvider"/> class.
+        /// </summary>
+        public TordeniaUserProvider()
+            : base()
+            { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TordeniaUserProvider"/> class with specified database connection.
+        /// </summary>
+        /// <param name="conn">Sbo database connection.</param>
+        public TordeniaUserProvider(TordeniaDbConnection conn)
+            : base()
+        {
+            Connection = conn;
+        }
+
+        /// <summary>
+        /// Converts the SboObject to TordeniaUser.
+        /// </summary>
+        /// <param name="obj">
+        /// SAP BO.
+        /// </param>
+        /// <returns>
+        /// TordeniaUser if the type was convertible; otherwise null.
+        /// </returns>
+        protected override TordeniaUser ConvertSboObjectToBO(object obj)
+        {
+            // A null object yields null rather than an exception, so callers can pass a missing
+            // lookup result straight through.
+            if (obj == null)
+            {
+                return null;
+            }
+
+            Validate.IsNotNull(obj, "SboObject");
+            // Only an IUsers object can be converted; any other type fails validation here.
+            Validate.IsOfType(obj, "SboObject", typeof(SAPbobsCOM.IUsers));
+            return new TordeniaUser((SAPbobsCOM.IUsers)obj);
+        }
+
+        public int? GetUserLanguageCode(string userCode)
+        {
+            s_log.DebugFormat("Getting user with code '{0}'", userCode);
+            string sqlStatement = SboCommands.GetQueryGetUserLanguageByUserCode(userCode);
+
+            using (var record = SboRecordsetHelper.RunQuery(s_log, sqlStatement, Connection))
+            {
+                int recordCount = record.RecordCount;
+                switch (recordCount)
+                {
+                    case 0:
+                        s_log.DebugFormat("No user found with user code '{0}'", userCode);
+                        return null;
+                    case 1:
+                        s_log.DebugFormat("User found with user code '{0}'", userCode);
+                        // The add-on language column wins; the standard user language is used only
+                        // when it is null, and null is returned when both are empty.
+                        int? languageFromUserLanguage = record.GetTypedValue<int?>("U_TORDENIA_LANG");
+                        return languageFromUserLanguage ?? record.GetTypedValue<int?>("Language");
+                    default:
+                        s_log.DebugFormat("'{0}' users found with code '{1}'", recordCount, userCode);
+                        // More than one user with the same code is treated as an error rather than
+                        // picking one.
+                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaUser).ToString(), recordCount));
+                }
+            }
+        }
+
+        public SortedList<int, string> GetVisibleItemGroups(string userName, TordeniaDbConnection dbConn)
+        {
+            if (dbConn == null)
+            {
+                dbConn = this.Connection;
+            }
+
+            // The list is loaded once and shared by every instance, so later calls return the
+            // groups of the first user asked for, whatever userName or dbConn they pass.
+            if (m_visibleItemGroups == null)
+            {
+                // The lock and the second null check keep two threads from both running the query;
+                // the list is assigned only after it is fully built, so no caller sees a partly
+                // filled one.
+                lock (s_log)
+                {
+                    if (m_visibleItemGroups == null)
+                    {
+                        SortedList<int, string> tmpVisibleItemGroups = new SortedList<int, string>();
+                        using (var reader = dbConn.CreateCommand(SboCommands.GetUserItemGroups(userName)).ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                // SortedList.Add throws on a duplicate key, so the query must
+                                // return each item group code at most once.
+                                tmpVisibleItemGroups.Add(Convert.ToInt32(reader["ItmsGrpCod"]), Convert.ToString(reader["ItmsGrpNam"]));
+                            }
+                        }
+                        m_visibleItemGroups = tmpVisibleItemGroups;
+                    }
+                }
+            }
+            return m_visibleItemGroups;
+        }
+
+        private TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes> m_tordeniaGroupAuthorizations;
+
+        /// <summary>
+        /// Gets all group authorizations of the user.
+        /// </summary>
+        /// <param name="userName">Name of the user.</param>
+        /// <param name="userSign">The user sign.</param>
+        /// <param name="dbConn">The db conn.</param>
+        /// <returns>The authorization codes by authorization code name.</returns>
+        public TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes> GetAllTordeniaGroupAuthorizationsOfUser(string userName, int? userSign, TordeniaDbConnection dbConn)
+        {
+            if (dbConn == null)
+            {
+                dbConn = this.Connection;
+            }
+
+            // This cache is per instance, unlike the item groups, but it is still filled only on
+            // the first call, so later userName and userSign values are not used.
+            if (m_tordeniaGroupAuthorizations == null)
+            {
+                lock (s_log)
+                {
+                    if (m_tordeniaGroupAuthorizations == null)
+                    {
+                        var tmpTordeniaGroupAuthorizations = new TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes>();
+                        DbCommand command = dbConn.CreateCommand(SboCommands.GetAllTordeniaGroupAuthorizationsOfUser(userName, userSign, dbConn.DbCultureInfo));
+                        var tordeniaUserGroupAuthorizationValueConvertor = new TordeniaUserGroupAuthorizationValueConvertor();
+                        using (var reader = command.ExecuteReader())
+                        {
+                            while (reader.Read())
+                            {
+                                // A duplicate Code in the result throws, because the dictionary is
+                                // filled with Add.
+                                tmpTordeniaGroupAuthorizations.Add(Convert.ToString(reader["Code"]), (TordeniaUserGroupAuthorizationCodes)tordeniaUserGroupAuthorizationValueConvertor.ConvertColumnToBOProperty(reader["U_Value"]));
+                            }
+                        }
+                        m_tordeniaGroupAuthorizations = tmpTordeniaGroupAuthorizations;
+                    }
+                }
+            }
+            return m_tordeniaGroupAuthorizations;
+        }
+
+        public List<string> GetAllAssignedUsersOfDevice(string deviceID, TordeniaDbConnection dbConn)
+        {
+            if (dbConn == null)
+            {
+                dbConn = this.Connection;
+            }
+
+            // A fresh list is built on every call; an empty list, not null, comes back when no
+            // user is assigned to the device.
+            var tmp = new List<string>();
+            DbCommand command = dbConn.CreateCommand(SboCommands.GetAllAssignedUserOfDevice(deviceID, dbConn.DbTool));
+            using (var reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    tmp.Add(Convert.ToString(reader["TordeniaUserCode"]));
+                }
+            }
+
+            return tmp;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
+{
+	///<summary>
+	///Table definition of the SAP purchase credit note table.
+	///</summary> 
+	public class SboPurchaseCreditNoteTable
+	{
+		///<summary>
+		///Table name
+		///</summary>        
+        public const string NAME = "ORPC";
+
+        /// <summary>
+        /// This holds only constants and has no state.
+        /// </summary>
+        public SboPurchaseCreditNoteTable() { }
+
+        ///<summary>
+		///Column definitions.
+		///</summary>     
+		public class Columns : SboDocumentColumns 
+		{
+			/// <summary>
+			/// Columns inherits SboDocumentColumns, so shared header columns are reached through
+			/// this name too. The four classes below add columns specific to this table.
+			/// </summary>
+			public Columns() { }
+
+			///<summary>
+			///Contains the inventory status T0.ToParent.
+			///</summary>
+			public static class InventoryStatus
+			{           
+                ///<summary>
+				///Column name
+				///</summary>
+				public const string NAME = "InvntSttus";
+			}
+
+			///<summary>
+			///Contains the payment terms group number T0.ToParent.
+			///</summary>
+			public static class PaymentTermsGroupNum
+			{           
+                ///<summary>
+				///Column name
+				///</summary>
+				public const string NAME = "GroupNum";
+			}
+
+			///<summary>
+			///Contains the Pick and Pack remarks T0.ToParent.
+			///</summary>
+			public static class PickPackRemarks
+			{           
+                ///<summary>
+				///Column name
+				///</summary>
+				public const string NAME = "PickRmrk";
+			}
+
+			///<summary>
+			///Contains the code for determining the default carrier (shipping company) T0.ToParent.
+			///</summary>
+			public static class TrnspCode
+			{           
+                ///<summary>
+				///Column name
+				///</summary>
+				public const string NAME = "TrnspCode";
+			}
+		} //Columns: SboDocumentColumns 
+	} 
+}

@@ -1,0 +1,30 @@
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
+{
+	///<summary>
+	///Table definition of the SAP purchase invoice tax extension table.
+	///</summary> 
+	public class SboPurchaseInvoiceTaxExtensionTable
+	{
+		///<summary>
+		///Table name
+		///</summary>        
+        public const string NAME = "PCH12";
+
+        /// <summary>
+        /// This holds only constants and has no state.
+        /// </summary>
+        public SboPurchaseInvoiceTaxExtensionTable() { }
+
+        ///<summary>
+		///Column definitions.
+		///</summary>     
+		public class Columns : SboTaxExtensionColumns 
+		{
+			/// <summary>
+			/// All columns come from SboTaxExtensionColumns, and only the table NAME is specific
+			/// here.
+			/// </summary>
+			public Columns() { }
+		} 
+	} 
+}

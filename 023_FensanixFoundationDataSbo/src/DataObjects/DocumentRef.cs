@@ -1,0 +1,98 @@
+using System;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+
+namespace Fensanix.Foundation.Data.Sbo.DataObjects
+{
+    /// <summary>
+    /// Points to a whole document by type and entry. IsDraft is left out of ordering, equality and
+    /// the hash.
+    /// </summary>
+    [Serializable]
+    public class DocumentRef : IComparable<DocumentRef>, IEquatable<DocumentRef>
+    {
+        public string DocType { get; set; }
+
+        public int DocEntry { get; set; }
+
+        public bool IsDraft { get; set; }
+
+        public DocumentRef(string docType, int docEntry)
+        {
+            this.DocType = docType;
+            this.DocEntry = docEntry;
+        }
+
+        public DocumentRef(SboObjectType docType, int docEntry)
+        {
+            this.DocType = ((int)docType).ToString();
+            this.DocEntry = docEntry;
+        }
+
+        public override string ToString()
+        {
+            var docTypeName = this.DocType;
+            // Codes without a case here print as raw text.
+            switch (this.DocType)
+            {
+                case "22":
+                    docTypeName = "PurchaseOrder";
+                    break;
+                case "18":
+                    docTypeName = "PurchaseInvoice";
+                    break;
+                case "67":
+                    docTypeName = "StockTransfer";
+                    break;
+                case "17":
+                    docTypeName = "SalesOrder";
+                    break;
+                case "13":
+                    docTypeName = "SalesInvoice";
+                    break;
+            }
+            
+            return String.Format("{0} {1}", docTypeName, this.DocEntry);
+        }
+
+        /// <summary>
+        /// Casts without a type check. Other types throw, and null throws inside CompareTo.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var otherDocRef = (DocumentRef)obj;
+            return this.Equals(otherDocRef);
+        }
+
+        /// <summary>
+        /// Hashing on the entry alone keeps equal refs in the same bucket.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return this.DocEntry;
+        }
+
+        /// <summary>
+        /// Orders by type first, using an ordinal comparison, and then by entry.
+        /// </summary>
+        public int CompareTo(DocumentRef other)
+        {
+            var typeComparision = String.Compare(this.DocType, other.DocType, StringComparison.Ordinal);
+            if (typeComparision == 0)
+                return this.DocEntry.CompareTo(other.DocEntry);
+            return typeComparision;
+        }
+
+        public bool Equals(DocumentRef other)
+        {
+            return this.CompareTo(other) == 0;
+        }
+
+        /// <summary>
+        /// A null docEntry never matches, because a lifted int comparison with null is false.
+        /// </summary>
+        public bool Matches(string docType, int? docEntry)
+        {
+            return this.DocType == docType && this.DocEntry == docEntry;
+        }
+    }
+}

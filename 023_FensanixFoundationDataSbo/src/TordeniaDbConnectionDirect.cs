@@ -1,0 +1,11 @@
+using System.Transactions;
+
+namespace Fensanix.Foundation.Data.Sbo
+{
+    public abstract class TordeniaDbConnectionDirect : TordeniaDbConnection
+    {
+        protected TordeniaDbConnectionDirect()
+        {
+        }
+    }
+}

@@ -1,0 +1,105 @@
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
+	
+	using SAPbobsCOM;
+	
+	
+	/// <summary>
+	///Wrapper for the SAP Business One Contact Employee.
+	/// </summary>
+	public class SboContactEmployee : SboBusinessObject {
+		
+		private IContactEmployees m_contactEmployee;
+		
+		private int m_internalCode;
+
+		/// <summary>
+		///Constructs SboContactEmployee.
+		/// </summary>
+		[System.CLSCompliant(false)]
+		protected internal SboContactEmployee(IContactEmployees contactEmployee, int internalCode) {
+			// The DI API exposes all contact persons through one cursor object, so each wrapper
+			// remembers the InternalCode of its own row and repositions before every access.
+			this.m_internalCode = internalCode;
+			this.m_contactEmployee = contactEmployee;
+		}
+		
+		/// <summary>
+		///Constructs SboContactEmployee.
+		/// </summary>
+		public SboContactEmployee(SboBusinessPartner bp) {
+			Fensanix.Foundation.Validate.IsNotNull(bp, "SboBusinessPartner");
+			m_contactEmployee = bp.SboObject.ContactEmployees;
+			// Add appends a new contact row and moves the cursor onto it, so InternalCode read
+			// next belongs to the new row.
+			m_contactEmployee.Add();
+			m_internalCode = m_contactEmployee.InternalCode;
+		}
+		
+		/// <summary>
+		///Sets contact employee to correct position with line number.
+		/// </summary>
+		private void SetLineNumber() {
+			// Skipping SetCurrentLine when the cursor already sits on this row avoids a needless
+			// COM call on every property access.
+			if (m_contactEmployee.InternalCode == m_internalCode) {
+				return;
+			}
+			// This passes the stored InternalCode as the line index, so it only lands on the right
+			// row where the code equals the row position.
+			m_contactEmployee.SetCurrentLine(m_internalCode);
+		}
+		
+		/// <summary>
+		///CardCode.
+		/// </summary>
+		public string CardCode {
+			get {
+				SetLineNumber();
+				return m_contactEmployee.CardCode;
+			}
+		}
+		
+		/// <summary>
+		///InternalCode.
+		/// </summary>
+		public int InternalCode {
+			get {
+				SetLineNumber();
+				return m_contactEmployee.InternalCode;
+			}
+		}
+		
+		/// <summary>
+		///Name.
+		/// </summary>
+		public string Name {
+			get {
+				SetLineNumber();
+				return m_contactEmployee.Name;
+			}
+			set {
+				SetLineNumber();
+				m_contactEmployee.Name = value;
+			}
+		}
+		
+		/// <summary>
+		///Disposes the contact employee wrapper instance.
+		/// </summary>
+		protected override void Dispose(bool disposing) {
+			// The try/finally makes sure base disposal runs even when releasing the COM object
+			// throws.
+			try {
+				if ((m_contactEmployee != null)) {
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_contactEmployee);
+					// Clearing the field makes a second Dispose skip the release instead of
+					// releasing an already freed object.
+					m_contactEmployee = null;
+				}
+			}
+			finally {
+				base.Dispose(disposing);
+			}
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
+using Fensanix.Foundation.Data.Sbo.Providers;
+
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
+{
+  /// <summary>
+  /// This class represents the SAP Business One Purchase return line entity.
+  /// </summary>
+  [SboTableDefinition("RPD1")]
+  public class SboPurchaseReturnLine : SboDocumentLine
+  {
+  }
+}

@@ -1,0 +1,20 @@
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
+{
+   using Fensanix.Foundation.Data.Common.Definitions;
+   using Fensanix.Foundation.Data.Sbo.Attributes;
+   using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
+   using Fensanix.Foundation.Data.Sbo.Utilities;
+
+   using SAPbobsCOM;
+
+   #region Sales Order Line
+
+   /// <summary>
+   /// Sales Order Line business object.
+   /// </summary>
+   [SboTableDefinition("RDR1")]
+   public class SboSalesOrderLine : SboDocumentLine
+   {
+   }
+   #endregion
+}

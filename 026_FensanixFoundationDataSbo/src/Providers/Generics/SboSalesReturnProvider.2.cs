@@ -1,0 +1,27 @@
+using SAPbobsCOM;
+
+using Fensanix.Foundation.Data.Common;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.ViewObjects;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Foundation.Diagnostics;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
+
+namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
+{
+    /// <summary>
+    /// This abstract class defines the base class for sales return provider of the standard business objects.
+    /// </summary>
+    /// <typeparam name="T">The type of the SbO business object.</typeparam>
+    /// <typeparam name="S">The type of the SbO business object line.</typeparam>
+    public abstract class SboSalesReturnProvider<T, S> : SboDocumentProvider<T, S>
+        where T : SboSalesReturn<S>, new()
+        where S : SboSalesReturnLine, new()
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SboSalesReturnProvider&lt;T, S&gt;"/> class.
+        /// </summary>
+        protected SboSalesReturnProvider()
+            : base() { }
+    }
+}

@@ -1,0 +1,30 @@
+using Fensanix.Foundation.Common.Settings;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Providers.Generics;
+using Fensanix.Foundation.Data.Sbo.ViewObjects;
+using Fensanix.Foundation.Diagnostics;
+using SAPbobsCOM;
+using Fensanix.Foundation.Utilities.Messages;
+
+namespace Fensanix.Foundation.Data.Sbo.Providers
+{
+    /// <summary>
+    /// Goods receipt provider bound to concrete document and line types; the behaviour lives in the
+    /// generic base.
+    /// </summary>
+    public class SboPurchaseDeliveryNoteProvider :
+        SboPurchaseDeliveryNoteProvider<SboPurchaseDeliveryNote, SboPurchaseDeliveryNoteLine>
+    {
+        public SboPurchaseDeliveryNoteProvider()
+            : base()
+        { }
+
+        /// <summary>
+        /// Setting Connection runs the connection type validation.
+        /// </summary>
+        public SboPurchaseDeliveryNoteProvider(SboConnection conn)
+        {
+            Connection = conn;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Fensanix.Foundation.Data.Sbo
+{
+    using System.Data;
+    using System.Data.Common;
+
+    /// <summary>
+    /// Contains extension methods for base classes that are not part of the FCL (Framework Class Libraries) or MAI (Managed Addon Integration)
+    /// </summary>
+    public static class TordeniaDbExtensionMethods
+    {
+        /// <summary>
+        /// Loads all rows of the reader into a new table. A constraint violation stops the load and
+        /// returns the table as filled so far, without throwing.
+        /// </summary>
+        public static DataTable ExecuteDataTable(this System.Data.Common.DbCommand dbCmd)
+        {
+            var dataTable = new DataTable();
+            using (var drCompleteData = dbCmd.ExecuteReader())
+            {
+                try
+                {
+                    dataTable.Load(drCompleteData);
+                }
+                catch (ConstraintException)
+                {
+                    // constraints are not handled at all.
+                }
+            }
+
+            return dataTable;
+        }
+    }
+}

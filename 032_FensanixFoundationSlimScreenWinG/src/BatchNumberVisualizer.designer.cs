@@ -1,0 +1,60 @@
+using Fensanix.Foundation.WinGui.PocketSize;
+
+namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
+{
+    partial class BatchNumberVisualizer
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        [Fensanix.Foundation.SlimScreen.Customization.ControlCustomizationAttribute("lblBatchNumberDescription", false)]
+        private TransparentStyledLabel m_lblBatchNumberDescription;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.m_lblBatchNumberDescription = new Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel();
+            this.SuspendLayout();
+
+            this.m_lblBatchNumberDescription.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.m_lblBatchNumberDescription.LocalizationKey = null;
+            this.m_lblBatchNumberDescription.Location = new System.Drawing.Point(0, 0);
+            this.m_lblBatchNumberDescription.Name = "m_lblBatchNumberDescription";
+            this.m_lblBatchNumberDescription.Size = new System.Drawing.Size(177, 35);
+            this.m_lblBatchNumberDescription.Style = Fensanix.Foundation.WinGui.TransparentLabelStyle.RegularPopup;
+            this.m_lblBatchNumberDescription.TabIndex = 2;
+            this.m_lblBatchNumberDescription.Text = "Batch Number";
+            this.m_lblBatchNumberDescription.UseMnemonic = false;
+
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.Controls.Add(this.m_lblBatchNumberDescription);
+            this.Name = "BatchNumberVisualizer";
+            this.Size = new System.Drawing.Size(177, 35);
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}

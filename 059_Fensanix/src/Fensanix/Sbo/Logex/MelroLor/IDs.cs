@@ -1,0 +1,3 @@
+namespace Fensanix.Sbo.Logex.MelroLor
+{
+}

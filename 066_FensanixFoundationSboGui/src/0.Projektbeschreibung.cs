@@ -1,0 +1,3 @@
+using Fensanix.Foundation;
+
+//    Bundles all common functionality that is needed by a Gui (winform or Ole supplied Gui) interface for SBO

@@ -1,0 +1,20 @@
+namespace Fensanix.Foundation.SboGui.Data
+{
+    /// <summary>
+    /// Values are implicit, LongNumber being 0; reordering renumbers every member.
+    /// </summary>
+    public enum SboUserDataSourceDataType
+    {
+        LongNumber,
+        ShortNumber,
+        Quantity,
+        Price,
+        Rate,
+        Measure,
+        Sum,
+        Percent,
+        LongText,
+        ShortText,
+        Date
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fensanix.Foundation.SboGui.SboGuiIds {
+	/// <summary>
+	/// Uses the shared sales and purchase IDs unchanged.
+	/// </summary>
+	public class SboSalesGuiIds : SboSalesPurchaseGuiIds {
+	}
+}

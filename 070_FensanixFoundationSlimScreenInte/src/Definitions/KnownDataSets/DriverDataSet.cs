@@ -1,0 +1,36 @@
+using System.Data;
+using Fensanix.Foundation.Data;
+
+namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets
+{
+    public static class DriverDataSet
+    {
+        public const int TABLE_INDEX_IN_DATASET = 0;
+        public const string NAME = "Driver";
+
+        /// <summary>
+        /// Checks the table at index 0 for the single driver column.
+        /// </summary>
+        public static void ValidateMatchesDataSet(DataSet dataSet)
+        {
+            DataSetValidator.CheckExpectedColumns(dataSet, TABLE_INDEX_IN_DATASET, Columns.ALL);
+        }
+        public static class Columns
+        {
+            static Columns()
+            {
+                // The column name is taken from NAME ("Driver"), so the two must change together.
+                DRIVER = new ColumnDefinition(NAME, typeof(string));
+
+                ALL = new ColumnDefinition[]
+                {
+                    DRIVER
+                };
+            }
+
+            public static readonly ColumnDefinition[] ALL;
+            public static readonly ColumnDefinition DRIVER;
+
+        }
+    }
+}

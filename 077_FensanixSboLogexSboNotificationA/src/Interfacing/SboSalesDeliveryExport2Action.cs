@@ -1,0 +1,44 @@
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Diagnostics;
+using Fensanix.Foundation.SboNotification;
+using Fensanix.Foundation.SboNotification.Config;
+using Fensanix.Foundation.SboNotification.Messages;
+using Fensanix.Sbo.Logex.Data.Providers;
+using System;
+using System.Reflection;
+
+namespace Fensanix.Sbo.Logex.SboNotification.Actions.Interfacing
+{
+    /// <summary>
+    /// Runs the provider's Export2 path for sales delivery notes, keyed by DocEntry.
+    /// </summary>
+    public class SboSalesDeliveryExport2Action : INotificationAction
+    {
+        private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        public void Execute(NotificationAction action, QueueMessage msg, string connStrSbo)
+        {
+            int? transactionId = null;
+            // Duplicate DocEntry keys resolve to the last one. Values that cannot convert to Int32
+            // throw.
+            foreach (QueueMessageKey key in msg.KeyColumns)
+            {
+                if (key.KeyName == "DocEntry")
+                    transactionId = Convert.ToInt32(key.KeyValue);
+            }
+            // A missing key is logged and the message is skipped without an exception.
+            if (!transactionId.HasValue)
+            {
+                s_log.ErrorFormat("Key with name 'DocEntry' is missing", msg.ToXml());
+                return;
+            }
+            // The using block disposes the connection even when Export2 throws.
+            using (TordeniaDbConnectionDirect dbConnection = TordeniaDbConnectionMgr.GetDirectConnection(SboConnectionString.ParseStringToObject(connStrSbo)))
+            {
+                dbConnection.Open();
+                TordeniaSalesDeliveryNoteProvider provider = new TordeniaSalesDeliveryNoteProvider();
+                provider.Export2(transactionId.Value, null, dbConnection);
+            }
+        }
+    }
+}

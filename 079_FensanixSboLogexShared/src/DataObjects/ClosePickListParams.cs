@@ -1,0 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+using Newtonsoft.Json;
+
+namespace Fensanix.Sbo.Logex.Shared.DataObjects
+{
+    /// <summary>
+    /// Request to close a pick list by its document entry.
+    /// </summary>
+    [JsonObject]
+    public class ClosePickListParams : ParamsBase
+    {
+        [Required]
+        public int DocEntry { get; set; }
+    }
+}

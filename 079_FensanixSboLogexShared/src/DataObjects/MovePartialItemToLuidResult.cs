@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+using Fensanix.Sbo.Logex.Shared.Enums;
+using Fensanix.Sbo.Logex.Shared.Resources;
+
+namespace Fensanix.Sbo.Logex.Shared.DataObjects
+{
+    /// <summary>
+    /// Result of a partial move onto a logistic unit.
+    /// </summary>
+    [JsonObject]
+    public class MovePartialItemToLuidResult : ResultBase
+    {
+        public DocumentRef Document { get; set; }
+    }
+}

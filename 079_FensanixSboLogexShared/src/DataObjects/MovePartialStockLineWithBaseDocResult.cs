@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+using Fensanix.Sbo.Logex.Shared.Enums;
+using Fensanix.Sbo.Logex.Shared.Resources;
+
+namespace Fensanix.Sbo.Logex.Shared.DataObjects
+{
+    /// <summary>
+    /// Result of a partial stock line move with a base document.
+    /// </summary>
+    [JsonObject]
+    public class MovePartialStockLineWithBaseDocResult : ResultBase
+    {
+        public DocumentRef Document { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fensanix.Sbo.Logex.Tools.ImportTool
+{
+	partial class ImportForm
+	{
+	}
+}
