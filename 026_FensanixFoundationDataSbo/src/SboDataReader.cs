@@ -156,7 +156,7 @@ namespace Fensanix.Foundation.Data.Sbo
             {
                 // Releases the COM recordset at once instead of waiting for finalization; it must
                 // not be used after this.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_recordset);
+                Marshal.ReleaseComObject(m_recordset);
 
                 m_recordset = null;
 

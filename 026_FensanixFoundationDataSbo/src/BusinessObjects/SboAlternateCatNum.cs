@@ -87,7 +87,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // right after release.
                 if (this.m_altCatNum != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_altCatNum);
+                    Marshal.ReleaseComObject(this.m_altCatNum);
                     this.m_altCatNum = null;
                 }
             }

@@ -309,7 +309,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_bpAddress != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_bpAddress);
+                    Marshal.ReleaseComObject(m_bpAddress);
                     m_bpAddress = null;
                 }
             }

@@ -107,7 +107,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_barcode != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_barcode);
+                    Marshal.ReleaseComObject(m_barcode);
                     m_barcode = null;
                 }
             }

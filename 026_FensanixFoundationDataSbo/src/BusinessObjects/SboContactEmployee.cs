@@ -91,7 +91,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 			// throws.
 			try {
 				if ((m_contactEmployee != null)) {
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_contactEmployee);
+					Marshal.ReleaseComObject(m_contactEmployee);
 					// Clearing the field makes a second Dispose skip the release instead of
 					// releasing an already freed object.
 					m_contactEmployee = null;

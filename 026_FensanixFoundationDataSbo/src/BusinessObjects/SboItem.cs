@@ -274,7 +274,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 			// object throws.
 			try {
 				if ((m_item != null)) {
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(m_item);
+					Marshal.ReleaseComObject(m_item);
 					// Clearing the field makes a second Dispose skip the release.
 					m_item = null;
 				}

@@ -79,7 +79,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_resource != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_resource);
+                    Marshal.ReleaseComObject(m_resource);
                     m_resource = null;
                 }
             }

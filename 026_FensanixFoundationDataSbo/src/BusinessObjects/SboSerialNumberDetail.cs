@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_serialNumberDetail != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_serialNumberDetail);
+                    Marshal.ReleaseComObject(m_serialNumberDetail);
                     m_serialNumberDetail = null;
                     // Forces a garbage collection after the release so that other runtime wrappers
                     // tied to the COM object are freed at once. It is costly when many details are

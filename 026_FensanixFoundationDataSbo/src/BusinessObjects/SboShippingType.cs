@@ -94,7 +94,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         {
           // Releasing the runtime callable wrapper explicitly frees the DI API object without
           // waiting for garbage collection.
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(m_shippingType);
+          Marshal.ReleaseComObject(m_shippingType);
           // Clearing the field makes a second Dispose call a no-op instead of releasing an already
           // released object.
           m_shippingType = null;

@@ -204,7 +204,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_specialPricesQuantityAreas != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_specialPricesQuantityAreas);
+                    Marshal.ReleaseComObject(m_specialPricesQuantityAreas);
                     m_specialPricesQuantityAreas = null;
                 }
             }

@@ -76,7 +76,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_uom != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_uom);
+                    Marshal.ReleaseComObject(m_uom);
                     m_uom = null;
                 }
             }

@@ -73,7 +73,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // same COM object twice.
                 if (this.m_user != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_user);
+                    Marshal.ReleaseComObject(this.m_user);
                     this.m_user = null;
                 }
             }

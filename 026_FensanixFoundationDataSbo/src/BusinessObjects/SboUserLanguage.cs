@@ -78,7 +78,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // once.
                 if (this.m_userLanguage != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_userLanguage);
+                    Marshal.ReleaseComObject(this.m_userLanguage);
                     this.m_userLanguage = null;
                 }
             }

@@ -180,7 +180,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // on repeated Dispose.
                 if (m_userObjectMD != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_userObjectMD);
+                    Marshal.ReleaseComObject(m_userObjectMD);
                     m_userObjectMD = null;
                     // Forces a full collection right after release; this runs on every Dispose of
                     // an instance that still holds the object, so disposing many of them in a loop

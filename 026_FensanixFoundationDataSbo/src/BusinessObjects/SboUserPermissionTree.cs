@@ -156,7 +156,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 {
                     // Releases only the tree object; the line wrappers keep their reference to the
                     // forms collection.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_userPermissionTree);
+                    Marshal.ReleaseComObject(this.m_userPermissionTree);
                     this.m_userPermissionTree = null;
                 }
             }

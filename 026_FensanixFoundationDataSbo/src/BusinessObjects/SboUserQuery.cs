@@ -79,7 +79,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // Clearing the field after release makes further Dispose calls no-ops.
                 if (this.m_query != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_query);
+                    Marshal.ReleaseComObject(this.m_query);
                     this.m_query = null;
                 }
             }

@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 // Null check and clearing the field below make a second Dispose a no-op.
                 if (this.m_category != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_category);
+                    Marshal.ReleaseComObject(this.m_category);
                     this.m_category = null;
                 }
             }

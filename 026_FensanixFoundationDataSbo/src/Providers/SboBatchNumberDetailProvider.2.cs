@@ -93,10 +93,10 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             }
             finally
             {
-                if (companyService != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(companyService);
-                if (batchNumberDetailsService != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(batchNumberDetailsService);
-                if (batchNumberDetailParams != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(batchNumberDetailParams);
-                if (batchNumberDetails != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(batchNumberDetails);
+                if (companyService != null) Marshal.ReleaseComObject(companyService);
+                if (batchNumberDetailsService != null) Marshal.ReleaseComObject(batchNumberDetailsService);
+                if (batchNumberDetailParams != null) Marshal.ReleaseComObject(batchNumberDetailParams);
+                if (batchNumberDetails != null) Marshal.ReleaseComObject(batchNumberDetails);
 
                 companyService = null;
                 batchNumberDetailsService = null;

@@ -128,7 +128,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 				{
 					if (sboUserPermissionTree != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(sboUserPermissionTree);
+						Marshal.ReleaseComObject(sboUserPermissionTree);
 						sboUserPermissionTree = null;
 					}
 				}

@@ -95,7 +95,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 				{
 					if (userTableMD != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(userTableMD);
+						Marshal.ReleaseComObject(userTableMD);
 						userTableMD = null;
 						// A forced collection follows the release, so that the COM metadata object
 						// is let go before any further metadata call is made.

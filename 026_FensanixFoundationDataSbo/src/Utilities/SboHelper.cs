@@ -146,10 +146,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 // Both COM objects are released even when the call throws, so they are not held
                 // until finalization.
                 if (sboBob != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboBob);
+                    Marshal.ReleaseComObject(sboBob);
 
                 if (rs != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rs);
+                    Marshal.ReleaseComObject(rs);
             }
         }
 
@@ -168,10 +168,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             finally
             {
                 if (sboBob != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboBob);
+                    Marshal.ReleaseComObject(sboBob);
 
                 if (rs != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rs);
+                    Marshal.ReleaseComObject(rs);
             }
         }
 
@@ -197,10 +197,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             finally
             {
                 if (sboBob != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboBob);
+                    Marshal.ReleaseComObject(sboBob);
 
                 if (rs != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rs);
+                    Marshal.ReleaseComObject(rs);
             }
         }
 
@@ -263,10 +263,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             finally
             {
                 if (sboBob != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboBob);
+                    Marshal.ReleaseComObject(sboBob);
 
                 if (rs != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(rs);
+                    Marshal.ReleaseComObject(rs);
             }
         }
 

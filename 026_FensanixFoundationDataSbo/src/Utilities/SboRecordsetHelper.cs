@@ -195,7 +195,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             {
                 if (cleanupResources && sboRs != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboRs);
+                    Marshal.ReleaseComObject(sboRs);
                     sboRs = null;
                     // Forces collection after the release.
                     GC.Collect();

@@ -236,7 +236,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     {
       if (m_mtActiveX!=null)
       {
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(m_mtActiveX);
+        Marshal.ReleaseComObject(m_mtActiveX);
         m_mtActiveX= null;
       }
     }

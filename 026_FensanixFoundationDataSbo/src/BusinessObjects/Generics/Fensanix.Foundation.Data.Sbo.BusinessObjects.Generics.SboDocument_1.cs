@@ -468,7 +468,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 		{
 			if (m_documents != null)
 			{
-				global::System.Runtime.InteropServices.Marshal.ReleaseComObject(m_documents);
+				global::Marshal.ReleaseComObject(m_documents);
 				m_documents = null;
 			}
 		}

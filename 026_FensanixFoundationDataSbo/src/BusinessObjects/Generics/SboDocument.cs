@@ -198,7 +198,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
             // release it again.
             if (m_documents != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(m_documents);
+                Marshal.ReleaseComObject(m_documents);
                 m_documents = null;
             }
 

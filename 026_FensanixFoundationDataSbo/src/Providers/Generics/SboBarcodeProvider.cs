@@ -50,7 +50,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				{
                     // The service wrapper is released on every exit, whether the call succeeded or
                     // failed.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(barSBOService);
+                    Marshal.ReleaseComObject(barSBOService);
 					barSBOService = null;
 				}               
             }
@@ -108,17 +108,17 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (releaseSBOobject && SBOobject != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobject);
+                    Marshal.ReleaseComObject(SBOobject);
                     SBOobject = null;
                 }
                 if (SBOobjectKeys != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobjectKeys);
+                    Marshal.ReleaseComObject(SBOobjectKeys);
                     SBOobjectKeys = null;
                 }
 				if (barSBOService != null)
 				{
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(barSBOService);
+                    Marshal.ReleaseComObject(barSBOService);
 					barSBOService = null;
 				}                
             }
@@ -208,7 +208,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
 				if (barSBOService != null)
 				{
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(barSBOService);
+                    Marshal.ReleaseComObject(barSBOService);
 					barSBOService = null;
 				}
             }
@@ -264,12 +264,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
 				if (barSBOService != null)
 				{
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(barSBOService);
+                    Marshal.ReleaseComObject(barSBOService);
 					barSBOService = null;
 				}
                 if (paramBarCode != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(paramBarCode);
+                    Marshal.ReleaseComObject(paramBarCode);
                     paramBarCode = null;
                 }
             }
@@ -325,12 +325,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (SBOobjectKeys != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobjectKeys);
+                    Marshal.ReleaseComObject(SBOobjectKeys);
                     SBOobjectKeys = null;
                 }
 				if (barSBOService != null)
 				{
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(barSBOService);
+                    Marshal.ReleaseComObject(barSBOService);
 					barSBOService = null;
 				}
             }

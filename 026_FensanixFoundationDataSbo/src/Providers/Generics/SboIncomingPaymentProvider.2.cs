@@ -99,7 +99,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // DI API handle is not held until garbage collection.
                 if (releaseObject && obj != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
+                    Marshal.ReleaseComObject(obj);
                     obj = null;
                 }
             }

@@ -86,7 +86,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (releaseObject && productTreeObj != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(productTreeObj);
+                    Marshal.ReleaseComObject(productTreeObj);
                     productTreeObj = null;
                 }
             }

@@ -199,7 +199,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (sboObjectIsInvalid && sboObject != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sboObject);
+					Marshal.ReleaseComObject(sboObject);
 					sboObject = null;
 				}
 			}

@@ -104,7 +104,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // null result always comes with a released COM object.
                 if (releaseObject && obj != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(obj);
+                    Marshal.ReleaseComObject(obj);
                     obj = null;
                 }
             }

@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // The service wrapper is released on every exit path, success or failure.
                 if (uomGroupSBOService != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(uomGroupSBOService);
+                    Marshal.ReleaseComObject(uomGroupSBOService);
                     uomGroupSBOService = null;
                 }
             }
@@ -115,17 +115,17 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (releaseSBOobject && SBOobject != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobject);
+                    Marshal.ReleaseComObject(SBOobject);
                     SBOobject = null;
                 }
                 if (SBOobjectKeys != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobjectKeys);
+                    Marshal.ReleaseComObject(SBOobjectKeys);
                     SBOobjectKeys = null;
                 }
                 if (uomGroupSBOService != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(uomGroupSBOService);
+                    Marshal.ReleaseComObject(uomGroupSBOService);
                     uomGroupSBOService = null;
                 }
             }
@@ -215,7 +215,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (uomGroupSBOService != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(uomGroupSBOService);
+                    Marshal.ReleaseComObject(uomGroupSBOService);
                     uomGroupSBOService = null;
                 }
             }
@@ -271,12 +271,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (uomGroupSBOService != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(uomGroupSBOService);
+                    Marshal.ReleaseComObject(uomGroupSBOService);
                     uomGroupSBOService = null;
                 }
                 if (paramUomGroup != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(paramUomGroup);
+                    Marshal.ReleaseComObject(paramUomGroup);
                     paramUomGroup = null;
                 }
             }
@@ -332,12 +332,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (SBOobjectKeys != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(SBOobjectKeys);
+                    Marshal.ReleaseComObject(SBOobjectKeys);
                     SBOobjectKeys = null;
                 }
                 if (uomGroupSBOService != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(uomGroupSBOService);
+                    Marshal.ReleaseComObject(uomGroupSBOService);
                     uomGroupSBOService = null;
                 }
             }

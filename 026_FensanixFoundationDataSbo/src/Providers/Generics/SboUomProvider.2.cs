@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (unitOfMeasurementsService != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(unitOfMeasurementsService);
+					Marshal.ReleaseComObject(unitOfMeasurementsService);
 					unitOfMeasurementsService = null;
 				}
 			}
@@ -111,17 +111,17 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (sboObjectIsInvalid && sboObject != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sboObject);
+					Marshal.ReleaseComObject(sboObject);
 					sboObject = null;
 				}
 				if (sboMethodParameter != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sboMethodParameter);
+					Marshal.ReleaseComObject(sboMethodParameter);
 					sboMethodParameter = null;
 				}
 				if (unitOfMeasurementsService != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(unitOfMeasurementsService);
+					Marshal.ReleaseComObject(unitOfMeasurementsService);
 					unitOfMeasurementsService = null;
 				}
 			}
@@ -198,7 +198,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (unitOfMeasurementsService != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(unitOfMeasurementsService);
+					Marshal.ReleaseComObject(unitOfMeasurementsService);
 					unitOfMeasurementsService = null;
 				}
 			}
@@ -257,12 +257,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (unitOfMeasurementsService != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(unitOfMeasurementsService);
+					Marshal.ReleaseComObject(unitOfMeasurementsService);
 					unitOfMeasurementsService = null;
 				}
 				if (sboMethodParameter != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sboMethodParameter);
+					Marshal.ReleaseComObject(sboMethodParameter);
 					sboMethodParameter = null;
 				}
 			}
@@ -313,12 +313,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				if (sboMethodParameter != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(sboMethodParameter);
+					Marshal.ReleaseComObject(sboMethodParameter);
 					sboMethodParameter = null;
 				}
 				if (unitOfMeasurementsService != null)
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(unitOfMeasurementsService);
+					Marshal.ReleaseComObject(unitOfMeasurementsService);
 					unitOfMeasurementsService = null;
 				}
 			}

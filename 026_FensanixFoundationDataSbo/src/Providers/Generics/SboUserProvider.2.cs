@@ -95,7 +95,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // returned user keeps a live SBO object.
                 if (releaseSboObject && sboObject != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboObject);
+                    Marshal.ReleaseComObject(sboObject);
                     sboObject = null;
                 }           
             }

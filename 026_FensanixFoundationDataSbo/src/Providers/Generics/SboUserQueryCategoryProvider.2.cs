@@ -90,7 +90,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // Releases the COM object only when it was not handed to a business object.
                 if (releaseSboObject && sboObject != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboObject);
+                    Marshal.ReleaseComObject(sboObject);
                     sboObject = null;
                 }           
             }

@@ -89,7 +89,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (releaseSboObject && sboUserQuery != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboUserQuery);
+                    Marshal.ReleaseComObject(sboUserQuery);
                     sboUserQuery = null;
                 }
             }

@@ -85,7 +85,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 if (releaseSboObject && sboWarehouse != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sboWarehouse);
+                    Marshal.ReleaseComObject(sboWarehouse);
                     sboWarehouse = null;
                 }
             }
