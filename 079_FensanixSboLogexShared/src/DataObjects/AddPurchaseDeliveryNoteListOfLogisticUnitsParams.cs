@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Fensanix.Sbo.Logex.Shared.Utils;
 
 namespace Fensanix.Sbo.Logex.Shared.DataObjects
 {

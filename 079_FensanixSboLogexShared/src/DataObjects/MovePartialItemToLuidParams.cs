@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Fensanix.Sbo.Logex.Shared.Utils;
 
 namespace Fensanix.Sbo.Logex.Shared.DataObjects
 {

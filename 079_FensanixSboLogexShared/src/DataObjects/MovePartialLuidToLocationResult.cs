@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Fensanix.Sbo.Logex.Shared.Enums;
-using Fensanix.Sbo.Logex.Shared.Resources;
 
 namespace Fensanix.Sbo.Logex.Shared.DataObjects
 {

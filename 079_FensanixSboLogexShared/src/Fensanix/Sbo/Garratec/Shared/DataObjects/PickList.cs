@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Fensanix.Sbo.Garratec.Shared.Enums;
+using Fensanix.Sbo.Logex.Shared.Enums;
+using Fensanix.Sbo.Logex.Shared.DataObjects;
 
 namespace Fensanix.Sbo.Garratec.Shared.DataObjects
 {
