@@ -65,7 +65,7 @@ namespace Fensanix.Foundation
             Validate.IsOfType( parameterToCheck, parameterName, new Type[]{reference} );
         }
 
-        public static void IsOfType(Type parameterToCheck, String parameterName, Type[] references)
+        public static void IsOfType(Type parameterToCheck, String parameterName, params Type[] references)
         {
             Validate.IsNotNull(parameterToCheck, "parameterToCheck");
             Validate.IsNotNullOrEmpty(parameterName, "parameterName");

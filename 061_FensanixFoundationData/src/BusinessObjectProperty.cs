@@ -211,9 +211,9 @@ namespace Fensanix.Foundation.Data {
             if (HasNewValue) {
                 m_oldValue = m_newValue;
                 m_newValue = default (T);
-                // The flags are replaced, not combined, so OldValue drops out and Value still
-                // returns the committed value through m_oldValue.
-                m_flags = BOPropFlag.Implicit;
+                // The flags are replaced, not combined: only OldValue stays set, so Value returns
+                // the committed value through m_oldValue.
+                m_flags = BOPropFlag.OldValue;
             }
         }
         #endregion

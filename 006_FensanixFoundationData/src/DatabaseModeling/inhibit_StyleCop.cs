@@ -149,7 +149,11 @@ namespace Fensanix.Foundation.Data.DbClient
         /// clashing.
         /// </summary>
         Push = 1 << 26,
-        Pop = 1 << 27
+        Pop = 1 << 27,
+        /// <summary>
+        /// The set bits (even positions below Push); their clear bits sit one position above.
+        /// </summary>
+        MaskSetFlags = 0x01555555
     }
         
     /// <summary>

@@ -71,7 +71,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 			// SQL Server refuses ALTER COLUMN while a default constraint is bound to the column,
 			// so the default is always dropped first by running AddUpdateDefault with "" through
 			// dynamic SQL.
-			DbQueryBuilder qbDropDefault = Tool.GetQueryBuilder( readOnly: false );
+			DbQueryBuilder qbDropDefault = Tool.GetQueryBuilder( false );
 			AddUpdateDefault( qbDropDefault, tableName, columnName, "" );
 			// The nested script is run through EXEC so its own DECLAREs do not clash with the
 			// variables of this script; its SELECT lands in @tmp, which gives the result and the
@@ -421,7 +421,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             END
             ELSE
             BEGIN
-                SELECT ", (int)DbTool.Result.IndexDoesntExist, @"
+                SELECT ", (int)DbTool.Result.DoesNotExist, @"
             END" );
 			}
 		}
@@ -444,6 +444,16 @@ namespace Fensanix.Foundation.Data.SqlClient
  WHERE object_id = OBJECT_ID( ", qb.AsString( procedureName ), " )",
 					" AND type in ( N'P', N'PC' )"
 			);
+		}
+
+		public override void GetUserTypeInfo( DbQueryBuilder qb, string typeName )
+		{
+			// The type name goes in as a parameter; its value is in qb.ParameterValues.
+			qb.Append(
+				"SELECT *", @"
+ FROM sys.types", @"
+ WHERE is_user_defined = 1 AND schema_id = SCHEMA_ID() AND name = "
+			).ParameterWithValue( typeName );
 		}
 
 		public override void GetTableInfo( DbQueryBuilder qb, string tableName )
@@ -578,7 +588,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 		/// </summary>
 		internal DbQueryBuilder AddUpdateForeignKey( ForeignKeyFlags flags, string fromTable, string[] fromColumns, string toTable, string[] toColumns )
 		{
-			DbQueryBuilder qb = Tool.GetQueryBuilder( readOnly: false );
+			DbQueryBuilder qb = Tool.GetQueryBuilder( false );
 			AddUpdateForeignKey( qb, flags, fromTable, fromColumns, toTable, toColumns );
 			return qb;
 		}

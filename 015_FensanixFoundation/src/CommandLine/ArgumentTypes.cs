@@ -48,6 +48,16 @@ namespace Fensanix.Foundation.CommandLine
         /// at the same time, which is what appears to be needed based on the command-line
         /// parsing definition we are using.
         /// </summary>
-        MultipleUnique = Multiple | Unique
+        MultipleUnique = Multiple | Unique,
+
+        /// <summary>
+        /// The argument may be left out; it is then matched at most once, like AtMostOnce.
+        /// </summary>
+        Optional = AtMostOnce,
+
+        /// <summary>
+        /// A switch that takes no value (a bool set by the switch alone), matched at most once.
+        /// </summary>
+        NoArguments = AtMostOnce
     }
 }

@@ -14,7 +14,7 @@ namespace Fensanix.Foundation.Resources
 		public static string ReadResourceContentAsString(Assembly assembly, string resourceName)
 		{
 			Validate.IsNotNullOrEmpty(resourceName, "ResourceName");
-			Validate.IsNotNull<Assembly>(assembly, "Assembly");
+			Validate.IsNotNull(assembly, "Assembly");
 			ResourceHelper.s_log.DebugFormat("Getting resource with name '{0}' from assembly '{1}'", resourceName, assembly);
 			// Names are case-sensitive and must match the full manifest name, usually the default
 			// namespace plus folder path joined by dots.
@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.Resources
 		}
 		public static Image ReadResourceContentAsImage(Assembly assembly, string resourceName)
 		{
-			Validate.IsNotNull<Assembly>(assembly, "Assembly");
+			Validate.IsNotNull(assembly, "Assembly");
 			Image result;
 			using (Stream manifestResourceStream = assembly.GetManifestResourceStream(resourceName))
 			{

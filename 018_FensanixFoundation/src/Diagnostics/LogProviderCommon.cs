@@ -4,11 +4,12 @@ namespace Fensanix.Foundation.Diagnostics;
 
 /// <summary>
 /// Platform-neutral factory for obtaining <see cref="ILog"/> instances.
-/// The host sets the factory via <see cref="SetLogFactory"/>; if left null the returned logger is always no-op.
+/// By default loggers come from <see cref="LogProvider"/> (log4net); the host may set another factory via
+/// <see cref="SetLogFactory"/>, and a null factory gives a no-op logger.
 /// </summary>
 public static class LogProviderCommon
 {
-    private static Func<Type, ILog> s_factory;
+    private static Func<Type, ILog> s_factory = LogProvider.GetLogger;
 
     /// <summary>
     /// Register the function that creates <see cref="ILog"/> instances.
@@ -20,7 +21,7 @@ public static class LogProviderCommon
 
     /// <summary>
     /// Returns a logger for the given type.
-    /// If no factory has been registered the returned logger is a no-op.
+    /// If the factory has been set to null the returned logger is a no-op.
     /// </summary>
     public static ILog GetLogger(Type type)
     {

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
-using Fensanix.Foundation.BusinessData;
 using Fensanix.Foundation.Data.SqlClient;
 
 
@@ -643,12 +642,12 @@ namespace Fensanix.Foundation.Data.DbClient
         }
         public DbQueryBuilder AppendFormat(string format, params object[] values)
         {
-            if ((ActiveFlags & QBF.TranslateDbSpecific) != 0)
+            if ((ActiveFlags & QBF.Translate) != 0)
             {
                 // The format is translated before values are substituted, and translation is
                 // switched off for the append so the values are not translated a second time. The
                 // final QBF part turns it back on afterwards.
-                return Append(QBF.NoTranslateDbSpecific, string.Format(Translate(format), values), QBF.TranslateDbSpecific);
+                return Append(QBF.TranslateOff, string.Format(Translate(format), values), QBF.Translate);
             }
             else
             {
@@ -1025,14 +1024,14 @@ namespace Fensanix.Foundation.Data.DbClient
         {
             // A push runs before the pop check, so passing push and pop together saves the current
             // flags and then pops them back unchanged.
-            if ((flags & QBF.MaskSaveFlagsPush) == QBF.MaskSaveFlagsPush)
+            if ((flags & QBF.Push) == QBF.Push)
             {   // push current flags and then set new flags
                 m_flagsStack.Push(ActiveFlags);
             }
             // Pop replaces the active flags outright, and any set or clear bits passed with it are
             // ignored. A pop with nothing pushed throws InvalidOperationException from Stack.Pop,
             // so every pop needs a matching earlier push.
-            if ((flags & QBF.MaskSaveFlagsPop) == QBF.MaskSaveFlagsPop)
+            if ((flags & QBF.Pop) == QBF.Pop)
             {   // just restore the flags and proceed
                 ActiveFlags = m_flagsStack.Pop();
             }
@@ -1180,7 +1179,7 @@ namespace Fensanix.Foundation.Data.DbClient
                     else if (part is object[])
                         Append(query, (object[])part);
                     else if (part is string)
-                        if ((ActiveFlags & QBF.TranslateDbSpecific) != 0)
+                        if ((ActiveFlags & QBF.Translate) != 0)
                             query.Append(Translate((string)part));
                         else
                             query.Append(part);

@@ -210,7 +210,7 @@ namespace Fensanix.Foundation.Data.DbClient
 		/// </summary>
 		public virtual Result DeleteIndicesTableNotInTransaction(Type tableDefType)
 		{
-			var tableDef = DbmTool.GetTableDef(tableDefType, TableDefLayout.Full);
+			var tableDef = DbmTool.GetTableDef(tableDefType, TableDefLayout.FlattenInheritance);
 			DbQueryFactory qf = GetQueryFactory();
 
 			DbCommand cmd0 = DbConnection.CreateCommand();
@@ -253,7 +253,7 @@ namespace Fensanix.Foundation.Data.DbClient
 		/// </summary>
 		public virtual Result DeleteForeignKeysTableNotInTransaction(Type tableDefType)
 		{
-			var tableDef = DbmTool.GetTableDef(tableDefType, TableDefLayout.Full);
+			var tableDef = DbmTool.GetTableDef(tableDefType, TableDefLayout.FlattenInheritance);
 			DbQueryFactory qf = GetQueryFactory();
 
 			DbCommand cmd0 = DbConnection.CreateCommand();

@@ -253,7 +253,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             }
         }
 
-        public static void AddTableColumnNameWithAs(DbQueryBuilder qb, string tableName, string columnName, string newName)
+        public static void AddTableColumnNameWithAs(this DbQueryBuilder qb, string tableName, string columnName, string newName)
         {
             Validate.IsNotNull(qb, "DbQueryBuilder");
             
@@ -262,7 +262,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             qb.Append(DbQueryBuilder.AsIdentifierWithAliasS(tableName, columnName, newName));
         }
 
-        public static void AddTableColumnNameWithAs(StringBuilder strBuilder, string tableName, string columnName, string newName)
+        public static void AddTableColumnNameWithAs(this StringBuilder strBuilder, string tableName, string columnName, string newName)
         {
             Validate.IsNotNull(strBuilder, "StringBuilder");
 
@@ -288,7 +288,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             strBuilder.Append(DbQueryBuilder.EscapeColumnName(newName));
         }
 
-        public static void AddTableColumnName(StringBuilder strBuilder, string tableName, string columnName)
+        public static void AddTableColumnName(this StringBuilder strBuilder, string tableName, string columnName)
         {
             Validate.IsNotNull(strBuilder, "StringBuilder");
 
@@ -302,7 +302,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             strBuilder.Append(DbQueryBuilder.EscapeColumnName(columnName));
         }
 
-        public static void AddTableColumnName(DbQueryBuilder qb, string tableName, string columnName)
+        public static void AddTableColumnName(this DbQueryBuilder qb, string tableName, string columnName)
         {
             Validate.IsNotNull(qb, "DbQueryBuilder");
             if (tableName != null)
@@ -319,7 +319,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             qb.Append(DbQueryBuilder.EscapeTableName(tableName));
         }
 
-        public static void AddNullColumnWithName(StringBuilder strBuilder, string columnName)
+        public static void AddNullColumnWithName(this StringBuilder strBuilder, string columnName)
         {
             Validate.IsNotNull(strBuilder, "StringBuilder");
 
@@ -327,7 +327,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             strBuilder.Append(DbQueryBuilder.EscapeColumnName(columnName));
         }
 
-        public static void AddNullColumnWithName(DbQueryBuilder qb, string columnName)
+        public static void AddNullColumnWithName(this DbQueryBuilder qb, string columnName)
         {
             Validate.IsNotNull(qb, "DbQueryBuilder");
 
@@ -391,7 +391,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             qb.Append(" '' AS ", DbQueryBuilder.AsIdentifierS(columnName));
         }
 
-        public static void AddEmptyColumnWithName(DbQueryBuilder qb, string columnName)
+        public static void AddEmptyColumnWithName(this DbQueryBuilder qb, string columnName)
         {
             Validate.IsNotNull(qb, "DbQueryBuilder");
 
@@ -489,13 +489,13 @@ namespace Fensanix.Foundation.Data.SqlClient
             return nullableSqlScript;
         }
 
-        public static void ExecuteScript(ILog log, SqlConnection conn, Assembly assembly, String scriptName, DbServerType dbServerType = DbServerType.SQLSERVER)
+        public static void ExecuteScript(ILog log, SqlConnection conn, Assembly assembly, String scriptName, DbServerType dbServerType = DbServerType.MSSQL)
         {
             var script = ResourceHelper.ReadResourceContentAsString(assembly, scriptName);
             ExecuteScript(log, conn, script, dbServerType);
         }
 
-        public static void ExecuteScript(ILog log, SqlConnection conn, string script, DbServerType dbServerType = DbServerType.SQLSERVER)
+        public static void ExecuteScript(ILog log, SqlConnection conn, string script, DbServerType dbServerType = DbServerType.MSSQL)
         {
             // Batches run one by one with no rollback of their own, so an ambient transaction is
             // required to undo earlier batches if a later one fails.
@@ -507,7 +507,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 
             // 900 seconds (15 minutes) per batch, for long-running schema scripts; other server
             // types keep the command's default timeout.
-            if (dbServerType == DbServerType.SQLSERVER)
+            if (dbServerType == DbServerType.MSSQL)
                 sqlcmd.CommandTimeout = 900;
 
             foreach (var part in nullableSqlScript)

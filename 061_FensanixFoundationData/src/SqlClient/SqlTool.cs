@@ -18,7 +18,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 	public class SqlTool : DbTool
 	{
 		public SqlTool( DbConnection dbConnection, CultureInfo cultureInfo )
-			: base( dbConnection, DbServerType.MsSqlST, cultureInfo )
+			: base( dbConnection, DbServerType.MSSQL, cultureInfo )
 		{
 		}
 
@@ -176,7 +176,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 		public override DbTool.Result CreateUpdateTableNotInTransaction( Type tableDefType,
 			  DbTool.TableParts tableParts )
 		{
-			TableDefXml tableDef = DbmTool.GetTableDef( tableDefType, TableDefLayout.AbridgedSync );
+			TableDefXml tableDef = DbmTool.GetTableDef( tableDefType, TableDefLayout.FlattenInheritance );
 			DbQueryBuilder sqlBuilder = ( ( SqlQueryFactory )GetQueryFactory() ).GetTableInfo( tableDef.Name );
 
 			// The existence query is kept as text because the builder is cleared and reused for
@@ -260,7 +260,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 						DbTypeDef typeDef = new DbTypeDef( columnDef );
 						// Unlike the CREATE path, an unspecified Nullable flag counts as NOT NULL
 						// here, and PrimaryKey and Identity count only when marked as specified.
-						ColumnFlags columnFlags = ( columnDef.NullableSpecified && columnDef.Nullable ? ColumnFlags.Nullable : ColumnFlags.NotNull )
+						ColumnFlags columnFlags = ( columnDef.NullableSpecified && columnDef.Nullable ? ColumnFlags.Nullable : ColumnFlags.NotNullable )
 							  | ( columnDef.PrimaryKeySpecified && columnDef.PrimaryKey ? ColumnFlags.PrimaryKey : 0 )
 							  | ( columnDef.IdentitySpecified && columnDef.Identity ? ColumnFlags.Identity : 0 );
 						// A null default is passed as "" rather than converted, so AddUpdateColumn
@@ -333,6 +333,47 @@ namespace Fensanix.Foundation.Data.SqlClient
 			}
 			
 			s_log.DebugFormat( "{0} -> {1}", sqlBuilder.AsIdentifier( tableDef.Name ), result );
+			return result;
+		}
+
+		/// <summary>
+		/// Creates a user-defined type; an existing one is dropped and created again, since a type
+		/// cannot be altered.
+		/// </summary>
+		public override DbTool.Result CreateUpdateType( string typeName, string definition )
+		{
+			DbQueryBuilder sqlBuilder = ( ( SqlQueryFactory )GetQueryFactory() ).GetUserTypeInfo( typeName );
+
+			DbCommand dbCommand = DbConnection.CreateCommand();
+			dbCommand.CommandText = sqlBuilder;
+			foreach ( var parameter in sqlBuilder.ParameterValues )
+			{
+				AddInputParameter( dbCommand, parameter.Key, parameter.Value );
+			}
+			bool typeExists;
+			using ( DbDataReader dbReader = dbCommand.ExecuteReader() )
+			{
+				typeExists = dbReader.Read();
+			}
+			dbCommand.Parameters.Clear();
+
+			DbTool.Result result = DbTool.Result.Created;
+			if ( typeExists )
+			{
+				sqlBuilder.Clear();
+				sqlBuilder.Append( "DROP TYPE ", sqlBuilder.AsIdentifier( typeName ) );
+				dbCommand.CommandText = sqlBuilder;
+				s_log.Debug( dbCommand.CommandText );
+				dbCommand.ExecuteNonQuery();
+				result = DbTool.Result.ExistsAndUpdated;
+			}
+
+			sqlBuilder.Clear();
+			sqlBuilder.Append( "CREATE TYPE ", sqlBuilder.AsIdentifier( typeName ), " AS ", definition );
+			dbCommand.CommandText = sqlBuilder;
+			s_log.Debug( dbCommand.CommandText );
+			dbCommand.ExecuteNonQuery();
+
 			return result;
 		}
 
