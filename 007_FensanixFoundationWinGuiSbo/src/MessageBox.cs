@@ -108,7 +108,7 @@ namespace Fensanix.Foundation.WinGui.Sbo
             var errorMessage = ex.ToString();
             if (ex is System.Transactions.TransactionAbortedException && localizer != null)
             {
-                errorMessage = ExceptionHelper.Format(ExceptionHelper.Content.StackOnly, true, ex, localizer.ResourceStore.DefaultCulture);
+                errorMessage = ExceptionHelper.Format(ExceptionHelper.Content.OuterStackTrace, true, ex, localizer.ResourceStore.DefaultCulture);
             }
 
             return errorMessage;

@@ -1,12 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Fensanix.Foundation.Common.Debugging;
-using Fensanix.Foundation.Common.Globalization;
-using Fensanix.Foundation.Win32.HardwareCommunication.Scanner;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.WinGui.Validations;
 using ConfigManager = Fensanix.Foundation.Utilities.ConfigMgr;
 
 namespace Fensanix.Foundation.WinGui

@@ -85,7 +85,7 @@ namespace Fensanix.Foundation.WinGui
 			// RemoveEmptyEntries matters because an empty word would be a prefix of every key word
 			// in AllWordsPresent and would match any key. For example, select_empty_location gives
 			// select, empty and location.
-			return typeof(Resources)
+			return typeof(Properties.Resources)
 				.GetProperties(BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Public)
 				.Where(p => p.PropertyType == typeof(Bitmap) && !s_excludedNames.Contains(p.Name))
 				.OrderBy(p => p.Name, StringComparer.OrdinalIgnoreCase)
@@ -206,7 +206,7 @@ namespace Fensanix.Foundation.WinGui
 				// whose resource is missing or is not a Bitmap is dropped silently, and its key
 				// falls back to word matching. Excluded names such as Filter still work as
 				// aliases, because s_excludedNames is not consulted here.
-				PropertyInfo property = typeof(Resources).GetProperty(aliasPair.Value, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Public);
+				PropertyInfo property = typeof(Properties.Resources).GetProperty(aliasPair.Value, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Public);
 				if (property != null && property.PropertyType == typeof(Bitmap))
 				{
 					// property is declared inside the loop, so each getter captures its own

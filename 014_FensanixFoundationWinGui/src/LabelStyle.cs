@@ -32,5 +32,11 @@ namespace Fensanix.Foundation.WinGui
         ListHeader, 
 
         MainInstructions,
+
+        /// <summary>Other name of SmallBold, used by the table views.</summary>
+        BoldText = SmallBold,
+
+        /// <summary>Other name of SmallDimmed, used by the table views.</summary>
+        LightText = SmallDimmed,
     }
 }

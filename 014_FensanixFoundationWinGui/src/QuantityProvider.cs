@@ -176,7 +176,7 @@ namespace Fensanix.Foundation.WinGui
                                 System.Globalization.CultureInfo.InvariantCulture, out dQty) && (NumbersOfDigitsAfterDecimal > 0))))
             {
                 // parse to double because the two decimal digits might be displayed
-                dQty = System.Convert.ToDouble(m_txtQuantity.Text, LocalizerHelper.GetDefaultCulture().NumberFormat);
+                dQty = System.Convert.ToDouble(m_txtQuantity.Text, LocalizerHelper.GetDefaultCulture(null, true).NumberFormat);
 
                 // With 0 decimals the gate passed only through Int32.TryParse, so iQty holds the
                 // parsed value.
@@ -234,7 +234,7 @@ namespace Fensanix.Foundation.WinGui
         {
             // Uses the same default culture as CheckQuantity and the key filter, so the displayed
             // separator is the one accepted while typing.
-            m_txtQuantity.Text = FormattingHelper.TruncateDouble(m_currentQuantity, 0, LocalizerHelper.GetDefaultCulture());
+            m_txtQuantity.Text = FormattingHelper.TruncateDouble(m_currentQuantity, 0, LocalizerHelper.GetDefaultCulture(null, true));
         }
 
         /// <summary>
@@ -434,14 +434,14 @@ namespace Fensanix.Foundation.WinGui
             // Only the first character of the culture separator is compared.
             bool isDecimalSeparatorNotPresent =
                 m_txtQuantity.Text.IndexOf(
-                    LocalizerHelper.GetDefaultCulture().NumberFormat.NumberDecimalSeparator[0]) < 0;
+                    LocalizerHelper.GetDefaultCulture(null, true).NumberFormat.NumberDecimalSeparator[0]) < 0;
 
             // Allowed keys: digits; backspace; '-' at any position and count; and one separator
             // ('.', ',' or the culture's) when decimals are allowed and none is present yet.
             // TextChanged reverts any invalid result.
             if ((e.KeyChar >= '0' && e.KeyChar <= '9') ||
                 ((NumbersOfDigitsAfterDecimal != 0) && (e.KeyChar == '.' || e.KeyChar == ',' ||
-                  e.KeyChar == LocalizerHelper.GetDefaultCulture().NumberFormat.NumberDecimalSeparator[0]) &&
+                  e.KeyChar == LocalizerHelper.GetDefaultCulture(null, true).NumberFormat.NumberDecimalSeparator[0]) &&
                 isDecimalSeparatorNotPresent) || e.KeyChar == 8 || e.KeyChar == '-')                    
             {
 
@@ -456,7 +456,7 @@ namespace Fensanix.Foundation.WinGui
                 {
                     // Example: in a culture with ',' as separator, typing '.' inserts ','. The
                     // text then stays parseable with the default culture.
-                    e.KeyChar = LocalizerHelper.GetDefaultCulture().NumberFormat.NumberDecimalSeparator[0];
+                    e.KeyChar = LocalizerHelper.GetDefaultCulture(null, true).NumberFormat.NumberDecimalSeparator[0];
                 }
             }
             else
@@ -498,7 +498,7 @@ namespace Fensanix.Foundation.WinGui
                     m_delKeyPressed = false;
                     if (!CheckQuantity(false))
                     {
-                        m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture().NumberFormat);
+                        m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture(null, true).NumberFormat);
                     }
                     // Selecting a short result lets the next digit replace it. Example: "5"
                     // deleted becomes "5" again, selected.
@@ -508,7 +508,7 @@ namespace Fensanix.Foundation.WinGui
                 else if (!CheckQuantity(false) && !String.IsNullOrEmpty(m_txtQuantity.Text) && (!m_allowNegative || m_txtQuantity.Text != "-"))
                 {
                     // as you type - return to a valid number always
-                    m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture().NumberFormat);
+                    m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture(null, true).NumberFormat);
                 }
             }
             else
@@ -516,7 +516,7 @@ namespace Fensanix.Foundation.WinGui
                 // keyup is not detected for Back key, fill in the value removed by back ! (do not wait for keyup)
                 if (!CheckQuantity(false))
                 {
-                    m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture().NumberFormat);
+                    m_txtQuantity.Text = m_currentQuantity.ToString(LocalizerHelper.GetDefaultCulture(null, true).NumberFormat);
                 }
                 // Example: backspace on "7" yields "", which reverts to "7" and selects it.
                 selectAll = (m_txtQuantity.Text.Length < 2);

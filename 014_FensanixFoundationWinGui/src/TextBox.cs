@@ -43,7 +43,7 @@ namespace Fensanix.Foundation.WinGui
             m_pictureBox.SizeMode = PictureBoxSizeMode.Zoom;
             // The primary icon starts with the same image DefaultNotificationImage returns. The
             // secondary icon has no image until one is set.
-            m_pictureBox.Image = Resources.Filter;
+            m_pictureBox.Image = Properties.Resources.Filter;
             m_pictureBox.Visible = false;
 
             m_pictureBox2 = new PictureBox();
@@ -225,7 +225,7 @@ namespace Fensanix.Foundation.WinGui
 
         public Image DefaultNotificationImage
         {
-            get { return Resources.Filter; }
+            get { return Properties.Resources.Filter; }
         }
 
         public Image NotificationImage

@@ -27,6 +27,9 @@ namespace Fensanix.Foundation.WinGui
 
         SmallBoldGreen,
 
-        TinyDimmed
+        TinyDimmed,
+
+        /// <summary>Other name of SmallBold.</summary>
+        BoldText = SmallBold
     }
 }

@@ -16,7 +16,7 @@ namespace Fensanix.Foundation.WinGui.PocketSize
         {
             // Both layouts are registered before InitializeComponent builds the buttons, one entry
             // for each state per instance.
-            KeyMappings.Add(KeyboardStates.Normal, DefaultKeyBehavior.QuertyNormal);
+            KeyMappings.Add(KeyboardStates.None, DefaultKeyBehavior.QuertyNormal);
             KeyMappings.Add(KeyboardStates.Shift, DefaultKeyBehavior.QuertyShift);            
 
             InitializeComponent();

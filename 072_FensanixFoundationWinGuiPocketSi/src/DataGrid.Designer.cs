@@ -2,12 +2,13 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.WinGui.PocketSize.Properties;
 using Button = Fensanix.Foundation.WinGui.Button;
 using DataGridView = Fensanix.Foundation.WinGui.DataGridView;
 
 namespace Fensanix.Foundation.WinGui.PocketSize
 {
+	using Fensanix.Foundation.WinGui.PocketSize.Properties;
+
 	/// <summary>
 	/// Summary description for DataGrid.
 	/// </summary>
@@ -19,17 +20,17 @@ namespace Fensanix.Foundation.WinGui.PocketSize
 		private Button m_btnDown;
 		private DataGridViewImageColumn m_columnSelectedCheck;
 
-		protected override DataGridView DataGridViewInternal
+		protected override WinGui.DataGridView DataGridViewInternal
 		{
 			get { return m_dataGridView; }
 		}
 
-		protected override Button ButtonUp
+		protected override WinGui.Button ButtonUp
 		{
 			get { return m_btnUp; }
 		}
 
-		protected override Button ButtonDown
+		protected override WinGui.Button ButtonDown
 		{
 			get { return m_btnDown; }
 		}

@@ -221,6 +221,11 @@ namespace Fensanix.Foundation.CommandLine
                     }
                     return true;
                 }
+                if (m_values.Count == 0)
+                {
+                    // every value given was invalid, and has been reported
+                    return true;
+                }
                 if (IsCollection)
                 {
                     m_field.SetValue(destination, m_values.ToArray(ElementType));

@@ -1,0 +1,33 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using Fensanix.Foundation.Globalization;
+
+namespace Fensanix.Foundation.WinGui.Sbo
+{
+    /// <summary>
+    /// Check box with a localization key.
+    /// </summary>
+    public class CheckBox : System.Windows.Forms.CheckBox, ILocalizable
+    {
+        /// <summary>
+        /// Instance variable for LocalizationKey property.
+        /// </summary>
+        private string m_localizationKey;
+
+        #region ILocalizable Members
+
+        /// <summary>
+        /// The key used for ILocalizable property.
+        /// </summary>
+        [Category("Globalization")]
+        [Description("The key used for localizing component properties.")]
+        public string LocalizationKey
+        {
+            get { return this.m_localizationKey; }
+            set { this.m_localizationKey = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+namespace Fensanix.Foundation.WinGui.TouchScreen
+{
+    /// <summary>
+    /// Text box for touch-screen platform, with font and colour from the style set.
+    /// </summary>
+    public class TextBox : WinGui.TextBox
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public TextBox()
+        {
+            Font = Styles.Me.TextBox.Font;
+            ForeColor = Styles.Me.TextBox.ForeColor;
+        }
+    }
+}
