@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Diagnostics.Repositories;
 using Fensanix.Foundation.Messages;
 using System;
 using System.Reflection;

@@ -13,10 +13,20 @@ namespace Fensanix.Foundation.SlimScreen.Customization
         /// Defaults to false when the constructor argument is omitted.
         /// </summary>
         public bool SingleInstance { get; }
-        public ControlCustomizationAttribute(string name, bool singleInstance = false)
+        /// <summary>
+        /// False for a control whose width must stay as designed; defaults to true.
+        /// </summary>
+        public bool IsWidthCustomizable { get; }
+        /// <summary>
+        /// False for a control that is hidden by design; defaults to true.
+        /// </summary>
+        public bool Visible { get; }
+        public ControlCustomizationAttribute(string name, bool singleInstance = false, bool isWidthCustomizable = true, bool Visible = true)
         {
             Name = name;
             SingleInstance = singleInstance;
+            IsWidthCustomizable = isWidthCustomizable;
+            this.Visible = Visible;
         }
     }
 }
