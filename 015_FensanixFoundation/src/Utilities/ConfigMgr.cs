@@ -22,6 +22,14 @@ namespace Fensanix.Foundation.Utilities
 
         public int Version { get; private set; }
 
+        /// <summary>
+        /// The configuration levels AddConfig is called with.
+        /// </summary>
+        public static class ConfigType
+        {
+            public const int LogEx = 1;
+        }
+
         public void AddConfig(int level, String assemblyFileName)
         {
             // Level 0 and below are refused.

@@ -30,6 +30,20 @@ namespace Fensanix.Foundation.Utilities
         }
 
         /// <summary>
+        /// Shows the formatted exception (see <see cref="Format(Exception, CultureInfo)"/>) to the
+        /// user in a message box, and notes in the log that it was shown.
+        /// </summary>
+        public static void ShowExceptionMessageInMessageBox(Exception ex, Fensanix.Foundation.Diagnostics.ILog log)
+        {
+            String text = Format(ex, CultureInfo.CurrentUICulture);
+            if (log != null)
+            {
+                log.DebugFormat("Showing exception message: {0}", text);
+            }
+            System.Windows.Forms.MessageBox.Show(text, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+        }
+
+        /// <summary>
         /// Formats the specified exception.
         /// </summary>
         /// <param name="content">The content.</param>

@@ -8,5 +8,9 @@ namespace Fensanix.Foundation.GS1
     Count = 1,
     NetWeightKilo = 2,
     NetWeightPound = 4,
+    Volume = 8,
+    // The names other parts of the product use for the same values.
+    KiloNetWeight = NetWeightKilo,
+    PoundNetWeight = NetWeightPound,
   }
 }

@@ -10,7 +10,12 @@ namespace Fensanix.Foundation.Utilities
         Format_24 = 1,
         AM_PM = 2,
         AM = 4,
-        PM = 8
+        PM = 8,
+        // The names other parts of the product use for the same values.
+        H24 = Format_24,
+        Hours24 = Format_24,
+        Am = AM,
+        Pm = PM
     }
 
     /// <summary>
