@@ -158,7 +158,7 @@ namespace Fensanix.Foundation.Data.Sbo
                         // transaction when one exists.
                         using (TransactionScope trans = GetNewTransactionScope())
                         {
-                            string query = SboCommandsCommon.GetQueryGetUserByCode(SboHelperBase.SboUsernameWithoutSingleSignOn);
+                            string query = SboCommands.GetQueryGetUserByCode(SboHelper.SboUsernameWithoutSingleSignOn);
                             s_listOfUsers.Add(ConnectionStringObject.UserName, Convertor.ConvertToInt32Nullable(CreateCommand(query).ExecuteScalar()));
                             trans.Complete();
                         }

@@ -171,7 +171,7 @@ namespace Fensanix.Foundation.Data.Sbo
 
                 // HANA commands and text starting with the "--[RA-]" marker skip the row count and
                 // return -1.
-                if (this.Connection.ConnectionStringObject.ServerType == SboServerType.DST_HANADB ||
+                if (this.Connection.ConnectionStringObject.ServerType == SboServerType.HANA ||
                     this.m_commandText.StartsWith("--[RA-]"))
                 {
                     query = this.FormatQuery(false);
@@ -302,7 +302,7 @@ namespace Fensanix.Foundation.Data.Sbo
             }
 
             // HANA receives the substituted text as is.
-            if (m_connection.ConnectionStringObject.ServerType == SboServerType.DST_HANADB)
+            if (m_connection.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 return sb.ToString();
             }

@@ -8,7 +8,6 @@ namespace Fensanix.Foundation.Data.Sbo
     using System.Reflection;
     using System.Runtime.InteropServices;
     using System.Transactions;
-    using Fensanix.Foundation.Data.Sbo.Common;
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;
     
@@ -120,7 +119,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // replacing it with a pooled session.
             cs.Pooling = false;
             cs.Server = company.Server;
-            cs.ServerType = company.DbServerType;
+            cs.ServerType = (SboServerType)company.DbServerType;
             cs.UserName = company.UserName;
             cs.UseTrusted = company.UseTrusted;
 
@@ -142,7 +141,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </value>
         public override TordeniaDbConnectionType ConnectionType
         {
-            get { return TordeniaDbConnectionType.SBO; }
+            get { return TordeniaDbConnectionType.Sbo; }
         }
         
         #endregion

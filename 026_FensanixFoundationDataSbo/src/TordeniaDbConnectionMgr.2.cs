@@ -6,8 +6,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Transactions;
-using Fensanix.Util;
-using Fensanix.Foundation.Data.Sbo.Common;
 
 namespace Fensanix.Foundation.Data.Sbo
 {

@@ -13,7 +13,7 @@ namespace Fensanix.Foundation.Utilities
         /// <summary>
         /// True when the list holds at least one error.
         /// </summary>
-        public static bool HasErrors(ICollection<FensanixError> errors)
+        public static bool HasErrors(this ICollection<FensanixError> errors)
         {
             return errors != null && errors.Count > 0;
         }

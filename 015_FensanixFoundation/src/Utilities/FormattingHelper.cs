@@ -147,7 +147,7 @@ namespace Fensanix.Foundation.Utilities
     }
 
     /// <summary>
-    /// <see cref="FormattingHelper"/> rounding as extension methods.
+    /// <see cref="FormattingHelper"/> rounding and quantity text as extension methods.
     /// </summary>
     public static class FormattingExtensions
     {
@@ -157,6 +157,14 @@ namespace Fensanix.Foundation.Utilities
         public static double RoundSAPDecimal(this double value, int decimals)
         {
             return FormattingHelper.RoundSAPDecimal(value, decimals);
+        }
+
+        /// <summary>
+        /// See <see cref="FormattingHelper.FormatQuantity"/>.
+        /// </summary>
+        public static string FormatQuantity(this double quantity, int? decimals, string uom, object valueIfNull = null)
+        {
+            return FormattingHelper.FormatQuantity(quantity, decimals, uom, valueIfNull);
         }
     }
 }

@@ -346,7 +346,7 @@ namespace Fensanix.Foundation.Barcode
     /// Weights are taken from the lowest-numbered field that has a value, so the 0 variant wins
     /// over 1 to 5. If nothing matches, defaultValue is returned.
     /// </summary>
-    public static double? GetQuantityForMeasureType(GS1.TordeniaItemGS1MeasureType measureType, GS1.GS1Data gs1Data, double? defaultValue)
+    public static double? GetQuantityForMeasureType(GS1.TordeniaItemGS1MeasureType measureType, GS1.GS1Data gs1Data, double? defaultValue = null)
     {
       double? dQuantity = defaultValue;
 

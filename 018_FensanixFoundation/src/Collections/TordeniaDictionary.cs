@@ -66,6 +66,12 @@ namespace Fensanix.Foundation.Collections
         /// Initializes a new instance of the <see cref="TordeniaDictionary{TKey,TValue}"/> class.
         /// </summary>
         /// <param name="dictionary">Dictionary.</param>
+        public TordeniaDictionary(System.Collections.Generic.IDictionary<TKey, TValue> dictionary) : base(dictionary) { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TordeniaDictionary{TKey,TValue}"/> class.
+        /// </summary>
+        /// <param name="dictionary">Dictionary.</param>
         /// <param name="comparer">Comparer.</param>
         public TordeniaDictionary(ITordeniaDictionary<TKey, TValue> dictionary, System.Collections.Generic.IEqualityComparer<TKey> comparer) : base(dictionary, comparer) { }
 

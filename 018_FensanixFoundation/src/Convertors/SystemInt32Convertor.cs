@@ -41,6 +41,14 @@ public class SystemInt32Convertor : IConvertor
         return DefaultIfError;
     }
 
+    /// <summary>
+    /// The value as an int; defaultValue when it is empty or no number.
+    /// </summary>
+    public static int ObjectToInt(object o, int defaultValue = 0)
+    {
+        return ObjectToInt(o, defaultValue, defaultValue);
+    }
+
     public static int? ObjectToIntOrNull(object o)
     {
         if (o == null || o == DBNull.Value || string.IsNullOrEmpty(o.ToString()))
@@ -74,5 +82,21 @@ public class SystemInt32Convertor : IConvertor
             s_log.DebugFormat("Exception: {0}", ex.ToString());
         }
         return null;
+    }
+}
+
+/// <summary>
+/// <see cref="SystemInt32Convertor"/> conversions as extension methods.
+/// </summary>
+public static class SystemInt32ConvertorExtensions
+{
+    public static int ObjectToInt(this object o, int defaultValue)
+    {
+        return SystemInt32Convertor.ObjectToInt(o, defaultValue, defaultValue);
+    }
+
+    public static int? ObjectToIntOrNull(this object o)
+    {
+        return SystemInt32Convertor.ObjectToIntOrNull(o);
     }
 }

@@ -12,7 +12,7 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         /// Neither argument is checked, so a null provider type is stored as is. TordeniaBoStyleVersion
         /// starts at 1 and changes only through a named argument.
         /// </summary>
-        public SboBusinessObjectAttribute(Type typeProvider, bool logHistoryAllowed)
+        public SboBusinessObjectAttribute(Type typeProvider, bool logHistoryAllowed = false)
         {
             m_typeSboBOProvider = typeProvider;
             m_logHistoryAllowed = logHistoryAllowed;

@@ -36,7 +36,7 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         private SboValidValue[] m_validColumnValues;
 
         //user defined column
-        public SboColumnDefinitionAttribute(string columnName, string columnDescr, SboFieldType fieldType, int fieldSize, SboFieldSubType fieldSubType)
+        public SboColumnDefinitionAttribute(string columnName, string columnDescr, SboFieldType fieldType, int fieldSize, SboFieldSubType fieldSubType = SboFieldSubType.None)
         {
             // User field defaults: updatable, nullable, not auto-increment, no function type, and
             // both BO style versions 0. IsPrimaryKey and IsMandatory stay false.
@@ -67,7 +67,7 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         }
 
         // Default constructor if FieldSubType and FieldSize properties need to be defined later.
-        public SboColumnDefinitionAttribute(string columnName)
+        public SboColumnDefinitionAttribute([System.Runtime.CompilerServices.CallerMemberName] string columnName = null)
             : this(columnName, null, SboFieldType.Alpha, 0, SboFieldSubType.None)
         {
             // This must run after the chained constructor, which set the flag to true. The result

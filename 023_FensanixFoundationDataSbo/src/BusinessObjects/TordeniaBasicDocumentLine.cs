@@ -1,6 +1,5 @@
 using System;
 
-using Fensanix.Foundation.Data.Common.Enums;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;

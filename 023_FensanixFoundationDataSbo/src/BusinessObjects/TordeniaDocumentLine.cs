@@ -1,9 +1,5 @@
 using System;
-using Fensanix.Foundation.BackendSolution.DataObjects.Definitions;
-using Fensanix.Foundation.BackendSolution.DataObjects.Definitions.PropertyPanel.Info;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.StyleVersions;
-using Fensanix.Foundation.Data.Sbo.Interfaces;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;

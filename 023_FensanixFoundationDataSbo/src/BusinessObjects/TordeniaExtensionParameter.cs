@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fensanix.Foundation.Data.Common.Convertor;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;

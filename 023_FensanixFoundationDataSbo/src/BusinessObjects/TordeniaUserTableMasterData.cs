@@ -102,8 +102,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		[Description("Creation date of the record.")]
 		public DateTime CreateDate
 		{
-			get { return SboHelperBase.ConvertDateToSboDate(m_createDateTime); }
-			protected internal set { m_createDateTime = SboHelperBase.GetDateTimeWithSboDate(m_createDateTime, value); }
+			get { return SboHelper.ConvertDateToSboDate(m_createDateTime); }
+			protected internal set { m_createDateTime = SboHelper.GetDateTimeWithSboDate(m_createDateTime, value); }
 		}
 	
 		/// <summary>
@@ -116,8 +116,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		[Description("Creation time of the record.")]
 		public int CreateTime
 		{
-			get { return SboHelperBase.ConvertTimeToSboTime(m_createDateTime); }
-			protected internal set { m_createDateTime = SboHelperBase.GetDateTimeWithSboTime(m_createDateTime, value); }
+			get { return SboHelper.ConvertTimeToSboTime(m_createDateTime); }
+			protected internal set { m_createDateTime = SboHelper.GetDateTimeWithSboTime(m_createDateTime, value); }
 		}
 	
 		/// <summary>
@@ -150,8 +150,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		[Description("Last update date of the record.")]
 		public DateTime UpdateDate
 		{
-			get { return SboHelperBase.ConvertDateToSboDate(m_updateDateTime); }
-			protected internal set { m_updateDateTime = SboHelperBase.GetDateTimeWithSboDate(m_updateDateTime, value); }
+			get { return SboHelper.ConvertDateToSboDate(m_updateDateTime); }
+			protected internal set { m_updateDateTime = SboHelper.GetDateTimeWithSboDate(m_updateDateTime, value); }
 		}
 	
 		/// <summary>
@@ -164,8 +164,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		[Description("Last update time of the record")]
 		public int UpdateTime
 		{
-			get { return SboHelperBase.ConvertTimeToSboTime(m_updateDateTime); }
-			protected internal set { m_updateDateTime = SboHelperBase.GetDateTimeWithSboTime(m_updateDateTime, value); }
+			get { return SboHelper.ConvertTimeToSboTime(m_updateDateTime); }
+			protected internal set { m_updateDateTime = SboHelper.GetDateTimeWithSboTime(m_updateDateTime, value); }
 		}
 		
 		/// <summary>

@@ -117,7 +117,7 @@ namespace Fensanix.Foundation.Data.Sbo.DataObjects
                 // marks the item New instead of Updated.
                 if (m_userQueryName != value)
                 {
-                    State = UserQueryId.HasValue ? CustomizationState.Updated : CustomizationState.New;
+                    State = UserQueryId.HasValue ? CustomizationState.Updated : CustomizationState.Inserted;
                 }
 
                 // Only the first assigned name is kept as the original, which

@@ -28,6 +28,15 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 	public class SboRecordsetHelperCommon
 	{
 		/// <summary>
+		/// The SBO delegates below are set by the type initializer of SboRecordsetHelper, which is
+		/// run here so they are set before the first query.
+		/// </summary>
+		static SboRecordsetHelperCommon()
+		{
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SboRecordsetHelper).TypeHandle);
+		}
+
+		/// <summary>
 		/// Must be assigned before any query reaches an ISboConnection, or RunQuery and
 		/// RunQueryNoReturn fail validation.
 		/// </summary>
@@ -263,7 +272,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 		/// </summary>
 		private static void RunQuery_AddParameters(TordeniaDbConnection dbConn, List<KeyValuePair<string, object>> parameterValues, DbCommand cmd)
 		{
-			if (dbConn.DbTool.DbServerType == DbServerType.MsSql)
+			if (dbConn.DbTool.DbServerType == DbServerType.MSSQL)
 			{
 				foreach (KeyValuePair<string, object> item in parameterValues)
 				{
@@ -383,7 +392,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 				{
 					// Blank parts, including those made only of the listed whitespace, are skipped
 					// so no empty command is run.
-					if (!StringHelper.IsNullOrEmptyOrWhitespace(Whitespace.nchsztNbsp, part))
+					if (!StringHelper.IsNullOrEmptyOrWhitespace(Whitespace.All, part))
 					{
 						dbCommand.CommandText = "--[RA-]\r\n" + part;
 						dbCommand.ExecuteNonQuery();

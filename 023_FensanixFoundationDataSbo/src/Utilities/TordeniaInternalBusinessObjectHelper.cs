@@ -379,7 +379,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                         {
                             // A wrapper property decides for itself: only a set Changed flag
                             // writes its new value, whatever the snapshot comparison said.
-                            if ((itrbz.Flags & BOPropertyFlags.Changed) != 0)
+                            if ((itrbz.Flags & BOPropFlag.NewValue) != 0)
                             { value = itrbz.NewValueAsObject; }
                             else { addThisColumn = false; }
                         }
@@ -685,7 +685,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 
             // Counts rows with the given key; exactly one row counts as existing, so zero or
             // duplicates both yield false.
-            using (ISboRecordset recordSet = SboRecordsetHelperCommon.RunQuery(log, SboCommandsCommon.GetQueryGetCountRecords(tableName, primaryKeyColumName, key, connection.DbCultureInfo), connection, null))
+            using (ISboRecordset recordSet = SboRecordsetHelperCommon.RunQuery(log, SboCommands.GetQueryGetCountRecords(tableName, primaryKeyColumName, key, connection.DbCultureInfo), connection, null))
             {
                 // The recordset is checked for a row before reading the first column, so an empty
                 // result also yields false.
@@ -712,7 +712,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// <returns></returns>
         public static bool DoesBOExists(ILog log, TordeniaDbConnection connection, string tableName, string primaryKeyColumName, object key)
         {
-            using (ISboRecordset recordSet = SboRecordsetHelperCommon.RunQuery(log, SboCommandsCommon.GetQueryGetCountRecords(tableName, primaryKeyColumName, key, connection.DbCultureInfo), connection, null))
+            using (ISboRecordset recordSet = SboRecordsetHelperCommon.RunQuery(log, SboCommands.GetQueryGetCountRecords(tableName, primaryKeyColumName, key, connection.DbCultureInfo), connection, null))
             {
                 if (recordSet.RecordCount >= 1)
                 {
@@ -825,7 +825,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                     // the ISO 8601 format.
                     if (scd.SboBOColumnConverterType == typeof(Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors.SboDateTimeConvertor))
                     {
-                        if (qb.Tool.DbServerType == DbServerType.ORA_SBO_HANA_SQL)
+                        if (qb.Tool.DbServerType == DbServerType.HANA)
                         {
                             // Use microseconds format, SAP returns always 3-numbers microseconds! Before was the same as for SQL Server
                             qb.Append("TO_VARCHAR( ", qb.AsIdentifier(scd.ColumnName), ", 'YYYY-MM-DD HH24:MI:SS.FF3' ) AS ", qb.AsIdentifier(scd.ColumnName));// format.DateTime1Long

@@ -1,16 +1,10 @@
 using System;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Common.Definitions;
-using Fensanix.Foundation.Printouts;
-using Fensanix.Foundation.Data.BusinessObjects;
-using Fensanix.Foundation.Data.Common.Attributes;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Sbo.Definitions;
 using SAPbobsCOM;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects

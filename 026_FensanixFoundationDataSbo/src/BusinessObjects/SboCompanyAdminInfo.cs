@@ -2,19 +2,12 @@ using System;
 
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
 using Fensanix.Foundation.Data.Sbo.Providers;
 
 using SAPbobsCOM;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Common.Attributes;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Foundation.Data.BusinessObjects;
-using Fensanix.Foundation.Data.Common.Definitions;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Printouts;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

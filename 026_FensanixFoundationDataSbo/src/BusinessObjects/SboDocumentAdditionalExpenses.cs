@@ -1,10 +1,8 @@
 using System;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.Common.Enums;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
-    using Fensanix.Foundation.Common.Util;
 
     /// <summary>
     /// Wraps <see cref="SAPbobsCOM.DocumentsAdditionalExpenses"/> to provide extended functionality.

@@ -1,8 +1,6 @@
-using Fensanix.Foundation.Data.Sbo.Common.Enums;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
-    using Fensanix.Foundation.Common.Util;
 
     /// <summary>
     /// Wraps <see cref="SAPbobsCOM.Document_LinesAdditionalExpenses"/> to provide extended functionality.

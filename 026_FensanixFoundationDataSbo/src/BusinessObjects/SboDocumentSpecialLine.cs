@@ -1,9 +1,7 @@
 using System;
-using Fensanix.Foundation.Log;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using SAPbobsCOM;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Sbo.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
@@ -60,12 +58,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             get
             {
                 SetLineNumber();
-                return m_docSpecialLines.LineType;
+                return (SboDocumentSpecialLineType)m_docSpecialLines.LineType;
             }
             set
             {
                 SetLineNumber();
-                m_docSpecialLines.LineType = value;
+                m_docSpecialLines.LineType = (SAPbobsCOM.BoDocSpecialLineType)value;
             }
 
         }

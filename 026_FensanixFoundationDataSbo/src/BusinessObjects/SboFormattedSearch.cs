@@ -1,12 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Common.Definitions;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Helpers;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.TransactionProcessors;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
@@ -57,7 +54,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 
       public int UserQueryID { get { return m_formattedSearch.QueryID; } set { m_formattedSearch.QueryID = value; } }
 
-      public SboFormattedSearchAction ActionType { get { return m_formattedSearch.Action; } set { m_formattedSearch.Action = value; } }
+      public SboFormattedSearchAction ActionType { get { return (SboFormattedSearchAction)m_formattedSearch.Action; } set { m_formattedSearch.Action = (SAPbobsCOM.BoFormattedSearchActionEnum)value; } }
 
       /// <summary>
       /// Like the other flags below, this maps BoYesNoEnum to bool, and anything other than tYES

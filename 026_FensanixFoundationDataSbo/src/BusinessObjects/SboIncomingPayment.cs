@@ -1,13 +1,11 @@
 using System;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Log;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using System.Collections.ObjectModel;
 using SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Base;
-using Fensanix.Foundation.Data.Sbo.Base.UnitOfWork;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
@@ -174,11 +172,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         {
             get
             {
-                return SboObject.DocType;
+                return (SboPaymentDocType)SboObject.DocType;
             }
             set
             {
-                SboObject.DocType = value;
+                SboObject.DocType = (SAPbobsCOM.BoRcptTypes)value;
             }
         }
 

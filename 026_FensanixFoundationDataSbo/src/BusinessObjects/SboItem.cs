@@ -223,7 +223,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 		/// </summary>
 		public SboProductTreeType TreeType {
 			get {
-				return SboObject.TreeType;
+				return (SboProductTreeType)SboObject.TreeType;
 			}
 		}
 		
@@ -264,7 +264,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 		{
 			// The DI API value is returned directly as SboItemManageMethod, so its members must
 			// match the DI API values.
-			get { return m_item.SRIAndBatchManageMethod; }
+			get { return (SboItemManageMethod)m_item.SRIAndBatchManageMethod; }
 		}
 		/// <summary>
 		///Disposes the item wrapper instance.

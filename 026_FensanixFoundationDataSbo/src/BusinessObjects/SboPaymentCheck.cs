@@ -1,10 +1,8 @@
 using System;
-using Fensanix.Foundation.Log;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using SAPbobsCOM;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Sbo.Base;
 
 
 

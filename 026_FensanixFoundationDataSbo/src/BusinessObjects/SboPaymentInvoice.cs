@@ -1,10 +1,8 @@
 using System;
-using Fensanix.Foundation.Log;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using SAPbobsCOM;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Sbo.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
@@ -113,12 +111,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             get
             {
                 SetLineNumber();
-                return m_paymentInvoice.InvoiceType;
+                return (SboInvoiceType)m_paymentInvoice.InvoiceType;
             }
             set
             {
                 SetLineNumber();
-                m_paymentInvoice.InvoiceType = value;
+                m_paymentInvoice.InvoiceType = (SAPbobsCOM.BoRcptInvTypes)value;
             }
         }
 

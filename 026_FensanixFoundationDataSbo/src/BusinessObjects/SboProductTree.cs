@@ -3,10 +3,7 @@ using SAPbobsCOM;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode.Interfaces;
 using Fensanix.Foundation.Data.Sbo.Providers;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects

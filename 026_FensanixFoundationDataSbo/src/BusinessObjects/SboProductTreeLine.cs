@@ -2,9 +2,7 @@ using System;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
-   using Fensanix.Foundation.Data.Common.Definitions;
    using Fensanix.Foundation.Data.Sbo.Attributes;
-   using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
    using Fensanix.Foundation.Data.Sbo.Utilities;
 
    using SAPbobsCOM;
@@ -81,12 +79,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
          get
          {
             SetLineNumber();
-            return m_lines.IssueMethod;
+            return (SboIssueMethod)m_lines.IssueMethod;
          }
          set
          {
             SetLineNumber();
-            m_lines.IssueMethod = value;
+            m_lines.IssueMethod = (SAPbobsCOM.BoIssueMethod)value;
          }
       }
       public string ItemCode

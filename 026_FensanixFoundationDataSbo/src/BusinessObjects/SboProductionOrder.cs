@@ -4,10 +4,7 @@ using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode.Interfaces;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Common.Exceptions;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

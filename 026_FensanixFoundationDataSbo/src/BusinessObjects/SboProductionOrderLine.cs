@@ -2,9 +2,7 @@ using System;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
-   using Fensanix.Foundation.Data.Common.Definitions;
    using Fensanix.Foundation.Data.Sbo.Attributes;
-   using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
    using Fensanix.Foundation.Data.Sbo.Utilities;
 
    using SAPbobsCOM;
@@ -132,12 +130,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
          get
          {
             SetLineNumber();
-            return m_productionOrderLine.ProductionOrderIssueType;
+            return (SboIssueMethod)m_productionOrderLine.ProductionOrderIssueType;
          }
          set
          {
             SetLineNumber();
-            m_productionOrderLine.ProductionOrderIssueType = value;
+            m_productionOrderLine.ProductionOrderIssueType = (SAPbobsCOM.BoIssueMethod)value;
          }
       }
 

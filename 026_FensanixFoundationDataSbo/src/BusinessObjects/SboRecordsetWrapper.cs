@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.Data.Sbo.Query;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

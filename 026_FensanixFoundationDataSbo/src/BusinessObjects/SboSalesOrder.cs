@@ -1,6 +1,4 @@
-using Fensanix.Foundation.Data.Common.Definitions;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;

@@ -1,8 +1,6 @@
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
-   using Fensanix.Foundation.Data.Common.Definitions;
    using Fensanix.Foundation.Data.Sbo.Attributes;
-   using Fensanix.Foundation.Data.Sbo.BusinessObjects.Enumerations;
    using Fensanix.Foundation.Data.Sbo.Utilities;
 
    using SAPbobsCOM;

@@ -2,11 +2,7 @@ using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.CustomCode.Interfaces;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Validators;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

@@ -5,10 +5,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Log;
 using SAPbobsCOM;
-using Fensanix.Foundation.Data.Sbo.Base.UnitOfWork;
-using Fensanix.Foundation.Data.Sbo.Base;
 using IField = SAPbobsCOM.IField;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects

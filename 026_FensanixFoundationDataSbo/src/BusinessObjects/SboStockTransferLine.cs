@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.Common.Enums;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {
@@ -183,12 +182,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             get
             {
                 SetLineNumber();
-                return m_lines.BaseType;
+                return (SboInventoryLinkType)m_lines.BaseType;
             }
             set
             {
                 SetLineNumber();
-                m_lines.BaseType = value;
+                m_lines.BaseType = (SAPbobsCOM.InvBaseDocTypeEnum)value;
             }
         }
 

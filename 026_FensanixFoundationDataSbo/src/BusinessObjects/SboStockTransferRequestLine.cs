@@ -199,12 +199,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             get
             {
                 SetLineNumber();
-                return m_lines.BaseType;
+                return (SboInventoryLinkType)m_lines.BaseType;
             }
             set
             {
                 SetLineNumber();
-                m_lines.BaseType = value;
+                m_lines.BaseType = (SAPbobsCOM.InvBaseDocTypeEnum)value;
             }
         }
 

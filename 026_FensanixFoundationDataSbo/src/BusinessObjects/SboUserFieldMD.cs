@@ -1,6 +1,5 @@
 using SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Selectors.Operands;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Runtime.InteropServices;
@@ -87,11 +86,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		{
 			get
 			{
-				return m_userFieldMD.Type;
+				return (Definitions.SboFieldType)m_userFieldMD.Type;
 			}
 			set
 			{
-				m_userFieldMD.Type = value;
+				m_userFieldMD.Type = (SAPbobsCOM.BoFieldTypes)value;
 			}
 		}
 
@@ -102,11 +101,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		{
 			get
 			{
-				return m_userFieldMD.SubType;
+				return (Definitions.SboFieldSubType)m_userFieldMD.SubType;
 			}
 			set
 			{
-				m_userFieldMD.SubType = value;
+				m_userFieldMD.SubType = (SAPbobsCOM.BoFldSubTypes)value;
 			}
 		}
 

@@ -47,8 +47,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         /// </summary>
         public SboUserDefinedObjectType ObjectType
         {
-            get { return m_userObjectMD.ObjectType; }
-            set { m_userObjectMD.ObjectType = value; }
+            get { return (Definitions.SboUserDefinedObjectType)m_userObjectMD.ObjectType; }
+            set { m_userObjectMD.ObjectType = (SAPbobsCOM.BoUDOObjType)value; }
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Selectors.Operands;
 using SAPbobsCOM;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
@@ -74,11 +73,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		{
 			get
 			{
-				return m_userTableMD.TableType;
+				return (Definitions.SboUserTableType)m_userTableMD.TableType;
 			}
 			set
 			{
-				m_userTableMD.TableType = value;
+				m_userTableMD.TableType = (SAPbobsCOM.BoUTBTableType)value;
 			}
 		}
 

@@ -2,16 +2,9 @@ using System;
 using System.ComponentModel;
 using SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Selectors.Operands;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.Selectors;
-using Fensanix.Foundation.Data.Sbo.Selectors.Specifications;
-using Fensanix.Foundation.Data.Sbo.Extensions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.BOInformations;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Cache;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.TransactionMessages;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

@@ -5,11 +5,7 @@ using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Selectors.Operands;
-using Fensanix.Foundation.Data.Sbo.Selectors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.BOInformations;
-using Fensanix.Foundation.Data.Sbo.Selectors.Specifications;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

@@ -1,13 +1,8 @@
 using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.BOInformations;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Cache;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Selectors;
-using Fensanix.Foundation.Data.Sbo.Selectors.Operands;
-using Fensanix.Foundation.Data.Sbo.Selectors.Specifications;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Foundation.Data.Sbo.Services.Logging;
 using System.Reflection;
 using System.Transactions;
 
@@ -60,7 +58,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         m_boInfo = BusinessObjectsInfo.Instance[bo.GetType()];
         // Every property marked as a version number is incremented; with none, only the completion
         // handler is registered.
-        Collection<BusinessObjectPropertyInfo> matchingItems = m_boInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionNr);
+        Collection<BusinessObjectPropertyInfo> matchingItems = m_boInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
         m_bo = bo;
         m_versionProperties = new BusinessObjectPropertyInfo[matchingItems.Count];

@@ -2,8 +2,6 @@ using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Foundation.Data.Sbo.Services.Logging;
 using System.Transactions;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects

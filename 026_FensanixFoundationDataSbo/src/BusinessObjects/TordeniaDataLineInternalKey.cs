@@ -33,7 +33,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		#region Properties (Database)
 
 		[SboColumnDefinition("ParentKey", CanBeUpdated = false, CanBeNull = false,
-		                     FieldFunctionType = TordeniaFieldFunctionType.ParentKey)]
+		                     FieldFunctionType = TordeniaFieldFunctionType.LinkToParent)]
 		public int ParentKey
 		{
 			get

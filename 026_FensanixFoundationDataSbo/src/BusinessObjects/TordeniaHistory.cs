@@ -78,13 +78,13 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
     /// <summary>
     /// Gets or sets the date when the update was performed.
     /// </summary>
-    [SboColumnDefinition("CreateDate", CanBeUpdated = false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CurrentDate)]
+    [SboColumnDefinition("CreateDate", CanBeUpdated = false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CreateDate)]
     public DateTime CreateDate { get { return SboHelper.ConvertDateToSboDate(m_createDateTime); } set { m_createDateTime = SboHelper.GetDateTimeWithSboDate(m_createDateTime, value); } }
 
     /// <summary>
     /// Gets or sets the Sbo validated time when the Create action was performed.
     /// </summary>
-    [SboColumnDefinition("CreateTime", CanBeUpdated = false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CurrentTime)]
+    [SboColumnDefinition("CreateTime", CanBeUpdated = false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CreateTime)]
     public int CreateTime { get { return SboHelper.ConvertTimeToSboTime(m_createDateTime); } protected internal set { m_createDateTime = SboHelper.GetDateTimeWithSboTime(m_createDateTime, value); } }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         /// <summary>
         /// Gets/sets the culture name of the current User language.
         /// </summary>
-        [SboColumnDefinition(CULTURE_NAME_COLUMN, "Culture name", SboFieldType.sbo_Alpha, 20)]
+        [SboColumnDefinition(CULTURE_NAME_COLUMN, "Culture name", SboFieldType.Alpha, 20)]
         public string CultureName
         {
             get

@@ -25,7 +25,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
         /// <summary>
         /// Marked as the UDO parent column, this links the line to its header record.
         /// </summary>
-        [SboColumnDefinition("ParentCode", FieldFunctionType = TordeniaFieldFunctionType.UDOParent)]
+        [SboColumnDefinition("ParentCode", FieldFunctionType = TordeniaFieldFunctionType.LinkToParent)]
         public string ParentCode
         {
             get { return m_parentCode; }

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Fensanix.Foundation.Core;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers

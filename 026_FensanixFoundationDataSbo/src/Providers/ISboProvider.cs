@@ -1,5 +1,4 @@
 using SAPbobsCOM;
-using Fensanix.Foundation.Data.Sbo.Generators.SqlGenerator.Sbo;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {

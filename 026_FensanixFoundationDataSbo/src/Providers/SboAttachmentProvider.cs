@@ -1,9 +1,9 @@
 #region UsedNamespaces
 
 using System.Reflection;
-using Fensanix.Foundation.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 #endregion UsedNamespaces
 

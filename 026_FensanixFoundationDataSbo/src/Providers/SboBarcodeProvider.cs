@@ -5,7 +5,6 @@ using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.SAPbobsCOMWrapper.Barcode;
 
 #endregion UsedNamespaces
 

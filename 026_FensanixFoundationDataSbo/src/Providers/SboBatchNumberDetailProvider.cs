@@ -7,6 +7,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 #endregion UsedNamespaces
 
@@ -159,7 +160,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         {
             // The query returns a count in its first column. No row or a count of 0 means the
             // item/batch pair does not exist.
-            var query = SboCommandsCommon.GetQueryGetCountForBatchNumberExistence(itemCode, batchNumber, this.Connection.DbTool);
+            var query = SboCommands.GetQueryGetCountForBatchNumberExistence(itemCode, batchNumber, this.Connection.DbTool);
             var recordSet = SboRecordsetHelper.RunQuery(s_log, query, this.Connection);
 
             if (!recordSet.EoF && recordSet.GetTypedValue<int>(0) > 0)

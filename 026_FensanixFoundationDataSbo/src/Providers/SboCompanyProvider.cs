@@ -6,6 +6,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using System;
 using System.Reflection;
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {
@@ -170,11 +171,11 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         /// Undefined marks a value not yet read; once set, the static value is shared by all
         /// instances.
         /// </summary>
-        private static AMPMTypes m_timeTemplate = AMPMTypes.Undefined;
+        private static AMPMTypes m_timeTemplate = AMPMTypes.NotSet;
 
         public AMPMTypes GetTimeTemplate()
         {
-            if (m_timeTemplate == AMPMTypes.Undefined)
+            if (m_timeTemplate == AMPMTypes.NotSet)
             {
                 // Only the two listed templates set a value; any other leaves Undefined, so it is
                 // read again on the next call.

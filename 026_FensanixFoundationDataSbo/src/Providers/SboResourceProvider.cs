@@ -4,7 +4,6 @@ using System;
 using System.Reflection;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.SAPbobsCOMWrapper.Resource;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;

@@ -41,7 +41,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             var cmdProvider = new TordeniaCommandProviderInternal(this.Connection);
             // The query text is formatted with the connection's database culture, so values
             // embedded in it follow the database's conventions rather than the thread's.
-            var queryString = SboCommandsCommon.GetQueryGetDistinctShipToAddressesForCustomer(customer, this.Connection.DbCultureInfo );
+            var queryString = SboCommands.GetQueryGetDistinctShipToAddressesForCustomer(customer, this.Connection.DbCultureInfo );
             return cmdProvider.RunQuery<SboGetDistinctShipToAddressesForCustomerView>(queryString);
         }
 

@@ -36,7 +36,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             Validate.IsNotNullOrEmpty(customer, "Customer");
             TordeniaCommandProviderInternal tordenia = new TordeniaCommandProviderInternal(this.Connection);
             // The query text is built with the connection's database culture.
-            string query = SboCommandsCommon.GetQueryGetDistinctShipToAddressesForCustomer(customer,Connection.DbCultureInfo);
+            string query = SboCommands.GetQueryGetDistinctShipToAddressesForCustomer(customer,Connection.DbCultureInfo);
             // Runs the query and maps the result to the view type.
             return tordenia.RunQuery<SboGetDistinctShipToAddressesForCustomerView>(query);
         }

@@ -4,7 +4,6 @@ using System;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.SAPbobsCOMWrapper.SalesReturnRequest;
 
 #endregion UsedNamespaces
 

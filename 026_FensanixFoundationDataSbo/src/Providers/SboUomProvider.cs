@@ -91,7 +91,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             else
             {
                 //need disc access to get the "to" conversion for the newly scanned uom
-                string commandStr = SboCommandsCommon.GetConversionToMiligrams(toUomEntry, this.Connection.DbTool);
+                string commandStr = SboCommands.GetConversionToMiligrams(toUomEntry, this.Connection.DbTool);
                 // This queries only on a cache miss. The result is added, so the key is not yet
                 // present.
                 object tmpRes = this.Connection.CreateCommand(commandStr).ExecuteScalar();
@@ -119,7 +119,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             else
             {
                 //need disc access to get the "from" conversion
-                string commandStr = SboCommandsCommon.GetConversionToMiligrams(fromUomEntry, this.Connection.DbTool);
+                string commandStr = SboCommands.GetConversionToMiligrams(fromUomEntry, this.Connection.DbTool);
 
                 object tmpRes = this.Connection.CreateCommand(commandStr).ExecuteScalar();
 
@@ -165,7 +165,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             else
             {
                 //need disc access to get the "to" conversion for the newly scanned uom
-                string commandStr = SboCommandsCommon.GetConversionToMiligrams(toUomEntry, this.Connection.DbTool);
+                string commandStr = SboCommands.GetConversionToMiligrams(toUomEntry, this.Connection.DbTool);
                 object tmpRes = this.Connection.CreateCommand(commandStr).ExecuteScalar();
 
                 if (tmpRes is DBNull) //! BACHA conversion coefficient muze byt take definovany jako 0 

@@ -1,7 +1,5 @@
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Commands.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.SBO.Localization;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -254,7 +252,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
                     // A failed update is downgraded to a warning only for a one-character TEXT
                     // field whose error text contains 480000166. Every other failure throws.
-                    if (updateBoType == SboFieldType.TEXT && fieldSize == 1 && sboCompanyErrorDescription.Contains("480000166"))
+                    if (updateBoType == SboFieldType.Alpha && fieldSize == 1 && sboCompanyErrorDescription.Contains("480000166"))
                     {
                         s_log.Warn($"{bo.TableName}.{bo.Name}: {sboCompanyErrorCode}: {sboCompanyErrorDescription}");
                     }
@@ -525,8 +523,8 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
             //Check if the edit size is bigger than the current edit size.
             if (userField.EditSize < attr.FieldSize
-                && userField.Type != SboFieldType.ALPHANUMERIC
-                && attr.FieldType != SboFieldType.ALPHANUMERIC)
+                && userField.Type != SboFieldType.Alpha
+                && attr.FieldType != SboFieldType.Alpha)
             {
                 userField.EditSize = attr.FieldSize;
                 updateResult = true;

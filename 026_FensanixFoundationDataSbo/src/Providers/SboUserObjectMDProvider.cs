@@ -10,7 +10,6 @@ using System.Transactions;
 
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Utilities;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -148,7 +147,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 			if(!attrTableDefinition.IsSboUserTable) {
 				throw new FensanixException(FensanixErrors.IsNoSboUserTable(s_log,boType.ToString()));
 			}
-			if((attrTableDefinition.SboUserTableType!=SboUserTableType.MasterData)&&(attrTableDefinition.SboUserTableType!=SboUserTableType.NoObject)) {
+			if((attrTableDefinition.SboUserTableType!=SboUserTableType.MasterData)&&(attrTableDefinition.SboUserTableType!=SboUserTableType.Document)) {
 				throw new FensanixException(FensanixErrors.WrongUserTableTypeForUdo(s_log,attrTableDefinition.SboUserTableType));
 			}
 			SboUserDefinedObjectAttribute attrUserDefinedObject = SboAttributeHelper.GetSboUserDefinedObjectAttribute(boType);
@@ -180,7 +179,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 					case SboUserTableType.MasterData:
 						uoForAdd.ObjectType = SboUserDefinedObjectType.MasterDataExtended;
 						break;
-					case SboUserTableType.NoObject:
+					case SboUserTableType.Document:
 						uoForAdd.ObjectType = SboUserDefinedObjectType.GeneralData;
 						break;
 				}
@@ -264,7 +263,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 								case SboUserTableType.MasterData:
 									objectType = SboUserDefinedObjectType.MasterDataExtended;
 									break;
-								case SboUserTableType.NoObject:
+								case SboUserTableType.Document:
 									objectType = SboUserDefinedObjectType.GeneralData;
 									break;
 							}
@@ -392,7 +391,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 						// key is written only when adding, since an update must keep the key it
 						// was found by.
 						if(attrCD.IsAutoIncrement) continue;
-						if(attrCD.FieldFunctionType == SboBOPropertyFunctionType.Readonly) continue;
+						if(attrCD.FieldFunctionType == TordeniaFieldFunctionType.IsChanged) continue;
 						if(!add && attrCD.IsPrimaryKey) continue;
 						object value = pi.GetValue(bo,null);
 						if((attrCD.SboBOColumnConverter != null) && (attrCD.SboBOColumnConverter != null)){
@@ -418,7 +417,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 						SboColumnDefinitionAttribute attrCD = SboAttributeHelper.GetSboColumnDefinitionAttribute(pi);
 						a_columns.Add(SqlCommandHelper.EscapeColumnName(attrCD.ColumnName));
 						a_values.Add(SqlCommandHelper.FormatAndEscapeColumnValue(pi.GetValue(bo,null),Connection.DbCultureInfo));
-						if(attrCD.FieldFunctionType!=SboBOPropertyFunctionType.Readonly) {
+						if(attrCD.FieldFunctionType!=TordeniaFieldFunctionType.IsChanged) {
 							if(!attrCD.IsPrimaryKey) {
 								a_updates.Add(string.Format("{0} = {1}",SqlCommandHelper.EscapeColumnName(attrCD.ColumnName),SqlCommandHelper.FormatAndEscapeColumnValue(pi.GetValue(bo,null),Connection.DbCultureInfo)));
 							} else {

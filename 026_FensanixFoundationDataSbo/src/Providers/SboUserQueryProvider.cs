@@ -7,8 +7,6 @@ using Reflection = System.Reflection;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Sbo.Definitions;
-using Fensanix.Foundation.Data.Sbo.Definitions.TableDefinitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
@@ -83,7 +81,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 		#endregion
 
 		#region Fields
-		private static readonly ILog s_log = LogProvider.GetLogger(Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+		private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
 		#endregion
 		#endregion

@@ -11,7 +11,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Reflection = System.Reflection;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Cache;
 using SAPbobsCOM;
 using System.Runtime.CompilerServices;
 using System.Diagnostics;
@@ -389,7 +388,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 		}
 
 		#region Fields
-		private static readonly ILog s_log = LogProvider.GetLogger(Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+		private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
 		#endregion
 		#endregion

@@ -39,7 +39,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
 		#endregion
 		#region Fields
-		private static readonly ILog s_log = LogProvider.GetLogger(Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+		private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 		#endregion
 		#endregion
 	}

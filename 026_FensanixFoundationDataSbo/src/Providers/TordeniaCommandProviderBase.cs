@@ -1,3 +1,4 @@
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {
     using System.Reflection;

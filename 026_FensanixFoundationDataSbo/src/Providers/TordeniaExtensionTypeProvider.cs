@@ -1,16 +1,10 @@
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.UserDefinedBusinessObjects;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using System.Reflection;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Common.DataObjects;
-using Fensanix.Foundation.Data.Common.BusinessObjects;
-using Fensanix.Foundation.Data.Common.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Common.Interfaces;
 using System.Collections.ObjectModel;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers

@@ -8,13 +8,10 @@ using Microsoft.VisualBasic.Devices;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.BaseObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Feedback;
-using Fensanix.Foundation.Feedback.Control;
 using Fensanix.Foundation.Feedback.Model;
-using Fensanix.Foundation.Printing.Generics.Base;
 
 #endregion UsedNamespaces
 
@@ -82,7 +79,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
                 // Only the first row is read. If the query returns no row, the system fields keep
                 // whatever values they held before.
-                var query = SboCommandsCommon.GetFeedbackSystemCacheData(SboHelperBase.SboUsernameWithoutSingleSignOn, Connection.DbTool);
+                var query = SboCommands.GetFeedbackSystemCacheData(SboHelper.SboUsernameWithoutSingleSignOn, Connection.DbTool);
                 using (var systemResultRs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                 {
                     if (!systemResultRs.EoF)
@@ -197,25 +194,25 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             // IntPtr.Size is 8 in a 64-bit process and 4 in a 32-bit one.
             if (IntPtr.Size == 8)
             {
-                ModuleEntry entry = new ModuleEntry("32/64 bit type application", 64, Operation.Set);
+                ModuleEntry entry = new ModuleEntry("32/64 bit type application", 64, Operation.Overwrite);
                 generalModule.AddEntry(entry);
             }
             else
             {
-                ModuleEntry entry = new ModuleEntry("32/64 bit type application", 32, Operation.Set);
+                ModuleEntry entry = new ModuleEntry("32/64 bit type application", 32, Operation.Overwrite);
                 generalModule.AddEntry(entry);
             }
 
             // Passing true forces a full collection before measuring, so this call can be slow.
             // The figure covers the managed heap only. Example: 52,428,800 bytes gives 50 MB.
             long bytes = System.GC.GetTotalMemory(true);
-            ModuleEntry appMemoryUsedEntry = new ModuleEntry("Memory used by the app (MB)", Math.Round((bytes / 1024d) / 1024d, 2), Operation.Set);
+            ModuleEntry appMemoryUsedEntry = new ModuleEntry("Memory used by the app (MB)", Math.Round((bytes / 1024d) / 1024d, 2), Operation.Overwrite);
             generalModule.AddEntry(appMemoryUsedEntry);
 
             // Physical RAM in GB, rounded to two places. Example: 17,179,869,184 bytes / 1024^3
             // gives 16.
             double installedMemory = Math.Round(Convert.ToDouble(new Microsoft.VisualBasic.Devices.ComputerInfo().TotalPhysicalMemory / Math.Pow(1024, 3)), 2);
-            ModuleEntry ramInstalledEntry = new ModuleEntry("Memory size of the machine (GB)", installedMemory, Operation.Set);
+            ModuleEntry ramInstalledEntry = new ModuleEntry("Memory size of the machine (GB)", installedMemory, Operation.Overwrite);
             generalModule.AddEntry(ramInstalledEntry);
 
             // Reported as the strings "True" and "False", not as booleans.
@@ -223,14 +220,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             ModuleEntry isBeasInstalledEntry = new ModuleEntry(
                 "Is BEAS installed?",
                 isBeansInstalled ? "True" : "False",
-                Operation.Set);
+                Operation.Overwrite);
             generalModule.AddEntry(isBeasInstalledEntry);
 
             bool isBeasVersionSupported = DataObjects.StartUpValues.GetStartUpValues(Connection).IsBeasVersionSupportedByWMS;
             ModuleEntry isBeasVersionSupportedEntry = new ModuleEntry(
                 "BEAS version supported by WMS?",
                 isBeasVersionSupported ? "True" : "False",
-                Operation.Set);
+                Operation.Overwrite);
             generalModule.AddEntry(isBeasVersionSupportedEntry);
         }
         #endregion

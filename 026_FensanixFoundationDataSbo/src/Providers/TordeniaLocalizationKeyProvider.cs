@@ -124,7 +124,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             var cmdProvider = new TordeniaCommandProviderInternal(Connection);
             // Per the summary, null or empty application type codes return the data for every
             // application type.
-            var queryString = SboCommandsCommon.GetAllLocalizationData(applicationTypeCodes, this.Connection.DbCultureInfo);
+            var queryString = SboCommands.GetAllLocalizationData(applicationTypeCodes, this.Connection.DbCultureInfo);
             return cmdProvider.RunQuery<TordeniaLocalizationView>(queryString);
         }
 
@@ -139,7 +139,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         {
             s_log.DebugFormat("Getting localization key with loacalizationkey '{0}' for application type code '{1}'", localizationKey, applicationTypeCode);
 
-            var queryString = SboCommandsCommon.GetQueryGetLocalizationKeyByLocalizationKey(localizationKey, applicationTypeCode, ignoreThisCode, this.Connection.DbCultureInfo);
+            var queryString = SboCommands.GetQueryGetLocalizationKeyByLocalizationKey(localizationKey, applicationTypeCode, ignoreThisCode, this.Connection.DbCultureInfo);
 
             using (ISboRecordset rec = SboRecordsetHelper.RunQuery(s_log, queryString, Connection))
             {

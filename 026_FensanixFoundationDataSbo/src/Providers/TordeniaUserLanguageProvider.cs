@@ -68,7 +68,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         {
             var cmdProvider = new TordeniaCommandProviderInternal(conn);
             // Unlike the other queries here, this one is built without the database culture.
-            var queryString = SboCommandsCommon.GetQueryGetAllUserLanguages();
+            var queryString = SboCommands.GetQueryGetAllUserLanguages();
             return cmdProvider.RunQuery<TordeniaUserLanguageView>(queryString);
         }
 
@@ -103,7 +103,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         public int GetLanguageCode( string shortName, TordeniaDbConnection dbConn)
         {
             // The short name is a culture name such as en-us or bg-bg.
-            var queryString = SboCommandsCommon.GetLanguageCodeByShortName(shortName, dbConn.DbCultureInfo);
+            var queryString = SboCommands.GetLanguageCodeByShortName(shortName, dbConn.DbCultureInfo);
 
             using (ISboRecordset rec = SboRecordsetHelper.RunQuery(s_log, queryString, dbConn))
             {

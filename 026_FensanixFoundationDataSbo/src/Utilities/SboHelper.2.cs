@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// </summary>
         /// <param name="time">The time.</param>
         /// <returns>Integer representing time</returns>
-        public static int ConvertTimeToSboTime(DateTime time)
+        public static int ConvertTimeToSboTime(this DateTime time)
         {
             return ConvertTimeToSboTime(time.Hour, time.Minute);
         }
@@ -48,7 +48,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// </summary>
         /// <param name="dt">The date.</param>
         /// <returns>DateTime converted to SBO date</returns>
-        public static DateTime ConvertDateToSboDate(DateTime dt)
+        public static DateTime ConvertDateToSboDate(this DateTime dt)
         {
             // Strips the time part. Kind is reset to Unspecified.
             return new DateTime(dt.Year, dt.Month, dt.Day);
@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// <param name="dt">The date and time.</param>
         /// <param name="sboTime">The SBO time.</param>
         /// <returns>DateTime object</returns>
-        public static DateTime GetDateTimeWithSboTime(DateTime dt, int sboTime)
+        public static DateTime GetDateTimeWithSboTime(this DateTime dt, int sboTime)
         {
             // Reverses HHMM, e.g. 1405 gives 14:05:00. A value like 2460 makes the DateTime
             // constructor throw.
@@ -73,7 +73,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// <param name="dt">The date with time.</param>
         /// <param name="sboDate">The SBO date.</param>
         /// <returns>DateTime object where teh date part is replaced by the sboDate and the time part is taken from the dt param</returns>
-        public static DateTime GetDateTimeWithSboDate(DateTime dt, DateTime sboDate)
+        public static DateTime GetDateTimeWithSboDate(this DateTime dt, DateTime sboDate)
         {
             // Milliseconds from dt are not kept.
             return new DateTime(sboDate.Year, sboDate.Month, sboDate.Day, dt.Hour, dt.Minute, dt.Second);

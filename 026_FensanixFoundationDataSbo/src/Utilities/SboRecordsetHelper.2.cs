@@ -17,7 +17,7 @@ using Fensanix.Foundation.Utilities;
 
 namespace Fensanix.Foundation.Data.Sbo.Utilities
 {
-    public static class SboRecordsetHelper
+    public static partial class SboRecordsetHelper
     {
         public static class Definitions
         {
@@ -229,7 +229,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         {
             // On SQL Server the parameters are added without names, so they bind by position and
             // the list order must follow the query. Other server types bind by the key as name.
-            if (dbConn.DbTool.DbServerType == DbServerType.SQL)
+            if (dbConn.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 foreach (KeyValuePair<string, object> pair in parameterValues)
                 {

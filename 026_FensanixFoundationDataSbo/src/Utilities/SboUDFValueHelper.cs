@@ -6,9 +6,6 @@ using System.Xml;
 using Fensanix.Foundation.Data.Sbo.Providers.Base;
 using SAPbobsCOM;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Printing.Manager;
-using Fensanix.Foundation.Printing.Sbo;
-using Fensanix.Foundation.Printing;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 

@@ -121,15 +121,15 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 		[SboColumnDefinition("CreateDate", CanBeUpdated = false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CreateDate, UsedUpToBoStyleVersion=1)]
 		public DateTime CreateDate
 		{
-			get { return SboHelperBase.ConvertDateToSboDate(m_createDateTime); }
-			protected internal set{ m_createDateTime = SboHelperBase.GetDateTimeWithSboDate(m_createDateTime, value); }
+			get { return SboHelper.ConvertDateToSboDate(m_createDateTime); }
+			protected internal set{ m_createDateTime = SboHelper.GetDateTimeWithSboDate(m_createDateTime, value); }
 		}
 		
 		[SboColumnDefinition("CreateTime", CanBeUpdated= false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CreateTime, UsedUpToBoStyleVersion=1)]
 		public int CreateTime
 		{
-			get { return SboHelperBase.ConvertTimeToSboTime(m_createDateTime); }
-			protected internal set{ m_createDateTime = SboHelperBase.GetDateTimeWithSboTime(m_createDateTime, value); }
+			get { return SboHelper.ConvertTimeToSboTime(m_createDateTime); }
+			protected internal set{ m_createDateTime = SboHelper.GetDateTimeWithSboTime(m_createDateTime, value); }
 		}
 		
 		[SboColumnDefinition("CreateDateTime", CanBeUpdated= false, CanBeNull = false, FieldFunctionType = TordeniaFieldFunctionType.CreateDateTime, UsedFromBoStyleVersion=2)]
@@ -142,15 +142,15 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 		[SboColumnDefinition("UpdateDate",FieldFunctionType = TordeniaFieldFunctionType.UpdateDate, UsedUpToBoStyleVersion=1)]
 		public DateTime UpdateDate
 		{
-			get { return SboHelperBase.ConvertDateToSboDate(m_updateDateTime); }
-			protected internal	set{ m_updateDateTime = SboHelperBase.GetDateTimeWithSboDate(m_updateDateTime, value); }
+			get { return SboHelper.ConvertDateToSboDate(m_updateDateTime); }
+			protected internal	set{ m_updateDateTime = SboHelper.GetDateTimeWithSboDate(m_updateDateTime, value); }
 		}
 		
 		[SboColumnDefinition("UpdateTime", FieldFunctionType = TordeniaFieldFunctionType.UpdateTime, UsedUpToBoStyleVersion=1)]
 		public int UpdateTime
 		{
-			get	{ return SboHelperBase.ConvertTimeToSboTime(m_updateDateTime); }
-			protected internal set{ m_updateDateTime = SboHelperBase.GetDateTimeWithSboTime(m_updateDateTime, value); }
+			get	{ return SboHelper.ConvertTimeToSboTime(m_updateDateTime); }
+			protected internal set{ m_updateDateTime = SboHelper.GetDateTimeWithSboTime(m_updateDateTime, value); }
 		}
 		
 		[SboColumnDefinition("UpdateDateTime", FieldFunctionType = TordeniaFieldFunctionType.UpdateDateTime, UsedFromBoStyleVersion=2)]

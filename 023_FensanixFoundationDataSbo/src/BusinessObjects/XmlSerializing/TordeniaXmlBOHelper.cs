@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
-using Fensanix.Foundation.Exceptions;
 
 using System.Xml.Linq;
 

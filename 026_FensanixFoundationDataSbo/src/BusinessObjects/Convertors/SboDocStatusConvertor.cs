@@ -12,7 +12,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors
             Validate.IsOfType(columnValue.GetType(), "columnValue", typeof(string));
             
             string value = columnValue as string;
-            return ("O".Equals(value)) ? SboDocStatus.Open : SboDocStatus.Closed;
+            return ("O".Equals(value)) ? SboDocStatus.Open : SboDocStatus.Close;
         }
 
         public object ConvertBOPropertyToColumn(object propertyValue)

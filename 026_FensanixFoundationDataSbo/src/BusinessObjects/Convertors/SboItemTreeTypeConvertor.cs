@@ -23,7 +23,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors
                 case "P": return SboItemTreeType.Production;
                 case "S": return SboItemTreeType.Sales;
                 case "T": return SboItemTreeType.Template;
-                default: return SboItemTreeType.NoBOM;
+                default: return SboItemTreeType.NoBom;
             }
         }
 

@@ -397,12 +397,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 
 		private bool IsDocumentAllowedToHaveAdditionalExpenses()
 		{
-			return !SboHelperBase.IsSameObjectType(SboObjectType.oInventoryGenExit, m_documents.DocObjectCodeEx) && !SboHelperBase.IsSameObjectType(SboObjectType.oInventoryGenEntry, m_documents.DocObjectCodeEx);
+			return !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenExit, m_documents.DocObjectCodeEx) && !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, m_documents.DocObjectCodeEx);
 		}
 
 		private bool IsDocumentAllowedToHaveSpecialLines()
 		{
-			return !SboHelperBase.IsSameObjectType(SboObjectType.oInventoryGenExit, m_documents.DocObjectCodeEx) && !SboHelperBase.IsSameObjectType(SboObjectType.oInventoryGenEntry, m_documents.DocObjectCodeEx);
+			return !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenExit, m_documents.DocObjectCodeEx) && !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, m_documents.DocObjectCodeEx);
 		}
 
 		private void AddAllDocumentLinesToList(IDocuments doc)
@@ -468,7 +468,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 		{
 			if (m_documents != null)
 			{
-				global::Marshal.ReleaseComObject(m_documents);
+				Marshal.ReleaseComObject(m_documents);
 				m_documents = null;
 			}
 		}

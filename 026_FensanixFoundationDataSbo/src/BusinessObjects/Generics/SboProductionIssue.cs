@@ -7,7 +7,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
     /// <summary>
     /// Generic SboProductionIssue.
     /// </summary>
-    [SboObjectType(SboObjectType.InventoryGenExit)]
+    [SboObjectType(SboObjectType.oInventoryGenExit)]
 	[SboTableDefinitionAttribute("OIGE")]
     public abstract class SboProductionIssue<T> : SboDocument<T> where T : SboProductionIssueLine, new()
     {

@@ -104,8 +104,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
         /// </summary>
         public SboProductionOrderStatus Status
         {
-            get { return m_productionOrder.ProductionOrderStatus; }
-            set { m_productionOrder.ProductionOrderStatus = value; }
+            get { return (SboProductionOrderStatus)m_productionOrder.ProductionOrderStatus; }
+            set { m_productionOrder.ProductionOrderStatus = (SAPbobsCOM.BoProductionOrderStatusEnum)value; }
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
         /// </summary>
         public SboProductionOrderType Type
         {
-            get { return m_productionOrder.ProductionOrderType; }
-            set { m_productionOrder.ProductionOrderType = value; }
+            get { return (SboProductionOrderType)m_productionOrder.ProductionOrderType; }
+            set { m_productionOrder.ProductionOrderType = (SAPbobsCOM.BoProductionOrderTypeEnum)value; }
         }
 
         /// <summary>
@@ -122,8 +122,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
         /// </summary>
         public SboProductionOrderOriginTypes Origin
         {
-            get { return m_productionOrder.ProductionOrderOrigin; }
-            set { m_productionOrder.ProductionOrderOrigin = value; }
+            get { return (Definitions.SboProductionOrderOriginTypes)m_productionOrder.ProductionOrderOrigin; }
+            set { m_productionOrder.ProductionOrderOrigin = (SAPbobsCOM.BoProductionOrderOriginEnum)value; }
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
     /// <summary>
     /// Generic SboProductionReceipt.
     /// </summary>
-    [SboObjectType(SboObjectType.InventoryGenEntry)]
+    [SboObjectType(SboObjectType.oInventoryGenEntry)]
     [SboTableDefinitionAttribute("OIGN")]
     public abstract class SboProductionReceipt<T> : SboDocument<T> where T : SboProductionReceiptLine, new()
     {

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using SAP_SBO = SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Collections;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 {

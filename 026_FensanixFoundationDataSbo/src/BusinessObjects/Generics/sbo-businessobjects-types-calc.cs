@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Collections;
 using SAP_SBO = SAPbobsCOM;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics

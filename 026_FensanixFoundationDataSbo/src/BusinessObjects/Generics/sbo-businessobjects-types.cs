@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using SAPbobsCOM;
+using Fensanix.Foundation.Collections;
 using SAP_SBO = SAPbobsCOM;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics

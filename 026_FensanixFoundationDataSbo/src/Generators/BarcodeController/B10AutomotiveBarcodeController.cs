@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Foundation.Data.Sbo.Globalization.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.GS1;
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 
 namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController
@@ -212,7 +210,7 @@ namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController
                 return errors[0];
             }
 
-            FensanixError result = FensanixErrors.InvalidBarcode(s_log);
+            FensanixError result = GS1.FensanixErrors.InvalidBarcode(s_log);
 
             for (int i = 0; i < errors.Count; ++i)
             {

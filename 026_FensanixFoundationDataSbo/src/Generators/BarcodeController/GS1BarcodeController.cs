@@ -3,14 +3,12 @@ using System.Text.RegularExpressions;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Foundation.Data.Sbo.Globalization.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.GS1;
+using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 
 namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController
@@ -71,7 +69,7 @@ namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController
             if (string.IsNullOrEmpty(barcodeContainer.GS1DataObject.SerialNumber))
             {
                 if(string.IsNullOrEmpty(barcodeContainer.FreeBarcode))
-                    throw new FensanixException(FensanixErrors.InvalidApplicationIdentifierValue(s_log, GS1ApplicationIdentifier.ArticleUniqueNumber, "Not a GS1 barcode and not serial number: " + scannedValue));
+                    throw new FensanixException(GS1.FensanixErrors.InvalidApplicationIdentifierValue(s_log, GS1ApplicationIdentifier.SerialNumber, "Not a GS1 barcode and not serial number: " + scannedValue));
 
                 // The free text becomes the serial; only a scan with neither a serial nor free
                 // text is rejected.

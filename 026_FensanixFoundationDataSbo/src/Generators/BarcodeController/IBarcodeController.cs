@@ -1,7 +1,6 @@
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Generators.SqlGenerator.Sbo;
 
 namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController
 {

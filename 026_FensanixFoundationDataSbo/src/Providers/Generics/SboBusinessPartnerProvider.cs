@@ -3,10 +3,8 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using System;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
-using Fensanix.Foundation.Data.ViewObjects;
 using System.Collections.Generic;
 using System.Reflection;
-using Fensanix.Foundation.Data.BusinessObjects;
 using SAPbobsCOM;
 using System.Runtime.InteropServices;
 
@@ -202,7 +200,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics {
         public SboGetShipToAddressesView GetShipToAddresses(string cardCode) {
             Validate.IsNotNullOrEmpty(cardCode, "Card code");
             var shipToAddressesView =
-                new TordeniaCommandProviderInternal(Connection).RunQuery<SboGetShipToAddressesView>(SboCommandsCommon.GetQueryGetShipToAddresses(cardCode, Connection.DbCultureInfo));
+                new TordeniaCommandProviderInternal(Connection).RunQuery<SboGetShipToAddressesView>(SboCommands.GetQueryGetShipToAddresses(cardCode, Connection.DbCultureInfo));
             return shipToAddressesView;
         }
         /// <summary>
@@ -213,7 +211,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics {
         {
             Validate.IsNotNullOrEmpty(cardCode, "Card code");
             var shipToAddressesView =
-                new TordeniaCommandProviderInternal(Connection).RunQuery<SboGetShipToAddressesView>(SboCommandsCommon.GetQueryGetDefaultShipToAddress(cardCode, Connection.DbCultureInfo));
+                new TordeniaCommandProviderInternal(Connection).RunQuery<SboGetShipToAddressesView>(SboCommands.GetQueryGetDefaultShipToAddress(cardCode, Connection.DbCultureInfo));
             return shipToAddressesView;
         }
 

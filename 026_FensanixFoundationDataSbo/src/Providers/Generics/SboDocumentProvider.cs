@@ -321,7 +321,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             // The DI object type comes from the SboObjectTypeAttribute on T.
             Enum.TryParse(((SboObjectTypeAttribute)Attribute.GetCustomAttribute(typeof(T), typeof(SboObjectTypeAttribute))).ObjectType, out sboObjectType);
 
-            return SboHelper.GetSBOBusinessObject<SAPbobsCOM.IDocuments>(SboConnection, sboObjectType);
+            return SboHelper.GetSBOBusinessObject<SAPbobsCOM.IDocuments>(SboConnection, (SAPbobsCOM.BoObjectTypes)sboObjectType);
         }
 
         [CLSCompliant(false)]
@@ -675,7 +675,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             List<int> docEntryList = new List<int>();
 
             // The using block disposes the recordset even if reading a row fails.
-            using (ISboRecordset resultRecordSet = SboRecordsetHelper.RunQuery(s_log, SboCommandsCommon.GetNonClosedSboDocuments(typeof(T), Connection.DbTool), Connection))
+            using (ISboRecordset resultRecordSet = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetNonClosedSboDocuments(typeof(T), Connection.DbTool), Connection))
             {
                 while (!resultRecordSet.EoF)
                 {

@@ -189,7 +189,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics {
         public T GetFormattedSearchIndex(string formType, string itemUID, string columnUID) {
             s_log.DebugFormat(
                     "Getting formattedSearch with form type '{0}' and item ID '{1}'.", formType, itemUID);
-            var query = SboCommandsCommon.GetQueryGetFormattedSearchIndex(formType, itemUID, columnUID);
+            var query = SboCommands.GetQueryGetFormattedSearchIndex(formType, itemUID, columnUID);
             // The recordset is disposed on every path, including the throw for multiple matches.
             using (ISboRecordset rec = SboRecordsetHelper.RunQuery(s_log, query, Connection, null))
             {

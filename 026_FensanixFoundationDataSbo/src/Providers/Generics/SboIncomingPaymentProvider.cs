@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using SAPbobsCOM;
 
-using Fensanix.Common;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;

@@ -220,7 +220,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         {
             const string ItemInvenotyFlag = "Y";
             
-            string query = SboCommandsCommon.GetQueryGetIsInventoryItem(itemCode, this.Connection.DbCultureInfo, this.Connection.DbTool);
+            string query = SboCommands.GetQueryGetIsInventoryItem(itemCode, this.Connection.DbCultureInfo, this.Connection.DbTool);
             using (var recordSet = SboRecordsetHelper.RunQuery(s_log, query, this.Connection, default(List<KeyValuePair<string, object>>)))
             {
                 // No row means the item code does not exist, which is reported as an error rather

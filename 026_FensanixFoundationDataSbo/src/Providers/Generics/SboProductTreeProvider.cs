@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.Generic;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
@@ -53,7 +51,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			}
 			catch (Exception ex)
 			{
-				throw new FensanixException(FensanixErrors.UnknownErrorGettingBO(s_log, typeof(T).ToString(), key.ToString(this.Connection.DbCultureInfo)), ex);
+				throw new FensanixException(FensanixErrors.UnknownErrorGettingBO(s_log, typeof(T).ToString(), key.ToString(this.Connection.DbCultureInfo), ex), ex);
 			}
 			finally
 			{

@@ -256,7 +256,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         protected virtual List<int> GetNonClosedProductionOrders()
         {
             List<int> result = new List<int>();
-            using (var recordSet = SboRecordsetHelper.RunQuery(s_log, SboCommandsCommon.GetNonClosedProductionOrders(this.Connection.DbTool), this.Connection))
+            using (var recordSet = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetNonClosedProductionOrders(this.Connection.DbTool), this.Connection))
             {
                 while (!recordSet.EoF)
                 {

@@ -1,6 +1,5 @@
 using SAPbobsCOM;
 
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;

@@ -1,6 +1,5 @@
 using SAPbobsCOM;
 
-using Fensanix.Common;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;

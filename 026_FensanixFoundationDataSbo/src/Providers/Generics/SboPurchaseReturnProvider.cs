@@ -1,13 +1,10 @@
-using Fensanix.Foundation.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
-using Fensanix.Foundation.Data.Sbo.Helpers;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers.Generics {
     /// <summary>

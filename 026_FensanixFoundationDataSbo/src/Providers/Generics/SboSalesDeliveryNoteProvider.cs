@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
-using Fensanix.Foundation.Data.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;

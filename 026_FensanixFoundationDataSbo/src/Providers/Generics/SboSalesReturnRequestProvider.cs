@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Common.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Diagnostics;

@@ -197,6 +197,15 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         #region PUBLIC METHODS
 
         /// <summary>
+        /// A special price is keyed by item code and card code together, so it is read with the
+        /// method taking both.
+        /// </summary>
+        public override T GetBO(string key)
+        {
+            throw new NotSupportedException("Use the method with 2 parameters instead of this method.");
+        }
+
+        /// <summary>
         /// Gets the special price with the specified item code and card code.
         /// </summary>
         /// <param name="itemCode">The item code.</param>

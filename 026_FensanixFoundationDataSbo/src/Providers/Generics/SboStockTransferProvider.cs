@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Sbo.Providers;
 using Fensanix.Foundation.Utilities;
 using Validate = Fensanix.Foundation.Validate;
 
@@ -50,7 +47,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         }
 
         [CLSCompliant(false)]
-        protected abstract T ConvertSboObjectToBO(SAPbobsCOM.StockTransfer obj, bool isNewDocument);
+        protected abstract T ConvertSboObjectToBO(SAPbobsCOM.IStockTransfer obj, bool isNewDocument);
 
         /// <summary>
         /// Stock transfers must be converted with the overload that carries the new-document flag;

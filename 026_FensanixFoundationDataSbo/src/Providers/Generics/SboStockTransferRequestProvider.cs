@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common.Exceptions;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
@@ -526,7 +525,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         protected virtual List<int> GetNonClosedDocuments()
         {
             List<int> nonClosedDocs = new List<int>();
-            using (var rs = SboRecordsetHelper.RunQuery(s_log, SboCommandsCommon.GetNonClosedSboDocuments(typeof(T), Connection.DbTool), Connection))
+            using (var rs = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetNonClosedSboDocuments(typeof(T), Connection.DbTool), Connection))
             {
                 while (!rs.EoF)
                 {
@@ -551,7 +550,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             {
                 T transferRequest = GetBO(docEntry);
                 // A document closed after the query ran is skipped instead of being closed again.
-                if (transferRequest.SboObject.DocumentStatus != BoStatus.bost_Close)
+                if (transferRequest.SboObject.DocumentStatus != SAPbobsCOM.BoStatus.bost_Close)
                 {
                     CloseBO(transferRequest);
                 }

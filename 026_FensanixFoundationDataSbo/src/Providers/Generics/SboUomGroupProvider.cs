@@ -3,7 +3,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.CustomTypes;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 {

@@ -361,7 +361,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
             if (!s_listOfUomEntriesByCode.ContainsKey(uomCode))
             {
-                string query = Sbo.SboCommandsCommon.GetUomEntryOfUomCode(uomCode, Connection.DbCultureInfo);
+                string query = Sbo.SboCommands.GetUomEntryOfUomCode(uomCode, Connection.DbCultureInfo);
                 using (var rs = Utilities.SboRecordsetHelper.RunQuery(s_log, query, Connection, null))
                 {
                     if (rs.RecordCount == 0)
@@ -387,7 +387,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             // failed-lookup message carries the entry as text.
             if (!s_listOfUomCodesByEntry.ContainsKey(uomEntry))
             {
-                string query = Sbo.SboCommandsCommon.GetUomCodeOfUomEntry(uomEntry, Connection.DbCultureInfo);
+                string query = Sbo.SboCommands.GetUomCodeOfUomEntry(uomEntry, Connection.DbCultureInfo);
                 using (var rs = Utilities.SboRecordsetHelper.RunQuery(s_log, query, Connection, null))
                 {
                     if (rs.RecordCount == 0)

@@ -5,10 +5,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 
 using Fensanix.Foundation;
-using Fensanix.Foundation.Common.Sbo;
 using Fensanix.Foundation.Diagnostics;
 
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;

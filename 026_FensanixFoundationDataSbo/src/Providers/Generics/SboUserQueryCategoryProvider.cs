@@ -5,12 +5,10 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 
 using Fensanix.Foundation;
-using Fensanix.Foundation.Common.Sbo;
 using Fensanix.Foundation.Diagnostics;
 
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
@@ -230,7 +228,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         {
             s_log.DebugFormat("Getting category with name '{0}'", name);
 
-            string sqlQueryText = SboCommandsCommon.GetQueryGetUserQueryCategoryByName(name);
+            string sqlQueryText = SboCommands.GetQueryGetUserQueryCategoryByName(name);
 
             // The recordset is disposed when the block ends, including on the throw below. GetBO
             // runs inside the block, so CategoryId is read while the recordset is still open.

@@ -257,7 +257,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
             s_log.DebugFormat("Getting user query with name '{0}'", name);
 
-            var query = SboCommandsCommon.GetQueryGetUserQueryByName(name);
+            var query = SboCommands.GetQueryGetUserQueryByName(name);
 
             int recordCount;
             T retVal;

@@ -201,7 +201,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				}
 
 				if (s_log.IsDebugEnabled)
-					s_log.DebugFormat("Deleting TordeniaBusinessObject with key '{0}'", this.GetPrimaryKeyValue(bo));
+					s_log.DebugFormat("Deleting TordeniaBusinessObject with key '{0}'", GetPrimaryKeyValue(bo));
 
 				// --------------------------------------------------------------------------------
 				// History
@@ -420,7 +420,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				}
 
 				if (s_log.IsDebugEnabled)
-					s_log.DebugFormat("Updating TordeniaBusinessObject with key '{0}'", Convert.ToString(this.GetPrimaryKeyValue(bo), CultureInfo.InvariantCulture));
+					s_log.DebugFormat("Updating TordeniaBusinessObject with key '{0}'", Convert.ToString(GetPrimaryKeyValue(bo), CultureInfo.InvariantCulture));
 
 				// --------------------------------------------------------------------------------
 				// History
@@ -486,7 +486,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
 			// A line can only be updated on its own when it has a version column, so concurrent
 			// edits still become visible.
-			Collection<BusinessObjectPropertyInfo> verChangeProps = BusinessObjectsInfo.Instance[line.GetType()].GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> verChangeProps = BusinessObjectsInfo.Instance[line.GetType()].GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
 			if (verChangeProps.Count == 0)
 			{
@@ -587,7 +587,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
 		private static BusinessObjectPropertyInfo GetParentLinkBusinessObjectPropertyInfo(BusinessObjectInfo boInfo)
 		{
-			Collection<BusinessObjectPropertyInfo> links = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.ParentLink);
+			Collection<BusinessObjectPropertyInfo> links = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.LinkToParent);
 
 			// A line type must have exactly one parent link property; this is what ties it to its
 			// header or parent line.
@@ -701,14 +701,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			}
 			else
 			{
-				Collection<BusinessObjectPropertyInfo> createAtProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.CreatedAt);
+				Collection<BusinessObjectPropertyInfo> createAtProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.CreateDateTime);
 				foreach (BusinessObjectPropertyInfo createAtProp in createAtProps)
 				{
 					createAtProp.PropertyInfo.SetValue(bo, now, null);
 				}
 			}
 
-			Collection<BusinessObjectPropertyInfo> createUserProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.CreateUser);
+			Collection<BusinessObjectPropertyInfo> createUserProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.CreateBy);
 
 			foreach (BusinessObjectPropertyInfo createUserProp in createUserProps)
 			{
@@ -716,7 +716,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			}
 
 			// A new record always starts at version 1; updates raise it from there.
-			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
 			foreach (BusinessObjectPropertyInfo versionProp in versionProps)
 			{
@@ -784,7 +784,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			}
 			else
 			{
- 				Collection<BusinessObjectPropertyInfo> updateAtProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.UpdatedAt);
+ 				Collection<BusinessObjectPropertyInfo> updateAtProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.UpdateDateTime);
 
 				foreach (BusinessObjectPropertyInfo updateAtProp in updateAtProps)
 				{
@@ -792,7 +792,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				}
 			}
 
-			Collection<BusinessObjectPropertyInfo> updateUserProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.UpdateUser);
+			Collection<BusinessObjectPropertyInfo> updateUserProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.UserSign);
 
 			foreach (BusinessObjectPropertyInfo updateUserProp in updateUserProps)
 			{
@@ -809,7 +809,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 		{
 			BusinessObjectInfo boInfo = BusinessObjectsInfo.Instance[typeof(T)];
 
-			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
 			if (versionProps.Count == 0)
 			{
@@ -830,7 +830,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 		{
 			BusinessObjectInfo boInfo = BusinessObjectsInfo.Instance[typeof(T)];
 
-			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> versionProps = boInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
 			if (versionProps.Count == 0)
 			{
@@ -984,7 +984,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			bool checkVersion = false;
 			string versionColumnName = null;
 
-			Collection<BusinessObjectPropertyInfo> verChangeProps = childLineBoInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> verChangeProps = childLineBoInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 			if (verChangeProps.Count > 0)
 			{
 				// ReSharper disable once NotAccessedVariable
@@ -1134,7 +1134,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			// --------------------------------------------------------------------------------
 			// Set the counting lines property
 			// --------------------------------------------------------------------------------
-			Collection<BusinessObjectPropertyInfo> lineVerChangeProp = lineInfo.GetFunctionProperties(TordeniaFieldFunctionType.VersionChange);
+			Collection<BusinessObjectPropertyInfo> lineVerChangeProp = lineInfo.GetFunctionProperties(TordeniaFieldFunctionType.Version);
 
 			// New lines start at version 1, like new headers.
 			foreach (BusinessObjectPropertyInfo verChangeProp in lineVerChangeProp)

@@ -4,9 +4,7 @@ using System.Data;
 using System.Reflection;
 using System.Collections.Generic;
 
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 
@@ -81,6 +79,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         protected override TordeniaCommandProviderBase GetViewProvider()
         {
             return new TordeniaCommandProviderInternal(Connection);
+        }
+
+        /// <summary>
+        /// These business objects live in the database only and are never read from an SBO object.
+        /// </summary>
+        protected override T ConvertSboObjectToBO(object obj)
+        {
+            throw new NotSupportedException("Business objects of the internal database can not be converted from an SBO object");
         }
 
         /// <summary>

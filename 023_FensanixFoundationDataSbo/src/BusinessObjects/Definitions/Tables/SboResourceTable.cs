@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Common.Constants;
 
 namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 {

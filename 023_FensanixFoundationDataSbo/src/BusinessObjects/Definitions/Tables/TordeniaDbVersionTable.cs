@@ -5,8 +5,6 @@ using Fensanix.Foundation.Data.Sbo.Attributes;
 
 // NOTE! Usings for the Fensanix Code Generator added! Do not modify because the file will be regenerated!!!! 
 // CODEGEN USING START
-using Fensanix.Foundation.Extensions;
-using Fensanix.Foundation.Logging;
 // CODEGEN USING END
 
 

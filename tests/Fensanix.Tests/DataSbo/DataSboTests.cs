@@ -1,0 +1,185 @@
+using System;
+using System.Data;
+using System.Globalization;
+using Fensanix.Foundation;
+using Fensanix.Foundation.Data.DbClient;
+using Fensanix.Foundation.Data.HanaClient;
+using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Xunit;
+
+namespace Fensanix.Tests.DataSbo
+{
+    [SboTableDefinition("TORDENIA_TEST")]
+    [SboBusinessObject(typeof(object), TordeniaBoStyleVersion = 2)]
+    public class TestBo : SboBusinessObject
+    {
+        [SboColumnDefinition(IsPrimaryKey = true, CanBeNull = false)]
+        public string Code { get; set; }
+
+        [SboColumnDefinition("Active", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        public bool Active { get; set; }
+
+        [SboColumnDefinition("Qty")]
+        public double Qty { get; set; }
+
+        [SboColumnDefinition("CreateDate", UsedUpToBoStyleVersion = 1)]
+        public DateTime? CreateDate { get; set; }
+
+        [SboColumnDefinition("Stamp", SboBOColumnConverterType = typeof(SboDateTimeConvertor))]
+        public DateTime? Stamp { get; set; }
+    }
+
+    public class DataSboTests
+    {
+        private static TordeniaRecordsetExternal Rows(params object[][] rows)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Code", typeof(string));
+            table.Columns.Add("Active", typeof(string));
+            table.Columns.Add("Qty", typeof(decimal));
+            table.Columns.Add("Stamp", typeof(string));
+            foreach (var row in rows)
+                table.Rows.Add(row);
+            return new TordeniaRecordsetExternal(table);
+        }
+
+        [Fact]
+        public void AttributesDescribeTheBusinessObject()
+        {
+            BusinessObjectInfo info = BusinessObjectsInfo.Instance[typeof(TestBo)];
+            Assert.Equal("TORDENIA_TEST", info.TableName);
+            Assert.Equal(2, info.TordeniaBoStyleVersion);
+            Assert.False(info.LogHistoryAllowed);
+            // A column attribute without a name takes the name of its property.
+            Assert.Equal("Code", info.PrimaryKeys[0].ColumnDefinition.ColumnName);
+        }
+
+        [Fact]
+        public void RowIsMappedThroughTheColumnAttributesAndConvertors()
+        {
+            using (var rs = Rows(new object[] { "A1", "Y", 2.5m, "2020-01-02T03:04:05.006" }))
+            {
+                // CreateDate is not in the row: a column of an older style version must not be read.
+                var bo = TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetRowToBO<TestBo>(rs);
+                Assert.Equal("A1", bo.Code);
+                Assert.True(bo.Active);
+                Assert.Equal(2.5, bo.Qty);
+                Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5, 6), bo.Stamp);
+                rs.MoveNext();
+                Assert.Null(TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetRowToBO<TestBo>(rs));
+            }
+            using (var rs = Rows(new object[] { "A", "N", 1m, null }, new object[] { "B", "Y", 2m, null }))
+            {
+                var all = TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetToBOCollection<TestBo>(rs);
+                Assert.Equal(new[] { "A", "B" }, new[] { all[0].Code, all[1].Code });
+                Assert.False(all[0].Active);
+            }
+        }
+
+        [Fact]
+        public void SelectFollowsTheStyleVersionAndTheDialect()
+        {
+            BusinessObjectInfo info = BusinessObjectsInfo.Instance[typeof(TestBo)];
+            DbQueryBuilder hana = new HanaTool(null, CultureInfo.InvariantCulture).GetQueryBuilder();
+            TordeniaInternalBusinessObjectHelper.AddSelectFromStatementGetBO(hana, info, false, 5, false);
+            Assert.Equal("SELECT TOP 5 \"Code\", \"Active\", \"Qty\", TO_VARCHAR( \"Stamp\", 'YYYY-MM-DD HH24:MI:SS.FF3' ) AS \"Stamp\"\r\n FROM \"TORDENIA_TEST\"", ((string)hana).Trim());
+
+            DbQueryBuilder sql = new SqlTool(null, CultureInfo.InvariantCulture).GetQueryBuilder();
+            TordeniaInternalBusinessObjectHelper.AddSelectFromStatementGetBO(sql, info, false, 0, false);
+            Assert.StartsWith("SELECT \"Code\"", ((string)sql).Trim());
+            Assert.Contains("CONVERT( VARCHAR(40), \"Stamp\", 126 ) AS \"Stamp\"", (string)sql);
+            Assert.DoesNotContain("CreateDate", (string)sql);
+        }
+
+        [Fact]
+        public void DirectConnectionFollowsTheServerType()
+        {
+            var hana = new SboConnectionString { ServerType = SboServerType.HANA, Server = "NDB@hana:30015", CompanyDB = "SBODEMO", DbUserName = "u", DbPassword = "p" };
+            using (var connection = TordeniaDbConnectionMgr.GetDirectConnection(hana))
+            {
+                Assert.IsType<TordeniaDbConnectionHana>(connection);
+                Assert.Equal(TordeniaDbConnectionType.Direct, connection.ConnectionType);
+            }
+            var sql = new SboConnectionString { ServerType = SboServerType.MSSQL2016, Server = "sql", CompanyDB = "SBODEMO", DbUserName = "u", DbPassword = "p" };
+            using (var connection = TordeniaDbConnectionMgr.GetDirectConnection(sql))
+            {
+                Assert.IsType<TordeniaDbConnectionSql>(connection);
+            }
+            Assert.Throws<NotSupportedException>(() => TordeniaDbConnectionMgr.GetDirectConnection(new SboConnectionString { ServerType = SboServerType.DB_2 }));
+        }
+
+        [Fact]
+        public void ConvertorsMapColumnValuesBothWays()
+        {
+            var boolean = new SboBooleanConvertor();
+            Assert.Equal(false, boolean.ConvertColumnToBOProperty(null));
+            Assert.Equal(false, boolean.ConvertColumnToBOProperty("y"));
+            Assert.Equal("Y", boolean.ConvertBOPropertyToColumn(true));
+            Assert.Null(boolean.ConvertBOPropertyToColumn(null));
+            Assert.Throws<FensanixException>(() => boolean.ConvertColumnToBOProperty(1));
+
+            var tree = new SboItemTreeTypeConvertor();
+            Assert.Equal(SboItemTreeType.Assembly, tree.ConvertColumnToBOProperty("A"));
+            Assert.Equal(SboItemTreeType.NoBom, tree.ConvertColumnToBOProperty("X"));
+            Assert.Equal("I", tree.ConvertBOPropertyToColumn(SboItemTreeType.Ingredient));
+
+            var status = new SboDocStatusConvertor();
+            Assert.Equal(SboDocStatus.Open, status.ConvertColumnToBOProperty("O"));
+            Assert.Equal(SboDocStatus.Close, status.ConvertColumnToBOProperty("C"));
+
+            var dateTime = new SboDateTimeConvertor();
+            Assert.Equal(new DateTime(2021, 12, 31, 23, 59, 58), dateTime.ConvertColumnToBOProperty("2021-12-31 23:59:58"));
+            Assert.Throws<FensanixException>(() => dateTime.ConvertColumnToBOProperty("2021-12-31"));
+        }
+
+        [Fact]
+        public void ObjectTypeAttributeKeepsTheNameAndTheValueIsTheDiApiCode()
+        {
+            var attribute = (SboObjectTypeAttribute)Attribute.GetCustomAttribute(typeof(Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics.SboSalesOrder<>), typeof(SboObjectTypeAttribute));
+            SboObjectType parsed;
+            Assert.True(Enum.TryParse(attribute.ObjectType, out parsed));
+            Assert.Equal((int)SAPbobsCOM.BoObjectTypes.oOrders, (int)parsed);
+            Assert.Equal("17", SboHelper.ConvertObjectTypeToString(parsed));
+            Assert.True(SboHelper.IsSameObjectType(SboObjectType.oInventoryGenExit, "60"));
+            Assert.Equal((int)SAPbobsCOM.BoFieldTypes.db_Numeric, (int)SboFieldType.Numeric);
+        }
+
+        [Fact]
+        public void ExternalRecordsetCursorStopsAtBothEnds()
+        {
+            using (var empty = Rows())
+            {
+                Assert.True(empty.BoF && empty.EoF);
+            }
+            using (var rs = Rows(new object[] { "A", "Y", 1.5m, DBNull.Value }, new object[] { "B", "N", 2m, "x" }))
+            {
+                Assert.Equal(1.5, rs["Qty"]);
+                Assert.Null(rs["Stamp"]);
+                rs.MoveNext();
+                rs.MoveNext();
+                Assert.True(rs.EoF);
+                Assert.Equal("B", rs["Code"]);
+                rs.MovePrevious();
+                rs.MovePrevious();
+                Assert.True(rs.BoF);
+                Assert.Equal("A", rs.GetTypedValue<string>(0));
+                Assert.Throws<Exception>(() => rs.RedoOriginalQuery());
+            }
+        }
+
+        [Fact]
+        public void SboTimeIsHoursAndMinutes()
+        {
+            var time = new DateTime(2022, 3, 4, 14, 5, 59);
+            Assert.Equal(1405, time.ConvertTimeToSboTime());
+            Assert.Equal(new DateTime(2022, 3, 4, 9, 30, 0), time.GetDateTimeWithSboTime(930));
+            Assert.Equal(new DateTime(2022, 3, 4), time.ConvertDateToSboDate());
+        }
+    }
+}
