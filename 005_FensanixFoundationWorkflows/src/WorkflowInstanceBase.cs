@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Reflection;
 using System.Transactions;
+using Binder = Fensanix.Foundation.Workflows.Parameters.Binder;
 
 namespace Fensanix.Foundation.Workflows
 {

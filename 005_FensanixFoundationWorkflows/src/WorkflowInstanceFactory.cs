@@ -101,7 +101,7 @@ namespace Fensanix.Foundation.Workflows
             }
             catch (MissingMethodException exc)
             {
-                throw new FensanixException(FensanixErrors.CannotCreateInstanceOfType(s_log, type, args), exc);
+                throw new FensanixException(Fensanix.Foundation.FensanixErrors.CannotCreateInstanceOfType(s_log, type, args), exc);
             }
             catch (TypeInitializationException exc)
             {

@@ -55,7 +55,7 @@ namespace Fensanix.Foundation.HWInterfacing
 		public long GetTimeFrequency()
 		{ return Stopwatch.Frequency; }
 
-		public void SetJobStartTime(Job job, int delayInMs, bool relative)
+		public void SetJobStartTime(Job job, int delayInMs, bool relative = false)
 		{
 			// Relative mode adds the delay to the job's previous start time, so a repeating job
 			// keeps a fixed cadence. For example, with a frequency of 10,000,000 ticks per second,

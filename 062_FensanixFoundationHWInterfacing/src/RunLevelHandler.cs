@@ -10,7 +10,7 @@ namespace Fensanix.Foundation.HWInterfacing
 	/// </summary>
 	internal class RunLevelConfig
 	{
-		public RunLevelConfig(int level, RunLevelCodeDelegate upgradeTo, RunLevelCodeDelegate downgrade)
+		public RunLevelConfig(int level, RunLevelCodeDelegate upgradeTo = null, RunLevelCodeDelegate downgrade = null)
 		{
 			Level = level;
 			UpgradeTo = upgradeTo;

@@ -478,8 +478,8 @@ namespace Fensanix.Foundation.Licensing {
                     throw new Exception("License field: hardware and other keys is invalid (,)");
                 }
                 licRow.LicensedHardwareKeyTrans = keys[0];
-                licRow.LicensedSystemTrans = keys[1];
-                licRow.LicensedInstallationIDTrans = keys[2];
+                licRow.LicensedInstallationIDTrans = keys[1];
+                licRow.LicensedSystemTrans = keys[2];
             }
         }
         #endregion

@@ -260,6 +260,14 @@ namespace Fensanix.Foundation.Workflows.Wwf
 			}
 		}
 
+		/// <summary>
+		/// Messages are handed to the WWF instance at once by the MessageService, so none wait
+		/// here to be dropped.
+		/// </summary>
+		protected override void DoResetMessages()
+		{
+		}
+
 		private void TerminateFlow()
 		{
 			// A flow that was created but never started has no running WWF instance, so only its

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Licensing.Data.Definitions;
 using Fensanix.Foundation.Utilities;
 using SAPBusinessOneLicense;
 using SBOLicense;
-using SBO.AddonLogic;
 using System;
 using System.Collections.Generic;
 using System.IO;

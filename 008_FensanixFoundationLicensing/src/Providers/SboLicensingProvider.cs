@@ -1,7 +1,6 @@
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using SAPBusinessOneLicense;
-using SBO.AddonLogic;
 using System;
 using System.Reflection;
 

@@ -12,7 +12,7 @@ namespace Fensanix.Foundation.HWInterfacing.Jobs
 
         private ExecuteDelegate m_execute;
 
-        public JobOnProvider(Provider provider, ExecuteDelegate execute, object data)
+        public JobOnProvider(Provider provider, ExecuteDelegate execute, object data = null)
             : base(provider.Environment)
         {
             Provider = provider;

@@ -95,7 +95,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
             m_rxMsg = new byte[Defs.RxBufSize];
             m_rxMsgLen = 0;
             // Stream mode is the default, so cur-weight, tare and zero return
-            // OperationNotSupported until the "stream" parameter is set to false.
+            // CommandNotAccepted until the "stream" parameter is set to false.
             m_streamMode = true;
             m_activeRequest.Job = null;
         }
@@ -160,17 +160,17 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 			// 500.
 			if (m_runLevel.ActiveRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : runLevelStandby))
 			{
-				result.SetAttribute("error", ErrorCodes.ProviderNotOpen.ToString());
+				result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
 				return;
 			}
 
 			if (m_streamMode) //Online stream
 			{
-				result.SetAttribute("error", ErrorCodes.OperationNotSupported.ToString());
+				result.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
 				return;
 			}
 
-			int count = SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1);
+			int count = SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1, 1);
 			// A negative count cancels only a running "CW" poll; no response is written in either
 			// case.
 			if (count < 0) //stop
@@ -193,8 +193,8 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 				m_activeRequest.Cmd = "CW";
 				// count 0 means poll until cancelled; a positive count stops after that many
 				// requests.
-				m_activeRequest.Count = SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1);
-				m_activeRequest.Delay = SystemInt32Convertor.ObjectToInt(data.GetAttribute("delay"), 500);
+				m_activeRequest.Count = SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1, 1);
+				m_activeRequest.Delay = SystemInt32Convertor.ObjectToInt(data.GetAttribute("delay"), 500, 500);
 			}
 			// Start delay 0 sends the first "Q" at once; later requests follow after the requested
 			// delay.
@@ -206,13 +206,13 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         {
             if (m_runLevel.ActiveRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : 500))
             {
-                result.SetAttribute("error", ErrorCodes.ProviderNotOpen.ToString());
+                result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
                 return;
             }
 
             if (m_streamMode) //Online stream
             {
-                result.SetAttribute("error", ErrorCodes.OperationNotSupported.ToString());
+                result.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
                 return;
             }
 
@@ -224,13 +224,13 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         {
             if (m_runLevel.ActiveRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : 500))
             {
-                result.SetAttribute("error", ErrorCodes.ProviderNotOpen.ToString());
+                result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
                 return;
             }
 
             if (m_streamMode) //Online stream
             {
-                result.SetAttribute("error", ErrorCodes.OperationNotSupported.ToString());
+                result.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
                 return;
             }
 
@@ -244,7 +244,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 
             if (name == "stream")
             {
-                m_streamMode = SystemBooleanConvertor.ObjectToBool(value, true);
+                m_streamMode = SystemBooleanConvertor.ObjectToBool(value, true, true);
                 // Entering stream mode cancels any polling job, because the scale is expected to
                 // push weights without requests.
                 if (m_streamMode) { m_activeRequest.Job = null; }
@@ -487,7 +487,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                 IDataBlock data = new XmlDataBlock("dev");
                 data.SetAttribute("name", this.Name);
                 data.SetAttribute("cmd", "event:connector-error");
-                data.SetAttribute("error", ErrorCodes.ConnectionError.ToString());
+                data.SetAttribute("error", FensanixErrorCodes.ExceptionOccurred.ToString());
                 data.SetAttribute("msg", ex.Message);
                 this.Environment.SendToClients(data);
                 // Every failed attempt sends an event to clients; Step then fails, and

@@ -63,7 +63,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
             // 1000 when enabled, 500 otherwise.
             if (m_activeRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : 500))
             {
-                result.SetAttribute("error", ((int)ResultCode.ErrProviderNotOnline).ToString());
+                result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
                 return;
             }
 
@@ -82,7 +82,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         {
             if (m_activeRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : 500))
             {
-                result.SetAttribute("error", ((int)ResultCode.ErrProviderNotOnline).ToString());
+                result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
                 return;
             }
 
@@ -99,7 +99,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         {
             if (m_activeRunLevel < (this.Mode == ProviderMode.Enabled ? 1000 : 500))
             {
-                result.SetAttribute("error", ((int)ResultCode.ErrProviderNotOnline).ToString());
+                result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
                 return;
             }
 

@@ -74,7 +74,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
       // aims for.
       if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
       {
-        result.SetAttribute("error", Defs.ErrorCodeProviderNotReady.ToString());
+        result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
       }
       // Count defaults to 1. A negative count only cancels the running repeat. A count of 0
@@ -113,7 +113,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     { 
       if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
       {
-        result.SetAttribute("error", Defs.ErrorCodeProviderNotReady.ToString());
+        result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
       }
       string subUnit= data.GetAttribute("sub-unit");
@@ -129,7 +129,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         result.SetAttribute("error", "0");
         return;
       }
-      result.SetAttribute("error", Defs.ErrorCodeActionFailed.ToString());
+      result.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
       result.SetAttribute("msg", string.Format("ScaleStatus {0}", valueRef));
     }
 
@@ -137,7 +137,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     {
       if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
       {
-        result.SetAttribute("error", Defs.ErrorCodeProviderNotReady.ToString());
+        result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
       }
       string subUnit= data.GetAttribute("sub-unit");
@@ -152,7 +152,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         result.SetAttribute("error", "0");
         return;
       }
-      result.SetAttribute("error", Defs.ErrorCodeActionFailed.ToString());
+      result.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
       result.SetAttribute("msg", string.Format("ScaleStatus {0}", valueRef));
     }
 
@@ -207,7 +207,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
           }
           else
           {
-            dataBlock.SetAttribute("error", Defs.ErrorCodeActionFailed.ToString());
+            dataBlock.SetAttribute("error", FensanixErrorCodes.CommandNotAccepted.ToString());
             dataBlock.SetAttribute("msg", string.Format("ScaleStatus {0}", scaleStatus));
           }
           // With no client receiving events, the repeat stops.
@@ -281,7 +281,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         if (!m_mtActiveX.Scale(num))
         {
           s_log.WarnFormat("MTAWS Selecting scale {0} failed", num);
-          result.SetAttribute("error", Defs.ErrorCodeProvbiderUnsupportedSubunit.ToString());
+          result.SetAttribute("error", FensanixErrorCodes.SubUnitNotAvailable.ToString());
           return false;
         }
         s_log.DebugFormat("MTAWS Selecting scale {0} succeeded", num);

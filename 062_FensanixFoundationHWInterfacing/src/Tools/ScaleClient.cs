@@ -236,7 +236,7 @@ namespace Fensanix.Foundation.HWInterfacing.Tools
                 if (data.GetAttribute("name") == m_hwScaleDeviceName)
                 {
                     string devCmd = data.GetAttribute("cmd");
-                    int error = SystemInt32Convertor.ObjectToInt(data.GetAttribute("error"), 0);
+                    int error = SystemInt32Convertor.ObjectToInt(data.GetAttribute("error"), 0, 0);
                     if (devCmd == "event:cur-weight" && error == 0)
                     {
                        
