@@ -8,7 +8,11 @@ namespace Fensanix.Foundation.SlimScreen
     {
         None,
         ShowNew,
-        Update
+        Update,
+        /// <summary>
+        /// The screen's language was changed; its texts are looked up again.
+        /// </summary>
+        LanguageChanged
     }
 
     public interface IScreenInitialize

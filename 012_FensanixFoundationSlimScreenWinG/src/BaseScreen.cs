@@ -7,47 +7,27 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
-using Fensanix.Foundation.Common.Interfaces;
-using Fensanix.Foundation.Data.Sbo.Common.Connections;
-using Fensanix.Foundation.Data.Sbo.Common.Errors;
-using Fensanix.Foundation.Data.Sbo.Common.Identifiers.Guids;
-using Fensanix.Foundation.Data.Sbo.Common.Objects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
-using Fensanix.Foundation.Data.Sbo.Generators.SystemFieldManager;
-using Fensanix.Foundation.Data.Sbo.Helpers;
-using Fensanix.Foundation.Data.Sbo.Helpers.Documents;
-using Fensanix.Foundation.Data.Sbo.Logger;
-using Fensanix.Foundation.Data.Sbo.Queue.Foundation;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Exceptions;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Globalization;
-using Fensanix.Foundation.Plugins.Loggers;
-using Fensanix.Foundation.SlimScreen.Bindings;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.EventArgs;
-using Fensanix.Foundation.SlimScreen.Extensions;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
-using Fensanix.Foundation.SlimScreen.Utils;
-using Fensanix.Foundation.SlimScreen.WinGui.Helpers;
-using Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Helpers;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.WinGui.CItfCruz;
 using Fensanix.Foundation.WinGui.Extensions;
-using Fensanix.Foundation.WinGui.Helpers;
-using Fensanix.Foundation.WinGui.OPOS;
-using Fensanix.Foundation.WinGui.OPOS.Controls;
 using Button = System.Windows.Forms.Button;
 
 using Point = System.Drawing.Point;
+using Panel = System.Windows.Forms.Panel;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {
     public class BaseScreen : BaseScreenWithToolbar, ILocalizable
     {
         private bool m_initialErrorKeyIsError = true;
+        private ErrorWindow errorWindow;
         protected bool m_showErrorAsync = true;
         private bool m_allowGS1_128 = true;
 
@@ -242,13 +222,13 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         {
             base.OnVisibleChanged(e);
 
-            if (Visible && !string.IsNullOrEmpty(Utilities.ControlToFocus))
+            if (Visible && !string.IsNullOrEmpty(Fensanix.Foundation.WinGui.Utilities.ControlToFocus))
             {
-                Control control = this.GetControlByName(Utilities.ControlToFocus);
+                Control control = this.GetControlByName(Fensanix.Foundation.WinGui.Utilities.ControlToFocus);
 
                 control?.Select();
 
-                Utilities.ControlToFocus = null;
+                Fensanix.Foundation.WinGui.Utilities.ControlToFocus = null;
             }
         }
 
@@ -650,7 +630,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         /// Shows the modal error window. The screen is disabled meanwhile and re-enabled in
         /// finally, even if the dialog throws.
         /// </summary>
-        private void NotifyInvalidInput(string errorText)
+        protected void NotifyInvalidInput(string errorText)
         {
             Enabled = false;
 

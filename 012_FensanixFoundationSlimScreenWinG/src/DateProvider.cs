@@ -1,13 +1,7 @@
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {
     using Fensanix.Foundation.Resources;
-    using Fensanix.Foundation.Resources.Enums;
-    using Fensanix.Foundation.Shared;
     using Fensanix.Foundation.SlimScreen.Customization;
-    using Fensanix.Foundation.SlimScreen.Data.Customization;
-    using Fensanix.Foundation.SlimScreen.Enums;
-    using Fensanix.Foundation.SlimScreen.Shared;
-    using Fensanix.Foundation.SlimScreen.WinGui.DataProviders;
     using System;
     using System.ComponentModel;
     using System.Drawing;
@@ -216,7 +210,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         /// <param name="e">The <see cref="System.Windows.Forms.KeyPressEventArgs"/> instance containing the event data.</param>
         private void m_txt_KeyPress(object sender, KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // only enter numbers
             if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != 8)

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.StringResources;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;

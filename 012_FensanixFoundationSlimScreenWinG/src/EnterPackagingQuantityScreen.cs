@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
@@ -18,6 +17,7 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
 using Panel = Fensanix.Foundation.WinGui.Panel;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.TouchScreen.TransparentStyledLabel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
   public class EnterPackagingQuantityScreen : BaseScreen, IEnterPackagingQuantityScreen {
@@ -638,7 +638,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
       // 
       this.m_btnUp.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left)
             | AnchorStyles.Right;
-      this.m_btnUp.BackgroundImage = Resources.nav_up;
+      this.m_btnUp.BackgroundImage = Properties.Resources.nav_up;
       this.m_btnUp.RoundedCorners = RoundedCorners.TopRight | RoundedCorners.TopLeft;
       this.m_btnUp.BackgroundImageLayout = ImageLayout.Center;
       this.m_btnUp.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -657,7 +657,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
       // 
       this.m_btnDown.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left)
             | AnchorStyles.Right;
-      this.m_btnDown.BackgroundImage = Resources.nav_down;
+      this.m_btnDown.BackgroundImage = Properties.Resources.nav_down;
       this.m_btnDown.RoundedCorners = RoundedCorners.BottomRight | RoundedCorners.BottomLeft;
       this.m_btnDown.BackgroundImageLayout = ImageLayout.Center;
       this.m_btnDown.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
@@ -701,7 +701,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
       this.m_btnInfo.FlatAppearance.BorderSize = 0;
       this.m_btnInfo.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
       this.m_btnInfo.Font = new System.Drawing.Font("Verdana", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
-      this.m_btnInfo.Image = Resources.about48;
+      this.m_btnInfo.Image = Properties.Resources.about48;
       this.m_btnInfo.ImageAlign = ContentAlignment.MiddleRight;
       this.m_btnInfo.LocalizationKey = null;
       this.m_btnInfo.Location = new Point(0, 651);

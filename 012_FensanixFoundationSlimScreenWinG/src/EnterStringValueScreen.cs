@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui.TouchScreen;
+using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

@@ -161,10 +161,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
                     m_image.Image = null;
                     break;
                 case GS1ImageType.PaletteWithGS1Label:
-                    m_image.Image = Resources.paletWithGS1Label_ScanAllBarcodes;
+                    m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                     break;
                 case GS1ImageType.BoxWithGS1Label:
-                    m_image.Image = Resources.boxWithBarcode_ScanBarcode;
+                    m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                     break;
                 default:
                     m_image.Image = null;

@@ -15,6 +15,8 @@ using Fensanix.Foundation.HWInterfacing;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Barcode;
 using TouchScreenControls = Fensanix.Foundation.WinGui.TouchScreen;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Customization;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Logging.Interface;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui.TouchScreen;

@@ -9,7 +9,6 @@ using Fensanix.Foundation.Data.DataSetClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.WinGui;
-using CControl = Fensanix.Foundation.WinGui.Control;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Button = Fensanix.Foundation.WinGui.PocketSize.Button;
 
@@ -115,7 +114,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 		/// <param name="e">key press parameter</param>
 		public override void InterceptKeyPress( KeyPressEventArgs e )
 		{
-			Validate.IsNotNull( e, "e" );
+			Fensanix.Foundation.Validate.IsNotNull( e, "e" );
 
 			if ( m_txtBatchNumber.Focused && e.KeyChar == ( char ) Keys.Enter )
 			{

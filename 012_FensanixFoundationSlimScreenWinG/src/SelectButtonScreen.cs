@@ -7,7 +7,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Mvc.Services;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

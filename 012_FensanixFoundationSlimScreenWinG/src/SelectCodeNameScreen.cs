@@ -10,6 +10,7 @@ using Fensanix.Foundation.WinGui;
 using System.Data;
 using System.Text;
 using Fensanix.Foundation.Collections;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

@@ -5,15 +5,13 @@ using System.Windows.Forms;
 
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Barcode;
-using Fensanix.Foundation.Configuration;
 using Fensanix.Foundation.Data.DataSetClient;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Data;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
-using Fensanix.Foundation.StringResources;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {
@@ -80,7 +78,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter in the search box picks the address only when the filter has left exactly one
             // row. It is always marked handled, so with zero or several rows it does nothing.

@@ -127,7 +127,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter selects only when the filter leaves exactly one row; otherwise it is swallowed
             // and nothing is sent.

@@ -10,6 +10,7 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {
@@ -107,7 +108,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter in the text box submits the same way Forward does, and the key is marked
             // handled so it is not processed further.

@@ -19,6 +19,8 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
+using DataGrid = Fensanix.Foundation.WinGui.TouchScreen.DataGrid;
 
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
@@ -91,7 +93,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
     public override void InterceptKeyPress(KeyPressEventArgs e)
     {
-      Validate.IsNotNull(e, "e");
+      Fensanix.Foundation.Validate.IsNotNull(e, "e");
       KeyPressEventArgs eventArgsToBaseClass = e;
 
       if (m_txtStringValue.Focused && (e.KeyChar == '\r'))

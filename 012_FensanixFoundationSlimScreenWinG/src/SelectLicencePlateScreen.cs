@@ -17,6 +17,8 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
+using DataGrid = Fensanix.Foundation.WinGui.TouchScreen.DataGrid;
 
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
@@ -76,7 +78,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
     public override void InterceptKeyPress(KeyPressEventArgs e)
     {
-      Validate.IsNotNull(e, "e");
+      Fensanix.Foundation.Validate.IsNotNull(e, "e");
       KeyPressEventArgs eventArgsToBaseClass = e;
 
       // Enter in the text box submits, the same as the forward button. The key is marked handled

@@ -10,6 +10,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.WinGui;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {
@@ -83,7 +84,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
             // Enter in the filter box picks a reason only when the filter has narrowed the list to
             // exactly one row. It is swallowed in every case.
             if (m_txtReason.Focused && e.KeyChar == '\r') // Enter

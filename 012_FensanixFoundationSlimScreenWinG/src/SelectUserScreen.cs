@@ -11,6 +11,7 @@ using System.Data.Common;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

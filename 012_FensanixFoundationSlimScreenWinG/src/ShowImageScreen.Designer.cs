@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 {

@@ -274,6 +274,17 @@ namespace Fensanix.Foundation.WinGui
         }
 
         /// <summary>
+        /// Sets current quantity without a maximum check, so it may exceed MaxQuantity, which stays
+        /// as it was.
+        /// </summary>
+        public void SetCurrentQuantity(double currentQuantity, int numberOfDecimals)
+        {
+            m_numbersOfDigitsAfterDecimal = numberOfDecimals;
+            m_currentQuantity = FormattingHelper.FloorForDecimals(currentQuantity, m_numbersOfDigitsAfterDecimal);
+            DisplayCurrentQuantity();
+        }
+
+        /// <summary>
         /// Sets current quantity.
         /// </summary>
         /// <param name="currentQuantity">Double value represents current quantity.</param>

@@ -128,6 +128,11 @@ namespace Fensanix.Foundation.WinGui
 		TopRight = 0x2,
 		BottomRight = 0x4,
 		BottomLeft = 0x8,
-		All = TopLeft | TopRight | BottomRight | BottomLeft
+		All = TopLeft | TopRight | BottomRight | BottomLeft,
+		/// <summary>Other names of TopLeft, TopRight, BottomLeft, BottomRight.</summary>
+		UpperLeft = TopLeft,
+		UpperRight = TopRight,
+		LowerLeft = BottomLeft,
+		LowerRight = BottomRight
 	}
 }

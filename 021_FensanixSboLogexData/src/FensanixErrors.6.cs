@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.FensanixObjects;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.GS1;
-using Fensanix.Sbo.Logex.Shared.Interfaces.ThinClient;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using static Fensanix.Foundation.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data
 {

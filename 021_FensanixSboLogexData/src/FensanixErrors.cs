@@ -4,12 +4,16 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
 using System;
-using static Fensanix.Foundation.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data
 {
     public static partial class FensanixErrors
     {
+        private static FensanixError CreateError(ILog log, int errorCode, string format, params object[] parameters)
+        {
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, errorCode, format, parameters);
+        }
+
         /// <summary>
         /// Every error in this class uses a fixed number in the 3000000 range. The numbers are not
         /// in source order, so a new error has to pick a number that is not already taken anywhere

@@ -344,7 +344,7 @@ namespace Fensanix.Sbo.Logex.Data
         {
             // NO_SUBPLAN_SHARING is appended only on HANA with major version 97 or higher; every
             // other server gets the query back unchanged.
-            if (dbTool.DbServerType == DbServerType.Hana && Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider.SapHanaMajorVersion >= 97)
+            if (dbTool.DbServerType == DbServerType.HANA && Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider.SapHanaMajorVersion >= 97)
             {
                 // The hint goes after the whole statement, so this must be the last thing
                 // appended; anything appended after it would follow the WITH HINT clause.

@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Entities;
 
 namespace Fensanix.Sbo.Logex.Data
 {

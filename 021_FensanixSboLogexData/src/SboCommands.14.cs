@@ -313,7 +313,7 @@ namespace Fensanix.Sbo.Logex.Data
             dbQueryBuilder.Append(dbQueryBuilder.AsString(cardCode));
             dbQueryBuilder.Append(" ) AND ( ");
             // On MsSql, Address2 has to equal shipToAddress exactly, including any line breaks.
-            if (dbTool.DbServerType == DbServerType.MsSql)
+            if (dbTool.DbServerType == DbServerType.MSSQL)
             {
                 SqlCommandHelper.AddTableColumnName(dbQueryBuilder, "ORDR", "Address2");
                 dbQueryBuilder.Append(" = ");

@@ -147,7 +147,7 @@ namespace Fensanix.Sbo.Logex.Data
             query.Append( " = " + query.AsString( cardCode ) + " ) AND ( " );
             // On SQL the address must match exactly. Otherwise line feeds and carriage returns are
             // stripped from both sides, so addresses that differ only in line breaks still match.
-            if ( dbTool.DbServerType == DbClient.DbServerType.SQL )
+            if ( dbTool.DbServerType == DbClient.DbServerType.MSSQL )
             {
 	            SboDataCommon.SqlCommandHelper.AddTableColumnName( query, DbConstants.SapTableNames.OINV, DbConstants.SboTableColumnValues.ADDRESS2 );
 	            query.Append( " = " + query.AsString( shipToAddress ) );

@@ -1,7 +1,6 @@
 using System.Text;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Sbo.Logex.Shared.Objects.DataObjects;
 namespace Fensanix.Sbo.Logex.Data
 {
 	public static partial class SboCommands

@@ -3,23 +3,10 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Entities;
-using Fensanix.Foundation.Data.Entities.Object;
-using Fensanix.Foundation.Data.MetaObjects;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Id_generator;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Tasks;
-using Fensanix.Logex.Services;
-using Fensanix.Sbo.Logex.Data.Enums;
-using Fensanix.Sbo.Logex.Shared.Entities.KP;
-using Fensanix.Sbo.Logex.Data.Properties;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Entities;
-using Fensanix.Sbo.Logex.Shared.Entities.Product;
-using Fensanix.Sbo.Logex.Shared.Entities.Received;
-using Fensanix.Sbo.Logex.Shared.Entities.Shipment;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -60,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data
         public static string GetQueryGetNextItemOnPickList(int waveKey, string zoneCode, int lockedBy, List<string> listOfItemPickTypes1, List<string> listOfItemPickTypes2, out string preQueryForHana, CultureInfo dbCultureInfo, DbTool dbTool)
         {
             DbQueryBuilder cmd = dbTool.GetQueryBuilder(false);
-            var isHana = dbTool.DbServerType == DbServerType.dst_HANADB;
+            var isHana = dbTool.DbServerType == DbServerType.HANA;
             preQueryForHana = null;
             // The location join further down must name the same table the zone expansion produced,
             // which differs by database type.
@@ -414,7 +401,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// </summary>
         internal static string GetQueryGetReturnableItemsOfItemsRecursive(string itemCode, CultureInfo dbCultureInfo, DbTool dbTool, out string preQueryForHana)
         {
-	        var isHana = dbTool.DbServerType == DbServerType.dst_HANADB;
+	        var isHana = dbTool.DbServerType == DbServerType.HANA;
 	        preQueryForHana = null;
 			DbQueryBuilder cmd = dbTool.GetQueryBuilder(false);
             if (isHana)

@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data
             // the end can use the computed aliases SalesDocTypeLogCar, SalesDocEntryLogCar and
             // CardCode by name.
             DbQueryBuilder query = dbTool.GetQueryBuilder(false);
-            bool isHana = (DbServerType.SAPHANA == dbTool.DbServerType);
+            bool isHana = (DbServerType.HANA == dbTool.DbServerType);
 
             query.Append("SELECT * FROM ( \r\n SELECT ");
 

@@ -7,7 +7,7 @@ using Fensanix.Foundation.Data.SqlClient;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Builds the SELECT that reads item master data together with packaging types, units of

@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data
             // other server type, and any lower level, builds each level as an inline derived table
             // instead. Both branches must produce the same aliases and join keys, because the
             // joins after the switch refer to those aliases whichever branch ran.
-            if (dbTool.DbServerType == DbServerType.SQL && parameters.GroupingLevel >= InventoryGroupingLevel.Detail)
+            if (dbTool.DbServerType == DbServerType.MSSQL && parameters.GroupingLevel >= InventoryGroupingLevel.Detail)
             {
                 switch (parameters.GroupingLevel)
                 {

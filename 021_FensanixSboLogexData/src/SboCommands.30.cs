@@ -3,17 +3,11 @@ using System.Collections.Generic;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.DataObjects.DataInterfaces;
-using Fensanix.Foundation.Data.Sbo.Services;
 using Fensanix.Foundation.Data.DbClient;
 using System.Data.SqlClient;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Data.DataObjects.DocDataObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.DataInterfaces;
-using Fensanix.Sbo.Logex.Data.Parameters;
-using Fensanix.Sbo.Logex.Shared.Data;
 
 namespace Fensanix.Sbo.Logex.Data
 {

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Syex.Shared.Data.Contract;
 using Fensanix.Foundation.Data.DbClient;
 
 namespace Fensanix.Sbo.Logex.Data

@@ -13,7 +13,7 @@ namespace Fensanix.Sbo.Logex.Data
     /// string and does not run it. Values are inlined through the helper escaping or formatting
     /// calls, so keep using those helpers when adding conditions.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Sums the quantity on returns based on the given delivery, for one item, batch and

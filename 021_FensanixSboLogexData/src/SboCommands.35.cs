@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
-using Fensanix.Sbo.Logex.Shared.Diagnostics;
 
 namespace Fensanix.Sbo.Logex.Data
 {

@@ -6,14 +6,6 @@ using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.SqlClient.Sbo.Utilities;
-using Fensanix.Foundation.Shared;
-using Fensanix.Foundation.Shared.Item;
-using Fensanix.Foundation.Shared.User;
-using Fensanix.Sbo.Logex.Shared.ItemTransactionalInfo;
-using Fensanix.Sbo.Logex.Shared.Operation;
-using Fensanix.Sbo.Logex.Shared.QualityStatus;
-using Fensanix.Sbo.Logex.Shared.SystemControlObject;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Data {

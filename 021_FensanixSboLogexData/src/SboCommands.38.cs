@@ -3,8 +3,6 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Model;
-using Fensanix.Foundation.Data.SboClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.SboGui.Data;
 

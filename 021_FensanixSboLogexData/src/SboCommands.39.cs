@@ -7,15 +7,8 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Collections.ObjectModel;
 
-using Fensanix.Foundation.Data.CrystalReports;
-using Fensanix.Foundation.Data.Dal;
-using Fensanix.Foundation.Data.DataBaseCommand;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.DiValue;
-using Fensanix.Foundation.Data.Dto;
-using Fensanix.Foundation.Data.Shared.Dto;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.Utils;
 
 using SAPbobsCOM;
 

@@ -1,4 +1,3 @@
-using Fensanix.Foundation.SboGui.Components;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -9,36 +8,16 @@ namespace Fensanix.Sbo.Logex.Data
 
     using Fensanix.Foundation;
     using Fensanix.Foundation.Collections;
-    using Fensanix.Foundation.CommonConsts;
     using Fensanix.Foundation.Data;
     using Fensanix.Foundation.Data.DbClient;
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
-    using Fensanix.Foundation.Data.Sbo.SboProvider;
     using Fensanix.Foundation.Data.SqlClient;
     using Fensanix.Foundation.Diagnostics;
-    using Fensanix.Foundation.GS1.DataStructures;
-    using Fensanix.Sbo.Logex.Data.ActionRequirements;
     using Fensanix.Sbo.Logex.Data.DataObjects;
-    using Fensanix.Sbo.Logex.Data.DBCommand;
-    using Fensanix.Sbo.Logex.Data.DBCommands.WorkStationQueue;
-    using Fensanix.Sbo.Logex.Data.DBCommands.WorkStationQueue.IPasok;
-    using Fensanix.Sbo.Logex.Data.DBCommands.WorkStationQueue.IVyzdvih;
-    using Fensanix.Sbo.Logex.Data.DBCommands.WorkStationQueue.Zinus;
-    using Fensanix.Sbo.Logex.Data.Exceptions;
     using Fensanix.Sbo.Logex.Data.Extensions;
-    using Fensanix.Sbo.Logex.Data.FensanixCache;
-    using Fensanix.Sbo.Logex.Data.FensanixLogex.BusinessObjects;
-    using Fensanix.Sbo.Logex.Data.Queries;
-    using Fensanix.Sbo.Logex.Data.Queries.FreeStockInventory;
-    using Fensanix.Sbo.Logex.Data.Queries.FreeStockInventory.Paste;
     using Fensanix.Sbo.Logex.Data.SearchParams;
-    using Fensanix.Sbo.Logex.Data.Settings;
-    using Fensanix.Sbo.Logex.Shared.ContextContainers;
     using Fensanix.Sbo.Logex.Shared.Enums;
-    using Fensanix.Sbo.Logex.Shared.Enums.GTIN;
-    using Fensanix.Sbo.Logex.Shared.Messages;
-    using Fensanix.Sbo.Logex.Shared.Messages.Alerts;
 
     public static partial class SboCommands
     {

@@ -1,8 +1,6 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.GeneratedClasses.DTO;
-using Fensanix.Foundation.SboGui.Companies;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Shared;
 using System;
@@ -14,7 +12,7 @@ using System.Text;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
         #region Picklists
 

@@ -4,15 +4,11 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Parameters;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Sql;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Services;
 using Fensanix.Foundation.Data;
-using Fensanix.Sbo.Logex.Shared.BusinessObjects;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
 

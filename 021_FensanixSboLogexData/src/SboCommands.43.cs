@@ -6,8 +6,6 @@ using System.Text;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Globalization;
-using Fensanix.Sbo.Logex.Data.Utils;
-using TORDENIA_SlimScreen_Interfaces;
 
 namespace Fensanix.Sbo.Logex.Data
 {

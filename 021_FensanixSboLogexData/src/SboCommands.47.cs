@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data {
 	/// <summary>
 	/// Only versionless SBO SQL commands can go here!
 	/// </summary>
-	public static class SboCommands {
+	public static partial class SboCommands {
 		/// <summary>
 		/// Appends an open LEFT JOIN on a derived table of batch quantities per document line,
 		/// aliased batchesTableName. The caller must append the ON clause right after it, because

@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data
 	/// Values are escaped through SqlCommandHelper or the query builder, never concatenated raw,
 	/// with the exception of tableColumnName.
 	/// </summary>
-	public static class SboCommands
+	public static partial class SboCommands
     {
         #region Query result
 
@@ -302,7 +302,7 @@ namespace Fensanix.Sbo.Logex.Data
             command.Append(", ");
             SqlCommandHelper.AddTableColumnNameWithAs(command, "TORDENIA_OSSL", "LockedBy", "LockedBy");
 
-            if (dbTool.DbServerType == DbServerType.SAPHANA)
+            if (dbTool.DbServerType == DbServerType.HANA)
             {
                 // A never-counted location reports 2000-01-01. Inventory rows whose date also fell
                 // back to 2000-01-01 are not greater than that value, so they are never counted as
@@ -328,11 +328,11 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddTableColumnName(command, "TORDENIA_INVD", "StorLocCode");
             command.Append(" = " + command.AsString(locationCode));
             command.Append("\r\n AND ");
-            command.Append(GetCreateDateTimeFromInventoryDetailTable(dbTool.DbServerType == DbServerType.SAPHANA, dbTool));
+            command.Append(GetCreateDateTimeFromInventoryDetailTable(dbTool.DbServerType == DbServerType.HANA, dbTool));
             // The fallback date here must stay equal to the one in DateLastCount and in
             // GetCreateDateTimeFromInventoryDetailTable. Otherwise the comparison shifts for
             // locations without counts.
-            if (dbTool.DbServerType == DbServerType.SAPHANA)
+            if (dbTool.DbServerType == DbServerType.HANA)
             {
                 command.AppendFormat("\r\n > {0}( ( {1} ), TO_DATE('2000-01-01', 'YYYY-MM-DD') ) ", command.IFNULL,
                      GetQueryGetDateTimeLastCountedOperation(locationCode, dbTool));

@@ -9,16 +9,11 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
-using Fensanix.Sbo.Logex.Data.Helpers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.LGridDataStructures;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Sbo.DataObjects.VolumeDataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using SAPbobsCOM;
-using Fensanix.Sbo.Logex.Data.DataObjects.InventoryStructures;
-using Fensanix.Foundation.NS;
 
 namespace Fensanix.Sbo.Logex.Data
 {

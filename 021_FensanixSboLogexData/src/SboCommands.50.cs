@@ -16,12 +16,12 @@ namespace Fensanix.Sbo.Logex.Data
 	/// <summary>
 	/// The SboCommands is used to setup all command strings which are required to query the SBO database.
 	/// </summary>
-	public static class SboCommands
+	public static partial class SboCommands
 	{
 		internal static string GetQueryUpdateSetLocationsToCount(CycleCountSelectLocationInfo info, Collection<string> listOfLocationsToBeCounted, int userSign, DbTool dbTool)
         {
             //Create location tree if required
-            bool isMsSql = dbTool.DbServerType == DbServerType.MsSql;
+            bool isMsSql = dbTool.DbServerType == DbServerType.MSSQL;
             DbQueryBuilder sbQuery = dbTool.GetQueryBuilder();
             if (!String.IsNullOrEmpty(info.Zone))
             {

@@ -6,7 +6,7 @@ using System.Globalization;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Builds one SELECT of count registrations for a warehouse, optionally followed by a UNION

@@ -218,7 +218,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// <param name="dbTool">The database tool.</param>
         internal static string InsertPickListDeliveryData(BusinessObjects.TordeniaPickListDeliveryData deliveryData, CultureInfo cultureInfo, DbTool dbTool)
         {
-            bool isHana = dbTool.DbServerType == DbServerType.Hana;
+            bool isHana = dbTool.DbServerType == DbServerType.HANA;
 
             DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 

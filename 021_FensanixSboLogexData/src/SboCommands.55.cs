@@ -1,12 +1,8 @@
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Interfaces;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.GS1.GS1;
-using static Fensanix.Foundation.Data.SqlClient.SqlCommandHelper;
 using System.Text;
-using Fensanix.Foundation.Data.General;
 
 namespace Fensanix.Sbo.Logex.Data
 {

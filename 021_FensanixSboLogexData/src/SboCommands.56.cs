@@ -10,7 +10,6 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Licensing.Interfaces;
 using Fensanix.Sbo.Logex.Shared;
 
 namespace Fensanix.Sbo.Logex.Data {

@@ -5,10 +5,8 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Services;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.Tables;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 

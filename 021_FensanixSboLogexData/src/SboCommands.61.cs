@@ -2,16 +2,9 @@ using System.Globalization;
 using System.Linq;
 
 // Foundation
-using Fensanix.Foundation.Core;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.General.Exceptions;
-using Fensanix.Foundation.Data.SboBaseClasses;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.SqlClient.Plugins;
-using Fensanix.Foundation.General.Diagnostics;
-using Fensanix.Foundation.General.IO;
-using Fensanix.Foundation.GUI;
 
 using SAPbobsCOM;
 

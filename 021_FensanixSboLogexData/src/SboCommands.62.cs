@@ -3,7 +3,7 @@ using Fensanix.Foundation.Data.DbClient;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
 
         /// <summary>

@@ -1,11 +1,8 @@
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Shared.EntityClasses;
 using System;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Foundation.Shared.DataClasses;
 using System.Collections.ObjectModel;
-using Fensanix.Foundation.Shared;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data;
 

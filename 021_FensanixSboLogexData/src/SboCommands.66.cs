@@ -14,14 +14,14 @@ namespace Fensanix.Sbo.Logex.Data
     /// SqlCommandHelper escaping, and methods that receive a DbTool adapt the syntax to HANA or the
     /// other server type.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         #region Simple SQL commands
 
         /// <summary>S_A3HPE0147 Kiszállítás.kiszállítási lista beolvasása.all_picklist_quantities_by_item_due_date_and_storloc D1</summary>
         public static string GetAllPickListQuantitiesByItemNoLocation(int dueDateRange, CultureInfo cultureInfo, DbTool dbTool, string tordeniaWarehouse)
         {
-            bool isHanaDb = dbTool.DbServerType == DbServerType.HANADB;
+            bool isHanaDb = dbTool.DbServerType == DbServerType.HANA;
 
             // using new query builder
             var query = dbTool.GetQueryBuilder(false);
@@ -321,7 +321,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// </summary>
         internal static string GetContainerFromDocEntry(DbTool dbTool)
         {
-            string percentSignInSql = (dbTool.DbServerType == DbServerType.HANADB ? " || '%' " : " + '%' ");
+            string percentSignInSql = (dbTool.DbServerType == DbServerType.HANA ? " || '%' " : " + '%' ");
 
             StringBuilder query = new StringBuilder();
             query.Append("SELECT ");

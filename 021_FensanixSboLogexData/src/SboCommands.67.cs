@@ -5,10 +5,8 @@ using System.Globalization;
 using System.Text;
 
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Utilities;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.SqlClient.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data
 {

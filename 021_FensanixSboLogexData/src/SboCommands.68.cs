@@ -2,18 +2,14 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.SboClient.Sql;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Enumerations;
-using Fensanix.Foundation.Types.Types;
 
-using Fensanix.Sbo.Logex.Shared.Enumerations;
 using System.Data.SqlClient;
 using Fensanix.Sbo.Logex.Shared.Enums;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Returns the components of a production order that block its start, with the

@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// </summary>
         internal static string GetReferencedLocations(string oseCode, CultureInfo dbCulture, DbTool dbTool)
         {
-            var isHanaEnvironment = dbTool.DbServerType == DbServerType.HanaDB;
+            var isHanaEnvironment = dbTool.DbServerType == DbServerType.HANA;
             var queryBuilder = dbTool.GetQueryBuilder();
 
             if (isHanaEnvironment)

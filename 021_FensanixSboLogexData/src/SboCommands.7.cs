@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data
     /// <summary>
     /// Stores database commands used to retrieve/manipulate data in SBO database
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Gets the command to check if a report with specific path exists.

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-  public static class SboCommands
+  public static partial class SboCommands
   {
     /// <summary>
     /// Creates select query that creates recordset with all required materials inside production order (filtered by production order doc entries) which have zero or missing working hours of time registration

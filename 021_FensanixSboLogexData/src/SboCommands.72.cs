@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Shared.DiDapi;
 
 namespace Fensanix.Sbo.Logex.Data
 {

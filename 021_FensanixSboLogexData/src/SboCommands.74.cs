@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.Utilities;
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;

@@ -1,23 +1,13 @@
-using Fensanix.Foundation.Data.Documents;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.GS1;
-using Fensanix.Foundation.Data.Sbo.Forms;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.SqlObjects;
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Data.Specific;
-using Fensanix.Foundation.Data.Voids;
-using Fensanix.Foundation.Data.BusinessObjects;
-using Fensanix.Foundation.Data.BusinessObjects.Items;
-using Fensanix.Foundation.Data.BusinessObjects.Production;
-using Fensanix.Foundation.Data.SqlObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 
 namespace Fensanix.Sbo.Logex.Data

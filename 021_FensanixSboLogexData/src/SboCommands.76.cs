@@ -12,7 +12,7 @@ namespace Fensanix.Sbo.Logex.Data {
     using System.Globalization;
 
     [SuppressMessage( "Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling" )]
-    public static class SboCommands {
+    public static partial class SboCommands {
         #region Shipping to Sales Documents
 
         /// <summary>
@@ -234,13 +234,13 @@ namespace Fensanix.Sbo.Logex.Data {
             string query_RESULT = null;
             // tempTable and query_RESULT are only set for HANA and are only used inside the HANA
             // branches below.
-            if (dbTool.DbServerType == DbServerType.SAPHana) {
+            if (dbTool.DbServerType == DbServerType.HANA) {
                 tempTable = "TMP_GGIX";
                 query_RESULT = "Info2";
             }
 
             sqlBuilder.Append( "\r\n SELECT " );
-            if (dbTool.DbServerType == DbServerType.SAPHana) {
+            if (dbTool.DbServerType == DbServerType.HANA) {
                 sqlBuilder.Append( sqlBuilder.AsIdentifierWithAlias( tempTable, query_RESULT, "USER_CODE" ) );
             } else {
                 sqlBuilder.Append( sqlBuilder.AsIdentifier( "dbo" ) );
@@ -254,7 +254,7 @@ namespace Fensanix.Sbo.Logex.Data {
             }
             sqlBuilder.Append( "\r\n FROM " );
             sqlBuilder.Append( sqlBuilder.AsIdentifier( "TORDENIA_PLHE" ) );
-            if (dbTool.DbServerType == DbServerType.SAPHana) {
+            if (dbTool.DbServerType == DbServerType.HANA) {
                 sqlBuilder.Append( "\r\n INNER JOIN " );
                 // The alias equals the table name, so the ON clause can refer to TMP_GGIX.DocEntry
                 // on either side.

@@ -4,19 +4,13 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Sbo.Logex.Data.DileveryOutputLink;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Shared.SearchObjects;
 using System.Collections.ObjectModel;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.OutputLink;
-using Fensanix.Foundation.Data.Sbo.Vendors;
-using Fensanix.Sbo.Logex.Shared.Logger;
-using Fensanix.Sbo.Logex.Data.SearchParams.ParameterSearchObjects;
 namespace Fensanix.Sbo.Logex.Data
 {
     public static partial class SboCommands

@@ -1,19 +1,14 @@
-using Fensanix.Foundation.Data.File;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Classes;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.SqlClient.Queries;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Queries;
 using Fensanix.Foundation.Resources;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
-using Fensanix.Sbo.Logex.Shared.Exceptions;
 
 namespace Fensanix.Sbo.Logex.Data
 {

@@ -5,13 +5,12 @@ namespace Fensanix.Sbo.Logex.Data
     using System.Collections.ObjectModel;
     using Foundation.Data.DbClient;
     using Foundation.Data.SqlClient;
-    using Foundation.Data.SqlClient.Commands.Entities;
     using System.Linq;
 
     /// <summary>
     /// Class Logex queries.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Gets the storage location for suggested locations.

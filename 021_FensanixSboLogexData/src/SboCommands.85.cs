@@ -1,12 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 
-using Fensanix.Foundation.Data.Base.Model;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Data.Document;
 
 namespace Fensanix.Sbo.Logex.Data
 {

@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data
     /// This class contains the general static SQL commands using in the SBO DI API and 
     /// DB addon.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
 	{       
         /// <summary>
         /// Creates the Get SAP serial number from stock in warehouse not managed by Fensanix for warehouse transfer request query.

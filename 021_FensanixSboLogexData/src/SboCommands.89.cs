@@ -4,15 +4,9 @@ using System.Globalization;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.SqlClient.StoredProcedures;
-using Fensanix.Foundation.Data.Xml;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.AppAgent;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Documents;
-using Fensanix.Foundation.Data.Sbo.MapperClasses;
-using Fensanix.Foundation.Data.Sbo.Udo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data

@@ -6,7 +6,6 @@ using System.Text;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Log;
 using Fensanix.Sbo.Logex.Shared;
 using SAPbobsCOM;
 

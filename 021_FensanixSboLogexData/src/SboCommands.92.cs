@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
-using Fensanix.Sbo.Logex.Data.UDO;
 using Fensanix.Foundation.Data.SqlClient;
 
 namespace Fensanix.Sbo.Logex.Data

@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.MsSql;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using System;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;

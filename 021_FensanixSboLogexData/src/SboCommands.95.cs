@@ -7,13 +7,11 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Data.Components.POTransaction;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Enums;
 
 namespace Fensanix.Sbo.Logex.Data
 {
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Builds an UPDATE that detaches the given serial numbers from their logistic unit by

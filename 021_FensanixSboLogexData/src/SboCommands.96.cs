@@ -14,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Data
 {
     #region public class SboCommands
 
-    public static class SboCommands
+    public static partial class SboCommands
     {
         #region public static string GetQueryGetOpenSalesInvoiceLine(int salesInvoiceDocEntry, string itemCode, string cardCode, DbTool dbTool)
 

@@ -5,21 +5,15 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Enums;
-using Fensanix.Foundation.JsonLogging;
-using Fensanix.Foundation.Localize;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Data.Types;
-using Fensanix.Sbo.Logex.Modules.Crp.Constants;
-using Fensanix.Sbo.Logex.Modules.Inb.Data;
-using Fensanix.Sbo.Logex.Modules.Inb.Data.DataTransferObjects;
-using Fensanix.Sbo.Logex.Modules.Gmt;
 
 namespace Fensanix.Sbo.Logex.Data
 {
 	public static partial class SboCommands
 	{
+		private static readonly ILog s_log = LogProvider.GetLogger(typeof(SboCommands));
+
 		#region INBOUND
 		internal static string ObtainTableLockForHana(string tableName, DbTool dbTool)
 		{

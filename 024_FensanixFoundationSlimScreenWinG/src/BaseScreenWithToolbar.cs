@@ -217,7 +217,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
 		protected enum KeyboardStyle
 		{
 			CompleteKeyboard,
-			NumericKeyPad
+			NumericKeyPad,
+
+			// Other names the touch screens use.
+			Alphanumeric = CompleteKeyboard,
+			Alpha = CompleteKeyboard,
+			Numeric = NumericKeyPad
 		}
 	}
 }

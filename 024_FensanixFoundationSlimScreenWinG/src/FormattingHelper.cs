@@ -28,7 +28,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui {
     /// <summary>
     /// Creates formatted quantity string.
     /// </summary>
-    public static String BuildQuantity(double quantity, String uom, bool showDecimalSeparator = false) {
+    public static String BuildQuantity(double quantity, String uom = null, bool showDecimalSeparator = false) {
       StringBuilder type = new StringBuilder();
       // F99 writes the full 99 decimal places, then trailing zeros are cut, so 2.5 gives "2.5" and
       // 3.0 gives "3." in an invariant-style culture.

@@ -20,6 +20,9 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
+using Form = System.Windows.Forms.Form;
+using MessageBox = System.Windows.Forms.MessageBox;
+using Button = System.Windows.Forms.Button;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui
 {
@@ -82,7 +85,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
             IResourceStore resourceStore,
             IDeviceController deviceController)
         {
-            Validate.IsNotNull(deviceController, "DeviceController");
+            Fensanix.Foundation.Validate.IsNotNull(deviceController, "DeviceController");
             s_log.DebugFormat(".ctor -- Start; deviceType = {0}; deviceInstanceId = {1}", deviceController.DeviceType, deviceController.DeviceInstanceId);
 
             m_screenAssemblies = screenAssemblies;
@@ -434,9 +437,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             s_log.Debug("ShowScreen -- Start");
 
-            Validate.IsNotNull(initializedScreen, "initializedScreen");
+            Fensanix.Foundation.Validate.IsNotNull(initializedScreen, "initializedScreen");
             Control control = initializedScreen as Control;
-            Validate.IsNotNull(control, "control");
+            Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
             ShowControl(control, isPersistent);
 
@@ -447,9 +450,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             s_log.Debug("ShowHeaderInfoScreen -- Start");
 
-            Validate.IsNotNull(initializedScreen, "initializedScreen");
+            Fensanix.Foundation.Validate.IsNotNull(initializedScreen, "initializedScreen");
             Control control = initializedScreen as Control;
-            Validate.IsNotNull(control, "control");
+            Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
             ShowControlHeaderInfo(control, isPersistent);
 
@@ -460,9 +463,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             s_log.Debug("ShowSubControl -- Start");
 
-            Validate.IsNotNull(initializedScreen, "initializedScreen");
+            Fensanix.Foundation.Validate.IsNotNull(initializedScreen, "initializedScreen");
             Control control = initializedScreen as Control;
-            Validate.IsNotNull(control, "control");
+            Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
             ShowControlSubInfo(control, isPersistent);
            
@@ -649,7 +652,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             try
             {
-                Validate.IsNotNull(control, "control");
+                Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
                 if (this.InvokeRequired)
                 {
@@ -943,7 +946,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             try
             {
-                Validate.IsNotNull(control, "control");
+                Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
                 if (this.InvokeRequired)
                 {
@@ -988,7 +991,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
         {
             try
             {
-                Validate.IsNotNull(control, "control");
+                Fensanix.Foundation.Validate.IsNotNull(control, "control");
 
                 if (this.InvokeRequired)
                 {

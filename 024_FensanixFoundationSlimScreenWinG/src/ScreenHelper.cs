@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.GS1;
-using Fensanix.Foundation.Printing;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Diagnostics;

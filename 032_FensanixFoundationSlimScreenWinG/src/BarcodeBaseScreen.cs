@@ -198,7 +198,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		public override void InterceptKeyDown(KeyEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 			if (this.m_txtBarCode.Focused)
 			{
 				// After a Packet key, a KeyPress carrying GSCode is read as a group separator.
@@ -240,7 +240,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 			BarcodeBaseScreen.s_log.DebugFormat("Key pressed on barcode screen: {0}, code: {1}", e.KeyChar, (int)e.KeyChar);
 			if (this.m_txtBarCode.Focused)
 			{

@@ -1,5 +1,4 @@
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Session;
 using Fensanix.Foundation.Data.Sbo.Generators;
 using System;
 using System.Collections.Generic;
@@ -15,7 +14,6 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.Extensions;
 using Fensanix.Foundation.Globalization;
-using Fensanix.Foundation.WinGui.Constants;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
@@ -54,6 +52,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		// Is initial screen error key set as an error
 		private bool m_initialErrorKeyIsError = true;
+		private ErrorWindow errorWindow;
 
 		// Is shown GS1-128 or not
 		private bool m_allowGS1_128 = true;
@@ -456,7 +455,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		private delegate void NotifyInvalidInputDelegate(string errorText);
 
-		private void NotifyInvalidInput(string errorText)
+		protected void NotifyInvalidInput(string errorText)
 		{
 			Enabled = false;
 			// The cog state is saved before hiding so the finally block restores what was there.

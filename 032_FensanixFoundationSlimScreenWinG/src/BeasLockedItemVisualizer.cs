@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Fensanix.Foundation.SlimScreen.Configuration;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui.PocketSize;
 

@@ -1,6 +1,7 @@
 using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
+using Button = Fensanix.Foundation.WinGui.Button;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

@@ -83,5 +83,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.Controls.SetChildIndex(this.m_btnNo, 0);
             this.ResumeLayout(false);
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private Fensanix.Foundation.WinGui.PocketSize.Button m_btnYes;
+        private Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel m_lblQuestion;
+        private Fensanix.Foundation.WinGui.PocketSize.Button m_btnNo;
     }
 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.SlimScreen.Core;
 using Fensanix.Foundation.SlimScreen.WinGui.Providers;
 using Fensanix.Foundation.WinGui.PocketSize;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Fensanix.Foundation.Configuration;
-using Fensanix.Foundation.Csl;
 using Fensanix.Foundation.SlimScreen.Customization;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize

@@ -7,6 +7,9 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.SlimScreen.Customization;
+using Panel = System.Windows.Forms.Panel;
+using StyledLabel = Fensanix.Foundation.WinGui.PocketSize.StyledLabel;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize {
     public class DateProvider : VisualizerBase {

@@ -3,13 +3,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Fensanix.Foundation.Computer;
-using Fensanix.Foundation.Data.Interfaces;
 using Fensanix.Foundation.HWInterfacing;
-using Fensanix.Foundation.HWInterfacing.Conversion;
-using Fensanix.Foundation.SlimScreen.ScreenValues;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Button = Fensanix.Foundation.WinGui.PocketSize.Button;

@@ -288,7 +288,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         {
             #region Validation
 
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             #endregion
 

@@ -327,7 +327,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// <param name="e">The event data.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter submits only from the focused single-line textbox; in multi-line mode it is
             // left unhandled.

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
-using Fensanix.Foundation.Configuration;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
@@ -216,10 +215,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                     this.m_image.Image = null;
                     break;
                 case GS1ImageType.PaletWithScanAllBarcodesGS1Label:
-                    this.m_image.Image = Resources.paletWithGS1Label_ScanAllBarcodes;
+                    this.m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                     break;
                 case GS1ImageType.BoxWithScanBarcode:
-                    this.m_image.Image = Resources.boxWithBarcode_ScanBarcode;
+                    this.m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                     break;
                 // Image types not listed here show no picture, the same as None.
                 default:

@@ -11,6 +11,7 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
 using Button = Fensanix.Foundation.WinGui.PocketSize.Button;
 using Label = System.Windows.Forms.Label;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
@@ -256,12 +257,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                     }
                 case GS1ImageType.PalletLevelGs1Label:
                     {
-                        m_image.Image = Resources.paletWithGS1Label_ScanAllBarcodes;
+                        m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                         break;
                     }
                 case GS1ImageType.ProductLevelGs1Label:
                     {
-                        m_image.Image = Resources.boxWithBarcode_ScanBarcode;
+                        m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                         break;
                     }
                 default:

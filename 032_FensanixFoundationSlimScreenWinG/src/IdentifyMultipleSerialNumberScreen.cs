@@ -11,7 +11,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.GS1;
-using Fensanix.Foundation.HWInterfacing.Interface;
 using Fensanix.Foundation.SlimScreen;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
@@ -710,7 +709,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// </summary>
         public override void InterceptKeyDown(KeyEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             if (m_txtStartRange.Focused && IsGSSymbol(e.KeyValue, e.KeyCode))
             {
@@ -828,7 +827,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         private void SetListClickEnabled(bool enabled)
         {
             m_btnListClickEnabled = enabled;
-            m_btnList.Image = enabled ? Resources.text_align_justified : Resources.text_align_justified_DISABLED;
+            m_btnList.Image = enabled ? Properties.Resources.text_align_justified : Properties.Resources.text_align_justified_DISABLED;
         }
 
         #endregion //ShowList Button Methods
@@ -922,7 +921,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.m_btnInfo.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.m_btnInfo.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.m_btnInfo.ForeColor = System.Drawing.Color.Black;
-            this.m_btnInfo.Image = Resources.about32;
+            this.m_btnInfo.Image = Properties.Resources.about32;
             this.m_btnInfo.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.m_btnInfo.LocalizationKey = null;
             this.m_btnInfo.Location = new System.Drawing.Point(0, 245);
@@ -1046,7 +1045,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.m_btnList.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.m_btnList.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.m_btnList.ForeColor = System.Drawing.Color.Black;
-            this.m_btnList.Image = Resources.text_align_justified;
+            this.m_btnList.Image = Properties.Resources.text_align_justified;
             this.m_btnList.LocalizationKey = null;
             this.m_btnList.Location = new System.Drawing.Point(214, 37);
             this.m_btnList.Margin = new System.Windows.Forms.Padding(0);

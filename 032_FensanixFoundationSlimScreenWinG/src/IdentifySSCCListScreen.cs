@@ -7,9 +7,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.GS1;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.HWInterfacing;
-using Fensanix.Foundation.HWInterfacing.Common.BarcodeScanners;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Customization.BusinessObjects;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
@@ -17,6 +15,7 @@ using Button = Fensanix.Foundation.WinGui.PocketSize.Button;
 using DataGrid = Fensanix.Foundation.WinGui.PocketSize.DataGrid;
 using Label = Fensanix.Foundation.WinGui.PocketSize.Label;
 using TextBox = Fensanix.Foundation.WinGui.PocketSize.TextBox;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

@@ -151,5 +151,15 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.tableLayoutPanel1.ResumeLayout(false);
             this.ResumeLayout(false);
         }
+
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Panel m_pnlTop;
+        private System.Windows.Forms.Panel m_pnlBottom;
+        private System.Windows.Forms.Panel m_pnlLeft;
+        private System.Windows.Forms.Panel m_pnlRight;
+        private Fensanix.Foundation.WinGui.TransparentPictureBox m_pbCog;
+        private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
+        private Fensanix.Foundation.WinGui.PocketSize.DataGrid m_dgItems;
+        private Fensanix.Foundation.WinGui.PocketSize.Button btnAbout;
     }
 }

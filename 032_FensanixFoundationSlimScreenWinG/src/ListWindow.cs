@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Globalization;
-using Fensanix.Foundation.SlimScreen.Core;
 using Fensanix.Foundation.SlimScreen.WinGui.Providers;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.Extensions;
@@ -19,6 +18,15 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
     public partial class ListWindow : Form, IStringLocalizer, ILocalizableScreen
     {
+        private CustomizationProvider m_customizationProvider;
+        private TordeniaDictionary<int, int> m_dgRowHeights;
+        private Size m_parentSize;
+        private List<KeyValuePair<string, string>> m_listItems;
+        private Localizer m_localizer;
+        private string m_localizationKey;
+        public string WorkflowId { get; private set; }
+        public string ScreenId { get; private set; }
+
         protected bool CustomizeModeIsOn
         {
             get { return this.m_customizationProvider.GetCustomizeModeIsOn(); }

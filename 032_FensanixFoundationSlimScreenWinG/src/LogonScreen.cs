@@ -129,7 +129,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// </contracts>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
             // Enter on the user name moves to the password when it is shown, and otherwise
             // submits. Enter on the password submits. Enter anywhere else is left to the base
             // class.

@@ -4,6 +4,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
     using Fensanix.Foundation.Utilities;
     using Fensanix.Foundation.WinGui;
     using Fensanix.Foundation.WinGui.PocketSize;
+    using FormattingHelper = Fensanix.Foundation.SlimScreen.WinGui.FormattingHelper;
 
     /// <summary>
     /// Panel showing a product's code, description, item count, price, optional customer price and

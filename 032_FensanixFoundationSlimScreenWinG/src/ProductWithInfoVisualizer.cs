@@ -10,6 +10,7 @@ using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Label = Fensanix.Foundation.WinGui.Label;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

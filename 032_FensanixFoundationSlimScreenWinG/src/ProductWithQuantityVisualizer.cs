@@ -8,6 +8,7 @@ using Fensanix.Foundation.WinGui.PocketSize;
 using System.Drawing;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Utilities;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

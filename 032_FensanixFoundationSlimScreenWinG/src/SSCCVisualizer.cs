@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Fensanix.Common.Items;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui.PocketSize;
 

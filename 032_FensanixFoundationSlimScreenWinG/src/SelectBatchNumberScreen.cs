@@ -1,19 +1,18 @@
 using System.Windows.Forms;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Barcode;
-using Fensanix.Foundation.Barcode.BarcodeParsing.Gs1Objects;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DataSetClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.EventModels;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using System;
 using System.Data;
 using System.Reflection;
 using Fensanix.Foundation.WinGui.PocketSize;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Extensions;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.Collections;
 using Button = Fensanix.Foundation.WinGui.PocketSize.Button;

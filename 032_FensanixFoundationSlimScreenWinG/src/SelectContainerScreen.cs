@@ -93,7 +93,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			if (m_txtContainer.Focused)
 			{

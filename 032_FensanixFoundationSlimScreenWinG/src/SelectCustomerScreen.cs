@@ -148,7 +148,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			// Enter commits only when exactly one row remains. Otherwise it is swallowed and no
 			// reply is sent.

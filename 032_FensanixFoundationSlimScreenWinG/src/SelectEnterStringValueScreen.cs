@@ -8,13 +8,14 @@ using System.Reflection;
 
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
-using Fensanix.Foundation.Common.Types;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.Collections;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
@@ -98,7 +99,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
             // Enter in the text box submits; the key is marked handled but OnKeyPress still
             // receives it.
             if (m_txtStringValue.Focused && e.KeyChar == '\r')

@@ -7,8 +7,6 @@ using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
-using Fensanix.Foundation.SlimScreen.WinGui.Common;
-using Fensanix.Foundation.SlimScreen.WinGui.Common.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.SlimScreen.Customization;
 
@@ -17,6 +15,7 @@ using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using DataGrid = Fensanix.Foundation.WinGui.PocketSize.DataGrid;
 using Button = Fensanix.Foundation.WinGui.PocketSize.Button;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
 public class SelectLocationScreen : BaseScreen, ISelectLocationScreen

@@ -16,6 +16,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
@@ -29,6 +30,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 	    private string m_buttonKey;
 	    private string m_flowType;
 	    private List<KeyValuePair<string, string>> m_udfs = new List<KeyValuePair<string, string>>();
+	    private ListWindow listWindow;
 	    private string m_itemCode;
 	    private Image m_aboutImage;
 	    
@@ -77,7 +79,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 	    public override void InterceptKeyPress(KeyPressEventArgs e)
 	    {
-	        Validate.IsNotNull(e, "e");
+	        Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 	        if (m_txtProduct.Focused)
 	        {
@@ -435,7 +437,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.btnAbout.Font = new System.Drawing.Font("Verdana", 8.25F);
             this.btnAbout.ForeColor = System.Drawing.Color.Black;
             this.btnAbout.HideKey = null;
-            this.btnAbout.Image = Resources.about32;
+            this.btnAbout.Image = Properties.Resources.about32;
             this.btnAbout.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.btnAbout.LocalizationKey = null;
             this.btnAbout.Location = new System.Drawing.Point(3, 111);

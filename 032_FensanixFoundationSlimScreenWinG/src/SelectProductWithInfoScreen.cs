@@ -14,6 +14,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {
@@ -92,7 +93,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		}
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			if (m_txtBarCode.Focused)
 			{

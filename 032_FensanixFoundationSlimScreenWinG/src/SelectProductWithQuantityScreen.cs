@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Foundation.GS1;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
@@ -86,7 +85,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// <param name="e">The <see cref="KeyPressEventArgs"/> instance containing the event data.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // On keypress Enter, select the product when it is the only one in the grid
             if (m_txtProduct.Focused && e.KeyChar == '\r')

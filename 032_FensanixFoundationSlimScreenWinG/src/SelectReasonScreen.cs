@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			// Enter in the text box commits only when the filter leaves exactly one row. With none
 			// or several it is swallowed and nothing is sent.

@@ -7,16 +7,15 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 	using System.Windows.Forms;
 	using Fensanix.Foundation.Barcode;
 	using Fensanix.Foundation.Collections;
-	using Fensanix.Foundation.Data.Common;
 	using Fensanix.Foundation.Data.DataSetClient;
 	using Fensanix.Foundation.Diagnostics;
-	using Fensanix.Foundation.HWInterfacing.RFID.Parsing;
 	using Fensanix.Foundation.SlimScreen.Interfaces;
 	using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 	using Fensanix.Foundation.WinGui;
 	using Fensanix.Foundation.WinGui.PocketSize;
 
 	using Button = Fensanix.Foundation.WinGui.PocketSize.Button;
+	using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 	/// <summary>
 	/// SelectSSCCScreen implementation
@@ -243,7 +242,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		/// <param name="e">Event arguments.</param>
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, nameof(e));
+			Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
 			if (this.m_txtSscc.Focused && e.KeyChar == '\r')
 			{
 				// Enter confirms only when the filter leaves exactly one row. The selection itself

@@ -8,6 +8,7 @@ using Fensanix.Foundation.GS1;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
+using Fensanix.Foundation.SlimScreen.Customization;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

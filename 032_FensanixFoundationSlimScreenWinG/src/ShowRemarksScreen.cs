@@ -12,6 +12,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
     using System.Drawing;
     using System.Reflection;
     using System.Windows.Forms;
+using Panel = System.Windows.Forms.Panel;
 
     /// <summary>
     /// Shows a remarks table in a framed panel, with up and down buttons shown only while the table

@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Common;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.Core;
-using Fensanix.Foundation.Core.Managers;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

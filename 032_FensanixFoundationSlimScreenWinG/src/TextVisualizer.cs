@@ -3,13 +3,13 @@ using System.Drawing;
 
 using System.ComponentModel;
 
-using Fensanix.Foundation.Common.Types;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Customization;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 {

@@ -9,6 +9,8 @@ using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation;
 using Fensanix.Foundation.HWInterfacing;
+using StyledLabel = Fensanix.Foundation.WinGui.PocketSize.StyledLabel;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
 
 #endregion
 
@@ -149,7 +151,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize {
         /// Enter key on the third textbox sets the new time.
         /// </summary>
         private void m_txt_KeyPress( object sender, KeyPressEventArgs e ) {
-            Validate.IsNotNull( e, "e" );
+            Fensanix.Foundation.Validate.IsNotNull( e, "e" );
             // Only digits, backspace (8) and Enter pass. Every other key is swallowed.
             if ( ( e.KeyChar < '0' || e.KeyChar > '9' ) && e.KeyChar != 8 && e.KeyChar != '\r' ) {
                 e.Handled = true;

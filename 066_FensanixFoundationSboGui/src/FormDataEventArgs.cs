@@ -24,7 +24,7 @@ namespace Fensanix.Foundation.SboGui {
             m_eventData = pVal;
 			m_actionSucces = pVal.ActionSuccess;
 			m_beforeAction = pVal.BeforeAction;
-			m_eventType = pVal.EventType;
+			m_eventType = (SboItemEventType)pVal.EventType;
 			// FormType is set from FormTypeEx twice; the second assignment writes the same value
 			// again and changes nothing.
 			m_formType = pVal.FormTypeEx;

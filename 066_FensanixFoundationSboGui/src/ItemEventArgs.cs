@@ -32,7 +32,7 @@ namespace Fensanix.Foundation.SboGui
         {
             m_actionSucces = pVal.ActionSuccess;
             m_columnID = pVal.ColUID;
-            m_eventType = pVal.EventType;
+            m_eventType = (SboItemEventType)pVal.EventType;
             m_beforeAction = pVal.BeforeAction;
             m_innerEvent = pVal.InnerEvent;
             m_itemUID = pVal.ItemUID;

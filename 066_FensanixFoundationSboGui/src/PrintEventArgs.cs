@@ -27,14 +27,14 @@ namespace Fensanix.Foundation.SboGui {
 		public PrintEventArgs(SAPbouiCOM.PrintEventInfo pVal) {
 			m_actionSucces = pVal.ActionSuccess;
 			m_beforeAction = pVal.BeforeAction;
-			m_eventType = pVal.EventType;
+			m_eventType = (SboItemEventType)pVal.EventType;
 			m_formUID = pVal.FormUID;
 			m_colUID = pVal.ColUID;
 			m_draftDoc = pVal.DraftDoc;
 			m_itemUID = pVal.ItemUID;
             m_numberOfCopies = pVal.NumberOfCopies;
 			m_printed = pVal.Printed;
-			m_printEventType = pVal.PrintEventType;
+			m_printEventType = (SboPrintEventType)pVal.PrintEventType;
 			m_reportCode = pVal.ReportCode;
 			m_reportTemplate = pVal.ReportTemplate;
 			m_row = pVal.Row;

@@ -7,10 +7,8 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.SboGui.Controls.Helpers;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.Globalization;
-using Fensanix.Foundation.SboGui.State;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
@@ -31,6 +29,7 @@ using System.Xml;
 using Application = SAPbouiCOM.Application;
 using Company = SAPbobsCOM.Company;
 using Form = SAPbouiCOM.Form;
+using SboAttributeHelper = Fensanix.Foundation.SboGui.Utilities.SboAttributeHelper;
 using MessageBox = Fensanix.Foundation.WinGui.Sbo.MessageBox;
 using WinGuiForm = Fensanix.Foundation.WinGui.Sbo.Form;
 
@@ -309,9 +308,47 @@ namespace Fensanix.Foundation.SboGui
             System.Windows.Forms.Application.Exit();
         }
 
+        /// <summary>
+        /// Connects to the client and the database on the first call and creates the form, plugin
+        /// and registration lists and the timers that check the client is still running; a later
+        /// call (after a language change) keeps what is already there.
+        /// </summary>
+        private void Initialize()
+        {
+            if (!this.Connected)
+            {
+                this.ConnectToSbo();
+            }
+
+            if (this.OpenSboForms == null)
+            {
+                this.OpenSboForms = new TordeniaDictionary<string, List<SboForm>>();
+                this.m_openDotNetForms = new TordeniaDictionary<Guid, WinGuiForm>();
+                this.m_deferredFormDisposalList = new CollectionWithDispose<SboForm>();
+                this.AddOnPlugins = new List<ISboAddOnPlugin>();
+                this.RegisteredForms = new SortedList<string, List<FormRegistration>>();
+                this.RegisteredMenuEventActions = new SortedList<string, MenuEventActionRegistration>();
+
+                m_companyName = this.SboConnection.Company.CompanyName;
+                m_databaseName = this.SboConnection.Company.CompanyDB;
+
+                m_sapCheckSafeTime = DateTime.Now.AddSeconds(Definitions.SAP_ISALIVE_TIMEOUT);
+                m_timSAPCheck = new System.Timers.Timer(Definitions.SAP_ISALIVE_CHECK_INTERVAL);
+                m_timSAPCheck.Elapsed += m_timSAPCheck_Tick;
+                m_timCheckSAPCheck = new System.Threading.Timer(m_timCheckSAPCheck_Tick, null, Definitions.SAP_ISALIVE_CHECK_INTERVAL, Definitions.SAP_ISALIVE_CHECK_INTERVAL);
+            }
+        }
+
 		public void ConnectToSbo()
 		{
 			this.ConnectToUIAPI();
+			m_application.ItemEvent += m_application_ItemEvent;
+			m_application.MenuEvent += m_application_MenuEvent;
+			m_application.AppEvent += m_application_AppEvent;
+			m_application.RightClickEvent += m_application_RightClickEvent;
+			m_application.PrintEvent += m_application_PrintEvent;
+			m_application.FormDataEvent += m_application_FormDataEvent;
+			m_application.ProgressBarEvent += m_application_ProgressBarEvent;
             // connect to DIAPI
 			TordeniaDbConnectionMgr.GI.SetConnectionSource(this.GetConnectedDICompany());
 			this.SboConnection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection();
@@ -504,7 +541,7 @@ namespace Fensanix.Foundation.SboGui
                 }
                 else
                 {
-                    provider.UpdateBO(userPermission);
+                    provider.UpdateBO(userPermission, false, false);
                 }
             }
             finally
@@ -584,7 +621,7 @@ namespace Fensanix.Foundation.SboGui
             UnregisterNewEmbeddedDotNETForm(winForm);
         }
 
-        public WinGuiForm CreateDotNetForm(object[] args)
+        public WinGuiForm CreateDotNetForm(params object[] args)
         {
 			Type winGuiFormType = args[0] as Type;
 
@@ -712,7 +749,7 @@ namespace Fensanix.Foundation.SboGui
                 foreach (ISboAddOnPlugin plugin in this.AddOnPlugins)
                     plugin.SaveFeedbackDataToDatabase();
 
-                AppEventArgs args = new AppEventArgs(eventType);
+                AppEventArgs args = new AppEventArgs((AppEventTypes)eventType);
 
                 switch (args.EventType)
                 {
@@ -730,8 +767,8 @@ namespace Fensanix.Foundation.SboGui
 						break;
                 }
 
-                SboHelperBase.SboUsername = null;
-                SboHelperBase.SboUsernameWithoutSingleSignOn = null;
+                SboHelper.SboUsername = null;
+                SboHelper.SboUsernameWithoutSingleSignOn = null;
             }
             catch (Exception e)
             {
@@ -795,7 +832,7 @@ namespace Fensanix.Foundation.SboGui
 			#endregion
 		}
 
-        private void m_application_FormDataEvent(ref BusinessObjectInfo businessObjectInfo, out bool bubbleEvent)
+        private void m_application_FormDataEvent(ref SAPbouiCOM.BusinessObjectInfo businessObjectInfo, out bool bubbleEvent)
         {
             if (this.EnabledEvents == false)
             {
@@ -1460,8 +1497,8 @@ namespace Fensanix.Foundation.SboGui
                         ((EditText)FormPRtrn.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
-                    case SboObjectType.GoodsReceipt:
-						if (baseType == SboObjectType.ProductionOrder)
+                    case SboObjectType.oInventoryGenEntry:
+						if (baseType == SboObjectType.ProductionOrders)
 						{
 							this.m_application.ActivateMenuItem("4370");
 						}
@@ -1474,8 +1511,8 @@ namespace Fensanix.Foundation.SboGui
                         ((EditText)FormGr.Items.Item("7").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
-                    case SboObjectType.GoodsIssue:
-						if (baseType == SboObjectType.ProductionOrder)
+                    case SboObjectType.oInventoryGenExit:
+						if (baseType == SboObjectType.ProductionOrders)
 						{
 							this.m_application.ActivateMenuItem("4371");
 						}
@@ -1551,7 +1588,7 @@ namespace Fensanix.Foundation.SboGui
                         ((EditText)FormPICrdt.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
-                    case SboObjectType.Item:
+                    case SboObjectType.oItems:
                         this.m_application.ActivateMenuItem("3073");
                         var FormIt = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
@@ -1572,7 +1609,7 @@ namespace Fensanix.Foundation.SboGui
                         ((EditText)FormStTrnsfr.Items.Item("11").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
-                    case SboObjectType.ProductionOrder:
+                    case SboObjectType.ProductionOrders:
                         this.m_application.ActivateMenuItem("4369");
                         var FormPO2 = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");

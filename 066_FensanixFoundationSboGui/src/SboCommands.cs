@@ -84,9 +84,9 @@ namespace Fensanix.Foundation.SboGui {
             query.Append(",");
             SqlCommandHelper.AddTableColumnName(query, "OADM", "DecSep");
 
-            // MySQL has no ISNULL with two arguments, so IFNULL is used there; both turn a null
+            // HANA has no ISNULL with two arguments, so IFNULL is used there; both turn a null
             // thousands separator into an empty string.
-            if(dbTool.DbServerType == DbServerType.MySql) {
+            if(dbTool.DbServerType == DbServerType.HANA) {
                 query.Append(", IFNULL(");    
             } else {
                 query.Append(", ISNULL(");
@@ -111,6 +111,21 @@ namespace Fensanix.Foundation.SboGui {
             query.Append(SqlCommandHelper.EscapeTableName("OADM"));
 		    return query.ToString();
 		}
+
+        /// <summary>
+        /// Reads the decimal and thousands separators of the company.
+        /// </summary>
+        internal static string GetAdminInfo() {
+            //SELECT OADM.DecSep, OADM.ThousSep FROM OADM
+            var query = new StringBuilder();
+            query.Append("SELECT ");
+            SqlCommandHelper.AddTableColumnName(query, "OADM", "DecSep");
+            query.Append(",");
+            SqlCommandHelper.AddTableColumnName(query, "OADM", "ThousSep");
+            query.Append(" FROM ");
+            query.Append(SqlCommandHelper.EscapeTableName("OADM"));
+            return query.ToString();
+        }
 
 	    #endregion
 	}

@@ -69,14 +69,14 @@ namespace Fensanix.Foundation.SboGui
             // earlier stay in place and the list filters on all of them.
             SAPbouiCOM.Condition cond = InternalSboConditionsObject.Add();
             cond.Alias = alias;
-            cond.Operation = operation;
+            cond.Operation = (SAPbouiCOM.BoConditionOperation)operation;
             // A null value leaves CondVal at whatever the new condition starts with instead of
             // assigning null to the COM property.
             if (value != null)
             {
                 cond.CondVal = value;
             }
-            cond.Relationship = relation;
+            cond.Relationship = (SAPbouiCOM.BoConditionRelationship)relation;
             // Changes to the Conditions object do not reach the choose from list until
             // SetConditions is called with it.
             m_parent.InternalSboChooseFromListObject.SetConditions(InternalSboConditionsObject);
@@ -99,9 +99,9 @@ namespace Fensanix.Foundation.SboGui
             SAPbouiCOM.Condition cond = InternalSboConditionsObject.Add();
             cond.BracketOpenNum = openingBrackets;
             cond.Alias = alias;
-            cond.Operation = operation;
+            cond.Operation = (SAPbouiCOM.BoConditionOperation)operation;
             cond.CondVal = value;
-            cond.Relationship = relation;
+            cond.Relationship = (SAPbouiCOM.BoConditionRelationship)relation;
             cond.BracketCloseNum = closingBrackets;
             m_parent.InternalSboChooseFromListObject.SetConditions(InternalSboConditionsObject);
         }
@@ -125,9 +125,9 @@ namespace Fensanix.Foundation.SboGui
                 // their values. Bracket counts are left untouched.
                 if (conds.Item(i).Alias == alias)
                 {
-                    conds.Item(i).Operation = operation;
+                    conds.Item(i).Operation = (SAPbouiCOM.BoConditionOperation)operation;
                     conds.Item(i).CondVal = value;
-                    conds.Item(i).Relationship = relation;
+                    conds.Item(i).Relationship = (SAPbouiCOM.BoConditionRelationship)relation;
                     m_parent.InternalSboChooseFromListObject.SetConditions(conds);
                     updated = true;
                     break;
@@ -155,7 +155,7 @@ namespace Fensanix.Foundation.SboGui
             // explicit AND or OR.
             SAPbouiCOM.Condition cond = InternalSboConditionsObject.Add();
             cond.Alias = item.Alias;
-            cond.Operation = item.Operation;
+            cond.Operation = (SAPbouiCOM.BoConditionOperation)item.Operation;
             cond.CondVal = item.Value;
             m_parent.InternalSboChooseFromListObject.SetConditions(InternalSboConditionsObject);
         }
@@ -240,7 +240,7 @@ namespace Fensanix.Foundation.SboGui
         {
             // Builds a new SboCondition on every call. Changing the returned object does not
             // affect the list, and relationship and brackets are not copied.
-            get { return new SboCondition() { Alias = InternalSboConditionsObject.Item(index).Alias, Operation = InternalSboConditionsObject.Item(index).Operation, Value = InternalSboConditionsObject.Item(index).CondVal }; }
+            get { return new SboCondition() { Alias = InternalSboConditionsObject.Item(index).Alias, Operation = (SboConditionOperation)InternalSboConditionsObject.Item(index).Operation, Value = InternalSboConditionsObject.Item(index).CondVal }; }
         }
 
         #endregion

@@ -159,8 +159,8 @@ namespace Fensanix.Foundation.SboGui
 		/// <value>The form mode.</value>
 		public SboFormMode FormMode
 		{
-			get { return InternalSboFormObject.Mode; }
-			set { InternalSboFormObject.Mode = value; }
+			get { return (SboFormMode)InternalSboFormObject.Mode; }
+			set { InternalSboFormObject.Mode = (BoFormMode)value; }
 		}
 
 		/// <summary>

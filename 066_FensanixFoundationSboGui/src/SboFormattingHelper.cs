@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Tools.BaseClasses.Configuration;
 
 namespace Fensanix.Foundation.SboGui
 {
@@ -42,7 +41,7 @@ namespace Fensanix.Foundation.SboGui
             // NumberFormatInfo is built with only digits and separators; the default "G" format of
             // ToString does not apply NumberDecimalDigits, so the number of decimals shown is not
             // fixed to PriceDec by this call.
-            string str = value.ToString(SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.PRICE));
+            string str = value.ToString(SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Price));
             if (s_currencyOnRight)
             {
                 str =  str + " " + currency;
@@ -66,7 +65,7 @@ namespace Fensanix.Foundation.SboGui
 
         public static string DoubleToString(int value)
         {
-            return value.ToString(SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.QUANTITY));
+            return value.ToString(SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Quantity));
         }
 
         public static string DateTimeToString(DateTime value)
@@ -101,17 +100,17 @@ namespace Fensanix.Foundation.SboGui
             Initialize();
             switch (subType)
             {
-                case SboFieldSubType.AMOUNT:
+                case SboFieldSubType.Sum:
                     return s_amountDecimals;
-                case SboFieldSubType.PRICE:
+                case SboFieldSubType.Price:
                     return s_priceDecimals;
-                case SboFieldSubType.RATE:
+                case SboFieldSubType.Rate:
                     return s_rateDecimals;
-                case SboFieldSubType.QUANTITY:
+                case SboFieldSubType.Quantity:
                     return s_quantityDecimals;
-                case SboFieldSubType.PERCENTAGE:
+                case SboFieldSubType.Percentage:
                     return s_percentDecimals;
-                case SboFieldSubType.MEASURE:
+                case SboFieldSubType.Measurement:
                     return s_unitDecimals;
                 default:
                     return s_quantityDecimals;
@@ -172,7 +171,7 @@ namespace Fensanix.Foundation.SboGui
                 return;
             }
 
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.COMPONENTS))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 var q = SboCommands.GetUIFormattingParameters(conn.DbCultureInfo, conn.DbTool);
 

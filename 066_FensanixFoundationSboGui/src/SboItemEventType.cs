@@ -44,6 +44,8 @@ namespace Fensanix.Foundation.SboGui
         /// <summary>
         /// Given as a fixed number rather than taken from the UI API enum.
         /// </summary>
-        FORM_VISIBLE = 97
+        FORM_VISIBLE = 97,
+        PICKER_CLICKED = 37,
+        DROP = 39
     }
 }

@@ -1,6 +1,6 @@
 using System.Data;
 using System.Linq;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

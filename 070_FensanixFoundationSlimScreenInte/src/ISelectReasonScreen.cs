@@ -1,5 +1,5 @@
 using System.Data;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

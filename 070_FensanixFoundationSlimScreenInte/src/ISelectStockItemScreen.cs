@@ -1,7 +1,6 @@
 using System.Data;
-using Fensanix.Foundation.Common.Constants;
 using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

@@ -1,5 +1,5 @@
 using System;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

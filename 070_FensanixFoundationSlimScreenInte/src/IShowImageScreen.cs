@@ -1,5 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

@@ -1,4 +1,4 @@
-using Fensanix.Foundation.SlimScreen.Base;
+using Fensanix.Foundation.SlimScreen;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces
 {

@@ -75,6 +75,15 @@ namespace Fensanix.Foundation.WinGui.TouchScreen
 			return ProcessCmdKey(ref dummy, keyData);
 		}
 
+		/// <summary>
+		/// Selects the row at rowIndex alone.
+		/// </summary>
+		public void SelectRow(int rowIndex)
+		{
+			m_dataGridView.ClearSelection();
+			m_dataGridView.Rows[rowIndex].Selected = true;
+		}
+
 		private void m_dataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 		{
 			if (e.ColumnIndex == m_columnSelectedCheck.Index)

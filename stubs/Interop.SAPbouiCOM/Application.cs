@@ -1,6 +1,7 @@
 // Stand-in for the ERP client's UI API: the entry object (SboGuiApi), the Application with its
 // event delegates and open forms, the company of the session, the status bar, progress bar and
-// desktop. It keeps what is set on it; events are raised by whoever drives it.
+// desktop. It keeps what is set on it and raises its events as the client does (see Client.cs);
+// the user's part is played by SAPbouiCOM.Driver.
 
 using System;
 using System.Collections.Generic;
@@ -25,10 +26,22 @@ namespace SAPbouiCOM
 
         public string ConnectionString { get; private set; }
 
+        /// <summary>
+        /// Connects to the client running in this process (one Application per process). With none
+        /// running, the client is started from the connection string, which gives the session as
+        /// "Server=…;Database=…;DbServerType=…;UserName=…;CompanyName=…" (see Company.Logon).
+        /// A client started with another connection string refuses the connection.
+        /// </summary>
         public void Connect(string connectionString)
         {
+            var running = Application.Running;
+            if (running == null)
+                running = Application.Start(connectionString);
+            else if (!string.IsNullOrEmpty(connectionString) && connectionString != running.ConnectionString)
+                throw new ArgumentException("No client of this connection string is running.", nameof(connectionString));
             ConnectionString = connectionString;
-            m_application = new Application { AddonIdentifier = AddonIdentifier };
+            running.AddonIdentifier = AddonIdentifier;
+            m_application = running;
         }
 
         public Application GetApplication()
@@ -44,7 +57,7 @@ namespace SAPbouiCOM
         Menus Menus { get; }
     }
 
-    public class Application : IApplication
+    public partial class Application : IApplication
     {
         private readonly List<string> m_activatedMenus = new List<string>();
         private readonly List<string> m_sentKeys = new List<string>();
@@ -54,11 +67,12 @@ namespace SAPbouiCOM
         {
             Forms = new Forms(this);
             Menus = new Menus(this);
-            StatusBar = new StatusBar();
+            StatusBar = new StatusBar { Application = this };
             Desktop = new Desktop();
             Company = new Company();
             Language = BoLanguages.ln_English;
             AppId = 1;
+            AddClientMenus();
         }
 
         public event _IApplicationEvents_ItemEventEventHandler ItemEvent;
@@ -103,6 +117,9 @@ namespace SAPbouiCOM
         /// <summary>Reads the rows of a table that meet the conditions, for DBDataSource.Query.</summary>
         public Func<string, Conditions, System.Data.DataTable> DBDataSourceQueryHandler { get; set; }
 
+        /// <summary>Texts of the message boxes shown, oldest first.</summary>
+        public IList<string> MessageBoxTexts { get; } = new List<string>();
+
         public object CreateObject(BoCreatableObjectType objectType)
         {
             switch (objectType)
@@ -118,11 +135,20 @@ namespace SAPbouiCOM
             }
         }
 
+        /// <summary>
+        /// Clicks a menu as the user would: the menu event before the action, the client's own action
+        /// for its menus (see Client.cs), the menu event after it; a handler answering BubbleEvent
+        /// false stops the action and the after event.
+        /// </summary>
         public void ActivateMenuItem(string MenuUID)
         {
             if (!Menus.Exists(MenuUID))
                 throw new ArgumentException("Menu '" + MenuUID + "' does not exist.", nameof(MenuUID));
             m_activatedMenus.Add(MenuUID);
+            if (!RaiseMenuEvent(new MenuEvent { MenuUID = MenuUID, BeforeAction = true }))
+                return;
+            RunClientMenu(MenuUID);
+            RaiseMenuEvent(new MenuEvent { MenuUID = MenuUID, BeforeAction = false });
         }
 
         public void SendKeys(string Keys)
@@ -133,6 +159,7 @@ namespace SAPbouiCOM
         public int MessageBox(string Text, int DefaultBtn = 1, string Btn1Caption = "Ok", string Btn2Caption = "", string Btn3Caption = "")
         {
             StatusBar.LastMessageBoxText = Text;
+            MessageBoxTexts.Add(Text);
             if (MessageBoxHandler != null)
                 return MessageBoxHandler(Text, DefaultBtn, new[] { Btn1Caption, Btn2Caption, Btn3Caption });
             return DefaultBtn;
@@ -167,9 +194,14 @@ namespace SAPbouiCOM
         }
     }
 
-    /// <summary>The company the client is logged on to.</summary>
+    /// <summary>
+    /// The company the client is logged on to. The client reads the company database through a
+    /// data API (DI) company of its own session, connected with the same settings.
+    /// </summary>
     public class Company
     {
+        private SAPbobsCOM.Company m_dataCompany;
+
         public string Name { get; set; }
 
         public string DatabaseName { get; set; }
@@ -178,13 +210,131 @@ namespace SAPbouiCOM
 
         public string UserName { get; set; }
 
+        /// <summary>Type of the database server the company database runs on.</summary>
+        public SAPbobsCOM.BoDataServerTypes DbServerType { get; set; }
+
+        /// <summary>Database login of the session; empty for the data API's own default.</summary>
+        public string DbUserName { get; set; }
+
+        public string DbPassword { get; set; }
+
         /// <summary>
-        /// Login context for the data API: the given cookie with the server, database and user of
-        /// this session, as "Cookie=…;Server=…;Database=…;UserName=…".
+        /// Takes the session from a connection string of "key=value" pairs separated by ';': Server,
+        /// Database, DbServerType (name or number), UserName, CompanyName, DbUserName, DbPassword.
+        /// </summary>
+        internal void Logon(string connectionString)
+        {
+            foreach (var pair in Pairs(connectionString))
+            {
+                switch (pair.Key)
+                {
+                    case "Server": ServerName = pair.Value; break;
+                    case "Database": DatabaseName = pair.Value; break;
+                    case "UserName": UserName = pair.Value; break;
+                    case "CompanyName": Name = pair.Value; break;
+                    case "DbUserName": DbUserName = pair.Value; break;
+                    case "DbPassword": DbPassword = pair.Value; break;
+                    case "DbServerType":
+                        DbServerType = (SAPbobsCOM.BoDataServerTypes)Enum.Parse(typeof(SAPbobsCOM.BoDataServerTypes), pair.Value);
+                        break;
+                    default:
+                        throw new ArgumentException("Unknown key '" + pair.Key + "' in the connection string.", nameof(connectionString));
+                }
+            }
+        }
+
+        internal static IEnumerable<KeyValuePair<string, string>> Pairs(string text)
+        {
+            foreach (string part in (text ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int at = part.IndexOf('=');
+                if (at < 1)
+                    throw new ArgumentException("'" + part + "' is no key=value pair.", nameof(text));
+                yield return new KeyValuePair<string, string>(part.Substring(0, at).Trim(), part.Substring(at + 1));
+            }
+        }
+
+        /// <summary>
+        /// Login context for the data API: the given cookie with the session, as
+        /// "Cookie=…;Server=…;Database=…;DbServerType=…;UserName=…;CompanyName=…", the server type as
+        /// its number, followed by ";DbUserName=…;DbPassword=…" where a database login is set.
         /// </summary>
         public string GetConnectionContext(string sCookie)
         {
-            return "Cookie=" + sCookie + ";Server=" + ServerName + ";Database=" + DatabaseName + ";UserName=" + UserName;
+            string context = "Cookie=" + sCookie + ";Server=" + ServerName + ";Database=" + DatabaseName
+                + ";DbServerType=" + (int)DbServerType + ";UserName=" + UserName + ";CompanyName=" + Name;
+            if (!string.IsNullOrEmpty(DbUserName))
+                context += ";DbUserName=" + DbUserName + ";DbPassword=" + DbPassword;
+            return context;
+        }
+
+        /// <summary>
+        /// The data API company of the client's own session: the one attached (see Attach), else one
+        /// connected on first use with the settings of this session.
+        /// </summary>
+        public SAPbobsCOM.Company DataCompany
+        {
+            get
+            {
+                if (m_dataCompany == null)
+                {
+                    var company = new SAPbobsCOM.Company
+                    {
+                        Server = ServerName ?? "",
+                        CompanyDB = DatabaseName ?? "",
+                        DbServerType = DbServerType,
+                        UserName = UserName ?? "",
+                        DbUserName = DbUserName ?? "",
+                        DbPassword = DbPassword ?? ""
+                    };
+                    if (company.Connect() != 0)
+                        throw new InvalidOperationException("The client cannot reach the company database: " + company.GetLastErrorDescription());
+                    m_dataCompany = company;
+                }
+                return m_dataCompany;
+            }
+        }
+
+        /// <summary>Lets the client read the company database through a data API company already connected.</summary>
+        public void Attach(SAPbobsCOM.Company dataCompany)
+        {
+            m_dataCompany = dataCompany;
+        }
+
+        /// <summary>Runs a statement on the company database and returns its result as a table.</summary>
+        public System.Data.DataTable Query(string statement)
+        {
+            var recordset = (SAPbobsCOM.Recordset)DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            recordset.DoQuery(statement);
+            var table = new System.Data.DataTable();
+            var fields = recordset.Fields;
+            for (int i = 0; i < fields.Count; i++)
+                table.Columns.Add(fields.Item(i).Name, TypeOf(fields.Item(i).Type));
+            for (recordset.MoveFirst(); !recordset.EoF; recordset.MoveNext())
+            {
+                var row = table.NewRow();
+                for (int i = 0; i < fields.Count; i++)
+                    row[i] = fields.Item(i).Value ?? DBNull.Value;
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
+        /// <summary>All rows of a table of the company database.</summary>
+        internal System.Data.DataTable ReadTable(string tableName)
+        {
+            return Query("SELECT * FROM \"" + tableName.Replace("\"", "\"\"") + "\"");
+        }
+
+        private static Type TypeOf(SAPbobsCOM.BoFieldTypes type)
+        {
+            switch (type)
+            {
+                case SAPbobsCOM.BoFieldTypes.db_Numeric: return typeof(int);
+                case SAPbobsCOM.BoFieldTypes.db_Float: return typeof(double);
+                case SAPbobsCOM.BoFieldTypes.db_Date: return typeof(DateTime);
+                default: return typeof(string);
+            }
         }
     }
 
@@ -197,6 +347,9 @@ namespace SAPbouiCOM
 
     public class StatusBar
     {
+        /// <summary>Texts shown on the status bar, oldest first.</summary>
+        public IList<string> Texts { get; } = new List<string>();
+
         public string LastText { get; private set; }
 
         public BoMessageTime LastTime { get; private set; }
@@ -205,8 +358,11 @@ namespace SAPbouiCOM
 
         public string LastMessageBoxText { get; internal set; }
 
+        internal Application Application { get; set; }
+
         public void SetText(string Text, BoMessageTime Seconds = BoMessageTime.bmt_Short, BoStatusBarMessageType Type = BoStatusBarMessageType.smt_Error)
         {
+            Texts.Add(Text);
             LastText = Text;
             LastTime = Seconds;
             LastType = Type;
@@ -225,18 +381,21 @@ namespace SAPbouiCOM
         /// <summary>The progress bar shown, until it is stopped.</summary>
         public ProgressBar ProgressBar { get; private set; }
 
-        /// <summary>Shows a progress bar; the client shows one at a time.</summary>
+        /// <summary>Shows a progress bar; the client shows one at a time and tells the add-ons (pbet_ProgressBarCreate).</summary>
         public ProgressBar CreateProgressBar(string Text, int Maximum, bool Stoppable)
         {
             if (ProgressBar != null && !ProgressBar.Stopped)
                 throw new InvalidOperationException("A progress bar is already shown.");
-            ProgressBar = new ProgressBar { Text = Text, Maximum = Maximum, Stoppable = Stoppable };
+            ProgressBar = new ProgressBar { Text = Text, Maximum = Maximum, Stoppable = Stoppable, Application = Application };
+            Application?.RaiseProgressBarEvent(new ProgressBarEvent { EventType = BoProgressBarEventTypes.pbet_ProgressBarCreate, BeforeAction = false });
             return ProgressBar;
         }
     }
 
     public class ProgressBar
     {
+        internal Application Application { get; set; }
+
         public string Text { get; set; }
 
         public int Maximum { get; set; }
@@ -247,9 +406,13 @@ namespace SAPbouiCOM
 
         public bool Stopped { get; private set; }
 
+        /// <summary>Removes the progress bar; the client tells the add-ons (pbet_ProgressBarRelease).</summary>
         public void Stop()
         {
+            if (Stopped)
+                return;
             Stopped = true;
+            Application?.RaiseProgressBarEvent(new ProgressBarEvent { EventType = BoProgressBarEventTypes.pbet_ProgressBarRelease, BeforeAction = false });
         }
     }
 }

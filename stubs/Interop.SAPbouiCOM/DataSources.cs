@@ -1,7 +1,8 @@
 // Stand-in for the ERP client's UI API: a form's data sources (user data sources, DB data
 // sources, data tables), query conditions and choose-from-lists. Values are kept in memory;
-// queries go to the database through Application.QueryHandler / DBDataSourceQueryHandler,
-// which whoever drives the stand-in sets.
+// queries go to the company database through the client's data API company (Company.Query),
+// or through Application.QueryHandler / DBDataSourceQueryHandler where whoever drives the
+// stand-in sets them.
 
 using System;
 using System.Collections;
@@ -209,13 +210,16 @@ namespace SAPbouiCOM
             Offset = 0;
         }
 
-        /// <summary>Loads the rows of the table that meet the conditions, through Application.DBDataSourceQueryHandler.</summary>
+        /// <summary>
+        /// Loads the rows of the table that meet the conditions: read from the company database and
+        /// filtered here, or through Application.DBDataSourceQueryHandler where one is set.
+        /// </summary>
         public void Query(Conditions pConditions = null)
         {
-            var handler = m_form?.Application.DBDataSourceQueryHandler;
-            if (handler == null)
-                throw new InvalidOperationException("No database is attached to the UI application (Application.DBDataSourceQueryHandler).");
-            Load(handler(TableName, pConditions ?? new Conditions()));
+            var conditions = pConditions ?? new Conditions();
+            var application = m_form.Application;
+            var handler = application.DBDataSourceQueryHandler;
+            Load(handler != null ? handler(TableName, conditions) : conditions.Filter(application.Company.ReadTable(TableName)));
         }
 
         internal void Load(System.Data.DataTable table)
@@ -402,14 +406,21 @@ namespace SAPbouiCOM
                 Columns.Remove(column.Name);
         }
 
-        /// <summary>Replaces columns and rows by the result of the query, run through Application.QueryHandler.</summary>
+        /// <summary>
+        /// Replaces columns and rows by the result of the query, run on the company database (or
+        /// through Application.QueryHandler where one is set).
+        /// </summary>
         public void ExecuteQuery(string Query)
         {
-            var handler = m_form?.Application.QueryHandler;
-            if (handler == null)
-                throw new InvalidOperationException("No database is attached to the UI application (Application.QueryHandler).");
+            var application = m_form.Application;
+            var handler = application.QueryHandler;
             this.Query = Query;
-            var result = handler(Query);
+            Load(handler != null ? handler(Query) : application.Company.Query(Query));
+        }
+
+        /// <summary>Replaces columns and rows by those of a table read from the database.</summary>
+        internal void Load(System.Data.DataTable result)
+        {
             Clear();
             foreach (System.Data.DataColumn column in result.Columns)
                 Columns.Add(column.ColumnName, FieldTypeOf(column.DataType), column.MaxLength > 0 ? column.MaxLength : 0);
@@ -637,6 +648,123 @@ namespace SAPbouiCOM
             if (Index < 0 || Index >= m_conditions.Count)
                 throw new ArgumentOutOfRangeException(nameof(Index), Index, "No condition at this index.");
             return m_conditions[Index];
+        }
+
+        /// <summary>The rows of the table that meet the conditions, in a table of the same columns.</summary>
+        internal System.Data.DataTable Filter(System.Data.DataTable table)
+        {
+            var result = table.Clone();
+            foreach (System.Data.DataRow row in table.Rows)
+                if (Matches(alias => row[alias]))
+                    result.ImportRow(row);
+            return result;
+        }
+
+        /// <summary>
+        /// Whether a record meets the conditions: each condition compares the value of its alias, the
+        /// brackets group them, and each relationship joins a condition to the next (AND before OR).
+        /// </summary>
+        internal bool Matches(Func<string, object> valueOf)
+        {
+            if (m_conditions.Count == 0)
+                return true;
+            var tokens = new List<object>();
+            for (int i = 0; i < m_conditions.Count; i++)
+            {
+                var c = m_conditions[i];
+                for (int b = 0; b < c.BracketOpenNum; b++)
+                    tokens.Add("(");
+                tokens.Add(Meets(c, valueOf(c.Alias)));
+                for (int b = 0; b < c.BracketCloseNum; b++)
+                    tokens.Add(")");
+                if (i < m_conditions.Count - 1)
+                    tokens.Add(c.Relationship == BoConditionRelationship.cr_OR ? "|" : "&");
+            }
+            int at = 0;
+            return Or(tokens, ref at);
+        }
+
+        private static bool Or(List<object> tokens, ref int at)
+        {
+            bool value = And(tokens, ref at);
+            while (at < tokens.Count && "|".Equals(tokens[at]))
+            {
+                at++;
+                value |= And(tokens, ref at);
+            }
+            return value;
+        }
+
+        private static bool And(List<object> tokens, ref int at)
+        {
+            bool value = Term(tokens, ref at);
+            while (at < tokens.Count && "&".Equals(tokens[at]))
+            {
+                at++;
+                value &= Term(tokens, ref at);
+            }
+            return value;
+        }
+
+        private static bool Term(List<object> tokens, ref int at)
+        {
+            if ("(".Equals(tokens[at]))
+            {
+                at++;
+                bool value = Or(tokens, ref at);
+                if (at < tokens.Count && ")".Equals(tokens[at]))
+                    at++;
+                return value;
+            }
+            return (bool)tokens[at++];
+        }
+
+        private static bool Meets(Condition c, object value)
+        {
+            bool isNull = value == null || value is DBNull;
+            switch (c.Operation)
+            {
+                case BoConditionOperation.co_NONE: return true;
+                case BoConditionOperation.co_IS_NULL: return isNull;
+                case BoConditionOperation.co_NOT_NULL: return !isNull;
+            }
+            if (isNull)
+                return false;
+            string text = DataTable.ToText(value);
+            string condVal = c.CondVal ?? "";
+            switch (c.Operation)
+            {
+                case BoConditionOperation.co_CONTAIN: return text.IndexOf(condVal, StringComparison.OrdinalIgnoreCase) >= 0;
+                case BoConditionOperation.co_NOT_CONTAIN: return text.IndexOf(condVal, StringComparison.OrdinalIgnoreCase) < 0;
+                case BoConditionOperation.co_START: return text.StartsWith(condVal, StringComparison.OrdinalIgnoreCase);
+                case BoConditionOperation.co_END: return text.EndsWith(condVal, StringComparison.OrdinalIgnoreCase);
+                case BoConditionOperation.co_BETWEEN: return Compare(value, condVal) >= 0 && Compare(value, c.CondEndVal ?? "") <= 0;
+                case BoConditionOperation.co_NOT_BETWEEN: return Compare(value, condVal) < 0 || Compare(value, c.CondEndVal ?? "") > 0;
+            }
+            int order = Compare(value, condVal);
+            switch (c.Operation)
+            {
+                case BoConditionOperation.co_EQUAL: return order == 0;
+                case BoConditionOperation.co_NOT_EQUAL: return order != 0;
+                case BoConditionOperation.co_GRATER_THAN: return order > 0;
+                case BoConditionOperation.co_LESS_THAN: return order < 0;
+                case BoConditionOperation.co_GRATER_EQUAL: return order >= 0;
+                case BoConditionOperation.co_LESS_EQUAL: return order <= 0;
+                default: throw new NotSupportedException("Condition operation " + c.Operation + " is unknown.");
+            }
+        }
+
+        /// <summary>Orders a value against a condition's text: numbers and dates by value, text ignoring case.</summary>
+        private static int Compare(object value, string condVal)
+        {
+            if (value is DateTime date)
+                return date.CompareTo((DateTime)DataTable.Coerce(BoFieldsType.ft_Date, condVal));
+            if (value is string || value is char)
+                return string.Compare(Convert.ToString(value, CultureInfo.InvariantCulture), condVal, StringComparison.OrdinalIgnoreCase);
+            double number;
+            if (double.TryParse(condVal, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                return Convert.ToDouble(value, CultureInfo.InvariantCulture).CompareTo(number);
+            return string.Compare(DataTable.ToText(value), condVal, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>A copy holding copies of the conditions.</summary>

@@ -18,6 +18,7 @@ namespace SAPbouiCOM
     {
         private readonly List<Form> m_forms = new List<Form>();
         private Form m_activeForm;
+        private int m_lastUniqueNumber;
 
         internal Forms(Application application)
         {
@@ -79,12 +80,14 @@ namespace SAPbouiCOM
             if (!string.IsNullOrEmpty(creationPackage.XmlData))
                 FormXml.Identify(creationPackage.XmlData, ref uid, ref type);
             if (string.IsNullOrEmpty(uid))
-                uid = "F_" + (m_forms.Count + 1);
+                uid = "F_" + NextUniqueNumber();
             if (m_forms.Any(f => f.UniqueID == uid))
                 throw new ArgumentException("Form '" + uid + "' is already open.", nameof(creationPackage));
 
+            // As in the client, a new form is hidden until its XML or the add-on shows it.
             var form = new Form(this, uid, type ?? "")
             {
+                Visible = false,
                 Modal = creationPackage.Modality == BoFormModality.fm_Modal,
                 BorderStyle = creationPackage.BorderStyle,
                 ObjectType = creationPackage.ObjectType
@@ -111,6 +114,9 @@ namespace SAPbouiCOM
         }
 
         internal Form Find(string uid) => m_forms.FirstOrDefault(f => f.UniqueID == uid);
+
+        /// <summary>Number for the unique id of a form the client names itself ("F_" and the number).</summary>
+        internal int NextUniqueNumber() => ++m_lastUniqueNumber;
 
         /// <summary>Next instance number of a form type (TypeCount of a new form).</summary>
         internal int NextTypeCount(string type) => m_forms.Count(f => f.TypeEx == type) + 1;
@@ -172,6 +178,8 @@ namespace SAPbouiCOM
         private readonly HashSet<string> m_disabledMenus = new HashSet<string>();
         private BoFormMode m_mode = BoFormMode.fm_OK_MODE;
         private int m_freezeCount;
+        private bool m_closing;
+        private bool m_visible;
 
         /// <summary>A form of the given unique id and type, not yet opened (see Forms.Open).</summary>
         public Form(Forms forms, string uniqueID, string formType)
@@ -224,7 +232,18 @@ namespace SAPbouiCOM
 
         public int ClientHeight { get; set; }
 
-        public bool Visible { get; set; }
+        /// <summary>Shown state; an open form being shown raises form visible (after) as in the client.</summary>
+        public bool Visible
+        {
+            get { return m_visible; }
+            set
+            {
+                bool shown = value && !m_visible;
+                m_visible = value;
+                if (shown && m_forms.Find(UniqueID) == this)
+                    Application.RaiseItemEvent(this, BoEventTypes.et_FORM_VISIBLE, false);
+            }
+        }
 
         public bool Modal { get; internal set; }
 
@@ -299,11 +318,31 @@ namespace SAPbouiCOM
 
         public bool IsMenuEnabled(string MenuUID) => !m_disabledMenus.Contains(MenuUID);
 
+        /// <summary>
+        /// Closes the form as the client does: form close before (a cancel keeps it open) and after,
+        /// then form unload before and after, the form removed in between.
+        /// </summary>
         public void Close()
         {
-            Closed = true;
-            Visible = false;
-            m_forms.Remove(this);
+            if (Closed || m_closing)
+                return;
+            var application = Application;
+            m_closing = true;
+            try
+            {
+                if (!application.ItemAction(this, BoEventTypes.et_FORM_CLOSE, "", null))
+                    return;
+                application.ItemAction(this, BoEventTypes.et_FORM_UNLOAD, "", () =>
+                {
+                    Closed = true;
+                    Visible = false;
+                    m_forms.Remove(this);
+                });
+            }
+            finally
+            {
+                m_closing = false;
+            }
         }
     }
 

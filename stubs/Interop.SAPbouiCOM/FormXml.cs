@@ -44,7 +44,7 @@ namespace SAPbouiCOM
                     if (add)
                     {
                         string type = Attr(element, "FormType") ?? Attr(element, "appformnumber") ?? "";
-                        var form = new Form(forms, string.IsNullOrEmpty(uid) ? "F_" + (forms.Count + 1) : uid, type);
+                        var form = new Form(forms, string.IsNullOrEmpty(uid) ? "F_" + forms.NextUniqueNumber() : uid, type);
                         ApplyForm(form, element);
                         forms.Open(form);
                     }

@@ -238,9 +238,19 @@ namespace SAPbouiCOM
             return m_values[IndexOf(Index, BoSearchKey.psk_ByValue)];
         }
 
+        /// <summary>Removes a valid value; one not found fails with the client's error -7017.</summary>
         public void Remove(object Index, BoSearchKey SearchKey = BoSearchKey.psk_Index)
         {
-            m_values.RemoveAt(IndexOf(Index, SearchKey));
+            int i;
+            try
+            {
+                i = IndexOf(Index, SearchKey);
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is FormatException)
+            {
+                throw new System.Runtime.InteropServices.COMException("Valid value '" + Index + "' not found.", -7017);
+            }
+            m_values.RemoveAt(i);
         }
 
         internal int IndexOf(object index, BoSearchKey searchKey)

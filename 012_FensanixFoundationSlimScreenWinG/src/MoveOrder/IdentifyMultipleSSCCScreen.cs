@@ -7,8 +7,8 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.MoveOrder
 {

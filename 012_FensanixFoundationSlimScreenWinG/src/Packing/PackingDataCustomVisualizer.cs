@@ -8,8 +8,8 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.SlimScreen.WinGui.TouchScreen;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
-using Fensanix.Foundation.SlimScreen.Interfaces.ExtensionMethods;
 using PictureBox = Fensanix.Foundation.WinGui.TouchScreen.PictureBox;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing
 {

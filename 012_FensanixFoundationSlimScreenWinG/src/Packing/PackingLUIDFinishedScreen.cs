@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Packing;

@@ -18,13 +18,12 @@ using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
 using DataGrid = Fensanix.Foundation.WinGui.TouchScreen.DataGrid;
 using DataRow = System.Data.DataRow;
 using DataTable = System.Data.DataTable;
-using HighlightMessageBoxDialog = Fensanix.Foundation.WinGui.TouchScreen.HighlightMessageBoxDialog;
 using ILog = Fensanix.Foundation.Diagnostics.ILog;
 using LogProvider = Fensanix.Foundation.Diagnostics.LogProvider;
 using NumericKeyboard = Fensanix.Foundation.WinGui.TouchScreen.NumericKeyboard;
 using RowRendererEventArgs = Fensanix.Foundation.WinGui.RowRendererEventArgs;
 using StyledLabel = Fensanix.Foundation.WinGui.TouchScreen.StyledLabel;
-using UiThreadExceptionThreadHandler = Fensanix.Foundation.WinGui.UiThreadExceptionThreadHandler;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing {
     public class PackingMainCustomScreen : BaseScreen, IPackingMainCustomScreen {
@@ -618,8 +617,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing {
             this.m_btnAddItems.Location = new System.Drawing.Point(360, 333);
             this.m_btnAddItems.Margin = new Padding(2);
             this.m_btnAddItems.Name = "m_btnAddItems";
-            this.m_btnAddItems.DisabledIcon = Resources.add_items_disabled;
-            this.m_btnAddItems.Icon = Resources.add_items;
+            this.m_btnAddItems.DisabledIcon = Properties.Resources.add_items_disabled;
+            this.m_btnAddItems.Icon = Properties.Resources.add_items;
             this.m_btnAddItems.Size = new System.Drawing.Size(306, 79);
             this.m_btnAddItems.TabIndex = 27;
             this.m_btnAddItems.Text = "button2";
@@ -635,7 +634,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing {
             this.m_btnFinish.Location = new System.Drawing.Point(703, 333);
             this.m_btnFinish.Margin = new Padding(2);
             this.m_btnFinish.Name = "m_btnFinish";
-            this.m_btnFinish.Icon = Resources.package_ok;
+            this.m_btnFinish.Icon = Properties.Resources.package_ok;
             this.m_btnFinish.Size = new System.Drawing.Size(306, 79);
             this.m_btnFinish.TabIndex = 28;
             this.m_btnFinish.Text = "button3";

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Panel = System.Windows.Forms.Panel;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing
 {

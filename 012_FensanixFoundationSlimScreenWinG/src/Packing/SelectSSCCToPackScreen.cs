@@ -337,7 +337,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing
             m_btn1.Margin = new Padding(2);
             m_btn1.MinimumFontSize = 8F;
             m_btn1.Name = "m_btn1";
-            m_btn1.Icon = Resources.package_new;
+            m_btn1.Icon = Properties.Resources.package_new;
             m_btn1.Size = new System.Drawing.Size(532, 95);
             m_btn1.TabIndex = 27;
             m_btn1.Text = "button1";

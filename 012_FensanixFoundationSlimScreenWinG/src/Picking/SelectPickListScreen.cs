@@ -20,6 +20,7 @@ using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
 using DataGrid = Fensanix.Foundation.WinGui.TouchScreen.DataGrid;
 using Label = System.Windows.Forms.Label;
 using TextBox = Fensanix.Foundation.WinGui.TouchScreen.TextBox;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking
 {

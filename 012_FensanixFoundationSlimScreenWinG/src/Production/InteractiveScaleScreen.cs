@@ -4,13 +4,9 @@ using System.Windows.Forms;
 using Fensanix.Foundation.SlimScreen.Interfaces.Production;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using System.Drawing;
-using Fensanix.Foundation.Data.Sbo.BusinessLogic.Production;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Data.Interfaces.BusinessLogic.Production;
-using Fensanix.Foundation.SlimScreen.Business.BinLocations;
 using Fensanix.Foundation.Diagnostics;
 using System.Windows.Forms.VisualStyles;
-using Fensanix.Foundation.Data.Sbo.BusinessLogic.BinLocations;
 using System.Globalization;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.HWInterfacing.Tools;
@@ -18,11 +14,8 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.HWInterfacing.Data;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.WinGui.TouchScreen.Production;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.WinGui.TouchScreen.Misc;
-using Fensanix.Foundation.Data.Enums.SBO;
 using System.Data;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production

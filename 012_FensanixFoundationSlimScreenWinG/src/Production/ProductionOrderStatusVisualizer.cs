@@ -5,6 +5,7 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using TSLabel = Fensanix.Foundation.WinGui.TouchScreen.TransparentStyledLabel;
+using PictureBox = System.Windows.Forms.PictureBox;
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 {
     /// <summary>

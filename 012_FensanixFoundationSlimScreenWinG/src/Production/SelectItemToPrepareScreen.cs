@@ -10,14 +10,11 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Languaging;
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.Customization.AttributesByScreen;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.Production;
 using Fensanix.Foundation.SlimScreen.WinGui;
-using Fensanix.Foundation.SlimScreen.WinGui.DataPresenter;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
@@ -287,7 +284,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             if (m_txtItem.Focused)
             {

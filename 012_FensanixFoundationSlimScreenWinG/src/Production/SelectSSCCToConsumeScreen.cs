@@ -10,6 +10,7 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 {
@@ -357,7 +358,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             m_btn2.Location = new Point(258, 427);
             m_btn2.Margin = new Padding(2);
             m_btn2.Name = "m_btn2";
-            m_btn2.Icon = Resources.stop;
+            m_btn2.Icon = Properties.Resources.stop;
             m_btn2.Size = new Size(252, 95);
             m_btn2.TabIndex = 27;
             m_btn2.Tag = "2";
@@ -375,8 +376,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             m_btn1.Location = new Point(2, 427);
             m_btn1.Margin = new Padding(2);
             m_btn1.Name = "m_btn1";
-            m_btn1.DisabledIcon = Resources.package_add_disabled;
-            m_btn1.Icon = Resources.package_add;
+            m_btn1.DisabledIcon = Properties.Resources.package_add_disabled;
+            m_btn1.Icon = Properties.Resources.package_add;
             m_btn1.Size = new Size(252, 95);
             m_btn1.TabIndex = 28;
             m_btn1.Tag = "1";
@@ -394,7 +395,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             m_btn3.Location = new Point(514, 427);
             m_btn3.Margin = new Padding(2);
             m_btn3.Name = "m_btn3";
-            m_btn3.Icon = Resources.shoppingcart;
+            m_btn3.Icon = Properties.Resources.shoppingcart;
             m_btn3.Size = new Size(252, 95);
             m_btn3.TabIndex = 29;
             m_btn3.Tag = "3";

@@ -25,7 +25,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
         private void InitializeComponent()
         {
-            this.qpQuantity = new Fensanix.Foundation.WinGui.TouchScreen.QuantityProvider();
+            this.qpQuantity = new QuantityProvider();
             this.m_productionOrderVisualizer = new ProductionOrderStatusVisualizer();
             this.m_numericKeyboard = new Fensanix.Foundation.WinGui.TouchScreen.NumericKeyboard();
             this.m_lblMaxQuantityToProduce = new Fensanix.Foundation.WinGui.TouchScreen.TransparentStyledLabel();

@@ -267,7 +267,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
         /// </summary>
         public override void InterceptKeyDown(KeyEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Each key is logged in brackets, with a plus after Shift, Control and Alt, so
             // modifier sequences from the scanner can be read; the log is written and cleared on

@@ -9,6 +9,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
     using Fensanix.Foundation.SlimScreen.Interfaces;
     using Fensanix.Foundation.SlimScreen.Interfaces.QC;
     using Fensanix.Foundation.Barcode;
+    using Button = System.Windows.Forms.Button;
 
     /// <summary>
     /// Touch screen step that collects one text value and shows item code, description, batch and
@@ -326,7 +327,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
             this.m_alphaNumericKeyboard = new Fensanix.Foundation.WinGui.TouchScreen.AlphaNumericKeyboard();
             this.m_txtValue = new Fensanix.Foundation.WinGui.TouchScreen.TextBoxWithHint();
             this.m_lblInformation = new Fensanix.Foundation.WinGui.TouchScreen.TransparentStyledLabel();
-            this.m_itemInfoVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.ItemInfoVisualizer();
+            this.m_itemInfoVisualizer = new ItemInfoVisualizer();
             this.m_tlpMain = new System.Windows.Forms.TableLayoutPanel();
             this.m_tlpMain.SuspendLayout();
             this.SuspendLayout();

@@ -8,7 +8,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DataSetClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
-using Fensanix.Foundation.SlimScreen.Interfaces.Outstanding;
 using Fensanix.Foundation.SlimScreen.Interfaces.Reception;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
@@ -80,7 +79,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			if(m_txtFilter.Focused && e.KeyChar == '\r')
 			{

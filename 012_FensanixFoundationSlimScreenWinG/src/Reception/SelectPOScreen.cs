@@ -185,7 +185,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
         /// <param name="e"></param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             if (m_txtPO.Focused && e.KeyChar == '\r')
             {

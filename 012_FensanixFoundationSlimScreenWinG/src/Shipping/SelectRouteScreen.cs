@@ -9,6 +9,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
 {
@@ -87,7 +88,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
         /// <param name="e">KeyPress event arguments including the pressed key's value and flags.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, nameof(e));
+            Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
 
             // KeyChar 13 is Enter. It is only acted on while the filter box has focus.
             if (this.m_txtRoute.Focused && e.KeyChar == 13)

@@ -6,6 +6,7 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Interfaces.TimeRegistration;
 using Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Properties;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.TimeRegistration
 {
@@ -218,7 +219,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.TimeRegistration
         private void SetAdjustHoursClickEnabled(bool enabled)
         {
             this.m_btnAdjustHoursClickEnabled = enabled;
-            this.m_btnAdjustHours.Image = enabled ? Resources.stopwatch : Resources.stopwatch_DISABLED;
+            this.m_btnAdjustHours.Image = enabled ? Properties.Resources.stopwatch : Properties.Resources.stopwatch_DISABLED;
         }
 
         private bool m_btnAdjustHoursClickEnabled = true;

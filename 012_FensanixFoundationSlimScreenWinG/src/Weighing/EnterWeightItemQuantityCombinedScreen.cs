@@ -1,11 +1,7 @@
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Constants;
-using Fensanix.Foundation.Core.Common.Contracts;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.HWInterfacing.Common;
 using Fensanix.Foundation.HWInterfacing.Data;
 using Fensanix.Foundation.HWInterfacing.Tools;
-using Fensanix.Foundation.HWInterfacing.Tools.Exceptions;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
@@ -22,6 +18,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Button = Fensanix.Foundation.WinGui.TouchScreen.Button;
 using TextBox = Fensanix.Foundation.WinGui.TouchScreen.TextBox;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
     namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 {

@@ -498,7 +498,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
             this.m_btnZero = new Fensanix.Foundation.WinGui.TouchScreen.Button();
             this.m_txtScaleWeight = new Fensanix.Foundation.WinGui.TouchScreen.TextBox();
             this.numericKeyboard1 = new Fensanix.Foundation.WinGui.TouchScreen.NumericKeyboard();
-            this.m_infoVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing.InfoVisualizer();
+            this.m_infoVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.InfoVisualizer();
             this.btnSitchScaleScale = new Fensanix.Foundation.WinGui.TouchScreen.Button();
             this.tmrAnimation = new System.Windows.Forms.Timer(this.components);
             this.lblScaleCode = new Fensanix.Foundation.WinGui.TouchScreen.TransparentStyledLabel();

@@ -12,6 +12,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Weighing;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.Barcode;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 {
@@ -110,7 +111,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         /// </summary>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, nameof(e));
+            Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
             if (m_txtWeighOrderLine.Focused)
             {
                 if (e.KeyChar == (char) Keys.Enter)

@@ -11,7 +11,7 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.TouchScreen;
-using Fensanix.Foundation.Globalization.Localizer;
+using static Fensanix.Foundation.Globalization.Localizer;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces.Weighing;
 using Fensanix.Foundation.SlimScreen.Interfaces;

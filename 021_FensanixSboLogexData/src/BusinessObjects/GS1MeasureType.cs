@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboTableDefinition("@TORDENIA_GSMT"
                         , "GS1 Measure types."
-                        , SboUserTableType.Master
+                        , SboUserTableType.MasterData
                         )]
     public class GS1MeasureType
     {

@@ -5,7 +5,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
     [SboTableDefinition("@TORDENIA_GSUM"
                         , "GS1 units of measurement."
-                        , SboUserTableType.Master)]
+                        , SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_GSUM"
                             , "GS1 units of measurement."
                             , CanCreateDefaultForm = true
@@ -14,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     {
         [SboColumnDefinition("Code"
                                 , "GS1 UOM code"
-                                , SboFieldType.AlphaNumeric
+                                , SboFieldType.Alpha
                                 , IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code
@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinition("U_FensanixUom"
                            , "Corresponding Fensanix UOM. Reference to OUOM.UomCode"
-                           , SboFieldType.AlphaNumeric
+                           , SboFieldType.Alpha
                            , 8
                            , CanBeNull = true)]
         [SboUserDefinedObjectField(true)]

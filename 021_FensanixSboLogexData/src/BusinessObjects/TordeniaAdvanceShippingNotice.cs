@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing advance shipping notice lines
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaAdvanceShippingNoticeProvider), isSystem: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaAdvanceShippingNoticeProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     [SboObjectType("TORDENIA_ASND")]
     [SboTableDefinition("TORDENIA_ASND")]
     public class TordeniaAdvanceShippingNotice : TordeniaDataInternalKey

@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
         }
 
-        [SboColumnDefinition("U_TORDENIA_SIDE", "Substitute descr.", SboFieldType.String, 100)]
+        [SboColumnDefinition("U_TORDENIA_SIDE", "Substitute descr.", SboFieldType.Alpha, 100)]
         public string SubstituteItemDescr
         {
             // Invariant culture keeps the conversion independent of the user's locale; a null cell

@@ -15,14 +15,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects{
         /// Code
         /// </summary>
         [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Code { get; set; }
 
         /// <summary>
         /// Name
         /// </summary>
         [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Name { get; set; }
 
     }

@@ -9,15 +9,15 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// TordeniaBatchAttributeType class.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_BATT", "Fensanix batch attribute types.")]
+    [SboTableDefinition("@TORDENIA_BATT", "Fensanix batch attribute types.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_BATT", "Fensanix batch attribute types.", CanCreateDefaultForm = true, EnableEnhancedForm = false)]
     public class TordeniaBatchAttributeType
     {
-        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsUserField = false, IsPrimaryKey=true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey=true)]
         [SboUserDefinedObjectField(true)]
         public String Code { get; set; }
 
-        [SboColumnDefinition("Name", "Name", SboFieldType.Alphanumeric, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// TordeniaValueConvertorConvertor.
         /// </summary>
         private TordeniaValueConvertor m_convertor;
-        [SboColumnDefinition("U_Convertor", "Convertor", SboFieldType.Alphanumeric, 8, SboFieldSubType.None,
+        [SboColumnDefinition("U_Convertor", "Convertor", SboFieldType.Alpha, 8, SboFieldSubType.None,
             SboBOColumnConverterType = typeof(TordeniaValueConvertorConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public TordeniaValueConvertor Convertor
@@ -51,11 +51,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Key used to look up a translated label for the type; it can hold up to 100 characters.
         /// </summary>
-        [SboColumnDefinition("U_TranslationKey", "The key for translation", SboFieldType.Alphanumeric, 100, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TranslationKey", "The key for translation", SboFieldType.Alpha, 100, SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string TranslationKey { get; set; }
 
-        [SboColumnDefinition("U_AI", "AI", SboFieldType.Alphanumeric, 50, SboFieldSubType.None,
+        [SboColumnDefinition("U_AI", "AI", SboFieldType.Alpha, 50, SboFieldSubType.None,
             LinkedTable = "@TORDENIA_APID")]
         [SboUserDefinedObjectField(true, true)]
         public String AI { get; set; }

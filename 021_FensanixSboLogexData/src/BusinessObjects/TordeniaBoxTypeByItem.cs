@@ -11,23 +11,23 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Per item, the box type to use, with quantity, divider type and compartment number.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_BTIT", "Box type by item for WAS")]
+    [SboTableDefinition("@TORDENIA_BTIT", "Box type by item for WAS", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_BTIT", "Box type by item for WAS", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaBoxTypeByItem
     {
-        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsPrimaryKey = true, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "Name", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Name { get; set; }
 
-        [SboColumnDefinition("U_BoxType", "BoxType", SboFieldType.Alphanumeric, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BTWA")]
+        [SboColumnDefinition("U_BoxType", "BoxType", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BTWA")]
         [SboUserDefinedObjectField(true, true)]
         public string BoxType { get; set; }
 
-        [SboColumnDefinition("U_ItemCode", "Item Code", SboFieldType.Alphanumeric, 50, SboFieldSubType.None)]
+        [SboColumnDefinition("U_ItemCode", "Item Code", SboFieldType.Alpha, 50, SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string ItemCode { get; set; }
 
@@ -38,7 +38,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboUserDefinedObjectField(true)]
         public double Quantity { get; set; }
 
-        [SboColumnDefinition("U_DividerType", "DividerType", SboFieldType.Alphanumeric, 30, SboFieldSubType.None)]
+        [SboColumnDefinition("U_DividerType", "DividerType", SboFieldType.Alpha, 30, SboFieldSubType.None)]
         [SboUserDefinedObjectField(true)]
         public string DividerType { get; set; }
 

@@ -10,15 +10,15 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// A box type for the automation system, together with how many compartments it has.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_BTWA", "Box type for WAS")]
+    [SboTableDefinition("@TORDENIA_BTWA", "Box type for WAS", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_BTWA", "Box type for WAS", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaBoxTypeWarehouseAutomation
     {
-        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsPrimaryKey = true, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "Name", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 

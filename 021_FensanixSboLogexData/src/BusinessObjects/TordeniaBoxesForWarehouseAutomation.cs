@@ -9,19 +9,19 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Assigns a box, by Code, to a box type for the automation system.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_BFWA", "Box for WAS")]
+    [SboTableDefinition("@TORDENIA_BFWA", "Box for WAS", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_BFWA", "Box for WAS", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaBoxesForWarehouseAutomation
     {
-        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsPrimaryKey = true, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "Name", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
-        [SboColumnDefinition("U_BoxType", "BoxType", SboFieldType.Alphanumeric, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BTWA")]
+        [SboColumnDefinition("U_BoxType", "BoxType", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BTWA")]
         [SboUserDefinedObjectField(true)]
         public string BoxType { get; set; }
     }

@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Indicates whether this business partner can use specific pallet number.
 		/// </summary>
 		[Description("Indicates whether this business partner has its own pallet number.")]
-        [SboColumnDefinition("U_TORDENIA_EPNR", "Enter specific pallet nr.?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_EPNR", "Enter specific pallet nr.?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool EnterPalletNumber
 		{
             // Only an exact "Y" gives true; a null or empty field reads as false, matching the "N"
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_EPNR"] = (value ? "Y" : "N");	}
 		}
 
-        [SboColumnDefinition("U_TORDENIA_LBPA", "Linked business partner", SboFieldType.Alphanumeric, 15, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_LBPA", "Linked business partner", SboFieldType.Alpha, 15, SboFieldSubType.None)]
 		public string LinkedBusinessPartner
 		{
 			// Convert.ToString turns a null field into an empty string, so this getter never
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Show sales and purchase remarks pop-up.
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_SPRP", "Show sales/purchase remark pop-up", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_SPRP", "Show sales/purchase remark pop-up", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public string SalesPurchaseRemarkPopup
 		{
 			get { return Convert.ToString(this["U_TORDENIA_SPRP"]); }
@@ -64,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Group sales delivery notes per 1 delivery
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_GSDL", "Group sales delivery to 1 delivery", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaGroupSalesDeliveryTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_GSDL", "Group sales delivery to 1 delivery", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaGroupSalesDeliveryTypeConvertor))]
         public TordeniaGroupSalesDeliveryTypes GroupSalesDeliveries
         {
             // A new convertor is built on each get, so the enum mapping depends only on the stored
@@ -76,7 +76,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Group purchase delivery notes per 1 delivery
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_GPDL", "Group purchase delivery to 1 delivery", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaGroupSalesDeliveryTypeConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_GPDL", "Group purchase delivery to 1 delivery", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaGroupSalesDeliveryTypeConvertor), IsMandatory = true)]
 		public TordeniaGroupSalesDeliveryTypes GroupPurchaseDeliveries
 		{
 			get { return (TordeniaGroupSalesDeliveryTypes)new TordeniaGroupSalesDeliveryTypeConvertor().ConvertColumnToBOProperty(this["U_TORDENIA_GPDL"]); }
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Default logistic carrier.
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_DLCA", "Default log. car.", SboFieldType.Alphanumeric, 50, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_DLCA", "Default log. car.", SboFieldType.Alpha, 50, SboFieldSubType.None)]
 		public string DefaultLogisticCarrier
 		{
 			get { return Convert.ToString(this["U_TORDENIA_DLCA"]); }
@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Indicates whether this business partner uses logistic label-scanning at reception.
 		/// </summary>
 		[Description("Indicates whether this business partner uses logistic label-scanning at reception")]
-        [SboColumnDefinition("U_TORDENIA_LLSR", "Has no labels at reception?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_LLSR", "Has no labels at reception?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool HasNoLabelsAtReception
 		{
             // The property reads "has no labels", so true means label scanning is not used, the
@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Indicates whether this business partner uses logistic carriers at reception.
 		/// </summary>
 		[Description("Indicates whether this business partner uses Logistic carriers at reception")]
-        [SboColumnDefinition("U_TORDENIA_LCAR", "Has no logistic carriers at reception?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_LCAR", "Has no logistic carriers at reception?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool HasNoLogisticCarriersAtReception
 		{
             // True means the partner has no logistic carriers at reception; the default "N" means
@@ -120,7 +120,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		}
 
 		[Description("Has no identical logistic units?")]
-        [SboColumnDefinition("U_TORDENIA_ILUR", "Has no identical logistic units?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue="N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_ILUR", "Has no identical logistic units?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue="N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool HasNoIdenticalLogUnitsOnReception
 		{
             get { return ("Y".Equals(this["U_TORDENIA_ILUR"]) ? true : false); }
@@ -128,7 +128,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		}
 
 		[Description("Never delivers mixed logistic units?")]
-        [SboColumnDefinition("U_TORDENIA_MPOR", "Never delivers mixed logistic units?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue="N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_MPOR", "Never delivers mixed logistic units?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue="N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool HasNoMixedLogUnitsOnReception
 		{
             // Not mandatory, unlike the other reception flags, so the field may be empty; empty
@@ -140,7 +140,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Pick list type
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_PLTY", "Pick list type", SboFieldType.Alphanumeric, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
+        [SboColumnDefinition("U_TORDENIA_PLTY", "Pick list type", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
 		public string PickListType
 		{
 			get { return Convert.ToString(this["U_TORDENIA_PLTY"]); }
@@ -150,7 +150,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Pallet packing type
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_PPTY", "Pallet packing type", SboFieldType.Alphanumeric, 3, SboFieldSubType.None, DefaultValue = "P", IsMandatory = true, SboBOColumnConverterType = typeof(TordeniaPalletPackingTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PPTY", "Pallet packing type", SboFieldType.Alpha, 3, SboFieldSubType.None, DefaultValue = "P", IsMandatory = true, SboBOColumnConverterType = typeof(TordeniaPalletPackingTypeConvertor))]
         public TordeniaPalletPackingTypes PalletPackingType
         {
             get { return (TordeniaPalletPackingTypes)new TordeniaPalletPackingTypeConvertor().ConvertColumnToBOProperty(this["U_TORDENIA_PPTY"]); }
@@ -160,7 +160,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Check to add returnable items.
 		/// </summary>
-        [SboColumnDefinition("U_TORDENIA_CARI", "Check to add returnable items", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaCheckToAddReturnableItemsTypeConvertor), IsMandatory = true)] 
+        [SboColumnDefinition("U_TORDENIA_CARI", "Check to add returnable items", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaCheckToAddReturnableItemsTypeConvertor), IsMandatory = true)] 
         public TordeniaCheckToAddReturnableItemsTypes CheckToAddReturnableItems
 		{
             get { return (TordeniaCheckToAddReturnableItemsTypes)new TordeniaCheckToAddReturnableItemsTypeConvertor().ConvertColumnToBOProperty(this["U_TORDENIA_CARI"]); }
@@ -170,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Used to store default currency from currency grid
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DFCU", "Default Currency", SboFieldType.Alphanumeric, 3, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_DFCU", "Default Currency", SboFieldType.Alpha, 3, SboFieldSubType.None)]
         public string DefaultCurrecny
         {
             // Three characters, the length of a currency code; an unset field reads as an empty

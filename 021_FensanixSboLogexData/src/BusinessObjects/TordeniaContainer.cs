@@ -1,6 +1,5 @@
 using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
@@ -13,7 +12,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_COHE")]
     [SboTableDefinition("TORDENIA_COHE")]
-    [SboBusinessObject(typeof(TordeniaContainerProvider), isDocumentManaged: true, TordeniaBoStyleVersion = 2)] 
+    [SboBusinessObject(typeof(TordeniaContainerProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)] 
     public class TordeniaContainer : TordeniaBasicDocument<TordeniaContainerLine>
     {
         #region Fields

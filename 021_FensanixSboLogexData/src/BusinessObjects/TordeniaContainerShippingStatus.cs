@@ -14,11 +14,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Code is the built-in key column of the user table, so it carries no U_ prefix and must
         /// be unique per status.
         /// </summary>
-        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsPrimaryKey = true, IsUserField = false)]
+        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false)]
+        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public string Name { get; set; }
 
@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Sequence is a plain integer; nothing in the definition makes it unique, so two statuses
         /// may share a value.
         /// </summary>
-        [SboColumnDefinitionAttribute("U_Sequence", "Sequence", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.integer, 0, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_Sequence", "Sequence", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 0, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public int Sequence { get; set; }
     }

@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing of the completed cycle count.
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaCycleCountProvider), isSystem: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaCycleCountProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     [SboObjectType("TORDENIA_CYCO")]
     [SboTableDefinition("TORDENIA_CYCO")]
     public class TordeniaCycleCount : TordeniaDataInternalKey

@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// One row holds a flag per weekday plus the operation type the filter applies to.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_COOF", "Fensanix Cycle count - other operations filter.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_COOF", "Fensanix Cycle count - other operations filter.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_COOF", "Fensanix Cycle count - other operations filter.", CanCreateDefaultForm = true, EnableEnhancedForm = false)]
     public class TordeniaCycleCountDuringOtherOperationsByDayFilter
     {
@@ -21,30 +21,30 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Each day is stored as a one character Alpha column and mapped to bool by
         /// SboBooleanConvertor; changing the type or size breaks that mapping.
         /// </summary>
-        [SboColumnDefinition("U_Monday", "Monday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Monday", "Monday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Monday { get; set; }
 
-        [SboColumnDefinition("U_Tuesday", "Tuesday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Tuesday", "Tuesday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Tuesday { get; set; }
-        [SboColumnDefinition("U_Wednesday", "Wednesday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Wednesday", "Wednesday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Wednesday { get; set; }
 
-        [SboColumnDefinition("U_Thursday", "Thursday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Thursday", "Thursday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Thursday { get; set; }
 
-        [SboColumnDefinition("U_Friday", "Friday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Friday", "Friday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Friday { get; set; }
 
-        [SboColumnDefinition("U_Saturday", "Saturday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Saturday", "Saturday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Saturday { get; set; }
 
-        [SboColumnDefinition("U_Sunday", "Sunday", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Sunday", "Sunday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool Sunday { get; set; }
 
@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Stored as a single character and mapped to the enum by its convertor, so every enum
         /// value must have a one character code there.
         /// </summary>
-        [SboColumnDefinition("U_OtherOperationType", "OtherOperationTypeForCycleCount", SboFieldType.Alpha, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(TordeniaOtherOperationForCycleCountTypeConvertor))]
+        [SboColumnDefinition("U_OtherOperationType", "OtherOperationTypeForCycleCount", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(TordeniaOtherOperationForCycleCountTypeConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public TordeniaOtherOperationForCycleCountType OtherOperationForCycleCountType { get; set; }
     }

@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing of the cycle count.
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaCycleCountRegistrationProvider), isSystem: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaCycleCountRegistrationProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     [SboObjectType("TORDENIA_CCRE")]
     [SboTableDefinition("TORDENIA_CCRE")]
     public class TordeniaCycleCountRegistration : TordeniaDataInternalKey

@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing a document start stop time
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaDocumentStartStopTimeProvider), isSystem: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaDocumentStartStopTimeProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     [SboObjectType("TORDENIA_DSST")]
     [SboTableDefinition("TORDENIA_DSST")]
     public class TordeniaDocumentStartStopTime : TordeniaDataInternalKey

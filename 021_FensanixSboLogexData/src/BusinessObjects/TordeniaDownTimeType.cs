@@ -7,14 +7,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Lookup table of downtime types.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_DTTY", "Down time types")]
+    [SboTableDefinition("@TORDENIA_DTTY", "Down time types", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_DTTY", "Down time types", CanCreateDefaultForm = true)]
     public class TordeniaDownTimeType
     {
         /// <summary>
         /// Unlike the other lookup tables, Code here is not marked IsPrimaryKey.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code
         {
@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
 
-        [SboColumnDefinition("Name", "The name", SboFieldType.Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "The name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public String Name
         {

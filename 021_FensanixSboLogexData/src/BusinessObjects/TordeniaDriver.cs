@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     // Driver.
     [SboTableDefinition("@TORDENIA_DRIV"
                         , "List of selectable drivers."
-                        , SboUserTableType.Master
+                        , SboUserTableType.MasterData
                         )]
     [SboUserDefinedObject("@TORDENIA_DRIV"
                             , "List of selectable drivers."
@@ -20,14 +20,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         ///  Gets or sets the driver code.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.AlphaNumeric, IsUserField = false)]
-        [SboUserDefinedObjectField(isUserDefinedObjectAttribute: true, isLocatable: true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String Code { get; set; }
 
         /// <summary>
         /// Represents the description.
         /// </summary>
-        [SboColumnDefinition("Name", "The name of the driver", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "The name of the driver", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public String Name { get; set; }
 
@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinition("Canceled"
                             , "Is the record canceled? N - Not canceled, Y - Canceled"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , IsUserField = false
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]

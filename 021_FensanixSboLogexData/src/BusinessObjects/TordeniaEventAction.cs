@@ -12,7 +12,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 	/// Rule table telling which action to run for an event on a given table, column and object
 	/// type.
 	/// </summary>
-	[SboTableDefinition("@TORDENIA_EVAC", "List of actions for certain events.", SboUserTableType.MasterDataWithFind)]
+	[SboTableDefinition("@TORDENIA_EVAC", "List of actions for certain events.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_EVAC", "List of actions for certain events.", CanCreateDefaultForm = true)]
 	public class TordeniaEventAction
 	{
@@ -24,11 +24,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		
         #region System fields
 
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "The name of the event action", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Name", "The name of the event action", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Table and column names are each capped at 50 characters.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_TBLN", "Table name", SboFieldType.String, 50)]
+        [SboColumnDefinition("U_TORDENIA_TBLN", "Table name", SboFieldType.Alpha, 50)]
 		[SboUserDefinedObjectField(true)]
 		public string TableName
 		{
@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { m_tableName = value; }
 		}
 		
-		[SboColumnDefinition("U_TORDENIA_CLMN", "Colomn name", SboFieldType.String, 50)]
+		[SboColumnDefinition("U_TORDENIA_CLMN", "Colomn name", SboFieldType.Alpha, 50)]
 		[SboUserDefinedObjectField(true)]
 		public string ColumnName
 		{
@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// ActionType and ForEvent are registered with the false flag, unlike the other fields,
 		/// which use true.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_ACTY", "Action Type", SboFieldType.String, 50)]
+		[SboColumnDefinition("U_TORDENIA_ACTY", "Action Type", SboFieldType.Alpha, 50)]
         [SboUserDefinedObjectField(false)]
 		public string ActionType
 		{
@@ -67,7 +67,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { m_actionType = value; }
 		}
 		
-		[SboColumnDefinition("U_TORDENIA_EVEN", "For event", SboFieldType.String, 50)]
+		[SboColumnDefinition("U_TORDENIA_EVEN", "For event", SboFieldType.Alpha, 50)]
         [SboUserDefinedObjectField(false)]
         public string ForEvent
 		{
@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Object type of the document the event applies to, as a string of up to 50 characters.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_OBJT", "Object Type", SboFieldType.String, 50)]
+		[SboColumnDefinition("U_TORDENIA_OBJT", "Object Type", SboFieldType.Alpha, 50)]
 		[SboUserDefinedObjectField(true)]
 		public string ObjectType
 		{

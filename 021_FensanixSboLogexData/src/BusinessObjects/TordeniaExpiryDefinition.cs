@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboTableDefinition("@TORDENIA_EXDE"
                         , "Expiry definitions."
-                        , SboUserTableType.Master
+                        , SboUserTableType.MasterData
                         )]
     [SboUserDefinedObject("@TORDENIA_EXDE"
                             , "Expiry definitions."
@@ -22,8 +22,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the expiry definition code.
         /// </summary>
-        [SboColumnDefinition("Code", "Expiry definition code", SboFieldType.AlphaNumeric, IsUserField = false)]
-        [SboUserDefinedObjectField(isUserDefinedObjectAttribute: true, isLocatable: true)]
+        [SboColumnDefinition("Code", "Expiry definition code", SboFieldType.Alpha, IsUserField = false)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String Code
         {
             get;
@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the Name.
         /// </summary>
-        [SboColumnDefinition("Name", "Expiry definition name", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Expiry definition name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public String Name
         {
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the number of days.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DAYS", "Days", SboFieldType.Number)]
+        [SboColumnDefinition("U_TORDENIA_DAYS", "Days", SboFieldType.Numeric)]
         [SboUserDefinedObjectField(true)]
         public Int32 Days
         {
@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the number of months.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_MONT", "Months", SboFieldType.Number)]
+        [SboColumnDefinition("U_TORDENIA_MONT", "Months", SboFieldType.Numeric)]
         [SboUserDefinedObjectField(true)]
         public Int32 Months
         {
@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the number of years.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_YEAR", "Years", SboFieldType.Number)]
+        [SboColumnDefinition("U_TORDENIA_YEAR", "Years", SboFieldType.Numeric)]
         [SboUserDefinedObjectField(true)]
         public Int32 Years
         {
@@ -87,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets whether or not expire at the end of the month.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ENDM", "Expire at the end of the month", SboFieldType.AlphaNumeric, SboBOColumnConverterType = typeof(SboBooleanConvertor)
+        [SboColumnDefinition("U_TORDENIA_ENDM", "Expire at the end of the month", SboFieldType.Alpha, SboBOColumnConverterType = typeof(SboBooleanConvertor)
                             , DefaultValue = "N", FieldSize = 1)]
         [SboUserDefinedObjectField(true)]
         public Boolean ExpireAtEndOfMonth

@@ -7,7 +7,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// Freight charge rule keyed by freight code and shipping type, with a cost and a minimum
     /// document price.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_FCDE", "Freight charges definitions", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_FCDE", "Freight charges definitions", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_FCDE", "Freight charges definitions", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaFreightChargesDefinition
     {
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Cost and MinDocPrice use the PRICE subtype, so SBO applies its price precision to them.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_COST", "Cost", SboFieldType.Float, subType: SboFieldSubType.PRICE)]
+        [SboColumnDefinition("U_TORDENIA_COST", "Cost", SboFieldType.Float, fieldSize: 0, fieldSubType: SboFieldSubType.Price)]
         [SboUserDefinedObjectField(true)]
         public double Cost
         {
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         private double m_minDocPrice;
-        [SboColumnDefinition("U_TORDENIA_MDPR", "Min. document price", SboFieldType.Float, subType: SboFieldSubType.PRICE)]
+        [SboColumnDefinition("U_TORDENIA_MDPR", "Min. document price", SboFieldType.Float, fieldSize: 0, fieldSubType: SboFieldSubType.Price)]
         [SboUserDefinedObjectField(true)]
         public double MinDocPrice 
         {

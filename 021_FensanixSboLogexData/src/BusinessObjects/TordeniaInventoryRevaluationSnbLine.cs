@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The price by weight.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_PRPW", "Price by weight", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.number, 0, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.PricesByWeight)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_PRPW", "Price by weight", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Float, 0, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Price)]
         public double PriceByWeight { get; set; }
     }
 }

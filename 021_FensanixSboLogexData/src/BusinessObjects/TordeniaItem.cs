@@ -8,7 +8,6 @@ using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Service.Inbound;
 
 using SAPbobsCOM;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
@@ -36,7 +35,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// wide, so only "Y" or "N" fits, and a new field starts at "N".
         /// </summary>
         [Description("Indicates whether this item has a best before date.")]
-        [SboColumnDefinition("U_TORDENIA_HBBD", "Article with Best Before Date?", SboFieldType.db_Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_HBBD", "Article with Best Before Date?", SboFieldType.Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool HasBestBeforeDate
         {
             // Only an exact, upper-case "Y" reads as true. Null, an empty value, "y" or any other
@@ -47,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_HBBD"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SLID", "Shelf life of article in days", SboFieldType.db_Numeric, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_SLID", "Shelf life of article in days", SboFieldType.Numeric, DefaultValue = "0")]
         public int ShelfLifeInDays
         {
             // Convert.ToInt32 turns a null field into 0, matching the declared default. A string
@@ -56,7 +55,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_SLID"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_RETR", "Is article returnable item?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_RETR", "Is article returnable item?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsReturnableItem
         {
             get { return "Y".Equals(this["U_TORDENIA_RETR"]) ? true : false; }
@@ -67,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This is an alpha field of 50 characters. The setter does not check length, so a longer
         /// code is only caught when the object is saved.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ICRI", "Article code not inv.ret.item", SboFieldType.db_Alpha, 50)]
+        [SboColumnDefinition("U_TORDENIA_ICRI", "Article code not inv.ret.item", SboFieldType.Alpha, 50)]
         public string ItemCodeReturnableItemNotInventory
         {
             // Convert.ToString turns a null field into an empty string, so callers see "" rather
@@ -76,14 +75,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_ICRI"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_LOCA", "Is article logistic carrier?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_LOCA", "Is article logistic carrier?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsLogisticCarrier
         {
             get { return "Y".Equals(this["U_TORDENIA_LOCA"]) ? true : false; }
             set { this["U_TORDENIA_LOCA"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_LOUN", "Is article logistic unit?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_LOUN", "Is article logistic unit?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsLogisticUnit
         {
             get { return "Y".Equals(this["U_TORDENIA_LOUN"]) ? true : false; }
@@ -93,7 +92,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// No default is defined, so the field may be empty. The nullable property reflects that.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ILRP", "Label report key", SboFieldType.db_Numeric)]
+        [SboColumnDefinition("U_TORDENIA_ILRP", "Label report key", SboFieldType.Numeric)]
         public int? ItemLabelReportKey
         {
             // The raw value is unboxed directly, so it must already be a boxed int. Unlike the
@@ -104,7 +103,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_ILRP"] = value.HasValue ? value.Value : (int?)null; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_ILRC", "Label report # copies", SboFieldType.db_Numeric)]
+        [SboColumnDefinition("U_TORDENIA_ILRC", "Label report # copies", SboFieldType.Numeric)]
         public int ItemLabelReportNumberOfCopies
         {
             // An unset copy count reads as 0, because Convert.ToInt32 maps null to 0.
@@ -112,14 +111,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_ILRC"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_NRSN", "Needs reason for return?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_NRSN", "Needs reason for return?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool NeedsReasonForPurchaseReturn
         {
             get { return "Y".Equals(this["U_TORDENIA_NRSN"]) ? true : false; }
             set { this["U_TORDENIA_NRSN"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_NRSR", "Needs reason for sales return?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_NRSR", "Needs reason for sales return?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool NeedsReasonForSalesReturn
         {
             get { return "Y".Equals(this["U_TORDENIA_NRSR"]) ? true : false; }
@@ -130,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The quality status fields hold codes of up to 8 characters. Nothing here checks that the
         /// code exists.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QSPR", "Quality status Production", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_QSPR", "Quality status Production", SboFieldType.Alpha, 8)]
         public string QualityStatusCodeProduction
         {
             // A null status reads as "", so an empty string, not null, means no status is set.
@@ -138,35 +137,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_QSPR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_QSCR", "Quarantined quality status reception", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_QSCR", "Quarantined quality status reception", SboFieldType.Alpha, 8)]
         public string QuarantinedQualityStatusCodeReception
         {
             get { return Convert.ToString(this["U_TORDENIA_QSCR"]); }
             set { this["U_TORDENIA_QSCR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_QSRC", "Quality status reception controller", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_QSRC", "Quality status reception controller", SboFieldType.Alpha, 8)]
         public string QualityStatusCodeReceptionController
         {
             get { return Convert.ToString(this["U_TORDENIA_QSRC"]); }
             set { this["U_TORDENIA_QSRC"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_RQSR", "Released quality status reception", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_RQSR", "Released quality status reception", SboFieldType.Alpha, 8)]
         public string ReleasedQualityStatusCodeReception
         {
             get { return Convert.ToString(this["U_TORDENIA_RQSR"]); }
             set { this["U_TORDENIA_RQSR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_QSSR", "Quality stat. sal.return", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_QSSR", "Quality stat. sal.return", SboFieldType.Alpha, 8)]
         public string QualityStatusCodeSalesReturn
         {
             get { return Convert.ToString(this["U_TORDENIA_QSSR"]); }
             set { this["U_TORDENIA_QSSR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SBCP", "Scan base component?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_SBCP", "Scan base component?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool ScanBaseComponent
         {
             get { return "Y".Equals(this["U_TORDENIA_SBCP"]) ? true : false; }
@@ -177,7 +176,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The field stores a one-character code, "G" by default. The converter maps between that
         /// code and the enum in both directions.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BCTY", "Barcode type", SboFieldType.db_Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_BCTY", "Barcode type", SboFieldType.Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
         public TordeniaBarcodeTypes BarcodeType
         {
             get
@@ -196,14 +195,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_EXDP", "Expiry def. for production", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_EXDE")]
+        [SboColumnDefinition("U_TORDENIA_EXDP", "Expiry def. for production", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_EXDE")]
         public string ExpiryDefinitionCodeForProduction
         {
             get { return Convert.ToString(this["U_TORDENIA_EXDP"]); }
             set { this["U_TORDENIA_EXDP"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_EXDR", "Expiry def. for reception", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_EXDE")]
+        [SboColumnDefinition("U_TORDENIA_EXDR", "Expiry def. for reception", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_EXDE")]
         public string ExpiryDefinitionCodeForReception
         {
             get { return Convert.ToString(this["U_TORDENIA_EXDR"]); }
@@ -214,7 +213,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Purchase and sales barcode types use the same "G" default and converter as the general
         /// barcode type, but they are stored independently.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PBCT", "Purchase barcode type", SboFieldType.db_Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PBCT", "Purchase barcode type", SboFieldType.Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
         public TordeniaBarcodeTypes PurchaseBarcodeType
         {
             get
@@ -233,14 +232,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The purchase barcode is limited to 16 characters by the column size. No length or format
         /// check happens here.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PBCO", "Purchase barcode", SboFieldType.db_Alpha, 16)]
+        [SboColumnDefinition("U_TORDENIA_PBCO", "Purchase barcode", SboFieldType.Alpha, 16)]
         public string PurchaseBarcode
         {
             get { return Convert.ToString(this["U_TORDENIA_PBCO"]); }
             set { this["U_TORDENIA_PBCO"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SBCT", "Sales barcode type", SboFieldType.db_Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_SBCT", "Sales barcode type", SboFieldType.Alpha, 1, DefaultValue = "G", SboBOColumnConverterType = typeof(TordeniaBarcodeTypeConvertor))]
         public TordeniaBarcodeTypes SalesBarcodeType
         {
             get
@@ -255,7 +254,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SBCO", "Sales barcode", SboFieldType.db_Alpha, 16)]
+        [SboColumnDefinition("U_TORDENIA_SBCO", "Sales barcode", SboFieldType.Alpha, 16)]
         public string SalesBarcode
         {
             get { return Convert.ToString(this["U_TORDENIA_SBCO"]); }
@@ -263,7 +262,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether this item needs to print an item label during reception.")]
-        [SboColumnDefinition("U_TORDENIA_PILR", "Print label at reception?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PILR", "Print label at reception?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool PrintItemLabelReception
         {
             get { return "Y".Equals(this["U_TORDENIA_PILR"]) ? true : false; }
@@ -274,7 +273,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Mandatory with default 0, so every item has a decimal count for the inventory unit. An
         /// unset value still reads as 0.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UOMD", "Uom decimals", SboFieldType.db_Numeric, DefaultValue = "0", IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_UOMD", "Uom decimals", SboFieldType.Numeric, DefaultValue = "0", IsMandatory = true)]
         public int UomDecimals
         {
             get { return Convert.ToInt32(this["U_TORDENIA_UOMD"]); }
@@ -285,7 +284,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This is the second unit of measure code, up to 20 characters. An empty value reads as
         /// "".
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UOM2", "Uom2", SboFieldType.db_Alpha, 20)]
+        [SboColumnDefinition("U_TORDENIA_UOM2", "Uom2", SboFieldType.Alpha, 20)]
         public string UOM2
         {
             get { return Convert.ToString(this["U_TORDENIA_UOM2"]); }
@@ -295,14 +294,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Mandatory with default 0, mirroring UomDecimals for the second unit.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UM2D", "Uom2 decimals", SboFieldType.db_Numeric, DefaultValue = "0", IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_UM2D", "Uom2 decimals", SboFieldType.Numeric, DefaultValue = "0", IsMandatory = true)]
         public int Uom2Decimals
         {
             get { return Convert.ToInt32(this["U_TORDENIA_UM2D"]); }
             set { this["U_TORDENIA_UM2D"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_DQLU", "Default qty on log. unit", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_DQLU", "Default qty on log. unit", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double DefaultQuantityOnLogUnit
         {
             get { return Convert.ToDouble(this["U_TORDENIA_DQLU"]); }
@@ -313,35 +312,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The value is read and written as a plain double. Nothing here relates it to the UOM2
         /// setting or checks it.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DQU2", "Def qty in Uom2", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_DQU2", "Def qty in Uom2", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double DefaultQuantityUom2ToUom
         {
             get { return Convert.ToDouble(this["U_TORDENIA_DQU2"]); }
             set { this["U_TORDENIA_DQU2"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_HBN2", "Has second batch number?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_HBN2", "Has second batch number?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool HasSecondBatchNumber
         {
             get { return "Y".Equals(this["U_TORDENIA_HBN2"]) ? true : false; }
             set { this["U_TORDENIA_HBN2"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SEVE", "Seveso class code", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_SEVE", "Seveso class code", SboFieldType.Alpha, 8)]
         public string SevesoClass
         {
             get { return Convert.ToString(this["U_TORDENIA_SEVE"]); }
             set { this["U_TORDENIA_SEVE"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SQTY", "Sample quantity", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_SQTY", "Sample quantity", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double SampleQuantity
         {
             get { return Convert.ToDouble(this["U_TORDENIA_SQTY"]); }
             set { this["U_TORDENIA_SQTY"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_ALUS", "Auto. oplijning selectie", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ALUS", "Auto. oplijning selectie", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AutoLineUpSelection
         {
             get { return "Y".Equals(this["U_TORDENIA_ALUS"]) ? true : false; }
@@ -351,7 +350,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// This is a memo field created with size 10.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PREM", "Packing remarks", SboFieldType.db_Memo, 10)]
+        [SboColumnDefinition("U_TORDENIA_PREM", "Packing remarks", SboFieldType.Memo, 10)]
         public string PackingRemarks
         {
             get { return Convert.ToString(this["U_TORDENIA_PREM"]); }
@@ -361,14 +360,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The image subtype marks this 200-character field as an image path for the client.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PIMG", "Packing image", SboFieldType.db_Alpha, 200, SboFieldSubType.st_Image)]
+        [SboColumnDefinition("U_TORDENIA_PIMG", "Packing image", SboFieldType.Alpha, 200, SboFieldSubType.Image)]
         public string PackingImage
         {
             get { return Convert.ToString(this["U_TORDENIA_PIMG"]); }
             set { this["U_TORDENIA_PIMG"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PURM", "Purchase remark", SboFieldType.db_Memo, 254)]
+        [SboColumnDefinition("U_TORDENIA_PURM", "Purchase remark", SboFieldType.Memo, 254)]
         public string PurchaseRemark
         {
             get { return Convert.ToString(this["U_TORDENIA_PURM"]); }
@@ -380,14 +379,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// text. Callers read and write "Y" or "N" themselves, and no default is defined, so an
         /// unset field reads as "".
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PURP", "Show purchase remark pop-up", SboFieldType.db_Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PURP", "Show purchase remark pop-up", SboFieldType.Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public string PurchaseRemarkPopup
         {
             get { return Convert.ToString(this["U_TORDENIA_PURP"]); }
             set { this["U_TORDENIA_PURP"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SARM", "Sales remark", SboFieldType.db_Memo, 254)]
+        [SboColumnDefinition("U_TORDENIA_SARM", "Sales remark", SboFieldType.Memo, 254)]
         public string SalesRemark
         {
             get { return Convert.ToString(this["U_TORDENIA_SARM"]); }
@@ -397,14 +396,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Same raw-text handling as the purchase pop-up flag: "Y"/"N" strings, "" when unset.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SARP", "Show sales remark pop-up", SboFieldType.db_Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_SARP", "Show sales remark pop-up", SboFieldType.Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public string SalesRemarkPopup
         {
             get { return Convert.ToString(this["U_TORDENIA_SARP"]); }
             set { this["U_TORDENIA_SARP"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_VIDE", "Vendor item descr.", SboFieldType.db_Alpha, 100)]
+        [SboColumnDefinition("U_TORDENIA_VIDE", "Vendor item descr.", SboFieldType.Alpha, 100)]
         public string VendorItemDescr
         {
             get { return Convert.ToString(this["U_TORDENIA_VIDE"], CultureInfo.InvariantCulture); }
@@ -415,14 +414,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The label says the field is updated automatically. This setter still writes whatever it
         /// is given, up to the column's 254 characters at save.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_CUDE", "Custom item descr. Updated automatically!", SboFieldType.db_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_CUDE", "Custom item descr. Updated automatically!", SboFieldType.Alpha, 254)]
         public string CustomItemDescr
         {
             get { return Convert.ToString(this["U_TORDENIA_CUDE"], CultureInfo.InvariantCulture); }
             set { this["U_TORDENIA_CUDE"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_HNVA", "Does the item have no value?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_HNVA", "Does the item have no value?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool HasNoValue
         {
             get { return "Y".Equals(this["U_TORDENIA_HNVA"]) ? true : false; }
@@ -433,7 +432,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This is a packaging type code of up to 8 characters, read with the invariant culture
         /// like the other code fields.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LSPT", "Lowest sellable packaging type", SboFieldType.db_Alpha, 8)]
+        [SboColumnDefinition("U_TORDENIA_LSPT", "Lowest sellable packaging type", SboFieldType.Alpha, 8)]
         public string LowestSellablePackagingType
         {
             get { return Convert.ToString(this["U_TORDENIA_LSPT"], CultureInfo.InvariantCulture); }
@@ -445,28 +444,28 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// unreadable value still reads as false in code.
         /// </summary>
         [Description("Indicates whether this item allows multiple batches on sales document.")]
-        [SboColumnDefinition("U_TORDENIA_AMBS", "Allow multiple batches on sales document", SboFieldType.db_Alpha, 1, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AMBS", "Allow multiple batches on sales document", SboFieldType.Alpha, 1, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowMultipleBatchesOnSalesDocument
         {
             get { return "Y".Equals(this["U_TORDENIA_AMBS"]) ? true : false; }
             set { this["U_TORDENIA_AMBS"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PRMR", "Production remarks", SboFieldType.db_Memo, 254)]
+        [SboColumnDefinition("U_TORDENIA_PRMR", "Production remarks", SboFieldType.Memo, 254)]
         public string ProductionRemarks
         {
             get { return Convert.ToString(this["U_TORDENIA_PRMR"], CultureInfo.InvariantCulture); }
             set { this["U_TORDENIA_PRMR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_DLCS", "Default logistic carrier picking", SboFieldType.db_Alpha, 50)]
+        [SboColumnDefinition("U_TORDENIA_DLCS", "Default logistic carrier picking", SboFieldType.Alpha, 50)]
         public string DefaultLogisticCarrierPicking
         {
             get { return Convert.ToString(this["U_TORDENIA_DLCS"], CultureInfo.InvariantCulture); }
             set { this["U_TORDENIA_DLCS"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_DLCP", "Default logistic carrier production", SboFieldType.db_Alpha, 50)]
+        [SboColumnDefinition("U_TORDENIA_DLCP", "Default logistic carrier production", SboFieldType.Alpha, 50)]
         public string DefaultLogisticCarrierProduction
         {
             get { return Convert.ToString(this["U_TORDENIA_DLCP"], CultureInfo.InvariantCulture); }
@@ -477,7 +476,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This is a separate shelf life for reception, independent of ShelfLifeInDays. It defaults
         /// to 0 and reads as 0 when unset.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SLDR", "Reception: Shelf life of article in days", SboFieldType.db_Numeric, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_SLDR", "Reception: Shelf life of article in days", SboFieldType.Numeric, DefaultValue = "0")]
         public int ShelfLifeInDaysReception
         {
             get { return Convert.ToInt32(this["U_TORDENIA_SLDR"]); }
@@ -485,7 +484,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether this item has a serial number.")]
-        [SboColumnDefinition("U_TORDENIA_HSER", "Article with serial number?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_HSER", "Article with serial number?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool HasSerialNumber
         {
             get { return "Y".Equals(this["U_TORDENIA_HSER"]) ? true : false; }
@@ -493,7 +492,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether to keep track of the location of the serial number.")]
-        [SboColumnDefinition("U_TORDENIA_TLSN", "Track location serial number?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_TLSN", "Track location serial number?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool TrackLocationSerialNumber
         {
             get { return "Y".Equals(this["U_TORDENIA_TLSN"]) ? true : false; }
@@ -505,7 +504,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// A value other than "Y" still reads as false.
         /// </summary>
         [Description("Indicates whether this item is managed by Fensanix.")]
-        [SboColumnDefinition("U_TORDENIA_IMBP", "Is Fensanix Managed Item?", SboFieldType.db_Alpha, 1, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_IMBP", "Is Fensanix Managed Item?", SboFieldType.Alpha, 1, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsManagedByFensanix
         {
             get { return "Y".Equals(this["U_TORDENIA_IMBP"]) ? true : false; }
@@ -513,7 +512,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether the stock for this item is allowed to be locked in advance.")]
-        [SboColumnDefinition("U_TORDENIA_ASLA", "Allow stock to be locked in advance?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ASLA", "Allow stock to be locked in advance?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowToLockStockInAdvance
         {
             get { return "Y".Equals(this["U_TORDENIA_ASLA"]) ? true : false; }
@@ -525,7 +524,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// 0 when unset. No range check is made, so negative values or values over 100 pass
         /// through.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_APPP", "The additional quantity picking for production (Percentage)", SboFieldType.db_Numeric, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_APPP", "The additional quantity picking for production (Percentage)", SboFieldType.Numeric, DefaultValue = "0")]
         public int AdditionalPickForProductionPercentage
         {
             get { return Convert.ToInt32(this["U_TORDENIA_APPP"]); }
@@ -536,7 +535,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This is also an integer percentage, with the same 0 default and no range check. For
         /// example, 5 allows 5 percent deviation.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_APDP", "The allowed deviation for production (Percentage)", SboFieldType.db_Numeric, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_APDP", "The allowed deviation for production (Percentage)", SboFieldType.Numeric, DefaultValue = "0")]
         public int AllowedProductionDeviationPercentage
         {
             get { return Convert.ToInt32(this["U_TORDENIA_APDP"]); }
@@ -546,7 +545,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// This is the default production quantity as a float. It reads as 0 when unset.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DPQT", "The default production quantity", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_DPQT", "The default production quantity", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double DefaultProductionQuantity
         {
             get { return Convert.ToDouble(this["U_TORDENIA_DPQT"]); }
@@ -554,7 +553,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether this item needs to print an item label during picking.")]
-        [SboColumnDefinition("U_TORDENIA_PILP", "Print label during picking?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PILP", "Print label during picking?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool PrintItemLabelPicking
         {
             get { return "Y".Equals(this["U_TORDENIA_PILP"]) ? true : false; }
@@ -565,35 +564,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Together with EstimatedSalesQuantityByMonth, this holds replenishment input. Both read
         /// as 0 when unset and are not validated here.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RQPL", "The quantity on pick locations (replenishment)", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_RQPL", "The quantity on pick locations (replenishment)", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double ReplenishmentQuantityOnPickLocations
         {
             get { return Convert.ToDouble(this["U_TORDENIA_RQPL"]); }
             set { this["U_TORDENIA_RQPL"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_ESQM", "The estimated sales quantity by month (replenishment)", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_ESQM", "The estimated sales quantity by month (replenishment)", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double EstimatedSalesQuantityByMonth
         {
             get { return Convert.ToDouble(this["U_TORDENIA_ESQM"]); }
             set { this["U_TORDENIA_ESQM"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PITY", "Pick Type", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_IPIT")]
+        [SboColumnDefinition("U_TORDENIA_PITY", "Pick Type", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_IPIT")]
         public string PickType
         {
             get { return Convert.ToString(this["U_TORDENIA_PITY"], CultureInfo.InvariantCulture); }
             set { this["U_TORDENIA_PITY"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SNFO", "Serial number format", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_ISFT")]
+        [SboColumnDefinition("U_TORDENIA_SNFO", "Serial number format", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_ISFT")]
         public string SerialNumberFormat
         {
             get { return Convert.ToString(this["U_TORDENIA_SNFO"]); }
             set { this["U_TORDENIA_SNFO"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PTY2", "Pick Type 2", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_IPIT")]
+        [SboColumnDefinition("U_TORDENIA_PTY2", "Pick Type 2", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_IPIT")]
         public string PickType2
         {
             get { return Convert.ToString(this["U_TORDENIA_PTY2"], CultureInfo.InvariantCulture); }
@@ -602,7 +601,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
 
         [Description("Indicates whether this item is used for time registration.")]
-        [SboColumnDefinition("U_TORDENIA_UFTR", "Use for time registration?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UFTR", "Use for time registration?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool UseForTimeRegistration
         {
             get { return "Y".Equals(this["U_TORDENIA_UFTR"]) ? true : false; }
@@ -610,7 +609,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Ask quantity on item label printing.")]
-        [SboColumnDefinition("U_TORDENIA_AQIL", "Ask quantity on item label printing?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AQIL", "Ask quantity on item label printing?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AskQtyOnItemLabelPrinting
         {
             get { return "Y".Equals(this["U_TORDENIA_AQIL"]) ? true : false; }
@@ -618,14 +617,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Use in WA functionality?")]
-        [SboColumnDefinition("U_TORDENIA_UWAF", "Use in WA functionality?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UWAF", "Use in WA functionality?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool UseInWarehouseAutomationFunctionality
         {
             get { return "Y".Equals(this["U_TORDENIA_UWAF"]) ? true : false; }
             set { this["U_TORDENIA_UWAF"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_BUPQ", "Bulk pick qty", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_BUPQ", "Bulk pick qty", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double BulkPickQuantity
         {
             get { return Convert.ToDouble(this["U_TORDENIA_BUPQ"]); }
@@ -637,7 +636,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// is turned off.
         /// </summary>
         [Description("Indicates whether for this an SSCC has te be created during reception.")]
-        [SboColumnDefinition("U_TORDENIA_CSOR", "Requires creation SSSC on reception?", SboFieldType.db_Alpha, 1, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_CSOR", "Requires creation SSSC on reception?", SboFieldType.Alpha, 1, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool CreateSsccOnReception
         {
             get { return "Y".Equals(this["U_TORDENIA_CSOR"]) ? true : false; }
@@ -648,14 +647,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// This field uses the price subtype and is a price per inventory unit. It reads as 0 when
         /// unset.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_3PIP", "3PL inbound price per inventory unit", SboFieldType.db_Float, 0, SboFieldSubType.st_Price)]
+        [SboColumnDefinition("U_TORDENIA_3PIP", "3PL inbound price per inventory unit", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ThreePLInboundPrice
         {
             get { return Convert.ToDouble(this["U_TORDENIA_3PIP"]); }
             set { this["U_TORDENIA_3PIP"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_3POP", "3PL outbound price per inventory unit", SboFieldType.db_Float, 0, SboFieldSubType.st_Price)]
+        [SboColumnDefinition("U_TORDENIA_3POP", "3PL outbound price per inventory unit", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ThreePLOutboundPrice
         {
             get { return Convert.ToDouble(this["U_TORDENIA_3POP"]); }
@@ -666,7 +665,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// through the exact "Y" test.
         /// </summary>
         [Description("Indicates whether this item will print item labels by packaging type.")]
-        [SboColumnDefinition("U_TORDENIA_PIBP", "Print item labels by packaging type?", SboFieldType.db_Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PIBP", "Print item labels by packaging type?", SboFieldType.Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool PrintItemLabelsByPackagingType
         {
             get { return "Y".Equals(this["U_TORDENIA_PIBP"]) ? true : false; }
@@ -674,7 +673,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Indicates whether this the non-inventory item will be placed on the pick list (proposal).")]
-        [SboColumnDefinition("U_TORDENIA_NIOP", "Add non inventory item on pick list?", SboFieldType.db_Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_NIOP", "Add non inventory item on pick list?", SboFieldType.Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AddNonInventoryItemOnPickList
         {
             get { return "Y".Equals(this["U_TORDENIA_NIOP"]) ? true : false; }
@@ -682,14 +681,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         [Description("Force serial number scanning during cycle count?")]
-        [SboColumnDefinition("U_TORDENIA_FSNC", "Force serial number scanning during cycle count?", SboFieldType.db_Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_FSNC", "Force serial number scanning during cycle count?", SboFieldType.Alpha, 1, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool ForceSerialNumberCycleCount
         {
             get { return "Y".Equals(this["U_TORDENIA_FSNC"]) ? true : false; }
             set { this["U_TORDENIA_FSNC"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_ISLT", "Item location type", SboFieldType.db_Alpha, 50, LinkedTable = "@TORDENIA_ISLT")]
+        [SboColumnDefinition("U_TORDENIA_ISLT", "Item location type", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_ISLT")]
         public string ItemStorageLocationType
         {
             get { return Convert.ToString(this["U_TORDENIA_ISLT"], CultureInfo.InvariantCulture); }
@@ -700,7 +699,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The field stores a one-character code, "O" by default, mapped to the enum by the weigh
         /// strategy converter.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_WOST", "Weigh Order Strategy", SboFieldType.db_Alpha, 1, DefaultValue = "O", SboBOColumnConverterType = typeof(TordeniaWeighStrategyConvertor))]
+        [SboColumnDefinition("U_TORDENIA_WOST", "Weigh Order Strategy", SboFieldType.Alpha, 1, DefaultValue = "O", SboBOColumnConverterType = typeof(TordeniaWeighStrategyConvertor))]
         public TordeniaWeighStrategy WeighOrderStrategy
         {
             get
@@ -715,14 +714,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_WCRE", "Weight capture needed during reception?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_WCRE", "Weight capture needed during reception?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool WeighCaptureNeeded
         {
             get { return "Y".Equals(this["U_TORDENIA_WCRE"]) ? true : false; }
             set { this["U_TORDENIA_WCRE"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_WCPR", "Weight capture needed during production?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_WCPR", "Weight capture needed during production?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool WeighCaptureNeededProduction
         {
             get { return "Y".Equals(this["U_TORDENIA_WCPR"]) ? true : false; }
@@ -733,7 +732,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The field is mandatory with default "C". The enum value comes only from the converter,
         /// so any stored code must be one it understands.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RQBD", "Remaining quantity by default", SboFieldType.db_Alpha, 1, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaRemainingQuantityByDefaultConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_RQBD", "Remaining quantity by default", SboFieldType.Alpha, 1, DefaultValue = "C", SboBOColumnConverterType = typeof(TordeniaRemainingQuantityByDefaultConvertor), IsMandatory = true)]
         public TordeniaRemainingQuantityByDefault RemainingQuantityByDefault
         {
             get
@@ -753,7 +752,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// below (tolerance, price calculation, case scanning and case quantity) are stored whether
         /// or not it is set.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ICAW", "Is catch weight item?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_ICAW", "Is catch weight item?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
         public bool IsCatchWeightItem
         {
             get { return "Y".Equals(this["U_TORDENIA_ICAW"]) ? true : false; }
@@ -766,7 +765,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The uom GS1 type.
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_UMMT", "GS1 Type for uom", SboFieldType.db_Alpha, 8, DefaultValue = "37", SboBOColumnConverterType = typeof(TordeniaGS1MeasureTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UMMT", "GS1 Type for uom", SboFieldType.Alpha, 8, DefaultValue = "37", SboBOColumnConverterType = typeof(TordeniaGS1MeasureTypeConvertor))]
         public TordeniaItemGS1MeasureType UomGS1MeasureType
         {
             // The field is alpha and 8 characters wide. The code stored for the GS1 measure type
@@ -789,7 +788,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The uom2 GS1 type.
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_U2MT", "GS1 Type for uom2", SboFieldType.db_Alpha, 8, DefaultValue = "31", SboBOColumnConverterType = typeof(TordeniaGS1MeasureTypeConvertor))]
+        [SboColumnDefinition("U_TORDENIA_U2MT", "GS1 Type for uom2", SboFieldType.Alpha, 8, DefaultValue = "31", SboBOColumnConverterType = typeof(TordeniaGS1MeasureTypeConvertor))]
         public TordeniaItemGS1MeasureType Uom2GS1MeasureType
         {
             // This works like the uom GS1 type, but its default code is "31".
@@ -809,7 +808,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The field is one character wide with default "1". The inventory, purchase and sales
         /// settings share a converter but are stored in separate fields.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UMIT", "Uom For Inv. Trans.", SboFieldType.db_Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UMIT", "Uom For Inv. Trans.", SboFieldType.Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
         public TordeniaUomToUse UomToUseForInventoryTransitions
         {
             get
@@ -824,7 +823,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_UMPU", "Uom For purchase", SboFieldType.db_Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UMPU", "Uom For purchase", SboFieldType.Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
         public TordeniaUomToUse UomToUseForPurchase
         {
             get
@@ -839,7 +838,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_UMSA", "Uom For Sales", SboFieldType.db_Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UMSA", "Uom For Sales", SboFieldType.Alpha, 1, DefaultValue = "1", SboBOColumnConverterType = typeof(TordeniaUomToUseConvertor))]
         public TordeniaUomToUse UomToUseForSales
         {
             get
@@ -854,14 +853,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_CSUM", "Correct stock uom?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_CSUM", "Correct stock uom?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool CorrectStockForUOM
         {
             get { return "Y".Equals(this["U_TORDENIA_CSUM"]) ? true : false; }
             set { this["U_TORDENIA_CSUM"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_CSU2", "Correct stock uom2?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_CSU2", "Correct stock uom2?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool CorrectStockForUOM2
         {
             get { return "Y".Equals(this["U_TORDENIA_CSU2"]) ? true : false; }
@@ -871,7 +870,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// This is the default weight of one piece as a float. It reads as 0 when unset.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DQUM", "Def weight for piece", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_DQUM", "Def weight for piece", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double DefaultWeightForPiece
         {
             get { return Convert.ToDouble(this["U_TORDENIA_DQUM"]); }
@@ -882,14 +881,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The percentage subtype and mandatory default of 0 give every item a tolerance. The value
         /// is a plain number: 2.5 means 2.5 percent.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_CWTO", "Tolerance (%) for catch weight", SboFieldType.db_Float, 0, SboFieldSubType.st_Percentage, IsMandatory = true, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_CWTO", "Tolerance (%) for catch weight", SboFieldType.Float, 0, SboFieldSubType.Percentage, IsMandatory = true, DefaultValue = "0")]
         public double CatchWeightTolerancePercentage
         {
             get { return Convert.ToDouble(this["U_TORDENIA_CWTO"]); }
             set { this["U_TORDENIA_CWTO"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PCSA", "Price calculation for sales", SboFieldType.db_Alpha, 1, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaCatchWeightPriceCalculationConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_PCSA", "Price calculation for sales", SboFieldType.Alpha, 1, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaCatchWeightPriceCalculationConvertor), IsMandatory = true)]
         public TordeniaCatchWeightPriceCalculation PriceCalculationForSales
         {
             // A new converter is created for each read and each write. The field is mandatory with
@@ -898,14 +897,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_PCSA"] = Convert.ToString(new TordeniaCatchWeightPriceCalculationConvertor().ConvertBOPropertyToColumn(value)); }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PCPU", "Price calculation for purchase", SboFieldType.db_Alpha, 1, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaCatchWeightPriceCalculationConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_PCPU", "Price calculation for purchase", SboFieldType.Alpha, 1, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaCatchWeightPriceCalculationConvertor), IsMandatory = true)]
         public TordeniaCatchWeightPriceCalculation PriceCalculationForPurchase
         {
             get { return (TordeniaCatchWeightPriceCalculation)new TordeniaCatchWeightPriceCalculationConvertor().ConvertColumnToBOProperty(this["U_TORDENIA_PCPU"]); }
             set { this["U_TORDENIA_PCPU"] = Convert.ToString(new TordeniaCatchWeightPriceCalculationConvertor().ConvertBOPropertyToColumn(value)); }
         }
 
-        [SboColumnDefinition("U_TORDENIA_CWSC", "Scan weight for each case? (Catch weight)", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_CWSC", "Scan weight for each case? (Catch weight)", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
         public bool CatchWeightScanWeightForEachCase
         {
             get { return "Y".Equals(this["U_TORDENIA_CWSC"]) ? true : false; }
@@ -915,14 +914,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The field is mandatory with default 0. A value of 0 reads the same as an unset field.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_CWQC", "Quantity in case (catch weight)", SboFieldType.db_Float, 0, SboFieldSubType.st_Quantity, IsMandatory = true, DefaultValue = "0")]
+        [SboColumnDefinition("U_TORDENIA_CWQC", "Quantity in case (catch weight)", SboFieldType.Float, 0, SboFieldSubType.Quantity, IsMandatory = true, DefaultValue = "0")]
         public double CatchWeightQuantityInCase
         {
             get { return Convert.ToDouble(this["U_TORDENIA_CWQC"]); }
             set { this["U_TORDENIA_CWQC"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PRWD", "Record weight details during picking?", SboFieldType.db_Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_PRWD", "Record weight details during picking?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
         public bool PickingRecordWeightDetails
         {
             get { return "Y".Equals(this["U_TORDENIA_PRWD"]) ? true : false; }

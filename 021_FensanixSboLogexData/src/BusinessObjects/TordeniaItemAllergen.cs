@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_ITAL")]
     [SboTableDefinition("TORDENIA_ITAL")]
-    [SboBusinessObject(typeof(TordeniaItemAllergenProvider), allowUdfs: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaItemAllergenProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaItemAllergen : TordeniaDataInternalKey
     {
         /// <summary>

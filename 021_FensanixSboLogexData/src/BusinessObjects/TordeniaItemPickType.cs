@@ -4,7 +4,7 @@ using Fensanix.Foundation;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {
-    [SboTableDefinition("@TORDENIA_IPIT", "Fensanix Item Pick types.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_IPIT", "Fensanix Item Pick types.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_IPIT", "Fensanix Item Pick types.", CanCreateDefaultForm = true)]
     public class TordeniaItemPickType
     {

@@ -7,7 +7,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Stores a serial number format per code, up to 254 characters.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_ISFT", "Fensanix Item Serialnumber Format.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_ISFT", "Fensanix Item Serialnumber Format.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_ISFT", "Fensanix Item Serialnumber Format.", CanCreateDefaultForm = true)]
     public class TordeniaItemSerialFormat
     {
@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The setter has no length check, so a value over 254 characters is only rejected when
         /// written.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SNFO", "Serial Format", SboFieldType.Alpha, size: 254, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_TORDENIA_SNFO", "Serial Format", SboFieldType.Alpha, fieldSize: 254, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true)]
         public string SerialFormat
         {

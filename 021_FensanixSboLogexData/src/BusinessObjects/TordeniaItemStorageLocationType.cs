@@ -13,7 +13,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Code is the built-in key column of this user table, so it has no U_ prefix.
         /// </summary>
-        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Code { get; set; }
 
@@ -21,14 +21,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Name is a built-in column of the user table, so it has no U_ prefix and its length is
         /// set by the platform.
         /// </summary>
-        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Name { get; set; }
 
         /// <summary>
         /// Canceled is the built-in user table column and holds a text flag, not a boolean.
         /// </summary>
-        [SboColumnDefinitionAttribute("Canceled", "Canceled", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinitionAttribute("Canceled", "Canceled", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Canceled { get; set; }
     }

@@ -1,7 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Common;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Interfaces;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
@@ -12,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_ITBA")]
     [SboTableDefinition("TORDENIA_ITBA")]
-    [SboBusinessObject(typeof(TordeniaItemTransactionalBatchAttributeProvider), isDocumentManaged: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaItemTransactionalBatchAttributeProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaItemTransactionalBatchAttribute : TordeniaDataInternalKey
     {
         #region Fields

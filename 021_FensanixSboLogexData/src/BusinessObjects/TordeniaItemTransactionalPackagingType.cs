@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing a packaging type
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaItemTransactionalPackagingTypeProvider), isSystem: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaItemTransactionalPackagingTypeProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     [SboObjectType("TORDENIA_ITPT")]
     [SboTableDefinition("TORDENIA_ITPT")]
     public class TordeniaItemTransactionalPackagingType: TordeniaDataInternalKey

@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboTableDefinition("@TORDENIA_LUMT"
                         , "Links between 'GS1 units of measurement.' and 'GS1 Measure types.'."
-                        , SboUserTableType.Master)]
+                        , SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_LUMT"
                             , "Links between 'GS1 units of measurement.' and 'GS1 Measure types.'."
                             , CanCreateDefaultForm = true
@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     {
         [SboColumnDefinition("U_GS1MeasureTypeCode"
                             , "The GS1 Measure type code. Reference to @TORDENIA_GSMT.Code"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 8
                             , CanBeNull = false
                             , IsUserField = true)]
@@ -40,7 +40,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_GS1UomCode"
                             , "The GS1 UOM code. Reference to @TORDENIA_GSUM.Code"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 8
                             , CanBeNull = false
                             , IsUserField = true)]
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinition("U_AI"
                             , "Appl. Identifier"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 4
                             , CanBeNull = false
                             , IsUserField = true)]

@@ -14,28 +14,28 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Code.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
         /// <summary>
         /// Name.        
         /// </summary>
-        [SboColumnDefinition("Name", "The name of the row", SboFieldType.String, IsUserField = false)]     
+        [SboColumnDefinition("Name", "The name of the row", SboFieldType.Alpha, IsUserField = false)]     
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
         /// <summary>
         /// 3PL item code.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_3PIT", "3PL item code", SboFieldType.String, 50, SboFieldSubType.None, IsUserField = true)]
+        [SboColumnDefinition("U_TORDENIA_3PIT", "3PL item code", SboFieldType.Alpha, 50, SboFieldSubType.None, IsUserField = true)]
         [SboUserDefinedObjectField(true, true)]
         public string ThreePLItemCode { get; set; }
 
         /// <summary>
         /// 3PL active.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_3PAC", "3PL active?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_3PAC", "3PL active?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool ThreePLIsActive { get; set; }
     }

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The property maps the database column Date.
         /// </summary>
-        [SboColumnDefinition("Date", FieldFunctionType = TordeniaFieldFunctionType.Creatable, SboBOColumnConverterType = typeof(SboDateTimeConvertor))]
+        [SboColumnDefinition("Date", FieldFunctionType = TordeniaFieldFunctionType.CreateDateTime, SboBOColumnConverterType = typeof(SboDateTimeConvertor))]
         public DateTime Date
         {
             get { return m_date; }

@@ -8,18 +8,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboTableDefinition("@TORDENIA_PMTY"
                         , "Fensanix measure types."
-                        , SboUserTableType.Master
+                        , SboUserTableType.MasterData
                         )]
     [SboUserDefinedObject("@TORDENIA_PMTY"
                             , "Fensanix measure types."
                             , CanCreateDefaultForm = true)]
     public class TordeniaMeasureType
     {
-        [SboColumnDefinition("Code", "Measure type code", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboColumnDefinition("Code", "Measure type code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "Measure type description", SboFieldType.AlphaNumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Measure type description", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
     }

@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Indicates whether the location code or the direction has been changed.
         /// </summary>
-        [SboColumnDefinition("IsChanged", FieldFunctionType = Foundation.Data.Sbo.BusinessObjects.Definitions.TordeniaFieldFunctionType.ExtendedDataField)]
+        [SboColumnDefinition("IsChanged", FieldFunctionType = Foundation.Data.Sbo.BusinessObjects.Definitions.TordeniaFieldFunctionType.IsChanged)]
         public bool IsChanged { get; set; }
     }
 }

@@ -174,7 +174,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		{
 			foreach (TordeniaOseAutomatedInOutLocation location in m_locations)
 			{
-				if (location.Direction == TordeniaOseASRSBinDirectionType.Input)
+				if (location.Direction == TordeniaOseASRSBinDirectionType.INPUT)
 					m_inputLocations.Add(location);
 				else
 					m_outputLocations.Add(location);

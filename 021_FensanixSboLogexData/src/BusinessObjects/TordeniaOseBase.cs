@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Sbo.Logex.Shared.Constants;
 using Fensanix.Sbo.Logex.Shared;
 using System.Xml;
 using System.Xml.Schema;

@@ -7,7 +7,6 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Collections;
-using Fensanix.Sbo.Logex.Shared.Constants;
 using Fensanix.Sbo.Logex.Shared;
 using System.Xml;
 using System.Xml.Schema;

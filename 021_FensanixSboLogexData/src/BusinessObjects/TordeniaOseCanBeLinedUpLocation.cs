@@ -4,7 +4,6 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     using Fensanix.Foundation.Data.Sbo.Attributes;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.Adapters;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 	[SboObjectType("TORDENIA_OSCO")]
 	[SboTableDefinition("TORDENIA_OSCO")]
 	[SboBusinessObject(typeof(TordeniaOseCompanyProvider), true)]
-	[TordeniaOse(HasCompanyCode = false, HasWarehouseCode = false, HasStorageLocationCode = false)]
+	[TordeniaOse(false, false, false)]
 	public class TordeniaOseCompany : TordeniaOseBase, IXmlSerializable
 	{
 		private string m_reportPath;

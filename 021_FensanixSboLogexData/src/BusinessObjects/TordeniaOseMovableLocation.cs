@@ -1,7 +1,6 @@
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {
     using System;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.Adapters;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
     using Fensanix.Foundation.Data.Sbo.Attributes;
     using Fensanix.Sbo.Logex.Data.Providers;

@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Marks the command as changed. Used to mark the unsued fields for deletion. Practically used to mark empty string commands for delition.
         /// </summary>
-        [SboColumnDefinition("IsChanged", FieldFunctionType = TordeniaFieldFunctionType.TordeniaIgnoreInHana)]
+        [SboColumnDefinition("IsChanged", FieldFunctionType = TordeniaFieldFunctionType.IsChanged)]
         public bool IsChanged { get; set; }
     }
 }

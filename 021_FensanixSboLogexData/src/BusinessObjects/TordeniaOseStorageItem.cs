@@ -2,7 +2,6 @@ using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using System.Xml.Serialization;
-using Fensanix.Sbo.Logex.Shared.Constants;
 using Fensanix.Sbo.Logex.Shared;
 using System.Xml.Schema;
 using System.Xml;
@@ -111,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// An unbound column, so it tracks edits in memory and is not stored as table data.
         /// </summary>
-        [SboColumnDefinitionAttribute("IsChanged", FieldFunctionType = TordeniaFieldFunctionType.Unbound)]
+        [SboColumnDefinitionAttribute("IsChanged", FieldFunctionType = TordeniaFieldFunctionType.IsChanged)]
         public bool IsChanged { get; set; }
 
         string m_inputLocation;

@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 	[SboObjectType("TORDENIA_OSWH")]
 	[SboTableDefinition("TORDENIA_OSWH")]
 	[SboBusinessObject(typeof(TordeniaOseWarehouseProvider), true)]
-	[TordeniaOse(HasCompanyCode = false, HasWarehouseCode = true, HasStorageLocationCode = false)]
+	[TordeniaOse(false, true, false)]
 	public class TordeniaOseWarehouse : TordeniaOseBase, IXmlSerializable
 	{
 		private string m_sboWarehouseCode;

@@ -8,7 +8,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Shared.Objects.Generic;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {
@@ -18,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_OSWA")]
     [SboTableDefinition("TORDENIA_OSWA")]
-    [SboBusinessObject(typeof(TordeniaOseWarehouseAutomationProvider), isDocumentManaged: true)]
+    [SboBusinessObject(typeof(TordeniaOseWarehouseAutomationProvider), logHistoryAllowed: true)]
     public class TordeniaOseWarehouseAutomation : TordeniaOseStorageLocationBase, IXmlSerializable
     {
         #region Fields

@@ -12,7 +12,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// Zone rows are used only in document-row rules, never in line-item rules, and the table has
     /// no user fields.
     /// </summary>
-    [TordeniaOse(withTableUserFields: false, useInRuleInLineItemOnly: false, useInRuleInDocRowOnly: true)]
+    [TordeniaOse(false, false, true)]
     [SboObjectType("TORDENIA_OSZO")]
     [SboTableDefinition("TORDENIA_OSZO")]
     [SboBusinessObject(typeof(TordeniaOseZoneProvider), true)]

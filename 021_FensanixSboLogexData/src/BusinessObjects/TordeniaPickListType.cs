@@ -25,21 +25,21 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The code of the row.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectField(true)]
         public string Code { get; set; }
 
         /// <summary>
         /// The name of the row.
         /// </summary>
-        [SboColumnDefinition("Name", "Name", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
         /// <summary>
         /// Identifies if this entry's picklist can be split into split picklist based on item pick type.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ASUP", "Split PL on item pick type?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ASUP", "Split PL on item pick type?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool
         AllowSplitUpBasedOnItemPickType { get; set;
@@ -48,7 +48,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Identifies if this entry's picklist can be split into split picklist based on item pick type.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ASU2", "Split PL on item pick type 2?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ASU2", "Split PL on item pick type 2?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool
         AllowSplitUpBasedOnItemPickType2 { get; set; }
@@ -56,21 +56,21 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Picklist type used for full-pallet picklist split.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_FullPalletPLTY", "Full-pallet PickList Type (split picklist)", SboFieldType.String, 50)]
+        [SboColumnDefinition("U_TORDENIA_FullPalletPLTY", "Full-pallet PickList Type (split picklist)", SboFieldType.Alpha, 50)]
         [SboUserDefinedObjectField(true, true)]
         public string SplitPickListFullPalletPickListType { get; set; }
 
         /// <summary>
         /// Picklist type used for item-pick picklist split.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ItemPickPLTY", "Item-pick PickList Type (split picklist)", SboFieldType.String, 50)]
+        [SboColumnDefinition("U_TORDENIA_ItemPickPLTY", "Item-pick PickList Type (split picklist)", SboFieldType.Alpha, 50)]
         [SboUserDefinedObjectField(true, true)]
         public string SplitPickListItemPickPickListType { get; set; }
 
         /// <summary>
         /// Identifies if after this entry picking the picklist is in status picked right away
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ASSP", "Always status picked?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ASSP", "Always status picked?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool
         AlwaysSetToStatusPickedAfterPicking { get; set; }
@@ -79,33 +79,33 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The dimension prompts have no DefaultValue and are not mandatory, unlike the Sub SSCC
         /// prompts further down, so existing rows may hold no value here.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AWGT", "Ask weight?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof( SboBooleanConvertor ))]
+        [SboColumnDefinition("U_TORDENIA_AWGT", "Ask weight?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof( SboBooleanConvertor ))]
         [SboUserDefinedObjectField( true, true )]
         public bool AskWeight { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_ALEN", "Ask length?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ALEN", "Ask length?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField( true, true )]
         public bool AskLength { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_AWID", "Ask width?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AWID", "Ask width?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField( true, true )]
         public bool AskWidth { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_AHEI", "Ask height?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AHEI", "Ask height?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField( true, true )]
         public bool AskHeight { get; set; }
 
         /// <summary>
         /// Identifies the picklist types that can be used for Production.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PROD", "Use for Production?", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PROD", "Use for Production?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool UseForProduction { get; set; }
 
         /// <summary>
         /// Identifies the picklist types that can be used for Picking.
         /// </summary>
-        [SboColumnDefinition( "U_UseForPicking", "Use for picking", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof( SboBooleanConvertor ) )]
+        [SboColumnDefinition( "U_UseForPicking", "Use for picking", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof( SboBooleanConvertor ) )]
         [SboUserDefinedObjectField( true, true )]
         public bool UseForPicking
         {
@@ -128,7 +128,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Identifies the picklist types that can be used for Ad Hoc Picking.
         /// </summary>
-        [SboColumnDefinition("U_UseForAdHocPicking", "Use for Ad hoc Picking", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_UseForAdHocPicking", "Use for Ad hoc Picking", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool UseForAdhocPicking
         {
@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Identifies the picklist types that can be used for Zone Picking.
         /// </summary>
-        [SboColumnDefinition("U_UseForZonePicking", "Use for Zone Picking", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_UseForZonePicking", "Use for Zone Picking", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool UseForZonePicking
         {
@@ -167,7 +167,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Identifies the picklist types that can be used for Multi Picking.
         /// </summary>
-        [SboColumnDefinition("U_UseForMultiPicking", "Use for Multi Picking", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_UseForMultiPicking", "Use for Multi Picking", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool UseForMultiPicking
         {
@@ -194,42 +194,42 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Identifies if during picking after scanning the SSCC, the user can refine the weight of the SSCC's contents.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AWGS", "Ask weight Sub SSCC?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
+        [SboColumnDefinition("U_TORDENIA_AWGS", "Ask weight Sub SSCC?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
         [SboUserDefinedObjectField(true, true)]
         public bool AskWeightSubSSCC { get; set; }
 
         /// <summary>
         /// Identifies if during picking after scanning the SSCC, the user can refine the height of the SSCC's contents.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AHES", "Ask height Sub SSCC?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
+        [SboColumnDefinition("U_TORDENIA_AHES", "Ask height Sub SSCC?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
         [SboUserDefinedObjectField(true, true)]
         public bool AskHeightSubSSCC { get; set; }
 
         /// <summary>
         /// Identifies if during picking after scanning the SSCC, the user can refine the width of the SSCC's contents.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AWIS", "Ask width Sub SSCC?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
+        [SboColumnDefinition("U_TORDENIA_AWIS", "Ask width Sub SSCC?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
         [SboUserDefinedObjectField(true, true)]
         public bool AskWidthSubSSCC { get; set; }
 
         /// <summary>
         /// Identifies if during picking after scanning the SSCC, the user can refine the length of the SSCC's contents.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ALES", "Ask length Sub SSCC?", SboFieldType.String, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
+        [SboColumnDefinition("U_TORDENIA_ALES", "Ask length Sub SSCC?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true, DefaultValue = "N")]
         [SboUserDefinedObjectField(true, true)]
         public bool AskLengthSubSSCC { get; set; }
 
         /// <summary>
         /// Defines whether this picklist type is intended to be used for packing in the Fensanix Cash Register.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UCRP", "Use for Cash register packing?", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_UCRP", "Use for Cash register packing?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public bool UseForCashRegisterPacking { get; set; }
 
         /// <summary>
         /// Defines whether this picklist type will automatically print after an item is picked
         /// </summary>
-        [SboColumnDefinition( "U_PrintAftItemPicked", "Print after item picked", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof( SboBooleanConvertor ) )]
+        [SboColumnDefinition( "U_PrintAftItemPicked", "Print after item picked", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof( SboBooleanConvertor ) )]
         [SboUserDefinedObjectField( true, true )]
         public bool PrintAfterItemPicked
         {

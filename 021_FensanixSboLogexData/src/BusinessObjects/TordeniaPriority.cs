@@ -15,28 +15,28 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the code.
         /// </summary>
-        [SboColumnDefinitionAttribute("Code", "Code", SboFieldType.Varchar, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinitionAttribute("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
         /// <summary>
         /// Gets or sets the name.
         /// </summary>
-        [SboColumnDefinitionAttribute("Name", "Name", SboFieldType.Varchar, IsUserField = false)]
+        [SboColumnDefinitionAttribute("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
         /// <summary>
         /// Gets or sets the sequence.
         /// </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_SEQU", "Sequence", SboFieldType.Integer, IsMandatory = true)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_SEQU", "Sequence", SboFieldType.Numeric, IsMandatory = true)]
         [SboUserDefinedObjectField(true)]
         public int Sequence { get; set; }
 
         /// <summary>
         /// Gets or sets if this item is default.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_IDEF", "Is default?", SboFieldType.Varchar, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_IDEF", "Is default?", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool IsDefault { get; set; }
     }

@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Same column and convertor as on the production order header, so the bill of material and
 		/// the order share one serial number method code.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_SNMM", "Serial number management method", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N",
+		[SboColumnDefinition("U_TORDENIA_SNMM", "Serial number management method", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N",
 			SboBOColumnConverterType = typeof(TordeniaSerialNumberManagementMethodConvertor), IsMandatory = true)]
 		public TordeniaSerialNumberManagementMethod SerialNumberManagementMethod
 		{

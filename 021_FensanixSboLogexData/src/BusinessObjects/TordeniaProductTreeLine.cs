@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BCMP.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BCMP", "Is base component?", SboFieldType.sftString, 1, SboFieldSubType.stNone, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_BCMP", "Is base component?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsBaseComponent
         {
             // Only an exact uppercase "Y" reads as true; "y", null, an empty value or any other
@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_HBLU.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_HBLU", "Has to be lined up?", SboFieldType.sftString, 1, SboFieldSubType.stNone, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_HBLU", "Has to be lined up?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
         public bool HasToBeLinedUp
         {
             // Same rule as IsBaseComponent: anything other than exactly "Y", including null, gives
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_QTYTOLPCT.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QTYTOLPCT", "Qty tolerance %", SboFieldType.sftDouble, FieldSubType = SboFieldSubType.stPercentage)]
+        [SboColumnDefinition("U_TORDENIA_QTYTOLPCT", "Qty tolerance %", SboFieldType.Float, FieldSubType = SboFieldSubType.Percentage)]
         public double QuantityTolerancePercentage
         {
             get { return Convert.ToDouble(this["U_TORDENIA_QTYTOLPCT"]); }
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_OPTI.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_OPTI", "Is the item optional?", SboFieldType.sftString, 1, SboFieldSubType.stNone, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_OPTI", "Is the item optional?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
         public bool Optional
         {
             // Only an exact "Y" marks the item optional; a lowercase or missing value counts as
@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_OWORSTARTCOND.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_OWORSTARTCOND", "Prod. order start condition", SboFieldType.sftString, 1, SboFieldSubType.stNone, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaProdOrderStartConditionComponentConvertor))]
+        [SboColumnDefinition("U_TORDENIA_OWORSTARTCOND", "Prod. order start condition", SboFieldType.Alpha, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "N", SboBOColumnConverterType = typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaProdOrderStartConditionComponentConvertor))]
         public string OrderStartCondition
         {
             // The raw one-character code is returned as stored, not run through the converter
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BBDO.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BBDO", "Best before date option", SboFieldType.sftString, 1, SboFieldSubType.stNone, IsMandatory = true, DefaultValue = "D", SboBOColumnConverterType = typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaPickProdBestBeforeDateOptionConvertor))]
+        [SboColumnDefinition("U_TORDENIA_BBDO", "Best before date option", SboFieldType.Alpha, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "D", SboBOColumnConverterType = typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaPickProdBestBeforeDateOptionConvertor))]
         public TordeniaPickProdBestBeforeDateOption BestBeforeDateOption
         {
             get 
@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_APLU.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_APLU", "Allow to pick for line up?", SboFieldType.sftString, 1, SboFieldSubType.stNone, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_APLU", "Allow to pick for line up?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowToPickForLineUp
         {
             // Only an exact "Y" allows picking for line up; null or any other value reads as
@@ -127,7 +127,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_WENE.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_WENE", "Weighing needed?", SboFieldType.sftString, 1, SboFieldSubType.stNone, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_WENE", "Weighing needed?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool WeighingNeeded
         {
             // Only an exact "Y" means weighing is needed; null or any other value reads as false.
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_WOBQ.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_WOBQ", "Weigh order batch quantity", SboFieldType.sftInteger)]
+        [SboColumnDefinition("U_TORDENIA_WOBQ", "Weigh order batch quantity", SboFieldType.Numeric)]
         public int WeighOrderBatchQuantity
         {
             // Convert.ToInt32 gives 0 for a null column value and throws OverflowException for a
@@ -151,7 +151,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAC1.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAC1", "Batch attribute 1", SboFieldType.sftString, 50, SboFieldSubType.stNone, LinkedTable = "@TORDENIA_BATT")]
+        [SboColumnDefinition("U_TORDENIA_BAC1", "Batch attribute 1", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode1
         {
             // Convert.ToString turns null into an empty string, so an unset attribute code reads
@@ -163,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAV1.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAV1", "Batch attribute value 1", SboFieldType.sftString, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_BAV1", "Batch attribute value 1", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string BatchAttributeValue1
         {
             // The value pairs with BatchAttributeCode1 and is at most 254 characters; null reads
@@ -175,7 +175,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAC2.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAC2", "Batch attribute 2", SboFieldType.sftString, 50, SboFieldSubType.stNone, LinkedTable = "@TORDENIA_BATT")]
+        [SboColumnDefinition("U_TORDENIA_BAC2", "Batch attribute 2", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode2
         {
             // Same pairing and null rule as attribute 1, here for BatchAttributeValue2.
@@ -186,7 +186,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAV2.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAV2", "Batch attribute value 2", SboFieldType.sftString, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_BAV2", "Batch attribute value 2", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string BatchAttributeValue2
         {
             get { return Convert.ToString(this["U_TORDENIA_BAV2"]); }
@@ -196,7 +196,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAC3.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAC3", "Batch attribute 3", SboFieldType.sftString, 50, SboFieldSubType.stNone, LinkedTable = "@TORDENIA_BATT")]
+        [SboColumnDefinition("U_TORDENIA_BAC3", "Batch attribute 3", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode3
         {
             get { return Convert.ToString(this["U_TORDENIA_BAC3"]); }
@@ -206,7 +206,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the value of column U_TORDENIA_BAV3.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAV3", "Batch attribute value 3", SboFieldType.sftString, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_BAV3", "Batch attribute value 3", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string BatchAttributeValue3
         {
             get { return Convert.ToString(this["U_TORDENIA_BAV3"]); }

@@ -34,7 +34,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             {
                 // The column may be unset, so the helper is used rather than a cast; callers must
                 // handle a null location code.
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_LOCO"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_LOCO"]));
             }
             set
             {
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_QYSC"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_QYSC"]));
             }
             set
             {
@@ -67,7 +67,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Ret.Items.Price(One) In Local Currency user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Floating, 0, SboFieldSubType.PriceSum)]
+        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public Double ReturnableItemsPriceForOneItem
         {
             get
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Is logistic carrier? user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.Alphanumerical, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public Boolean IsLogisticCarrier
         {
             get
@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Is waste? user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_ISWA", "Is waste?", SboFieldType.Alphanumerical, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ISWA", "Is waste?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public Boolean IsWaste
         {
             get
@@ -137,7 +137,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             {
                 // The quantity is kept as text in a memo column, so callers parse it themselves
                 // and must handle null.
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_QUAN"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_QUAN"]));
             }
             set
             {
@@ -156,7 +156,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BATC"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BATC"]));
             }
             set
             {
@@ -175,7 +175,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BAT2"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BAT2"]));
             }
             set
             {
@@ -194,7 +194,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BBDT"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BBDT"]));
             }
             set
             {
@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             {
                 // Several LUIDs may be held in this one memo text; the code does not parse them,
                 // so the format is up to the callers.
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_LUID"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_LUID"]));
             }
             set
             {
@@ -223,12 +223,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base type
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.Alphanumerical, 20, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.Alpha, 20, SboFieldSubType.None)]
         public String TordeniaBaseType
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BATY"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BATY"]));
             }
             set
             {
@@ -244,12 +244,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base entry
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.Integer, 11, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.Numeric, 11, SboFieldSubType.None)]
         public Int32? TordeniaBaseEntry
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_BAEN"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_BAEN"]));
             }
             set
             {
@@ -265,12 +265,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base line
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.Integer, 11, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.Numeric, 11, SboFieldSubType.None)]
         public Int32? TordeniaBaseLine
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_BALI"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_BALI"]));
             }
             set
             {
@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_SENU"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_SENU"]));
             }
             set
             {
@@ -301,7 +301,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The production batch
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PRDB", "The Production batch", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDB", "The Production batch", SboFieldType.Numeric)]
         public int ProductionBatch
         {
             get

@@ -22,14 +22,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Header fields are read and written through the indexer by column name, so each name here
 		/// must match its column definition exactly.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_PLCD", "Prod. Line Code", SboFieldType.db_Alpha, 50, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_PLCD", "Prod. Line Code", SboFieldType.Alpha, 50, SboFieldSubType.None, CanBeNull = true)]
 		public string ProductionLineCode
 		{
 			get { return this["U_TORDENIA_PLCD"] as string; }
 			set { this["U_TORDENIA_PLCD"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PPRD", "Parent Production Order", SboFieldType.db_Numeric, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_PPRD", "Parent Production Order", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ParentProductionOrder
 		{
 			// The direct cast to int throws if the stored value is not a boxed int, for example
@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PPRN", "Parent Production Order DocNum", SboFieldType.db_Numeric, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_PPRN", "Parent Production Order DocNum", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ParentProductionOrderDocNum
 		{
 			// Same read pattern as ParentProductionOrder: a direct int cast, then
@@ -56,7 +56,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PSLK", "Production Order Step list key", SboFieldType.db_Numeric, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_PSLK", "Production Order Step list key", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ProductionOrderStepListKey
 		{
 			// Same direct int cast as ParentProductionOrder. Unlike NrOfProdBatches, this does not
@@ -69,7 +69,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PRUN", "Production run", SboFieldType.db_Numeric, CanBeNull = false)]
+		[SboColumnDefinition("U_TORDENIA_PRUN", "Production run", SboFieldType.Numeric, CanBeNull = false)]
 		public int ProductionRun
 		{
 			// The column is declared not null. Convert.ToInt32 would turn a null into 0 rather
@@ -96,7 +96,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["PlannedQty"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PRST", "Prod. Status", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaProductionStatusConvertor) )]
+		[SboColumnDefinition("U_TORDENIA_PRST", "Prod. Status", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "P", SboBOColumnConverterType = typeof(TordeniaProductionStatusConvertor) )]
 		public TordeniaProductionStatusCodes ProductionStatus
 		{
 			// A new convertor is created on every get and set. The one-character code maps to
@@ -111,35 +111,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BTCH", "Batch Number", SboFieldType.db_Alpha, 36, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_BTCH", "Batch Number", SboFieldType.Alpha, 36, SboFieldSubType.None, CanBeNull = true)]
 		public string BatchNumber
 		{
 			get { return this["U_TORDENIA_BTCH"] as string; }
 			set { this["U_TORDENIA_BTCH"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BTC2", "Batch Number 2", SboFieldType.db_Alpha, 36, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_BTC2", "Batch Number 2", SboFieldType.Alpha, 36, SboFieldSubType.None, CanBeNull = true)]
 		public string BatchNumber2
 		{
 			get { return this["U_TORDENIA_BTC2"] as string; }
 			set { this["U_TORDENIA_BTC2"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.db_Date, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.Date, CanBeNull = true)]
 		public DateTime? BestBeforeDate
 		{
-			get { return this["U_TORDENIA_BBDT"].ToDateTimeNullable(); }
+			get { return SboUDFValueHelper.ToDateTimeNullable(this["U_TORDENIA_BBDT"]); }
 			set { this["U_TORDENIA_BBDT"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_QTYP", "Quantity Picked", SboFieldType.db_Float, 0, SboFieldSubType.Quantity)]
+		[SboColumnDefinition("U_TORDENIA_QTYP", "Quantity Picked", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
 		public double QuantityPicked
 		{
 			get { return Convert.ToDouble(this["U_TORDENIA_QTYP"]); }
 			set { this["U_TORDENIA_QTYP"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_NRPB", "Prod. batches", SboFieldType.db_Numeric, 3, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_NRPB", "Prod. batches", SboFieldType.Numeric, 3, SboFieldSubType.None, CanBeNull = true)]
 		public int? NrOfProdBatches
 		{
 			// Convert.ToInt32 maps null to 0 before GetValueCanBeNull is applied. The field holds
@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_NRPB"] = value.HasValue ? value.Value : (object)null; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PBSZ", "Prod. batch size", SboFieldType.db_Float, 0, SboFieldSubType.Quantity, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_PBSZ", "Prod. batch size", SboFieldType.Float, 0, SboFieldSubType.Quantity, CanBeNull = true)]
 		public double? ProdBatchSize
 		{
 			get 
@@ -160,14 +160,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_PBSZ"] = value.HasValue ? value.Value : (object)null; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.db_Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
+		[SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
 		public string PickListType
 		{
 			get { return Convert.ToString(this["U_TORDENIA_PLTY"]); }
 			set { this["U_TORDENIA_PLTY"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_CUPB", "Current Prod. batch", SboFieldType.db_Numeric)]
+		[SboColumnDefinition("U_TORDENIA_CUPB", "Current Prod. batch", SboFieldType.Numeric)]
 		public int CurrentProductionBatch
 		{
 			get { return Convert.ToInt32(this["U_TORDENIA_CUPB"]); }
@@ -192,7 +192,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.db_Alpha, 8, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.Alpha, 8, SboFieldSubType.None, CanBeNull = true)]
 		public string QualityStatusCode
 		{
 			get { return this["U_TORDENIA_QYSC"] as string; }
@@ -202,7 +202,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Mandatory, with a default of "N". The code is translated to the enum by
 		/// TordeniaSerialNumberManagementMethodConvertor.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_SNMM", "Serial number management method", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N",
+		[SboColumnDefinition("U_TORDENIA_SNMM", "Serial number management method", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N",
 			SboBOColumnConverterType = typeof(TordeniaSerialNumberManagementMethodConvertor), IsMandatory = true)]
 		public TordeniaSerialNumberManagementMethod SerialNumberManagementMethod
 		{
@@ -214,7 +214,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_SNPC", "Serial number pool code", SboFieldType.db_Alpha, 50, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_SNPC", "Serial number pool code", SboFieldType.Alpha, 50, SboFieldSubType.None, CanBeNull = true)]
 		public string SerialNumberPoolCode
 		{
 			get { return this["U_TORDENIA_SNPC"] as string; }

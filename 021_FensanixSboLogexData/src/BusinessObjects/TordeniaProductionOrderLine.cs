@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		public TordeniaProductionOrderLine()
 		{ }
 
-		[SboColumnDefinition("U_TORDENIA_HBLU", "Has to be lined up?", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+		[SboColumnDefinition("U_TORDENIA_HBLU", "Has to be lined up?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool HasToBeLinedUp
 		{
 			get
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_OPTI", "Is the item optional?", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+		[SboColumnDefinition("U_TORDENIA_OPTI", "Is the item optional?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool Optional
 		{
 			get
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_QTYP", "Quantity Picked", SboFieldType.db_Float, 0, SboFieldSubType.Quantity)]
+		[SboColumnDefinition("U_TORDENIA_QTYP", "Quantity Picked", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
 		public double QuantityPicked
 		{
 			get { return Convert.ToDouble(this["U_TORDENIA_QTYP"]); }
@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// A memo column of up to 2000 characters. Convert.ToString returns an empty string for
 		/// null, so null is never returned.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_BTPK", "Batch(es) to pick", SboFieldType.db_Memo, 2000, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_BTPK", "Batch(es) to pick", SboFieldType.Memo, 2000, SboFieldSubType.None, CanBeNull = true)]
 		public string BatchesToPick 
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BTPK"]); }
@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// The tolerance is kept as a percentage. For example, 5 means 5 % of the quantity, not
 		/// 0.05.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_QTYTOLPCT", "Qty tolerance %", SboFieldType.db_Float, FieldSubType = SboFieldSubType.Percentage)]
+		[SboColumnDefinition("U_TORDENIA_QTYTOLPCT", "Qty tolerance %", SboFieldType.Float, FieldSubType = SboFieldSubType.Percentage)]
 		public double QuantityTolerancePercentage
 		{
 			get { return Convert.ToDouble(this["U_TORDENIA_QTYTOLPCT"]); }
@@ -80,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// TordeniaProdOrderStartConditionComponentConvertor. The accessors read and write the raw
 		/// one-character code without using it.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_OWORSTARTCOND", "Prod. order start condition", SboFieldType.db_Alpha, 1, SboFieldSubType.None,
+		[SboColumnDefinition("U_TORDENIA_OWORSTARTCOND", "Prod. order start condition", SboFieldType.Alpha, 1, SboFieldSubType.None,
 			SboBOColumnConverterType = typeof(TordeniaProdOrderStartConditionComponentConvertor))]
 		public string OrderStartCondition
 		{
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_OWORSTARTCOND"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BBDO", "Best before date option", SboFieldType.db_Alpha, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "D", 
+		[SboColumnDefinition("U_TORDENIA_BBDO", "Best before date option", SboFieldType.Alpha, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "D", 
 			SboBOColumnConverterType = typeof(TordeniaPickProdBestBeforeDateOptionConvertor))]
 		public TordeniaPickProdBestBeforeDateOption BestBeforeDateOption
 		{
@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_APLU", "Allow to pick for line up?", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_APLU", "Allow to pick for line up?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool AllowToPickForLineUp
 		{
 			get
@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_WENE", "Weighing needed?", SboFieldType.db_Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_WENE", "Weighing needed?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool WeighingNeeded
 		{
 			get
@@ -129,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_WOBQ", "Weigh order batch quantity", SboFieldType.db_Numeric)]
+		[SboColumnDefinition("U_TORDENIA_WOBQ", "Weigh order batch quantity", SboFieldType.Numeric)]
 		public int WeighOrderBatchQuantity
 		{
 			// Convert.ToInt32 turns a null into 0.
@@ -137,41 +137,41 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_WOBQ"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BAC1", "Batch attribute 1", SboFieldType.db_Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
+		[SboColumnDefinition("U_TORDENIA_BAC1", "Batch attribute 1", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
 		public string BatchAttributeCode1
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAC1"]); }
 			set { this["U_TORDENIA_BAC1"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BAV1", "Batch attribute value 1", SboFieldType.db_Alpha, 254, SboFieldSubType.None)]
+		[SboColumnDefinition("U_TORDENIA_BAV1", "Batch attribute value 1", SboFieldType.Alpha, 254, SboFieldSubType.None)]
 		public string BatchAttributeValue1
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAV1"]); }
 			set { this["U_TORDENIA_BAV1"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BAC2", "Batch attribute 2", SboFieldType.db_Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
+		[SboColumnDefinition("U_TORDENIA_BAC2", "Batch attribute 2", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
 		public string BatchAttributeCode2
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAC2"]); }
 			set { this["U_TORDENIA_BAC2"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BAV2", "Batch attribute value 2", SboFieldType.db_Alpha, 254, SboFieldSubType.None)]
+		[SboColumnDefinition("U_TORDENIA_BAV2", "Batch attribute value 2", SboFieldType.Alpha, 254, SboFieldSubType.None)]
 		public string BatchAttributeValue2
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAV2"]); }
 			set { this["U_TORDENIA_BAV2"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_BAC3", "Batch attribute 3", SboFieldType.db_Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
+		[SboColumnDefinition("U_TORDENIA_BAC3", "Batch attribute 3", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_BATT")]
 		public string BatchAttributeCode3
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAC3"]); }
 			set { this["U_TORDENIA_BAC3"] = value; }
 		}
-		[SboColumnDefinition("U_TORDENIA_BAV3", "Batch attribute value 3", SboFieldType.db_Alpha, 254, SboFieldSubType.None)]
+		[SboColumnDefinition("U_TORDENIA_BAV3", "Batch attribute value 3", SboFieldType.Alpha, 254, SboFieldSubType.None)]
 		public string BatchAttributeValue3
 		{
 			get { return Convert.ToString(this["U_TORDENIA_BAV3"]); }

@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Filters;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {
@@ -20,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The production run.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PRDR", "The production run", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDR", "The production run", SboFieldType.Numeric)]
         public int ProductionRun
         {
             get
@@ -38,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The production run quantity.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PRQY", "Production run quantity", SboFieldType.Floating, 0, SboFieldSubType.Quantity)]
+        [SboColumnDefinition("U_TORDENIA_PRQY", "Production run quantity", SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public Double ProductionRunQuantity
         {
             get

@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             get
             {
                 // May return null when the line has no storage location recorded.
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_LOCO"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_LOCO"]));
             }
             set
             {
@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_QYSC"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_QYSC"]));
             }
             set
             {
@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Ret.Items.Price(One) In Local Currency user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Floating, 0, SboFieldSubType.PriceSum)]
+        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public Double ReturnableItemsPriceForOneItem
         {
             get
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Production run user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_PRDR", "The production run", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDR", "The production run", SboFieldType.Numeric)]
         public int ProductionRun
         {
             get
@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Is logistic carrier? user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.Alphanumerical, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public Boolean IsLogisticCarrier
         {
             get
@@ -126,12 +126,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Production document entry user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_PRDE", "The PRD doc entry", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDE", "The PRD doc entry", SboFieldType.Numeric)]
         public Int32? ProductionOrderDocEntry
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_PRDE"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_PRDE"]));
             }
             set
             {
@@ -156,12 +156,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The value of the Production line number user field (UDF).
         /// </value>
-        [SboColumnDefinition("U_TORDENIA_PRDL", "The PRD line num", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDL", "The PRD line num", SboFieldType.Numeric)]
         public Int32? ProductionOrderLineNum
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_PRDL"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_PRDL"]));
             }
             set
             {
@@ -189,7 +189,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_QUAN"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_QUAN"]));
             }
             set
             {
@@ -208,7 +208,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BATC"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BATC"]));
             }
             set
             {
@@ -227,7 +227,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BAT2"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BAT2"]));
             }
             set
             {
@@ -246,7 +246,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BBDT"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BBDT"]));
             }
             set
             {
@@ -262,7 +262,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_LUID"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_LUID"]));
             }
             set
             {
@@ -273,12 +273,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base type.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.Alphanumerical, 20, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.Alpha, 20, SboFieldSubType.None)]
         public String TordeniaBaseType
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_BATY"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_BATY"]));
             }
             set
             {
@@ -293,12 +293,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base entry.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.Integer, 11, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.Numeric, 11, SboFieldSubType.None)]
         public Int32? TordeniaBaseEntry
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_BAEN"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_BAEN"]));
             }
             set
             {
@@ -314,12 +314,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base line.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.Integer, 11, SboFieldSubType.None)]
+        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.Numeric, 11, SboFieldSubType.None)]
         public Int32? TordeniaBaseLine
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<Int32>(this["U_TORDENIA_BALI"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToInt32(this["U_TORDENIA_BALI"]));
             }
             set
             {
@@ -339,7 +339,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             get
             {
-                return SboHelper.GetValueCanBeNull<String>(this["U_TORDENIA_SENU"]);
+                return SboHelper.GetValueCanBeNull(Convert.ToString(this["U_TORDENIA_SENU"]));
             }
             set
             {
@@ -350,7 +350,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The production batch.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PRDB", "The Production batch", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_PRDB", "The Production batch", SboFieldType.Numeric)]
         public int ProductionBatch
         {
             get

@@ -22,9 +22,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinitionAttribute("U_TORDENIA_EX3P",
             "Exclude from 3PL calculation?",
-            SboFieldType.db_Alpha,
+            SboFieldType.Alpha,
             1,
-            SboFieldSubType.st_None,
+            SboFieldSubType.None,
             DefaultValue = "N",
             SboBOColumnConverterType = typeof(SboBooleanConvertor),
             IsMandatory = true)]

@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         { }
 
         /// <summary> Storage Location Code </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_LOCO", "Storage location code", SboFieldType.db_Memo, 254, SboFieldSubType.st_None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_LOCO", "Storage location code", SboFieldType.Memo, 254, SboFieldSubType.None)]
         public String StorageLocationCode
         {
             get
@@ -35,7 +35,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
 
         /// <summary> Best Before Date </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_BBDT", "Best before date", SboFieldType.db_Memo, 254, SboFieldSubType.st_None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_BBDT", "Best before date", SboFieldType.Memo, 254, SboFieldSubType.None)]
         public String BestBeforeDate
         {
             get
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// LUID
         /// </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_LUID", "LUID's", SboFieldType.db_Memo)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_LUID", "LUID's", SboFieldType.Memo)]
         public string LogisticUnitIdentificationKey   
         {
             // A memo field with no length given, so one line can hold more than one LUID, as its
@@ -65,7 +65,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// SSCC
         /// </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_SSCC", "SSCC's", SboFieldType.db_Memo, 254, SboFieldSubType.st_None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_SSCC", "SSCC's", SboFieldType.Memo, 254, SboFieldSubType.None)]
         public string SSCC
         {
             // Unlike the other string fields, this getter returns the raw cast without
@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> Quality Status Code </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_QYSC", "Quality status code", SboFieldType.db_Memo, 254, SboFieldSubType.st_None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_QYSC", "Quality status code", SboFieldType.Memo, 254, SboFieldSubType.None)]
         public String QualityStatusCode
         {
             get
@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// ReturnableItemsPriceForOneItem
         /// </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.db_Float, 0, SboFieldSubType.st_Price)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ReturnableItemsPriceForOneItem
         {
             get { return Convert.ToDouble(this["U_TORDENIA_RIPI"]); }
@@ -101,8 +101,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Is logistic carrier?
         /// </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.db_Alpha, 1,
-            SboFieldSubType.st_None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinitionAttribute("U_TORDENIA_ISLC", "Is logistic carrier?", SboFieldType.Alpha, 1,
+            SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public Boolean IsLogisticCarrier
         {
             // Only an exact "Y" reads as true. The default "N", null and any other text read as
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> Tordenia quantity </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.db_Memo)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.Memo)]
         public String TordeniaQuantity
         {
             // The quantity is stored as text, so callers must parse it and cannot rely on a
@@ -122,7 +122,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> 1st batch number </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_BATC", "1st batch number", SboFieldType.db_Memo)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_BATC", "1st batch number", SboFieldType.Memo)]
         public String TordeniaBatchNumber1
         {
             get { return SboHelper.GetValueCanBeNull((String)this["U_TORDENIA_BATC"]); }
@@ -130,7 +130,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> 2nd batch number </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.db_Memo)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.Memo)]
         public String TordeniaBatchNumber2
         {
             get { return SboHelper.GetValueCanBeNull((String)this["U_TORDENIA_BAT2"]); }
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> TORDENIA Serial number </summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.db_Memo, 254, SboFieldSubType.st_None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.Memo, 254, SboFieldSubType.None)]
         public String TordeniaSerialNumber
         {
             get { return SboHelper.GetValueCanBeNull((String)this["U_TORDENIA_SENU"]); }
@@ -150,9 +150,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinitionAttribute("U_TORDENIA_EX3P",
             "Exclude from 3PL calculation?",
-            SboFieldType.db_Alpha,
+            SboFieldType.Alpha,
             1,
-            SboFieldSubType.st_None,
+            SboFieldSubType.None,
             DefaultValue = "N",
             SboBOColumnConverterType = typeof(SboBooleanConvertor),
             IsMandatory = true)]
@@ -165,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary> Tordenia quantity uom 2</summary>
-        [SboColumnDefinitionAttribute("U_TORDENIA_PQY2", "Tordenia quantity uom2", SboFieldType.db_Memo)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_PQY2", "Tordenia quantity uom2", SboFieldType.Memo)]
         public String TordeniaQuantityUOM2
         {
             // This is the quantity in the second unit of measure, kept as text like TordeniaQuantity.

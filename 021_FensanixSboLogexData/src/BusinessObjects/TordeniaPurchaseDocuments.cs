@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// DefaultValue "Y" means new lines allow multiple batches unless set otherwise.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, SboFieldSubType.NONE, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowMultipleBatches
         {
             get

@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			}
 		}
 
-		[SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.String, 1, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool AllowMultipleBatches
 		{
 			get

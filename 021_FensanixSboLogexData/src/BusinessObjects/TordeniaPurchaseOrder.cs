@@ -21,8 +21,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_IQTY"
                             , "Input quantity"
-                            , SboFieldType.DecimalFloat
-                            , subType : SboFieldSubType.PercentageQuantity)]
+                            , SboFieldType.Float
+                            , fieldSize: 0, fieldSubType: SboFieldSubType.Quantity)]
         public double InputQuantity
         {
             get { return Convert.ToDouble(this["U_TORDENIA_IQTY"]); }
@@ -43,8 +43,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_QTY2"
                             , "Qty for uom2"
-                            , SboFieldType.DecimalFloat
-                            , subType: SboFieldSubType.PercentageQuantity)]
+                            , SboFieldType.Float
+                            , fieldSize: 0, fieldSubType: SboFieldSubType.Quantity)]
         public double QuantityUOM2
         {
             get { return Convert.ToDouble(this["U_TORDENIA_QTY2"]); }
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_UOM2"
                             , "Uom 2"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 20)]
         public String Uom2
         {
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_SULR"
                             , "Supplier line ref."
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 40)]
         public string SupplierLineRef
         {
@@ -113,7 +113,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_BATY"
                             , "The tordenia base type"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 20)]
         public string TordeniaBaseType
         {
@@ -125,7 +125,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_BAEN"
                             , "The tordenia base entry"
-                            , SboFieldType.Number
+                            , SboFieldType.Numeric
                             , 11)]
         public int? TordeniaBaseEntry
         {
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [SboColumnDefinition("U_TORDENIA_BALI"
                             , "The tordenia base line"
-                            , SboFieldType.Number
+                            , SboFieldType.Numeric
                             , 11)]
         public int? TordeniaBaseLine
         {
@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     {
         [SboColumnDefinition("U_TORDENIA_INFC"
                             , "Is the order interfaced?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]

@@ -56,7 +56,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_LOCO (storage location code).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string StorageLocationCode
         {
             // The string cast throws InvalidCastException if the column holds a value that is not
@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_QYSC (quality status code)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string QualityStatusCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_QYSC"]); }
@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_RIPI (ret.items.price)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.sftDouble, 0, SboFieldSubType.stPrice)]
+        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ReturnableItemsPriceForOneItem
         {
             get { return Convert.ToDouble(this["U_TORDENIA_RIPI"]); }
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_RSNC (reason for the return).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.sftString, 8, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.Alpha, 8, SboFieldSubType.None)]
         public string ReasonCode
         {
             // Readers of this column may get null, so callers must check for null before using the
@@ -103,7 +103,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_UFTX (user can type info for the return reason).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.sftString, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string ReasonFreeText
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_UFTX"]); }
@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the upmx quantity
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.Alpha)]
         public string TordeniaQuantity
         {
             // The quantity is kept as text, not as a number; callers have to parse it themselves.
@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the 1st batch number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber1
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BATC"]); }
@@ -136,7 +136,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the 2nd batch number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber2
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BAT2"]); }
@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the best before date
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string BestBeforeDate
         {
             // The best before date is kept as free text, so no date format is checked here.
@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the LUID
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.Alpha)]
         public string LogisticUnitIdentificationKey
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LUID"]); }
@@ -167,7 +167,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the upmx serial number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string TordeniaSerialNumber
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_SENU"]); }

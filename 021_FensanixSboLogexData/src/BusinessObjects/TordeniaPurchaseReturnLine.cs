@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_LOCO (storage location code).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string StorageLocationCode
         {
             // The string cast throws if the column holds something that is not a string;
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_QYSC (quality status code)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string QualityStatusCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_QYSC"]); }
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_RIPI (ret.items.price)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.sftDouble, 0, SboFieldSubType.stPrice)]
+        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ReturnableItemsPriceForOneItem
         {
             // A null price column reads as 0.
@@ -65,7 +65,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_RSNC (reason for the return).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.sftString, 8, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.Alpha, 8, SboFieldSubType.None)]
         public string ReasonCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_RSNC"]); }
@@ -77,7 +77,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the U_TORDENIA_UFTX (user can type info for the return reason).
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.sftString, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string ReasonFreeText
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_UFTX"]); }
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the upmx quantity
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.Alpha)]
         public string TordeniaQuantity
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_QUAN"]); }
@@ -98,7 +98,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the 1st batch number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber1
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BATC"]); }
@@ -108,7 +108,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the 2nd batch number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber2
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BAT2"]); }
@@ -118,7 +118,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the best before date
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string BestBeforeDate
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BBDT"]); }
@@ -128,7 +128,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the LUID
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.sftAlphanumeric)]
+        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.Alpha)]
         public string LogisticUnitIdentificationKey
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LUID"]); }
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the upmx serial number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.sftAlphanumeric, 254, SboFieldSubType.stNone)]
+        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.Alpha, 254, SboFieldSubType.None)]
         public string TordeniaSerialNumber
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_SENU"]); }

@@ -15,11 +15,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The object allows cancel, so zones are flagged through the built-in Canceled column
         /// rather than deleted.
         /// </summary>
-        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Code { get; set; }
 
-        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Name { get; set; }
 
@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Canceled is stored as text; code that checks it must compare against the stored flag
         /// value.
         /// </summary>
-        [SboColumnDefinitionAttribute("Canceled", "Canceled", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinitionAttribute("Canceled", "Canceled", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Canceled { get; set; }        
     }

@@ -1,7 +1,6 @@
 using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Sbo.Logex.Shared.Objects.Generic.QualityStatus;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {

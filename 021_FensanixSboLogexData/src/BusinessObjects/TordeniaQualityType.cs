@@ -27,56 +27,56 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Code
         /// </summary>
         [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Code { get; set; }
 
         /// <summary>
         /// Name
         /// </summary>
         [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Name { get; set; }
 
         /// <summary>
         /// Convertor
         /// </summary>
         [SboColumnDefinition("U_Convertor", "Convertor", SboFieldType.Alpha, 8, SboBOColumnConverterType = typeof(TordeniaValueConvertorConvertor))]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public TordeniaValueConvertor Convertor { get { return m_convertor; } set { m_convertor = value; } }
 
         /// <summary>
         /// Sequence
         /// </summary>
         [SboColumnDefinition("U_Sequence", "Sequence", SboFieldType.Numeric, 11)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public int Sequence { get { return m_sequence; } set { m_sequence = value; } }
 
         /// <summary>
         /// Document type
         /// </summary>
         [SboColumnDefinition("U_DocType", "Document type", SboFieldType.Alpha, 20)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String DocType { get; set; }
 
         /// <summary>
         /// Remarks
         /// </summary>
         [SboColumnDefinition("U_Comments", "Remarks", SboFieldType.Alpha, 254)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String Comments { get; set; }
 
         /// <summary>
         /// Moment of capture
         /// </summary>
         [SboColumnDefinition("U_MomentOfCapture", "Moment of capture", SboFieldType.Alpha, 8, SboBOColumnConverterType = typeof(TordeniaMomentOfCaptureConvertor), IsMandatory=true, DefaultValue="START")]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public TordeniaMomentOfCaptureConvertor MomentOfCapture { get; set; }
 
         /// <summary>
         /// TranslationKey
         /// </summary>
         [SboColumnDefinition("U_TranslationKey", "The key for translation", SboFieldType.Alpha, 100)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String TranslationKey { get; set; }
     }
 }

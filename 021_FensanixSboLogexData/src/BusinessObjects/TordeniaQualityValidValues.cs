@@ -15,35 +15,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects{
         /// Code
         /// </summary>
         [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Code { get; set; }
 
         /// <summary>
         /// Name
         /// </summary>
         [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Name { get; set; }
 
         /// <summary>
         /// Quality type
         /// </summary>
         [SboColumnDefinition("U_QualityType", "Quality type", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_QUTY")]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String QualityType { get; set; }
 
         /// <summary>
         /// Value
         /// </summary>
         [SboColumnDefinition("U_Value", "Value", SboFieldType.Alpha, 254)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String Value { get; set; }
 
         /// <summary>
         /// Sequence
         /// </summary>
         [SboColumnDefinition("U_Sequence", "Sequence", SboFieldType.Numeric, 11)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public int Sequence { get; set; }
 
     }

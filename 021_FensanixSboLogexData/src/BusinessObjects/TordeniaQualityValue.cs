@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_QUVA")]
     [SboTableDefinition("TORDENIA_QUVA")]
-    [SboBusinessObject(typeof(TordeniaQualityValueProvider), allowUdfs: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaQualityValueProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaQualityValue : TordeniaDataInternalKey
     {
         /// <summary>

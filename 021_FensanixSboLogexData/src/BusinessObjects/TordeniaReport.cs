@@ -5,7 +5,6 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     using Foundation.Data.Sbo.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
     using Fensanix.Sbo.Logex.Data.Providers;
-    using Fensanix.Sbo.Logex.Data.Common;
 
     /// <summary>
     /// Provides functionality for the TORDENIA Report BO.

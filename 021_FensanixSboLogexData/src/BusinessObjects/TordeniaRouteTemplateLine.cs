@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {

@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Allow multiple batches;
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.String, 1, SboFieldSubType.None, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowMultipleBatches
         {
             get

@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 	public class TordeniaSalesDeliveryNote
 		: SboSalesDeliveryNote<TordeniaSalesDeliveryNoteLine>
 	{
-		[SboColumnDefinition("U_TORDENIA_DRNA", "The name of the driver", SboFieldType.Alphanumeric, 100, SboFieldSubType.None)]
+		[SboColumnDefinition("U_TORDENIA_DRNA", "The name of the driver", SboFieldType.Alpha, 100, SboFieldSubType.None)]
 		public string DriverName
 		{
 			// Unlike the line fields, this header text field has a fixed length of 100, so longer
@@ -30,14 +30,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_DRNA"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_LIPL", "The license plate", SboFieldType.Alphanumeric, 100, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_LIPL", "The license plate", SboFieldType.Alpha, 100, SboFieldSubType.None, CanBeNull = true)]
 		public string LicensePlate
 		{
 			get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LIPL"]); }
 			set { this["U_TORDENIA_LIPL"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_TRNR", "The trailer number", SboFieldType.Alphanumeric, 100, SboFieldSubType.None, CanBeNull = true)]
+		[SboColumnDefinition("U_TORDENIA_TRNR", "The trailer number", SboFieldType.Alpha, 100, SboFieldSubType.None, CanBeNull = true)]
 		public string TrailerNumber
 		{
 			get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_TRNR"]); }
@@ -48,14 +48,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// The CMR number field allows only 20 characters, much shorter than the other transport
 		/// fields.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_CMRN", "The CMR number", SboFieldType.Alphanumeric, 20, SboFieldSubType.None)]
+		[SboColumnDefinition("U_TORDENIA_CMRN", "The CMR number", SboFieldType.Alpha, 20, SboFieldSubType.None)]
 		public string CMRNumber
 		{
 			get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_CMRN"]); }
 			set { this["U_TORDENIA_CMRN"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_INFC", "Is the order interfaced?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_INFC", "Is the order interfaced?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		public bool IsInterfaced
 		{
 		    // Any value other than exactly "Y", including null, reads as not interfaced.
@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_REDA"] = value; }
 		}
 
-        [SboColumnDefinition("U_TORDENIA_PSSD", "The TORDENIA sales shipping number", SboFieldType.Integer, CanBeNull = true)]
+        [SboColumnDefinition("U_TORDENIA_PSSD", "The TORDENIA sales shipping number", SboFieldType.Numeric, CanBeNull = true)]
         public int? TordeniaSalesShippingDocEntry
         {
             // The unboxing cast to int throws if the field is null or holds another numeric type,
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// Same field code and default as on the lines, so exclusion can be set per document and
 		/// per line.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_EX3P", "Exclude from 3PL calculation?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+		[SboColumnDefinition("U_TORDENIA_EX3P", "Exclude from 3PL calculation?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool ExcludeFromThreePLCalculation
 		{
 		    get { return ("Y".Equals(this["U_TORDENIA_EX3P"]) ? true : false); }

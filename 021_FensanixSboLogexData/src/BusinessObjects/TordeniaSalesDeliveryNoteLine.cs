@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_QYSC"] = value; }
 		}
 		
-		[SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.FLOAT_PRICE)]
+		[SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
 		public double ReturnableItemsPriceForOneItem
 		{
 			get { return Convert.ToDouble(this["U_TORDENIA_RIPI"]); }
@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { this["U_TORDENIA_SENU"] = value; }
 		}
 
-		[SboColumnDefinition("U_TORDENIA_EX3P", "Exclude from 3PL calculation?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
+		[SboColumnDefinition("U_TORDENIA_EX3P", "Exclude from 3PL calculation?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor), IsMandatory = true)]
 		public bool ExcludeFromThreePLCalculation
 		{
 		    // Only an exact "Y" reads as true; "N", null, lowercase "y" or any other value reads

@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The master SSCC.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_MSSC", "The master SSCC", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 18, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_MSSC", "The master SSCC", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 18, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         public string MasterSSCC { get; set; }
 
 
@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The SSCC.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_SSCC", "The SSCC", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 18, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_SSCC", "The SSCC", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 18, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         public string SSCC { get; set; }
     }
 }

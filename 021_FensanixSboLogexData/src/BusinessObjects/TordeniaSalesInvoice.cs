@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_3PLP"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.String, 50, SboFieldSubType.atNone,
+        [SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.Alpha, 50, SboFieldSubType.None,
             LinkedTable = "@TORDENIA_PLTY")]
         public string PickListType
         {

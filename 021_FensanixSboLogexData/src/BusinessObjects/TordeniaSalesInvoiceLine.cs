@@ -45,7 +45,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             }
         }
 
-        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.String, 1, DefaultValue = "Y",
+        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, DefaultValue = "Y",
             SboBOColumnConverterType = typeof (SboBooleanConvertor))]
         public bool AllowMultipleBatches
         {
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_AMBA"] = value ? "Y" : "N"; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_SQOP", "Shipping quality option", SboFieldType.String, 50,
+        [SboColumnDefinition("U_TORDENIA_SQOP", "Shipping quality option", SboFieldType.Alpha, 50,
             LinkedTable = "@TORDENIA_SQOP")]
         public string ShippingQualityOption
         {

@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets is interfaced flag
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_INFC", "Is the order interfaced?", SboFieldType.tALPHANUMERIC, 1,
+        [SboColumnDefinition("U_TORDENIA_INFC", "Is the order interfaced?", SboFieldType.Alpha, 1,
                     DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsInterfaced
         {
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets return date
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_REDA", "Return date", SboFieldType.tDATE, CanBeNull = true)]
+        [SboColumnDefinition("U_TORDENIA_REDA", "Return date", SboFieldType.Date, CanBeNull = true)]
         public DateTime? ReturnDate
         {
             get
@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets flag Is sample order
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ISMP", "Is sample order?", SboFieldType.tALPHANUMERIC, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_ISMP", "Is sample order?", SboFieldType.Alpha, 1, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsSampleOrder
         {
             get
@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the pick list type
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.tALPHANUMERIC, 50, LinkedTable = "@TORDENIA_PLTY")]
+        [SboColumnDefinition("U_TORDENIA_PLTY", "Tordenia pick list type", SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_PLTY")]
         public string PickListType
         {
             get
@@ -99,7 +99,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the due date hour
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DDTH", "Due date - hour", SboFieldType.tNUMERIC, 11)]
+        [SboColumnDefinition("U_TORDENIA_DDTH", "Due date - hour", SboFieldType.Numeric, 11)]
         public int DocDueDateHour
         {
             get
@@ -119,7 +119,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the due date minute
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DDTM", "Due date - minute", SboFieldType.tNUMERIC, 11)]
+        [SboColumnDefinition("U_TORDENIA_DDTM", "Due date - minute", SboFieldType.Numeric, 11)]
         public int DocDueDateMinute
         {
             get
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets the due date AM/PM
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DDTA", "Due date - AM/PM", SboFieldType.tALPHANUMERIC, 2, SboBOColumnConverterType = typeof(TordeniaAMPMConvertor))]
+        [SboColumnDefinition("U_TORDENIA_DDTA", "Due date - AM/PM", SboFieldType.Alpha, 2, SboBOColumnConverterType = typeof(TordeniaAMPMConvertor))]
         public AMPMTypes DocDueDateAMPM
         {
             get

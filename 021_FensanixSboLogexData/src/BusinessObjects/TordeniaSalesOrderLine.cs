@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets supplier pallet number
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_SPNR", "Supplier pallet number",
-            SboFieldType.tALPHANUMERIC, 100)]
+            SboFieldType.Alpha, 100)]
         public string SupplierPalletNumber
         {
             get
@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets input quantity
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_IQTY", "Input quantity",
-            SboFieldType.tQUANTITY, 0, SboFieldSubType.st_Quantity)]
+            SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double InputQuantity
         {
             get
@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets TORDENIA uom
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_PQY2", "Tordenia quantity uom2",
-            SboFieldType.tMEMO, 254)]
+            SboFieldType.Memo, 254)]
         public string TordeniaQuantityUOM2
         {
             get
@@ -81,7 +81,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets quantity for Uom 2
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_QTY2", "Qty for uom2",
-           SboFieldType.tQUANTITY, 0, SboFieldSubType.st_Quantity)]
+           SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double QuantityUOM2
         {
             get
@@ -99,7 +99,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets UOM 2
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_UOM2", "Uom 2",
-            SboFieldType.tALPHANUMERIC, 20)]
+            SboFieldType.Alpha, 20)]
         public string Uom2
         {
             get
@@ -117,7 +117,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets UOM 2 to UOM factor
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_U2TU", "Uom2 to Uom factor",
-           SboFieldType.tQUANTITY, 0, SboFieldSubType.st_Quantity)]
+           SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double Uom2ToUomFactor
         {
             get
@@ -137,7 +137,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets allow multiple batches
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.tALPHANUMERIC, 1, SboFieldSubType.None, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AllowMultipleBatches
         {
             get
@@ -156,7 +156,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets shipping quality option
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_SQOP", "Shipping quality option",
-            SboFieldType.tALPHANUMERIC, 50, LinkedTable = "@TORDENIA_SQOP")]
+            SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_SQOP")]
         public string ShippingQualityOption
         {
             get
@@ -176,7 +176,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets packaging type quantity
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_PATQ", "Packaging type quantity",
-           SboFieldType.tQUANTITY, 0, SboFieldSubType.st_Quantity)]
+           SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double PackagingTypeQuantity
         {
             get
@@ -194,7 +194,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the packaging type
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_PATY", "Packaging type",
-            SboFieldType.tALPHANUMERIC, 20)]
+            SboFieldType.Alpha, 20)]
         public string PackagingType
         {
             get
@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute code 1
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAC1", "Batch attribute 1",
-           SboFieldType.tALPHANUMERIC, 50, LinkedTable = "@TORDENIA_BATT")]
+           SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode1
         {
             get
@@ -232,7 +232,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute value 1
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAV1", "Batch attribute value 1",
-           SboFieldType.tALPHANUMERIC, 254)]
+           SboFieldType.Alpha, 254)]
         public string BatchAttributeValue1
         {
             get
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute code 2
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAC2", "Batch attribute 2",
-           SboFieldType.tALPHANUMERIC, 50, LinkedTable = "@TORDENIA_BATT")]
+           SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode2
         {
             get
@@ -268,7 +268,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute value 2
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAV2", "Batch attribute value 2",
-           SboFieldType.tALPHANUMERIC, 254)]
+           SboFieldType.Alpha, 254)]
         public string BatchAttributeValue2
         {
             get
@@ -286,7 +286,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute code 3
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAC3", "Batch attribute 3",
-           SboFieldType.tALPHANUMERIC, 50, LinkedTable = "@TORDENIA_BATT")]
+           SboFieldType.Alpha, 50, LinkedTable = "@TORDENIA_BATT")]
         public string BatchAttributeCode3
         {
             get
@@ -304,7 +304,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets the batch attribute value 3
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_BAV3", "Batch attribute value 3",
-           SboFieldType.tALPHANUMERIC, 254)]
+           SboFieldType.Alpha, 254)]
         public string BatchAttributeValue3
         {
             get
@@ -321,7 +321,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets whether Minimum Quantiy Uom 2 is required?
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_MQU2", "Minimum quantity uom 2 required?", SboFieldType.tALPHANUMERIC, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_TORDENIA_MQU2", "Minimum quantity uom 2 required?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool MinimumQuantityUom2Required
         {
             get
@@ -339,7 +339,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets free stock quantity
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_FREE", "TORDENIA free stock",
-            SboFieldType.tQUANTITY, 0, SboFieldSubType.st_Quantity)]
+            SboFieldType.Float, 0, SboFieldSubType.Quantity)]
         public double FreeStock
         {
             get
@@ -352,7 +352,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets shelf life field (in days)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_SHLF", "Shelf life", SboFieldType.tNUMERIC, 11)]
+        [SboColumnDefinition("U_TORDENIA_SHLF", "Shelf life", SboFieldType.Numeric, 11)]
         public int ShelfLife
         {
             get

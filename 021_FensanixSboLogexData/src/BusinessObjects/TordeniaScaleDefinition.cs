@@ -14,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// Master-data user table with find support, also exposed as a user-defined object so a default
     /// form can be generated and rows deleted.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_SCLD", "Scale definition", SboUserTableType.MasterDataWithFind)]
+    [SboTableDefinition("@TORDENIA_SCLD", "Scale definition", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_SCLD", "Scale definition", CanCreateDefaultForm = true, CanDelete = true)]
     public class TordeniaScaleDefinition : SboUserTableMDGeneral
     {
@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Name is a system column of the table, not a U_ field, so IsUserField is false.
         /// </summary>
-        [SboColumnDefinition("Name", "Name", SboFieldType.String, 100, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, 100, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
@@ -35,15 +35,15 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Together with LinkedDocEntry and LinkedLineNumber, this points the scale at one document
         /// line; the two numbers are plain integers, so an unset link reads as 0 rather than null.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LOBJ", "Linked object type", SboFieldType.String, 32)]
+        [SboColumnDefinition("U_TORDENIA_LOBJ", "Linked object type", SboFieldType.Alpha, 32)]
         [SboUserDefinedObjectField(true)]
         public string LinkedObjectType { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_LDOC", "Linked doc entry", SboFieldType.Integer, 11)]
+        [SboColumnDefinition("U_TORDENIA_LDOC", "Linked doc entry", SboFieldType.Numeric, 11)]
         [SboUserDefinedObjectField(true)]
         public int LinkedDocEntry { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_LLIN", "Linked line number", SboFieldType.Integer, 11)]
+        [SboColumnDefinition("U_TORDENIA_LLIN", "Linked line number", SboFieldType.Numeric, 11)]
         [SboUserDefinedObjectField(true)]
         public int LinkedLineNumber { get; set; }
 
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Names the provider implementation; Settings is a memo field, so it has no fixed length
         /// limit.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_ProvType", "Scale provider type", SboFieldType.String, 40)]
+        [SboColumnDefinition("U_TORDENIA_ProvType", "Scale provider type", SboFieldType.Alpha, 40)]
         [SboUserDefinedObjectField(true)]
         public string ProviderType { get; set; }
 
@@ -63,18 +63,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Float with quantity subtype, so it uses the system's quantity precision instead of a
         /// fixed size.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_MaxWeight", "Max. weight", SboFieldType.Float, -1, SboFieldSubType.stQuantity)]
+        [SboColumnDefinition("U_TORDENIA_MaxWeight", "Max. weight", SboFieldType.Float, -1, SboFieldSubType.Quantity)]
         [SboUserDefinedObjectField(true)]
         public double MaxWeight { get; set; }
 
         /// <summary>
         /// Integer count of decimals the scale reports.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_NrOfDec", "Nr. of decimals", SboFieldType.Integer)]
+        [SboColumnDefinition("U_TORDENIA_NrOfDec", "Nr. of decimals", SboFieldType.Numeric)]
         [SboUserDefinedObjectField(true)]
         public int NrOfDecimals { get; set; }
 
-        [SboColumnDefinition("U_TORDENIA_INID", "Instance ID", SboFieldType.String, 100)]
+        [SboColumnDefinition("U_TORDENIA_INID", "Instance ID", SboFieldType.Alpha, 100)]
         [SboUserDefinedObjectField(true)]
         public string InstanceID { get; set; }
         #endregion

@@ -2,7 +2,6 @@ using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
@@ -16,7 +15,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_SENU")]
     [SboTableDefinition("TORDENIA_SENU")]
-    [SboBusinessObject(typeof(Providers.TordeniaSerialNumberProvider), isDocumentManaged: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(Providers.TordeniaSerialNumberProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaSerialNumber : TordeniaDataInternalKey
     {
         #region Members

@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Common;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
@@ -12,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_SELD")]
     [SboTableDefinition("TORDENIA_SELD")]
-    [SboBusinessObject(typeof(Providers.TordeniaSerialNumberLinkToDocumentProvider), isDocumentManaged: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(Providers.TordeniaSerialNumberLinkToDocumentProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaSerialNumberLinkToDocument : TordeniaDataInternalKey
     {
         #region Members

@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboTableDefinition("@TORDENIA_SEVE",
                         "Seveso classes.",
-                        SboUserTableType.Master)]
+                        SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_SEVE",
                           "Seveso classes.",
                           CanCreateDefaultForm = true,
@@ -19,8 +19,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// the code of the seveso class
         ///</summary>
         #region Code
-        [SboColumnDefinition("Code", "Seveso class code", SboFieldType.sft_Alphanumeric, IsUserField = false)]
-        [SboUserDefinedObjectField(isKey: true, isMandatory: true)]
+        [SboColumnDefinition("Code", "Seveso class code", SboFieldType.Alpha, IsUserField = false)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public string Code { get; set; }
         #endregion
 
@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// the name of the seveso class
         ///</summary>
         #region Name
-        [SboColumnDefinition("Name", "Seveso class name", SboFieldType.sft_Alphanumeric, IsUserField = false)]
+        [SboColumnDefinition("Name", "Seveso class name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
         #endregion
@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// the maximum quantity per seveso class allowed
         ///</summary>
         #region MaximumQuantity
-        [SboColumnDefinition("U_TORDENIA_MQTY", "Max. Quantity", SboFieldType.sft_Float, 11, sboFieldSubType: SboFieldSubType.st_Quantity)]
+        [SboColumnDefinition("U_TORDENIA_MQTY", "Max. Quantity", SboFieldType.Float, 11, fieldSubType: SboFieldSubType.Quantity)]
         [SboUserDefinedObjectField(true)]
         public double MaximumQuantity
         {

@@ -15,35 +15,35 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects{
         /// Code
         /// </summary>
         [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String Code { get; set; }
 
         /// <summary>
         /// Name
         /// </summary>
         [SboColumnDefinition("Name", "The name of the row", SboFieldType.Alpha, IsUserField = false)]
-        [SboUserDefinedObjectField(isMasterKey: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true)]
         public String Name { get; set; }
 
         /// <summary>
         /// Country code
         /// </summary>
         [SboColumnDefinition("U_Country", "Country code", SboFieldType.Alpha, 3, IsUserField = true)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String CountryCode { get; set; }
 
         /// <summary>
         /// Card Code
         /// </summary>
         [SboColumnDefinition("U_CardCode", "Card Code", SboFieldType.Alpha, 15, IsUserField = true)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public String CardCode { get; set; }
 
         /// <summary>
         /// Shelf Life
         /// </summary>
         [SboColumnDefinition("U_ShelfLf", "Shelf Life", SboFieldType.Numeric, 11, IsUserField = true)]
-        [SboUserDefinedObjectField(isMasterKey: true, isVisible: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public Int32 ShelfLife { get; set; }
 
     }

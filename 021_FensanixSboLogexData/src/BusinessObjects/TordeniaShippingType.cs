@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates whether this shipping type is for automatic shipping.")]
         [SboColumnDefinition("U_TORDENIA_AUSH"
                             , "Automatic shipping?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -45,7 +45,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates whether to mail a report on document add.")]
         [SboColumnDefinition("U_TORDENIA_MailReportOD"
                             , "Mail report on document add"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates whether this shipping type indicates the customer is coming to collect the goods.")]
         [SboColumnDefinition("U_TORDENIA_CUCO"
                             , "Is the customer coming to collect goods?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates whether this shipping type is for automatic invoicing.")]
         [SboColumnDefinition("U_TORDENIA_AUIN"
                             , "Automatic invoicing?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -95,7 +95,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates when using this shipping type a license plate should be asked during shipping.")]
         [SboColumnDefinition("U_TORDENIA_ALIP"
                             , "Ask license plate during shipping?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -111,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates when using this shipping type a driver name should be asked during shipping.")]
         [SboColumnDefinition("U_TORDENIA_ADRN"
                             , "Ask driver name during shipping?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -127,7 +127,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates when using this shipping type a trailer number should be asked during shipping.")]
         [SboColumnDefinition("U_TORDENIA_ATLN"
                             , "Ask trailer number during shipping?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]
@@ -143,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("Indicates when using this shipping type a tracknumber should be asked during shipping.")]
         [SboColumnDefinition("U_TORDENIA_ATNR"
                             , "Ask tracking number during shipping?"
-                            , SboFieldType.AlphaNumeric
+                            , SboFieldType.Alpha
                             , 1
                             , DefaultValue = "N"
                             , SboBOColumnConverterType = typeof(SboBooleanConvertor))]

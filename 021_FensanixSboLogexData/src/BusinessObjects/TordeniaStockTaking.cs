@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
         }
 
-        [SboColumnDefinition("U_TORDENIA_UOM2QTY_WH", "UOM2 qty warehouse", SboFieldType.String, 20, SboFieldSubType.atNone,
+        [SboColumnDefinition("U_TORDENIA_UOM2QTY_WH", "UOM2 qty warehouse", SboFieldType.Alpha, 20, SboFieldSubType.None,
             IsUserField = true)]
         public double Uom2QtyWarehouse
         {
@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_UOM2QTY_WH"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_UOM2QTY_CF", "UOM2 qty confirmed", SboFieldType.String, 20, SboFieldSubType.atNone,
+        [SboColumnDefinition("U_TORDENIA_UOM2QTY_CF", "UOM2 qty confirmed", SboFieldType.Alpha, 20, SboFieldSubType.None,
             IsUserField = true)]
         public double Uom2QtyConfirmed
         {
@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_UOM2QTY_CF"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_UOM2QTY_OR", "UOM2 qty ordered", SboFieldType.String, 20, SboFieldSubType.atNone,
+        [SboColumnDefinition("U_TORDENIA_UOM2QTY_OR", "UOM2 qty ordered", SboFieldType.Alpha, 20, SboFieldSubType.None,
             IsUserField = true)]
         public double Uom2QtyOrdered
         {
@@ -45,7 +45,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             set { this["U_TORDENIA_UOM2QTY_OR"] = value; }
         }
 
-        [SboColumnDefinition("U_TORDENIA_UOM2QTY_AV", "UOM2 qty available", SboFieldType.String, 20, SboFieldSubType.atNone,
+        [SboColumnDefinition("U_TORDENIA_UOM2QTY_AV", "UOM2 qty available", SboFieldType.Alpha, 20, SboFieldSubType.None,
             IsUserField = true)]
         public double Uom2QtyAvailable
         {
@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Unlike the UOM2 fields, this is a real Float column with quantity subtype.
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_FREE", "TORDENIA free stock", SboFieldType.Float, 0,
-            SboFieldSubType.stQuantity, IsUserField = true)]
+            SboFieldSubType.Quantity, IsUserField = true)]
         public double FreeStock
         {
             get { return Convert.ToDouble(this["U_TORDENIA_FREE"]); }

@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The driver name
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_DRNA", "The name of the driver", SboFieldType.sft_Alphanumeric, 100)]
+        [SboColumnDefinition("U_TORDENIA_DRNA", "The name of the driver", SboFieldType.Alpha, 100)]
         public string DriverName
         {
             // GetValueCanBeNull turns the raw field value into a string that may be null, so
@@ -40,7 +40,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The license plate
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LIPL", "The license plate", SboFieldType.sft_Alphanumeric, 100, CanBeNull = true)]
+        [SboColumnDefinition("U_TORDENIA_LIPL", "The license plate", SboFieldType.Alpha, 100, CanBeNull = true)]
         public string LicensePlate
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LIPL"]); }
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The trailer number
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_TRNR", "The trailer number", SboFieldType.sft_Alphanumeric, 100, CanBeNull = true)]
+        [SboColumnDefinition("U_TORDENIA_TRNR", "The trailer number", SboFieldType.Alpha, 100, CanBeNull = true)]
         public string TrailerNumber
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_TRNR"]); }
@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The return date
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_REDA", "Return date", SboFieldType.sft_Date, CanBeNull = true)]
+        [SboColumnDefinition("U_TORDENIA_REDA", "Return date", SboFieldType.Date, CanBeNull = true)]
         public DateTime? ReturnDate
         {
             // Any stored value that is not a DateTime (for example an unset field) comes back as
@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The source storage location code
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_SLOC", "Source Storage location code", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_SLOC", "Source Storage location code", SboFieldType.Alpha, 254)]
         public string SourceStorageLocationCode
         {
             // Convert.ToString returns an empty string for a null field, so unlike the
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The source quality status code
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_SQSC", "Source quality status code", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_SQSC", "Source quality status code", SboFieldType.Alpha, 254)]
         public string SourceQualityStatusCode
         {
             get { return Convert.ToString(this["U_TORDENIA_SQSC"]); }
@@ -100,7 +100,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The source LUID
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_SLUI", "The source LUID", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_SLUI", "The source LUID", SboFieldType.Alpha, 254)]
         public string SourceLogisticUnitIdentificationKey
         {
             get { return Convert.ToString(this["U_TORDENIA_SLUI"]); }
@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base type
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.sft_Alphanumeric, 20)]
+        [SboColumnDefinition("U_TORDENIA_BATY", "The tordenia base type", SboFieldType.Alpha, 20)]
         public string TordeniaBaseType
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BATY"]); }
@@ -122,7 +122,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base entry
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.sft_Numeric, 11)]
+        [SboColumnDefinition("U_TORDENIA_BAEN", "The tordenia base entry", SboFieldType.Numeric, 11)]
         public int? TordeniaBaseEntry
         {
             // Convert.ToInt32 turns a null field into 0, so this getter never returns null even
@@ -134,7 +134,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia base line
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.sft_Numeric, 11)]
+        [SboColumnDefinition("U_TORDENIA_BALI", "The tordenia base line", SboFieldType.Numeric, 11)]
         public int TordeniaBaseLine
         {
             // A missing value reads as 0, which cannot be told apart from a base line that really
@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The storage location code
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_LOCO", "Storage location code", SboFieldType.Alpha, 254)]
         public string StorageLocationCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LOCO"]); }
@@ -155,7 +155,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The quality status code
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_QYSC", "Quality status code", SboFieldType.Alpha, 254)]
         public string QualityStatusCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_QYSC"]); }
@@ -165,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The returnable items price for one item
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.sft_Float, 0, SboFieldSubType.st_Price)]
+        [SboColumnDefinition("U_TORDENIA_RIPI", "Ret.Items.Price", SboFieldType.Float, 0, SboFieldSubType.Price)]
         public double ReturnableItemsPriceForOneItem
         {
             // Price for a single item; a line total has to multiply this by the line quantity.
@@ -176,7 +176,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia quantity (UOM1)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.sft_Alpha)]
+        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.Alpha)]
         public string TordeniaQuantity
         {
             // The quantity is kept as text in an alphanumeric field, so callers must parse it
@@ -188,7 +188,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The tordenia quantity (UOM2)
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PQY2", "Tordenia quantity uom2", SboFieldType.sft_Alpha)]
+        [SboColumnDefinition("U_TORDENIA_PQY2", "Tordenia quantity uom2", SboFieldType.Alpha)]
         public string TordeniaQuantityUOM2
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_PQY2"]); }
@@ -198,7 +198,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The batch number
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.sft_Alpha)]
+        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber1
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BATC"]); }
@@ -208,7 +208,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The batch number
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.sft_Alpha)]
+        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.Alpha)]
         public string TordeniaBatchNumber2
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_BAT2"]); }
@@ -218,7 +218,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// Best before date
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.Alpha, 254)]
         public string BestBeforeDate
         {
             // The date is kept as free text in an alphanumeric column; it is not validated or
@@ -230,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// LUID's
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.sft_Alpha)]
+        [SboColumnDefinition("U_TORDENIA_LUID", "LUID's", SboFieldType.Alpha)]
         public string LogisticUnitIdentificationKey
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_LUID"]); }
@@ -240,7 +240,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The serial number
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_SENU", "TORDENIA Serial number", SboFieldType.Alpha, 254)]
         public string TordeniaSerialNumber
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_SENU"]); }
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ///<summary>
         /// The master LUID
         ///</summary>
-        [SboColumnDefinition("U_TORDENIA_MLUI", "The master LUID", SboFieldType.sft_Alpha, 254)]
+        [SboColumnDefinition("U_TORDENIA_MLUI", "The master LUID", SboFieldType.Alpha, 254)]
         public string MasterLogisticUnitIdentificationKey
         {
             // Returns an empty string rather than null when no master LUID is stored.
@@ -261,7 +261,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The reason code.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.sft_Alphanumeric, 8)]
+        [SboColumnDefinition("U_TORDENIA_RSNC", "Reason code. Reference to TORDENIA_REAS.Code.", SboFieldType.Alpha, 8)]
         public string ReasonCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_RSNC"]); }
@@ -277,7 +277,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The reason's extra information.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.sft_Alphanumeric, 254)]
+        [SboColumnDefinition("U_TORDENIA_UFTX", "The reason's extra information", SboFieldType.Alpha, 254)]
         public string ReasonFreeText
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_UFTX"]); }
@@ -293,7 +293,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The reason location code
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RLCO", "The reason location code", SboFieldType.sft_Alphanumeric, 50)]
+        [SboColumnDefinition("U_TORDENIA_RLCO", "The reason location code", SboFieldType.Alpha, 50)]
         public string ReasonLocationCode
         {
             get { return SboHelper.GetValueCanBeNull((string)this["U_TORDENIA_RLCO"]); }

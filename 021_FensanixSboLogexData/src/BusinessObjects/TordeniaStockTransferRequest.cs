@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The name of the driver.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_DRNA", "The name of the driver", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_DRNA", "The name of the driver", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         public string DriverName
         {
             // The getter goes through SboHelper.GetValueCanBeNull, so an unset field is read back
@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The license plate.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_LIPL", "The license plate", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, CanBeNull = true)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_LIPL", "The license plate", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, CanBeNull = true)]
         public string LicensePlate
         {
             // The column allows null, so a transfer without a license plate reads through the same
@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The trailer number.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_TRNR", "The trailer number", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, CanBeNull = true)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_TRNR", "The trailer number", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 100, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, CanBeNull = true)]
         public string TrailerNumber
         {
             // The column allows null, so a missing trailer number reads back as its null form.
@@ -76,7 +76,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <value>
         /// The return date.
         /// </value>
-        [SboColumnDefinitionAttribute("U_TORDENIA_REDA", "Return date", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.date, CanBeNull = true)]
+        [SboColumnDefinitionAttribute("U_TORDENIA_REDA", "Return date", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Date, CanBeNull = true)]
         public DateTime? ReturnDate
         {
             // Returns null unless the stored value is a DateTime, so an empty or other-typed field

@@ -3,7 +3,6 @@ using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Validation;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
@@ -60,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             // The direct string cast throws InvalidCastException if the stored field value is not
             // a string.
-            get { return ((string)this[FieldNames.U_TORDENIA_BATY]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_BATY]); }
             set
             {
                 // A null assignment is ignored, not written, so once a base type is set it can't
@@ -104,7 +103,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_LOCO, "Storage location code", SboFieldType.Memo, 254)]
         public String StorageLocationCode
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_LOCO]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_LOCO]); }
             set { this[FieldNames.U_TORDENIA_LOCO] = value; }
         }
 
@@ -114,7 +113,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_QYSC, "Quality status code", SboFieldType.Memo, 254)]
         public String QualityStatusCode
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_QYSC]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_QYSC]); }
             set { this[FieldNames.U_TORDENIA_QYSC] = value; }
         }
 
@@ -136,7 +135,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             // The quantity is stored as memo text, not as a number; callers must parse it
             // themselves and be ready for a null value.
-            get { return ((string)this[FieldNames.U_TORDENIA_QUAN]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_QUAN]); }
             set { this[FieldNames.U_TORDENIA_QUAN] = value; }
         }
 
@@ -146,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_PQY2, "Tordenia quantity uom2", SboFieldType.Memo)]
         public String TordeniaQuantityUOM2
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_PQY2]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_PQY2]); }
             set { this[FieldNames.U_TORDENIA_PQY2] = value; }
         }
 
@@ -156,7 +155,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_BATC, "1st batch number", SboFieldType.Memo)]
         public String TordeniaBatchNumber1
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_BATC]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_BATC]); }
             set { this[FieldNames.U_TORDENIA_BATC] = value; }
         }
 
@@ -166,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_BAT2, "2nd batch number", SboFieldType.Memo)]
         public String TordeniaBatchNumber2
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_BAT2]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_BAT2]); }
             set { this[FieldNames.U_TORDENIA_BAT2] = value; }
         }
 
@@ -178,7 +177,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             // The best before date is held as free text in a memo field, so no date format is
             // enforced here.
-            get { return ((string)this[FieldNames.U_TORDENIA_BBDT]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_BBDT]); }
             set { this[FieldNames.U_TORDENIA_BBDT] = value; }
         }
 
@@ -188,7 +187,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_LUID, "LUID's", SboFieldType.Memo)]
         public String LogisticUnitIdentificationKey
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_LUID]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_LUID]); }
             set { this[FieldNames.U_TORDENIA_LUID] = value; }
         }
 
@@ -198,7 +197,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition(FieldNames.U_TORDENIA_SENU, "TORDENIA Serial number", SboFieldType.Memo, 254)]
         public String TordeniaSerialNumber
         {
-            get { return ((string)this[FieldNames.U_TORDENIA_SENU]).GetValueCanBeNull(); }
+            get { return SboHelper.GetValueCanBeNull((string)this[FieldNames.U_TORDENIA_SENU]); }
             set { this[FieldNames.U_TORDENIA_SENU] = value; }
         }
 
@@ -212,6 +211,30 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             // when nothing is stored.
             get { return Convert.ToString(this[FieldNames.U_TORDENIA_MLUI]); }
             set { this[FieldNames.U_TORDENIA_MLUI] = value; }
+        }
+
+        /// <summary>
+        /// Names of the user fields this line maps.
+        /// </summary>
+        private static class FieldNames
+        {
+            public const string U_TORDENIA_BAEN = "U_TORDENIA_BAEN";
+            public const string U_TORDENIA_BALI = "U_TORDENIA_BALI";
+            public const string U_TORDENIA_BAT2 = "U_TORDENIA_BAT2";
+            public const string U_TORDENIA_BATC = "U_TORDENIA_BATC";
+            public const string U_TORDENIA_BATY = "U_TORDENIA_BATY";
+            public const string U_TORDENIA_BBDT = "U_TORDENIA_BBDT";
+            public const string U_TORDENIA_LOCO = "U_TORDENIA_LOCO";
+            public const string U_TORDENIA_LUID = "U_TORDENIA_LUID";
+            public const string U_TORDENIA_MLUI = "U_TORDENIA_MLUI";
+            public const string U_TORDENIA_PQY2 = "U_TORDENIA_PQY2";
+            public const string U_TORDENIA_QUAN = "U_TORDENIA_QUAN";
+            public const string U_TORDENIA_QYSC = "U_TORDENIA_QYSC";
+            public const string U_TORDENIA_RIPI = "U_TORDENIA_RIPI";
+            public const string U_TORDENIA_SENU = "U_TORDENIA_SENU";
+            public const string U_TORDENIA_SLOC = "U_TORDENIA_SLOC";
+            public const string U_TORDENIA_SLUI = "U_TORDENIA_SLUI";
+            public const string U_TORDENIA_SQSC = "U_TORDENIA_SQSC";
         }
     }
 }

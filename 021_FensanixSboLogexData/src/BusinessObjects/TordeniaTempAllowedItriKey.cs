@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_TAIK")]
     [SboTableDefinition("TORDENIA_TAIK")]
-    [SboBusinessObject(typeof(TordeniaTempAllowedItriKeyProvider), allowUdfs: true)]
+    [SboBusinessObject(typeof(TordeniaTempAllowedItriKeyProvider), logHistoryAllowed: true)]
     public class TordeniaTempAllowedItriKey : TordeniaDataInternalKey
     {
         /// <summary>

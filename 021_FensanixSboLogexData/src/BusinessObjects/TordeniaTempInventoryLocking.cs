@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Business object representing a temporary inventory locking
     /// </summary>
-    [SboBusinessObject(typeof(TordeniaTempInventoryLockingProvider), isSystem:true)]
+    [SboBusinessObject(typeof(TordeniaTempInventoryLockingProvider), logHistoryAllowed:true)]
     [SboObjectType("TORDENIA_TINL")]
     [SboTableDefinition("TORDENIA_TINL")]
     public class TordeniaTempInventoryLocking: TordeniaDataInternalKey

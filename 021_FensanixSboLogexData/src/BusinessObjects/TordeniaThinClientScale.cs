@@ -7,25 +7,25 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Defines the weighing scales enabled for a specific thin client
     /// </summary>
-    [SboTableDefinition("@TORDENIA_TCSC", "Defines the weighing scales available to a specific thin-client", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_TCSC", "Defines the weighing scales available to a specific thin-client", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_TCSC", "Defines the weighing scales available to a specific thin-client", CanCreateDefaultForm = true, CanDelete = true)]
     public class TordeniaThinClientScale : SboUserTableMDGeneral
     {
         /// <summary>
         /// Name is not registered as a key field of the object, unlike ParentCode and ScaleDefCode.
         /// </summary>
-        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, size: 100, subType: SboFieldSubType.NONE, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, fieldSize: 100, fieldSubType: SboFieldSubType.None, IsUserField = false)]
         [SboUserDefinedObjectField(false)]
         public string Name { get; set; }
 
         /// <summary>
         /// Holds the code of the thin client the scale row belongs to.
         /// </summary>
-        [SboColumnDefinition("U_ParentCode", "Thin Client code", SboFieldType.Alpha, size: 50, subType: SboFieldSubType.NONE, IsUserField = true)]
+        [SboColumnDefinition("U_ParentCode", "Thin Client code", SboFieldType.Alpha, fieldSize: 50, fieldSubType: SboFieldSubType.None, IsUserField = true)]
         [SboUserDefinedObjectField(true)]
         public string ParentCode { get; set; }
 
-        [SboColumnDefinition("U_ScaleDefCode", "Scale Def. code", SboFieldType.Alpha, size: 50, subType: SboFieldSubType.NONE, IsUserField = true, LinkedTable = "@TORDENIA_SCLD")]
+        [SboColumnDefinition("U_ScaleDefCode", "Scale Def. code", SboFieldType.Alpha, fieldSize: 50, fieldSubType: SboFieldSubType.None, IsUserField = true, LinkedTable = "@TORDENIA_SCLD")]
         [SboUserDefinedObjectField(true)]
         public string ScaleDefCode { get; set; }
     }

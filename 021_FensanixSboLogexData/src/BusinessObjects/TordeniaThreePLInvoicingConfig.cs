@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_3PIC")]
     [SboTableDefinition("TORDENIA_3PIC")]
-    [SboBusinessObject(typeof(TordeniaThreePLInvoicingProvider), allowUdfs: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaThreePLInvoicingProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaThreePLInvoicingConfig : TordeniaUserTableMasterData
     {
         /// <summary>

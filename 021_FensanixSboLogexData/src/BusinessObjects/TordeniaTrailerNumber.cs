@@ -14,14 +14,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The code of the row.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
         /// <summary>
         /// The trailer number.
         /// </summary>
-        [SboColumnDefinition("Name", "The trailer number", SboFieldType.String, IsUserField = false)]     
+        [SboColumnDefinition("Name", "The trailer number", SboFieldType.Alpha, IsUserField = false)]     
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Is the record canceled?
         /// N - Not canceled, Y - Canceled
         /// </summary>
-        [SboColumnDefinition("Canceled", "Is the record canceled? N - Not canceled, Y - Canceled", SboFieldType.String, IsUserField = false, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("Canceled", "Is the record canceled? N - Not canceled, Y - Canceled", SboFieldType.Alpha, IsUserField = false, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public string Canceled { get; set; }
     }

@@ -31,7 +31,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Gets or sets users language if defined (it is not defined in lite version).
         /// Key is the code.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_LANG", "Language", SboFieldType.tNUMERIC)]
+        [SboColumnDefinition("U_TORDENIA_LANG", "Language", SboFieldType.Numeric)]
         public int? UserLanguageKey
         {
             // The cast to int throws if the field holds no numeric value, so an unset language
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets TORDENIA User group
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_USGR", "Tordenia User group", SboFieldType.tALPHANUMERIC, 50,
+        [SboColumnDefinition("U_TORDENIA_USGR", "Tordenia User group", SboFieldType.Alpha, 50,
             LinkedTable = "@TORDENIA_USGR", CanBeNull = true)]
         [SboUserDefinedObjectField(true, true)]
         public string TordeniaUserGroup
@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Gets or sets TORDENIA User PIN
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_USPN", "User PIN", SboFieldType.tNUMERIC)]
+        [SboColumnDefinition("U_TORDENIA_USPN", "User PIN", SboFieldType.Numeric)]
         [SboUserDefinedObjectField(true, true)]
         public string TordeniaUserPin
         {

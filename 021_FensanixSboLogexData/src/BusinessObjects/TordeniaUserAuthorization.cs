@@ -7,7 +7,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// Header table that also registers as a user-defined object with a default form and find, but
     /// CanDelete is false so records cannot be removed through the object.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_UAUT", "User Authorization Definitions Table", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_UAUT", "User Authorization Definitions Table", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_UAUT", "User Authorization Definitions Table", CanCreateDefaultForm = true, CanFind = true, CanDelete = false)]
     public class TordeniaUserAuthorization
     {

@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// Header table registered as a user-defined object; unlike the authorization table, deletion
     /// is not disabled here.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_USGR", "User group for TORDENIA", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_USGR", "User group for TORDENIA", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_USGR", "User group for TORDENIA", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaUserGroup
     {

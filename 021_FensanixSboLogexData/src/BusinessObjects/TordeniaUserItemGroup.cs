@@ -7,7 +7,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Maps a user to an item group, one row per pair; the enhanced form is turned off.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_UITB", "Fensanix User Item Groups.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_UITB", "Fensanix User Item Groups.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_UITB", "Fensanix User Item Groups.", CanCreateDefaultForm = true, EnableEnhancedForm = false)]
     public class TordeniaUserItemGroup
     {
@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Setter enforces the same 25 character limit as the column size.
         /// </summary>
-        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, size: 25, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, fieldSize: 25, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string UserCode
         {
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Numeric column of size 5; the setter does no range check, so values wider than the
         /// column are not caught here.
         /// </summary>
-        [SboColumnDefinition("U_ItemGroupCode", "Item group", SboFieldType.Numeric, size: 5, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_ItemGroupCode", "Item group", SboFieldType.Numeric, fieldSize: 5, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public int ItemGroupCode
         {

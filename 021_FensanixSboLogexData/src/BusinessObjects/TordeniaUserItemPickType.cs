@@ -6,7 +6,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 {
-    [SboTableDefinition("@TORDENIA_UIPT", "Fensanix User Item pick types.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_UIPT", "Fensanix User Item pick types.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_UIPT", "Fensanix User Item pick types.", CanCreateDefaultForm = true, EnableEnhancedForm = false)]
     public class TordeniaUserItemPickType
     {
@@ -15,7 +15,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         public string Code { get; set; }
 
         private string m_userCode;
-        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, size: 25, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, fieldSize: 25, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string UserCode
         {
@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         private string m_itemPickType;
-        [SboColumnDefinition("U_ItemPickType", "Item Pick type", SboFieldType.Alpha, size: 50, subType: SboFieldSubType.NONE, LinkedTable = "@TORDENIA_IPIT")]
+        [SboColumnDefinition("U_ItemPickType", "Item Pick type", SboFieldType.Alpha, fieldSize: 50, fieldSubType: SboFieldSubType.None, LinkedTable = "@TORDENIA_IPIT")]
         [SboUserDefinedObjectField(true, true)]
         public string ItemPickType
         {
@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// One character column mapped to the enum by TordeniaItemPickTypePropertyConvertor.
         /// </summary>
-        [SboColumnDefinition("U_ItmPickTypeProp", "ItemPickType Property", SboFieldType.Alpha, size: 1, subType: SboFieldSubType.NONE, SboBOColumnConverterType = typeof(TordeniaItemPickTypePropertyConvertor))]
+        [SboColumnDefinition("U_ItmPickTypeProp", "ItemPickType Property", SboFieldType.Alpha, fieldSize: 1, fieldSubType: SboFieldSubType.None, SboBOColumnConverterType = typeof(TordeniaItemPickTypePropertyConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public TordeniaItemPickTypeProperty ItemPickTypeProperty
         {

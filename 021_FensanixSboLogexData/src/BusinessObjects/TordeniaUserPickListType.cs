@@ -24,14 +24,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The code of the row.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectField(true)]
         public string Code { get; set; }
 
         /// <summary>
         /// The user code.
         /// </summary>
-        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.String, 25)]
+        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, 25)]
         [SboUserDefinedObjectField(true, true)] 
         public string UserCode 
         {
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// The picklist type.
         /// </summary>
-        [SboColumnDefinition("U_PickListType", "PickList type", SboFieldType.String, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
+        [SboColumnDefinition("U_PickListType", "PickList type", SboFieldType.Alpha, 50, SboFieldSubType.None, LinkedTable = "@TORDENIA_PLTY")]
         [SboUserDefinedObjectField(true, true)] 
         public string PickListType 
         {

@@ -7,7 +7,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// <summary>
     /// Maps a user to an SBO warehouse, one row per pair; the enhanced form is turned off.
     /// </summary>
-    [SboTableDefinition("@TORDENIA_UWHS", "Fensanix User Warehouses.", SboUserTableType.DocHeader)]
+    [SboTableDefinition("@TORDENIA_UWHS", "Fensanix User Warehouses.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_UWHS", "Fensanix User Warehouses.", CanCreateDefaultForm = true, EnableEnhancedForm = false)]
     public class TordeniaUserWarehouse
     {
@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// The setter checks length against 25, the same size as the column, so an overlong code
         /// fails before reaching the database.
         /// </summary>
-        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, size: 25, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_UserCode", "User code", SboFieldType.Alpha, fieldSize: 25, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string UserCode
         {
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Limit of 8 matches the column size; keep the two numbers together if either changes.
         /// </summary>
-        [SboColumnDefinition("U_SboWhsCode", "SBO Warehouse", SboFieldType.Alpha, size: 8, subType: SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_SboWhsCode", "SBO Warehouse", SboFieldType.Alpha, fieldSize: 8, fieldSubType: SboFieldSubType.None)]
         [SboUserDefinedObjectField(true, true)]
         public string SboWhsCode
         {

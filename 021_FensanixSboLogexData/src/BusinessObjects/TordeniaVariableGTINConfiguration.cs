@@ -11,11 +11,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     public class TordeniaVariableGTINConfiguration
     {
 
-        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinitionAttribute("Code", "Code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Code { get; set; }
 
-        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, IsUserField = false, IsPrimaryKey = false)]
+        [SboColumnDefinitionAttribute("Name", "Name", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = false)]
         [SboUserDefinedObjectFieldAttribute(true)]
         public string Name { get; set; }
 
@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Prefix holds up to 14 characters.
         /// </summary>
-        [SboColumnDefinitionAttribute("U_Prefix", "Prefix", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 14, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_Prefix", "Prefix", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 14, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public string Prefix { get; set; }
 
@@ -31,11 +31,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Start index and length choose the variable part of the code; for example start 8, length
         /// 5 takes five characters from the eighth.
         /// </summary>
-        [SboColumnDefinitionAttribute("U_StartIndex", "Start Index Variable Part", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.integer, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_StartIndex", "Start Index Variable Part", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public int StartIndexVariablePart { get; set; }
 
-        [SboColumnDefinitionAttribute("U_Length", "Length Variable Part", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.integer, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_Length", "Length Variable Part", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public int LengthVariablePart { get; set; }
 
@@ -43,11 +43,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Number of decimals places the decimal point in the variable part; for example digits
         /// 01250 with 2 decimals give 12.50.
         /// </summary>
-        [SboColumnDefinitionAttribute("U_Decimals", "# Decimals", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.integer, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
+        [SboColumnDefinitionAttribute("U_Decimals", "# Decimals", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 11, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public int NumberOfDecimals { get; set; }
 
-        [SboColumnDefinitionAttribute("U_ValuePurpose", "Value purpose (AI)", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.alpha, 50, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, LinkedTable = "@TORDENIA_APID")]
+        [SboColumnDefinitionAttribute("U_ValuePurpose", "Value purpose (AI)", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 50, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None, LinkedTable = "@TORDENIA_APID")]
         [SboUserDefinedObjectFieldAttribute(true, true)]
         public string ValuePurpose { get; set; }
     }

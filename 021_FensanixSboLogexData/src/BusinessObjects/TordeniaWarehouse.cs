@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Indicates whether this warehouse is managed by Fensanix.
         /// </summary>
         [Description("Indicates whether this warehouse is managed by Fensanix.")]
-        [SboColumnDefinition("U_TORDENIA_IMBP", "Is managed by Fensanix?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None,
+        [SboColumnDefinition("U_TORDENIA_IMBP", "Is managed by Fensanix?", SboFieldType.Alpha, 1, SboFieldSubType.None,
             DefaultValue = "Y", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsManagedByFensanix
         {
@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// Indicates whether this warehouse is a transit warehouse.
         /// </summary>
         [Description("Indicates whether this warehouse is a transit warehouse.")]
-        [SboColumnDefinition("U_TORDENIA_ITWH", "Is transit WHS?", SboFieldType.Alphanumeric, 1, SboFieldSubType.None,
+        [SboColumnDefinition("U_TORDENIA_ITWH", "Is transit WHS?", SboFieldType.Alpha, 1, SboFieldSubType.None,
             DefaultValue = "N", IsMandatory = true, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool IsTransitWarehouse
         {

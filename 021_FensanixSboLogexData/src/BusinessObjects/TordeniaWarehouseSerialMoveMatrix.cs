@@ -13,7 +13,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 	/// Rule table: each row names a from and to warehouse pair and whether moving serial items
 	/// between them asks for serial numbers and prints documents.
 	/// </summary>
-	[SboTableDefinition("@TORDENIA_WSMM", "List of warehouse to warehouse where serialnumbers need to be entered.", SboUserTableType.MasterDataWithFind)]
+	[SboTableDefinition("@TORDENIA_WSMM", "List of warehouse to warehouse where serialnumbers need to be entered.", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_WSMM", "List of warehouse to warehouse where serialnumbers need to be entered.", CanCreateDefaultForm = true)]
 	public class TordeniaWarehouseSerialMoveMatrix
 	{
@@ -27,11 +27,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// <summary>
         /// Code is the key field of the user-defined object, marked by the second flag.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
-        [SboColumnDefinition("Name", "The name of the row", SboFieldType.String, IsUserField = false)]
+        [SboColumnDefinition("Name", "The name of the row", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
   		/// <summary>
   		/// Both warehouse columns are limited to 50 characters.
   		/// </summary>
-  		[SboColumnDefinition("U_TORDENIA_FWHS", "From warehouse (TORDENIA)", SboFieldType.String, 50)]
+  		[SboColumnDefinition("U_TORDENIA_FWHS", "From warehouse (TORDENIA)", SboFieldType.Alpha, 50)]
 		[SboUserDefinedObjectField(true)]
 		public string FromWarehouse
 		{
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { m_fromWarehouse = value; }
 		}
 		
-		[SboColumnDefinition("U_TORDENIA_TWHS", "To warehouse (TORDENIA)", SboFieldType.String, 50)]
+		[SboColumnDefinition("U_TORDENIA_TWHS", "To warehouse (TORDENIA)", SboFieldType.Alpha, 50)]
 		[SboUserDefinedObjectField(true)]
 		public string ToWarehouse
 		{
@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		/// <summary>
 		/// Stored as a one-character string and mapped to bool through SboBooleanConvertor.
 		/// </summary>
-		[SboColumnDefinition("U_TORDENIA_ASER", "Ask serial number?", SboFieldType.String, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_ASER", "Ask serial number?", SboFieldType.Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		[SboUserDefinedObjectField(true)]
 		public bool AskSerialNumber
 		{
@@ -69,7 +69,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			set { m_askSerialNumber = value; }
 		}
 		
-		[SboColumnDefinition("U_TORDENIA_PRDO", "Print documents?", SboFieldType.String, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+		[SboColumnDefinition("U_TORDENIA_PRDO", "Print documents?", SboFieldType.Alpha, 1, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
 		[SboUserDefinedObjectField(true)]
 		public bool PrintDocuments
 		{

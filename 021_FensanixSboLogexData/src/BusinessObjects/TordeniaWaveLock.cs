@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     /// </summary>
     [SboObjectType("TORDENIA_WALO")]
     [SboTableDefinition("TORDENIA_WALO")]
-    [SboBusinessObject(typeof(TordeniaWaveLockProvider), isDocumentManaged: true, TordeniaBoStyleVersion = 2)]
+    [SboBusinessObject(typeof(TordeniaWaveLockProvider), logHistoryAllowed: true, TordeniaBoStyleVersion = 2)]
     public class TordeniaWaveLock : TordeniaDataInternalKey
     {
         #region Fields

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         /// This starts as Invalid rather than a real document type. That lets a line whose base
         /// type was never set be told apart from one that was.
         /// </summary>
-        private SboLinkDocumentType m_baseType = SboLinkDocumentType.Invalid;
+        private SboLinkDocumentType m_baseType = SboLinkDocumentType.NoLink;
         private string m_cardCode = null;
         private string m_licensePlate = null;
         private string m_driverName = null;

@@ -3,7 +3,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.Data.TordeniaEngine.ActionVDocuments;
 
 namespace Fensanix.Sbo.Logex.Data.DataObjects
 {
@@ -19,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         /// <summary>
         /// A new line reports None as its base type until one is assigned.
         /// </summary>
-        private SboLinkDocumentType m_baseType = SboLinkDocumentType.None;
+        private SboLinkDocumentType m_baseType = SboLinkDocumentType.NoLink;
         private string m_itemCode;
         private DateTime? m_bestBeforeDate;
         private string m_batchNumber1;

@@ -7,6 +7,8 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.DataObjects;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
+using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
+using PackagingTypeInfo = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.DataObjects.PackagingTypeInfo;
 
 namespace Fensanix.Sbo.Logex.Data.DataObjects
 {

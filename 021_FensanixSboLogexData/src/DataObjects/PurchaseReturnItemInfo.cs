@@ -1,14 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
-using Fensanix.Foundation.Common.DataObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Common.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.DataObjects
 {
@@ -40,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         {
             // A new item is unlinked by default, so LinkDocEntry and LinkLineNum are only
             // meaningful once LinkType is set to something other than None.
-            m_linkType = SboLinkDocumentType.None;
+            m_linkType = SboLinkDocumentType.NoLink;
             // A factor of 1 means quantities are already in the inventory unit, so a
             // default-constructed item never scales its quantity by zero.
             m_quantityPerUom = 1;

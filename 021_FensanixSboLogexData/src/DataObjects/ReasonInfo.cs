@@ -1,7 +1,6 @@
 using System;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Automation.Attributes;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.DataObjects

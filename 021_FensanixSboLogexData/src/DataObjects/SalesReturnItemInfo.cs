@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         {
             // The item starts unlinked and with a unit factor of 1 until the caller sets other
             // values.
-            m_linkType = SboLinkDocumentType.None;
+            m_linkType = SboLinkDocumentType.NoLink;
             m_quantityPerUom = 1;
         }
 

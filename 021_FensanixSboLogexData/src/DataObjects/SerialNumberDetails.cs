@@ -1,7 +1,6 @@
 using System;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Automation.Attributes;
 
 namespace Fensanix.Sbo.Logex.Data.DataObjects
 {

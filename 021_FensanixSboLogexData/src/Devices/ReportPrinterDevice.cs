@@ -1,5 +1,4 @@
 using Fensanix.Foundation;
-using Fensanix.Sbo.Foundation;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System;
 using System.Collections.ObjectModel;

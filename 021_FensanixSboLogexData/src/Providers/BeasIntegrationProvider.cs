@@ -2,17 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Properties;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Providers.Kanban;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Console;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

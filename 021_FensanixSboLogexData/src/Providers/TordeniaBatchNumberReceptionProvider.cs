@@ -2,22 +2,17 @@ using System;
 using System.Reflection;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Enums;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.BatchNumberGenerators;
-using Fensanix.Sbo.Logex.Data.Generators.ContainerGenerators;
 using Fensanix.Sbo.Logex.Data.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

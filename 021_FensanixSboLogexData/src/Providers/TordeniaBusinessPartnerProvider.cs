@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.Common.Providers;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using SAPbobsCOM;

@@ -3,7 +3,6 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.Emit;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using SAPbobsCOM;
 using System;

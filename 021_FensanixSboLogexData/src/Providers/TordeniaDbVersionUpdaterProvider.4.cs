@@ -158,7 +158,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			// SQL Server gets stored procedure names for the ad hoc lookups; any other server type
 			// gets function names instead, under the same parameter keys PC-AFGL and PC-AFLS, so
 			// code reading these keys sees one key whatever the database.
-			if (this.Connection.DbTool.DbServerType == DbServerType.Ms)
+			if (this.Connection.DbTool.DbServerType == DbServerType.MSSQL)
 			{
 				this.AddUpdateExtensionParameter("DPLCONTR.PC-AFGL", "SP name to get the locations", "DPLCONTR", "CONVSTR", "TORDENIA_SP_GetAllLocationsForItemForAdHocPickingInTmp", "PC-AFGL", 120, "AdHocPicking");
 				this.AddUpdateExtensionParameter("DPLCONTR.PC-AFLS", "SP name to get the location sequence", "DPLCONTR", "CONVSTR", "TORDENIA_SP_GetFirstSequenceForLocationsForItemForAdHocPicking", "PC-AFLS", 121, "AdHocPicking");

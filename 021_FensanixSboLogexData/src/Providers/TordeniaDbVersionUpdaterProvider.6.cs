@@ -21,7 +21,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators;
-    using Fensanix.Foundation.Data.Sbo.Generators.SoldItemGenerator;
     using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
     using Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADeliveryController;
     using Fensanix.Sbo.Logex.Data.Generators.SalesReturnGenerators;

@@ -341,7 +341,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Every server type other than Hana uses the catalog query; Hana stores the procedure
             // name in upper case and scopes it to the current schema.
-            if (conn.DbTool.DbServerType != Fensanix.Foundation.Data.DbClient.DbServerType.Hana)
+            if (conn.DbTool.DbServerType != Fensanix.Foundation.Data.DbClient.DbServerType.HANA)
             {
                 command = @"SELECT COUNT(1) AS SP
 					FROM       sys.all_objects AS sp 

@@ -8,12 +8,9 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.ImportExport.Common;
 using System.Linq.Expressions;
 using Fensanix.Sbo.Logex.Data.Extensions;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Foundation.Data.Providers;
-using Fensanix.Foundation.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using System.Transactions;
 

@@ -12,7 +12,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Collections.Common;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Common;

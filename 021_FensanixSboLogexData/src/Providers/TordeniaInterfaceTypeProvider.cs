@@ -1,5 +1,4 @@
 using System.Reflection;
-using Fensanix.Foundation.Data.DbClient.Common;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;

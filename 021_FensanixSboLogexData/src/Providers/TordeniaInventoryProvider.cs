@@ -26,8 +26,6 @@ using System.Reflection;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Converters.Strings.Items;
-using Fensanix.Foundation.Convertors.Strings.Items.DocumentReferences;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -1,12 +1,10 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Configuration;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Collections.ObjectModel;
 using System.Reflection;

@@ -16,7 +16,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.Console;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Collections.ObjectModel;
 using System.Reflection;

@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensibility;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System;
 using System.Collections.Generic;

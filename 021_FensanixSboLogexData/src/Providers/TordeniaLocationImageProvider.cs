@@ -1,10 +1,8 @@
-using Fensanix.Foundation.Data.Common.Queries;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Collections.Common;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Collections.ObjectModel;

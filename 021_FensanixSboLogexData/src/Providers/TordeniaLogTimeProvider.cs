@@ -1,12 +1,10 @@
 using System.Reflection;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Properties;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Console;
 using System.Data.Common;
 using SAPbobsCOM;
 

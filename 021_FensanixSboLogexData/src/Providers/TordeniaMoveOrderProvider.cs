@@ -25,7 +25,6 @@ using Fensanix.Sbo.Logex.Data.Generators.PutAwayProductionGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.PutAwayReceiveFromWhsGenerator;
 using Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.WarehouseAutomationController;
-using Fensanix.Sbo.Logex.Shared.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

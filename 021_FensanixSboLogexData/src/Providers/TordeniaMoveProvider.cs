@@ -1,7 +1,6 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Foundation.Data.Properties;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
 

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Data.DataObjects;

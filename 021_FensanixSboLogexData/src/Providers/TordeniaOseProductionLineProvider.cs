@@ -11,7 +11,6 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Shared;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

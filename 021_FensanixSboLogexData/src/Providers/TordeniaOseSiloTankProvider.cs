@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensibility;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System;

@@ -21,8 +21,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Collections;
-using Fensanix.Foundation.Data.Sbo.Manager;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -738,7 +736,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // HANA compares codes case-sensitively, so the lookup matches case exactly there;
                 // other servers ignore case.
                 s_locationsWithQualityStatus =
-                    new TordeniaDictionary<string, string>(Connection.DbTool.DbServerType == DbServerType.Hana
+                    new TordeniaDictionary<string, string>(Connection.DbTool.DbServerType == DbServerType.HANA
                                                           ? StringComparer.Ordinal
                                                           : StringComparer.OrdinalIgnoreCase);
                 // The timestamp is set before the query, so a query failure still leaves a new,

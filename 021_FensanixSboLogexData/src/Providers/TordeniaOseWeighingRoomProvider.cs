@@ -4,7 +4,6 @@ using System.Reflection;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Parameters;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -16,7 +15,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Data.Common;
 using System.Linq;
-using Fensanix.Foundation.Common.Types;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

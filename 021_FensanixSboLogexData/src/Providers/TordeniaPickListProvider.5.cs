@@ -16,16 +16,10 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Foundation.Data.Sbo.Providers.Helpers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Generics;
 using Fensanix.Sbo.Logex.Data.Generators;
-using Fensanix.Sbo.Logex.Data.Generators.OperativeTransactionGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
 using Fensanix.Foundation.Collections;
-using Fensanix.Sbo.Logex.Data.Providers.Helpers;
-using Fensanix.Sbo.Logex.Data.Messages.Foundation;
-using Fensanix.Sbo.Logex.Data.DataObjects.Foundation;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -6,7 +6,6 @@ using System.Timers;
 using System.Transactions;
 
 using Fensanix.Foundation;
-using Fensanix.Foundation.Constants;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.SqlClient;
@@ -14,22 +13,15 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PickListController;
-using Fensanix.Sbo.Logex.Data.Utilities.NumberRanges;
 
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Exceptions;
-using Fensanix.Foundation.ExtensionMethods;
 using Fensanix.Foundation.Utilities;
 
 using SAPbobsCOM;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Attributes;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Enums;
-using Fensanix.Sbo.Logex.Data.Utilities.SSCCNumberRanges;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -1,6 +1,5 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.DataObjectModel;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Data.Sbo.Telemetry;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;

@@ -270,7 +270,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // names take the P_ form and nulls are replaced by values: an empty string, -1, or the
             // fixed date below. Otherwise the @ names are used and nulls are passed through
             // unchanged.
-            bool isMsSqlServerType = Connection.DbTool.DbServerType == DbServerType.MsSql;
+            bool isMsSqlServerType = Connection.DbTool.DbServerType == DbServerType.MSSQL;
             if (isMsSqlServerType)
             {
                 reportParameters.Add(new ReportParameter("P_ITEMCODE", itemCode ?? string.Empty));
@@ -527,7 +527,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             string stockTransferDocEntry = "@stockTransferDocEntry";
             string moveDocEntry = "@moveDocEntry";
 
-            if (Connection.DbTool.DbServerType == DbServerType.MsSql)
+            if (Connection.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 doEntry = -1;
                 stockTransferDocEntry = "P_STOCKTRANSFERDOCENTRY";
@@ -793,7 +793,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             out bool askReprint, Func<List<string>, string, string> selectPrinter)
         {
             // The database type is read once and decides every parameter name built below.
-            bool isMsSqlServerType = Connection.DbTool.DbServerType == DbServerType.MsSql;
+            bool isMsSqlServerType = Connection.DbTool.DbServerType == DbServerType.MSSQL;
 
             askReprint = false;
             TordeniaDictionary<int, int> reportCopies = new TordeniaDictionary<int, int>();

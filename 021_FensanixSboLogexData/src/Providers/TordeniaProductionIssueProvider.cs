@@ -21,14 +21,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 	using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 	using Fensanix.Foundation.Data.Sbo.Utilities;
 	using Fensanix.Foundation.Diagnostics;
-	using Fensanix.Foundation.Licensing.Infrastructure;
 	using Fensanix.Foundation.Utilities;
-	using Fensanix.Foundation.Validation;
 	using Fensanix.Sbo.Logex.Data.BusinessObjects;
 	using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 	using Fensanix.Sbo.Logex.Data.DataObjects;
 	using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
-	using Fensanix.Sbo.Logex.Data.Providers.XmlSerializing;
 	using Fensanix.Sbo.Logex.Data.Utilities;
 
 

@@ -9,11 +9,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Convertors;
-using Fensanix.Foundation.Data.Common;
 using System.Data.Common;
-using Fensanix.Foundation.Data.Common.Queries;
-using Fensanix.Foundation.Data.DbClient.Common;
-using Fensanix.Foundation.Common.Constants;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.Filters;
 using Fensanix.Foundation;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

@@ -1,13 +1,10 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
-using Fensanix.Foundation.Data.Sbo.Criteria;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Providers.Creators;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;

@@ -7,13 +7,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;
-    using Fensanix.Sbo.Logex.Data.Events;
     using System.Collections.ObjectModel;
     using SAPbobsCOM;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
     using Fensanix.Foundation.Utilities;
-    using Fensanix.Foundation.Log;
     using System.Linq;
     using System.Transactions;
 

@@ -8,12 +8,8 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Diagnostics.PerformanceDiagnostics;
-using Fensanix.Foundation.Purchase.Data.Extensions;
-using Fensanix.Foundation.SAPbobsCOM.Helpers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Preparers;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -19,10 +19,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.Data.Algorithms.Serialization;
-using Fensanix.Sbo.Logex.Data.DataObjects.AuditTrails;
 using Fensanix.Sbo.Logex.Data.Utilities;
-using Fensanix.Sbo.Logex.Data.DataObjects.UnitsOfMeasurement;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -12,16 +12,6 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Sbo.Logex.Data.Common.DataObjects;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.DataNotifications;
-using Fensanix.Sbo.Logex.Data.DataObjects.DataNotification;
-using Fensanix.Sbo.Logex.Data.DataObjects.Enums;
-using Fensanix.Sbo.Logex.Data.Deserializers;
-using Fensanix.Sbo.Logex.Data.Messages;
-using Fensanix.Sbo.Logex.Data.SqlUtilities;
-using Fensanix.Foundation.Utilities.Exceptions;
-using Fensanix.Sbo.Logex.Data.DataObjects.SummaryInfos;
 using SAPbobsCOM;
 // ReSharper disable StringLiteralTypo
 // ReSharper disable CommentTypo

@@ -5,26 +5,19 @@ using System.Linq;
 using System.Transactions;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
-using Fensanix.Foundation.Data.Sbo.Commands;
-using Fensanix.Foundation.Data.Sbo.Common.BusinessObjects.XmlSerializing;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.XmlSerializing;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
-using Fensanix.Sbo.Logex.Data.Commands;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.XmlSerializing;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

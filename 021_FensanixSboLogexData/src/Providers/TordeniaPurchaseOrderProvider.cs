@@ -23,7 +23,6 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Utilities;
 using System.Linq;
-using Fensanix.Foundation.ExceptionHandling;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

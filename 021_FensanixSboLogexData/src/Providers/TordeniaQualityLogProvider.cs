@@ -10,7 +10,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Data.Sbo.Query;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -12,7 +12,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.Common.Globals;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

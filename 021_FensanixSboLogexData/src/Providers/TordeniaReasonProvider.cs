@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Interfaces;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 

@@ -4,7 +4,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-    using Fensanix.Foundation.Data.Sbo.Handlers;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
     using Fensanix.Foundation.Data.Sbo.ViewObjects;

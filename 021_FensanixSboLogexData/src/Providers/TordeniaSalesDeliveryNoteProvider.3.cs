@@ -12,18 +12,13 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Common.Providers;
-using Fensanix.Foundation.Licensing.Core.Interface;
-using Fensanix.Foundation.Licensing.Core;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using System.Linq;
 
 using System.Globalization;
 using System.Collections.ObjectModel;
-using Fensanix.Sbo.Logex.Constants;
 using Fensanix.Foundation.Licensing;
 
-using Fensanix.Sbo.Logex.Data.Common;
 
 
 namespace Fensanix.Sbo.Logex.Data.Providers

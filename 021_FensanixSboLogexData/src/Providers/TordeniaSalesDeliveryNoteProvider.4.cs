@@ -6,8 +6,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using System.Linq;
     using System.Transactions;
 
-    using Fensanix.Foundation.Client.TordeniaAND.Modules.Models.HybridBusinessObjects;
-    using Fensanix.Foundation.Client.TordeniaAND.Modules.Providers.HybridProviders;
     using Fensanix.Foundation.Collections;
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
@@ -15,18 +13,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Data.Sbo.DataObjects;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-    using Fensanix.Foundation.Data.Sbo.Querying;
-    using Fensanix.Foundation.Data.Sbo.SalesDomain;
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;
-    using Fensanix.Foundation.Exceptions;
     using Fensanix.Foundation.Utilities;
-    using Fensanix.Foundation.Validation;
     using Fensanix.Sbo.Logex.Data;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.BatchSelection;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.RuleElements.ItemManagementPolicy;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.Serialization;
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
     using Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators;

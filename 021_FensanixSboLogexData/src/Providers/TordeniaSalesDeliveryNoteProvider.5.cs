@@ -11,7 +11,6 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
-using Fensanix.Sbo.Logex.Data.SboCompanyServiceReference;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

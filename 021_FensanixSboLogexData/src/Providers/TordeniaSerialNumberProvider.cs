@@ -14,7 +14,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
@@ -1070,7 +1069,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // read back afterwards as the latest N rows. This relies on no other
                         // session inserting serial numbers between the inserts and the read, which
                         // the transaction scope is meant to hold off.
-                        if (Connection.DbTool.DbServerType == Foundation.Data.DbClient.DbServerType.Sql)
+                        if (Connection.DbTool.DbServerType == Foundation.Data.DbClient.DbServerType.MSSQL)
                         {
                             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                             {

@@ -10,7 +10,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Feedback.Control;
 using Fensanix.Foundation.Feedback.Model;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
@@ -110,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             generalProvider.SetVariableGTINConfiguration();
             // Set after the version queries. GetSapHanaVersion checks the server type directly
             // rather than this flag.
-            IsHana = Connection.DbTool.DbServerType == Foundation.Data.DbClient.DbServerType.Hana;
+            IsHana = Connection.DbTool.DbServerType == Foundation.Data.DbClient.DbServerType.HANA;
 
             SetBranch();
             SetSequenceCodes();
@@ -469,7 +468,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private void GetSapHanaVersion()
         {
-            if (Connection.DbTool.DbServerType == DbServerType.Hana)
+            if (Connection.DbTool.DbServerType == DbServerType.HANA)
             {
                 string sqlCommand = "SELECT \"VERSION\" FROM \"M_DATABASE\"";
                 using (ISboRecordset recordset = SboRecordsetHelperCommon.RunQuery(s_log, sqlCommand, Connection))

@@ -26,8 +26,6 @@ using System.IO;
 using System.Reflection;
 using Fensanix.Foundation.Licensing;
 
-using Fensanix.Foundation.Data.Sbo.DataObjects.PropertyMapping;
-using Fensanix.Foundation.Data.Sbo.DataObjects.PropertyMapping.Common;
 
 
 namespace Fensanix.Sbo.Logex.Data.Providers

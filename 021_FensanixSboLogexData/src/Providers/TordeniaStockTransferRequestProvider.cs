@@ -15,7 +15,6 @@ using Validate = Fensanix.Foundation.Validate;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing.Common;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

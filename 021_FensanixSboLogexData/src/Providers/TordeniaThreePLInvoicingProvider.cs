@@ -13,8 +13,6 @@ using System.Linq;
 using SAPbobsCOM;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Sbo.Logex.Data.Generators.ThreePLInvoicingController;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 

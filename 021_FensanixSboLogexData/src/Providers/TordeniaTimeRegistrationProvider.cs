@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Filters;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;

@@ -11,7 +11,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Data;
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-    using Fensanix.Foundation.Data.Sbo.Collections;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
     using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -20,7 +19,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-    using Fensanix.Sbo.Logex.Data.SboAddon;
     #endregion
     /// <summary>
     /// Provides functionality for users.

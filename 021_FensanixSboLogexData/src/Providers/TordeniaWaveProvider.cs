@@ -15,7 +15,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Data.SqlClient;
     using Fensanix.Foundation.Diagnostics;
-    using Fensanix.Foundation.Diagnostics.Utilities;
     using Fensanix.Foundation.Utilities;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;

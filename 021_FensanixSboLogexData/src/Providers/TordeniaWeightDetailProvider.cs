@@ -2,17 +2,14 @@ using System.Reflection;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Resources;
 
 
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Configuration;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Shared.BusinessObjects;
 using Fensanix.Sbo.Logex.Shared;
 
 namespace Fensanix.Sbo.Logex.Data.Providers

@@ -18,7 +18,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Data.SqlClient;
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
-    using Fensanix.Sbo.Logex.Data.SboAddon;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
     #endregion
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Reporting.InventoryReportAggregation;
 
 namespace Fensanix.Sbo.Logex.Data.SearchParams
 {

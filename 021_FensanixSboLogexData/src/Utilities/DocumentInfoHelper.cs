@@ -9,7 +9,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing.Generics;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;

@@ -33,6 +33,11 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 	        get { return Convert.ToString(this["SalesItemItemDescription"], CultureInfo.InvariantCulture); }
 	    }
 
+	    public string SalesItemUom
+	    {
+	        get { return Convert.ToString(this["SalesItemUom"], CultureInfo.InvariantCulture); }
+	    }
+
 	    public string QualityStatusCode
 	    {
 	        get { return Convert.ToString(this["QualityStatusCode"], CultureInfo.InvariantCulture); }

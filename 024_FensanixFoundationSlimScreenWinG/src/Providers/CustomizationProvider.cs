@@ -17,6 +17,7 @@ using System.Text.RegularExpressions;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
 {
+    using Customization = Fensanix.Foundation.Data.Sbo.DataObjects.Customization;
     /// <summary>
     /// Provider for the customization of Warehouse
     /// </summary>
@@ -369,7 +370,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                     ScreenId = screenId,
                     ControlId = customControlId
                 };
-                tmpCustomization.SetState(CustomizationState.Insert);
+                tmpCustomization.SetState(CustomizationState.Inserted);
                 StartUpValues.GetStartUpValuesForClient().Customizations.Add(tmpCustomization);
             }
 
@@ -382,7 +383,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                     UserGroupId = userGroupId,
                     UserId = userId
                 };
-                cI.SetState(CustomizationState.Insert);
+                cI.SetState(CustomizationState.Inserted);
                 tmpCustomization.AddCustomizationItem(cI);
             }
             else
@@ -462,7 +463,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                     ScreenId = screenId,
                     ControlId = null
                 };
-                customization.SetState(CustomizationState.Insert);
+                customization.SetState(CustomizationState.Inserted);
                 StartUpValues.GetStartUpValuesForClient().Customizations.Add(customization);
             }
 
@@ -478,7 +479,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                         UserGroupId = userGroupId,
                         UserId = userId
                     };
-                    customizationItem.SetState(CustomizationState.Insert);
+                    customizationItem.SetState(CustomizationState.Inserted);
                     customization.AddCustomizationItem(customizationItem);
                 }
             }
@@ -519,7 +520,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                     WorkflowId = workflowId,
                     ScreenId = screenId
                 };
-                customization.SetState(CustomizationState.Insert);
+                customization.SetState(CustomizationState.Inserted);
                 StartUpValues.GetStartUpValuesForClient().Customizations.Add(customization);
             }
 
@@ -542,7 +543,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
                     UserId = userId
                 };
                 customizationItem.UserQuery = GenerateSQLFromCustomizationData(customizationData);
-                customizationItem.SetState(CustomizationState.Insert);
+                customizationItem.SetState(CustomizationState.Inserted);
                 customization.AddCustomizationItem(customizationItem);
             }
             else

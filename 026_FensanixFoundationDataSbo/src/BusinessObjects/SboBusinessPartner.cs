@@ -18,7 +18,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         private Fields m_userFields;
         private Collection<SboBPAddress> m_bpAddresses = new Collection<SboBPAddress>();
         private Collection<SboBPBankAccount> m_bpBankAccounts = new Collection<SboBPBankAccount>();
-        private Collection<SboContactEmployee> m_contactEmployees = new Collection<SboContactEmployee>();
+        internal Collection<SboContactEmployee> m_contactEmployees = new Collection<SboContactEmployee>();
 
         [CLSCompliant(false)]
         protected internal SboBusinessPartner(IBusinessPartners businessPartner)
@@ -57,6 +57,21 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         {
             get { return m_businessPartner.CardCode; }
             set { m_businessPartner.CardCode = value; }
+        }
+
+        public string CardName
+        {
+            get { return m_businessPartner.CardName; }
+            set { m_businessPartner.CardName = value; }
+        }
+
+        /// <summary>
+        /// SboCardType has the numbers of the DI API card types.
+        /// </summary>
+        public SboCardType CardType
+        {
+            get { return (SboCardType)m_businessPartner.CardType; }
+            set { m_businessPartner.CardType = (BoCardTypes)value; }
         }
 
         /// <summary>

@@ -33,6 +33,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 			// next belongs to the new row.
 			m_contactEmployee.Add();
 			m_internalCode = m_contactEmployee.InternalCode;
+			bp.m_contactEmployees.Add(this);
 		}
 		
 		/// <summary>

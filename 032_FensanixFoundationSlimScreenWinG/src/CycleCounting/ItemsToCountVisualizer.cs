@@ -2,7 +2,6 @@
 
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
-using Fensanix.Foundation.SlimScreen.WinGui.Utilities;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -176,9 +175,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting
             if (m_internalKey != null)
             {
                 if (m_quantity < 0)
-                    m_pbQuantityType.Image = Resources.nav_down_right_red;
+                    m_pbQuantityType.Image = Properties.Resources.nav_down_right_red;
                 else if (m_quantity > 0)
-                    m_pbQuantityType.Image = Resources.nav_up_right_green;
+                    m_pbQuantityType.Image = Properties.Resources.nav_up_right_green;
                 else
                     m_pbQuantityType.Image = null;
             }
@@ -186,7 +185,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting
             {
                 // Without an internal key only a positive quantity gets an arrow (blue up). Zero
                 // or negative shows none.
-                m_pbQuantityType.Image = (m_quantity > 0 ? Resources.nav_up_blue : null);
+                m_pbQuantityType.Image = (m_quantity > 0 ? Properties.Resources.nav_up_blue : null);
             }
 
             m_lblProductDescription.Text = FormattingHelper.BuildItemDescription(m_itemCode, m_itemDescription);

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.WinGui;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting
@@ -52,7 +53,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting
 
 			// Only Back and Forward are enabled. The item actions go through the two on-screen
 			// buttons.
-			this.EnableToolBarButtons(BaseScreen.ToolBarButtons.Back | BaseScreen.ToolBarButtons.Forward);
+			this.EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
 
 			// Each mapping ties a data set column to a visualizer property. A mapped column name
 			// must exist in the bound table.

@@ -284,7 +284,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 		/// <param name="e">Arguments.</param>
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, "e");
+			Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
 			// Enter only submits while the location field has focus. Handled marks the key as
 			// consumed for later handlers that check it.

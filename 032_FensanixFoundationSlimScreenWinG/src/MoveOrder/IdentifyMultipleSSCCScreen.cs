@@ -7,13 +7,11 @@ using System.Windows.Forms;
 using Fensanix.Foundation.GS1;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces.MoveOrder;
-using Fensanix.Foundation.Exceptions;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
 using System.Drawing;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.WinGui.Barcode;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 {
@@ -99,7 +97,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
         }
         public override void ShowTextBoxNotificationIconIfNeeded()
         {
-            m_txtBarCode.SecondaryNotificationImage = Resources.barcode32;
+            m_txtBarCode.SecondaryNotificationImage = Properties.Resources.barcode32;
             m_txtBarCode.ShowSecondaryNotification = true;
         }
         #endregion

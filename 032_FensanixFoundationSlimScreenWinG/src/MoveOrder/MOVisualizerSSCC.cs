@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 
-using Fensanix.Foundation.Util;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Customization;
 using TransparentLabelStyle = Fensanix.Foundation.WinGui.TransparentLabelStyle;

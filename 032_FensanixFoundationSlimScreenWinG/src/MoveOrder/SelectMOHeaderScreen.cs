@@ -12,6 +12,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces.MoveOrder;
 using System.Windows.Forms;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 {

@@ -5,6 +5,7 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui.PocketSize;
 using System.Windows.Forms;
 using Label=Fensanix.Foundation.WinGui.Label;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
 {

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.Utilities.Extensions;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces.Picking;

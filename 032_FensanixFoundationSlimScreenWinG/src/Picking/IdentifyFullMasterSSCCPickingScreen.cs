@@ -12,12 +12,12 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.Picking;
-using Fensanix.Foundation.Utilities.Extensions;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.Barcode;
 using Button=Fensanix.Foundation.WinGui.PocketSize.Button;
 using DataGrid = Fensanix.Foundation.WinGui.PocketSize.DataGrid;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 #endregion
 

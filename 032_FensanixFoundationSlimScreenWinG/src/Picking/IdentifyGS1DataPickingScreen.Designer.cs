@@ -31,7 +31,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
             this.tlpButtons = new System.Windows.Forms.TableLayoutPanel();
             this.m_btn2 = new Fensanix.Foundation.WinGui.PocketSize.Button();
             this.m_btn1 = new Fensanix.Foundation.WinGui.PocketSize.Button();
-            this.m_nextItemVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.NextItemStatusVisualizer();
+            this.m_nextItemVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking.NextItemStatusVisualizer();
             this.tlpButtons.SuspendLayout();
             this.SuspendLayout();
             // 

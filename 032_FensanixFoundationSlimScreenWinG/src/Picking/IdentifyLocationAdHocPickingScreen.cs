@@ -77,7 +77,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
 
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter in the location box submits the location. The key press is still passed to
             // OnKeyPress, now marked handled.
@@ -224,7 +224,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
                 {
                     m_listOfButtons[i].Visible = true;
                     m_listOfButtons[i].Tag = m_allowedButtons[i];
-                    Extensions.ButtonExtensions.SetHideKeyAndButtonText(m_listOfButtons[i], this
+                    ButtonExtensions.SetHideKeyAndButtonText(m_listOfButtons[i], this
                                                                         , m_allowedButtons[i]
                                                                         , null);
                     // Row heights use each row's SizeType, which is Percent for rows 0 and 1. So

@@ -366,7 +366,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
         /// <inheritdoc />
         public override void InterceptKeyPress(System.Windows.Forms.KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             if (m_txtLocationCode.Focused)
             {
@@ -423,7 +423,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
             {
                 // The error is shown synchronously, then focus returns to the box so the operator
                 // can scan again.
-                NotifyInvalidInput(GetMessage("MSG_ERROR_LOCATION_CANNOT_BE_EMPTY"), showAsync: false);
+                NotifyInvalidInput(GetMessage("MSG_ERROR_LOCATION_CANNOT_BE_EMPTY"), false);
                 m_txtLocationCode.Focus();
             }
         }

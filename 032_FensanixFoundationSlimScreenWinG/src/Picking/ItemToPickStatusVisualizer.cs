@@ -9,6 +9,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.HWInterfacing;
 using Fensanix.Foundation.SlimScreen;
 using Fensanix.Foundation.SlimScreen.Customization;
@@ -10,7 +9,6 @@ using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
-using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.UIResourceAccess;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 

@@ -7,6 +7,7 @@ using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.Data;
 using TransparentLabelStyle = Fensanix.Foundation.WinGui.TransparentLabelStyle;
+using PictureBox = System.Windows.Forms.PictureBox;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
 {

@@ -3,11 +3,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Fensanix.Foundation.SlimScreen.Customization;
-using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Utils;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
+using PictureBox = System.Windows.Forms.PictureBox;
+using Panel = System.Windows.Forms.Panel;
 
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking

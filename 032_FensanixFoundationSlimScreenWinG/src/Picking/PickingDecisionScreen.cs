@@ -3,7 +3,6 @@ using System.Drawing;
 using Fensanix.Foundation.SlimScreen.Customization;
 using System.Windows.Forms;
 using Fensanix.Foundation.SlimScreen.Interfaces.Picking;
-using Fensanix.Foundation.SlimScreen.Workflows;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking

@@ -15,6 +15,7 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Collections;
 using System.Reflection;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
 {
@@ -214,7 +215,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
         /// <param name="e">Event arguments</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             if (m_txtPickList.Focused && e.KeyChar == '\r')
             {

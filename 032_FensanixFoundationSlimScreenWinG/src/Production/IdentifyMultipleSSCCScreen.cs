@@ -110,7 +110,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 
 		public override void ShowTextBoxNotificationIconIfNeeded()
 		{
-			this.m_txtBarCode.SecondaryNotificationImage = Resources.barcode32;
+			this.m_txtBarCode.SecondaryNotificationImage = Properties.Resources.barcode32;
 			this.m_txtBarCode.ShowSecondaryNotification = true;
 		}
 

@@ -14,6 +14,7 @@ using Fensanix.Foundation.WinGui.PocketSize;
 using System.Reflection;
 using Convert = System.Convert;
 using TextBox = Fensanix.Foundation.WinGui.TextBox;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 {
@@ -37,9 +38,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 
 			// Maps data set column names to the visualizer's property names for each grid row.
 			Fensanix.Foundation.WinGui.DataGridControlRowRenderer dataGridRenderer = new Fensanix.Foundation.WinGui.DataGridControlRowRenderer(typeof(ProductionOrderLineVisualizer));
-			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMDESCRIPTION.Name, "ItemDescription"));
-			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.QUANTITY.Name, "Quantity"));
-			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMCODE.Name, "ItemCode"));
+			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMDESCRIPTION.Name, "ItemDescription"));
+			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(KnownDataSets.ProductionOrderLineDataSet.Columns.QUANTITY.Name, "Quantity"));
+			dataGridRenderer.PropertyMappings.Add(new Fensanix.Foundation.WinGui.DataGridControlRowRendererPropertyMapping(KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMCODE.Name, "ItemCode"));
 			m_dgProductionOrderLine.ControlRowRenderer = dataGridRenderer;
 
 		}
@@ -72,8 +73,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 			//search for item code or item description
 			var matchedRows =
 				m_dsProductionOrderLine.Tables[0].Select(
-					Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMCODE.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProductionOrderLine.Text)) +
-					"*' OR " + Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMDESCRIPTION.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProductionOrderLine.Text)) + "*'");
+					KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMCODE.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProductionOrderLine.Text)) +
+					"*' OR " + KnownDataSets.ProductionOrderLineDataSet.Columns.ITEMDESCRIPTION.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProductionOrderLine.Text)) + "*'");
 			foreach (DataRow selectedRow in matchedRows)
 			{
 				screenData.Tables[0].Rows.Add(selectedRow.ItemArray);
@@ -139,7 +140,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 			{
 				// The data set is checked before it is stored, so one that fails the check never
 				// replaces the current one.
-				Definitions.KnownDataSets.ProductionOrderLineDataSet.ValidateMatchesDataSet(value);
+				KnownDataSets.ProductionOrderLineDataSet.ValidateMatchesDataSet(value);
 				m_dsProductionOrderLine = value;
 			}
 		}
@@ -197,7 +198,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 				PrepareToSendReply();
 				// MultiSelect is false, so the first selected row is the only one. The line number
 				// cell is converted to an int for the reply.
-				m_replyChannel.ProductionOrderLineSelected(System.Convert.ToInt32(m_dgProductionOrderLine.DataGridView.SelectedRows[0].Cells[Definitions.KnownDataSets.ProductionOrderLineDataSet.Columns.PRODUCTION_ORDER_LINE_NUM.Name].Value));
+				m_replyChannel.ProductionOrderLineSelected(System.Convert.ToInt32(m_dgProductionOrderLine.DataGridView.SelectedRows[0].Cells[KnownDataSets.ProductionOrderLineDataSet.Columns.PRODUCTION_ORDER_LINE_NUM.Name].Value));
 			}
 			else
 			{

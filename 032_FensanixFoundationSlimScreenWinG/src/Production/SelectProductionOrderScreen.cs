@@ -11,6 +11,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Production;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Fensanix.Foundation.SlimScreen.Customization;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 {

@@ -139,7 +139,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
         private Fensanix.Foundation.WinGui.PocketSize.Button m_btn1;
         [ControlCustomization("btn2", false)]
         private Fensanix.Foundation.WinGui.PocketSize.Button m_btn2;
-        private Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ProductionOrderStatusVisualizer m_productionOrderVisualizer;
+        private Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production.ProductionOrderStatusVisualizer m_productionOrderVisualizer;
 
         protected override void Dispose(bool disposing)
         {
@@ -155,7 +155,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
             this.tlpButtons = new System.Windows.Forms.TableLayoutPanel();
             this.m_btn2 = new Fensanix.Foundation.WinGui.PocketSize.Button();
             this.m_btn1 = new Fensanix.Foundation.WinGui.PocketSize.Button();
-            this.m_productionOrderVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ProductionOrderStatusVisualizer();
+            this.m_productionOrderVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production.ProductionOrderStatusVisualizer();
             this.tlpButtons.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -1,12 +1,8 @@
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.DocumentMapping;
-using Fensanix.Foundation.ExceptionHandling;
-using Fensanix.Foundation.ExceptionHandling.ErrorHandling;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.QC;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.PocketSize;
-using Fensanix.Foundation.WinGui.Utilities;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -6,12 +6,13 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.GS1;
-using Fensanix.Foundation.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.QC;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
+using IEnterQuantityWithItemInfoScreen = Fensanix.Foundation.SlimScreen.Interfaces.QC.IEnterQuantityWithItemInfoScreen;
+using IEnterQuantityWithItemInfoScreenReply = Fensanix.Foundation.SlimScreen.Interfaces.QC.IEnterQuantityWithItemInfoScreenReply;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
 {
@@ -381,7 +382,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
         /// <param name="e">The e.</param>
         public override void InterceptKeyDown(KeyEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Every key code is logged in brackets, and Shift, Ctrl and Alt get a trailing '+'.
             // For example, "[ShiftKey+][A][Return]". The line is written to the debug log when

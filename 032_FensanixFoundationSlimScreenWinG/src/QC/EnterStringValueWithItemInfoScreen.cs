@@ -8,6 +8,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.QC;
 using Fensanix.Foundation.WinGui.PocketSize;
+using Button = System.Windows.Forms.Button;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
 {
@@ -280,7 +281,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
     /// <param name="e">Keypress arguments</param>
     public override void InterceptKeyPress(KeyPressEventArgs e)
     {
-      Validate.IsNotNull(e, "e");
+      Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
       // Enter submits only from the text box and only in single-line mode. In multiline mode,
       // Enter stays in the text as a line break.

@@ -27,7 +27,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC {
         private void InitializeComponent()
         {
             this.m_lblInformation = new Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel();
-            this.m_timeProvider = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC.TimeProvider();
+            this.m_timeProvider = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.TimeProvider();
             this.m_tlp = new System.Windows.Forms.TableLayoutPanel();
             this.m_itemInfoVisualizer = new Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC.ItemInfoVisualizer();
             this.m_tlp.SuspendLayout();

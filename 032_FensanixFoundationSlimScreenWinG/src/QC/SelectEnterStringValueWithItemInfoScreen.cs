@@ -17,6 +17,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.QC;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 #endregion
 
@@ -153,7 +154,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
         /// <param name="e">Event arguments of the press character interception event.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, nameof(e));
+            Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
 
             if (m_txtStringValue.Focused)
             {

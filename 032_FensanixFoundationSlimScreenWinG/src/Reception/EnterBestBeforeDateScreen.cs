@@ -5,7 +5,6 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Reception;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.WinGui.PocketSize;
-using Fensanix.Foundation.WinGui.WinControls;
 using Fensanix.Foundation.Utilities;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception

@@ -12,6 +12,7 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Properties;
 using Fensanix.Foundation;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 {
@@ -205,7 +206,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
         /// </summary>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter confirms only while the batch box has focus. The key is flagged handled, and
             // the base still receives the event.

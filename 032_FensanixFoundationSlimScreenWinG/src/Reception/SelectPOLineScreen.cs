@@ -79,7 +79,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 		/// <inheritdoc />
 		public override void InterceptKeyPress ( System.Windows.Forms.KeyPressEventArgs e )
 		{
-			Validate.IsNotNull ( e, "e" );
+			Fensanix.Foundation.Validate.IsNotNull ( e, "e" );
 
 			// Enter, as a scanner typically sends after a barcode, confirms the line only when the
 			// filter leaves exactly one row. Otherwise it is swallowed and nothing is sent.

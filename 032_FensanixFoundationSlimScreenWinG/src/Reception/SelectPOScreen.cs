@@ -15,6 +15,7 @@ using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.Reception;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 #endregion
 
@@ -183,7 +184,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
         /// <param name="e">A <see cref="KeyPressEventArgs" /> that contains the event data.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
             if (m_txtPO.Focused)
             {
                 if (e.KeyChar == '\r')

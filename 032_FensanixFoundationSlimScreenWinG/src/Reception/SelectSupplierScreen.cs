@@ -133,7 +133,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 
 		public override void InterceptKeyPress(KeyPressEventArgs e)
 		{
-			Validate.IsNotNull(e, nameof(e));
+			Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
 
 			// Return selects only when the filter leaves exactly one row. It is marked handled
 			// either way, so it does nothing else.

@@ -8,7 +8,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
   using Fensanix.Foundation.Data.DataSetClient;
   using Fensanix.Foundation.Diagnostics;
   using Fensanix.Foundation.Globalization;
-  using Fensanix.Foundation.TordeniaObject;
   using Fensanix.Foundation.SlimScreen.Interfaces;
   using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
   using Fensanix.Foundation.SlimScreen.Interfaces.Reception;
@@ -229,7 +228,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
     /// <param name="e">The event arguments.</param>
     public override void InterceptKeyPress(KeyPressEventArgs e)
     {
-      Validate.IsNotNull(e, "e");
+      Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
       if (this.m_dgZoneTypes.Focused || this.m_txtZoneTypes.Focused)
       {

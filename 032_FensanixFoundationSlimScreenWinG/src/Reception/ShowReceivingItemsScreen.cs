@@ -6,7 +6,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
   using Fensanix.Foundation.Collections;
   using Fensanix.Foundation.Diagnostics;
   using Fensanix.Foundation.Globalization;
-  using Fensanix.Foundation.TordeniaObject;
   using Fensanix.Foundation.SlimScreen.Interfaces;
   using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
   using Fensanix.Foundation.SlimScreen.Interfaces.Reception;

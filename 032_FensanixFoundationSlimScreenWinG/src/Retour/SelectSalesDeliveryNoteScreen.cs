@@ -7,7 +7,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Interception;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.Retour;
 using Fensanix.Foundation.WinGui;
@@ -71,7 +70,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Retour
         /// <param name="e">Parameter which is passed to the KeyPress event.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             //if SalesDeliveryNoteCode is being entered, make selection when enter is pressed
             if (m_txtSalesDeliveryNoteCode.Focused && e.KeyChar == '\r')

@@ -87,7 +87,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
         /// </param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // A carriage return typed in the text box submits the number; other keys, or Enter
             // elsewhere, fall through to the base handler only.

@@ -10,11 +10,11 @@ using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Shipping;
-using Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Models;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 using Button=Fensanix.Foundation.WinGui.PocketSize.Button;
 using DataGrid=Fensanix.Foundation.WinGui.PocketSize.DataGrid;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
 {

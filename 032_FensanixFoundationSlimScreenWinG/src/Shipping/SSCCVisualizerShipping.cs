@@ -3,8 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Globalization.Localizer;
-using Fensanix.Foundation.Globalization.Localizer.GUILocalizer;
+using static Fensanix.Foundation.Globalization.Localizer;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.WinGui.PocketSize;

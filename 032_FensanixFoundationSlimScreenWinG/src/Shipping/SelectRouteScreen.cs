@@ -7,14 +7,14 @@ using System.Windows.Forms;
 
 using Fensanix.Foundation.Barcode;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Globalization.Localizer;
-using Fensanix.Foundation.Globalization.Localizer.GUILocalizer;
+using static Fensanix.Foundation.Globalization.Localizer;
 using Fensanix.Foundation.SlimScreen.Customization;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Shipping;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
 {
@@ -89,7 +89,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
         /// <param name="e">The <see cref="System.Windows.Forms.KeyPressEventArgs" /> instance containing the event data.</param>
         public override void InterceptKeyPress(KeyPressEventArgs e)
         {
-            Validate.IsNotNull(e, "e");
+            Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // Enter is handled only while the filter box has focus.
             if (m_txtRoute.Focused)

@@ -5,20 +5,19 @@ using System.Windows.Forms;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;
 
-using Fensanix.Foundation.SlimScreen.Interfaces.Common;
 using Fensanix.Foundation.SlimScreen.Interfaces.ShowRoom;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
 using System.Data;
-using Fensanix.Foundation.SlimScreen.ObjectsModel;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.SlimScreen.ActionCallingWorkflow;
 using System.ComponentModel;
-using Fensanix.Foundation.Config.Sbo.DataProvider;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 using Fensanix.Foundation.SlimScreen.Customization;
 using System.Drawing;
+using StyledLabel = Fensanix.Foundation.WinGui.PocketSize.StyledLabel;
+using TransparentStyledLabel = Fensanix.Foundation.WinGui.PocketSize.TransparentStyledLabel;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 #endregion
 
 namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ShowRoom

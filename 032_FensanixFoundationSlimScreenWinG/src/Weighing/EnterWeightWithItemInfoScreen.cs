@@ -8,15 +8,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Config.Sbo.DataProvider;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.SlimScreen.ActionCallingWorkflow;
 using Fensanix.Foundation.SlimScreen.Interfaces;
-using Fensanix.Foundation.SlimScreen.Interfaces.Common;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
-using Fensanix.Foundation.SlimScreen.Interfaces.PurchaseOrder.GoodsReceipt;
 using Fensanix.Foundation.SlimScreen.Interfaces.Weighing;
-using Fensanix.Foundation.SlimScreen.ObjectsModel;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.PocketSize;

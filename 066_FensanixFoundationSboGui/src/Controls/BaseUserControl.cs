@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.SboGui.Controls
 		private System.ComponentModel.IContainer components = null;
 
 		private TordeniaDictionary<string, TextBox> m_testerComboSelectionTextBoxes = new TordeniaDictionary<string, TextBox>();
-		private TordeniaDictionary<string, ComboBox> m_testerComboSelectionComboBoxes = new TordeniaDictionary<string, ComboBox>();
+		private TordeniaDictionary<string, WinGui.Sbo.ComboBox> m_testerComboSelectionComboBoxes = new TordeniaDictionary<string, WinGui.Sbo.ComboBox>();
 
 		#endregion Fields
 
@@ -145,9 +145,9 @@ namespace Fensanix.Foundation.SboGui.Controls
 			// controls of the same container as the combo.
 			foreach (System.Windows.Forms.Control ctrl in baseControl.Controls)
 			{
-				if (ctrl is ComboBox)
+				if (ctrl is WinGui.Sbo.ComboBox)
 				{
-					ComboBox combo_box = (ComboBox)ctrl;
+					WinGui.Sbo.ComboBox combo_box = (WinGui.Sbo.ComboBox)ctrl;
 					if (!string.IsNullOrEmpty(combo_box.LinkedLabelID))
 					{
 						foreach (System.Windows.Forms.Control lbl in baseControl.Controls)
@@ -203,7 +203,7 @@ namespace Fensanix.Foundation.SboGui.Controls
 
 			if (m_testerComboSelectionComboBoxes.ContainsKey(text_box.Name))
 			{
-				ComboBox combo_box = m_testerComboSelectionComboBoxes[text_box.Name];
+				WinGui.Sbo.ComboBox combo_box = m_testerComboSelectionComboBoxes[text_box.Name];
 				string itemToSelect = text_box.Text;
 
 				// Empty text selects nothing, but the box is still hidden below.
@@ -221,7 +221,7 @@ namespace Fensanix.Foundation.SboGui.Controls
 							if (it.Code == itemToSelect || it.Name == itemToSelect)
 							{
 								combo_box.SelectedItem = item;
-								combo_box.RaiseSelectionChangeCommitted(EventArgs.Empty);
+								combo_box.RaiseSelectionChangeCommitted();
 								break;
 							}
 						}
@@ -232,7 +232,7 @@ namespace Fensanix.Foundation.SboGui.Controls
 							if (int.TryParse(itemToSelect, out key) && it.Key == key)
 							{
 								combo_box.SelectedItem = item;
-								combo_box.RaiseSelectionChangeCommitted(EventArgs.Empty);
+								combo_box.RaiseSelectionChangeCommitted();
 								break;
 							}
 						}

@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.SboGui.UITypeEditors;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.Diagnostics;

@@ -3,7 +3,6 @@ using System.Drawing;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
-using Fensanix.Foundation.SboGui.Events;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.Collections;
@@ -555,7 +554,7 @@ namespace Fensanix.Foundation.SboGui.Controls
             
             // Replaces the attached item with the newly created form item, then caches it; a
             // duplicate key in the cache throws after the form item was created.
-            item.InternalSboItemObject=this.Parent.InternalSboFormObject.Items.Add(item.UniqueID, type);
+            item.InternalSboItemObject=this.Parent.InternalSboFormObject.Items.Add(item.UniqueID, (SAPbouiCOM.BoFormItemTypes)type);
             m_controls.Add(item.UniqueID, item);
         }
 
@@ -668,7 +667,7 @@ namespace Fensanix.Foundation.SboGui.Controls
                 T result = new T();
                 // The form item is created before caching; a duplicate uniqueID in the cache
                 // throws after the form item exists.
-                result.InternalSboItemObject = Parent.InternalSboFormObject.Items.Add(uniqueID, type);
+                result.InternalSboItemObject = Parent.InternalSboFormObject.Items.Add(uniqueID, (SAPbouiCOM.BoFormItemTypes)type);
                 m_controls.Add(uniqueID, result);
                 return result;
             }
@@ -688,7 +687,7 @@ namespace Fensanix.Foundation.SboGui.Controls
             if (attribute != null)
             {
                 // Controls without SboControlAttribute give null and leave the form unchanged.
-                sboControl.InternalSboItemObject = Parent.InternalSboFormObject.Items.Add(uid, attribute.ControlType);
+                sboControl.InternalSboItemObject = Parent.InternalSboFormObject.Items.Add(uid, (SAPbouiCOM.BoFormItemTypes)attribute.ControlType);
                 m_controls.Add(uid, sboControl);
 
                 return sboControl;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.Common.Localization;
-using Fensanix.Foundation.Data.Common;
 
 namespace Fensanix.Foundation.SboGui.Controls
 {

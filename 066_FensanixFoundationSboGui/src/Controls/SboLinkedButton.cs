@@ -44,8 +44,8 @@ namespace Fensanix.Foundation.SboGui.Controls
         /// </summary>
         public SboBusinessObjectType LinkedBusinessObject
         {
-            get { return SboLinkedButtonObject.LinkedObject; }
-            set { SboLinkedButtonObject.LinkedObject = value; }
+            get { return (SboBusinessObjectType)SboLinkedButtonObject.LinkedObject; }
+            set { SboLinkedButtonObject.LinkedObject = (BoLinkedObject)value; }
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Fensanix.Foundation.SboGui.Controls
                 s_log.Error(string.Format("Error when processing event of type '{0}' on LinkedButton '{1}'", e.EventType.ToString(), UniqueID), ex);
                 parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.LinkedButtonEvent",
                     "Error when processing event of type '{0}' on LinkedButton '{1}'. Error: '{2}'",
-                    SboStatusBarMessageTime.Infinite, SboStatusBarMessageType.Error,
+                    SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error,
                     e.EventType.ToString(), UniqueID, ex.Message);
             }
 

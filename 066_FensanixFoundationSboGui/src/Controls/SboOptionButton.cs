@@ -105,7 +105,7 @@ namespace Fensanix.Foundation.SboGui.Controls
                 // Other exceptions fall back to a generic localized text with the event type, the
                 // id and the message.
                 parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.OptionButtonEvent", "Error when processing event of type '{0}' on OptionButton '{1}'. Error: '{2}'",
-                    SboStatusBarMessageTime.medium, SboStatusBarMessageType.Error, e.EventType.ToString(), this.UniqueID, ex.Message);
+                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error, e.EventType.ToString(), this.UniqueID, ex.Message);
             }
 
             return returnValue;

@@ -113,7 +113,7 @@ namespace Fensanix.Foundation.SboGui.Controls
 				// UID and the exception message.
 				SboControl.s_log.Error(string.Format("Error when processing event of type '{0}' on TabControl '{1}'", e.EventType.ToString(), this.UniqueID), ex);
 				parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.TabControlEvent", "Error when processing event of type '{0}' on TabControl '{1}'. Error: '{2}'",
-					SboStatusBarMessageTime.shortTime, SboStatusBarMessageType.smt_Error, e.EventType.ToString(), this.UniqueID, ex.Message);
+					SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error, e.EventType.ToString(), this.UniqueID, ex.Message);
 			}
 
 			return bubbleEvent;

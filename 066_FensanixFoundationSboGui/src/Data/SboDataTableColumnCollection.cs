@@ -47,7 +47,7 @@ namespace Fensanix.Foundation.SboGui.Data
          SboDataTableColumnType type = item.Type;
 
          item.InternalSboDataColumnObject =
-            Parent.InternalSboDataTableObject.Columns.Add(item.UniqueID, type, 254);
+            Parent.InternalSboDataTableObject.Columns.Add(item.UniqueID, (SAPbouiCOM.BoFieldsType)type, 254);
          m_columns.Add(item.UniqueID, item);
       }
 
@@ -102,7 +102,7 @@ namespace Fensanix.Foundation.SboGui.Data
          SboDataTableColumn newColumn = new SboDataTableColumn(this.Parent);
 
          newColumn.InternalSboDataColumnObject =
-            Parent.InternalSboDataTableObject.Columns.Add(uniqueID, type, 254);
+            Parent.InternalSboDataTableObject.Columns.Add(uniqueID, (SAPbouiCOM.BoFieldsType)type, 254);
 
          m_columns.Add(uniqueID, newColumn);
 
@@ -123,7 +123,7 @@ namespace Fensanix.Foundation.SboGui.Data
                retFormObj.InternalSboDataColumnObject =
                   InternalSboDataColumnsObject.Item(uniqueID);
 
-               retFormObj.Type = retFormObj.InternalSboDataColumnObject.Type;
+               retFormObj.Type = (SboDataTableColumnType)retFormObj.InternalSboDataColumnObject.Type;
 
                m_columns.Add(uniqueID, retFormObj);
             }

@@ -28,7 +28,7 @@ namespace Fensanix.Foundation.SboGui.Data {
 		}
 
 		public SboUserDataSourceDataType DataType {
-			get { return this.InternalSboUserDataSourceObject.DataType; }
+			get { return (SboUserDataSourceDataType)this.InternalSboUserDataSourceObject.DataType; }
 			protected internal set { this.m_dataType = value; }
 		}
 

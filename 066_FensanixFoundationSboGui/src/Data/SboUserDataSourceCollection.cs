@@ -42,7 +42,7 @@ namespace Fensanix.Foundation.SboGui.Data {
 			var sboUserDataSource = new SboUserDataSource {
 				InternalSboUserDataSourceObject =
 					Parent.InternalSboFormObject.DataSources.UserDataSources.Add(uniqueID,
-					                                                             type, 254)
+					                                                             (SAPbouiCOM.BoDataType)type, 254)
 			};
 			m_userDataSources.Add(uniqueID, sboUserDataSource);
 			return sboUserDataSource;
@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.SboGui.Data {
 		/// </summary>
 		public void Add(SboUserDataSource item) {
 			item.InternalSboUserDataSourceObject =
-				Parent.InternalSboFormObject.DataSources.UserDataSources.Add(item.UniqueID, item.DataType, item.Length);
+				Parent.InternalSboFormObject.DataSources.UserDataSources.Add(item.UniqueID, (SAPbouiCOM.BoDataType)item.DataType, item.Length);
 			m_userDataSources.Add(item.UniqueID, item);
 		}
 

@@ -37,7 +37,7 @@ namespace Fensanix.Foundation.SboGui.Forms
 			form.StartPosition = FormStartPosition.CenterScreen;
 
 			// A connection is opened only to read the back color and is disposed right after.
-			using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Manual, null, null)) {
+			using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Default, null, null)) {
 				form.BackColor = SboFormHelper.GetBackColor(dbConnection);
 			}
 			

@@ -6,6 +6,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Foundation.SboGui.Utilities;
+using Fensanix.Foundation.Utilities;
 using SAPbobsCOM;
 using SAPbouiCOM;
 using System.Threading;

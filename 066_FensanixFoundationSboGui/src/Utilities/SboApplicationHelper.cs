@@ -29,7 +29,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
 		[CLSCompliant(false)]
 		public static void SetStatusBarMessage(SAPbouiCOM.Application owner, string message, SboStatusBarMessageTime time, SboStatusBarMessageType type)
 		{
-			owner.StatusBar.SetText(message, time, type);
+			owner.StatusBar.SetText(message, (BoMessageTime)time, (BoStatusBarMessageType)type);
 		}
 
 		/// <summary>

@@ -134,7 +134,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
                 // company's admin settings. It is computed once and later calls return the cached
                 // culture even for another add-on.
                 m_fmtProvGui = (CultureInfo)addOn.Language.Clone();
-                string sqlQuery = SboCommandsCommon.GetAdminInfo();
+                string sqlQuery = SboCommands.GetAdminInfo();
                 using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection(null))
                 {
                     using (ISboRecordset xrs = SboRecordsetHelper.RunQuery(s_log, sqlQuery, dbConn))

@@ -6,6 +6,8 @@ namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions
     public enum ScreenType
     {
         Default,
-        Menu
+        Menu,
+
+        ScreenMenu = Menu
     }
 }

@@ -1,6 +1,5 @@
 using System.Data;
 using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
-using Fensanix.Foundation.SlimScreen.Constants;
 
 namespace Fensanix.Foundation.SlimScreen.Interfaces.Shipping
 {

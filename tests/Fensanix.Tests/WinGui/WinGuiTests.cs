@@ -62,6 +62,10 @@ namespace Fensanix.Tests.WinGui
             Assert.True(provider.TryIncrementCurrentQuantity(0.05));
             Assert.False(provider.TryIncrementCurrentQuantity(0.01));
             Assert.Equal(1.2, provider.CurrentQuantity, 6);
+            // The two-argument form sets a value past the maximum and keeps the maximum.
+            provider.SetCurrentQuantity(5, 2);
+            Assert.Equal(5, provider.CurrentQuantity, 6);
+            Assert.False(provider.TryIncrementCurrentQuantity(0.01));
 
             var whole = Quantity(1, 0, null, null);
             whole.DecrementCurrentQuantity();
@@ -118,6 +122,11 @@ namespace Fensanix.Tests.WinGui
                 Assert.Equal(10, grid.DataGridView.Rows.Count);
                 Assert.Equal("Item 0", grid.DataGridView.Rows[0].Cells["Item"].Value);
                 Assert.True(grid.DataGridView.Width > 0 && grid.DataGridView.Width < grid.Width);
+                if (grid is TouchScreen.DataGrid touchGrid)
+                {
+                    touchGrid.SelectRow(3);
+                    Assert.Equal(new[] { 3 }, grid.DataGridView.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                }
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.Object;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
 {

@@ -11,27 +11,27 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
     /// </summary>
     [SboUserDefinedObject("@TORDENIA_UGAU", "Link Usergroup To Authorization Table",
         CanCreateDefaultForm = true, CanFind = true)]
-    [SboTableDefinition("@TORDENIA_UGAU", "Link Usergroup To Authorization Table", SboUserTableType.boutMasterData)]
+    [SboTableDefinition("@TORDENIA_UGAU", "Link Usergroup To Authorization Table", SboUserTableType.MasterData)]
     public class TordeniaUserGroupAuthorization
     {
         /// <summary>
         /// Gets or sets user group code.
         /// </summary>
-        [SboColumnDefinition("Code", "Code", SboFieldType.db_Alpha, IsPrimaryKey = true, IsUserField = false)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
         [SboUserDefinedObjectField(true, true)]
         public string Code { get; set; }
 
         /// <summary>
         /// Gets or sets user group name.
         /// </summary>
-        [SboColumnDefinition("Name", "Name", SboFieldType.db_Alpha, IsUserField = false)]
+        [SboColumnDefinition("Name", "Name", SboFieldType.Alpha, IsUserField = false)]
         [SboUserDefinedObjectField(true)]
         public string Name { get; set; }
 
         /// <summary>
         /// Gets or sets user group code.
         /// </summary>
-        [SboColumnDefinition("U_UserGroupCode", "UserGroupCode", SboFieldType.db_Alpha, 50, SboFieldSubType.st_None,
+        [SboColumnDefinition("U_UserGroupCode", "UserGroupCode", SboFieldType.Alpha, 50, SboFieldSubType.None,
             LinkedTable = "@TORDENIA_USGR")]
         [SboUserDefinedObjectField(true, true)]
         public string UserGroup { get; set; }
@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
         /// <summary>
         /// Gets or sets user authorization code.
         /// </summary>
-        [SboColumnDefinition("U_UserAuthCode", "UserAuthorizationCode", SboFieldType.db_Alpha, 50, SboFieldSubType.st_None,
+        [SboColumnDefinition("U_UserAuthCode", "UserAuthorizationCode", SboFieldType.Alpha, 50, SboFieldSubType.None,
             LinkedTable = "@TORDENIA_UAUT")]
         [SboUserDefinedObjectField(true, true)]
         public string Authorization { get; set; }
@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
         /// <summary>
         /// Gets or sets authorization value.
         /// </summary>
-        [SboColumnDefinition("U_Value", "Value", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None, DefaultValue = "E",
+        [SboColumnDefinition("U_Value", "Value", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "E",
             SboBOColumnConverterType = typeof(TordeniaUserGroupAuthorizationValueConvertor))]
         [SboUserDefinedObjectField(true, true)]
         public TordeniaUserGroupAuthorizationCodes Value { get; set; }

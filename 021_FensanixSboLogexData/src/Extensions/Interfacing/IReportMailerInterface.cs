@@ -1,7 +1,6 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
 
 namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 {

@@ -7,11 +7,7 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.DataObjects.Errors;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
-using Fensanix.Sbo.Logex.Data.Extensions.Extensions;
-using Fensanix.Sbo.Logex.Data.Meta;
-using Fensanix.Sbo.Logex.Data.Meta.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing

@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using System;
 using System.IO;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -11,9 +10,7 @@ using System.Xml;
 using System.Reflection;
 using System.Linq;
 using Fensanix.Foundation;
-using Fensanix.Sbo.Logex.Data.Common.DTO.Printing;
 using System.Data.SqlClient;
-using Fensanix.Sbo.Logex.Data.Common.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
     public class SboSalesInvoiceInterface : ISboSalesInvoiceInterface {

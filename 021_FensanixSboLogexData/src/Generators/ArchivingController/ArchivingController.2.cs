@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
             ") "
             );
 
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 // The value is in seconds. It is set on the shared command, so it also covers
                 // every batch statement. Other server types keep their default timeout.
@@ -242,7 +242,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
             " WHERE ", qb.AsIdentifier("UpdateDateTime"), " < ", m_maxDateSql
             );
 
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 cmd.CommandTimeout = 900;
             }
@@ -399,7 +399,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
             " AND ", qb.AsIdentifier("TransType"), " NOT LIKE 'TORDENIA_%'", " AND ( ", qb.AsIdentifier("BaseType"), " IS NULL", " OR ", qb.AsIdentifier("BaseType"), " NOT LIKE 'TORDENIA_%' ) "
             );
 
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 // In seconds. Because the command is reused, this also applies to every batch
                 // statement.

@@ -2,12 +2,7 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Utilities.ObjectMetadata;
-using Fensanix.Foundation.Data.Utilities;
-using Fensanix.Foundation.Data.Utilities.Queries;
 using Fensanix.Foundation.Messages;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Controllers.ArchivingController;
 using SAPbobsCOM;
 using SevenZip;
 using System;
@@ -95,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
             // 900 seconds is 15 minutes. The command object is reused for every statement in this
             // method, so this timeout applies to all of them.
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.SqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
 		    {
 			    // Set a longer time-out for SQL Server
 			    cmd.CommandTimeout = 900;

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Logex.Data.Common.Model;
-using Fensanix.Logex.Data.Common.Model.Generated;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 {
@@ -93,7 +91,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
             // On HANA this selection can run long, so the timeout is raised to 900 seconds, which
             // is 15 minutes. Other servers keep the command's default timeout.
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.HANADB) companyDbCommand.CommandTimeout = 900; //because it is a slow query, 15 minutes timeout is necessary
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.HANA) companyDbCommand.CommandTimeout = 900; //because it is a slow query, 15 minutes timeout is necessary
 
             // DoEvents lets the form repaint and show the message before the long selection
             // starts.

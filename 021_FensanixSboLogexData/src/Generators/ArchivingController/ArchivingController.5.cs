@@ -2,9 +2,7 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Licensing;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.LogexData.Licensing;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -109,7 +107,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
             // MSSQL2005 gets a 900-second timeout, and the same command object is reused for every
             // later statement.
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL2005)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
             {
                 cmd.CommandTimeout = 900;
             }
@@ -421,7 +419,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                         // switched off only around the TORDENIA_MVLI delete and
                                         // switched back on straight after. If the delete throws,
                                         // the CHECK statements are not run.
-                                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL2005)
+                                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                                         {
                                             qb.Clear();
                                             cmd.CommandText = qb.Append(
@@ -449,7 +447,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
                                         Application.DoEvents();
 
-                                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL2005)
+                                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                                         {
                                             qb.Clear();
                                             cmd.CommandText = qb.Append(

@@ -2,10 +2,8 @@ using Microsoft.Win32;
 using Fensanix.Foundation.Data.DatabaseModeling;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Common;
 using SAPbobsCOM;
 using System;
 using System.Collections.Generic;
@@ -132,7 +130,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
 				string hanaArchiveColumnType = null;
 
-				if (action.DbTool.DbServerType == DbServerType.SAP_HANA)
+				if (action.DbTool.DbServerType == DbServerType.HANA)
 				{
 					switch (typeDef.Type)
 					{
@@ -208,10 +206,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 				var sql = m_companyDbConn.DbTool.GetQueryBuilder(false);
 				switch (m_companyDbConn.DbTool.DbServerType)
 				{
-					case DbServerType.SAP_HANA:
+					case DbServerType.HANA:
 						m_archiveSchemaSql = sql.AsIdentifier(dbOrSchema) + ".";
 						break;
-					case DbServerType.SQL_SERVER:
+					case DbServerType.MSSQL:
 						m_archiveSchemaSql = sql.AsIdentifier(dbOrSchema) + ".dbo.";
 						break;
 				}

@@ -1,10 +1,7 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Providers.Components.BpAddressProvider;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Localization;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.Components;
 using System;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController

@@ -5,48 +5,26 @@ using System.Linq;
 using Timer = System.Timers.Timer;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Configuration;
 using System.Configuration.Install;
 using Fensanix.Foundation.Data.DatabaseModeling;
-using Fensanix.Foundation.IO;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.DbObjects;
-using Fensanix.Foundation.Data.Sbo.Enums;
-using Fensanix.Foundation.Data.Sbo.Interfaces;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.DbObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using System.Threading;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Enums;
 using System.Reflection;
-using Fensanix.Foundation.Data.Extensions;
 using System.Collections.Concurrent;
-using Fensanix.Foundation.Data.DistributionManagement;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.Sbo.Licensing;
 using System.Data;
 using System.Data.Common;
 using Fensanix.Foundation.Data.DbClient;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using Fensanix.Foundation.Data.Sbo.Definitions.Tables;
-using Fensanix.Foundation.Data.Definitions.Enums;
-using Fensanix.Sbo.Logex.GeneratorSharedCode;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Sbo.Logex.Data.Generators.Asn;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Enums;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.DbObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.DbObjects;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Enums.UDOs;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Enums;
-using Fensanix.Foundation.Data.Sbo.UDOs;
 using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.DbObjects.Definitions.Enums;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 {
@@ -198,7 +176,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 			s_elapsedTime = new TimeSpan(0);
 
 			DbCommand dbCommand = m_companyDbConn.CreateCommand();
-			if (m_companyDbConn.DbTool.DbServerType == DbServerType.SQL)
+			if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
 			{
 				// 900 seconds is 15 minutes, because archiving statements can run long. This is
 				// applied only for SQL Server.
@@ -266,7 +244,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 				s_log.Error("", ex);
 			}
 
-			if (m_companyDbConn.DbTool.DbServerType == DbServerType.SQL)
+			if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
 			{
 				// This holds the current table so the error message can name it. The first failing
 				// table ends the rebuild for all tables after it.
@@ -324,7 +302,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
 			//*** Collation of archive database.
 			string companyDbCollation = "";
-			if (m_companyDbConn.DbTool.DbServerType == DbServerType.SQL)
+			if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
 			{
 				dbCommand.CommandText = "SELECT collation_name FROM sys.databases WHERE database_id = DB_ID()";
 				companyDbCollation = dbCommand.ExecuteScalar().ToString();
@@ -348,7 +326,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 					// stays equal to the company value, so no collation change is queued.
 					switch (dbTool.DbServerType)
 					{
-						case DbServerType.SQL:
+						case DbServerType.MSSQL:
 							archiveDbCollation = m_archiveDbConn.CreateCommand("SELECT collation_name FROM sys.databases WHERE database_id = DB_ID()").ExecuteScalar().ToString();
 
 							//check if the ANSI tables are there, if not throw exception

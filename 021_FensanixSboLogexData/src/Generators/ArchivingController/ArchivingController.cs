@@ -10,7 +10,6 @@ using Fensanix.Foundation.Data.DatabaseModeling;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.Common;
 using Timer = System.Timers.Timer;
 namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 {
@@ -121,7 +120,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
             // Nine hundred seconds is fifteen minutes. The timeout is set on dbCmd, so it also
             // applies to every batch statement run through that command.
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MicrosoftSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                 dbCmd.CommandTimeout = 900;
             m_progressReport("Checking the exisiting records...", true, 1);
             // Lets the form repaint before the count query, which may run a long time.
@@ -326,7 +325,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                 "SELECT COUNT(", queryBuilder.AsIdentifier("DocEntry"), ")", "\r\n" +
                 " FROM ", queryBuilder.AsIdentifier("TORDENIA_COHE"), queryBuilder.WITH_NOLOCK, "\r\n" +
                 " WHERE ", queryBuilder.AsIdentifier("DocStatus"), " = ", queryBuilder.AsString('C'), " AND ", queryBuilder.AsIdentifier("UpdateDateTime"), " < ", m_maxDateSql);
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MicrosoftSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                 dbCmd.CommandTimeout = 900;
             m_progressReport("Checking the exisiting records...", true, 1);
             Application.DoEvents();
@@ -442,7 +441,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                 "SELECT COUNT(", queryBuilder.AsIdentifier("InternalKey"), ")", "\r\n" +
                 " FROM ", queryBuilder.AsIdentifier("TORDENIA_DSST"), queryBuilder.WITH_NOLOCK, "\r\n" +
                 " WHERE ", queryBuilder.AsIdentifier("UpdateDateTime"), " < ", m_maxDateSql);
-            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MicrosoftSqlServer)
+            if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                 dbCmd.CommandTimeout = 900;
             m_progressReport("Checking the exisiting records...", true, 1);
             Application.DoEvents();
@@ -478,7 +477,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                         // On SQL Server all constraints of TORDENIA_DSST are switched off inside this
                         // batch's transaction, so deleting rows that other rows still point to
                         // does not fail. It runs on every pass, even when the batch is empty.
-                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MicrosoftSqlServer)
+                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                         {
                             queryBuilder.Clear();
                             dbCmd.CommandText = queryBuilder.Append("ALTER TABLE ", queryBuilder.AsIdentifier("TORDENIA_DSST"), " NOCHECK CONSTRAINT ALL ");
@@ -520,7 +519,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                         // before this fails, the rollback also undoes the NOCHECK. CHECK
                         // CONSTRAINT ALL affects later writes and does not revalidate rows already
                         // in the table.
-                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MicrosoftSqlServer)
+                        if (m_companyDbConn.DbTool.DbServerType == DbServerType.MSSQL)
                         {
                             queryBuilder.Clear();
                             dbCmd.CommandText = queryBuilder.Append("ALTER TABLE ", queryBuilder.AsIdentifier("TORDENIA_DSST"), " CHECK CONSTRAINT ALL ");

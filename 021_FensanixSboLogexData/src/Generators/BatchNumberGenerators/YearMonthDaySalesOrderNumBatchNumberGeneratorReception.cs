@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.QueryGenerator;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;

@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.Generators.ChecksController;
-using Fensanix.Sbo.Logex.Data.Interfaces;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.ChecksController

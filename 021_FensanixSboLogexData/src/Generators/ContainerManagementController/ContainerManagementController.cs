@@ -4,20 +4,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ContainerManagementController
     using Foundation.Diagnostics;
     using Foundation.Collections;
     using Foundation.Data;
-    using Foundation.Data.Sbo.Interfaces;
     using Foundation.Data.Sbo.BusinessObjects;
     using Foundation.Data.Sbo.Providers;
-    using Foundation.Data.Sbo.Repositories;
     using Foundation.Data.Sbo.Utilities;
     using Foundation;
     
     using Foundation.Data.Sbo;
-    using Fensanix.Foundation.TordeniaFormulas.Providers;
-    using Fensanix.Foundation.TordeniaFormulas;
     using Fensanix.Sbo.Logex.Data.Utilities;
-    using Fensanix.Foundation.Collections.Linq;
     using Fensanix.Sbo.Logex.Data.Providers;
-    using Fensanix.Sbo.Logex.Data.Repositories;
 
     
     /// <summary>

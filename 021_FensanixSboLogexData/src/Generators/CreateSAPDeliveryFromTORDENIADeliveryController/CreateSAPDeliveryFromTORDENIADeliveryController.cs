@@ -2,17 +2,14 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
-using Fensanix.Foundation.Data.Params;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.CompanyConfigQueryHandler;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADeliveryController;
-using Fensanix.Sbo.Logex.Data.Interfaces;
 using Fensanix.Sbo.Logex.Data.Providers;
 using ICreateSAPDeliveryFromTORDENIADeliveryController = Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADeliveryController.ICreateSAPDeliveryFromTORDENIADeliveryController;
 

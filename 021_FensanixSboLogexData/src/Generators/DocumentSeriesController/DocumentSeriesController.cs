@@ -7,7 +7,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 
 
-using Fensanix.Sbo.Logex.Data.Common;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Connectors;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;

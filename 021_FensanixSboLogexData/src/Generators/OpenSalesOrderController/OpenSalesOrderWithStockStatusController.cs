@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Helpers;
 using Fensanix.Sbo.Logex.Data.Providers;
 namespace Fensanix.Sbo.Logex.Data.Generators.OpenSalesOrderController
 {

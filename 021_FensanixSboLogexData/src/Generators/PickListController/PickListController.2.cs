@@ -11,10 +11,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
     using Foundation.Data.Sbo.Providers;
     using Foundation.Diagnostics;
     using Foundation.Utilities;
-    using Tordenia.Common;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;
-    using Fensanix.Sbo.Logex.Data.DataObjects.Entities;
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
 

@@ -1,26 +1,19 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Fensanix.DbAccess.Factory;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.QueryObjects;
-using Fensanix.Foundation.Data.Sbo.SearchObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Generators.ItemMaster;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.ScriptObjects;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
-using Fensanix.Sbo.Logex.Framework;
 using System.Collections.ObjectModel;
 using SAPbobsCOM;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Data.Converters;
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 {
     /// <summary>

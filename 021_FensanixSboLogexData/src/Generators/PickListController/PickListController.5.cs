@@ -3,17 +3,11 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Database;
-using Fensanix.Foundation.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Transactions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.DataObjects;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.GS1.Constants;
-using Fensanix.Foundation.GS1.Utilities;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Shared;
 

@@ -10,23 +10,17 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Foundation.Data.Sbo.ExtensionMethods;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.Data.BlankDocs;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using SAPbobsCOM;
-using Fensanix.Foundation.Data.Sbo.Providers.Filters;
-using Fensanix.Sbo.Logex.Data.Factories;
 using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Data.MessageObjects.PickListCreation;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 {

@@ -14,7 +14,6 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
-using Fensanix.Sbo.Logex.Shared.SharedObjects.GSP;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 {

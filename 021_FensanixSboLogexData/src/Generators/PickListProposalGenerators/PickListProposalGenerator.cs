@@ -7,10 +7,6 @@ using System.Reflection;
 using System.Transactions;
 
 using Fensanix.Foundation;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.BusinessObjects;
-using Fensanix.Foundation.Data.Common.Providers;
-using Fensanix.Foundation.Data.Common.Utilities;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

@@ -10,11 +10,9 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.GeneratorParams;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Data.SqlCommandStringExtensionMethods;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators

@@ -1,24 +1,15 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Commands;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Exceptions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.ServiceCommunication;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Utilities;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Managers;
-using Fensanix.Foundation.Data.Sbo.Managers.BalanceCheck;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.VerificationRecords;
-using Fensanix.Foundation.Database;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Commands.PickList;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
@@ -28,18 +19,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Commands.SboQueries;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Utilities.RecordsetWrappers;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Commands.WarehouseConfiguration;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Utilities;
-using Fensanix.Sbo.Logex.Data.DataObjects.OtherObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.DataPackages;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Utilities.Interfaces;
-using Fensanix.Sbo.Logex.Data.Commands;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Providers.ItemProviders;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 {

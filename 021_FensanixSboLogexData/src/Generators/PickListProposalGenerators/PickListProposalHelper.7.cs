@@ -7,12 +7,8 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Utilities.Types;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.WMS;
-using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators.Builders;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators

@@ -394,7 +394,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 		public void HanaLockOnTordeniaDocumentLineLockTable(Collection<DocumentRef> salesDocRefs)
 		{
 			// The row locking below is used only on HANA; other servers return at once.
-			if(Connection.DbTool.DbServerType != DbServerType.Hana)
+			if(Connection.DbTool.DbServerType != DbServerType.HANA)
 			{
 				return;
 			}

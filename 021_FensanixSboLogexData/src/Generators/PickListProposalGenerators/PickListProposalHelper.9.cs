@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;

@@ -12,15 +12,12 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.IO;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Objects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
-using Fensanix.Sbo.Logex.Data.WhsOptimization.Extensions.PickListProposalGenerators;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 {

@@ -14,7 +14,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Exceptions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;

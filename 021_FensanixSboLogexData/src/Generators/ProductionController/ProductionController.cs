@@ -4,7 +4,6 @@ using System.Reflection;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Common;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.ProductionController
 {

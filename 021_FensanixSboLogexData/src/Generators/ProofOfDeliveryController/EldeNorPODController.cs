@@ -1,6 +1,5 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Generators;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
@@ -11,7 +10,6 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Strings;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;

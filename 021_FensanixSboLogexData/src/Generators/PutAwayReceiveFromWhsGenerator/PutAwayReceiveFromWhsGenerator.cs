@@ -2,7 +2,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.XmlSettings;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PutAwayGenerator;

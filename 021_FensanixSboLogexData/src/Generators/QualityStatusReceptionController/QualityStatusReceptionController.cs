@@ -8,7 +8,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.QualityStatusReceptionController
     using Foundation.Data.Sbo;
     using Foundation.Data.Sbo.BusinessObjects;
     using Foundation.Data.Sbo.Providers;
-    using Foundation.Data.Sbo.Providers.SboPriceList;
     using Foundation.Data.Sbo.Utilities;
     using Foundation.Diagnostics;
 

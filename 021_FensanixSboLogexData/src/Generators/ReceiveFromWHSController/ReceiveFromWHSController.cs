@@ -1,16 +1,6 @@
-using Fensanix.Foundation.Base;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Common.ConfigurationValues;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.QueryBuilder;
-using Fensanix.Foundation.Data.Common.Schema;
-using Fensanix.Foundation.Data.Sbo.Common.Schema;
-using Fensanix.Foundation.Licensing.Models;
-using Fensanix.Sbo.Logex.Data.Common.QueryReceiveFromWHSController;
-using Fensanix.Sbo.Logex.Data.Common.Schema;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Sbo.Logex.Data.Common.Models;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
 

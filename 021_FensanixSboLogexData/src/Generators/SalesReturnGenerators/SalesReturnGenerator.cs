@@ -7,7 +7,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 
 
-using Fensanix.Sbo.Logex.Data.Common;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.SalesReturnGenerators
 {

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Validators;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

@@ -11,12 +11,10 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Localizations.SboResources;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Localizations.SboResources;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.SerialNumberController

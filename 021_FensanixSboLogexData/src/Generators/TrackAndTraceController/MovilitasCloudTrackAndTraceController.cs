@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
@@ -11,11 +10,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Sbo.Logex.Common;
-using Fensanix.Sbo.Logex.Common.License;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Option;
-using Fensanix.Sbo.Logex.Data.Option.Scan;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.TrackAndTraceController
 {

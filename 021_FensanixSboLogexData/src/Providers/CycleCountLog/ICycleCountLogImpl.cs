@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using Fensanix.Foundation.Data.Interfacing.QueryGenerators.ToBeMoved;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.ORMapping;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Data.Validators;
 
 namespace Fensanix.Sbo.Logex.Data.Providers.CycleCountLog
 {

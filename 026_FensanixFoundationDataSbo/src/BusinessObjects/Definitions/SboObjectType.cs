@@ -27,6 +27,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
         ProductionOrders = BoObjectTypes.oProductionOrders,
         oProductTrees = BoObjectTypes.oProductTrees,
         oItems = BoObjectTypes.oItems,
+        BusinessPartner = BoObjectTypes.oBusinessPartners,
         AlternateItems = BoObjectTypes.oAlternateCatNum,
         oBarCode = 1470000062,
         oPriceLists = BoObjectTypes.oPriceLists,

@@ -49,6 +49,15 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         public abstract void UpdateBO(T bo, bool onlyUpdateHeader, bool baseDocumentIsClosing);
 
         /// <summary>
+        /// Updates a business object, header and lines; passes false for both flags.
+        /// </summary>
+        /// <param name="bo">Business object.</param>
+        public void UpdateBO(T bo)
+        {
+            this.UpdateBO(bo, false, false);
+        }
+
+        /// <summary>
         /// Adds a business object.
         /// </summary>
         /// <param name="bo">Business object.</param>

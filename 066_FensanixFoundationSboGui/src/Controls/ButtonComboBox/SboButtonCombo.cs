@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.SboGui.Controls.Events;
 using Fensanix.Foundation.SboGui.Data;
 using System;
 using System.Collections.ObjectModel;
@@ -161,7 +160,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ButtonComboBox
                         break;
                     case SboItemEventType.DROP:
                         break;
-                    case SboItemEventType.MATRIX_COLLAPSED:
+                    case SboItemEventType.MATRIX_COLLAPSE_PRESSED:
                         break;
 
                     case SboItemEventType.MENU_CLICK:

@@ -52,7 +52,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ButtonComboBox
 
         public SboButtonComboBoxValidValue AddLocalizedDescription(string value, string localizationKeyDescription, Localizer screenLocalizer)
         {
-            string description = screenLocalizer.GetMessage(localizationKeyDescription);
+            string description = LocalizerHelper.GetMessage(screenLocalizer, localizationKeyDescription);
 
             // Long descriptions keep only their last 47 characters behind "...", so the result is
             // exactly 50; e.g. a 60-character text drops its first 13 characters.
@@ -78,7 +78,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ButtonComboBox
         {
             // The localized message becomes the stored value, not the description, so the stored
             // value depends on the localizer's current messages.
-            string value = screenLocalizer.GetMessage(localizationKeyValue);
+            string value = LocalizerHelper.GetMessage(screenLocalizer, localizationKeyValue);
 
             return new SboButtonComboBoxValidValue
             {

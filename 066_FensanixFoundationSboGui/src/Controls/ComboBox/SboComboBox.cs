@@ -162,7 +162,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
                 s_log.Error(String.Format("Error when processing event of type '{0}' on ComboBox '{1}'", e.EventType.ToString(), this.UniqueID), ex);
                 // Any other exception gets a generic localized message listing the event type, the
                 // combo box id and the exception text.
-                parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.ComboBoxEvent", "Error when processing event of type '{0}' on ComboBox '{1}'. Error: '{2}'", SboStatusBarMessageTime.ShortTime, SboStatusBarMessageType.Error, e.EventType.ToString(), this.UniqueID, ex.Message);
+                parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.ComboBoxEvent", "Error when processing event of type '{0}' on ComboBox '{1}'. Error: '{2}'", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error, e.EventType.ToString(), this.UniqueID, ex.Message);
             }
             return result;
         }

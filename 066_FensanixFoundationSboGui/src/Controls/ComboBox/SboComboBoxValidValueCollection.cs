@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Globalization;
+using Fensanix.Foundation.SboGui.Controls.Grid;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.Utilities;
 using SAPbouiCOM;
@@ -65,6 +66,11 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
         public SboComboBoxValidValueCollection(SboMatrixComboBoxColumn column)
         {
             this.m_validValues = column.InternalSboColumnObject.ValidValues;
+        }
+
+        public SboComboBoxValidValueCollection(SboGridComboBoxColumn column)
+        {
+            this.m_validValues = ((ComboBoxColumn)column.InternalSboColumnObject).ValidValues;
         }
 
         [CLSCompliant(false)]

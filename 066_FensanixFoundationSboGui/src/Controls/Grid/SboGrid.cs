@@ -152,15 +152,23 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
 
         public SboGridColumnCollection Columns { get; }
 
+        /// <summary>
+        /// Redraws the form that holds the grid.
+        /// </summary>
+        public void Refresh()
+        {
+            InternalSboItemObject.Form.Update();
+        }
+
         public SboGridSelectionMode SelectionMode
         {
             get
             {
-                return this.InternalSboGridObject.SelectionMode;
+                return (SboGridSelectionMode)this.InternalSboGridObject.SelectionMode;
             }
             set
             {
-                this.InternalSboGridObject.SelectionMode = value;
+                this.InternalSboGridObject.SelectionMode = (SAPbouiCOM.BoMatrixSelect)value;
                 // The grid is refreshed after changing the mode.
                 this.Refresh();
             }
@@ -327,7 +335,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
                 // no longer found on a second call.
                 if (columnLocalizationKeys.TryGetValue(ct.Caption, out locKey))
                 {
-                    ct.Caption = screenLocalizer.GetMessage(locKey);
+                    ct.Caption = LocalizerHelper.GetMessage(screenLocalizer, locKey);
                 }
             }
         }

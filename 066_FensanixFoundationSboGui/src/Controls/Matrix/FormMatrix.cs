@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.SboGui.Data;
 
 namespace Fensanix.Foundation.SboGui.Controls.Matrix

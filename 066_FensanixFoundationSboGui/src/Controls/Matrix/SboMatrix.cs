@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Diagnostics.Exceptions;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Data;
 using SAPbouiCOM;
@@ -135,8 +134,8 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
         /// </summary>
         public SboMatrixSelectionMode SelectionMode
         {
-            get { return InternalSboMatrixObject.SelectionMode; }
-            set { InternalSboMatrixObject.SelectionMode = value; }
+            get { return (SboMatrixSelectionMode)InternalSboMatrixObject.SelectionMode; }
+            set { InternalSboMatrixObject.SelectionMode = (BoMatrixSelect)value; }
         }
 
         /// <summary>
@@ -279,7 +278,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
                 {
                     parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.MatrixEvent",
                             "Error when processing event of type '{0}' on Matrix '{1}'. Error: '{2}'",
-                            SboStatusBarMessageTime.Infinite, SboStatusBarMessageType.Error,
+                            SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error,
                              e.EventType.ToString(), UniqueID, ex.Message);
                 }
             }
@@ -288,7 +287,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
                 s_log.Error(string.Format("Error when processing event of type '{0}' on Matrix '{1}'", e.EventType.ToString(), UniqueID), ex);
                 parent.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.MatrixEvent",
                     "Error when processing event of type '{0}' on Matrix '{1}'. Error: '{2}'",
-                    SboStatusBarMessageTime.Infinite, SboStatusBarMessageType.Error,
+                    SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error,
                     e.EventType.ToString(), UniqueID, ex.Message);
             }
 

@@ -74,7 +74,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
                 // The SBO column is created under the item's UniqueID; UniqueID reads
                 // InternalSboColumnObject, so the item must already carry a column object at this
                 // point.
-                item.InternalSboColumnObject = InternalSboColumnsObject.Add(item.UniqueID, type);
+                item.InternalSboColumnObject = InternalSboColumnsObject.Add(item.UniqueID, (SAPbouiCOM.BoFormItemTypes)type);
                 // Adding an ID that is already cached goes to TordeniaDictionary.Add, so whatever
                 // that does with a duplicate key happens here.
                 m_columns.Add(item.UniqueID, item);
@@ -146,7 +146,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
             {
                 SboControlType type = SboAttributeHelper.GetControlType(typeof(T)).Value;
                 T column = new T();
-                column.InternalSboColumnObject = InternalSboColumnsObject.Add(uniqueID, type);
+                column.InternalSboColumnObject = InternalSboColumnsObject.Add(uniqueID, (SAPbouiCOM.BoFormItemTypes)type);
 
                 // The created column is cached so that a later lookup by this ID returns the same
                 // instance.
@@ -180,7 +180,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
                 {
                     // An uncached column is wrapped according to its SBO control type and cached
                     // through Get.
-                    SboControlType type = this.InternalSboColumnsObject.Item(uniqueID).Type;
+                    SboControlType type = (SboControlType)this.InternalSboColumnsObject.Item(uniqueID).Type;
 
                     switch (type)
                     {
@@ -230,7 +230,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
                 SboMatrixColumn column = null;
 
                 // Index lookups bypass the ID cache, so each call returns a new wrapper.
-                SboControlType type = this.InternalSboColumnsObject.Item(index).Type;
+                SboControlType type = (SboControlType)this.InternalSboColumnsObject.Item(index).Type;
 
                 switch (type)
                 {

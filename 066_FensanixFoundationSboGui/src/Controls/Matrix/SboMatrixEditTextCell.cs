@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.SboGui.Controls.EditText;
 
 namespace Fensanix.Foundation.SboGui.Controls.Matrix
 {

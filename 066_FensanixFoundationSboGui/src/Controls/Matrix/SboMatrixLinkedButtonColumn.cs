@@ -24,12 +24,12 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
             get
             {
                 // Reads the business object type that the link button opens.
-                return InternalLinkedButtonObject.LinkedObject;
+                return (SboBusinessObjectType)InternalLinkedButtonObject.LinkedObject;
             }
 
             set
             {
-                InternalLinkedButtonObject.LinkedObject = value;
+                InternalLinkedButtonObject.LinkedObject = (SAPbouiCOM.BoLinkedObject)value;
             }
         }
 

@@ -25,13 +25,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Code";
 				public const string DESCR = "GS1 UOM code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 			public static class Name
 			{
 				public const string NAME = "Name";
 				public const string DESCR = "GS1 UOM name";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 			public static class FensanixUom
 			{
@@ -41,13 +41,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_FensanixUom";
 				public const string DESCR = "Corresponding Fensanix UOM. Reference to OUOM.UomCode";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				/// <summary>
 				/// The field holds at most 8 alphanumeric characters, so longer UOM codes cannot be
 				/// stored.
 				/// </summary>
 				public const int SIZE = 8;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 		}
 	}

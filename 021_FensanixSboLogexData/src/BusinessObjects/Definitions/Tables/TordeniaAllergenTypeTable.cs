@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the size of the object.
@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
 

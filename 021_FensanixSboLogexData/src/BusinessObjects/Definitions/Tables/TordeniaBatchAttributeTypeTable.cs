@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Convertor";
                 public const string DESCR = "Convertor";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// The size is 8 because the convertor code is stored in TORDENIA_ITBA.ValueConvertor,
                 /// which has a length of 8.
@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// This is an integer column. The name suggests it sets an ordering among attribute
                 /// types.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TranslationKey";
                 public const string DESCR = "The key for translation";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 100;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -49,7 +49,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_AI";
                 public const string DESCR = "AI";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string LINKED_TABLE = "@TORDENIA_APID";
@@ -58,7 +58,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
             }
 
@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Name";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

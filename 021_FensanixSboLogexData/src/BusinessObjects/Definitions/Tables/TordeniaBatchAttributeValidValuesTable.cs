@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_BatchAttributeType";
                 public const string DESCR = "Batch attribute type";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string LINKED_TABLE = TordeniaBatchAttributeTypeTable.NAME;
@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Value";
                 public const string DESCR = "Value";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// This is 254 so that a valid value fits the AttributeValue column of TORDENIA_ITBA,
                 /// which also holds 254.
@@ -38,7 +38,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
             }
 
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Name";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_BoxType";
                 public const string DESCR = "BoxType";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_CompartmentNr";
                 public const string DESCR = "CompartmentNr";
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 0;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// Free text up to 30 characters, with no linked table, so divider values are not
                 /// checked against a list.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 30;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -81,7 +81,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_ItemCode";
                 public const string DESCR = "Item Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// This is plain alpha with no link to the item master, so an item code that does
                 /// not exist is not rejected at the field level.
@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// A float with the Quantity subtype, so it follows the company's quantity decimal
                 /// setting and not a fixed precision.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }

@@ -31,7 +31,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// No SIZE or SUB_TYPE is declared here, unlike most columns in these files, so the
                 /// definition code's defaults apply.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             #endregion NumberOfCompartments

@@ -40,13 +40,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Check to add returnable items";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "C";
@@ -69,13 +69,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Default Currency";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 3;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -95,13 +95,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Default log. car.";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 50;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -121,13 +121,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Enter specific pallet nr.?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -150,13 +150,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Group purchase delivery to 1 delivery";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "C";
@@ -179,13 +179,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Group sales delivery to 1 delivery";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "C";
@@ -208,13 +208,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Has no identical logistic units?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -237,13 +237,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Has no labels at reception?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -266,13 +266,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Has no logistic carriers at reception?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -295,13 +295,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Never delivers mixed logistic units?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -324,13 +324,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Linked business partner";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 15;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -350,13 +350,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Pallet packing type";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 3;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "P";
@@ -376,13 +376,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Pick list type";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 50;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Table name, to which the column is linked</summary>
                 public const string LINKED_TABLE = "@TORDENIA_PLTY";
@@ -406,13 +406,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Sales/purchase remark";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Memo;
+                public const SboFieldType TYPE = SboFieldType.Memo;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 254;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -433,13 +433,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Show sales/purchase remark pop-up";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }

@@ -22,9 +22,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public static class Sequence
             {
                 public const string NAME = "U_Sequence";
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DESCR = "Sequence";
             }
         }

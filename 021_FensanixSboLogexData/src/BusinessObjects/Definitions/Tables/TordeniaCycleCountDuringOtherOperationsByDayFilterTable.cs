@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_OtherOperationType";
                 public const string DESCR = "OtherOperationTypeForCycleCount";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// A single character. Code that reads this field has to agree on which letters
                 /// stand for which operation type.
@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
             }
 
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_Friday";
                 public const string DESCR = "Friday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Monday";
                 public const string DESCR = "Monday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -87,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Saturday";
                 public const string DESCR = "Saturday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -99,7 +99,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Sunday";
                 public const string DESCR = "Sunday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -111,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Thursday";
                 public const string DESCR = "Thursday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -123,7 +123,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Tuesday";
                 public const string DESCR = "Tuesday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Wednesday";
                 public const string DESCR = "Wednesday";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }

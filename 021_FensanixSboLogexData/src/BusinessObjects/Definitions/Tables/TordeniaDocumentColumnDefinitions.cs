@@ -15,27 +15,27 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
         {
             public const string NAME = "U_TORDENIA_CMRN";
             public const string DESCR = "The CMR number";
-            public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             public const int SIZE = 20;
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
 
         public static class DriverName
         {
 	        public const string NAME = "U_TORDENIA_DRNA";
 	        public const string DESCR = "The name of the driver";
-            public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
 	        public const int SIZE = 100;
-	        public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+	        public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
 
         public static class LicensePlate
         {
 	        public const string NAME = "U_TORDENIA_LIPL";
 	        public const string DESCR = "The license plate";
-            public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
 	        public const int SIZE = 100;
-	        public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+	        public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
 
         /// <summary>
@@ -45,16 +45,16 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
         {
             public const string NAME = "U_TORDENIA_PSSD";
             public const string DESCR = "The TORDENIA sales shipping number";
-            public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
         }
 
         public static class TrailerNumber
         {
             public const string NAME = "U_TORDENIA_TRNR";
             public const string DESCR = "The trailer number";
-            public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             public const int SIZE = 100;
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.DATE;
+                public const SboFieldType TYPE = SboFieldType.Date;
             }
         }
         #endregion

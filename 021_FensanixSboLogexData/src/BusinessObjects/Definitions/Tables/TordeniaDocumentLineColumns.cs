@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -80,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
         }
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -134,7 +134,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Numeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -161,7 +161,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Numeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -188,7 +188,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -219,7 +219,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -246,7 +246,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -277,7 +277,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -304,7 +304,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -362,7 +362,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -393,7 +393,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -401,7 +401,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Numeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -447,7 +447,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Sub type of the column
             /// </summary>
@@ -470,7 +470,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Sub type of the column
             /// </summary>
@@ -493,7 +493,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -524,7 +524,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -551,7 +551,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -578,7 +578,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -605,7 +605,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -613,7 +613,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
         }
 
         /// <summary>
@@ -632,7 +632,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -659,7 +659,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -690,7 +690,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -718,7 +718,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -745,7 +745,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -753,7 +753,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
         }
 
         /// <summary>
@@ -772,7 +772,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -799,7 +799,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -826,7 +826,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -853,7 +853,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -861,7 +861,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Price;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Price;
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -911,7 +911,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -946,7 +946,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Memo;
+            public const SboFieldType TYPE = SboFieldType.Memo;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -973,7 +973,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -1000,7 +1000,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -1027,7 +1027,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.None;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -1054,7 +1054,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type of the column
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Float;
+            public const SboFieldType TYPE = SboFieldType.Float;
             /// <summary>
             /// Size of the column
             /// </summary>
@@ -1062,7 +1062,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type of the column
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
         }       
     }
 }

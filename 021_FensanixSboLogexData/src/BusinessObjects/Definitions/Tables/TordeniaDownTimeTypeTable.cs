@@ -23,13 +23,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "The name";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

@@ -23,21 +23,21 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Canceled";
                 public const string DESCR = "Is the record canceled? N - Not canceled, Y - Canceled";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Code
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "The name of the driver";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

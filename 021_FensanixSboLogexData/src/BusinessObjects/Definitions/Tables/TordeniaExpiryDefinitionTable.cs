@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Expiry definition code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -31,7 +31,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_DAYS";
                 public const string DESCR = "Days";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ENDM";
                 public const string DESCR = "Expire at the end of the month";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_ALPHANUMERIC_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// SIZE 1 allows only a single letter such as "Y" or "N".
                 /// </summary>
@@ -55,21 +55,21 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_MONT";
                 public const string DESCR = "Months";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Expiry definition name";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Years
             {
                 public const string NAME = "U_TORDENIA_YEAR";
                 public const string DESCR = "Years";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
         }
     }

@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Freight charges definition code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_COST";
                 public const string DESCR = "Cost";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SUM;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.Price;
             }
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_FCDE";
                 public const string DESCR = "Freight Code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_MDPR";
                 public const string DESCR = "Min. document price";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SUM;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.Price;
             }
@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Freight charges definition name";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -71,7 +71,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SHTY";
                 public const string DESCR = "Shipping type code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
         }
     }

@@ -14,12 +14,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public static class PriceByWeight
             {
                 public const string NAME = "U_TORDENIA_PRPW";
-                public const SboFieldType TYPE = SboFieldType.RATE;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
                 /// <summary>
                 /// RATE field; the subtype limits values to those greater than zero.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.RATE_PICTURE_GREATER_THAN_ZERO;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Rate;
                 public const string DESCR = "Price by weight";
             }
         }

@@ -35,7 +35,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
             }
 
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Name";
                 public const string DESCR = "Name";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 100;
             }
 
@@ -65,7 +65,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SNFO";
                 public const string DESCR = "Serial Format";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// 254 characters, so the whole pattern must fit within that limit.
                 /// </summary>

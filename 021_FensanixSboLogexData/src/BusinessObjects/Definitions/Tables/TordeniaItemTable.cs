@@ -132,7 +132,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// reads these members generically must not expect them to exist, because
                 /// referencing ItemLabelReportKey.SIZE does not compile.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
             public static class ItemLabelReportNumberOfCopies
             {
@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// No DEFAULT_VALUE is defined, so this field has no default set from this
                 /// definition.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -380,7 +380,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_UOMD";
                 public const string DESCR = "Uom decimals";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Number of decimals as an integer, defaulting to 0. For example, a value of 2
                 /// would allow quantities such as 1.25 in this unit.
@@ -392,7 +392,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_UM2D";
                 public const string DESCR = "Uom2 decimals";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const string DEFAULT_VALUE = "0";
             }
 
@@ -556,7 +556,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SLID";
                 public const string DESCR = "Shelf life of article in days";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Whole days only because the type is Integer. For example, 30 represents a 30-day
                 /// shelf life, and the default is 0.
@@ -567,7 +567,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_APDP";
                 public const string DESCR = "The allowed deviation for production (Percentage)";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Integer percentage, so 5 stands for 5% and fractions such as 2.5 cannot be
                 /// stored.
@@ -578,7 +578,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_APPP";
                 public const string DESCR = "The additional quantity picking for production (Percentage)";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Integer percentage of extra quantity to pick for production. For example, 10 on
                 /// a requirement of 200 gives 20 extra, and the default 0 adds nothing.
@@ -775,7 +775,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// The Path subtype marks this Alpha field as holding a file path. The path is
                 /// limited to 200 characters.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Path;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Link;
             }
             public static class PackingRemarks
             {
@@ -971,7 +971,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SLDR";
                 public const string DESCR = "Reception: Shelf life of article in days";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Whole days as an integer, defaulting to 0. This is separate from
                 /// ShelfLifeInDays.

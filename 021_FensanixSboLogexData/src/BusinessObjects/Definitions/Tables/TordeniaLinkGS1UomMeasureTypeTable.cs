@@ -33,27 +33,27 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_AI";
                 public const string DESCR = "Appl. Identifier";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 4;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class GS1MeasureTypeCode
             {
                 public const string NAME = "U_GS1MeasureTypeCode";
                 public const string DESCR = "The GS1 Measure type code. Reference to @TORDENIA_GSMT.Code";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 8;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class GS1UomCode
             {
                 public const string NAME = "U_GS1UomCode";
                 public const string DESCR = "The GS1 UOM code. Reference to @TORDENIA_GSUM.Code";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 8;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 17 "TordeniaLinkPackLineZone.table.xml"
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 #line hidden
 
 #line 17 "TordeniaLinkPackLineZone.table.xml"
@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 17 "TordeniaLinkPackLineZone.table.xml"
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 #line hidden
             }
 #line 18 "TordeniaLinkPackLineZone.table.xml"
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 18 "TordeniaLinkPackLineZone.table.xml"
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 #line hidden
 
 #line 18 "TordeniaLinkPackLineZone.table.xml"
@@ -94,7 +94,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 18 "TordeniaLinkPackLineZone.table.xml"
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 #line hidden
             }
         }

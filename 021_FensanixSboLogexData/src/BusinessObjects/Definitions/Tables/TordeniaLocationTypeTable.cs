@@ -19,14 +19,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "The name of the row";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_SHORT_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_3PAC";
                 public const string DESCR = "3PL active?";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_ALPHANUMERIC_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -48,7 +48,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_3PIT";
                 public const string DESCR = "3PL item code";
-                public const SboFieldType TYPE = SboFieldType.SBO_DT_ALPHANUMERIC_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }

@@ -48,7 +48,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
         
                 /// <summary>
                 /// The column size.
@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
         
                 /// <summary>
                 /// The column size.
@@ -136,7 +136,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
         
                 /// <summary>
                 /// The column size.
@@ -83,7 +83,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
         
                 /// <summary>
                 /// The column size.
@@ -114,7 +114,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
         
                 /// <summary>
                 /// The column size.
@@ -140,7 +140,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// <summary>
                 /// The column type.
                 /// </summary>
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
             }
         }
     }

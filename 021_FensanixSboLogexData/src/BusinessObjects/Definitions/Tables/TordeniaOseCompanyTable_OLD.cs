@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
     /// The attribute names the standard column set this table is documented with; its own columns
     /// are listed below.
     /// </summary>
-    [SboCertificationDocGenColumnDescr(typeof(TordeniaUserTableMasterDataColumns))]
+    [SboCertificationDocGenColumnDescr(typeof(TordeniaUserTableMasterDataV1Table.Columns))]
     public static class TordeniaOseCompanyTable_OLD
     {
         /// <summary>

@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfAlphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfAlphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

@@ -54,9 +54,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_UseForPicking";
                 public const string DESCR = "Use for picking";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "Y";
             }
 
@@ -67,9 +67,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UseForZonePicking";
                 public const string DESCR = "Use for Zone Picking";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "Y";
             }
 
@@ -80,9 +80,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UseForMultiPicking";
                 public const string DESCR = "Use for Multi Picking";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "Y";
             }
 
@@ -93,9 +93,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UseForAdHocPicking";
                 public const string DESCR = "Use for Ad hoc Picking";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "Y";
             }
 
@@ -110,9 +110,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_NumberOfPallets";
                 public const string DESCR = "Number of pallets";
-                public const SboFieldType TYPE = SboFieldType.Number;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 10;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "0";
             }
 
@@ -127,9 +127,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_PrintAftItemPicked";
                 public const string DESCR = "Print after item picked";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -145,9 +145,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_ASUP";
                 public const string DESCR = "Split PL on item pick type?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -157,9 +157,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ASU2";
                 public const string DESCR = "Split PL on item pick type 2?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -169,9 +169,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ASSP";
                 public const string DESCR = "Always status picked?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -181,9 +181,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AHEI";
                 public const string DESCR = "Ask height?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -197,9 +197,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_AHES";
                 public const string DESCR = "Ask height Sub SSCC?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT = "N";
             }
 
@@ -210,9 +210,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ALEN";
                 public const string DESCR = "Ask length?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -222,9 +222,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ALES";
                 public const string DESCR = "Ask length Sub SSCC?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT = "N";
             }
 
@@ -235,9 +235,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AWGT";
                 public const string DESCR = "Ask weight?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -247,9 +247,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AWGS";
                 public const string DESCR = "Ask weight Sub SSCC?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT = "N";
             }
 
@@ -260,9 +260,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AWID";
                 public const string DESCR = "Ask width?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -272,9 +272,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AWIS";
                 public const string DESCR = "Ask width Sub SSCC?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT = "N";
             }
             
@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
             }
 
@@ -301,7 +301,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Name";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 100;
             }
             
@@ -316,9 +316,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_NumOfPlPerWave";
                 public const string DESCR = "Num of PL per Wave";
-                public const SboFieldType TYPE = SboFieldType.Number;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 10;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "0";
             }
 
@@ -333,9 +333,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_FullPalletPLTY";
                 public const string DESCR = "Full-pallet PickList Type (split picklist)";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -345,9 +345,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ItemPickPLTY";
                 public const string DESCR = "Item-pick PickList Type (split picklist)";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -361,9 +361,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_UCRP";
                 public const string DESCR = "Use for Cash register packing?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -374,9 +374,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PROD";
                 public const string DESCR = "Use for Production?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
         }

@@ -24,9 +24,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public static class ExpressLeadTimeInDays
             {
                 public const string NAME = "U_ExprLeadTimeInDays";
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DESCR = "Express Lead time (in days)";
             }
 
@@ -36,9 +36,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public static class NormalLeadTimeInDays
             {
                 public const string NAME = "U_NormLeadTimeInDays";
-                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DESCR = "Normal Lead time (in days)";
             }
 

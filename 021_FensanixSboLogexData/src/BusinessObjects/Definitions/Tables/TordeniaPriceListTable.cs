@@ -28,9 +28,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SALDOC_DEF";
                 public const string DESCR = "Default in Sales Line Detail Form";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -38,9 +38,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SALDOC_VIS";
                 public const string DESCR = "Visible in Sales Line Detail Form";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -52,36 +52,36 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_UOM2PRICEUDF";
                 public const string DESCR = "UOM2 Item Price UDF";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Uom2PrudUDF
             {
                 public const string NAME = "U_TORDENIA_UOM2PRUD_UDF";
                 public const string DESCR = "UOM2 Item Price update date UDF";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class ValidFromUDF
             {
                 public const string NAME = "U_TORDENIA_VALIDFROM_UDF";
                 public const string DESCR = "Pricelist valid from UDF";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class ValidTillUDF
             {
                 public const string NAME = "U_TORDENIA_VALIDTILL_UDF";
                 public const string DESCR = "Pricelist valid till UDF";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

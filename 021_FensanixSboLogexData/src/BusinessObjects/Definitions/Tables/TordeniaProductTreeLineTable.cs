@@ -1,8 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business.Report;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business.UDT;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
@@ -115,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class QuantityTolerancePercentage {
                 public const string NAME = "U_TORDENIA_QTYTOLPCT";
                 public const string DESCR = "Qty tolerance %";
-                public const SboFieldType TYPE = SboFieldType.Sum;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
             }
 
@@ -125,7 +122,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class WeighOrderBatchQuantity {
                 public const string NAME = "U_TORDENIA_WOBQ";
                 public const string DESCR = "Weigh order batch quantity";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 10;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }

@@ -24,9 +24,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ISWA";
                 public const string DESCR = "Is waste?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
                         
@@ -77,7 +77,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRDB";
                 public const string DESCR = "The Production batch";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             public static class LogisticUnitIdentificationKey

@@ -39,9 +39,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class AllowToPickForLineUp {
                 public const string NAME = "U_TORDENIA_APLU";
                 public const string DESCR = "Allow to pick for line up?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -52,21 +52,21 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class BatchesToPick {
                 public const string NAME = "U_TORDENIA_BTPK";
                 public const string DESCR = "Batch(es) to pick";
-                public const SboFieldType TYPE = SboFieldType.db_Memo;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 /// <summary>
                 /// Memo rather than alpha, so the batch text can run longer than an alpha column
                 /// allows.
                 /// </summary>
                 public const int SIZE = 2000;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class BestBeforeDateOption {
                 public const string NAME = "U_TORDENIA_BBDO";
                 public const string DESCR = "Best before date option";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "D";
             }
 
@@ -77,9 +77,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class HasToBeLinedUp {
                 public const string NAME = "U_TORDENIA_HBLU";
                 public const string DESCR = "Has to be lined up?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -106,18 +106,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class Optional {
                 public const string NAME = "U_TORDENIA_OPTI";
                 public const string DESCR = "Is the item optional?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
             public static class OrderStartCondition {
                 public const string NAME = "U_TORDENIA_OWORSTARTCOND";
                 public const string DESCR = "Prod. order start condition";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -128,24 +128,24 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class QuantityPicked {
                 public const string NAME = "U_TORDENIA_QTYP";
                 public const string DESCR = "Quantity Picked";
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 /// <summary>
                 /// For float columns the sub type decides how the value is treated, which is why
                 /// SIZE stays 0.
                 /// </summary>
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             public static class QuantityTolerancePercentage {
                 public const string NAME = "U_TORDENIA_QTYTOLPCT";
                 public const string DESCR = "Qty tolerance %";
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 /// <summary>
                 /// No SIZE is defined here, unlike QuantityPicked, so code that reads SIZE from
                 /// every float column cannot be used for this one.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
             }
 
             public static class Warehouse {
@@ -159,17 +159,17 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
                 /// db_Numeric holds whole numbers, so this weigh order batch quantity cannot keep
                 /// fractions, unlike the float quantity columns.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 10;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class WeighingNeeded {
                 public const string NAME = "U_TORDENIA_WENE";
                 public const string DESCR = "Weighing needed?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
         }

@@ -6,10 +6,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.Sbo.Dal.Requests;
-using Fensanix.Sbo.Logex.Data.DocumentHistory.ObjectModel;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Views;
 
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables

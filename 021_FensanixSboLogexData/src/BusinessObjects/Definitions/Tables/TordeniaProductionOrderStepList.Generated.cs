@@ -4,8 +4,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.Sbo.Dal.Requests;
-using Fensanix.Sbo.Logex.Data.DocumentHistory.ObjectModel;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 {

@@ -47,13 +47,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Batch Number";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 36;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -74,13 +74,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Batch Number 2";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 36;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Best before date";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Date;
+                public const SboFieldType TYPE = SboFieldType.Date;
 
                 #endregion
             }
@@ -156,7 +156,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string LONG_DESCR = "The current production batch";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 #endregion
             }
@@ -210,13 +210,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string LONG_DESCR = "The number of production batches";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 3;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -269,7 +269,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Parent Production Order";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 #endregion
             }
@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Parent Production Order DocNum";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 #endregion
             }
@@ -311,13 +311,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Tordenia pick list type";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 50;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Table name, to which the column is linked</summary>
                 public const string LINKED_TABLE = "@TORDENIA_PLTY";
@@ -354,13 +354,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string LONG_DESCR = "The size of a production batch";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 0;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
 
                 #endregion
             }
@@ -381,13 +381,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Prod. Line Code";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 50;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -407,7 +407,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Production Order Step list key";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 #endregion
             }
@@ -428,7 +428,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Production run";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 #endregion
             }
@@ -449,13 +449,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Prod. Status";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "P";
@@ -482,13 +482,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string LONG_DESCR = "Quality status code";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 8;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -509,13 +509,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Quantity Picked";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 0;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
 
                 #endregion
             }
@@ -546,13 +546,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Serial number management method";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";
@@ -575,13 +575,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Serial number pool code";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 50;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }

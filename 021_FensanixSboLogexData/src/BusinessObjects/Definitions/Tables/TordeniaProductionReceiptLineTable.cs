@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRDB";
                 public const string DESCR = "The Production batch";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -70,14 +70,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRDE";
                 public const string DESCR = "The PRD doc entry";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             public static class ProductionOrderLineNum
             {
                 public const string NAME = "U_TORDENIA_PRDL";
                 public const string DESCR = "The PRD line num";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRDR";
                 public const string DESCR = "The production run";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             public static class LogisticUnitIdentificationKey

@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRDR";
                 public const string DESCR = "The production run";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>
@@ -29,9 +29,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PRQY";
                 public const string DESCR = "Production run quantity";
-                public const SboFieldType TYPE = SboFieldType.sf_Sum;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
         } // Columns.
 

@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// A date field carries no SIZE.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Date;
+                public const SboFieldType TYPE = SboFieldType.Date;
             }
 
             #endregion

@@ -52,13 +52,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string DESCR = "Exclude from 3PL calculation?";
 
                 /// <summary>Column type</summary>
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>Column size</summary>
                 public const int SIZE = 1;
 
                 /// <summary>Column subtype</summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>Constant containing the 'default value' of the record</summary>
                 public const string DEFAULT_VALUE = "N";

@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SULR";
                 public const string DESCR = "Supplier line ref.";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// A supplier line reference longer than 40 characters does not fit this field.
                 /// </summary>

@@ -44,9 +44,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_IQTY";
                 public const string DESCR = "The input quantity";
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.QUANTITY;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             public static class TordeniaBatchNumber
@@ -70,9 +70,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PQY2";
                 public const string DESCR = "The tordenia quantity uom2";
-                public const SboFieldType TYPE = SboFieldType.MEMO;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class TordeniaSerialNumber
@@ -85,18 +85,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_QTY2";
                 public const string DESCR = "The quantity uom 2";
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.QUANTITY;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             public static class SupplierLineRef
             {
                 public const string NAME = "U_TORDENIA_SULR";
                 public const string DESCR = "Supplier line ref.";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 40;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -106,9 +106,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_UOM2";
                 public const string DESCR = "Uom 2";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 8;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

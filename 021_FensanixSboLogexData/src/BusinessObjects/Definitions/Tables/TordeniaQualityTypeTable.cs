@@ -36,11 +36,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Convertor";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 8;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -52,11 +52,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Sequence";
 
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 11;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -69,7 +69,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Moment of capture";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Eight characters is exactly the length of the default "START" plus three more.
@@ -77,7 +77,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const int SIZE = 8;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 public const string DEFAULT_VALUE = "START";
             }
@@ -88,11 +88,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Document type";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 20;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
 			/// <summary>
@@ -104,11 +104,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Remarks";
 
-				public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 254;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
             /// <summary>
@@ -120,11 +120,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "The key for translation";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 100;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -145,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Code
@@ -163,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the size of the object.
@@ -186,7 +186,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
 

@@ -32,11 +32,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Quality type";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 50;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 public const string LINKED_TABLE = TordeniaQualityTypeTable.NAME;
             }
@@ -51,11 +51,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Value";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 254;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -67,11 +67,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Sequence";
 
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 11;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Code
@@ -89,7 +89,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the size of the object.
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
 

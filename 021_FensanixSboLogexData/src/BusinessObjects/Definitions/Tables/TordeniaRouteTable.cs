@@ -1,6 +1,5 @@
 using System;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Extensions;
 using Table = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables.TordeniaDocumentTable;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {

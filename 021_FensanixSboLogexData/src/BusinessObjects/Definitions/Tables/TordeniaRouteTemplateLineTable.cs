@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Extensions;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
 	/// <summary>

@@ -1,7 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business.Report;
 using SAPbobsCOM;
 using System.Linq;
 
@@ -76,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {
             public static class TordeniaSalesShippingDocEntry {
                 public const string NAME = "U_TORDENIA_PSSD";
                 public const string DESCR = "The TORDENIA sales shipping number";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             /// <summary>

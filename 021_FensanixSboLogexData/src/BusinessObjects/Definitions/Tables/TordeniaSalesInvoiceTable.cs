@@ -39,9 +39,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_DDTA";
                 public const string DESCR = "Due date - AM/PM";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 2;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -55,9 +55,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_DDTH";
                 public const string DESCR = "Due date - hour";
-                public const SboFieldType TYPE = SboFieldType.Number;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -67,9 +67,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_DDTM";
                 public const string DESCR = "Due date - minute";
-                public const SboFieldType TYPE = SboFieldType.Number;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -83,9 +83,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_INFC";
                 public const string DESCR = "Is the order interfaced?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             
@@ -96,9 +96,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ISMP";
                 public const string DESCR = "Is sample order?";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
 
@@ -113,9 +113,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_PLTY";
                 public const string DESCR = "Tordenia pick list type";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Undefined;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
                 /// LINKED_TABLE takes the table name through the constant, so a rename of that
                 /// table carries over here.

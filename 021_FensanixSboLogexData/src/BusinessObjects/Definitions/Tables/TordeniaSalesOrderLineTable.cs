@@ -20,19 +20,19 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             /// Empty subclasses reuse the shared document line field definitions, so name, type and
             /// size stay the same on every document line table that derives from them.
             /// </summary>
-            public class BatchAttributeCode1 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeCode1 { }
-            public class BatchAttributeValue1 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeValue1 { }
-            public class BatchAttributeCode2 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeCode2 { }
-            public class BatchAttributeValue2 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeValue2 { }
-            public class BatchAttributeCode3 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeCode3 { }
-            public class BatchAttributeValue3 : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.BatchAttributeValue3 { }
+            public class BatchAttributeCode1 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeCode1 { }
+            public class BatchAttributeValue1 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeValue1 { }
+            public class BatchAttributeCode2 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeCode2 { }
+            public class BatchAttributeValue2 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeValue2 { }
+            public class BatchAttributeCode3 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeCode3 { }
+            public class BatchAttributeValue3 : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.BatchAttributeValue3 { }
             /// <summary>
             /// Derived from the shared document line definitions, so a change there applies here
             /// too.
             /// </summary>
-            public class MinimumQuantityUom2Required : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.MinimumQuantityUom2Required { }
-            public class FreeStock : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.FreeStock { }
-            public class ShelfLife : Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaDocumentLineColumns.ShelfLife { }
+            public class MinimumQuantityUom2Required : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.MinimumQuantityUom2Required { }
+            public class FreeStock : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.FreeStock { }
+            public class ShelfLife : Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaDocumentLineColumns.ShelfLife { }
 
             /// <summary>
             /// Name-only entries: no type or size is given here, so these do not define the fields,

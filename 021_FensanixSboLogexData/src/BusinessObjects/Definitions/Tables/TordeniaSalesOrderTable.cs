@@ -24,9 +24,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_DDTA";
                 public const string DESCR = "Due date - AM/PM";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 2;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
             }
             /// <summary>
@@ -37,17 +37,17 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_DDTH";
                 public const string DESCR = "Due date - hour";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class DocDueDateMinute
             {
                 public const string NAME = "U_TORDENIA_DDTM";
                 public const string DESCR = "Due date - minute";
-                public const SboFieldType TYPE = SboFieldType.sf_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             /// <summary>
             /// Defaults to "N", so existing and new orders count as not interfaced until set.
@@ -56,27 +56,27 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_INFC";
                 public const string DESCR = "Is the order interfaced?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class IsSampleOrder
             {
                 public const string NAME = "U_TORDENIA_ISMP";
                 public const string DESCR = "Is sample order?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class PickListType
             {
 		        public const string NAME = "U_TORDENIA_PLTY";
 		        public const string DESCR = "Tordenia pick list type";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string LINKED_TABLE = "@TORDENIA_PLTY";
 	        }
             /// <summary>
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_REDA";
                 public const string DESCR = "Return date";
-                public const SboFieldType TYPE = SboFieldType.sf_Date;
+                public const SboFieldType TYPE = SboFieldType.Date;
             }
 
         } // Columns.

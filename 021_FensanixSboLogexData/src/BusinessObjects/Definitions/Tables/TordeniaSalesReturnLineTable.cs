@@ -1,8 +1,5 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business.Report;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Business.UDT;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables {

@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class InstanceID
@@ -34,9 +34,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_INID";
                 public const string DESCR = "Instance ID";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 100;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class LinkedDocEntry
@@ -50,50 +50,50 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// A numeric field of 11 digits, enough for a DocEntry.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class LinkedLineNumber
             {
                 public const string NAME = "U_TORDENIA_LLIN";
                 public const string DESCR = "Linked line number";
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class LinkedObjectType
             {
                 public const string NAME = "U_TORDENIA_LOBJ";
                 public const string DESCR = "Linked object type";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// An object type string of up to 32 characters.
                 /// </summary>
                 public const int SIZE = 32;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             
             public static class MaxWeight
             {
                 public const string NAME = "U_TORDENIA_MaxWeight";
                 public const string DESCR = "Max. weight";
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 /// <summary>
                 /// A size of -1 leaves the size to the float quantity subtype instead of fixing a
                 /// length.
                 /// </summary>
                 public const int SIZE = -1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "The name of the row";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class NrOfDecimals
@@ -103,19 +103,19 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Numeric with no size given.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
 
             public static class ProviderType
             {
                 public const string NAME = "U_TORDENIA_ProvType";
                 public const string DESCR = "Scale provider type";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Up to 40 characters; longer provider type names do not fit.
                 /// </summary>
                 public const int SIZE = 40;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Settings
@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// The memo type has no size here, so settings text has no fixed length limit in
                 /// this definition.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Memo;
+                public const SboFieldType TYPE = SboFieldType.Memo;
             }
         }
     }

@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			/// <summary>
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Name";
 				public const string DESCR = "The name of the row";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			/// <summary>
@@ -59,9 +59,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_TORDENIA_WUOM";
 				public const string DESCR = "Uom";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 10;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			/// <summary>
@@ -75,9 +75,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_TORDENIA_WEIGH";
 				public const string DESCR = "Weigh";
-				public const SboFieldType TYPE = SboFieldType.db_Float;
+				public const SboFieldType TYPE = SboFieldType.Float;
 				public const int SIZE = 0;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
 				public const string DEFAULT_VALUE = "0";
 			}
 		}

@@ -40,7 +40,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "Code";
 				public const string DESCR = "Seveso class code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
             public static class MaximumQuantity
@@ -51,9 +51,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_MQTY";
                 public const string DESCR = "Max. Quantity";
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             /// <summary>
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Name";
 				public const string DESCR = "Seveso class name";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 		}
 	}

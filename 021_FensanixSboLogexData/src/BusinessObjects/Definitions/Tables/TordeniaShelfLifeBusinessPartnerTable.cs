@@ -20,39 +20,39 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_CardCode";
                 public const string DESCR = "Card Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Fifteen characters matches the card code length of the business partner it
                 /// refers to.
                 /// </summary>
                 public const int SIZE = 15;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Code
 			{
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class CountryCode
             {
                 public const string NAME = "U_Country";
                 public const string DESCR = "Country code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// The country code is held to 3 characters, so longer codes cannot be stored.
                 /// </summary>
                 public const int SIZE = 3;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "The name of the row";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class ShelfLife
@@ -63,9 +63,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// Numeric with size 11 stores whole numbers only, so fractional shelf life values
                 /// cannot be held.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
 	}

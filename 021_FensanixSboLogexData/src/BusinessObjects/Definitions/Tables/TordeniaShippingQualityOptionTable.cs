@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				/// <summary>
 				/// Code is the key of the row, so this 50 character limit bounds every option code
 				/// that other rows can refer to.
@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Name";
 				public const string DESCR = "Description";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				/// <summary>
 				/// Name is the text users see and choose from, and it is held to 100 characters.
 				/// </summary>

@@ -20,36 +20,36 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ADRN";
                 public const string DESCR = "Ask driver name during shipping?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class AskLicensePlateDuringShipping
             {
                 public const string NAME = "U_TORDENIA_ALIP";
                 public const string DESCR = "Ask license plate during shipping?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class AskTrackNumberDuringShipping
             {
                 public const string NAME = "U_TORDENIA_ATNR";
                 public const string DESCR = "Ask tracking number during shipping?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class AskTrailerNumberDuringShipping
             {
                 public const string NAME = "U_TORDENIA_ATLN";
                 public const string DESCR = "Ask trailer number during shipping?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             /// <summary>
@@ -60,18 +60,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_AUIN";
                 public const string DESCR = "Automatic invoicing?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class AutomaticShipping
             {
                 public const string NAME = "U_TORDENIA_AUSH";
                 public const string DESCR = "Automatic shipping?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             /// <summary>
@@ -89,9 +89,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_CUCO";
                 public const string DESCR = "Is the customer coming to collect goods?";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             /// <summary>
@@ -102,9 +102,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_MailReportOD";
                 public const string DESCR = "Mail report on document add";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "N";
             }
             public static class Name

@@ -23,9 +23,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_FREE";
                 public const string DESCR = "TORDENIA free stock";
-                public const SboFieldType TYPE = SboFieldType.sf_Sum;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
 
             /// <summary>
@@ -36,36 +36,36 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_UOM2QTY_AV";
                 public const string DESCR = "UOM2 qty available";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Uom2QtyConfirmed
             {
                 public const string NAME = "U_TORDENIA_UOM2QTY_CF";
                 public const string DESCR = "UOM2 qty confirmed";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Uom2QtyOrdered
             {
                 public const string NAME = "U_TORDENIA_UOM2QTY_OR";
                 public const string DESCR = "UOM2 qty ordered";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class Uom2QtyWarehouse
             {
                 public const string NAME = "U_TORDENIA_UOM2QTY_WH";
                 public const string DESCR = "UOM2 qty warehouse";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
         } // Columns.

@@ -38,9 +38,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_MLUI";
                 public const string DESCR = "The master LUID";
-                public const SboFieldType TYPE = SboFieldType.MEMO;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -54,27 +54,27 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// A NUMERIC field of SIZE 11 takes up to 11 digits.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class TordeniaBaseLine
             {
                 public const string NAME = "U_TORDENIA_BALI";
                 public const string DESCR = "The tordenia base line";
-                public const SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class TordeniaBaseType
             {
                 public const string NAME = "U_TORDENIA_BATY";
                 public const string DESCR = "The tordenia base type";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 20;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class TordeniaBatchNumber1
@@ -100,18 +100,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_RSNC";
                 public const string DESCR = "Reason code. Reference to TORDENIA_REAS.Code.";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 8;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class ReasonFreeText
             {
                 public const string NAME = "U_TORDENIA_UFTX";
                 public const string DESCR = "The reason's extra information";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             
 
@@ -119,18 +119,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_RLCO";
                 public const string DESCR = "The reason location code";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class SourceLogisticUnitIdentificationKey
             {
                 public const string NAME = "U_TORDENIA_SLUI";
                 public const string DESCR = "The source LUID";
-                public const SboFieldType TYPE = SboFieldType.MEMO;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -142,9 +142,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string NAME = "U_TORDENIA_SQSC";
                 public const string DESCR = "Source quality status code";
                 public const string LONG_DESCR = "The source quality status code";
-                public const SboFieldType TYPE = SboFieldType.MEMO;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class SourceStorageLocationCode
@@ -152,9 +152,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 public const string NAME = "U_TORDENIA_SLOC";
                 public const string DESCR = "Source Storage location code";
                 public const string LONG_DESCR = "The source storage location code";
-                public const SboFieldType TYPE = SboFieldType.MEMO;
+                public const SboFieldType TYPE = SboFieldType.Memo;
                 public const int SIZE = 254;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public static class StorageLocationCode

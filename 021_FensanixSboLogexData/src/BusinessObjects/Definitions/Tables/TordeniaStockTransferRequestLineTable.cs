@@ -129,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "The PRD doc entry";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_NUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 			}
 
 			public new static class ProductionOrderLineNum
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "The PRD line num";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_NUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 			}
 
 			public new static class ShippingQualityOption

@@ -34,11 +34,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Due date - AM/PM";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 2;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 			public static class DocDueDateHour
 			{
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Due date - hour";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_NUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 
 				/// <summary>
 				/// A size of 11 only bounds the stored digits. The column does not limit the value
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const int SIZE = 11;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 			public static class DocDueDateMinute
 			{
@@ -62,11 +62,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Due date - minute";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_NUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 
 				public const int SIZE = 11;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 			public new static class PickListType
 			{
@@ -74,11 +74,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Tordenia pick list type";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 50;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
 				public const string LINKED_TABLE = "@TORDENIA_PLTY";
 			}

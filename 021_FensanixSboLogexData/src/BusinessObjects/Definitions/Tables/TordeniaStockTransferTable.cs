@@ -34,19 +34,19 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "The name of the driver";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 100;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 			public static class LicensePlate
 			{
 				public const string NAME = "U_TORDENIA_LIPL";
 				public const string DESCR = "The license plate";
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 100;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 			/// <summary>
 			/// Numeric field with no size constant. It holds a document entry number, not a
@@ -58,7 +58,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "The TORDENIA sales shipping number";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_NUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 			}
 			/// <summary>
 			/// Date field with no size or subtype, as date fields do not need them.
@@ -67,15 +67,15 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_REDA";
 				public const string DESCR = "Return date";
-				public const SboFieldType TYPE = SboFieldType.TYPE_DATE;
+				public const SboFieldType TYPE = SboFieldType.Date;
 			}
 			public static class TrailerNumber
 			{
 				public const string NAME = "U_TORDENIA_TRNR";
 				public const string DESCR = "The trailer number";
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 100;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 		}
 		#endregion

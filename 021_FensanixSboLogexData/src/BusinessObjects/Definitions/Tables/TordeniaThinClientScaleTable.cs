@@ -30,9 +30,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public const string NAME = "U_ParentCode";
             public const string DESCR = "Thin Client code";
             public const string LONG_DESCR = "The Thin Client code. Reference to TORDENIA_OSTC.Code";
-            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.TYPE_ALPHANUMERIC;
+            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
             public const int SIZE = 50;
-            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.SUB_TYPE_NONE;
+            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None;
          }
 
          public static class ScaleDefCode
@@ -44,9 +44,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             public const string NAME = "U_ScaleDefCode";
             public const string DESCR = "Scale Def. code";
             public const string LONG_DESCR = "The Scale Definition code. Reference to @TORDENIA_SCLD.Code";
-            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.TYPE_ALPHANUMERIC;
+            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
             public const int SIZE = 50;
-            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.SUB_TYPE_NONE;
+            public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType SUB_TYPE = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None;
          }
       }
    }

@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "Canceled";
 				public const string DESCR = "Is the record canceled? N - Not canceled, Y - Canceled";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			/// <summary>
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
             /// <summary>
@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Name";
                 public const string DESCR = "The trailer number";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 		}
 	}

@@ -53,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfAlphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Definition of the column size.
@@ -80,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfAlphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Definition of the column size.
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column subtype.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNone;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -111,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfAlphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             /// <summary>
@@ -132,7 +132,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column field type.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sfFloat;
+                public const SboFieldType TYPE = SboFieldType.Float;
 
                 /// <summary>
                 /// Definition of the column size.
@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Definition of the column subtype.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.stQuantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
         }
     }

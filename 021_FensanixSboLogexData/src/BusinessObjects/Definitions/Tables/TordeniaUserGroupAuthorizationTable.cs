@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 17 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 #line hidden
 
 #line 17 "TordeniaUserGroupAuthorization.table.xml"
@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 17 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 #line hidden
 
 #line 17 "TordeniaUserGroupAuthorization.table.xml"
@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 18 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 #line hidden
 
 #line 18 "TordeniaUserGroupAuthorization.table.xml"
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 18 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 #line hidden
 
 #line 18 "TordeniaUserGroupAuthorization.table.xml"
@@ -114,7 +114,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 19 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 #line hidden
 
 #line 19 "TordeniaUserGroupAuthorization.table.xml"
@@ -122,7 +122,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 #line hidden
 
 #line 19 "TordeniaUserGroupAuthorization.table.xml"
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 #line hidden
 
 #line 19 "TordeniaUserGroupAuthorization.table.xml"

@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UserCode";
                 public const string DESCR = "User code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// 25 characters, the same as UserCode in the user warehouse and user pick type
                 /// tables, so user codes fit in all three.
@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// This stores the numeric item group code, not its name. Width 5 caps the value at
                 /// five digits.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 5;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// This member is named LENGTH, while sibling tables use SIZE, so generic code
                 /// looking up SIZE will not find it here.

@@ -28,18 +28,18 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UserCode";
                 public const string DESCR = "User code";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 25;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public class PickListType
             {
                 public const string NAME = "U_PickListType";
                 public const string DESCR = "PickList type";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string LINKED_TABLE = "@TORDENIA_PLTY";
             }
 
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int LENGTH = 50;
             }
         }

@@ -18,9 +18,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_USGR";
                 public const string DESCR = "Tordenia User group";
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERICAL;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_USPN";
                 public const string DESCR = "User PIN";
-                public const SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 4;
             }
 
@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_LANG";
                 public const string DESCR = "Language";
-                public const SboFieldType TYPE = SboFieldType.NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
             }
         }
     }

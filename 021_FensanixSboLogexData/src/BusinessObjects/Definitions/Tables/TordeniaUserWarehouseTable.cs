@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_UserCode";
                 public const string DESCR = "User code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 25;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_SboWhsCode";
                 public const string DESCR = "SBO Warehouse";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Eight characters, which matches the SBO warehouse code length, so longer values
                 /// cannot be stored.
@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "Code";
                 public const string DESCR = "Code";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// The size constant here is called LENGTH, not SIZE, as in
                 /// TordeniaUserItemGroupTable.

@@ -41,11 +41,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Prefix";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 14;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -58,11 +58,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Start Index Variable Part";
 
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 11;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             public class LengthVariablePart
@@ -71,11 +71,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Length Variable Part";
 
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 11;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -88,11 +88,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "# Decimals";
 
-                public const SboFieldType TYPE = SboFieldType.NUMBER;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 11;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             /// <summary>
@@ -105,11 +105,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Value purpose (AI)";
 
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 50;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 public const string LINKED_TABLE = TordeniaApplicationIdentifierTable.NAME;
             }
@@ -133,7 +133,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// <summary>
 				/// Gets the type of the object data.
 				/// </summary>
-				public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				/// <summary>
 				/// Gets the the object size.
@@ -156,7 +156,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the size of the object.
@@ -182,7 +182,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the type of the object data.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }        
 

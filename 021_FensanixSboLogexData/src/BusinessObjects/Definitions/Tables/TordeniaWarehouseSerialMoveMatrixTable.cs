@@ -32,9 +32,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_ASER";
                 public const string DESCR = "Ask serial number?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
 			/// <summary>
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			/// <summary>
@@ -58,9 +58,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_TORDENIA_FWHS";
 				public const string DESCR = "From warehouse (TORDENIA)";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 50;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			/// <summary>
@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "Name";
 				public const string DESCR = "The name of the row";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			/// <summary>
@@ -83,9 +83,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_TORDENIA_PRDO";
 				public const string DESCR = "Print documents?";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 1;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			/// <summary>
@@ -98,9 +98,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 				/// </summary>
 				public const string NAME = "U_TORDENIA_TWHS";
 				public const string DESCR = "To warehouse (TORDENIA)";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 50;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 		}
 	}

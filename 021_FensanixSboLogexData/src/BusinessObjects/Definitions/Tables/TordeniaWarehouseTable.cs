@@ -35,11 +35,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Is managed by Fensanix?";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 1;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
 				public const string DEFAULT_VALUE = "Y";
 			}
@@ -53,11 +53,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 
 				public const string DESCR = "Is transit WHS?";
 
-				public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 
 				public const int SIZE = 1;
 
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.ST_NONE;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
 				public const string DEFAULT_VALUE = "N";
 			}

@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Localizations.Extensions;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects.Definitions.Views

@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Sbo.DAL.Definitions.Views;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects.Definitions.Views
 {

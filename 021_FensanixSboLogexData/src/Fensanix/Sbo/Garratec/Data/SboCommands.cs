@@ -4,7 +4,7 @@ using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 
-namespace Fensanix.Sbo.Garratec.Data
+namespace Fensanix.Sbo.Logex.Data
 {
     public static partial class SboCommands
     {

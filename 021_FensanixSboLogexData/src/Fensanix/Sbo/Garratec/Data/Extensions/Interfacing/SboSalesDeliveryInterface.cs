@@ -1,8 +1,8 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Garratec.Data.DataObjects.Interfacing;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
+using Fensanix.Sbo.Logex.Data.Providers;
 using System;
 using System.Globalization;
 using System.IO;
@@ -10,7 +10,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 
-namespace Fensanix.Sbo.Garratec.Data.Extensions.Interfacing
+namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 {
     /// <summary>
     /// Reads delivery-note XML files from an inbound folder into SboSalesDeliveryData and passes

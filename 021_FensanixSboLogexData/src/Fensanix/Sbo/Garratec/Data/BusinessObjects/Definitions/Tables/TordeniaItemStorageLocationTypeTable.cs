@@ -3,9 +3,8 @@ using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.Sbo.Connection;
 
-namespace Fensanix.Sbo.Garratec.Data.BusinessObjects.Definitions.Tables
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 {
     /// <summary>
     /// The Item storage location table (@TORDENIA_ISLT).

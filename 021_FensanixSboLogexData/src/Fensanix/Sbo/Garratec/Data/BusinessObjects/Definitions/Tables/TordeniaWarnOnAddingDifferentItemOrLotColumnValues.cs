@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Fensanix.Foundation.CommonUI;
 
-namespace Fensanix.Sbo.Garratec.Data.BusinessObjects.Definitions.Tables
+namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
 {
 	/// <summary>
 	/// Field definition for the field which specifies whether to warn on adding different item or lot.

@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
       {
         public const string NAME = "U_TORDENIA_SELNERIO_PRIC";
         public const string DESCR = "Prijssetting";
-        public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+        public const SboFieldType TYPE = SboFieldType.Alpha;
         public const int SIZE = 10;
         public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
       }

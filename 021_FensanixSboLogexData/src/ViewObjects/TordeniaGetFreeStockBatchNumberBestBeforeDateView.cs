@@ -1,0 +1,45 @@
+using System;
+using System.Globalization;
+using Fensanix.Foundation.Data;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+
+namespace Fensanix.Sbo.Logex.Data.ViewObjects
+{
+    /// <summary>
+    /// Free stock per item, quality status, batch and best before date.
+    /// </summary>
+    public class TordeniaGetFreeStockBatchNumberBestBeforeDateView : TordeniaGetFreeStockItemQualityStatusView
+    {
+        public TordeniaGetFreeStockBatchNumberBestBeforeDateView() : base()
+        {
+        }
+
+        public string BatchNumber
+        {
+            get { return Convert.ToString(this["BatchNumber"], CultureInfo.InvariantCulture); }
+        }
+
+        public string BatchNumber2
+        {
+            get { return Convert.ToString(this["BatchNumber2"], CultureInfo.InvariantCulture); }
+        }
+
+        public DateTime? BestBeforeDate
+        {
+            get { return Convertor.ConvertToDateTimeNullable(this["BestBeforeDate"]); }
+        }
+
+        /// <summary>
+        /// "Y" when the stock sits on a pick location.
+        /// </summary>
+        public string IsPickLoc
+        {
+            get { return Convert.ToString(this["IsPickLoc"], CultureInfo.InvariantCulture); }
+        }
+
+        public int? ItemTransactionalInfoKey
+        {
+            get { return Convertor.ConvertToInt32Nullable(this["ItemTransactionalInfoKey"]); }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Fensanix.Foundation.Messages;
+using Xunit;
+
+namespace Fensanix.Tests.SlimScreen
+{
+    /// <summary>
+    /// A real screen of each kind, pocket-size and touch-screen, is loaded by the container from its
+    /// screen assembly, shown, and answers the device controller through its reply channel.
+    /// </summary>
+    public class ScreenKindTests
+    {
+        private static Control FindByName(Control root, string name)
+        {
+            return root.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        private static void Click(Control button)
+        {
+            // The container form is not shown in the tests, so the click is raised directly.
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        [Theory]
+        [InlineData("Fensanix.Foundation.SlimScreen.WinGui.PocketSize")]
+        [InlineData("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen")]
+        public void DecisionScreenAnswersTheController(string screenAssembly)
+        {
+            Type decisionScreen = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.Interfaces", "Fensanix.Foundation.SlimScreen.Interfaces.IDecisionScreen");
+            var controller = new TestController(null);
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), controller))
+            {
+                controller.LoadScreenAssembly(screenAssembly);
+                controller.ShowScreen(decisionScreen, null, false, new List<Parameter>
+                {
+                    new Parameter("TitleKey", "LBL_TITLE"),
+                    new Parameter("MessageKey", "MSG_QUESTION"),
+                    new Parameter("ButtonKeyYes", "MSG_BUTTON_YES")
+                }.AsReadOnly(), "WF", "S1");
+
+                Control screen = FindByName(container, "DecisionScreen");
+                var err = ScreenAssemblies.Find<TextBox>(container); if (screen == null) throw new Exception("DBG " + (err == null ? "none" : err.Text));
+                Assert.Equal(screenAssembly, screen.GetType().Namespace);
+                Assert.Empty(controller.Messages);
+
+                Click(FindByName(screen, "m_btnNo"));
+
+                Assert.EndsWith("No", controller.Messages.Single().Name);
+            }
+        }
+    }
+}
