@@ -492,7 +492,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
             Keyboard keyboardToShow = m_keyboard;
 
-            if (newKeyboardStyle == KeyboardStyle.Numeric)
+            if (newKeyboardStyle == KeyboardStyle.NumericKeyPad)
             {
                 // The numeric keypad is created on first use and then kept as a child for later
                 // clicks.
@@ -1708,7 +1708,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             ((ISupportInitialize)(m_pbHideQuickMenu)).EndInit();
             m_pnlSupportAccess.ResumeLayout(false);
             m_tlpSupport.ResumeLayout(false);
-            m_keyboardStyle = KeyboardStyle.Alphanumeric;
+            m_keyboardStyle = KeyboardStyle.CompleteKeyboard;
             m_keyboardAlignment = ContentAlignment.TopLeft;
             ((ISupportInitialize)(m_pbHideQuickMenu2)).EndInit();
             ((ISupportInitialize)(m_pbCog)).EndInit();

@@ -89,7 +89,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             //Call Base class
             base.OnLoad(e);
 
-            EnableToolBarButtons(ToolBarButtons.BackButton);
+            EnableToolBarButtons(ToolBarButtons.Back);
 
             //Bind the items and show them
             if (m_dsWeightRegistration.Tables.Count > 0)

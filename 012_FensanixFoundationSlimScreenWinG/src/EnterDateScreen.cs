@@ -39,7 +39,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
             if (m_allowToGoBack)
             {
-                EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Backward);
+                EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
             }
             else
             {
@@ -131,7 +131,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             // when going back is allowed.
             if (toolBarButtons == ToolBarButtons.None)
             {
-                toolBarButtons |= m_allowToGoBack ? ToolBarButtons.Forward | ToolBarButtons.Backward : ToolBarButtons.Forward;
+                toolBarButtons |= m_allowToGoBack ? ToolBarButtons.Forward | ToolBarButtons.Back : ToolBarButtons.Forward;
             }
 
             EnableToolBarButtons(toolBarButtons);

@@ -146,7 +146,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
 
     public EnterPackagingQuantityScreen() {
       InitializeComponent();
-      EnableToolBarButtons(ToolBarButtons.ToolBarButtonBack | ToolBarButtons.ToolBarButtonKeyboard | ToolBarButtons.ToolBarButtonForward);
+      EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Keyboard | ToolBarButtons.Forward);
     }
 
     protected override void OnLoad(EventArgs e) {
@@ -491,7 +491,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
         }
       }
 
-      var scannedQuantityInfo = ScreenHelper.ScannedQuantityToIncrement(m_gs1DataValue, false, TordeniaItemGS1MeasureType.NotSet,
+      var scannedQuantityInfo = ScreenHelper.ScannedQuantityToIncrement(m_gs1DataValue, false, TordeniaItemGS1MeasureType.None,
                                                               m_barcodeController, m_itemBarcode, barcodes, m_batchnumber, m_bestBeforeDate);
 
       if (!string.IsNullOrEmpty(scannedQuantityInfo.ErrorMessage)) {
@@ -716,7 +716,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
       // 
       // EnterPackagingQuantityScreen
       // 
-      m_keyboardStyle = KeyboardStyle.Numeric;
+      m_keyboardStyle = KeyboardStyle.NumericKeyPad;
       m_keyboardAlignment = ContentAlignment.TopLeft;
       this.AutoScaleMode = AutoScaleMode.None;
       this.Controls.Add(this.m_itemInfoVisualizer);

@@ -70,7 +70,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         public EnterQuantityScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.OkBack);
+            EnableToolBarButtons((ToolBarButtons.Forward | ToolBarButtons.Back));
         }
 
         public IEnterQuantityScreenReply ReplyChannel

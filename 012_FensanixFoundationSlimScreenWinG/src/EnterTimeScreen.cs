@@ -102,7 +102,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 			// pick the back arrow if going back is allowed, else backspace.
 			if(defaultButtons == ToolBarButtons.None)
 			{
-				defaultButtons |= m_allowToGoBack ? ToolBarButtons.BackArrow : ToolBarButtons.BackSpace; 
+				defaultButtons |= m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.None; 
 			}
 			EnableToolBarButtons(defaultButtons);
 

@@ -157,13 +157,13 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             // Unknown image types show no picture, like None.
             switch (m_imageTypeToShow)
             {
-                case GS1ImageType.None:
+                case GS1ImageType.NoImage:
                     m_image.Image = null;
                     break;
-                case GS1ImageType.PaletteWithGS1Label:
+                case GS1ImageType.PalletImage:
                     m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                     break;
-                case GS1ImageType.BoxWithGS1Label:
+                case GS1ImageType.BoxImage:
                     m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                     break;
                 default:

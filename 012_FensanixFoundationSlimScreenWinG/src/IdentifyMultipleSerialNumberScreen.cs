@@ -167,7 +167,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
                     }
                     else
                     {
-                        EnableToolBarButtons(ToolBarButtons.AddQuickMenu | ToolBarButtons.Forward | ToolBarButtons.DeleteContent);
+                        EnableToolBarButtons(ToolBarButtons.Keyboard | ToolBarButtons.Forward | ToolBarButtons.DeleteContent);
                     }
                 }
             }

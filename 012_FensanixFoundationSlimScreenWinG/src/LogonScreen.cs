@@ -45,7 +45,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
             // Default toolbar. OnLoad sets it again based on IsForCredentialCheck, so that flag
             // must be set before the screen loads.
-            EnableToolBarButtons(ToolBarButtons.Left | ToolBarButtons.Stop);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Stop);
         }
         #endregion
 
@@ -147,11 +147,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             // a normal logon.
             if (IsForCredentialCheck)
             {
-                EnableToolBarButtons(ToolBarButtons.Right | ToolBarButtons.Top);
+                EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Stop);
             }
             else
             {
-                EnableToolBarButtons(ToolBarButtons.Left | ToolBarButtons.Stop);
+                EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Stop);
             }
 
             m_lblUserName.Visible = m_userNameShouldBeRequested;

@@ -34,7 +34,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Backward);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
             // Each grid row is drawn by a CustomerAddressVisualizer. Each mapping copies a column
             // into the property of that name, so the strings must match its property names.

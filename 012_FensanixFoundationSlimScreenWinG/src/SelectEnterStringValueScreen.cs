@@ -60,9 +60,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
       // Any explicit button set takes precedence, and then AllowToGoBack is ignored. With no
       // explicit set, the default is FORWARD, plus BACK when going back is allowed.
       ToolBarButtons toolBarButtonsToEnable = m_enabledToolBarButtons;
-      if (toolBarButtonsToEnable == ToolBarButtons.NONE)
+      if (toolBarButtonsToEnable == ToolBarButtons.None)
       {
-        toolBarButtonsToEnable |= (m_allowToGoBack ? ToolBarButtons.BACK : ToolBarButtons.NONE) | ToolBarButtons.FORWARD;
+        toolBarButtonsToEnable |= (m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.None) | ToolBarButtons.Forward;
       }
 
       base.OnLoad(e);

@@ -59,9 +59,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
       // An explicit button set wins. Otherwise the default is FORWARD, plus BACK when going back
       // is allowed.
       ToolBarButtons toolBarButtonsToEnable = m_enabledToolBarButtons;
-      if (toolBarButtonsToEnable == ToolBarButtons.NONE)
+      if (toolBarButtonsToEnable == ToolBarButtons.None)
       {
-        toolBarButtonsToEnable |= (m_allowToGoBack ? ToolBarButtons.BACK : ToolBarButtons.NONE) | ToolBarButtons.FORWARD;
+        toolBarButtonsToEnable |= (m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.None) | ToolBarButtons.Forward;
       }
 
       base.OnLoad(e);

@@ -41,7 +41,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Next);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
             // A set with no tables leaves the grid unbound.
             if (m_dsScale.Tables.Count > 0)
             {

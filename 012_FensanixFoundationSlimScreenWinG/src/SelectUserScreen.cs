@@ -55,7 +55,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             InitializeComponent();
 
             this.EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward
-                    | ToolBarButtons.Privilege | ToolBarButtons.Settings);
+                    | ToolBarButtons.Keyboard | ToolBarButtons.Settings);
 
             // Set control row renderer for DataGrid
 

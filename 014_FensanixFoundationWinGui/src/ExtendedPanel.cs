@@ -31,11 +31,12 @@ namespace Fensanix.Foundation.WinGui
         {
             if (m_cornerSize >= 0)
             {
-                IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, m_cornerSize, m_cornerSize);
-                this.Region = Region.FromHrgn(hrgn);
-                // The handle is still owned here after Region.FromHrgn, so it is deleted to avoid
-                // leaking a GDI object on every resize.
-                NativeMethods.DeleteObject(hrgn);
+                // The corner size is the corner's diameter; the region is built from a managed path,
+                // so it works where gdi32 is not at hand.
+                using (System.Drawing.Drawing2D.GraphicsPath path = RoundedRectanglePainter.CreatePath(new Rectangle(0, 0, this.Width, this.Height), m_cornerSize / 2, m_cornerSize > 0 ? RoundedCorners.All : RoundedCorners.None))
+                {
+                    this.Region = new Region(path);
+                }
             }
         }
             

@@ -271,7 +271,7 @@ namespace Fensanix.Sbo.Logex.Data
                 // Allocated batches are joined only for component lines. A line with several
                 // allocated batches can produce one row per batch. The text returned here is
                 // followed directly by ON, so it must end with the BATCH alias.
-                qryBuilder.Append( GetAllocatedBatchJoinSelectPart( "BATCH", default( int? ), default( int? ), default( int? ), dbTool.CultureInfo ) );
+                qryBuilder.Append( GetAllocatedBatchJoinSelectPart( "BATCH", default( int? ), default( string ), default( string ), dbTool.CultureInfo ) );
                 qryBuilder.AppendFormat( "\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocatEnt" ), SqlCommandHelper.EscapeTableColumnName( "WOR1", "DocEntry" ) );
                 qryBuilder.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocateLn" ), SqlCommandHelper.EscapeTableColumnName( "WOR1", "LineNum" ) );
                 // 202 is the same object type value used for the TORDENIA_DOLL join below.

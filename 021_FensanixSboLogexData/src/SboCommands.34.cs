@@ -5,6 +5,7 @@ using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
+using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -144,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data
             query.Append(", ");
             // The helper builds both the column and its null check, so the key can be told apart
             // from a missing one.
-            query.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull(tableName: "TORDENIA_INVD", columnName: "LogUnitIdentKey", columnAlias: "LogUnitIdentKey"));
+            query.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull(tableName: "TORDENIA_INVD", columnName: "LogUnitIdentKey", newColumnName: "LogUnitIdentKey"));
             query.Append(", ");
             query.Append(SqlCommandHelper.EscapeTableColumnNameWithAlias("TORDENIA_INVD", "Uom", "Uom"));
             query.Append(" FROM ");

@@ -4,6 +4,7 @@ using System.Text;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.SboGui.Data;
 
 namespace Fensanix.Sbo.Logex.Data {
@@ -340,7 +341,7 @@ namespace Fensanix.Sbo.Logex.Data {
             query.Append(" AND ");
             // Only lines copied from a sales order are counted.
             SqlCommandHelper.AddTableColumnName(query, "INV1", "BaseType");
-            query.Append(" = " + query.AsString(((int)SboDocType.Order).ToString()));
+            query.Append(" = " + query.AsString(((int)SboObjectType.SalesOrder).ToString()));
             query.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(query, "TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntItem");
             query.Append(" = " + query.AsString("Y"));

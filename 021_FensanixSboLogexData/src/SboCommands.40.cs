@@ -296,7 +296,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
             // Any document type not tested below falls back to the sales order table RDR2.
             string sqlLinesTable = "RDR2";
-            if (baseType == SboLinkDocumentType.DeliveryNotes)
+            if (baseType == SboLinkDocumentType.SalesDeliveryNote)
             {
                 sqlLinesTable = "DLN2";
             }
@@ -337,7 +337,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
             // Same mapping and same RDR2 fallback as in GetSelectForAdditionalExpensesForLine.
             string sqlLinesTable = "RDR2";
-            if (baseType == SboLinkDocumentType.DeliveryNotes)
+            if (baseType == SboLinkDocumentType.SalesDeliveryNote)
             {
                 sqlLinesTable = "DLN2";
             }

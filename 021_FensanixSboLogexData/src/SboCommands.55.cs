@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using static Fensanix.Foundation.Data.SqlClient.SqlCommandHelper;
 using System.Text;
 
 namespace Fensanix.Sbo.Logex.Data
@@ -443,5 +444,25 @@ namespace Fensanix.Sbo.Logex.Data
             return queryBuilder.ToString();
         }
         #endregion
+
+        private static void AddTableColumnName(DbQueryBuilder qb, string tableName, string columnName)
+        {
+            SqlCommandHelper.AddTableColumnName(qb, tableName, columnName);
+        }
+
+        private static void AddTableColumnName(StringBuilder strBuilder, string tableName, string columnName)
+        {
+            SqlCommandHelper.AddTableColumnName(strBuilder, tableName, columnName);
+        }
+
+        private static void AddTableColumnNameWithAs(DbQueryBuilder qb, string tableName, string columnName, string newName)
+        {
+            SqlCommandHelper.AddTableColumnNameWithAs(qb, tableName, columnName, newName);
+        }
+
+        private static void AddTableColumnNameWithAs(StringBuilder strBuilder, string tableName, string columnName, string newName)
+        {
+            SqlCommandHelper.AddTableColumnNameWithAs(strBuilder, tableName, columnName, newName);
+        }
     }
 }

@@ -26,11 +26,11 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(", ");
             // RDR1 is outer joined, so these batch and best-before columns can be null for any
             // row.
-            queryBuilder.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BATC", "RDR1_U_TORDENIA_BATC");
+            queryBuilder.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BATC", "RDR1_U_TORDENIA_BATC"));
             queryBuilder.Append(", ");
-            queryBuilder.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BAT2", "RDR1_U_TORDENIA_BAT2");
+            queryBuilder.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BAT2", "RDR1_U_TORDENIA_BAT2"));
             queryBuilder.Append(", ");
-            queryBuilder.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BBDT", "RDR1_U_TORDENIA_BBDT");
+            queryBuilder.Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull("RDR1", "U_TORDENIA_BBDT", "RDR1_U_TORDENIA_BBDT"));
             queryBuilder.Append(", ");
             queryBuilder.AddTableColumnNameWithAs("OWOR", "DueDate", "DueDate");
             queryBuilder.Append(", ");

@@ -390,4 +390,68 @@ namespace Fensanix.Sbo.Logex.Data
         }
     }
 
+    // Names of the tables and columns the queries above are built from.
+    file static class DbTables
+    {
+        public const string INV1 = "INV1";
+        public const string OLGT = "OLGT";
+        public const string OWGT = "OWGT";
+        public const string RDR1 = "RDR1";
+        public const string TORDENIA_COLI = "TORDENIA_COLI";
+        public const string TORDENIA_OITM_MANAGED_BY_TORDENIA = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+        public const string TORDENIA_OSEL = "TORDENIA_OSEL";
+        public const string TORDENIA_OSWH = "TORDENIA_OSWH";
+        public const string TORDENIA_PLPH = "TORDENIA_PLPH";
+        public const string TORDENIA_PLPL = "TORDENIA_PLPL";
+        public const string TORDENIA_RTHE = "TORDENIA_RTHE";
+        public const string TORDENIA_RTLI = "TORDENIA_RTLI";
+    }
+    file static class DbColumns
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string CardCode = "CardCode";
+        public const string CardName = "CardName";
+        public const string Code = "Code";
+        public const string Description = "Description";
+        public const string DocEntry = "DocEntry";
+        public const string ItemCode = "ItemCode";
+        public const string ItemName = "ItemName";
+        public const string LineNum = "LineNum";
+        public const string LineStatus = "LineStatus";
+        public const string LineTotal = "LineTotal";
+        public const string LoadingDock = "LoadingDock";
+        public const string Name = "Name";
+        public const string NumPerMsr = "NumPerMsr";
+        public const string ObjType = "ObjType";
+        public const string OpenQty = "OpenQty";
+        public const string Quantity = "Quantity";
+        public const string QuantityPerUom = "QuantityPerUom";
+        public const string RouteDate = "RouteDate";
+        public const string RouteLineDocEntry = "RouteLineDocEntry";
+        public const string RouteLineLineNum = "RouteLineLineNum";
+        public const string SboWhsCode = "SboWhsCode";
+        public const string SizeInMM = "SizeInMM";
+        public const string TordeniaWhsCode = "TordeniaWhsCode";
+        public const string UnitCode = "UnitCode";
+        public const string UnitDisply = "UnitDisply";
+        public const string Uom = "Uom";
+        public const string VolDisply = "VolDisply";
+        public const string VolUnit = "VolUnit";
+        public const string Volume = "Volume";
+        public const string Weight1 = "Weight1";
+        public const string Wght1Unit = "Wght1Unit";
+        public const string WightInMG = "WightInMG";
+    }
+    file static class ColumnAlias
+    {
+        public const string BaseDocNum = "BaseDocNum";
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string DocumentType = "DocumentType";
+        public const string DocumentTypeHidden = "DocumentTypeHidden";
+        public const string DueDate = "DueDate";
+        public const string SapWhs = "SapWhs";
+    }
 }

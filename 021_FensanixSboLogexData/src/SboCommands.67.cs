@@ -469,4 +469,86 @@ namespace Fensanix.Sbo.Logex.Data
             return query.ToString();
         } //GetWhereClauseGetLinkedDocumentSerialNumberObject
     }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class CompanyTables
+    {
+        public const string OWOR = "OWOR";
+        public const string TORDENIA_LMLU = "TORDENIA_LMLU";
+        public const string TORDENIA_LUID = "TORDENIA_LUID";
+        public const string TORDENIA_OSSL = "TORDENIA_OSSL";
+        public const string TORDENIA_PLHE = "TORDENIA_PLHE";
+        public const string TORDENIA_PLLI = "TORDENIA_PLLI";
+        public const string TORDENIA_PLPH = "TORDENIA_PLPH";
+        public const string TORDENIA_TINL = "TORDENIA_TINL";
+    }
+    file static class CompanyViews
+    {
+        public const string CardCode = "CardCode";
+        public const string CountryCode = "CountryCode";
+        public const string FreightCode = "FreightCode";
+        public const string FreightCost = "FreightCost";
+        public const string MinimumDocumentPrice = "MinimumDocumentPrice";
+        public const string ShippingType = "ShippingType";
+        public const string TaxCode = "TaxCode";
+    }
+    file static class OWORColumns
+    {
+        public const string DocEntry = "DocEntry";
+        public const string ItemCode = "ItemCode";
+    }
+    file static class TORDENIA_LMLUColumns
+    {
+        public const string LUID = "LUID";
+        public const string MasterLUID = "MasterLUID";
+    }
+    file static class TORDENIA_LUIDColumns
+    {
+        public const string InternalKey = "InternalKey";
+        public const string IsReadyForPacking = "IsReadyForPacking";
+        public const string ReadyForShipping = "ReadyForShipping";
+        public const string UpdateDate = "UpdateDate";
+        public const string UpdateTime = "UpdateTime";
+        public const string Version = "Version";
+    }
+    file static class TORDENIA_OSSLColumns
+    {
+        public const string CanBeLinedUp = "CanBeLinedUp";
+        public const string Code = "Code";
+        public const string DirectConsumptionOnProductionManager = "DirectConsumptionOnProductionManager";
+    }
+    file static class TORDENIA_PLHEColumns
+    {
+        public const string DocEntry = "DocEntry";
+        public const string PickListProposalEntry = "PickListProposalEntry";
+    }
+    file static class TORDENIA_PLLIColumns
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string DocEntry = "DocEntry";
+        public const string LineNum = "LineNum";
+        public const string PickListLineStatus = "PickListLineStatus";
+    }
+    file static class TORDENIA_PLPHColumns
+    {
+        public const string DocEntry = "DocEntry";
+        public const string ShippingID = "ShippingID";
+        public const string UpdateDate = "UpdateDate";
+        public const string UpdateTime = "UpdateTime";
+        public const string Version = "Version";
+    }
+    file static class TORDENIA_PLTYColumns
+    {
+        public const string Code = "Code";
+        public const string Name = "Name";
+    }
+    file static class TORDENIA_TINLColumns
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string InternalKey = "InternalKey";
+    }
 }

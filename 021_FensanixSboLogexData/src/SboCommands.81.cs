@@ -8,7 +8,6 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Resources;
-using Fensanix.Sbo.Logex.Shared.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -340,7 +339,7 @@ namespace Fensanix.Sbo.Logex.Data
             if (queryParams.DueDateTo != null)
             {
                 if (++nWhereConditions > 1) wherePart.Append(" AND ");
-                if (queryParams.DocumentType == FoundationConstants.SboDocumentTypeEnum.SalesOrderDocument)
+                if (queryParams.DocumentType == Generators.PicklistProposalManagerController.PicklistProposalManagerOptions.Sales)
                 {
                     SqlCommandHelper.AddTableColumnName(wherePart, viewName, "DocLineShipDate");  // ORDR.DocLineShipDate
                 }

@@ -348,7 +348,7 @@ namespace Fensanix.Sbo.Logex.Data
         {
             // Production orders need the header-level -1 rows, so they use their own query instead
             // of the generic lines table.
-            if (objType == SboObjectType.oProductionOrders)
+            if (objType == SboObjectType.ProductionOrders)
             {
                 return GetQueryGetDocumentLinesDocEntryLineNumByProductionOrders(docRefs, dbTool);
             }

@@ -24,16 +24,16 @@ namespace Fensanix.Sbo.Logex.Data
         {
             switch (objType)
             {
-                case SboObjectType.AR_INVOICE:
+                case SboObjectType.SalesInvoice:
                     return "INV1";
 
-                case SboObjectType.INVENTORY_TRANSFERS:
+                case SboObjectType.StockTransfer:
                     return "WTQ1";
 
-                case SboObjectType.ORDR:
+                case SboObjectType.SalesOrder:
                     return "RDR1";
 
-                case SboObjectType.WORKORDER:
+                case SboObjectType.ProductionOrders:
                     return "WOR1";
 
                 case SboObjectType.INVENTORY_DOCUMENT:
@@ -41,18 +41,18 @@ namespace Fensanix.Sbo.Logex.Data
                 case SboObjectType.INVENTORY_INIT_WHS:
                 case SboObjectType.INVENTORY_UOM_CODE:
                 case SboObjectType.INVENTORY_OPENING_BALANCE:
-                case SboObjectType.PURCHASE_ORDER:
-                case SboObjectType.GOODS_GRPO:
-                case SboObjectType.PURCHASE_INVOICE:
-                case SboObjectType.CREDIT_NOTES:
+                case SboObjectType.PurchaseOrder:
+                case SboObjectType.PurchaseDelivery:
+                case SboObjectType.PurchaseInvoice:
+                case SboObjectType.SalesCreditNote:
                 case SboObjectType.OWOR_WORK_ORDER_COMPLETIONS:
                 case SboObjectType.OWOR_WORK_ORDER_ISSUES:
                 case SboObjectType.ADVANCED_INVENTORY_CONFIG:
-                case SboObjectType.RETURNS:
-                case SboObjectType.DELIVERY_NOTES:
-                case SboObjectType.INVENTORY_GENENTRIES:
+                case SboObjectType.SalesReturn:
+                case SboObjectType.SalesDelivery:
+                case SboObjectType.oInventoryGenEntry:
                 case SboObjectType.QUALITY_COMPLAINT:
-                case SboObjectType.ITEMMASTER:
+                case SboObjectType.oItems:
                 case SboObjectType.SERIALNUMBERS:
                 case SboObjectType.BATCHNUMBERS:
                 case SboObjectType.QUALITY_CONTROL:

@@ -453,4 +453,94 @@ namespace Fensanix.Sbo.Logex.Data
         }
     }
 
+    // Names of the tables and columns the queries above are built from.
+    file static class OWHS
+    {
+        public const string TableName = "OWHS";
+        public const string U_TORDENIA_IMBP = "U_TORDENIA_IMBP";
+    }
+    file static class TORDENIA_MVLI
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string DestLogUnitIdentKey = "DestLogUnitIdentKey";
+        public const string DocEntry = "DocEntry";
+        public const string ItemCode = "ItemCode";
+        public const string LineNum = "LineNum";
+        public const string TableName = "TORDENIA_MVLI";
+    }
+    file static class TORDENIA_OSEL
+    {
+        public const string Code = "Code";
+        public const string ParentCode = "ParentCode";
+        public const string TableName = "TORDENIA_OSEL";
+        public const string TordeniaWhsCode = "TordeniaWhsCode";
+        public const string TordeniaZoneCode = "TordeniaZoneCode";
+        public const string TypeCode = "TypeCode";
+    }
+    file static class TORDENIA_OSML
+    {
+        public const string Code = "Code";
+        public const string TableName = "TORDENIA_OSML";
+    }
+    file static class TORDENIA_OSSL
+    {
+        public const string Code = "Code";
+        public const string IsActive = "IsActive";
+        public const string Name = "Name";
+        public const string TableName = "TORDENIA_OSSL";
+    }
+    file static class TORDENIA_OSWH
+    {
+        public const string Code = "Code";
+        public const string Name = "Name";
+        public const string SboWhsCode = "SboWhsCode";
+        public const string TableName = "TORDENIA_OSWH";
+    }
+    file static class TORDENIA_PLHE
+    {
+        public const string DocEntry = "DocEntry";
+        public const string PickListType = "PickListType";
+        public const string TableName = "TORDENIA_PLHE";
+    }
+    file static class TORDENIA_PLLI
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string DocEntry = "DocEntry";
+        public const string LineNum = "LineNum";
+        public const string TableName = "TORDENIA_PLLI";
+    }
+    file static class TORDENIA_PLPL
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string DocEntry = "DocEntry";
+        public const string LineNum = "LineNum";
+        public const string TableName = "TORDENIA_PLPL";
+    }
+    file static class TORDENIA_REAS
+    {
+        public const string Code = "Code";
+        public const string Name = "Name";
+        public const string RequiresFreeText = "RequiresFreeText";
+        public const string TableName = "TORDENIA_REAS";
+    }
+    file static class TORDENIA_SELD
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseLine = "BaseLine";
+        public const string BaseType = "BaseType";
+        public const string SerialKey = "SerialKey";
+    }
+    file static class TORDENIA_SENU
+    {
+        public const string InternalKey = "InternalKey";
+        public const string ItemCode = "ItemCode";
+        public const string LUID = "LUID";
+        public const string SerialNumber = "SerialNumber";
+    }
 }

@@ -1029,7 +1029,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// </summary>
         public static void GetFeedbackItemInfos(DbQueryBuilder qryBuilder)
         {
-            qryBuilder
+            qryBuilder = qryBuilder
                 .Select
                 .CRLF
                 .AppendConstantValues("Number of BOM - ").Append(qryBuilder.CONCAT_OPERATOR).EscTableColumnName("OITT", "TreeType")

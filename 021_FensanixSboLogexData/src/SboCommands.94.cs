@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Data
             // find a setting by its label. UNION ALL keeps every branch even when two values are
             // equal, and each OADM row adds one row per branch. Operation is always the constant
             // 1.
-            qryBuilder.Select.CRLF
+            qryBuilder = qryBuilder.Select.CRLF
                 .AppendConstantValues("Decimal digits of quantity").As.EscColumnName("EntryKey").CRLF
                 .Comma.EscTableNameWithAlias("QtyDec", "Value").CRLF
                 .Comma.AppendConstantValues(1).As.EscColumnName("Operation").CRLF
@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// <param name="qryBuilder"></param>
         public static void GetFeedbackGeneralSAPSettings(DbQueryBuilder qryBuilder)
         {
-            qryBuilder.Select.CRLF
+            qryBuilder = qryBuilder.Select.CRLF
                 .AppendConstantValues("Decimal separator").As.EscColumnName("EntryKey").CRLF
                 .Comma.EscTableNameWithAlias("DecSep", "Value").CRLF
                 .Comma.AppendConstantValues(1).As.EscColumnName("Operation").CRLF
@@ -204,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// <returns></returns>
         public static DbQueryBuilder GetQueryGetInputLocationForProductionLine(string productionLine, DbTool dbTool)
         {
-            DbQueryBuilder qry = dbTool.GetQueryBuilder(isParameterRequired: false);
+            DbQueryBuilder qry = dbTool.GetQueryBuilder(false);
 
             // ProductionManagerType is returned along with the location so that both come from the
             // same TORDENIA_OSPL row for the line code.
@@ -222,8 +222,8 @@ namespace Fensanix.Sbo.Logex.Data
 
             // Only oOrders selects the order tables. Every other document type, not just invoices,
             // reads RDR12 and ORDR's counterparts INV12 and OINV.
-            string tableName = docType == SboObjectType.oOrders ? "RDR12" : "INV12";
-            string mainTable = docType == SboObjectType.oOrders ? "ORDR" : "OINV";
+            string tableName = docType == SboObjectType.SalesOrder ? "RDR12" : "INV12";
+            string mainTable = docType == SboObjectType.SalesOrder ? "ORDR" : "OINV";
 
             // Billing columns (suffix B) and shipping columns (suffix S) come in pairs from the
             // address table. The head table then adds the ShipToCode, PayToCode and address text
@@ -272,7 +272,7 @@ namespace Fensanix.Sbo.Logex.Data
 
         internal static DbQueryBuilder GetPicklistStatusByDocEntry(int docEntry, DbTool dbTool)
         {
-            DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(isParameterRequired: false);
+            DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 
             // docEntry is written as a constant value, because this builder is created without
             // required parameters.
@@ -289,7 +289,7 @@ namespace Fensanix.Sbo.Logex.Data
 
         internal static DbQueryBuilder GetPicklistPickObjectTypeByDocEntry(int docEntry, DbTool dbTool)
         {
-            DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(isParameterRequired: false);
+            DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 
             // This uses the same TORDENIA_PLHE lookup by DocEntry as the status query, but returns
             // PickObjType.
@@ -404,7 +404,7 @@ namespace Fensanix.Sbo.Logex.Data
             string tableName = GetDocumentHeadTableBySboLinkDocumentType(documentType);
 
             DbQueryBuilder queryBuilder;
-            queryBuilder = dbTool.GetQueryBuilder(isParameterRequired: false);
+            queryBuilder = dbTool.GetQueryBuilder(false);
 
             queryBuilder.Select
                 .EscTableColumnName(tableName, "DocEntry")
@@ -423,52 +423,52 @@ namespace Fensanix.Sbo.Logex.Data
             // into a NotImplementedException naming the type.
             switch (documentType)
             {
-                case SboLinkDocumentType.Invoice:
+                case SboLinkDocumentType.SalesInvoice:
                     tableName = "OINV";
                     break;
-                case SboLinkDocumentType.ARCreditMemo:
+                case SboLinkDocumentType.SalesCreditNote:
                     tableName = "ORIN";
                     break;
-                case SboLinkDocumentType.Delivery:
+                case SboLinkDocumentType.SalesDeliveryNote:
                     tableName = "ODLN";
                     break;
-                case SboLinkDocumentType.Order:
+                case SboLinkDocumentType.SalesOrder:
                     tableName = "ORDR";
                     break;
-                case SboLinkDocumentType.Quotation:
+                case SboLinkDocumentType.SalesQuotation:
                     tableName = "OQUT";
                     break;
-                case SboLinkDocumentType.ReturnRequest:
+                case SboLinkDocumentType.SalesReturnRequest:
                     tableName = "ORRR";
                     break;
-                case SboLinkDocumentType.ReturnFromCustomer:
+                case SboLinkDocumentType.SalesReturn:
                     tableName = "ORDN";
                     break;
-                case SboLinkDocumentType.APInvoice:
+                case SboLinkDocumentType.PurchaseInvoice:
                     tableName = "OPCH";
                     break;
-                case SboLinkDocumentType.GRPOReturn:
+                case SboLinkDocumentType.PurchaseReturn:
                     tableName = "ORPD";
                     break;
-                case SboLinkDocumentType.GRPO:
+                case SboLinkDocumentType.PurchaseDeliveryNote:
                     tableName = "OPDN";
                     break;
                 case SboLinkDocumentType.PurchaseOrder:
                     tableName = "OPOR";
                     break;
-                case SboLinkDocumentType.APCreditMemo:
+                case SboLinkDocumentType.PurchaseCreditNote:
                     tableName = "ORPC"; 
                     break;
                 case SboLinkDocumentType.ProductionOrder:
                     tableName = "OWOR";
                     break;
-                case SboLinkDocumentType.InventoryTransferRequest:
+                case SboLinkDocumentType.StockTransferRequest:
                     tableName = "OWTQ";
                     break;
-                case SboLinkDocumentType.InventoryTransfer:
+                case SboLinkDocumentType.StockTransfer:
                     tableName = "OWTR";
                     break;
-                case SboLinkDocumentType.InventoryGoodsReceipt:
+                case SboLinkDocumentType.ProductionReceipt:
                     tableName = "OIGN";
                     break;
             }

@@ -582,4 +582,30 @@ namespace Fensanix.Sbo.Logex.Data
             return queryBuilder.ToString();
         }
     }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class RecordsetHelper
+    {
+        public const string BEASV_WMS_PROPOSAL_PICKING = "BEASV_WMS_PROPOSAL_PICKING";
+        public const string BEAS_FTSTL = "BEAS_FTSTL";
+        public const string BEAS_RESERVATION_LINE = "BEAS_RESERVATION_LINE";
+        public const string BEAS_WMS_PROPOSALPICKING = "BEAS_WMS_PROPOSALPICKING";
+        public const string OCPR = "OCPR";
+        public const string OITB = "OITB";
+        public const string OITM = "OITM";
+        public const string ORDR = "ORDR";
+        public const string OSHP = "OSHP";
+        public const string OSRN = "OSRN";
+        public const string OWHS = "OWHS";
+        public const string RDR1 = "RDR1";
+        public const string TORDENIA_INLD = "TORDENIA_INLD";
+        public const string TORDENIA_INVT = "TORDENIA_INVT";
+        public const string TORDENIA_ITRI = "TORDENIA_ITRI";
+        public const string TORDENIA_LUID = "TORDENIA_LUID";
+        public const string TORDENIA_OSEL = "TORDENIA_OSEL";
+        public const string TORDENIA_OSWH = "TORDENIA_OSWH";
+        public const string TORDENIA_PLPH = "TORDENIA_PLPH";
+        public const string TORDENIA_PLPL = "TORDENIA_PLPL";
+        public const string TORDENIA_SENU = "TORDENIA_SENU";
+    }
 }

@@ -578,7 +578,7 @@ namespace Fensanix.Sbo.Logex.Data
             // case where the WHERE clause filters on item-level free stock alone.
             if (parameters.GroupingLevel == InventoryGroupingLevel.BatchNumberBestBeforeDate && parameters.PrioritizeByPickLocations)
             {
-                qryBuilder.Append(qryBuilder.IFNULL).Append("(")
+                qryBuilder = qryBuilder.Append(qryBuilder.IFNULL).Append("(")
                     .EscTableColumnName("LockedBatch", "LockedQuantity").Append(", 0) ").As.EscColumnName("LockedQuantity").Comma
                     .Append(qryBuilder.IFNULL).Append("(")
                     .EscTableColumnName("LockedBatch", "LockedQuantityUom2").Append(", 0) ").As.EscColumnName("LockedQuantityUom2").Comma

@@ -217,12 +217,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
 		protected enum KeyboardStyle
 		{
 			CompleteKeyboard,
-			NumericKeyPad,
-
-			// Other names the touch screens use.
-			Alphanumeric = CompleteKeyboard,
-			Alpha = CompleteKeyboard,
-			Numeric = NumericKeyPad
+			NumericKeyPad
 		}
 	}
 }

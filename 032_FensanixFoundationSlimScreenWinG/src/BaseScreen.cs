@@ -234,7 +234,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 				m_timerMaxScreenTime.Enabled = true;
 			}
 
-			if (m_screenType == ScreenType.ScreenMenu)
+			if (m_screenType == ScreenType.Menu)
 			{
 				BackColor = ScreenMenuBackColor;
 			}

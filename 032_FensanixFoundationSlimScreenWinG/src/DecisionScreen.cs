@@ -107,7 +107,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             // flag is set.
             if (AllowToGoBack == true)
             {
-				EnableToolBarButtons(ToolBarButtons.BackButton);
+				EnableToolBarButtons(ToolBarButtons.Back);
             }
             // Focus starts on No rather than Yes, matching its lower tab index.
             m_btnNo.Focus();

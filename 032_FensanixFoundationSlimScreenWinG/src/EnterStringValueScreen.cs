@@ -227,8 +227,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             if (tbButtons == 0)
             {
                 tbButtons |= this.m_allowToGoBack
-                    ? ToolBarButtons.Back | ToolBarButtons.Time
-                    : ToolBarButtons.Time;
+                    ? ToolBarButtons.Back | ToolBarButtons.TimeRegistration
+                    : ToolBarButtons.TimeRegistration;
             }
             this.EnableToolBarButtons(tbButtons);
             // The addendum always goes on its own line after the formatted information text.

@@ -41,7 +41,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         {
             InitializeComponent();
 
-            this.EnableToolBarButtons(ToolBarButtons.Cancel);
+            this.EnableToolBarButtons(ToolBarButtons.Back);
             // This must run after InitializeComponent, because it captures the button fields,
             // which are null before then.
             this.LoadListOfButtons();
@@ -134,7 +134,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             {
                 // Without AllowStopButton, only the Cancel button enabled in the constructor
                 // remains.
-                this.EnableToolBarButtons(ToolBarButtons.TordeniaCancel | ToolBarButtons.Exit);
+                this.EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Stop);
             }
 
             ShowImage();
@@ -211,13 +211,13 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.tlpButtons.RowStyles[0].Height = 40;
             switch (m_imageTypeToShow)
             {
-                case GS1ImageType.None:
+                case GS1ImageType.NoImage:
                     this.m_image.Image = null;
                     break;
-                case GS1ImageType.PaletWithScanAllBarcodesGS1Label:
+                case GS1ImageType.PalletImage:
                     this.m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                     break;
-                case GS1ImageType.BoxWithScanBarcode:
+                case GS1ImageType.BoxImage:
                     this.m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                     break;
                 // Image types not listed here show no picture, the same as None.

@@ -29,7 +29,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         private bool m_allowStopButton;
         private bool m_enableForwardButton;
         private GS1Data m_gs1DataObject = null;
-        private GS1ImageType m_imageTypeToShow = GS1ImageType.None;
+        private GS1ImageType m_imageTypeToShow = GS1ImageType.NoImage;
         private string m_additionalText = null;
         private string m_additionalText2 = null;
 
@@ -247,7 +247,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
             switch (m_imageTypeToShow)
             {
-                case GS1ImageType.None:
+                case GS1ImageType.NoImage:
                     {
                         // Only this case hides the picture box. Other cases leave its visibility
                         // as it was.
@@ -255,12 +255,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                         m_image.Visible = false;
                         break;
                     }
-                case GS1ImageType.PalletLevelGs1Label:
+                case GS1ImageType.PalletImage:
                     {
                         m_image.Image = Properties.Resources.paletWithGS1Label_ScanAllBarcodes;
                         break;
                     }
-                case GS1ImageType.ProductLevelGs1Label:
+                case GS1ImageType.BoxImage:
                     {
                         m_image.Image = Properties.Resources.boxWithBarcode_ScanBarcode;
                         break;

@@ -40,7 +40,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         public IdentifySSCCListScreen() : base()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.BackwardAndForward);
+            EnableToolBarButtons((ToolBarButtons.Back | ToolBarButtons.Forward));
             // Each grid row is drawn by an SSCCVisualizer, with these mappings copying dataset
             // columns onto its properties of the same meaning.
             DataGridControlRowRenderer rowRenderer = new DataGridControlRowRenderer(typeof(SSCCVisualizer));

@@ -39,7 +39,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward | ToolBarButtons.Refresh);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward | ToolBarButtons.RefreshContent);
 
             // Each mapping links a data set column to a BeasLockedItemVisualizer property by name.
             // The property strings must match that class.

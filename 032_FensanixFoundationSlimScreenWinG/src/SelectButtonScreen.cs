@@ -157,7 +157,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             // used unchanged, even without Stop or Exit.
             if (enabledToolbarButtons == ToolBarButtons.None)
             {
-                enabledToolbarButtons |= m_showStopButton ? ToolBarButtons.Stop : ToolBarButtons.Exit;
+                enabledToolbarButtons |= m_showStopButton ? ToolBarButtons.Stop : ToolBarButtons.Stop;
             }
             EnableToolBarButtons(enabledToolbarButtons);
 

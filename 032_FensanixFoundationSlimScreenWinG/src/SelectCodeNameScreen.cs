@@ -42,7 +42,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         public SelectCodeNameScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.OkBack);
+            EnableToolBarButtons((ToolBarButtons.Forward | ToolBarButtons.Back));
             // Each grid row is drawn by a CodeNameVisualizer. The CODE and NAME columns feed its
             // CodeValue and NameValue properties, so these column names must match the dataset
             // that CodeNameDS validates.

@@ -39,9 +39,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 			InitializeComponent ();
 			// Refresh is enabled here, unlike on the address screen, and is answered by
 			// RefreshContent.
-			EnableToolBarButtons (ToolBarButtons.ForwardButton |
-			                      ToolBarButtons.BackButton |
-			                      ToolBarButtons.RefreshButton);
+			EnableToolBarButtons (ToolBarButtons.Forward |
+			                      ToolBarButtons.Back |
+			                      ToolBarButtons.RefreshContent);
 
 			// Each mapping copies a data set column onto a ContainerVisualizer property, so these
 			// column names must exist in the data set given to ContainerDS.

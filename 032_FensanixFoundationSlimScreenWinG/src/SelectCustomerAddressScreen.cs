@@ -34,8 +34,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		public SelectCustomerAddressScreen ()
 		{
 			InitializeComponent ();
-			EnableToolBarButtons (ToolBarButtons.ForwardButton |
-			                      ToolBarButtons.BackButton);
+			EnableToolBarButtons (ToolBarButtons.Forward |
+			                      ToolBarButtons.Back);
 
 			// Each mapping copies a data set column onto a CustomerAddressVisualizer property, so
 			// these column names must exist in the data set given to CustomerAddressDS.

@@ -68,11 +68,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 			// unchanged.
 			if (m_showStopButton)
 			{
-				this.EnableToolBarButtons(ToolBarButtons.Next | ToolBarButtons.Back | ToolBarButtons.Stop);
+				this.EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.Stop);
 			}
 			else
 			{
-				this.EnableToolBarButtons(ToolBarButtons.Next | ToolBarButtons.Back);
+				this.EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 			}
 
 			base.OnLoad(e);

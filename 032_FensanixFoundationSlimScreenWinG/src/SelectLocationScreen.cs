@@ -74,14 +74,14 @@ public class SelectLocationScreen : BaseScreen, ISelectLocationScreen
 
         // Back is always offered. Stop takes the place of Forward, and Refresh is added only when
         // asked for.
-        ToolBarButtons switcher = ToolBarButtons.BackWard;
+        ToolBarButtons switcher = ToolBarButtons.Back;
         if (m_showStopButton)
             switcher = switcher | ToolBarButtons.Stop;
         else
             switcher = switcher | ToolBarButtons.Forward;
         
         if (m_showRefreshButton)
-            switcher = switcher | ToolBarButtons.Refresh;
+            switcher = switcher | ToolBarButtons.RefreshContent;
         
         EnableToolBarButtons(switcher);
 

@@ -43,7 +43,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             // cleared it.
             m_aboutImage = btnAbout.Image;
 
-            this.EnableToolBarButtons(ToolBarButtons.Home | ToolBarButtons.Forward);
+            this.EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
             
             var rowRenderer = new DataGridControlRowRenderer(typeof(ProductVisualizer));
             rowRenderer.PropertyMappings.Add(new DataGridControlRowRendererPropertyMapping(KnownDataSets.ProductDataSet.Columns.PRODUCT_DESCRIPTION.Name, "ItemName"));

@@ -46,7 +46,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		public SelectProductWithInfoScreen()
 		{
 			InitializeComponent();
-			EnableToolBarButtons(ToolBarButtons.Cancel | ToolBarButtons.Ok);
+			EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
 		    // Each grid row is drawn by a ProductWithInfoVisualizer. The mapped names must match
 		    // that class's setter properties. The grid's RowHeight of 90 matches the visualizer's
 		    // height of 90.

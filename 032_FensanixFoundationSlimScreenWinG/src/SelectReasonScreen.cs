@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		{
 			InitializeComponent();
 
-			EnableToolBarButtons(ToolBarButtons.Next | ToolBarButtons.Back);
+			EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
 			DataGridControlRowRenderer dataGridControlRowRenderer =
 				new DataGridControlRowRenderer(typeof(ReasonVisualizer));

@@ -25,7 +25,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         private ISelectStockItemScreenReply m_replyChannel;
         
         private DataSet m_dsStockItem = new DataSet();
-        private ToolBarButtons m_enabledToolBarButtons = ToolBarButtons.DefaultButtons;
+        private ToolBarButtons m_enabledToolBarButtons = (ToolBarButtons.Back | ToolBarButtons.Forward);
         private string m_buttonKey;
         private string m_buttonKey2;
         private string m_masterSSCC;

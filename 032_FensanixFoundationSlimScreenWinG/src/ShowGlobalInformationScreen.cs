@@ -50,7 +50,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.A | ToolBarButtons.W);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
         }
 
         /// <summary>

@@ -114,7 +114,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             if (reason == ScreenInitializeReason.LanguageChanged)
             {
                 m_lblMessage.Text = GetMessage(m_messageKey);
-                this.EnableToolBarButtons(ToolBarButtons.Cancel);
+                this.EnableToolBarButtons(ToolBarButtons.Back);
             }
             base.ScreenInitEnd(reason);
         }

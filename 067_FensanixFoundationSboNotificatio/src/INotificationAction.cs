@@ -5,7 +5,6 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Helpers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboNotification.Config;
 using Fensanix.Foundation.SboNotification.Messages;

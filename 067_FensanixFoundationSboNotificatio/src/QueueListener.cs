@@ -5,14 +5,10 @@ using System.Threading;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Flags;
-using Fensanix.Foundation.Settings;
 
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Helpers;
-using Fensanix.Foundation.Data.Sbo.Flags;
 using Fensanix.Foundation.SboNotification.Config;
 using Fensanix.Foundation.SboNotification.Messages;
 
@@ -122,7 +118,7 @@ namespace Fensanix.Foundation.SboNotification
          // SboHelperBase.SboUsername, which is shared by every helper in the process.
          using (SboConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
          {
-            SboHelperBase.SboUsername = conn.SboUserName;
+            SboHelper.SboUsername = conn.SboUserName;
          }
 
          // Each action is checked once at startup so a bad configuration shows up in the log
@@ -177,7 +173,7 @@ namespace Fensanix.Foundation.SboNotification
       {
          msg = null;
 
-         using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaReader))
+         using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
          {
             DbQueryBuilder qb = conn.DbTool.GetQueryBuilder();
             // Ordering by InternalKey takes the oldest message first, so messages are handled in

@@ -13,7 +13,7 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboNotification.Config;
-using Fensanix.Foundation.SboNotification.Db;
+using ILog = Fensanix.Foundation.Diagnostics.ILog;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Win32;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.System.ServiceModel;
 
 namespace Fensanix.Foundation.Wwf.Sbo
 {

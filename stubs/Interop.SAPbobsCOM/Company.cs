@@ -1,6 +1,7 @@
 // Stand-in for the ERP host's DI API: the company (connection settings, session state, last error,
-// transactions) and the factory of business objects and services. It keeps the objects added through
-// it in memory; a real implementation connects with the settings held here.
+// transactions) and the factory of business objects and services. Connected, it works on its company
+// database (Database.cs, Tables.cs); objects of kinds that have no table there, and all objects of a
+// company that is not connected, are kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +16,7 @@ namespace SAPbobsCOM
     }
 
     /// <summary>The DI API's company: created with new Company() or new CompanyClass().</summary>
-    public class Company : ICompany
+    public partial class Company : ICompany
     {
         private readonly Dictionary<string, Dictionary<string, DiObject>> m_tables = new Dictionary<string, Dictionary<string, DiObject>>();
         private readonly Dictionary<string, int> m_numbers = new Dictionary<string, int>();
@@ -67,9 +68,21 @@ namespace SAPbobsCOM
 
         public bool InTransaction => m_transactionSnapshot != null;
 
-        /// <summary>Connects with the settings held; returns 0 on success.</summary>
+        /// <summary>
+        /// Connects to the company database named by Server and CompanyDB (or by the login context the UI
+        /// API handed over) and signs UserName in; returns 0 on success, else the error code.
+        /// </summary>
         public int Connect()
         {
+            if (Connected)
+            {
+                Disconnect();
+            }
+            var result = ConnectDatabase();
+            if (result != 0)
+            {
+                return result;
+            }
             Connected = true;
             return SetError(0, string.Empty);
         }
@@ -80,6 +93,7 @@ namespace SAPbobsCOM
             {
                 EndTransaction(BoWfTransOpt.wf_RollBack);
             }
+            DisconnectDatabase();
             Connected = false;
         }
 
@@ -157,6 +171,10 @@ namespace SAPbobsCOM
                 throw new InvalidOperationException("A transaction is already active on this company.");
             }
             m_transactionSnapshot = CopyTables();
+            if (m_db != null)
+            {
+                m_dbTransaction = m_db.BeginTransaction();
+            }
         }
 
         /// <summary>Commits or rolls back what was stored since StartTransaction.</summary>
@@ -165,6 +183,18 @@ namespace SAPbobsCOM
             if (!InTransaction)
             {
                 throw new InvalidOperationException("No transaction is active on this company.");
+            }
+            if (m_dbTransaction != null)
+            {
+                if (endType == BoWfTransOpt.wf_RollBack)
+                {
+                    m_dbTransaction.Rollback();
+                }
+                else
+                {
+                    m_dbTransaction.Commit();
+                }
+                m_dbTransaction = null;
             }
             if (endType == BoWfTransOpt.wf_RollBack)
             {
@@ -218,11 +248,16 @@ namespace SAPbobsCOM
         }
 
         /// <summary>
-        /// Runs a statement for a recordset and loads its result. The stand-in has no database behind
-        /// it yet, so the result has no columns and no rows.
+        /// Runs a statement for a recordset and loads its result; a company that is not connected has no
+        /// database, so there the result has no columns and no rows.
         /// </summary>
         internal void RunQuery(string statement, RecordsetObject recordset)
         {
+            if (HasDatabase)
+            {
+                RunDatabaseQuery(statement, recordset);
+                return;
+            }
             recordset.Load(new string[0], new BoFieldTypes[0], new object[0][]);
         }
 

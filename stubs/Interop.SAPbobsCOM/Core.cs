@@ -1,5 +1,6 @@
 // Stand-in for the ERP host's DI API: the state every stand-in object keeps (property values, lines,
-// the company's stored objects). A real implementation replaces the store behind Company.
+// the company's stored objects). Business objects of a connected company with a table go to the
+// company database instead (Store.cs).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -160,7 +161,7 @@ namespace SAPbobsCOM
     /// Update replaces it, Remove drops it. Calls return 0 on success, else an error code that
     /// Company.GetLastError also reports.
     /// </summary>
-    internal abstract class DiBusinessObject : DiObject
+    internal abstract partial class DiBusinessObject : DiObject
     {
         /// <summary>The object type the company created the object as.</summary>
         internal BoObjectTypes ObjectType { get; set; }
@@ -177,7 +178,7 @@ namespace SAPbobsCOM
             return string.Join("\u0001", Array.ConvertAll(values, v => Convert.ToString(v, CultureInfo.InvariantCulture)));
         }
 
-        private object[] CurrentKey()
+        protected object[] CurrentKey()
         {
             return Array.ConvertAll(KeyProperties, p =>
             {
@@ -193,6 +194,10 @@ namespace SAPbobsCOM
 
         public int Add()
         {
+            if (InDatabase)
+            {
+                return DbAdd();
+            }
             var keyProperties = KeyProperties;
             if (AutoKey)
             {
@@ -217,6 +222,10 @@ namespace SAPbobsCOM
 
         public int Update()
         {
+            if (InDatabase)
+            {
+                return DbUpdate();
+            }
             var table = Company.Table(TableName);
             var keyString = KeyOf(CurrentKey());
             if (!table.ContainsKey(keyString))
@@ -229,6 +238,10 @@ namespace SAPbobsCOM
 
         public int Remove()
         {
+            if (InDatabase)
+            {
+                return DbRemove();
+            }
             if (!Company.Table(TableName).Remove(KeyOf(CurrentKey())))
             {
                 return Company.SetError(-2028, "No matching records found.");
@@ -239,6 +252,10 @@ namespace SAPbobsCOM
         /// <summary>The stored copy of this object (by its current key), or null.</summary>
         protected DiObject Stored()
         {
+            if (InDatabase)
+            {
+                return DbExists() ? this : null;
+            }
             DiObject stored;
             return Company.Table(TableName).TryGetValue(KeyOf(CurrentKey()), out stored) ? stored : null;
         }
@@ -346,6 +363,10 @@ namespace SAPbobsCOM
         /// <summary>Loads the stored object with the key values, in the order of KeyProperties.</summary>
         protected bool Load(params object[] key)
         {
+            if (InDatabase)
+            {
+                return DbLoad(key);
+            }
             DiObject stored;
             if (!Company.Table(TableName).TryGetValue(KeyOf(key), out stored))
             {

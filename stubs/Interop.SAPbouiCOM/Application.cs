@@ -287,6 +287,8 @@ namespace SAPbouiCOM
                         DbUserName = DbUserName ?? "",
                         DbPassword = DbPassword ?? ""
                     };
+                    // The user is signed in already: the session goes over as a login context.
+                    company.SetSboLoginContext(GetConnectionContext(company.GetContextCookie()));
                     if (company.Connect() != 0)
                         throw new InvalidOperationException("The client cannot reach the company database: " + company.GetLastErrorDescription());
                     m_dataCompany = company;

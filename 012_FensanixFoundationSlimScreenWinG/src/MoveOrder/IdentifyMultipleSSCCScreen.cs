@@ -40,7 +40,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.MoveOrder
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.F1);
+            EnableToolBarButtons(ToolBarButtons.Back);
 
             // Each mapping links a SSCCDataSet column to a SSCCVisualizer property by name, so
             // renaming either side breaks the row display.
@@ -83,14 +83,14 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.MoveOrder
                 {
                     if (!m_disableDeleteButton)
                     {
-                        EnableToolBarButtons(ToolBarButtons.F1 |
-                                             ToolBarButtons.F2 |
-                                             ToolBarButtons.F6);
+                        EnableToolBarButtons(ToolBarButtons.Back |
+                                             ToolBarButtons.Forward |
+                                             ToolBarButtons.DeleteContent);
                     }
                     else
                     {
-                        EnableToolBarButtons(ToolBarButtons.F1 |
-                                             ToolBarButtons.F2);
+                        EnableToolBarButtons(ToolBarButtons.Back |
+                                             ToolBarButtons.Forward);
                     }
                 }
             }

@@ -82,7 +82,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking
         {
             this.InitializeComponent();
 
-            this.EnableToolBarButtons(ToolBarButtons.RefreshForward);
+            this.EnableToolBarButtons((ToolBarButtons.RefreshContent | ToolBarButtons.Forward));
 
             //Setup the DataGridControlRowRenderer for the pick list data grid
             DataGridControlRowRenderer cellRenderer = new DataGridControlRowRenderer(typeof(PickListVisualizer));

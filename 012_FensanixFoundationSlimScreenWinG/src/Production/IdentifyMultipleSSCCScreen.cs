@@ -53,7 +53,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.BackButton);
+            EnableToolBarButtons(ToolBarButtons.Back);
 
             // Each mapping pairs an SSCCDataSet column with the name it is given on SSCCVisualizer
             // rows.
@@ -88,7 +88,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
                 if (m_dsSSCC.Tables[0].Rows.Count > 0)
                 {
-                    EnableToolBarButtons(ToolBarButtons.BackButton | ToolBarButtons.NextButton);
+                    EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
                 }
             }
 

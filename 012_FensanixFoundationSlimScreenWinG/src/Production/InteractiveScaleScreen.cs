@@ -346,7 +346,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         {
             // A numeric keypad opens at the bottom-right corner of the weight box, and focus moves
             // into its editor.
-            style = KeyboardStyle.Numeric;
+            style = KeyboardStyle.NumericKeyPad;
             align = System.Drawing.ContentAlignment.MiddleLeft;
             location = new Point(layCenter.Location.X + m_txtScaleWeight.Left + m_txtScaleWeight.Width, this.layCenter.Location.Y + m_txtScaleWeight.Top + m_txtScaleWeight.Height);
             this.ActiveControl = m_txtScaleWeight.EditorControl;

@@ -76,21 +76,21 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             // The "BTN_TIME" value hides the Time button. Any other value, or none, keeps it.
             if (m_disableButton != null && m_disableButton == "BTN_TIME")
             {
-                m_defaultButtons = ToolBarButtons.BackRefreshVisible |
-                                   ToolBarButtons.DownVisible;
+                m_defaultButtons = (ToolBarButtons.Back | ToolBarButtons.RefreshContent) |
+                                   ToolBarButtons.Stop;
             }
             else
             {
-                m_defaultButtons = ToolBarButtons.BackRefreshVisible |
-                                   ToolBarButtons.TimeVisible |
-                                   ToolBarButtons.DownVisible;
+                m_defaultButtons = (ToolBarButtons.Back | ToolBarButtons.RefreshContent) |
+                                   ToolBarButtons.TimeRegistration |
+                                   ToolBarButtons.Stop;
             }
 
             // Without AlwaysEnableNext, Next stays hidden until the selection handler finds open
             // quantity.
             if (AlwaysEnableNext)
             {
-                EnableToolBarButtons(m_defaultButtons | ToolBarButtons.NextVisible);
+                EnableToolBarButtons(m_defaultButtons | ToolBarButtons.Forward);
             }
             else
             {
@@ -218,7 +218,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                      (FormattingHelper.RoundSAPDecimal(planned - alreadyIssued, decimals) > 5e-07 ||
                       Convert.ToString(row[SelectItemToPrepareDataSet.Columns.INCOMPLETE_WEIGHING.Name]) == "Y")))
                 {
-                    EnableToolBarButtons(m_defaultButtons | ToolBarButtons.NextVisible);
+                    EnableToolBarButtons(m_defaultButtons | ToolBarButtons.Forward);
                     return;
                 }
             }

@@ -41,7 +41,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             InitializeComponent();
             // Forward sends the selected location, Back sends a back request, and HomeScreen is
             // left to the base screen.
-            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.HomeScreen);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.Stop);
 
             // Each location row is drawn as a LocationVisualizer. Every mapping binds a data set
             // column to the visualizer property of the given name.

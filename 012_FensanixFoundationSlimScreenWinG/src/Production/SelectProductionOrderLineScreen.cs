@@ -44,7 +44,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.BackButton | ToolBarButtons.NextButton | ToolBarButtons.RefreshButton);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward | ToolBarButtons.RefreshContent);
 
             DataGridControlRowRenderer renderer = new DataGridControlRowRenderer(typeof(ProductionOrderLineVisualizer));
             renderer.PropertyMappings.Add(new DataGridControlRowRendererPropertyMapping(

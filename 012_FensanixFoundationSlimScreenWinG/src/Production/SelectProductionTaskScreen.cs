@@ -107,7 +107,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             s_log.Debug(".ctor -- Start");
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Refresh | ToolBarButtons.Time);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.RefreshContent | ToolBarButtons.TimeRegistration);
 
             // Called after InitializeComponent, since it reads the button fields that
             // InitializeComponent creates.

@@ -58,7 +58,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         public SelectSSCCToConsumeScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Refresh);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.RefreshContent);
 
             // rendering of datagrid content
             DataGridControlRowRenderer rowRenderer = new DataGridControlRowRenderer(typeof(ProductionSSCCVisualizer));

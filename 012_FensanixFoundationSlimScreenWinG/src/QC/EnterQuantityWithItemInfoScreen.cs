@@ -47,7 +47,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
         public EnterQuantityWithItemInfoScreen()
         {
             InitializeComponent();
-            this.EnableToolBarButtons(ToolBarButtons.Backward | ToolBarButtons.Forward);
+            this.EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
         }
 
         public int NumberOfDigitsAfterDecimal

@@ -157,7 +157,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
             // Back is added when going back is allowed, otherwise Time.
             if (buttons == ToolBarButtons.All)
             {
-                buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.Time;
+                buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.TimeRegistration;
             }
 
             this.EnableToolBarButtons(buttons);

@@ -41,7 +41,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
             if (m_allowToGoBack)
                 EnableToolBarButtons(ToolBarButtons.Back);
             else
-                EnableToolBarButtons(ToolBarButtons.Time);
+                EnableToolBarButtons(ToolBarButtons.TimeRegistration);
 
             // The culture set in OnLoad is a static setting of DateTimeHelper, so it is cleared
             // again when this screen is disposed.
@@ -124,7 +124,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
 
             if (buttons == ToolBarButtons.All)
             {
-                buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.Time;
+                buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.TimeRegistration;
             }
 
             this.EnableToolBarButtons(buttons);

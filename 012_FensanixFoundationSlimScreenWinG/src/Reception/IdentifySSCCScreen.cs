@@ -42,7 +42,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
             //
             InitializeComponent();
 
-            this.EnableToolBarButtons(ToolBarButtons.Keyboard | ToolBarButtons.BackButton | ToolBarButtons.ForwardButton);
+            this.EnableToolBarButtons(ToolBarButtons.Keyboard | ToolBarButtons.Back | ToolBarButtons.Forward);
         }
 
 
@@ -85,7 +85,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
             {
                 // This replaces the toolbar set in the constructor with the same buttons plus
                 // Stop. Without the flag, Stop stays off.
-                this.EnableToolBarButtons(ToolBarButtons.Keyboard | ToolBarButtons.StopButton | ToolBarButtons.BackButton | ToolBarButtons.ForwardButton);
+                this.EnableToolBarButtons(ToolBarButtons.Keyboard | ToolBarButtons.Stop | ToolBarButtons.Back | ToolBarButtons.Forward);
             }
 
             this.lblInformation.Text = m_information;

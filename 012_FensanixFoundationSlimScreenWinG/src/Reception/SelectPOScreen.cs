@@ -68,7 +68,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
             InitializeComponent();
             // enable all release except keyboard, as there is no need to show keyboard and could use the
             // keyboard as an expandable container instead layout
-            this.EnableToolBarButtons(ToolBarButtons.ForwardButton | ToolBarButtons.BackButton | ToolBarButtons.RefreshButton);
+            this.EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.RefreshContent);
             // Each mapping binds a data column to a POVisualizer property. DocObjType_L is created
             // in OnLoad when the data lacks it.
             DataGridControlRowRenderer rowRenderer = new DataGridControlRowRenderer(typeof(POVisualizer));

@@ -58,7 +58,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
 			// Must follow InitializeComponent, which creates m_btn1 and m_btn2; earlier, the array
 			// would hold nulls.
 			this.LoadListOfButtons();
-			this.EnableToolBarButtons(ToolBarButtons.OK | ToolBarButtons.Back);
+			this.EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
 			DataGridControlRowRenderer renderer = new DataGridControlRowRenderer(typeof(SSCCVisualizerShipping));
 			renderer.PropertyMappings.Add(new DataGridControlRowRendererPropertyMapping(SSCCDataSetForShipping.Columns.SSCC.Name, "SSCC"));

@@ -50,7 +50,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
             //set visible the buttons Back, Refresh and Forward 
             this.EnableToolBarButtons(ToolBarButtons.Back |
                                         ToolBarButtons.Forward |
-                                        ToolBarButtons.Refresh);
+                                        ToolBarButtons.RefreshContent);
 
             // Each grid row is drawn by a RouteVisualizer, and only the description and date
             // columns are mapped onto it.

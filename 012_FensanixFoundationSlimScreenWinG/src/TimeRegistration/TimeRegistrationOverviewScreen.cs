@@ -39,7 +39,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.TimeRegistration
         public TimeRegistrationOverviewScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Keyboard | ToolBarButtons.NextForward);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Keyboard | ToolBarButtons.Forward);
 
             // Each row is drawn as a TimeRegistrationVisualizer. Each mapping copies a dataset
             // column into the visualizer property with the given name, so those names must match

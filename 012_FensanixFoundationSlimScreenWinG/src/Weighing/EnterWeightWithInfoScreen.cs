@@ -96,8 +96,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         public EnterWeightWithInfoScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.ButtonBack
-                             | ToolBarButtons.ButtonForward);
+            EnableToolBarButtons(ToolBarButtons.Back
+                             | ToolBarButtons.Forward);
           
         }
 

@@ -45,7 +45,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         public EnterWeightWithItemInfoScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.ForwardButton | ToolBarButtons.BackButton);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
         }
 
         protected override void OnLoad(EventArgs e)

@@ -37,9 +37,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Refresh |
+            EnableToolBarButtons(ToolBarButtons.RefreshContent |
                                  ToolBarButtons.Back |
-                                 ToolBarButtons.Enter);
+                                 ToolBarButtons.Forward);
 
             // Each mapping binds a data set column to a visualizer property by name. These
             // property names must exist on WeighOrderLineVisualizer.

@@ -37,9 +37,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Refresh |
+            EnableToolBarButtons(ToolBarButtons.RefreshContent |
                                  ToolBarButtons.Back |
-                                 ToolBarButtons.Enter);
+                                 ToolBarButtons.Forward);
 
             // The internal key is shown as the weigh order number. Mapped names must match
             // properties of WeighOrderVisualizer.

@@ -317,7 +317,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 
     protected override void Keyboard(ref KeyboardStyle style, ref ContentAlignment align, ref Point location)
     {
-      style = KeyboardStyle.Alpha;
+      style = KeyboardStyle.CompleteKeyboard;
       align = ContentAlignment.MiddleLeft;
       // The keyboard is anchored at the weight box's bottom-right corner in screen-layout
       // coordinates. Focus moves to the editor so keystrokes reach it.

@@ -55,16 +55,16 @@ namespace Fensanix.Foundation.Diagnostics
 
         public static void SetConsoleAppender(string level)
         {
-            ColoredConsoleAppender.LevelColors red = new ColoredConsoleAppender.LevelColors();
+            ManagedColoredConsoleAppender.LevelColors red = new ManagedColoredConsoleAppender.LevelColors();
             red.Level = Level.Error;
-            red.ForeColor = ColoredConsoleAppender.Colors.Red | ColoredConsoleAppender.Colors.HighIntensity;
+            red.ForeColor = ConsoleColor.Red;
             // Each mapping, the filter, the layout and the appender must be activated after their
             // properties are set, or the new settings are not applied.
             red.ActivateOptions();
 
-            ColoredConsoleAppender.LevelColors yellow = new ColoredConsoleAppender.LevelColors();
+            ManagedColoredConsoleAppender.LevelColors yellow = new ManagedColoredConsoleAppender.LevelColors();
             yellow.Level = Level.Warn;
-            yellow.ForeColor = ColoredConsoleAppender.Colors.Yellow;
+            yellow.ForeColor = ConsoleColor.DarkYellow;
             yellow.ActivateOptions();
 
             LevelRangeFilter filter = new LevelRangeFilter();
@@ -90,7 +90,7 @@ namespace Fensanix.Foundation.Diagnostics
             PatternLayout consoleLayout = new PatternLayout(" ** %date [%thread] %-5level %logger - %message%newline");
             consoleLayout.ActivateOptions();
 
-            ColoredConsoleAppender ap = new ColoredConsoleAppender();
+            ManagedColoredConsoleAppender ap = new ManagedColoredConsoleAppender();
             ap.AddFilter(filter);
             ap.AddMapping(red);
             ap.AddMapping(yellow);

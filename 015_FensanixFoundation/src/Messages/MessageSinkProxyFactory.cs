@@ -171,11 +171,14 @@ METHODS_AREA_TOKEN
             string proxyDir;
 
             // The directory probe runs once per interface assembly; later calls reuse the stored
-            // result.
-            if ( !m_proxyDirPerInterfaceAssembly.TryGetValue( interfaceType.Assembly, out proxyDir ) )
+            // result. The lock keeps two threads from both probing and failing on the second Add.
+            lock ( m_proxyDirPerInterfaceAssembly )
             {
-                proxyDir = GetProxyDir( interfaceType );
-                m_proxyDirPerInterfaceAssembly.Add( interfaceType.Assembly, proxyDir );
+                if ( !m_proxyDirPerInterfaceAssembly.TryGetValue( interfaceType.Assembly, out proxyDir ) )
+                {
+                    proxyDir = GetProxyDir( interfaceType );
+                    m_proxyDirPerInterfaceAssembly.Add( interfaceType.Assembly, proxyDir );
+                }
             }
 
             // Up to three attempts. Each attempt checks for the dll again first, so a file written

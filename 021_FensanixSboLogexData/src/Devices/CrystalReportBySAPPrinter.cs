@@ -19,6 +19,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using DB = Fensanix.Sbo.Logex.Data;
 using System.IO;
 using System.Data.Common;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Devices
 {

@@ -29,6 +29,7 @@ using System.Linq;
 using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
 using SAPbobsCOM;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -77,7 +77,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 		private void UpdatingSPs()
 		{
-			if (Connection.ConnectionStringObject.ServerType == SboServerType.dst_HANADB)
+			if (Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
 			{
 				ConsoleWriteLine("Updating SPs...");
 

@@ -234,7 +234,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // It is a one-character alpha field that defaults to "N" and is read through
                 // SboBooleanConvertor.
                 var columnDefinitionAttribute = new SboColumnDefinitionAttribute("U_TORDENIA_AUTOGEN_PL", "Auto. generate pick list",
-                    SboFieldType.db_Alpha, 1, SboFieldSubType.st_None)
+                    SboFieldType.Alpha, 1, SboFieldSubType.None)
                 {
                     DefaultValue = "N",
                     SboBOColumnConverterType = typeof(SboBooleanConvertor)
@@ -424,7 +424,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // This runs only on HANA. A test call to the transaction notification procedure checks
             // that it can run after the views and procedures were recreated.
-            if (Connection.ConnectionStringObject.ServerType == SboServerType.st_HANA)
+            if (Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 try
                 {
@@ -549,7 +549,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // inserted. The HANA flag selects the SQL dialect of the insert.
                 Connection.CreateCommand(SboCommandsAddOn.GetQueryInsertIntoAddOnTable(encryptionConverter.PasswordEncrypt(Connection.ConnectionStringObject.DbUserName),
                                                             encryptionConverter.PasswordEncrypt(Connection.ConnectionStringObject.DbPassword),
-                                                            Connection.ConnectionStringObject.ServerType == SboServerType.st_HANA)).ExecuteNonQuery();
+                                                            Connection.ConnectionStringObject.ServerType == SboServerType.HANA)).ExecuteNonQuery();
             }
             catch (Exception ex)
             {

@@ -287,7 +287,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			// On HANA the default is rebuilt with IFNULL, because HANA has no ISNULL function. It
 			// must stay identical to the SQL Server text apart from that call, since the same
 			// string is stored as both the default and the only valid value below.
-			if (this.Connection.ConnectionStringObject.ServerType == SboServerType.Hana)
+			if (this.Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
 			{
 				orderByDefault = String.Format("CASE COUNT( \"TORDENIA_INVT\".\"InternalKey\" ) WHEN 0 THEN 0 ELSE 1 END, IFNULL(\"PAZ\".\"Sequence\", 999999999)," +
 											   "CASE WHEN \"PAZ\".\"SortPickSequenceDescending\" = 'Y' THEN \"TORDENIA_OSSL\".\"Sequence\" *-1 ELSE \"TORDENIA_OSSL\".\"Sequence\"  END," +

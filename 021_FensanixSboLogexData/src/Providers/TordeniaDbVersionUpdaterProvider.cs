@@ -311,7 +311,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // On HANA this function and the view after it are not created. The stock status view
             // below is created on every server type.
-            if (Connection.ConnectionStringObject.ServerType != SboServerType.ST_HANA)
+            if (Connection.ConnectionStringObject.ServerType != SboServerType.HANA)
             {
                 // The function is created before the views in this block.
                 CreateUpdateFunction("TORDENIA_FN_GetOpenSalesOrdersWithStockStatus", LogexDataSboAssembly, Connection);
@@ -390,7 +390,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var temporaryTablesAssembly = LogexDataSboAssembly;
             // technically only for HANA
-            if (dbConn.ConnectionStringObject.ServerType == SboServerType.ST_HANA)
+            if (dbConn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 // CharListTable has an index column and a text column of up to 4000 characters.
                 // CharListTableNoIndex holds only the text column.

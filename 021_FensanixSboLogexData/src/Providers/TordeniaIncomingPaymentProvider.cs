@@ -16,6 +16,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.Generators.IncomingPaymentGenerators;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -25,6 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 	using Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController;
 	using Fensanix.Sbo.Logex.Data.SearchObjects;
 	using Fensanix.Sbo.Logex.Data.SearchParams;
+	using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 	
 	public class TordeniaInventoryLockingDetailProvider : TordeniaDataInternalKeyProvider<TordeniaInventoryLockingDetail>
 	{

@@ -26,6 +26,7 @@ using System.Reflection;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Diagnostics;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -286,7 +287,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             int luid,
             int? masterLUID)
         {
-            AddLogisticCarrierOnExistingSSCC(storageLocationCode, logisticCarrierCode, SboHelper.ConvertObjectTypeToString(SboObjectType.BoProduction), baseEntry, baseLine, luid, masterLUID);
+            AddLogisticCarrierOnExistingSSCC(storageLocationCode, logisticCarrierCode, SboHelper.ConvertObjectTypeToString(SboObjectType.ProductionOrders), baseEntry, baseLine, luid, masterLUID);
         }
 
         private void AddLogisticCarrierOnExistingSSCC(

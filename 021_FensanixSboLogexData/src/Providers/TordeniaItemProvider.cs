@@ -23,6 +23,7 @@ using System.Globalization;
 
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -9,6 +9,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System.Collections.Generic;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -351,7 +351,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         string restLocationCode = string.IsNullOrEmpty(productionLineBo.RestLocationCode) ? productionLineBo.InputLocationCode : productionLineBo.RestLocationCode;
                         // Stock on the line is tied to the production order as its base document.
                         // The batch is passed as a string, or null when none is given.
-                        inventoryProvider.MoveInventoryToLocation(productionLineCode, restLocationCode, ((int)SboObjectType.oProductionOrders).ToString(), productionOrder, null, currentProductionBatch.HasValue ? currentProductionBatch.Value.ToString() : null);
+                        inventoryProvider.MoveInventoryToLocation(productionLineCode, restLocationCode, ((int)SboObjectType.ProductionOrders).ToString(), productionOrder, null, currentProductionBatch.HasValue ? currentProductionBatch.Value.ToString() : null);
                     }
                 }
 
@@ -431,7 +431,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         line.Information1 = null;
                                         line.BaseEntry = productionOrder;
                                         line.BaseLine = null;
-                                        line.BaseType = ((int)SboObjectType.oProductionOrders).ToString();
+                                        line.BaseType = ((int)SboObjectType.ProductionOrders).ToString();
 
                                         inventory.MoveNext();
                                     }
@@ -455,7 +455,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // inventory UoM lookups inside the loop do not query per item.
                             provider.GetCachedItemInfoInDictionary(listOfItemCodes);
 
-                            using (var lockingDetails = lockingDetailsProvider.GetInventoryLockingDetailsByBase(((int)SboObjectType.oProductionOrders).ToString(), productionOrder.Value, null, true))
+                            using (var lockingDetails = lockingDetailsProvider.GetInventoryLockingDetailsByBase(((int)SboObjectType.ProductionOrders).ToString(), productionOrder.Value, null, true))
                             {
                                 TordeniaMoveProvider tordeniaMoveProvider = new TordeniaMoveProvider(this.Connection);
 
@@ -562,14 +562,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         var inventoryProvider = new TordeniaInventoryProvider(this.Connection);
 
                         inventoryProvider.MoveItemsToLocation(productionLineBo.InputLocationCode, productionLineCode,
-                            listOfItemCodesToMove, productionOrderDocEntry == null ? null : new DocumentRef(SboObjectType.oProductionOrders, productionOrderDocEntry.Value));
+                            listOfItemCodesToMove, productionOrderDocEntry == null ? null : new DocumentRef(SboObjectType.ProductionOrders, productionOrderDocEntry.Value));
 
                         // Skips the second move when the rest location equals the input location,
                         // as the first call already covered it.
                         if (allowToMoveFromRestLocation && productionLineBo.RestLocationCode != productionLineBo.InputLocationCode)
                         {
                             inventoryProvider.MoveItemsToLocation(productionLineBo.RestLocationCode, productionLineCode,
-                                listOfItemCodesToMove, productionOrderDocEntry == null ? null : new DocumentRef(SboObjectType.oProductionOrders, productionOrderDocEntry.Value));
+                                listOfItemCodesToMove, productionOrderDocEntry == null ? null : new DocumentRef(SboObjectType.ProductionOrders, productionOrderDocEntry.Value));
                         }
                     }
                 }

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Reflection;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -128,7 +128,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
                         Collection<DocumentRef> trs = new Collection<DocumentRef>();
-                        trs.Add(new DocumentRef(SboObjectType.InventoryTransferRequest, transfEntry));
+                        trs.Add(new DocumentRef(SboObjectType.StockTransferRequest, transfEntry));
                         foreach (string oldWhsCode in stringlist)
                         {
                             string newWhsCode = binWhsProv.GetTordeniaWarehouseCodeForSboWarehouse(oldWhsCode);

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Transactions;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

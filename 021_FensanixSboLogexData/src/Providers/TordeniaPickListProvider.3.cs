@@ -15,6 +15,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Data.Common;
 using System.Linq;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

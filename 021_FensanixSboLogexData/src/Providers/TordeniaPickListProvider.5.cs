@@ -20,6 +20,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.Generators;
 using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
 using Fensanix.Foundation.Collections;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

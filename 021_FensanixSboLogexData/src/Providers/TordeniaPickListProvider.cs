@@ -237,7 +237,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Only sales orders and pick list proposals are accepted as base documents. A null
             // BaseType means the line has no base and is allowed.
             if (line.BaseType != null
-                && !SboHelper.IsSameObjectType(SboObjectType.oOrders, line.BaseType)
+                && !SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType)
                 && !SboHelper.IsSameObjectType("TORDENIA_PLPH", line.BaseType))
             {
                 errors.Add(FensanixErrors.NotSupportedBaseTypeForPickListLine(s_log, line.DocEntry, line.LineNum, line.BaseType));
@@ -350,7 +350,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     throw new FensanixException(FensanixErrors.WrongStatusPickListLineForQuantity(s_log, tordeniaPickListLine.PickListLineStatus));
                 }
 
-                if (SboHelper.IsSameObjectType(SboObjectType.oOrders, tordeniaPickListLine.BaseType))
+                if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, tordeniaPickListLine.BaseType))
                 {
                     TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider(Connection);
                     documentLineLockProvider.LockQuantitySalesOrderLineByPickListLine(tordeniaPickListLine);
@@ -384,7 +384,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaPickListLine tordeniaPickListLine = line as TordeniaPickListLine;
             if (tordeniaPickListLine != null && tordeniaPickListLine.BaseType != null)
             {
-                if (SboHelper.IsSameObjectType(SboObjectType.oOrders, tordeniaPickListLine.BaseType))
+                if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, tordeniaPickListLine.BaseType))
                 {
                     TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider(Connection);
                     documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListLine(tordeniaPickListLine);
@@ -588,7 +588,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     tordeniaInventoryLockingDetailProvider.DeleteBO(il);
                                 }
 
-                                if (SboHelper.IsSameObjectType(SboObjectType.oOrders, pickListLine.BaseType))
+                                if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, pickListLine.BaseType))
                                 {
                                     TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider((TordeniaDbConnection)SboConnection);
                                     documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListLine(pickListLine);
@@ -642,7 +642,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 tordeniaInventoryLockingDetailProvider.DeleteBO(il);
             }
 
-            if (SboHelper.IsSameObjectType(SboObjectType.oOrders, line.BaseType))
+            if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType))
             {
                 TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider((TordeniaDbConnection)SboConnection);
                 documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListLine(line);
@@ -660,7 +660,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // On HANA, this procedure is called before the locking users are read. The order is
             // kept on that platform.
-            if (Connection.ConnectionStringObject.ServerType == SboServerType.Hana)
+            if (Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 DbQueryBuilder builder = Connection.DbTool.GetQueryBuilder(false);
 

@@ -15,6 +15,7 @@ using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Sbo.Logex.Shared;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -17,6 +17,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.Extensions;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Diagnostics;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -27,6 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 	using Fensanix.Sbo.Logex.Data.DataObjects;
 	using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 	using Fensanix.Sbo.Logex.Data.Utilities;
+	using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 
 	/// <summary>

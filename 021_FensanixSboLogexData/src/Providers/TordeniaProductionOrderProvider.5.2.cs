@@ -20,11 +20,11 @@ using Fensanix.Sbo.Logex.Data.ViewObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
-    public class TordeniaProductionOrderProvider : SboProductionOrderProvider<TordeniaProductionOrder, TordeniaProductionOrderLine>
+    public partial class TordeniaProductionOrderProvider : SboProductionOrderProvider<TordeniaProductionOrder, TordeniaProductionOrderLine>
     {
         #region Picking For Production modify in this regio
         private static Type s_pickingForProductionContollerType = null;
-        private static readonly ILog s_log = AppLogManager.GetLogger(typeof(TordeniaProductionOrderProvider));
+        private static readonly ILog s_log = LogProvider.GetLogger(typeof(TordeniaProductionOrderProvider));
 
         /// <summary>
         /// Gets the items to pick for beas production.
@@ -152,7 +152,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // more lines below.
                                 TordeniaMoveLine tordeniaMoveLine = moveProvider.GetNewAddedLine(move);
                                 tordeniaMoveLine.BaseEntry = productionOrderDocEntry;
-                                tordeniaMoveLine.BaseType = SboHelperBase.ConvertObjectTypeToString(SboObjectType.oProductionOrders);
+                                tordeniaMoveLine.BaseType = SboHelperBase.ConvertObjectTypeToString(SboObjectType.ProductionOrders);
                                 TordeniaItemInfo item = itemPrvdr.GetCachedItemInfo(moveItemInfo.ItemCode);
                                 string UOM = null;
                                 Collection<string> serials;

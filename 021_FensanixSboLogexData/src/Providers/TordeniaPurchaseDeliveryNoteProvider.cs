@@ -31,6 +31,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.SampleGenerators;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using SAPbobsCOM;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers {
     /// <summary>
@@ -559,7 +560,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
             // Applies only to catch-weight items priced by the second quantity, on lines based on
             // an order that have a second quantity.
             if (unitPrice != null && itemInfo.IsCatchWeightItem && itemInfo.CatchWeightPriceCalculationForSales ==
-                TordeniaCatchWeightPriceCalculation.BySecondQuantity && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.Order) {
+                TordeniaCatchWeightPriceCalculation.BySecondQuantity && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder) {
 
                 string[] splitQtyUOM2 = line.TordeniaQuantityUOM2.Split(TordeniaPurchaseDeliveryNoteProvider.SPLITTER);
                 double qty = 0;

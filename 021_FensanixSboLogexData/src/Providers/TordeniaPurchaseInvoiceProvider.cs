@@ -25,6 +25,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -29,6 +29,7 @@ using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.Utilities;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

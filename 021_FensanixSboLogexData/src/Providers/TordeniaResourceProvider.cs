@@ -4,6 +4,7 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using System.Reflection;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

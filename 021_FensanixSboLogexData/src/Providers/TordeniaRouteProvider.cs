@@ -16,6 +16,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Generators.OnReleaseOfRouteController;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -87,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
                 //Table locking for HANA
-                if (Connection.ConnectionStringObject.ServerType == SboServerType.dst_HANADB)
+                if (Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
                 {
                     string hanaLockQuery = SboCommands.ObtainTableLockForHana("TORDENIA_SSCC", Connection.DbTool);
                     SboRecordsetHelper.RunQueryNoReturn(s_log, hanaLockQuery, Connection);

@@ -28,6 +28,7 @@ using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 
 namespace Fensanix.Sbo.Logex.Data.Providers

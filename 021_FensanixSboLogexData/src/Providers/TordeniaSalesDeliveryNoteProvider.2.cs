@@ -240,11 +240,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				// relied upon.
 				DocumentLineRef docLine = new DocumentLineRef(row.BaseType.ToString(), (int)row.BaseEntry, (int)row.BaseLine);
 
-				if (row.BaseType == (long)SboObjectType.soSalesOrder && !salesOrderBaseLines.Contains(docLine))
+				if (row.BaseType == (long)SboObjectType.SalesOrder && !salesOrderBaseLines.Contains(docLine))
 				{
 					salesOrderBaseLines.Add(docLine);
 				}
-				else if (row.BaseType == (long)SboObjectType.soSalesInvoice && !salesInvoiceBaseLines.Contains(docLine))
+				else if (row.BaseType == (long)SboObjectType.SalesInvoice && !salesInvoiceBaseLines.Contains(docLine))
 				{
 					salesInvoiceBaseLines.Add(docLine);
 				}
@@ -255,13 +255,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				// One query per base document type, each against its own line table, so order and
 				// invoice lines with equal entries and line numbers are not mixed.
 				DbQueryBuilder qry = SboCommands.GetQueryGetSalesEmployeesForDocumentsByType(salesOrderBaseLines, "RDR1", Connection.DbTool);
-				CollectSalesEmployeesFromQuery(qry, baseLinesWithSalesEmployee, SboObjectType.soSalesOrder);
+				CollectSalesEmployeesFromQuery(qry, baseLinesWithSalesEmployee, SboObjectType.SalesOrder);
 			}
 
 			if (salesInvoiceBaseLines.Count > 0)
 			{
 				DbQueryBuilder qry = SboCommands.GetQueryGetSalesEmployeesForDocumentsByType(salesInvoiceBaseLines, "INV1", Connection.DbTool);
-				CollectSalesEmployeesFromQuery(qry, baseLinesWithSalesEmployee, SboObjectType.soSalesInvoice);
+				CollectSalesEmployeesFromQuery(qry, baseLinesWithSalesEmployee, SboObjectType.SalesInvoice);
 			}
 
 			foreach (TordeniaBOMBODocumentLinesRow row in delNoteLines)

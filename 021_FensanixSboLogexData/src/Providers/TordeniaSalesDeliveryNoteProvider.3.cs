@@ -421,7 +421,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Passes the delivery object type, the "P" transaction type, 1 and the DocEntry key to
             // the stored procedure, and the first argument tells it whether a direct database
             // connection is in use.
-            SboRecordsetHelperCommon.ProcessTransactionNotificationResults(Connection.DbTool.ExecuteTordeniaSP(Connection is TordeniaDbConnectionDirect, new object[]{SboObjectType.oDeliveryNotes, "P", 1, "DocEntry", docEntry.ToString()}), s_log);
+            SboRecordsetHelperCommon.ProcessTransactionNotificationResults(Connection.DbTool.ExecuteTordeniaSP(Connection is TordeniaDbConnectionDirect, new object[]{SboObjectType.SalesDelivery, "P", 1, "DocEntry", docEntry.ToString()}), s_log);
         }
     }
 }

@@ -22,6 +22,7 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Foundation.Diagnostics;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -188,11 +189,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 foreach (TordeniaSalesDeliveryNoteLine delNoteLine in tordeniaDeliveryNote.Lines)
                 {
-                    if (delNoteLine.BaseType == SboLinkDocumentType.Order && !listOfBaseSalesOrdersDocEntries.Contains(delNoteLine.BaseEntry))
+                    if (delNoteLine.BaseType == SboLinkDocumentType.SalesOrder && !listOfBaseSalesOrdersDocEntries.Contains(delNoteLine.BaseEntry))
                     {
                         listOfBaseSalesOrdersDocEntries.Add(delNoteLine.BaseEntry);
                     }
-                    else if (delNoteLine.BaseType == SboLinkDocumentType.ReturnRequest &&
+                    else if (delNoteLine.BaseType == SboLinkDocumentType.SalesReturnRequest &&
                              !listOfBaseReturnRequestDocEntries.Contains(delNoteLine.BaseEntry))
                     {
                         listOfBaseReturnRequestDocEntries.Add(delNoteLine.BaseEntry);
@@ -203,11 +204,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 foreach (TordeniaBOMBODocumentLinesRow delNoteLine in delNoteLines)
                 {
-                    if (delNoteLine.BaseType == (int)SboLinkDocumentType.Order && !listOfBaseSalesOrdersDocEntries.Contains((int)delNoteLine.BaseEntry))
+                    if (delNoteLine.BaseType == (int)SboLinkDocumentType.SalesOrder && !listOfBaseSalesOrdersDocEntries.Contains((int)delNoteLine.BaseEntry))
                     {
                         listOfBaseSalesOrdersDocEntries.Add((int)delNoteLine.BaseEntry);
                     }
-                    else if (delNoteLine.BaseType == (int)SboLinkDocumentType.ReturnRequest &&
+                    else if (delNoteLine.BaseType == (int)SboLinkDocumentType.SalesReturnRequest &&
                              !listOfBaseReturnRequestDocEntries.Contains((int)delNoteLine.BaseEntry))
                     {
                         listOfBaseReturnRequestDocEntries.Add((int)delNoteLine.BaseEntry);
@@ -223,13 +224,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (listOfBaseSalesOrdersDocEntries.Count > 0)
                 {
                     CollectSalesDocumentVisOrderMapping(baseDocLineNumToVisByDoc, listOfBaseSalesOrdersDocEntries,
-                        SboObjectType.Sales_DeliveryNote, base.Connection.DbTool);
+                        SboObjectType.SalesDelivery, base.Connection.DbTool);
                 }
 
                 if (listOfBaseReturnRequestDocEntries.Count > 0)
                 {
                     CollectSalesDocumentVisOrderMapping(baseDocLineNumToVisByDoc, listOfBaseReturnRequestDocEntries,
-                        SboObjectType.Sales_CreditNote, base.Connection.DbTool);
+                        SboObjectType.SalesCreditNote, base.Connection.DbTool);
                 }
 
                 TordeniaDictionary<(int objectType, int docEntry), SortedList<int, int>> baseDocVisToDeliveryVisByDoc =

@@ -25,16 +25,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     /// Class TordeniaSalesDeliveryNoteProvider
     /// </summary>
     /// <seealso cref="Fensanix.Foundation.Data.Sbo.Providers.Generics.SboSalesDeliveryNoteProvider&lt;Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaSalesDeliveryNote, Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaSalesDeliveryNoteLine&gt;" />
-    public class TordeniaSalesDeliveryNoteProvider : SboSalesDeliveryNoteProvider<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>
+    public partial class TordeniaSalesDeliveryNoteProvider : SboSalesDeliveryNoteProvider<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>
     {
         private static Type s_salesDeliveryGeneratorType;
         private static Type s_sboSalesDeliveryInterface;
         private static Type s_sboSalesDelivery2Interface;
-
-        /// <summary>
-        /// Log manager
-        /// </summary>
-        protected static readonly ILog s_log = LogManager.GetLogger(typeof(TordeniaSalesDeliveryNoteProvider));
 
         #region /* LEGACY CODE */
         /// <summary>
@@ -357,7 +352,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     DocumentLineInfo docLineInfo = new DocumentLineInfo();
                                     docLineInfo.BaseType = (SboLinkDocumentType)SystemInt32Convertor.ObjectToInt(sspRecordset["BaseType"], -1);
-                                    if (docLineInfo.BaseType != SboLinkDocumentType.Unknown)
+                                    if (docLineInfo.BaseType != SboLinkDocumentType.NoLink)
                                     {
                                         docLineInfo.BaseEntry = sspRecordset.GetTypedValue<int?>("BaseEntry");
                                         docLineInfo.BaseLine = sspRecordset.GetTypedValue<int?>("BaseLine");

@@ -32,6 +32,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Transactions;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -761,7 +762,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 var allConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
                 var listOfItems = new List<string>();
-                if (docRef.DocType == ((int)SboLinkDocumentType.Delivery).ToString())
+                if (docRef.DocType == ((int)SboLinkDocumentType.SalesDeliveryNote).ToString())
                 {
                     var query = SboCommands.GetSalesDeliveryInfoForCreatingSalesInvoice(docRef.DocEntry, Connection.DbTool);
                     DataSet ds;
@@ -857,7 +858,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     ItemCode = itemCode,
                     BaseEntry = docRef.DocEntry,
                     BaseLine = Convert.ToInt32(salesDeliveryRow["LineNum"]),
-                    BaseType = SboLinkDocumentType.Delivery,
+                    BaseType = SboLinkDocumentType.SalesDeliveryNote,
                     QuantityPerUom = Convert.ToDouble(salesDeliveryRow["NumPerMsr"])
                 };
 
@@ -1268,7 +1269,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Lines based on a delivery get the delivery line's units per UoM, or 1 if the
                 // line is not found. There is one invoice line per warehouse line of the delivery,
                 // each with its own batch data.
-                if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.Delivery)
+                if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.SalesDeliveryNote)
                 {
                     var qtyPerUomQuery = BuildQuery.GetSalesDeliveryQuantityPerUom(salesInvoiceLineData.BaseDocNum, salesInvoiceLineData.BaseLine, Connection.DbCultureInfo);
                     var qtyPerUomRecordset = SboRecordsetHelper.RunQuery(s_log, qtyPerUomQuery, Connection, null);

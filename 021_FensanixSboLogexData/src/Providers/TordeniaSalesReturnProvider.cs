@@ -30,6 +30,7 @@ using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.SalesReturnGenerators;
 using Fensanix.Sbo.Logex.Data.Utilities;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -89,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaDictionary<SboLinkDocumentType, Collection<int>> linkedDocsByType = new TordeniaDictionary<SboLinkDocumentType, Collection<int>>();
             foreach (var docLine in bo.Lines)
             {
-                if (docLine.BaseType != SboLinkDocumentType.dNone)
+                if (docLine.BaseType != SboLinkDocumentType.NoLink)
                 {
                     if (!linkedDocsByType.ContainsKey(docLine.BaseType))
                     {
@@ -110,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 foreach (var docLine in documentLines)
                 {
-                    if (linkedDocType == SboLinkDocumentType.dDeliveryNotes)
+                    if (linkedDocType == SboLinkDocumentType.SalesDeliveryNote)
                     {
                         string querGetDelLineNum = SboCommands.GetQueryGetSalesDeliveryLineNum(linkedDocsByType[linkedDocType], docLine.ItemCode, Connection.DbCultureInfo);
                         using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, querGetDelLineNum, Connection))
@@ -236,7 +237,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     returnDocInfo.DocumentLines.Add(docLine);
                     // A linked line must carry both LinkDocEntry and LinkLineNum. Validate rejects
                     // a null value before .Value is read.
-                    if (retInfo.LinkType != SboLinkDocumentType.dNone)
+                    if (retInfo.LinkType != SboLinkDocumentType.NoLink)
                     {
                         Validate.IsNotNull(retInfo.LinkDocEntry, "LinkDocEntry");
                         Validate.IsNotNull(retInfo.LinkLineNum, "LinkLineNum");
@@ -404,7 +405,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     serialNumberLinkToDocument.BaseEntry = newDocEntry;
                                     serialNumberLinkToDocument.BaseLine = lineNum;
-                                    serialNumberLinkToDocument.BaseType = ((int)SboLinkDocumentType.dReturns).ToString(CultureInfo.InvariantCulture);
+                                    serialNumberLinkToDocument.BaseType = ((int)SboLinkDocumentType.SalesReturn).ToString(CultureInfo.InvariantCulture);
                                     serialNumberLinkToDocument.SerialKey = listOfSerialNumbersByLineNum[lineNum][serialCode].TordeniaInternalKey;
                                     serLinkedProv.AddBO(serialNumberLinkToDocument);
 
@@ -416,7 +417,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
 
-                        DocumentRef documentReference = new DocumentRef(((int)SboLinkDocumentType.dReturns).ToString(CultureInfo.InvariantCulture), newDocEntry);
+                        DocumentRef documentReference = new DocumentRef(((int)SboLinkDocumentType.SalesReturn).ToString(CultureInfo.InvariantCulture), newDocEntry);
                         serProv.SerialNumbersAdded(serialCodeList, documentReference);
                     }
                 }
@@ -505,7 +506,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 SboLinkDocumentType linkedDocType = (SboLinkDocumentType)linkedDocTypeAux;
                 foreach (var docLine in documentLinesAux)
                 {
-                    if (linkedDocType == SboLinkDocumentType.dDeliveryNotes)
+                    if (linkedDocType == SboLinkDocumentType.SalesDeliveryNote)
                     {
                         string querGetDelLineNum = SboCommands.GetQueryGetSalesDeliveryLineNum(linkedDocsByType[(int)linkedDocType], docLine.ItemCode, Connection.DbCultureInfo);
 
@@ -665,7 +666,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
-                            intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.dReturns).ToString();
+                            intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
                             intfMon.FileName = fi.Name;
 
                             intfMonProv.AddBO(intfMon);
@@ -893,7 +894,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // For a delivery base, the UoM factor is taken from the delivery line. If the
                     // delivery line is not found, or the base is not a delivery, 1 is used.
-                    if (line.BaseType == (int)(SboLinkDocumentType.dDeliveryNotes))
+                    if (line.BaseType == (int)(SboLinkDocumentType.SalesDeliveryNote))
                     {
                         var query1 = BuildQuery.GetSalesDeliveryQuantityPerUom(line.BaseDocNum, line.BaseLine, Connection.DbCultureInfo);
                         var recSet = SboRecordsetHelper.RunQuery(s_log, query1, Connection);
@@ -985,7 +986,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                         intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
-                        intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.dReturns).ToString();
+                        intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
 
                         intfMon.LinkedDocEntry = salesReturnDocEntry;
 
@@ -1255,7 +1256,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                         intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
-                        intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.dReturns).ToString();
+                        intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
 
                         intfMon.LinkedDocEntry = docEntry;
 

@@ -16,6 +16,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.Providers;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -501,6 +502,28 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (versions.Length >= 4 && Int32.TryParse(versions[3], out minorversion))
                     {
                         return minorversion;
+                    }
+                }
+                return -1;
+            }
+        }
+
+        /// <summary>
+        /// Returns the third part of the SAP Hana version string
+        /// E.g. if the version is 2.00.097.00.1682 it will return 97
+        /// If there is no major version retrieved it will return -1
+        /// </summary>
+        public static int SapHanaMajorVersion
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(SapHanaVersionString))
+                {
+                    string[] versions = SapHanaVersionString.Split(new String[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+                    int majorversion;
+                    if (versions.Length >= 3 && Int32.TryParse(versions[2], out majorversion))
+                    {
+                        return majorversion;
                     }
                 }
                 return -1;

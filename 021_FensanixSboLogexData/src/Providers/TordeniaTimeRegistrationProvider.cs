@@ -12,6 +12,7 @@ using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System.Collections.ObjectModel;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -19,6 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
+    using Validate = Fensanix.Foundation.Data.Sbo.Validate;
     #endregion
     /// <summary>
     /// Provides functionality for users.

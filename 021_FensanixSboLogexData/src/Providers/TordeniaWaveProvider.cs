@@ -18,6 +18,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Utilities;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;
+    using Validate = Fensanix.Foundation.Data.Sbo.Validate;
     
     /// <summary>
     /// Data provider for Fensanix Picking Wave.

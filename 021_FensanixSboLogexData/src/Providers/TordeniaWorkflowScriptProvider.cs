@@ -14,6 +14,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using SevenZip;
 using SevenZip.Compression.LZMA;
 using static System.Reflection.MethodBase;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Fensanix.Sbo.Logex.Data.Generators;
+using PicklistProposalManagerController = Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
 
 namespace Fensanix.Sbo.Logex.Data.SearchParams
 {

@@ -70,11 +70,11 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
          TordeniaOseCompanyProvider oseCompanyProvider = new TordeniaOseCompanyProvider(conn);
 
          TordeniaBusinessPartner bp = new TordeniaBusinessPartnerProvider(conn).GetBO(document.CardCode);
-         // && binds tighter than ||, so CatchNoItems always skips, whatever the company flag.
-         // DoNotCheck skips only when the company check is also off.
+         // && binds tighter than ||, so No always skips, whatever the company flag.
+         // TakeSettingFromCompany skips only when the company check is also off.
          if (bp == null || (!oseCompanyProvider.GetCompanyInfo().CheckToAddReturnableItems &&
-            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.DoNotCheck ||
-            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.CatchNoItems)) {
+            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.TakeSettingFromCompany ||
+            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.No)) {
             return addedLines;
          }
 
@@ -232,8 +232,8 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
 
          TordeniaBusinessPartner bp = new TordeniaBusinessPartnerProvider(conn).GetBO(document.CardCode);
          if (bp == null || (!oseCompanyProvider.GetCompanyInfo().CheckToAddReturnableItems &&
-            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.DoNotCheck ||
-            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.CatchNoItems)) {
+            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.TakeSettingFromCompany ||
+            bp.CheckToAddReturnableItems == TordeniaCheckToAddReturnableItemsTypes.No)) {
             return addedLines;
          }
 

@@ -3,7 +3,6 @@
 using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 #endregion UsedNamespaces
 

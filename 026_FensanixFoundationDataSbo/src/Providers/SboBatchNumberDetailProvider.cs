@@ -7,7 +7,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 #endregion UsedNamespaces
 

@@ -2,7 +2,6 @@ using SAPbobsCOM;
 using System;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {

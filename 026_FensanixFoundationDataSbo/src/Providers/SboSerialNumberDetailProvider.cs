@@ -11,7 +11,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using SAPbobsCOM;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 #endregion UsedNamespaces
 

@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {
     using System.Reflection;

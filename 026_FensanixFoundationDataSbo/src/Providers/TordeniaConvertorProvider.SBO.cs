@@ -7,7 +7,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Data.Common;
 using System.Reflection;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {

@@ -2,7 +2,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers
 {

@@ -45,8 +45,8 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         #region Public Methods
 
         /// <summary>
-        /// Returns null for any value without a case here, including HANA. Callers that build
-        /// messages from the result must allow for null.
+        /// Returns null for any value without a case here. Callers that build messages from the
+        /// result must allow for null.
         /// </summary>
         public static string SboServerTypeEnumToString(SboServerType st)
         {
@@ -85,8 +85,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 case SboServerType.MSSQL2022:
                     return Definitions.MSSQL2022; 
 
-                // HANA has a string constant but no case in any of the three switches, so it lands
-                // here.
+                case SboServerType.HANA:
+                    return Definitions.HANA;
+
                 default:
                     return null;
             }
@@ -138,6 +139,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 
                 case Definitions.MSSQL2022:
                     return SboServerType.MSSQL2022;
+
+                case Definitions.HANA:
+                    return SboServerType.HANA;
                 
                 // An unknown string throws rather than falling back to a default type.
                 default:
@@ -187,6 +191,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 
                 case SboServerType.MSSQL2022:
                     return SAPbobsCOM.BoDataServerTypes.dst_MSSQL2022;
+
+                case SboServerType.HANA:
+                    return SAPbobsCOM.BoDataServerTypes.dst_HANADB;
                 
                 default:
                     // The error text comes from SboServerTypeEnumToString, which gives null for an

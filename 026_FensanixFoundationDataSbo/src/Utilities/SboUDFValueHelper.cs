@@ -3,7 +3,6 @@
 using System;
 using Fensanix.Foundation.Collections;
 using System.Xml;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 using SAPbobsCOM;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.Providers;

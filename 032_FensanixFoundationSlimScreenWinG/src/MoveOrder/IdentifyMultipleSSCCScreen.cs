@@ -34,7 +34,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
         {
             InitializeComponent();
             // Only Back is available until OnLoad finds at least one row in the data set.
-            EnableToolBarButtons(ToolBarButtons.LeftArrowButton);
+            EnableToolBarButtons(ToolBarButtons.Back);
             // Each grid row is drawn by an SSCCVisualizer; each mapping pairs a column of the SSCC
             // data set with a property name on that type.
             DataGridControlRowRenderer renderer = new DataGridControlRowRenderer(typeof(SSCCVisualizer));
@@ -65,11 +65,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
                 {
                     if (m_disableDeleteButton == false)
                     {
-                        EnableToolBarButtons(ToolBarButtons.LeftArrowButton | ToolBarButtons.RightArrowButton | ToolBarButtons.DeleteButton);
+                        EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward | ToolBarButtons.DeleteContent);
                     }
                     else
                     {
-                        EnableToolBarButtons(ToolBarButtons.LeftArrowButton | ToolBarButtons.RightArrowButton);
+                        EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
                     }
                 }
             }

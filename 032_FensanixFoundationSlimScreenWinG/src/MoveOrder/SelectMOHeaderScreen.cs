@@ -32,7 +32,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 		public SelectMOHeaderScreen()
 		{
 			InitializeComponent();
-			EnableToolBarButtons(ToolBarButtons.All & ~ToolBarButtons.Logout & ~ToolBarButtons.Menu);
+			EnableToolBarButtons(ToolBarButtons.All & ~ToolBarButtons.Stop & ~ToolBarButtons.Settings);
 
 			// Each mapping names a MOHeaderVisualizer property by string, so renaming that
 			// property breaks the binding.

@@ -129,7 +129,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Refresh | ToolBarButtons.Forward);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.RefreshContent | ToolBarButtons.Forward);
 
             DataGridControlRowRenderer controlRowRenderer = new DataGridControlRowRenderer(typeof(PickListVisualizer));
             controlRowRenderer.PropertyMappings.Add(new DataGridControlRowRendererPropertyMapping(KnownDataSets.PickListDataSet.Columns.CUSTOMER_DELIVERY_ADDRESS.Name, "CustomerDeliveryAddress"));

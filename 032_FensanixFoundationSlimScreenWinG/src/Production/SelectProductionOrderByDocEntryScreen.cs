@@ -82,8 +82,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 			if (enabledToolBarButtons == ToolBarButtons.None)
 			{
 				// If caller has probably (shouldn't) forgotten to set EnabledToolBarButtons, let's set them to what we require.
-				enabledToolBarButtons = ToolBarButtons.Back | ToolBarButtons.Refresh | ToolBarButtons.Time
-					| ToolBarButtons.Next;
+				enabledToolBarButtons = ToolBarButtons.Back | ToolBarButtons.RefreshContent | ToolBarButtons.TimeRegistration
+					| ToolBarButtons.Forward;
 			}
 			EnableToolBarButtons(enabledToolBarButtons);
 

@@ -34,7 +34,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 		{
 			InitializeComponent();
 			// Enable back, forward and refresh buttons
-			EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.Refresh);
+			EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back | ToolBarButtons.RefreshContent);
 
 			// Maps data set column names to the visualizer's property names for each grid row.
 			Fensanix.Foundation.WinGui.DataGridControlRowRenderer dataGridRenderer = new Fensanix.Foundation.WinGui.DataGridControlRowRenderer(typeof(ProductionOrderLineVisualizer));

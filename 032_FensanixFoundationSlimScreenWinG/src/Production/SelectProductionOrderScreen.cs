@@ -77,7 +77,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
             {
                 buttonsToEnable |= ToolBarButtons.Back;
                 buttonsToEnable |= ToolBarButtons.Forward;
-                buttonsToEnable |= ToolBarButtons.Refresh;
+                buttonsToEnable |= ToolBarButtons.RefreshContent;
             }
 
             EnableToolBarButtons(buttonsToEnable);

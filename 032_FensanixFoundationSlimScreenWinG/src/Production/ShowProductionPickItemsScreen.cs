@@ -53,7 +53,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 		{
 			InitializeComponent();
 			// The toolbar is fixed here and cannot be set by the caller.
-			EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Next);
+			EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Forward);
 
 			// Maps data set columns to the visualizer properties of the same meaning. Each row is
 			// drawn by an ItemsToPickVisualizer.

@@ -193,7 +193,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
       ToolBarButtons desiredToolBarButtons = m_enabledToolBarButtons;
       if (desiredToolBarButtons == ToolBarButtons.None)
       {
-        desiredToolBarButtons |= m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.Quit;
+        desiredToolBarButtons |= m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.Stop;
       }
       EnableToolBarButtons(desiredToolBarButtons);
 

@@ -98,9 +98,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
             // going back is allowed. AllowToGoBack has no effect once explicit buttons are set.
             ToolBarButtons enabledButtons = m_enabledToolBarButtons;
 
-            if (enabledButtons == ToolBarButtons.NONE)
+            if (enabledButtons == ToolBarButtons.None)
             {
-                enabledButtons |= (m_allowToGoBack) ? (ToolBarButtons.BACK_BUTTON | ToolBarButtons.FORWARD_BUTTON) : ToolBarButtons.FORWARD_BUTTON;
+                enabledButtons |= (m_allowToGoBack) ? (ToolBarButtons.Back | ToolBarButtons.Forward) : ToolBarButtons.Forward;
             }
 
             base.OnLoad(e);

@@ -49,7 +49,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
             InitializeComponent();
 
             // Only OK and Home are offered on this screen.
-            EnableToolBarButtons(ToolBarButtons.OK | ToolBarButtons.Home);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
             Disposed += EnterBestBeforeDateScreen_Disposed;
         }

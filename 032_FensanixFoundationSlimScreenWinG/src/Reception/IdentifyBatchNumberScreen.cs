@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
             : base()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.SubMenu | ToolBarButtons.Back);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
             // Each grid row is drawn by a TextVisualizer whose TextValue is bound to the TEXT
             // column of the batch list.

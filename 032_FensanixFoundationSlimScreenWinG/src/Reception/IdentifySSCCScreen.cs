@@ -46,7 +46,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
             : base()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.SubMenu | ToolBarButtons.Back);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
 
             LoadListOfButtons();
         }
@@ -95,7 +95,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
             if (m_allowStopButton)
             {
                 // The constructor enabled only SubMenu and Back; Stop is added only when allowed.
-                EnableToolBarButtons(ToolBarButtons.SubMenu | ToolBarButtons.Stop | ToolBarButtons.Back);
+                EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Stop | ToolBarButtons.Back);
             }
 
             lblInformation.Text = m_information;

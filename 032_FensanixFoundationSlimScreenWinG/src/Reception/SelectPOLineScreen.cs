@@ -29,7 +29,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 		{
 			InitializeComponent( );
 
-			EnableToolBarButtons( ToolBarButtons.Back | ToolBarButtons.Till );
+			EnableToolBarButtons( ToolBarButtons.Back | ToolBarButtons.Forward );
 
 			DataGridControlRowRenderer controlRowRenderer = new DataGridControlRowRenderer( typeof ( POLineVisualizer ) );
 

@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
         public SelectPOScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.BackButton | ToolBarButtons.ButtonPrevious | ToolBarButtons.ButtonNext);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Back | ToolBarButtons.Forward);
 
             // Each grid row is drawn by a POVisualizer, and every mapping copies a column value
             // into the named property. DocObjType_L is not part of the dataset definition; OnLoad

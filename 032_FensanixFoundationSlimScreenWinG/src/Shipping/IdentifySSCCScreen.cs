@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
             // null until the designer code creates them.
             LoadListOfButtons();
 
-            EnableToolBarButtons(ToolBarButtons.allOfThem);
+            EnableToolBarButtons(ToolBarButtons.All);
 
             // Maps data set columns to visualizer properties by name, so the column names must
             // match the shipping SSCC data set definition.

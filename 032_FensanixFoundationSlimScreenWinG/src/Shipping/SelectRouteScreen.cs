@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.ButtonRefresh | ToolBarButtons.ButtonNext | ToolBarButtons.ButtonBack);
+            EnableToolBarButtons(ToolBarButtons.RefreshContent | ToolBarButtons.Forward | ToolBarButtons.Back);
 
             // The second argument of each mapping is a RouteVisualizer property name given as a
             // string, so renaming either side is not caught at compile time.

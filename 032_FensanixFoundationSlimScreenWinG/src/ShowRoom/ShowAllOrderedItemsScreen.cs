@@ -93,7 +93,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ShowRoom
         {
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.Delete | ToolBarButtons.Forward);
+            EnableToolBarButtons(ToolBarButtons.Back | ToolBarButtons.DeleteContent | ToolBarButtons.Forward);
 
             // Each grid row is drawn by a ProductPriceListVisualizer. Each mapping copies one
             // sales-order-line column into the visualizer property named in the second argument,

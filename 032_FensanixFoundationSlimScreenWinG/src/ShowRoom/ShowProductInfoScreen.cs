@@ -45,7 +45,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ShowRoom
             s_log.Debug(".ctor -- Start");
             InitializeComponent();
 
-            EnableToolBarButtons(ToolBarButtons.BackForward);
+            EnableToolBarButtons((ToolBarButtons.Back | ToolBarButtons.Forward));
             // Runs after InitializeComponent, because m_btn1 and m_btn2 are still null before it.
             LoadListOfButtons();
 

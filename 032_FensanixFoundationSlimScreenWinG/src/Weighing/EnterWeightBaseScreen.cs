@@ -52,7 +52,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Weighing
         public EnterWeightBaseScreen()
         {
             InitializeComponent();
-            EnableToolBarButtons(ToolBarButtons.Enter | ToolBarButtons.Close);
+            EnableToolBarButtons(ToolBarButtons.Forward | ToolBarButtons.Back);
         }
         #region Properties
 

@@ -6,8 +6,6 @@ namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions
     public enum ScreenType
     {
         Default,
-        Menu,
-
-        ScreenMenu = Menu
+        Menu
     }
 }

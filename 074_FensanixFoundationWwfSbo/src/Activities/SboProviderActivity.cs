@@ -1,24 +1,19 @@
 using System;
 using System.ComponentModel;
 using System.Workflow.ComponentModel;
-using Fensanix.Foundation.ObjectModel;
 using Fensanix.Foundation.Wwf.Sbo.LocalServices;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
 using Fensanix.Foundation.Wwf.Activities;
-using Fensanix.Foundation.ObjectModel.Workflows;
 using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
 using Fensanix.Foundation.Workflows.Wwf;
-using Fensanix.Foundation.Wwf.Sbo.Activities.Design;
 using Fensanix.Foundation.Wwf.Sbo.Design;
-using Fensanix.Foundation.ObjectModel.Sbo;
 using Fensanix.Foundation.Wwf.Sbo.Utilities;
 using Fensanix.Foundation.Workflows;
 using System.Workflow.ComponentModel.Design;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using System.Reflection.Emit;
-using Fensanix.Foundation.Wwf.Design;
 using Fensanix.Foundation;
 using System.Transactions;
 

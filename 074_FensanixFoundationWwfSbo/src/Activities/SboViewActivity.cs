@@ -1,9 +1,7 @@
 using System.ComponentModel;
-using Fensanix.Foundation.ObjectModel;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
 using System.Workflow.ComponentModel.Serialization;
-using Fensanix.Foundation.Wwf.Sbo.Activities.Design;
 using Fensanix.Foundation.Wwf.Sbo.LocalServices;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;

@@ -5,9 +5,9 @@ using System.Data;
 using Fensanix.Foundation.Data.Sbo;
 using System.Data.Common;
 using Fensanix.Foundation.Wwf.Sbo.DataObjects;
-using Fensanix.Foundation.System.ServiceModel;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.DbClient;
+using Fensanix.Foundation.Workflows.Wwf;
 
 namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
 {
@@ -149,6 +149,11 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
         /// Returns a tool matching the server type of the connection string.
         /// </summary>
         Foundation.Data.DbClient.DbTool GetDbTool();
+
+        /// <summary>
+        /// Returns the workflow instance the calling activity runs in.
+        /// </summary>
+        WorkflowInstanceWwf GetCurrentWorkflowInstanceWwf();
 
     }
 }

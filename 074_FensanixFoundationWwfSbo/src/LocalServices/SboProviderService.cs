@@ -6,29 +6,23 @@ using System.Globalization;
 using System.Transactions;
 using System.Reflection;
 
-using Fensanix.Foundation.Configuration;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Rules.DataObjects;
-using Fensanix.Foundation.System.ServiceModel;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Wwf.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Data.Sbo.Utilities.Services;
-using Fensanix.Foundation.Diagnostics.Internals;
 using System.Configuration;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Wwf.Sbo.LocalServices;
-using Fensanix.Foundation.Utilities.Numeric;
 using System.Runtime.InteropServices;
-using Fensanix.Foundation.Utilities.DataConversion;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.HanaClient;
+using Fensanix.Foundation.Workflows.Wwf;
+using System.Workflow.Runtime;
 using System.Linq;
-using Fensanix.Foundation.Diagnostics.LoggerMigration;
 
 using Timer = System.Timers.Timer;
 using ElapsedEventArgs = System.Timers.ElapsedEventArgs;
@@ -39,7 +33,7 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
 	/// <summary>
 	/// Gives acces to SBO
 	/// </summary>
-	public class SboProviderService : ISboProviderService
+	public class SboProviderService : WorkflowService, ISboProviderService, ITordeniaDbConnectionProvider
     {
         /// <summary>
         /// The service keeps sessions per instance, while the retry count, timer and interval are
@@ -543,11 +537,11 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
                         {
                             conn.ConnectionString = ConnectionString;
                             conn.Open(username, password);
-                            SboHelperBase.SboUsername = username; //save to object
-                            SboHelperBase.SboPassword = password;
+                            SboHelper.SboUsername = username; //save to object
+                            SboHelper.SboPassword = password;
                             // With single sign-on the connection's user may differ from the given
                             // name, so that user is stored separately.
-                            SboHelperBase.SboUsernameWithoutSingleSignOn = conn.SboUserName; //we must save orginal user (if single sign on is activated)
+                            SboHelper.SboUsernameWithoutSingleSignOn = conn.SboUserName; //we must save orginal user (if single sign on is activated)
                         }
                         // The scope is complete, no errors have been thrown
                         trx.Complete();
@@ -667,6 +661,14 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
                 }
                 m_sessions.Remove(sessionId);
             }
+        }
+
+        /// <summary>
+        /// The workflow instance whose thread calls this, as the runtime hosting this service knows it.
+        /// </summary>
+        public WorkflowInstanceWwf GetCurrentWorkflowInstanceWwf()
+        {
+            return m_runtimeManager.GetWorkflowInstance(WorkflowEnvironment.WorkflowInstanceId);
         }
 
         public DbTool GetDbTool()

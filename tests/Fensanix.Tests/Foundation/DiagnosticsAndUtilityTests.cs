@@ -36,6 +36,18 @@ namespace Fensanix.Tests.FoundationCore
         }
 
         [Fact]
+        public void SetConsoleAppender_AddsAColoredConsoleAppenderThatNeedsNoWindowsConsoleCalls()
+        {
+            // The Windows-only ColoredConsoleAppender throws in ActivateOptions under Mono.
+            LogProvider.SetConsoleAppender("E");
+
+            log4net.Repository.Hierarchy.Logger root = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root;
+            IAppender appender = root.Appenders.OfType<ManagedColoredConsoleAppender>().Single();
+            root.RemoveAppender(appender);
+            appender.Close();
+        }
+
+        [Fact]
         public void LogProviderCommon_LogsThroughLog4NetUnlessTheFactoryIsCleared()
         {
             MemoryAppender appender = AttachMemoryAppender();

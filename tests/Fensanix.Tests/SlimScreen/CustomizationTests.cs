@@ -27,9 +27,10 @@ namespace Fensanix.Tests.SlimScreen
 
     /// <summary>
     /// The customizations live in the client's start-up values, which are shared, so these tests
-    /// run one after the other and start from an empty list.
+    /// start from an empty list. All SlimScreen tests run one after the other: the reply proxies of
+    /// one assembly must not be compiled from two threads at once.
     /// </summary>
-    [Collection("StartUpValues")]
+    [Collection("SlimScreen")]
     public class CustomizationTests : IDisposable
     {
         private readonly StartUpValues m_values = StartUpValues.GetStartUpValuesForClient();

@@ -74,6 +74,7 @@ namespace Fensanix.Tests.SlimScreen
         public override void ProcessMessage(Message message) { Messages.Add(message); }
     }
 
+    [Collection("SlimScreen")]
     public class DeviceControllerTests
     {
         private static ReadOnlyCollection<Parameter> Params(params Parameter[] parameters)

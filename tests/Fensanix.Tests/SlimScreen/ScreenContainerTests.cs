@@ -37,6 +37,7 @@ namespace Fensanix.Tests.SlimScreen
         public Localizer ScreenLocalizer { get; set; }
     }
 
+    [Collection("SlimScreen")]
     public class ScreenContainerTests
     {
         [Fact]

@@ -12,6 +12,7 @@ namespace Fensanix.Tests.SlimScreen
     /// A real screen of each kind, pocket-size and touch-screen, is loaded by the container from its
     /// screen assembly, shown, and answers the device controller through its reply channel.
     /// </summary>
+    [Collection("SlimScreen")]
     public class ScreenKindTests
     {
         private static Control FindByName(Control root, string name)
@@ -43,7 +44,6 @@ namespace Fensanix.Tests.SlimScreen
                 }.AsReadOnly(), "WF", "S1");
 
                 Control screen = FindByName(container, "DecisionScreen");
-                var err = ScreenAssemblies.Find<TextBox>(container); if (screen == null) throw new Exception("DBG " + (err == null ? "none" : err.Text));
                 Assert.Equal(screenAssembly, screen.GetType().Namespace);
                 Assert.Empty(controller.Messages);
 

@@ -76,6 +76,16 @@ namespace Fensanix.Tests.WinGui
         }
 
         [Fact]
+        public void ExtendedPanelIsClippedToItsRoundedCorners()
+        {
+            var panel = new ExtendedPanel { Size = new Size(100, 50), CornerSize = 20 };
+            Assert.False(panel.Region.IsVisible(1, 1));
+            Assert.True(panel.Region.IsVisible(50, 1));
+            panel.CornerSize = 0;
+            Assert.True(panel.Region.IsVisible(1, 1));
+        }
+
+        [Fact]
         public void ButtonTakesItsIconFromTheCatalogByHideKey()
         {
             var button = new PocketSize.Button { HideKey = "MSG_BUTTON_PICKING" };

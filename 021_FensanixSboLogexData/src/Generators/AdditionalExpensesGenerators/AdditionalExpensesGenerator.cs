@@ -56,7 +56,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
             {
                 // Each base entry is kept once, so the query lists every base document a single
                 // time however many lines copy it.
-                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_Order)
+                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesOrder)
                 {
                     if (!deliveryNoteEntries.Contains(line.BaseEntry))
                     {
@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
 
             foreach (var line in documentLines)
             {
-                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_Order)
+                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesOrder)
                 {
                     if (!salesOrderEntries.Contains((int)line.BaseEntry))
                     {
@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
                 }
                 else
                 {
-                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_Invoice)
+                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesInvoice)
                     {
                         if (!salesDeliveryNoteEntries.Contains((int)line.BaseEntry))
                         {
@@ -170,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
 
             foreach (var line in documentLines)
             {
-                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_ReturnRequest && !salesOrderEntries.Contains((int)line.BaseEntry))
+                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesReturnRequest && !salesOrderEntries.Contains((int)line.BaseEntry))
                 {
                     salesOrderEntries.Add((int)line.BaseEntry);
                 }
@@ -196,7 +196,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
             {
                 // Entries are split by base type: order bases go to one list, all other bases to
                 // the other. Both lists are passed to the invoice query.
-                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_Order)
+                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesOrder)
                 {
                     if (!orderEntries.Contains(line.BaseEntry))
                     {
@@ -238,7 +238,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
 
             foreach (var line in documentLines)
             {
-                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_Order)
+                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesOrder)
                 {
                     if (!salesDeliveryNoteEntries.Contains((int)line.BaseEntry))
                     {
@@ -247,7 +247,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
                 }
                 else
                 {
-                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Sales_DeliveryNote)
+                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.SalesDeliveryNote)
                     {
                         if (!salesOrderEntries.Contains((int)line.BaseEntry))
                         {
@@ -279,7 +279,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
             {
                 // Purchase-order bases and all other bases are collected separately and passed in
                 // that order to the purchase delivery query.
-                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Purchase_Order)
+                if (line.BaseType == Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.PurchaseOrder)
                 {
                     if (!deliveryNoteEntries.Contains(line.BaseEntry))
                     {
@@ -324,7 +324,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
             {
                 // Purchase-order bases and purchase-invoice bases are collected separately, each
                 // entry once.
-                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Purchase_Order)
+                if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.PurchaseOrder)
                 {
                     if (!speciailPurchaseOrderEntries.Contains((int)line.BaseEntry))
                     {
@@ -333,7 +333,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
                 }
                 else
                 {
-                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.Purchase_Invoice)
+                    if (line.BaseType == (long)Foundation.Data.Sbo.BusinessObjects.SboLinkDocumentType.PurchaseInvoice)
                     {
                         if (!purchaseOrderEntries.Contains((int)line.BaseEntry))
                         {

@@ -84,7 +84,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationController
             string defaultOrderByClause = "CASE COUNT( \"TORDENIA_INVT\".\"InternalKey\" ) WHEN 0 THEN 0 ELSE 1 END, ISNULL(\"PAZ\".\"Sequence\", 999999999),CASE WHEN \"PAZ\".\"SortPickSequenceDescending\" = 'Y' THEN \"TORDENIA_OSSL\".\"Sequence\" *-1 ELSE \"TORDENIA_OSSL\".\"Sequence\"  END,\"TORDENIA_OSSL\".\"Code\"";
             // HANA has no ISNULL, so the same clause is rebuilt with IFNULL; any custom order by
             // parameter must also match the server dialect.
-            if (this.Connection.ConnectionStringObject.ServerType == SboServerType.HanaDb)
+            if (this.Connection.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 defaultOrderByClause = "CASE COUNT( \"TORDENIA_INVT\".\"InternalKey\" ) WHEN 0 THEN 0 ELSE 1 END, IFNULL(\"PAZ\".\"Sequence\", 999999999),CASE WHEN \"PAZ\".\"SortPickSequenceDescending\" = 'Y' THEN \"TORDENIA_OSSL\".\"Sequence\" *-1 ELSE \"TORDENIA_OSSL\".\"Sequence\"  END,\"TORDENIA_OSSL\".\"Code\"";
             }

@@ -184,7 +184,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.MinimumCustomerStockLevelController
 						if (items.TryGetValue(rule.ItemCode, out itemStoInfo.ItemInfo))
 						{
 							// Reservations are always made at item level.
-							itemStoInfo.Lockinglevel = TordeniaInventoryLockingLevel.Item;
+							itemStoInfo.Lockinglevel = TordeniaInventoryLockingLevel.ItemQuality;
 						}
 						else
 						{

@@ -22,6 +22,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using SAPbobsCOM;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
 {

@@ -18,9 +18,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 
     public partial class PickListController : SboProvider, IPickListController
     {
-        private static readonly ILog s_log =
-            TordeniaCommonLoggerFactory.CreateLogger<PickListController>();
-
         [SuppressMessage(
             "Microsoft.Maintainability",
             "CA1502:AvoidExcessiveComplexity",

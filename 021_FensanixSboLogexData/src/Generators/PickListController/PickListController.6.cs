@@ -22,6 +22,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 {
     public partial class PickListController : SboProvider, IPickListController

@@ -19,6 +19,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 {

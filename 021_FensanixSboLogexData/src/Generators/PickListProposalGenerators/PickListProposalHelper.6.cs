@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Transactions;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 {
@@ -529,10 +530,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             case SboObjectType.SalesInvoice:
                                 productionOrderdDocLines = SboCommands.GetQueryGetSalesInvoiceDocLinesInfoForProposalInfo(docTypeToLinesRefsKVP.Value, pickListProposals, true, Connection.DbTool);
                             break;
-                            case SboObjectType.ProductionOrder:
+                            case SboObjectType.ProductionOrders:
                                 productionOrderdDocLines = SboCommands.GetQueryGetProductionOrderDocLinesInfoForProposalInfo(docTypeToLinesRefsKVP.Value, pickListProposals, true, Connection.DbTool);
                             break;
-                            case SboObjectType.InventoryTransferRequest:
+                            case SboObjectType.StockTransferRequest:
                                 productionOrderdDocLines = SboCommands.GetQueryGetWhsTransferRequestDocLinesInfoForProposalInfo(docTypeToLinesRefsKVP.Value, pickListProposals, true, Connection.DbTool);
                             break;
                         }

@@ -18,6 +18,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 {
@@ -421,7 +422,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 {
                     // An order holds several lines, so the same document entry repeats and is
                     // added once.
-                    var doc = new DocumentRef(SboObjectType.oOrders, rs.DocEntry);
+                    var doc = new DocumentRef(SboObjectType.SalesOrder, rs.DocEntry);
 
                     if (!collection.Contains(doc))
                     {
@@ -438,7 +439,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             {
                 while (!rs.EoF)
                 {
-                    DocumentRef doc = new DocumentRef(SboObjectType.oInvoices, rs.DocEntry);
+                    DocumentRef doc = new DocumentRef(SboObjectType.SalesInvoice, rs.DocEntry);
 
                     // Duplicates are checked against the whole collection, but orders and invoices
                     // carry different object types, so the same entry number can appear once for

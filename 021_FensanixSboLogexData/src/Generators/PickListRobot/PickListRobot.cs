@@ -143,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
             while (!rs.EoF)
             {
                 string objType = rs.GetTypedValue<string>("ObjType");
-                if (objType == ((int)SboObjectType.Order).ToString())
+                if (objType == ((int)SboObjectType.SalesOrder).ToString())
                 {
                     int docEntryToCreateProposal = rs.GetTypedValue<int>("DocEntry");
                     s_log.Info(string.Format("Generating proposal for sales order: {0}", docEntryToCreateProposal));
@@ -197,12 +197,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
 
                 DocumentRef docRef = new DocumentRef(objType, docEntryToCreateProposal);
 
-                if (soType == SboObjectType.Order || soType == SboObjectType.Invoice || soType == SboObjectType.WhsTransferRequest)
+                if (soType == SboObjectType.SalesOrder || soType == SboObjectType.SalesInvoice || soType == SboObjectType.StockTransferRequest)
                 {
                     int lineNum = rs.GetTypedValue<int>("LineNum");
 
-                    var dPerWhs = (soType == SboObjectType.WhsTransferRequest) ? whsTransReqDocRefsPerWhs : salesDocRefsPerWhs;
-                    var lPerWhs = (soType == SboObjectType.WhsTransferRequest) ? listOfWhsTransReqDocLinesPerWhs : listOfSalesDocLinesPerWhs;
+                    var dPerWhs = (soType == SboObjectType.StockTransferRequest) ? whsTransReqDocRefsPerWhs : salesDocRefsPerWhs;
+                    var lPerWhs = (soType == SboObjectType.StockTransferRequest) ? listOfWhsTransReqDocLinesPerWhs : listOfSalesDocLinesPerWhs;
 
                     List<DocumentRef> docRefsList;
                     List<DocumentLineRef> docLinesList;
@@ -235,7 +235,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
                     }
                     docLinesList.Add(new DocumentLineRef(soType, docEntryToCreateProposal, lineNum));
                 }
-                else if (soType == SboObjectType.ProductionOrder)
+                else if (soType == SboObjectType.ProductionOrders)
                 {
                     string prodLineCode = rs.GetTypedValue<string>("ProductionLineCode");
 
@@ -273,13 +273,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
 
             if (salesDocRefsPerWhs.Count > 0)
             {
-                List<int> salesProposals = GeneratePickListProposalsForSalesOrTransfers(SboObjectType.Order, salesDocRefsPerWhs, listOfSalesDocLinesPerWhs, firstLoadingDockPerWhs, prov);
+                List<int> salesProposals = GeneratePickListProposalsForSalesOrTransfers(SboObjectType.SalesOrder, salesDocRefsPerWhs, listOfSalesDocLinesPerWhs, firstLoadingDockPerWhs, prov);
                 proposalDocEntries.AddRange(salesProposals);
             }
 
             if (whsTransReqDocRefsPerWhs.Count > 0)
             {
-                List<int> whsTrnsReqProposals = GeneratePickListProposalsForSalesOrTransfers(SboObjectType.WhsTransferRequest, whsTransReqDocRefsPerWhs, listOfWhsTransReqDocLinesPerWhs, firstLoadingDockPerWhs, prov);
+                List<int> whsTrnsReqProposals = GeneratePickListProposalsForSalesOrTransfers(SboObjectType.StockTransferRequest, whsTransReqDocRefsPerWhs, listOfWhsTransReqDocLinesPerWhs, firstLoadingDockPerWhs, prov);
                 proposalDocEntries.AddRange(whsTrnsReqProposals);
             }
 
@@ -296,7 +296,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
         {
             Collection<DocumentRef> notWarned = new Collection<DocumentRef>();
             List<int> newPickListProposalDocEntriesForDocRefs = new List<int>();
-            string soTypeStr = (type == SboObjectType.Order) ? "sales" : "inventory transfers";
+            string soTypeStr = (type == SboObjectType.SalesOrder) ? "sales" : "inventory transfers";
 
             try
             {
@@ -310,13 +310,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
                         // Sales orders and invoices both take the sales order path, since the
                         // caller passes Order as the type for that bucket.
                         Collection<int> newProposalsForWhs = new Collection<int>();
-                        if (type == SboObjectType.Order)
+                        if (type == SboObjectType.SalesOrder)
                         {
                             // The notWarned output is replaced on each warehouse, so the log below
                             // reports only the last warehouse processed.
                             newProposalsForWhs = plpProv.GeneratePickListProposalsForSalesOrders(new Collection<DocumentRef>(docsForWhs.Value), listOfDocLinesPerWhs[docsForWhs.Key], docsForWhs.Key, firstLoadingDockPerWhs[docsForWhs.Key], null, null, out notWarned);
                         }
-                        else if (type == SboObjectType.WhsTransferRequest)
+                        else if (type == SboObjectType.StockTransferRequest)
                         {
                             newProposalsForWhs = plpProv.GeneratePickListProposalsForWarehouseTransferRequests(new Collection<DocumentRef>(docsForWhs.Value), listOfDocLinesPerWhs[docsForWhs.Key], docsForWhs.Key, firstLoadingDockPerWhs[docsForWhs.Key], null, null);
                         }
@@ -412,7 +412,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
                                     }
 
                                     Collection<DocumentRef> refPicksForTransfer = new Collection<DocumentRef>();
-                                    refPicksForTransfer.Add(new DocumentRef(SboObjectType.WhsTransferRequest, itrDocEntry));
+                                    refPicksForTransfer.Add(new DocumentRef(SboObjectType.StockTransferRequest, itrDocEntry));
 
                                     // Group WTRs created by From Warehouse Codes
                                     foreach (string fromWhsCode in fromWhsCodes)

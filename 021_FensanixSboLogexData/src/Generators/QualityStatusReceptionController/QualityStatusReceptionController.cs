@@ -10,6 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.QualityStatusReceptionController
     using Foundation.Data.Sbo.Providers;
     using Foundation.Data.Sbo.Utilities;
     using Foundation.Diagnostics;
+    using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
     /// <summary>
     /// Picks the reception quality status in this order: item and business partner setting, then

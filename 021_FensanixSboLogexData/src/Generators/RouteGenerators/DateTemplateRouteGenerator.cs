@@ -23,6 +23,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Generators.RouteGenerators
 {

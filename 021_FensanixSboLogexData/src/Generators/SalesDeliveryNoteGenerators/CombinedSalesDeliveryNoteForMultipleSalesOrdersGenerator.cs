@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // A base type of -1 means no source type was given, and the line is then
                         // linked as a sales order. Line 209 uses "17" for the same case so the key
                         // matches.
-                        newLine.BaseType = ((int)addItem.BaseType) == -1 ? SboLinkDocumentType.Order : addItem.BaseType;
+                        newLine.BaseType = ((int)addItem.BaseType) == -1 ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
                         newLine.BaseEntry = addItem.DocEntry.Value;
 
                         DocumentLineRef currentLineRef = new DocumentLineRef(((int)addItem.BaseType == -1 ? "17" : ((int)addItem.BaseType).ToString()), addItem.DocEntry.Value, addItem.LineNr.HasValue ? addItem.LineNr.Value : -1);
@@ -845,7 +845,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                             addDelNoteLine.BaseEntry = resView.SalesDocEntry.Value;
                             addDelNoteLine.BaseLine = resView.SalesDocLineNum.Value;
 
-                            if (addDelNoteLine.BaseType == SboLinkDocumentType.Order)
+                            if (addDelNoteLine.BaseType == SboLinkDocumentType.SalesOrder)
                             {
                                 if (addDelNoteLine.BaseEntry != null && !listOfSourceSalesOrders.Contains(addDelNoteLine.BaseEntry.Value))
                                 {
@@ -853,7 +853,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 }
                             }
 
-                            if (addDelNoteLine.BaseType == SboLinkDocumentType.Invoice)
+                            if (addDelNoteLine.BaseType == SboLinkDocumentType.SalesInvoice)
                             {
                                 if (addDelNoteLine.BaseEntry != null && !listOfSourceSalesInvoices.Contains(addDelNoteLine.BaseEntry.Value))
                                 {

@@ -598,14 +598,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                                 // Only base orders and invoices are collected for the return date
                                 // update. Each entry is kept once.
-                                if (tordeniaSalesShippingLine.BaseType == System.Convert.ToString((int) SboObjectType.oOrders))
+                                if (tordeniaSalesShippingLine.BaseType == System.Convert.ToString((int) SboObjectType.SalesOrder))
                                 {
                                     if (tordeniaSalesShippingLine.BaseEntry != null && !salesOrderEntriesToUpdate.Contains(tordeniaSalesShippingLine.BaseEntry.Value))
                                     {
                                         salesOrderEntriesToUpdate.Add(tordeniaSalesShippingLine.BaseEntry.Value);
                                     }
                                 }
-                                if (tordeniaSalesShippingLine.BaseType == System.Convert.ToString((int) SboObjectType.oInvoices))
+                                if (tordeniaSalesShippingLine.BaseType == System.Convert.ToString((int) SboObjectType.SalesInvoice))
                                 {
                                     if (tordeniaSalesShippingLine.BaseEntry != null && !salesInvoiceEntriesToUpdate.Contains(tordeniaSalesShippingLine.BaseEntry.Value))
                                     {

@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController {
         /// </summary>
         public string GetViewName(TordeniaDictionary<string, TordeniaParameterValue> parameters, StockAllocationScreenGroupingOptions groupingOption) {
             switch(groupingOption) {
-                case StockAllocationScreenGroupingOptions.SalesDocument:
+                case StockAllocationScreenGroupingOptions.SalesOrder:
                     return TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "SC-SOV", "TORDENIA_STOCK_ALLOCATION_SCREEN_SALES_DOCUMENT");                    
                 case StockAllocationScreenGroupingOptions.Customer:
                     return TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "SC-CV", "TORDENIA_STOCK_ALLOCATION_SCREEN_CUSTOMER");
@@ -38,7 +38,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController {
         /// </summary>
         public string GetOrderBy(TordeniaDictionary<string, TordeniaParameterValue> parameters, StockAllocationScreenGroupingOptions groupingOption) {
             switch(groupingOption) {
-                case StockAllocationScreenGroupingOptions.SalesDocument:
+                case StockAllocationScreenGroupingOptions.SalesOrder:
                     return TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "SC-SOOB",
                         SqlCommandHelper.EscapeColumnName("ObjType") + ", " + SqlCommandHelper.EscapeColumnName("DocEntry"));                    
                 case StockAllocationScreenGroupingOptions.Customer:
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController {
 
         public string GetLocalizationKey(TordeniaDictionary<string, TordeniaParameterValue> parameters, StockAllocationScreenGroupingOptions groupingOption) {
             switch(groupingOption) {
-                case StockAllocationScreenGroupingOptions.SalesDocument:
+                case StockAllocationScreenGroupingOptions.SalesOrder:
                     return TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "SC-SOLK", "Logex.AddOn.StockAllocationForm.SalesDocumentGrid");                    
                 case StockAllocationScreenGroupingOptions.Customer:
                     return TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "SC-CLK", "Logex.AddOn.StockAllocationForm.CustomerGrid");

@@ -89,18 +89,18 @@ namespace Fensanix.Sbo.Logex.Data.ImportExport.Files
                 // other container type leaves the value at 0.
                 if (containerLineToImport.ObjectType == 0)
                 {
-                    if (this.m_containerType == TordeniaContainerType.StorageContainer)
+                    if (this.m_containerType == TordeniaContainerType.Purchase)
                     {
-                        containerLineToImport.ObjectType = (int)SboLinkDocumentType.PurchaseOrders;
+                        containerLineToImport.ObjectType = (int)SboLinkDocumentType.PurchaseOrder;
                     }
-                    else if (this.m_containerType == TordeniaContainerType.PackingContainer)
+                    else if (this.m_containerType == TordeniaContainerType.Sales)
                     {
-                        containerLineToImport.ObjectType = (int)SboLinkDocumentType.SalesOrders;
+                        containerLineToImport.ObjectType = (int)SboLinkDocumentType.SalesOrder;
                     }
                 }
-                else if ((containerLineToImport.ObjectType == (int)SboLinkDocumentType.PurchaseOrders && this.m_containerType != TordeniaContainerType.StorageContainer) ||
-                         (containerLineToImport.ObjectType == (int)SboLinkDocumentType.PurchaseInvoices && this.m_containerType != TordeniaContainerType.StorageContainer) ||
-                         (containerLineToImport.ObjectType == (int)SboLinkDocumentType.SalesOrders && this.m_containerType != TordeniaContainerType.PackingContainer))
+                else if ((containerLineToImport.ObjectType == (int)SboLinkDocumentType.PurchaseOrder && this.m_containerType != TordeniaContainerType.Purchase) ||
+                         (containerLineToImport.ObjectType == (int)SboLinkDocumentType.PurchaseInvoice && this.m_containerType != TordeniaContainerType.Purchase) ||
+                         (containerLineToImport.ObjectType == (int)SboLinkDocumentType.SalesOrder && this.m_containerType != TordeniaContainerType.Sales))
                 {
                     throw new Exception($"Object Type '{(SboLinkDocumentType)containerLineToImport.ObjectType}' and Container Type '{this.m_containerType}' don't match");
                 }
@@ -138,19 +138,19 @@ namespace Fensanix.Sbo.Logex.Data.ImportExport.Files
             {
                 if (!int.TryParse(fieldValues[i, ColumnDefs.ObjType.Position], out objectType))
                 {
-                    throw new Exception($"{ColumnDefs.ObjType.Name} in line {i + 1} should be an integer from these values {(int)SboLinkDocumentType.PurchaseOrders} ({(SboLinkDocumentType)(int)SboLinkDocumentType.PurchaseOrders}), {(int)SboLinkDocumentType.SalesOrders} ({(SboLinkDocumentType)(int)SboLinkDocumentType.SalesOrders}) or {(int)SboLinkDocumentType.PurchaseInvoices} (A/P Reserve Invoice)");
+                    throw new Exception($"{ColumnDefs.ObjType.Name} in line {i + 1} should be an integer from these values {(int)SboLinkDocumentType.PurchaseOrder} ({(SboLinkDocumentType)(int)SboLinkDocumentType.PurchaseOrder}), {(int)SboLinkDocumentType.SalesOrder} ({(SboLinkDocumentType)(int)SboLinkDocumentType.SalesOrder}) or {(int)SboLinkDocumentType.PurchaseInvoice} (A/P Reserve Invoice)");
                 }
 
                 // Only purchase orders, sales orders and A/P reserve invoices are accepted. A
                 // valid integer of any other type is still rejected.
-                if (objectType != (int)SboLinkDocumentType.PurchaseOrders && objectType != (int)SboLinkDocumentType.SalesOrders && objectType != (int)SboLinkDocumentType.PurchaseInvoices)
+                if (objectType != (int)SboLinkDocumentType.PurchaseOrder && objectType != (int)SboLinkDocumentType.SalesOrder && objectType != (int)SboLinkDocumentType.PurchaseInvoice)
                 {
-                    throw new Exception($"{ColumnDefs.ObjType.Name} in line {i + 1} should be an integer from these values {(int)SboLinkDocumentType.PurchaseOrders} ({(SboLinkDocumentType)(int)SboLinkDocumentType.PurchaseOrders}), {(int)SboLinkDocumentType.SalesOrders} ({(SboLinkDocumentType)(int)SboLinkDocumentType.SalesOrders}) or {(int)SboLinkDocumentType.PurchaseInvoices} (A/P Reserve Invoice)");
+                    throw new Exception($"{ColumnDefs.ObjType.Name} in line {i + 1} should be an integer from these values {(int)SboLinkDocumentType.PurchaseOrder} ({(SboLinkDocumentType)(int)SboLinkDocumentType.PurchaseOrder}), {(int)SboLinkDocumentType.SalesOrder} ({(SboLinkDocumentType)(int)SboLinkDocumentType.SalesOrder}) or {(int)SboLinkDocumentType.PurchaseInvoice} (A/P Reserve Invoice)");
                 }
 
                 // Checked again here because the allowed list includes reserve invoices. The
                 // setting alone decides whether they may be imported.
-                if (objectType == (int)SboLinkDocumentType.PurchaseInvoices && !this.m_allowAPReserveInvoices)
+                if (objectType == (int)SboLinkDocumentType.PurchaseInvoice && !this.m_allowAPReserveInvoices)
                 {
                     throw new Exception($"{ColumnDefs.ObjType.Name} in line {i + 1} refers to A/P Reserve Invoice but it is not allowed in the Container Management Controller");
                 }
@@ -166,11 +166,11 @@ namespace Fensanix.Sbo.Logex.Data.ImportExport.Files
             string headerFields;
             // Storage and packing containers each have their own configured CSV header. Any other
             // container type cannot be imported.
-            if (this.m_containerType == TordeniaContainerType.StorageContainer)
+            if (this.m_containerType == TordeniaContainerType.Purchase)
             {
                 headerFields = parameterValues["COCSVCHP"].ParameterValue;
             }
-            else if (this.m_containerType == TordeniaContainerType.PackingContainer)
+            else if (this.m_containerType == TordeniaContainerType.Sales)
             {
                 headerFields = parameterValues["COCSVCHS"].ParameterValue;
             }

@@ -8,7 +8,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
 using Fensanix.Foundation.GS1;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 
 namespace Fensanix.Foundation.Data.Sbo.Generators.BarcodeController

@@ -5,7 +5,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Utilities;
 
-namespace Fensanix.Foundation.Data.Sbo.Providers.Base
+namespace Fensanix.Foundation.Data.Sbo.Providers
 {
     /// <summary>
     /// Base of all providers; holds the connection and the extension parameter lists that

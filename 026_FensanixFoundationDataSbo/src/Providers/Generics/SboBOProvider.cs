@@ -6,7 +6,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Data.Sbo.Providers.Base;
 
 namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 {

@@ -67,7 +67,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 #endregion
             }
@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 #endregion
             }
@@ -122,7 +122,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 #endregion
             }

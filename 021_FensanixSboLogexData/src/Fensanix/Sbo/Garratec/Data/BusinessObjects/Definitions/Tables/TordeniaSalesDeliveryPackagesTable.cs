@@ -48,12 +48,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// The sub type of the field.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -83,12 +83,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// The sub type of the field.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }

@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Size is zero because an integer user field takes no character length. Only
                 /// alphanumeric fields in this table give a positive size. Changing this value does
@@ -73,7 +73,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// The sub type of the field.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -98,7 +98,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// The document type is kept as text up to twenty characters, not as a number.
                 /// Codes that are longer than twenty characters will not fit, so widening this
@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// The sub type of the field.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }
@@ -134,7 +134,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type of field.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 /// <summary>
                 /// Zero, for the same reason as the branch ID: an integer field has no length. The
                 /// sequence code is stored as a number, so it can't hold leading zeros or letters.
@@ -144,7 +144,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// The sub type of the field.
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 #endregion
             }

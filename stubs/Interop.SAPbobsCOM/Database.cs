@@ -1,0 +1,526 @@
+// Stand-in for the ERP host's DI API: the company database behind Company. The company runs in HANA
+// mode; Connect opens one PostgreSQL connection (Npgsql) to the server and database its settings name
+// and signs the user in against the company's user table; queries go to that connection after the
+// small rewrite below (the rest of HANA's forms are functions and views of the company database, see
+// stubs/db/schema.sql). Without a connection the company keeps its objects in memory.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+namespace SAPbobsCOM
+{
+    public partial class Company
+    {
+        /// <summary>The DI API's error code of a statement the database refused.</summary>
+        internal const int SqlErrorCode = -2147217900;
+
+        /// <summary>The date the DI API gives for an empty date.</summary>
+        internal static readonly DateTime EmptyDate = new DateTime(1899, 12, 30);
+
+        private NpgsqlConnection m_db;
+        private NpgsqlTransaction m_dbTransaction;
+        private int m_savepoint;
+
+        /// <summary>True while the company is connected to its database.</summary>
+        internal bool HasDatabase => m_db != null;
+
+        /// <summary>
+        /// Takes the server, company and user of a login context the UI API handed over
+        /// ("Cookie=…;Server=…;Database=…;UserName=…") for a context made from this company's cookie.
+        /// </summary>
+        private bool ApplyLoginContext()
+        {
+            if (string.IsNullOrEmpty(LoginContext))
+            {
+                return false;
+            }
+            var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var part in LoginContext.Split(';'))
+            {
+                var index = part.IndexOf('=');
+                if (index > 0)
+                {
+                    values[part.Substring(0, index).Trim()] = part.Substring(index + 1).Trim();
+                }
+            }
+            string value;
+            if (!values.TryGetValue("Cookie", out value) || value != m_contextCookie)
+            {
+                return false;
+            }
+            if (values.TryGetValue("Server", out value) && value.Length > 0)
+            {
+                Server = value;
+            }
+            if (values.TryGetValue("Database", out value) && value.Length > 0)
+            {
+                CompanyDB = value;
+            }
+            if (values.TryGetValue("UserName", out value) && value.Length > 0)
+            {
+                UserName = value;
+            }
+            DbServerType = BoDataServerTypes.dst_HANADB;
+            return true;
+        }
+
+        /// <summary>The connection string of the company database: Server is "host", "host:port" or "tenant@host:port".</summary>
+        private string DatabaseConnectionString()
+        {
+            var server = Server ?? string.Empty;
+            var at = server.IndexOf('@');
+            if (at >= 0)
+            {
+                server = server.Substring(at + 1);
+            }
+            var builder = new NpgsqlConnectionStringBuilder();
+            var colon = server.LastIndexOf(':');
+            if (colon > 0)
+            {
+                builder.Host = server.Substring(0, colon);
+                builder.Port = int.Parse(server.Substring(colon + 1), CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                builder.Host = server;
+            }
+            builder.Database = CompanyDB;
+            builder.Username = DbUserName;
+            builder.Password = DbPassword;
+            builder.Enlist = false;
+            return builder.ConnectionString;
+        }
+
+        private int ConnectDatabase()
+        {
+            var singleSignOn = ApplyLoginContext();
+            if (DbServerType == 0)
+            {
+                DbServerType = BoDataServerTypes.dst_HANADB;
+            }
+            if (DbServerType != BoDataServerTypes.dst_HANADB)
+            {
+                return SetError(-119, "The company database is a HANA database: set DbServerType to dst_HANADB.");
+            }
+            var connection = new NpgsqlConnection();
+            try
+            {
+                connection.ConnectionString = DatabaseConnectionString();
+                connection.Open();
+            }
+            catch (Exception ex) when (ex is NpgsqlException || ex is ArgumentException || ex is FormatException || ex is System.Net.Sockets.SocketException)
+            {
+                connection.Dispose();
+                return SetError(-119, "Connection to the company database '" + CompanyDB + "' on '" + Server + "' failed: " + ex.Message);
+            }
+            try
+            {
+                using (var command = new NpgsqlCommand(
+                    "SELECT \"INTERNAL_K\" FROM \"OUSR\" WHERE \"USER_CODE\" = @user" + (singleSignOn ? string.Empty : " AND \"PASSWORD\" = md5(@password)"),
+                    connection))
+                {
+                    command.Parameters.AddWithValue("user", UserName ?? string.Empty);
+                    command.Parameters.AddWithValue("password", Password ?? string.Empty);
+                    var key = command.ExecuteScalar();
+                    if (key == null)
+                    {
+                        connection.Dispose();
+                        return SetError(-107, "Invalid user name or password for the company '" + CompanyDB + "'.");
+                    }
+                    UserSignature = Convert.ToInt32(key, CultureInfo.InvariantCulture);
+                }
+                using (var command = new NpgsqlCommand("SELECT \"CompnyName\", \"Version\" FROM \"OADM\"", connection))
+                using (var reader = command.ExecuteReader())
+                {
+                    if (reader.Read())
+                    {
+                        CompanyName = reader.IsDBNull(0) ? string.Empty : reader.GetString(0);
+                        Version = reader.IsDBNull(1) ? 0 : reader.GetInt32(1);
+                    }
+                }
+            }
+            catch (NpgsqlException ex)
+            {
+                connection.Dispose();
+                return SetError(-119, "The database '" + CompanyDB + "' is no company database: " + ex.Message);
+            }
+            m_db = connection;
+            m_columns.Clear();
+            return 0;
+        }
+
+        private void DisconnectDatabase()
+        {
+            if (m_db == null)
+            {
+                return;
+            }
+            if (m_dbTransaction != null)
+            {
+                m_dbTransaction.Rollback();
+                m_dbTransaction = null;
+            }
+            m_db.Dispose();
+            m_db = null;
+        }
+
+        /// <summary>
+        /// Runs work on the company's connection: inside the company's transaction under a savepoint (so
+        /// that a failing statement leaves the transaction usable, as on the host), else in a transaction
+        /// of its own when several statements must stand or fall together, else as it comes.
+        /// </summary>
+        internal T InDatabase<T>(Func<NpgsqlConnection, T> work, bool atomic)
+        {
+            if (m_db == null)
+            {
+                throw new InvalidOperationException("The company is not connected.");
+            }
+            if (m_dbTransaction != null)
+            {
+                var savepoint = "di" + (++m_savepoint).ToString(CultureInfo.InvariantCulture);
+                m_dbTransaction.Save(savepoint);
+                try
+                {
+                    var result = work(m_db);
+                    m_dbTransaction.Release(savepoint);
+                    return result;
+                }
+                catch
+                {
+                    m_dbTransaction.Rollback(savepoint);
+                    throw;
+                }
+            }
+            if (!atomic)
+            {
+                return work(m_db);
+            }
+            using (var transaction = m_db.BeginTransaction())
+            {
+                var result = work(m_db);
+                transaction.Commit();
+                return result;
+            }
+        }
+
+        /// <summary>Runs a statement with parameters (@p0, @p1…) on the company's connection.</summary>
+        internal NpgsqlCommand Command(NpgsqlConnection connection, string sql, params object[] parameters)
+        {
+            var command = new NpgsqlCommand(sql, connection);
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                command.Parameters.AddWithValue("p" + i.ToString(CultureInfo.InvariantCulture), parameters[i] ?? DBNull.Value);
+            }
+            return command;
+        }
+
+        /// <summary>Runs a statement of the code for a recordset and loads what it returns.</summary>
+        private void RunDatabaseQuery(string statement, RecordsetObject recordset)
+        {
+            var sql = HanaSql.Rewrite(statement);
+            try
+            {
+                InDatabase(connection =>
+                {
+                    using (var command = new NpgsqlCommand(sql, connection))
+                    using (var reader = command.ExecuteReader())
+                    {
+                        LoadResult(reader, recordset);
+                    }
+                    return 0;
+                }, false);
+                SetError(0, string.Empty);
+            }
+            catch (PostgresException ex)
+            {
+                SetError(SqlErrorCode, ex.Message);
+                throw new COMException(ex.Message + " [" + statement + "]", SqlErrorCode);
+            }
+        }
+
+        /// <summary>Loads the last result of a reader with the DI API's field types and empty values for NULL.</summary>
+        internal static void LoadResult(NpgsqlDataReader reader, RecordsetObject recordset)
+        {
+            var names = new List<string>();
+            var types = new List<BoFieldTypes>();
+            var rows = new List<object[]>();
+            do
+            {
+                if (reader.FieldCount == 0)
+                {
+                    continue;
+                }
+                names.Clear();
+                types.Clear();
+                rows.Clear();
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    names.Add(reader.GetName(i));
+                    types.Add(FieldTypeOf(reader.GetFieldType(i)));
+                }
+                while (reader.Read())
+                {
+                    var row = new object[reader.FieldCount];
+                    for (int i = 0; i < row.Length; i++)
+                    {
+                        row[i] = DiValue(reader.GetValue(i), types[i]);
+                    }
+                    rows.Add(row);
+                }
+            }
+            while (reader.NextResult());
+            recordset.Load(names, types, rows);
+        }
+
+        private static BoFieldTypes FieldTypeOf(Type type)
+        {
+            if (type == typeof(short) || type == typeof(int) || type == typeof(long) || type == typeof(bool) || type == typeof(byte))
+            {
+                return BoFieldTypes.db_Numeric;
+            }
+            if (type == typeof(decimal) || type == typeof(double) || type == typeof(float))
+            {
+                return BoFieldTypes.db_Float;
+            }
+            if (type == typeof(DateTime))
+            {
+                return BoFieldTypes.db_Date;
+            }
+            return BoFieldTypes.db_Alpha;
+        }
+
+        /// <summary>A database value as the DI API gives it: int, double, DateTime or string; NULL as empty.</summary>
+        internal static object DiValue(object value, BoFieldTypes type)
+        {
+            switch (type)
+            {
+                case BoFieldTypes.db_Numeric:
+                    if (value == null || value is DBNull)
+                    {
+                        return 0;
+                    }
+                    if (value is bool)
+                    {
+                        return (bool)value ? 1 : 0;
+                    }
+                    var number = Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                    return number >= int.MinValue && number <= int.MaxValue ? (object)(int)number : number;
+                case BoFieldTypes.db_Float:
+                    return value == null || value is DBNull ? 0d : Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                case BoFieldTypes.db_Date:
+                    return value == null || value is DBNull ? EmptyDate : (DateTime)value;
+                default:
+                    if (value == null || value is DBNull)
+                    {
+                        return string.Empty;
+                    }
+                    var bytes = value as byte[];
+                    return bytes != null ? Convert.ToBase64String(bytes) : Convert.ToString(value, CultureInfo.InvariantCulture);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
+    /// ALTER TABLE … ADD (…)/DROP (…), COLUMN TABLE and HANA's type names in definitions,
+    /// CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE. Text in literals, quoted names and comments stays as it is.
+    /// </summary>
+    internal static class HanaSql
+    {
+        private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s+(\d+)\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        private static readonly KeyValuePair<Regex, string>[] s_words =
+        {
+            Word(@"\bCOLUMN\s+TABLE\b", "TABLE"),
+            Word(@"\bROW\s+TABLE\b", "TABLE"),
+            Word(@"\bNVARCHAR\b", "VARCHAR"),
+            Word(@"\bNCHAR\b", "CHAR"),
+            Word(@"\bN?CLOB\b", "TEXT"),
+            Word(@"\bTINYINT\b", "SMALLINT"),
+            Word(@"\bSECONDDATE\b", "TIMESTAMP"),
+            Word(@"\bBLOB\b", "BYTEA"),
+            Word(@"\bDOUBLE\b(?!\s+PRECISION)", "DOUBLE PRECISION"),
+            Word(@"\bCS_[A-Z_]+\b", string.Empty),
+            Word(@"\bCURRENT_UTCTIMESTAMP\b", "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')"),
+            Word(@"\bCURRENT_UTCDATE\b", "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)"),
+        };
+
+        private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
+        {
+            return new KeyValuePair<Regex, string>(new Regex(pattern, RegexOptions.IgnoreCase), replacement);
+        }
+
+        internal static string Rewrite(string sql)
+        {
+            if (string.IsNullOrEmpty(sql))
+            {
+                return sql;
+            }
+            sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
+            foreach (var word in s_words)
+            {
+                sql = Replace(sql, word.Key, m => word.Value);
+            }
+            sql = RewriteTop(sql);
+            return RewriteAlterTable(sql);
+        }
+
+        /// <summary>True for each character that is SQL code (not in a literal, quoted name or comment).</summary>
+        private static bool[] CodeMask(string sql)
+        {
+            var mask = new bool[sql.Length];
+            for (int i = 0; i < sql.Length;)
+            {
+                char c = sql[i];
+                int end;
+                if (c == '\'' || c == '"')
+                {
+                    end = i + 1;
+                    while (end < sql.Length)
+                    {
+                        if (sql[end] == c)
+                        {
+                            if (end + 1 < sql.Length && sql[end + 1] == c)
+                            {
+                                end += 2;
+                                continue;
+                            }
+                            end++;
+                            break;
+                        }
+                        end++;
+                    }
+                }
+                else if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
+                {
+                    end = sql.IndexOf('\n', i);
+                    end = end < 0 ? sql.Length : end;
+                }
+                else if (c == '/' && i + 1 < sql.Length && sql[i + 1] == '*')
+                {
+                    end = sql.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    end = end < 0 ? sql.Length : end + 2;
+                }
+                else
+                {
+                    mask[i++] = true;
+                    continue;
+                }
+                i = end;
+            }
+            return mask;
+        }
+
+        private static string Replace(string sql, Regex regex, Func<Match, string> replacement)
+        {
+            var mask = CodeMask(sql);
+            return regex.Replace(sql, m => mask[m.Index] ? replacement(m) : m.Value);
+        }
+
+        /// <summary>SELECT TOP n … becomes SELECT … LIMIT n, at the end of the SELECT's own level of parentheses.</summary>
+        private static string RewriteTop(string sql)
+        {
+            while (true)
+            {
+                var mask = CodeMask(sql);
+                Match last = null;
+                foreach (Match match in s_top.Matches(sql))
+                {
+                    if (mask[match.Index])
+                    {
+                        last = match;
+                    }
+                }
+                if (last == null)
+                {
+                    return sql;
+                }
+                int depth = 0;
+                int end = sql.Length;
+                for (int i = last.Index + last.Length; i < sql.Length; i++)
+                {
+                    if (!mask[i])
+                    {
+                        continue;
+                    }
+                    if (sql[i] == '(')
+                    {
+                        depth++;
+                    }
+                    else if (sql[i] == ')' && depth-- == 0)
+                    {
+                        end = i;
+                        break;
+                    }
+                    else if (sql[i] == ';' && depth == 0)
+                    {
+                        end = i;
+                        break;
+                    }
+                }
+                var limit = " LIMIT " + last.Groups[2].Value + " ";
+                sql = sql.Substring(0, end).TrimEnd() + limit + sql.Substring(end);
+                sql = sql.Substring(0, last.Index) + "SELECT" + last.Groups[1].Value + sql.Substring(last.Index + last.Length);
+            }
+        }
+
+        /// <summary>ALTER TABLE t ADD (a …, b …) becomes ALTER TABLE t ADD COLUMN a …, ADD COLUMN b …; DROP likewise.</summary>
+        private static string RewriteAlterTable(string sql)
+        {
+            var match = s_alterTable.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            var mask = CodeMask(sql);
+            var parts = new List<string>();
+            int depth = 0;
+            int start = match.Index + match.Length;
+            int close = -1;
+            for (int i = start; i < sql.Length && close < 0; i++)
+            {
+                if (!mask[i])
+                {
+                    continue;
+                }
+                switch (sql[i])
+                {
+                    case '(':
+                        depth++;
+                        break;
+                    case ')':
+                        if (depth-- == 0)
+                        {
+                            parts.Add(sql.Substring(start, i - start).Trim());
+                            close = i;
+                        }
+                        break;
+                    case ',':
+                        if (depth == 0)
+                        {
+                            parts.Add(sql.Substring(start, i - start).Trim());
+                            start = i + 1;
+                        }
+                        break;
+                }
+            }
+            if (close < 0)
+            {
+                return sql;
+            }
+            var action = match.Groups[2].Value.ToUpperInvariant() + " COLUMN ";
+            var text = new StringBuilder("ALTER TABLE ").Append(match.Groups[1].Value).Append(' ');
+            for (int i = 0; i < parts.Count; i++)
+            {
+                text.Append(i > 0 ? ", " : string.Empty).Append(action).Append(parts[i]);
+            }
+            return text.Append(sql.Substring(close + 1)).ToString();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Fensanix.Tests.SlimScreen
+{
+    /// <summary>
+    /// A list row is selected from the MouseDown of its visualizer, so a press on any label of the
+    /// row must reach the visualizer, except on the controls the visualizer keeps for itself.
+    /// </summary>
+    [Collection("SlimScreen")]
+    public class VisualizerTests
+    {
+        private static void PressOn(Control control)
+        {
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 2, 3, 0) });
+        }
+
+        private static Control Field(object owner, string name)
+        {
+            return (Control)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void PressOnARowLabelReachesTheRowButNotOnTheInfoIcon()
+        {
+            Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.PocketSize", "Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ItemInfoVisualizer");
+            using (var row = (Control)Activator.CreateInstance(visualizerType))
+            {
+                int pressed = 0;
+                row.MouseDown += (s, e) => pressed++;
+
+                PressOn(Field(row, "m_lblItem"));
+                Assert.Equal(1, pressed);
+
+                PressOn(Field(row, "m_pbInfo"));
+                Assert.Equal(1, pressed);
+            }
+        }
+    }
+}
