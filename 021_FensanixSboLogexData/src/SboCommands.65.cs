@@ -40,11 +40,11 @@ namespace Fensanix.Sbo.Logex.Data
             commandBuilder.Append(", ");
             SqlCommandHelper.AddEmptyStringColumnWithName(commandBuilder, DbColumns.ItemName);
             commandBuilder.Append(", ");
-            SqlCommandHelper.AddIntQuantityColumnWithName(commandBuilder, ColumnAlias.BaseLine);
+            SqlCommandHelper.AddIntQuantityColumnWithName(commandBuilder, ColumnAlias.BaseLine, 0);
             commandBuilder.Append(", ");
             SqlCommandHelper.AddEmptyStringColumnWithName(commandBuilder, DbColumns.Uom);
             commandBuilder.Append(", ");
-            SqlCommandHelper.AddDoubleQuantityColumnWithName(commandBuilder, DbColumns.QuantityPerUom);
+            SqlCommandHelper.AddDoubleQuantityColumnWithName(commandBuilder, DbColumns.QuantityPerUom, 1.0);
             commandBuilder.Append(", ");
             commandBuilder.Append(SqlCommandHelper.EscapeTableColumnNameWithAlias(DbTables.TORDENIA_RTHE, DbColumns.RouteDate, ColumnAlias.DueDate));
 

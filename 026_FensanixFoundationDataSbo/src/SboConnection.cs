@@ -6,7 +6,6 @@ namespace Fensanix.Foundation.Data.Sbo
     using System.Data.Common;
     using System.Globalization;
     using System.Reflection;
-    using System.Runtime.InteropServices;
     using System.Transactions;
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;

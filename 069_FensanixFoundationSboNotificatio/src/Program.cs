@@ -333,9 +333,14 @@ namespace Fensanix.Foundation.SboNotification.ServiceHost
 
             try
             {
-                var section = (DefaultSection)ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).GetSection(Definitions.APP_CONFIG_NOTIFICATION_SECTION);
+                var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                var section = (DefaultSection)config.GetSection(Definitions.APP_CONFIG_NOTIFICATION_SECTION);
 
-                var settings = Settings.ReadXml(@"<?xml version=""1.0"" ?>" + section.SectionInformation.GetRawXml());
+                // Mono's DefaultSection keeps no raw XML (GetRawXml gives ""): the section is then taken from the file
+                var rawXml = section.SectionInformation.GetRawXml();
+                if (string.IsNullOrEmpty(rawXml)) rawXml = System.Xml.Linq.XDocument.Load(config.FilePath).Root.Element(Definitions.APP_CONFIG_NOTIFICATION_SECTION).ToString();
+
+                var settings = Settings.ReadXml(@"<?xml version=""1.0"" ?>" + rawXml);
 
                 m_queueListener = new QueueListener(settings, true);
 

@@ -690,6 +690,9 @@ namespace SAPbobsCOM
         string CardCode { get; set; }
         string CardName { get; set; }
         BoCardTypes CardType { get; set; }
+        string Currency { get; set; }
+        string ShipToDefault { get; set; }
+        string BilltoDefault { get; set; }
         BPAddresses Addresses { get; }
         BPBankAccounts BPBankAccounts { get; }
         ContactEmployees ContactEmployees { get; }
@@ -706,6 +709,9 @@ namespace SAPbobsCOM
         public string CardCode { get => Get<string>(); set => Set(value); }
         public string CardName { get => Get<string>(); set => Set(value); }
         public BoCardTypes CardType { get => Get<BoCardTypes>(); set => Set(value); }
+        public string Currency { get => Get<string>(); set => Set(value); }
+        public string ShipToDefault { get => Get<string>(); set => Set(value); }
+        public string BilltoDefault { get => Get<string>(); set => Set(value); }
         public BPAddresses Addresses => Child<BPAddressesObject>();
         public BPBankAccounts BPBankAccounts => Child<BPBankAccountsObject>();
         public ContactEmployees ContactEmployees => Child<ContactEmployeesObject>();

@@ -29,8 +29,9 @@ namespace SAPbobsCOM
         internal bool HasDatabase => m_db != null;
 
         /// <summary>
-        /// Takes the server, company and user of a login context the UI API handed over
-        /// ("Cookie=…;Server=…;Database=…;UserName=…") for a context made from this company's cookie.
+        /// Takes the server, company, server type, user and database login of a login context the UI API
+        /// handed over ("Cookie=…;Server=…;Database=…;DbServerType=…;UserName=…;CompanyName=…[;DbUserName=…;DbPassword=…]")
+        /// for a context made from this company's cookie; the company's name comes from its database.
         /// </summary>
         private bool ApplyLoginContext()
         {
@@ -64,7 +65,16 @@ namespace SAPbobsCOM
             {
                 UserName = value;
             }
-            DbServerType = BoDataServerTypes.dst_HANADB;
+            if (values.TryGetValue("DbUserName", out value) && value.Length > 0)
+            {
+                DbUserName = value;
+                DbPassword = values.TryGetValue("DbPassword", out value) ? value : string.Empty;
+            }
+            int serverType;
+            if (values.TryGetValue("DbServerType", out value) && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out serverType))
+            {
+                DbServerType = (BoDataServerTypes)serverType;
+            }
             return true;
         }
 

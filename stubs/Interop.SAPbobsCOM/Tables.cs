@@ -114,7 +114,8 @@ namespace SAPbobsCOM
             {
                 Header = "OCRD",
                 HeaderColumns = Map("ContactPerson=CntctPrsn", "PriceListNum=ListNum", "PayTermsGrpCode=GroupNum",
-                    "FederalTaxID=LicTradNum", "Valid=validFor", "Frozen=frozenFor"),
+                    "FederalTaxID=LicTradNum", "Valid=validFor", "Frozen=frozenFor", "ShipToDefault=ShipToDef",
+                    "BilltoDefault=BillToDef"),
             };
             s_tables[BoObjectTypes.oWarehouses] = new DiTable
             {

@@ -9,6 +9,7 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.BatchNumberGenerators;
 using System;
 using System.Reflection;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

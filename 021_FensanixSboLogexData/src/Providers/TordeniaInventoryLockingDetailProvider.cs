@@ -26,6 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 	using Fensanix.Sbo.Logex.Data.SearchObjects;
 	using Fensanix.Sbo.Logex.Data.SearchParams;
 	using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+	using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 	
 	public class TordeniaInventoryLockingDetailProvider : TordeniaDataInternalKeyProvider<TordeniaInventoryLockingDetail>
 	{

@@ -13,6 +13,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -102,7 +103,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Errors are only collected by CheckBO; this is the single place that turns them into
             // an exception, with the internal key in the message.
             if (errors.HasErrors())
-                throw new FensanixException(FensanixErrors.ErrorUpdatingBO(s_log,
+                throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.ErrorUpdatingBO(s_log,
                     typeof(TordeniaItemAllergen).ToString(), Convert.ToString(bo.InternalKey), errors));
         }
 
@@ -179,7 +180,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     default:
                         s_log.DebugFormat("'{0}' allergens found for item with code '{1}' and allergen code '{2}'", recordsCount, itemCode, allergenCode);
 
-                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log,
+                        throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log,
                             typeof(TordeniaItemAllergen).ToString(), recordsCount));
                 }
             }

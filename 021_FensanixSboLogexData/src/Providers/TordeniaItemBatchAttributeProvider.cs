@@ -12,6 +12,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -92,7 +93,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             CheckBO(errors, bo, false);
 
             if (errors.HasErrors())
-                throw new FensanixException(FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemBatchAttribute).ToString(), Convert.ToString(bo.InternalKey), errors));
+                throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemBatchAttribute).ToString(), Convert.ToString(bo.InternalKey), errors));
         }
 
         /// <summary>
@@ -164,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     default:
                         s_log.DebugFormat("'{0}' batch attributes found for item with code '{1}' and batch attribute code '{2}'", recordsCount, itemCode, batchAttributeCode);
 
-                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log,
+                        throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log,
                             typeof(TordeniaItemBatchAttribute).ToString(), recordsCount));
                 }
             }

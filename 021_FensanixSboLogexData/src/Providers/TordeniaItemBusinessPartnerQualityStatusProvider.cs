@@ -8,6 +8,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Collections.ObjectModel;
 using System.Reflection;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -110,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                default:
                   {
                      s_log.DebugFormat("'{0}'quality statusses found for item with code '{1}' and business partner with code '{2}'", recordCount, itemCode, cardCode);
-                     throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemBusinessPartnerQualityStatus).ToString(), recordCount));
+                     throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemBusinessPartnerQualityStatus).ToString(), recordCount));
                   }
             }
          }

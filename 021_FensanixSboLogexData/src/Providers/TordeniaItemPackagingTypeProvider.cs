@@ -15,6 +15,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -181,7 +182,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			CheckBO(errors, bo, false);
 			if (FensanixErrorHelper.HasErrors(errors))
 			{
-				throw new FensanixException(FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemPackagingType).ToString(), Convert.ToString(bo.InternalKey), errors));
+				throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemPackagingType).ToString(), Convert.ToString(bo.InternalKey), errors));
 			}
 		}
 
@@ -257,7 +258,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						return this.GetBO((int)recordSet["InternalKey"]);
 					default:
 						s_log.DebugFormat("'{0}' packaging types found for item with code '{1}' and packaging type code '{2}'", recordSet.RecordCount, itemCode, packagingTypeCode);
-						throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemPackagingType).ToString(), recordSet.RecordCount));
+						throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemPackagingType).ToString(), recordSet.RecordCount));
 				}
 			}
 		}

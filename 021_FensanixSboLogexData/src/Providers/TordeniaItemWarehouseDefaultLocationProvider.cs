@@ -12,6 +12,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -97,7 +98,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          CheckBO(errors, bo, false);
          if (FensanixErrorHelper.HasErrors(errors))
          {
-            throw new FensanixException(FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemWarehouseDefaultLocation).ToString(), Convert.ToString(bo.InternalKey), errors));
+            throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.ErrorUpdatingBO(s_log, typeof(TordeniaItemWarehouseDefaultLocation).ToString(), Convert.ToString(bo.InternalKey), errors));
          }
 
       }

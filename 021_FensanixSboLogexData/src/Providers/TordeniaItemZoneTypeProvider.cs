@@ -7,6 +7,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Collections.ObjectModel;
 using System.Reflection;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -112,7 +113,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                default:
                   {
                      s_log.DebugFormat("'{0}' item zone types found for item with code '{1}' and zone type with code '{2}'", recordCount, itemCode, zoneTypeCode);
-                     throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemZoneType).ToString(), recordCount));
+                     throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaItemZoneType).ToString(), recordCount));
                   }
             }
          }

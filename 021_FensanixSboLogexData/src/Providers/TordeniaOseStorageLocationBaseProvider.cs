@@ -14,6 +14,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Foundation.Utilities;
     using BusinessObjects;
     using DataObjects;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
     /// <summary>
     /// The Provider which handles the data access of the <see cref="TordeniaOseStorageLocationBase"/> BusinessObject.

@@ -34,6 +34,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Shared;
 using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 #endregion
 

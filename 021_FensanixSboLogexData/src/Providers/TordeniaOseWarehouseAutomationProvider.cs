@@ -22,6 +22,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
     using Fensanix.Sbo.Logex.Data.Generators.WarehouseAutomationController;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
     
     /// <summary>
     /// Provider for <see cref="TordeniaOseWarehouseAutomation"/> instances.

@@ -17,6 +17,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 #endregion
 

@@ -28,6 +28,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 	using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 	using Fensanix.Sbo.Logex.Data.Utilities;
 	using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+	using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 
 	/// <summary>

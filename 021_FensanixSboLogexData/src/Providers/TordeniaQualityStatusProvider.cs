@@ -12,6 +12,7 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 /// <summary>
 /// The tordenia quality status provider.

@@ -10,6 +10,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
     public class TordeniaRouteTemplateProvider : TordeniaUserTableMasterDataProvider<TordeniaRouteTemplate>
     {

@@ -10,6 +10,7 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -52,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return GetBO((int)rs["InternalKey"]);
                     default:
                         s_log.DebugFormat("'{0}' shelf lifes found for item with code '{1}' and business partner with code '{2}' and country code '{3}'", resultCount, itemCode, cardCode, countryCode);
-                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaShelfLifeItemBusinessPartner).ToString(), resultCount));
+                        throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaShelfLifeItemBusinessPartner).ToString(), resultCount));
                 }
             }
         }

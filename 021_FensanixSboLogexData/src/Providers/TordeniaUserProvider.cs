@@ -20,6 +20,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
     using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+    using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
     #endregion
     /// <summary>
     /// Provides functionality for users.

@@ -19,6 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
     
     /// <summary>
     /// Data provider for Fensanix Picking Wave.

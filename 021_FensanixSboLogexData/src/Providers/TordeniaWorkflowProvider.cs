@@ -19,6 +19,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
     #endregion
     /// <summary>
     /// Represents main workflow provider.
@@ -137,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return this.GetBO((int)record["InternalKey"]);
                     default:
                         s_log.DebugFormat("'{0}' workflows found with name '{1}'", recordCount, name);
-                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaWorkflow).ToString(), recordCount));
+                        throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaWorkflow).ToString(), recordCount));
                 }
             }
         }
@@ -169,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // error.
                     default:
                         s_log.DebugFormat("'{0}' workflows found with name '{1}'", recordCount, typeName);
-                        throw new FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaWorkflow).ToString(), recordCount));
+                        throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(s_log, typeof(TordeniaWorkflow).ToString(), recordCount));
                 }
             }
         }

@@ -74,6 +74,24 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             set { m_businessPartner.CardType = (BoCardTypes)value; }
         }
 
+        public string Currency
+        {
+            get { return m_businessPartner.Currency; }
+            set { m_businessPartner.Currency = value; }
+        }
+
+        public string ShipToDefault
+        {
+            get { return m_businessPartner.ShipToDefault; }
+            set { m_businessPartner.ShipToDefault = value; }
+        }
+
+        public string BillToDefault
+        {
+            get { return m_businessPartner.BilltoDefault; }
+            set { m_businessPartner.BilltoDefault = value; }
+        }
+
         /// <summary>
         /// The addresses of the partner; an address added with new SboBPAddress(bp) is added here
         /// by its caller.

@@ -90,6 +90,20 @@ namespace Fensanix.Tests.FoundationCore
         }
 
         [Fact]
+        public void LockCounter_StaysNonZeroUntilEveryPeriodIsClosedAndIgnoresASecondDispose()
+        {
+            LockCounter counter = new LockCounter(null);
+            IDisposable outer = counter.Inc();
+            IDisposable inner = counter.Inc();
+
+            inner.Dispose();
+            inner.Dispose();
+            Assert.False(counter.IsZero);
+            outer.Dispose();
+            Assert.True(counter.IsZero);
+        }
+
+        [Fact]
         public void SplitCsvLine_KeepsSeparatorsAndDoubledQuotesInsideQuotes()
         {
             Assert.Equal(new[] { "a;b", "say \"hi\"", "" }, StringHelper.SplitCsvLine("\"a;b\";\"say \"\"hi\"\"\";", ';'));

@@ -19,17 +19,17 @@ namespace Fensanix.Tests.SboNotification
     {
         private const string AssemblyName = "Fensanix.Foundation.SboNotification";
         public const string LogAction = "Fensanix.Foundation.SboNotification.Actions.NotificationActionLog, " + AssemblyName;
-        public static readonly Assembly Assembly = Load();
+        public static readonly Assembly Assembly = Load(AssemblyName);
 
-        private static Assembly Load()
+        public static Assembly Load(string name)
         {
             var folder = new DirectoryInfo(Path.GetDirectoryName(new Uri(typeof(Notification).Assembly.CodeBase).LocalPath));
             while (!File.Exists(Path.Combine(folder.FullName, "Fensanix.sln")))
             {
                 folder = folder.Parent;
             }
-            Assembly assembly = Assembly.LoadFrom(Path.Combine(folder.FullName, "bin", AssemblyName + ".dll"));
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => new AssemblyName(e.Name).Name == AssemblyName ? assembly : null;
+            Assembly assembly = Assembly.LoadFrom(Path.Combine(folder.FullName, "bin", name + ".dll"));
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => new AssemblyName(e.Name).Name == name ? assembly : null;
             return assembly;
         }
 

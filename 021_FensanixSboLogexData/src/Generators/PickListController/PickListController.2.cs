@@ -15,6 +15,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
     public partial class PickListController : SboProvider, IPickListController
     {

@@ -1,0 +1,57 @@
+using System.Globalization;
+using System.Text;
+using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+
+namespace Fensanix.Sbo.Logex.Data
+{
+    /// <summary>
+    /// Queries the generators call that no part of the product holds, written from their callers:
+    /// the callers take the text and run it as it is, reading the columns named here.
+    /// </summary>
+    public static partial class SboCommands
+    {
+        /// <summary>
+        /// Lists every logistic unit that has at least one inventory locking detail, each unit
+        /// once, in the column LogUnitIdentKey. Locking details without a logistic unit are left
+        /// out.
+        /// </summary>
+        internal static string GetQueryGetAllLockedLUID()
+        {
+            StringBuilder query = new StringBuilder();
+            query.Append("SELECT DISTINCT ");
+            SqlCommandHelper.AddTableColumnNameWithAs(query, "TORDENIA_INLD", "LogUnitIdentKey", "LogUnitIdentKey");
+            query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
+            query.Append(" WHERE ");
+            SqlCommandHelper.AddTableColumnName(query, "TORDENIA_INLD", "LogUnitIdentKey");
+            query.Append(" IS NOT NULL");
+            return query.ToString();
+        }
+
+        /// <summary>
+        /// Returns, in the column DocEntry, the open move orders of the given type and status that
+        /// have a line taking the given logistic unit from its source location, lowest DocEntry
+        /// first, so the caller that takes the first row gets the oldest order.
+        /// </summary>
+        internal static string GetMoveOrderDocEntryForLUID(int luid, TordeniaMoveOrderType moveOrderType, TordeniaMoveOrderStatus moveOrderStatus, CultureInfo cultureDatabase)
+        {
+            StringBuilder query = new StringBuilder();
+            query.Append("SELECT DISTINCT ");
+            SqlCommandHelper.AddTableColumnNameWithAs(query, "TORDENIA_MOHE", "DocEntry", "DocEntry");
+            query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_MOHE"));
+            query.AppendFormat(" INNER JOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_MOLI"),
+                SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOLI", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "DocEntry"));
+            query.AppendFormat(" WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOLI", "SrcLogUnitIdentKey"),
+                SqlCommandHelper.FormatAndEscapeColumnValue(luid, cultureDatabase));
+            query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "MoveOrderType"),
+                SqlCommandHelper.FormatAndEscapeColumnValue(TordeniaMoveOrderTypeConvertor.Me.ConvertBOPropertyToColumn(moveOrderType), cultureDatabase));
+            query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "MoveOrderStatus"),
+                SqlCommandHelper.FormatAndEscapeColumnValue(TordeniaMoveOrderStatusConvertor.Me.ConvertBOPropertyToColumn(moveOrderStatus), cultureDatabase));
+            query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "DocStatus"),
+                SqlCommandHelper.FormatAndEscapeColumnValue("O", cultureDatabase));
+            query.AppendFormat(" ORDER BY {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "DocEntry"));
+            return query.ToString();
+        }
+    }
+}
