@@ -9,5 +9,6 @@ namespace Fensanix.Foundation.Workflows
         public const int WorkflowTerminated = 22001;
         public const int IncorrectAssemblyVersion = 22002;
         public const int QuickAccessMenuButtonClicked = 22003;
+        public const int ExpectedServiceNotAvailable = 22004;
     }
 }

@@ -5,7 +5,7 @@ namespace Fensanix.Foundation.Workflows
 {
     /// <summary>
     /// Each factory logs through the shared CreateError and returns the error, so callers must
-    /// still throw or return it; codes 22000 to 22003 belong to workflows.
+    /// still throw or return it; codes 22000 to 22004 belong to workflows.
     /// </summary>
     public static class FensanixErrors
     {

@@ -102,6 +102,7 @@ namespace SAPbobsCOM
             builder.Username = DbUserName;
             builder.Password = DbPassword;
             builder.Enlist = false;
+            builder.Pooling = false;
             return builder.ConnectionString;
         }
 

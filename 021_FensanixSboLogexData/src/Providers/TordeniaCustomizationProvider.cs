@@ -398,7 +398,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
                 {
                     // The connection is disposed before Complete, inside the transaction scope.
-                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection(SboHelperBase.SboUsername, SboHelperBase.SboPassword))
+                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection(SboHelper.SboUsername, SboHelper.SboPassword))
                     {
                         SaveCustomizationsToDatabase(conn);
                     }

@@ -187,7 +187,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
 
                 using (SboConnection sboConnection =
-                    TordeniaDbConnectionMgr.GI.GetOpenSboConnection(SboHelperBase.SboUsername, SboHelperBase.SboPassword))
+                    TordeniaDbConnectionMgr.GI.GetOpenSboConnection(SboHelper.SboUsername, SboHelper.SboPassword))
                 {
                     Items item = sboConnection.Company.GetBusinessObject(BoObjectTypes.oItems) as Items;
                     // The return value of GetByKey is not checked; the fields below are read from

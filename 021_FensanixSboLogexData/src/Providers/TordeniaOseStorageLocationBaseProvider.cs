@@ -5,6 +5,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using System.Data;
     using System.Reflection;
     using System.Transactions;
+    using Foundation;
     using Foundation.Data.DbClient;
     using Foundation.Data.Sbo;
     using Foundation.Data.Sbo.BusinessObjects;

@@ -152,7 +152,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // more lines below.
                                 TordeniaMoveLine tordeniaMoveLine = moveProvider.GetNewAddedLine(move);
                                 tordeniaMoveLine.BaseEntry = productionOrderDocEntry;
-                                tordeniaMoveLine.BaseType = SboHelperBase.ConvertObjectTypeToString(SboObjectType.ProductionOrders);
+                                tordeniaMoveLine.BaseType = SboHelper.ConvertObjectTypeToString(SboObjectType.ProductionOrders);
                                 TordeniaItemInfo item = itemPrvdr.GetCachedItemInfo(moveItemInfo.ItemCode);
                                 string UOM = null;
                                 Collection<string> serials;

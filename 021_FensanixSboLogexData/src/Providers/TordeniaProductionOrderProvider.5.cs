@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         TordeniaMoveLine line = moveProvider.GetNewAddedLine(move, true);
                         line.BaseEntry = beasProduction.ProductionOrderDocEntry;
-                        line.BaseType = SboHelperBase.ConvertObjectTypeToString(SboObjectType.SBOBobProductionOrder);
+                        line.BaseType = SboHelper.ConvertObjectTypeToString(SboObjectType.SBOBobProductionOrder);
                         TordeniaItemInfo itemInfo = itemProvider.GetCachedItemInfo(info.ItemCode);
 
                         string logisticCarrierCode = null;

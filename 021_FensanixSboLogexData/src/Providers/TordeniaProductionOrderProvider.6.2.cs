@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         var moveLine = moveProvider.GetNewAddedLine(newMove, true);
                         moveLine.BaseEntry = beasProduction.ProductionOrderDocEntry;
-                        moveLine.BaseType = SboHelperBase.ConvertObjectTypeToString(SboObjectType.ProductionOrders);
+                        moveLine.BaseType = SboHelper.ConvertObjectTypeToString(SboObjectType.ProductionOrders);
                         var itemInfo = tordeniaItemAllConnectionsProvider.GetCachedItemInfo(moveInfo.ItemCode);
 
                         string logisticCarrierCode = null;

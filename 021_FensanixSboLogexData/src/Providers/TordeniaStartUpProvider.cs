@@ -228,7 +228,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     _startUpValues.Users.Add(pair.Key, pair.Value);
 
                     //Set logged in user info
-                    if (pair.Value.UserCode == SboHelperBase.SboUsernameWithoutSingleSignOn)
+                    if (pair.Value.UserCode == SboHelper.SboUsernameWithoutSingleSignOn)
                     {
                         StartUpValues.GetStartUpValuesForClient().LoggedInUserId = pair.Key;
                         StartUpValues.GetStartUpValuesForClient().LoggedInUserIsSuperUser = pair.Value.IsSuperUser;
@@ -464,6 +464,27 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // Left unchanged when CINF has no row.
                     SapDbVersion = recordset.GetTypedValue<int>(0);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the cache of locations that may not be used as a picking source: empties it
+        /// and fills it again from the current structure, both in one transaction. With
+        /// enlistInCurrentTransaction the connection first joins the caller's transaction, so the
+        /// rebuild is rolled back together with the caller's work.
+        /// </summary>
+        public void CacheDisallowedLocationsForPicking(bool enlistInCurrentTransaction = false)
+        {
+            using (System.Transactions.TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                if (enlistInCurrentTransaction)
+                {
+                    Connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                }
+
+                SboRecordsetHelper.RunQueryNoReturn(s_log, SboCommands.GetQueryDeleteCachedDisallowedLocationsForPicking(Connection.DbTool), Connection);
+                SboRecordsetHelper.RunQueryNoReturn(s_log, SboCommands.GetQueryInsertCachedDisallowedLocationsForPicking(Connection.DbTool), Connection);
+                scope.Complete();
             }
         }
 

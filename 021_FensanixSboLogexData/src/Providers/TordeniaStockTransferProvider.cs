@@ -155,7 +155,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             foreach (var line in bo.Lines)
             {
                 if (!string.IsNullOrEmpty(line.TordeniaBaseType)
-                    && SboHelperBase.IsSameObjectType("TORDENIA_MOHE", line.TordeniaBaseType))
+                    && SboHelper.IsSameObjectType("TORDENIA_MOHE", line.TordeniaBaseType))
                 {
                     //consume inventory if needed
                     new TordeniaMoveOrderProvider(Connection).ConsumeMoveOrderLineByStockTransferLine(line.TordeniaBaseEntry.Value, line.TordeniaBaseLine, line.Quantity);
@@ -196,7 +196,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             foreach (var line in documentLines)
             {
                 if (!string.IsNullOrEmpty(line.TordeniaBaseType)
-                    && SboHelperBase.IsSameObjectType("TORDENIA_MOHE", line.TordeniaBaseType))
+                    && SboHelper.IsSameObjectType("TORDENIA_MOHE", line.TordeniaBaseType))
                 {
                     //consume inventory if needed
                     new TordeniaMoveOrderProvider(Connection).ConsumeMoveOrderLineByStockTransferLine(
