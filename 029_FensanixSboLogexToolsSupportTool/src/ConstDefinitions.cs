@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Version;
 using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 using Fensanix.Sbo.Logex.Tools.SupportTool.TreeNodeTypes;
 using System.Windows.Forms;

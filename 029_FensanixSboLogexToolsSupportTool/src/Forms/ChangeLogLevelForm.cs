@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.WinGui.Sbo;
+using MessageBox = System.Windows.Forms.MessageBox;
 using System.Xml;
 
 namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms

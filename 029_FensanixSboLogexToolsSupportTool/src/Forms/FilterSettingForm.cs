@@ -1,11 +1,10 @@
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.WinGui.Sbo;
-using Fensanix.Foundation.WinGui.Sbo.Extensions;
 using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 {

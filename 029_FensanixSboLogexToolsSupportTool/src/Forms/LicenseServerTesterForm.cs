@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.WinGui.Sbo;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 using Form = Fensanix.Foundation.WinGui.Sbo.Form;
 using Label = Fensanix.Foundation.WinGui.Sbo.Label;

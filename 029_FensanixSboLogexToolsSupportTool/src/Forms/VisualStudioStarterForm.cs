@@ -1,6 +1,5 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Configuration;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
@@ -13,6 +12,8 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using RadioButton = System.Windows.Forms.RadioButton;
+using TabPage = System.Windows.Forms.TabPage;
 
 namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 {

@@ -17,7 +17,7 @@ using Fensanix.Sbo.Logex.Tools.GarviRa.Business;
 using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms;
-using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms.TaskExecutionDialog;
+using static Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms.TaskExecutionDialog;
 
 namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
 {

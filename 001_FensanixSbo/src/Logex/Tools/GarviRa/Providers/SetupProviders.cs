@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
         /// subdirectories are then deleted deepest first by reverse order, and a failure on one
         /// does not stop the others.
         /// </summary>
-        public void RemoveFiles(string targetDirectory, string[] filesToKeep)
+        public void RemoveFiles(string targetDirectory, params string[] filesToKeep)
         {
             try
             {
@@ -281,6 +281,30 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                     xmlDoc.Save(configFile);
                 }
             }
+        }
+
+        /// <summary>
+        /// Appends an appSettings entry with the given key and value.
+        /// </summary>
+        protected static void AddNode(GeneralConfiguration generalConfig, XmlDocument xmlDoc, XmlNode csNode, string nodeName, string nodeValue)
+        {
+            var addNode = xmlDoc.CreateElement("add");
+
+            addNode.Attributes.Append(xmlDoc.CreateAttribute("key")).Value = nodeName;
+            addNode.Attributes.Append(xmlDoc.CreateAttribute("value")).Value = nodeValue;
+
+            csNode.AppendChild(addNode);
+        }
+
+        /// <summary>
+        /// Sets the value of an existing appSettings entry, adding the value attribute if it is missing.
+        /// </summary>
+        protected static void UpdateNode(GeneralConfiguration generalConfig, XmlDocument xmlDoc, XmlNode addNode, string nodeValue)
+        {
+            if (addNode.Attributes["value"] == null)
+                addNode.Attributes.Append(xmlDoc.CreateAttribute("value")).Value = nodeValue;
+            else
+                addNode.Attributes["value"].Value = nodeValue;
         }
     }
 

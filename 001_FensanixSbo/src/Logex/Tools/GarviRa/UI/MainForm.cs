@@ -15,6 +15,7 @@ using Fensanix.Sbo.Logex.Tools.GarviRa.Properties;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationPanels;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI
 {

@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
 {
     partial class ConnectionSelectorForm
     {

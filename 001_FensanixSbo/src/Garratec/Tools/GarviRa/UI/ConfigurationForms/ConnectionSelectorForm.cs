@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Fensanix.Sbo.Garratec.Tools.GarviRa.Business.Configuration;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
 using Fensanix.Foundation.WinGui.Sbo;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
 {
     public partial class ConnectionSelectorForm : Fensanix.Foundation.WinGui.Sbo.Form
     {

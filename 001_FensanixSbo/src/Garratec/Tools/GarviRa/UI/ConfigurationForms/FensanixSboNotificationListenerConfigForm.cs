@@ -2,10 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Fensanix.Sbo.Garratec.Tools.GarviRa.Business;
-using Fensanix.Sbo.Garratec.Tools.GarviRa.Business.Configuration;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
 {
     /// <summary>
     /// Configuration form of component

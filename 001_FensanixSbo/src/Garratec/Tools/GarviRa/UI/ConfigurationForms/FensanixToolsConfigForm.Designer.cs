@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
 {
     partial class FensanixToolsConfigForm
     {
@@ -168,7 +168,7 @@ namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
             // 
             // bsSboConnections
             // 
-            this.bsSboConnections.DataSource = typeof(Fensanix.Sbo.Garratec.Tools.GarviRa.Business.Configuration.SboConnectionConfiguration);
+            this.bsSboConnections.DataSource = typeof(Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration.SboConnectionConfiguration);
             // 
             // panel1
             // 

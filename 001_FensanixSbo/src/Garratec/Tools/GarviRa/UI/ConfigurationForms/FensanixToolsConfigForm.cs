@@ -8,11 +8,11 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Sbo.Garratec.Tools.GarviRa;
-using Fensanix.Sbo.Garratec.Tools.GarviRa.Business;
-using Fensanix.Sbo.Garratec.Tools.GarviRa.Business.Configuration;
+using Fensanix.Sbo.Logex.Tools.GarviRa;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.ConfigurationForms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
 {
     /// <summary>
     /// Configuration form of component

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Controls
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 {
     partial class DataGridViewCorrected
     {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Controls
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 {
     /// <summary>
     /// Class for editable disabled button cell.

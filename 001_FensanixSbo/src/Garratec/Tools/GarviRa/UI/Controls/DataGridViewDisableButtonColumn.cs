@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Controls
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 {
     /// <summary>
     /// Class for editable disabled button column.

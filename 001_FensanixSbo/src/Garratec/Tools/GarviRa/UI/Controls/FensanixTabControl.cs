@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Controls
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 {
     /// <summary>
     /// TabControl extender

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Controls
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 {
     /// <summary>
     /// Text box editing a semicolon separated list.

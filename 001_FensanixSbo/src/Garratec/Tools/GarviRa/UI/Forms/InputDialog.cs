@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Fensanix.Foundation.WinGui.Sbo;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Forms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms
 {    
     /// <summary>
     /// Input dialog for a name and value.

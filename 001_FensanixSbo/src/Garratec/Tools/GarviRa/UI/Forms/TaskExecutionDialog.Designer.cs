@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Forms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms
 {
     partial class TaskExecutionDialog
     {

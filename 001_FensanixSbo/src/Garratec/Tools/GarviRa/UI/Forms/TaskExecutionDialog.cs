@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.Sbo;
 
-namespace Fensanix.Sbo.Garratec.Tools.GarviRa.UI.Forms
+namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms
 {
     public partial class TaskExecutionDialog : Fensanix.Foundation.WinGui.Sbo.Form
     {

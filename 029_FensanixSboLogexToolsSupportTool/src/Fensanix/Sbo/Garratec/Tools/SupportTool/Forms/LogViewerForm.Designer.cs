@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Fensanix.Sbo.Garratec.Tools.SupportTool.Forms
+namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 {
     partial class LogViewerForm
     {

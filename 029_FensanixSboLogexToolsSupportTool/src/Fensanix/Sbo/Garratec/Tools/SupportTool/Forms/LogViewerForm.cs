@@ -1,5 +1,5 @@
 using log4net.Core;
-using Fensanix.Sbo.Garratec.Tools.SupportTool.XmlStructures;
+using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 using System;
 using System.Data;
 using System.Drawing;
@@ -9,7 +9,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-namespace Fensanix.Sbo.Garratec.Tools.SupportTool.Forms
+namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 {
     public partial class LogViewerForm : Foundation.WinGui.Sbo.Form, IFormSettingsBackup
     {
