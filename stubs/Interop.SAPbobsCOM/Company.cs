@@ -263,11 +263,16 @@ namespace SAPbobsCOM
 
         /// <summary>
         /// Answers a question of the bridge (SBObob) that the host answers from its database: the
-        /// question's name and arguments go in, the result is loaded into the recordset. The stand-in has
-        /// no database behind it yet, so the result has no columns and no rows.
+        /// question's name and arguments go in, the result is loaded into the recordset. A company that
+        /// is not connected has no database, so there the result has no columns and no rows.
         /// </summary>
         internal void RunBridgeQuestion(string question, object[] arguments, RecordsetObject result)
         {
+            if (HasDatabase)
+            {
+                AnswerFromDatabase(question, arguments, result);
+                return;
+            }
             result.Load(new string[0], new BoFieldTypes[0], new object[0][]);
         }
 

@@ -253,6 +253,46 @@ namespace SAPbobsCOM
             }
         }
 
+        /// <summary>
+        /// The bridge's questions on the company database: an item's price in the business partner's
+        /// price list (ITM1 by OCRD.ListNum; 0 and no currency when there is none), a currency's rate on
+        /// a day (1 for the local currency, else ORTT), a user's permission (1 full, 2 read-only, 6 none:
+        /// superusers have all, others what USR3 gives them).
+        /// </summary>
+        private void AnswerFromDatabase(string question, object[] arguments, RecordsetObject result)
+        {
+            InDatabase(connection =>
+            {
+                string sql;
+                switch (question)
+                {
+                    case "GetItemPrice":
+                        sql = "SELECT COALESCE(MAX(p.\"Price\"), 0) AS \"Price\", COALESCE(MAX(p.\"Currency\"), '') AS \"Currency\" FROM \"ITM1\" p " +
+                            "JOIN \"OCRD\" c ON c.\"ListNum\" = p.\"PriceList\" WHERE c.\"CardCode\" = @p0 AND p.\"ItemCode\" = @p1";
+                        arguments = new[] { arguments[0], arguments[1] };
+                        break;
+                    case "GetCurrencyRate":
+                        sql = "SELECT CASE WHEN @p0 = (SELECT \"MainCurncy\" FROM \"OADM\" LIMIT 1) THEN 1.0 ELSE " +
+                            "(SELECT \"Rate\" FROM \"ORTT\" WHERE \"Currency\" = @p0 AND \"RateDate\" = CAST(@p1 AS DATE)) END AS \"Rate\"";
+                        break;
+                    default:
+                        sql = "SELECT CASE WHEN u.\"SUPERUSER\" = 'Y' THEN 1 ELSE COALESCE((SELECT CASE r.\"Permission\" WHEN 'F' THEN 1 WHEN 'R' THEN 2 ELSE 6 END " +
+                            "FROM \"USR3\" r WHERE r.\"UserLink\" = u.\"INTERNAL_K\" AND r.\"PermId\" = @p1), 6) END AS \"Permission\" FROM \"OUSR\" u WHERE u.\"USER_CODE\" = @p0";
+                        break;
+                }
+                using (var command = Command(connection, sql, arguments))
+                using (var reader = command.ExecuteReader())
+                {
+                    LoadResult(reader, result);
+                }
+                return 0;
+            }, false);
+            if (question == "GetCurrencyRate" && (result.EoF || result.ValueAt(0) is double && (double)result.ValueAt(0) == 0))
+            {
+                throw new COMException("Update the exchange rate for currency '" + arguments[0] + "'.", -10);
+            }
+        }
+
         /// <summary>Loads the last result of a reader with the DI API's field types and empty values for NULL.</summary>
         internal static void LoadResult(NpgsqlDataReader reader, RecordsetObject recordset)
         {
@@ -428,10 +468,11 @@ namespace SAPbobsCOM
             return mask;
         }
 
+        /// <summary>Replaces the matches whose last group (the keyword) is SQL code.</summary>
         private static string Replace(string sql, Regex regex, Func<Match, string> replacement)
         {
             var mask = CodeMask(sql);
-            return regex.Replace(sql, m => mask[m.Index] ? replacement(m) : m.Value);
+            return regex.Replace(sql, m => mask[m.Groups[m.Groups.Count - 1].Index] ? replacement(m) : m.Value);
         }
 
         /// <summary>SELECT TOP n … becomes SELECT … LIMIT n, at the end of the SELECT's own level of parentheses.</summary>

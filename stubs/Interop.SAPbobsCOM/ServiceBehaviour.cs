@@ -119,9 +119,36 @@ namespace SAPbobsCOM
             return new GeneralServiceObject { Company = Company, ObjectCode = pServiceCode };
         }
 
+        /// <summary>The OADM columns behind the administration settings (a connected company keeps them there).</summary>
+        private static readonly string[][] s_adminColumns =
+        {
+            new[] { "CompanyName", "CompnyName" }, new[] { "LocalCurrency", "MainCurncy" }, new[] { "SystemCurrency", "SysCurrncy" },
+            new[] { "DecimalSeparator", "DecSep" }, new[] { "ThousandsSeparator", "ThousSep" }, new[] { "DateSeparator", "DateSep" },
+            new[] { "DateTemplate", "DateFormat" }, new[] { "TimeTemplate", "TimeFormat" }, new[] { "AccuracyofQuantities", "QtyDec" },
+            new[] { "MeasuringAccuracy", "MeasureDec" }, new[] { "PercentageAccuracy", "PercentDec" }, new[] { "PriceAccuracy", "PriceDec" },
+            new[] { "RateAccuracy", "RateDec" }, new[] { "TotalsAccuracy", "SumDec" }, new[] { "ContinuousStockManagement", "ContInvnt" },
+        };
+
         /// <summary>The company's administration settings (a copy; UpdateAdminInfo keeps changes).</summary>
         public AdminInfo GetAdminInfo()
         {
+            if (Company.HasDatabase)
+            {
+                var rows = Company.InDatabase(db => Company.Rows(db, "SELECT * FROM \"OADM\""), false);
+                var info = new AdminInfoObject { Company = Company };
+                foreach (var column in s_adminColumns)
+                {
+                    object value;
+                    if (rows.Count > 0 && rows[0].TryGetValue(column[1], out value))
+                    {
+                        var property = typeof(AdminInfoObject).GetProperty(column[0]);
+                        info.Values[column[0]] = property.PropertyType.IsEnum && value is string && ((string)value).Length == 1 && char.IsDigit(((string)value)[0])
+                            ? Enum.ToObject(property.PropertyType, int.Parse((string)value, CultureInfo.InvariantCulture))
+                            : DiTables.FromDb(value, property.PropertyType);
+                    }
+                }
+                return info;
+            }
             DiObject stored;
             if (Company.Table(AdminInfoTable).TryGetValue(string.Empty, out stored))
             {
@@ -132,6 +159,20 @@ namespace SAPbobsCOM
 
         public void UpdateAdminInfo(AdminInfo pIAdminInfo)
         {
+            if (Company.HasDatabase)
+            {
+                var row = new Dictionary<string, object>();
+                foreach (var column in s_adminColumns)
+                {
+                    object value;
+                    if (((DiObject)pIAdminInfo).Values.TryGetValue(column[0], out value))
+                    {
+                        row[column[1]] = value is BoDateTemplate || value is BoTimeTemplate ? Convert.ToInt32(value, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture) : value;
+                    }
+                }
+                Company.InDatabase(db => Company.Update(db, "OADM", row), true);
+                return;
+            }
             Company.Table(AdminInfoTable)[string.Empty] = ((DiObject)pIAdminInfo).Clone();
         }
     }

@@ -358,7 +358,7 @@ namespace SAPbobsCOM
             {
                 return 1;
             }
-            return Execute(connection, "UPDATE \"" + table + "\" SET " + string.Join(", ", sets) + " WHERE " + string.Join(" AND ", wheres), values.ToArray());
+            return Execute(connection, "UPDATE \"" + table + "\" SET " + string.Join(", ", sets) + (wheres.Count == 0 ? string.Empty : " WHERE " + string.Join(" AND ", wheres)), values.ToArray());
         }
 
         internal List<Dictionary<string, object>> Rows(NpgsqlConnection connection, string sql, params object[] parameters)

@@ -335,6 +335,21 @@ CREATE TABLE IF NOT EXISTS "ITL1" (
     PRIMARY KEY ("LogEntry", "ItemCode", "SysNumber")
 );
 
+-- Exchange rates and user permissions (the bridge's questions).
+CREATE TABLE IF NOT EXISTS "ORTT" (
+    "RateDate" TIMESTAMP,
+    "Currency" VARCHAR(3),
+    "Rate" NUMERIC(19,6),
+    PRIMARY KEY ("RateDate", "Currency")
+);
+
+CREATE TABLE IF NOT EXISTS "USR3" (
+    "UserLink" INTEGER,
+    "PermId" VARCHAR(20),
+    "Permission" VARCHAR(1),
+    PRIMARY KEY ("UserLink", "PermId")
+);
+
 CREATE TABLE IF NOT EXISTS "OITB" (
     "ItmsGrpCod" INTEGER,
     "ItmsGrpNam" VARCHAR(254),
