@@ -158,14 +158,14 @@ namespace Fensanix.Sbo.Logex.Data
             // The item code fills {1} while the formatted serial list fills {0}, so the list can
             // appear at the end of the text. The list is formatted with the invariant culture, so
             // the rendering does not depend on the user's settings.
-            return CreateError(log, 3000404, "Some serial numbers for item with code '{1}' do not exist. Serial numbers: {0}", serialNumbers.FormatAndEscapeColumnValue(CultureInfo.InvariantCulture), itemCode);
+            return CreateError(log, 3000404, "Some serial numbers for item with code '{1}' do not exist. Serial numbers: {0}", SqlCommandHelper.FormatAndEscapeColumnValue(serialNumbers, CultureInfo.InvariantCulture), itemCode);
         }
 
         public static FensanixError SerialNumbersAlreadyUsed(ILog log, IList<string> serialNumbers, string itemCode)
         {
             // The argument order matches the previous method: the formatted serial list is {0} and
             // the item code is {1}.
-            return CreateError(log, 3000405, "Some serial numbers for item with code '{1}' are already used. Serial numbers: {0}", serialNumbers.FormatAndEscapeColumnValue(CultureInfo.InvariantCulture), itemCode);
+            return CreateError(log, 3000405, "Some serial numbers for item with code '{1}' are already used. Serial numbers: {0}", SqlCommandHelper.FormatAndEscapeColumnValue(serialNumbers, CultureInfo.InvariantCulture), itemCode);
         }
 
         public static FensanixError CycleCountProcessNoPrice(ILog log, string itemCode)

@@ -1,6 +1,7 @@
 using Fensanix.Foundation.Data;
 using System;
 using SboDataCommon = Fensanix.Foundation.Data.SqlClient;
+using DbClient = Fensanix.Foundation.Data.DbClient;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -182,5 +183,58 @@ namespace Fensanix.Sbo.Logex.Data
             return query.ToString();
         }
         #endregion Query
+    }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class DbConstants
+    {
+        public const string BATCH_TABLE_ALIAS = "BATCH";
+        public static class SapTableNames
+        {
+            public const string INV1 = "INV1";
+            public const string INV12_SHIP_TO = "INV12";
+            public const string OCRD = "OCRD";
+            public const string OINV = "OINV";
+            public const string OSHP = "OSHP";
+        }
+        public static class SboColumnNames
+        {
+            public const string ADDRESS = "Address";
+            public const string ADRESS_TYPE = "AdresType";
+            public const string BATCH_NUM = "BatchNum";
+            public const string CARD_CODE = "CardCode";
+            public const string DIST_NUMBER = "DistNumber";
+            public const string DUE_DATE = "DocDueDate";
+            public const string ITEM_CODE = "ItemCode";
+            public const string LINE_STATUS = "LineStatus";
+            public const string SHIP_TO_CODE = "ShipToCode";
+        }
+        public static class SboTableColumnValues
+        {
+            public const string ADDRESS2 = "Address2";
+            public const string CODE = "Code";
+            public const string DOC_ENTRY = "DocEntry";
+            public const string LINE_NUM = "LineNum";
+            public const string OBJECT_TYPE = "ObjType";
+        }
+    }
+    file static class SboConstants
+    {
+        public static class AddressTypesSbo
+        {
+            public const string SHIPPING_ADDRESS = "S";
+        }
+        public static class BoYesNoEnumSbo
+        {
+            public const string BO_YES_S = "Y";
+        }
+        public static class DocumentInventoryStatusSbo
+        {
+            public const string OPEN = "O";
+        }
+        public static class DocumentLineStatusSbo
+        {
+            public const string OPEN = "O";
+        }
     }
 }

@@ -341,4 +341,119 @@ namespace Fensanix.Sbo.Logex.Data
             }
         }
     }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class TORDENIA_TABLE_DATA_STRUCTURE
+    {
+        public static class BASEDOC_HEADER_COLUMNNAMES
+        {
+            public const string U_TORDENIA_NIOP = "U_TORDENIA_NIOP";
+        }
+        public static class COMMON_BASEDOC_HEADER_COLUMNNAMES
+        {
+            public const string DocStatus = "DocStatus";
+        }
+        public static class COMMON_BASEDOC_LINE_COLUMNNAMES
+        {
+            public const string DocEntry = "DocEntry";
+            public const string LineNum = "LineNum";
+            public const string ObjType = "ObjType";
+            public const string ShipToCode = "ShipToCode";
+            public const string TrnsCode = "TrnsCode";
+        }
+        public static class DOCS_OIL_LINES_COLUMNNAMES
+        {
+            public const string LockedQuantity = "LockedQuantity";
+            public const string LockedQuantityUom2 = "LockedQuantityUom2";
+        }
+        public static class OBATCH_COLUMNNAMES
+        {
+            public const string AllocatEnt = "AllocatEnt";
+            public const string AllocateLn = "AllocateLn";
+            public const string AllocateTp = "AllocateTp";
+            public const string DistNumber = "DistNumber";
+        }
+        public static class OCRD_COLUMNNAMES
+        {
+            public const string U_TORDENIA_PLTY = "U_TORDENIA_PLTY";
+        }
+        public static class SALES_INVOICE_COLUMNNAMES
+        {
+            public const string InvntSttus = "InvntSttus";
+            public const string ShipDate = "ShipDate";
+            public const string ShipToDesc = "ShipToDesc";
+            public const string U_TORDENIA_PLTY = "U_TORDENIA_PLTY";
+        }
+        public static class SALES_ORDER_COLUMNNAMES
+        {
+            public const string U_TORDENIA_PLTY = "U_TORDENIA_PLTY";
+        }
+        public static class SALES_ORDER_DELIVERY_VIEWQUERY_COLUMNNAMES
+        {
+            public const string CardCode = "CardCode";
+            public const string DocDueDate = "DocDueDate";
+            public const string ItemPickType = "ItemPickType";
+            public const string ItemPickType2 = "ItemPickType2";
+            public const string PickListTypeOnBusinessPartner = "PickListTypeOnBusinessPartner";
+            public const string ShipToAddress = "ShipToAddress";
+        }
+    }
+    file static class COMMON_COLUMN_NAMES
+    {
+        public const string ADDRESS = "Address";
+        public const string ADRESTYPE = "AdresType";
+        public const string BATCH_NUM = "BatchNum";
+        public const string CARD_CODE = "CardCode";
+        public const string CODE = "Code";
+        public const string DOC_DUE_DATE = "DocDueDate";
+        public const string DOC_ENTRY = "DocEntry";
+        public const string INVENTORY_ITEM = "InvntItem";
+        public const string ITEM_CODE = "ItemCode";
+        public const string LINE_NUM = "LineNum";
+        public const string LINE_STATUS = "LineStatus";
+        public const string OBJTYPE = "ObjType";
+        public const string TREE_TYPE = "TreeType";
+        public const string WhsCode = "WhsCode";
+    }
+    file static class TABLE_NAMES
+    {
+        public const string BP_ADDRESSES = "CRD1";
+        public const string BUSINESS_PARTNERS = "OCRD";
+        public const string INV1 = "INV1";
+        public const string INV12 = "INV12";
+        public const string OINV = "OINV";
+        public const string ORDR = "ORDR";
+        public const string OSHP = "OSHP";
+        public const string PLTY = "@TORDENIA_PLTY";
+        public const string RDR1 = "RDR1";
+        public const string RDR12 = "RDR12";
+    }
+    file static class OBJECTS_TYPE
+    {
+        public const string ORDR = "17";
+    }
+    file static class YES_NO_ANSWER
+    {
+        public const string YES = "Y";
+    }
+    file static class TREE_TYPE
+    {
+        public const string NONE = "N";
+    }
+    file static class SQL_OPERATORS
+    {
+        public const string AND = "AND";
+    }
+    file static class DocumentStatus_Values
+    {
+        public const string OPEN = "O";
+    }
+    file static class DocumentLineStatus_Values
+    {
+        public const string OPEN = "O";
+    }
+    file static class ADDRESS_TYPE
+    {
+        public const string SHIPPING_ADDRESS = "S";
+    }
 }

@@ -275,4 +275,115 @@ namespace Fensanix.Sbo.Logex.Data
             return macroBuilder.ToString();
         }
     }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class OitmTable
+    {
+        public static class Columns
+        {
+            public const string IUoMEntry = "IUoMEntry";
+        }
+    }
+    file static class OuomTable
+    {
+        public static class Columns
+        {
+            public const string UomEntry = "UomEntry";
+        }
+    }
+    file static class TableName
+    {
+        public const string Ouom = "OUOM";
+        public const string TordeniaInvt = "TORDENIA_INVT";
+        public const string TordeniaItri = "TORDENIA_ITRI";
+        public const string TordeniaLmlu = "TORDENIA_LMLU";
+        public const string TordeniaLuid = "TORDENIA_LUID";
+        public const string TordeniaOitmManagedByTordenia = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+        public const string TordeniaOsbi = "TORDENIA_OSBI";
+        public const string TordeniaOsel = "TORDENIA_OSEL";
+        public const string TordeniaOssl = "TORDENIA_OSSL";
+        public const string TordeniaOswh = "TORDENIA_OSWH";
+        public const string TordeniaPopc = "TORDENIA_POPC";
+    }
+    file static class TordeniaInvtTable
+    {
+        public static class Columns
+        {
+            public const string InternalKey = "InternalKey";
+            public const string ItemCode = "ItemCode";
+            public const string ItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+            public const string LogUnitIdentKey = "LogUnitIdentKey";
+            public const string QualityStatusCode = "QualityStatusCode";
+            public const string StorLocCode = "StorLocCode";
+        }
+    }
+    file static class TordeniaItriTable
+    {
+        public static class Columns
+        {
+            public const string BatchNumber = "BatchNumber";
+            public const string BestBeforeDate = "BestBeforeDate";
+            public const string InternalKey = "InternalKey";
+        }
+    }
+    file static class TordeniaLmluTable
+    {
+        public static class Columns
+        {
+            public const string LUID = "LUID";
+        }
+    }
+    file static class TordeniaLuidTable
+    {
+        public static class Columns
+        {
+            public const string InternalKey = "InternalKey";
+        }
+    }
+    file static class TordeniaOitmTable
+    {
+        public static class Columns
+        {
+            public const string ItemCode = "ItemCode";
+        }
+    }
+    file static class TordeniaOsbiTable
+    {
+        public static class Columns
+        {
+            public const string Code = "Code";
+        }
+    }
+    file static class TordeniaOselTable
+    {
+        public static class Columns
+        {
+            public const string Code = "Code";
+            public const string TordeniaWhsCode = "TordeniaWhsCode";
+        }
+    }
+    file static class TordeniaOsslTable
+    {
+        public static class Columns
+        {
+            public const string Code = "Code";
+            public const string IsPickLoc = "IsPickLoc";
+        }
+    }
+    file static class TordeniaOswhTable
+    {
+        public static class Columns
+        {
+            public const string Code = "Code";
+            public const string SboWhsCode = "SboWhsCode";
+        }
+    }
+    file static class TordeniaPopcTable
+    {
+        public static class Columns
+        {
+            public const string LogUnitIdentKey = "LogUnitIdentKey";
+            public const string ProdOrderDocEntry = "ProdOrderDocEntry";
+        }
+    }
 }

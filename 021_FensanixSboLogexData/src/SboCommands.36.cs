@@ -481,4 +481,107 @@ namespace Fensanix.Sbo.Logex.Data {
 		}
         #endregion
 	}
+
+    // Names of the tables and columns the queries above are built from.
+    file static class ExpiryTermsParams
+    {
+        public const string ColumnCode = "Code";
+        public const string ColumnDays = "U_TORDENIA_DAYS";
+        public const string ColumnEndOfMonth = "U_TORDENIA_ENDM";
+        public const string ColumnMonths = "U_TORDENIA_MONT";
+        public const string ColumnYears = "U_TORDENIA_YEAR";
+        public const string TableName = "@TORDENIA_EXDE";
+    }
+    file static class UnitOfMesureParams
+    {
+        public const string ColumnUomCode = "UomCode";
+        public const string ColumnUomEntry = "UomEntry";
+        public static class ViewOUOMColumnNamesOnly
+        {
+            public const string OUOMAsName = "OUOM";
+        }
+    }
+    file static class ItemParams
+    {
+        public const string ColumnIUoMEntry = "IUoMEntry";
+        public const string ColumnInvntryUom = "InvntryUom";
+        public const string ColumnItemCode = "ItemCode";
+        public const string ColumnItemName = "ItemName";
+        public const string ViewOITMManagedByAppForTableNameOnly = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+    }
+    file static class LogUnitIdentParams
+    {
+        public const string ColumnLUID = "LUID";
+        public const string ColumnMasterLUID = "MasterLUID";
+    }
+    file static class SystemControlObjectParams
+    {
+        public const string ColumnCoresuiteReportPath = "CoresuiteReportPath";
+        public const string ColumnCrystalReportConnectionName = "CrystalReportConnectionName";
+        public const string ColumnReportPath = "ReportPath";
+        public const string TableName = "TORDENIA_OSCO";
+    }
+    file static class QualityStatusTransitionParams
+    {
+        public const string ColumnAskForReason = "AskForReason";
+        public const string ColumnGoToQualityStatusCode = "GoToQualityStatusCode";
+        public const string ColumnParentCode = "ParentCode";
+        public const string ColumnUserGroup = "UserGroup";
+        public const string TableName = "TORDENIA_QSTT";
+    }
+    file static class QualityStatusParams
+    {
+        public const string ColumnCode = "Code";
+        public const string TableName = "TORDENIA_QYST";
+    }
+    file static class MoveOrderHeaderParams
+    {
+        public const string ColumnDocEntry = "DocEntry";
+        public const string ColumnDocStatus = "DocStatus";
+        public const string ColumnMoveOrderStatus = "MoveOrderStatus";
+        public const string ColumnMoveOrderType = "MoveOrderType";
+        public const string TableName = "TORDENIA_MOHE";
+    }
+    file static class MoveOrderLineParams
+    {
+        public const string ColumnDestStorLocCode = "DestStorLocCode";
+        public const string ColumnDocEntry = "DocEntry";
+        public const string ColumnItemCode = "ItemCode";
+        public const string ColumnItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+        public const string ColumnLineNum = "LineNum";
+        public const string ColumnMoveOrderLineStatus = "MoveOrderLineStatus";
+        public const string ColumnOpenQty = "OpenQty";
+        public const string ColumnQualityStatusCode = "QualityStatusCode";
+        public const string ColumnSrcLogUnitIdentKey = "SrcLogUnitIdentKey";
+        public const string ColumnSrcStorLocCode = "SrcStorLocCode";
+        public const string TableName = "TORDENIA_MOLI";
+    }
+    file static class InventoryParams
+    {
+        public const string ColumnInternalKey = "InternalKey";
+        public const string ColumnItemCode = "ItemCode";
+        public const string ColumnItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+        public const string ColumnLogUnitIdentKey = "LogUnitIdentKey";
+        public const string ColumnQualityStatusCode = "QualityStatusCode";
+        public const string ColumnQuantity = "Quantity";
+        public const string ColumnQuantityUom2 = "QuantityUom2";
+        public const string ColumnStorLocCode = "StorLocCode";
+        public const string TableName = "TORDENIA_INVT";
+    }
+    file static class InventoryDocumentParams
+    {
+        public const string ColumnDocEntry = "DocEntry";
+        public const string ColumnDocLineNum = "DocLineNum";
+        public const string ColumnItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+        public const string ColumnTransType = "TransType";
+        public const string TableName = "TORDENIA_INVD";
+    }
+    file static class ItemTransactionalInfoParams
+    {
+        public const string ColumnBatchNumber = "BatchNumber";
+        public const string ColumnBestBeforeDate = "BestBeforeDate";
+        public const string ColumnInternalBatchNumber = "InternalBatchNumber";
+        public const string ColumnInternalKey = "InternalKey";
+        public const string TableName = "TORDENIA_ITRI";
+    }
 }

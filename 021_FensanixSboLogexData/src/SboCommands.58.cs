@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
+using DbQueryBuilderBase = Fensanix.Foundation.Data.DbClient.DbQueryBuilder;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System;

@@ -448,4 +448,83 @@ namespace Fensanix.Sbo.Logex.Data
             return sbWhereClause.ToString();
         }
     }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class TordeniaItwl
+    {
+        public static class Column
+        {
+            public const string InternalKey = "InternalKey";
+            public const string ItemCode = "ItemCode";
+            public const string TordeniaWhsCode = "TordeniaWhsCode";
+        }
+        public const string TableName = "TORDENIA_ITWL";
+    }
+    file static class TordeniaIbat
+    {
+        public static class AliasColumn
+        {
+            public const string BatchAttributeCode = "BatchAttributeCode";
+            public const string InternalKey = "InternalKey";
+            public const string ItemCode = "ItemCode";
+            public const string ValueEntryOption = "ValueEntryOption";
+        }
+        public static class Column
+        {
+            public const string BatchAttributeCode = "BatchAttributeCode";
+            public const string InternalKey = "InternalKey";
+            public const string ItemCode = "ItemCode";
+            public const string ValueEntryOption = "ValueEntryOption";
+        }
+        public const string TableName = "TORDENIA_IBAT";
+    }
+    file static class TordeniaPlpl
+    {
+        public static class Column
+        {
+            public const string BaseEntry = "BaseEntry";
+            public const string BaseLine = "BaseLine";
+            public const string BaseType = "BaseType";
+            public const string DocEntry = "DocEntry";
+            public const string LineNum = "LineNum";
+        }
+        public const string TableName = "TORDENIA_PLPL";
+    }
+    file static class TordeniaPlli
+    {
+        public static class Column
+        {
+            public const string BaseEntry = "BaseEntry";
+            public const string BaseLine = "BaseLine";
+            public const string DocEntry = "DocEntry";
+            public const string ItemCode = "ItemCode";
+            public const string LineNum = "LineNum";
+        }
+        public const string TableName = "TORDENIA_PLLI";
+    }
+    file static class TordeniaLmlu
+    {
+        public static class Column
+        {
+            public const string LUID = "LUID";
+            public const string MasterLUID = "MasterLUID";
+        }
+    }
+    file static class TordeniaLuid
+    {
+        public static class Column
+        {
+            public const string InternalKey = "InternalKey";
+            public const string LogisticCarrierCode = "LogisticCarrierCode";
+            public const string SSCC = "SSCC";
+        }
+    }
+    file static class TordeniaAsnd
+    {
+        public static class Column
+        {
+            public const string GroupBy = "GroupBy";
+        }
+        public const string TableName = "TORDENIA_ASND";
+    }
 }

@@ -80,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Data
             builder.AddTableColumnName(TordeniaInventorySnapshotDetail.SqlTable, TordeniaInventorySnapshotDetail.DocDateColumn.ColumnName);
             // Only the date part is used, so every snapshot on fromDate is included whatever its
             // time of day.
-            builder.AppendFormat(" >= {0} ", fromDate.Date.FormatAndEscapeColumnValue(cultureInfo));
+            builder.AppendFormat(" >= {0} ", SqlCommandHelper.FormatAndEscapeColumnValue(fromDate.Date, cultureInfo));
 
             builder.Append(" AND ");
             builder.AddTableColumnName(OcrdColumnNames.Table, OcrdColumnNames.CardCode);
@@ -89,7 +89,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             builder.Append(" AND ");
             builder.AddTableColumnName(TordeniaStorageLocation.SqlTable, TordeniaStorageLocation.LocationTypeColumn.ColumnName);
-            builder.AppendFormat(" = {0} ", locationTypeCode.FormatAndEscapeColumnValue(cultureInfo));
+            builder.AppendFormat(" = {0} ", SqlCommandHelper.FormatAndEscapeColumnValue(locationTypeCode, cultureInfo));
 
             // When set, this drops snapshot rows whose location code has no matching bin.
             if (onlyBinLocations)
@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Data
                 builder.Append(" AND ");
                 builder.AddTableColumnName(OcrdColumnNames.Table, "U_TORDENIA_LBPA");
                 builder.Append(" IN (");
-                builder.Append(customerCodes.FormatAndEscapeColumnValue(cultureInfo));
+                builder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(customerCodes, cultureInfo));
                 builder.Append(")");
             }
 

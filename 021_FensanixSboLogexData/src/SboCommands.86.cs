@@ -324,4 +324,36 @@ namespace Fensanix.Sbo.Logex.Data
             return qb.ToString();
         }
 	}
+
+    // Names of the tables and columns the queries above are built from.
+    file static class Consts
+    {
+        public static class ITL1
+        {
+            public const string LogEntry = "LogEntry";
+            public const string SysNumber = "SysNumber";
+        }
+        public static class OITL
+        {
+            public const string LogEntry = "LogEntry";
+        }
+        public static class OSRN
+        {
+            public const string AbsEntry = "AbsEntry";
+            public const string ItemCode = "ItemCode";
+            public const string SysNumber = "SysNumber";
+        }
+        public static class OSRQ
+        {
+            public const string ItemCode = "ItemCode";
+            public const string SysNumber = "SysNumber";
+        }
+        public static class Tables
+        {
+            public const string ITL1 = "ITL1";
+            public const string OITL = "OITL";
+            public const string OSRN = "OSRN";
+            public const string OSRQ = "OSRQ";
+        }
+    }
 }

@@ -27,33 +27,33 @@ namespace Fensanix.Sbo.Logex.Data {
         /// <returns>The query.</returns>
         public static string SetAllSerialNumbersOutOfStockForOnReleaseOnlyNotLinkedToOpenPickList(string itemCode, int userSign, DbTool dbTool, string warehouse, int? luid) {
             var dbQueryBuilder = dbTool.GetQueryBuilder();
-            dbQueryBuilder.AppendFormat("UPDATE {0}", "TORDENIA_SENU".EscapeTableName());
+            dbQueryBuilder.AppendFormat("UPDATE {0}", SqlCommandHelper.EscapeTableName("TORDENIA_SENU"));
             dbQueryBuilder.Append(" SET ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "InStock");
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append("N".FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("N", dbTool.CultureInfo));
             dbQueryBuilder.Append(", ");
-            dbQueryBuilder.Append("TORDENIA_SENU".EscapeTableColumnName("Version"));
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_SENU", "Version"));
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append("TORDENIA_SENU".EscapeTableColumnName("Version"));
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_SENU", "Version"));
             dbQueryBuilder.Append(" + 1 ");
             dbQueryBuilder.Append(", ");
-            dbQueryBuilder.Append("TORDENIA_SENU".EscapeTableColumnName("UpdateDateTime"));
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_SENU", "UpdateDateTime"));
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append(DateTime.Now.FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(DateTime.Now, dbTool.CultureInfo));
             dbQueryBuilder.Append(", ");
-            dbQueryBuilder.Append("TORDENIA_SENU".EscapeTableColumnName("UserSign"));
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_SENU", "UserSign"));
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append(userSign.FormatAndEscapeColumnValue(dbTool.CultureInfo));
-            dbQueryBuilder.AppendFormat(" FROM {0}", "TORDENIA_SENU".EscapeTableName());
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(userSign, dbTool.CultureInfo));
+            dbQueryBuilder.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_SENU"));
             dbQueryBuilder.Append("\r\n LEFT JOIN ");
-            dbQueryBuilder.Append("TORDENIA_SELD".EscapeTableName());
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableName("TORDENIA_SELD"));
             dbQueryBuilder.Append(" ON ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SELD", "SerialKey");
             dbQueryBuilder.Append(" = ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "InternalKey");
             dbQueryBuilder.Append("\r\n LEFT JOIN ");
-            dbQueryBuilder.Append("TORDENIA_PLLI".EscapeTableName());
+            dbQueryBuilder.Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLLI"));
             dbQueryBuilder.Append(" ON ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_PLLI", "DocEntry");
             dbQueryBuilder.Append(" = ");
@@ -65,35 +65,35 @@ namespace Fensanix.Sbo.Logex.Data {
             dbQueryBuilder.Append(" AND ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SELD", "BaseType");
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append("TORDENIA_PLHE".FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("TORDENIA_PLHE", dbTool.CultureInfo));
             dbQueryBuilder.Append(" AND ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_PLLI", "LineStatus");
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append("O".FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("O", dbTool.CultureInfo));
             dbQueryBuilder.Append(" WHERE ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_PLLI", "LineStatus");
             dbQueryBuilder.Append(" IS NULL ");
             dbQueryBuilder.Append(" AND ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "ItemCode");
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append(itemCode.FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(itemCode, dbTool.CultureInfo));
             dbQueryBuilder.Append(" AND ");
             dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "InStock");
             dbQueryBuilder.Append(" = ");
-            dbQueryBuilder.Append("Y".FormatAndEscapeColumnValue(dbTool.CultureInfo));
+            dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("Y", dbTool.CultureInfo));
             
             if (!string.IsNullOrEmpty(warehouse)) {
                 dbQueryBuilder.Append(" AND ");
                 dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "TordeniaWhsCode");
                 dbQueryBuilder.Append(" = ");
-                dbQueryBuilder.Append(warehouse.FormatAndEscapeColumnValue(dbTool.CultureInfo));
+                dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(warehouse, dbTool.CultureInfo));
             }
 
             if (luid.HasValue) {
                 dbQueryBuilder.Append(" AND ");
                 dbQueryBuilder.AddTableColumnName("TORDENIA_SENU", "LUID");
                 dbQueryBuilder.Append(" = ");
-                dbQueryBuilder.Append(luid.FormatAndEscapeColumnValue(dbTool.CultureInfo));
+                dbQueryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(luid, dbTool.CultureInfo));
             }
 
             return dbQueryBuilder.ToString();
@@ -110,11 +110,11 @@ namespace Fensanix.Sbo.Logex.Data {
             var sb = new StringBuilder(254);
             sb.AddTableColumnName("TORDENIA_ITBA", "ItriKey");
             sb.Append(" = ");
-            sb.Append(itriKey.FormatAndEscapeColumnValue(cultureInfo));
+            sb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(itriKey, cultureInfo));
             sb.Append(" AND " + ' ');
             sb.AddTableColumnName("TORDENIA_ITBA", "BatchAttributeCode");
             sb.Append(" = ");
-            sb.Append(batchAttributeCode.FormatAndEscapeColumnValue(cultureInfo));
+            sb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(batchAttributeCode, cultureInfo));
             return sb.ToString();
         }
         /// <summary>
@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.Data {
                 //criteria 1
                 Append(" ( ").EscTableColumnName("@TORDENIA_HFCB", "U_TORDENIA_USGR").IsNull.Or.
                 //criteria 2
-                CRLF.Append(" ( ").EscTableColumnName("OUSR", "INTERNAL_K").Eq.Append(userCode.FormatAndEscapeColumnValue(dbTool.CultureInfo)).And.
+                CRLF.Append(" ( ").EscTableColumnName("OUSR", "INTERNAL_K").Eq.Append(SqlCommandHelper.FormatAndEscapeColumnValue(userCode, dbTool.CultureInfo)).And.
                 //join
                 EscTableColumnName("@TORDENIA_HFCB", "U_TORDENIA_USGR").Eq.EscTableColumnName("OUSR", "U_TORDENIA_USGR").Append(" ) ").Append(" ) ")
                 .ToString();
@@ -172,11 +172,11 @@ namespace Fensanix.Sbo.Logex.Data {
         public static string GetAllPicklistProposalsLinkedToWhsTransfer(int? whsTransferDocEntry, int? proposalDocEntry) {
             var query = new StringBuilder();
 
-            query.AppendFormat("SELECT {0} FROM {1}", "TORDENIA_PLPL".EscapeTableColumnName("DocEntry"), "TORDENIA_PLPL".EscapeTableName());
-            query.AppendFormat("\r\nJOIN {0} ON {1} = {2}", "WTQ1".EscapeTableName(), "TORDENIA_PLPL".EscapeTableColumnName("BaseEntry"), "WTQ1".EscapeTableColumnName("DocEntry"));
-            query.AppendFormat("\r\nWHERE {0} = {1} AND {2} = {3}", "TORDENIA_PLPL".EscapeTableColumnName("BaseEntry"), whsTransferDocEntry.FormatAndEscapeColumnValue(CultureInfo.InvariantCulture), "TORDENIA_PLPL".EscapeTableColumnName("BaseType"), "1250000001".FormatAndEscapeColumnValue(CultureInfo.InvariantCulture));
-            query.AppendFormat("\r\nAND {0} = {1} AND {2} <> {3}", "TORDENIA_PLPL".EscapeTableColumnName("LineStatus"), 'O'.FormatAndEscapeColumnValue(CultureInfo.InvariantCulture), "TORDENIA_PLPL".EscapeTableColumnName("DocEntry"), proposalDocEntry.FormatAndEscapeColumnValue(CultureInfo.InvariantCulture));
-            query.AppendFormat("\r\nGROUP BY {0}", "TORDENIA_PLPL".EscapeTableColumnName("DocEntry"));
+            query.AppendFormat("SELECT {0} FROM {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"), SqlCommandHelper.EscapeTableName("TORDENIA_PLPL"));
+            query.AppendFormat("\r\nJOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("WTQ1"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"), SqlCommandHelper.EscapeTableColumnName("WTQ1", "DocEntry"));
+            query.AppendFormat("\r\nWHERE {0} = {1} AND {2} = {3}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(whsTransferDocEntry, CultureInfo.InvariantCulture), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", CultureInfo.InvariantCulture));
+            query.AppendFormat("\r\nAND {0} = {1} AND {2} <> {3}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "LineStatus"), SqlCommandHelper.FormatAndEscapeColumnValue('O', CultureInfo.InvariantCulture), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(proposalDocEntry, CultureInfo.InvariantCulture));
+            query.AppendFormat("\r\nGROUP BY {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"));
 
             return query.ToString();
         }
@@ -215,7 +215,7 @@ namespace Fensanix.Sbo.Logex.Data {
 
                 query.Append(" = ");
 
-                query.Append(warehouse.FormatAndEscapeColumnValue(dbTool.CultureInfo));
+                query.Append(SqlCommandHelper.FormatAndEscapeColumnValue(warehouse, dbTool.CultureInfo));
             }
             
             if (!String.IsNullOrEmpty(orderBy)) {
@@ -287,14 +287,14 @@ namespace Fensanix.Sbo.Logex.Data {
                 .CRLF.Where.Append("(")
                 .Append(string.Join(" OR ",
                  listOfDocLines.Select(
-                     line => " (" + "INV1".EscapeTableColumnName("DocEntry") + " = " + line.DocEntry + ") AND (" + "INV1".EscapeTableColumnName("LineNum") + " = " + line.LineNum + ") "))
+                     line => " (" + SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry") + " = " + line.DocEntry + ") AND (" + SqlCommandHelper.EscapeTableColumnName("INV1", "LineNum") + " = " + line.LineNum + ") "))
                  )
                 .Append(")")
                 .CRLF.And.EscTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntItem").Append(" = ").Append(sb.AsOwnType("Y"));
 
             if (excludeLinesOnProposal) {
                 sb.CRLF.And.AppendFormat("{0}({1}, 0)",
-                 sb.IFNULL, "TORDENIA_PLPL".EscapeTableColumnName("OpenQty")).Append(" < ").EscTableColumnName("INV1", "OpenQty");
+                 sb.IFNULL, SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "OpenQty")).Append(" < ").EscTableColumnName("INV1", "OpenQty");
             }
 
             #endregion
@@ -365,9 +365,9 @@ namespace Fensanix.Sbo.Logex.Data {
 
             // get allocated batch numbers -------------------------
             .CRLF.Append(GetAllocatedBatchJoinSelectPart("BATCH", default(int?), null, null, dbTool.CultureInfo))
-            .AppendFormat("\r\n ON {0} = {1}", "BATCH".EscapeTableColumnName("AllocatEnt"), "RDR1".EscapeTableColumnName("DocEntry"))
-            .AppendFormat(" AND {0} = {1}", "BATCH".EscapeTableColumnName("AllocateLn"), "RDR1".EscapeTableColumnName("LineNum"))
-            .AppendFormat(" AND {0} = {1}", "BATCH".EscapeTableColumnName("AllocateTp"), "17")
+            .AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocatEnt"), SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"))
+            .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocateLn"), SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum"))
+            .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocateTp"), "17")
             // end get allocated batch numbers ---------------------
 
             #endregion
@@ -376,14 +376,14 @@ namespace Fensanix.Sbo.Logex.Data {
             .Where.Append("(")
             .Append(string.Join(" OR ",
                     listOfDocLines.Select(
-                        line => " (" + "RDR1".EscapeTableColumnName("DocEntry") + " = " + line.DocEntry + ") AND (" + "RDR1".EscapeTableColumnName("LineNum") + " = " + line.LineNum + ") "))
+                        line => " (" + SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry") + " = " + line.DocEntry + ") AND (" + SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum") + " = " + line.LineNum + ") "))
              )
             .Append(")")
             .CRLF.And.EscTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntItem").Append(" = ").Append(sb.AsOwnType("Y"));
 
             if (excludeLinesOnProposal) {
                 sb.CRLF.And.AppendFormat("{0}({1}, 0)",
-                 sb.IFNULL, "TORDENIA_PLPL".EscapeTableColumnName("OpenQty")).Append(" < ").EscTableColumnName("RDR1", "OpenQty");
+                 sb.IFNULL, SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "OpenQty")).Append(" < ").EscTableColumnName("RDR1", "OpenQty");
             }
 
             #endregion

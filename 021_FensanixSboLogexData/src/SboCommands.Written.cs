@@ -30,6 +30,42 @@ namespace Fensanix.Sbo.Logex.Data
         }
 
         /// <summary>
+        /// Reads the company settings the start-up and the generators take from the one row of
+        /// OADM: stock management, default units, currency, separators, decimals, branches,
+        /// batch unit display and the price system.
+        /// </summary>
+        internal static string GetAdminInfo()
+        {
+            StringBuilder query = new StringBuilder();
+            query.Append("SELECT ");
+            string[] columns = { "ContInvnt", "DefLengthU", "DefWeightU", "MainCurncy", "ThousSep", "DecSep", "SumDec", "PriceDec", "MeasureDec", "QtyDec", "MltpBrnchs", "DspBUoM", "PriceSys" };
+            for (int i = 0; i < columns.Length; i++)
+            {
+                if (i > 0)
+                {
+                    query.Append(", ");
+                }
+
+                SqlCommandHelper.AddTableColumnName(query, "OADM", columns[i]);
+            }
+
+            query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("OADM"));
+            return query.ToString();
+        }
+
+        /// <summary>
+        /// Reads one company setting, the OADM column of that name, under its own name.
+        /// </summary>
+        internal static string GetAdminInfo(string columnName)
+        {
+            StringBuilder query = new StringBuilder();
+            query.Append("SELECT ");
+            SqlCommandHelper.AddTableColumnNameWithAs(query, "OADM", columnName, columnName);
+            query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("OADM"));
+            return query.ToString();
+        }
+
+        /// <summary>
         /// Returns, in the column DocEntry, the open move orders of the given type and status that
         /// have a line taking the given logistic unit from its source location, lowest DocEntry
         /// first, so the caller that takes the first row gets the oldest order.

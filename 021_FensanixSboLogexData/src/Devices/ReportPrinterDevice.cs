@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Data.Devices
             IReportPrinter reportPrinter;
             switch (report.ReportFormat)
             {
-                case TordeniaReportFormat.CrystalReport:
+                case TordeniaReportFormat.CrystalReports:
                     //Create Crystal printer instance
                     s_log.DebugFormat("Creating Crystal Reports Printer device for printing the report '{0}'.", report.InternalKey);
                     reportPrinter = new CrystalReportPrinter();

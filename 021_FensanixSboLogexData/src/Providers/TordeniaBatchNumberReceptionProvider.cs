@@ -114,12 +114,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (useFirstBatchnumberGenerator)
             {
                 type = s_companyBatchNumber1GeneratorReceptionType;
-                propCode = TordeniaProperty.TordeniaPropertyCode.BATCH1RC.ToString();
+                propCode = "BATCH1RC";
             }
             else
             {
                 type = s_companyBatchNumber2GeneratorReceptionType;
-                propCode = TordeniaProperty.TordeniaPropertyCode.BATCH2RC.ToString();
+                propCode = "BATCH2RC";
             }
 
             // A new generator instance is made for every batch number, so generators keep no state

@@ -9,7 +9,6 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.BatchNumberGenerators;
 using System;
 using System.Reflection;
-using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -84,7 +83,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // An extension code that has no extension record is an error, not a fallback
                     // to manual entry.
-                    throw new FensanixException(FensanixErrors.ExtensionNotFoundWithCode(s_log, code));
+                    throw new FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.ExtensionNotFoundWithCode(s_log, code));
                 }
 
                 // The resolved type is cached as is, so a failed resolution is kept under the code

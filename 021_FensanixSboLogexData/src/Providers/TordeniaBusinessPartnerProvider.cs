@@ -279,7 +279,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Out;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         intfMon.InterfaceTypeCode = "2";
                         intfMon.Key = cardCode;
                         intfMonProv.AddBO(intfMon);
@@ -340,7 +340,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
                     monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutNo;
@@ -348,7 +348,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 catch (Exception ex)
                 {
                     s_log.Error("", ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NOK;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
                     monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutInconplete;
@@ -386,7 +386,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Out;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         // "2_ALL" separates the all-partner run from the single-partner type "2".
                         // No Key is set because no single card code applies.
                         intfMon.InterfaceTypeCode = "2_ALL";
@@ -435,7 +435,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
                     monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutNo;
@@ -443,7 +443,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 catch (Exception ex)
                 {
                     s_log.Error("", ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NOK;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
                     monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutInconplete;
@@ -511,7 +511,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             {
                                 intfMon = intfMonProv.GetNewBO();
                                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                                intfMon.Direction = TordeniaInterfaceMonitorDirection.In;
+                                intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                                 intfMon.InterfaceTypeCode = "2";
                                 intfMon.FileName = fi.Name;
                                 intfMonProv.AddBO(intfMon);
@@ -542,7 +542,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             return true;
                         });
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         monLine.CreateDateTime = DateTime.Now;
                         monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplNo;
@@ -565,7 +565,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // next file.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NOK;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplInconplete;
@@ -582,7 +582,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error("", ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NOK;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplInconplete;

@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // against the OPCH / PCH1 lines, not just the OPOR / POR1 lines.
             bool CC_PRIA = TordeniaParameterValueProvider.GetParameterValue<bool>(GetParametersContainerManagementController(), "CC-PRIA", false);
 
-            if (bo.DocStatus == TordeniaDocumentStatus.bost_Open)
+            if (bo.DocStatus == TordeniaDocumentStatus.Open)
             {
                 // Maps each base document entry to the base lines already seen on this container.
                 // The same base entry and base line pair appearing twice adds one error per
@@ -602,7 +602,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         // closing.
                                         base.CloseLine(line);
                                     }
-                                    if (line.LineStatus == TordeniaDocumentLineStatus.bost_Open)
+                                    if (line.LineStatus == TordeniaDocumentLineStatus.Open)
                                     {
                                         allLinesClosed = false;
                                     }

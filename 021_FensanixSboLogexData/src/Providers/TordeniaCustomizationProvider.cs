@@ -211,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 switch (cust.State)
                 {
-                    case CustomizationState.Added:
+                    case CustomizationState.Inserted:
                         {
                             // State is reset before the database write, so if a later step throws,
                             // this customization is no longer marked as added in memory.
@@ -246,7 +246,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             prov.AddBO(bo);
                         }
                         break;
-                    case CustomizationState.Modified:
+                    case CustomizationState.Updated:
                         {
                             cust.ResetState();
                             // A modified customization must already exist in the database;
@@ -261,7 +261,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             {
                                 switch (custItem.State)
                                 {
-                                    case CustomizationState.Added:
+                                    case CustomizationState.Inserted:
                                         {
                                             custItem.ResetState();
                                             // Lines that have a query event type but no query name
@@ -288,7 +288,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                             }
                                         }
                                         break;
-                                    case CustomizationState.Modified:
+                                    case CustomizationState.Updated:
                                         {
                                             custItem.ResetState();
                                             int index;

@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (registration.LineStatus == TordeniaCycleCountRegistrationLineStatusCodes.Open)
                 {
                     registration.LineStatus = TordeniaCycleCountRegistrationLineStatusCodes.RecountNeeded;
-                    UpdateBO(registration, checkErrors: true);
+                    UpdateBO(registration);
                     RemoveLinkedSerialNumbers(regInfo.CycleCountRegistrationKey.Value, seldProv);
                 }
             }
@@ -123,7 +123,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             TordeniaCycleCountRegistration registration = GetBO(regInternalKey);
             registration.LineStatus = TordeniaCycleCountRegistrationLineStatusCodes.Closed;
-            UpdateBO(registration, checkErrors: true);
+            UpdateBO(registration);
             if (registration.ParentCountKey == null)
             {
                 return regInternalKey;

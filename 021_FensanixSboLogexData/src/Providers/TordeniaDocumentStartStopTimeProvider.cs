@@ -91,8 +91,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 lastLogging.GroupedDocEntry = groupedDocEntry;
                             }
                             returnValue = lastLogging.InternalKey;
-                            // Update runs after the key is taken; errors are not checked here.
-                            UpdateBO(lastLogging, checkErrors: false, useCurrentTransaction: false);
+                            // Update runs after the key is taken.
+                            UpdateBO(lastLogging);
                         }
                         else  // we are starting new operation when other operation is not stopped, return id of this uncompleted operation
                         {

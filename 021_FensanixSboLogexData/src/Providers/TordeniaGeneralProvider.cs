@@ -259,7 +259,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (s_documentSeriesControllerTypeName == null)
                     {
                         var propertyProvider = new TordeniaPropertyProvider(Connection);
-                        var prop = propertyProvider.GetBO(TordeniaProperty.TordeniaPropertyCode.DSCTRL.ToString());
+                        var prop = propertyProvider.GetBO("DSCTRL");
                         using (var exten = new TordeniaExtensionProvider(Connection).GetBO(prop.ExtensionCode))
                         {
                             if (exten != null)
@@ -292,7 +292,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var documentSeriesController = CreateDocumentSeriesController();
             var parValueProvider = new TordeniaParameterValueProvider(Connection);
-            var par = parValueProvider.GetParameterValuesAsDictionary(TordeniaProperty.TordeniaPropertyCode.DSCTRL.ToString(), used: true);
+            var par = parValueProvider.GetParameterValuesAsDictionary("DSCTRL", used: true);
             
             int? documentSeries = null;
             if (documentSeriesController != null)

@@ -262,8 +262,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							{
 								intfMon = intfMonProv.GetNewBO();
 
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProcess;
-								intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+								intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
 								intfMon.InterfaceTypeCode = "24"; //Incoming Payment
 								intfMon.FileName = fi.Name;
 								intfMonProv.AddBO(intfMon);
@@ -301,7 +301,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						// is looked up later.
 						intfMon.LinkedDocEntry = returnVal;
 
-						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Finished;
+						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 
 						TordeniaInterfaceMonitorLine iml = intfMonProv.GetNewAddedLine(intfMon, true);
 						iml.CreateDateTime = DateTime.Now;

@@ -120,7 +120,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 string result = base.AddBO(bo);
                                     
-                RunTransactionNotification(bo, SboTransactionType.DuringTransaction);
+                RunTransactionNotification(bo, SboTransactionType.Add);
 
                 // Complete is only reached when both steps succeeded; leaving the scope without it
                 // discards the insert.

@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 string result = base.AddBO(bo);
 
-                RunTransactionNotification(bo, SboTransactionType.DuringTransaction);
+                RunTransactionNotification(bo, SboTransactionType.Add);
 
                 transactionClosingFormData.Complete();
 

@@ -333,8 +333,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processing;
-                    intfMon.Direction = BusinessObjects.TordeniaInterfaceMonitorDirection.Outgoing;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = BusinessObjects.TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "4_ALL";
 
                     intfMonProv.AddBO(intfMon);
@@ -409,7 +409,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // Add success line
                             TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                             line.CreateDateTime = DateTime.Now;
-                            line.ProcessType = TordeniaInterfaceMonitorProcessType.Success;
+                            line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                             line.Message = pathFileName;
                         }))
                         {
@@ -419,7 +419,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                             line.CreateDateTime = DateTime.Now;
-                            line.ProcessType = TordeniaInterfaceMonitorProcessType.Success;
+                            line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         }
                         else
                         {
@@ -432,7 +432,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
 
                         // Update monitor status
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     }
                     catch (Exception e)
                     {
@@ -561,8 +561,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!intfLogDocEntry.HasValue)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processing;
-                            intfMon.Direction = BusinessObjects.TordeniaInterfaceMonitorDirection.Incomming;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                            intfMon.Direction = BusinessObjects.TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "4_ALL";
                             intfMon.FileName = fileInfo.Name;
 
@@ -595,12 +595,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }));
 
                         // Update monitor status
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 
                         // Add success line
                         TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                         line.CreateDateTime = DateTime.Now;
-                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Success;
+                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // Move a file to Archive
                         string newFileName = Path.Combine(archivePath, fileInfo.Name);

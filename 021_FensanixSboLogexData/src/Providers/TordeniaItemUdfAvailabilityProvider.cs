@@ -87,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             using (var ts = TordeniaDbConnection.GetNewTransactionScope())
             {
                 key = base.AddBO(bo);
-                this.RunTransactionNotification(bo, SboTransactionType.sntAddBO);
+                this.RunTransactionNotification(bo, SboTransactionType.Add);
 
                 ts.Complete();
             }

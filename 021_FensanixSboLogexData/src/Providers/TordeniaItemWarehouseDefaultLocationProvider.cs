@@ -13,6 +13,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
+using JetBrains.Annotations;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -251,7 +251,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				bo.MoveOrderStatus = ChangeStatus(bo);
 				// An order whose lines are all closed goes through CloseDocument, which also sets
 				// the document status; an already closed document takes the plain update path.
-				if (bo.MoveOrderStatus == TordeniaMoveOrderStatus.Closed && bo.DocStatus != TordeniaDocumentStatus.C)
+				if (bo.MoveOrderStatus == TordeniaMoveOrderStatus.Closed && bo.DocStatus != TordeniaDocumentStatus.Closed)
 				{
 					this.CloseDocument(bo);
 				}
@@ -367,7 +367,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					}
 
 					// Closed orders cannot be locked, even by the user who already holds the lock.
-					if (bo.DocStatus != TordeniaDocumentStatus.C)
+					if (bo.DocStatus != TordeniaDocumentStatus.Closed)
 					{
 						bo.LockedBy = Connection.InternalKeySboUser;
 						this.UpdateBO(bo);
@@ -546,7 +546,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					{
 						// Saving through UpdateBO recomputes the header status, which can close
 						// the order when the last master unit line was closed.
-						if (moveOrder.MoveOrderStatus == TordeniaMoveOrderStatus.NothingMoved || (lineIsCompletlyConsumed && moveOrder.DocStatus == TordeniaDocumentStatus.O))
+						if (moveOrder.MoveOrderStatus == TordeniaMoveOrderStatus.NothingMoved || (lineIsCompletlyConsumed && moveOrder.DocStatus == TordeniaDocumentStatus.Open))
 						{
 							this.UpdateBO(moveOrder);
 						}
@@ -623,7 +623,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							bool isMoveOrderClosed = true;
 							foreach (var moveOrderLine in moveOrder.Lines)
 							{
-								if (moveOrderLine.LineStatus != TordeniaDocumentLineStatus.Close)
+								if (moveOrderLine.LineStatus != TordeniaDocumentLineStatus.Closed)
 								{
 									isMoveOrderClosed = false;
 									break;
@@ -1550,7 +1550,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			foreach (DocumentRef moveOrderDocRef in moveOrders)
 			{
 				queueProvider.Enqueue(
-					TordeniaNotificationQueueAction.ADD, moveOrderDocRef.DocType, moveOrderDocRef.DocEntry.ToString(), TordeniaNotificationQueueSource.TORDENIA, "");
+					TordeniaNotificationQueueAction.Add, moveOrderDocRef.DocType, moveOrderDocRef.DocEntry.ToString(), TordeniaNotificationQueueSource.TORDENIA, "");
 			}
 		}
 

@@ -34,7 +34,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Shared;
 using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
-using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 #endregion
 
@@ -137,7 +136,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                     default:
                         s_log.DebugFormat("'{0}' Storage locations found with code '{1}'", recCount, code);
-                        throw new Fensanix.Foundation.FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(
+                        throw new Fensanix.Foundation.FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(
                             s_log, typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseGeneral).ToString(), recCount));
                 }
             }
@@ -178,7 +177,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             s_log.DebugFormat("'{0}' OSE storage locations found with code '{1}'", recCount, code);
                             // A duplicate code throws before anything is cached, so the next call
                             // queries again.
-                            throw new Fensanix.Foundation.FensanixException(FensanixErrors.MoreThanOneBusinessObjectFound(
+                            throw new Fensanix.Foundation.FensanixException(Fensanix.Foundation.Data.Sbo.FensanixErrors.MoreThanOneBusinessObjectFound(
                                 s_log, typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseGeneral).ToString(), recCount));
                     }
                 }

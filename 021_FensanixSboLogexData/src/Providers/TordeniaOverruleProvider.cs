@@ -14,6 +14,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PackingController;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using JetBrains.Annotations;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

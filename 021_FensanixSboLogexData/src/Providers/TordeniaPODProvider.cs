@@ -170,8 +170,8 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                         if (intfLogDocEntry == null)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProgress;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "POD_RTHE";
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
@@ -206,7 +206,7 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                             });
 
                         intfMon.LinkedDocEntry = linkedDocEntry;
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Successful;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                         intfMonLine.CreateDateTime = DateTime.Now;
                         intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
@@ -229,7 +229,7 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                         s_log.Error(String.Empty, ex);
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failure;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -251,7 +251,7 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                         catch (Exception inex)
                         {
                             s_log.Error(String.Empty, inex);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failure;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -289,8 +289,8 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                 if (intfLogDocEntry == null)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProgress;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "POD_RTHE";
                     intfMon.LinkedDocEntry = routeKey;
                     intfMonProv.AddBO(intfMon);
@@ -355,7 +355,7 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                             doExportDocument = false;
                         }
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Successful;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                         intfMonLine.CreateDateTime = DateTime.Now;
                         intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
@@ -363,7 +363,7 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                     catch (System.Exception e)
                     {
                         s_log.Error(String.Empty, e);
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failure;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                         TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                         intfMonLine.CreateDateTime = DateTime.Now;
                         intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;

@@ -168,7 +168,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private void CloseWhsTransferRequest(TordeniaPickListProposal document)
         {
-            if (document.PickObjType == TordeniaPickObjectType.TransferRequest)
+            if (document.PickObjType == TordeniaPickObjectType.WhsTransfer)
             {
                 // Only the first line is checked; the document is assumed to come from a single
                 // inventory transfer request, and "1250000001" is the object type it must match.

@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					// Locking is set only when the source line had one. A not-ready line locks at
 					// batch and best-before level, a ready line locks at item-detail level, and
 					// any other status keeps the source level.
-					if (existingLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.None)
+					if (existingLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
 					{
 						switch (status)
 						{

@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             6);
                     if (FormattingHelper.RoundSAPDecimal(diffBetweenPickedQuantityAndCurrentQuantity,
                             itemInfo.UomDecimals) > 0 &&
-                        pickListLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.None)
+                        pickListLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
                     {
                         this.AddQuantityToLockForOverPicking(pickListLine,
                             diffBetweenPickedQuantityAndCurrentQuantity,

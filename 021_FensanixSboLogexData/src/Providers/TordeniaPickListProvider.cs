@@ -136,7 +136,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // A closed list gets no GenericUpdate entry. The "E" flag is set whenever
             // BlockExportInterface is held by at least one caller.
             if(bo.PickListStatus != TordeniaPickListStatus.Closed)
-                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.GenericUpdate, "WA.PLHE", bo.DocEntry.ToString(), TordeniaNotificationQueueSource.Transaction, BlockExportInterface.IsZero ? "" : "E");
+                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Update, "WA.PLHE", bo.DocEntry.ToString(), TordeniaNotificationQueueSource.Transaction, BlockExportInterface.IsZero ? "" : "E");
 
             RunTransactionNotification(bo, SboTransactionType.Update);
         }
@@ -520,7 +520,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
 
                 new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Close, "WA.PLHE", document.DocEntry.ToString(), TordeniaNotificationQueueSource.Transaction, BlockExportInterface.IsZero ? "" : "E");
-                RunTransactionNotification(document, SboTransactionType.CompleteClose);
+                RunTransactionNotification(document, SboTransactionType.Close);
 
                 // Everything from lock release to notifications commits together, or nothing does.
                 transactionScope.Complete();

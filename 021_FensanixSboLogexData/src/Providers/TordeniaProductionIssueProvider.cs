@@ -234,7 +234,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			conn.InvokeMethodInTransactionWithRetries((c, e) => {
 				if (intfLogDocEntry == null) {
 					intfMon = intfMonProv.GetNewBO();
-					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.WaitingForSolution;
+					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
 					intfMon.InterfaceTypeCode = "59";
 					intfMon.LinkedDocEntry = docEntry;
@@ -285,16 +285,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					}					
 					// This line runs for both branches, so a skipped export is also marked OK
 					// here; it is discarded anyway because the record is deleted afterwards.
-					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 					TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
 					intfMonLine.CreateDateTime = DateTime.Now;
-					intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.OK;
+					intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 				} catch(Exception ex) {
 					s_log.Error("", ex);
-					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.PermanentlyBroken;
+					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
 					intfMonLine.CreateDateTime = DateTime.Now;
-					intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.PermanentlyBroken;
+					intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 					intfMonLine.Message = ex.Message;
 				}
 				return true;
@@ -380,7 +380,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 						this.Connection.InvokeMethodInTransactionWithRetries( ( c, e ) => {
 							if ( intfLogDocEntry == null ) {
 								intfMon = intfMonProv.GetNewBO();
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.WaitingForSolution;
+								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 								intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
 								intfMon.InterfaceTypeCode = "202.60";
 								intfMon.FileName = fi.Name;
@@ -405,10 +405,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							} );
 							intfMon.LinkedDocEntry = linkedDocEntry;
 
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 							TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine( intfMon, true );
 							intfMonLine.CreateDateTime = DateTime.Now;
-							intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.OK;
+							intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 							string archiveFullFileName = Path.Combine( archivePath, fi.Name );
 							// The file is moved to the archive only after the import has
 							// committed; a missing file at this point counts as a failure and
@@ -424,10 +424,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							// a file with that name already exists there; the nested handler still
 							// records the monitor as broken, and the file stays where it was.
 							try {
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.PermanentlyBroken;
+								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 								TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine( intfMon, true );
 								intfMonLine.CreateDateTime = DateTime.Now;
-								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.PermanentlyBroken;
+								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 								intfMonLine.Message = SboProvider.GetErrorMessage( ex );
 
 								string errorFullFileName = Path.Combine( errorPath, fi.Name );
@@ -439,10 +439,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							} catch ( Exception ex1 ) {
 								s_log.Error( "", ex1 );
 
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.PermanentlyBroken;
+								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 								TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine( intfMon, true );
 								intfMonLine.CreateDateTime = DateTime.Now;
-								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.PermanentlyBroken;
+								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 								intfMonLine.Message = ex1.Message;
 							}
 						}
@@ -508,7 +508,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					// existing entry is reused and its retry count is raised.
 					if ( this.IntfLogDocEntry == null ) {
 						intfMon = interfMonitorProvider.GetNewBO();
-						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.WaitingForSolution;
+						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 						intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
 						intfMon.InterfaceTypeCode = "202.60";
 						intfMon.FileName = fileName;
@@ -533,14 +533,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					// Any process type other than OK or PermanentlyBroken leaves the entry waiting
 					// for a solution.
 					switch ( processType ) {
-						case TordeniaInterfaceMonitorProcessType.OK:
-							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+						case TordeniaInterfaceMonitorProcessType.Processed:
+							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 							break;
-						case TordeniaInterfaceMonitorProcessType.PermanentlyBroken:
-							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.PermanentlyBroken;
+						case TordeniaInterfaceMonitorProcessType.Error:
+							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 							break;
 						default:
-							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.WaitingForSolution;
+							this.IntfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 							break;
 					}
 					this.IntfMon.LinkedDocEntry = linkedDocEntry;

@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // empty.
                             TordeniaOseWarehouseInfo tordeniaOseWarehouse = new TordeniaOseProvider(Connection).GetTordeniaWarehouseInfo(!string.IsNullOrEmpty(warehouseCode) ? warehouseCode : outputLocationCode);
 
-                            if (productionOrder.Type != SboProductionOrderType.pot_Disassembly)
+                            if (productionOrder.Type != SboProductionOrderType.Disassembly)
                             {
                                 throw new FensanixException(FensanixErrors.ProductionOrderIsNotDissasembly(s_log, productionOrderDocEntry));
                             }

@@ -90,12 +90,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // if item is resource, it goes to time registration document = time registration
                                 // if item is not resource and has time registration checkbox checked - it goes to time registration and not to Issue For Production
                                 // if item is not time registration, it goes to issue for production, unless it is ordinary production
-                                if (!((consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration)) && productionOrderBO.Type == SboProductionOrderType.ProductionOrder))
+                                if (!((consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration)) && productionOrderBO.Type == SboProductionOrderType.Standard))
                                 {
                                     positiveIssue.BaseEntry = productionOrderBO.DocEntry;
                                     positiveIssue.BaseType = SboLinkDocumentType.ProductionOrder;
 
-                                    if (productionOrderBO.Type != SboProductionOrderType.ProductionOrder)
+                                    if (productionOrderBO.Type != SboProductionOrderType.Standard)
                                     {
                                         // A LineNum supplied by the caller wins; otherwise the
                                         // line is found by item code.
@@ -232,7 +232,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // if item is resource, it goes to time registration document = time registration
                                 // if item is not resource and has time registration checkbox checked - it goes to time registration and not to Issue For Production
                                 // if item is not time registration, it goes to issue for production, unless it is ordinary production
-                                if ((consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration)) && productionOrderBO.Type == SboProductionOrderType.ProductionOrder)
+                                if ((consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration)) && productionOrderBO.Type == SboProductionOrderType.Standard)
                                 {
                                     documentTimeRegistration.DocumentLines.Add(positiveIssue);
                                 }
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // any resource or time-registration item and for every
                                 // non-ordinary order, so only plain material lines on an ordinary
                                 // order leave it unset.
-                                if (consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration) || productionOrderBO.Type != SboProductionOrderType.ProductionOrder)
+                                if (consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration) || productionOrderBO.Type != SboProductionOrderType.Standard)
                                 {
                                     positiveIssue.TordeniaBaseLine = consume.LineNum ?? GetLineNumFromItemCode(productionOrderBO, consume.ItemCode);
                                 }
@@ -265,7 +265,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 wasteIssue.BaseEntry = productionOrderBO.DocEntry;
                                 wasteIssue.BaseType = SboLinkDocumentType.ProductionOrder;
                                 //Line num = 0 -> only for the ordinary production order
-                                if (productionOrderBO.Type != SboProductionOrderType.ProductionOrder)
+                                if (productionOrderBO.Type != SboProductionOrderType.Standard)
                                 {
                                     wasteIssue.BaseLine = consume.LineNum ?? GetLineNumFromItemCode(productionOrderBO, consume.ItemCode);
                                 }
@@ -303,7 +303,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 wasteIssue.IsWaste = true;
                                 wasteIssue.TordeniaBaseEntry = productionOrderBO.DocEntry;
                                 wasteIssue.TordeniaBaseType = "202";
-                                if (consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration) || productionOrderBO.Type != SboProductionOrderType.ProductionOrder)
+                                if (consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration) || productionOrderBO.Type != SboProductionOrderType.Standard)
                                 {
                                     // Unlike the used line, waste always looks the order line up
                                     // by item code and ignores consume.LineNum.

@@ -226,7 +226,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProcess;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "59";
                     intfMon.LinkedDocEntry = docEntry;
@@ -378,7 +378,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!intfLogDocEntry.HasValue)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProcess;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "202.59";
                             intfMon.FileName = fi.Name;

@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!intfLogDocEntry.HasValue)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProgress;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "19";
                             intfMon.FileName = fi.Name;
@@ -253,10 +253,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         intfMon.LinkedDocEntry = linkedDocEntry;
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Done;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                         line.CreateDateTime = DateTime.Now;
-                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Done;
+                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // The file moves to the archive only after the import succeeded. A missing
                         // file raises, and the catch below records that as an error.
@@ -563,7 +563,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProgress;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "14";
                     intfMon.LinkedDocEntry = purchaseCreditNoteDocEntry;
@@ -731,10 +731,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Done;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     TordeniaInterfaceMonitorLine lineDone = intfMonProv.GetNewAddedLine(intfMon, true);
                     lineDone.CreateDateTime = DateTime.Now;
-                    lineDone.ProcessType = TordeniaInterfaceMonitorProcessType.Done;
+                    lineDone.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {

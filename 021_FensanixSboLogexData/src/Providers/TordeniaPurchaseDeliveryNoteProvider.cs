@@ -666,8 +666,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 // retry.
                 if (intfLogDocEntry == null) {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NotProcessed;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "20";
                     intfMon.LinkedDocEntry = purchaseDeliveryDocEntry;
 
@@ -851,10 +851,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     s_log.Error(String.Empty, ex);
 
                     // Log that the exporting process has failed \\
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InError;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.InError;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     intfMonLine.Message = ex.Message;
                 }
 
@@ -913,8 +913,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     conn.InvokeMethodInTransactionWithRetries<bool>((c, e) => {
                         if (intfLogDocEntry == null) {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NotProcessed;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "20";
                             intfMon.FileName = currentFile.Name;
 
@@ -965,10 +965,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     } catch (Exception ex) {
                         s_log.Error(String.Empty, ex);
                         try {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InError;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
-                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.InError;
+                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonLine.Message = SboProvider.GetErrorMessage(ex);
 
                             string failureFile = Path.Combine(errorPath, currentFile.Name);
@@ -981,10 +981,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                             }
                         } catch (Exception exc) {
                             s_log.Error(String.Empty, exc);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InError;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
-                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.InError;
+                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonLine.Message = exc.Message;
                         }
                     }

@@ -155,7 +155,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						{
 							intfMon = intfMonProv.GetNewBO();
 							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-							intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+							intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
 							intfMon.InterfaceTypeCode = 18.ToString();
 							intfMon.FileName = fi.Name;
 							intfMonProv.AddBO(intfMon);
@@ -182,7 +182,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							return true;
 						}, new object[0]);
 						intfMon.LinkedDocEntry = linkedDocEntry;
-						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 						TordeniaInterfaceMonitorLine newAddedLine = intfMonProv.GetNewAddedLine(intfMon, true);
 						newAddedLine.CreateDateTime = DateTime.Now;
 						newAddedLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
@@ -208,10 +208,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						// never stays in status New.
 						try
 						{
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine newAddedLine2 = intfMonProv.GetNewAddedLine(intfMon, true);
 							newAddedLine2.CreateDateTime = DateTime.Now;
-							newAddedLine2.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+							newAddedLine2.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 							newAddedLine2.Message = SboProvider.GetErrorMessage(ex);
 							string destFileName2 = Path.Combine(errorPath, fi.Name);
 							if (File.Exists(fi.FullName))
@@ -226,10 +226,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						catch (Exception ex2)
 						{
 							s_log.Error(string.Empty, ex2);
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine newAddedLine3 = intfMonProv.GetNewAddedLine(intfMon, true);
 							newAddedLine3.CreateDateTime = DateTime.Now;
-							newAddedLine3.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+							newAddedLine3.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 							newAddedLine3.Message = ex2.Message;
 						}
 					}
@@ -430,7 +430,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				{
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-					intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
 					intfMon.InterfaceTypeCode = 18.ToString();
 					intfMon.LinkedDocEntry = new int?(purchaseInvoiceDocEntry);
 					intfMonProv.AddBO(intfMon);
@@ -583,7 +583,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					}
 					// Success is recorded even when the exporter declined the document; that entry
 					// is deleted afterwards anyway.
-					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 					TordeniaInterfaceMonitorLine newAddedLine = intfMonProv.GetNewAddedLine(intfMon, true);
 					newAddedLine.CreateDateTime = DateTime.Now;
 					newAddedLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
@@ -591,10 +591,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				catch (Exception ex)
 				{
 					TordeniaPurchaseInvoiceProvider.s_log.Error(string.Empty, ex);
-					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					TordeniaInterfaceMonitorLine newAddedLine2 = intfMonProv.GetNewAddedLine(intfMon, true);
 					newAddedLine2.CreateDateTime = DateTime.Now;
-					newAddedLine2.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+					newAddedLine2.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
 					newAddedLine2.Message = ex.Message;
 				}
 				return true;

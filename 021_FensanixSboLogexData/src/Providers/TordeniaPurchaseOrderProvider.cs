@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Initial;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                         intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString();
                         intfMonProv.AddBO(intfMon);
@@ -228,10 +228,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             catch (Exception ex)
             {
                 s_log.Error("", ex);
-                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Errored;
+                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 monLine.CreateDateTime = DateTime.Now;
-                monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Errored;
+                monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 monLine.Message = ex.Message;
 
                 foreach (KeyValuePair<string, string> path in listOfFileNames)
@@ -247,10 +247,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // because the monitor is saved in a separate transaction.
             if (exc != null)
             {
-                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Errored;
+                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 monLine.CreateDateTime = DateTime.Now;
-                monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Errored;
+                monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 monLine.Message = exc.Message;
             }
 
@@ -288,7 +288,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Initial;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     // This records the type code of sales orders (oOrders), unlike ExportOrders
                     // and the import, which use oPurchaseOrders. Monitor lists filtered by type
@@ -498,10 +498,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 catch (Exception ex)
                 {
                     s_log.Error("", ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Errored;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Errored;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     monLine.Message = ex.Message;
                 }
                 return true;
@@ -573,7 +573,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             if (!intfLogDocEntry.HasValue)
                             {
                                 intfMon = intfMonProv.GetNewBO();
-                                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Initial;
+                                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                                 intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                                 intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString();
                                 intfMon.FileName = fileInfo.Name;
@@ -648,10 +648,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // remaining files.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Errored;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
-                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Errored;
+                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             monLine.Message = SboProvider.GetErrorMessage(ex);
 
                             string newPath = Path.Combine(errPath, fileInfo.Name);
@@ -668,10 +668,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             s_log.Error("", ex1);
 
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Errored;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
-                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Errored;
+                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             monLine.Message = ex1.Message;
                         }
                     }

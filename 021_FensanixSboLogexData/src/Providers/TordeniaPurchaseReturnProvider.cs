@@ -496,8 +496,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!intfLogDocEntry.HasValue)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Reported;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.In;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "21";
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
@@ -562,11 +562,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         try
                         {
                             // set error in the log
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLog;
                             intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLog.CreateDateTime = DateTime.Now;
-                            intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                            intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfLog.Message = SboProvider.GetErrorMessage(ex1);
 
                             //
@@ -587,11 +587,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             s_log.Error(string.Empty, ex2);
 
                             // set error in the log
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLog;
                             intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLog.CreateDateTime = DateTime.Now;
-                            intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                            intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfLog.Message = ex2.Message;
                         }
                     }
@@ -775,8 +775,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Reported;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Out;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString();
                     intfMon.LinkedDocEntry = purchaseReturnDocEntry;
                     intfMonProv.AddBO(intfMon);
@@ -969,11 +969,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     s_log.Error(string.Empty, ex);
                     // update Monitor
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine intfLog;
                     intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLog.CreateDateTime = DateTime.Now;
-                    intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                    intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     intfLog.Message = ex.Message;
                 }
 
@@ -1063,8 +1063,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Reported;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Out;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString();
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
@@ -1141,11 +1141,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     s_log.Error(string.Empty, ex);
                     // update Monitor
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine intfLog;
                     intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLog.CreateDateTime = DateTime.Now;
-                    intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                    intfLog.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     intfLog.Message = ex.Message;
                 }
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
@@ -64,7 +65,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // Any exception from here down, including a failed query, is caught below and
                     // reported as a format error.
-                    ITordeniaConvertor convertor = convertorProvider.GetConvertor(bo.ValueConvertor);
+                    IConvertor convertor = convertorProvider.GetConvertor(bo.ValueConvertor);
 
                     // convert data into correct value
                     convertor.ConvertObjectToString(convertor.ConvertStringToObject(Convert.ToString(bo.QualityValue)));

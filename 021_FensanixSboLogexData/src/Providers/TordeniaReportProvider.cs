@@ -395,10 +395,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
                 if (iprov.SendMail(docType, docEntry, parameters, false, ref fileName, conn))
                 {
-                    interfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Finished;
+                    interfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var ln = interfMonProv.GetNewAddedLine(interfMon, true);
                     ln.CreateDateTime = DateTime.Now;
-                    ln.ProcessType = TordeniaInterfaceMonitorProcessType.InterfaceSuccess;
+                    ln.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 else
                 {
@@ -411,7 +411,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 interfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 var ln = interfMonProv.GetNewAddedLine(interfMon, true);
                 ln.CreateDateTime = DateTime.Now;
-                ln.ProcessType = TordeniaInterfaceMonitorProcessType.ExecutionError;
+                ln.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 ln.Message = ex.Message;
             }
             interfMon.FileName = fileName;

@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             // create and save interfacing monitor document
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Pending;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "14";
                             intfMon.FileName = fi.Name;
@@ -183,7 +183,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         intfMonLine.CreateDateTime = DateTime.Now;
-                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingSuccessful;
+                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // move file to archive directory
                         string archivedFilePath = Path.Combine(archivePath, fi.Name);
@@ -211,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonErrLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonErrLine.CreateDateTime = DateTime.Now;
-                            intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFail;
+                            intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonErrLine.Message = SboProvider.GetErrorMessage(ex);
                             string archivedFilePath = Path.Combine(errorPath, fi.Name);
 
@@ -230,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonErrLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonErrLine.CreateDateTime = DateTime.Now;
-                            intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFail;
+                            intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonErrLine.Message = exIn.Message;
                         }
                     }
@@ -501,7 +501,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // create and save interfacing monitor document
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Pending;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "14";
                     intfMon.LinkedDocEntry = salesCreditNoteDocEntry;
@@ -678,7 +678,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingSuccessful;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -687,7 +687,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFail;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     intfMonLine.Message = ex.Message;
                 }
                 return true;

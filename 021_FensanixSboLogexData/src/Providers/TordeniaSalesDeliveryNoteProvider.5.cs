@@ -67,8 +67,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (intfLogDocEntry == null)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.NEW;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.INCOMING;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "15";
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
@@ -92,7 +92,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             return true;
                         });
                         intfMon.LinkedDocEntry = linkedDocEntry;
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.FINISHED;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         newLine.CreateDateTime = DateTime.Now;
                         newLine.ProcessType = TordeniaInterfaceMonitorProcessType.INCOMING_SALES_DELIVERY_NOTES;
@@ -107,10 +107,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         s_log.Error("", exep);
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ERROR;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             newLine.CreateDateTime = DateTime.Now;
-                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.ERROR;
+                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             newLine.Message = SboProvider.GetErrorMessage(exep);
                             string newfn = Path.Combine(errFolder, fi.Name);
                             if (File.Exists(fi.FullName))                            
@@ -121,10 +121,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception exp)
                         {
                             s_log.Error("", exp);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ERROR;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             newLine.CreateDateTime = DateTime.Now;
-                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.ERROR;
+                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             newLine.Message = exp.Message;
                         }
                     }

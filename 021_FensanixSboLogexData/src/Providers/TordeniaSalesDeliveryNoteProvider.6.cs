@@ -216,8 +216,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.InProcess;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.OUT;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = ((int)IntInterfTypeCode.SalesDelivery).ToString();
                     intfMon.LinkedDocEntry = salesDeliveryDocEntry;
                     intfMonProv.AddBO(intfMon);

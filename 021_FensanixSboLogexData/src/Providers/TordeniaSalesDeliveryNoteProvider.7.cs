@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ToSend;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     // Interface type 15 marks a single delivery note export. The linked DocEntry
                     // ties the record to that document.
@@ -174,7 +174,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Sent;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     newLine.CreateDateTime = DateTime.Now;
                     newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Generate;
@@ -183,10 +183,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     s_log.Error("", exc);
                     
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     newLine.CreateDateTime = DateTime.Now;
-                    newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                    newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     newLine.Message = exc.Message;
                 }
 
@@ -374,7 +374,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ToSend;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     // "15_AllDt" marks a bulk export by delivery date. No document is linked to
                     // it.
@@ -440,7 +440,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Generate;
                         }
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Sent;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     }
                     catch (Exception e)
                     {
@@ -455,10 +455,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 s_log.Error("", exc1);
 
-                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 newLine.CreateDateTime = DateTime.Now;
-                newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 newLine.Message = exc1.Message;
 
                 foreach (KeyValuePair<string, string> file in listOfFileNames)
@@ -474,10 +474,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // transaction, as Failed.
             if (exc != null)
             {
-                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 newLine.CreateDateTime = DateTime.Now;
-                newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 newLine.Message = exc.Message;
             }
 

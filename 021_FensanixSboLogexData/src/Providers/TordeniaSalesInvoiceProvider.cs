@@ -1062,8 +1062,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!intfLogDocEntry.HasValue)
                         {
                             intfMon = intfMonProv.GetNewBO();
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Selected;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Incoming;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesInvoice).ToString();
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
@@ -1094,10 +1094,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // The monitor is only changed in memory here and is saved by the last
                         // transaction.
                         intfMon.LinkedDocEntry = linkedDocEntry;
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Completed;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var line = intfMonProv.GetNewAddedLine(intfMon);
                         line.CreateDateTime = System.DateTime.Now;
-                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Complete;
+                        line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // The file is moved only after the import has committed. A moved file
                         // therefore always belongs to a posted invoice.
@@ -1405,8 +1405,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Selected;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Outgoing;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesInvoice).ToString();
                     intfMon.LinkedDocEntry = salesInvoiceDocEntry;
                     intfMonProv.AddBO(intfMon);
@@ -1572,10 +1572,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Completed;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var line = intfMonProv.GetNewAddedLine(intfMon);
                     line.CreateDateTime = System.DateTime.Now;
-                    line.ProcessType = TordeniaInterfaceMonitorProcessType.Complete;
+                    line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {

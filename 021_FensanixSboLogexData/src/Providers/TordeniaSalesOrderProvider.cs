@@ -204,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon = intfMonProv.GetNewBO();
 
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = "17";
                             intfMon.FileName = fileInfo.Name;
                             intfMonProv.AddBO(intfMon);
@@ -238,10 +238,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Finished;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                         intfMonLine.CreateDateTime = DateTime.Now;
-                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFinished;
+                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         string sboFileNameProcessed = Path.Combine(sboFilesProcessedPath, fileInfo.Name);
                         // A missing source file is raised as an error, which sends the record down
                         // the error path.
@@ -263,7 +263,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
-                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFailed;
+                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonLine.Message = SboProvider.GetErrorMessage(e);
 
                             var sboError = Path.Combine(sboFilesErrorPath, fileInfo.Name);
@@ -280,7 +280,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
-                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFailed;
+                            intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             intfMonLine.Message = ex.Message;
                         }
                     }
@@ -589,7 +589,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
 
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "17";
                     intfMon.LinkedDocEntry = salesOrderDocEntry;                    
                     intfMonProv.AddBO(intfMon);
@@ -792,10 +792,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
                     
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Finished;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFinished;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -803,7 +803,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.ProcessingFailed;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     intfMonLine.Message = ex.Message;
                 }
 

@@ -665,7 +665,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Inbound;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
                             intfMon.FileName = fi.Name;
 
@@ -699,10 +699,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             });
 
                         intfMon.LinkedDocEntry = linkedDocEntry;
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         intfLine.CreateDateTime = DateTime.Now;
-                        intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Finished;
+                        intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // After a successful import the file is moved to the archive folder. If it
                         // is no longer at its source path, the import is treated as failed and the
@@ -725,7 +725,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // reprocessing run can find it there by name.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLine.CreateDateTime = DateTime.Now;
                             intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -745,7 +745,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error(string.Empty, ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLine =
                                 intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLine.CreateDateTime = DateTime.Now;
@@ -985,7 +985,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
 
                         intfMon.LinkedDocEntry = salesReturnDocEntry;
@@ -1168,15 +1168,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         // The status becomes OK even when nothing was exported. In that case the
                         // entry is deleted below.
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         intfLine.CreateDateTime = DateTime.Now;
-                        intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Finished;
+                        intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                     }
                     catch (Exception ex)
                     {
                         s_log.Error(string.Empty, ex);
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                         TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         intfLine.CreateDateTime = DateTime.Now;
                         intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -1255,7 +1255,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Outbound;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesReturn).ToString();
 
                         intfMon.LinkedDocEntry = docEntry;
@@ -1314,15 +1314,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         doExportDocument = false;
                     }
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.OK;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLine.CreateDateTime = DateTime.Now;
-                    intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Finished;
+                    intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
                     s_log.Error(string.Empty, ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLine.CreateDateTime = DateTime.Now;
                     intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;

@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using JetBrains.Annotations;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

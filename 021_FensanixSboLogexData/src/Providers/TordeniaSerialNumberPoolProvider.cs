@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using JetBrains.Annotations;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

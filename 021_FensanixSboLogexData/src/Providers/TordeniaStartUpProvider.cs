@@ -69,7 +69,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // The instance is discarded at once. Only the static constructor of SboRecordsetHelper
             // running before first use of this class matters.
-            new SboRecordsetHelper();
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(SboRecordsetHelper).TypeHandle);
         }
 		
         private Foundation.Data.Sbo.DataObjects.StartUpValues _startUpValues
@@ -467,27 +467,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
         }
 
-        /// <summary>
-        /// Rebuilds the cache of locations that may not be used as a picking source: empties it
-        /// and fills it again from the current structure, both in one transaction. With
-        /// enlistInCurrentTransaction the connection first joins the caller's transaction, so the
-        /// rebuild is rolled back together with the caller's work.
-        /// </summary>
-        public void CacheDisallowedLocationsForPicking(bool enlistInCurrentTransaction = false)
-        {
-            using (System.Transactions.TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-            {
-                if (enlistInCurrentTransaction)
-                {
-                    Connection.EnlistTransaction(System.Transactions.Transaction.Current);
-                }
-
-                SboRecordsetHelper.RunQueryNoReturn(s_log, SboCommands.GetQueryDeleteCachedDisallowedLocationsForPicking(Connection.DbTool), Connection);
-                SboRecordsetHelper.RunQueryNoReturn(s_log, SboCommands.GetQueryInsertCachedDisallowedLocationsForPicking(Connection.DbTool), Connection);
-                scope.Complete();
-            }
-        }
-
         private void GetSapHanaVersion()
         {
             if (Connection.DbTool.DbServerType == DbServerType.HANA)
@@ -595,7 +574,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     while (!recordSet.EoF)
                     {
                         ModuleEntry entry = new ModuleEntry(recordSet.GetTypedValue<string>("EntryKey"),
-                            recordSet.GetTypedValue<int>("Value"), recordSet.GetTypedValue<int>("Operation") == 1 ? Operation.OverwriteValue : Operation.AddOrUpdateValue);
+                            recordSet.GetTypedValue<int>("Value"), recordSet.GetTypedValue<int>("Operation") == 1 ? Operation.Overwrite : Operation.Append);
                         feedbackModule.AddEntry(entry);
                         recordSet.MoveNext();
                     }
@@ -610,7 +589,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     while (!recordSet.EoF)
                     {
                         ModuleEntry entry = new ModuleEntry(recordSet.GetTypedValue<string>("EntryKey"),
-                            recordSet.GetTypedValue<string>("Value"), recordSet.GetTypedValue<int>("Operation") == 1 ? Operation.OverwriteValue : Operation.AddOrUpdateValue);
+                            recordSet.GetTypedValue<string>("Value"), recordSet.GetTypedValue<int>("Operation") == 1 ? Operation.Overwrite : Operation.Append);
                         feedbackModule.AddEntry(entry);
                         recordSet.MoveNext();
                     }

@@ -899,8 +899,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processing;
-                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Out;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                    intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "67";
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
@@ -957,7 +957,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // Ready is set even when doExportDocument is false. In that case the entry is
                     // deleted afterwards anyway.
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Ready;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLine.CreateDateTime = DateTime.Now;
                     intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Export;

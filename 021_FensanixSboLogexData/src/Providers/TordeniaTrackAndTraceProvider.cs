@@ -132,7 +132,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                   if (intfLogDocEntry == null)
                   {
                      intfMon = intfMonProv.GetNewBO();
-                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Sent;
+                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                      intfMon.Direction = TordeniaInterfaceMonitorDirection.Tordenia;
                      intfMon.InterfaceTypeCode = "TT_DECS";
                      intfMon.LinkedDocEntry = goodsissueDocEntry;
@@ -183,7 +183,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                       doExportDocument = false;
                    }
 
-                   intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+                   intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                    TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                    intfMonLine.CreateDateTime = DateTime.Now;
                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.InfoReceived;
@@ -191,10 +191,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 catch (Exception ex)
                 {
                    s_log.Error(string.Empty, ex);
-                   intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Failed;
+                   intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                    TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                    intfMonLine.CreateDateTime = DateTime.Now;
-                   intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Exception;
+                   intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                    intfMonLine.Message = ex.Message;
                 }
 

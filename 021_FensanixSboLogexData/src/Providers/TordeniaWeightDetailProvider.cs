@@ -6,6 +6,7 @@ using Fensanix.Foundation.Resources;
 
 
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

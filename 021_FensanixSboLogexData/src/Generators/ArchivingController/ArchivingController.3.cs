@@ -324,7 +324,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                         archivingTimer.Stop();
                         // Elapsed time is measured from s_currentTime, not from the start of this
                         // batch, so it shows the total time spent so far.
-                        m_progressReport($"Currently processed records: {processedRecords.ToString()}, consumed time: {this.DisplayEstimatedTime(new TimeSpan(DateTime.Now.Ticks - s_currentTime.Ticks))}" , false, 1);
+                        m_progressReport($"Currently processed records: {processedRecords.ToString()}, consumed time: {DisplayEstimatedTime(new TimeSpan(DateTime.Now.Ticks - s_currentTime.Ticks))}" , false, 1);
                         Application.DoEvents();
                     }
 

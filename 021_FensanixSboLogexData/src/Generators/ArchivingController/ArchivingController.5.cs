@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
             {
                 int percent = 0;
                 var moveRows = true;
-                var moveRowsTimer = this.Archive_TimerInitializing();
+                var moveRowsTimer = Archive_TimerInitializing();
                 int run = 0;
 
                 while (moveRows)

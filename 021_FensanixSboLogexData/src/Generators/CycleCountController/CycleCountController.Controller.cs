@@ -355,7 +355,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                         // call, scoped to the logistic unit when serials are tracked by location
                         // and otherwise to the warehouse. The count then defines which serials
                         // remain.
-                        if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.OnRelease && !lstCacheSAPSerialNumbers.Contains(itemInfo.ItemCode))
+                        if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly && !lstCacheSAPSerialNumbers.Contains(itemInfo.ItemCode))
                         {
                             string tordeniaWarehouseCode = null;
                             int? luidKey = null;
@@ -1407,7 +1407,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                     quantityNeededSerialNumbers -= info.ListOfSerialNumbers.Count;
 
                                     //set SAP serial numbers to out of stock, in case it's a dummy SAP serial number
-                                    if (itemInfo.ManageMethod == SboItemManageMethod.OnRelease)
+                                    if (itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly)
                                     {
                                         // Serials not known to SAP are created by attaching them
                                         // to existing document references for this item and
@@ -1446,7 +1446,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                     }
 
                                     TordeniaDictionary<string, SerialNumberDetails> serialNumbers;
-                                    if (itemInfo.HasSAPSerialNumber && (itemInfo.ManageMethod == SboItemManageMethod.OnRelease || itemInfo.ManageMethod == SboItemManageMethod.OnEveryTransaction))
+                                    if (itemInfo.HasSAPSerialNumber && (itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly || itemInfo.ManageMethod == SboItemManageMethod.OnEveryTransaction))
                                     {
                                         //add serial number links
                                         serialNumbers = senuProv.GetCreateSerialNumberKeyList
@@ -1500,7 +1500,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                 }
 
                                 //book missing serial numbers on release only with dummy serial numbers
-                                if (itemInfo.ManageMethod == SboItemManageMethod.OnRelease && quantityNeededSerialNumbers > 0)
+                                if (itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly && quantityNeededSerialNumbers > 0)
                                 {
                                     if (info.ListOfSerialNumbers == null)
                                     {

@@ -136,10 +136,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationImageController
                     break;
                 }
 
-                case TordeniaLocationImageTypes.Full25:
-                case TordeniaLocationImageTypes.Full50:
-                case TordeniaLocationImageTypes.Full75:
-                case TordeniaLocationImageTypes.Full100:
+                case TordeniaLocationImageTypes.Silo25:
+                case TordeniaLocationImageTypes.Silo50:
+                case TordeniaLocationImageTypes.Silo75:
+                case TordeniaLocationImageTypes.Silo100:
                 {
                     InventoryReportParams filter = new InventoryReportParams();
                     filter.StorageLocationFrom = img.LocationCode;
@@ -211,10 +211,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationImageController
                         {
                             return !rst.EoF;
                         }
-                    case TordeniaLocationImageTypes.Full25:
-                    case TordeniaLocationImageTypes.Full50:
-                    case TordeniaLocationImageTypes.Full75:
-                    case TordeniaLocationImageTypes.Full100:
+                    case TordeniaLocationImageTypes.Silo25:
+                    case TordeniaLocationImageTypes.Silo50:
+                    case TordeniaLocationImageTypes.Silo75:
+                    case TordeniaLocationImageTypes.Silo100:
                         // Each location's fill percentage is read once per GetCurrentState call
                         // and cached here, so the several threshold images of one location (25,
                         // 50, 75, 100) share a single inventory query.
@@ -246,13 +246,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationImageController
                         // activates both Full25 and Full50.
                         switch (img.LocationImageType)
                         {
-                            case TordeniaLocationImageTypes.Full25:
+                            case TordeniaLocationImageTypes.Silo25:
                                 return listOfLocationPercentage[img.LocationCode] >= 25;
-                            case TordeniaLocationImageTypes.Full50:
+                            case TordeniaLocationImageTypes.Silo50:
                                 return listOfLocationPercentage[img.LocationCode] >= 50;
-                            case TordeniaLocationImageTypes.Full75:
+                            case TordeniaLocationImageTypes.Silo75:
                                 return listOfLocationPercentage[img.LocationCode] >= 75;
-                            case TordeniaLocationImageTypes.Full100:
+                            case TordeniaLocationImageTypes.Silo100:
                                 return listOfLocationPercentage[img.LocationCode] >= 100;
                         }
 

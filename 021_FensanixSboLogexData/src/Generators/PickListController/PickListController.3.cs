@@ -202,7 +202,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
             {
                 // When full logistic units must be picked from bulk first, the order groups by
                 // quantity and logistic unit before pick location.
-                freeStockParams.OrderBy = parameters.MustFirstPickFullLUFromBulk ? FreeStockOrderBy.FIFO_Quantity_LUID_PickLocation : FreeStockOrderBy.Default;
+                freeStockParams.OrderBy = parameters.MustFirstPickFullLUFromBulk ? FreeStockOrderBy.FIFO_Quantity_LUID : FreeStockOrderBy.FEFO_PickLocation;
             }
             else if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*" || string.IsNullOrEmpty(parameters.CustomStockOrderBy))
             {

@@ -288,9 +288,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 newlyAddedLine.QualityStatusCode = null;
                 // A line for a non-stock item is always treated as fully supplied.
                 newlyAddedLine.NotExpiredStockStatus =
-                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                    TordeniaPickListProposalStockStatus.All;
                 // Nothing is locked.
-                newlyAddedLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.NotLocked;
+                newlyAddedLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
                 // The line keeps the order's unit of measure.
                 newlyAddedLine.Uom = uom;
                 newlyAddedLine.QuantityPerUom = quantityPerUom;
@@ -302,7 +302,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 newlyAddedLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
                 // Always treated as fully supplied.
                 newlyAddedLine.FullStockStatus =
-                        TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                        TordeniaPickListProposalStockStatus.All;
                 // Nothing is left to reserve for a non-stock item.
                 quantityToReserveLeft = 0;
             }
@@ -489,7 +489,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     // quantityForTempLockOnCustomerReservations. Free-stock lines
                                     // created later take over that amount as QuantityForTempLock,
                                     // so the reservation is moved onto them.
-                                    if (invLockingLevel == TordeniaInventoryLockingLevel.NotLocked)
+                                    if (invLockingLevel == TordeniaInventoryLockingLevel.ItemNoLocking)
                                     {
                                         // At most the remaining quantity is consumed from this
                                         // reservation.
@@ -641,12 +641,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                 newProposalLine.Quantity += FormattingHelper.FloorForDecimals((1 / quantityPerUom), StartUpValues.GetStartUpValues(Connection).QuantityDecimals);
                                                                 // The line covers its part of the order in full.
                                                                 newProposalLine.NotExpiredStockStatus =
-                                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                    TordeniaPickListProposalStockStatus.All;
                                                                 newProposalLine.FullStockStatus =
-                                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                    TordeniaPickListProposalStockStatus.All;
                                                                 // Locked at batch level unless a LUID is set.
                                                                 newProposalLine.InventoryLockingLevel =
-                                                                    TordeniaInventoryLockingLevel.Batch;
+                                                                    TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                                 newProposalLine.IsSampleOrder = data.IsSampleOrder;
                                                                 newProposalLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
                                                                 // ok we need to check one thing at least
@@ -660,7 +660,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                 if (newProposalLine.LogisticUnitIdentKey != null)
                                                                 {
                                                                     // A line on a LUID is locked at LUID level.
-                                                                    newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                                    newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                                 }
 
                                                                 // One serial number planned, one unit off both
@@ -706,11 +706,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                 newProposalLine.Quantity += FormattingHelper.FloorForDecimals((1 / quantityPerUom), StartUpValues.GetStartUpValues(Connection).QuantityDecimals);
                                                                 // The line covers its part of the order in full.
                                                                 newProposalLine.NotExpiredStockStatus =
-                                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                    TordeniaPickListProposalStockStatus.All;
                                                                 newProposalLine.FullStockStatus =
-                                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                    TordeniaPickListProposalStockStatus.All;
                                                                 newProposalLine.InventoryLockingLevel =
-                                                                    TordeniaInventoryLockingLevel.Batch;
+                                                                    TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                                 newProposalLine.IsSampleOrder = data.IsSampleOrder;
                                                                 // Carries the minimum second-unit quantity onto the
                                                                 // line.
@@ -724,7 +724,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                 if (newProposalLine.LogisticUnitIdentKey != null)
                                                                 {
                                                                     // A line on a LUID is locked at LUID level.
-                                                                    newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                                    newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                                 }
 
 
@@ -851,12 +851,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                     newProposalLine.Quantity += FormattingHelper.FloorForDecimals((quantityToReserveLeftPartial / quantityPerUom), StartUpValues.GetStartUpValues(Connection).QuantityDecimals);
                                                     // The line covers its part of the order in full.
                                                     newProposalLine.NotExpiredStockStatus =
-                                                        TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                        TordeniaPickListProposalStockStatus.All;
                                                     newProposalLine.FullStockStatus =
-                                                        TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                        TordeniaPickListProposalStockStatus.All;
                                                     // Locked at batch level unless a LUID is set.
                                                     newProposalLine.InventoryLockingLevel =
-                                                        TordeniaInventoryLockingLevel.Batch;
+                                                        TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                     // Carries the sample-order flag onto the line.
                                                     newProposalLine.IsSampleOrder = data.IsSampleOrder;
                                                     newProposalLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
@@ -885,7 +885,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                     if (newProposalLine.LogisticUnitIdentKey != null)
                                                     {
                                                         // A line on a LUID is locked at LUID level.
-                                                        newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                        newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                     }
 
 
@@ -1374,10 +1374,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                             newProposalLine.Uom = uom;
                                                                             newProposalLine.QuantityPerUom = quantityPerUom;
                                                                             // The line covers its part of the order in full.
-                                                                            newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
-                                                                            newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                            newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                                            newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
                                                                             // Locked at batch level unless a LUID is set.
-                                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Batch;
+                                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                                             // Carries the sample-order flag onto the line.
                                                                             newProposalLine.IsSampleOrder = data.IsSampleOrder;
                                                                             newProposalLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
@@ -1391,7 +1391,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                             if (newProposalLine.LogisticUnitIdentKey != null)
                                                                             {
                                                                                 // A line on a LUID is locked at LUID level.
-                                                                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                                             }
 
                                                                             // The key of the stock used by this line.
@@ -1510,10 +1510,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                         newProposalLine.Uom = uom;
                                                                         newProposalLine.QuantityPerUom = quantityPerUom;
                                                                         // The line covers its part of the order in full.
-                                                                        newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
-                                                                        newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                                        newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                                        newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
                                                                         // Locked at batch level unless a LUID is set.
-                                                                        newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Batch;
+                                                                        newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                                         // The weight is recomputed from the line's total
                                                                         // quantity.
                                                                         newProposalLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(newProposalLine.Quantity * newProposalLine.QuantityPerUom, itemInfo);
@@ -1527,7 +1527,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                         if (newProposalLine.LogisticUnitIdentKey != null)
                                                                         {
                                                                             // A line on a LUID is locked at LUID level.
-                                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                                         }
 
                                                                         // The key of the stock used by this line.
@@ -1724,10 +1724,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                             newProposalLine.Uom = uom;
                                                             newProposalLine.QuantityPerUom = quantityPerUom;
                                                             // The line covers its part of the order in full.
-                                                            newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
-                                                            newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                            newProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                            newProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
                                                             // Locked at batch level unless a LUID is set below.
-                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Batch;
+                                                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                             // Carries the sample-order flag onto the line.
                                                             newProposalLine.IsSampleOrder = data.IsSampleOrder;
                                                             newProposalLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
@@ -1773,7 +1773,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                             if (newProposalLine.LogisticUnitIdentKey != null)
                                                             {
                                                                 // A line on a LUID is locked at LUID level.
-                                                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                             }
 
                                                             // A parked pallet row must not reduce the remaining
@@ -1900,11 +1900,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
                                                 // The line covers its part of the order in full.
                                                 newProposalLine.NotExpiredStockStatus =
-                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                    TordeniaPickListProposalStockStatus.All;
                                                 newProposalLine.FullStockStatus =
-                                                    TordeniaPickListProposalStockStatus.AllProductNotExpired;
+                                                    TordeniaPickListProposalStockStatus.All;
                                                 newProposalLine.InventoryLockingLevel =
-                                                    TordeniaInventoryLockingLevel.Batch;
+                                                    TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                 // The line keeps the order's unit of measure.
                                                 newProposalLine.Uom = uom;
                                                 newProposalLine.QuantityPerUom = quantityPerUom;
@@ -1933,7 +1933,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                     newProposalLine.LogisticUnitIdentKey = luid;
                                                     // A requested LUID locks the line at LUID level.
                                                     newProposalLine.InventoryLockingLevel =
-                                                        TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                                        TordeniaInventoryLockingLevel.ItemLUID;
                                                 }
 
                                                 // Rounded to the configured number of decimals after
@@ -2052,13 +2052,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                     if (lastProposalLine != null)
                     {
                         // This line did not cover the order line in full.
-                        lastProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.NoProductNotExpired;
+                        lastProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.None;
 
                         // Only computed when the status is wanted.
                         if (data.CalculateStockStatus)
                         {
                             // The status is computed for the quantity still missing.
-                            lastProposalLine.FullStockStatus = GetFullStockStatus(data.QualityStatusesThatCanBeShipped, tordeniaWarehouseCode, plProposal, docDueDate, itemCode, quantityToReserveLeft, batchNumber, luid, TordeniaPickListProposalStockStatus.NoProductNotExpired, data.ShelfLifePerItemCode, data.OrderBy, docEntry, lineNum, objType, additionalBatchAttributeSelections, shelfLifeOverride, countryCode, itemInfo);
+                            lastProposalLine.FullStockStatus = GetFullStockStatus(data.QualityStatusesThatCanBeShipped, tordeniaWarehouseCode, plProposal, docDueDate, itemCode, quantityToReserveLeft, batchNumber, luid, TordeniaPickListProposalStockStatus.None, data.ShelfLifePerItemCode, data.OrderBy, docEntry, lineNum, objType, additionalBatchAttributeSelections, shelfLifeOverride, countryCode, itemInfo);
                         }
                     }
                     else if (data.AllowPartialSupplyOnHeader)
@@ -2109,9 +2109,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             newProposalLine.QualityStatusCode = data.QualityStatusesThatCanBeShipped[0];
                             // A requested quantity above zero marks the empty line as not
                             // supplied. A zero quantity marks it as not applicable.
-                            newProposalLine.NotExpiredStockStatus = SboQuantity.IsGreaterThanZero(quantityToReserve - 0, 0) ? TordeniaPickListProposalStockStatus.NoProductNotExpired : TordeniaPickListProposalStockStatus.NotApplicable;
+                            newProposalLine.NotExpiredStockStatus = SboQuantity.IsGreaterThanZero(quantityToReserve - 0, 0) ? TordeniaPickListProposalStockStatus.None : TordeniaPickListProposalStockStatus.None;
                             // Locked at batch level.
-                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Batch;
+                            newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                             // The line keeps the order's unit of measure.
                             newProposalLine.Uom = uom;
                             // Sets the quantity per unit.
@@ -2136,7 +2136,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                 // Sets the requested LUID.
                                 newProposalLine.LogisticUnitIdentKey = luid;
                                 // A requested LUID locks the line at LUID level.
-                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogisticUnitIdent;
+                                newProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                             }
                             // Computed only when the status is wanted.
                             if (data.CalculateStockStatus)

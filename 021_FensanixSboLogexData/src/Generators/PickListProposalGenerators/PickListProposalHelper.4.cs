@@ -129,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             }
                             if (MaybeProductionLineCode.HasValue)
                             {
-                                pickListProposal.PickObjType = TordeniaPickObjectType.ProductionTransfer;
+                                pickListProposal.PickObjType = TordeniaPickObjectType.WhsTransferProd;
                                 pickListProposal.MoveToWarehouse = oseWarehouseProv.GetTordeniaWarehouseCodeForSboWarehouse(row.SboWhsCode, true);
                                 // Once a production transfer is found, "PRD" is kept in
                                 // selectedPickListTypeCode for every later group in this run. It
@@ -153,7 +153,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                 // setup.
                                 break;
                             }
-                            pickListProposal.PickObjType = TordeniaPickObjectType.InventoryTransfer;
+                            pickListProposal.PickObjType = TordeniaPickObjectType.WhsTransfer;
                             pickListProposal.MoveToWarehouse = oseWarehouseProv.GetTordeniaWarehouseCodeForSboWarehouse(row.SboWhsCode, true);
 
                             string moveToLocation = null;
@@ -174,10 +174,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             break;
 
                         case "202":
-                            pickListProposal.PickObjType = TordeniaPickObjectType.ProductionOrder;
+                            pickListProposal.PickObjType = TordeniaPickObjectType.Production;
                             break;
                         case "2147483000":
-                            pickListProposal.PickObjType = TordeniaPickObjectType.ProductionOrder;
+                            pickListProposal.PickObjType = TordeniaPickObjectType.Production;
                             break;
                         default:
                             pickListProposal.PickObjType = TordeniaPickObjectType.NotDefined;
@@ -343,7 +343,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                 // other warehouses are skipped. The value of lastRowPickObjectType
                                 // is taken from the last group only, not from the line's own
                                 // group.
-                                if (lastRowPickObjectType == TordeniaPickObjectType.ProductionOrder && String.CompareOrdinal(salesRow.SboWhsCode, tordeniaWarehouse) != 0)
+                                if (lastRowPickObjectType == TordeniaPickObjectType.Production && String.CompareOrdinal(salesRow.SboWhsCode, tordeniaWarehouse) != 0)
                                     continue;
                                 usedFreeStockForSalesOrders.ClearChanged();
                                 if (!AddProposalLine(data, salesRow, docLineRefs, treeOptions, itemsInfo,
@@ -446,7 +446,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                         {
                                                             lastOrFirstOrNewItemQty = lineQty - treeItemQty;
                                                             line.Quantity = treeItemQty / line.QuantityPerUom;
-                                                            line.FullStockStatus = TordeniaPickListProposalStockStatus.Missing;
+                                                            line.FullStockStatus = TordeniaPickListProposalStockStatus.None;
                                                             treeItemQty = 0;
                                                         }
                                                     }
@@ -454,7 +454,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                     {
                                                         lastOrFirstOrNewItemQty = lineQty;
                                                         line.Quantity = 0;
-                                                        line.FullStockStatus = TordeniaPickListProposalStockStatus.Missing;
+                                                        line.FullStockStatus = TordeniaPickListProposalStockStatus.None;
                                                     }
                                                     else
                                                     {

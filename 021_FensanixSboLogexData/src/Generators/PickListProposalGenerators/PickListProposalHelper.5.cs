@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 				foreach (TordeniaPickListProposalLine line in data.Proposal.Lines)
 				{
 					// The logistic unit key is kept only for lines locked at that level.
-					if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.UidOrLogisticUnit)
+					if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemLUID)
 					{
 						line.LogisticUnitIdentKey = null;
 					}
@@ -232,7 +232,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 													{
 														quantityMoved = itemReservedQuantityOnLine - salesBomQtyOnPage; // SAP Quantity
 														proposalLine.Quantity = salesBomQtyOnPage / proposalLine.QuantityPerUom;
-														proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.Warning;
+														proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.Partially;
 														salesBomQtyOnPage = 0;
 													}
 												}
@@ -240,7 +240,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 												{
 													quantityMoved = itemReservedQuantityOnLine;
 													proposalLine.Quantity = 0.0;
-													proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.Warning;
+													proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.Partially;
 												}
 												else	//remove from page
 												{
@@ -282,7 +282,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 		{
             // Special case has priority over quality control processes
 			// If "Do not lock" is on, add the lines without any stock checking, except for inventory transfers
-			if (doNotLockStock == true && proposalData.Proposal.PickObjType != TordeniaPickObjectType.InventoryTransfer)
+			if (doNotLockStock == true && proposalData.Proposal.PickObjType != TordeniaPickObjectType.WhsTransfer)
 			{
                 TordeniaPickListProposalLine proposalLine = plpProv.GetNewAddedLine(proposalData.Proposal);
 
@@ -295,9 +295,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 				proposalLine.Uom = salesDocLine.Uom;
 				proposalLine.QuantityPerUom = salesDocLine.QuantityPerUom;
 
-                proposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.NoLocking;
-                proposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Ok;
-                proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.Ok;
+                proposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
+                proposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                proposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
                 proposalLine.ForceBatch = false;
 
 				// When creating a catch-weight weight value we use the default factor from the SAP item master data

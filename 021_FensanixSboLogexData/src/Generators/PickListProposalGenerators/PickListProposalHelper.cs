@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             // quantity, so equal counts as full.
                             if (totalQuantity >= leftQuantityToReserve)
                             {
-                                return TordeniaPickListProposalStockStatus.Full;
+                                return TordeniaPickListProposalStockStatus.All;
                             }
 
                             view.MoveNext();

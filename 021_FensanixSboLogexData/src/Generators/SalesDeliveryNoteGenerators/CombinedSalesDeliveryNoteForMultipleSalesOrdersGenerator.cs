@@ -438,7 +438,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         {
                             usedUIDs.Add(itmCode, resView.QuantityPerUom);
                         }
-                        if(resView.SalesItemTreeType != null && resView.SalesItemTreeType == SboItemTreeType.TreeIngredient)
+                        if(resView.SalesItemTreeType != null && resView.SalesItemTreeType == SboItemTreeType.Ingredient)
                         {
                             string salesItemCode = resView.SalesItemItemCode;
                             if (!usedUIDs.ContainsKey(salesItemCode))
@@ -673,7 +673,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                         DocumentLineInfo itemToInsert = null;
                         if (resView.SalesItemTreeType != null
-                            && resView.SalesItemTreeType == SboItemTreeType.TreeIngredient)
+                            && resView.SalesItemTreeType == SboItemTreeType.Ingredient)
                         {
                             if (s_log.IsDebugEnabled)
                                 s_log.DebugFormat("The item '{0}' on sales line '{1}' is an ingredient of a sales item. Checking if the sales item '{2}' for sales line '{3}' is already added to this delivery.",
@@ -725,7 +725,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 itemToInsert.MasterLUID = resView.MasterLUID;
                                 itemToInsert.SSCC = resView.GetTypedValue<string>("SSCC");
                                 itemToInsert.IsSalesItem = resView.SalesItemTreeType != null
-                                           && resView.SalesItemTreeType == SboItemTreeType.TreeIngredient;
+                                           && resView.SalesItemTreeType == SboItemTreeType.Ingredient;
 
                                 delNote.DocumentLines.Add(itemToInsert);
 

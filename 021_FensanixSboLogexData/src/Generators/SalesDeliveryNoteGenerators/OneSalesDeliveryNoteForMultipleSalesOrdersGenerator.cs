@@ -471,7 +471,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
               if (recordset.SalesItemTreeType != null)
               {
-                if ((SboItemTreeType)recordset.SalesItemTreeType == SboItemTreeType.SalesTree)
+                if ((SboItemTreeType)recordset.SalesItemTreeType == SboItemTreeType.Sales)
                 {
                   if (!itemQuantityPerUoms.ContainsKey(recordset.SalesItemItemCode))
                   {
@@ -688,7 +688,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
               if (recordset.SalesItemTreeType != null)
               {
-                if ((SboItemTreeType)recordset.SalesItemTreeType == SboItemTreeType.SalesTree)
+                if ((SboItemTreeType)recordset.SalesItemTreeType == SboItemTreeType.Sales)
                 {
                   s_log.DebugFormat("The item '{0}' on sales line '{1}' is an ingredient of a sales item. Checking if the sales item '{2}' for sales line '{3}' is already added to this delivery.",
                         recordset.ItemCode, recordset.SalesDocLineNum, recordset.SalesItemItemCode, recordset.SalesItemLineNum);

@@ -163,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                             if (dbRec.SalesItemTreeType != null)
                             {
-                                if (dbRec.SalesItemTreeType.Value == SboItemTreeType.INGREDIENT && !childItemAndParentItemQuantitiesOnShippingLine.ContainsKey(dbRec.SalesItemItemCode))
+                                if (dbRec.SalesItemTreeType.Value == SboItemTreeType.Ingredient && !childItemAndParentItemQuantitiesOnShippingLine.ContainsKey(dbRec.SalesItemItemCode))
                                 {
                                     // This stores the parent's quantity per one unit of component,
                                     // not a line quantity. Example: SalesItemQuantity 2 and
@@ -432,7 +432,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                             if (dbRec.SalesItemTreeType != null)
                             {
-                                if (dbRec.SalesItemTreeType.Value == SboItemTreeType.INGREDIENT)
+                                if (dbRec.SalesItemTreeType.Value == SboItemTreeType.Ingredient)
                                 {
                                     // The key uses sales type, entry and parent line, so each kit
                                     // parent line gets only one shipping line per shipping,
