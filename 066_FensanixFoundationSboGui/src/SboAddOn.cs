@@ -495,7 +495,7 @@ namespace Fensanix.Foundation.SboGui
             this.AddOnPlugins.Remove(plugin);
         }
 
-        public void AddUpdateUserPermission(string permissionID, string name, string formID, SboUserPermissionOptions option, string parentID, bool isItem)
+        public void AddUpdateUserPermission(string permissionID, string name, string formID, SboUserPermissionOptions option = SboUserPermissionOptions.FullReadNone, string parentUserPermission = null, bool isItem = false)
         {
             SboUserPermissionTreeProvider provider = new SboUserPermissionTreeProvider(SboConnection);
 
@@ -513,7 +513,7 @@ namespace Fensanix.Foundation.SboGui
                 userPermission.PermissionID = permissionID;
                 userPermission.Name = name;
                 userPermission.Options = option;
-                userPermission.ParentID = parentID;
+                userPermission.ParentID = parentUserPermission;
                 userPermission.IsItem = isItem;
 
                 if (!string.IsNullOrEmpty(formID))
@@ -1291,12 +1291,12 @@ namespace Fensanix.Foundation.SboGui
             this.SetStatusBarMessage(msg, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
         }
 
-        public void SetStatusBarMessageLocalized(string localizationKey, SboStatusBarMessageTime time, SboStatusBarMessageType type, params object[] args)
+        public void SetStatusBarMessageLocalized(string localizationKey, SboStatusBarMessageTime time = SboStatusBarMessageTime.Medium, SboStatusBarMessageType type = SboStatusBarMessageType.Error, params object[] args)
 		{
 			SetStatusBarMessage(LocalizerHelper.GetMessage(ScreenLocalizer, localizationKey, args), time, type);
 		}
 
-		public void SetStatusBarMessageLocalized(string localizationKey, string defaultMessage, SboStatusBarMessageTime time, SboStatusBarMessageType type, params object[] args)
+		public void SetStatusBarMessageLocalized(string localizationKey, string defaultMessage, SboStatusBarMessageTime time = SboStatusBarMessageTime.Medium, SboStatusBarMessageType type = SboStatusBarMessageType.Error, params object[] args)
         {
             if (this.ScreenLocalizer == null)
             {
@@ -1374,7 +1374,7 @@ namespace Fensanix.Foundation.SboGui
             SetStatusBarMessage(message, SboStatusBarMessageTime.Short, SboStatusBarMessageType.Success);
         }
 
-        public DialogResult ShowMessageBox(string message, MessageBoxButtons buttons, params object[] args)
+        public DialogResult ShowMessageBox(string message, MessageBoxButtons buttons = MessageBoxButtons.OK, params object[] args)
         {
             string formattedMessage = string.Format(message, args);
             s_log.DebugFormat("Showing message box with message '{0}'", formattedMessage);
@@ -1386,7 +1386,7 @@ namespace Fensanix.Foundation.SboGui
             return result;
         }
 
-		public DialogResult ShowMessageBoxLocalized(string localizationKey, MessageBoxButtons buttons, params object[] args)
+		public DialogResult ShowMessageBoxLocalized(string localizationKey, MessageBoxButtons buttons = MessageBoxButtons.OK, params object[] args)
 		{
 			return this.ShowMessageBox(LocalizerHelper.GetMessage(ScreenLocalizer, localizationKey, args), buttons);
 		}

@@ -163,9 +163,14 @@ namespace Fensanix.Foundation.SboGui
             #endregion
 
             #region Load AddOnPluing
-            foreach (string file in pdfnames)
+            // the standard plugin is built into the add-on's own assembly, with which it cycles: it comes first
+            var assemblies = new List<Assembly>();
+            if (GetType().Assembly != typeof(SboAddOnMaster).Assembly) assemblies.Add(GetType().Assembly);
+            assemblies.AddRange(pdfnames.Select(Assembly.LoadFile));
+            foreach (Assembly assembly in assemblies)
             {
-                var types = Assembly.LoadFile(file).GetTypes();
+                string file = assembly.Location;
+                var types = assembly.GetTypes();
                 foreach (Type type in types)
                 {
                     if (typeof(ISboAddOnPlugin).IsAssignableFrom(type))

@@ -50,7 +50,7 @@ namespace Fensanix.Foundation.SboGui {
 		    return new SboProgressBar(m_application.StatusBar.CreateProgressBar(message, maximum, stoppable));
 		}
 
-	    public SboProgressBar CreateProgressBarLocalized(string localizationKey, int maximum, bool stoppable, params object[] args) {
+	    public SboProgressBar CreateProgressBarLocalized(string localizationKey, int maximum, bool stoppable = false, params object[] args) {
 		    // The localized text is used as a format string, so the message key must hold
 		    // placeholders matching the number of args.
 		    var message = string.Format(LocalizerHelper.GetMessage(ScreenLocalizer, localizationKey), args);

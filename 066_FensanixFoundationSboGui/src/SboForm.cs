@@ -1350,7 +1350,7 @@ namespace Fensanix.Foundation.SboGui
 			return item;
 		}
 
-		protected FormButton AddButton(string buttonId, string localizationKey)
+		protected FormButton AddButton(string buttonId, string localizationKey = null)
 		{
 			return new FormButton(this, buttonId, localizationKey);
 		}

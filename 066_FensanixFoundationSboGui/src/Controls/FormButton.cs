@@ -11,7 +11,7 @@ namespace Fensanix.Foundation.SboGui.Controls
         /// </summary>
         public SboButton SboButton;
 
-        public FormButton(SboForm form, string buttonId, string localizationKey)
+        public FormButton(SboForm form, string buttonId, string localizationKey = null)
             : base (buttonId)
         {
             // The cast repeats the generic type; a control of another type under this id would

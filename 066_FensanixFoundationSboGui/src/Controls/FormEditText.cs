@@ -26,5 +26,13 @@ namespace Fensanix.Foundation.SboGui.Controls
             : this(form, editTextId, staticTextId, localizationKey, userDatasourceId, null)
         {
         }
+
+        /// <summary>
+        /// An edit text bound to a user data source, with no static text beside it.
+        /// </summary>
+        public FormEditText(SboForm form, string editTextId, string userDataSourceId, string chooseFromListId = null)
+            : this(form, editTextId, null, null, userDataSourceId, chooseFromListId)
+        {
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace Fensanix.Foundation.SboGui.Data
          m_parent = parent;
       }
 
-      public SboChooseFromList Add(string uniqueID, SboBusinessObjectType businessObject, bool multiSelection)
+      public SboChooseFromList Add(string uniqueID, SboBusinessObjectType businessObject, bool multiSelection = false)
       {
          SboChooseFromList newSboChooseFromList = new SboChooseFromList(uniqueID, businessObject, multiSelection);
          Add(newSboChooseFromList);

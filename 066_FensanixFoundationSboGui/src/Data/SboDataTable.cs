@@ -79,12 +79,12 @@ namespace Fensanix.Foundation.SboGui.Data
          }
       }
 
-      public void LoadFromDataSource(string expression, string sortOrder)
+      public void LoadFromDataSource(string expression = null, string sortOrder = null)
       {
          LoadFromDataSource(expression, sortOrder, false);
       }
 
-      public void SetDataSourceAndLoad(System.Data.DataTable dataSource, string expression, string sortOrder)
+      public void SetDataSourceAndLoad(System.Data.DataTable dataSource, string expression = null, string sortOrder = null)
       {
          SetDataSourceAndLoad(dataSource, expression, sortOrder, false);
       }

@@ -471,7 +471,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
             return selectedRow;
         }
 
-        public int GetNextSelectedMatrixRow(int firstRow)
+        public int GetNextSelectedMatrixRow(int firstRow = 0)
         {
             return InternalSboMatrixObject.GetNextSelectedRow(firstRow, BoOrderType.ot_RowOrder);
         }
