@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
                 case InventoryReportGroupByParameter.StorageLocation:
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, "BatchNumber1");
@@ -118,9 +118,9 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
-                case InventoryReportGroupByParameter.BatchSerialNumber:
+                case InventoryReportGroupByParameter.Batch:
                 case InventoryReportGroupByParameter.StorageLocation:
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, COLUMN_NAME_LUID);
                     queryStringBuilder.Append(", ");
@@ -143,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             queryStringBuilder.Append(", ");
 
-            if (parameters.GroupBy == InventoryReportGroupByParameter.ItemCode)
+            if (parameters.GroupBy == InventoryReportGroupByParameter.Item)
             {
                 SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, COLUMN_NAME_WAREHOUSE);
             }
@@ -159,9 +159,9 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
-                case InventoryReportGroupByParameter.BatchSerialNumber:
+                case InventoryReportGroupByParameter.Batch:
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, COLUMN_NAME_STORAGE_LOCATION);
                     break;
 
@@ -177,9 +177,9 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
-                case InventoryReportGroupByParameter.BatchSerialNumber:
+                case InventoryReportGroupByParameter.Batch:
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, COLUMN_NAME_STORAGE_LOCATION_NAME);
                     break;
 
@@ -272,9 +272,9 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
-                case InventoryReportGroupByParameter.BatchSerialNumber:
+                case InventoryReportGroupByParameter.Batch:
                 case InventoryReportGroupByParameter.StorageLocation:
 
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder,
@@ -299,7 +299,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if ((parameters.IncludePurchaseDeliveryData
                     ? parameters.GroupBy
-                    : InventoryReportGroupByParameter.ItemCode) ==
+                    : InventoryReportGroupByParameter.Item) ==
                 InventoryReportGroupByParameter.Detail)
             {
                 SqlCommandHelper.AddTableColumnNameWithAs(queryStringBuilder, TABLE_NAME_OPDN, "DocEntry", "DocEntry");
@@ -313,7 +313,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if ((parameters.IncludePurchaseDeliveryData
                     ? parameters.GroupBy
-                    : InventoryReportGroupByParameter.ItemCode) ==
+                    : InventoryReportGroupByParameter.Item) ==
                 InventoryReportGroupByParameter.Detail)
             {
                 SqlCommandHelper.AddTableColumnNameWithAs(queryStringBuilder, TABLE_NAME_OPDN, "DocNum", "DocNum");
@@ -327,7 +327,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if ((parameters.IncludePurchaseDeliveryData
                     ? parameters.GroupBy
-                    : InventoryReportGroupByParameter.ItemCode) ==
+                    : InventoryReportGroupByParameter.Item) ==
                 InventoryReportGroupByParameter.Detail)
             {
                 SqlCommandHelper.AddTableColumnNameWithAs(queryStringBuilder, TABLE_NAME_OPDN, "DocDate", "DocDate");
@@ -341,7 +341,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if ((parameters.IncludePurchaseDeliveryData
                     ? parameters.GroupBy
-                    : InventoryReportGroupByParameter.ItemCode) ==
+                    : InventoryReportGroupByParameter.Item) ==
                 InventoryReportGroupByParameter.Detail)
             {
                 SqlCommandHelper.AddTableColumnNameWithAs(queryStringBuilder, TABLE_NAME_OPDN, "CardCode", "CardCode");
@@ -355,7 +355,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if ((parameters.IncludePurchaseDeliveryData
                     ? parameters.GroupBy
-                    : InventoryReportGroupByParameter.ItemCode) ==
+                    : InventoryReportGroupByParameter.Item) ==
                 InventoryReportGroupByParameter.Detail)
             {
                 SqlCommandHelper.AddTableColumnNameWithAs(queryStringBuilder, TABLE_NAME_OPDN, "CardName", "CardName");
@@ -367,7 +367,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             queryStringBuilder.Append(", ");
 
-            if (parameters.GroupBy == InventoryReportGroupByParameter.ItemCode)
+            if (parameters.GroupBy == InventoryReportGroupByParameter.Item)
             {
                 SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, "TordeniaWarehouse");
             }
@@ -382,9 +382,9 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (parameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.ItemCode:
+                case InventoryReportGroupByParameter.Item:
                 case InventoryReportGroupByParameter.Warehouse:
-                case InventoryReportGroupByParameter.BatchSerialNumber:
+                case InventoryReportGroupByParameter.Batch:
                 case InventoryReportGroupByParameter.StorageLocation:
                     SqlCommandHelper.AddNullColumnWithName(queryStringBuilder, "MasterLUID");
                     queryStringBuilder.Append(", ");

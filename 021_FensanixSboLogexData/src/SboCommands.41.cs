@@ -191,13 +191,13 @@ namespace Fensanix.Sbo.Logex.Data
             if (hasDelivery)
             {
                 queryBuilder.Append("SELECT ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineNum);
                 queryBuilder.Append(", SUM( ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.OpenQty);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.OpenQty);
                 // Open quantity minus locked quantity per sales line. The lock join can return
                 // several rows per line, so SUM of OpenQty repeats the line's open quantity once
                 // per lock row; IFNULL turns a missing lock into 0, e.g. one unlocked line with
@@ -215,18 +215,18 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(" ON ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.ObjType);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.DocEntry);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.LineNum);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineNum);
 
                 queryBuilder.Append("\r\n WHERE ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.LineStatus);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineStatus);
                 queryBuilder.Append(" = ", queryBuilder.AsString("O"));
                 // The first matching proposal line opens the bracket with AND and later ones
                 // switch to OR, so each proposal line adds one ObjType/DocEntry/LineNum triple to
@@ -237,15 +237,15 @@ namespace Fensanix.Sbo.Logex.Data
                     if (proposalLine.BaseType == ((Int32)DocType.delivery).ToString())
                     {
                         queryBuilder.Append(separator);
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.ObjType);
                         queryBuilder.Append(" = " + queryBuilder.AsString(proposalLine.BaseType));
                         queryBuilder.Append(" AND ");
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.DocEntry);
                         // BaseEntry and BaseLine are appended as raw text, so they must hold plain
                         // integer text for the statement to parse.
                         queryBuilder.Append(" = " + proposalLine.BaseEntry);
                         queryBuilder.Append(" AND ");
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineNum);
                         queryBuilder.Append(" = " + proposalLine.BaseLine);
                         queryBuilder.Append(" ) ");
                         separator = "\r\n OR ( ";
@@ -253,11 +253,11 @@ namespace Fensanix.Sbo.Logex.Data
                 }
 
                 queryBuilder.Append("\r\n GROUP BY ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineNum);
             }
 
             if (hasInvoice)
@@ -270,13 +270,13 @@ namespace Fensanix.Sbo.Logex.Data
                 }
                 //Invoices
                 queryBuilder.Append("SELECT ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.LineNum);
                 queryBuilder.Append(", SUM( ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.OpenQty);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.OpenQty);
                 queryBuilder.Append(" ) - SUM( ", queryBuilder.IFNULL, "( ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_DOLL", TordeniaDocumentLineLock.ColumnNames.LockedQuantity);
                 queryBuilder.Append(", 0 ) ) AS ");
@@ -290,15 +290,15 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(" ON ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.ObjType);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.DocEntry);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, TordeniaDocumentLineLock.TordeniaDocumentLineLockTable, TordeniaDocumentLineLock.ColumnNames.LineNum);
                 queryBuilder.Append(" = ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.LineNum);
 
                 // The invoice part has no line status filter, so its WHERE starts with the first
                 // invoice triple; at least one invoice line exists here, because hasInvoice is set
@@ -309,13 +309,13 @@ namespace Fensanix.Sbo.Logex.Data
                     if (proposalLine.BaseType == ((Int32)DocType.invoice).ToString())
                     {
                         queryBuilder.Append(separator);
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.ObjType);
                         queryBuilder.Append(" = " + queryBuilder.AsString(proposalLine.BaseType));
                         queryBuilder.Append(" AND ");
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.DocEntry);
                         queryBuilder.Append(" = " + proposalLine.BaseEntry);
                         queryBuilder.Append(" AND ");
-                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                        SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.LineNum);
                         queryBuilder.Append(" = " + proposalLine.BaseLine);
                         queryBuilder.Append(" ) ");
                         separator = "\r\n OR ( ";
@@ -323,11 +323,11 @@ namespace Fensanix.Sbo.Logex.Data
                 }
 
                 queryBuilder.Append("\r\n GROUP BY ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.ObjType);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.ObjType);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.DocEntry);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.DocEntry);
                 queryBuilder.Append(", ");
-                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLine.ColumnNames.LineNum);
+                SqlCommandHelper.AddTableColumnName(queryBuilder, "INV1", TordeniaPickListProposalLineColumnNames.LineNum);
             }
             return queryBuilder.ToString();
         }
@@ -559,5 +559,131 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.AsIdentifier(TordeniaOITM.Name, TordeniaOITM.ColumnNames.frozenTo),
                 " IS NULL", " OR ", qb.DateTimeCurrent(), " < ", qb.DateTimeAtOffset(1, qb.AsIdentifier(TordeniaOITM.Name, TordeniaOITM.ColumnNames.frozenTo)), " ) )", " )");
         }
+    }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class TordeniaRouteHeader
+    {
+        public static class ColumnNames
+        {
+            public const string Description = "Description";
+            public const string DocEntry = "DocEntry";
+            public const string DocStatus = "DocStatus";
+            public const string LoadingDock = "LoadingDock";
+            public const string RouteDate = "RouteDate";
+            public const string RouteStatus = "RouteStatus";
+        }
+        public const string TordeniaRouteHeaderTable = "TORDENIA_RTHE";
+    }
+    file static class TordeniaPickListHeader
+    {
+        public static class ColumnNames
+        {
+            public const string DocEntry = "DocEntry";
+            public const string DocStatus = "DocStatus";
+            public const string PickListProposalEntry = "PickListProposalEntry";
+            public const string PickPackRemarks = "PickPackRemarks";
+            public const string RouteKey = "RouteKey";
+            public const string WaveKey = "WaveKey";
+        }
+        public const string TordeniaPickListHeaderTable = "TORDENIA_PLHE";
+    }
+    file static class TordeniaPickListProposalHeader
+    {
+        public static class ColumnNames
+        {
+            public const string DocEntry = "DocEntry";
+            public const string DocStatus = "DocStatus";
+        }
+        public const string TordeniaPickListProposalHeaderTable = "TORDENIA_PLPH";
+    }
+    file static class TordeniaLogisticsPollMatrix
+    {
+        public static class ColumnNames
+        {
+            public const string MoveDocEntry = "MoveDocEntry";
+            public const string MoveLineNum = "MoveLineNum";
+            public const string PickListDocEntry = "PickListDocEntry";
+            public const string PickListLineNum = "PickListLineNum";
+        }
+        public const string TordeniaLogisticsPollMatrixTable = "TORDENIA_LPLM";
+    }
+    file static class TordeniaWmsLoadingDock
+    {
+        public static class ColumnNames
+        {
+            public const string Code = "Code";
+            public const string TordeniaWhsCode = "TordeniaWhsCode";
+        }
+        public const string TordeniaWmsLoadingDockTable = "TORDENIA_OSEL";
+    }
+    file static class TordeniaWmsWarehouse
+    {
+        public static class ColumnNames
+        {
+            public const string Code = "Code";
+            public const string SboWhsCode = "SboWhsCode";
+        }
+        public const string TordeniaWmsWarehouseTable = "TORDENIA_OSWH";
+    }
+    file static class TordeniaOITM
+    {
+        public static class ColumnNames
+        {
+            public const string frozenFor = "frozenFor";
+            public const string frozenFrom = "frozenFrom";
+            public const string frozenTo = "frozenTo";
+        }
+        public const string Name = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+    }
+    file static class TordeniaPickListLine
+    {
+        public static class ColumnNames
+        {
+            public const string DocEntry = "DocEntry";
+            public const string LineNum = "LineNum";
+            public const string LineStatus = "LineStatus";
+        }
+        public const string TordeniaPickListLineTable = "TORDENIA_PLLI";
+    }
+    file static class TordeniaMoveLine
+    {
+        public static class ColumnNames
+        {
+            public const string DestLogUnitIdentKey = "DestLogUnitIdentKey";
+            public const string DocEntry = "DocEntry";
+            public const string LineNum = "LineNum";
+            public const string Quantity = "Quantity";
+        }
+        public const string TordeniaMoveLineTable = "TORDENIA_MVLI";
+    }
+    file static class TordeniaDocumentLineLock
+    {
+        public static class ColumnNames
+        {
+            public const string DocEntry = "DocEntry";
+            public const string LineNum = "LineNum";
+            public const string LockedQuantity = "LockedQuantity";
+            public const string ObjType = "ObjType";
+        }
+        public const string TordeniaDocumentLineLockTable = "TORDENIA_DOLL";
+    }
+    file static class TordeniaPickListProposalLineColumnNames
+    {
+        public const string DocEntry = "DocEntry";
+        public const string LineNum = "LineNum";
+        public const string LineStatus = "LineStatus";
+        public const string ObjType = "ObjType";
+        public const string OpenQty = "OpenQty";
+    }
+    file static class DocumentStatus
+    {
+        public const string IS_CLOSED = "C";
+        public const string IS_OPEN = "O";
+    }
+    file enum DocType
+    {
+        invoice = 13,
+        delivery = 17
     }
 }

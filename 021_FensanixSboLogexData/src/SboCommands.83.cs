@@ -1,3 +1,4 @@
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
 namespace Fensanix.Sbo.Logex.Data
 {

@@ -36,33 +36,14 @@ namespace Fensanix.Sbo.Logex.Data
                 case SboObjectType.ProductionOrders:
                     return "WOR1";
 
-                case SboObjectType.INVENTORY_DOCUMENT:
-                case SboObjectType.INVENTORY_COST_PRICE_ADJUSTMENTS:
-                case SboObjectType.INVENTORY_INIT_WHS:
-                case SboObjectType.INVENTORY_UOM_CODE:
-                case SboObjectType.INVENTORY_OPENING_BALANCE:
                 case SboObjectType.PurchaseOrder:
                 case SboObjectType.PurchaseDelivery:
                 case SboObjectType.PurchaseInvoice:
                 case SboObjectType.SalesCreditNote:
-                case SboObjectType.OWOR_WORK_ORDER_COMPLETIONS:
-                case SboObjectType.OWOR_WORK_ORDER_ISSUES:
-                case SboObjectType.ADVANCED_INVENTORY_CONFIG:
                 case SboObjectType.SalesReturn:
                 case SboObjectType.SalesDelivery:
                 case SboObjectType.oInventoryGenEntry:
-                case SboObjectType.QUALITY_COMPLAINT:
                 case SboObjectType.oItems:
-                case SboObjectType.SERIALNUMBERS:
-                case SboObjectType.BATCHNUMBERS:
-                case SboObjectType.QUALITY_CONTROL:
-                case SboObjectType.WHS_WORKBENCH:
-                case SboObjectType.SCRAP_CONFIG:
-                case SboObjectType.OWOR_DISASSEMBLY:
-                case SboObjectType.WORK_ORDER_ISSUE_RETURN:
-                case SboObjectType.INVENTORY_VALUATION_METHOD_SETTINGS:
-                case SboObjectType.WORKDAY:
-                case SboObjectType.WORKDAY_TORDENIA:
                     break;
 
                 default:
@@ -230,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Data
         public static string GetAsnInfoSelectPart(DbTool dbTool)
         {
             var query = dbTool.GetQueryBuilder();
-            query.Select.EscTableColumnName("TORDENIA_ASND", Documents.ASN.InternalKey).Comma
+            query = query.Select.EscTableColumnName("TORDENIA_ASND", Documents.ASN.InternalKey).Comma
                  .Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull(
                      "TORDENIA_ASND", Documents.ASN.BaseEntry, Documents.ASN.BaseEntry)).Comma
                  .Append(SboRecordsetHelper.GetSelectPartsColumnAndIsColumnNull(
@@ -550,5 +531,100 @@ namespace Fensanix.Sbo.Logex.Data
             return query.ToString();
         }
         #endregion
+    }
+
+    // Names of the tables and columns the queries above are built from.
+    file static class Documents
+    {
+        public static class ASN
+        {
+            public const string BaseEntry = "BaseEntry";
+            public const string BaseLine = "BaseLine";
+            public const string BaseType = "BaseType";
+            public const string BatchNumber = "BatchNumber";
+            public const string BeasItemVersion = "BeasItemVersion";
+            public const string BestBeforeDate = "BestBeforeDate";
+            public const string CardCode = "CardCode";
+            public const string CardName = "CardName";
+            public const string GroupBy = "GroupBy";
+            public const string InternalBatchNumber = "InternalBatchNumber";
+            public const string InternalKey = "InternalKey";
+            public const string IsLogisticCarrier = "IsLogisticCarrier";
+            public const string ItemCode = "ItemCode";
+            public const string LineStatus = "LineStatus";
+            public const string LogUnitIdentKey = "LogUnitIdentKey";
+            public const string LogisticCarrierCode = "LogisticCarrierCode";
+            public const string MasterLogUnitIdentKey = "MasterLogUnitIdentKey";
+            public const string MasterSSCC = "MasterSSCC";
+            public const string Quantity = "Quantity";
+            public const string QuantityPerUom = "QuantityPerUom";
+            public const string QuantityUom2 = "QuantityUom2";
+            public const string ReasonCode = "ReasonCode";
+            public const string ReasonFreeText = "ReasonFreeText";
+            public const string SSCC = "SSCC";
+            public const string StorLocCode = "StorLocCode";
+            public const string UF1 = "UF1";
+            public const string UF2 = "UF2";
+            public const string UF3 = "UF3";
+            public const string UnitPrice = "UnitPrice";
+            public const string Uom = "Uom";
+            public const string Uom2 = "Uom2";
+            public const string Usage = "Usage";
+        }
+        public static class PLLine
+        {
+            public const string ForceBatch = "ForceBatch";
+            public const string LineNum = "LineNum";
+            public const string OriginalPickListLineNum = "OriginalPickListLineNum";
+        }
+    }
+    file static class SerialNumberTransaction
+    {
+        public const string InStock = "InStock";
+        public const string InternalKey = "InternalKey";
+        public const string ItemCode = "ItemCode";
+        public const string ItriKey = "ItriKey";
+        public const string LUID = "LUID";
+        public const string ReservationBaseEntry = "ReservationBaseEntry";
+        public const string ReservationBaseType = "ReservationBaseType";
+        public const string Status = "Status";
+    }
+    file static class SboColumnNames
+    {
+        public const string Code = "Code";
+        public const string DocEntry = "DocEntry";
+        public const string ItemCode = "ItemCode";
+        public const string LineNum = "LineNum";
+        public const string ParentCode = "ParentCode";
+        public const string TordeniaUserCode = "TordeniaUserCode";
+    }
+    file static class ItriReader
+    {
+        public const string BatchNumber = "BatchNumber";
+        public const string BestBeforeDate = "BestBeforeDate";
+        public const string InternalBatchNumber = "InternalBatchNumber";
+        public const string InternalKey = "InternalKey";
+    }
+    file static class MovementLog
+    {
+        public const string BaseEntry = "BaseEntry";
+        public const string BaseType = "BaseType";
+        public const string SrcStorLocCode = "SrcStorLocCode";
+    }
+    file static class Item
+    {
+        public const string U_TORDENIA_CSOR = "U_TORDENIA_CSOR";
+    }
+    file static class SerialNumberPoolType
+    {
+        public const string Code = "Code";
+        public const string CreateDateTime = "CreateDateTime";
+        public const string DocStatus = "DocStatus";
+        public const string SortingSequence = "SortingSequence";
+    }
+    file static class SboTableNames
+    {
+        public const string OWOR = "OWOR";
+        public const string TORDENIA_TCUS = "TORDENIA_TCUS";
     }
 }

@@ -83,14 +83,14 @@ namespace Fensanix.Foundation.Data.Sbo
         /// <summary>
         /// Returns an open database connection.
         /// When a transaction exists a database connection that has been established for the current transaction may be returned, for specific implementations.
-        /// The default preferred connection type is TordeniaDbConnectionType.
+        /// The default preferred connection type is TordeniaDbConnectionType.Default.
         /// the default SBO user and password are used as connection credentials.
         /// 
         /// </summary>
         /// <param name="preferredType">Db Connection Type</param>
         /// <param name="sboUsername">Custom sboUsername</param>
         /// <param name="sboPassword">Custom sboPassword</param>
-        public TordeniaDbConnection GetOpenDbConnection(TordeniaDbConnectionType preferredType, String sboUsername = null, String sboPassword = null)
+        public TordeniaDbConnection GetOpenDbConnection(TordeniaDbConnectionType preferredType = TordeniaDbConnectionType.Default, String sboUsername = null, String sboPassword = null)
         {
 
             // Locks the per-transaction map so concurrent callers in the same transaction cannot

@@ -29,5 +29,21 @@ namespace Fensanix.Foundation.Data.Sbo
 
             return dataTable;
         }
+
+        /// <summary>
+        /// Validate.HasOnlyOneRecord on the recordset: throws unless it holds exactly one row.
+        /// </summary>
+        public static void HasOnlyOneRecord(this BusinessObjects.ISboRecordset recordset, string parameterName)
+        {
+            Validate.HasOnlyOneRecord(recordset, parameterName);
+        }
+
+        /// <summary>
+        /// SboRecordsetHelper.ConvertRecordsetToDataSet on the recordset.
+        /// </summary>
+        public static DataSet ConvertRecordsetToDataSet(this BusinessObjects.ISboRecordset recordset, Fensanix.Foundation.Diagnostics.ILog log)
+        {
+            return Utilities.SboRecordsetHelper.ConvertRecordsetToDataSet(log, recordset);
+        }
     }
 }

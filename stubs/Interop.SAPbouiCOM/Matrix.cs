@@ -573,7 +573,8 @@ namespace SAPbouiCOM
         internal GridColumn(string uid)
         {
             UniqueID = uid;
-            TitleObject = new ColumnTitle();
+            // As in the client, a column made from its data table is titled with the column's name.
+            TitleObject = new ColumnTitle { Caption = uid };
             ValidValues = new ValidValues();
             Visible = true;
             Editable = true;

@@ -17,7 +17,7 @@ namespace Fensanix.Foundation.Utilities
         /// </summary>
         private static CultureInfo s_lastCultureInfo = Thread.CurrentThread.CurrentUICulture;
 
-        public static String GetMessage(Localizer localizer, string localizationKey, params object[] args)
+        public static String GetMessage(this Localizer localizer, string localizationKey, params object[] args)
         {
             if (localizer != null && localizationKey != null)
             {
@@ -51,7 +51,7 @@ namespace Fensanix.Foundation.Utilities
         /// nothing is found the formatted key is returned. Unlike GetMessage, a null key throws
         /// from String.Format.
         /// </summary>
-        public static String GetMessageWithParameterizedKey(Localizer localizer, string localizationKey, params object[] args)
+        public static String GetMessageWithParameterizedKey(this Localizer localizer, string localizationKey, params object[] args)
         {
             if (localizer != null)
             {

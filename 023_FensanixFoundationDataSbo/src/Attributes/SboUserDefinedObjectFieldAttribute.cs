@@ -23,6 +23,14 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         {
         }
 
+        /// <summary>
+        /// The bare form marks a field of the default form, not of the find form.
+        /// </summary>
+        public SboUserDefinedObjectFieldAttribute()
+            : this(true)
+        {
+        }
+
         public bool ShowInDefaultForm
         {
             get

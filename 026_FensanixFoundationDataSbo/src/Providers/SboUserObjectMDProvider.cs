@@ -330,7 +330,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers {
 			return sb.ToString();
 		}
 		
-		public void AddUpdateData(object bo,string[] searchColumns,object[] searchValues) {
+		public void AddUpdateData(object bo,string[] searchColumns = null,object[] searchValues = null) {
 			AddUpdateData(bo,searchColumns,searchValues,false);
 		}
 		

@@ -274,7 +274,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// </summary>
         /// <param name="value"></param>
         /// <returns>DateTime</returns>
-        public static DateTime ConvertBoundEditTextValueToDate(string value)
+        public static DateTime ConvertBoundEditTextValueToDate(this string value)
         {
             // Edit text values bound to date fields use the yyyyMMdd form, e.g. "20240131".
             // ParseExact with a null provider uses the current culture.

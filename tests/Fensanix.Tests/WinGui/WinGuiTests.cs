@@ -231,6 +231,38 @@ namespace Fensanix.Tests.WinGui
         }
 
         [Fact]
+        public void CodeEditorFindsFromTheCaretBothWaysAndColoursTheSyntax()
+        {
+            var editor = new WinSbo.CodeEditor { Text = "int a; // int\nint b;" };
+            using (Host(editor))
+            {
+                editor.Select(0, 0);
+                Assert.True(editor.FindText("int", RichTextBoxFinds.None));
+                Assert.Equal(0, editor.SelectionStart);
+                Assert.True(editor.FindText("int", RichTextBoxFinds.None));
+                Assert.Equal(10, editor.SelectionStart);
+                Assert.True(editor.FindText("int", RichTextBoxFinds.Reverse));
+                Assert.Equal(0, editor.SelectionStart);
+                Assert.False(editor.FindText("int", RichTextBoxFinds.Reverse));
+
+                editor.ResetSyntax();
+                editor.Select(0, 3);
+                Assert.Equal(Color.Blue, editor.SelectionColor);
+                editor.Select(10, 3);
+                Assert.Equal(Color.Green, editor.SelectionColor);
+            }
+        }
+
+        [Fact]
+        public void DatePickerGivesTheDateAloneUnlessTold()
+        {
+            var picker = new WinSbo.DateTimePicker { Value = new DateTime(2024, 5, 6, 7, 8, 9) };
+            Assert.Equal(new DateTime(2024, 5, 6), picker.Value);
+            picker.OnlyReturnDate = false;
+            Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 9), picker.Value);
+        }
+
+        [Fact]
         public void SboBistableButtonTogglesOnClick()
         {
             var button = new WinSbo.Button { Bistable = true, GradientColorOne = Color.White, GradientColorTwo = Color.Gray };

@@ -13,6 +13,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
         [Description("From MRP")]
         MRP = 1,
         [Description("From Sales order")]
-        SalesOrder = 2
+        SalesOrder = 2,
+        [Description("From Bill of materials")]
+        BillOfMaterials = 3
     }
 }

@@ -39,6 +39,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         {
         }
 
+        /// <summary>
+        /// Sets Connection (and so checks its type).
+        /// </summary>
+        protected SboProvider(TordeniaDbConnection conn)
+        {
+            Connection = conn;
+        }
+
         protected virtual void ValidateConnectionType()
         {
         }

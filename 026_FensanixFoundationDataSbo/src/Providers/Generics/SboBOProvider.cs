@@ -17,6 +17,10 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
+        protected SboBOProvider() { }
+
+        protected SboBOProvider(TordeniaDbConnection conn) : base(conn) { }
+
         #region Business object methods
 
         /// <summary>

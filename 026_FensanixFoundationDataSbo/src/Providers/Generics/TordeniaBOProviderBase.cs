@@ -33,6 +33,10 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 		/// </summary>
 		private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
+		protected TordeniaBOProviderBase() { }
+
+		protected TordeniaBOProviderBase(TordeniaDbConnection conn) : base(conn) { }
+
 		#region DELEGATES
 
 		/// <summary>

@@ -27,6 +27,8 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         /// </summary>		
         protected TordeniaBOProviderInternalDb() : base() { }
 
+        protected TordeniaBOProviderInternalDb(TordeniaDbConnection conn) : base(conn) { }
+
         /// <summary>
         /// Deletes the BO in the database.
         /// </summary>

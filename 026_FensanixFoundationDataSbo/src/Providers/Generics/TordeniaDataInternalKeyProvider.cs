@@ -28,6 +28,8 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         /// </summary>		
         protected TordeniaDataInternalKeyProvider() : base() { }
 
+        protected TordeniaDataInternalKeyProvider(TordeniaDbConnection conn) : base(conn) { }
+
         /// <summary>
         /// Instantiates a new BO corresponding to the provider.
         /// </summary>

@@ -22,6 +22,10 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         {
         }
 
+        protected TordeniaUserTableMasterDataProvider(TordeniaDbConnection conn) : base(conn)
+        {
+        }
+
         public override T GetBO(string key, bool updateLock)
         {
             s_log.DebugFormat("Getting BO of a user table master data with key '{0}'", key);

@@ -49,7 +49,8 @@ namespace Fensanix.Tests.LogexData.Logic
         public void MoveOrderHeadersAreFilteredOnlyOnTheGivenValues()
         {
             string all = SboCommands.GetMoveOrderHeaders(Hana()).ToString();
-            Assert.EndsWith("WHERE 1 = 1", all.Trim());
+            Assert.Contains("WHERE 1 = 1 ORDER BY", all);
+            Assert.DoesNotContain(" AND ", all);
 
             string filtered = SboCommands.GetMoveOrderHeaders(Hana(), moveOrderStatus: TordeniaMoveOrderStatus.PartiallyMoved,
                 moveOrderType: TordeniaMoveOrderType.PutAwayProduction).ToString();
@@ -73,7 +74,8 @@ namespace Fensanix.Tests.LogexData.Logic
             string query = Internal("GetMoveOrderDocEntryForLUID", 42, TordeniaMoveOrderType.PutAway, TordeniaMoveOrderStatus.NothingMoved, CultureInfo.InvariantCulture);
             Assert.Contains("\"TORDENIA_MOLI\".\"SrcLogUnitIdentKey\" = 42", query);
             Assert.Contains("\"TORDENIA_MOHE\".\"MoveOrderType\" = N'A'", query);
-            Assert.True(query.Contains("\"TORDENIA_MOHE\".\"MoveOrderStatus\" = N'N'"), query);
+            // Y and N go out as plain literals, every other text as a unicode literal.
+            Assert.Contains("\"TORDENIA_MOHE\".\"MoveOrderStatus\" = 'N'", query);
             Assert.Contains("\"TORDENIA_MOHE\".\"DocStatus\" = N'O'", query);
             // The caller takes the first row, so the oldest order must come first.
             Assert.EndsWith("ORDER BY \"TORDENIA_MOHE\".\"DocEntry\"", query);
