@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Enums;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
@@ -10,9 +9,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Resources;
-using Fensanix.Sbo.Logex.Data.HD.MasterData;
 using System.Linq;
-using Fensanix.Sbo.Logex.Data.HD.Transactions.PurchaseOrder;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.DbClient;
 

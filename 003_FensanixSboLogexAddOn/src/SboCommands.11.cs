@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.AddOn
     /// <summary>
     /// Class that provides methods for making SQL commands.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         /// <summary>
         /// Builds the open sales order list for orders that are not yet fully packed. A null or

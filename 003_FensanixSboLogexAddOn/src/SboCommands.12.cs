@@ -2,7 +2,6 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Data.Common.Enumerations;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -14,7 +13,7 @@ namespace Fensanix.Sbo.Logex.AddOn
     /// Builds the SQL text for the warehouse add-on's sales document checks, dock lists, pick list
     /// links and batch attributes. Each method returns only the statement text and never runs it.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
 		/// <summary>
 		/// Returns sales orders ("17") and invoices ("13") from the given list that have no row in
@@ -170,9 +169,9 @@ namespace Fensanix.Sbo.Logex.AddOn
 
             if (orderFound)
             {
-                // NoOptParent is set before the select and NoOptChild after it. The same pairing
+                // Translate is set before the select and TranslateOff after it. The same pairing
                 // is repeated around each OR group below, and the pairs must stay in this order.
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptParent);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.Translate);
 
                 // IFNULL turns the locked quantity into 0 when TORDENIA_DOLL has no row for the line,
                 // because the join to T0 is a LEFT join.
@@ -187,7 +186,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                    Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("T0", "LockedQuantity"),
                    Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeColumnName("LockedQuantity"));
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptChild);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.TranslateOff);
 
                 statement.AppendFormat("\r\n FROM {0}",
                     Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableName("RDR1"));
@@ -251,7 +250,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         SqlCommandHelper.EscapeTableColumnName("RDR1", "ObjType"),
                         SqlCommandHelper.FormatAndEscapeColumnValue("17", cultureInfo));
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptParent);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.Translate);
 
                 // A line counts as partial when its locked total is below OpenQty and its document
                 // has at least one proposal. For example, 5 locked against 10 open qualifies.
@@ -266,7 +265,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                             SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "ObjType"),
                             SqlCommandHelper.FormatAndEscapeColumnValue("17", cultureInfo)));
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptChild);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.TranslateOff);
 
                 // This closes the parenthesis opened by the clause above. The two pieces are one
                 // OR group and must be edited together.
@@ -284,7 +283,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 
             if (invoiceFound)
             {
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptParent);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.Translate);
 
                 // Mirrors the order select, but uses alias T1 and the invoice tables. The invoice
                 // part has no join to TORDENIA_OITM_MANAGED_BY_TORDENIA.
@@ -299,7 +298,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                    Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("T1", "LockedQuantity"),
                    Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeColumnName("LockedQuantity"));
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptChild);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.TranslateOff);
 
                 statement.AppendFormat("\r\n FROM {0}",
                     Fensanix.Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableName("INV1"));
@@ -359,7 +358,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         SqlCommandHelper.EscapeTableColumnName("T1", "LineNum"));
 
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptParent);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.Translate);
 
                 // This group compares the locked total with INV1.Quantity, while the group above
                 // uses OpenQty. It is ANDed with the group above.
@@ -373,7 +372,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                             SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "ObjType"),
                             SqlCommandHelper.FormatAndEscapeColumnValue("13", cultureInfo)));
 
-                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.NoOptChild);
+                statement.Flags(Fensanix.Foundation.Data.DbClient.QBF.TranslateOff);
 
                 statement.AppendFormat("\r\n  OR (  {0} + {1} ) <> {2} )",
                         SqlCommandHelper.EscapeTableColumnName("INV1", "OpenQty"),

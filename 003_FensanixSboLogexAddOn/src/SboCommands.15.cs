@@ -187,7 +187,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 
 			if (requisition)
 			{
-				cmd.Flags(QBF.EXCLUDE_FIRST_FLAGS_SEP);
+				cmd.Flags(QBF.Translate);
 				// IFNULL reports 0 locked for lines that have no lock rows, instead of null.
 				cmd.AppendFormat("SELECT {0}, {1}, {2}, {3}, {4}, {5}, {6}, IFNULL({7},0) AS {8}",
 					new object[]
@@ -203,7 +203,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 						SqlCommandHelper.EscapeColumnName("LockedQuantity")
 					}
 					);
-				cmd.Flags(QBF.NEW_LINE_SEP);
+				cmd.Flags(QBF.TranslateOff);
 				cmd.AppendFormat("\r\n FROM {0}", 
 					new object[]
 					{
@@ -269,7 +269,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 						SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", cultureInfo)
 					}
 					);
-				cmd.Flags(QBF.EXCLUDE_FIRST_FLAGS_SEP);
+				cmd.Flags(QBF.Translate);
 				// First case: the line is locked for less than its open quantity, and its document
 				// already has at least one proposal lock row, which makes it partial.
 				cmd.AppendFormat("\r\n  AND ( ( IFNULL( {0}, 0) < {1} AND {2} IN ( {3} ) )"
@@ -283,7 +283,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 						, SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", cultureInfo)
 					)
 				);
-				cmd.Flags(QBF.NEW_LINE_SEP);
+				cmd.Flags(QBF.TranslateOff);
 				// Second case: open plus delivered quantity differs from the ordered quantity.
 				// With no delivery line, DLN1.Quantity is null, the sum is null, and this test is
 				// not true.

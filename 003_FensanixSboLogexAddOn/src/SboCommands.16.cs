@@ -6,7 +6,6 @@ namespace Fensanix.Sbo.Logex.AddOn
     using System.Text;
     using Fensanix.Foundation.Data.DbClient;
     using Fensanix.Foundation.Data.SqlClient;
-    using Fensanix.Foundation.SboGui.Result;
 
     public static partial class SboCommands
     {

@@ -313,7 +313,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             query.Append(" WHERE ");
 
             // Only Production selects pick list types flagged 'Y' in U_TORDENIA_PROD.
-            // PickingAndDelivering, PickingAndReturn and WhsTransferProd all select types flagged
+            // Sales, WhsTransfer and WhsTransferProd all select types flagged
             // 'N'.
             switch (objectType)
             {
@@ -323,13 +323,13 @@ namespace Fensanix.Sbo.Logex.AddOn
                     query.Append(SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureInfo));
                     break;
 
-                case TordeniaPickObjectType.PickingAndDelivering:
+                case TordeniaPickObjectType.Sales:
                     query.Append(SqlCommandHelper.EscapeTableColumnName("@TORDENIA_PLTY", "U_TORDENIA_PROD"));
                     query.Append(" = ");
                     query.Append(SqlCommandHelper.FormatAndEscapeColumnValue("N", cultureInfo));
                     break;
 
-                case TordeniaPickObjectType.PickingAndReturn:
+                case TordeniaPickObjectType.WhsTransfer:
                     query.Append(SqlCommandHelper.EscapeTableColumnName("@TORDENIA_PLTY", "U_TORDENIA_PROD"));
                     query.Append(" = ");
                     query.Append(SqlCommandHelper.FormatAndEscapeColumnValue("N", cultureInfo));

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.SqlClient;
 using Diagnostics = Fensanix.Foundation.Diagnostics;
 
@@ -14,7 +13,7 @@ namespace Fensanix.Sbo.Logex.AddOn {
   /// Builds SQL text for the add-on's queries. Table and column names go through the escape
   /// helpers, and literal values are quoted by the builder or embedded as parameters.
   /// </summary>
-  public static class SboCommands {
+  public static partial class SboCommands {
 
     /// <summary>
     /// Returns pick list headers whose DocEntry is in the given collection, ordered by DocEntry.

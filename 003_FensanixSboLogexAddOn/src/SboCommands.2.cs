@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -561,14 +559,14 @@ namespace Fensanix.Sbo.Logex.AddOn
 			builder.AddTableColumnName("T_LUID",
 				"ItemCode");
 
-			// None orders by proposal line number just as BaseDocumentLine does. Any other enum
+			// DocDueDate orders by proposal line number just as DocEntry does. Any other enum
 			// value adds no ORDER BY, so the row order is then not defined.
-			if (orderBy == BaseDocumentOrderBy.None || orderBy == BaseDocumentOrderBy.BaseDocumentLine)
+			if (orderBy == BaseDocumentOrderBy.DocDueDate || orderBy == BaseDocumentOrderBy.DocEntry)
 			{
 				builder.Append("\r\n ORDER BY ");
 				builder.AddTableColumnName("T_DOC", "LineNum");
 			}
-			else if (orderBy == BaseDocumentOrderBy.ShipDateAndItemCode)
+			else if (orderBy == BaseDocumentOrderBy.LineDeliveryDate_DocEntry)
 			{
 				// Item, base document and line numbers follow ShipDate as tie-breakers, so lines
 				// with the same ship date always come out in a fixed order.

@@ -5,13 +5,11 @@ namespace Fensanix.Sbo.Logex.AddOn
   using System.Collections.Generic;
   using System.Globalization;
   using Foundation.Data.DbClient;
-  using Sbo.Logex.Data.Constants;
   using Shared.Enums;
   using System.Text;
   using System.Collections;
   using Foundation.Data.Sbo.Utilities;
   using Foundation.Data.Sbo.DataObjects;
-  using Foundation.Data.Sbo.DataObject;
   using Shared;
 
   /// <summary>

@@ -2,27 +2,10 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.Common.ItemMasterData;
-using Fensanix.Foundation.Data.Common.Location;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Common;
-using Fensanix.Foundation.Data.DbClient.Filters;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Foundation.Data.Sbo.Common.Serialization.MasterData;
-using Fensanix.Foundation.Data.Sbo.Common.WhsTransfer;
-using Fensanix.Foundation.Data.Sbo.Formating;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Utility;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Common.Enums;
-using Fensanix.Sbo.Logex.Data.Common.Setup;
-using Fensanix.Sbo.Logex.Data.Common.SpecialLogisticProcesses.SalesReturn;
-using Fensanix.Sbo.Logex.Data.Common.SpecialLogisticProcesses.PurchasingReturn;
-using Fensanix.Sbo.Logex.Data.Common.WhsTransfer;
-using Fensanix.Sbo.Logex.Data.Sbo;
 using Fensanix.Foundation.Data;
 
 namespace Fensanix.Sbo.Logex.AddOn
@@ -70,14 +53,14 @@ namespace Fensanix.Sbo.Logex.AddOn
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.BaseType), ", ",
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.BaseLine), ", ",
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.BaseEntry),
-                                QBF.APPEND_SPACE,
+                                QBF.Translate,
                                 string.Format(", COALESCE ({0},{1},{2},{3}, '0' ) AS {4}",
                                               queryBuilder.AsIdentifier("RDR1", "VisOrder"),
                                               queryBuilder.AsIdentifier("INV1", "VisOrder"),
                                               queryBuilder.AsIdentifier("WTQ1", "VisOrder"),
                                               queryBuilder.AsIdentifier("WOR1", "VisOrder"),
                                               queryBuilder.AsIdentifier("VisOrder")),
-                                QBF.APPEND_NEWLINE,
+                                QBF.TranslateOff,
                                 "\r\n FROM ",
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI),
                                 queryBuilder.WITH_NOLOCK,
@@ -98,7 +81,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                                 queryBuilder.AsIdentifier("TotalOpenQuantity"), ", SUM( ",
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.OriginalQuantity), " ) AS ",
                                 queryBuilder.AsIdentifier("TotalOriginalQuantity"),
-                                QBF.APPEND_SPACE,
+                                QBF.Translate,
                                 string.Format(", CASE WHEN {0} = {1} THEN SUM({2}) ELSE IFNULL(SUM({3}), SUM({4})) END - SUM({5}) AS {6}",
                                               queryBuilder.AsIdentifier(Tables.TORDENIA_PLHE, HDT.DocStatus),
                                               queryBuilder.AsString("O"),
@@ -107,7 +90,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                                               queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.QtyPacked),
                                               queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI, LDT.OriginalQuantity),
                                               queryBuilder.AsIdentifier("TotalVariance")),
-                                QBF.APPEND_NEWLINE,
+                                QBF.TranslateOff,
                                 "\r\n    FROM ",
                                 queryBuilder.AsIdentifier(Tables.TORDENIA_PLLI),
                                 queryBuilder.WITH_NOLOCK,

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             string condition = "\r\n WHERE ";
             switch (type)
             {
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.REPLENISHMENTTASK:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                     queryBuilder.Clear();
                     queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     queryBuilder.Append(condition);
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
                     }
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.MANUALTRANSFERTASK:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Route:
                     queryBuilder.AppendFormat("SELECT {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     // TORDENIA_OSEL and TORDENIA_OSWH are joined only when filtering by warehouse, because
                     // only the filter below reads TORDENIA_OSWH. The join path is loading dock, then
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 
                     #endregion
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PUTAWAY:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickList:
                     queryBuilder.Clear();
                     queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     // Joins through the destination storage location to reach its warehouse, only
@@ -175,7 +175,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
                     }
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.COUNTINGCYCLE:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickListProposal:
                     queryBuilder.Clear();
                     queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     // Same join path as PUTAWAY, through the destination storage location, and
@@ -236,7 +236,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
                     }
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.STORAGEMOVE:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.MoveOrder:
                     queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     if (sboWarehouses != null && sboWarehouses.Count > 0)
                     {
@@ -294,7 +294,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
                     }
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PICKTASK:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
                     queryBuilder.Clear();
                     // DISTINCT is needed because the TORDENIA_SSHL join below gives one row per line,
                     // so a document with several lines would show once per line.
@@ -366,7 +366,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                         queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
                     }
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.REPLENISHMENTTASKPICK:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                     queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
 
                     condition = "\r\n WHERE ";

@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.AddOn
     /// opens no connection. Item codes and other values are inlined as escaped literals through the
     /// helpers rather than passed as parameters.
     /// </summary>
-    public static class SboCommands
+    public static partial class SboCommands
     {
         #region MatDetails queries
 
@@ -359,7 +359,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             // warehouse locations instead of using the recursive CTE below. The caller must
             // execute preQueryForHana first, on the same connection, before running the returned
             // query. For other servers preQueryForHana stays null.
-            bool isHana = dbTool.DbServerType == Foundation.Data.DbClient.DbServerType.Type_Hana;
+            bool isHana = dbTool.DbServerType == Foundation.Data.DbClient.DbServerType.HANA;
             preQueryForHana = null;
 
             var builder = dbTool.GetQueryBuilder();

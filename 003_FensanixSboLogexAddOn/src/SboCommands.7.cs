@@ -1,27 +1,14 @@
-using Fensanix.Foundation.Common.Constants.UDTColumns;
-using Fensanix.Foundation.Common.Constants.UDTs;
-using Fensanix.Foundation.Common.Exceptions;
-using Fensanix.Foundation.Common.Extensions;
-using Fensanix.Foundation.Common.NoLockWrapper;
-using Fensanix.Foundation.Data.ConnectionFactory;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.SboClient.TORDENIA;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Common.Log;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Common.Constants.UDO;
-using Fensanix.Sbo.Logex.Data.Common.Constants.UDTs;
-using Fensanix.Sbo.Logex.Data.Configurations;
-using Fensanix.Sbo.Logex.Data.Database;
-using Fensanix.Sbo.Logex.Data.Exceptions;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using LogExSboCommands = Fensanix.Sbo.Logex.Data.SboCommands;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.AddOn
 {
@@ -350,7 +337,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             {
                 switch (objectType)
                 {
-                    case (int)TordeniaSboObjectType.oDeliveryNotes:
+                    case (int)SboObjectType.SalesDelivery:
                         documentTableName = "ODLN";
                         documentLineTableName = "DLN1";
                         break;

@@ -1,24 +1,12 @@
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Common.Context;
-using Fensanix.Foundation.Common.Context.SBO;
-using Fensanix.Foundation.Common.Sfw;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Foundation.Data.Sbo.Helpers;
-using Fensanix.Foundation.Data.Sbo.Sfw;
-using Fensanix.Foundation.Data.Sbo.Sfw.DAO;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Licensing.Licensing;
 using Fensanix.Foundation.SboGui;
-using Fensanix.Foundation.SboGui.Sfw;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Sbo.Sfw;
-using Fensanix.Sbo.Logex.Data.Sbo.Sfw.DAO;
 using Fensanix.Sbo.Logex.Shared;
 using SAPbobsCOM;
 using System;
@@ -29,7 +17,6 @@ using System.Data.Odbc;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using static Fensanix.Foundation.WinGui.Sbo.ModuleManager;
 
 /// <summary>
 /// Contains the commands executed by the SBO UI Controllers and the helper methods used to perform the specific queries and operations.
@@ -55,7 +42,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             query.Append(SqlCommandHelper.EscapeTableColumnNameWithAlias(SAPTableNames.ORDR, SAPColumnNames.CardCode, SAPColumnNames.CardCode));
             query.Append(", ");
             query.Append(SqlCommandHelper.EscapeTableColumnNameWithAlias(SAPTableNames.ORDR, SAPColumnNames.CardName, SAPColumnNames.CardName));
-            query.Flags(QBF.QBF_GROUP_BY);
+            query.Flags(QBF.Translate);
 
             // AINL quantity stays outside SUM because the AINL subquery already returns one total
             // per customer and item, and it is listed in GROUP BY. Summing it would count it once
@@ -82,7 +69,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                        SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.DOLL, TordeniaColumnNames.LockedQuantity),
                        SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.AINL, TordeniaColumnNames.Quantity),
                        SqlCommandHelper.EscapeColumnName("Quantity"));
-            query.Flags(QBF.QBF_CLOSE_ALIAS);
+            query.Flags(QBF.TranslateOff);
 
             // Grouping also uses the warehouse, so one customer can appear once per warehouse.
             query.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(SAPTableNames.RDR1, SAPColumnNames.WhsCode, "SboWhsCode"));
@@ -271,7 +258,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             query.Append(SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.INLD, TordeniaColumnNames.Quantity));
 
             query.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName(SAPTableNames.RDR1, SAPColumnNames.WhsCode));
-            query.Flags(QBF.QBF_GROUP_BY);
+            query.Flags(QBF.Translate);
 
             // A row is kept only while the remainder stays above zero after the INLD quantity is
             // also taken off. Fully locked or reserved customers therefore drop out. With the
@@ -284,7 +271,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                    SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.DOLL, TordeniaColumnNames.LockedQuantity),
                    SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.AINL, TordeniaColumnNames.Quantity),
                    SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.INLD, TordeniaColumnNames.Quantity));
-            query.Flags(QBF.QBF_CLOSE_ALIAS);
+            query.Flags(QBF.TranslateOff);
 
             // Rows come out per customer, then per warehouse, matching the grouping order.
             query.Append("\r\n ORDER BY ");

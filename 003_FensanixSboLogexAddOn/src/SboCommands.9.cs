@@ -2,18 +2,14 @@ using System;
 using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Exceptions;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Logex.Data.Exceptions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
+using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
 using Fensanix.Sbo.Logex.Data;
 using System.Collections.ObjectModel;
-using Fensanix.Sbo.Logex.Shared.PocoHelpers;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Common.Configuration.Xml;
-using Fensanix.Foundation.Data.Sbo.Common.DataObjects;
 
 namespace Fensanix.Sbo.Logex.AddOn
 {
@@ -66,10 +62,10 @@ namespace Fensanix.Sbo.Logex.AddOn
             sb.Append(", ");
             SqlCommandHelper.AddTableColumnNameWithAs(sb, "OIBT", "ExpDate", "ExpDate");
 
-            // The reverse-double-quotes flag is set on the builder before the raw AppendFormat
-            // fragments, so the hand-written SQL with IFNULL picks up the builder's quote handling
+            // Translation is switched on before the raw AppendFormat
+            // fragments, so the hand-written SQL with IFNULL is translated to the database's dialect
             // rather than being appended verbatim.
-            sb.Flags(QBF.REVERSE_DOUBLE_QUOTES);
+            sb.Flags(QBF.Translate);
             // Open quantity is converted to inventory units by multiplying with items per unit; a
             // missing NumPerMsr counts as 1, so an open quantity of 5 with NumPerMsr 12 gives 60,
             // and with NumPerMsr null gives 5.
@@ -78,9 +74,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             // label form begins with the whole open quantity to deliver.
             sb.AppendFormat(", ({0} * IFNULL({1},1)) AS {2} ", SqlCommandHelper.EscapeTableColumnName(detailTableName, "OpenQty"), SqlCommandHelper.EscapeTableColumnName(detailTableName, "NumPerMsr"), SqlCommandHelper.EscapeColumnName("QuantityToDeliver"));
 
-            // The flag is switched before the CAST fragment, so the rest of the query is built
-            // under the single-quote setting and not the double-quote one.
-            sb.Flags(QBF.SAPIGNORE_SINGLE_QUOTES);
+            // Translation is switched off before the CAST fragment, so the rest of the query is
+            // appended as written.
+            sb.Flags(QBF.TranslateOff);
             // PackQty is cast to INT, so any fractional pack quantity is cut off before it becomes
             // the number of load units.
             sb.AppendFormat(", CAST ( {0} AS INT) AS {1} ", SqlCommandHelper.EscapeTableColumnName(detailTableName, "PackQty"), SqlCommandHelper.EscapeColumnName("NumberOfLUID"));

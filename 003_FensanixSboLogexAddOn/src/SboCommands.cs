@@ -3,33 +3,23 @@ using System.Linq;
 using SAPbobsCOM;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Common.MultiLanguage;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Gui;
-using Fensanix.Foundation.Gui.UserInput;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Data;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.FastMovingItems;
-using Fensanix.Sbo.Logex.Data.DataObjects.StackingGoods;
 using Fensanix.Sbo.Logex.Data.Reports;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Gui;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Data.Translations;
-using Fensanix.Sbo.Logex.Data.DataObjects.SalesCases;
 
 namespace Fensanix.Sbo.Logex.AddOn
 {
-	public static class SboCommands
+	public static partial class SboCommands
 	{
         /// <summary>
         /// Returns the SQL text, not a command, listing every line of one picking proposal with its
@@ -99,21 +89,21 @@ namespace Fensanix.Sbo.Logex.AddOn
             qb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("T_DOC"));
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("TORDENIA_OITM_MANAGED_BY_TORDENIA", "CodeBars", "CodeBars");
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             // Free quantity on the source line is OpenQty minus the locked quantity, and a missing
             // lock counts as 0. For example, OpenQty 10 with LockedQuantity 4 gives 6, and with no
             // TORDENIA_DOLL row it gives 10.
             qb.AppendFormat(", {0} - IFNULL( {1}, 0 ) AS {2} ", SqlCommandHelper.EscapeTableColumnName("T_DOC", "OpenQty"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "LockedQuantity"), SqlCommandHelper.EscapeColumnName("FreeQuantityOnSalesOrderLine"));
             
             
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("TORDENIA_ITRI", "BatchNumber", "BatchNumber");
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("TORDENIA_ITRI", "BestBeforeDate", "BestBeforeDate");
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("OSLP", "SlpName", "SalesEmployee");
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             qb.AppendFormat(", {0} AS {1}", SqlCommandHelper.EscapeTableColumnName("T_DOC", "OpenQty"), SqlCommandHelper.EscapeColumnName("OrderedQty"));
             // AvailableQty adds warehouse stock to the proposal line quantity converted by
             // QuantityPerUom, subtracts the locked stock, and divides back by QuantityPerUom. A
@@ -125,7 +115,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                             SqlCommandHelper.EscapeTableColumnName("T_DOC", "QuantityOnPickListProposalLine"),
                             SqlCommandHelper.EscapeTableColumnName("T_LOCK", "Quantity"),
                             SqlCommandHelper.EscapeTableColumnName("T_DOC", "QuantityPerUom"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
 
             qb.Append(" AS ");
             qb.Append(SqlCommandHelper.EscapeTableName("AvailableQty"));
@@ -141,9 +131,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             qb.Append(columns);
             // BaseDocNum is the document number, then a dot, then the one-based visible line. For
             // example, DocNum 1234 with VisOrder 0 gives "1234.1".
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( {1} + 1 AS VARCHAR ) AS {2}", SqlCommandHelper.EscapeTableColumnName("ORDR", "DocNum"), SqlCommandHelper.EscapeTableColumnName("RDR1", "VisOrder"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("ORDR", "CancelDate", "CancelDate");
             qb.Append(", ");
@@ -198,9 +188,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             // Invoices
             qb.Append("\r\n UNION ");
             qb.Append(columns);
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( {1} + 1 AS VARCHAR ) AS {2}", SqlCommandHelper.EscapeTableColumnName("OINV", "DocNum"), SqlCommandHelper.EscapeTableColumnName("INV1", "VisOrder"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("OINV", "CancelDate", "CancelDate");
             qb.Append(", ");
@@ -251,9 +241,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             // Picking proposal
             qb.Append("\r\n UNION ");
             qb.Append(columns);
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( {1} + 1 AS VARCHAR ) AS {2}", SqlCommandHelper.EscapeTableColumnName("OWTQ", "DocNum"), SqlCommandHelper.EscapeTableColumnName("WTQ1", "VisOrder"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("OWTQ", "CancelDate", "CancelDate");
             qb.Append(", ");
@@ -309,11 +299,11 @@ namespace Fensanix.Sbo.Logex.AddOn
                 // beas picking proposal
                 qb.Append("\r\n UNION ");
                 qb.Append(columns);
-                qb.Flags(QBF.Autocomma);
+                qb.Flags(QBF.Translate);
                 // Unlike the other branches, the line part here is WO_POS taken as is, with no +
                 // 1.
                 qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( {1} AS VARCHAR ) AS {2}", SqlCommandHelper.EscapeTableColumnName("BEASV_WMS_PROPOSAL_PICKING", "DocNum"), SqlCommandHelper.EscapeTableColumnName("BEASV_WMS_PROPOSAL_PICKING", "WO_POS"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-                qb.Flags(QBF.RemoveTrailingComma);
+                qb.Flags(QBF.TranslateOff);
                 qb.Append(", ");
                 qb.AddTableColumnNameWithAs("BEASV_WMS_PROPOSAL_PICKING", "DocDueDate", "CancelDate");
                 qb.Append(", ");
@@ -357,11 +347,11 @@ namespace Fensanix.Sbo.Logex.AddOn
             // production orders
             qb.Append("\r\n UNION ");
             qb.Append(columns);
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             // This branch covers production orders other than disassembly (Type 'D'). Component
             // lines join through WOR1 on BaseLine.
             qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( {1} + 1 AS VARCHAR ) AS {2}", SqlCommandHelper.EscapeTableColumnName("OWOR", "DocNum"), SqlCommandHelper.EscapeTableColumnName("WOR1", "LineNum"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("OWOR", "DueDate", "CancelDate");
             qb.Append(", ");
@@ -413,9 +403,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             // disassembly production orders
             qb.Append("\r\n UNION ");
             qb.Append(columns);
-            qb.Flags(QBF.Autocomma);
+            qb.Flags(QBF.Translate);
             qb.AppendFormat(", CAST( {0} AS VARCHAR ) || '.' || CAST( 0 AS VARCHAR ) AS {1}", SqlCommandHelper.EscapeTableColumnName("OWOR", "DocNum"), SqlCommandHelper.EscapeColumnName("BaseDocNum"));
-            qb.Flags(QBF.RemoveTrailingComma);
+            qb.Flags(QBF.TranslateOff);
             qb.Append(", ");
             qb.AddTableColumnNameWithAs("OWOR", "DueDate", "CancelDate");
             qb.Append(", ");

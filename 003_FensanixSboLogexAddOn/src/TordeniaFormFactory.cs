@@ -4,11 +4,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Foundation.Data.SearchParams;
-using Fensanix.Foundation.Gui.Controls.StandardKPIReports;
-using Fensanix.Foundation.Modules.KpiReport.SearchParams;
-using Fensanix.Foundation.SlimScreen.WinGui.Forms;
-using Fensanix.Sbo.Logex.AddOn.Handlers;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -18,10 +13,7 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Gui;
 using Fensanix.Sbo.Logex.Gui.Controls.ProductionClient;
 using Fensanix.Sbo.Logex.Gui.Controls;
-using Fensanix.Sbo.Logex.Gui.Preview;
-using Fensanix.Sbo.Logex.AddOnPlugin.SdkSelfStart;
 using System.Data;
-using Fensanix.Sbo.Logex.Gui.Datagrid;
 
 namespace Fensanix.Sbo.Logex.AddOn
 {
@@ -101,7 +93,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             return form;
         }
 
-        public TordeniaGeneratedPickListProposalForm CreateTordeniaGeneratedPickListProposalForm(SboForm parentForm, bool isForOverview, ArchiveUse? archiveUse, IList<int> picklistProposals, IList<int> picklists)
+        public TordeniaGeneratedPickListProposalForm CreateTordeniaGeneratedPickListProposalForm(SboForm parentForm, bool isForOverview, ArchiveUse? archiveUse, IList<int> picklistProposals, IList<int> picklists = null)
         {
             TordeniaGeneratedPickListProposalForm form = new TordeniaGeneratedPickListProposalForm(m_parent, SboApplicationHelper.GetUniqueID(), parentForm);
             // The lists are assigned as given, so null or empty lists reach the form unchanged.

@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Gui
 					// The scope is opened before the connection, so the connection opens inside
 					// the ambient transaction.
 					using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
-					using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboTransaction))
+					using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 					{
 						TordeniaRouteProvider routeProvider = new TordeniaRouteProvider(dbConnection);
 						TordeniaRoute newRoute = routeProvider.GetNewBO();
@@ -143,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
 		public override void LoadData(TordeniaDbConnection connection)
 		{
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboTransaction))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(dbConnection);
 

@@ -18,7 +18,6 @@ using CefSharp;
 using CefSharp.WinForms;
 
 using Fensanix.Foundation.SboGui;
-using Fensanix.Sbo.Logex.Gui.Helpers;
 using Fensanix.Foundation.SboGui.Forms;
 using System.Xml;
 using System.Transactions;
@@ -55,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Gui
             InitializeComponent();
 
             TordeniaConfig config = new TordeniaConfig();
-            using (var xDbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ADW_ROOT_USER, null, null))
+            using (var xDbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
             {
                 config = new TordeniaConfigProvider(xDbConnection).GetBO("G_APIKEY");
 
@@ -84,7 +83,7 @@ namespace Fensanix.Sbo.Logex.Gui
             using (var transaction = TordeniaDbConnection.GetNewTransactionScope())
             {
 
-                using (var xDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ADW_ROOT_USER, null, null))
+                using (var xDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     ISboRecordset cmdWarehouseAddressRS = new TordeniaCommandProviderInternal(xDbConnection).RunQuery(SboCommands.GetWarehouseAddress(xDbConnection.DbCultureInfo, xDbConnection.DbTool));
 

@@ -28,10 +28,10 @@ namespace Fensanix.Sbo.Logex.Gui
                 {
                     // The connection is opened only for this load and disposed right after, so the
                     // cache never holds it.
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaFoundation, null, null))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                     {
                         TordeniaUserProvider provider = new TordeniaUserProvider();
-                        m_visibleItemGroups = provider.GetVisibleItemGroups(SboHelperBase.SboUsername, dbConnection);
+                        m_visibleItemGroups = provider.GetVisibleItemGroups(SboHelper.SboUsername, dbConnection);
                     }
                 }
                 return m_visibleItemGroups;
@@ -47,9 +47,9 @@ namespace Fensanix.Sbo.Logex.Gui
                 // current user.
                 if (m_visibleSboWarehouses == null)
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaFoundation, null, null))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                     {
-                        m_visibleSboWarehouses = TordeniaUserProviderCommon.GetVisibleSboWarehouses(SboHelperBase.SboUsername, null, dbConnection);
+                        m_visibleSboWarehouses = TordeniaUserProviderCommon.GetVisibleSboWarehouses(SboHelper.SboUsername, null, dbConnection);
                     }
                 }
                 return m_visibleSboWarehouses;

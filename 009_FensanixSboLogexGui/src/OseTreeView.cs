@@ -273,7 +273,7 @@ namespace Fensanix.Sbo.Logex.Gui
         /// <returns></returns>
         private static TordeniaGetOseWithTypeInfoAndCount GetResultOfOseViewAll()
         {
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboSharedConnection))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaOseProvider genericProvider = (TordeniaOseProvider)new TordeniaOseProvider() { Connection = conn};
                 return genericProvider.GetOrganizationalStructureViewAll();
@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
         private static List<TordeniaOseProductionLine> GetAllProductionLines()
         {
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboSharedConnection))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaOseProductionLineProvider plProvider = new TordeniaOseProductionLineProvider(conn);
                 List<TordeniaOseProductionLine> productionLines = new List<TordeniaOseProductionLine>();
@@ -491,7 +491,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 //Note: implementing newly designed ose types doesn't necessarily mean, that they can be added to org structure.
                 using (var transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompanyOpenConnectionShared))
+                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         var oseTypeProvider = new TordeniaOseTypeProvider() { Connection = conn};
                         var allOseTypes = oseTypeProvider.GetAllBOTypes();

@@ -2,14 +2,9 @@ using System;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Text;
-using Fensanix.Foundation.Common.Entities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.Sbo.Common.Interfaces;
-using Fensanix.Foundation.Data.Common.Interfaces;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Common.Entity;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Common;
 
 
 namespace Fensanix.Sbo.Logex.Gui
@@ -34,10 +29,10 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntryUom"));
             // The flag changes are set around the IFNULL fragments and switched back afterwards.
             // Keep each fragment inside its pair of Flags calls.
-            sb.Flags(QBF.DEFAULT | QBF.IN_USE);
+            sb.Flags(QBF.Push | QBF.Translate);
             sb.AppendFormat(", IFNULL({0}, 0) AS {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UOMD"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_UOMD"));
             sb.AppendFormat(", IFNULL({0}, 0) AS {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UM2D"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_UM2D"));
-            sb.Flags(QBF.EAGER_LOADING_EXCLUDED);
+            sb.Flags(QBF.Pop);
             sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("WOR1", "U_TORDENIA_HBLU"));
             sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_ALUS"));
             // EXISTING QTY
@@ -88,7 +83,7 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PRST"), SqlCommandHelper.FormatAndEscapeColumnValue("S", cultInfo));
             sb.AppendFormat(" AND {0} <> {1}", SqlCommandHelper.EscapeTableColumnName("OWOR", "Type"), SqlCommandHelper.FormatAndEscapeColumnValue("D", cultInfo));
             // Not for direct consumption
-            sb.Flags(QBF.DEFAULT | QBF.IN_USE);
+            sb.Flags(QBF.Push | QBF.Translate);
             // A location with no direct-consumption setting counts as "N", so it is kept. Only
             // locations set to "Y" are dropped.
             sb.AppendFormat(" AND IFNULL({0}, {1}) <> {2}",
@@ -99,7 +94,7 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.Append(Environment.NewLine + " AND IFNULL(");
             SqlCommandHelper.AddTableColumnName(sb, "TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UFTR");
             sb.AppendFormat(", {0} ) = {0} ", SqlCommandHelper.FormatAndEscapeColumnValue("N", cultInfo));
-            sb.Flags(QBF.EAGER_LOADING_EXCLUDED);
+            sb.Flags(QBF.Pop);
 
             // Every selected column that is not summed must be listed here. The SUMs add up the
             // stock of all lined-up locations per order, ingredient and location.
@@ -130,10 +125,10 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(", ({0} / {1}) AS {2}", SqlCommandHelper.EscapeTableColumnName("WOR1", "IssuedQty"), SqlCommandHelper.EscapeTableColumnName("WOR1", "BaseQty"), SqlCommandHelper.EscapeColumnName("BaseQty"));
             // UomIndex
             sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntryUom"));
-            sb.Flags(QBF.DEFAULT | QBF.IN_USE);
+            sb.Flags(QBF.Push | QBF.Translate);
             sb.AppendFormat(", IFNULL({0}, 0) AS {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UOMD"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_UOMD"));
             sb.AppendFormat(", IFNULL({0}, 0) AS {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UM2D"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_UM2D"));
-            sb.Flags(QBF.EAGER_LOADING_EXCLUDED);
+            sb.Flags(QBF.Pop);
             //HasBatchOrContainer
             sb.AppendFormat(", {0} AS {1}", SqlCommandHelper.FormatAndEscapeColumnValue("N", cultInfo), SqlCommandHelper.EscapeColumnName("U_TORDENIA_HBLU"));
             sb.AppendFormat(", {0} AS {1}", SqlCommandHelper.FormatAndEscapeColumnValue("N", cultInfo), SqlCommandHelper.EscapeColumnName("U_TORDENIA_ALUS"));

@@ -352,11 +352,11 @@ namespace Fensanix.Sbo.Logex.Gui
             sqlSb.Append(SqlCommandHelper.EscapeColumnName("AcctCode"));
             sqlSb.Append(", ");
             sqlSb.Append(SqlCommandHelper.EscapeColumnName("AcctName"));
-            // ACCUMULATE and CLEAR bracket the concatenated segment expression, which is written
+            // Push|Translate and Pop bracket the concatenated segment expression, which is written
             // in HANA syntax with IFNULL and ||. The builder presumably translates that span for
             // other servers, so any new text that depends on the dialect has to stay between the
             // two flags.
-            sqlSb.Flags(QBF.ACCUMULATE);
+            sqlSb.Flags(QBF.Push | QBF.Translate);
             // A null segment becomes an empty string so the whole expression does not turn null.
             // For example, segments "100", "20", null and null give "100-20--". The result is
             // aliased back to Segment_0.
@@ -364,7 +364,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 SqlCommandHelper.EscapeColumnName("Segment_0"), SqlCommandHelper.EscapeColumnName("Segment_1"),
                 SqlCommandHelper.EscapeColumnName("Segment_2"), SqlCommandHelper.EscapeColumnName("Segment_3"),
                 SqlCommandHelper.EscapeColumnName("Segment_0"));
-            sqlSb.Flags(QBF.CLEAR);
+            sqlSb.Flags(QBF.Pop);
             sqlSb.Append(" FROM ");
             sqlSb.Append(SqlCommandHelper.EscapeTableName("OACT"));
 

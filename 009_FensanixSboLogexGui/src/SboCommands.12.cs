@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Gui
   /// <summary>
   /// Class contains SboCommands which aren't implemented in Fensanix.Sbo.Logex.Data namespace.
   /// </summary>
-  internal class SboCommands
+  internal partial class SboCommands
   {
     /// <summary>
     /// Returns command for getting TordeniaWhsCode of Route
@@ -126,9 +126,9 @@ namespace Fensanix.Sbo.Logex.Gui
       sbQuery.Append("SELECT ");
       SqlCommandHelper.AddTableColumnName(sbQuery,DbTableName.TordeniaRthe, SystemFields.TordeniaGeneral.DocEntry);
       sbQuery.Append(", (");
-      // The flag is switched on only for the address expression and is reset to QBF.NONE before
+      // The flag is switched on only for the address expression and is reset to QBF.Pop before
       // FROM, so the joins and the subquery are built without it.
-      sbQuery.Flags(QBF.ADD_ESCTAB);
+      sbQuery.Flags(QBF.Push | QBF.Translate);
       // The address parts are joined with single spaces in the order country, city, state, zip,
       // street, street number. State, street and street number fall back to an empty string, so a
       // missing one leaves a double space. For example, a warehouse with no state gives "BE Gent
@@ -151,7 +151,7 @@ namespace Fensanix.Sbo.Logex.Gui
       SqlCommandHelper.AddTableColumnName(sbQuery, "OWHS", SystemFieldsSAP.StreetNo);
       sbQuery.Append(",'')");  
       sbQuery.AppendFormat(" ) AS {0}", SqlCommandHelper.EscapeColumnName(strAliasWarehouseAddress));
-      sbQuery.Flags(QBF.NONE);
+      sbQuery.Flags(QBF.Pop);
       sbQuery.Append(" FROM ");
       sbQuery.Append(SqlCommandHelper.EscapeTableName(DbTableName.TordeniaRthe));
       sbQuery.Append(" INNER JOIN ");
@@ -294,7 +294,7 @@ namespace Fensanix.Sbo.Logex.Gui
         SqlCommandHelper.FormatAndEscapeColumnValue(itemCode, cultureDatabase));
       // The flag is on only for the ItriKey and LUID conditions and is reset before the InStock
       // condition. Keep that order when adding conditions.
-      sbQuery.Flags(QBF.ADD_ESCTAB);
+      sbQuery.Flags(QBF.Push | QBF.Translate);
       sbQuery.Append(" AND ");
       SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, SystemFields.TordeniaSenu.ItriKey);
       if (itriKey.HasValue)
@@ -320,7 +320,7 @@ namespace Fensanix.Sbo.Logex.Gui
         SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, "LUID");
         sbQuery.Append(" IS NULL ");
       }
-      sbQuery.Flags(QBF.NONE);
+      sbQuery.Flags(QBF.Pop);
 
       sbQuery.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(DbTableName.Senu, SystemFields.TordeniaSenu.InStock),
        SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureDatabase));
@@ -382,7 +382,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
       sbQuery.AppendFormat("\r\n  WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName(DbTableName.Senu, SystemFields.TordeniaSenu.ItemCode),
         SqlCommandHelper.FormatAndEscapeColumnValue(itemCode, cultureDatabase));
-      sbQuery.Flags(QBF.ADD_ESCTAB);
+      sbQuery.Flags(QBF.Push | QBF.Translate);
       sbQuery.Append("\r\n  AND ");
       SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, SystemFields.TordeniaSenu.ItriKey);
       // The same ItriKey and LUID conditions are written out in both branches. If they differ, a
@@ -406,7 +406,7 @@ namespace Fensanix.Sbo.Logex.Gui
         SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, "LUID");
         sbQuery.Append(" IS NULL ");
       }
-      sbQuery.Flags(QBF.NONE);
+      sbQuery.Flags(QBF.Pop);
       sbQuery.AppendFormat("\r\n  AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(DbTableName.Senu, SystemFields.TordeniaSenu.InStock),
           SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureDatabase));
       // UNION removes only rows that are identical, including Sequence. A serial found in both
@@ -427,7 +427,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
       sbQuery.AppendFormat("\r\n  WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName(DbTableName.Senu, SystemFields.TordeniaSenu.ItemCode),
         SqlCommandHelper.FormatAndEscapeColumnValue(itemCode, cultureDatabase));
-      sbQuery.Flags(QBF.ADD_ESCTAB);
+      sbQuery.Flags(QBF.Push | QBF.Translate);
 
       sbQuery.Append("\r\n  AND ");
       SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, SystemFields.TordeniaSenu.ItriKey);
@@ -450,7 +450,7 @@ namespace Fensanix.Sbo.Logex.Gui
         SqlCommandHelper.AddTableColumnName(sbQuery, DbTableName.Senu, "LUID");
         sbQuery.Append(" IS NULL ");
       }
-      sbQuery.Flags(QBF.NONE);
+      sbQuery.Flags(QBF.Pop);
       sbQuery.AppendFormat("\r\n  AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(DbTableName.Senu, SystemFields.TordeniaSenu.InStock),
        SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureDatabase));
       // The warehouse filter is applied only to the second branch and only when tordeniaWhsCode is not

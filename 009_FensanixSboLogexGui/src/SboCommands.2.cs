@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Gui
     /// layout, filtered by optional date range, item, batch, expiry date and warehouses, and
     /// optionally including archived records. Null or empty filter arguments are skipped.
     /// </summary>
-    internal class SboCommands
+    internal partial class SboCommands
     {
         //#220945 the function got new parameters and the query got modified to use those
         internal static string GetTraceabilityMovements(DateTime? fromDate, DateTime? tillDate, string itemCode, string batchNumber, DateTime? bestBeforeDate, IList<string> sboWarehouses, Fensanix.Foundation.Data.DbClient.DbTool dbTool, ArchivingInfo archivingInfo)
@@ -100,8 +100,8 @@ namespace Fensanix.Sbo.Logex.Gui
                     " = ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "MasterLUID"),
                 "\r\n LEFT JOIN ", queryBuilder.AsIdentifier("TORDENIA_ITRI"),
                     " ON ", queryBuilder.AsIdentifier("TORDENIA_ITRI", "InternalKey"), " = ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "ItemTransactionalInfoKey"),
-                "\r\n WHERE ( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "SrcStorLocCode"), " <> ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "DestStorLocCode"), QBF.OR_SPACED,
-                    " OR IFNULL( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "SrcLogUnitIdentKey"), ", 0 ) <> IFNULL( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "DestLogUnitIdentKey"), ", 0 ) ) ", QBF.AND_SPACED);
+                "\r\n WHERE ( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "SrcStorLocCode"), " <> ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "DestStorLocCode"), QBF.Push | QBF.Translate,
+                    " OR IFNULL( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "SrcLogUnitIdentKey"), ", 0 ) <> IFNULL( ", queryBuilder.AsIdentifier("TORDENIA_MVLI", "DestLogUnitIdentKey"), ", 0 ) ) ", QBF.Pop);
 
             // Every filter starts with AND because the base condition above is always present, so
             // assigning the same text again after each filter changes nothing.

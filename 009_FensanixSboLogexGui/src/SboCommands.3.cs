@@ -12,7 +12,7 @@ namespace Fensanix.Sbo.Logex.Gui
     using Fensanix.Foundation.Data.SqlClient;
     using Fensanix.Foundation.Utilities;
 
-    internal class SboCommands
+    internal partial class SboCommands
     {
         internal static string GetTraceabilityQualityStatusChanges(
             DateTime? fromDate,
@@ -491,12 +491,12 @@ namespace Fensanix.Sbo.Logex.Gui
             // the production status, each prefixed with a namespace-like label so the text can be
             // resolved as an enumeration value.
             sb.AppendFormat(" CASE {0}.{1}", SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_PRST"))
-                .Flags(QBF.NEW_LINE_SEPARATOR);
+                .Flags(QBF.Push | QBF.Translate);
             // The double pipe operator concatenates strings in this dialect; other databases use a
             // different operator.
             sb.AppendFormat(" WHEN {0} THEN 'SboProductionOrderStatus.' || {1}.{2}", SqlCommandHelper.FormatAndEscapeColumnValue("P", cultInfo), SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("Status"));
             sb.AppendFormat(" ELSE 'TordeniaProductionStatus.' || {0}.{1} END AS {2}", SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_PRST"), SqlCommandHelper.EscapeColumnName("ProdOrderState"))
-                .Flags(QBF.BREAK_AFTER_EACH_COMMA);
+                .Flags(QBF.Pop);
 
             // The item join limits orders to items listed in the managed-items view; the
             // production line join is left so orders without a line are kept.
@@ -504,13 +504,13 @@ namespace Fensanix.Sbo.Logex.Gui
                .AppendFormat(" INNER JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_OITM_MANAGED_BY_TORDENIA")).Append(sb.WITH_NOLOCK)
                .AppendFormat(" ON {0}.{1} = {2}.{3}", SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("ItemCode"), SqlCommandHelper.EscapeTableName("TORDENIA_OITM_MANAGED_BY_TORDENIA"), SqlCommandHelper.EscapeColumnName("ItemCode"))
                 .AppendFormat(" LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"))
-                .AppendFormat(" ON {0}.{1} = {2}.{3}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"), SqlCommandHelper.EscapeColumnName("Code"), SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_PLCD")).Flags(QBF.NEW_LINE_SEPARATOR);
+                .AppendFormat(" ON {0}.{1} = {2}.{3}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"), SqlCommandHelper.EscapeColumnName("Code"), SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_PLCD")).Flags(QBF.Push | QBF.Translate);
 
             // When productionLineCode is empty or null the comparison still applies; orders with
             // no production line pass because IFNULL substitutes the requested code, so an order
             // without a line matches any requested line.
-            sb.AppendFormat(" WHERE IFNULL({0}.{1}, {2}) = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"), SqlCommandHelper.EscapeColumnName("Code"), SqlCommandHelper.FormatAndEscapeColumnValue(productionLineCode, cultInfo)).Flags(QBF.BREAK_AFTER_EACH_COMMA)
-                .AppendFormat(" AND {0}.{1} IN ( {2}, {3} )", SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("Status"), SqlCommandHelper.FormatAndEscapeColumnValue("P", cultInfo), SqlCommandHelper.FormatAndEscapeColumnValue("R", cultInfo));
+            sb.AppendFormat(" WHERE IFNULL({0}.{1}, {2}) = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"), SqlCommandHelper.EscapeColumnName("Code"), SqlCommandHelper.FormatAndEscapeColumnValue(productionLineCode, cultInfo)).Flags(QBF.Pop);
+            sb.AppendFormat(" AND {0}.{1} IN ( {2}, {3} )", SqlCommandHelper.EscapeTableName("OWOR"), SqlCommandHelper.EscapeColumnName("Status"), SqlCommandHelper.FormatAndEscapeColumnValue("P", cultInfo), SqlCommandHelper.FormatAndEscapeColumnValue("R", cultInfo));
 
             if (specificProdOrderDocEntry.HasValue)
             {

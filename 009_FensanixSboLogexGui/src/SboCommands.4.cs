@@ -42,10 +42,10 @@ namespace Fensanix.Sbo.Logex.Gui
             builder.Append(",");
             SqlCommandHelper.AddTableColumnNameWithAs(builder, "TORDENIA_CBLU", "IngredientMustBeProduced", "IngredientMustBeProduced");
 
-            // NO_CHANGE keeps the builder from rewriting the IFNULL text written here, and
-            // REVERT_NO_CHANGE restores normal handling for the rest of the query. Each NO_CHANGE
-            // must be paired with a REVERT, or the later SQL would stay unconverted.
-            builder.Flags(QBF.NO_CHANGE);
+            // Push|TranslateOff keeps the builder from rewriting the IFNULL text written here, and
+            // Pop restores normal handling for the rest of the query. Each Push
+            // must be paired with a Pop, or the later SQL would stay unconverted.
+            builder.Flags(QBF.Push | QBF.TranslateOff);
 
             // QtyStillNeeded = planned - issued - quantity already recorded in TORDENIA_INLD for this
             // location, item and order. For example, planned 100, issued 30 and 20 in TORDENIA_INLD
@@ -55,7 +55,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 SqlCommandHelper.EscapeTableColumnName("WOR1", "PlannedQty"),
                 SqlCommandHelper.EscapeTableColumnName("WOR1", "IssuedQty"));
 
-            builder.Flags(QBF.REVERT_NO_CHANGE);
+            builder.Flags(QBF.Pop);
             
             builder.AppendFormat("\r\n    SELECT SUM( {0} )", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "Quantity"));
             builder.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
@@ -74,14 +74,14 @@ namespace Fensanix.Sbo.Logex.Gui
             // row's contribution.
             builder.AppendFormat(", SUM( {0} ) AS {1}", string.Format(builder.IFNULL + "({0}, 0)", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "QuantityUom2")), SqlCommandHelper.EscapeColumnName("QtyUom2"));
 
-            builder.Flags(QBF.NO_CHANGE);
+            builder.Flags(QBF.Push | QBF.TranslateOff);
 
             // QtyConsumed uses the same correlated filter as QtyStillNeeded. The four conditions
             // must stay identical in all three subqueries, or the quantities would describe
             // different record sets.
             builder.Append(", \r\n IFNULL( (");
             
-            builder.Flags(QBF.REVERT_NO_CHANGE);
+            builder.Flags(QBF.Pop);
 
             builder.AppendFormat("\r\n    SELECT SUM( {0} )", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "Quantity"));
             builder.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
@@ -91,11 +91,11 @@ namespace Fensanix.Sbo.Logex.Gui
             builder.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "BaseEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(prodOrderDocEntry, cultureInfo));
             builder.AppendFormat("\r\n), 0.0 ) AS {0} \r\n", SqlCommandHelper.EscapeColumnName("QtyConsumed"));
 
-            builder.Flags(QBF.NO_CHANGE);
+            builder.Flags(QBF.Push | QBF.TranslateOff);
 
             builder.Append(",\r\n IFNULL( (");
 
-            builder.Flags(QBF.REVERT_NO_CHANGE);
+            builder.Flags(QBF.Pop);
 
             // Each QuantityUom2 is defaulted before summing, and the outer IFNULL covers the case
             // where there are no rows at all.
@@ -152,20 +152,20 @@ namespace Fensanix.Sbo.Logex.Gui
             // consumption are excluded. A NULL mark counts as 'N', so those locations are kept.
             if (!alsoGetDirectConsumptionLocations && !alsoGetDirectConsumptionsLinesWithHasToBePicked)
             {
-                builder.Flags(QBF.NO_CHANGE);
+                builder.Flags(QBF.Push | QBF.TranslateOff);
                 builder.AppendFormat(" AND IFNULL({0}, {1}) <> {2}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OSSL", "DirectConsumptionOnProductionManager"), SqlCommandHelper.FormatAndEscapeColumnValue("N", cultureInfo), SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureInfo));
-                builder.Flags(QBF.REVERT_NO_CHANGE);
+                builder.Flags(QBF.Pop);
             }
 
             else if (alsoGetDirectConsumptionsLinesWithHasToBePicked)
             {
-                builder.Flags(QBF.NO_CHANGE);
+                builder.Flags(QBF.Push | QBF.TranslateOff);
                 // This keeps non-direct-consumption locations, plus direct-consumption ones where
                 // the line allows picking for line-up (U_TORDENIA_APLU = 'Y'). When only
                 // alsoGetDirectConsumptionLocations is set, no location filter is added.
                 builder.AppendFormat(" AND (IFNULL({0}, {1}) <> {2} OR ({3} = {2} AND IFNULL({0}, {1}) = {2}))", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OSSL", "DirectConsumptionOnProductionManager"),
                     SqlCommandHelper.FormatAndEscapeColumnValue("N", cultureInfo), SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureInfo), SqlCommandHelper.EscapeTableColumnName("WOR1", "U_TORDENIA_APLU"));
-                builder.Flags(QBF.REVERT_NO_CHANGE);
+                builder.Flags(QBF.Pop);
             }
 
             // The whole condition is wrapped in parentheses so that the ORs added below cannot

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Gui
                                                             CultureInfo cultInfo,
                                                             DbTool dbTool)
         {
-            var dbServerIsHana = dbTool.DbServerType == DbServerType.Hana;
+            var dbServerIsHana = dbTool.DbServerType == DbServerType.HANA;
             var queryBuilder = dbTool.GetQueryBuilder();
 
             queryBuilder.Append("SELECT ");
@@ -143,15 +143,15 @@ namespace Fensanix.Sbo.Logex.Gui
             queryBuilder.AddTableColumnNameWithAs("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UOMD", "UomDecimals");
             queryBuilder.Append(",");
             queryBuilder.AddTableColumnNameWithAs("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntryUom", "Uom");
-            // The flag is set only for the || concatenation and reset to NO_FLAGS straight after,
+            // The flag is set only for the || concatenation and popped straight after,
             // so the rest of the query is built without it.
-            queryBuilder.Flags(QBF.CONVERT_TO_OLEDB);
+            queryBuilder.Flags(QBF.Push | QBF.Translate);
             queryBuilder.AppendFormat(", 'TordeniaProductionStatus.' || {0}.{1} AS {2}", 
                 SqlCommandHelper.EscapeTableName("OWOR"), 
                 SqlCommandHelper.EscapeColumnName("U_TORDENIA_PRST"),
                 SqlCommandHelper.EscapeColumnName("ProdOrderState")
             );
-            queryBuilder.Flags(QBF.NO_FLAGS);
+            queryBuilder.Flags(QBF.Pop);
             queryBuilder.AppendFormat(@"
  FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_OSPL"));
             queryBuilder.AppendFormat(@"

@@ -7,7 +7,7 @@ using System.Security.Cryptography;
 
 namespace Fensanix.Sbo.Logex.Gui
 {
-	internal class SboCommands
+	internal partial class SboCommands
 	{
         /// <summary>
         /// Builds, but does not run, the SQL that lists the components of one production order
@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.Append(",");
             sb.AddTableColumnNameWithAs("TORDENIA_OITM_MANAGED_BY_TORDENIA", "ItemName", "ItemDescr");
 
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             // QtyStillToPick = PlannedQty - U_TORDENIA_QTYP - QtyPicked, e.g. 10 - 2 - 3 = 5. Only
             // QtyPicked is wrapped in IFNULL, because the LEFT JOIN leaves it null for a line with
             // no picked quantities. A null PlannedQty or U_TORDENIA_QTYP still makes the whole value
@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 SqlCommandHelper.EscapeTableColumnName(pickedLines, propName),
                 SqlCommandHelper.EscapeColumnName("QtyStillToPick"));
 
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             // Sums the TORDENIA_INVT rows brought in by the LEFT JOIN on the input location. When the
             // item has no stock there, the one joined row is all null and QtyOnInput comes out
             // null, not 0.
@@ -56,9 +56,9 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
             sb.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "ItemCode"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "ItemCode"));
 
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             sb.Append("\r\n) - IFNULL( (");
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             sb.AppendFormat("\r\n    SELECT SUM( {0} )", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "Quantity"));
             sb.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
@@ -68,12 +68,12 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue("202", cultureInfo));
             sb.AppendFormat("\r\n), 0.0 ) AS {0}", SqlCommandHelper.EscapeColumnName("QtyAtLine"));
 
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             // QtyConsumed = IssuedQty plus the TORDENIA_INLD quantity for this order line at the line
             // location, e.g. 4 + 3 = 7. It uses the same filters as the subtraction in QtyAtLine,
             // so the two columns count the same rows.
             sb.AppendFormat(", {0} + IFNULL( (", SqlCommandHelper.EscapeTableColumnName("WOR1", "IssuedQty"));
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             sb.AppendFormat("\r\n    SELECT SUM( {0} )", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "Quantity"));
             sb.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
@@ -95,9 +95,9 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
             sb.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "ItemCode"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "ItemCode"));
                         
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             sb.AppendFormat("\r\n) - IFNULL( ( ");
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             sb.AppendFormat("\r\n    SELECT SUM( {0} )", String.Format(sb.IFNULL + "({0}, 0)", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "QuantityUom2")));
             sb.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
@@ -107,11 +107,11 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue("202", cultureInfo));         
             sb.AppendFormat("\r\n), 0.0 ) AS {0}", SqlCommandHelper.EscapeColumnName("QtyUom2AtLine"));
 
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             // Converts IssuedQty to the second unit with U_TORDENIA_DQUM, e.g. 4 * 2.5 = 10, then adds
             // the TORDENIA_INLD Uom2 quantity. A null U_TORDENIA_DQUM makes QtyUom2Consumed null.
             sb.AppendFormat(", ({0} * {1}) + IFNULL( (", SqlCommandHelper.EscapeTableColumnName("WOR1", "IssuedQty"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_DQUM"));
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             sb.AppendFormat("\r\n    SELECT SUM( {0} )", String.Format(sb.IFNULL + "({0}, 0)", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "QuantityUom2")));
             sb.AppendFormat("\r\n    FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INLD"));
             sb.AppendFormat("\r\n    WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INLD", "StorLocCode"), SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLCD"));
@@ -200,10 +200,10 @@ namespace Fensanix.Sbo.Logex.Gui
             sb.AppendFormat(" AND {0} = {1}",
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "InvntItem"),
                 SqlCommandHelper.FormatAndEscapeColumnValue("Y", cultureInfo));                          
-            sb.Flags(QBF.TORDENIA_MSSQL | QBF.TORDENIA_HANA);
+            sb.Flags(QBF.Push | QBF.Translate);
             // A null U_TORDENIA_UFTR is treated as N, so such items are kept.
             sb.Append("\r\n AND IFNULL(");
-            sb.Flags(QBF.TORDENIA_DEFAULT);
+            sb.Flags(QBF.Pop);
             sb.AddTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "U_TORDENIA_UFTR");
             sb.AppendFormat(", {0} ) = {0} ", SqlCommandHelper.FormatAndEscapeColumnValue("N", cultureInfo));            
             // Lines with a negative planned quantity are excluded.

@@ -1,17 +1,13 @@
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.CommonExtensions;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Encrypt;
-using Fensanix.Foundation.Sbo.Data;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Foundation.Data.SqlClient;
 using System;
 using System.Globalization;
 using System.Linq;
-using Fensanix.Sbo.Logex.Gui.Sbo.Proxies;
+using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.Gui
 {
@@ -156,7 +152,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
 
 
-            const QBF qbFlagsAggregatterFirstPart = QBF.AGGRFIRSTPART | QBF.AGGRSECONDPART | QBF.AGGR_UOM2;
+            const QBF qbFlagsAggregatterFirstPart = QBF.Push | QBF.Translate;
 
 			qb.Flags(qbFlagsAggregatterFirstPart);
 			// The join to TORDENIA_INLD repeats each TORDENIA_INVT row once per matching consumption row, so
@@ -192,7 +188,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
             qb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName(SapTables.WOR1.ToString(), WOR1FieldNames.LineNum.ToString()));
 
-			const QBF qbFlagsAggregatterSecondPart = QBF.SORTFIRSTPART;
+			const QBF qbFlagsAggregatterSecondPart = QBF.Pop;
 
 			qb.Flags(qbFlagsAggregatterSecondPart);
 

@@ -5,16 +5,16 @@ using Fensanix.Foundation.Data.SqlClient;
 
 namespace Fensanix.Sbo.Logex.Gui
 {
-    internal class SboCommands
+    internal partial class SboCommands
     {
         internal static string GetQueryGetProdOrderPickedItemsWithDetailsForDisassembly(int prodOrderDocEntry, string storLocCode, CultureInfo cultureInfo, DbTool dbTool)
         {
             var queryBuilder = dbTool.GetQueryBuilder(false);
 
-            queryBuilder.AppendFormat("SELECT {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "ItemCode", aliasColumnName: "ItemCode"));
-            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "ItemName", aliasColumnName: "ItemDescr"));
-            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "U_TORDENIA_UOMD", aliasColumnName: "UomDecimals"));
-            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "InvntryUom", aliasColumnName: "Uom"));
+            queryBuilder.AppendFormat("SELECT {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "ItemCode", alias: "ItemCode"));
+            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "ItemName", alias: "ItemDescr"));
+            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "U_TORDENIA_UOMD", alias: "UomDecimals"));
+            queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias(tableName: "TORDENIA_OITM_MANAGED_BY_TORDENIA", columnName: "InvntryUom", alias: "Uom"));
             queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INVT", columnName: "ItemTransactionalInfoKey"));
             queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_ITRI", columnName: "BatchNumber"));
             queryBuilder.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_ITRI", columnName: "InternalBatchNumber"));
@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Gui
 
             // IFNULL and NULLIF are written in one dialect and rewritten by the builder for the
             // target database. Only the text between this flag and the reset is rewritten.
-            queryBuilder.Flags(QBF.TRANSLATE_NULL_FUNCTIONS);
+            queryBuilder.Flags(QBF.Push | QBF.Translate);
             // Joining stock rows to consumption rows repeats each stock row once per matching
             // consumption row, so the sum is divided by the number of distinct consumption keys.
             // For example, one stock row of 10 matched by 3 consumption rows sums to 30, and 30 /
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Gui
             SqlCommandHelper.AddNullColumnCastedWithName(queryBuilder, "LineNum", "int");
             // Translation is switched off before FROM, so the rest of the text goes out as
             // written.
-            queryBuilder.Flags(QBF.RESET_TRANSLATION);
+            queryBuilder.Flags(QBF.Pop);
 
             queryBuilder.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("OWOR"));
             // The inner join drops the order's item when it is not in TORDENIA_OITM_MANAGED_BY_TORDENIA, and
@@ -70,12 +70,12 @@ namespace Fensanix.Sbo.Logex.Gui
             queryBuilder.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INLD", columnName: "StorLocCode"), SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INVT", columnName: "StorLocCode"));
             queryBuilder.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INLD", columnName: "ItemCode"), SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INVT", columnName: "ItemCode"));
 
-            queryBuilder.Flags(QBF.TRANSLATE_NULL_FUNCTIONS);
+            queryBuilder.Flags(QBF.Push | QBF.Translate);
             // Null keys are compared as 0, so stock without a batch or logistic unit still matches
             // consumption without one. A plain equality on null would never match.
             queryBuilder.AppendFormat(" AND IFNULL( {0}, 0 ) = IFNULL( {1}, 0 )", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INLD", columnName: "ItemTransactionalInfoKey"), SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INVT", columnName: "ItemTransactionalInfoKey"));
             queryBuilder.AppendFormat(" AND IFNULL( {0}, 0 ) = IFNULL( {1}, 0 )", SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INLD", columnName: "LogUnitIdentKey"), SqlCommandHelper.EscapeTableColumnName(tableName: "TORDENIA_INVT", columnName: "LogUnitIdentKey"));
-            queryBuilder.Flags(QBF.RESET_TRANSLATION);
+            queryBuilder.Flags(QBF.Pop);
 
             queryBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OWOR", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(prodOrderDocEntry, cultureInfo));
 

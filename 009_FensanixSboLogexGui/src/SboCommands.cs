@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Gui
 	/// Builds the traceability query as SQL text; the caller runs it and binds the result to the
 	/// grid named by dgName.
 	/// </summary>
-	internal class SboCommands
+	internal partial class SboCommands
 	{
 		/// <summary>
 		/// dgName must match one of the grid names tested below; any other name still gives the
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 // unless the movement is a purchase return.
                 selectPart.AppendFormat(", CASE WHEN {0} = {1} THEN {2} ELSE {3} END AS {4}",
                     selectPart.AsIdentifier("TORDENIA_INVD", "TransType"),
-			        selectPart.AsString(SboHelperBase.ConvertObjectTypeToString(SboObjectType.BoPurchaseDelivery)),
+			        selectPart.AsString(SboHelper.ConvertObjectTypeToString(SboObjectType.PurchaseDelivery)),
 			        selectPart.AsIdentifier("PDN1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("RPD1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("ReasonFreeText"));
@@ -129,10 +129,10 @@ namespace Fensanix.Sbo.Logex.Gui
 				// falls through to IGE1.
 				selectPart.AppendFormat(", CASE WHEN {0} = {1} THEN {2} WHEN {3}={4} THEN {5} ELSE {6} END AS {7}",
                     selectPart.AsIdentifier("TORDENIA_INVD", "TransType"),
-			        selectPart.AsString(SboHelperBase.ConvertObjectTypeToString(SboObjectType.BoInvoice)),
+			        selectPart.AsString(SboHelper.ConvertObjectTypeToString(SboObjectType.SalesInvoice)),
 			        selectPart.AsIdentifier("INV1", "U_TORDENIA_UFTX"),
                     selectPart.AsIdentifier("TORDENIA_INVD", "TransType"),
-			        selectPart.AsString(SboHelperBase.ConvertObjectTypeToString(SboObjectType.BoPurchaseCreditNote)),
+			        selectPart.AsString(SboHelper.ConvertObjectTypeToString(SboObjectType.PurchaseCreditNote)),
 			        selectPart.AsIdentifier("RPC1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("IGE1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("ReasonFreeText"));
@@ -148,10 +148,10 @@ namespace Fensanix.Sbo.Logex.Gui
 			{
 				selectPart.AppendFormat(", CASE WHEN {0} = {1} THEN {2} WHEN {3}={4} THEN {5} ELSE {6} END AS {7}",
                     selectPart.AsIdentifier("TORDENIA_INVD", "TransType"),
-			        selectPart.AsString(SboHelperBase.ConvertObjectTypeToString(SboObjectType.BoCreditNote)),
+			        selectPart.AsString(SboHelper.ConvertObjectTypeToString(SboObjectType.SalesCreditNote)),
 			        selectPart.AsIdentifier("RIN1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("TORDENIA_INVD", "TransType"),
-			        selectPart.AsString(SboHelperBase.ConvertObjectTypeToString(SboObjectType.BoPurchaseInvoice)),
+			        selectPart.AsString(SboHelper.ConvertObjectTypeToString(SboObjectType.PurchaseInvoice)),
 			        selectPart.AsIdentifier("PCH1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("IGN1", "U_TORDENIA_UFTX"),
 			        selectPart.AsIdentifier("ReasonFreeText"));

@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
 
-using Fensanix.Sbo.Logex.Data.Proxies;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.SboGui.Forms;
-using Fensanix.Foundation.SboGui.Base;
 using Fensanix.Foundation.Globalization;
 
 namespace Fensanix.Sbo.Logex.Gui
@@ -65,7 +63,7 @@ namespace Fensanix.Sbo.Logex.Gui
         {
             // The connection is held only while the archive use is read. It is disposed before the
             // tree is filled.
-            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SAPConnection, null, null))
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
             {
                 var tp = new Fensanix.Sbo.Logex.Data.Providers.TordeniaTraceabilityProvider(connection);
                 // Refreshed on every load, before the tree is filled.

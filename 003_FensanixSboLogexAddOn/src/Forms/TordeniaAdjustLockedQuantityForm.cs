@@ -26,7 +26,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
 	[SboFormAttribute(
-			SboFormLoadType.FromResource,
+			SboFormLoadType.XmlFile,
 			"TORDENIA_0029",
 			SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAdjustLockedQuantityForm.srf"
 		)]
@@ -234,10 +234,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_txtQuantity = this.Controls.Get<SboEditText>(Definitions.TXT_QUANTITY_ID);
             m_txtQuantity.Validate += m_txtQuantity_Validate;
 
-            this.m_customerUserDataSource = this.UserDataSources.Add(Definitions.CUSTOMER_USER_DATA_SOURCE_ID, SboDataType.dt_SHORT_TEXT);
-            this.m_customerChooseFromList = this.ChooseFromLists.Add(Definitions.CUSTOMER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.cft_BussPartner);
+            this.m_customerUserDataSource = this.UserDataSources.Add(Definitions.CUSTOMER_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.ShortText);
+            this.m_customerChooseFromList = this.ChooseFromLists.Add(Definitions.CUSTOMER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner);
             // Only business partners with CardType "C" are offered.
-            this.m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.co_EQUAL, "C");
+            this.m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
 
             this.m_txtCard.BindToUserDataSource(Definitions.CUSTOMER_USER_DATA_SOURCE_ID);
             this.m_txtCard.SetChooseFromList(Definitions.CUSTOMER_CHOOSE_FROM_LIST_ID, TordeniaOcrdProvider.Field.CardCode);
@@ -251,18 +251,18 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_txtSalesInvoice = this.Controls.Get<SboEditText>(Definitions.TXT_SALES_INVOICE_ID);
             this.m_txtSalesInvoice.Validate += m_txtSalesInvoice_Validate;
 
-            this.m_salesOrderUserDataSource = this.UserDataSources.Add(Definitions.SALES_ORDER_USER_DATA_SOURCE_ID, SboDataType.dt_LONG_NUMBER);
-            this.m_salesOrderChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesOrderChooseFromListId(), SboBusinessObjectType.cft_Document);
+            this.m_salesOrderUserDataSource = this.UserDataSources.Add(Definitions.SALES_ORDER_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.LongNumber);
+            this.m_salesOrderChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesOrderChooseFromListId(), SboBusinessObjectType.Order);
             // Only documents with DocStatus "O" are offered.
-            this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.co_EQUAL, "O");
+            this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.Equal, "O");
 
             this.m_txtSalesOrder.BindToUserDataSource(Definitions.SALES_ORDER_USER_DATA_SOURCE_ID);
             this.m_txtSalesOrder.SetChooseFromList(Definitions.GetCurrentSalesOrderChooseFromListId(), TordeniaOrdrProvider.Field.DocEntry);
             this.m_txtSalesOrder.ChooseFromList += m_txtSalesOrder_ChooseFromList;
             
-            this.m_salesInvoiceUserDataSource = this.UserDataSources.Add(Definitions.SALES_INVOICE_USER_DATA_SOURCE_ID, SboDataType.dt_LONG_NUMBER);
-            this.m_salesInvoiceChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesInvoiceChooseFromListId(), SboBusinessObjectType.cft_Document);
-            this.m_salesInvoiceChooseFromList.Conditions.Add(TordeniaOinvProvider.Field.DocStatus, SboConditionOperation.co_EQUAL, "O");
+            this.m_salesInvoiceUserDataSource = this.UserDataSources.Add(Definitions.SALES_INVOICE_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.LongNumber);
+            this.m_salesInvoiceChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesInvoiceChooseFromListId(), SboBusinessObjectType.Invoice);
+            this.m_salesInvoiceChooseFromList.Conditions.Add(TordeniaOinvProvider.Field.DocStatus, SboConditionOperation.Equal, "O");
 
             this.m_txtSalesInvoice.BindToUserDataSource(Definitions.SALES_INVOICE_USER_DATA_SOURCE_ID);
             this.m_txtSalesInvoice.SetChooseFromList(Definitions.GetCurrentSalesInvoiceChooseFromListId(), TordeniaOinvProvider.Field.DocEntry);
@@ -316,10 +316,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int plannedLockingLevel = 0;
                 switch (LockingLevel)
                 {
-                    case TordeniaInventoryLockingLevel.Batch:
+                    case TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate:
                         plannedLockingLevel = (int)LockLevel.Batch;
                         break;
-                    case TordeniaInventoryLockingLevel.Luid:
+                    case TordeniaInventoryLockingLevel.ItemLUID:
                         plannedLockingLevel = (int)LockLevel.LUID;
                         break;
                 }
@@ -365,19 +365,19 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // 1 gives "PMXI_001"; after the first open, "PMXI_002". The counter is shared by
                 // every instance of this form for the life of the process.
                 TordeniaAdjustLockedQuantityForm.Definitions.SALES_INVOICE_CHOOSE_FROM_LIST_ID++;
-                this.m_salesInvoiceChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesInvoiceChooseFromListId(), SboBusinessObjectType.cft_Invoice);
+                this.m_salesInvoiceChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesInvoiceChooseFromListId(), SboBusinessObjectType.Invoice);
                 // With a card entered, the list is narrowed to that customer's invoices. Every
-                // condition except the last carries cr_AND to chain it to the next.
+                // condition except the last carries And to chain it to the next.
                 if (!string.IsNullOrEmpty(this.m_txtCard.Value))
                 {
-                    this.m_salesInvoiceChooseFromList.Conditions.Add("InvntSttus", SboConditionOperation.co_EQUAL, "O", SboConditionReleationship.cr_AND);
-                    this.m_salesInvoiceChooseFromList.Conditions.Add("isIns", SboConditionOperation.co_EQUAL, "Y", SboConditionReleationship.cr_AND);
-                    this.m_salesInvoiceChooseFromList.Conditions.Add(TordeniaOinvProvider.Field.CardCode, SboConditionOperation.co_EQUAL, this.m_txtCard.Value);
+                    this.m_salesInvoiceChooseFromList.Conditions.Add("InvntSttus", SboConditionOperation.Equal, "O", SboConditionReleationship.And);
+                    this.m_salesInvoiceChooseFromList.Conditions.Add("isIns", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
+                    this.m_salesInvoiceChooseFromList.Conditions.Add(TordeniaOinvProvider.Field.CardCode, SboConditionOperation.Equal, this.m_txtCard.Value);
                 }
                 else
                 {
-                    this.m_salesInvoiceChooseFromList.Conditions.Add("isIns", SboConditionOperation.co_EQUAL, "Y", SboConditionReleationship.cr_AND);
-                    this.m_salesInvoiceChooseFromList.Conditions.Add("InvntSttus", SboConditionOperation.co_EQUAL, "O");
+                    this.m_salesInvoiceChooseFromList.Conditions.Add("isIns", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
+                    this.m_salesInvoiceChooseFromList.Conditions.Add("InvntSttus", SboConditionOperation.Equal, "O");
                 }
                 this.m_txtSalesInvoice.SetChooseFromList(Definitions.GetCurrentSalesInvoiceChooseFromListId(), TordeniaOinvProvider.Field.DocEntry);
             }
@@ -448,7 +448,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                     {
                         using (TordeniaDbConnection dbConn =
-                            TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDataContextScope))
+                            TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             string query = SboCommands.GetQueryGetOpenSalesOrderLine(salesOrderDocEntry, this.ItemCode, null,
                                                                                      dbConn.DbTool);
@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 {
                                     this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenSalesOrderLineNotFound",
                                                                              SboStatusBarMessageTime.Long,
-                                                                             SboStatusBarMessageType.sbmt_Error
+                                                                             SboStatusBarMessageType.Error
                                         );
                                     return false;
                                 }
@@ -506,7 +506,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                     {
                         using (TordeniaDbConnection dbConn =
-                            TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDataContextScope))
+                            TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             string query = SboCommands.GetQueryGetOpenSalesInvoiceLine(invoiceDocEntry, ItemCode, null, dbConn.DbTool);
                             using (
@@ -524,7 +524,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 {
                                     this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenSalesInvoiceLineNotFound",
                                                                              SboStatusBarMessageTime.Long,
-                                                                             SboStatusBarMessageType.sbmt_Error
+                                                                             SboStatusBarMessageType.Error
                                         );
                                     return false;
                                 }
@@ -562,7 +562,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", 
                             SboStatusBarMessageTime.Long,
-                            SboStatusBarMessageType.sbmt_Error
+                            SboStatusBarMessageType.Error
                         );
                         e.ActionSucces = false;
                         return;
@@ -589,17 +589,17 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Same scheme as the invoice list: a fresh list ID per opening, e.g. "PMXC_001"
                 // becomes "PMXC_002", with conditions rebuilt from the current card.
                 TordeniaAdjustLockedQuantityForm.Definitions.SALES_ORDER_CHOOSE_FROM_LIST_ID++;
-                this.m_salesOrderChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesOrderChooseFromListId(), SboBusinessObjectType.cft_Document);
+                this.m_salesOrderChooseFromList = this.ChooseFromLists.Add(Definitions.GetCurrentSalesOrderChooseFromListId(), SboBusinessObjectType.Order);
                 // With a card entered, the list is narrowed to that customer's open orders. The
                 // last condition carries no relationship.
                 if (!string.IsNullOrEmpty(this.m_txtCard.Value))
                 {
-                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.co_EQUAL, "O", SboConditionReleationship.cr_AND);
-                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.CardCode, SboConditionOperation.co_EQUAL, this.m_txtCard.Value);
+                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.Equal, "O", SboConditionReleationship.And);
+                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.CardCode, SboConditionOperation.Equal, this.m_txtCard.Value);
                 }
                 else
                 {
-                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.co_EQUAL, "O");
+                    this.m_salesOrderChooseFromList.Conditions.Add(TordeniaOrdrProvider.Field.DocStatus, SboConditionOperation.Equal, "O");
                 }
                 this.m_txtSalesOrder.SetChooseFromList(Definitions.GetCurrentSalesOrderChooseFromListId(), TordeniaOrdrProvider.Field.DocEntry);
             }
@@ -667,7 +667,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
             {
                 using (TordeniaDbConnection dbConn =
-                    TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDataContextScope, null, null))
+                    TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     // -1 is passed when no lock level is selected.
                     int lockingLevel = -1;
@@ -780,7 +780,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
             {
                 using (
-                    var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDataContextScope))
+                    var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string query = SboCommands.GetQueryGetBusinessPartner(cardCode, dbConn.DbCultureInfo);
                     using (
@@ -791,7 +791,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         {
                             this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.CardCodeNotFound",
                                                                      SboStatusBarMessageTime.Long,
-                                                                     SboStatusBarMessageType.sbmt_Error
+                                                                     SboStatusBarMessageType.Error
                                 );
                             return false;
                         }
@@ -800,7 +800,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         {
                             this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.CardIsNotCustomer",
                                                                      SboStatusBarMessageTime.Long,
-                                                                     SboStatusBarMessageType.sbmt_Error
+                                                                     SboStatusBarMessageType.Error
                                 );
                             return false;
                         }
@@ -824,7 +824,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             double lockedQuantity = 0;
             using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDataContextScope))
+                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var lockingDetailProvider = new TordeniaInventoryLockingDetailProvider(dbConn);
 

@@ -24,7 +24,7 @@ using Fensanix.Sbo.Logex.Gui;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboForm(SboFormLoadType.Menu, "TORDENIA_0041", "TORDENIA_0039", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAdvanceInventoryLockingForm.srf")]
+	[SboForm(SboFormLoadType.XmlFile, "TORDENIA_0041", "TORDENIA_0039", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAdvanceInventoryLockingForm.srf")]
 	public class TordeniaAdvanceInventoryLockingForm : SboForm, IFormXmlProcessor
 	{
 		private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -118,14 +118,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_itemChooseFromList = ChooseFromLists.Get(Definitions.CFL_ITEM_ID);
 			//add base condition
 			//adding filtering condition syntax "base_condition AND ((visible_group_1 OR visible_group_2...) OR visible_group_n)". No finer options possible.
-			m_itemChooseFromList.Conditions.Add("U_TORDENIA_ASLA", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.And);
+			m_itemChooseFromList.Conditions.Add("U_TORDENIA_ASLA", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
 			if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
 			{
-				m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.And);
+				m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
 
 				if (LogexGuiData.GI.VisibleItemGroups.Count > 1)
 				{
-					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 1, Alias: "ItmsGrpCod", Operation: SboConditionOperation.EqualTo,
+					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 1, Alias: "ItmsGrpCod", Operation: SboConditionOperation.Equal,
 						Value: LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), Releationship: SboConditionReleationship.Or, ConditionClosedBrackets: 0);
 
 					// Items are filtered as U_TORDENIA_ASLA = Y AND InvntItem = Y AND (group 1 OR group
@@ -134,23 +134,23 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					// only B; with two groups it runs zero times.
 					for (int i = 1; i < LogexGuiData.GI.VisibleItemGroups.Count - 1; i++)
 					{
-						m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[i].ToString(), SboConditionReleationship.Or);
+						m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[i].ToString(), SboConditionReleationship.Or);
 					}
 
-					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 0, Alias: "ItmsGrpCod", Operation: SboConditionOperation.EqualTo,
-						Value: LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), Releationship: SboConditionReleationship.NoSpecification, ConditionClosedBrackets: 1);
+					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 0, Alias: "ItmsGrpCod", Operation: SboConditionOperation.Equal,
+						Value: LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), Releationship: SboConditionReleationship.None, ConditionClosedBrackets: 1);
 				}
 				else
 				{
 					// With a single visible group no brackets are needed, and as the last
 					// condition it takes no relationship.
-					m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
+					m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
 				}
 			}
 			else
 			{
 				// With no visible item groups, every inventory item marked U_TORDENIA_ASLA is offered.
-				m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.EqualTo, "Y");
+				m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y");
 			}
 
 
@@ -164,7 +164,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			#region Initialize Matrices
 			m_openQtyMatrix = Controls.Get<SboMatrix>(Definitions.OPEN_QTY_MATRIX_ID);
-			m_openQtyMatrix.SelectionMode = SboMatrixSelectionMode.MultiSelection;
+			m_openQtyMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
 			m_openQtyMatrix.Validate += new EventHandler<SboMatrixEventArgs>(m_openQtyMatrix_Validate);
 			// Grid edits must not switch the form to Update mode. Each change is written to the
 			// database as the action happens, not when OK is pressed.
@@ -173,11 +173,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 
 			m_lockedQtyMatrix = Controls.Get<SboMatrix>(Definitions.LOCKED_QTY_MATRIX_ID);
-			m_lockedQtyMatrix.SelectionMode = SboMatrixSelectionMode.MultiSelection;
+			m_lockedQtyMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
 			m_lockedQtyMatrix.Validate += new EventHandler<SboMatrixEventArgs>(m_lockedQtyMatrix_Validate);
 			m_lockedQtyMatrix.AffectsFormMode = false;
 
-			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ) )
+			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ) )
 			{
                 // The empty entry comes first, so a reservation without a warehouse can still be
                 // shown and chosen.
@@ -299,7 +299,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				// longer exists, nothing is written, but both grids are still reloaded.
 				using(TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 					{
 						TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
@@ -319,7 +319,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int internalKey = Int32.Parse(m_lockedQtyMatrix.GetCell<SboMatrixEditTextCell>(Definitions.INTERNALKEY_LOCKED_QTY_MATRIX_COLUMN_ID, e.Row).Value, NumberStyles.Integer, m_fmtProvDb);
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope()) {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn )) {
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default )) {
                         TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
                         using (TordeniaAdvanceInventoryLocking bo = provider.GetBO(internalKey)) {
@@ -370,7 +370,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				// Every other validate event on this grid puts the form back into Ok mode. Edits
 				// here only choose how much the right button reserves, and nothing is stored until
 				// then.
-				FormMode = SboFormMode.Ok;
+				FormMode = SboFormMode.OK;
 			}
 		}
 
@@ -389,7 +389,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using(TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 					{
 						TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
@@ -438,7 +438,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using(TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 					{
 						TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
@@ -478,7 +478,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 					{
 						TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
@@ -529,7 +529,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using(TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+					using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 					{
 						TordeniaAdvanceInventoryLockingProvider provider = new TordeniaAdvanceInventoryLockingProvider(connection);
 
@@ -675,7 +675,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			try
 			{
-				using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.LogexAddOn ))
+				using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Default ))
 				{
 					string query = null;
 
@@ -698,7 +698,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 				// Columns are bound again after each query, and the form returns to Ok mode.
 				SetColumns();
-				FormMode = SboFormMode.Ok;
+				FormMode = SboFormMode.OK;
 			}
 			catch(Exception ex)
 			{

@@ -19,7 +19,7 @@ using System.Windows.Forms;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.LoadOnSboStartup, "TORDENIA_0060", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAlternateItemSelectionForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0060", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAlternateItemSelectionForm.srf")]
     public class TordeniaAlternateItemSelectionForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -182,52 +182,52 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_matrixLines.Click += new EventHandler<SboMatrixEventArgs>(m_matrixLines_Click);
             this.m_stockLinesDataTable = DataTables.Get(Definitions.DATA_TABLE_STOCK_ID);
 
-            this.m_dataTableItemCodeColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_CODE_ID, SboDataTableColumnType.String);
+            this.m_dataTableItemCodeColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_CODE_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableItemCodeColumn.Bind(Definitions.DATA_TABLE_COL_ITEM_CODE_ID);
             this.m_matrixItemCodeColumn = this.m_matrixLines.Columns.Get<SboMatrixLinkedButtonColumn>(Definitions.COLUMN_ITEM_CODE);
             this.m_matrixItemCodeColumn.BindDataTable(this.m_dataTableItemCodeColumn);
 
-            this.m_dataTableItemNameColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_NAME_ID, SboDataTableColumnType.String);
+            this.m_dataTableItemNameColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_NAME_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableItemNameColumn.Bind(Definitions.DATA_TABLE_COL_ITEM_NAME_ID);
             this.m_matrixItemNameColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_ITEM_NAME);
             this.m_matrixItemNameColumn.BindDataTable(this.m_dataTableItemNameColumn);
 
-            this.m_dataTableQuantityColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_ID, SboDataTableColumnType.Numeric);
+            this.m_dataTableQuantityColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_ID, SboDataTableColumnType.Float);
             this.m_dataTableQuantityColumn.Bind(Definitions.DATA_TABLE_COL_QUANTITY_ID);
             this.m_matrixQuantityColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY);
             this.m_matrixQuantityColumn.BindDataTable(this.m_dataTableQuantityColumn);
 
-            this.m_dataTableQuantityToAdjustColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID, SboDataTableColumnType.Numeric);
+            this.m_dataTableQuantityToAdjustColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID, SboDataTableColumnType.Float);
             this.m_dataTableQuantityToAdjustColumn.Bind(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID);
             this.m_matrixQuantityToAdjustColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY_TO_ADJUST);
             this.m_matrixQuantityToAdjustColumn.BindDataTable(this.m_dataTableQuantityToAdjustColumn);
 
-            this.m_dataTableUomColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM_ID, SboDataTableColumnType.String);
+            this.m_dataTableUomColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableUomColumn.Bind(Definitions.DATA_TABLE_COL_UOM_ID);
             this.m_matrixUomColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_UOM);
             this.m_matrixUomColumn.BindDataTable(this.m_dataTableUomColumn);
 
-            this.m_dataTableQuantity2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY2_ID, SboDataTableColumnType.Numeric);
+            this.m_dataTableQuantity2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY2_ID, SboDataTableColumnType.Float);
             this.m_dataTableQuantity2Column.Bind(Definitions.DATA_TABLE_COL_QUANTITY2_ID);
             this.m_matrixQuantity2Column = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY2);
             this.m_matrixQuantity2Column.BindDataTable(this.m_dataTableQuantity2Column);
 
-            this.m_dataTableQuantityToAdjust2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID, SboDataTableColumnType.Numeric);
+            this.m_dataTableQuantityToAdjust2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID, SboDataTableColumnType.Float);
             this.m_dataTableQuantityToAdjust2Column.Bind(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID);
             this.m_matrixQuantityToAdjust2Column = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY_TO_ADJUST2);
             this.m_matrixQuantityToAdjust2Column.BindDataTable(this.m_dataTableQuantityToAdjust2Column);
 
-            this.m_dataTableUom2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM2_ID, SboDataTableColumnType.String);
+            this.m_dataTableUom2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM2_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableUom2Column.Bind(Definitions.DATA_TABLE_COL_UOM2_ID);
             this.m_matrixUom2Column = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_UOM2);
             this.m_matrixUom2Column.BindDataTable(this.m_dataTableUom2Column);
 
-            this.m_dataTableBatchColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH_ID, SboDataTableColumnType.String);
+            this.m_dataTableBatchColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableBatchColumn.Bind(Definitions.DATA_TABLE_COL_BATCH_ID);
             this.m_matrixBatchColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BATCH);
             this.m_matrixBatchColumn.BindDataTable(this.m_dataTableBatchColumn);
 
-            this.m_dataTableBatch2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH2_ID, SboDataTableColumnType.String);
+            this.m_dataTableBatch2Column = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH2_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableBatch2Column.Bind(Definitions.DATA_TABLE_COL_BATCH2_ID);
             this.m_matrixBatch2Column = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BATCH2);
             this.m_matrixBatch2Column.BindDataTable(this.m_dataTableBatch2Column);
@@ -237,32 +237,32 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_matrixBBDColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BBD);
             this.m_matrixBBDColumn.BindDataTable(this.m_dataTableBBDColumn);
 
-            this.m_dataTableLocationColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LOCATION_ID, SboDataTableColumnType.String);
+            this.m_dataTableLocationColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LOCATION_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableLocationColumn.Bind(Definitions.DATA_TABLE_COL_LOCATION_ID);
             this.m_matrixLocationColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_LOCATION);
             this.m_matrixLocationColumn.BindDataTable(this.m_dataTableLocationColumn);
 
-            this.m_dataTableQualityStatusColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID, SboDataTableColumnType.String);
+            this.m_dataTableQualityStatusColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableQualityStatusColumn.Bind(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID);
             this.m_matrixQualityStatusColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUALITY_STATUS);
             this.m_matrixQualityStatusColumn.BindDataTable(this.m_dataTableQualityStatusColumn);
 
-            this.m_dataTableSSCCColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SSCC_ID, SboDataTableColumnType.String);
+            this.m_dataTableSSCCColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SSCC_ID, SboDataTableColumnType.AlphaNumeric);
             this.m_dataTableSSCCColumn.Bind(Definitions.DATA_TABLE_COL_SSCC_ID);
             this.m_matrixSSCCColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_SSCC);
             this.m_matrixSSCCColumn.BindDataTable(this.m_dataTableSSCCColumn);
 
-            this.m_dataTableLUIDColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LUID_ID, SboDataTableColumnType.Int);
+            this.m_dataTableLUIDColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LUID_ID, SboDataTableColumnType.Integer);
             this.m_dataTableLUIDColumn.Bind(Definitions.DATA_TABLE_COL_LUID_ID);
             this.m_matrixLUIDColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_LUID);
             this.m_matrixLUIDColumn.BindDataTable(this.m_dataTableLUIDColumn);
-            this.m_dataTableItriColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITRI_ID, SboDataTableColumnType.Int);
+            this.m_dataTableItriColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITRI_ID, SboDataTableColumnType.Integer);
             this.m_dataTableItriColumn.Bind(Definitions.DATA_TABLE_COL_ITRI_ID);
             this.m_matrixItriColumn = this.m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_ITRI);
             this.m_matrixItriColumn.BindDataTable(this.m_dataTableItriColumn);
             // This column has no matrix counterpart. It only carries the conversion factor per row
             // for m_btnOk_Click.
-            this.m_dataTableQtyPerUomColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QTY_PER_UOM_ID, SboDataTableColumnType.Numeric);
+            this.m_dataTableQtyPerUomColumn = this.m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QTY_PER_UOM_ID, SboDataTableColumnType.Float);
             this.m_dataTableQtyPerUomColumn.Bind(Definitions.DATA_TABLE_COL_QTY_PER_UOM_ID);
 
             this.m_btnCancel = Controls.Get<SboButton>(Definitions.BTN_CANCEL_ID);
@@ -283,7 +283,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_fmtProvGui.NumberFormat.NumberDecimalSeparator = Fensanix.Foundation.Data.Sbo.DataObjects.StartUpValues.GetStartUpValuesForClient().DecimalsSeparator;
             m_fmtProvGui.NumberFormat.NumberGroupSeparator = Fensanix.Foundation.Data.Sbo.DataObjects.StartUpValues.GetStartUpValuesForClient().ThousandsSeparator;
             // A connection is opened only to read the database culture used for all cell parsing.
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 m_fmtProvDb = conn.DbCultureInfo;
             }
@@ -312,7 +312,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (!Double.TryParse(m_matrixLines.GetCell<SboMatrixEditTextCell>(e.ColumnID, e.Row).Value, NumberStyles.Float, FormatProviderDb, out adjustQty))
                 {
                     e.Cancel = true;
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     return;
                 }
                 else
@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (!Double.TryParse(m_matrixLines.GetCell<SboMatrixEditTextCell>(e.ColumnID, e.Row).Value, NumberStyles.Float, FormatProviderDb, out adjustQty2))
                 {
                     e.Cancel = true;
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     return;
                 }
                 else
@@ -357,7 +357,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 switch (FormMode)
                 {
                     case SboFormMode.OK:
-                    case SboFormMode.Edit:
+                    case SboFormMode.Update:
                         {
                             // GetNextSelectedMatrixRow(0) gives the first selected row, or a
                             // negative value when no row is selected. With nothing selected, OK is
@@ -425,7 +425,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                     if (!TordeniaItemAllConnectionsProvider.IsCatchWeightWithinTolerance(selectedItemInfo.Quantity * selectedItemInfo.QuantityPerUom, selectedItemInfo.QuantityUom2.Value, m_itemInfo))
                                     {
                                         Parent.SetStatusBarMessageLocalized("Logex.AddOn.CatchWeight.NotWithinTolerance",
-                                            SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error, selectedItemInfo.QuantityUom2.Value, selectedItemInfo.Quantity * selectedItemInfo.QuantityPerUom,
+                                            SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error, selectedItemInfo.QuantityUom2.Value, selectedItemInfo.Quantity * selectedItemInfo.QuantityPerUom,
                                             m_itemInfo.CatchWeightWeightTolerancePercentage);
                                         e.Cancel = true;
                                         return;
@@ -450,7 +450,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 // disposes the scope uncompleted, so the adjustment is not kept.
                                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                                 {
-                                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI))
+                                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                                     {
                                         if (!GetCompanyInfo(conn).AllowOverPicking)
                                         {
@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                             // 70 is refused with the form left open.
                                             if (totalSelectedQty > m_quantityToPick)
                                             {
-                                                Parent.SetStatusBarMessageLocalized("Logex.AddOn.AlternateItemSelectionForm.Messages.SelectedTooMuchQuantity", SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error);
+                                                Parent.SetStatusBarMessageLocalized("Logex.AddOn.AlternateItemSelectionForm.Messages.SelectedTooMuchQuantity", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                                                 e.Cancel = true;
                                                 return;
                                             }
@@ -483,7 +483,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             catch (Exception ex)
             {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                 e.Cancel = true;
             }
         }
@@ -510,7 +510,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // modes.
             if (FormMode == SboFormMode.OK)
             {
-                FormMode = SboFormMode.Edit;
+                FormMode = SboFormMode.Update;
             }
             while (selectedRow >= 0)
             {
@@ -531,7 +531,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI))
+                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaPickListProvider plProvider = new TordeniaPickListProvider(conn);
                     TordeniaItemTransactionalInfoProviderBase itriProvider = new TordeniaItemTransactionalInfoProviderBase(conn);
@@ -614,7 +614,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             catch (Exception ex)
             {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Five, SboStatusBarMessageType.Error);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
             }
         }
 

@@ -15,9 +15,8 @@ using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    using Fensanix.Foundation.SboGui.Extensions;
 
-    [SboForm(SboFormLoadType.OnDemand, "TORDENIA_0021", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAuditTrailForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0021", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAuditTrailForm.srf")]
     public class TordeniaAuditTrailForm : SboForm
     {
         public TordeniaAuditTrailForm(SboAddOn parent, String formUID, SboForm parentForm)
@@ -187,7 +186,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Datev, null, null))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null))
                 {
                     TordeniaHistoryProvider provider = new TordeniaHistoryProvider(dbConnection);
                     string query = provider.GetQueryGetHistory(TableName, ColumnName, FromDate, ToDate, User);
@@ -217,11 +216,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     break;
                 case SboFormMode.Find:
                     break;
-                case SboFormMode.Ok:
+                case SboFormMode.OK:
                     break;
                 case SboFormMode.View:
                     break;
-                case SboFormMode.ViewPaymentMeans:
+                case SboFormMode.Update:
                     break;
                 case SboFormMode.Print:
                     break;

@@ -16,9 +16,8 @@ using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    using Fensanix.Foundation.SboGui.Extensions;
 
-    [SboForm(SboFormLoadType.OnDemand, "TORDENIA_0020", "TORDENIA_0019", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAuditTrailSearchForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0020", "TORDENIA_0019", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaAuditTrailSearchForm.srf")]
     public class TordeniaAuditTrailSearchForm : SboForm
     {
         public TordeniaAuditTrailSearchForm(SboAddOn parent, string formUID, SboForm parentForm)
@@ -212,7 +211,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         {
                             using (var sboFormattedSearch = sboProvider.GetNewBO())
                             {
-                                sboFormattedSearch.ActionType = SboFormattedSearchAction.ChooseFromListValidation;
+                                sboFormattedSearch.ActionType = SboFormattedSearchAction.Query;
                                 sboFormattedSearch.FormType = "TORDENIA_0020";
                                 sboFormattedSearch.ItemID = Definitions.TXT_USER_ID;
                                 sboFormattedSearch.UserQueryID = userQueryKeyVariable;
@@ -222,7 +221,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         else
                         {
-                            sboFormattedSearchIndex.ActionType = SboFormattedSearchAction.ChooseFromListValidation;
+                            sboFormattedSearchIndex.ActionType = SboFormattedSearchAction.Query;
                             sboFormattedSearchIndex.FormType = "TORDENIA_0020";
                             sboFormattedSearchIndex.ItemID = Definitions.TXT_USER_ID;
                             sboFormattedSearchIndex.UserQueryID = userQueryKeyVariable;
@@ -264,7 +263,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             comboBox.ValidValues.Clear();
 
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Datev, null, null))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null))
             {
                 TordeniaHistoryConfigProvider provider = new TordeniaHistoryConfigProvider(dbConnection);
                 using (var result = provider.GetAllTableNamesNames())
@@ -287,7 +286,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
 
             comboBox.ValidValues.Add(string.Empty, string.Empty);
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Datev, null, null))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null))
             {
                 TordeniaHistoryConfigProvider provider = new TordeniaHistoryConfigProvider(dbConnection);
                 foreach (var columnName in provider.GetColumnNamesForTable(m_cmbAuditTrailTable.Selected.Value))
@@ -318,7 +317,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 return null;
             }
 
-            return SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(editText.Value));
+            return SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(editText.Value));
         }
 
         #endregion Helper methods

@@ -5,24 +5,20 @@ using System.Linq;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.SboCompany;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Controls.EditText;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Controls.Static;
 using Fensanix.Foundation.Convertors;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.Data.BusinessLogic;
 using BoCellClickType = SAPbouiCOM.BoCellClickType;
-using BoAutoMatrixWidth = SAPbouiCOM.BoAutoMatrixWidth;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using BoFormItemTypes = SAPbouiCOM.BoFormItemTypes;
 using BoFormMode = SAPbouiCOM.BoFormMode;
 using System.Reflection;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -30,7 +26,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Opens modally over the system batch selection form of type "42", so the dialog's own
     /// matrices and buttons are driven through clicks.
     /// </summary>
-    [SboForm(SboFormLoadType.Modal, "42")]
+    [SboForm(SboFormLoadType.LogicOnly, "42")]
     public class TordeniaBatchNumberSelectionForm : SboForm
     {
         /// <summary>

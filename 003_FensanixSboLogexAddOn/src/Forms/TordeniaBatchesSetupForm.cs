@@ -12,13 +12,14 @@ using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Sbo.Logex.Data;
 using FensanixFoundation = Fensanix.Foundation; // alias
 using Diagnostics = Fensanix.Foundation.Diagnostics;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
   /// <summary>
   /// Automates the batch selection screen. A caller fills BatchQuantitiesToSelect before the form
   /// opens.
   /// </summary>
-  [SboForm( SboFormLoadType.Visible, "41" )]
+  [SboForm( SboFormLoadType.LogicOnly, "41" )]
   public class TordeniaBatchesSetupForm : SboForm {
 
     private static class Definitions {

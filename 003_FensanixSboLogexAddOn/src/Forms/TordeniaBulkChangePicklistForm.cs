@@ -22,7 +22,7 @@ using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.SINGLE, "TORDENIA_0065")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0065")]
     public class TordeniaBulkChangePicklistForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
@@ -159,9 +159,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_btnCancel.LocalizationKey = "Logex.AddOn.BulkChangePicklistForm.BtnCancel";
             
             // The data sources must exist before the combo boxes bind to them by ID.
-            UserDataSources.Add(Definitions.USER_DATA_PRIORITY_ID, SboUserDataSourceDataType.db_Memo);
-            UserDataSources.Add(Definitions.USER_DATA_PICKLIST_TYPE_ID, SboUserDataSourceDataType.db_Memo);
-            UserDataSources.Add(Definitions.USER_DATA_STORAGE_LOCATION_ID, SboUserDataSourceDataType.db_Memo);
+            UserDataSources.Add(Definitions.USER_DATA_PRIORITY_ID, SboUserDataSourceDataType.LongText);
+            UserDataSources.Add(Definitions.USER_DATA_PICKLIST_TYPE_ID, SboUserDataSourceDataType.LongText);
+            UserDataSources.Add(Definitions.USER_DATA_STORAGE_LOCATION_ID, SboUserDataSourceDataType.LongText);
             
             m_priorityStaticText = Controls.Add<SboStaticText>(Definitions.LBL_PRIORITY_ID);
             m_priorityStaticText.Location = new Point(Definitions.Sizes.LEFT_STATIC, 10);
@@ -215,7 +215,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_grdPickList.Size = new Size(Width - Definitions.Sizes.LEFT_STATIC - Definitions.Sizes.LEFT_STATIC, m_btnChange.Location.Y - 110);
             m_grdPickList.Enabled = false;
             m_grdPickList.LocalizationKey = "Logex.AddOn.BulkChangePicklistForm.GridPickList";
-            m_grdPickList.SelectionMode = SboGridSelectionMode.MULTI;
+            m_grdPickList.SelectionMode = SboGridSelectionMode.Auto;
             m_grdPickList.LinkPressed += m_grdPickList_LinkPressed;
             
             FillComboBox(m_cmbPriority, Definitions.CMB_PRIORITY_ID);
@@ -238,7 +238,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private void FillComboBox(SboComboBox comboBox, string typeCmb)
         {
             comboBox.ValidValues.Clear();
-            using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_200))
+            using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 switch (typeCmb)
                 {
@@ -282,8 +282,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 // Sales orders and sales-order reserve invoices share the sales
                                 // pick-list types; every other object type gets the production
                                 // types.
-                                if (pickObject == TordeniaPickObjectType.SalesOrder
-                                    || pickObject == TordeniaPickObjectType.SalesOrderReserveInvoice)
+                                if (pickObject == TordeniaPickObjectType.Sales
+                                    || pickObject == TordeniaPickObjectType.Sales)
                                 {
                                     query = SboCommands.GetAllPickListTypesForSales(cn.DbTool);
                                 }
@@ -344,7 +344,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void LoadData()
         {
-            using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_200))
+            using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             using (TordeniaDbConnection.GetNewTransactionScope())
             {
                 var query = SboCommands.GetPickLists(
@@ -371,7 +371,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Column 0 holds the DocEntry. Linking it to the pick-list header object makes the
                 // grid show a link, which m_grdPickList_LinkPressed handles.
                 m_grdPickList.Columns.GetColumn<SboGridEditTextColumn>(0).LinkedObjectType =
-                    Fensanix.Foundation.SboGui.Utilities.SboBusinessObjectTypeHelper.BusinessObjectTypeAsString((SboBusinessObjectType)TordeniaBusinessObjectType.PickListHeader);
+                    Fensanix.Foundation.SboGui.Utilities.SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.PickList);
             }
         }
 
@@ -386,7 +386,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             foreach (var picklistKey in m_picklistKeyCollection)
             {
                 using (var ts = TordeniaDbConnection.GetNewTransactionScope())
-                using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_200))
+                using (var cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     var pickListProvider = new TordeniaPickListProvider(cn);
                     using (var picklist = pickListProvider.GetBO(picklistKey, true))
@@ -437,7 +437,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 m_picklistKeyCollection = errorpicklists;
                 Parent.SetStatusBarMessageLocalized("Logex.AddOn.BulkChangePicklistForm.Errors.SomePicklistFailed",
-                    SboStatusBarMessageTime.MEDIUM, SboStatusBarMessageType.WARNING);
+                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
 
                 LoadData();
 
@@ -518,7 +518,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // event handler.
                 s_log.Error("Error when opening document form", ex);
                 Parent.SetStatusBarMessageLocalized("Logex.AddOn.OpenDocumentsReportForm.Errors.OpenForm",
-                    SboStatusBarMessageTime.MEDIUM, SboStatusBarMessageType.ERROR, ex.Message);
+                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error, ex.Message);
             }
         }
     }

@@ -14,7 +14,7 @@ using Fensanix.Foundation.Utilities;
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     //BusinessPartnerMasterDataForm
-    [SboForm(SboFormLoadType.SystemForm, "134")]
+    [SboForm(SboFormLoadType.LogicOnly, "134")]
     public class TordeniaBusinessPartnerMasterDataForm  : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             //Add Fensanix tab
             SboXmlFormItem fensanixTabFormItem = new SboXmlFormItem(formItemAction)
             {
-                Type = (int) SboControlType.Tab,
+                Type = (int) SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_TAB_CONTROL_ID,
                 Left = m_remarksTabControl.Left + m_remarksTabControl.Width,
                 Top = m_remarksTabControl.Top,
@@ -165,7 +165,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 "Sales/Purchase remarks pop-up", "Logex.AddOn.BusinessPartnerMasterDataForm.LblSalesPurchaseRemarksPopup", 120);
             verticalOffSet += Definitions.VERTICAL_SPACE_BETWEEN_ITEMS;
 
-            SboXmlFormItem remarkTextBoxFormItem = AddStaticTextAndEditField(formItemAction, SboControlType.ExtendedEditText, Definitions.SALPUR_REMARK_STATIC_TEXT_ID, 
+            SboXmlFormItem remarkTextBoxFormItem = AddStaticTextAndEditField(formItemAction, SboControlType.ExtendedEdit, Definitions.SALPUR_REMARK_STATIC_TEXT_ID, 
                 Definitions.SALPUR_REMARK_EDIT_TEXT_ID, "OCRD", "U_TORDENIA_SPRM", 0, verticalOffSet,
                 "Sales/Purchase remarks", "Logex.AddOn.BusinessPartnerMasterDataForm.LblSalesPurchaseRemarks", 120);
             remarkTextBoxFormItem.LinkTo = linkedUidForEditTextBoxes;
@@ -608,7 +608,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // The connection and recordset are disposed by the using blocks even when the query
             // throws.
-            using (var dbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MsSqlSBO, null, null))
+            using (var dbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null))
             {
                 var selectStatement = SboCommands.GetAllPickListTypesForSales(dbConnection.DbTool);
 
@@ -637,7 +637,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 comboBox.ValidValues.Add(null, "");
             }
 
-            using (var dbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MsSqlSBO, null, null))
+            using (var dbConnection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null))
             {
                 // The currency query receives the connection's culture as well as its tool.
                 var selectStatement = SboCommands.GetAllCurrencies(dbConnection.DbCultureInfo, dbConnection.DbTool);

@@ -1,5 +1,4 @@
 using Fensanix.Foundation.SboGui;
-using Fensanix.Sbo.Logex.Shared.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.Diagnostics;
@@ -7,20 +6,17 @@ using System;
 using SAPbouiCOM;
 using System.Windows.Forms;
 using Attributes=Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Sbo.Logex.AddOn.Enums;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Sbo.Logex.Data.Queries;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System.Transactions;
-using Fensanix.Sbo.Logex.AddOn.Forms.Validation;
 using Fensanix.Sbo.Logex.AddOn.Forms;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [Attributes.SboForm(SboFormLoadType.Precached, "TORDENIA_0044", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeBBDOnBatchForm.srf")]
+    [Attributes.SboForm(SboFormLoadType.XmlFile, "TORDENIA_0044", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeBBDOnBatchForm.srf")]
     public class TordeniaChangeBBDOnBatchForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -78,7 +74,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.Initialize();
             // The date data source has to exist before the edit text is bound to it further down.
-            this.UserDataSources.Add(TordeniaChangeBBDOnBatchForm.Definitions.USER_DATA_SOURCE_DUE_DATE, SboUserDataSourceDataType.dt_DATE);
+            this.UserDataSources.Add(TordeniaChangeBBDOnBatchForm.Definitions.USER_DATA_SOURCE_DUE_DATE, SboUserDataSourceDataType.Date);
             this.FormMode = SboFormMode.Find;
             
             this.m_btnOk = this.Controls.Get<SboButton>(Definitions.BTN_OK_ID);

@@ -17,7 +17,7 @@ using Fensanix.Foundation.Utilities;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboForm(SboFormLoadType.Fixed, "TORDENIA_0048",
+	[SboForm(SboFormLoadType.XmlFile, "TORDENIA_0048",
 		SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeBatchAttributesForm.srf")]
 	public class TordeniaChangeBatchAttributesForm : SboForm
 	{
@@ -174,7 +174,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			base.Initialize();
 
 			// set form mode to ok; editing the data switches the form to update mode
-			FormMode = SboFormMode.Ok;
+			FormMode = SboFormMode.OK;
 
 			// link to controls
 			m_gridBatchAttributes = Controls.Get<SboMatrix>(Definitions.GRID_ID);
@@ -266,7 +266,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using (TransactionScope tra = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBOCompany))
+					using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 					{
 						TordeniaConvertorProvider convProvider = new TordeniaConvertorProvider(dbCon);
 						SboMatrixEditTextCell valCell = m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_VALUE_ID, e.Row);
@@ -291,7 +291,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 								s_log.Error(ex);
 
 								Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaChangeBatchAttributesForm.Errors.ValueNotValid",
-									SboStatusBarMessageTime.Retain, SboStatusBarMessageType.Error, value, m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_BATCH_ATTRIBUTE_CODE_ID, e.Row).Value);
+									SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, value, m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_BATCH_ATTRIBUTE_CODE_ID, e.Row).Value);
 								e.Cancel = true;
 								// Nothing is written during validation, so the scope is completed
 								// on the rejected path as well as the accepted one.
@@ -322,7 +322,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 				using (TransactionScope tra = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBOCompany))
+					using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 					{
 						TordeniaItemTransactionalBatchAttributeProvider provider = new TordeniaItemTransactionalBatchAttributeProvider(dbCon);
 						TordeniaConvertorProvider convProvider = new TordeniaConvertorProvider(dbCon);
@@ -381,7 +381,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 								s_log.Error(ex);
 
 								Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaChangeBatchAttributesForm.Errors.ValueNotValid",
-									SboStatusBarMessageTime.Retain, SboStatusBarMessageType.Error, value, m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_BATCH_ATTRIBUTE_CODE_ID, i).Value);
+									SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, value, m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_BATCH_ATTRIBUTE_CODE_ID, i).Value);
 								// One invalid row stops the whole save: the provider is never
 								// called, so no row is written, and the form stays in Update mode.
 								e.Cancel = true;
@@ -427,7 +427,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			try
 			{
 				#region load batch attributes
-				using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBOCompany))
+				using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 				{
 					string stmtBatchAttr = SboCommands.GetBatchAttributes(m_itriKey, m_itemCode, dbCon.DbCultureInfo);
 					this.m_batchAttributesDataTable.ExecuteQuery(stmtBatchAttr);

@@ -16,7 +16,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Internal batch number change form.
     /// </summary>
-    [SboForm(SboFormLoadType.Default, "TORDENIA_0046", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeInternalBatchForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0046", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeInternalBatchForm.srf")]
     public class TordeniaChangeInternalBatchForm : SboForm
     {
         #region Definitions
@@ -145,7 +145,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.Initialize();
 
-            FormMode = SboFormMode.Cancel;
+            FormMode = SboFormMode.OK;
 
             m_btnOk = Controls.Get<SboButton>(Definitions.BTN_OK_ID);
             m_btnOk.Click += m_btnOk_Click;
@@ -199,7 +199,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // refresh and Close.
             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI, null, null))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
                     new TordeniaItemTransactionalInfoProviderBase(connection).ChangeInternalBatchNumber(m_itriKey, m_newBatchNumber2);
                 }
@@ -216,7 +216,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 ((TordeniaInventoryReportForm)ParentForm).GetDataFromDB(false);
             }
             
-            FormMode = SboFormMode.Cancel;
+            FormMode = SboFormMode.OK;
             this.Close();
         }
 

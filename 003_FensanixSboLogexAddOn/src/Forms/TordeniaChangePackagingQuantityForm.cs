@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Transactions;
-using Fensanix.Foundation.Data.Common.Providers;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
@@ -14,7 +13,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboFormAttribute(SboFormLoadType.FileSystem, "TORDENIA_0028", "TORDENIA_0029", SBOResourceFileName =
+    [SboFormAttribute(SboFormLoadType.XmlFile, "TORDENIA_0028", "TORDENIA_0029", SBOResourceFileName =
         "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangePackagingQuantityForm.srf")]
     public class TordeniaChangePackagingQuantityForm : SboForm
     {
@@ -81,7 +80,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         public TordeniaChangePackagingQuantityForm(
           SboAddOn parent,
-          SboForm parentForm)
+          SboForm parentForm = null)
           : base(parent, parentForm)
         {
         }
@@ -89,7 +88,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         public override void Initialize()
         {
             base.Initialize();
-            this.FormMode = SboFormMode.FormMode_ADD;
+            this.FormMode = SboFormMode.Add;
             this.m_gridPackagingQuantity = (SboGrid) this.Controls.Get<SboGrid>(Definitions.GRID_ID);
             this.m_gridPackagingQuantity.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.Grid";
             this.m_packagingQuantityDataTable = (SboDataTable) this.DataTables.Get(Definitions.DATA_TABLE_PACKAGING_QUANTITY_ID);
@@ -147,7 +146,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // the exception leaves this handler, and the grid is not reloaded.
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboServiceLayer))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         var provider = new TordeniaItemTransactionalPackagingTypeProvider(connection);
                         // With no rows nothing is written, but the empty transaction still
@@ -196,7 +195,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (var _dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboServiceLayer))
+                using (var _dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     // The grid starts read-only and is enabled only when the first row has a
                     // non-empty packaging type code. An empty result, a blank code or a failed

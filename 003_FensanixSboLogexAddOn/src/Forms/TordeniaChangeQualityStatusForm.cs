@@ -8,7 +8,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SboGui;
@@ -22,7 +21,7 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm("TORDENIA_0015", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeQualityStatusForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0015", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChangeQualityStatusForm.srf")]
     public class TordeniaChangeQualityStatusForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase
@@ -181,7 +180,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             if (m_inventoryKeyCollection.Count == 1)
             {
                 using (var tScope = TordeniaDbConnection.GetNewTransactionScope())
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.T1))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var providerItem = new TordeniaItemAllConnectionsProvider(conn);
                     string getInventoryQuery = SboCommands.GetQueryGetInventoryForKey(m_inventoryKeyCollection, conn.DbTool);
@@ -314,7 +313,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // reason is asked for.
             m_listOfTransitionsWithReason = new Collection<string>();
 
-            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.T1))
+            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 // Lists only the transitions from SourceQualityStatusCode that are returned for
                 // the current SBO user.
@@ -351,7 +350,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             //TORDENIA_BUGFIX: dodanie pustego stringa dla defaultowej wartosci
             comboBox.ValidValues.Add("", "");
 
-            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.T1))
+            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 using (ISboRecordset view = new Fensanix.Sbo.Logex.Data.Providers.TordeniaReasonProvider(conn).GetAllReasonsView(true))
                 {
@@ -408,7 +407,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
 
             using (var tScope = TordeniaDbConnection.GetNewTransactionScope())
-            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.T1))
+            using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {   
                 // When no reason is chosen, reasonInfo stays empty.
                 if (m_cmbReasons.Selected != null && !String.IsNullOrEmpty(m_cmbReasons.Selected.Value))

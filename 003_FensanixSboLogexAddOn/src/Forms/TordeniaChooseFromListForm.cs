@@ -15,7 +15,7 @@ using Fensanix.Foundation.Utilities;
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-    [SboForm(SboFormLoadType.FromFormType, "TORDENIA_0071", "TORDENIA_0063", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChooseFromListForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0071", "TORDENIA_0063", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaChooseFromListForm.srf")]
     public class TordeniaChooseFromListForm : SboForm
     {
         #region Static fields

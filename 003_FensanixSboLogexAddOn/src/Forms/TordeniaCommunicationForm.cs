@@ -14,7 +14,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-  [SboForm(SboFormLoadType.OnceForEachConnection, "TORDENIA_0074", "TORDENIA_0067", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaCommunicationForm.srf")]
+  [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0074", "TORDENIA_0067", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaCommunicationForm.srf")]
   public class TordeniaCommunicationForm : TordeniaPicklistProposalGeneratorFormBase
   {
     #region Constructors and Destructors
@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
       Collection<DocumentRef> docRefs = new Collection<DocumentRef>();
       // The proposal is always built from exactly one production order reference.
-      docRefs.Add(new DocumentRef(Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.oProductionOrders, productionOrderDocEntry));
+      docRefs.Add(new DocumentRef(Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrders, productionOrderDocEntry));
 
       ShowCreatedProposals(TordeniaPickListProposalProvider.CreatPicklistProposalForProductionOrders(whsCode, productionLine, docRefs));
     }

@@ -19,7 +19,7 @@ using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-  [SboForm(SboFormLoadType.Modal, "TORDENIA_0040", "TORDENIA_0038", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaContainerManagementForm.srf")]
+  [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0040", "TORDENIA_0038", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaContainerManagementForm.srf")]
   public partial class TordeniaContainerManagementForm : SboForm
   {
     /// <summary>
@@ -506,7 +506,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       // mode only when SupportedModes equals 15, and otherwise in View mode.
       if (CurrentContainer.DocEntry.HasValue)
       {
-        FormMode = SboFormMode.Ok;
+        FormMode = SboFormMode.OK;
       }
       else if (SupportedModes == 15)
       {

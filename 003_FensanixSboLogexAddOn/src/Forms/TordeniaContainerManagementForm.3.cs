@@ -13,7 +13,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Foundation.Data;
     using Fensanix.Foundation.Data.DbClient;
     using Fensanix.Foundation.Data.Sbo;
-    using Fensanix.Foundation.Data.Sbo.Business;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
@@ -25,8 +24,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Foundation.SboGui.Controls.ComboBox;
     using Fensanix.Foundation.SboGui.Controls.Matrix;
     using Fensanix.Foundation.SboGui.Data;
-    using Fensanix.Foundation.SboGui.Extensions;
-    using Fensanix.Foundation.SboGui.Forms.TordeniaSelectionListDialog;
+    using Fensanix.Foundation.SboGui.Forms;
     using Fensanix.Sbo.Logex.Data;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
@@ -34,7 +32,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Sbo.Logex.Gui.Controls.LookUp;
     using SAPbouiCOM;
     
-    using Fensanix.Sbo.Logex.AddOn.Forms.Controls;
     
     public partial class TordeniaContainerManagementForm : SboForm
     {
@@ -166,7 +163,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// go to the first list and all other rows to the second list. For any other container type
         /// every row goes to the first list.
         /// </summary>
-        private void tordeniaSelectionListDialog_ItemsSelected(object sender, ItemsSelectedEventArgs e)
+        private void tordeniaSelectionListDialog_ItemsSelected(object sender, TordeniaSelectionListDialog.ItemsSelectedEventArgs e)
         {
             Collection<int> docEntryListPO = new Collection<int>();
             Collection<int> docEntryListTRK = new Collection<int>();
@@ -350,7 +347,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 DateTime? dateOfDepartureSbo;
                 // The entered text is converted to a date and back, and then parsed again; if that
                 // result cannot be parsed the field is rejected.
-                dateOfDepartureSbo = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfDepartureEditText.Value));
+                dateOfDepartureSbo = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfDepartureEditText.Value));
                 DateTime dateOfDepartureDateTime;
                 if (!DateTime.TryParse(dateOfDepartureSbo.ToString(), out dateOfDepartureDateTime))
                 {

@@ -11,12 +11,9 @@ using System.Transactions;
 using System.Windows.Forms;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common.Sbo.Repository;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.Repository.BusinessObject;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
-using Fensanix.Foundation.Data.Sbo.DbConnectors;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
@@ -26,20 +23,13 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Controls.MenuBar;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Foundation.SboGui.Utilities.Converters;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.WinGui.Controls;
-using Fensanix.Foundation.WinGui.Controls.Matrix;
-using Fensanix.Sbo.Logex.AddOn.Constants;
-using Fensanix.Sbo.Logex.AddOn.Reports;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Enumerates;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Gui;
 using SAPbouiCOM;
@@ -548,11 +538,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // dialog for ObjType and ObjTHidden in addition to DocEntry.
                         case "22":
                             query = SboCommands.GetOpenPurchaseOrders(LogexGuiData.GI.VisibleSboWarehouses.Keys, m_reserveInvoicesAllowed, m_txtCardCode.Value, dbConn.DbTool);
-                            dialog.Prepare(query.ToString(), SboMatrixSelectionMode.MultiSimple, new string[] { "DocEntry", "ObjType", "ObjTHidden" }, "Logex.AddOn.SelectionListDialog[ObjectType." + m_typeComboBox.Selected.Value + "]");
+                            dialog.Prepare(query.ToString(), SboMatrixSelectionMode.Auto, new string[] { "DocEntry", "ObjType", "ObjTHidden" }, "Logex.AddOn.SelectionListDialog[ObjectType." + m_typeComboBox.Selected.Value + "]");
                             break;
                         case "17":
                             query = SboCommands.GetOpenSalesOrders(LogexGuiData.GI.VisibleSboWarehouses.Keys, m_txtCardCode.Value, dbConn.DbTool);
-                            dialog.Prepare(query.ToString(), SboMatrixSelectionMode.MultiSimple, new string[] { "DocEntry" }, "Logex.AddOn.SelectionListDialog[ObjectType." + m_typeComboBox.Selected.Value + "]");
+                            dialog.Prepare(query.ToString(), SboMatrixSelectionMode.Auto, new string[] { "DocEntry" }, "Logex.AddOn.SelectionListDialog[ObjectType." + m_typeComboBox.Selected.Value + "]");
                             break;
                     }
                 }

@@ -1,51 +1,26 @@
 using System;
 using System.Numerics;
-using Fensanix.Sbo.Logex.AddOn.DataObjects;
-using Fensanix.Sbo.Logex.AddOn.Forms.Data;
-using Fensanix.Sbo.Logex.AddOn.Grids;
-using Fensanix.Sbo.Logex.AddOnPlugin.Common;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Contracts.Messages.Status;
-using Fensanix.Foundation.Controls.ResultViewer;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Interfaces;
-using Fensanix.Foundation.Data.Sbo.Common.BusinessObjects.Interfaces.Generics;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Data.Sbo.Services.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Extensions;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.SboGui.Columns;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.DocumentTracking;
-using Fensanix.Foundation.Data.Sbo.Services;
-using Fensanix.Foundation.MarketingDocuments;
-using Fensanix.Sbo.Logex.AddOn.StockMovements;
-using Fensanix.Sbo.Logex.AddOnPlugin.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.AddOn.Data;
-using Fensanix.Sbo.Logex.Data.Services;
-using Fensanix.Sbo.Logex.Data.Interfaces;
-using Fensanix.Foundation.Licensing.Common;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.SboGui.Services;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common.Interfaces;
-using Fensanix.Sbo.Logex.AddOn.Forms.Services;
-using Fensanix.Foundation.Extensions.SboGui;
-using Fensanix.Sbo.Logex.Data.Common;
 using System.Transactions;
 using Fensanix.Foundation;
 
@@ -164,7 +139,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         else if (oConditions.Count > 1)
                         {
-                            // With no card code, cr_NONE ends the chain after the first condition.
+                            // With no card code, None ends the chain after the first condition.
                             // The second condition stays in the collection but is no longer
                             // joined, and it keeps an empty value for a later call to fill.
                             if (string.IsNullOrEmpty(cardCode))
@@ -453,7 +428,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // mode.
                         if (CurrentContainer.DocEntry.HasValue)
                         {
-                            FormMode = SboFormMode.Ok;
+                            FormMode = SboFormMode.OK;
                         }
                         else if (SupportedModes == 15)
                         {
@@ -523,7 +498,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Unlike AddNewObject, the mode is left as it was unless SupportedModes is 15.
                 if (SupportedModes == 15)
                 {
-                    FormMode = SboFormMode.Ok;
+                    FormMode = SboFormMode.OK;
                 }
                 LoadFormData();
             }

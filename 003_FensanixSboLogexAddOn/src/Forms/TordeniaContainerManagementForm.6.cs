@@ -5,16 +5,11 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Controls.EditText;
 using Fensanix.Foundation.SboGui.Controls.Grid;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Controls.Staic;
-using Fensanix.Foundation.WinGui.Common;
-using Fensanix.Sbo.Logex.AddOn.Models;
 using Fensanix.Sbo.Logex.AddOn.Helpers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.Enums;
 using Fensanix.Sbo.Logex.Data.Extensions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using SAPbouiCOM;
@@ -23,15 +18,9 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Transactions;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Sbo.Logex.Data.DataObjects.ETADates;
-using Fensanix.Sbo.Logex.Data.Enums.ETADates;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
-    [SboFormAttribute(
-        SboFormLoadType.Resource, "TORDENIA_0040", "TORDENIA_0038",
-        SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaContainerManagementForm.srf")]
     public partial class TordeniaContainerManagementForm : SboForm {
         /// <summary>
         /// Reloads the container shown by the form and sets which controls can be edited from its
@@ -295,7 +284,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                                             // Any other value leaves the form in Update mode after
                                             // loading.
                                             if (this.SupportedModes == 15) {
-                                                this.FormMode = SboFormMode.Ok;
+                                                this.FormMode = SboFormMode.OK;
                                             } else {
                                                 this.FormMode = SboFormMode.Update;
                                             }

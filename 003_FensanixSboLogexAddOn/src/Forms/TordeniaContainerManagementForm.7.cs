@@ -18,11 +18,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Container management form.
     /// </summary>
-    [SboForm(
-        SboFormLoadType.UserdefinedOpen,
-        "TORDENIA_0040",
-        "TORDENIA_0038",
-        SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaContainerManagementForm.srf")]
     public partial class TordeniaContainerManagementForm : SboForm
     {
         private SboButton m_btnOk;

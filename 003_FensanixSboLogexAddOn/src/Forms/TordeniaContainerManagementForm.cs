@@ -9,16 +9,12 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Data.Sbo.Query;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Localization.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Localization.Data.Sbo.Providers;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.General;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -65,8 +61,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // uncompleted, and disposal then rolls back all writes made inside it.
             using (var ts = TordeniaDbConnection.GetNewTransactionScope())
             {
-                CurrentContainer.EstimatedDateOfArrival = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfArrivalEditText.Value));
-                CurrentContainer.EstimatedDateOfDeparture = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfDepartureEditText.Value));
+                CurrentContainer.EstimatedDateOfArrival = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfArrivalEditText.Value));
+                CurrentContainer.EstimatedDateOfDeparture = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_dateOfDepartureEditText.Value));
 
                 // An empty optional date field stores null rather than a converted date.
                 if (string.IsNullOrEmpty(m_txtETAPort.Value))
@@ -75,7 +71,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    CurrentContainer.ETAPort = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtETAPort.Value));
+                    CurrentContainer.ETAPort = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtETAPort.Value));
                 }
 
                 if (string.IsNullOrEmpty(m_txtReportEmptyDate.Value))
@@ -84,7 +80,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    CurrentContainer.ReportEmptyDate = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtReportEmptyDate.Value));
+                    CurrentContainer.ReportEmptyDate = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtReportEmptyDate.Value));
                 }
 
                 if (string.IsNullOrEmpty(m_txtActualArrivalToPortDate.Value))
@@ -93,7 +89,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    CurrentContainer.ActualArrivalDateToPort = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualArrivalToPortDate.Value));
+                    CurrentContainer.ActualArrivalDateToPort = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualArrivalToPortDate.Value));
                 }
 
                 if (string.IsNullOrEmpty(m_txtActualDehireDate.Value))
@@ -102,7 +98,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    CurrentContainer.ActualDehireDate = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualDehireDate.Value));
+                    CurrentContainer.ActualDehireDate = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualDehireDate.Value));
                 }
 
                 if (string.IsNullOrEmpty(m_txtActualDeliveryDate.Value))
@@ -111,7 +107,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    CurrentContainer.ActualDeliveryDate = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualDeliveryDate.Value));
+                    CurrentContainer.ActualDeliveryDate = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtActualDeliveryDate.Value));
                 }
 
                 CurrentContainer.ContainerCode = m_codeEditText.Value;

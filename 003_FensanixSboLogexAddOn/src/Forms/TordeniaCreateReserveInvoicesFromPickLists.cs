@@ -9,7 +9,7 @@ using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.SboGui.SboXml;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.WinGui.Utilities;
+using static Fensanix.Foundation.WinGui.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System;
 using System.Reflection;
@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Form for Create Reserve Invoices From PickLists.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.FormDefault, "TORDENIA_0030", "TORDENIA_0030")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0030", "TORDENIA_0030")]
     public class TordeniaCreateReserveInvoicesFromPickLists : SboForm
     {
         #region properties
@@ -61,13 +61,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_pickListsDataTable = DataTables.Add(Defs.PICKLISTS_DT_ID);
             // The column names must match the fields returned by GetPickLists and the DataBind
             // aliases on the matrix columns.
-            m_pickListsDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Numeric).Bind("DocEntry");
-            m_pickListsDataTable.Columns.Add("CardCode", SboDataTableColumnType.String).Bind("CardCode");
-            m_pickListsDataTable.Columns.Add("CardName", SboDataTableColumnType.String).Bind("CardName");
-            m_pickListsDataTable.Columns.Add("ShipToAddress", SboDataTableColumnType.String).Bind("ShipToAddress");
+            m_pickListsDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Float).Bind("DocEntry");
+            m_pickListsDataTable.Columns.Add("CardCode", SboDataTableColumnType.AlphaNumeric).Bind("CardCode");
+            m_pickListsDataTable.Columns.Add("CardName", SboDataTableColumnType.AlphaNumeric).Bind("CardName");
+            m_pickListsDataTable.Columns.Add("ShipToAddress", SboDataTableColumnType.AlphaNumeric).Bind("ShipToAddress");
 
             //Create UserDataSources - one for CheckBox
-            UserDataSources.Add("TORDENIA_DS_1", SboUserDataSourceDataType.dt_SHORT_TEXT);
+            UserDataSources.Add("TORDENIA_DS_1", SboUserDataSourceDataType.ShortText);
 
             #region Create XML for addon
 
@@ -83,7 +83,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             //Group by SalesCheckBox
             SboXmlFormItem xmlFormItem = new SboXmlFormItem(itmXmlAction); //new instance is needed
-            xmlFormItem.Type = SboFormItemType.CHECK_BOX;
+            xmlFormItem.Type = (int)SboControlType.CheckBox;
             xmlFormItem.Uid = "TORDENIA_01";
             xmlFormItem.Left = 10;
             xmlFormItem.Top = 10;
@@ -95,7 +95,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			
 			//Matrix with PickLists
 			xmlFormItem = new SboXmlFormItem(itmXmlAction); //new instance is needed
-            xmlFormItem.Type = SboFormItemType.MATRIX;
+            xmlFormItem.Type = (int)SboControlType.Matrix;
             xmlFormItem.Uid = "TORDENIA_02";
             xmlFormItem.Left = 10;
 			xmlFormItem.Top = 40;
@@ -110,34 +110,34 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// btnOk_Click relies on.
 			xmlMatrixSpecific.SelectionMode = 1;
             SboXmlMatrixColumn xmlColumn = new SboXmlMatrixColumn(xmlMatrixColumnAction);
-            xmlColumn.Type = SboFormItemType.EDIT_TEXT; 
+            xmlColumn.Type = (int)SboControlType.EditText; 
             // "V_-1" is the row-number column. Editable stays 0 on this column and on every other
             // column, so the matrix is read-only.
             xmlColumn.Uid = "V_-1";
 			xmlColumn.Editable = 0;
             xmlColumn = new SboXmlMatrixColumn(xmlMatrixColumnAction);
-            xmlColumn.Type = SboFormItemType.EDIT_TEXT; 
+            xmlColumn.Type = (int)SboControlType.EditText; 
             xmlColumn.Uid = "0";
 			xmlColumn.Title = "DocEntry";
 			xmlColumn.DataBind = new SboXmlDataBind(true, Defs.PICKLISTS_DT_ID, "DocEntry");
 			xmlColumn.Width = 50;
 			xmlColumn.Editable = 0;
 			xmlColumn = new SboXmlMatrixColumn(xmlMatrixColumnAction);
-            xmlColumn.Type = SboFormItemType.EDIT_TEXT; 
+            xmlColumn.Type = (int)SboControlType.EditText; 
             xmlColumn.Uid = "1";
 			xmlColumn.Title = "CardCode";
 			xmlColumn.DataBind = new SboXmlDataBind(true, Defs.PICKLISTS_DT_ID, "CardCode");
 			xmlColumn.Width = 80;
 			xmlColumn.Editable = 0;
 			xmlColumn = new SboXmlMatrixColumn(xmlMatrixColumnAction);
-            xmlColumn.Type = SboFormItemType.EDIT_TEXT; 
+            xmlColumn.Type = (int)SboControlType.EditText; 
             xmlColumn.Uid = "2";
 			xmlColumn.Title = "CardName";
 			xmlColumn.DataBind = new SboXmlDataBind(true, Defs.PICKLISTS_DT_ID, "CardName");
 			xmlColumn.Width = 200;
 			xmlColumn.Editable = 0;
 			xmlColumn = new SboXmlMatrixColumn(xmlMatrixColumnAction);
-            xmlColumn.Type = SboFormItemType.EDIT_TEXT; 
+            xmlColumn.Type = (int)SboControlType.EditText; 
             xmlColumn.Uid = "3";
 			xmlColumn.Title = "ShipToAddress";
 			xmlColumn.DataBind = new SboXmlDataBind(true, Defs.PICKLISTS_DT_ID, "ShipToAddress");
@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			//Ok Button
 			xmlFormItem = new SboXmlFormItem(itmXmlAction); //new instance is needed
-            xmlFormItem.Type = SboFormItemType.BUTTON;
+            xmlFormItem.Type = (int)SboControlType.Button;
             // Uid "1" and "2" are the standard OK and Cancel item IDs, and only "1" has a Click
             // handler attached.
             xmlFormItem.Uid = "1";
@@ -162,7 +162,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			
 			//Close Button
 			xmlFormItem = new SboXmlFormItem(itmXmlAction); //new instance is needed
-            xmlFormItem.Type = SboFormItemType.BUTTON;
+            xmlFormItem.Type = (int)SboControlType.Button;
             xmlFormItem.Uid = "2";
 			xmlFormItem.Left = 110;
 			xmlFormItem.Top = clientSize.Height - 35;
@@ -274,11 +274,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			try
 			{
 				//Loads PickLists to DataTable
-				using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SLDIData))
+				using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 				{
                     List<TordeniaPickListStatus> pickListStatuses = new List<TordeniaPickListStatus>();
                     // Only pick lists with status Released or Picked are loaded.
-                    pickListStatuses.Add(TordeniaPickListStatus.Released);
+                    pickListStatuses.Add(TordeniaPickListStatus.Ready);
                     pickListStatuses.Add(TordeniaPickListStatus.Picked);
 
                     List<string> supportedWarehouse = new List<string>();

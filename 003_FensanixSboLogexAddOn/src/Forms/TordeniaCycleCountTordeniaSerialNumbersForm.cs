@@ -11,7 +11,6 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Grid;
-using Fensanix.Foundation.SboGui.Controls.MatrixView;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.SboXml;
@@ -27,7 +26,7 @@ using System.Xml;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.Signal, "TORDENIA_0051", "TORDENIA_0049", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaCycleCountTordeniaSerialNumbersForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0051", "TORDENIA_0049", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaCycleCountTordeniaSerialNumbersForm.srf")]
     public class TordeniaCycleCountTordeniaSerialNumbersForm : SboForm, IFormXmlProcessor
     {
         #region private static fields
@@ -183,7 +182,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 return;
             }
 
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 Collection<int> serialKeys = this.GetSelectedSerialKeys();
                 TordeniaSerialNumberProvider serialNumberProvider = new TordeniaSerialNumberProvider(dbConnection);
@@ -296,7 +295,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 //removing all conditions except 'Item of group'
                 this.m_itemChooseFromList.ClearConditions();
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string keysQuery = null;
                     switch ((AdjustingTypes)type)
@@ -307,21 +306,21 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // U_TORDENIA_HSER and U_TORDENIA_TLSN flags match what that type's query filters
                             // on. This way the user can only pick items that can appear in the
                             // list.
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.EqualTo, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
                             break;
                         case AdjustingTypes.SAPSerialNumbersWithTrackLocation:
                             keysQuery = BuildQuery.GetSAPSerialNumbersWithTrackLocation(itemCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.EqualTo, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
                             break;
                         case AdjustingTypes.TORDENIASerialNumbersWithoutTrackLocationWithBatch:
                             keysQuery = BuildQuery.GetTORDENIASerialNumbersWithoutTrackLocationWithBatch(itemCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.EqualTo, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.EqualTo, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.EqualTo, "N", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
                             break;
                     }
 
@@ -329,30 +328,30 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // limited to those groups.
                     if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
                     {
-                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.EqualTo, @"Y", SboConditionReleationship.AND);
+                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.Equal, @"Y", SboConditionReleationship.AND);
                         if (LogexGuiData.GI.VisibleItemGroups.Count > 1)
                         {
                             // In this group (OR)
-                            this.m_itemChooseFromList.Conditions.Add(1, @"ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.OR, 0);
+                            this.m_itemChooseFromList.Conditions.Add(1, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.OR, 0);
                             // Only the middle groups are added here, from index 1 to Count - 2.
                             // With exactly two groups the loop does not run, and the opening and
                             // closing conditions cover both.
                             for (int index = 1; index < LogexGuiData.GI.VisibleItemGroups.Count - 1; index++)
                             {
-                                this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.OR);
+                                this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.OR);
                             }
 
                             // The last group closes the bracket and uses NONE, because no
                             // condition follows it.
-                            this.m_itemChooseFromList.Conditions.Add(0, @"ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.NONE, 1);
+                            this.m_itemChooseFromList.Conditions.Add(0, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.NONE, 1);
                         } else
                         {
                             // In this group
-                            this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.EqualTo, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
+                            this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
                         }
                     } else
                     {
-                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.EqualTo, @"Y");
+                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.Equal, @"Y");
                     }
 
                     // The data table is created once and reused. It is only added again if it is
@@ -375,7 +374,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Column indexes in Definitions depend on the SELECT order of every type's
                     // query: InternalKey must stay first (index 0) and ItemCode fifth (index 4),
                     // or the hidden key column and the item link land on the wrong columns.
-                    this.m_grdSerialNumbers.Columns.GetColumn<SboGridEditTextColumn>(Definitions.GRID_COLUMN_INDEX_ITEM_CODE).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Item); //In order to open item masterdata on double click
+                    this.m_grdSerialNumbers.Columns.GetColumn<SboGridEditTextColumn>(Definitions.GRID_COLUMN_INDEX_ITEM_CODE).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Items); //In order to open item masterdata on double click
                     //ENG: Set columns as sortable
                     //POL: Ustawia kolumny jako możliwe do sortowania
                     for (int columnIndex = 0; columnIndex < this.m_grdSerialNumbers.Columns.Count; columnIndex++)

@@ -16,7 +16,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     ///     The form used to enter the credentials to the database.
     /// </summary>
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-    [SboForm(SboFormLoadType.FromFormType, "TORDENIA_0067", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaDbCredentialsForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0067", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaDbCredentialsForm.srf")]
     public class TordeniaDbCredentialsForm : SboForm
     {
         #region Static fields
@@ -145,7 +145,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // The form opens in OK mode, so the OK button acts as a plain confirm and triggers no
             // save of form data.
-            this.FormMode = SboFormMode.Ok;
+            this.FormMode = SboFormMode.OK;
 
             // specific stuff
             this.LocalizationKey = "Logex.AddOn.DbCredentialsForm.Title";
@@ -239,9 +239,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // Putting the form back into OK mode before closing keeps the UI from treating the
                 // form as having unsaved changes.
-                this.FormMode = SboFormMode.Ok;
+                this.FormMode = SboFormMode.OK;
                 this.m_dialogResult = DialogResult.OK;
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.DbCredentialsForm.StoredNewCredentials", "The new credentials were stored.", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.DbCredentialsForm.StoredNewCredentials", "The new credentials were stored.", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
                 this.Close();
             }
             else

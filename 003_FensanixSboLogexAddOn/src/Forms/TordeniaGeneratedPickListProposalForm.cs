@@ -23,7 +23,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
-    [SboForm(SboFormLoadType.ePluginActivation, "TORDENIA_0019", "TORDENIA_0018", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaGeneratedPickListProposalForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0019", "TORDENIA_0018", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaGeneratedPickListProposalForm.srf")]
     public class TordeniaGeneratedPickListProposalForm : SboForm {
         private static readonly Fensanix.Foundation.Diagnostics.ILog s_log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
         #region DEFINITIONS
@@ -176,7 +176,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             // Close permissions are read once at start-up for the signed-in user; a key missing
             // from the result leaves the field at its default, which matches neither case below
             // and keeps the close button visible and enabled.
-            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional)) {
+            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                 TordeniaUserProvider userProvider = new TordeniaUserProvider();
                 var authorizations = userProvider.GetAllTordeniaGroupAuthorizationsOfUser(null, dbConnection.InternalKeySboUser, dbConnection);
                 authorizations.TryGetValue("PROPOSAL_CLOSE_BUTTON", out m_closePickListProposalButtonAuthorization);
@@ -194,10 +194,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     // Forbidden keeps the button visible but disabled, masked hides it; any other
                     // code leaves it usable.
                     switch (m_closePickListButtonAuthorization) {
-                        case TordeniaUserGroupAuthorizationCodes.ItemIsForbidden:
+                        case TordeniaUserGroupAuthorizationCodes.Disabled:
                             m_btnDelete.Enabled = false;
                             break;
-                        case TordeniaUserGroupAuthorizationCodes.ItemIsMasked:
+                        case TordeniaUserGroupAuthorizationCodes.Hidden:
                             m_btnDelete.Visible = false;
                             break;
                     }
@@ -214,10 +214,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             } else {
                 m_btnDelete.Visible = true;
                 switch (m_closePickListProposalButtonAuthorization) {
-                    case TordeniaUserGroupAuthorizationCodes.ItemIsForbidden:
+                    case TordeniaUserGroupAuthorizationCodes.Disabled:
                         m_btnDelete.Enabled = false;
                         break;
-                    case TordeniaUserGroupAuthorizationCodes.ItemIsMasked:
+                    case TordeniaUserGroupAuthorizationCodes.Hidden:
                         m_btnDelete.Visible = false;
                         break;
                 }
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 }
             } catch (Exception ex) {
                 s_log.Error("Error when opening document form", ex);
-                Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Errors.OpenForm", SboStatusBarMessageTime.Long, SboStatusBarMessageType.eError, ex.Message);
+                Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Errors.OpenForm", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, ex.Message);
             }
         }
 
@@ -263,7 +263,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 // proposal rolls back the pick lists already generated in this click and control
                 // goes to the catch block with no rows removed.
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope()) {
-                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional)) {
+                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         PickListProposalToPickListGenerator generator = new PickListProposalToPickListGenerator(dbConnection);
 
                         foreach (var proposal in proposals) {
@@ -281,9 +281,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 }
 
                 if (pickLists.Count == 0) {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Messages.NoPickListGenerated", SboStatusBarMessageTime.Long, SboStatusBarMessageType.eWarning);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Messages.NoPickListGenerated", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Warning);
                 } else {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Messages.PickListGenerated", SboStatusBarMessageTime.Long, SboStatusBarMessageType.eSuccess);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.GeneratedPickListProposalForm.Messages.PickListGenerated", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Success);
                 }
 
                 // In the overview the grid is left unchanged after generation; otherwise each
@@ -309,7 +309,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 }
             } catch (Exception ex) {
                 s_log.Error("Error when generating pick list", ex);
-                Parent.SetStatusBarMessageLocalized("Logex.AddOn.PickListProposalForm.Errors.GeneratePickList", SboStatusBarMessageTime.Long, SboStatusBarMessageType.eError, ex.Message);
+                Parent.SetStatusBarMessageLocalized("Logex.AddOn.PickListProposalForm.Errors.GeneratePickList", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, ex.Message);
             }
         }
 
@@ -319,7 +319,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             // Complete rolls back every close, and it is not caught here, so it reaches the caller
             // and the grid is not reloaded.
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope()) {
-                using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional)) {
+                using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                     TordeniaPickListProposalProviderBase propProvider = new TordeniaPickListProposalProviderBase(dbConnection);
                     TordeniaPickListProvider provider = new TordeniaPickListProvider(dbConnection);
                     // The next selected row is read twice per pass, once to test and once to
@@ -379,7 +379,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 PressOkButton();
             } catch (Exception ex) {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Long, SboStatusBarMessageType.eError);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error);
                 e.Cancel = true;
             }
         }
@@ -426,7 +426,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 // Null or empty entry lists load nothing and leave the grid empty; when both lists
                 // are given the pick list table is loaded last and becomes the grid's data source.
                 if (m_pickListProposalEntries != null && m_pickListProposalEntries.Count > 0) {
-                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional)) {
+                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         var query = SboCommands.GetQueryGetAllPickListProposals(m_pickListProposalEntries, dbConnection.DbCultureInfo);
                         using (ISboRecordset sboRecordset = new TordeniaCommandProviderInternal(dbConnection).RunQuery(query)) {
                             // Only the first table of the converted recordset is used as the
@@ -438,7 +438,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     }
                 }
                 if (m_pickListEntries != null && m_pickListEntries.Count > 0) {
-                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional)) {
+                    using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         // Pick lists are limited by the archive setting, which defaults to
                         // non-archived documents from the constructors.
                         var query = SboCommands.GetQueryGetAllPickLists(m_pickListEntries, dbConnection.DbTool,
@@ -452,7 +452,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 }
             } catch (Exception ex) {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Long, SboStatusBarMessageType.eError);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error);
             }
         }
 
@@ -466,9 +466,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     break;
                 case SboFormMode.Update:
                     break;
-                case SboFormMode.SearchByReport:
+                case SboFormMode.OK:
                     break;
-                case SboFormMode.SearchByImport:
+                case SboFormMode.Print:
                     break;
             }
         }

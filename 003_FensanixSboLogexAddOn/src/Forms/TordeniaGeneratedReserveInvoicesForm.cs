@@ -8,14 +8,13 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.SboXml;
-using Fensanix.Foundation.Utils;
 using System.Drawing;
 using System.Reflection;
 using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboFormAttribute(SboFormLoadType.UserDefined, "TORDENIA_0031")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0031")]
     public class TordeniaGeneratedReserveInvoicesForm : SboForm
     {
         private static class Defs
@@ -76,13 +75,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Column names must match the columns returned by the header query, since ExecuteQuery
             // fills the table by name.
             m_reserveInvoicesDataTable = this.DataTables.Add(Defs.RESERVE_INVOICES_DT_ID);
-            m_reserveInvoicesDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Int).Bind("DocEntry");
-            m_reserveInvoicesDataTable.Columns.Add("DocNum", SboDataTableColumnType.Int).Bind("DocNum");
+            m_reserveInvoicesDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Integer).Bind("DocEntry");
+            m_reserveInvoicesDataTable.Columns.Add("DocNum", SboDataTableColumnType.Integer).Bind("DocNum");
             m_reserveInvoicesDataTable.Columns.Add("DocDate", SboDataTableColumnType.Date).Bind("DocDate");
             m_reserveInvoicesDataTable.Columns.Add("CardCode", SboDataTableColumnType.Text).Bind("CardCode");
             m_reserveInvoicesDataTable.Columns.Add("CardName", SboDataTableColumnType.Text).Bind("CardName");
             m_reserveInvoicesDataTable.Columns.Add("Address2", SboDataTableColumnType.Text).Bind("Address2");
-            m_reserveInvoicesDataTable.Columns.Add("DocTotal", SboDataTableColumnType.Sum).Bind("DocTotal");
+            m_reserveInvoicesDataTable.Columns.Add("DocTotal", SboDataTableColumnType.Price).Bind("DocTotal");
  
             SboXmlApplication xmlApplication = new SboXmlApplication();
             // The form is declared through an "update" action on this form's type and UID so the
@@ -121,7 +120,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 DataBind = new SboXmlDataBind(true, Defs.RESERVE_INVOICES_DT_ID, "DocEntry"),
                 Width = 15,
                 Editable = 0,
-                ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.Invoice, SboObjectType.Invoice)
+                ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.SalesInvoice, SboObjectType.SalesInvoice)
             };
 
             SboXmlMatrixColumn cDocNum = new SboXmlMatrixColumn(columnAction)
@@ -222,11 +221,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                //execute the query with TordeniaDbConnectionType.SHORT
+                //execute the query with TordeniaDbConnectionType.Default
                 //because with this type of connection
                 //the connection has String.Empty Culture Code
                 using (TordeniaDbConnection dbConnection =
-                    TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SHORT, null, null))
+                    TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     // The query is built with the culture of this connection so that values such
                     // as dates and totals are formatted to match what the connection expects.

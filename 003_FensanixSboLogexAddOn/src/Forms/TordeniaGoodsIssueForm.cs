@@ -2,7 +2,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.DocumentSeries;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
@@ -11,7 +10,6 @@ using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Extensions;
 using SAPbouiCOM;
 using System;
 using System.Collections.Generic;
@@ -22,18 +20,15 @@ using System.Linq;
 using System.Reflection;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.PortableQueries;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Definitions;
-using Fensanix.Sbo.Logex.Shared.Helpers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     /// <summary>
     /// Class for manipulation with Goods Issue form in SAP
     /// </summary>
-    [SboForm(SboFormLoadType.Before, "720")]
+    [SboForm(SboFormLoadType.LogicOnly, "720")]
     public class TordeniaGoodsIssueForm : TordeniaSelectStockButtonFormBase
     {
         #region Definitions
@@ -374,7 +369,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Complete is never reached and nothing is kept.
                     using (TransactionScope dbTransaction = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConnectionDi = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Company))
+                        using (TordeniaDbConnection dbConnectionDi = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                         {
                             Collection<int> serialKeysAffected = new Collection<int>();
                             TordeniaSerialNumberLinkToDocumentProvider linksProvider = new TordeniaSerialNumberLinkToDocumentProvider(dbConnectionDi);

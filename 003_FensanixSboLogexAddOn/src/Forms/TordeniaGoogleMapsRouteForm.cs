@@ -7,7 +7,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
-using Fensanix.Foundation.WinGui.ControlGenerator;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using SAPbouiCOM;
 using System;
@@ -19,7 +18,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     #region TordeniaGoogleMapsRouteForm
 
-    [SboForm(SboFormLoadType.Ordinary, "TORDENIA_0013", "TORDENIA_0014")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0013", "TORDENIA_0014")]
     public class TordeniaGoogleMapsRouteForm : SboForm
     {
         #region Definitions
@@ -74,7 +73,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.UserConnection))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     // Rögzített címek lekérdezése
                     var recordSet = new TordeniaCommandProviderInternal(conn).RunQuery(SboCommands.GetWarehouseAddress(conn.DbCultureInfo, conn.DbTool));

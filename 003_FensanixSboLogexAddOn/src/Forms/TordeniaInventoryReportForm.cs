@@ -18,7 +18,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Foundation.Globalization;
-    using Fensanix.Foundation.License.FeatureBase;
     using Fensanix.Foundation.SboGui;
     using Fensanix.Foundation.SboGui.Attributes;
     using Fensanix.Foundation.SboGui.Controls;
@@ -35,11 +34,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.SearchParams;
     using Fensanix.Sbo.Logex.Gui.Controls;
+    using SboCommands = Fensanix.Sbo.Logex.AddOn.SboCommands;
 
     /// <summary>
     /// The screen that displays the report of the inventory for a certain warehouse or for a certain item.
     /// </summary>
-    [SboForm(SboFormLoadType.SingleForm, "TORDENIA_0001")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0001")]
     public class TordeniaInventoryReportForm : SboForm
     {
         #region fields
@@ -239,7 +239,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_grdResults.Size = new System.Drawing.Size(600, 300);
             this.m_grdResults.Enabled = false;
             this.m_grdResults.LocalizationKey = "Logex.AddOn.InvReportForm.GridResults";
-            this.m_grdResults.SelectionMode = SboGridSelectionMode.ssmMultiple;
+            this.m_grdResults.SelectionMode = SboGridSelectionMode.Auto;
             // This must run before the column accesses below, because the grid gets its columns
             // from the query result. The click and link handlers are attached only after the first
             // load.
@@ -264,7 +264,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // for each grouping.
             switch (this.ReportParameters.GroupBy)
             {
-                case InventoryReportGroupByParameter.TotalForAllItemsAndWarehouses:
+                case InventoryReportGroupByParameter.Item:
                     columnsToHide = new int[]
                     {
                         Definitions.GRID_COLUMN_INDEX_BATCHNUMBER1,
@@ -289,7 +289,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         Definitions.GRID_COLUMN_INDEX_IS_FULL_PALLET
                     };
                     break;
-                case InventoryReportGroupByParameter.Article:
+                case InventoryReportGroupByParameter.Detail:
                     columnsToHide = new int[]
                     { //GRID_COLUMN_INDEX_ITEM is needed
                         Definitions.GRID_COLUMN_INDEX_BATCHNUMBER1,
@@ -313,7 +313,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     };
                     break;
 
-                case InventoryReportGroupByParameter.BatchNumber:
+                case InventoryReportGroupByParameter.Batch:
                     columnsToHide = new int[]
                     { //GRID_COLUMN_INDEX_ITEM is needed
                         Definitions.GRID_COLUMN_INDEX_LUID,
@@ -375,7 +375,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_grdSerial.Size = new System.Drawing.Size(600, 300);
             this.m_grdSerial.Enabled = false;
             this.m_grdSerial.LocalizationKey = "Logex.AddOn.InvReportForm.GridSerial";
-            this.m_grdSerial.SelectionMode = SboGridSelectionMode.ssmMultiple;
+            this.m_grdSerial.SelectionMode = SboGridSelectionMode.Auto;
             // forceQuery is true so the hidden serial grid still gets a bound table and columns at
             // start-up. OnResize reads those columns by index.
             this.PerformSearchForSerialNumbers(true);
@@ -386,7 +386,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_grdBatchAttributes.Size = new System.Drawing.Size(600, 300);
             this.m_grdBatchAttributes.Enabled = false;
             this.m_grdBatchAttributes.LocalizationKey = "Logex.AddOn.InvReportForm.GridBatchAttributes";
-            this.m_grdBatchAttributes.SelectionMode = SboGridSelectionMode.ssmMultiple;
+            this.m_grdBatchAttributes.SelectionMode = SboGridSelectionMode.Auto;
             // The same applies here: the batch attribute grid is bound at start-up even while
             // hidden, so SetColumnWidthForBatchAttributesGrid has columns to work on.
             this.PerformSearchForBatchAttributes(true);
@@ -530,7 +530,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // With forceQuery false and the panel hidden, nothing is queried.
             if (this.m_showSerialNumbers || forceQuery)
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string batchNumber;
                     DateTime? bestBeforeDate;
@@ -609,7 +609,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (this.m_showBatchAttributes || forceQuery)
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string batchNumber;
                     DateTime? bestBeforeDate;
@@ -764,7 +764,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 return;
             }
 
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // Weight and weight UoM are sent to the label only for catch-weight items. For
                 // other items the secondary quantity is dropped.
@@ -924,7 +924,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             string uom;
             string itemCode = this.GetSelectedItem(out batchNr, out bestBeforeDate, out itriKey, out batchNr2, out itemDescription, out uom);
 
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // The item master is checked first, so items without a best-before date are
                 // rejected whatever row is selected.
@@ -977,7 +977,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             string uom;
             string itemCode = this.GetSelectedItem(out batchNr, out bestBeforeDate, out itriKey, out batchNr2, out itemDescription, out uom);
 
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 if (!new TordeniaItemAllConnectionsProvider(dbConn).GetItemInfo(itemCode).HasSecondBatchNumber)
                 {
@@ -1026,7 +1026,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 return;
             }
 
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // If no batch attribute types are defined for the item, a status message is shown
                 // and the editor is not opened.
@@ -1118,13 +1118,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Rows in the total grouping do not refer to a single stock line, so locking is
             // refused.
             if (this.ReportParameters != null
-                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.TotalForAllItemsAndWarehouses)
+                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.Item)
             {
                 return;
             }
 
             ReadOnlyCollection<string> qualityStatusesForLocking = null;
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // A null collection means no restriction. A non-null collection is a list of
                 // quality statuses that may be locked.
@@ -1417,7 +1417,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             if (masterLUIDs != null && masterLUIDs.Count > 0)
             {
                 Collection<int?> selectedLUIDs = GetSelectedLUIDs();
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string sqlQuery = SboCommands.GetLuidsOnMasterLuidNotInList(masterLUIDs, selectedLUIDs, dbConn.DbCultureInfo);
                     using (ISboRecordset reader = SboRecordsetHelper.RunQuery(s_log, sqlQuery, dbConn))
@@ -1791,7 +1791,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         public void GetDataFromDB(bool initLocalizationKey = false)
         {
             string query = "";
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompany))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 //1st get the query
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
@@ -1832,15 +1832,15 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         this.m_grdResults.DataTable(this.m_tblResults);
 
                         // Set the columns LinkedObjectType.                    
-                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(0).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OItem); // ItemCode
-                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(9).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OWarehouse);  // WhsCode
-                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(19).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OPurchaseDeliveryNote); // DocEntry
-                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(10).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OWarehouse); // StorLocCode
+                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(0).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Items); // ItemCode
+                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(9).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Warehouses);  // WhsCode
+                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(19).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.GoodsReceiptPO); // DocEntry
+                        m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(10).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Warehouses); // StorLocCode
                         // The business partner link on column 22 (CardCode) is set only when the
                         // server is not HANA. On HANA the column is left without a link.
-                        if (dbConn.ConnectionStringObject.ServerType != SboServerType.Hana)
+                        if (dbConn.ConnectionStringObject.ServerType != SboServerType.HANA)
                         {
-                            m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(22).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OBusinessPartner);//CardCode
+                            m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(22).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);//CardCode
                         }
 
                         if (this.ReportParameters.GroupBy == InventoryReportGroupByParameter.StorageLocation)

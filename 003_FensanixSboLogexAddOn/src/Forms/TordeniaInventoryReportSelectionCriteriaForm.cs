@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Registers the form under the type "TORDENIA_0002". AddFormattedSearch writes this same string as
     /// the formatted-search form type, so the two must change together.
     /// </summary>
-    [SboForm(SboFormLoadType.FromCode, "TORDENIA_0002", "TORDENIA_0003", ExtraSubscribedMenuUID = "TORDENIA_0044")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0002", "TORDENIA_0003", ExtraSubscribedMenuUID = "TORDENIA_0044")]
     public class TordeniaInventoryReportSelectionCriteriaForm : SboForm
     {
         #region Inner Definitions
@@ -242,12 +242,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // example, the warehouse code is limited to 8 characters.
             this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_FROM_ID, 50);
             this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_TO_ID, 50);
-            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_GROUP_ID, SboUserDataSourceDataType.ds_Integer);
+            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_GROUP_ID, SboUserDataSourceDataType.LongNumber);
             this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_WAREHOUSE_ID, 8);
-            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_BATCH_NUMBER_FROM_ID, SboUserDataSourceDataType.ds_Numeric);
-            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_BATCH_NUMBER_TO_ID, SboUserDataSourceDataType.ds_Numeric);
-            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_QUALITY_STATUS_ID, SboUserDataSourceDataType.ds_Numeric);
-            this.UserDataSources.Add(Definitions.GROUP_BY_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.ds_Numeric);
+            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_BATCH_NUMBER_FROM_ID, SboUserDataSourceDataType.ShortText);
+            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_BATCH_NUMBER_TO_ID, SboUserDataSourceDataType.ShortText);
+            this.UserDataSources.Add(Definitions.USER_DATA_SOURCE_QUALITY_STATUS_ID, SboUserDataSourceDataType.ShortText);
+            this.UserDataSources.Add(Definitions.GROUP_BY_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.ShortText);
 
             // Kept in a field because the supplier choose-from-list handler writes to it directly
             // instead of looking it up by UID.
@@ -463,7 +463,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_luidStaticText.LocalizationKey = "Logex.AddOn.InvReportFormSelectionCriteria.LblLUID";
 
             // The supplier list is restricted to business partners whose card type is "S".
-            m_supplierChooseFromList = this.ChooseFromLists.Add(Definitions.SUPPLIER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.boBPInfo, false);
+            m_supplierChooseFromList = this.ChooseFromLists.Add(Definitions.SUPPLIER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner, false);
             var conditions = m_supplierChooseFromList.Conditions;
             conditions.Add("CardType", SboConditionOperation.Equal, "S");
             m_supplierEditText = this.Controls.Add<SboEditText>(Definitions.SUPPLIER_EDIT_TEXT_ID);
@@ -488,7 +488,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             m_supplierLinkedButton = this.Controls.Add<SboLinkedButton>(Definitions.SUPPLIER_LINKED_BUTTON_ID);
             m_supplierLinkedButton.Location = new System.Drawing.Point(Definitions.Sizes.LEFT_STATIC + 107, 130);
-            m_supplierLinkedButton.LinkedBusinessObject = SboBusinessObjectType.boBPInfo;
+            m_supplierLinkedButton.LinkedBusinessObject = SboBusinessObjectType.BusinessPartner;
             m_supplierLinkedButton.LinkTo = Definitions.SUPPLIER_EDIT_TEXT_ID;
             m_supplierLinkedButton.Size = new System.Drawing.Size(9, 9);
 
@@ -542,7 +542,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_masterLuidStaticText.LocalizationKey = "Logex.AddOn.InvReportFormSelectionCriteria.LblMasterLUID";
 
             // Quality statuses are read from the company database every time the form opens.
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDb))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 TordeniaQualityStatusProvider tordeniaQualityStatusProvider = new TordeniaQualityStatusProvider(connection);
                 using (var qualityStatuses = tordeniaQualityStatusProvider.GetAllQualityStatusesView())
@@ -618,7 +618,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // Preselects the report-form grouping. This matches the fallback used on OK when
             // nothing is selected.
-            m_groupByComboBox.SetSelection((int)InventoryReportGroupByParameter.TordeniaInventoryReportForm);
+            m_groupByComboBox.SetSelection((int)InventoryReportGroupByParameter.Detail);
 
             m_okButton = this.Controls.Add<SboButton>(Definitions.OK_BUTTON_ID);
             m_okButton.Location = new System.Drawing.Point(10, 250);
@@ -657,7 +657,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     invRepParams.SboWarehouses.Add(warehouseCode);
                 }
 
-                invRepParams.GroupBy = InventoryReportGroupByParameter.TordeniaInventoryReportForm;
+                invRepParams.GroupBy = InventoryReportGroupByParameter.Detail;
 
                 TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(this, invRepParams);
 
@@ -864,7 +864,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                invRepParams.GroupBy = InventoryReportGroupByParameter.TordeniaInventoryReportForm;
+                invRepParams.GroupBy = InventoryReportGroupByParameter.Detail;
             }
 
             // The same dictionary instance is handed over, not a copy.
@@ -1093,7 +1093,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // if null then create new index
                             using (var newBo = formattedSearchProvider.GetNewBO())
                             {
-                                newBo.ActionType = SboFormattedSearchAction.ShowAllRelevant;
+                                newBo.ActionType = SboFormattedSearchAction.Query;
                                 // The constant's value is "TORDENIA_0002", the form type of this form,
                                 // so it is used here as the form type.
                                 newBo.FormType = Definitions.CHOOSE_FROM_LIST_ITEM_FROM_ID;
@@ -1104,7 +1104,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         else {
                             // otherwise update the existing index
-                            indexBo.ActionType = SboFormattedSearchAction.ShowAllRelevant;
+                            indexBo.ActionType = SboFormattedSearchAction.Query;
                             indexBo.FormType = Definitions.CHOOSE_FROM_LIST_ITEM_FROM_ID;
                             indexBo.ItemID = Definitions.LOCATION_FROM_EDIT_TEXT_ID;
                             indexBo.UserQueryID = userQueryId;
@@ -1121,7 +1121,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // if null then create new index
                             using (var newBo = formattedSearchProvider.GetNewBO())
                             {
-                                newBo.ActionType = SboFormattedSearchAction.ShowAllRelevant;
+                                newBo.ActionType = SboFormattedSearchAction.Query;
                                 newBo.FormType = Definitions.CHOOSE_FROM_LIST_ITEM_FROM_ID;
                                 newBo.ItemID = Definitions.LOCATION_TO_EDIT_TEXT_ID;
                                 newBo.UserQueryID = userQueryId;
@@ -1131,7 +1131,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         else
                         {
                             // otherwise update the existing index
-                            indexBo.ActionType = SboFormattedSearchAction.ShowAllRelevant;
+                            indexBo.ActionType = SboFormattedSearchAction.Query;
                             indexBo.FormType = Definitions.CHOOSE_FROM_LIST_ITEM_FROM_ID;
                             indexBo.ItemID = Definitions.LOCATION_TO_EDIT_TEXT_ID;
                             indexBo.UserQueryID = userQueryId;

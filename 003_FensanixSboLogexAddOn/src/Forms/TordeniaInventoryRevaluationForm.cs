@@ -11,7 +11,6 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Sbo.Logex.AddOn.Forms.Data;
 using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -19,7 +18,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// This is attached to the system form with type "70001" and loaded from the menu.
     /// </summary>
-    [SboForm(SboFormLoadType.Menu, "70001")]
+    [SboForm(SboFormLoadType.LogicOnly, "70001")]
     public class TordeniaInventoryRevaluationForm : SboForm
     {
         private static class Defs
@@ -149,7 +148,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 List<string> itemCodesToAdd = new List<string>();
 
                 // Get the catch weight items and their variance
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string query = SboCommands.GetQueryGetItemsWithCatchWeightBatchVariance(dbConnection.DbTool);
 
@@ -363,7 +362,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Returns an empty string when the item is not found, and that matches none of the
             // valuation constants.
             string evalSystem = string.Empty;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 string query = SboCommands.GetQueryGetEvalSystemOfItem(itemCode, dbConnection.DbTool);
 
@@ -384,7 +383,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private static bool GetIsCatchWeightItem(string itemCode)
         {
             bool isCatchWeightItem = false;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 string query = SboCommands.GetQueryGetIsCatchWeightItem(itemCode, dbConnection.DbTool);
 
@@ -420,7 +419,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     int? instockQuantity = SboFormHelper.ConvertStringValueFromGridToIntGUI(instockQuantityStr);
                     if (instockQuantity.HasValue)
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             string query = SboCommands.GetQueryGetTotalWeightByWarehouse(
                                 itemCode, null, whsCode, cultureInfo, null, dbConnection.DbTool);
@@ -469,7 +468,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     int? instockQuantity = SboFormHelper.ConvertStringValueFromGridToIntGUI(instockQuantityStr);
                     if (instockQuantity.HasValue)
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             string query = SboCommands.GetQueryGetTotalWeightByWarehouse(itemCode, null,
                                 whsCode, cultureInfo, null, dbConnection.DbTool);
@@ -516,7 +515,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     int? instockQuantity = SboFormHelper.ConvertStringValueFromGridToIntGUI(instockQuantityStr);
                     if (instockQuantity.HasValue)
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             // Passing a batch number limits the weight to that batch. The inform
                             // array and FIFO cases pass null to get the whole warehouse.

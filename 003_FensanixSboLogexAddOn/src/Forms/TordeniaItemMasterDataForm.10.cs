@@ -2,14 +2,11 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.Dictionaries;
-using Fensanix.Sbo.Logex.Common;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using SAPbouiCOM;
@@ -35,7 +32,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // The stored objects and the grid query are both read through this one connection,
                 // so the objects and the grid rows come from the same database state.
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaItemWarehouseDefaultLocationProvider tordeniaItemWarehouseDefaultLocationProvider = new TordeniaItemWarehouseDefaultLocationProvider(dbConn);
                     m_itemTordeniaWarehouseDefaultLocationBOs = tordeniaItemWarehouseDefaultLocationProvider.GetItemWarehouseDefaultLocationsOfZones(m_itemCodeEditText.Value);
@@ -63,7 +60,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaItemUdfAvailabilityProvider tordeniaItemUdfAvailabilityProvider = new TordeniaItemUdfAvailabilityProvider(dbConn);
                     m_itemUdfAvailabilityBOs = tordeniaItemUdfAvailabilityProvider.GetItemUdfAvailabilities(m_itemCodeEditText.Value);
@@ -86,7 +83,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaItemBatchAttributeProvider itemBatchAttributeProvider = new TordeniaItemBatchAttributeProvider(dbConn);
                     m_itemBatchAttributeBOs = itemBatchAttributeProvider.GetBatchAttributesOfItem(m_itemCodeEditText.Value);
@@ -109,7 +106,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaItemAllergenProvider itemAllergenProvider = new TordeniaItemAllergenProvider(dbConn);
                     m_itemAllergenBOs = itemAllergenProvider.GetAllergensOfItem(m_itemCodeEditText.Value);
@@ -134,7 +131,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private bool EnableIsFensanixManagedForItems()
         {
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(dbConn);
 
@@ -592,7 +589,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Load the details of the existing SBO object. The existing item zone types are not deleted automatically by
             // the framework. This causes item zone objects that had been previously removed from the item to be in the DB still
             // after the item has been re-saved.
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemZoneTypeProvider itemZoneTypeProvider = new TordeniaItemZoneTypeProvider(dbConn);
 
@@ -659,7 +656,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Load the details of the existing SBO object. The existing warehouse default locations are not deleted automatically by
             // the framework. This causes warehouse default locations that had been previously removed from the item to be in the DB still
             // after the item has been re-saved.
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DI_API_to_SBO))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemWarehouseDefaultLocationProvider tordeniaItemWarehouseDefaultLocationProvider = new TordeniaItemWarehouseDefaultLocationProvider(dbConn);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using SAPbouiCOM;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
@@ -16,13 +15,8 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.Events;
-using Fensanix.Foundation.SboGui.Events.Form;
-using Fensanix.Foundation.SboGui.Events.SboObject;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.SboXml;
-using Fensanix.Foundation.Setting;
-using Fensanix.Foundation.WinGui.Forms.ExceptionDialog;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
@@ -30,7 +24,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Definitions;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -43,7 +36,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void SynchronizeItemPackagingTypeBOs()
         {
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemPackagingTypeProvider provider = new TordeniaItemPackagingTypeProvider(connection);
                 Collection<TordeniaItemPackagingType> syncedBOs = new Collection<TordeniaItemPackagingType>();
@@ -142,7 +135,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void SynchronizeItemBatchAttributeBOs()
         {
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // Pushes pending matrix edits into the data table first; without it the loop below
                 // would read values from before the user's last changes.
@@ -200,7 +193,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void SynchronizeItemAllergenBOs()
         {
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemAllergenProvider provider = new TordeniaItemAllergenProvider(connection);
                 Collection<TordeniaItemAllergen> syncedBOs = new Collection<TordeniaItemAllergen>();
@@ -254,7 +247,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void SynchronizeItemUdfTableToBOs()
         {
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemUdfAvailabilityProvider provider = new TordeniaItemUdfAvailabilityProvider(connection);
                 Collection<TordeniaItemUdfAvailability> syncedBOs = new Collection<TordeniaItemUdfAvailability>();
@@ -329,7 +322,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 validValues.Add(null, "");
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaQualityStatusProvider provider = new TordeniaQualityStatusProvider(connection);
                 // Statuses come from the provider's cached list, so repeated fills do not query
@@ -352,7 +345,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 validValues.Add(new SboXmlValidValue() { Value = null, Descr = "" });
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaQualityStatusProvider provider = new TordeniaQualityStatusProvider(connection);
                 foreach (CodeNameInfo codeNameInfo in provider.GetAllQualityStatusesCached())
@@ -428,7 +421,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 string sqlQuery = SboCommands.GetAllItemPickTypes();
 
@@ -462,7 +455,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 comboBox.ValidValues.Add(null, "");
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 string sqlQuery = SboCommands.GetAllItemStorageLocationTypes();
 
@@ -490,7 +483,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 comboBox.ValidValues.Add(null, "");
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 string sqlQuery = SboCommands.GetAllItemSerialNumberFormats();
 
@@ -518,7 +511,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 comboBox.ValidValues.Add(null, "");
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaItemPackagingTypeProvider provider = new TordeniaItemPackagingTypeProvider(connection);
                 using (ISboRecordset rs = provider.GetPackagingTypesInfoOfItem(m_itemCodeEditText.Value))

@@ -8,32 +8,17 @@ using System.Windows.Forms;
 using Fensanix.Sbo.Logex.Data.Generators;
 using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using Fensanix.Foundation.Collections;
-using Fensanix.Sbo.Logex.Data.Models;
-using Fensanix.Sbo.Logex.Data.Common.Models;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.SboGui.Constants.SboXmls;
 using Fensanix.Sbo.Logex.Shared;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.SboGui.ApplicationExceptions;
 using Fensanix.Foundation.SboGui;
-using Fensanix.Sbo.Logex.AddOnPlugin.GUI.Forms.Properties;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Common;
-using static Fensanix.Foundation.Data.Common.Constants.TordeniaUDF.TordeniaUDFSupportedTables;
-using Fensanix.Foundation.Data.Common.Constants;
-using Fensanix.Foundation.SboGui.BuiltInSboFormHelper;
-using Fensanix.Foundation.SboGui.Page;
-using Fensanix.Foundation.SboGui.Helpers;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Sbo.Logex.AddOnPlugin.GUI.Forms.Controls.Buttons;
-using Fensanix.Foundation.Data.Common.Exceptions;
-using Fensanix.Foundation.SboGui.Converters;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Common.Constants;
 using Fensanix.Foundation.Diagnostics;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -228,7 +213,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             string itemCode)
         {
             // The work-thread connection is disposed once both queries have been read.
-            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.WorkThread, null, null))
+            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
             {
                 var pickProposalHelper = new PickListProposalHelper(dbConnection);
                 // These quality statuses are handed to the available-quantity query as the ones

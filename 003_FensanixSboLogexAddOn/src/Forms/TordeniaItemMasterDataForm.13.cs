@@ -1,11 +1,7 @@
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.SboGui.Common;
-using Fensanix.Foundation.SboGui.Helpers;
-using Fensanix.Foundation.SboGui.SboObjects;
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(Fensanix.Foundation.SboGui.SboFormLoadType.Update, "150")]
     public partial class TordeniaItemMasterDataForm : SboForm
     {
         /// <summary>

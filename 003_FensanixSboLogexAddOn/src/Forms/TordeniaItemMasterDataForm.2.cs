@@ -186,7 +186,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// The description field is anchored just right of the supplier catalogue number and 14
 			// pixels above it. This keeps the label and text box level with that row on the same
 			// pane.
-			xItem = this.AddStaticTextAndEditField(item, SboControlType.MultiLineEditText, "TORDENIA_0173", "TORDENIA_0172", "OITM", "U_TORDENIA_VIDE", m_supplierCatNumEditText.Left + m_supplierCatNumEditText.Width, m_supplierCatNumEditText.Top - 14, 100, 175, "Mfr Item Descr.", "Logex.AddOn.ItemMasterDataForm.LblVendorItemDescr", m_supplierCatNumEditText.PaneLevel, m_supplierCatNumEditText.Top);
+			xItem = this.AddStaticTextAndEditField(item, SboControlType.ExtendedEdit, "TORDENIA_0173", "TORDENIA_0172", "OITM", "U_TORDENIA_VIDE", m_supplierCatNumEditText.Left + m_supplierCatNumEditText.Width, m_supplierCatNumEditText.Top - 14, 100, 175, "Mfr Item Descr.", "Logex.AddOn.ItemMasterDataForm.LblVendorItemDescr", m_supplierCatNumEditText.PaneLevel, m_supplierCatNumEditText.Top);
 			// A height of 28 gives the multi-line field about two text lines, and the scroll bar
 			// setting handles longer text.
 			xItem.Height = 28;

@@ -17,6 +17,7 @@ using Fensanix.Sbo.Logex.Shared;
 using System;
 using System.Collections.Generic;
 using BoFormItemTypes = SAPbouiCOM.BoFormItemTypes;
+using BoYesNoEnum = SAPbobsCOM.BoYesNoEnum;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -57,13 +58,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     SelectionMode = 2,
                 }
             };
-            matrixPackagingType.Specific.AffectsFormMode = (int)SboXmlBoolean.True;
+            matrixPackagingType.Specific.AffectsFormMode = (int)BoYesNoEnum.tYES;
 
-            var columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, SboXmlActionTypes.add);
+            var columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, "add");
 
             // This one connection serves every lookup below, including the report provider, so all
             // of them must stay inside this using block.
-            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBOCommon))
+            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 var matrix_ID = new SboXmlMatrixColumn(columnActionAdd)
                 {
@@ -83,14 +84,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Title = "Packaging Type Code",
                     Width = 110,
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "PackagingTypeCode"),
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 var comboPackagingTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -126,7 +127,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Width = 100,
                     Editable = 1,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "Quantity"),
-                    ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.boD_Float, SboObjectType.boD_Float)
+                    ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.oItems, SboObjectType.oItems)
                 };
 
                 // Each column is registered with the matrix through the columnActionAdd passed to
@@ -139,14 +140,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Title = "Barcode type",
                     Width = 0,
                     Editable = 0,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "BarcodeType"),
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 comboPackagingTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -187,7 +188,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Width = 140,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "AskDuringReception"),
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
@@ -195,7 +196,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 comboPackagingTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -224,13 +225,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Width = 140,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "HideDuringEnteringQuantity"),
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 comboPackagingTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -257,13 +258,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Width = 140,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0153", "ItemLabelReportKey"),
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 comboPackagingTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -328,11 +329,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 };
                 // AffectsFormMode makes an edit in the grid move the form into update mode, so the
                 // change gets saved with the item.
-                matrixPackagingType.Specific.AffectsFormMode = (int)SboXmlBoolean.True;
+                matrixPackagingType.Specific.AffectsFormMode = (int)BoYesNoEnum.tYES;
 
                 // A new column action is needed for each matrix. Every column created after this
                 // point belongs to TORDENIA_0240, not the packaging grid.
-                columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, SboXmlActionTypes.add);
+                columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, "add");
 
                 var matrix_BA_ID = new SboXmlMatrixColumn(columnActionAdd)
                 {
@@ -352,14 +353,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Title = "Batch attribute code",
                     Width = 110,
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0239", "BatchAttributeCode"),
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 var comboBatchAttributeTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -389,15 +390,15 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Title = "Value entry option at reception",
                     Width = 120,
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0239", "ValueEntryOption"),
-                    ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.boD_Float, SboObjectType.boD_Float),
+                    ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.oItems, SboObjectType.oItems),
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 var comboBatchAttributeValueEntryOptionValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 
@@ -454,10 +455,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         SelectionMode = 2,
                     }
                 };
-                matrixPackagingType.Specific.AffectsFormMode = (int)SboXmlBoolean.True;
+                matrixPackagingType.Specific.AffectsFormMode = (int)BoYesNoEnum.tYES;
 
                 // Columns from here on belong to the allergen grid TORDENIA_0259.
-                columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, SboXmlActionTypes.add);
+                columnActionAdd = new SboXmlMatrixColumnAction(matrixPackagingType, "add");
 
                 var matrix_A_ID = new SboXmlMatrixColumn(columnActionAdd)
                 {
@@ -477,14 +478,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     Title = "Allergen code",
                     Width = 110,
                     Editable = 1,
-                    DisplayDesc = (int)SboXmlBoolean.True,
+                    DisplayDesc = (int)BoYesNoEnum.tYES,
                     DataBind = new SboXmlDataBind(true, "TORDENIA_0258", "AllergenCode"),
                     ValidValues = new List<SboXmlValidValueAction>()
                 };
 
                 var comboAllergenTypeValidValueAction = new SboXmlValidValueAction
                 {
-                    Type = SboXmlActionTypes.add,
+                    Type = "add",
                     ValidValues = new List<SboXmlValidValue>()
                 };
 

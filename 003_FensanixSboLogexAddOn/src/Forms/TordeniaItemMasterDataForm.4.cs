@@ -1,18 +1,12 @@
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Common.Shared;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Events;
 using Fensanix.Foundation.SboGui.SboXml;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Sbo.Logex.AddOn.Properties;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Shared.Shared;
 using SAPbouiCOM;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -163,7 +157,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			int i = 0;
 
 			SboXmlFormItem label3pInbound = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0244",
 				"TORDENIA_0245",
 				"OITM",
@@ -178,7 +172,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			label3pInbound.LinkTo = "TORDENIA_0102";
 
 			SboXmlFormItem label3pOutbound = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0246",
 				"TORDENIA_0247",
 				"OITM",
@@ -200,7 +194,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			int i = 0;
 
 			SboXmlFormItem label3pInbound = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0231",
 				"TORDENIA_0232",
 				"OITM",
@@ -242,7 +236,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// the quantity field.
 			int top = GetNextTopValueCatchWeightTab(i);
 			SboXmlFormItem ltem_udf = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0108",
 				"TORDENIA_0109",
 				"OITM",
@@ -265,7 +259,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			lbl_uomQuantityBase.LinkTo = "TORDENIA_0102";
 
 			SboXmlFormItem label_weightTolerance = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0248",
 				"TORDENIA_0249",
 				"OITM",
@@ -358,7 +352,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			int topNextLine_2 =GetNextTopValueCatchWeightTab(i);
 
 			SboXmlFormItem label_catchWeight_scan_weight_for_eachCase = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0264",
 				"TORDENIA_0265",
 				"OITM",
@@ -373,7 +367,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// Bound to U_TORDENIA_CWQC as a formatted field even though the caption reads like a yes/no
 			// question.
 			SboXmlFormItem label_catchWeight_allow_zero_weight = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0266",
 				"TORDENIA_0267",
 				"OITM",
@@ -390,7 +384,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			int topNextLine_3 = GetNextTopValueCatchWeightTab(i);
 
 			SboXmlFormItem label_record_weight_details_during_picking = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0268",
 				"TORDENIA_0269",
 				"OITM",
@@ -422,7 +416,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			label_quality_status.LinkTo = "TORDENIA_0102";
 
 			SboXmlFormItem label_default_lca = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0182",
 				"TORDENIA_0183",
 				"OITM",
@@ -457,12 +451,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// One valid value action is created for LoadExpiryDefinitions to fill, and the item
 			// reads its values from it.
 			sboXmlFormComboBoxSpecific.ValidValues = new List<SboXmlValidValueAction> { new SboXmlValidValueAction() };
-			this.LoadExpiryDefinitions(sboXmlFormComboBoxSpecific.ValidValues[0]);
+			LoadExpiryDefinitions(sboXmlFormComboBoxSpecific.ValidValues[0]);
 			// Assigned only after the list is filled, so the item carries the loaded values.
 			specific_label_expiry_def.Specific = sboXmlFormComboBoxSpecific;
 
 			SboXmlFormItem label_auto_lineup_selection = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0147",
 				"TORDENIA_0148",
 				"OITM",
@@ -475,7 +469,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			label_auto_lineup_selection.LinkTo = "TORDENIA_0102";
 
 			SboXmlFormItem label_additional_pick = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0195",
 				"TORDENIA_0196",
 				"OITM",
@@ -488,7 +482,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			label_additional_pick.LinkTo = "TORDENIA_0102";
 
 			SboXmlFormItem label_allowed_pick_deviation = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0197",
 				"TORDENIA_0198",
 				"OITM",
@@ -503,7 +497,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// The variable name does not match: this field is the default production quantity
 			// (U_TORDENIA_DPQT).
 			SboXmlFormItem label_use_for_time_registration = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Fommatted,
+				SboControlType.EditText,
 				"TORDENIA_0199",
 				"TORDENIA_0200",
 				"OITM",
@@ -518,7 +512,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// The variable name does not match: this check box is "use for time registration"
 			// (U_TORDENIA_UFTR).
 			SboXmlFormItem label_staging_bins = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0219",
 				"TORDENIA_0220",
 				"OITM",
@@ -558,7 +552,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 
 			SboXmlFormItem label_weightcapturen_production = AddStaticTextAndEditField(itemActionAdd,
-				SboControlType.Check,
+				SboControlType.CheckBox,
 				"TORDENIA_0299",
 				"TORDENIA_0300",
 				"OITM",

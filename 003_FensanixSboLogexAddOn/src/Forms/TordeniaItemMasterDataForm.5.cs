@@ -9,6 +9,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers;
+using Fensanix.Foundation.SboGui.Controls.Matrix;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -40,11 +41,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_uomEditText.Top = m_uomStaticText.Top;
             m_uomEditText.Width = 175;
 
-            AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0102", "TORDENIA_0103", "OITM", "U_TORDENIA_UOMD",
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0102", "TORDENIA_0103", "OITM", "U_TORDENIA_UOMD",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Number of decimals",
                 "Logex.AddOn.ItemMasterDataForm.LblUomDecimals", 101);
 
-            SboXmlFormItem item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0110", "TORDENIA_0111", "OITM", "U_TORDENIA_UOM2",
+            SboXmlFormItem item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0110", "TORDENIA_0111", "OITM", "U_TORDENIA_UOM2",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Uom2",
                 "Logex.AddOn.ItemMasterDataForm.LblUom2", 101);
 
@@ -53,7 +54,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // grids.
             item.LinkTo = "TORDENIA_0102";
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0112", "TORDENIA_0113", "OITM", "U_TORDENIA_UM2D",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0112", "TORDENIA_0113", "OITM", "U_TORDENIA_UM2D",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Number of decimals",
                 "Logex.AddOn.ItemMasterDataForm.LblUom2Decimals", 101);
 
@@ -63,7 +64,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // row.
             var topUom2D = GetNextTopValueInventoryTab();
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0118", "TORDENIA_0119", "OITM", "U_TORDENIA_DQU2",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0118", "TORDENIA_0119", "OITM", "U_TORDENIA_DQU2",
                 GetLeftValueTab(currentPanel), topUom2D, "1 uom 2 = ",
                 "Logex.AddOn.ItemMasterDataForm.LblUom2DefaultQuantity", 101);
 
@@ -82,13 +83,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // row between the default-quantity line and the batch checkboxes.
             GetNextTopValueInventoryTab();
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0042", "TORDENIA_0043", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0042", "TORDENIA_0043", "OITM",
                 "U_TORDENIA_HBBD",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Has Best Before Date",
                 "Logex.AddOn.ItemMasterDataForm.LblHasBestBeforeDate", 101);
             item.LinkTo = "TORDENIA_0102";
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0126", "TORDENIA_0127", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0126", "TORDENIA_0127", "OITM",
                 "U_TORDENIA_HBN2",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Has second batch number",
                 "Logex.AddOn.ItemMasterDataForm.LblHasSecondBatchNumber", 101);
@@ -98,14 +99,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // before the logistical-unit quantity.
             GetNextTopValueInventoryTab();
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0215", "TORDENIA_0216", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0215", "TORDENIA_0216", "OITM",
                 "U_TORDENIA_DQLU",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Default quantity on logistical unit",
                 "Logex.AddOn.ItemMasterDataForm.LblDefQtyOnLogUnit", 101);
             item.LinkTo = "TORDENIA_0102";
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_COMBO_BOX, "TORDENIA_0262", "TORDENIA_0263", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0262", "TORDENIA_0263", "OITM",
                 "U_TORDENIA_ISLT",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Item storage location type",
@@ -116,59 +117,59 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // counter keeps its last value for the grid-top calculation below.
             currentPanel = 1;
 
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0034", "TORDENIA_0035", "OITM", "U_TORDENIA_LOCA",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0034", "TORDENIA_0035", "OITM", "U_TORDENIA_LOCA",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Is Logistic Carrier?",
                 "Logex.AddOn.ItemMasterDataForm.LblLogisticCarrier", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0036", "TORDENIA_0037", "OITM", "U_TORDENIA_LOUN",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0036", "TORDENIA_0037", "OITM", "U_TORDENIA_LOUN",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Is Logistic Unit?",
                 "Logex.AddOn.ItemMasterDataForm.LblLogisticUnit", 101);
 
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0175", "TORDENIA_0176", "OITM", "U_TORDENIA_HNVA",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0175", "TORDENIA_0176", "OITM", "U_TORDENIA_HNVA",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Has no value",
                 "Logex.AddOn.ItemMasterDataForm.LblHasNoValue", 101);
 
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0044", "TORDENIA_0045", "OITM", "U_TORDENIA_ILRP",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0044", "TORDENIA_0045", "OITM", "U_TORDENIA_ILRP",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Report label key",
                 "Logex.AddOn.ItemMasterDataForm.LblReportLabelKey", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0046", "TORDENIA_0047", "OITM", "U_TORDENIA_ILRC",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0046", "TORDENIA_0047", "OITM", "U_TORDENIA_ILRC",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Report label number of copies",
                 "Logex.AddOn.ItemMasterDataForm.LblReportLabelNumberOfCopies", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0225", "TORDENIA_0226", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0225", "TORDENIA_0226", "OITM",
                 "U_TORDENIA_AQIL",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Ask for quantity on item label printing",
                 "Logex.AddOn.ItemMasterDataForm.LblAskQtyOnItemLabelPrinting", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0252", "TORDENIA_0253", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0252", "TORDENIA_0253", "OITM",
                 "U_TORDENIA_PIBP",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Item label printing by packaging type?",
                 "Logex.AddOn.ItemMasterDataForm.LblPrintItemLabelsByPackagingType", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0141", "TORDENIA_0142", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0141", "TORDENIA_0142", "OITM",
                 "U_TORDENIA_SEVE",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Seveso class",
                 "Logex.AddOn.ItemMasterDataForm.LblSevesoClass", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0227", "TORDENIA_0228", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0227", "TORDENIA_0228", "OITM",
                 "U_TORDENIA_UWAF",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Use in WA functionality",
                 "Logex.AddOn.ItemMasterDataForm.LblUseInWarehouseAutomationFunctionality", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0032", "TORDENIA_0033",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0032", "TORDENIA_0033",
                 "OITM", "U_TORDENIA_RETR",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel), "Is Returnable Item",
                 "Logex.AddOn.ItemMasterDataForm.LblReturnableItem", 101);
             item.LinkTo = "TORDENIA_0102";
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_EDIT, "TORDENIA_0038", "TORDENIA_0039",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.EditText, "TORDENIA_0038", "TORDENIA_0039",
                 "OITM", "U_TORDENIA_ICRI",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Non Inv. Ret. Item Code",
@@ -177,7 +178,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // The caption repeats the one used for the returnable item code field above, while the
             // localization key refers to forcing serial numbers on cycle count. The displayed text
             // depends on which of the two the localizer uses.
-            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.lt_CHECKBOX, "TORDENIA_0059", "TORDENIA_0060", "OITM",
+            item = AddStaticTextAndEditField(itemActionAdd, SboControlType.CheckBox, "TORDENIA_0059", "TORDENIA_0060", "OITM",
                 "U_TORDENIA_FSNC",
                 GetLeftValueTab(currentPanel), GetNextTopValueInventoryTab(currentPanel),
                 "Non Inv. Ret. Item Code",
@@ -196,13 +197,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // A single SBO connection is held open for building all three grids. The valid values
             // of the combo columns are read from it once here, so later changes to zone types,
             // user fields or warehouses do not reach this form definition.
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 // The zone type grid, bound to data source TORDENIA_00060. It uses the same Top as
                 // the other two grids on pane 101.
                 item = new SboXmlFormItem(itemActionAdd)
                 {
-                    Type = (int)SboControlType.lt_MATRIX,
+                    Type = (int)SboControlType.Matrix,
                     Uid = "TORDENIA_00070",
                     FromPane = 101,
                     ToPane = 101,
@@ -217,7 +218,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 var itemSpecificMatrix = new SboXmlFormMatrixSpecific();
                 // ss_ctrlList selection lets the user pick several rows at once with Ctrl.
-                itemSpecificMatrix.SelectionMode = (int)SboSelectionMode.ss_ctrlList;
+                itemSpecificMatrix.SelectionMode = (int)SboMatrixSelectionMode.Auto;
                 item.Specific = itemSpecificMatrix;
                 // Editing the grid switches the form into update mode, so changes here can be
                 // saved together with the item.
@@ -226,7 +227,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 var ActionAddMatrixColumn = new SboXmlMatrixColumnAction(item, "add");
 
                 var matrixColumn = new SboXmlMatrixColumn(ActionAddMatrixColumn);
-                matrixColumn.Type = (int)SboControlType.lt_EDIT;
+                matrixColumn.Type = (int)SboControlType.EditText;
                 matrixColumn.Uid = "TORDENIA_00071";
                 matrixColumn.Title = "#";
                 matrixColumn.Width = 30;
@@ -238,7 +239,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 var matrixColumn1 = new SboXmlMatrixColumn(ActionAddMatrixColumn);
                 {
-                    matrixColumn1.Type = (int)SboControlType.lt_COMBO_BOX;
+                    matrixColumn1.Type = (int)SboControlType.ComboBox;
                     matrixColumn1.Uid = "TORDENIA_00072";
                     matrixColumn1.Visible = 1;
                     matrixColumn1.Title = "Zone Type Code";
@@ -275,7 +276,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
 
                 var matrixColumn2 = new SboXmlMatrixColumn(ActionAddMatrixColumn);
-                matrixColumn2.Type = (int)SboControlType.lt_EDIT;
+                matrixColumn2.Type = (int)SboControlType.EditText;
                 matrixColumn2.Uid = "TORDENIA_00073";
                 matrixColumn2.Title = "Zone Type Name";
                 matrixColumn2.Width = 100;
@@ -291,7 +292,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Left uses the second column's offset, because currentPanel is still 1.
                 item = new SboXmlFormItem(itemActionAdd)
                 {
-                    Type = (int)SboControlType.lt_MATRIX,
+                    Type = (int)SboControlType.Matrix,
                     Uid = "TORDENIA_00303",
                     FromPane = 101,
                     ToPane = 101,
@@ -305,14 +306,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 };
 
                 var itemSpecificMatrix1 = new SboXmlFormMatrixSpecific();
-                itemSpecificMatrix1.SelectionMode = (int)SboSelectionMode.ss_ctrlList;
+                itemSpecificMatrix1.SelectionMode = (int)SboMatrixSelectionMode.Auto;
                 item.Specific = itemSpecificMatrix1;
                 item.Specific.AffectsFormMode = 1;
 
                 var ActionAddMatrixColumn1 = new SboXmlMatrixColumnAction(item, "add");
 
                 var matrixColumn2_1 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                matrixColumn2_1.Type = (int)SboControlType.lt_EDIT;
+                matrixColumn2_1.Type = (int)SboControlType.EditText;
                 matrixColumn2_1.Uid = "TORDENIA_00304";
                 matrixColumn2_1.Title = "#";
                 matrixColumn2_1.Width = 30;
@@ -323,7 +324,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 {
                     var matrixColumn2_11 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_11.Type = (int)SboControlType.lt_COMBO_BOX;
+                    matrixColumn2_11.Type = (int)SboControlType.ComboBox;
                     matrixColumn2_11.Uid = "TORDENIA_00305";
                     matrixColumn2_11.Visible = 1;
                     matrixColumn2_11.Title = "UDF Field Name";
@@ -354,7 +355,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     matrixColumn2_11.ValidValues.Add(action2);
 
                     var matrixColumn2_12 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_12.Type = (int)SboControlType.lt_CHECKBOX;
+                    matrixColumn2_12.Type = (int)SboControlType.CheckBox;
                     matrixColumn2_12.Uid = "TORDENIA_00310";
                     matrixColumn2_12.Visible = 1;
                     matrixColumn2_12.Title = "Reception";
@@ -368,7 +369,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     matrixColumn2_12.ValidValues = new List<SboXmlValidValueAction>();
 
                     var matrixColumn2_13 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_13.Type = (int)SboControlType.lt_CHECKBOX;
+                    matrixColumn2_13.Type = (int)SboControlType.CheckBox;
                     matrixColumn2_13.Uid = "TORDENIA_00309";
                     matrixColumn2_13.Visible = 1;
                     matrixColumn2_13.Title = "Put Away";
@@ -379,7 +380,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     matrixColumn2_13.ValidValues = new List<SboXmlValidValueAction>();
                     
                     var matrixColumn2_14 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_14.Type = (int)SboControlType.lt_CHECKBOX;
+                    matrixColumn2_14.Type = (int)SboControlType.CheckBox;
                     matrixColumn2_14.Uid = "TORDENIA_00307";
                     matrixColumn2_14.Visible = 1;
                     matrixColumn2_14.Title = "Cycle Count";
@@ -390,7 +391,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     matrixColumn2_14.ValidValues = new List<SboXmlValidValueAction>();
 
                     var matrixColumn2_15 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_15.Type = (int)SboControlType.lt_CHECKBOX;
+                    matrixColumn2_15.Type = (int)SboControlType.CheckBox;
                     matrixColumn2_15.Uid = "TORDENIA_00306";
                     matrixColumn2_15.Visible = 1;
                     matrixColumn2_15.Title = "Ad Hoc Moves";
@@ -401,7 +402,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     matrixColumn2_15.ValidValues = new List<SboXmlValidValueAction>();
 
                     var matrixColumn2_16 = new SboXmlMatrixColumn(ActionAddMatrixColumn1);
-                    matrixColumn2_16.Type = (int)SboControlType.lt_CHECKBOX;
+                    matrixColumn2_16.Type = (int)SboControlType.CheckBox;
                     // This column UID is the same string as the grid's data source name,
                     // TORDENIA_00308. Renaming either one will not rename the other.
                     matrixColumn2_16.Uid = "TORDENIA_00308";
@@ -421,7 +422,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // TORDENIA_00285. It uses the same Left and Top as the zone type grid.
                 item = new SboXmlFormItem(itemActionAdd)
                 {
-                    Type = (int)SboControlType.lt_MATRIX,
+                    Type = (int)SboControlType.Matrix,
                     Uid = "TORDENIA_00280",
                     FromPane = 101,
                     ToPane = 101,
@@ -435,14 +436,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 };
 
                 var itemSpecificMatrix2 = new SboXmlFormMatrixSpecific();
-                itemSpecificMatrix2.SelectionMode = (int)SboSelectionMode.ss_ctrlList;
+                itemSpecificMatrix2.SelectionMode = (int)SboMatrixSelectionMode.Auto;
                 item.Specific = itemSpecificMatrix2;
                 item.Specific.AffectsFormMode = 1;
 
                 var ActionAddMatrixColumn2 = new SboXmlMatrixColumnAction(item, "add");
 
                 var matrixColumn3 = new SboXmlMatrixColumn(ActionAddMatrixColumn2);
-                matrixColumn3.Type = (int)SboControlType.lt_EDIT;
+                matrixColumn3.Type = (int)SboControlType.EditText;
                 matrixColumn3.Uid = "TORDENIA_00281";
                 matrixColumn3.Title = "#";
                 matrixColumn3.Width = 30;
@@ -452,7 +453,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 var matrixColumn4 = new SboXmlMatrixColumn(ActionAddMatrixColumn2);
                 {
-                    matrixColumn4.Type = (int)SboControlType.lt_COMBO_BOX;
+                    matrixColumn4.Type = (int)SboControlType.ComboBox;
                     matrixColumn4.Uid = "TORDENIA_00282";
                     matrixColumn4.Visible = 1;
                     matrixColumn4.Title = "Tordenia warehouse code";
@@ -491,7 +492,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
 
                 var matrixColumn5 = new SboXmlMatrixColumn(ActionAddMatrixColumn2);
-                matrixColumn5.Type = (int)SboControlType.lt_EDIT;
+                matrixColumn5.Type = (int)SboControlType.EditText;
                 matrixColumn5.Uid = "TORDENIA_00283";
                 matrixColumn5.Title = "Location or zone";
                 matrixColumn5.Width = 100;

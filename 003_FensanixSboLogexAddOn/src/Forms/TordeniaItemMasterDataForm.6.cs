@@ -6,37 +6,22 @@ using System.Linq;
 using System.Transactions;
 using log4net;
 using Microsoft.Win32;
-using Fensanix.Foundation.Base;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Common.Settings;
-using Fensanix.Foundation.Data.Common.Database.Parameters;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Events;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Foundation.Logging;
-using Fensanix.Foundation.Security;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.EventArgs;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.AddOn.Custom;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common.Object;
-using Fensanix.Sbo.Logex.Data.Common.Object.QueryResult;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Data.Sets.Item;
 using Fensanix.Sbo.Logex.Gui;
-using Fensanix.Sbo.Logex.Resources;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.EnumsConstants;
-using Fensanix.Sbo.Logex.Shared.Settings;
-using DataColumn = Fensanix.Foundation.SboGui.Data.SboDataColumn;
 using DataTable = Fensanix.Foundation.SboGui.Data.SboDataTable;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
@@ -96,7 +81,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 searchParams.ItemCodeFrom = m_itemCodeEditText.Value;
                 searchParams.ItemCodeTo = m_itemCodeEditText.Value;
                 searchParams.SboWarehouses = LogexGuiData.GI.VisibleSboWarehouses.Keys;
-                searchParams.GroupBy = InventoryReportGroupByParameter.FullItems;
+                searchParams.GroupBy = InventoryReportGroupByParameter.Detail;
 
                 TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(this, searchParams);
             }
@@ -494,7 +479,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                         // On SQL Server the delete and the read share one transaction scope, so
                         // the delete only takes effect if the read finishes and Complete is
                         // reached; other servers run only the read.
-                        if (dbConnection.DbTool.DbServerType == DbServerType.MsSQLDB) {
+                        if (dbConnection.DbTool.DbServerType == DbServerType.MSSQL) {
                             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope()) {
                                 System.Data.Common.DbCommand command = dbConnection.CreateCommand();
 

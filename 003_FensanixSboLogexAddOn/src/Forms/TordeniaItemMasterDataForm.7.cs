@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Fensanix.Foundation.Addon.Data.Producers;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Composers.Generics;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
 using System.Data;
@@ -12,33 +10,21 @@ using SAPbobsCOM;
 using System.Transactions;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Sbo.Composers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.UserRights.DataObjects;
-using Fensanix.Foundation.SboGui.XmlUtilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Composers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Sbo.Logex.AddOn.BusinessLogic;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Manufacturing;
-using Fensanix.Sbo.Logex.Data.Composers.Manufacturing;
-using Fensanix.Sbo.Logex.Data.Providers.Manufacturing;
-using Fensanix.Sbo.Logex.Manufacturing.Shared;
 using System.Text;
 using System.Data.Common;
-using Fensanix.Foundation.Globalization.Resources;
-using Fensanix.Foundation.SboGui.Common;
-using Fensanix.Foundation.SboGui.Delegates;
 using Fensanix.Foundation.SboGui.SboXml;
 using Fensanix.Foundation.Utilities;
 
@@ -331,7 +317,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // The extra matrices and their delete buttons are usable only in OK mode, so rows
             // cannot be edited while the item is being added or searched.
-            EnableMatrixes(FormMode == SboFormMode.OkMode);
+            EnableMatrixes(FormMode == SboFormMode.OK);
             LoadShelfLifeData();
             LoadQualityStatusData();
             LoadMinimumStockData();

@@ -5,26 +5,16 @@ using System.Windows.Forms;
 
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Foundation.Data.Sbo.DtoObjects;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Linq;
-using Fensanix.Foundation.Logging;
-using Fensanix.Foundation.PluginsModel;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.SboXml;
-using Fensanix.Sbo.Logex.AddOn.AddOnPluginController;
-using Fensanix.Sbo.Logex.Common;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.PurchasePrices;
-using Fensanix.Sbo.Logex.Data.Common.Dao;
-using Fensanix.Sbo.Logex.Data.Common.DbInitializer;
-using BoYesNoEnum = SAPbouiCOM.BoYesNoEnum;
+using BoYesNoEnum = SAPbobsCOM.BoYesNoEnum;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -42,7 +32,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.FENSANIX_DB))
+                    using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         // Every check runs in order and the first failure stops the rest, so the
                         // user sees one message at a time. CheckItemHasSerialNumberAndCatchWeight
@@ -396,7 +386,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void AddShelfLifeMatrix()
         {            
-            m_cardCodeChooseFromList = ChooseFromLists.Add("TORDENIA_00008", SboBusinessObjectType.BusinessPartners);
+            m_cardCodeChooseFromList = ChooseFromLists.Add("TORDENIA_00008", SboBusinessObjectType.BusinessPartner);
             m_cardCodeChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
 
             m_shelfLifeMatrix = Controls.Get<SboMatrix>("TORDENIA_00003");
@@ -416,7 +406,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         private void AddQualityStatusMatrix()
         {
-            m_supplierChooseFromList = ChooseFromLists.Add("TORDENIA_Q_008", SboBusinessObjectType.BusinessPartners);
+            m_supplierChooseFromList = ChooseFromLists.Add("TORDENIA_Q_008", SboBusinessObjectType.BusinessPartner);
             // The supplier picker for quality status is limited to card type "S".
             m_supplierChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "S");
             m_qualityStatusMatrix = Controls.Get<SboMatrix>("TORDENIA_Q_003");
@@ -433,7 +423,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // This assigns to the same m_cardCodeChooseFromList field as the shelf-life setup.
             // Whichever of the two setups runs last decides which picker the field points to.
-            m_cardCodeChooseFromList = ChooseFromLists.Add("TORDENIA_00293", SboBusinessObjectType.BusinessPartners);
+            m_cardCodeChooseFromList = ChooseFromLists.Add("TORDENIA_00293", SboBusinessObjectType.BusinessPartner);
             m_cardCodeChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
             m_whsCodeChooseFromList = ChooseFromLists.Add("TORDENIA_00296", SboBusinessObjectType.Warehouses);
             // The warehouse picker lists only warehouses whose U_TORDENIA_IMBP flag is "Y".

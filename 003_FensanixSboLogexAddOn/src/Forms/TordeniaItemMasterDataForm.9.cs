@@ -3,23 +3,14 @@ using System.Collections.Generic;
 
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
-using Fensanix.Foundation.Data.Sbo.Common.Lib;
-using Fensanix.Foundation.SboCommon.BusinessObjects;  
 using Fensanix.Foundation.SboGui;
-using Fensanix.Foundation.SboGui.Args;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Controls.EditText;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Common.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.LookUp;
-using Fensanix.Sbo.Logex.Data.Messages;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Gui.FormSettings;
 using Fensanix.Sbo.Logex.Shared;
 
 using SAPbobsCOM;
@@ -598,9 +589,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                // SlaveOrMaster allows the read to use either connection type; only reads are done
+                // Default allows the read to use either connection type; only reads are done
                 // here.
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SlaveOrMaster))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaItemZoneTypeProvider provider = new TordeniaItemZoneTypeProvider(connection);
                     m_itemZoneTypeBOs = provider.GetZoneTypesOfItem(m_itemCodeEditText.Value);
@@ -628,7 +619,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SlaveOrMaster))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaItemPackagingTypeProvider provider = new TordeniaItemPackagingTypeProvider(connection);
                     m_itemPackagingTypeBOs = provider.GetPackagingTypesOfItem(m_itemCodeEditText.Value);

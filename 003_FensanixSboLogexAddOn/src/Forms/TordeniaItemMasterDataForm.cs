@@ -13,7 +13,6 @@ using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Sbo.Logex.Gui;
 
 using Fensanix.Sbo.Logex;
@@ -24,7 +23,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
 	/// <summary>
 	/// Item master data form.
 	/// </summary>
-	[SboForm(SboFormLoadType.Menu, "150")]
+	[SboForm(SboFormLoadType.LogicOnly, "150")]
 	public partial class TordeniaItemMasterDataForm : SboForm {
 
 		#region Private Members

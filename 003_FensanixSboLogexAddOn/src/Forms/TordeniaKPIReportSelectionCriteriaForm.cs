@@ -21,14 +21,13 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
-using Fensanix.Foundation.Utilities.Validators;
 using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.OwnedFromResource, "TORDENIA_0052", "TORDENIA_0050", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaKPIReportSelectionCriteriaForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0052", "TORDENIA_0050", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaKPIReportSelectionCriteriaForm.srf")]
     public class TordeniaKPIReportSelectionCriteriaForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -88,8 +87,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 base.Initialize();
 
                 // The date sources must exist before the edit texts are bound to them below.
-                UserDataSources.Add(Definitions.USER_DATA_FROM_DUE_DATE, SboUserDataSourceDataType.dst_DATE);
-                UserDataSources.Add(Definitions.USER_DATA_TO_DUE_DATE, SboUserDataSourceDataType.dst_DATE);
+                UserDataSources.Add(Definitions.USER_DATA_FROM_DUE_DATE, SboUserDataSourceDataType.Date);
+                UserDataSources.Add(Definitions.USER_DATA_TO_DUE_DATE, SboUserDataSourceDataType.Date);
 
                 this.FormMode = SboFormMode.Find;
 
@@ -164,7 +163,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // FillParameters then passes null to the report.
             if (!String.IsNullOrEmpty(m_txtFromDueDate.Value) && !this.isLoading)
             {
-                DateTime date = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtFromDueDate.Value));
+                DateTime date = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtFromDueDate.Value));
                 m_fromDueDate = date;
             }
             else
@@ -178,7 +177,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (!String.IsNullOrEmpty(m_txtToDueDate.Value) && !this.isLoading)
             {
-                DateTime date = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtToDueDate.Value));
+                DateTime date = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(m_txtToDueDate.Value));
                 // Moves the to date to the end of its day so the whole day is in range: a date D
                 // becomes D 23:59:59.499.
                 m_toDueDate = date.Add(new TimeSpan(0, 23, 59, 59, 499));
@@ -212,7 +211,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             comboBox.ValidValues.Clear();
             // Each KPI report type's Code becomes the combo value and its Name becomes the shown
             // text.
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Standard, null, null))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
             {
                 String _sqlQuery = SboCommands.GetAllKPIReports(connection.DbTool);
                 
@@ -248,7 +247,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 return;
             }
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Standard, null, null))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
             {
                 using (TordeniaGetReportView localizedReports = new TordeniaReportProvider(connection).GetLocalizedReports(LocalizerHelper.GetDefaultCulture(Parent.ScreenLocalizer), reportTypeCode))
                 {
@@ -418,7 +417,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
 
                 TordeniaReportType reportType;
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Standard, null, null))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     reportType = new TordeniaReportTypeProvider(connection).GetBO(Convert.ToString(m_cmbReportType.Selected.Value));
                 }
@@ -441,7 +440,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             if (IsReportSelected())
             {
                 TordeniaReport report;
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Standard, null, null))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     report = new TordeniaReportProvider(connection).GetBO(Convert.ToInt32(m_cmbReport.Selected.Value));
                 }

@@ -13,15 +13,15 @@ using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Sbo.Logex.AddOn.Common;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 using Fensanix.Sbo.Logex.Data.Providers;
+using System.Globalization;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.Resource, "TORDENIA_0022", "TORDENIA_0021", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaLockedQuantityForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0022", "TORDENIA_0021", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaLockedQuantityForm.srf")]
     public partial class TordeniaLockedQuantityForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
@@ -160,7 +160,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             InternalSboFormObject.Settings.Enabled = true;
             base.Initialize();
             // The form is put in OK mode once base initialization has run.
-            FormMode = SboFormMode.Fm_OK_MODE;
+            FormMode = SboFormMode.OK;
             m_gridLockedQuantity = Controls.Get<SboMatrix>(Definitions.GRID_ID);
             m_gridLockedQuantity.LocalizationKey = "Logex.AddOn.LockedQuantityForm.Grid";
             m_gridLockedQuantity.LinkPressed += m_gridLockedQuantity_LinkPressed;
@@ -170,7 +170,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // combo.
             m_matrixDocTypeColumn = m_gridLockedQuantity.Columns.Get<SboMatrixComboBoxColumn>(Definitions.GRID_COLUMN_ID_BASETYPE);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(17.ToString(), string.Format("SboObjectType.{0}", 17), Parent.ScreenLocalizer);
-            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(SboObjectType.Invoice.ToString(), string.Format("SboObjectType.{0}", SboObjectType.Invoice), Parent.ScreenLocalizer);
+            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(SboObjectType.SalesInvoice.ToString(), string.Format("SboObjectType.{0}", SboObjectType.SalesInvoice), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(TordeniaObjectType.TORDENIA_PLHE, string.Format("TordeniaObjectType.{0}", TordeniaObjectType.TORDENIA_PLHE), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(TordeniaObjectType.TORDENIA_PLPH, string.Format("TordeniaObjectType.{0}", TordeniaObjectType.TORDENIA_PLPH), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(SboObjectType.ProductionOrder.ToString(), string.Format("SboObjectType.{0}", SboObjectType.ProductionOrder), Parent.ScreenLocalizer);
@@ -271,6 +271,38 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// always be deleted unless it is flagged as system. A row without a card code is checked
         /// against its base document type, and any type not listed in the switch stays deletable.
         /// </summary>
+        /// <summary>
+        /// The base entry opens the document of the row's base type: pick lists and pick list
+        /// proposals in their own forms, other documents through the column's linked object.
+        /// </summary>
+        private void m_gridLockedQuantity_LinkPressed(object sender, SboLinkPressedEventArgs e)
+        {
+            if (!e.BeforeAction || e.ColumnID != Definitions.GRID_COLUMN_ID_BASEENTRY)
+            {
+                return;
+            }
+            SboComboBoxValidValue baseType = m_gridLockedQuantity.GetCell<SboMatrixComboBoxCell>(Definitions.GRID_COLUMN_ID_BASETYPE, e.Row).Selected;
+            int docEntry = Convert.ToInt32(m_gridLockedQuantity.GetCell<SboMatrixEditTextCell>(Definitions.GRID_COLUMN_ID_BASEENTRY, e.Row).Value, CultureInfo.InvariantCulture);
+            int objectType;
+            switch (baseType?.Value)
+            {
+                case TordeniaObjectType.TORDENIA_PLHE:
+                    e.Cancel = true;
+                    TordeniaFormFactory.Me.CreateTordeniaPickListForm(this, null, docEntry);
+                    break;
+                case TordeniaObjectType.TORDENIA_PLPH:
+                    e.Cancel = true;
+                    TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(this, null, docEntry);
+                    break;
+                default:
+                    if (baseType != null && int.TryParse(baseType.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out objectType))
+                    {
+                        m_matrixBaseEntryColumn.LinkedBusinessObject = (SboBusinessObjectType)objectType;
+                    }
+                    break;
+            }
+        }
+
         private void m_btnDeleteLock_Click(object sender, SboButtonEventArgs e)
         {
             int _selectedRow = m_gridLockedQuantity.GetNextSelectedMatrixRow();
@@ -296,7 +328,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         case TordeniaObjectType.TORDENIA_PLHE:
                             // The pick list lines are read through an administrator connection,
                             // which is disposed once the check is done.
-                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Administrator))
+                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 var _plQuery = SboCommands.GetPickListLineForLocking(_baseEntry, _dbCon.DbCultureInfo);
                                 using (var _rs = SboRecordsetHelper.RunQuery(s_log, _plQuery, _dbCon, null))
@@ -316,7 +348,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 break;
                             }
                         case TordeniaObjectType.TORDENIA_PLPH:
-                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Administrator))
+                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 var _plQuery = SboCommands.GetPickListProposalLineForLocking(_baseEntry, _dbCon.DbCultureInfo);
                                 using (var _rs = SboRecordsetHelper.RunQuery(s_log, _plQuery, _dbCon, null))
@@ -335,7 +367,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // "202" is matched as a plain string, unlike the constant-based cases
                         // above.
                         case "202":
-                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Administrator))
+                            using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 var _proQuery = SboCommands.GetProductionOrderStatusForLocking(_baseEntry, _dbCon.DbCultureInfo);
                                 using (var _rs = SboRecordsetHelper.RunQuery(s_log, _proQuery, _dbCon, null))
@@ -381,7 +413,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // message, and the loop moves on to the next selected row.
                 if (!_deleteLock || _systemLock)
                 {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaLockedQuantityForm.Errors.DeletingSystemLock", "You are trying to delete a system lock. This is not allowed.", SboStatusBarMessageTime.ShortTime, SboStatusBarMessageType.Error);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaLockedQuantityForm.Errors.DeletingSystemLock", "You are trying to delete a system lock. This is not allowed.", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                 }
                 else
                 {
@@ -391,7 +423,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // an exception stay deleted.
                     using (var _transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Administrator))
+                        using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             var _locDetProvider = new TordeniaInventoryLockingDetailProvider(_dbCon);
                             var _boItem = _locDetProvider.GetBO(_internalKey);
@@ -426,7 +458,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 var _nextRow = m_gridLockedQuantity.GetNextSelectedMatrixRow(_selectedRow);
                 if (_nextRow >= 0)
                 {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.MultipleRowsSelected", "Muliple rows are selected. This is not supported for this action.", SboStatusBarMessageTime.ShortTime, SboStatusBarMessageType.Error);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.MultipleRowsSelected", "Muliple rows are selected. This is not supported for this action.", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     return;
                 }
 
@@ -437,7 +469,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (String.IsNullOrEmpty(Convert.ToString(m_lockedQuantityDataTable.GetValue(Definitions.DATATABLE_COLUMN_ID_CARDCODE, _selectedRow))) ||
                     Convert.ToString(m_lockedQuantityDataTable.GetValue(Definitions.DATATABLE_COLUMN_ID_ISSYSTEM, _selectedRow)) == "Y")
                 {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaLockedQuantityForm.Errors.AdjustingSystemLock", "You are trying to adjust a system lock. This is not allowed.", SboStatusBarMessageTime.ShortTime, SboStatusBarMessageType.Error);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaLockedQuantityForm.Errors.AdjustingSystemLock", "You are trying to adjust a system lock. This is not allowed.", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     return;
                 }
                 int _lockInternalKey = Convert.ToInt32(m_lockedQuantityDataTable.GetValue(Definitions.DATATABLE_COLUMN_ID_INTERNALKEY, _selectedRow));
@@ -495,7 +527,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Administrator))
+                using (var _dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string _query = SboCommands.GetQueryGetLockedQuantity(m_itemCode, m_objType, m_docEntry, _dbCon.DbTool);
                     // The rows are cleared before the query runs, so a failing query leaves the
@@ -519,7 +551,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             catch (Exception ex)
             {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.ShortTime, SboStatusBarMessageType.Error);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
             }
         }
         private void ClearFormData()

@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// One form class serves both form types listed in the attribute.
     /// </summary>
-    [SboForm(SboFormLoadType.SingleForm, "TORDENIA_0034", "TORDENIA_0036")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0034", "TORDENIA_0036")]
     public class TordeniaManualInterfacingForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Registered before the field calls SetChooseFromList with this ID. The condition
             // limits the list to inventory items (InvntItem = "Y"), so only stock items can be
             // picked.
-            this.m_itemChooseFromList = ChooseFromLists.Add(Defs.ITEM_CFL_ID, SboBusinessObjectType.Item, false);
+            this.m_itemChooseFromList = ChooseFromLists.Add(Defs.ITEM_CFL_ID, SboBusinessObjectType.Items, false);
             this.m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y");
 
             // Both edit fields below set AffectsFormMode to false, so typing in them leaves this
@@ -151,7 +151,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_btnExportCycleCountRequestForWAL.Click += this.m_btnExportCycleCountRequestForWAL_Click;
 
             // Created before the date field binds to it by ID.
-            var dataSource = this.UserDataSources.Add(Defs.USER_DATA_SOURCE_DATE, SboUserDataSourceDataType.dt_DATE);
+            var dataSource = this.UserDataSources.Add(Defs.USER_DATA_SOURCE_DATE, SboUserDataSourceDataType.Date);
 
             this.m_txtDate = Controls.Add<SboEditText>(Defs.TXT_SALES_DELIVERY_DATE);
             this.m_txtDate.AffectsFormMode = false;
@@ -160,7 +160,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_txtDate.Width = 150;
             this.m_txtDate.Height = 16;
             this.m_txtDate.BindToUserDataSource(Defs.USER_DATA_SOURCE_DATE);
-            this.m_txtDate.Validate += this.m_txtDate_Validate;
+            this.m_txtDate.Validate += m_txtDate_Validate;
             // Set after binding so the default of today goes into the date data source in the
             // bound edit-text format, which the sales-delivery export parses back into a date.
             this.m_txtDate.Value = SboHelper.ConvertDateToBoundEditTextValue(DateTime.Now.ConvertDateToSboDate());
@@ -236,7 +236,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoOrdersExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoOrdersExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
             }
         }
 
@@ -274,7 +274,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoItemsExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoItemsExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoSalesDeliveriesExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoSalesDeliveriesExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoSalesDeliveriesExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ManualInterfacing.Message.NoSalesDeliveriesExported", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
             }
         }
     }

@@ -19,7 +19,6 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.WinGui.Sbo.Controls;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -28,7 +27,7 @@ using Fensanix.Foundation.Data.SqlClient;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboForm(SboFormLoadType.FormSettings, "TORDENIA_0012", "TORDENIA_0013")]
+	[SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0012", "TORDENIA_0013")]
 	public class TordeniaMoveForm : SboForm
 	{
 		/// <summary>

@@ -35,7 +35,7 @@ using TordeniaMoveOrder = Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaMoveOr
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboFormAttribute(SboFormLoadType.DiApiData, "TORDENIA_0035", "TORDENIA_0037")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0035", "TORDENIA_0037")]
     public class TordeniaMoveOrderForm : SboForm
     {
         #region Private fields
@@ -405,7 +405,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_cancelButton.Size = new Size(65, 19);
             ((SboButtonBase)m_cancelButton).Click += new EventHandler<SboButtonEventArgs>(m_cancelButton_Click);
 
-            m_itemChooseFromList = this.ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.Item, false);
+            m_itemChooseFromList = this.ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.Items, false);
             // This restricts the item list to inventory items. When item groups are visible, it
             // also restricts the list to those groups.
             if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
@@ -473,7 +473,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_itemsMatrixItemCodeColumn.Title = "Item Code";
             m_itemsMatrixItemCodeColumn.Width = 80;
             m_itemsMatrixItemCodeColumn.Editable = false;
-            m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Item;
+            m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Items;
 
             // Item description column           
             m_itemsMatrixDescriptionColumn = m_itemsMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.ITEMS_MATRIX_DESCRIPTION_COLUMN_ID);
@@ -580,7 +580,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // when none of them throws.
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaPriorityProvider priorityProvider = new TordeniaPriorityProvider(dbConn);
                     foreach (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaPriority tordeniaPriority in priorityProvider.GetAllPriorities())
@@ -848,7 +848,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         StringBuilder whereClause = this.GetWhereClause(dbConn);
                         StringBuilder orderBy = new StringBuilder();
@@ -886,7 +886,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         StringBuilder whereClause = this.GetWhereClause(dbConn);
                         if (this.CurrentMoveOrder != null)
@@ -937,7 +937,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         StringBuilder whereClause = this.GetWhereClause(dbConn);
                         if (this.CurrentMoveOrder != null)
@@ -985,7 +985,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         StringBuilder whereClause = this.GetWhereClause(dbConn);
                         StringBuilder orderBy = new StringBuilder();
@@ -1077,7 +1077,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
                 }
 
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     NewMoveOrder(dbConn);
                 }
@@ -1133,7 +1133,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     using (var freezer = new SboForm.Freezer(this))
                     {
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             this.FormMode = SboFormMode.Add;
                             TordeniaMoveOrderProvider provider = new TordeniaMoveOrderProvider(dbConn);
@@ -1186,7 +1186,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using(var freezer = new SboForm.Freezer(this))
             {
-                using (TordeniaDbConnection transactionalConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                using (TordeniaDbConnection transactionalConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     using (var bo = ((TordeniaDocumentProvider<TordeniaMoveOrder, TordeniaMoveOrderLine>)new TordeniaMoveOrderProvider(transactionalConn)).GetBO(docEntry))
                     {
@@ -1327,7 +1327,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                     using (var trans = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaMoveOrderProvider provider = new TordeniaMoveOrderProvider(dbConn);
 
@@ -1464,7 +1464,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 }
 
                                 DateTime dd = SboHelper.ConvertBoundEditTextValueToDate(m_dateEditText.Value);
-                                bo.DueDate = SboHelperBase.ConvertDateToSboDate(dd);
+                                bo.DueDate = SboHelper.ConvertDateToSboDate(dd);
 
                                 // The combos are dereferenced without a null check. ValidateData
                                 // has already required both selections for these order types. An
@@ -1788,7 +1788,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 using (var trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
                     // get destination locations
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         string sql = SboCommands.GetAllLocationsForMoveOrders(tordeniaFromWhsCode, onlyDock, tordeniaToWhsCode, dbConn.DbTool);
 

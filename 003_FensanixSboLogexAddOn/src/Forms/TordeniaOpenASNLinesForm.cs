@@ -11,14 +11,10 @@ using System.Xml;
 using System.Text;
 using System.Linq;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Collections.Utilities;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.DataObjects.Enums;
-using Fensanix.Foundation.Data.Sbo.SboCommon;
-using Fensanix.Foundation.Data.Sbo.UQuery;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
@@ -26,15 +22,9 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.EventArgs;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.SboXml;
-using Fensanix.Foundation.SboGui.Validators.Patterns.NamingPattern;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Utilities.Printing;
-using Fensanix.Foundation.ItemInfo;
-using Fensanix.Foundation.ItemInfo.Converters;
-using Fensanix.Sbo.Logex.AddOn.Controls;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -44,7 +34,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
   /// <summary>
   /// Form to open ASN lines that are not closed so we can delete it
   /// </summary>
-  [SboForm("TORDENIA_OPEN_ASNL", "TORDENIA_0056", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaOpenASNLinesForm.srf")]
+  [SboForm(SboFormLoadType.XmlFile, "TORDENIA_OPEN_ASNL", "TORDENIA_0056", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaOpenASNLinesForm.srf")]
   public partial class TordeniaOpenASNLinesForm : SboForm, IFormXmlProcessor
   {
     #region Fields
@@ -176,11 +166,19 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       DisableMenu("1282");
       DisableMenu("1281");
       EnableMenu("1304");
-      FormMode = SboFormMode.Ok;
+      FormMode = SboFormMode.OK;
     }
     #endregion
 
     #region Methods
+
+    /// <summary>
+    /// Initialize the lines matrix, bound to the lines data table
+    /// </summary>
+    private void InitLinesMatrixMTX()
+    {
+      m_linesMTX = new FormMatrix(this, "MTX_LINES", "DT_LINES");
+    }
 
     /// <summary>
     /// Initialize all items on this form
@@ -253,7 +251,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       m_groupIdEDT = new FormEditText(this, "EDT_GRPID", "LBL_GRPID", null, "DS_GRPID");
       // The group filter is bound to a long-text user data source, so any text is accepted. Only
       // integer values filter the list.
-      UserDataSources.Add(m_groupIdEDT.UserDataSourceId, SboUserDataSourceDataType.dt_LONG_TEXT);
+      UserDataSources.Add(m_groupIdEDT.UserDataSourceId, SboUserDataSourceDataType.LongText);
       m_groupIdEDT.SboEditText.BindToUserDataSource(m_groupIdEDT.UserDataSourceId);
     }
 
@@ -477,7 +475,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
       using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
       {
-        using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.OnlyDB))
+        using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
         {
           TordeniaAdvanceShippingNoticeProvider shippingNoticeProvider = new TordeniaAdvanceShippingNoticeProvider(dbConnection);
           shippingNoticeProvider.UpdateQuantities(changedQuantities, dbConnection.DbTool);
@@ -545,7 +543,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
           {
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-              using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.OnlyDB))
+              using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
               {
                 TordeniaAdvanceShippingNoticeProvider shippingNoticeProvider = new TordeniaAdvanceShippingNoticeProvider(dbConnection);
                 shippingNoticeProvider.DeleteLines(internalKeys, dbConnection);
@@ -1037,7 +1035,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     {
       using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
       {
-        using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.OnlyDB))
+        using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
         {
           string groupId = m_groupIdEDT.SboEditText.Value;
           int? grpId = null;

@@ -16,10 +16,8 @@ using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Grid;
-using Fensanix.Foundation.SboGui.Converters;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Foundation.UICore.Providers;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
@@ -30,11 +28,12 @@ using Fensanix.Sbo.Logex.Gui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Generators;
+using OpenDocumentsScreenController = Fensanix.Sbo.Logex.Data.Generators.OpenDocumentsScreenController;
 using Fensanix.Foundation.Data.DbClient;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.Load|SboFormLoadType.Choose, "TORDENIA_0011","TORDENIA_0011")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0011","TORDENIA_0011")]
     public class TordeniaOpenDocumentsReportForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -176,7 +175,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             ((SAPbouiCOM.IForm) InternalSboFormObject).Settings.Enabled = true;
             using (
            var c =
-               TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+               TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 // These authorizations come from the current user's group. If a key is missing,
                 // TryGetValue leaves the field at the enum's default value.
@@ -294,7 +293,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 grid.Enabled = false;
                 grid.DataTable(pair.Value);
                 grid.LinkPressed += m_resultsGrid_LinkPressed;
-                grid.SelectionMode = SboGridSelectionMode.Multi;
+                grid.SelectionMode = SboGridSelectionMode.Auto;
             }
         }
             // create the close button
@@ -360,39 +359,39 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // This backs the item code field with 50 characters of storage.
             m_itemDataSource = UserDataSources.Add(Definitions.ITEM_DS_ID, 50);
-            m_itemChooseFromList = ChooseFromLists.Add(Definitions.CFL_ITEM_ID, SboBusinessObjectType.OITM, false);
+            m_itemChooseFromList = ChooseFromLists.Add(Definitions.CFL_ITEM_ID, SboBusinessObjectType.Items, false);
             // With visible item groups configured, the filter becomes InvntItem = Y AND (group1 OR
             // ... OR groupN). The two numeric arguments open and close the bracket.
             if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
             {
-                m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.co_EQUAL, "Y", SboConditionReleationship.cr_AND);
+                m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
                 if(LogexGuiData.GI.VisibleItemGroups.Count > 1)
                 {
                     // The first group opens the bracket with 1 and closes 0, and the last group
                     // closes it with 0 and 1. With groups 3, 5 and 8: "(3 OR 5 OR 8)", and only 5
                     // goes through the loop.
-                    m_itemChooseFromList.Conditions.Add(1, "ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), 
-                                                         SboConditionReleationship.cr_OR, 0);
+                    m_itemChooseFromList.Conditions.Add(1, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), 
+                                                         SboConditionReleationship.Or, 0);
                     // The loop covers the groups between the first and the last. With exactly two
                     // groups it does not run.
                     for (int i = 1; i < LogexGuiData.GI.VisibleItemGroups.Count - 1; i++)
-                        m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[i].ToString(),
-                                                             SboConditionReleationship.cr_OR);
-                    m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(),
-                                                         SboConditionReleationship.cr_NONE, 1);
+                        m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[i].ToString(),
+                                                             SboConditionReleationship.Or);
+                    m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(),
+                                                         SboConditionReleationship.None, 1);
                 }
                 else
                 {
                     // With a single group no bracket is needed, so the condition is added plainly
                     // after the InvntItem AND.
-                    m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.co_EQUAL, 
+                    m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, 
                                                          LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
                 }
             }
             else
             {
                 // With no visible groups, only the inventory-item condition applies.
-                m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.co_EQUAL, "Y");
+                m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y");
             }
             
             m_txtItem.BindToUserDataSource(Definitions.ITEM_DS_ID);
@@ -544,7 +543,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // back.
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.SboMsSql))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Direct))
                         {
                             TordeniaPickListProvider provider = new TordeniaPickListProvider(dbConnection);
                             provider.UnlockPickListsForPacking(pickListEntries);
@@ -798,7 +797,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // are added or none.
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     using (TordeniaDbConnection dbConnection =
-                                           TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                                           TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         TordeniaWaveProvider waveProvider = new TordeniaWaveProvider(dbConnection);
 
@@ -821,7 +820,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             using (new CursorHelper(Cursors.WaitCursor))
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 TordeniaPickListProvider pickListProvider = new TordeniaPickListProvider(dbConnection);
                 // If the parameter "PLC-MRBP" is missing, isAutoIssue stays true and every pick
@@ -905,7 +904,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
 
             using (new CursorHelper(Cursors.WaitCursor))
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 TordeniaPickListProvider provider = new TordeniaPickListProvider(dbConnection);
                 // This runs without a TransactionScope. Each update commits as the provider
@@ -922,7 +921,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaWaveProvider waveProvider = new TordeniaWaveProvider(dbConnection);
                             TordeniaWaveLockProvider waveLockProvider = new TordeniaWaveLockProvider(dbConnection);
@@ -960,7 +959,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // proposals committed, and the catch below ends the loop for the rest.
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaPickListProvider pickListProvider = new TordeniaPickListProvider(dbConnection);
                             var singleProposal = new Collection<int> {pickListProposalKey};
@@ -1005,7 +1004,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // they succeed or fail together. Compare GeneratePickLists above.
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.SboMsSql))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Direct))
                     {
                         TordeniaPickListProvider pickListProvider = new TordeniaPickListProvider(dbConnection);
 
@@ -1050,7 +1049,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     if (docEntryToClose != 0)
                     {
                         // Get database in which closed document is
-                        using (TordeniaDbConnection dbConnectionToClosedDoc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                        using (TordeniaDbConnection dbConnectionToClosedDoc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             string queryText;
 
@@ -1091,7 +1090,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // The connection type is chosen per document, so one selection can close
                         // documents in different databases, each in its own transaction.
                         using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(shouldOpenSalesDb ? TordeniaDbConnectionType.SalesMsSql : TordeniaDbConnectionType.SboMsSql))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(shouldOpenSalesDb ? TordeniaDbConnectionType.Direct : TordeniaDbConnectionType.Direct))
                         {
                             TordeniaRouteProvider routeProvider = new TordeniaRouteProvider(dbConnection);
                             TordeniaPickListProvider pickListProvider = new TordeniaPickListProvider(dbConnection);
@@ -1379,7 +1378,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickList:
                         // For pick lists and proposals, the close menu entry is added only with
                         // Full authorization. The other listed types always get it.
-                        if (m_closePickListButtonAuthorization == TordeniaUserGroupAuthorizationCodes.Full)
+                        if (m_closePickListButtonAuthorization == TordeniaUserGroupAuthorizationCodes.Enabled)
                         {
                             SboApplicationHelper.AddMenuItem(InternalSboApplicationObject, parent, "TORDENIA_0012", Parent.ScreenLocalizer.GetMessage("Logex.AddOn.OpenDocumentsReportForm.Menu.Close"), SAPbouiCOM.BoMenuType.mt_STRING);
                             isSubMenuCreated = true;
@@ -1390,7 +1389,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         break;
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickListProposal:
-                        if (m_closePickListProposalButtonAuthorization == TordeniaUserGroupAuthorizationCodes.Full)
+                        if (m_closePickListProposalButtonAuthorization == TordeniaUserGroupAuthorizationCodes.Enabled)
                         {
                             SboApplicationHelper.AddMenuItem(InternalSboApplicationObject, parent, "TORDENIA_0012", Parent.ScreenLocalizer.GetMessage("Logex.AddOn.OpenDocumentsReportForm.Menu.Close"), SAPbouiCOM.BoMenuType.mt_STRING);
                             isSubMenuCreated = true;
@@ -1435,7 +1434,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // row is the one stored in OnRightClick.
                     int docEntryToClose = Convert.ToInt32(m_resultsDataTableCurrent.GetValue(0, m_rightClickRowNumber));
                     OpenDocumentsScreenController.OpenDocumentsScreenDocumentType documentType = (OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)Convert.ToInt32(this.m_documentTypeComboBox.Selected.Value);
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         switch (documentType)
                         {
@@ -1546,11 +1545,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         #region TordeniaSalesShipping
                         case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
-                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
                                 // On HANA, a grouping procedure is called into the data table
                                 // first. The report query below then runs into the same table.
-                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HanaClient)
+                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HANA)
                                 {
                                     DbQueryBuilder builder = dbConnection.DbTool.GetQueryBuilder();
                                     // AsIdentifier quotes the procedure name for the current
@@ -1570,9 +1569,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 orderBy = Convert.ToString(tordeniaConfigPl.ConfigValue);
                             }
 
-                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
-                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HanaClient)
+                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HANA)
                                 {
                                     DbQueryBuilder builder = dbConnection.DbTool.GetQueryBuilder();
                                     m_resultsDataTableCurrent.ExecuteQuery($"CALL {builder.AsIdentifier("TORDENIA_SP_GetGroupedInfoOpenPickLists")}(', ')");
@@ -1591,9 +1590,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // false when passed to the query builder.
                             showProposalsWithPickLists =
                                         (new TordeniaPickListProposalProviderBase(Parent.SboConnection).ShowProposalsWithPickLists());
-                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboMsSql))
+                            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
-                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HanaClient)
+                                if (dbConnection.ConnectionStringObject.ServerType == SboServerType.HANA)
                                 {
                                     DbQueryBuilder builder = dbConnection.DbTool.GetQueryBuilder();
                                     m_resultsDataTableCurrent.ExecuteQuery($"CALL {builder.AsIdentifier("TORDENIA_SP_GetGroupedInfoOpenPickListProposals")}(', ')");
@@ -1655,10 +1654,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // None hides it. Full leaves it as set above.
                             switch (m_closePickListButtonAuthorization)
                             {
-                                case TordeniaUserGroupAuthorizationCodes.Read:
+                                case TordeniaUserGroupAuthorizationCodes.Disabled:
                                     m_closeButton.Enabled = false;
                                     break;
-                                case TordeniaUserGroupAuthorizationCodes.None:
+                                case TordeniaUserGroupAuthorizationCodes.Hidden:
                                     m_closeButton.Visible = false;
                                     break;
                             }
@@ -1678,10 +1677,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             this.m_button4.Visible = false;
                             switch (m_closePickListProposalButtonAuthorization)
                             {
-                                case TordeniaUserGroupAuthorizationCodes.Read:
+                                case TordeniaUserGroupAuthorizationCodes.Disabled:
                                     m_closeButton.Enabled = false;
                                     break;
-                                case TordeniaUserGroupAuthorizationCodes.None:
+                                case TordeniaUserGroupAuthorizationCodes.Hidden:
                                     m_closeButton.Visible = false;
                                     break;
                             }
@@ -1876,7 +1875,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "CardCode" && string.Compare(m_resultsGridCurrent.Columns[i].UniqueID, "CardCode", StringComparison.Ordinal) == 0)
                         {
-                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BP);
+                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);
                         }
 
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "RouteKey" && string.Compare(m_resultsGridCurrent.Columns[i].UniqueID, "RouteKey", StringComparison.Ordinal) == 0)
@@ -1894,7 +1893,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "CardCode" && string.Compare(m_resultsGridCurrent.Columns[i].UniqueID, "CardCode", StringComparison.Ordinal) == 0)
                         {
-                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BP);
+                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);
                         }
 
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "RouteLineDocEntry" && string.Compare(m_resultsGridCurrent.Columns[i].UniqueID, "RouteLineDocEntry", StringComparison.Ordinal) == 0)
@@ -1921,7 +1920,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "CardCode" && string.Compare(m_resultsGridCurrent.Columns[i].UniqueID,"CardCode",StringComparison.Ordinal) == 0)
                         {
-                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BP);
+                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);
                         }
                         break;
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
@@ -1942,11 +1941,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "BaseEntry")
                         {
-                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("BaseEntry").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.doc_BaseDocumentReference);
+                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("BaseEntry").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.ProductionOrder);
                         }
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "ItemCode")
                         {
-                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("ItemCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OITM);
+                            m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("ItemCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Items);
                         }
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "U_TORDENIA_WOST")
                         {
@@ -2020,7 +2019,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// handler compares against it to recognise them.
         /// </summary>
         private string m_linkedObjectTypeToUse =
-            SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.OITW);
+            SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Warehouses);
         
         /// <summary>
         /// This is the row under the last right click, set in OnRightClick and read by the close

@@ -29,10 +29,7 @@ using Fensanix.Sbo.Logex.Gui;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaOpenSalesOrderForm.srf",
-        SboLoadType = SboFormLoadType.None,
-        FormType = "TORDENIA_0018",
-        Title = "TORDENIA_0017")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0018", "TORDENIA_0017", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaOpenSalesOrderForm.srf")]
     public class TordeniaOpenSalesOrderForm : SboForm
     {
         #region Definitions
@@ -104,7 +101,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // For a 600 x 400 form the grid becomes 560 x 270. OnResize repeats this layout
                 // and must stay in step.
                 m_openSalesOrderGrid.Size = new Size(Size.Width - 40, Size.Height - 130);
-                m_openSalesOrderGrid.SelectionMode = SboGridSelectionMode.ssmRowAndCellSelection;
+                m_openSalesOrderGrid.SelectionMode = SboGridSelectionMode.Auto;
                 m_openSalesOrderGrid.Click += new EventHandler<SboGridEventArgs>(m_openSalesOrderGrid_Click);
                 m_openSalesOrderGrid.LinkPressed += new EventHandler<SboLinkPressedEventArgs>(m_openSalesOrderGrid_LinkPressed);
                 m_openSalesOrderGrid.Visible = true;
@@ -118,7 +115,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 DisableMenu("1291");
                 DisableMenu("1293");
 
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     LoadComboBoxWarehouses(dbConn);
                     LoadComboBoxDocks(dbConn, false);
@@ -127,7 +124,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // Enabled only after the first load, so Refresh cannot start while the form is
                 // still being built.
-                EnableMenu(SboMenuIdentification.Refresh);
+                EnableMenu(SboMenuUID.REFRESH);
             }
             finally
             {
@@ -162,7 +159,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // An empty warehouse value is ignored and leaves docks and grid as they are.
                 if (m_cmbWarehouse.Selected != null && !string.IsNullOrEmpty(m_cmbWarehouse.Selected.Value))
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         // we should clear the errormessage if no errors find
                         Parent.SetStatusBarMessage("", SboStatusBarMessageTime.Short, SboStatusBarMessageType.None);
@@ -224,7 +221,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         bool autoCommitIsTrue;
                         // A short-lived connection, used only to read the grouping setting, is
                         // closed before any transaction starts.
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaPickListProposalProvider provider = new TordeniaPickListProposalProvider(dbConn);
                             // With grouped orders, all selected documents go through one
@@ -236,7 +233,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         if (autoCommitIsTrue)
                         {
-                            using (TordeniaDbConnection logexConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                            using (TordeniaDbConnection logexConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
                                 foreach (DocumentRef docRef in body) // generate picklist proposal for every document separately
                                 {
@@ -312,7 +309,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             {
                                 // Here the connection is opened inside the scope, unlike the
                                 // per-document branch, and is not enlisted by hand.
-                                using (TordeniaDbConnection logexConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                                using (TordeniaDbConnection logexConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                                 {
                                     if (m_cmbDock.Selected != null)
                                     {
@@ -367,7 +364,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(this, false, null, docEntries, null);
                         }
 
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaCommandProviderInternal companyProvider = new TordeniaCommandProviderInternal(dbConn);
 
@@ -514,7 +511,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 switch (col.UniqueID)
                 {
                     case ("DocEntry"):
-                        ((SboGridEditTextColumn)col).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.boOrder);
+                        ((SboGridEditTextColumn)col).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Order);
                         break;
                     case ("ObjType"):
                         col.InternalSboColumnObject.Type = SAPbouiCOM.BoGridColumnType.gct_ComboBox;
@@ -699,9 +696,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     break;
                 case SboFormMode.Update:
                     break;
-                case SboFormMode.Cancel:
+                case SboFormMode.Print:
                     break;
-                case SboFormMode.Ok:
+                case SboFormMode.OK:
                     break;
             }
         }

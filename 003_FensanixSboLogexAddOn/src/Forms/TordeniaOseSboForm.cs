@@ -1,11 +1,8 @@
-using Fensanix.Foundation.SboCompany;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Gui.Events;
-using Fensanix.Sbo.Logex.Gui.Forms;
 using System.Drawing;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using Form = Fensanix.Foundation.WinGui.Sbo.Form;
@@ -15,7 +12,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Hosts a Windows Forms screen inside the system form of type "TORDENIA_0053".
     /// </summary>
-    [SboForm(SboFormLoadType.SboItemEvents, "TORDENIA_0053")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0053")]
     public class TordeniaOseSboForm : TordeniaDotNetContainerForm
     {
         /// <summary>

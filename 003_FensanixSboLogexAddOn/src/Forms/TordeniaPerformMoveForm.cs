@@ -33,8 +33,10 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
+using FormattingHelper = Fensanix.Foundation.SlimScreen.WinGui.FormattingHelper;
+
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
-    [SboForm(SboFormLoadType.Main, "TORDENIA_0043", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPerformMoveForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0043", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPerformMoveForm.srf")]
     public class TordeniaPerformMoveForm : SboForm, IFormXmlProcessor {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
@@ -128,7 +130,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             m_listOfInventoryKeysWithoutLuidToMove = new List<int>();
             // The scope is completed even though it only reads, so disposing it does not abort.
             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope()) {
-                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                     string sourceLocationCode = null;
                     string itemCode = null;
                     string sourceQualityStatusCode = null;
@@ -336,7 +338,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
 
         private List<string> GetCanBeShippedQualityStatuses() {
             List<string> lst = new List<string>();
-            using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+            using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                 var qualityStatusProvider = new TordeniaQualityStatusProvider(dbConn);
                 var qualityStatuses = qualityStatusProvider.GetAllQualityStatuses();
 
@@ -419,14 +421,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     bool dstLocationIsDisallowed = false;
                     bool srcLocationIsDisallowed = false;
                     bool containsQuarantinedItem = false;
-                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         var oseLocation = new TordeniaOseStorageLocationProvider(dbConn).GetOseStorageLocationByCode(dstLocation);
                         if (oseLocation == null) throw new FensanixException(FensanixErrors.OseStorageLocationNotFoundWithCode(s_log, dstLocation));
                         dstLocationIsDisallowed = IsDisallowedLocation(oseLocation.Code);
                     }
                     string sourceTordeniaWhsCode;
                     string destinationTordeniaWhsCode;
-                    using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                    using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         var tordeniaWarehouseProvider = new TordeniaOseWarehouseProvider(dbConn);
                         // The source Tordenia warehouse comes from the SBO warehouse the form was
                         // opened for, and the destination warehouse from the entered location.
@@ -444,7 +446,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                             askContinue = true;
                         }
                         else if (m_cmbSelectReservation.ValidValues.Count == 0 && ListOfInventoryKeysToMove.Count > 1) {
-                            using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                            using(var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                                 var beasProvider = new BeasIntegrationProviderBase(dbConn);
                                 if (this.m_luids != null && this.m_luids.Count > 0)
                                     beasReservationsOfLuids = beasProvider.GetBeasReservations(this.m_luids);
@@ -466,7 +468,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                         List<MoveItemInfo> moveInfoList = new List<MoveItemInfo>(); 
                         TordeniaDictionary<string, TordeniaStorageLocationCanItemBeStoredInfo> itemsPerStorageLocations = new TordeniaDictionary<string, TordeniaStorageLocationCanItemBeStoredInfo>();
                         bool loseLUID = false;
-                        using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                        using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                             var beasProvider = new BeasIntegrationProviderBase(dbConn);
                             var invProvider = new TordeniaInventoryProvider(dbConn);
                             if (m_dsBeasReservationsAndFreeStock != null) { 
@@ -647,7 +649,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                             // inactive and not-empty statuses are blocking when the check fails.
                             if (!oseStorLocProvider.CanItemsBeStoredOnStorageLocation(dstLocation, itemsPerStorageLocations)) {
                                 foreach (var item in itemsPerStorageLocations) {
-                                    if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.LocationInactive) {
+                                    if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.LocationNotActive) {
                                         Parent.ShowMessageBoxLocalized("Logex.AddOn.PerformMove.Error.BlockMoveWhenLocationInactive", MessageBoxButtons.OK);
                                         return;
                                     }
@@ -658,25 +660,25 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                                 }
                             }
                             else {
-                                // DifferentItemOrBatchId takes priority and stops the scan.
-                                // ItemWasEmptyDueToQuantities is kept only if no item has the
+                                // BlockDifferentItemOrBatch takes priority and stops the scan.
+                                // WarnDifferentItemOrBatch is kept only if no item has the
                                 // stronger status.
-                                var combinedStatus = TordeniaStorageLocationCanItemBeStored.CanStore;
+                                var combinedStatus = TordeniaStorageLocationCanItemBeStored.Yes;
                                 foreach (var item in itemsPerStorageLocations) {
-                                    if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.DifferentItemOrBatchId) {
+                                    if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.BlockDifferentItemOrBatch) {
                                         combinedStatus = item.Value.Status;
                                         break;
                                     }
-                                    else if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.ItemWasEmptyDueToQuantities) {
+                                    else if (item.Value.Status == TordeniaStorageLocationCanItemBeStored.WarnDifferentItemOrBatch) {
                                         combinedStatus = item.Value.Status;
                                     }
                                 }
 
-                                if (combinedStatus == TordeniaStorageLocationCanItemBeStored.DifferentItemOrBatchId) {
+                                if (combinedStatus == TordeniaStorageLocationCanItemBeStored.BlockDifferentItemOrBatch) {
                                     Parent.ShowMessageBoxLocalized("Logex.AddOn.PerformMove.Error.BlockDifferentItemOrBatch", MessageBoxButtons.OK);
                                     return;
                                 }
-                                else if (combinedStatus == TordeniaStorageLocationCanItemBeStored.ItemWasEmptyDueToQuantities) {
+                                else if (combinedStatus == TordeniaStorageLocationCanItemBeStored.WarnDifferentItemOrBatch) {
                                     // Several items on a location that is only empty because of
                                     // quantities are blocked outright. A single item gets a yes/no
                                     // warning instead.
@@ -703,7 +705,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                         // key carries an explicit quantity and the LUID flag. Across warehouses,
                         // the full MoveItemInfo list built above is posted.
                         if(string.CompareOrdinal(sourceTordeniaWhsCode, destinationTordeniaWhsCode) == 0) {
-                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                                 TordeniaMoveProvider provider = new TordeniaMoveProvider(dbConn);
                                 if (ListOfInventoryKeysToMove.Count == 1) {
                                     TordeniaDictionary<int, MoveItemInfo> inventoryKeysToQuantity = new TordeniaDictionary<int, MoveItemInfo>();
@@ -763,7 +765,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     using (var formSearch = formattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0043", Defs.DST_LOCATION_TEXTBOX_ID, null)) {
                         if (formSearch == null) {
                             using (var newFormSearch = formattedSearchProvider.GetNewBO()) {
-                                newFormSearch.ActionType = SboFormattedSearchAction.QueryExecution;
+                                newFormSearch.ActionType = SboFormattedSearchAction.Query;
                                 // This must match the form type in the SboForm attribute for the
                                 // search to attach to this form.
                                 newFormSearch.FormType = "TORDENIA_0043";
@@ -773,9 +775,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                             }
 
                         }
-                        else if (formSearch.ActionType != SboFormattedSearchAction.QueryExecution || formSearch.FormType != "TORDENIA_0043"
+                        else if (formSearch.ActionType != SboFormattedSearchAction.Query || formSearch.FormType != "TORDENIA_0043"
                             || formSearch.ItemID != Defs.DST_LOCATION_TEXTBOX_ID || formSearch.UserQueryID != userQueryId) {
-                            formSearch.ActionType = SboFormattedSearchAction.QueryExecution;
+                            formSearch.ActionType = SboFormattedSearchAction.Query;
                             formSearch.FormType = "TORDENIA_0043";
                             formSearch.ItemID = Defs.DST_LOCATION_TEXTBOX_ID;
                             formSearch.UserQueryID = userQueryId;
@@ -810,7 +812,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
         /// </summary>
         public bool IsDisallowedLocation(string destinatonLocation) {
             Collection<string> disallowedLocations = new Collection<string>();
-            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SimpleSqlConnection)) {
+            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                 disallowedLocations = PickListController.GetDisallowedLocations(dbConn);
             }
             return (disallowedLocations.Contains(destinatonLocation));

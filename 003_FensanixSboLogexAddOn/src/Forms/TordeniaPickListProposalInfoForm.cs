@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
   /// <summary>
   /// Represents a form for displaying automatic proposal.
   /// </summary>
-  [SboForm(SboFormLoadType.Single, "TORDENIA_0066")]
+  [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0066")]
   public class TordeniaPickListProposalInfoForm : SboForm
   {
     #region "Constants"
@@ -219,7 +219,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       // The grid is disabled so its cells cannot be edited. The form only displays data.
       m_grdResults.Enabled = false;
       m_grdResults.LocalizationKey = "Logex.AddOn.TordeniaPickListProposalInfoForm.GridResults";
-      m_grdResults.SelectionMode = SboGridSelectionMode.ssmRowSelection;
+      m_grdResults.SelectionMode = SboGridSelectionMode.Single;
       m_grdResults.LinkPressed += m_grdResult_LinkPressed;
       // This reapplies the layout from ClientSize, replacing the Width/Height based placement
       // above.
@@ -235,15 +235,15 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
           m_tblResult = DataTables.Add(Definitions.DATA_TABLE_ID);
         }
-        m_tblResult.Columns.Add("V_01", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_02", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_03", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_04", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_09", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_06", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_07", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_05", SboDataTableColumnType.dtcString);
-        m_tblResult.Columns.Add("V_08", SboDataTableColumnType.dtcString);
+        m_tblResult.Columns.Add("V_01", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_02", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_03", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_04", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_09", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_06", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_07", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_05", SboDataTableColumnType.AlphaNumeric);
+        m_tblResult.Columns.Add("V_08", SboDataTableColumnType.AlphaNumeric);
 
         // All rows are allocated up front and then filled by position. DocumentLines must be set
         // before Initialize runs; if it is null, the exception is caught below and only a status
@@ -281,7 +281,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
       // This is only a default link type. m_grdResult_LinkPressed replaces it with the clicked
       // row's own object type.
-      m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(Definitions.GRID_COLUMN_NAME_DOC_ENTRY).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.shn_DocumentObjects);
+      m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(Definitions.GRID_COLUMN_NAME_DOC_ENTRY).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Order);
 
       }
       catch (Exception ex)

@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Represents the pick list proposal selection criteria form.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.Hidden, "TORDENIA_0008", "TORDENIA_0008")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0008", "TORDENIA_0008")]
     public class TordeniaPickListProposalSelectionCriteriaForm : SboForm
     {
         #region Nested Types
@@ -127,7 +127,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             LocalizationKey = "Logex.AddOn.PickListProposalSelectionCriteriaForm";
 
-            m_customerUserDataSource = UserDataSources.Add(TordeniaPickListProposalSelectionCriteriaForm.Definitions.CUSTOMER_USER_DATA_SOURCE_ID, SboBoDataType.bo_Alpha);
+            m_customerUserDataSource = UserDataSources.Add(TordeniaPickListProposalSelectionCriteriaForm.Definitions.CUSTOMER_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.ShortText);
 
             m_okButton = Controls.Add<SboButton>(TordeniaPickListProposalSelectionCriteriaForm.Definitions.OK_BUTTON_ID);
             m_okButton.Location = new System.Drawing.Point(10, 330);
@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_customerChooseFromList = ChooseFromLists.Add(TordeniaPickListProposalSelectionCriteriaForm.Definitions.CUSTOMER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner, false);
             // The choose-from-list is limited to business partners of card type "C", so suppliers
             // cannot be chosen.
-            m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.co_EQUAL, "C");
+            m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
 
             m_customerEditText = Controls.Add<SboEditText>(TordeniaPickListProposalSelectionCriteriaForm.Definitions.CUSTOMER_EDIT_TEXT_ID);
             m_customerEditText.Location = new System.Drawing.Point(100, 10);
@@ -205,7 +205,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_warehouseStaticText.Caption = "Warehouse";
             m_warehouseStaticText.LocalizationKey = "Logex.AddOn.PickListProposalSelectionCriteriaForm.LblWarehouse";
 
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
             {
                 m_warehouseComboBox.ValidValues.Clear();
                 // The empty first entry gives an unselected state. SetSelection(0) picks that
@@ -233,7 +233,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
             }
 
-            FormMode = SboFormMode.Ok;
+            FormMode = SboFormMode.OK;
             DisableMenu("1282");
         }
 
@@ -246,7 +246,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (e.BeforeAction && !string.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
                     TordeniaOseDockProvider dockProvider = new TordeniaOseDockProvider(dbConn);
                     using (TordeniaOseDockWithWarehouseView ls = dockProvider.GetAllActiveLoadingDocksOfWarehouse(m_warehouseComboBox.Selected.Value))
@@ -255,7 +255,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         {
                             m_warehouseComboBox.ClearSelection();
                             e.Cancel = true;
-                            Parent.SetStatusBarMessageLocalized("Sbo.AddOn.TordeniaPickListProposalSelectionCriteriaForm.NoLoadingDockFound", "No loading dock found.", SboStatusBarMessageTime.MedLong, SboStatusBarMessageType.Error);
+                            Parent.SetStatusBarMessageLocalized("Sbo.AddOn.TordeniaPickListProposalSelectionCriteriaForm.NoLoadingDockFound", "No loading dock found.", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
                         }
                     }
                 }
@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 string.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
             {
                 Parent.SetStatusBarMessageLocalized("Logex.AddOn.PickListProposalSelectionCriteriaForm.Messages.SetInputParameters", "Set input parameters first",
-                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warn);
+                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
                 e.Cancel = true;
                 return;
             }
@@ -360,7 +360,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
                     TordeniaPickListProposalProviderBase proposalProvider = new TordeniaPickListProposalProviderBase(dbConn);
                     proposalDocEntries = proposalProvider.GetPickListProposalForCustomerAndShipToAddress(customer, shipToAddress);
@@ -437,7 +437,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             if (proposalDocEntries == null || proposalDocEntries.Count == 0)
                             {
                                 Parent.SetStatusBarMessageLocalized("Logex.AddOn.PickListProposalSelectionCriteriaForm.Messages.NoProposalCreated", 
-                                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warn);
+                                    SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
                             }
                         }
                         catch (Exception ex)
@@ -485,7 +485,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 m_progressBar = Parent.Host.CreateProgressBarLocalized("Logex.AddOn.PickListProposalSelectionCriteriaForm.Messages.GeneratingNewPickListProposal", 100, false);
                 using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                     {
                         TordeniaPickListProposalProvider proposalsGenerator = new TordeniaPickListProposalProvider(dbConn);
                         proposalDocEntries = proposalsGenerator.GeneratePickListProposalsForCustomerAddress(customer, shipToAddress, fromWarehouse, pickListProposalGenerator_ProgressChanged, null);
@@ -512,7 +512,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             s_log.DebugFormat("Getting all ose warehouses with valid Dock");
             TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(dbConn);
             string commandText = TordeniaPickListProposalSelectionCriteriaForm.GetQueryGetAllOseWarehousesWithDock(
-                TordeniaUserProviderCommon.GetVisibleSboWarehouses(SboHelperBase.SboUsername, dbConn: dbConn).Keys, dbConn.DbCultureInfo);
+                TordeniaUserProviderCommon.GetVisibleSboWarehouses(SboHelper.SboUsername, dbConn: dbConn).Keys, dbConn.DbCultureInfo);
             
             return commandProvider.RunQuery<TordeniaGetAllOseWarehousesView>(commandText);
         }

@@ -17,22 +17,16 @@ using Fensanix.Foundation.SboGui.Controls.Grid;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Sbo.Logex.Data.Generators;
-using Fensanix.Sbo.Logex.AddOn.Extensions;
 using System.Collections.Generic;
 using SAPbouiCOM;
 using static Fensanix.Foundation.SboGui.SboForm;
 using System.Reflection;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Definitions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
-using Fensanix.Sbo.Logex.AddOn.Utilities;
-using Fensanix.Sbo.Logex.Data.Loaders;
-using Fensanix.Foundation.Data.Common.Exceptions;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Form = SAPbouiCOM.Form;
@@ -47,7 +41,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// one type are created, so the fields for the other two types stay null for the life of the
     /// form.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.Xml, "TORDENIA_0063")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0063")]
     public class TordeniaPicklistProposalManagerForm : TordeniaPicklistProposalGeneratorFormBase
     {
         #region Private static class definitions
@@ -166,7 +160,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // buttons. For example, with Height 500 and top 20 (one dock row pushed it
                     // from 5), the grid is 400 high.
                     m_salesOrderGrid.Size = new System.Drawing.Size(Width - 28, Height - top - 80);
-                    m_salesOrderGrid.SelectionMode = SboGridSelectionMode.Entire;
+                    m_salesOrderGrid.SelectionMode = SboGridSelectionMode.Auto;
                     m_salesOrderGrid.LocalizationKey = "Logex.AddOn.PicklistProposalManagerForm.SalesGrid";
                     m_salesOrderGrid.LinkPressed += M_salesOrderGrid_LinkPressed;
                     // The grid is disabled so rows can be selected but not edited.
@@ -177,7 +171,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     m_transferGrid = Controls.Add<SboGrid>(Definitions.TRANSFER_MATRIX_ID);
                     m_transferGrid.Location = new System.Drawing.Point(10, top);
                     m_transferGrid.Size = new System.Drawing.Size(Width - 28, Height - top - 80);
-                    m_transferGrid.SelectionMode = SboGridSelectionMode.Entire;
+                    m_transferGrid.SelectionMode = SboGridSelectionMode.Auto;
                     m_transferGrid.LocalizationKey = "Logex.AddOn.PicklistProposalManagerForm.TransferGrid";
                     m_transferGrid.LinkPressed += M_transferGrid_LinkPressed;
                     m_transferGrid.Enabled = false;
@@ -187,7 +181,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     m_productionGrid = Controls.Add<SboGrid>(Definitions.PRODUCTION_MATRIX_ID);
                     m_productionGrid.Location = new System.Drawing.Point(10, top);
                     m_productionGrid.Size = new System.Drawing.Size(Width - 28, Height - top - 80);
-                    m_productionGrid.SelectionMode = SboGridSelectionMode.Entire;
+                    m_productionGrid.SelectionMode = SboGridSelectionMode.Auto;
                     m_productionGrid.LocalizationKey = "Logex.AddOn.PicklistProposalManagerForm.ProductionGrid";
                     m_productionGrid.LinkPressed += M_productionGrid_LinkPressed;
                     m_productionGrid.Enabled = false;
@@ -680,7 +674,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                             Collection<DocumentRef> documentRefTransferRequests = new Collection<DocumentRef>();
                                             // A one-element list, so each proposal run covers only
                                             // this request.
-                                            documentRefTransferRequests.Add(new DocumentRef((SboObjectType)InternalSboCE.oInventoryTransferRequest, docEntry));
+                                            documentRefTransferRequests.Add(new DocumentRef(SboObjectType.StockTransferRequest, docEntry));
 
                                             //make a pick list proposal for each FromWarehouse of the same document
                                             foreach (string whsCodeFrom in uniqueFromWarehouses)
@@ -1098,13 +1092,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 if (column.UniqueID == "ItemCode")
                 {
-                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.InventoryItems);
+                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Items);
                     continue;
                 }
 
                 if (column.UniqueID == "CardCode")
                 {
-                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartners);
+                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);
                     continue;
                 }
 
@@ -1113,7 +1107,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // the ObjType check below still runs.
                 if (column.UniqueID == "DocEntry")
                 {
-                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.SalesOrders);
+                    ((SboGridEditTextColumn)column).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.Order);
                 }
 
                 if (column.UniqueID == "ObjType")

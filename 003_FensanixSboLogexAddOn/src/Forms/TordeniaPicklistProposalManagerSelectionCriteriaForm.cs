@@ -3,25 +3,17 @@ using System.Collections.Generic;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation;
-using Fensanix.Foundation.DiSerialization;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.Icons;
 using Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
-using Fensanix.Sbo.Logex.Data.Generators.Report.PickingListProposal;
-using Fensanix.Sbo.Logex.Data.Generators.Report.RepackingClosingList;
-using Fensanix.Sbo.Logex.Data.Locations;
-using Fensanix.Sbo.Logex.Data.Models.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
-using Fensanix.Sbo.Logex.Shared.Constants;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.SboGui.Definitions;
 using Fensanix.Sbo.Logex.Gui;
 using SAPbouiCOM;
 using BoConditionOperation = Fensanix.Foundation.SboGui.SboConditionOperation;
@@ -32,7 +24,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Several copies of this selection screen may be open at once, each with its own form UID.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.MultipleInstances, "TORDENIA_0064", "TORDENIA_0054")]
+    [SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0064", "TORDENIA_0054")]
     public class TordeniaPicklistProposalManagerSelectionCriteriaForm : SboForm {
         
         #region Constants
@@ -203,10 +195,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // A card code in this source holds at most 15 characters.
             m_customerUserDataSource = UserDataSources.Add(Definitions.DS_CUSTOMER_ID, 15);
-            m_customerChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_ID, SboBusinessObjectType.BoBusinessPartners, false);
+            m_customerChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_ID, SboBusinessObjectType.BusinessPartner, false);
             // The lookup only lists business partners of card type C, so suppliers and leads
             // cannot be picked.
-            m_customerChooseFromList.Conditions.Add("CardType", BoConditionOperation.EqualTo, "C");
+            m_customerChooseFromList.Conditions.Add("CardType", BoConditionOperation.co_EQUAL, "C");
             m_txtCustomerCardCode.BindToUserDataSource(Definitions.DS_CUSTOMER_ID);
             m_txtCustomerCardCode.SetChooseFromList(Definitions.CFL_CUSTOMER_ID, "CardCode");
             m_txtCustomerCardCode.ChooseFromList += m_txtCustomerCardCode_ChooseFromList;
@@ -220,7 +212,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             m_customerLinkedButton = Controls.Add<SboLinkedButton>(Definitions.LINKED_BUTTON_CUSTOMER_CARD_CODE_ID);
             m_customerLinkedButton.Location = new System.Drawing.Point(Definitions.X_LOCATION_LEFT_TXT - 15, verticalSortValue + 1);
-            m_customerLinkedButton.LinkedBusinessObject = SboBusinessObjectType.BoBusinessPartners;
+            m_customerLinkedButton.LinkedBusinessObject = SboBusinessObjectType.BusinessPartner;
             m_customerLinkedButton.LinkTo = Definitions.TXT_CUSTOMER_CARD_CODE_ID;
             m_customerLinkedButton.Size = new System.Drawing.Size(9, 9);
 
@@ -241,8 +233,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_txtCustomerToCardCode.LinkTo = Definitions.TXT_CUSTOMER_CARD_CODE_ID;
 
             m_customerToUserDataSource = UserDataSources.Add(Definitions.DS_CUSTOMER_TO_ID, 15);
-            m_customerToChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_TO_ID, SboBusinessObjectType.BoBusinessPartners, false);
-            m_customerToChooseFromList.Conditions.Add("CardType", BoConditionOperation.EqualTo, "C");
+            m_customerToChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_TO_ID, SboBusinessObjectType.BusinessPartner, false);
+            m_customerToChooseFromList.Conditions.Add("CardType", BoConditionOperation.co_EQUAL, "C");
             m_txtCustomerToCardCode.BindToUserDataSource(Definitions.DS_CUSTOMER_TO_ID);
             m_txtCustomerToCardCode.SetChooseFromList(Definitions.CFL_CUSTOMER_TO_ID, "CardCode");
             m_txtCustomerToCardCode.ChooseFromList += m_txtCustomerToCardCode_ChooseFromList;
@@ -258,7 +250,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             m_customerToLinkedButton = Controls.Add<SboLinkedButton>(Definitions.LINKED_BUTTON_CUSTOMER_TO_CARD_CODE_ID);
             m_customerToLinkedButton.Location = new System.Drawing.Point(Definitions.EDIT_TO_LEFT - 15, verticalSortValue + 1);
-            m_customerToLinkedButton.LinkedBusinessObject = SboBusinessObjectType.BoBusinessPartners;
+            m_customerToLinkedButton.LinkedBusinessObject = SboBusinessObjectType.BusinessPartner;
             m_customerToLinkedButton.LinkTo = Definitions.TXT_CUSTOMER_TO_CARD_CODE_ID;
             m_customerToLinkedButton.Size = new System.Drawing.Size(9, 9);
 
@@ -278,7 +270,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_TO_ID, 50);
             // The item group source is numeric because the OK handler converts the chosen group
             // with Convert.ToInt32.
-            UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_GROUP_ID, SboUserDataSourceDataType.DataTypeLong);
+            UserDataSources.Add(Definitions.USER_DATA_SOURCE_ITEM_GROUP_ID, SboUserDataSourceDataType.LongNumber);
             AddChooseFromList();
 
             m_itemFromEditText = Controls.Add<SboEditText>(Definitions.ITEM_FROM_EDIT_TEXT_ID);
@@ -350,7 +342,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             verticalSortValue += Definitions.VERTICAL_SPACER;
 
-            UserDataSources.Add(Definitions.DATE_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.DataTypeDate);
+            UserDataSources.Add(Definitions.DATE_USER_DATA_SOURCE_ID, SboUserDataSourceDataType.Date);
             
             m_dateToEditText = Controls.Add<SboEditText>(Definitions.DATE_EDIT_TEXT_ID);
             m_dateToEditText.Location = new System.Drawing.Point(Definitions.X_LOCATION_LEFT_TXT, verticalSortValue);

@@ -13,7 +13,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
@@ -22,26 +21,16 @@ using Fensanix.Foundation.SboGui.Controls.Grid;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.SboGui.Enumerations;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.AddOn.Wizards;
 using Fensanix.Foundation.Data;
-using Fensanix.Sbo.Logex.AddOn.Shared.Definitions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Devices;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
-using Fensanix.Sbo.Logex.AddOn.Data;
-using Fensanix.Foundation.Common.Provider;
 using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
-using Fensanix.Foundation.Common.Types;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Utilities.IO;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.DataObjects.BusinessObjectInfos;
-using Fensanix.Sbo.Logex.Data.ParameterObjects;
-using Fensanix.Sbo.Logex.Data.SrfServer;
 using SAPbobsCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -49,7 +38,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     ///  This form is used to print SSCC labels for items registered on a purchase order [OPOR].
     /// </summary>
-    [SboFormAttribute(Fensanix.Foundation.SboGui.SboFormLoadType.ByFavorites, "TORDENIA_0042", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPrintSSCCForm.srf")]
+    [SboFormAttribute(Fensanix.Foundation.SboGui.SboFormLoadType.XmlFile, "TORDENIA_0042", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPrintSSCCForm.srf")]
     public class TordeniaPrintSSCCForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -139,7 +128,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         /// <param name="parent"></param>
         /// <param name="parentForm"></param>
-        public TordeniaPrintSSCCForm(SboAddOn parent, SboForm parentForm)
+        public TordeniaPrintSSCCForm(SboAddOn parent, SboForm parentForm = null)
             : base(parent, parentForm)
         {
         }
@@ -155,7 +144,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Restricts the purchase order list to documents whose DocStatus is "O". If that
             // fails, the error is only logged at debug level and the list stays unfiltered.
             SetChooseFromList();
-            m_purchaseOrderDS = UserDataSources.Add(Definitions.PURCHASE_ORDER_DS_ID, SboUserDataSourceDataType.STRING);
+            m_purchaseOrderDS = UserDataSources.Add(Definitions.PURCHASE_ORDER_DS_ID, SboUserDataSourceDataType.ShortText);
             Title = "Print SSCC";
             LocalizationKey = "Logex.AddOn.PrintSSCCForm";
 
@@ -166,11 +155,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_dummy.Location = new Point(-110, -10);
             m_dummy.AffectsFormMode = false;
 
-            UserDataSources.Add(Definitions.USER_DATA_SOURCE_DUE_DATE, SboUserDataSourceDataType.DATE);
+            UserDataSources.Add(Definitions.USER_DATA_SOURCE_DUE_DATE, SboUserDataSourceDataType.Date);
 
             m_itemsMatrix = Controls.Get<SboMatrix>(Definitions.ITEMS_MATRIX_ID);
             m_itemsMatrix.LocalizationKey = "Logex.AddOn.PrintSSCCForm.Matrix";
-            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.CELL_SELECTION;
+            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.None;
             m_itemsMatrix.LinkPressed += m_itemsMatrix_LinkPressed;
             m_itemsMatrix.AffectsFormMode = false;
             m_itemsMatrix.Validate += m_itemsMatrix_Validate;
@@ -247,7 +236,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                        using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             TordeniaLogisticUnitIDProvider logProvider = new TordeniaLogisticUnitIDProvider(conn);
 
@@ -321,7 +310,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                             Collection<ReportParameter> reportParams = printEntry.Parameters;
                                             // The report parameter name depends on the database
                                             // server: P_LUID on HANA, @luid on any other server.
-                                            if (conn.DbTool.DbServerType == DbServerType.Hana)
+                                            if (conn.DbTool.DbServerType == DbServerType.HANA)
                                             {
                                                 reportParams.Add(new ReportParameter("P_LUID", luid));
                                             }
@@ -398,7 +387,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // database.
                 RemoveASNForSSCCPrint(listOfASNIDs);
 
-                sboAddOn.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaPrintSSCCForm.LabelsPrinted", SboStatusBarMessageTime.SHORT, SboStatusBarMessageType.SUCCESS);
+                sboAddOn.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaPrintSSCCForm.LabelsPrinted", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Success);
             }
             catch (Exception ex)
             {
@@ -408,7 +397,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     s_log.Error(ex.Message, ex);
                     if (sboAddOn != null)
                     {
-                        sboAddOn.SetStatusBarMessage(ExceptionHelper.Format(ex, CultureInfo.InvariantCulture), SboStatusBarMessageTime.SHORT, SboStatusBarMessageType.ERROR);
+                        sboAddOn.SetStatusBarMessage(ExceptionHelper.Format(ex, CultureInfo.InvariantCulture), SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     }
                 }
             }
@@ -554,7 +543,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 // Set on every before-action validation of the matrix, even when the edit was
                 // cancelled.
-                FormMode = SboFormMode.UPDATE_OR_ADD;
+                FormMode = SboFormMode.Update;
             }
         }
 
@@ -607,7 +596,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// <param name="asnIDs">Ids of ASN to be removed from DB</param>
         public void RemoveASNForSSCCPrint(List<int> asnIDs)
         {
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 // Deletion runs in its own transaction with retries, apart from the transaction
                 // that created the notices.
@@ -691,7 +680,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (IsReportSelected())
             {
-                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaReport tordeniaReport = new TordeniaReportProvider(conn).GetBO(m_cmbLayout.Selected.Value);
                     return tordeniaReport;
@@ -797,7 +786,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_cmbLayout.ValidValues.Clear();
 
             string defaultLabel = null;
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 TordeniaOseCompanyProvider provider = new TordeniaOseCompanyProvider(conn);
                 TordeniaOseCompanyInfo companyInfo = null;
@@ -883,7 +872,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transactional))
+                    using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         DocumentRef key = null;
                         // With a preset Key the document field is locked to that document.

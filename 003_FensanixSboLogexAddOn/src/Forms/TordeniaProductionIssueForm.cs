@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.DocumentSeries;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
@@ -17,8 +16,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Extensions;
-using Fensanix.Sbo.Logex.Shared.Helpers;
 using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -26,7 +23,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Class for manipulation with Production issue form in SAP
     /// </summary>
-    [SboForm(SboFormLoadType.Before, "65213")]
+    [SboForm(SboFormLoadType.LogicOnly, "65213")]
     public class TordeniaProductionIssueForm : TordeniaSelectStockButtonFormBase
     {
         #region Definitions

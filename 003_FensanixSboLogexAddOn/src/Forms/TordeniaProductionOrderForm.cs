@@ -46,10 +46,11 @@ using BoAutoManagedAttr = SAPbouiCOM.BoAutoManagedAttr;
 using BoModeVisualBehavior = SAPbouiCOM.BoModeVisualBehavior;
 using BoMenuType = SAPbouiCOM.BoMenuType;
 using BoMatrixXmlSelect = SAPbouiCOM.BoMatrixXmlSelect;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboFormAttribute(SboFormLoadType.AtStart, "65211")]
+	[SboFormAttribute(SboFormLoadType.LogicOnly, "65211")]
 	public class TordeniaProductionOrderForm : TordeniaPicklistProposalGeneratorFormBase
 	{
 		private bool m_useProposalForPicking;
@@ -454,7 +455,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				List<string> poolCodes = new List<string>();
 				using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
 						string serialNumberPoolsByItemCode = SboCommands.GetSerialNumberPoolsByItemCode(tordeniaDbConnection.DbTool, itemCode);
 						using (ISboRecordset sboRecordset = SboRecordsetHelper.RunQuery(s_log, serialNumberPoolsByItemCode, tordeniaDbConnection))
@@ -496,9 +497,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				List<int> proposalEntries = new List<int>();
 				using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
-						string queryGetAllPickListProposalEntriesFromDocument = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.BoOperations, docEntry), tordeniaDbConnection.DbCultureInfo);
+						string queryGetAllPickListProposalEntriesFromDocument = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.ProductionOrders, docEntry), tordeniaDbConnection.DbCultureInfo);
 						using (ISboRecordset sboRecordset = SboRecordsetHelper.RunQuery(s_log, queryGetAllPickListProposalEntriesFromDocument, tordeniaDbConnection))
 						{
 							while (!sboRecordset.EoF)
@@ -522,11 +523,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				}
 				else if (proposalEntries.Count == 0)
 				{
-					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenPickListProposalsFound", SboStatusBarMessageTime.Except, SboStatusBarMessageType.Warning);
+					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenPickListProposalsFound", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
 				}
 				else
 				{
-					TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(this, processPickList: true, null, proposalEntries, null);
+					TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(this, isForOverview: true, null, proposalEntries, null);
 				}
 			}
 			else if (value == 1.ToString())
@@ -535,9 +536,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				List<int> pickListEntries = new List<int>();
 				using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+					using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
-						string queryGetAllPickListEntriesFromDocument = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.BoOperations, docEntry), tordeniaDbConnection.DbCultureInfo);
+						string queryGetAllPickListEntriesFromDocument = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.ProductionOrders, docEntry), tordeniaDbConnection.DbCultureInfo);
 						using (ISboRecordset sboRecordset = SboRecordsetHelper.RunQuery(s_log, queryGetAllPickListEntriesFromDocument, tordeniaDbConnection))
 						{
 							while (!sboRecordset.EoF)
@@ -559,11 +560,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				}
 				else if (pickListEntries.Count == 0)
 				{
-					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenPickListsFound", SboStatusBarMessageTime.Except, SboStatusBarMessageType.Warning);
+					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NoOpenPickListsFound", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
 				}
 				else
 				{
-					TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(this, processPickList: true, null, null, pickListEntries);
+					TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(this, isForOverview: true, null, null, pickListEntries);
 				}
 			}
 			else if (value == 2.ToString())
@@ -606,7 +607,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			base.OnRightClick(sender, e);
 			// The remove-lockings menu is only offered on an unchanged order that had lockings
 			// when it was loaded. It is added before the menu opens and removed after.
-			if (base.FormMode == SboFormMode.OkCancel && m_hasLockings)
+			if (base.FormMode == SboFormMode.OK && m_hasLockings)
 			{
 				if (e.BeforeAction)
 				{
@@ -682,11 +683,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					// The flag is cleared only after the commit, so a failed removal keeps the
 					// menu available.
 					m_hasLockings = false;
-					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.SuccessfullyRemovedLockings", SboStatusBarMessageTime.Except, SboStatusBarMessageType.Success);
+					base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.SuccessfullyRemovedLockings", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Success);
 				}
 				catch (Exception ex)
 				{
-					base.Parent.SetStatusBarMessageLocalized(ex.Message, SboStatusBarMessageTime.Except, SboStatusBarMessageType.Error);
+					base.Parent.SetStatusBarMessageLocalized(ex.Message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
 				}
 			}
 			if (e.MenuUID == "TORDENIA_0051" && e.BeforeAction)
@@ -746,7 +747,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			if (e.MenuUID == "TORDENIA_0064" && e.BeforeAction)
 			{
 				ReleaseReservedSerialNumbers();
-				base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ProductionOrderForm.ReservedSerialNumberHaveBeenReleased", SboStatusBarMessageTime.Except, SboStatusBarMessageType.Success);
+				base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ProductionOrderForm.ReservedSerialNumberHaveBeenReleased", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Success);
 			}
 			// After menu 1284 the release entry is removed, so it does not linger on the next
 			// right-click.
@@ -790,7 +791,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
 			{
-				using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+				using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 				{
 					new TordeniaSerialNumberProvider(tordenia_conn).ReleaseReservedSerialNumbers(202.ToString(), productionOrderDocEntry);
 				}
@@ -872,7 +873,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			// The cells are written without validation, so the form mode is raised to Update here
 			// by hand. Otherwise the changes would not be saved.
-			if (base.FormMode == SboFormMode.OkCancel)
+			if (base.FormMode == SboFormMode.OK)
 			{
 				base.FormMode = SboFormMode.Update;
 			}
@@ -1018,7 +1019,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			string status = dBDataSource.GetValue("Status", 0);
 			// A proposal needs a saved, unchanged order whose status is not L or C, plus a
 			// warehouse and a production line.
-			if (status == "L" || status == "C" || base.FormMode != SboFormMode.OkCancel)
+			if (status == "L" || status == "C" || base.FormMode != SboFormMode.OK)
 			{
 				base.Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
 				return;
@@ -1036,7 +1037,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				base.Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedIfProductionLineIsSet(s_log));
 				return;
 			}
-			Collection<DocumentRef> refCollection = new Collection<DocumentRef> { new DocumentRef(SboObjectType.BoOperations, docEntry) };
+			Collection<DocumentRef> refCollection = new Collection<DocumentRef> { new DocumentRef(SboObjectType.ProductionOrders, docEntry) };
 			TordeniaPickListProposalProvider tordeniaPickListProposalProvider = new TordeniaPickListProposalProvider();
 			List<int> listOfCreatedPicklistProposalDocEntries = tordeniaPickListProposalProvider.CreatePicklistProposalForProductionOrders(warehouseCode, productionLineCode, refCollection);
 			ShowCreatedProposalsAndInfo(refCollection, null, listOfCreatedPicklistProposalDocEntries);
@@ -1082,7 +1083,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				catch (Exception ex)
 				{
 					s_log.Error("", ex);
-					base.Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Except, SboStatusBarMessageType.Error);
+					base.Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
 				}
 			}
 		}
@@ -1101,7 +1102,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private void SboFormProductionLineStart_FormClosed(object sender, CancelEventArgs e)
 		{
-			if (base.FormMode == SboFormMode.OkCancel)
+			if (base.FormMode == SboFormMode.OK)
 			{
 				// The refresh is deferred to OnFormActivated and only asked for when the order is
 				// unchanged, so pending edits are not discarded.
@@ -1111,7 +1112,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private void FormProductionLineStart_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			if (base.FormMode == SboFormMode.OkCancel)
+			if (base.FormMode == SboFormMode.OK)
 			{
 				m_performRefresh = true;
 			}
@@ -1139,7 +1140,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			string itemCode = m_itemCodeEditText.Value;
 			TordeniaItemInfo cachedItemInfo;
-			using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+			using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				cachedItemInfo = new TordeniaItemAllConnectionsProvider(tordenia_conn).GetCachedItemInfo(itemCode);
 			}
@@ -1171,7 +1172,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					{
 						string itemCode = m_itemCodeEditText.Value;
 						TordeniaItemInfo cachedItemInfo;
-						using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+						using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 						{
 							cachedItemInfo = new TordeniaItemAllConnectionsProvider(tordenia_conn).GetCachedItemInfo(itemCode);
 						}
@@ -1198,7 +1199,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			string itemCode = m_itemCodeEditText.Value;
 			TordeniaItemInfo itemInfo;
-			using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+			using (TordeniaDbConnection tordenia_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				TordeniaItemAllConnectionsProvider tordeniaItemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(tordenia_conn);
 				itemInfo = tordeniaItemAllConnectionsProvider.GetCachedItemInfo(itemCode);
@@ -1236,7 +1237,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			int docEntry = Convert.ToInt32(dbDataSource.GetValue("DocEntry", 0));
 			List<int> luids = new List<int>();
-			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				// The delegate runs inside a transaction with retries, so it may run more than
 				// once. The ASN lookup comes first so that a retried or repeated print reuses
@@ -1453,7 +1454,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					}
 					catch (Exception ex)
 					{
-						base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ProductionOrderForm.CloseProdOrderParamErrorSb", SboStatusBarMessageTime.Except, SboStatusBarMessageType.Error);
+						base.Parent.SetStatusBarMessageLocalized("Logex.AddOn.ProductionOrderForm.CloseProdOrderParamErrorSb", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
 						s_log.Error("", ex);
 					}
 					finally
@@ -1537,7 +1538,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			TordeniaSelectionListDialog tordeniaSelectionListDialog = new TordeniaSelectionListDialog(base.Parent, SboApplicationHelper.GetUniqueID(), this);
 			string querySelectProductionOrder = SboCommands.GetQuerySelectProductionOrder();
-			tordeniaSelectionListDialog.Prepare(querySelectProductionOrder, SboMatrixSelectionMode.SMS_SINGLE_SELECTION, new string[2] { "DocEntry", "DocNum" }, "Logex.AddOn.SelectionListDialog[ObjectType.202]");
+			tordeniaSelectionListDialog.Prepare(querySelectProductionOrder, SboMatrixSelectionMode.Single, new string[2] { "DocEntry", "DocNum" }, "Logex.AddOn.SelectionListDialog[ObjectType.202]");
 			tordeniaSelectionListDialog.ItemsSelected += tordeniaSelectionListDialog_ItemsSelected;
 			base.Parent.AddUserForm(tordeniaSelectionListDialog);
 		}
@@ -1571,9 +1572,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			else
 			{
-				// After the save the form is treated as OkCancel, because FormMode may not have
+				// After the save the form is treated as OK, because FormMode may not have
 				// switched yet when this event fires.
-				EnableControl(m_btnStartProdOrderForm, CanEnableStartButton(SboFormMode.OkCancel));
+				EnableControl(m_btnStartProdOrderForm, CanEnableStartButton(SboFormMode.OK));
 			}
 		}
 
@@ -1742,9 +1743,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private bool CanEnableStartButton(SboFormMode formMode)
 		{
-			// Start is enabled only for an unchanged (OkCancel) order with status R and extension
+			// Start is enabled only for an unchanged (OK) order with status R and extension
 			// status "P". A null extension status compares as not equal, which gives false.
-			if (formMode == SboFormMode.OkCancel && string.CompareOrdinal(m_cmbStatus.Selected.Value, "R") == 0)
+			if (formMode == SboFormMode.OK && string.CompareOrdinal(m_cmbStatus.Selected.Value, "R") == 0)
 			{
 				return string.CompareOrdinal(m_cmbTordeniaStatus.Selected?.Value, "P") == 0;
 			}
@@ -1789,7 +1790,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				try
 				{
 					DataTable dataTable = new DataTable();
-					using (TordeniaDbConnection tordenia_bo_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AdditionalDatabase))
+					using (TordeniaDbConnection tordenia_bo_conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
 						DbCommand queryCommand = tordenia_bo_conn.CreateCommand(SboCommands.GetProductTreeLines(m_itemCodeEditText.Value, tordenia_bo_conn.DbCultureInfo));
 						tordenia_bo_conn.DbTool.FillDataTableByDbCommand(queryCommand, dataTable, s_log);
@@ -1845,10 +1846,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 							// is reused: three rows against two lines map to lines 1, 2, 2.
 							object bomValue = bomLines[Math.Min(occurrence, bomLines.Length) - 1][columnId];
 							string bomValueText = Convert.ToString(bomValue, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo);
-							// xmlNodeList is zero-based while matrix rows start at 1, so index j
-							// selects the XML row after matrix row j. This mapping must be kept in
-							// step with the row loop.
-							XmlNode node = xmlNodeList[j].SelectSingleNode("Columns/Column[ID='" + columnId + "']/Value");
+							// xmlNodeList is zero-based while matrix rows start at 1, so matrix row
+							// j is XML row j - 1. This mapping must be kept in step with the row
+							// loop.
+							XmlNode node = xmlNodeList[j - 1].SelectSingleNode("Columns/Column[ID='" + columnId + "']/Value");
 							bool hasDifferences = true;
 							if (node != null)
 							{

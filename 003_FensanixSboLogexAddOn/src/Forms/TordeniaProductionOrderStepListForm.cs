@@ -27,7 +27,7 @@ using Fensanix.Foundation.SboGui.Attributes;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-   [SboForm(SboFormLoadType.InMemory, "TORDENIA_0016", "TORDENIA_0015",
+   [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0016", "TORDENIA_0015",
             SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaProductionOrderStepListForm.srf")]
    public class TordeniaProductionOrderStepListForm : SboForm
    {
@@ -510,7 +510,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                      using (new Freezer(this))
                      {      
                         LoadFormData(firstPackageType);
-                        this.FormMode = SboFormMode.Fm_OK_MODE;
+                        this.FormMode = SboFormMode.OK;
                      }
                   }
                }
@@ -551,7 +551,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                      using (new Freezer(this))
                      {      
                         LoadFormData(previousStepList);
-                        this.FormMode = SboFormMode.Fm_OK_MODE;
+                        this.FormMode = SboFormMode.OK;
                      }
                   }
                }
@@ -591,7 +591,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                      using (new Freezer(this))
                      {      
                         LoadFormData(nextStepList);
-                        this.FormMode = SboFormMode.Fm_OK_MODE;
+                        this.FormMode = SboFormMode.OK;
                      }
                   }
                }
@@ -620,7 +620,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                   {
                      using (new Freezer(this))
                      {      
-                        this.FormMode = SboFormMode.Fm_OK_MODE;
+                        this.FormMode = SboFormMode.OK;
                         LoadFormData(lastSupplierPackageType);
                      }
                   }
@@ -714,7 +714,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // The flag is set before the mode change so the close that follows the OK
                         // press is cancelled.
                         this.m_suppressNextFormClose = true;
-                        this.FormMode = SboFormMode.Fm_OK_MODE;
+                        this.FormMode = SboFormMode.OK;
                         
                         LoadFormData(currentStepList);
                      }
@@ -741,7 +741,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                   this.ReloadFormData();
 
                   this.m_suppressNextFormClose = true;
-                  this.FormMode = SboFormMode.Fm_OK_MODE;
+                  this.FormMode = SboFormMode.OK;
                }
             }
             break;
@@ -755,13 +755,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                   // The mode is switched only after SaveFormData has read it as ADD; the reload
                   // then shows the stored list with its keys.
-                  this.FormMode = SboFormMode.Fm_OK_MODE;
+                  this.FormMode = SboFormMode.OK;
                   
                   this.ReloadFormData();
                }
             }
             break;
-            case SboFormMode.Fm_OK_MODE:
+            case SboFormMode.OK:
             case SboFormMode.Fm_VIEW_MODE:
             default:
                return;

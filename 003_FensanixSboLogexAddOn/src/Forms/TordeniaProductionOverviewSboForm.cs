@@ -1,12 +1,10 @@
 using System.Windows.Forms;
-using Fensanix.Foundation.SboCompany;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SlimScreen.WinGui;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Gui.Controls.ProductionClient;
-using Fensanix.Sbo.Logex.Gui.Events;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -14,7 +12,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Hosts the production overview grid inside the system form of type "TORDENIA_0056".
     /// </summary>
-    [SboForm(SboFormLoadType.SboItemEvents, "TORDENIA_0056")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0056")]
     public class TordeniaProductionOverviewSboForm : TordeniaDotNetContainerForm
     {
         /// <summary>

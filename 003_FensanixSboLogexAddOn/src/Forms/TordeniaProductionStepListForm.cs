@@ -14,12 +14,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
     using System.Reflection;
+    using SboCommands = Fensanix.Sbo.Logex.AddOn.SboCommands;
 
     /// <summary>
     /// Loaded as an embedded form, with the same ID used for both the form type and the embedded
     /// resource.
     /// </summary>
-    [SboForm(SboFormLoadType.Embedded, "TORDENIA_0007", "TORDENIA_0007")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0007", "TORDENIA_0007")]
     public class TordeniaProductionStepListForm : SboForm
     {
         #region definitions
@@ -153,21 +154,21 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_stepsDataTable = DataTables.Add(Definitions.STEPS_DATA_TABLE_ID);
 			// The internal key column is added first but no matrix column is bound to it. It holds
 			// a value per row that is never displayed.
-			m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_INTERNAL_KEY_COLUMN_ID, SboDataTableColumnType.Sq64Varchar);
+			m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_INTERNAL_KEY_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
 
-			m_stepsDataTableLineNumberColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_LINE_NUM_COLUMN_ID, SboDataTableColumnType.Sq64Varchar);
-			m_stepsDataTableItemCodeColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_ITEM_CODE_COLUMN_ID, SboDataTableColumnType.Sq64NVarchar);
+			m_stepsDataTableLineNumberColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_LINE_NUM_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
+			m_stepsDataTableItemCodeColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_ITEM_CODE_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
 			// The disassembly flag is stored as text. The check box column below binds to it, so
 			// the query must return the values that check box expects.
-			m_stepsDataTableDisassemblyColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_DISASSEMBLY_COLUMN_ID, SboDataTableColumnType.Sq64NVarchar);
-			m_stepsDataTableItemNameColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_ITEM_NAME_COLUMN_ID, SboDataTableColumnType.Sq64NVarchar);
+			m_stepsDataTableDisassemblyColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_DISASSEMBLY_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
+			m_stepsDataTableItemNameColumn = m_stepsDataTable.Columns.Add(Definitions.STEPS_DATA_TABLE_ITEM_NAME_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
 
 
 			m_stepsMatrix = Controls.Add<SboMatrix>(Definitions.STEPS_MATRIX_ID);
             m_stepsMatrix.Location = new Point(10, 55);
             m_stepsMatrix.Size = new Size(515, 255);
             // Row mode makes a click highlight the whole step line and not just one cell.
-            m_stepsMatrix.SelectionMode = SboMatrixSelectionMode.Row;
+            m_stepsMatrix.SelectionMode = SboMatrixSelectionMode.Single;
             m_stepsMatrix.Click += new EventHandler<SboMatrixEventArgs>(this.m_stepsMatrix_Click);
                   
             m_stepsMatrixLineNumberColumn = m_stepsMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.STEPS_MATRIX_LINE_NUM_COLUMN_ID);
@@ -182,7 +183,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_stepsMatrixItemCodeColumn.Editable = false;
             // Linking to the Item object lets the user open the item master data from the code in
             // each row.
-            m_stepsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Item;
+            m_stepsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Items;
             m_stepsMatrixItemCodeColumn.BindDataTable(m_stepsDataTableItemCodeColumn);
 
             m_stepsMatrixItemNameColumn = m_stepsMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.STEPS_MATRIX_ITEM_NAME_COLUMN_ID);
@@ -213,7 +214,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// therefore be convertible to string, or the cast throws.
 			string message = (string)m_stepsDataTable.Rows[e.Row][e.ColumnID];
 
-			Parent.SetStatusBarMessage(message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Information);
+			Parent.SetStatusBarMessage(message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
 		}
 		#endregion stepsMatrix
 

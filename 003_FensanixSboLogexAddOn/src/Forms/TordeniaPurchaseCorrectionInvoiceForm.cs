@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// AddOn form for Corrective Invoice (A/P)
     /// </summary>
-    [SboForm(SboFormLoadType.LoadFromResource, "70002")]
+    [SboForm(SboFormLoadType.LogicOnly, "70002")]
     public class TordeniaPurchaseCorrectionInvoiceForm : TordeniaSelectStockButtonFormBase
     {
         /// <summary>

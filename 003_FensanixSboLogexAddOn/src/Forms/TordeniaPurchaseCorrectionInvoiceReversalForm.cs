@@ -6,7 +6,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// AddOn form for Corrective Invoice Reversal (A/P)
     /// </summary>
-    [SboForm(SboFormLoadType.LoadFromResource, "70011")]
+    [SboForm(SboFormLoadType.LogicOnly, "70011")]
     public class TordeniaPurchaseCorrectionInvoiceReversalForm : SboForm
     {
         /// <summary>

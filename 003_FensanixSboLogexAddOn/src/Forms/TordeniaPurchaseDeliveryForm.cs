@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
@@ -6,7 +5,6 @@ using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.Utils;
 using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Sbo.Logex.AddOn.Definitions;
@@ -20,7 +18,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Extends the fixed system form of type "143"; the base class binds this class to each
     /// instance of that form type.
     /// </summary>
-    [SboForm(SboFormLoadType.Fixed, "143")]
+    [SboForm(SboFormLoadType.LogicOnly, "143")]
     public class TordeniaPurchaseDeliveryForm : SboForm
     {
         static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

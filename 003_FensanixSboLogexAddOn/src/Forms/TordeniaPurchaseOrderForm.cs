@@ -1,11 +1,7 @@
 using System;
 using System.Drawing;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Utils;
-using Fensanix.Sbo.Logex.Data.Common.Providers;
-using Fensanix.Sbo.Logex.Shared.Utilities;
 using SAPbobsCOM;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
@@ -23,7 +19,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Extends the fixed system form of type "142".
     /// </summary>
-    [SboForm(SboFormLoadType.Fixed, "142")]
+    [SboForm(SboFormLoadType.LogicOnly, "142")]
     public class TordeniaPurchaseOrderForm : SboForm
     {
         static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -56,7 +52,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // In add mode the OK button is a button combo, so it is fetched with a different
             // control type.
-            if (FormMode == SboFormMode.AddFirstParam)
+            if (FormMode == SboFormMode.Add)
             {
                 m_okButton = Controls.Get<SboButtonCombo>(Definitions.OK_BUTTON_ID);
             }
@@ -113,7 +109,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         private void m_okButton_Click(object sender, SboButtonEventArgs e)
         {
-            if (FormMode == SboFormMode.AddFirstParam)
+            if (FormMode == SboFormMode.Add)
             {
                 // Marks that the next add event comes from this OK click, so OnDataAdd validates
                 // only that one add.
@@ -157,7 +153,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         bool IsDataValid()
         {
             // In any other form mode the check is skipped and the data is treated as valid.
-            if (FormMode == SboFormMode.AddFirstParam || FormMode == SboFormMode.Update)
+            if (FormMode == SboFormMode.Add || FormMode == SboFormMode.Update)
             {
                 using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {

@@ -3,7 +3,6 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.DocumentSeries;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
@@ -13,8 +12,6 @@ using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Shared;
-using Fensanix.Sbo.Logex.Shared.Extensions;
-using Fensanix.Sbo.Logex.Shared.Helpers;
 using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -22,7 +19,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// A class for manipulation with the Purchase Return form in SAP.
     /// </summary>
-    [SboForm(SboFormLoadType.Before, "182")]
+    [SboForm(SboFormLoadType.LogicOnly, "182")]
     public class TordeniaPurchaseReturnForm : TordeniaSelectStockButtonFormBase
     {
 

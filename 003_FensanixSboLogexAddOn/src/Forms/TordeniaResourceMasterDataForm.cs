@@ -8,7 +8,7 @@ using Fensanix.Foundation.SboGui.Controls;
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-    [SboForm(SboFormLoadType.FromSap, "90000")]
+    [SboForm(SboFormLoadType.LogicOnly, "90000")]
     public class TordeniaResourceMasterDataForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -9,14 +9,13 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
 	/// <summary>
 	/// The form is created only when it is opened, and TORDENIA_0005 is its form type.
 	/// </summary>
-	[ SboForm( SboFormLoadType.OnDemand, "TORDENIA_0005" ) ]
+	[ SboForm( SboFormLoadType.GuiByCode, "TORDENIA_0005" ) ]
 	public class TordeniaRouteDetailCustomerDetailsForm : SboForm {
 		#region Definitions
 
@@ -234,7 +233,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             m_itemsMatrix.Size = new System.Drawing.Size( 510, 225 );
             // Several lines can be selected at the same time. The click handler adds rows one by
             // one.
-            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.multiple_rows;
+            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
             m_itemsMatrix.Click += m_itemsMatrix_Click;
             m_itemsMatrix.LocalizationKey
                 = "Logex.AddOn.RoutePlanningDetailsForm.MatrixItems";
@@ -279,7 +278,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
 			m_itemsMatrixItemCodeColumn.Width = 80;
 			m_itemsMatrixItemCodeColumn.Editable = false;
 			m_itemsMatrixItemCodeColumn.LinkedBusinessObject
-                = SboBusinessObjectType.Item;
+                = SboBusinessObjectType.Items;
 
             //Item description
 

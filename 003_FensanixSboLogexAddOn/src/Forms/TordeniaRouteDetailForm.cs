@@ -11,7 +11,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 	using Fensanix.Foundation.Data.Sbo;
 	using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-	using Fensanix.Foundation.Data.Sbo.Exceptions;
 	using Fensanix.Foundation.Data.Sbo.Providers;
 	using Fensanix.Foundation.Data.Sbo.Utilities;
 	using Fensanix.Foundation.Diagnostics;
@@ -40,7 +39,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	using Fensanix.Foundation.WinGui.Sbo;
 #endif
 /// <summary> Tordenia Route Detail Form </summary>
-[SboForm(SboFormLoadType.UserFormMultiple, "TORDENIA_0004")]
+[SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0004")]
 	public class TordeniaRouteDetailForm : SboForm
 	{
 		private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -180,7 +179,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_routeDateStaticText.Caption = "Route date";
 			m_routeDateStaticText.LocalizationKey = "Logex.AddOn.RouteDetailForm.LblRouteDate";
 
-			UserDataSources.Add("TORDENIA_DS_1", SboUserDataSourceDataType.dt_SHORT_TEXT);
+			UserDataSources.Add("TORDENIA_DS_1", SboUserDataSourceDataType.ShortText);
 
 			m_cbPOD = Controls.Add<SboCheckBox>(Definitions.CB_POD_ID);
 			m_cbPOD.Location = new System.Drawing.Point(200, 10);
@@ -323,29 +322,29 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_stopsDataTable = DataTables.Add(Definitions.STOPS_DATA_TABLE_ID);
 			m_stopsDataTable.DataSource = Stops;
 
-			m_stopsDataTableSequenceColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_1_ID, SboDataTableColumnType.Number);
+			m_stopsDataTableSequenceColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_1_ID, SboDataTableColumnType.Integer);
 			m_stopsDataTableSequenceColumn.Bind("Sequence");
 
-			m_stopsDataTableCardCodeColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_2_ID, SboDataTableColumnType.String);
+			m_stopsDataTableCardCodeColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_2_ID, SboDataTableColumnType.AlphaNumeric);
 			m_stopsDataTableCardCodeColumn.Bind("CardCode");
 
-			m_stopsDataTableCardNameColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_3_ID, SboDataTableColumnType.String);
+			m_stopsDataTableCardNameColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_3_ID, SboDataTableColumnType.AlphaNumeric);
 			m_stopsDataTableCardNameColumn.Bind("CardName");
 
-			m_stopsDataTableCardNameColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_4_ID, SboDataTableColumnType.String);
+			m_stopsDataTableCardNameColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_4_ID, SboDataTableColumnType.AlphaNumeric);
 			m_stopsDataTableCardNameColumn.Bind("ShipToAddress");
 
-			m_stopsDataTableFullStockStatusColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_5_ID, SboDataTableColumnType.String);
+			m_stopsDataTableFullStockStatusColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_5_ID, SboDataTableColumnType.AlphaNumeric);
 			m_stopsDataTableFullStockStatusColumn.Bind("FullStockStatus");
 
-			m_stopsDataTableNotExpiredStockStatusColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_6_ID, SboDataTableColumnType.String);
+			m_stopsDataTableNotExpiredStockStatusColumn = m_stopsDataTable.Columns.Add(Definitions.STOPS_DATA_TABLE_COLUMN_6_ID, SboDataTableColumnType.AlphaNumeric);
 			m_stopsDataTableNotExpiredStockStatusColumn.Bind("NotExpiredStockStatus");
 
 
 			m_stopsMatrix = Controls.Add<SboMatrix>(Definitions.STOPS_MATRIX_ID);
 			m_stopsMatrix.Location = new System.Drawing.Point(10, 70);
 			m_stopsMatrix.Size = new System.Drawing.Size(615, 220);
-			m_stopsMatrix.SelectionMode = SboMatrixSelectionMode.ssmNotSupported;
+			m_stopsMatrix.SelectionMode = SboMatrixSelectionMode.NotSupported;
 			m_stopsMatrix.Click += m_stopsMatrix_Click;
 			m_stopsMatrix.DoubleClick += m_stopsMatrix_DoubleClick;
 			m_stopsMatrix.LocalizationKey = "Logex.AddOn.RouteDetailForm.MatrixStops";
@@ -389,7 +388,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			LoadFormData();
 
-			FormMode = SboFormMode.ViewOnly;
+			FormMode = SboFormMode.View;
 
 			DisableMenu("1282"); //Add new record button
 			DisableMenu("1281"); //Find
@@ -404,7 +403,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			if (!e.BeforeAction && !m_loadingDockComboBoxLock)
 			{
-				FormMode = SboFormMode.EditAddMode;
+				FormMode = SboFormMode.Update;
 			}
 		}
 
@@ -500,7 +499,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			if (!e.BeforeAction && !m_loadingDockComboBoxLock)
 			{
-				FormMode = SboFormMode.EditAddMode;
+				FormMode = SboFormMode.Update;
 			}
 		}
 
@@ -628,7 +627,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private void m_okButton_Click(object sender, SboButtonEventArgs e)
 		{
-			if (FormMode == SboFormMode.EditAddMode)
+			if (FormMode == SboFormMode.Update)
 			{
 				try
 				{
@@ -642,12 +641,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						}
 					}
 
-					TordeniaRouteStatus newStatus = TordeniaRouteStatus.New;
+					TordeniaRouteStatus newStatus = TordeniaRouteStatus.NotReleased;
 					if (m_statusComboBox.Enabled)
 					{
 						newStatus = (TordeniaRouteStatus)new TordeniaRouteStatusConvertor().ConvertColumnToBOProperty(m_statusComboBox.Selected.Value);
 						
-						using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(hasPickList || newStatus == TordeniaRouteStatus.Scheduled ? TordeniaDbConnectionType.SboTransactionDb : TordeniaDbConnectionType.SboDbDbConnection))
+						using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(hasPickList || newStatus == TordeniaRouteStatus.Released ? TordeniaDbConnectionType.Direct : TordeniaDbConnectionType.Direct))
 						{
 							var tordeniaRouteProvider = new TordeniaRouteProvider(db);
 							tordeniaRouteProvider.SetRouteStatus(m_routeKey, newStatus, db);
@@ -656,7 +655,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 					using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
 					{
-						using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(hasPickList ? TordeniaDbConnectionType.SboTransactionDb : TordeniaDbConnectionType.SboDbDbConnection))
+						using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(hasPickList ? TordeniaDbConnectionType.Direct : TordeniaDbConnectionType.Direct))
 						{
 							var routeProvider = new TordeniaRouteProvider(db);
 							using (var route = routeProvider.GetBO(m_routeKey))
@@ -674,7 +673,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					}
 
 					LoadFormData();
-					FormMode = SboFormMode.ViewOnly;
+					FormMode = SboFormMode.View;
 				}
 				catch (Exception exception)
 				{
@@ -838,20 +837,20 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_statusComboBox.ValidValues.Clear();
 			switch (currentStatus)
 			{
-				case TordeniaRouteStatus.New:
+				case TordeniaRouteStatus.NotReleased:
 					{
 						m_statusComboBox.ValidValues.Add('N'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'N'));
 						m_statusComboBox.ValidValues.Add('R'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'R'));
 						m_statusComboBox.ValidValues.Add('C'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'C'));
 					}
 					break;
-				case TordeniaRouteStatus.Scheduled:
+				case TordeniaRouteStatus.Released:
 					{
 						m_statusComboBox.ValidValues.Add('R'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'R'));
 						m_statusComboBox.ValidValues.Add('C'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'C'));
 					}
 					break;
-				case TordeniaRouteStatus.Partial:
+				case TordeniaRouteStatus.PODPending:
 					{
 						m_statusComboBox.ValidValues.Add('P'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'P'));
 						m_statusComboBox.ValidValues.Add('C'.ToString(), LocalizerHelper.GetMessageWithParameterizedKey(Parent.ScreenLocalizer, "TordeniaRouteStatus.{0}", 'C'));

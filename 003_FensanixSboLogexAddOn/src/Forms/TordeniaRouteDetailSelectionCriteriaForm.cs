@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	/// <summary>
 	/// Opens a new instance or brings an existing one forward, with the date field focused first.
 	/// </summary>
-	[SboForm(SboFormLoadType.NewFormOrOpenExisting, Definitions.DATE_EDIT_TEXT_ID, "TORDENIA_0020")]
+	[SboForm(SboFormLoadType.GuiByCode, Definitions.DATE_EDIT_TEXT_ID, "TORDENIA_0020")]
 	public class TordeniaRouteDetailSelectionCriteriaForm : SboForm
 	{
 		private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -114,7 +114,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_templateComboBox.LinkTo = Definitions.TEMPLATE_STATIC_TEXT_ID;
 			m_templateComboBox.AffectsFormMode = false;
 
-			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBODatabase))
+			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				using (var templatesView = new TordeniaRouteTemplateProvider(dbConn).GetAllRouteTemplates())
 				{
@@ -190,7 +190,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// dock can never become the selected value; the empty entry is let through.
 			if (e.BeforeAction && !String.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
 			{
-				using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBODatabase))
+				using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 				{
 					using (var loadingDocksViewObj = new TordeniaOseDockProvider(dbConn).GetAllActiveLoadingDocksOfWarehouse(m_warehouseComboBox.Selected.Value))
 					{
@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaRoute routeBO = null;
 			int? generatedRouteDocEntry = null;
-			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBODatabase))
+			using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				var routeProvider = new TordeniaRouteProvider(dbConn);
 				// The route object is disposed when this block ends, including after it was

@@ -27,7 +27,7 @@ using Fensanix.Sbo.Logex.Gui;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm((SboFormLoadType.Manual), "TORDENIA_0006", "TORDENIA_0006")]
+    [SboForm((SboFormLoadType.GuiByCode), "TORDENIA_0006", "TORDENIA_0006")]
     public class TordeniaRouteTemplateForm : SboForm
     {
         #region Definitions
@@ -411,7 +411,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             #region Choose from lists
 
-            this.m_cardCodeChooseFromList = this.ChooseFromLists.Add(Definitions.CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartners, false);
+            this.m_cardCodeChooseFromList = this.ChooseFromLists.Add(Definitions.CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner, false);
             // Only customers (CardType C) can be chosen as stops.
             this.m_cardCodeChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
             #endregion
@@ -421,7 +421,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_stopsDataTable = this.DataTables.Add(Definitions.DATA_TABLE_ID);
             this.m_stopsDataTable.DataSource = this.CurrentStops;
 
-            this.m_stopsDataTableSequenceColumn = this.m_stopsDataTable.Columns.Add(Definitions.DATA_TABLE_COLUMN_1_ID, SboDataTableColumnType.Number);
+            this.m_stopsDataTableSequenceColumn = this.m_stopsDataTable.Columns.Add(Definitions.DATA_TABLE_COLUMN_1_ID, SboDataTableColumnType.Integer);
             this.m_stopsDataTableSequenceColumn.Bind("Sequence");
 
             this.m_stopsDataTableCardCodeColumn = this.m_stopsDataTable.Columns.Add(Definitions.DATA_TABLE_COLUMN_2_ID, SboDataTableColumnType.Text);
@@ -459,7 +459,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_stopsMatrixCardCodeColumn.Title = "Card Code";
             this.m_stopsMatrixCardCodeColumn.Width = 60;
             this.m_stopsMatrixCardCodeColumn.Editable = true;
-            this.m_stopsMatrixCardCodeColumn.LinkedBusinessObject = SboBusinessObjectType.BusinessPartners;
+            this.m_stopsMatrixCardCodeColumn.LinkedBusinessObject = SboBusinessObjectType.BusinessPartner;
             this.m_stopsMatrixCardCodeColumn.BindDataTable(Definitions.DATA_TABLE_ID, Definitions.DATA_TABLE_COLUMN_2_ID);
             // Assigning the choose-from-list at the column lets the card code cell open the
             // partner list and raise m_stopsMatrix_ChooseFromList.
@@ -1100,7 +1100,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
                     break;
 
-                case SboFormMode.Ok:
+                case SboFormMode.OK:
                 case SboFormMode.View:
                 case SboFormMode.Unknown:
                 default:

@@ -4,12 +4,9 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Reflection;
 using System.Xml.Serialization;
-using Fensanix.Foundation.Cache.DataObjects;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Browsers.Sbo.Context;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.DataObjects.ConfigurationParameters;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
@@ -17,11 +14,10 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.ButtonComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Controls.StatusBar;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Sbo.Logex.AddOn.Forms.StockLocking;
 using Fensanix.Sbo.Logex.Data;
 using SAPbouiCOM;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -287,7 +283,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
                     {
                         string query = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(
-                            new DocumentRef(SboObjectType.oInvoices, docEntry), dbConnection.DbCultureInfo);
+                            new DocumentRef(SboObjectType.SalesInvoice, docEntry), dbConnection.DbCultureInfo);
 
                         using (var rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                         {
@@ -328,7 +324,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
                     {
                         string query = SboCommands.GetQueryGetAllPickListEntriesFromDocument(
-                            new DocumentRef(SboObjectType.oInvoices, docEntry), dbConnection.DbCultureInfo);
+                            new DocumentRef(SboObjectType.SalesInvoice, docEntry), dbConnection.DbCultureInfo);
 
                         using (var rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                         {
@@ -375,7 +371,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Only an invoice whose inventory status is open ("O") and whose form shows no pending
             // edits may generate proposals. Any other mode could generate from data that differs
             // from what is saved.
-            if (sboDbDataSource.GetValue("InvntSttus", 0) != "O" || FormMode != SboFormMode.AddOrUpdate)
+            if (sboDbDataSource.GetValue("InvntSttus", 0) != "O" || FormMode != SboFormMode.OK)
             {
                 Parent.SetStatusBarErrorMessageLocalized(
                     FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
@@ -395,7 +391,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
 
             var salesInvoices = new Collection<DocumentRef>();
-            salesInvoices.Add(new DocumentRef(SboObjectType.oInvoices, docEntry));
+            salesInvoices.Add(new DocumentRef(SboObjectType.SalesInvoice, docEntry));
             List<int> documentEntries = new List<int>();
 
             using (var trans = TordeniaDbConnection.GetNewTransactionScope())

@@ -8,7 +8,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// AddOn form for Corrective Invoice (A/R)
     /// </summary>
-    [SboForm(SboFormLoadType.LoadFromResource, "70008")]
+    [SboForm(SboFormLoadType.LogicOnly, "70008")]
     public class TordeniaSalesCorrectionInvoiceForm : TordeniaSelectStockButtonFormBase
     {
         /// <summary>

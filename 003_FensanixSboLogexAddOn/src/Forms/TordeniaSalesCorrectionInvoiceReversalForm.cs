@@ -6,7 +6,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// AddOn form for Corrective Invoice Reversal (A/R)
     /// </summary>
-    [SboForm(SboFormLoadType.LoadFromResource, "70012")]
+    [SboForm(SboFormLoadType.LogicOnly, "70012")]
     public class TordeniaSalesCorrectionInvoiceReversalForm : SboForm
     {
         /// <summary>

@@ -11,11 +11,7 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Sbo.Logex.AddOn.Constants;
 using Fensanix.Sbo.Logex.AddOn.Definitions;
-using Fensanix.Sbo.Logex.AddOn.UDTO;
-using Fensanix.Sbo.Logex.Data.Constants;
-using Fensanix.Sbo.Logex.Data.Constants.Enums;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Gui;
 using System;
@@ -34,7 +30,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Attaches to the system form type "140" when its load event arrives. The add-on buttons and
     /// the stock-selection rules are added on top of that form.
     /// </summary>
-    [SboForm(SboFormLoadType.WhenFormLoadEventArrives, "140")]
+    [SboForm(SboFormLoadType.LogicOnly, "140")]
     public class TordeniaSalesDeliveryForm : TordeniaSelectStockButtonFormBase
     {
         #region Defs

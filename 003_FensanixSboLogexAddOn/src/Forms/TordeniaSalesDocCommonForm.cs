@@ -13,7 +13,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Created from menu event "TORDENIA_0033". It adds a line-detail button under the item matrix.
     /// </summary>
-    [SboForm(SboFormLoadType.WhenMenuEventArrives, "TORDENIA_0033")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0033")]
     public class TordeniaSalesDocCommonForm : SboForm
     {
         #region Controls
@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         #region C-tor
 
-        public TordeniaSalesDocCommonForm(SboAddOn parent, string formUID, SboForm parentForm)
+        public TordeniaSalesDocCommonForm(SboAddOn parent, string formUID, SboForm parentForm = null)
             : base(parent, formUID, parentForm)
         {
         }

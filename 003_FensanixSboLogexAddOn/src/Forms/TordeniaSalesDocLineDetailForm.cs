@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Screen that is used to modify details of a sales document line
     /// </summary>
-    [SboForm(SboFormLoadType.Frame, "TORDENIA_0032")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0032")]
     public class TordeniaSalesDocLineDetailForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -286,7 +286,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             string weightUom = "kg";
 
-            using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+            using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 m_fmtProvDb = cn.DbCultureInfo;
 
@@ -1430,7 +1430,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         void SetNewPackagingType(int itriKey)
         {
-            using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+            using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 m_itemPackTypeInfos = new List<ItemPackTypeInfo>();
 
@@ -1670,7 +1670,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     SboMatrixEditTextColumn quantityColumn = m_parentItemMatrix.Columns.Get<SboMatrixEditTextColumn>("11");
 
                     DataSet tbl;
-                    using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+                    using (TordeniaDbConnection cn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         var cmd = SboCommands.GetProductTreeQuantities(m_itemCode, cn.DbCultureInfo, cn.DbTool);
                         using (ISboRecordset rec = SboRecordsetHelper.RunQuery(s_log, cmd, cn))

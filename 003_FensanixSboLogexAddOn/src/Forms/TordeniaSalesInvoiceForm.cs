@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Common.Exceptions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui;
@@ -6,12 +5,9 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ButtonComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.ErrorHandling;
-using Fensanix.Foundation.WinGui.Enumerations;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Gui.ErrorHandling;
 using SAPbouiCOM;
-using static Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using static Fensanix.Foundation.Data.Sbo.DataObjects.StartUpValues;
 using BoCellClickType = SAPbouiCOM.BoCellClickType;
 
@@ -19,7 +15,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
     /// <summary>
     /// Description: View of an A/R invoice. TordeniaSalesInvoiceForm is an extended A/R Invoice and it could be used as such.
     /// </summary>
-    [SboForm(SboFormLoadType.UIAPI, "133")]
+    [SboForm(SboFormLoadType.LogicOnly, "133")]
     public class TordeniaSalesInvoiceForm : TordeniaSalesBaseForm {
         #region Members
         private SboButtonBase m_btnOk;
@@ -77,7 +73,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             base.Initialize();
             // In add mode the OK button is a button combo, in other modes a plain button, so the
             // type is chosen per mode.
-            if (FormMode == SboFormMode.AddMode) {
+            if (FormMode == SboFormMode.Add) {
                 m_btnOk = Controls.Get<SboButtonCombo>(Definitions.OK_BUTTON_ID);
             } else {
                 m_btnOk = Controls.Get<SboButton>(Definitions.OK_BUTTON_ID);
@@ -153,9 +149,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                         foreach (ThreePLInvoiceLine line in ThreePLInvoiceToGenerate.Lines) {
                             itemCodeColumn.GetCell(rowCounter + 1).Value = line.ItemCode;
                             quantityColumn.GetCell(rowCounter + 1).Value =
-                                SboFormattingHelper.DoubleToString(line.Quantity, SboFieldSubType.st_Quantity);
+                                SboFormattingHelper.DoubleToString(line.Quantity, SboFieldSubType.Quantity);
                             unitPriceColumn.GetCell(rowCounter + 1).Value =
-                                SboFormattingHelper.DoubleToString(line.UnitPrice, SboFieldSubType.st_Price);
+                                SboFormattingHelper.DoubleToString(line.UnitPrice, SboFieldSubType.Price);
                             rowCounter++;
                         }
                         // The reference date is stored in the bound edit text format, not as a

@@ -13,7 +13,7 @@ using System.Reflection;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-    [SboForm(SboFormLoadType.FromString, "TORDENIA_0047", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSalesNoProposalsMadeForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0047", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSalesNoProposalsMadeForm.srf")]
     public partial class TordeniaSalesNoProposalsMadeForm : SboForm
     {
         /// <summary>
@@ -137,7 +137,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 InternalSboFormObject.Settings.Enabled = true;
                 base.Initialize();
 
-                FormMode = SboFormMode.Normal;
+                FormMode = SboFormMode.OK;
 
                 m_lblInfoSalesHeaders = Controls.Get<SboStaticText>(Definitions.STATIC_TEXT_INFO_SALES_HEADERS);
                 m_lblInfoSalesHeaders.AffectsFormMode = false;
@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 m_matrixSalesLinesItemCodeColumn = m_matrixSalesLines.Columns.Get<SboMatrixLinkedButtonColumn>(Definitions.COLUMN_SALES_LINES_ITEM_CODE);
                 // The item code column links to the item master, while the DocEntry columns are
                 // handled by the LinkPressed handlers.
-                m_matrixSalesLinesItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.BoItem;
+                m_matrixSalesLinesItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Items;
 
                 m_btnOk = Controls.Get<SboButton>(Definitions.BTN_OK);
                 m_btnOk.LocalizationKey = "Logex.AddOn.TordeniaSalesNoProposalsMadeForm.BtnOk";
@@ -298,6 +298,36 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 m_matrixSalesLines.Columns[m_matrixSalesLines.Columns.Count - 1].Width = Math.Max(100, m_matrixSalesLines.Size.Width - totalWidth - 40);
             }
+        }
+
+        /// <summary>
+        /// The document number opens the order or the invoice, as the row's object type says.
+        /// </summary>
+        private void m_salesHeadersDocEntry_LinkPressed(object sender, SboLinkPressedEventArgs e)
+        {
+            if (e.BeforeAction && e.ColumnID == Definitions.COLUMN_SALES_HEADER_DOC_ENTRY)
+            {
+                m_matrixSalesHeaderDocEntryColumn.LinkedBusinessObject = GetLinkedBusinessObject(m_salesHeaders, e.Row);
+            }
+        }
+
+        private void m_salesLinesDocEntry_LinkPressed(object sender, SboLinkPressedEventArgs e)
+        {
+            if (e.BeforeAction && e.ColumnID == Definitions.COLUMN_SALES_LINES_DOC_ENTRY)
+            {
+                m_matrixSalesLinesDocEntryColumn.LinkedBusinessObject = GetLinkedBusinessObject(m_salesLines, e.Row);
+            }
+        }
+
+        /// <summary>
+        /// Matrix rows count from 1 in the order of the table rows; ObjType holds the BoObjectTypes
+        /// name of the document.
+        /// </summary>
+        private static SboBusinessObjectType GetLinkedBusinessObject(System.Data.DataTable table, int row)
+        {
+            return Convert.ToString(table.Rows[row - 1]["ObjType"]) == SAPbobsCOM.BoObjectTypes.oInvoices.ToString()
+                ? SboBusinessObjectType.Invoice
+                : SboBusinessObjectType.Order;
         }
 
         private void m_btnOk_Click(object sender, SboButtonEventArgs e)

@@ -29,13 +29,14 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls.ButtonComboBox;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Forms;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
 	/// <summary>
 	/// Sales order form.
 	/// </summary>
-	[SboFormAttribute(SboFormLoadType.User, "139")]
+	[SboFormAttribute(SboFormLoadType.LogicOnly, "139")]
 	public class TordeniaSalesOrderForm : TordeniaPicklistProposalGeneratorFormBase
 	{
 		private readonly static ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -202,7 +203,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_cmbPickListType.DisplayValidValueDescription = true;
 
 			using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 			{
 				string query = SboCommands.GetPickListTypes(connection.DbCultureInfo);
 
@@ -266,7 +267,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				// Serial numbers can be linked only on an open order that is saved and unchanged,
 				// so DocEntry and LineNum refer to stored data.
-				if (DBDataSources.Get("ORDR").GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.Ok)
+				if (DBDataSources.Get("ORDR").GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.OK)
 				{
 					Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.SerialNumbersCanOnlyBeLinkedToOpenUnchangedDocument(s_log));
 					return;
@@ -289,7 +290,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 						using (var scope = TordeniaDbConnection.GetNewTransactionScope())
 						{
-							using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+							using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 							{
 								var itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(connection);
 								hasSboSerialNumber = (itemAllConnectionsProvider.GetCachedItemInfo(itemCode).HasSAPSerialNumber || itemAllConnectionsProvider.GetCachedItemInfo(itemCode).HasSerialNumber);
@@ -532,7 +533,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
 
                     // Switch to update mode so the changed values can be saved
-                    if (FormMode == SboFormMode.Ok)
+                    if (FormMode == SboFormMode.OK)
                         FormMode = SboFormMode.Update;
                 }
             }
@@ -548,7 +549,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			SboDBDataSource dsOrdr = DBDataSources.Get("ORDR");
 
 			if (dsOrdr.GetValue("DocStatus", 0) != "O"
-				|| FormMode != SboFormMode.Ok)
+				|| FormMode != SboFormMode.OK)
 			{
 				Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
 				return;
@@ -579,11 +580,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 
 			// Generate pick list proposals for each warehouse and group them into a list to be returned to the creator of this form
-			var sourceDocuments = new Collection<DocumentRef> { new DocumentRef(SboObjectType.ObjOrder, docEntry) };
+			var sourceDocuments = new Collection<DocumentRef> { new DocumentRef(SboObjectType.SalesOrder, docEntry) };
 
 			var pickListProposals = new List<int>();
 			using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 			{
 				var provider = new TordeniaPickListProposalProviderBase(connection);
 				var whsProvider = new TordeniaOseWarehouseProvider(connection);
@@ -684,7 +685,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             bool stop = false;
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var provider = new TordeniaFreightChargesProvider(connection);
                     string docPriceReference = provider.GetDocumentPriceReference();
@@ -805,9 +806,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						//List of all the picklist proposal entries connected to this sales order
 						List<int> entriesIds = new List<int>();
 						using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-						using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+						using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 						{
-							string query = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.ObjOrder, docEntry), 
+							string query = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.SalesOrder, docEntry), 
 								connection.DbCultureInfo);
 							using (var rs = SboRecordsetHelper.RunQuery(s_log, query, connection))
 							{
@@ -851,9 +852,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						//List of all the picklist entries connected to this sales order
 						List<int> entriesIds = new List<int>();
 						using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-						using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+						using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 						{
-							string query = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.ObjOrder, docEntry), 
+							string query = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.SalesOrder, docEntry), 
 								connection.DbCultureInfo);
 							using (var rs = SboRecordsetHelper.RunQuery(s_log, query, connection))
 							{
@@ -929,7 +930,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 TordeniaDictionary<string, List<string>> cachedStatuses = new TordeniaDictionary<string, List<string>>();
 
                 //For the cached products
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var tordeniaHelper = new PickListProposalHelper(connection);
 

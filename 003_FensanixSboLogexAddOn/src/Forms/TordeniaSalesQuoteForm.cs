@@ -1,8 +1,6 @@
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Sbo.Logex.Data.Forms;
-using Fensanix.Foundation.SboGui.ChooseFromList;
 using Fensanix.Foundation.SboGui.Controls;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -11,7 +9,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Hooks the system sales quotation screen, form type "149", as a single instance; the order
     /// line matrix and column IDs below are those of that screen.
     /// </summary>
-    [SboForm(SboFormLoadType.Singleton, "149")]
+    [SboForm(SboFormLoadType.LogicOnly, "149")]
     public class TordeniaSalesQuoteForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

@@ -1,7 +1,5 @@
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Sbo.Logex.Data.Forms;
-using Fensanix.Foundation.SboGui.ChooseFromList;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -9,7 +7,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Hooks the reserve invoice screen, form type "60091"; the shared sales behaviour comes from
     /// the base form.
     /// </summary>
-    [SboForm(SboFormLoadType.Singleton, "60091")]
+    [SboForm(SboFormLoadType.LogicOnly, "60091")]
     public class TordeniaSalesReserveInvoiceForm : TordeniaSalesBaseForm
     {
         public TordeniaSalesReserveInvoiceForm(SboAddOn parent, string formUID, SboForm parentForm)

@@ -7,7 +7,6 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Sbo.Logex.AddOn.Definitions;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -16,6 +15,7 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using FormMode = Fensanix.Foundation.SboGui.SboFormMode;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -23,7 +23,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// This hooks the form opened from menu "180", with items "38" and "4", which is the sales
     /// return document screen.
     /// </summary>
-    [SboForm(SboFormLoadType.FromMenu, "180")]
+    [SboForm(SboFormLoadType.LogicOnly, "180")]
     public class TordeniaSalesReturnForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -125,7 +125,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 using (var ts = TordeniaDbConnection.GetNewTransactionScope())
                 {
                     using (var dbConn =
-                        TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.General, null, null))
+                        TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                     {
                         var dataProvider = new TordeniaItemAllConnectionsProvider(dbConn);
                         // Either the SAP serial flag or the add-on serial flag qualifies the item.

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Common.DbTools;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.SboGui;
@@ -11,17 +10,9 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.SboXml;
-using Fensanix.Foundation.SboGui.ChooseFromList;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
-using Fensanix.Sbo.Logex.Data.Common.TordeniaObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Forms;
-using Fensanix.Sbo.Logex.Gui.Processes;
-using Fensanix.Sbo.Logex.Gui.UserOperations;
 
-using DTO = Fensanix.Sbo.Logex.Data.Common.DTOs;
-using Fensanix.Sbo.Logex.Shared.UserOperations;
 using Fensanix.Foundation.Common;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -30,7 +21,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Modal form whose form type and XML identifier are both "TORDENIA_0024"; the batch XML below uses
     /// the same form type.
     /// </summary>
-    [SboForm(SboFormLoadType.Modal, "TORDENIA_0024", "TORDENIA_0024")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0024", "TORDENIA_0024")]
     public class TordeniaSalesShippingForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
@@ -191,7 +182,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             };
             SboXmlFormMatrixSpecific xmlMatrixSpecific = new SboXmlFormMatrixSpecific();
             itemsMatrixItem.Specific = xmlMatrixSpecific;
-            xmlMatrixSpecific.SelectionMode = (int)SboXmlMatrixSelectionMode.ssmMultiSelection;
+            xmlMatrixSpecific.SelectionMode = (int)SboMatrixSelectionMode.Auto;
 
             // UID "1" is the standard OK button ID, so the platform closes the form when it is
             // pressed; the caption reads "Close" since nothing can be edited.
@@ -241,7 +232,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_itemsMatrix_ItemCode.Editable = false;
             // Linking to the items object lets the user open the item master data from the item
             // code.
-            m_itemsMatrix_ItemCode.LinkedBusinessObject = SboBusinessObjectType.igItems;
+            m_itemsMatrix_ItemCode.LinkedBusinessObject = SboBusinessObjectType.Items;
 
             m_itemsMatrix_Description = m_itemsMatrix.Columns.Add<SboMatrixEditTextColumn>(Defs.ITEMS_MATRIX_DESCRIPTION_COLUMN_ID);
             m_itemsMatrix_Description.Title = "Item Description";
@@ -315,7 +306,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // The connection and the header result are disposed once the four header fields
                 // are copied, before the line query runs.
-                using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+                using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
                     using (var header = new TordeniaSalesShippingProvider().GetHeader(DocEntry, dbConnection))
                     {

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using CrystalDecisions.CrystalReports.Engine;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
@@ -33,7 +32,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// TORDENIA Select report form.
     /// </summary>
-    [SboForm(SboFormLoadType.NewForm, "TORDENIA_0014", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSelectReportForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0014", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSelectReportForm.srf")]
     public class TordeniaSelectReportForm : SboForm
     {
         #region Members
@@ -169,7 +168,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         /// <param name="parent">The parent.</param>
         /// <param name="parentForm">The parent form.</param>
-        public TordeniaSelectReportForm(SboAddOn parent, SboForm parentForm) : base(parent, parentForm)
+        public TordeniaSelectReportForm(SboAddOn parent, SboForm parentForm = null) : base(parent, parentForm)
         {
         }
 
@@ -374,7 +373,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             comboBox.ValidValues.Clear();
 
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Ose))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(connection);
                 TordeniaOseCompanyInfo company = null;
@@ -510,7 +509,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (IsReportSelected())
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Ose))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     return new TordeniaReportProvider(connection).GetBO(Convert.ToInt32(m_cmbReport.Selected.Value));
                 }
@@ -528,9 +527,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private bool IsHana()
         {
             bool isHana = false;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Ose))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
-                if (dbConnection.DbTool.DbServerType == DbServerType.Hana)
+                if (dbConnection.DbTool.DbServerType == DbServerType.HANA)
                 {
                     isHana = true;
                 }

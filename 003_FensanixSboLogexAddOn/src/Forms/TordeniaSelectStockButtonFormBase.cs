@@ -1,23 +1,14 @@
 using System;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.Utilities;
-using Fensanix.Foundation.Texts;
-using Fensanix.Sbo.Logex.AddOn.Forms.Items;
-using Fensanix.Sbo.Logex.AddOn.Shared.Forms;
-using Fensanix.Sbo.Logex.AddOn.Shared.Forms.Items;
-using Fensanix.Sbo.Logex.AddOn.Shared.Localization;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Providers.SboNG;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
-using Fensanix.Sbo.Logex.Shared.TransportDocumentType;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -225,7 +216,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 							// The item info is loaded only once both grids agree on the item. The
 							// connection is closed before any form opens.
 							TordeniaItemInfo itemInfo = null;
-							using (TordeniaDbConnection wrappedDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.CentralDatabase))
+							using (TordeniaDbConnection wrappedDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 							{
 								ITordeniaItemProvider itemInfoProvider = new TordeniaItemAllConnectionsProvider(wrappedDbConnection);
 								itemInfo = itemInfoProvider.GetCachedItemInfo(itemCode);

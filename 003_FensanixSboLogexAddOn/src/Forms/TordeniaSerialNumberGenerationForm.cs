@@ -16,13 +16,11 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Interop.Sap;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.WinGui.Sbo.Controls;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -31,7 +29,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-  [SboFormAttribute(SboFormLoadType.Shared, "TORDENIA_0073", "TORDENIA_0066", SBOResourceFileName =
+  [SboFormAttribute(SboFormLoadType.XmlFile, "TORDENIA_0073", "TORDENIA_0066", SBOResourceFileName =
 "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSerialNumberGenerationForm.srf")]
   public class TordeniaSerialNumberGenerationForm : SboForm
   {
@@ -503,7 +501,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
           if (isPoolUsed)
           {
-            FormMode = SboFormMode.Ok;
+            FormMode = SboFormMode.OK;
           }
 
           m_generateButton.SboButton.Enabled = !isPoolUsed;

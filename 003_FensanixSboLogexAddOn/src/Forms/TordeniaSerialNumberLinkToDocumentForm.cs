@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// Form for linking serial numbers to documents
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.AfterMainMenuAddItem, "TORDENIA_0036",
+    [SboFormAttribute(SboFormLoadType.XmlFile, "TORDENIA_0036",
                       SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSerialNumberLinkToDocumentForm.srf")]
     public class TordeniaSerialNumberLinkToDocumentForm : SboForm
     {
@@ -223,7 +223,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Item info is looked up from the cache each time the code is set;
                 // LoadAvailableSerialNumbers depends on it.
                 m_itemCode = value;
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var itemInfoProvider = new TordeniaItemAllConnectionsProvider(conn);
                     m_itemInfo = itemInfoProvider.GetCachedItemInfo(value);
@@ -448,7 +448,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var serialNumbersProvider = new TordeniaSerialNumberProvider(conn);
                     TordeniaFileBrowserForm frmBrowser = new TordeniaFileBrowserForm(serialNumbersProvider.GetImportFileExtension(this.m_objectType));
@@ -489,7 +489,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                    using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         int selectedRow = m_serialMatrix.GetNextSelectedMatrixRow(0);
                         if (selectedRow < 0)
@@ -554,7 +554,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                    using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         int selectedRow = m_itemsMatrix.GetNextSelectedMatrixRow(0);
                         if (selectedRow < 0)
@@ -658,7 +658,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 m_itemsDataTable.Rows.Clear();
             
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var serialNumbersProvider = new TordeniaSerialNumberProvider(conn);
                     // Only these four base types are loaded. Any other type returns here, after
@@ -696,7 +696,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
 
                 m_serialDataTable.Rows.Clear();
-                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     // Available serial numbers are loaded only for sales orders; for other types
                     // the serial matrix stays empty.
@@ -935,7 +935,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // This connection only supplies the culture for building the query; the query
                 // itself runs through the data table below.
-                using (var conn1 = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var conn1 = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     // The warehouse code narrows the available serial numbers only for items that
                     // track serial numbers by location. m_itemInfo is filled only by the ItemCode
@@ -990,7 +990,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (var data = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var serialNumbersProvider = new TordeniaSerialNumberProvider(data);
                     var serialNumberLinkToDocumentProvider = new TordeniaSerialNumberLinkToDocumentProvider(data);

@@ -23,7 +23,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
     [SboForm(
-        SboFormLoadType.Default,
+        SboFormLoadType.XmlFile,
         "TORDENIA_0070",
         "TORDENIA_0062",
         SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaSerialNumberPoolManagementForm.srf"
@@ -248,7 +248,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
         /// </summary>
         private void LoadFormDataByCode(object code) {
             this.LoadFormData(LoadMethod.ByCode, code.ToString());
-            this.SetFormMode(SboFormMode.Ok);
+            this.SetFormMode(SboFormMode.OK);
         }
 
         private void FillSerialNumberPoolGrid(TordeniaDbConnection dbConn) {
@@ -302,7 +302,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             this.m_codeEditText = base.AddEditText("CODE", "Logex.AddOn.Forms.SerialNumberPool.Code");
             this.m_sortingSequenceEditText = base.AddEditText("SORSEQ", "Logex.AddOn.Forms.SerialNumberPool.SortingSequence", SboUserDataSourceDataType.Numeric);
             this.m_docStatusComboBox = base.AddComboBox("DOCSTA", "Logex.AddOn.Forms.SerialNumberPool.DocStatus");
-            this.m_itemCodeEditText = base.AddEditText("ITMCOD", "Logex.AddOn.Forms.SerialNumberPool.ItemCode", SboUserDataSourceDataType.ShortText, SboBusinessObjectType.OITM, "ItemCode");
+            this.m_itemCodeEditText = base.AddEditText("ITMCOD", "Logex.AddOn.Forms.SerialNumberPool.ItemCode", SboUserDataSourceDataType.ShortText, SboBusinessObjectType.Items, "ItemCode");
             this.m_itemNameEditText = base.AddEditText("EDT_ITMNAM", null, null, "DS_ITMNAM");
             this.m_totalEditText = base.AddEditText("TOT", "Logex.AddOn.Forms.SerialNumberPool.Total", SboUserDataSourceDataType.Numeric);
             this.m_reservedEditText = base.AddEditText("RES", "Logex.AddOn.Forms.SerialNumberPool.Reserved", SboUserDataSourceDataType.Numeric);
@@ -377,7 +377,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                     case SboFormMode.Find:
                     case SboFormMode.Add:
                     case SboFormMode.Update:
-                        this.SetFormMode(SboFormMode.Ok);
+                        this.SetFormMode(SboFormMode.OK);
                         break;
                 }
             }
@@ -398,7 +398,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 case SboFormMode.Add:
                     this.EnableOrDisableItems(true);
                     break;
-                case SboFormMode.Ok:
+                case SboFormMode.OK:
                 case SboFormMode.Update:
                     this.EnableOrDisableItems(false);
                     break;
@@ -597,7 +597,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 if (this.m_generateSerialNumbersButton != null) {
                     // Generation is allowed only in Ok mode, that is, when a saved pool is shown
                     // without pending edits.
-                    this.m_generateSerialNumbersButton.SboButton.Enabled = (this.FormMode == SboFormMode.Ok);
+                    this.m_generateSerialNumbersButton.SboButton.Enabled = (this.FormMode == SboFormMode.OK);
                 }
             }
         }

@@ -2,24 +2,18 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Localization;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Controls.FormattedSearch;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Sbo.Logex.Core.Domain.Managers;
-using Fensanix.Sbo.Logex.Data.SystemModel.Models.MasterModifyModels;
 using SAPbobsCOM;
 using SAPbouiCOM;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Fensanix.Foundation.Licensing.License;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Gui.Data.Managers;
 using Fensanix.Foundation.WinGui.Extensions;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -28,7 +22,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     ///     Form for selecting serial numbers that will be selected on the
     ///     Corrective Invoice line after the 'Select Stock' button click
     /// </summary>
-    [SboForm(SboFormLoadType.LoadFromResource, "25")]
+    [SboForm(SboFormLoadType.LogicOnly, "25")]
     public class TordeniaSerialNumberSelectionForm : SboForm
     {
         /// <summary>

@@ -16,7 +16,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
   /// Automates the serial number selection screen in the same way, using the static SerialsToSelect
   /// list.
   /// </summary>
-  [SboForm( SboFormLoadType.Visible, "21" )]
+  [SboForm( SboFormLoadType.LogicOnly, "21" )]
   public class TordeniaSerialNumbersSetupForm : SboForm {
 
     private static class Definitions {

@@ -11,13 +11,10 @@ using System.Windows.Forms;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Foundation.Util;
 using Fensanix.Sbo.Logex.Shared;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Shared.Helpers;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.InvoiceController;
@@ -33,6 +30,8 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
+using SboAttributeHelper = Fensanix.Foundation.SboGui.Utilities.SboAttributeHelper;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -41,7 +40,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// AddOn form for StockSelection screen
     /// </summary>
-    [SboForm(SboFormLoadType.AlwaysLoad, "TORDENIA_0049", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaStockSelectionForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0049", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaStockSelectionForm.srf")]
     public class TordeniaStockSelectionForm : SboForm
     {
         #region Definitions
@@ -675,92 +674,92 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_stockLinesDataTable = this.DataTables.Get(Definitions.DATA_TABLE_STOCK_ID);
             m_serialNumbersDataTable = this.DataTables.Get(Definitions.DATA_TABLE_SERIAL_NUMBERS_ID);
 
-            m_dataTableItemCodeColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_CODE_ID, SboDataTableColumnType.String);
+            m_dataTableItemCodeColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_CODE_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableItemCodeColumn.Bind(Definitions.DATA_TABLE_COL_ITEM_CODE_ID);
             m_matrixItemCodeColumn = m_matrixLines.Columns.Get<SboMatrixLinkedButtonColumn>(Definitions.COLUMN_ITEM_CODE);
             m_matrixItemCodeColumn.BindDataTable(m_dataTableItemCodeColumn);
             
-            m_dataTableItemNameColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_NAME_ID, SboDataTableColumnType.String);
+            m_dataTableItemNameColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITEM_NAME_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableItemNameColumn.Bind(Definitions.DATA_TABLE_COL_ITEM_NAME_ID);
             m_matrixItemNameColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_ITEM_NAME);
             m_matrixItemNameColumn.BindDataTable(m_dataTableItemNameColumn);
 
-            m_dataTableQuantityColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_ID, SboDataTableColumnType.Double);
+            m_dataTableQuantityColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_ID, SboDataTableColumnType.Float);
             m_dataTableQuantityColumn.Bind(Definitions.DATA_TABLE_COL_QUANTITY_ID);
             m_matrixQuantityColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY);
             m_matrixQuantityColumn.BindDataTable(m_dataTableQuantityColumn);
 
-            m_dataTableQuantityToAdjustColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID, SboDataTableColumnType.Double);
+            m_dataTableQuantityToAdjustColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID, SboDataTableColumnType.Float);
             m_dataTableQuantityToAdjustColumn.Bind(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST_ID);
             m_matrixQuantityToAdjustColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY_TO_ADJUST);
             m_matrixQuantityToAdjustColumn.BindDataTable(m_dataTableQuantityToAdjustColumn);
 
-            m_dataTableUomColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM_ID, SboDataTableColumnType.String);
+            m_dataTableUomColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableUomColumn.Bind(Definitions.DATA_TABLE_COL_UOM_ID);
             m_matrixUomColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_UOM);
             m_matrixUomColumn.BindDataTable(m_dataTableUomColumn);
 
-            m_dataTableQuantity2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY2_ID, SboDataTableColumnType.Double);
+            m_dataTableQuantity2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY2_ID, SboDataTableColumnType.Float);
             m_dataTableQuantity2Column.Bind(Definitions.DATA_TABLE_COL_QUANTITY2_ID);
             m_matrixQuantity2Column = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY2);
             m_matrixQuantity2Column.BindDataTable(m_dataTableQuantity2Column);
 
-            m_dataTableQuantityToAdjust2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID, SboDataTableColumnType.Double);
+            m_dataTableQuantityToAdjust2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID, SboDataTableColumnType.Float);
             m_dataTableQuantityToAdjust2Column.Bind(Definitions.DATA_TABLE_COL_QUANTITY_TO_ADJUST2_ID);
             m_matrixQuantityToAdjust2Column = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUANTITY_TO_ADJUST2);
             m_matrixQuantityToAdjust2Column.BindDataTable(m_dataTableQuantityToAdjust2Column);
 
-            m_dataTableUom2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM2_ID, SboDataTableColumnType.String);
+            m_dataTableUom2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_UOM2_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableUom2Column.Bind(Definitions.DATA_TABLE_COL_UOM2_ID);
             m_matrixUom2Column = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_UOM2);
             m_matrixUom2Column.BindDataTable(m_dataTableUom2Column);
 
-            m_dataTableBatchColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH_ID, SboDataTableColumnType.String);
+            m_dataTableBatchColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableBatchColumn.Bind(Definitions.DATA_TABLE_COL_BATCH_ID);
             m_matrixBatchColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BATCH);
             m_matrixBatchColumn.BindDataTable(m_dataTableBatchColumn);
 
-            m_dataTableBatch2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH2_ID, SboDataTableColumnType.String);
+            m_dataTableBatch2Column = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BATCH2_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableBatch2Column.Bind(Definitions.DATA_TABLE_COL_BATCH2_ID);
             m_matrixBatch2Column = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BATCH2);
             m_matrixBatch2Column.BindDataTable(m_dataTableBatch2Column);
 
-            m_dataTableBBDColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BBD_ID, SboDataTableColumnType.DateTime);
+            m_dataTableBBDColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_BBD_ID, SboDataTableColumnType.Date);
             m_dataTableBBDColumn.Bind(Definitions.DATA_TABLE_COL_BBD_ID);
             m_matrixBBDColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_BBD);
             m_matrixBBDColumn.BindDataTable(m_dataTableBBDColumn);
 
-            m_dataTableLocationColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LOCATION_ID, SboDataTableColumnType.String);
+            m_dataTableLocationColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LOCATION_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableLocationColumn.Bind(Definitions.DATA_TABLE_COL_LOCATION_ID);
             m_matrixLocationColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_LOCATION);
             m_matrixLocationColumn.BindDataTable(m_dataTableLocationColumn);
 
-            m_dataTableQualityStatusColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID, SboDataTableColumnType.String);
+            m_dataTableQualityStatusColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableQualityStatusColumn.Bind(Definitions.DATA_TABLE_COL_QUALITY_STATUS_ID);
             m_matrixQualityStatusColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_QUALITY_STATUS);
             m_matrixQualityStatusColumn.BindDataTable(m_dataTableQualityStatusColumn);
 
-            m_dataTableSSCCColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SSCC_ID, SboDataTableColumnType.String);
+            m_dataTableSSCCColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SSCC_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableSSCCColumn.Bind(Definitions.DATA_TABLE_COL_SSCC_ID);
             m_matrixSSCCColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_SSCC);
             m_matrixSSCCColumn.BindDataTable(m_dataTableSSCCColumn);
 
-            m_dataTableLUIDColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LUID_ID, SboDataTableColumnType.Numeric);
+            m_dataTableLUIDColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_LUID_ID, SboDataTableColumnType.Float);
             m_dataTableLUIDColumn.Bind(Definitions.DATA_TABLE_COL_LUID_ID);
             m_matrixLUIDColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_LUID);
             m_matrixLUIDColumn.BindDataTable(m_dataTableLUIDColumn);
 
-            m_dataTableItriColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITRI_ID, SboDataTableColumnType.Numeric);
+            m_dataTableItriColumn = m_stockLinesDataTable.Columns.Add(Definitions.DATA_TABLE_COL_ITRI_ID, SboDataTableColumnType.Float);
             m_dataTableItriColumn.Bind(Definitions.DATA_TABLE_COL_ITRI_ID);
             m_matrixItriColumn = m_matrixLines.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_ITRI);
             m_matrixItriColumn.BindDataTable(m_dataTableItriColumn);
 
-            m_dataTableSerialNumberColumn = m_serialNumbersDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_ID, SboDataTableColumnType.String);
+            m_dataTableSerialNumberColumn = m_serialNumbersDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_ID, SboDataTableColumnType.AlphaNumeric);
             m_dataTableSerialNumberColumn.Bind(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_ID);
             m_matrixSerialNumberColumn = m_matrixSerialNumbers.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_SERIAL_NUMBER);
             m_matrixSerialNumberColumn.BindDataTable(m_dataTableSerialNumberColumn);
 
-            m_dataTableSerialNumberLUIDColumn = m_serialNumbersDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_LUID_ID, SboDataTableColumnType.Numeric);
+            m_dataTableSerialNumberLUIDColumn = m_serialNumbersDataTable.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_LUID_ID, SboDataTableColumnType.Float);
             m_dataTableSerialNumberLUIDColumn.Bind(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_LUID_ID);
             m_matrixSerialNumberLUIDColumn = m_matrixSerialNumbers.Columns.Get<SboMatrixEditTextColumn>(Definitions.COLUMN_SERIAL_NUMBER_LUID);
             m_matrixSerialNumberLUIDColumn.BindDataTable(m_dataTableSerialNumberLUIDColumn);
@@ -784,7 +783,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_fmtProvGui.NumberFormat.NumberDecimalSeparator = StartUpValues.GetStartUpValuesForClient().DecimalsSeparator;
             m_fmtProvGui.NumberFormat.NumberGroupSeparator = StartUpValues.GetStartUpValuesForClient().ThousandsSeparator;
 
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Ole))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 m_fmtProvDb = conn.DbCultureInfo;
 
@@ -1012,7 +1011,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // with that status.
                             if (currentQuantitiesSelectedForAllQualityStatusesTogether.ContainsKey(qualityStatus) && localQuantitiesSumForEachQualityStatusInCurrentCollection[qualityStatus] > currentQuantitiesSelectedForAllQualityStatusesTogether[qualityStatus])
                             {
-                                this.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.TotalQuantityExceedsFreeQuantity", "The total entered quantity exceeds the free quantity (={0}) for quality status '{1}'.", SboStatusBarMessageTime.VeryLong, SboStatusBarMessageType.Error, currentQuantitiesSelectedForAllQualityStatusesTogether[qualityStatus], qualityStatus);
+                                this.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.TotalQuantityExceedsFreeQuantity", "The total entered quantity exceeds the free quantity (={0}) for quality status '{1}'.", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, currentQuantitiesSelectedForAllQualityStatusesTogether[qualityStatus], qualityStatus);
                                 e.Cancel = true;
                                 return;
                             }
@@ -1027,7 +1026,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // a free quantity of 8 fails on the second row.
                             if (currentQuantitiesSelectedForBatch.ContainsKey(currentKey) && currentQuantitiesSelectedForQualityStatus[currentKey] > currentQuantitiesSelectedForBatch[currentKey])
                             {
-                                this.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.TotalQuantityExceedsFreeQuantityForBatch", "The total entered quantity exceeds the free quantity (={0}) for batch ID '{1}' and quality status '{2}'.", SboStatusBarMessageTime.VeryLong, SboStatusBarMessageType.Error, currentQuantitiesSelectedForBatch[currentKey], itriKey, qualityStatus);
+                                this.Parent.SetStatusBarMessageLocalized("Sbo.AddOn.Error.TotalQuantityExceedsFreeQuantityForBatch", "The total entered quantity exceeds the free quantity (={0}) for batch ID '{1}' and quality status '{2}'.", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, currentQuantitiesSelectedForBatch[currentKey], itriKey, qualityStatus);
                                 e.Cancel = true;
                                 return;
                             }
@@ -1255,7 +1254,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             try
             {
-                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Ole))
+                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(conn);
                     m_itemInfo = itemProvider.GetCachedItemInfo(this.ItemCode);
@@ -1365,7 +1364,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // the fallback below.
                     if (this.BaseType == 13) // AR invoice
                     {
-                        correctionQueryBaseDocumentInfo = GetDeliveryLineInfoForInvoiceQuery(conn, SboObjectType.AR_Invoice, "INV1", SboObjectType.Delivery_Notes, "DLN1");
+                        correctionQueryBaseDocumentInfo = GetDeliveryLineInfoForInvoiceQuery(conn, SboObjectType.SalesInvoice, "INV1", SboObjectType.SalesDelivery, "DLN1");
                     }
                     else if (this.BaseType == 165)
                     {
@@ -1849,7 +1848,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_showSerialNumbers = true;
             // Single selection is needed so that a click on a row filters the serial grid by that
             // row's LUID.
-            m_matrixLines.SelectionMode = SboMatrixSelectionMode.SingleSelection;
+            m_matrixLines.SelectionMode = SboMatrixSelectionMode.Single;
             this.OnResize();
         }
 

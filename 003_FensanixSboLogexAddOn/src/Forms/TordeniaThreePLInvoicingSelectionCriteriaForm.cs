@@ -22,7 +22,7 @@ using System.Windows.Forms;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboForm(SboFormLoadType.Embedded, "TORDENIA_0050", "TORDENIA_0048")]
+	[SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0050", "TORDENIA_0048")]
 	public class TordeniaThreePLInvoicingSelectionCriteriaForm : SboForm
 	{
 		#region Controls
@@ -112,8 +112,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_invoicingPeriodTypeOptionButtonUserDataSource = UserDataSources.Add(Definitions.WEEKLY_OPTION_BUTTON_DATA_SOURCE_ID, 10);
 			m_generationTypeOptionButtonUserDataSource = UserDataSources.Add(Definitions.GENERATION_ADD_MODE_OPTION_BUTTON_DATA_SOURCE_ID, 10);
 
-			m_dateFromUserDataSource = UserDataSources.Add(Definitions.DATE_FROM_EDIT_TEXT_DATA_SOURCE_ID, SboUserDataSourceDataType.dt_DATE);
-			m_dateToUserDataSource = UserDataSources.Add(Definitions.DATE_TO_EDIT_TEXT_DATA_SOURCE_ID, SboUserDataSourceDataType.dt_DATE);
+			m_dateFromUserDataSource = UserDataSources.Add(Definitions.DATE_FROM_EDIT_TEXT_DATA_SOURCE_ID, SboUserDataSourceDataType.Date);
+			m_dateToUserDataSource = UserDataSources.Add(Definitions.DATE_TO_EDIT_TEXT_DATA_SOURCE_ID, SboUserDataSourceDataType.Date);
 
 			m_btnCancel = Controls.Add<SboButton>(Definitions.BTN_CANCEL_ID);
 			m_btnCancel.Location = new System.Drawing.Point(140, 540);
@@ -263,7 +263,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_grdCustomers.Size = new System.Drawing.Size(480, 360);
 			m_grdCustomers.Enabled = false;
 			m_grdCustomers.LocalizationKey = "Logex.AddOn.3PLInvoicingFormSelectionCriteria.GridCustomers";
-			m_grdCustomers.SelectionMode = SboGridSelectionMode.Multi;
+			m_grdCustomers.SelectionMode = SboGridSelectionMode.Auto;
 
 			m_generationTypeStaticText = Controls.Add<SboStaticText>(Definitions.GENERATION_TYPE_STATIC_TEXT_ID);
 			m_generationTypeStaticText.Location = new System.Drawing.Point(10, 472);
@@ -639,7 +639,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			IList<ThreePLInvoice> invoices;
 			// The connection is disposed before any invoice form is opened. The invoice list must
 			// therefore be fully read inside this block.
-			using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.LogexSbo, null, null))
+			using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
 			{
 				var invoicingProvider = new TordeniaThreePLInvoicingProvider(dbConnection);
 				invoices = invoicingProvider.GetInvoicesToGenerate(fromDate, toDate, selectedCustomerCodes);
@@ -760,7 +760,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			
 			string sqlQuery = string.Empty;
 
-			using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.LogexSbo, null, null))
+			using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
 			{
 				var invoicingProvider = new TordeniaThreePLInvoicingProvider(dbConnection);
 				sqlQuery = invoicingProvider.GetCustomersRequiring3PLInvoicingQuery(fromDate, toDate);

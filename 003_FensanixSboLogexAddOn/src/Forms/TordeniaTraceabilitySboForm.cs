@@ -1,21 +1,17 @@
-using Fensanix.Foundation.SboCompany;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Gui.Controls.Traceability;
-using Fensanix.Sbo.Logex.Gui.Events;
 using BoEventTypes = SAPbouiCOM.BoEventTypes;
 using Form = Fensanix.Foundation.WinGui.Sbo.Form;
-using Fensanix.Sbo.Logex.Gui.Forms;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     /// <summary>
     /// Hosts a Windows Forms traceability screen inside the system form of type "TORDENIA_0075".
     /// </summary>
-    [SboForm(SboFormLoadType.SboItemEvents, "TORDENIA_0075")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0075")]
     public class TordeniaTraceabilitySboForm : TordeniaDotNetContainerForm
     {
         /// <summary>

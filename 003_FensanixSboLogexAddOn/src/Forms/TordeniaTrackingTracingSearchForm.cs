@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Modal form whose controls come from the embedded srf resource. The control ids below must
     /// match that layout.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.modal, "TORDENIA_0017", "TORDENIA_0016", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaTrackingTracingSearchForm.srf")]
+    [SboFormAttribute(SboFormLoadType.XmlFile, "TORDENIA_0017", "TORDENIA_0016", SBOResourceFileName = @"Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaTrackingTracingSearchForm.srf")]
     public class TordeniaTrackingTracingSearchForm : SboForm
     {
         #region Definitions
@@ -122,44 +122,44 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
             {
-                FormMode = SboFormMode.fm_OK_MODE;
+                FormMode = SboFormMode.OK;
 
                 UserDataSources.Add(@"ItemDS", 50);
                 UserDataSources.Add(Definitions.USER_DATA_SOURCE_FROM_DATE, Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.Date);
                 UserDataSources.Add(Definitions.USER_DATA_SOURCE_TILL_DATE, Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.Date);
-                UserDataSources.Add(Definitions.TRACEABILITY_TYPE_USER_DATA_SOURCE_ID, Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.Integer);
+                UserDataSources.Add(Definitions.TRACEABILITY_TYPE_USER_DATA_SOURCE_ID, Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.LongNumber);
 
-                m_itemChooseFromList = ChooseFromLists.Add(Definitions.CFL_ITEMS_ID, SboBusinessObjectType.oItems, false);
+                m_itemChooseFromList = ChooseFromLists.Add(Definitions.CFL_ITEMS_ID, SboBusinessObjectType.Items, false);
 
                 // Builds the item filter. With no visible groups, only inventory items are
                 // offered. With one group it is InvntItem = Y AND group = key. With several it is
                 // InvntItem = Y AND (g0 OR g1 … OR gn-1).
                 if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
                 {
-                    m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.co_EQUAL, "Y", SboConditionReleationship.cr_AND);
+                    m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
 
                     if (LogexGuiData.GI.VisibleItemGroups.Count > 1)
                     {
                         // The first group carries the leading 1 and the last group the trailing 1,
                         // pairing around the OR chain. Example with groups A, B, C: A is added
                         // here, B by the loop and C below.
-                        m_itemChooseFromList.Conditions.Add(1, "ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.cr_OR, 0);
+                        m_itemChooseFromList.Conditions.Add(1, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.Or, 0);
                         // Runs only for the middle groups, index 1 to Count-2. With two groups it
                         // runs zero times.
                         for (int index = 1; index < LogexGuiData.GI.VisibleItemGroups.Count - 1; index++)
                         {
-                            m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.cr_OR);
+                            m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.Or);
                         }
-                        m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.cr_NONE, 1);
+                        m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.None, 1);
                     }
                     else
                     {
-                        m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.co_EQUAL, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
+                        m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString());
                     }
                 }
                 else
                 {
-                    m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.co_EQUAL, "Y");
+                    m_itemChooseFromList.Conditions.Add("InvntItem", SboConditionOperation.Equal, "Y");
                 }
 
                 m_txtItem = Controls.Get<SboEditText>(Definitions.TXT_ITEM_ID);
@@ -233,7 +233,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             catch (Exception ex)
             {
                 s_log.Debug(ex.Message, ex);
-                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.sy_FIVE_SECONDS, SboStatusBarMessageType.ERROR);
+                Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                 // On failure the error is logged and shown in the status bar for five seconds, and
                 // the click is cancelled.
                 e.Cancel = true;
@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             else
             {
                 // The bound text is parsed to a date, then converted to the SBO date form.
-                return SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(editText.Value));
+                return SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(editText.Value));
             }
         }
     }

@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// <summary>
     /// WaveWorkloadForm.
     /// </summary>
-    [SboForm(SboFormLoadType.OnDemand, "TORDENIA_0045", "TORDENIA_0045", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaWaveWorkloadForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0045", "TORDENIA_0045", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaWaveWorkloadForm.srf")]
     [SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "SA1405:DebugAssertMustProvideMessageText", Justification = "Reviewed.")]
     public class TordeniaWaveWorkloadForm : SboForm
     {
@@ -548,14 +548,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 base.Initialize();
 
                 // data sources
-                this.UserDataSources.Add(Definitions.USER_DATA_FROM_DUE_DATE, SboUserDataSourceDataType.ERP_Date);
+                this.UserDataSources.Add(Definitions.USER_DATA_FROM_DUE_DATE, SboUserDataSourceDataType.Date);
                 // Both date sources have to exist before the edit texts are bound to them further
                 // down.
-                this.UserDataSources.Add(Definitions.USER_DATA_TO_DUE_DATE, SboUserDataSourceDataType.ERP_Date);
+                this.UserDataSources.Add(Definitions.USER_DATA_TO_DUE_DATE, SboUserDataSourceDataType.Date);
 
                 // The filter and total fields all set AffectsFormMode to false, so typing in them
                 // keeps the form in OK mode.
-                this.FormMode = SboFormMode.Ok;
+                this.FormMode = SboFormMode.OK;
 
                 // get controls
                 this.m_txtFromDueDate = this.Controls.Get<SboEditText>(Definitions.EDIT_TEXT_FROMDUEDATE);
@@ -680,7 +680,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // The From date starts at today and the To date starts empty, so the first load
                 // lists waves due from today with no upper limit.
-                this.m_fromDueDate = SboHelperBase.ConvertDateToSboDate(DateTime.Today);
+                this.m_fromDueDate = SboHelper.ConvertDateToSboDate(DateTime.Today);
                 // The field shows the same date that the first LoadFormData call filters on.
                 this.m_txtFromDueDate.Value = SboHelper.ConvertDateToBoundEditTextValue(this.m_fromDueDate.Value);
                
@@ -788,7 +788,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Any failure, including a bad wave number conversion, is logged and reported on
                 // the status bar and is not rethrown to SBO.
                 s_log.Error("Error when opening waveworkload form", ex);
-                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.OpenDocumentsReportForm.Errors.OpenForm", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Failure, ex.Message);
+                this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.OpenDocumentsReportForm.Errors.OpenForm", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error, ex.Message);
             }            
         }
 
@@ -820,7 +820,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // An empty From field removes the lower bound of the filter.
             if (!string.IsNullOrEmpty(this.m_txtFromDueDate.Value) && !isLoading)
             {
-                this.m_fromDueDate = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(this.m_txtFromDueDate.Value));
+                this.m_fromDueDate = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(this.m_txtFromDueDate.Value));
             }
             else
             {
@@ -830,7 +830,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // An empty To field removes the upper bound of the filter.
             if (!string.IsNullOrEmpty(this.m_txtToDueDate.Value) && !isLoading)
             {
-                this.m_toDueDate = SboHelperBase.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(this.m_txtToDueDate.Value));
+                this.m_toDueDate = SboHelper.ConvertDateToSboDate(SboHelper.ConvertBoundEditTextValueToDate(this.m_txtToDueDate.Value));
                 // The To date is moved to the last second of its day so that waves due at any time
                 // on that day are included. For example, a To date of the 10th becomes the 10th at
                 // 23:59:59.
@@ -849,7 +849,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // this check. Only a To date on an earlier day than From is rejected.
                 if (this.m_toDueDate.Value.CompareTo(this.m_fromDueDate) == -1)
                 {
-                    this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaWaveWorkloadForm.Errors.DateTimeIncorrect", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Failure, "Incorrect timespan entered.");
+                    this.Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaWaveWorkloadForm.Errors.DateTimeIncorrect", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error, "Incorrect timespan entered.");
                     // A rejected range empties the matrix rather than keeping the rows of the
                     // previous range. The totals fields keep their earlier values.
                     this.ClearFormData();
@@ -928,7 +928,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // Load errors are logged only at Debug level. The user sees the raw exception
                 // message on the status bar.
                 s_log.Debug(ex.Message, ex);
-                this.Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Failure);
+                this.Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
             }
         }
         /// <summary>

@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     /// Form loaded from embedded resources; both identifiers are passed to the base form attribute
     /// as they stand.
     /// </summary>
-    [SboForm(SboFormLoadType.FromResources, "TORDENIA_0068", "TORDENIA_0060")]
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_0068", "TORDENIA_0060")]
     public class TordeniaWeighOrderForm : SboForm
     {
         /// <summary>
@@ -820,9 +820,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private void LoadFormData(TordeniaWeighOrder weighOrder, TordeniaDbConnection dbConn)
         {
             this.RefreshCurrentData(weighOrder, dbConn);
-            if ( FormMode != SboFormMode.fm_OK_MODE)
+            if ( FormMode != SboFormMode.OK)
             {
-                FormMode = SboFormMode.fm_OK_MODE;
+                FormMode = SboFormMode.OK;
             }
         }
 

@@ -18,7 +18,7 @@ using System.Windows.Forms;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
-	[SboFormAttribute(SboFormLoadType.LoadInMemory, "TORDENIA_0069")]
+	[SboFormAttribute(SboFormLoadType.GuiByCode, "TORDENIA_0069")]
 	public class TordeniaWeighOrdersForm : SboForm
 	{
 		#region Private fields
@@ -105,7 +105,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 			var xWeighOrdersMatrix = new SboXmlFormItem(xAction)
 			{
-				Type = SboFormItemType.Matrix,
+				Type = (int)SboControlType.Matrix,
 				Uid = Defs.WEIGH_ORDERS_GRID_ID,
 				Left = 10,
 				Top = 40,
@@ -115,18 +115,18 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			};
             
 			var xWeighOrdersMatrixColAction = new SboXmlMatrixColumnAction(xWeighOrdersMatrix, "add");
-			var xWeighOrdersMatrixCol1 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = "V_-1", Editable = 0 };
+			var xWeighOrdersMatrixCol1 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = "V_-1", Editable = 0 };
 			// Each DataBind names a data table column added above, so those column names and these
 			// bindings must be kept in step.
-			var xWeighOrdersMatrixCol2 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOCENTRY_COL_ID, Title = "Doc. number", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocEntry"), Width = 70, Editable = 0 };
-			var xWeighOrdersMatrixCol3 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DATE_COL_ID, Title = "Due date", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DueDate"), Width = 60, Editable = 0 };
-			var xWeighOrdersMatrixCol4 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_PRIORITY_COL_ID, Title = "Priority", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "Priority"), Width = 50, Editable = 0 };
-			var xWeighOrdersMatrixCol5 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_WEIGH_ROOM_COL_ID, Title = "Weighing room", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "WeighingRoomCode"), Width = 100, Editable = 0 };
-			var xWeighOrdersMatrixCol6 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOC_NUM_COL_ID, Title = "Prod. order", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocNum"), Width = 100, Editable = 0 };
-			var xWeighOrdersMatrixCol7 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_ITEMCODE_COL_ID, Title = "Item code", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "ItemCode"), Width = 90, Editable = 0 };
-			var xWeighOrdersMatrixCol8 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_ITEMNAME_COL_ID, Title = "Item name", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "ItemName"), Width = 170, Editable = 0 };
-			var xWeighOrdersMatrixCol9 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_STRATEGY_COL_ID, Title = "Weigh strategy", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "U_TORDENIA_WOST"), Width = 100, Editable = 0 };
-			var xWeighOrdersMatrixCol10 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = SboFormItemType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOCUMENT_STATUS_COL_ID, Title = "Status", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocStatus"), Width = 70, Editable = 0 };
+			var xWeighOrdersMatrixCol2 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOCENTRY_COL_ID, Title = "Doc. number", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocEntry"), Width = 70, Editable = 0 };
+			var xWeighOrdersMatrixCol3 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DATE_COL_ID, Title = "Due date", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DueDate"), Width = 60, Editable = 0 };
+			var xWeighOrdersMatrixCol4 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_PRIORITY_COL_ID, Title = "Priority", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "Priority"), Width = 50, Editable = 0 };
+			var xWeighOrdersMatrixCol5 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_WEIGH_ROOM_COL_ID, Title = "Weighing room", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "WeighingRoomCode"), Width = 100, Editable = 0 };
+			var xWeighOrdersMatrixCol6 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOC_NUM_COL_ID, Title = "Prod. order", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocNum"), Width = 100, Editable = 0 };
+			var xWeighOrdersMatrixCol7 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_ITEMCODE_COL_ID, Title = "Item code", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "ItemCode"), Width = 90, Editable = 0 };
+			var xWeighOrdersMatrixCol8 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_ITEMNAME_COL_ID, Title = "Item name", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "ItemName"), Width = 170, Editable = 0 };
+			var xWeighOrdersMatrixCol9 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_STRATEGY_COL_ID, Title = "Weigh strategy", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "U_TORDENIA_WOST"), Width = 100, Editable = 0 };
+			var xWeighOrdersMatrixCol10 = new SboXmlMatrixColumn(xWeighOrdersMatrixColAction) { Type = (int)SboControlType.EditText, Uid = Defs.WEIGH_ORDERS_GRID_DOCUMENT_STATUS_COL_ID, Title = "Status", DataBind = new SboXmlDataBind(true, Defs.WEIGH_ORDERS_DT_ID, "DocStatus"), Width = 70, Editable = 0 };
 
 			xWeighOrdersMatrix.LocalizationKey = "Logex.AddOn.WeighOrdersForm.WeighOrders";
 			this.Parent.ScreenLocalizer.LocalizeObject(xWeighOrdersMatrix);
@@ -139,7 +139,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// batch action as the matrix.
 			xWeighOrdersMatrix = new SboXmlFormItem(xAction)
 			{
-				Type = SboFormItemType.Button,
+				Type = (int)SboControlType.Button,
 				Uid = Defs.OK_BUTTON_ID,
 				Left = 10,
 				Top = newClientSize.Height - 35,

@@ -9,12 +9,10 @@ using System.Transactions;
 using SAPbouiCOM;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Identifiers;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -24,10 +22,10 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ButtonComboBox;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Foundation.SboGui.Controls.ComboBox.ChooseFromList;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using DataObjects = Fensanix.Foundation.Data.Sbo.DataObjects;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 #endregion
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
@@ -35,7 +33,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	/// <summary>
 	/// Logex Warehouse transfer request form
 	/// </summary>
-	[SboForm(SboFormLoadType.Sapb1Resource, "1250000940")]
+	[SboForm(SboFormLoadType.LogicOnly, "1250000940")]
 	public class TordeniaWhsTransferRequestForm : TordeniaPicklistProposalGeneratorFormBase
 	{
 		private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -164,7 +162,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// The transaction scope is completed even though only reading, so the read does not
 			// leave the ambient transaction rolled back.
 			using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				string selectStr = SboCommands.GetPickListTypes(connection.DbCultureInfo);
 				using (ISboRecordset records = SboRecordsetHelper.RunQuery(s_log, selectStr, connection))
@@ -207,9 +205,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					Int32 docEntryParam = Convert.ToInt32(DBDataSources.Get("OWTQ").GetValue("DocEntry", 0));
 					List<Int32> docEntries = new List<int>();
 					using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
-						string stmt = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.sot_WarehouseRequest, docEntryParam), connection.DbCultureInfo);
+						string stmt = SboCommands.GetQueryGetAllPickListProposalEntriesFromDocument(new DocumentRef(SboObjectType.StockTransferRequest, docEntryParam), connection.DbCultureInfo);
 						using (ISboRecordset records = SboRecordsetHelper.RunQuery(s_log, stmt, connection))
 						{
 							while (!records.EoF)
@@ -246,9 +244,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					Int32 docEntryParam = Convert.ToInt32(DBDataSources.Get("OWTQ").GetValue("DocEntry", 0));
 					List<Int32> docEntries = new List<int>();
 					using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+					using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 					{
-						string stmt = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.sot_WarehouseRequest, docEntryParam), connection.DbCultureInfo);
+						string stmt = SboCommands.GetQueryGetAllPickListEntriesFromDocument(new DocumentRef(SboObjectType.StockTransferRequest, docEntryParam), connection.DbCultureInfo);
 						using (ISboRecordset records = SboRecordsetHelper.RunQuery(s_log, stmt, connection))
 						{
 							while (!records.EoF)
@@ -298,7 +296,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// Proposals are generated only from a saved, open document: "O" status and update mode
 			// (no unsaved edits) are both required, otherwise the request is rejected with a
 			// status bar error.
-			if (ds.GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.sfm_Update)
+			if (ds.GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.Update)
 			{
 				Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
 				return;
@@ -327,14 +325,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				}
 			}
 			Collection<DocumentRef> documentRefCollection = new Collection<DocumentRef>();
-			documentRefCollection.Add(new DocumentRef(SboObjectType.sot_WarehouseRequest, docEntry));
+			documentRefCollection.Add(new DocumentRef(SboObjectType.StockTransferRequest, docEntry));
 
 			var ppCreationParamsCollection = new List<Int32>();
 			// All warehouses are handled inside one transaction scope, so if any warehouse lookup
 			// or generation throws, Complete is never reached and no proposals from this click are
 			// committed.
 			using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDatabase))
+			using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 			{
 				TordeniaPickListProposalProviderBase provider = new TordeniaPickListProposalProviderBase(connection);
 				TordeniaOseWarehouseProvider whsProvider = new TordeniaOseWarehouseProvider(connection);

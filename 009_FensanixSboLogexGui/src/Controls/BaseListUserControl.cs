@@ -316,6 +316,15 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             }
         }
 
+        /// <summary>
+        /// The business object of the row selected in the grid, or null when no row of type T is
+        /// selected.
+        /// </summary>
+        protected T GetSelectedBO<T>() where T : class
+        {
+            return m_bindingSourceBO.Current as T;
+        }
+
         protected void GridSelectionChanged(object sender, EventArgs e)
         {
             var boSelected = GetSelectedBO<SboBusinessObject>();

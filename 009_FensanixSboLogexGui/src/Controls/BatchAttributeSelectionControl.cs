@@ -99,7 +99,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
         private TableLayoutPanel m_tlp;
 
-        private Panel m_pnl;
+        private System.Windows.Forms.Panel m_pnl;
 
         private WinGui.Sbo.Label m_lblBBD;
 
@@ -497,7 +497,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 }
                 // Called after the loop so the caller receives the finished dictionary together
                 // with the row index it passed in.
-                m_callerForm.RefreshDataOnCloseChildForm(this, m_listOfBatchAttributesToSend, m_parentRowIndex);
+                m_callerForm.RefreshDataOnCloseChildForm(this, new object[] { m_listOfBatchAttributesToSend, m_parentRowIndex });
             }
         }
 
@@ -995,7 +995,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_colValueEntryOption = new DataGridViewTextBoxColumn();
             m_btnOk = new WinGui.Sbo.Button();
             m_tlp = new TableLayoutPanel();
-            m_pnl = new Panel();
+            m_pnl = new System.Windows.Forms.Panel();
             m_txtBBD = new WinGui.Sbo.TextBox();
             m_txtBatch2 = new WinGui.Sbo.TextBox();
             m_txtBatch = new WinGui.Sbo.TextBox();

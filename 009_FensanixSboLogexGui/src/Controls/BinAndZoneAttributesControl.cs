@@ -17,9 +17,6 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
     using Button = Foundation.WinGui.Sbo.Button;
     using ComboBox = Foundation.WinGui.Sbo.ComboBox;
     using DataGridView = Foundation.WinGui.Sbo.DataGridView;
-    using DataGridViewAutoSizeModeConstants = Foundation.WinGui.Sbo.Constants.DataGridViewAutoSizeModeConstants;
-    using DataGridViewEditModeConstants = Foundation.WinGui.Sbo.Constants.DataGridViewEditModeConstants;
-    using DataGridViewSelectionModeConstants = Foundation.WinGui.Sbo.Constants.DataGridViewSelectionModeConstants;
     using Label = Foundation.WinGui.Sbo.Label;
     using MessageBox = Foundation.WinGui.Sbo.MessageBox;
     using TextBox = Foundation.WinGui.Sbo.TextBox;

@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private Label m_lblPrice;
         private Label m_lblWeight;
         private Label m_lblVolume;
-        private PictureBox m_pbArrow;
+        private System.Windows.Forms.PictureBox m_pbArrow;
         private Label m_lblContainer;
         /// <summary>
         /// Raised when the arrow is clicked for a container with a DocEntry; carries form type
@@ -173,7 +173,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_lblWeight = new Label();
             m_lblVolume = new Label();
             m_lblContainer = new Label();
-            m_pbArrow = new PictureBox();
+            m_pbArrow = new System.Windows.Forms.PictureBox();
             m_tlpMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)m_pbArrow).BeginInit();
             SuspendLayout();

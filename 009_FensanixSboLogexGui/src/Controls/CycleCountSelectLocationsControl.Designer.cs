@@ -170,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             }
             else
             {
-                string query = SboCommands.GetAllItemGroups(connection.DbTool);
+                string query = Fensanix.Sbo.Logex.Gui.SboCommands.GetAllItemGroups(connection.DbTool);
 
                 using (var recordSet = SboRecordsetHelper.RunQuery(s_log, query, connection))
                 {
@@ -193,7 +193,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_cmbUser.Items.Clear();
             m_cmbUser.Items.Add(new ComboBoxItemCodeName("", ""));
 
-            string query = SboCommands.GetQueryGetUser(true, connection.DbCultureInfo);
+            string query = Fensanix.Sbo.Logex.Gui.SboCommands.GetQueryGetUser(true, connection.DbCultureInfo);
 
             using (var recordSet = SboRecordsetHelper.RunQuery(s_log, query, connection))
             {

@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.WinGui.Sbo;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls
 {

@@ -147,7 +147,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             // connection.
             if (m_listOfLocationImages != null && m_listOfLocationImages.Count > 0)
             {
-                using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Seasonal))
+                using(TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     RefreshData(connection);
                 }

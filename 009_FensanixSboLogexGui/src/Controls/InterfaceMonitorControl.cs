@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         public override void LoadData(TordeniaDbConnection connection)
         {
             // All loads use this AppDb connection, which is disposed when the block ends.
-            using (TordeniaDbConnection connection2 = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+            using (TordeniaDbConnection connection2 = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 //Show only active record types
                 LoadInterfaceTypeCombo(connection2);
@@ -284,7 +284,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         /// <param name="e">e</param>
         private void m_btnRefresh_Click(object sender, EventArgs e)
         {
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 // The refresh uses the filter values currently on screen, with its own connection.
                 this.LoadInterfaceMonitor(connection);
@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         switch (interfaceType)
                         {
                             case "15":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -348,7 +348,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 break;
                             case "15_2":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -359,7 +359,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 break;
                             case "20":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -370,7 +370,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 break;
                             case "TORDENIA_INVT":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -383,7 +383,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                             case "TORDENIA_MVHE":
                                 if (direction == "E")
                                 {
-                                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                     {
                                         TordeniaInventoryProvider clsInventoryProvider = new TordeniaInventoryProvider(connection);
                                         clsInventoryProvider.ExportStockMove(linkedDocEntry.Value, docEntry);
@@ -473,7 +473,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 break;
                             case "WA.PLHE":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -485,7 +485,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 break;
                             case "TORDENIA_ASND":
 
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "I")
                                     {
@@ -496,7 +496,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 break;
                             case "TT_DECS":
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                                 {
                                     if (direction == "E")
                                     {
@@ -520,7 +520,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         // filter values, so the reprocessed row can leave the list if its status
                         // no longer matches.
                         MessageBox.Show(LocalizerHelper.GetMessage(this.ScreenLocalizer, "Logex.AddOn.InterfaceMonitor.Reprocessed"));
-                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             LoadInterfaceMonitor(connection);
                         }
@@ -566,7 +566,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             {
                 string interfaceType = Convert.ToString(m_grdInterface.CurrentRow.Cells[interfaceTypeCodeDataGridViewComboBoxColumn.Index].Value);
                 string filePath;
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AppDb))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaConfigProvider configProvider = new TordeniaConfigProvider(connection);
                     TordeniaConfig config;

@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             // The connection passed in is not used. This opens its own FoundationOld connection,
             // which is disposed once both loads finish.
-            using (TordeniaDbConnection privateConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.FoundationOld))
+            using (TordeniaDbConnection privateConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 // The combo column gets its code list before the rows are bound, so each
                 // ProcessType code is shown by its translation as soon as the grid fills. A code

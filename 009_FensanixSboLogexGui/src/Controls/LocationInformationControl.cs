@@ -75,10 +75,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         itemHeader = LocalizerHelper.GetMessage(ScreenLocalizer, "Logex.AddOn.LocationInformationControl.LblItemHeaderProductionLine");
                         quantityHeader = LocalizerHelper.GetMessage(ScreenLocalizer, "Logex.AddOn.LocationInformationControl.LblQuantityHeaderProductionLine");
                         break;
-                    case TordeniaLocationImageTypes.Silo1:
-                    case TordeniaLocationImageTypes.Silo2:
-                    case TordeniaLocationImageTypes.Silo3:
-                    case TordeniaLocationImageTypes.Silo4:
+                    case TordeniaLocationImageTypes.Silo25:
+                    case TordeniaLocationImageTypes.Silo50:
+                    case TordeniaLocationImageTypes.Silo75:
+                    case TordeniaLocationImageTypes.Silo100:
                         locationTypeName = LocalizerHelper.GetMessage(ScreenLocalizer, "Logex.AddOn.LocationInformationControl.LblSilo");
                         itemHeader = LocalizerHelper.GetMessage(ScreenLocalizer, "Logex.AddOn.LocationInformationControl.LblItemHeaderSilo");
                         quantityHeader = LocalizerHelper.GetMessage(ScreenLocalizer, "Logex.AddOn.LocationInformationControl.LblQuantityHeaderSilo");

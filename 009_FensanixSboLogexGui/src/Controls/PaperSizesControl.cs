@@ -11,6 +11,7 @@ using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls
 {

@@ -13,7 +13,6 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.Sbo;
-using Fensanix.Sbo.Logex.Gui.SDKWrappers;
 using System.Globalization;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls

@@ -6,7 +6,6 @@ using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls
@@ -283,7 +282,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
             // The test runs the script against the live business database. The using block
             // disposes the connection even when compilation or the script throws.
-            using( TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.SboDatabase ) )
+            using( TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection( TordeniaDbConnectionType.Sbo ) )
             {
                 try
                 {

@@ -211,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             // extension handler, which loads the parameter values and queues the property, but it
             // must not report a user change.
             m_lockChange = true;
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Aasa, null, null))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
             {
                 try
                 {
@@ -278,7 +278,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             this.m_txtFilter.Text = "";
             if (m_cmbExtension.SelectedItem != null)
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Aasa, null, null))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     m_propertyParameterValues.SetData(((ComboBoxItemCodeName)m_cmbExtension.SelectedItem).Code, ((ComboBoxItemCodeName)m_cmbProperty.SelectedItem).Code);
                     // The parameter set is held in a static on the provider, so it must be
@@ -346,7 +346,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             String parameterSetItem = GetCurrentParameterSet();
             if (form.ShowDialogUsing(parameterSetItem) == System.Windows.Forms.DialogResult.OK)
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Aasa, null, null))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
                 {
                     // This reselects the set named in the code above and reloads the extensions.
                     // The new set, when named, is selected afterwards and triggers a second

@@ -10,7 +10,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.FensanixValues;
+using static Fensanix.Foundation.FensanixValues;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data.Generators.CycleCountController;
 using Fensanix.Foundation.CommonUI;

@@ -64,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         #region Load
         private void FillComboBoxes()
         {
-            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.CommonData))
+            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetItemStorageLocationTypes(), dbConnection))
                 {
@@ -163,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             if (m_cmbAssignedPutAwayZone.SelectedItem == null)
                 return;
 
-            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.CommonData))
+            using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 TordeniaLinkLocationPutAwayZone putAwayZone = new TordeniaOseStorageLocationProvider(dbConnection).GetNewPutAwayZone(m_oseBaseLocationObject);
                 putAwayZone.PutAwayZone = ((ComboBoxItemCodeName)m_cmbAssignedPutAwayZone.SelectedItem).Code;

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Fensanix.Foundation.DataBinding;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Foundation.WinGui.AddOn;
-using Fensanix.Foundation.WinGui.DataBinding;
 using Fensanix.Foundation.WinGui.Sbo;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls

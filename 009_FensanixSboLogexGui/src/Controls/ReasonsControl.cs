@@ -13,6 +13,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 	using System.ComponentModel;
 	using System.Reflection;
 	using System.Windows.Forms;
+	using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 	/// <summary>
 	/// Control for managing reason codes.

@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 try
                 {
                     string formKeyForRouteGridDetail;
-                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         TordeniaRouteProvider routeProvider = new TordeniaRouteProvider(dbConn);
                         TordeniaContainerProvider containerProvider = new TordeniaContainerProvider(dbConn);
@@ -256,7 +256,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private static string RouteDetailHeader(int routeDocEntry)
         {
             var result = "";
-            using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+            using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(db);
                 TordeniaRouteProvider provider = new TordeniaRouteProvider(db);
@@ -515,7 +515,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             using (TransactionScope sc = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaRouteProvider provider = new TordeniaRouteProvider(dbConn);
                     provider.UpdateBO(m_route, false, false);
@@ -753,7 +753,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             {
                 using (new CursorHelper(Cursors.WaitCursor))
                 {
-                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+                    using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         // The connection is closed before the refresh and before the events fire,
                         // as RemoveSelectedLines requires of its caller.
@@ -889,7 +889,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                             }
 
-                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
                                 TordeniaRouteProvider provider = new TordeniaRouteProvider(dbConn);
                                 provider.UpdateBO(m_route, false, false);
@@ -902,7 +902,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                             // the destination's.
                             List<PicklistAndOrProposalItem> picklistAndOrProposalItems = new List<PicklistAndOrProposalItem>(m_grdRouteLines.Rows.Count);
 
-                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Regular))
+                            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                             {
                                 var commandProvider = new TordeniaCommandProviderInternal(dbConn);
                                 string query = SboCommands.GetQueryGetRouteTordeniaWhsCode(m_route.DocEntry, dbConn.DbTool);

@@ -175,7 +175,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             // SSCC.
             m_txtLuid.Text = m_luid.ToString() + " - " + m_sscc;
 
-            using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.AddOn))
+            using (TordeniaDbConnection dbCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 TordeniaItemAllConnectionsProvider iP = new TordeniaItemAllConnectionsProvider(dbCon);
                 m_itemInfo = iP.GetCachedItemInfo(m_itemCode);

@@ -127,7 +127,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_txtItemCode.Text = m_itemCode;
             // A null luid shows only the separator and the SSCC.
             m_txtLuid.Text = m_luid + " - " + m_sscc;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Cached))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 var itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(dbConnection);
                 m_itemInfo = itemAllConnectionsProvider.GetCachedItemInfo(m_itemCode);
@@ -158,7 +158,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             //check whether it was already set by stock transfer
             if (m_allowedSerialNumbersList == null || m_allowedSerialNumbersList.Count == 0)
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Diapi))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string serialNumberQuery = SboCommands.GetQueryGetSerialNumbersToConsume(m_itemCode, m_itriKey, m_luid, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset salesLogexSerialNumbers = SboRecordsetHelper.RunQuery(s_log, serialNumberQuery, dbConnection, null))

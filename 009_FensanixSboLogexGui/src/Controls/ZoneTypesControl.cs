@@ -9,6 +9,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.WinGui.Sbo;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls
 {

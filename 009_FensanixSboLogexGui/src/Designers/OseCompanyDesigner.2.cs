@@ -7,17 +7,12 @@ using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.CommonUI;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Foundation.ConfigurationClasses.BusinessObjects;
-using Fensanix.Foundation.ConfigurationClasses.Provider;
-using Fensanix.Sbo.Logex.Gui.Objects;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Data.Sbo.ViewObjects;
-using Fensanix.Foundation.Data.Sbo.SboGeneratedConstants.UserTables;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using System.Globalization;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 
@@ -35,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 
         // Clearing first lets this loader run again without duplicating entries.
         m_cmbPickingForProductionController.Items.Clear();
-        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
         {
           TordeniaExtensionProvider extensionProvider = new TordeniaExtensionProvider(dbConnection);
 
@@ -73,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         m_cmbBestBeforeDateGeneratorProduction.BeginUpdate();
 
         m_cmbBestBeforeDateGeneratorProduction.Items.Clear();
-        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
         {
           TordeniaExtensionProvider extensionProvider = new TordeniaExtensionProvider(dbConnection);
 
@@ -110,7 +105,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         // null when the choice is committed.
         m_cmbAdditionalExpensesGenerator.Items.Add(new ComboBoxItemCodeName("", ""));
 
-        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
         {
           TordeniaExtensionProvider extensionProvider = new TordeniaExtensionProvider(dbConnection);
 
@@ -160,7 +155,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         m_cmbDefaultReleasedQualityStatusReception.Items.Clear();
         m_cmbQualityStatusReturnableItems.Items.Clear();
 
-        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
         {
           TordeniaQualityStatusProvider qualityStatusProvider = new TordeniaQualityStatusProvider(dbConnection);
           using (TordeniaGetAllQualityStatusesView qualityStatusView = qualityStatusProvider.GetAllQualityStatusesView())
@@ -230,13 +225,13 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
     /// Fills any report combo with the localized reports of one report type and selects the report
     /// whose key equals currentReportKey.
     /// </summary>
-    private void LoadReportsComboBox(ComboBox comboBox, String reportType, int? currentReportKey)
+    private void LoadReportsComboBox(System.Windows.Forms.ComboBox comboBox, String reportType, int? currentReportKey)
     {
       try
       {
         comboBox.BeginUpdate();
         comboBox.Items.Clear();
-        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
         {
           TordeniaReportProvider reportProvider = new TordeniaReportProvider(dbConnection);
 
@@ -303,7 +298,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
     {
       // This loads the single SSCC range row shown on screen and keeps it in m_sscc for later
       // edits.
-      using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.COMPANY, null, null))
+      using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
       {
         TordeniaSSCCProvider sscc = new TordeniaSSCCProvider(dbConnection);
         m_sscc = sscc.GetFirstBO();
@@ -457,7 +452,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
           using (CursorHelper.Wait())
           {
             m_historyConfigControl.ScreenLocalizer = ParentContainer.ScreenLocalizer;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
             {
               m_historyConfigControl.LoadData(dbConnection);
             }
@@ -471,7 +466,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
           using (CursorHelper.Wait())
           {
             m_workflowsControl.ScreenLocalizer = ParentContainer.ScreenLocalizer;
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
             {
               m_workflowsControl.LoadData(dbConnection);
             }
@@ -486,7 +481,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         {
           m_archivingControl.SboAddOn = SboAddOn;
           m_archivingControl.ScreenLocalizer = ParentContainer.ScreenLocalizer;
-          using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.COMPANY, null, null))
+          using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Sbo, null, null))
           {
             m_archivingControl.LoadData(dbConnection);
           }

@@ -3,12 +3,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
     using System;
     using System.Transactions;
     using Fensanix.Foundation;
-    using Fensanix.Foundation.Agents;
-    using Fensanix.Foundation.Constants;
-    using Fensanix.Foundation.Data.Common.Providers.Providers;
     using Fensanix.Foundation.Data.Sbo;
-    using Fensanix.Foundation.Data.Sbo.Common;
-    using Fensanix.Foundation.Data.Sbo.TordeniaDbMaster;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Providers.Generics;
     using Fensanix.Foundation.WinGui;
@@ -114,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         {
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Main))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaSSCCProvider ssccProv = new TordeniaSSCCProvider(dbConnection);
 

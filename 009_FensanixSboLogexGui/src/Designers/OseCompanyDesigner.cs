@@ -9,20 +9,12 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 
 	using Fensanix.Foundation.CommonUI;
 	using Fensanix.Foundation.Data;
-	using Fensanix.Foundation.Data.Common;
-    using Fensanix.Foundation.Data.SboSis;
     using Fensanix.Foundation.Data.Sbo;
 	using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 	using Fensanix.Foundation.Data.Sbo.Providers;
-	using Fensanix.Foundation.Gui.Sbo;
-	using Fensanix.Foundation.Localization;
-	using Fensanix.Foundation.Localization.Sbo;
 	using Fensanix.Foundation.WinGui.Sbo;
-    using Fensanix.SboSis.Foundation.Common.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
-	using Fensanix.Sbo.Logex.Data.Sbo;
-    using Fensanix.Sbo.Logex.Gui.ExternalApplication;
 
 	public partial class OseCompanyDesigner : OseBaseDesigner
 	{

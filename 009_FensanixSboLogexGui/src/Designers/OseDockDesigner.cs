@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                 // here directly. Otherwise a checkbox already matching IsPickLocation would leave
                 // the sequence controls in their old state.
                 SetPickLocationVisibilityControls(TordeniaOseDock.IsPickLocation);
-                using (TordeniaDbConnection sboDi = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaWmsDb))
+                using (TordeniaDbConnection sboDi = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaCycleCountProviderBase cycleCountProviderBase = new TordeniaCycleCountProviderBase(sboDi);
 

@@ -38,7 +38,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 			{
 				this.m_chbActive.Checked = TordeniaOseMovableLocation.IsActive;
 				
-				using (var webServiceConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DataTransferService, null, null))
+				using (var webServiceConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
 				{
 					TordeniaCycleCountProviderBase provider = new TordeniaCycleCountProviderBase(webServiceConn);
 

@@ -45,7 +45,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 				m_chbActive.Checked = TordeniaOsePackingLine.IsActive;
 				this.m_chbBlockStockFromBeingUsedOnProposal.Checked = TordeniaOsePackingLine.BlockStockFromBeingUsedOnProposal;
 
-				using (var webServiceConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DataTransferService, null, null))
+				using (var webServiceConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
 				{
 					TordeniaCycleCountProviderBase provider = new TordeniaCycleCountProviderBase(webServiceConn);
 

@@ -141,7 +141,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 this.m_cmbUom.BeginUpdate();
-                using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.StandardQueryDbConnection, null, null))
+                using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Default, null, null))
                 {
                     var query = SboCommands.GetAllUom(dbConnection.DbTool);
                     using (var dbRes = Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunQuery(s_log, query, dbConnection, null))
@@ -202,7 +202,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
         {
             if (m_cmbCommandType.SelectedItem != null)
             {
-                using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.MasterDataDbConnection, null, null))
+                using (var dbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Default, null, null))
                 {
                     Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseScaleCommand line = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseScaleProvider(dbConnection).GetNewScaleCommandLine(this.TordeniaOseScale);
                     this.SetDataIntoScaleCommandLine(line);

@@ -92,7 +92,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                 this.m_cmbStorageLocationLogisticCarriers.BeginUpdate();
                 this.m_cmbStorageLocationReturnableItems.BeginUpdate();
                 this.m_cmbLostAndFound.BeginUpdate();
-                using (TordeniaDbConnection tordeniaDbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.FENSANIX, null, null))
+                using (TordeniaDbConnection tordeniaDbConnection = Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(Foundation.Data.Sbo.TordeniaDbConnectionType.Default, null, null))
                 using (var locations = new TordeniaOseStorageLocationProvider(tordeniaDbConnection).GetActiveStorageLocations(
                     this.TordeniaOseWarehouse.Code))
                 {

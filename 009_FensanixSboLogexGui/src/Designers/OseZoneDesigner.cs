@@ -48,7 +48,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
             this.FillComboboxWithItems();
             m_cbCanBeDestinationForPicking.Checked = TordeniaOseZone.IsDestinationForPicking;
             m_cbUseForZonePicking.Checked = TordeniaOseZone.UseForZonePicking;
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Common))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 // The code and zone flag must be set before LoadData, and IsZone starts as false
                 // in the designer.
@@ -119,7 +119,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
             System.Windows.Forms.Cursor parentFormCursor = System.Windows.Forms.Cursor.Current;
             using (new CursorHelper(System.Windows.Forms.Cursors.WaitCursor))
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Common))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaZoneTypeProvider zoneTypeProvider = new TordeniaZoneTypeProvider(dbConn);
                     try
@@ -169,7 +169,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 
         private void m_btnAdd_Click(object sender, EventArgs e)
         {
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Common))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 TordeniaOseZoneProvider provider = new TordeniaOseZoneProvider(dbConn);
                 TordeniaLinkZoneZoneType item = provider.GetNewLinkedZoneType(TordeniaOseZone);

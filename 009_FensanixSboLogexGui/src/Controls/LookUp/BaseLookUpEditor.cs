@@ -184,11 +184,11 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                 // value instead of the key.
                 if ((objType == 17) || (objType == 20) || (objType == 22))
                 {
-                    LogexGuiData.GI.SboAddOn.ShowSystemForm((SboObjectType)objType, SboObjectType.Unknown, m_description, false);
+                    LogexGuiData.GI.SboAddOn.ShowSystemForm((SboObjectType)objType, default(SboObjectType), m_description, false);
                 }
                 else
                 {
-                    LogexGuiData.GI.SboAddOn.ShowSystemForm((SboObjectType)objType, SboObjectType.Unknown, m_key, false);
+                    LogexGuiData.GI.SboAddOn.ShowSystemForm((SboObjectType)objType, default(SboObjectType), m_key, false);
                 }
             }
 

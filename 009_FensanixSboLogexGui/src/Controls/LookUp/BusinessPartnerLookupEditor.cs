@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             InitializeComponent();
             // Setting ObjType goes through the base setter, which clears Key and Description, so a
             // key must be assigned after construction.
-            base.ObjType = ((int)SboObjectType.Customer).ToString();
+            base.ObjType = ((int)SboObjectType.BusinessPartner).ToString();
             this.m_descriptionColumnName = "CardName";
             this.m_keyColumnName = "CardCode";
 

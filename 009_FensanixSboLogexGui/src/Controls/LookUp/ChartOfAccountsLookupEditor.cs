@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
         {
             InitializeComponent();
             // Goes through the base setter, which clears Key and Description.
-            ObjType = ((int)SboObjectType.ChartOfAccounts).ToString();
+            ObjType = ((int)SAPbobsCOM.BoObjectTypes.oChartOfAccounts).ToString();
             m_descriptionColumnName = "AcctName";
             m_keyColumnName = "AcctCode";
 

@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             // Line lookup makes the search return a line number, and BuildText then shows
             // "DocNum(DocEntry-LineNum)". Leave also looks up again while LineNum is null.
             IsForLineLookup = true;
-            ObjType = ((int)SboObjectType.Document).ToString();
+            ObjType = ((int)SboObjectType.SalesOrder).ToString();
             // The description column is the document number, so DocNum reads Description and
             // DocEntry reads Key.
             this.m_descriptionColumnName = "DocNum";

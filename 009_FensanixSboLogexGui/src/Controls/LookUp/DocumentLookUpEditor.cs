@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             InitializeComponent();
             // Goes through the base setter, which clears Key and Description, so a document must
             // be assigned after construction.
-            ObjType = ((int)SboObjectType.Document).ToString();
+            ObjType = ((int)SboObjectType.SalesOrder).ToString();
             this.m_descriptionColumnName = "DocNum";
             this.m_keyColumnName = "DocEntry";
 

@@ -15,9 +15,9 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.WinGui.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Foundation = Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Data;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
 {
@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
 
             DialogResult result = DialogResult.None;
 
-            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DIApi))
+            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 string query = GetQuery(conn.DbCultureInfo, conn.DbTool);
 
@@ -333,9 +333,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             {
                 // The three document types share one grid key, which is split only into header and
                 // line variants.
-                case (int)SAP.SAPbobsCOM.BoObjectTypes.oOrders:
-                case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
-                case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
+                case (int)SAPbobsCOM.BoObjectTypes.oOrders:
+                case (int)SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
+                case (int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
                     {
                         if (this.m_isLookUpForLine)
                         {
@@ -349,7 +349,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                         break;
                     }
 
-                case (int)SAP.SAPbobsCOM.BoObjectTypes.oChartOfAccounts:
+                case (int)SAPbobsCOM.BoObjectTypes.oChartOfAccounts:
                     {
                         this.m_dgvSearch.LocalizationKey = "Logex.AddOn.LookUpSearchScreen.Grid.ChartOfAccount";
                         break;
@@ -402,13 +402,13 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             {
                 switch (resourceKey)
                 {
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oOrders:
+                    case (int)SAPbobsCOM.BoObjectTypes.oOrders:
                         return SboCommands.GetQueryGetLookupDocumentLines(this.m_searchKey, "ORDR", "RDR1", this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
+                    case (int)SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
                         return SboCommands.GetQueryGetLookupDocumentLines(this.m_searchKey, "OPDN", "PDN1", this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
+                    case (int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
                         return SboCommands.GetQueryGetLookupDocumentLines(this.m_searchKey, "OPOR", "POR1", this.m_whereClause, dbCulture);
                     default:
                         throw new FensanixException(FensanixErrors.NotSupportedObjectTypeForLineLookUp(s_log, Convert.ToString(this.m_objType)));
@@ -418,23 +418,23 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             {
                 switch (resourceKey)
                 {
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
+                    case (int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders:
                         return SboCommands.GetQueryGetLookupDocuments(this.m_searchKey, "OPOR", this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oOrders:
+                    case (int)SAPbobsCOM.BoObjectTypes.oOrders:
                         return SboCommands.GetQueryGetLookupDocuments(this.m_searchKey, "ORDR", this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
+                    case (int)SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes:
                         return SboCommands.GetQueryGetLookupDocuments(this.m_searchKey, "OPDN", this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oItems:
+                    case (int)SAPbobsCOM.BoObjectTypes.oItems:
                         // Only the item query receives forceLookUp and the database tool.
                         return SboCommands.GetQueryGetLookupItems(this.m_searchKey, this.m_whereClause, this.m_forceLookUp, dbCulture, dbTool);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oBusinessPartners:
+                    case (int)SAPbobsCOM.BoObjectTypes.oBusinessPartners:
                         return SboCommands.GetQueryGetLookupBusinessPartner(this.m_searchKey, this.m_whereClause, dbCulture);
 
-                    case (int)SAP.SAPbobsCOM.BoObjectTypes.oChartOfAccounts:
+                    case (int)SAPbobsCOM.BoObjectTypes.oChartOfAccounts:
                         return SboCommands.GetQueryGetLookupChartOfAccount(this.m_searchKey, this.m_whereClause, dbCulture, dbTool);
 
                     default:

@@ -6,7 +6,6 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
     using Fensanix.Foundation.Globalization;
-    using Fensanix.Foundation.Globalization.Enums;
     using Fensanix.Foundation.SboGui.Controls;
     using Fensanix.Foundation.SboGui.Forms;
     using Fensanix.Foundation.WinGui;
@@ -15,7 +14,6 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
-    using Fensanix.Sbo.Logex.Gui.Forms.Production;
 
     partial class MultiProductionLineConsumeInputStop
     {

@@ -22,8 +22,6 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Foundation.Globalization;
-    using Fensanix.Foundation.Globalization.Enums;
-    using Fensanix.Foundation.Localization;
     using Fensanix.Foundation.SboGui;
     using Fensanix.Foundation.SboGui.Controls;
     using Fensanix.Foundation.SboGui.Forms;
@@ -35,7 +33,6 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
-    using Fensanix.Sbo.Logex.Gui.Forms.Production;
     using Form = System.Windows.Forms.Form;
     using MessageBox = Fensanix.Foundation.WinGui.Sbo.MessageBox;
 
@@ -140,7 +137,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
             ParentFormAsFensanixWinGuiForm.FormClosed += new FormClosedEventHandler(this.OnFormClosed);
             Collection<int> prodOrderDocEntries = RefreshProdOrderGrid();
 
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transaction))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 string query = SboCommands.GetMissingTimeRegistrationsForProduction(prodOrderDocEntries, dbConnection.DbTool);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
@@ -207,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
 
             try
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transaction))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(dbConnection);
 
@@ -1249,7 +1246,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
             {
                 // Open chosen production order form in SAP.
                 int prodOrderDocNum = Convert.ToInt32(m_grdProdOrders[m_grdProdOrders_ProdOrderDocNum.Index, e.RowIndex].Value);
-                m_sboAddOn.ShowSystemForm(SboObjectType.BoProductionOrder, SboObjectType.NotSet, prodOrderDocNum);
+                m_sboAddOn.ShowSystemForm(SboObjectType.ProductionOrders, default(SboObjectType), prodOrderDocNum);
                 DoMinimizeIfNeeded();
             }
         }
@@ -1275,7 +1272,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
 
                 if (!m_listOfItemInfos.ContainsKey(itemCode))
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transaction))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(dbConnection);
                         m_listOfItemInfos.Add(itemCode, itemProvider.GetCachedItemInfo(itemCode));
@@ -1335,7 +1332,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
         {
             TordeniaDictionary<string, SerialNumberDetails> serialNumbers = new TordeniaDictionary<string, SerialNumberDetails>();
 
-            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Transaction))
+            using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
                 int currentItemProdDocEntry = Convert.ToInt32(m_grdProdOrders.CurrentRow.Cells[m_grdProdOrders_ProdOrderDocEntry.Index].Value);
                 string rowProdLineCode = Convert.ToString(m_grdProdOrders.CurrentRow.Cells[m_grdProdOrders_ProdLineCode.Index].Value);

@@ -99,7 +99,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                 {
                     // Rebuilt on every show so the flags follow the current line setup.
                     m_listOfProductionLinesWithMultipleStartedOrders = new Collection<string>();
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         TordeniaOseProductionLineProvider provider = new TordeniaOseProductionLineProvider(dbConnection);
                         using (ISboRecordset resultRecordset = provider.GetActiveProductionLines(LogexGuiData.GI.VisibleSboWarehouses.Keys))
@@ -168,7 +168,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
             string prodLineCode = Convert.ToString(m_cmbProductionLine.SelectedValue);
             try
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Data))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string sql = SboCommands.GetQueryGetNonClosedProdOrders(prodLineCode, null, LogexGuiData.GI.VisibleItemGroups.Keys, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset resultRecordset = SboRecordsetHelper.RunQuery(s_log, sql, dbConnection))
@@ -242,11 +242,11 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         TordeniaProductionOrderProvider prodOrderprovider = new TordeniaProductionOrderProvider(sboCon);
                         TordeniaProductionOrder prodOrder = prodOrderprovider.GetBO(prodOrderDocEntry);
                         // The row may be stale. Re-reading inside the transaction and requiring
-                        // Planned plus production status R turns a concurrent change into an error
+                        // Planned plus production status Planned turns a concurrent change into an error
                         // instead of a double release.
-                        if (prodOrder.Status != SboProductionOrderStatus.Planned || prodOrder.ProductionStatus != TordeniaProductionStatusCodes.R)
+                        if (prodOrder.Status != SboProductionOrderStatus.Planned || prodOrder.ProductionStatus != TordeniaProductionStatusCodes.Planned)
                         {
-                            throw new FensanixException(Foundation.Data.Sbo.FensanixErrors.BusinessObjectChangedByOtherUser(s_log, Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrder.ToString(), prodOrderDocEntry.ToString()));
+                            throw new FensanixException(Foundation.Data.Sbo.FensanixErrors.BusinessObjectChangedByOtherUser(s_log, Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrders.ToString(), prodOrderDocEntry.ToString()));
                         }
                         prodOrder.Status = SboProductionOrderStatus.Released;
                         prodOrderprovider.UpdateBO(prodOrder);
@@ -280,11 +280,11 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         using (TordeniaProductionOrder prodOrder = prodOrderprovider.GetBO(prodOrderDocEntry))
                         {
                             // Starting is allowed only for a released order whose production
-                            // status is R or C.
+                            // status is Planned or Closed.
                             if (prodOrder.Status != SboProductionOrderStatus.Released ||
-                                (prodOrder.ProductionStatus != TordeniaProductionStatusCodes.R && prodOrder.ProductionStatus != TordeniaProductionStatusCodes.C))
+                                (prodOrder.ProductionStatus != TordeniaProductionStatusCodes.Planned && prodOrder.ProductionStatus != TordeniaProductionStatusCodes.Closed))
                             {
-                                throw new FensanixException(Foundation.Data.Sbo.FensanixErrors.BusinessObjectChangedByOtherUser(s_log, Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrder.ToString(), prodOrderDocEntry.ToString()));
+                                throw new FensanixException(Foundation.Data.Sbo.FensanixErrors.BusinessObjectChangedByOtherUser(s_log, Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrders.ToString(), prodOrderDocEntry.ToString()));
                             }
                             // On single-order lines any active order blocks the start. The
                             // exception also leaves the scope uncompleted.
@@ -373,7 +373,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
 		     // The ERP order form is opened by document number, read from the visible DocNum
 		     // column.
 		     int prodOrderDocNum = Convert.ToInt32(m_grdProdOrders[m_grdProdOrders_ProdOrderDocNum.Index, e.RowIndex].Value);
-		     m_sboAddOn.ShowSystemForm(Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrder, Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.None, prodOrderDocNum, false);
+		     m_sboAddOn.ShowSystemForm(Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.ProductionOrders, default(Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType), prodOrderDocNum, false);
 		     // Runs only after the ERP form was asked to open.
 		     this.DoMinimizeIfNeeded();
 		 }

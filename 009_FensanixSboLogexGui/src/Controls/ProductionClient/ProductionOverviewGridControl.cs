@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -18,11 +17,9 @@ using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
-using Fensanix.Sbo.Logex.Data.Common;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Gui.Properties;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Sbo.Logex.Gui.AddOn;
 using DataGridView = Fensanix.Foundation.WinGui.Sbo.DataGridView;
 
 namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
@@ -43,9 +40,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
         private Fensanix.Foundation.WinGui.Sbo.Button m_btnRefresh;
         private Fensanix.Foundation.WinGui.Sbo.Button m_btnClose;
         private DataGridView m_grdProdLineOverview;
-        private Panel panel1;
+        private System.Windows.Forms.Panel panel1;
         private Fensanix.Foundation.WinGui.Label m_lblOverviewProduction;
-        private Panel panel2;
+        private System.Windows.Forms.Panel panel2;
         private DataGridView m_grdLinedUpItems;
         private Fensanix.Foundation.WinGui.Sbo.Button m_btnDetail;
         private BindingSource m_tordeniaTankOverviewBindingSource;
@@ -130,7 +127,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
         {
             try
             {
-                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.System))
+                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     // Only items and warehouses in the visible item groups and warehouses of
                     // LogexGuiData are queried.
@@ -202,7 +199,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
         {
             try
             {
-                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.System))
+                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string query = SboCommands.GetQueryGetTankOverview(false, tordeniaDbConnection.DbCultureInfo, tordeniaDbConnection.DbTool);
 
@@ -381,7 +378,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
             // order number parses as an integer, the same rows that keep their arrow image.
             if (e.ColumnIndex == m_grdProdLineOverview_LinkArrow.Index && m_sboAddOn != null && int.TryParse(Convert.ToString(m_grdProdLineOverview[m_grdProdLineOverview_ProdOrderDocNum.Index, e.RowIndex].Value), out productionOrderDocNum))
             {
-                m_sboAddOn.ShowSystemForm(SboObjectType.oProductionOrders, SboObjectType.NotSet, productionOrderDocNum, false);
+                m_sboAddOn.ShowSystemForm(SboObjectType.ProductionOrders, default(SboObjectType), productionOrderDocNum, false);
                 DoMinimizeIfNeeded();
             }
         }

@@ -29,13 +29,14 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Galdebex;
 using SAPbouiCOM;
+using DataTable = System.Data.DataTable;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     /// <summary>
     /// The Open Purchase Order Lines form Class
     /// </summary>    
-    [SboForm(SboFormLoadType.OnStart, "PAR_OPOL", SBOResourceFileName = "Fensanix.Sbo.Logex.Galdebex.AddOnPlugin.Forms.ParOpenPurchaseOrderLinesForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "PAR_OPOL", SBOResourceFileName = "Fensanix.Sbo.Logex.Galdebex.AddOnPlugin.Forms.ParOpenPurchaseOrderLinesForm.srf")]
     public class ParOpenPurchaseOrderLinesForm : SboForm, IFormXmlProcessor
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
@@ -159,7 +160,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_rectHeight = ((SboControl) Controls.Get<SboRectangle>("RECT_SL")).Height;
 
             // The form opens in add mode.
-            FormMode = SboFormMode.FormMode_ADD;
+            FormMode = SboFormMode.Add;
         }
 
         /// <summary>
@@ -264,7 +265,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // return or exception before scope.Complete discards them together.
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SAPHana2))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         dbConnection.Open();
                         IList<TordeniaSelectReportForm.ReportParams> reportParams = new Collection<TordeniaSelectReportForm.ReportParams>();
@@ -304,7 +305,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             Parent.AddUserForm(openAsnForm);
 
                             var selectReportForm = new TordeniaSelectReportForm(Parent, null);
-                            selectReportForm.ReportType = SelectReportType.OpenASNBarcodes;
+                            selectReportForm.ReportType = SelectReportType.PurchaseLUReports;
                             selectReportForm.ReportsParams = reportParams;
                             Parent.AddUserForm(selectReportForm);
                         }
@@ -410,7 +411,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
 
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SAPHana2))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     dbConnection.Open();
                     // Get data from Database
@@ -560,7 +561,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SAPHana2))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     dbConnection.Open();
                     // Get data from Database
@@ -739,7 +740,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private void InitDueDateFromEDT()
         {
             m_dueDateFromEDT = new DueDateFromEDT(this);
-            UserDataSources.Add(m_dueDateFromEDT.UserDataSourceId, SboUserDataSourceDataType.DataTypeDate);
+            UserDataSources.Add(m_dueDateFromEDT.UserDataSourceId, SboUserDataSourceDataType.Date);
             m_dueDateFromEDT.SboEditText.BindToUserDataSource(m_dueDateFromEDT.UserDataSourceId);
             m_dueDateFromEDT.SboEditText.FocusLost += SboEditText_FocusLost;
         }
@@ -747,7 +748,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private void InitDueDateToEDT()
         {
             m_dueDateToEDT = new DueDateToEDT(this);
-            UserDataSources.Add(m_dueDateToEDT.UserDataSourceId, SboUserDataSourceDataType.DataTypeDate);
+            UserDataSources.Add(m_dueDateToEDT.UserDataSourceId, SboUserDataSourceDataType.Date);
             m_dueDateToEDT.SboEditText.BindToUserDataSource(m_dueDateToEDT.UserDataSourceId);
             m_dueDateToEDT.SboEditText.FocusLost += SboEditText_FocusLost;
         }

@@ -15,52 +15,37 @@ using System.Timers;
 using System.Transactions;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Fensanix.Foundation.CrystalReports;
-using Fensanix.Foundation.Data.Common;
-using Fensanix.Foundation.Data.RestApiClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Common;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.SboCommonCore;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
-using Fensanix.Foundation.Reporting.Sbo;
-using Fensanix.Foundation.Reporting.Sbo.Common.DataObjects;
-using Fensanix.Foundation.Reporting.Sbo.Crystal;
-using Fensanix.Foundation.Reporting.Sbo.Crystal.DataObjects;
-using Fensanix.Foundation.Reporting.Sbo.Crystal.Enums;
-using Fensanix.Foundation.Reporting.Sbo.Providers;
 using Fensanix.Foundation.SboGui;
-using Fensanix.Foundation.SboGui.Collections.Generics;
 using Fensanix.Foundation.SboGui.Controls;
-using Fensanix.Foundation.SboGui.Controls.Layouts;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Controls.Matrix.Columns;
 using Fensanix.Foundation.SboGui.Data;
-using Fensanix.Foundation.SboGui.Data.Generics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.ExternalIntegration;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOn.Forms;
-using Fensanix.Sbo.Logex.AddOn.ThreePlInvoicing.Stages;
 using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Externalntegration;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Externalntegration.Messages;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.ModelGeneration.Definitions.Objects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Reports.Crystal.LogisticProcess;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Gui;
-using Fensanix.Sbo.Logex.Integrations.ProductionOrder;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
 using Fensanix.Sbo.Logex.Shared.Enums;
+using ReasonInfo = Fensanix.Sbo.Logex.Data.DataObjects.ReasonInfo;
+using FolioNumbering = Fensanix.Sbo.Logex.Data.DataObjects.FolioNumbering;
+using LogisticUnitGoodsReceipt = Fensanix.Sbo.Logex.Data.DataObjects.LogisticUnitGoodsReceipt;
+using QualityValueInfo = Fensanix.Sbo.Logex.Data.DataObjects.QualityValueInfo;
 using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.AddOnPlugin
@@ -80,7 +65,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 		{
 			get
 			{
-				return MenuCreatorPriority.Second;
+				return MenuCreatorPriority.Standard;
 			}
 		}
 
@@ -352,91 +337,91 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 				{
 					switch ((ExternalMessageTypes)int.Parse(matches[0].Groups[1].Value))
 					{
-						case ExternalMessageTypes.TordeniaAuditTrailSearchForm:
+						case ExternalMessageTypes.TordeniaAuditTrailSearch:
 							CreateForm<TordeniaAuditTrailSearchForm>(message, TordeniaFormFactory.Me.CreateTordeniaAuditTrailSearchForm);
 							break;
-                        case ExternalMessageTypes.TordeniaAdvanceInventoryLocking:
+                        case ExternalMessageTypes.CreateTordeniaAdvanceInventoryLocking:
 							CreateForm<TordeniaAdvanceInventoryLockingForm>(message, TordeniaFormFactory.Me.CreateTordeniaAdvanceInventoryLockingForm);
 							break;
-						case ExternalMessageTypes.TordeniaLockedQuantityForm:
+						case ExternalMessageTypes.TordeniaLockedQuantity:
 							CreateForm<TordeniaLockedQuantityForm, ExternalIntegrationRequestForLockedQuantity>(message, new Func<string, int?, string, TordeniaLockedQuantityForm>(TordeniaFormFactory.Me.CreateTordeniaLockedQuantityForm));
 							break;
-                        case ExternalMessageTypes.TordeniaContainerManagementForm:
+                        case ExternalMessageTypes.TordeniaContainerManagement:
 					        CreateForm<TordeniaContainerManagementForm, ExternalIntegrationRequestForContainerManagement>(message, new Func<SboForm, int?, TordeniaContainerType?, TordeniaContainerManagementForm>(TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm));
                             break;
-                        case ExternalMessageTypes.TordeniaCreateReserveInvoicesFromPickListsForm:
+                        case ExternalMessageTypes.TordeniaReserveInvoicesFromPickLists:
 							CreateForm<TordeniaCreateReserveInvoicesFromPickLists>(message, TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm);
 							break;
-						case ExternalMessageTypes.TordeniaGeneratedPickListProposalForm:
+						case ExternalMessageTypes.TordeniaGeneratedPickListProposal:
 							CreateForm<TordeniaGeneratedPickListProposalForm, ExternalIntegrationRequestForGeneratedPicklistProposal>(message, new Func<SboForm, bool, ArchiveUse?, IList<int>, IList<int>, TordeniaGeneratedPickListProposalForm>(TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm));
 							break;
-                        case ExternalMessageTypes.TordeniaCycleCountTordeniaSerialNumbersForm:
+                        case ExternalMessageTypes.TordeniaCycleCountTordeniaSerialNumbers:
 							CreateForm<TordeniaCycleCountTordeniaSerialNumbersForm>(message, TordeniaFormFactory.Me.CreateTordeniaCycleCountTordeniaSerialNumbersForm);
 							break;
-						case ExternalMessageTypes.TordeniaGoogleMapsRouteForm:
+						case ExternalMessageTypes.TordeniaGoogleMapsRoute:
 							CreateForm(message, TordeniaFormFactory.Me.CreateTordeniaGoogleMapsRouteForm);
 							break;
-						case ExternalMessageTypes.TordeniaInventoryReportForm:
+						case ExternalMessageTypes.TordeniaInventoryReport:
 							CreateForm<TordeniaInventoryReportForm, ExternalIntegrationRequestForInventoryReport>(message, new Func<SboForm, InventoryReportParams, TordeniaInventoryReportForm>(TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm));
 							break;
-						case ExternalMessageTypes.TordeniaKPIReportSelectionCriteriaForm:
+						case ExternalMessageTypes.TordeniaKPIReportSelectionCriteria:
 							CreateForm<TordeniaKPIReportSelectionCriteriaForm>(message, TordeniaFormFactory.Me.CreateTordeniaKPIReportSelectionCriteriaForm);
 							break;
-						case ExternalMessageTypes.TordeniaManualInterfacingForm:
+						case ExternalMessageTypes.TordeniaManualInterfacing:
 							CreateForm<TordeniaManualInterfacingForm>(message, TordeniaFormFactory.Me.CreateTordeniaManualInterfacingForm);
 							break;
-						case ExternalMessageTypes.TordeniaMoveForm:
+						case ExternalMessageTypes.TordeniaMove:
 							CreateForm<TordeniaMoveForm>(message, TordeniaFormFactory.Me.CreateTordeniaMoveForm);
 							break;
-						case ExternalMessageTypes.TordeniaMoveOrderForm:
+						case ExternalMessageTypes.TordeniaMoveOrder:
 							CreateForm<TordeniaMoveOrderForm, ExternalIntegrationRequestWithKey>(message, new Func<SboForm, int?, TordeniaMoveOrderForm>(TordeniaFormFactory.Me.CreateTordeniaMoveOrderForm));
 							break;
-						case ExternalMessageTypes.TordeniaOpenASNLinesForm:
+						case ExternalMessageTypes.TordeniaOpenASNLines:
 							CreateForm<TordeniaOpenASNLinesForm>(message, TordeniaFormFactory.Me.CreateTordeniaOpenASNLinesForm);
 							break;
-						case ExternalMessageTypes.TordeniaOpenDocumentsReportForm:
+						case ExternalMessageTypes.TordeniaOpenDocumentsReport:
 							CreateForm<TordeniaOpenDocumentsReportForm>(message, TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm);
 							break;
-						case ExternalMessageTypes.TordeniaPickListProposalForm:
+						case ExternalMessageTypes.TordeniaPickListProposal:
 							CreateForm<TordeniaPickListProposalForm, ExternalIntegrationRequestForPicklistProposal>(message, new Func<SboForm, ArchiveUse?, int, TordeniaPickListProposalForm>(TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm));
 							break;
-						case ExternalMessageTypes.TordeniaPickListForm:
+						case ExternalMessageTypes.TordeniaPickList:
 							CreateForm<TordeniaPickListForm, ExternalIntegrationRequestForPicklist>(message, new Func<SboForm, ArchiveUse?, int, TordeniaPickListForm>(TordeniaFormFactory.Me.CreateTordeniaPickListForm));
 							break;
-						case ExternalMessageTypes.TordeniaPicklistProposalManagerForm:
+						case ExternalMessageTypes.TordeniaPicklistProposalManager:
 							CreateForm<TordeniaPicklistProposalManagerForm, ExternalIntegrationRequestForPicklistProposalManager>(message, new Func<SboForm, PicklistProposalManagerParams, TordeniaPicklistProposalManagerForm>(TordeniaFormFactory.Me.CreateTordeniaPicklistProposalManagerForm));
 							break;
-						case ExternalMessageTypes.TordeniaOpenSalesOrderForm:
+						case ExternalMessageTypes.TordeniaOpenSalesOrder:
 							CreateForm<TordeniaOpenSalesOrderForm>(message, TordeniaFormFactory.Me.CreateTordeniaOpenSalesOrderForm);
 							break;
-						case ExternalMessageTypes.TordeniaProductionOrderStepListForm:
+						case ExternalMessageTypes.TordeniaProductionOrderStepList:
 							CreateForm<TordeniaProductionOrderStepListForm>(message, TordeniaFormFactory.Me.CreateTordeniaProductionOrderStepListForm);
 							break;
-						case ExternalMessageTypes.TordeniaRouteTemplateForm:
+						case ExternalMessageTypes.TordeniaRouteTemplate:
 							CreateForm<TordeniaRouteTemplateForm>(message, TordeniaFormFactory.Me.CreateTordeniaRouteTemplateForm);
 							break;
-						case ExternalMessageTypes.TordeniaRouteDetailForm:
+						case ExternalMessageTypes.TordeniaRouteDetail:
 							CreateForm<TordeniaRouteDetailForm, ExternalIntegrationRequestWithKey>(message, new Func<SboForm, int?, TordeniaRouteDetailForm>(TordeniaFormFactory.Me.CreateTordeniaRouteDetailForm));
 							break;
-						case ExternalMessageTypes.TordeniaRouteDetailCustomerDetailsForm:
+						case ExternalMessageTypes.TordeniaRouteDetailCustomerDetails:
 							CreateForm<TordeniaRouteDetailCustomerDetailsForm>(message, TordeniaFormFactory.Me.CreateTordeniaRouteDetailCustomerDetailsForm);
 							break;
-						case ExternalMessageTypes.TordeniaCycleCountProcessingForm:
+						case ExternalMessageTypes.TordeniaCycleCountProcessing:
 							CreateForm(message, TordeniaFormFactory.Me.CreateTordeniaCycleCountProcessingForm);
 							break;
-						case ExternalMessageTypes.TordeniaSerialNumberPoolManagementForm:
+						case ExternalMessageTypes.TordeniaSerialNumberPoolManagement:
 							CreateForm<TordeniaSerialNumberPoolManagementForm>(message, TordeniaFormFactory.Me.CreateTordeniaSerialNumberPoolManagementForm);
 							break;
-						case ExternalMessageTypes.TordeniaStockAllocationForm:
+						case ExternalMessageTypes.TordeniaStockAllocation:
 							CreateForm<TordeniaStockAllocationForm>(message, TordeniaFormFactory.Me.CreateTordeniaStockAllocationForm);
 							break;
-						case ExternalMessageTypes.TordeniaWaveWorkloadForm:
+						case ExternalMessageTypes.TordeniaWaveWorkload:
 							CreateForm<TordeniaWaveWorkloadForm>(message, TordeniaFormFactory.Me.CreateTordeniaWaveWorkloadForm);
 							break;
-						case ExternalMessageTypes.TordeniaThreePLInvoicingForm:
+						case ExternalMessageTypes.TordeniaThreePLInvoicingSelectionCriteria:
 							CreateForm<TordeniaThreePLInvoicingSelectionCriteriaForm>(message, TordeniaFormFactory.Me.CreateTordeniaThreePLInvoicingSelectionCriteriaForm);
 							break;
-						case ExternalMessageTypes.TordeniaWeighOrderForm:
+						case ExternalMessageTypes.TordeniaWeighOrder:
 							CreateForm<TordeniaWeighOrderForm, ExternalIntegrationRequestWithKey>(message, new Func<SboForm, int?, TordeniaWeighOrderForm>(TordeniaFormFactory.Me.CreateTordeniaWeighOrderForm));
 							break;
 						case ExternalMessageTypes.TordeniaOseForm:
@@ -445,18 +430,15 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 						case ExternalMessageTypes.TordeniaTraceability:
 							CreateForm<ExternalIntegrationRequestForTraceability, TraceabilityReportParams>(message, TordeniaFormFactory.Me.CreateTordeniaTraceabilityForm);
 							break;
-						case ExternalMessageTypes.TordeniaProductionOverviewForm:
+						case ExternalMessageTypes.TordeniaProductionOverview:
 							CreateForm(message, TordeniaFormFactory.Me.CreateTordeniaProductionOverviewForm);
 							break;
-						case ExternalMessageTypes.TordeniaRoutePlanning:
+						case ExternalMessageTypes.TordeniaCreateRoutePlanning:
 							CreateForm(message, TordeniaFormFactory.Me.CreateRoutePlanningForm);
 							break;
-						case ExternalMessageTypes.TordeniaInterfaceMonitorForm:
+						case ExternalMessageTypes.TordeniaInterfaceMonitor:
 						    CreateForm(message, TordeniaFormFactory.Me.CreateTordeniaInterfaceMonitorForm);
 						    break;
-                        case ExternalMessageTypes.TordeniaRoutePlanningSearchForm:
-                            CreateForm(message, TordeniaFormFactory.Me.CreateRoutePlanningForm);
-                            break;
 					}
 				}
 				else
@@ -695,7 +677,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
             }
 		    else
 		    {
-		        reqParams.GroupBy = InventoryReportGroupByParameter.ItemTotal;
+		        reqParams.GroupBy = InventoryReportGroupByParameter.Item;
 		    }
 
             return openForm(null, reqParams);
@@ -950,22 +932,22 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 				using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
 				{
 					AddOn.SboConnection.EnlistTransaction(Transaction.Current);
-					this.AddOn.AddUpdateUserPermission("TORDENIA_PR", "Fensanix", null, SboUserPermissionOptions.CannotBeRemoved); // Fensanix main menu
+					this.AddOn.AddUpdateUserPermission("TORDENIA_PR", "Fensanix", null, SboUserPermissionOptions.FullNone); // Fensanix main menu
 					this.AddOn.AddUpdateUserPermission("TORDENIA_OS", "Organization structure", "TORDENIA_0053", parentUserPermission: "TORDENIA_PR");  //OS
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PRINT_RPT", "Print reception logistic unit reports", "TORDENIA_0014", parentUserPermission: "TORDENIA_PR"); //Print reports
 					this.AddOn.AddUpdateUserPermission("TORDENIA_INV_RPT", "Inventory reports selection criteria", "TORDENIA_0002", parentUserPermission: "TORDENIA_PR"); //Select Criteria
 					this.AddOn.AddUpdateUserPermission("TORDENIA_INV_RPT_DTL", "Inventory report detail", "TORDENIA_0001", parentUserPermission: "TORDENIA_PR"); //Inventory Report
 					this.AddOn.AddUpdateUserPermission("TORDENIA_INV_QS", "Change quality status", "TORDENIA_0015", parentUserPermission: "TORDENIA_PR"); //Change quality status
-					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_TEMP", "Route templates", "TORDENIA_0006", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //Route Templates
+					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_TEMP", "Route templates", "TORDENIA_0006", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //Route Templates
 					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_GEN", "Route generation", "TORDENIA_0003", parentUserPermission: "TORDENIA_PR"); //Route Generation
-					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_DETAIL", "Route detail", "TORDENIA_0004", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //Route Detail
+					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_DETAIL", "Route detail", "TORDENIA_0004", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //Route Detail
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PLPR_GEN", "Picklist proposal generation", "TORDENIA_0008", parentUserPermission: "TORDENIA_PR"); //Picklist Proposal generation
                     this.AddOn.AddUpdateUserPermission("TORDENIA_GEN_PLPR_DETAIL", "Generated Picklist proposal detail", "TORDENIA_0019", parentUserPermission: "TORDENIA_PR"); //Generated Picklist Proposal Detail
-                    this.AddOn.AddUpdateUserPermission("TORDENIA_PLPR_DETAIL", "Picklist proposal detail", "TORDENIA_0009", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //Picklist Proposal Detail
-					this.AddOn.AddUpdateUserPermission("TORDENIA_PL_DETAIL", "Picklist detail", "TORDENIA_0010", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //Picklist
+                    this.AddOn.AddUpdateUserPermission("TORDENIA_PLPR_DETAIL", "Picklist proposal detail", "TORDENIA_0009", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //Picklist Proposal Detail
+					this.AddOn.AddUpdateUserPermission("TORDENIA_PL_DETAIL", "Picklist detail", "TORDENIA_0010", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //Picklist
 					this.AddOn.AddUpdateUserPermission("TORDENIA_OPEN_DOC", "Open documents", "TORDENIA_0011", parentUserPermission: "TORDENIA_PR"); //Open Documents Report
-					this.AddOn.AddUpdateUserPermission("TORDENIA_MOVE", "Move", "TORDENIA_0012", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //Move
-					this.AddOn.AddUpdateUserPermission("TORDENIA_PRD_STEP_LIST", "Production order step list", "TORDENIA_0016", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); //List Of Production Order Steps
+					this.AddOn.AddUpdateUserPermission("TORDENIA_MOVE", "Move", "TORDENIA_0012", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //Move
+					this.AddOn.AddUpdateUserPermission("TORDENIA_PRD_STEP_LIST", "Production order step list", "TORDENIA_0016", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); //List Of Production Order Steps
 					this.AddOn.AddUpdateUserPermission("TORDENIA_TRACKING_SEARCH", "Tracking Tracing Search", "TORDENIA_0017", parentUserPermission: "TORDENIA_PR"); //Tracking Tracing Search
 					this.AddOn.AddUpdateUserPermission("TORDENIA_RT_PLN_CUS_DTL", "Route planning customer details", "TORDENIA_0005", parentUserPermission: "TORDENIA_PR"); //Route Planning
 					this.AddOn.AddUpdateUserPermission("TORDENIA_OPN_SALE_ORD", "Open Sales Orders", "TORDENIA_0018", parentUserPermission: "TORDENIA_PR"); //List Of Open Sales Orders
@@ -975,27 +957,27 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PRD_MAN", "Production manager", "TORDENIA_0025", parentUserPermission: "TORDENIA_PR"); //Production Overview
 					this.AddOn.AddUpdateUserPermission("TORDENIA_CC_SLOC", "Cycle count select location", "TORDENIA_0026", parentUserPermission: "TORDENIA_PR"); //Cycle count
 					this.AddOn.AddUpdateUserPermission("TORDENIA_CC_PROC", "Cycle count processing", "TORDENIA_0027", parentUserPermission: "TORDENIA_PR"); //Cycle count processing
-					this.AddOn.AddUpdateUserPermission("TORDENIA_APTYPE", "Adjust packaging quantity", "TORDENIA_0028", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // Adjust packaging quantity
+					this.AddOn.AddUpdateUserPermission("TORDENIA_APTYPE", "Adjust packaging quantity", "TORDENIA_0028", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // Adjust packaging quantity
 					this.AddOn.AddUpdateUserPermission("TORDENIA_AMLOCK", "Adjust manual locking", "TORDENIA_0029", parentUserPermission: "TORDENIA_PR"); // Adjust Manual Locking
 					this.AddOn.AddUpdateUserPermission("TORDENIA_MINT", "Manual interfacing", "TORDENIA_0034", parentUserPermission: "TORDENIA_PR"); // Manual Interfacing
-					this.AddOn.AddUpdateUserPermission("TORDENIA_MO", "Move order", "TORDENIA_0035", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // Move order
-					this.AddOn.AddUpdateUserPermission("TORDENIA_CONT", "Container", "TORDENIA_0040", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // Container
-					this.AddOn.AddUpdateUserPermission("TORDENIA_AIL", "Advance inventory locking", "TORDENIA_0041", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // Advance inventory locking
+					this.AddOn.AddUpdateUserPermission("TORDENIA_MO", "Move order", "TORDENIA_0035", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // Move order
+					this.AddOn.AddUpdateUserPermission("TORDENIA_CONT", "Container", "TORDENIA_0040", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // Container
+					this.AddOn.AddUpdateUserPermission("TORDENIA_AIL", "Advance inventory locking", "TORDENIA_0041", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // Advance inventory locking
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PSSCC", "Print SSCC", "TORDENIA_0042", parentUserPermission: "TORDENIA_PR"); // Print SSCC
 					this.AddOn.AddUpdateUserPermission("TORDENIA_CBBDOB", "Change BBD on batch", "TORDENIA_0044", parentUserPermission: "TORDENIA_PR"); //Change BBD on batch
 					this.AddOn.AddUpdateUserPermission("TORDENIA_WAWOLF", "Wave report form", "TORDENIA_0045", parentUserPermission: "TORDENIA_PR"); //Wave report form
 					this.AddOn.AddUpdateUserPermission("TORDENIA_CHSBOB", "Change Batch2 on batch", "TORDENIA_0046", parentUserPermission: "TORDENIA_PR"); //Change Batch2 on batch
 					this.AddOn.AddUpdateUserPermission("TORDENIA_CHBATT", "Change batch attributes", "TORDENIA_0048", parentUserPermission: "TORDENIA_PR"); //Change batch attributes
 					this.AddOn.AddUpdateUserPermission("TORDENIA_STSE", "Stock selection", "TORDENIA_0049", parentUserPermission: "TORDENIA_PR"); //Stock selection
-					this.AddOn.AddUpdateUserPermission("TORDENIA_CCPS", "Cycle count Tordenia serial numbers", "TORDENIA_0051", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // CCPS
+					this.AddOn.AddUpdateUserPermission("TORDENIA_CCPS", "Cycle count Tordenia serial numbers", "TORDENIA_0051", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // CCPS
 					this.AddOn.AddUpdateUserPermission("TORDENIA_KPIR", "KPI Report selection criteria", "TORDENIA_0052", parentUserPermission: "TORDENIA_PR"); //Select Criteria
 					this.AddOn.AddUpdateUserPermission("TORDENIA_3PL_INV", "3PL invoicing selection criteria", "TORDENIA_0050", parentUserPermission: "TORDENIA_PR"); //Select Criteria
 					this.AddOn.AddUpdateUserPermission("TORDENIA_AISE", "Alternate items selection", "TORDENIA_0060", parentUserPermission: "TORDENIA_PR"); //Alternate Items Select form
 					this.AddOn.AddUpdateUserPermission("TORDENIA_SEPR", "Select printer form", "TORDENIA_0061", parentUserPermission: "TORDENIA_PR"); //Fensanix WMS - select printer
-					this.AddOn.AddUpdateUserPermission("TORDENIA_SA", "Stock allocation form", "TORDENIA_0062", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR"); // Stock allocation form
+					this.AddOn.AddUpdateUserPermission("TORDENIA_SA", "Stock allocation form", "TORDENIA_0062", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR"); // Stock allocation form
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PPMSC", "Picklist proposal manager selection criteria", "TORDENIA_0064", parentUserPermission: "TORDENIA_PR"); //Select Criteria
 					this.AddOn.AddUpdateUserPermission("TORDENIA_PPM", "Picklist proposal manager", "TORDENIA_0063", parentUserPermission: "TORDENIA_PR"); // Picklist proposal manager
-                    this.AddOn.AddUpdateUserPermission("TORDENIA_ASN", "Container", "TORDENIA_OPEN_ASNL", SboUserPermissionOptions.CannotBeRemoved, parentUserPermission: "TORDENIA_PR");
+                    this.AddOn.AddUpdateUserPermission("TORDENIA_ASN", "Container", "TORDENIA_OPEN_ASNL", SboUserPermissionOptions.FullNone, parentUserPermission: "TORDENIA_PR");
                     this.AddOn.AddUpdateUserPermission("TORDENIA_PEMO","Perform move form","TORDENIA_0043",parentUserPermission:"TORDENIA_PR");//Perform move form
                     this.AddOn.AddUpdateUserPermission("TORDENIA_TRREP", "Traceability Report", "TORDENIA_0075", parentUserPermission: "TORDENIA_PR");
 
@@ -1193,7 +1175,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 
 			if (!e.ItemEventArgs.BeforeAction)
 			{
-				if (e.ItemEventArgs.EventType == SboItemEventType.MenuClick)
+				if (e.ItemEventArgs.EventType == SboItemEventType.MENU_CLICK)
 				{
 					switch (e.ItemEventArgs.FormType)
 					{
@@ -1217,7 +1199,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 							break;
 					}
 				}
-				else if (e.ItemEventArgs.EventType == SboItemEventType.ChooseFromListAfter)
+				else if (e.ItemEventArgs.EventType == SboItemEventType.CHOOSE_FROM_LIST)
 				{
 					switch (e.ItemEventArgs.FormType)
 					{
@@ -1616,7 +1598,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 							reportParams.ItemCodeFrom = m_rightClickItemCode;
 							reportParams.ItemCodeTo = m_rightClickItemCode;
                             reportParams.SboWarehouses = LogexGuiData.GI.VisibleSboWarehouses.Keys;
-                            reportParams.GroupBy = InventoryReportGroupByParameter.ItemTotal;
+                            reportParams.GroupBy = InventoryReportGroupByParameter.Item;
 
 							TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(currentForm, reportParams);
 						}

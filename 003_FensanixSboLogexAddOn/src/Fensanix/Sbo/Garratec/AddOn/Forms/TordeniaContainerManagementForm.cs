@@ -22,13 +22,13 @@ using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
-using Fensanix.Sbo.Garratec.Data;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects.Convertors;
-using Fensanix.Sbo.Garratec.Data.ImportExport.Files;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.ImportExport.Files;
+using Fensanix.Sbo.Logex.Data.Providers;
 
-namespace Fensanix.Sbo.Garratec.AddOn.Forms
+namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
     public partial class TordeniaContainerManagementForm : SboForm
     {
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Garratec.AddOn.Forms
         {
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboAddOn))
+                using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string selectCmd = SboCommands.GetAllLinesNotLinkedToOpenContainer(listOfdocEntries, listOfReserveInvoiceDocEntries, CurrentContainer.DocEntry, this.m_typeComboBox.Selected.Value, dbConnection.DbTool);
 
@@ -158,7 +158,7 @@ namespace Fensanix.Sbo.Garratec.AddOn.Forms
             {
                 // Ok mode is kept as it is. Any other mode becomes DataChanged, so the new rows
                 // count as unsaved.
-                if (FormMode != SboFormMode.Ok)
+                if (FormMode != SboFormMode.OK)
                 {
                     FormMode = SboFormMode.DataChanged;
                 }
@@ -354,7 +354,7 @@ namespace Fensanix.Sbo.Garratec.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboAddOn))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         var containerProvider = new TordeniaContainerProvider(dbConnection);
 
@@ -394,7 +394,7 @@ namespace Fensanix.Sbo.Garratec.AddOn.Forms
 
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboAddOn))
+                        using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             var workedFile = new ContainerLines();
 
@@ -485,7 +485,7 @@ namespace Fensanix.Sbo.Garratec.AddOn.Forms
             {
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboAddOn))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         string qry = Data.SboCommands.GetDocEntriesByDocNums(documentType, docNums, dbConnection.DbTool);
 

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.ViewObjects;
 
-    [SboForm(SboFormLoadType.SELF_FORM_USER_DATA, "TORDENIA_0043", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPerformMoveForm.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_0043", SBOResourceFileName = "Fensanix.Sbo.Logex.AddOnPlugin.Forms.Srf.TordeniaPerformMoveForm.srf")]
     public class TordeniaPerformMoveForm : SboForm, IFormXmlProcessor
     {
         #region Static fields
@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                     {
                         using (var newFms = fmsProvider.GetNewBO())
                         {
-                            newFms.ActionType = SboFormattedSearchAction.USER_QUERY;
+                            newFms.ActionType = SboFormattedSearchAction.Query;
 
                             newFms.FormType = "TORDENIA_0043";
                             newFms.ItemID = Defs.DST_LOCATION_TEXTBOX_ID;
@@ -114,12 +114,12 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                     {
                         // The search is only written back when a field differs, so opening the
                         // form normally does no update.
-                        if (fms.ActionType != SboFormattedSearchAction.USER_QUERY
+                        if (fms.ActionType != SboFormattedSearchAction.Query
                             || fms.FormType != "TORDENIA_0043"
                             || fms.ItemID != Defs.DST_LOCATION_TEXTBOX_ID
                             || fms.UserQueryID != usrQueryId)
                         {
-                            fms.ActionType = SboFormattedSearchAction.USER_QUERY;
+                            fms.ActionType = SboFormattedSearchAction.Query;
                             fms.FormType = "TORDENIA_0043";
                             fms.ItemID = Defs.DST_LOCATION_TEXTBOX_ID;
                             fms.UserQueryID = usrQueryId;
@@ -171,7 +171,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
             if (this.ListOfInventoryKeysToMove.Count==1)
             {
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-                using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TORDENIA))
+                using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var itemInfoProvider = new TordeniaItemAllConnectionsProvider(tordeniaCon);
 
@@ -227,7 +227,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
 
                 if (!double.TryParse(m_txtQuantity.Value, NumberStyles.Float, m_fmtProvGui, out val))
                 {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.SHORT_TIME, SboStatusBarMessageType.ERROR);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     e.ActionSucces = false;
                 }
 
@@ -248,7 +248,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                 double val;
                 if (!double.TryParse(m_txtQuantityUom2.Value, NumberStyles.Float, m_fmtProvGui, out val))
                 {
-                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.SHORT_TIME, SboStatusBarMessageType.ERROR);
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                     e.ActionSucces = false;
                 }
             }
@@ -274,7 +274,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                     // be pressed without leaving the field.
                     if (!double.TryParse(m_txtQuantity.Value, NumberStyles.Float, m_fmtProvGui, out qty))
                     {
-                        Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.SHORT_TIME, SboStatusBarMessageType.ERROR);
+                        Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                         e.Cancel = true;
                         return;
                     }
@@ -297,7 +297,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
 
                     if (!double.TryParse(m_txtQuantityUom2.Value, NumberStyles.Float, m_fmtProvGui, out qtyUom2))
                     {
-                        Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.SHORT_TIME, SboStatusBarMessageType.ERROR);
+                        Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Short, SboStatusBarMessageType.Error);
                         e.Cancel = true;
                         return;
                     }
@@ -311,7 +311,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                 string dstStorCode;
 
                 // Warehouse codes are looked up outside the transaction scope below.
-                using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TORDENIA))
+                using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var whsProv = new TordeniaOseWarehouseProvider(tordeniaCon);
 
@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                     // rather than per line.
                     var checkStorConstrains = new TordeniaDictionary<string, TordeniaStorageLocationCanItemBeStoredInfo>();
 
-                    using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TORDENIA))
+                    using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         using (var rsForKeys = new TordeniaInventoryProvider(tordeniaCon).GetInventoryForKeys(this.ListOfInventoryKeysToMove))
                         {
@@ -425,31 +425,31 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                         }
                         else
                         {
-                            var criticalStatus = TordeniaStorageLocationCanItemBeStored.ALLOWED;
+                            var criticalStatus = TordeniaStorageLocationCanItemBeStored.Yes;
 
                             // PROHIBITED wins over every other status and stops the scan;
                             // STORAGE_UNKNOWN is kept only while no PROHIBITED entry is found.
                             foreach (var locTypePair in checkStorConstrains)
                             {
-                                if (locTypePair.Value.Status == TordeniaStorageLocationCanItemBeStored.PROHIBITED)
+                                if (locTypePair.Value.Status == TordeniaStorageLocationCanItemBeStored.BlockDifferentItemOrBatch)
                                 {
                                     criticalStatus = locTypePair.Value.Status;
                                     break;
                                 }
 
-                                if (locTypePair.Value.Status == TordeniaStorageLocationCanItemBeStored.STORAGE_UNKNOWN)
+                                if (locTypePair.Value.Status == TordeniaStorageLocationCanItemBeStored.WarnDifferentItemOrBatch)
                                 {
                                     criticalStatus = locTypePair.Value.Status;
                                 }
                             }
 
-                            if (criticalStatus == TordeniaStorageLocationCanItemBeStored.PROHIBITED)
+                            if (criticalStatus == TordeniaStorageLocationCanItemBeStored.BlockDifferentItemOrBatch)
                             {
                                 this.Parent.ShowMessageBoxLocalized("Logex.AddOn.PerformMove.Error.BlockDifferentItemOrBatch", MessageBoxButtons.OK);
                                 return;
                             }
 
-                            if (criticalStatus == TordeniaStorageLocationCanItemBeStored.STORAGE_UNKNOWN)
+                            if (criticalStatus == TordeniaStorageLocationCanItemBeStored.WarnDifferentItemOrBatch)
                             {
                                 // An unknown result can only be confirmed by the user when a
                                 // single item is moved; with several items the move is blocked
@@ -472,7 +472,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin.Forms
                     // built from the collected move lines through the business one connection.
                     if (string.CompareOrdinal(srcStorCode, dstStorCode) == 0)
                     {
-                        using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TORDENIA))
+                        using (var tordeniaCon = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             var storageLocProv = new TordeniaOseStorageLocationProvider(tordeniaCon);
 

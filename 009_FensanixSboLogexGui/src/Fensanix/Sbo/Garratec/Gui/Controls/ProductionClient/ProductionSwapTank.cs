@@ -10,9 +10,9 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Forms;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.DataObjects;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.Sbo;
@@ -22,6 +22,7 @@ using TextBox = Fensanix.Foundation.WinGui.Sbo.TextBox;
 using Button = Fensanix.Foundation.WinGui.Sbo.Button;
 using MessageBox = Fensanix.Foundation.WinGui.Sbo.MessageBox;
 using Form = System.Windows.Forms.Form;
+using Fensanix.Sbo.Logex.Gui.Controls.ProductionClient;
 
 namespace Fensanix.Sbo.Garratec.Gui.Controls.ProductionClient
 {
@@ -125,7 +126,7 @@ namespace Fensanix.Sbo.Garratec.Gui.Controls.ProductionClient
 			// The weight is derived from the quantity, so the operator cannot type it.
 			m_txtRestQuantityUom2.Enabled = false;
 			
-			using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Main))
+			using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 			{
 				TordeniaItemAllConnectionsProvider itemProv = new TordeniaItemAllConnectionsProvider(conn);
 				m_itemInfo = itemProv.GetCachedItemInfo(m_itemCode);
