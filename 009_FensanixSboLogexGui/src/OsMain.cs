@@ -15,6 +15,7 @@ using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
 using MessageBox = Fensanix.Foundation.WinGui.Sbo.MessageBox;
+using Fensanix.Foundation;
 
 namespace Fensanix.Sbo.Logex.Gui
 {
