@@ -3,12 +3,12 @@ using Fensanix.Foundation.SboNotification;
 using Fensanix.Foundation.SboNotification.Config;
 using Fensanix.Foundation.SboNotification.Messages;
 using Fensanix.Foundation.Diagnostics; 
-using Fensanix.Sbo.Garratec.SelvoRix.Providers;
+using Fensanix.Sbo.Logex.SelvoRix.Providers;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation;
 using System.Reflection;
 
-namespace Fensanix.Sbo.Garratec.SelvoRix.SboNotification.Actions
+namespace Fensanix.Sbo.Logex.SelvoRix.SboNotification.Actions
 {
     /// <summary>
     /// Exports a newly added sales delivery for shipment.

@@ -47,122 +47,122 @@ namespace AddUpdateScript
                     // previous field.
                     SboColumnDefinitionAttribute col = null;
                     tableName = "OCRD";
-                    col = new SboColumnDefinitionAttribute("CustNum", "Klantennummer", SboFieldType.db_Alpha, 10, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("CustNum", "Klantennummer", SboFieldType.Alpha, 10, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("DelDay2", "2de leveringsdag", SboFieldType.db_Alpha, 10, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("DelDay2", "2de leveringsdag", SboFieldType.Alpha, 10, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("PrefCom", "Communicatie via", SboFieldType.db_Alpha, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("PrefCom", "Communicatie via", SboFieldType.Alpha, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Acquaint", "Leren kennen via", SboFieldType.db_Alpha, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Acquaint", "Leren kennen via", SboFieldType.Alpha, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
                     // PrefCom is defined a second time with the same values; as an add-or-update
                     // call it runs against a field that already exists at that point.
-                    col = new SboColumnDefinitionAttribute("PrefCom", "Communicatie via", SboFieldType.db_Alpha, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("PrefCom", "Communicatie via", SboFieldType.Alpha, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     tableName = "OITM";
                     // Memo fields carry a size of 8 here, while the link memos below carry 250.
                     // The type and subtype sent with each field differ, so keep each group's size
                     // as it is.
-                    col = new SboColumnDefinitionAttribute("TitFaBL1", "Titel facturatiebijlage 1", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("TitFaBL1", "Titel facturatiebijlage 1", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitFaBL2", "Titel facturatiebijlage 2", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("TitFaBL2", "Titel facturatiebijlage 2", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitFaBL3", "Titel facturatiebijlage 3", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("TitFaBL3", "Titel facturatiebijlage 3", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitFaBL4", "Titel facturatiebijlage 4", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-
-                    col = new SboColumnDefinitionAttribute("TitLeg1", "Titel legpatroon 1", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitLeg2", "Titel legpatroon 2", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitLeg3", "Titel legpatroon 3", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("TitLeg4", "Titel legpatroon 4", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("TitFaBL4", "Titel facturatiebijlage 4", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("VastOpm", "Vaste opmerking per artikel", SboFieldType.db_Memo, 8, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("TitLeg1", "Titel legpatroon 1", SboFieldType.Memo, 8, SboFieldSubType.None);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("TitLeg2", "Titel legpatroon 2", SboFieldType.Memo, 8, SboFieldSubType.None);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("TitLeg3", "Titel legpatroon 3", SboFieldType.Memo, 8, SboFieldSubType.None);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("TitLeg4", "Titel legpatroon 4", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("Hardheid", "Hardheid", SboFieldType.db_Alpha, 20, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("VastOpm", "Vaste opmerking per artikel", SboFieldType.Memo, 8, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("BLFact1", "Bijlage bij factuur 1", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("BLFact2", "Bijlage bij factuur 2", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("BLFact3", "Bijlage bij factuur 3", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
-                    ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("BLFact4", "Bijlage bij factuur 4", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
+                    col = new SboColumnDefinitionAttribute("Hardheid", "Hardheid", SboFieldType.Alpha, 20, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("Legpat1", "Legpatroon 1", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
+                    col = new SboColumnDefinitionAttribute("BLFact1", "Bijlage bij factuur 1", SboFieldType.Memo, 250, SboFieldSubType.Link);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Legpat2", "Legpatroon 2", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
+                    col = new SboColumnDefinitionAttribute("BLFact2", "Bijlage bij factuur 2", SboFieldType.Memo, 250, SboFieldSubType.Link);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Legpat3", "Legpatroon 3", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
+                    col = new SboColumnDefinitionAttribute("BLFact3", "Bijlage bij factuur 3", SboFieldType.Memo, 250, SboFieldSubType.Link);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Legpat4", "Legpatroon 4", SboFieldType.db_Memo, 250, SboFieldSubType.st_Link);
+                    col = new SboColumnDefinitionAttribute("BLFact4", "Bijlage bij factuur 4", SboFieldType.Memo, 250, SboFieldSubType.Link);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("OrgArt", "Oorspronkelijk artikelnummer", SboFieldType.db_Alpha, 20, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Legpat1", "Legpatroon 1", SboFieldType.Memo, 250, SboFieldSubType.Link);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("OrgArtC", "Oorspronkelijk artikelnummer (controle)", SboFieldType.db_Alpha, 20, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Legpat2", "Legpatroon 2", SboFieldType.Memo, 250, SboFieldSubType.Link);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("Legpat3", "Legpatroon 3", SboFieldType.Memo, 250, SboFieldSubType.Link);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("Legpat4", "Legpatroon 4", SboFieldType.Memo, 250, SboFieldSubType.Link);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+
+                    col = new SboColumnDefinitionAttribute("OrgArt", "Oorspronkelijk artikelnummer", SboFieldType.Alpha, 20, SboFieldSubType.None);
+                    ufProvider.AddUpdateUserfield(tableName, col);
+                    col = new SboColumnDefinitionAttribute("OrgArtC", "Oorspronkelijk artikelnummer (controle)", SboFieldType.Alpha, 20, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     // Price fields are float with the price subtype; the size passed for them is
                     // 4.
-                    col = new SboColumnDefinitionAttribute("Prijs1", "Prijs 1 - Aanb vkp ex btw", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Prijs1", "Prijs 1 - Aanb vkp ex btw", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs2", "Prijs 2 - Geaff tnz ex btw ", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Prijs2", "Prijs 2 - Geaff tnz ex btw ", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs3", "Prijs 3 - Net ikp ex btw", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Prijs3", "Prijs 3 - Net ikp ex btw", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs4", "Prijs 4 – Beursprijs", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Prijs4", "Prijs 4 – Beursprijs", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs5", "Prijs 5 - Soldenprijs", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Prijs5", "Prijs 5 - Soldenprijs", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("LastPric", "Laatste aankoopprijs", SboFieldType.db_Float, 4, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("LastPric", "Laatste aankoopprijs", SboFieldType.Float, 4, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("LocToon", "Locatie Toonzaal", SboFieldType.db_Alpha, 30, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("LocToon", "Locatie Toonzaal", SboFieldType.Alpha, 30, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("LocSample", "Locatie stalen", SboFieldType.db_Alpha, 30, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("LocSample", "Locatie stalen", SboFieldType.Alpha, 30, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     // OrgArtOk is sent twice. The second definition, with its own description and
                     // a default of "1", is the one left in place after both calls.
-                    col = new SboColumnDefinitionAttribute("OrgArtOk", "Origineel art", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("OrgArtOk", "Origineel art", SboFieldType.Alpha, 1, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
                     // DefaultValue is set after construction, so it applies only to this
                     // definition object.
-                    col = new SboColumnDefinitionAttribute("OrgArtOk", "Origineel Artikel Check", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("OrgArtOk", "Origineel Artikel Check", SboFieldType.Alpha, 1, SboFieldSubType.None);
                     col.DefaultValue = "1";
                     ufProvider.AddUpdateUserfield(tableName, col);
 
-                    col = new SboColumnDefinitionAttribute("LastDat", "Prijs 1 - Laatste aankoopdatum", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("LastDat", "Prijs 1 - Laatste aankoopdatum", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs1Date", "Prijs 1 - Laatste update", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs1Date", "Prijs 1 - Laatste update", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs2Date", "Prijs 2 - Laatste update", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs2Date", "Prijs 2 - Laatste update", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs3Date", "Prijs 3 - Laatste update", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs3Date", "Prijs 3 - Laatste update", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs4Date", "Prijs 4 - Laatste update", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs4Date", "Prijs 4 - Laatste update", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs5Date", "Prijs 5 - Laatste update", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs5Date", "Prijs 5 - Laatste update", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs5DateF", "Prijs 5 - geldig vanaf", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs5DateF", "Prijs 5 - geldig vanaf", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Prijs5DateT", "Prijs 5 - geldig tot", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("Prijs5DateT", "Prijs 5 - geldig tot", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     // This RDR1 field is defined apart from the later RDR1 block and gets a
                     // boolean converter with default "N", so its single character stores a yes/no
                     // flag.
                     tableName = "RDR1";
-                    col = new SboColumnDefinitionAttribute("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("U_TORDENIA_AMBA", "Allow multiple batches", SboFieldType.Alpha, 1, SboFieldSubType.None);
                     // The converter type is set on the definition before it is sent, so the
                     // provider receives it with the field.
                     col.SboBOColumnConverterType = typeof(SboBooleanConvertor);
@@ -172,35 +172,35 @@ namespace AddUpdateScript
                     // Order header fields go on ORDR, while the confirmation fields that follow go
                     // on the line table RDR1.
                     tableName = "ORDR";
-                    col = new SboColumnDefinitionAttribute("plandate", "Vast afgespr lev-afh datum", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("plandate", "Vast afgespr lev-afh datum", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("estdate", "Geschatte leveringdatum", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("estdate", "Geschatte leveringdatum", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("OpItms", "Document print", SboFieldType.db_Numeric, 1, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("OpItms", "Document print", SboFieldType.Numeric, 1, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("Payadva", "Betaald voorschot", SboFieldType.db_Float, 1, SboFieldSubType.st_Price);
+                    col = new SboColumnDefinitionAttribute("Payadva", "Betaald voorschot", SboFieldType.Float, 1, SboFieldSubType.Price);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     // tableName switches back to RDR1. Every call after this targets the line
                     // table until it is reassigned.
                     tableName = "RDR1";
-                    col = new SboColumnDefinitionAttribute("BvAantal", "Bevestigd aantal", SboFieldType.db_Float, 1, SboFieldSubType.st_Quantity);
+                    col = new SboColumnDefinitionAttribute("BvAantal", "Bevestigd aantal", SboFieldType.Float, 1, SboFieldSubType.Quantity);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("BvNum", "Bevestigingsnummer", SboFieldType.db_Numeric, 10, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("BvNum", "Bevestigingsnummer", SboFieldType.Numeric, 10, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("BvDat", "Bevestigingsdatum", SboFieldType.db_Date, 4, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("BvDat", "Bevestigingsdatum", SboFieldType.Date, 4, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("ppvkpe", "prijs per verkoopeenheid", SboFieldType.db_Float, 4, SboFieldSubType.st_Sum);
+                    col = new SboColumnDefinitionAttribute("ppvkpe", "prijs per verkoopeenheid", SboFieldType.Float, 4, SboFieldSubType.Sum);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("SecOms", "Tweede omschrijving", SboFieldType.db_Alpha, 50, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("SecOms", "Tweede omschrijving", SboFieldType.Alpha, 50, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("stocksu", "Stock in vkeh", SboFieldType.db_Float, 1, SboFieldSubType.st_Quantity);
+                    col = new SboColumnDefinitionAttribute("stocksu", "Stock in vkeh", SboFieldType.Float, 1, SboFieldSubType.Quantity);
                     ufProvider.AddUpdateUserfield(tableName, col);
                     // OrgArt also exists on OITM. Field names only need to be unique per table, so
                     // this is a separate field on the order line.
-                    col = new SboColumnDefinitionAttribute("OrgArt", "Oud artikelnummer", SboFieldType.db_Alpha, 20, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("OrgArt", "Oud artikelnummer", SboFieldType.Alpha, 20, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
-                    col = new SboColumnDefinitionAttribute("GLLOCALNAME", "Grootboek Naam", SboFieldType.db_Alpha, 100, SboFieldSubType.st_None);
+                    col = new SboColumnDefinitionAttribute("GLLOCALNAME", "Grootboek Naam", SboFieldType.Alpha, 100, SboFieldSubType.None);
                     ufProvider.AddUpdateUserfield(tableName, col);
 
                     #endregion

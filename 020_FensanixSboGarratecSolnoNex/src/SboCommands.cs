@@ -3,10 +3,10 @@ using System.Globalization;
 using System.Linq;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Garratec.SolnoNex.SearchParams;
+using Fensanix.Sbo.Logex.SolnoNex.SearchParams;
 
 
-namespace Fensanix.Sbo.Garratec.SolnoNex
+namespace Fensanix.Sbo.Logex.SolnoNex
 {
 	/// <summary>
 	/// Builds SQL text for the link manager. Every column and table name goes through

@@ -14,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Data
 		{
 			DbQueryBuilder query = dbTool.GetQueryBuilder();
 			query.Append("SELECT TOP 1 ");
-			query.Flags(QBF.CaseSensitiveGetName);
+			query.Flags(QBF.CaseSensitiveDatabaseField);
 			query.AppendFormat(" IFNULL({0}, {1}) AS {2}",
 						SqlCommandHelper.EscapeTableColumnName("CRD1", "Country"),
 						SqlCommandHelper.EscapeTableColumnName("INV12", "CountryS"),
@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.Data
 		{
 			DbQueryBuilder query = dbTool.GetQueryBuilder();
 			query.Append("SELECT TOP 1 ");
-			query.Flags(QBF.CaseSensitiveGetName);
+			query.Flags(QBF.CaseSensitiveDatabaseField);
 			query.AppendFormat(" IFNULL({0}, {1}) AS {2} ",
 						SqlCommandHelper.EscapeTableColumnName("INV1", "U_TORDENIA_SHLF"),
 						SqlCommandHelper.EscapeTableColumnName("RDR1", "U_TORDENIA_SHLF"),

@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data
 			queryBuilder.Append(", '' )");
 			queryBuilder.AppendFormat(" AS {0}", SqlCommandHelper.EscapeColumnName("ShipToAddress"));
 
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 
 			queryBuilder.Append("FROM ");
 			queryBuilder.Append(SqlCommandHelper.EscapeTableName("TORDENIA_RTTL"));
@@ -179,7 +179,7 @@ namespace Fensanix.Sbo.Logex.Data
 			// shelf-life list queries.
 			queryBuilder.AppendFormat(" AND IFNULL({0}, '') = IFNULL({1}, '')", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ICSL", "CardCode"), queryBuilder.AsString(cardCode));
 			queryBuilder.AppendFormat(" AND IFNULL({0}, '') = IFNULL({1}, '')", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ICSL", "CountryCode"), queryBuilder.AsString(countryCode));
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 
 			return queryBuilder.ToString();
 		}
@@ -254,14 +254,14 @@ namespace Fensanix.Sbo.Logex.Data
 			{
 				queryBuilder.AppendFormat(" AND ({0} = {1} OR IFNULL({0}, '') = '')", SqlCommandHelper.EscapeTableColumnName("@TORDENIA_CSSL", "U_Country"), queryBuilder.AsString(countryCode));
 			}
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 			// The order is the same as for the item rules: partner-specific rows first, then
 			// country-specific, then fully generic ones.
 			queryBuilder.Append("\r\n ORDER BY ");
 			queryBuilder.Flags(QBF.SPACE_AFTER);
 			queryBuilder.AppendFormat(" IFNULL({0}, '') DESC", SqlCommandHelper.EscapeTableColumnName("@TORDENIA_CSSL", "U_CardCode"));
 			queryBuilder.Append(", ").AppendFormat(" IFNULL({0}, '') DESC", SqlCommandHelper.EscapeTableColumnName("@TORDENIA_CSSL", "U_Country"));
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 
 			return queryBuilder.ToString();
 		}
@@ -362,7 +362,7 @@ namespace Fensanix.Sbo.Logex.Data
 				queryBuilder.AppendFormat(" AND ({0} = {1} OR IFNULL({0}, '') = '')", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ICSL", "CountryCode"), queryBuilder.AsString(countryCode));
 			}
 
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 			// Ordering by ItemCode first groups the rows per item, and within each item the most
 			// specific rule comes first.
 			queryBuilder.Append("\r\n ORDER BY ");
@@ -370,7 +370,7 @@ namespace Fensanix.Sbo.Logex.Data
 			queryBuilder.Flags(QBF.SPACE_AFTER);
 			queryBuilder.Append(", ").AppendFormat(" IFNULL({0}, '') DESC", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ICSL", "CardCode"));
 			queryBuilder.Append(", ").AppendFormat(" IFNULL({0}, '') DESC", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ICSL", "CountryCode"));
-			queryBuilder.Flags(QBF.NONE);
+			queryBuilder.Flags(QBF.CLEAR);
 
 			return queryBuilder.ToString();
 		}

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Text;
+using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
@@ -87,6 +88,34 @@ namespace Fensanix.Sbo.Logex.Data
             query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "DocStatus"),
                 SqlCommandHelper.FormatAndEscapeColumnValue("O", cultureDatabase));
             query.AppendFormat(" ORDER BY {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_MOHE", "DocEntry"));
+            return query.ToString();
+        }
+
+        /// <summary>
+        /// Returns the script of one workflow (InternalKey, SourceCode, DefaultCode); the key is
+        /// passed as a parameter.
+        /// </summary>
+        internal static DbQueryBuilder GetAllWorkflowScripts(int workflowKey, DbTool dbTool)
+        {
+            DbQueryBuilder query = dbTool.GetQueryBuilder(false);
+            query.Append("SELECT ", query.AsIdentifier("InternalKey"), ", ", query.AsIdentifier("SourceCode"), ", ", query.AsIdentifier("DefaultCode"));
+            query.Append(" FROM ", query.AsIdentifier("TORDENIA_WFSC"));
+            query.Append(" WHERE ", query.AsIdentifier("InternalKey"), " = ", workflowKey);
+            return query;
+        }
+
+        /// <summary>
+        /// Returns, in the column Code, the warehouse(s) of the organization structure that stand
+        /// for the given SBO warehouse; the warehouse code is escaped as a literal.
+        /// </summary>
+        public static string GetQueryGetTordeniaWarehouseForSboWarehouse(string sboWarehouseCode, CultureInfo localizationSuffix)
+        {
+            StringBuilder query = new StringBuilder();
+            query.Append("SELECT ");
+            SqlCommandHelper.AddTableColumnNameWithAs(query, "TORDENIA_OSWH", "Code", "Code");
+            query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_OSWH"));
+            query.AppendFormat(" WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OSWH", "SboWhsCode"),
+                SqlCommandHelper.FormatAndEscapeColumnValue(sboWarehouseCode, localizationSuffix));
             return query.ToString();
         }
     }

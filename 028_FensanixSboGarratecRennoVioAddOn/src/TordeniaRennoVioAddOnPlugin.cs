@@ -9,7 +9,7 @@ using System;
 using System.IO;
 using System.Reflection;
 
-namespace Fensanix.Sbo.Garratec.RennoVio.AddOnPlugin
+namespace Fensanix.Sbo.Logex.RennoVio.AddOnPlugin
 {
     public class TordeniaRennoVioAddOnPlugin : SboAddOnPlugin
     {
@@ -59,6 +59,12 @@ namespace Fensanix.Sbo.Garratec.RennoVio.AddOnPlugin
                 s_log.Error("", ex);
                 s_log.ErrorFormat("Load image failed. Path: '{0}'", Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"Resources\Fensanix.jpg"));
             }
+        }
+        /// <summary>
+        /// Nothing is saved here.
+        /// </summary>
+        public override void SaveFeedbackDataToDatabase()
+        {
         }
     }
 }

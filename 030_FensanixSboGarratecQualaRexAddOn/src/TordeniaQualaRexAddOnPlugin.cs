@@ -10,7 +10,7 @@ using System.IO;
 using System.Reflection;
 using Fensanix.Foundation.Utilities;
 
-namespace Fensanix.Sbo.Garratec.QualaRex.AddOnPlugin
+namespace Fensanix.Sbo.Logex.QualaRex.AddOnPlugin
 {
  /// <summary>
  /// The main class of the add-on      
@@ -79,8 +79,8 @@ namespace Fensanix.Sbo.Garratec.QualaRex.AddOnPlugin
 
          // Both items are popups created under fixed unique IDs; the sub-menu hangs under the new
          // root rather than under rootMenuItem, so the root must be created first.
-         MenuItem newMainItem = application.AddMenuItem(rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
-         MenuItem newMenuItem = application.AddMenuItem(newMainItem, "TORDENIA_0031", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
+         MenuItem newMainItem = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
+         MenuItem newMenuItem = SboApplicationHelper.AddMenuItem(application, newMainItem, "TORDENIA_0031", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
 
          try
          {
@@ -96,6 +96,12 @@ namespace Fensanix.Sbo.Garratec.QualaRex.AddOnPlugin
              s_log.Error(String.Empty, ex);
              s_log.ErrorFormat("Load image failed. Path: '{0}'", Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"Resources\Fensanix.jpg"));
          }
+     }
+     /// <summary>
+     /// Nothing is saved here.
+     /// </summary>
+     public override void SaveFeedbackDataToDatabase()
+     {
      }
  }
 }

@@ -73,5 +73,11 @@ namespace Fensanix.Sbo.Logex.Calmelia.AddOnPlugin
             if (sb.Length > 0) value = sb.ToString();
             return true;
         }
+        /// <summary>
+        /// Nothing is saved here.
+        /// </summary>
+        public override void SaveFeedbackDataToDatabase()
+        {
+        }
     }
 }

@@ -5,9 +5,8 @@ using Fensanix.Foundation.Data.Sbo;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using SAPbouiCOM;
-using Fensanix.Foundation.Localization;
 
-namespace Fensanix.Sbo.Garratec.BelriLor.AddOnPlugin
+namespace Fensanix.Sbo.Logex.BelriLor.AddOnPlugin
 {
 	public class TordeniaBelriLorAddOnPlugin : SboAddOnPlugin
 	{

@@ -100,5 +100,11 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin
         public override void OnItemEvent(ApplicationItemEventArgs e)
         {
         }
+        /// <summary>
+        /// Nothing is saved here.
+        /// </summary>
+        public override void SaveFeedbackDataToDatabase()
+        {
+        }
     }
 }

@@ -5,14 +5,8 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.KeyFilters;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Foundation.Data.Sbo.Database;
-using Fensanix.Foundation.Data.Sbo.Database.Definitions;
-using Fensanix.Foundation.Data.Sbo.EDI;
-using Fensanix.Foundation.Data.Sbo.Extensions;
 using Fensanix.Foundation.Data.Sbo.Generators.BarcodeController;
-using Fensanix.Foundation.Data.Sbo.Generators.ETOF;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
@@ -20,8 +14,6 @@ using Fensanix.Foundation.GS1;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.DataSets;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.EDI;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using System;
@@ -36,12 +28,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.WorkflowExtensions;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Foundation.Data.Sbo.Providers.Generics.Entities;
-using Fensanix.Foundation.Data.Sbo.Utilities.Licensing;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.OLAP;
-using Fensanix.Foundation.Data.Sbo.Generators.OntimizeParser;
 
 namespace Fensanix.Sbo.Logex.LanroNix
 {

@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Database.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 
@@ -24,8 +23,8 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 {
                     public const string NAME = "U_EVBERA_AsPossible";
                     public const string DESCR = "As complete as possible";
-                    public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     /// <summary>
                     /// SIZE is the field length in characters, so values longer than three
                     /// characters do not fit.
@@ -36,8 +35,8 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 {
                     public const string NAME = "U_EVBERA_BO_Min";
                     public const string DESCR = "BO minimum";
-                    public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 5;
                 }
                 public static class CREDITAPPV
@@ -47,32 +46,32 @@ namespace Fensanix.Sbo.Logex.LanroNix
                     /// <summary>
                     /// A text field with size 1.
                     /// </summary>
-                    public const SboFieldType TYPE = SboFieldType.sf_Text;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 1;
                 }
                 public static class Complete
                 {
                     public const string NAME = "U_EVBERA_Complete";
                     public const string DESCR = "Complete";
-                    public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 3;
                 }
                 public static class NotReqd
                 {
                     public const string NAME = "U_EVBERA_NotReqd";
                     public const string DESCR = "Not required";
-                    public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 3;
                 }
                 public static class ShipFrequency
                 {
                     public const string NAME = "U_EVBERA_ShipFrequency";
                     public const string DESCR = "Shipping frequency";
-                    public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 20;
                 }
                 #endregion
@@ -96,8 +95,8 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 /// holds the values as a double and an int, so they need converting when read or
                 /// written.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const int SIZE = 10;
             }
 
@@ -106,8 +105,8 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 public const string NAME = "U_NUMBOLT";
                 public const string DESCR = "NumBolt";
                 public const string LONG_DESCR = "NumBolt";
-                public const SboFieldType TYPE = SboFieldType.sf_Alpha;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const int SIZE = 10;
             }
             #endregion
@@ -129,8 +128,8 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 {
                     public const string NAME = "U_completion";
                     public const string DESCR = "Completion";
-                    public const SboFieldType TYPE = SboFieldType.sf_Text;
-                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.none;
+                    public const SboFieldType TYPE = SboFieldType.Alpha;
+                    public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                     public const int SIZE = 30;
                 }
                 #endregion

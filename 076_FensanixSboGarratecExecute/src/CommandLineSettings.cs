@@ -1,6 +1,6 @@
 using Fensanix.Foundation.CommandLine;
 
-namespace Fensanix.Sbo.Garratec.Execute {
+namespace Fensanix.Sbo.Logex.Execute {
    /// <summary>
    /// Startup options filled from the command line by the Argument attributes; each field keeps its
    /// DefaultValue when its switch is absent.

@@ -1,6 +1,7 @@
 using System;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboNotification;
 using Fensanix.Foundation.SboNotification.Config;

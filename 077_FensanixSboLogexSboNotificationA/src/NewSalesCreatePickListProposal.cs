@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			if (StartUpValues.GetStartUpValuesForClient().QuantityDecimals == 0)
 			{
 				//APA-1327 here we make sure the FixQty system form is loaded (DB fields updated), otherwise just using our code we may not have the proper NumbersDigits
-				using (var cnt = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.System))
+				using (var cnt = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
 				{
 					new TordeniaStartUpProvider(cnt).PerformStartupTasks();
 				}
@@ -117,7 +117,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 																		}
 
 																		//Generate proposals
-																		var docRefs = new Collection<DocumentRef> { new DocumentRef(SboObjectType.oOrders, salesOrderDocEntry.Value) };
+																		var docRefs = new Collection<DocumentRef> { new DocumentRef(SboObjectType.SalesOrder, salesOrderDocEntry.Value) };
 																		var parameters = new TordeniaSortedDictionary<string, TordeniaParameterValue>();
 																		// This parameter is passed to the proposal generator
 																		// and read again further down to decide whether

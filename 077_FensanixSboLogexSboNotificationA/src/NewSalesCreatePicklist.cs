@@ -118,7 +118,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 
 								Collection<DocumentRef> salesOrderRef = new Collection<DocumentRef>
 								{
-									new DocumentRef( SboObjectType.Orders, salesOrderDocEntry.Value )
+									new DocumentRef( SboObjectType.SalesOrder, salesOrderDocEntry.Value )
 								};
 
 								TordeniaSortedDictionary<string, TordeniaParameterValue> extraParameters = new TordeniaSortedDictionary<string, TordeniaParameterValue>();
@@ -556,7 +556,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "TORDENIA_PLPL" ) );
 			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPH", TordeniaPickListProposal.Cols.DocEntry ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "RDR1" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.FormatAndEscapeColumnValue( ( (int)SboObjectType.Orders ).ToString(), culture ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseType ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.FormatAndEscapeColumnValue( ( (int)SboObjectType.SalesOrder ).ToString(), culture ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseType ) );
 			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseEntry ) );
 			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.LineNum ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseLine ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "ORDR" ) );

@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
             // below.
             if (StartUpValues.GetStartUpValuesForClient().QuantityDecimals == 0)
             {
-                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.WriteAccess))
+                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaStartUpProvider provider = new TordeniaStartUpProvider(conn);
                     provider.PerformStartupTasks();

@@ -1,5 +1,6 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboNotification;

@@ -1,5 +1,6 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;

@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
                 // space, so every occurrence of it is replaced, even inside a value inserted
                 // earlier.
                 var switchesValue = action.Parameters[2].Value.Replace("Key ", QuoteArgument(msg.KeyColumns[0].KeyValue) + "|").Replace("Column ", QuoteArgument(msg.KeyColumns[0].KeyName) + "|").Replace("ObjectType ", action.ObjectType + "|").Replace("Action", QuoteArgument(msg.TransactionType) + " ");
-                switchesBuilder.Append("/a2:" + switchesValue);
+                switchesBuilder.Append("/a2:" + switchesValue + " ");
                 var robotConfigFilePath = robotPathValue + ".config";
                 var connectionStringValue = "";
                 if (File.Exists(robotConfigFilePath))

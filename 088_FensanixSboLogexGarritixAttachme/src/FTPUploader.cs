@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             // SQL query
             using (var tr = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var tordeniaConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDI))
+                using (var tordeniaConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     string cmd = SboCommands.GetQueryFirstPurchaseOrderToUpload(this.m_processedDocEntries, tordeniaConn.DbTool);
                     using (var rs = SboRecordsetHelper.RunQuery(s_log, cmd, tordeniaConn))
@@ -131,7 +131,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
                 // SQL query
                 using (var tr = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (var tordeniaConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboDI))
+                    using (var tordeniaConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         string queryCmd = SboCommands.GetQueryPurchaseOrderAttachments(docEntry, tordeniaConn.DbCultureInfo, tordeniaConn.DbTool);
                         using (var rs = SboRecordsetHelper.RunQuery(s_log, queryCmd, tordeniaConn))

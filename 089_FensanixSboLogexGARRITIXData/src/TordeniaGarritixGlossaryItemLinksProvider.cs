@@ -8,6 +8,8 @@ using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects;
 using System;
 using System.Reflection;
 using System.Collections.ObjectModel;
+using Fensanix.Foundation;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data
 {

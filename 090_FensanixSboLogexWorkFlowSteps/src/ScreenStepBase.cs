@@ -10,7 +10,6 @@ namespace Fensanix.Sbo.Logex.WorkFlowSteps
 {
     using System.Data.Common;
     using Fensanix.Foundation.Common;
-    using Fensanix.Foundation.Data.Common;
     using Fensanix.Foundation.SlimScreen.Interfaces;
 
     /// <summary>

@@ -1,10 +1,6 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Diagnostics.Categories;
 using Fensanix.Foundation.Messages;
-using Fensanix.Foundation.ModuleFeatures;
-using Fensanix.Foundation.ModuleFeatures.License.Data;
-using Fensanix.Foundation.FensanixService.Interfaces;
 using Fensanix.Foundation.Wwf.Sbo;
 using Fensanix.Foundation.Wwf.Sbo.LocalServices;
 using System.Transactions;

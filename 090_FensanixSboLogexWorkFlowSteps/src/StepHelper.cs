@@ -6,17 +6,17 @@ using System.Globalization;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.ModuleFeatures.License;
 using Fensanix.Foundation.Wwf.Sbo;
 using Fensanix.Foundation.Wwf.Sbo.LocalServices;
+using FensanixErrors = Fensanix.Foundation.Wwf.Sbo.FensanixErrors;
 using Fensanix.Foundation.Workflows;
 using Fensanix.Foundation.Workflows.Parameters;
-using Fensanix.Foundation.FensanixService.Interfaces;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Messages;
 using System.Reflection;
 using System.Transactions;
 using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
+using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
 using Fensanix.Sbo.Logex.WorkFlowSteps.Screens;
 
 namespace Fensanix.Sbo.Logex.WorkFlowSteps

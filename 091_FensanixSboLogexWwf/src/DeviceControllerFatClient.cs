@@ -10,7 +10,6 @@ using Fensanix.Foundation.Workflows;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Resources;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 
 namespace Fensanix.Sbo.Logex.Wwf

@@ -64,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Wwf
             // both records were found.
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+                using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
                     TordeniaOseThinClient tordeniaOseThinClient = new TordeniaOseThinClientProvider(dbConn).GetBO(deviceInstanceId);
                     if (tordeniaOseThinClient == null)
@@ -119,7 +119,7 @@ namespace Fensanix.Sbo.Logex.Wwf
         public override WorkflowInstanceBase Create(WorkflowInstanceBase parent, string flowName)
         {
             WorkflowInstanceBase workflow = null;
-            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SBO, null, null))
+            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
             {
                 TordeniaWorkflowProvider workflowProvider = new TordeniaWorkflowProvider(dbConn);
 

@@ -592,6 +592,43 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         }
 
         /// <summary>
+        /// Adds one sub-tab of the Fensanix tab at the given left position, shown on the Fensanix
+        /// panes 100 to 107, and moves left on by the tab's width for the next one.
+        /// </summary>
+        private SboXmlFormItem SetSubTabControl(SboXmlFormItemAction itemActionAdd, string uniqueID, ref int left, int tabOrder,
+            string defaultCaption, string localizationKey, int top, int width, int height)
+        {
+            var subTab = new SboXmlFormItem(itemActionAdd)
+            {
+                Type = 99,
+                Uid = uniqueID,
+                Left = left,
+                Top = top,
+                Width = width,
+                Height = height,
+                TabOrder = tabOrder,
+                FromPane = 100,
+                ToPane = 107,
+                Visible = (int)BoYesNoEnum.tYES,
+                Specific = new SboXmlFormItemSpecific { Caption = defaultCaption },
+                LocalizationKey = localizationKey,
+            };
+            Parent.ScreenLocalizer.LocalizeObject(subTab);
+            left += width;
+            return subTab;
+        }
+
+        /// <summary>
+        /// Takes the sub-tab added by the form XML and lets a click on it open its pane.
+        /// </summary>
+        private SboTabControl SetSubTabControl(string uniqueID)
+        {
+            SboTabControl subTab = Controls.Get<SboTabControl>(uniqueID);
+            subTab.Click += folder_Click;
+            return subTab;
+        }
+
+        /// <summary>
         /// Looks up the second-UoM and free-stock columns of the inventory matrix by their UIDs. It
         /// makes them right-aligned like numbers and read-only, because these values are shown, not
         /// entered. m_inventoryMatrix must already be assigned.

@@ -610,6 +610,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_batchAttributeMatrix.Clear();
             m_batchAttributeMatrix.LoadFromDataSource();
         }
+
+        private void RefreshAllergenData()
+        {
+            m_allergenMatrix.Clear();
+            m_allergenMatrix.LoadFromDataSource();
+        }
         #endregion //Refresh Matrix
 
         #region Matrix Events

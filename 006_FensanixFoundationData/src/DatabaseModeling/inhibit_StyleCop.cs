@@ -145,6 +145,42 @@ namespace Fensanix.Foundation.Data.DbClient
         Translate = 1,
         TranslateOff = 2,
         /// <summary>
+        /// Query modes the SQL commands switch on around one expression (even bit) and off again
+        /// (the bit above it). The builder keeps them in its active flags; the text the commands
+        /// append is written out as given.
+        /// </summary>
+        NO_SUBQUERY_BRACKETS = 1 << 2,
+        SPACE_AFTER = 1 << 4,
+        ESCAPE_ZEROES = 1 << 6,
+        ENABLE_ZERO_ESCAPE = 1 << 7,
+        UPPERCASE = 1 << 8,
+        UPPER_OFF = 1 << 9,
+        APPEND_TO_NEW_LINE = 1 << 10,
+        APPEND_TO_SAME_LINE = 1 << 11,
+        NO_AS = 1 << 12,
+        RESET_NO_AS = 1 << 13,
+        CaseSensitiveDatabaseField = 1 << 14,
+        CaseSensitiveGetNameRestore = 1 << 15,
+        QBF_CAST_AS_NVARCHAR = 1 << 16,
+        QBF_CAST_AS_NCLOB = 1 << 17,
+        W_TABLE_COL_EQ_VAL_AS_TABLE_COL = 1 << 18,
+        NEXT_VALUE = 1 << 19,
+        MINQUERYPARAMETRIZE_OFF = 1 << 21,
+        PARENTHESIS = 1 << 22,
+        APPEND_SELECT = 1 << 23,
+        /// <summary>
+        /// Marks a point in the query (a separator, a closing part); changes no flag.
+        /// </summary>
+        ACTION_SEARCH = 0,
+        AND = 0,
+        UpdatingDEL = 0,
+        NewLine = 0,
+        ApostrophesToQuotes = 0,
+        /// <summary>
+        /// Clears every flag set above (all clear bits), back to the builder's default.
+        /// </summary>
+        CLEAR = 0x02AAAAAA,
+        /// <summary>
         /// Push and Pop use high bits, so they combine with the low translate bits without
         /// clashing.
         /// </summary>
@@ -175,6 +211,7 @@ namespace Fensanix.Foundation.Data.DbClient
     public enum DbServerType
     {
         HANA,
-        MSSQL
+        MSSQL,
+        Oracle
     }
 }

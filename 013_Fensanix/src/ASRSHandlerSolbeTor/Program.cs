@@ -2,7 +2,6 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Parameters;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.Providers;

@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Foundation.Resources;
-using Fensanix.Sbo.Logex.Data.Generators.Production;
 using Fensanix.Sbo.Logex.SV;
 using Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController;
 using System;

@@ -14,7 +14,7 @@ namespace Fensanix.Foundation.Utilities
         private FixedWidthSettings m_settings;
         private int m_lineLength;
 
-        public FixedWidthTextWriter(TextWriter textWriter, FixedWidthSettings settings)
+        public FixedWidthTextWriter(TextWriter textWriter, FixedWidthSettings settings = FixedWidthSettings.OffsetIsZeroBased)
         {
             m_textWriter = textWriter;
             m_settings = settings;
@@ -84,7 +84,7 @@ namespace Fensanix.Foundation.Utilities
             m_lineLength += length;
         }
 
-        public void WriteFloat(int length, int decimals, double data, string decimalSymbol)
+        public void WriteFloat(int length, int decimals, double data, string decimalSymbol = ".")
         {
             // Formats with a dot and then swaps in the given separator, so the current culture
             // never affects output. For example, 3.5 with decimals 2, length 8 and "," gives

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Fensanix.Sbo.Garratec.SolnoNex.SearchParams
+namespace Fensanix.Sbo.Logex.SolnoNex.SearchParams
 {
 	/// <summary>
 	/// Filters for GetPOLines. Every field defaults to null, meaning no filter is applied.

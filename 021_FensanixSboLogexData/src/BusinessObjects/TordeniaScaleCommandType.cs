@@ -14,6 +14,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         SetZero = 2,
         WeightReturn = 3,
         TareReturn = 4,
-        ZeroReturn = 5
+        ZeroReturn = 5,
+        /// <summary>
+        /// Formats that read the item code and the piece count shown on the scale's display.
+        /// </summary>
+        ItemCodeFromDisplay = 6,
+        PiecesCountFromDisplay = 7
     }
 }

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Reflection;
 using System.Transactions;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+using PaperSize = CrystalDecisions.Shared.PaperSize;
 
 namespace Fensanix.Sbo.Logex.Data.Devices
 {

@@ -28,6 +28,9 @@ using Fensanix.Sbo.Logex.Data.Utilities;
 using System.Linq;
 using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Shared.DataObjects;
+using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
+using FolioNumbering = Fensanix.Sbo.Logex.Data.DataObjects.FolioNumbering;
+using LogisticUnitGoodsReceipt = Fensanix.Sbo.Logex.Data.DataObjects.LogisticUnitGoodsReceipt;
 using SAPbobsCOM;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 

@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             Collection<TordeniaCustomization> list = new Collection<TordeniaCustomization>();
             string whereClause = SboCommands.GetWhereClauseGetCustiomization(workFlowID, screenID, controlID, this.Connection.DbTool);
-            this.GetBOsByWhereClause(s_log, whereClause, null, -1, false, list);
+            this.GetBOsByWhereClause(s_log, whereClause, null, -1, false, list, true);
 
             if (list.Count > 0)
             {
@@ -88,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // The trailing true flag is passed to the where-clause builder, and controlID is left
             // null, so it selects by workflow and screen.
             string whereClause = SboCommands.GetWhereClauseGetCustiomization(workFlowID, screenID, null, this.Connection.DbTool, true);
-            this.GetBOsByWhereClause(s_log, whereClause, null, -1, false, list);
+            this.GetBOsByWhereClause(s_log, whereClause, null, -1, false, list, true);
 
             return list;
         }
@@ -96,7 +96,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public Collection<TordeniaCustomization> GetAllCustomizations()
         {
             Collection<TordeniaCustomization> list = new Collection<TordeniaCustomization>();
-            this.GetBOsByWhereClause(s_log, "", null, -1, false, list);
+            this.GetBOsByWhereClause(s_log, "", null, -1, false, list, true);
             return list;
         }
 
@@ -369,7 +369,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             // Line additions, updates and removals reach the database only through
                             // this single update of the header.
-                            prov.UpdateBO(originalBO, false);
+                            prov.UpdateBO(originalBO, false, false);
                         }
                         break;
                     case CustomizationState.Deleted:

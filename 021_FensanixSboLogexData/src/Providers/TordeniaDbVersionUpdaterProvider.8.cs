@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
+using TableParts = Fensanix.Foundation.Data.DbClient.DbTool.TableParts;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -241,7 +241,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // values.
             IArchivingController archivingController = (IArchivingController)Activator.CreateInstance(type);
             var parValueProvider = new TordeniaParameterValueProvider(Connection);
-            archivingController.Parameters = parValueProvider.GetParameterValuesAsDictionary("ARCHCTRL", used: true);
+            archivingController.Parameters = parValueProvider.GetParameterValuesAsDictionary("ARCHCTRL", fillParameterValueObject: true);
             return archivingController;
         }
 
@@ -292,7 +292,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var documentSeriesController = CreateDocumentSeriesController();
             var parValueProvider = new TordeniaParameterValueProvider(Connection);
-            var par = parValueProvider.GetParameterValuesAsDictionary("DSCTRL", used: true);
+            var par = parValueProvider.GetParameterValuesAsDictionary("DSCTRL", fillParameterValueObject: true);
             
             int? documentSeries = null;
             if (documentSeriesController != null)

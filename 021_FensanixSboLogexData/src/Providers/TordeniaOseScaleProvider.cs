@@ -103,7 +103,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaOseScale GetScaleForLocationWithUomAndQuantity(string scaleCode, string location, TordeniaDictionary<int, double> uomCoefficients, int uomEntry, double quantity, double uomInMilligramms = 0)
         {
             TordeniaOseScale result = null;
-            SboUomProvider uomProvider = new SboUomProvider(Connection);
+            SboUomProvider uomProvider = new SboUomProvider((SboConnection)Connection);
             if (string.IsNullOrWhiteSpace(scaleCode))
             {
                 using (var scales = GetAllActiveScalesOfWeighingRoom(location))

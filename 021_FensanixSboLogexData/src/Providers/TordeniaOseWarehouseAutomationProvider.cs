@@ -13,6 +13,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Convertors;
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+    using Fensanix.Foundation.Data.Sbo.DataObjects;
     using Fensanix.Foundation.Data.Sbo.Providers;
     using Fensanix.Foundation.Data.Sbo.Utilities;
     using Fensanix.Foundation.Diagnostics;

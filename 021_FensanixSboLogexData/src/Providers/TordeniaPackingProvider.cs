@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Fensanix.Foundation;
+using JetBrains.Annotations;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

@@ -1,3 +1,4 @@
+using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;

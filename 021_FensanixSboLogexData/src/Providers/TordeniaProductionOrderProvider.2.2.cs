@@ -16,7 +16,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using SAPbobsCOM;
 using Document = SAPbobsCOM.Document;
-using TordeniaFlexiUnitTypes = Fensanix.Foundation.Data.Common.BusinessObjects.TordeniaFlexiUnitTypes;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {

@@ -30,6 +30,7 @@ using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.SampleGenerators;
 using Fensanix.Sbo.Logex.Data.Utilities;
+using Fensanix.Sbo.Logex.Shared.Interfaces;
 using SAPbobsCOM;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 

@@ -7,6 +7,8 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;

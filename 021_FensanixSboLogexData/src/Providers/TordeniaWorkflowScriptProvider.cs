@@ -352,7 +352,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public string GetSourceCode(int workflowKey, TordeniaDbConnection connection)
         {
             string sourceCode = null;
-            var dt = connection.CreateCommand(SboCommands.GetAllWorkflowScripts(workflowKey, connection.DbCultureInfo)).ExecuteDataTable();
+            var dt = connection.CreateCommand(SboCommands.GetAllWorkflowScripts(workflowKey, connection.DbTool)).ExecuteDataTable();
             if (dt.Rows.Count > 0)
                 sourceCode = dt.Rows[0]["SourceCode"] as string;
 

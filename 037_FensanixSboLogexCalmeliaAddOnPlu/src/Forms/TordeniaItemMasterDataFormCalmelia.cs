@@ -10,7 +10,7 @@ namespace Fensanix.Sbo.Logex.Calmelia.AddOnPlugin.Forms
     /// Registered for form type "150"; the ONCE load type comes from the framework attribute and
     /// governs how the form instance is created.
     /// </summary>
-    [SboForm(SboFormLoadType.ONCE, "150")]
+    [SboForm(SboFormLoadType.LogicOnly, "150")]
     class TordeniaItemMasterDataFormCalmelia : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.BusinessObjects
     /// not by property name.
     /// </summary>
     [SboUserDefinedObject(TordeniaLinkLogisticCarrierProdLineDefMilarex.NAME, TordeniaLinkLogisticCarrierProdLineDefMilarex.DESCR, CanCreateDefaultForm = true, CanFind = true)]
-    [SboTableDefinition(TordeniaLinkLogisticCarrierProdLineDefMilarex.NAME, TordeniaLinkLogisticCarrierProdLineDefMilarex.DESCR, SboUserTableType.NOObject)]
+    [SboTableDefinition(TordeniaLinkLogisticCarrierProdLineDefMilarex.NAME, TordeniaLinkLogisticCarrierProdLineDefMilarex.DESCR, SboUserTableType.NoObject)]
     public class TordeniaLinkLogisticCarrierProductionLineMilarex
     {
         [SboColumnDefinition(TordeniaLinkLogisticCarrierProdLineDefMilarex.Columns.Code.NAME, TordeniaLinkLogisticCarrierProdLineDefMilarex.Columns.Code.DESCR, TordeniaLinkLogisticCarrierProdLineDefMilarex.Columns.Code.TYPE, CanBeNull = false, IsUserField = false)]

@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.BusinessObjects
     /// Live loading type master data; item field U_TORDENIA_KF_LLTY is linked to this table.
     /// </summary>
     [SboUserDefinedObject("@TORDENIA_KF_LLTY", "Live loading types", CanCreateDefaultForm = true, CanFind = true)]
-    [SboTableDefinition("@TORDENIA_KF_LLTY", "Live loading types", SboUserTableType.NOObject)]
+    [SboTableDefinition("@TORDENIA_KF_LLTY", "Live loading types", SboUserTableType.NoObject)]
     public class TordeniaLiveLoadingMilarex
     {
         [SboColumnDefinition("Code", "Live loading code", SboFieldType.Alpha, CanBeNull = false, IsUserField = false)]

@@ -16,8 +16,6 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Providers.User;
-using Fensanix.Foundation.Data.Utilities;
 using Fensanix.Foundation.Diagnostics;
 
 namespace AddUpdateData
@@ -128,7 +126,7 @@ namespace AddUpdateData
 
                 // The value is a one-character Y/N field read through the boolean converter. New
                 // sales orders default to "Y".
-                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_APLC", "Auto create pick list?", SboFieldType.db_Alpha, 1, SboFieldSubType.None);
+                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_APLC", "Auto create pick list?", SboFieldType.Alpha, 1, SboFieldSubType.None);
                 vNewUserField.SboBOColumnConverterType = typeof(SboBooleanConvertor);
                 vNewUserField.DefaultValue = "Y";
 
@@ -142,7 +140,7 @@ namespace AddUpdateData
             {
                 conn.Open();
 
-                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_EXAPAQ_CODE", "Exapaq Code Pays", SboFieldType.db_Alpha, 3, SboFieldSubType.None);
+                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_EXAPAQ_CODE", "Exapaq Code Pays", SboFieldType.Alpha, 3, SboFieldSubType.None);
 
 
                 var vDataProvider = new SboUserFieldMDProvider(conn);
@@ -156,7 +154,7 @@ namespace AddUpdateData
             {
                 conn.Open();
 
-                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_TRNSP_INFO", "Informations Transporteurs", SboFieldType.db_Alpha, 70, SboFieldSubType.None);
+                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_TRNSP_INFO", "Informations Transporteurs", SboFieldType.Alpha, 70, SboFieldSubType.None);
 
 
                 var vDataProvider = new SboUserFieldMDProvider(conn);
@@ -169,7 +167,7 @@ namespace AddUpdateData
             {
                 conn.Open();
 
-                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_IIWH", "Internal warehouse", SboFieldType.db_Alpha, 1, SboFieldSubType.None);
+                var vNewUserField = new SboColumnDefinitionAttribute("U_TORDENIA_SOLMEREX_IIWH", "Internal warehouse", SboFieldType.Alpha, 1, SboFieldSubType.None);
                 vNewUserField.SboBOColumnConverterType = typeof(SboBooleanConvertor);
                 vNewUserField.DefaultValue = "N";
 

@@ -1,23 +1,15 @@
 using System;
 using System.Collections.ObjectModel;
-using Fensanix.Foundation.Data.Core.Tools;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbTool.Definitions;
-using Fensanix.Foundation.Data.SapHana.Definitions;
-using Fensanix.Foundation.Data.Definitions.Tools;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Search.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Tools;
-using Fensanix.Sbo.Garratec.Data.Tools;
-using Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.PickList.Configuration;
+using Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables;
 using SAPbobsCOM;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
-using Fensanix.Sbo.Garratec.BelriLor;
-using Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions;
+using Fensanix.Sbo.Logex.BelriLor;
+using Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.HanaClient;
 
 namespace AddUpdateData {

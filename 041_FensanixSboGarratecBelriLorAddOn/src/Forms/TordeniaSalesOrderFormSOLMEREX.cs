@@ -2,30 +2,26 @@ using System;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.SboGui;
-using Fensanix.Foundation.SboGui.OtherControls;
 using System.Drawing;
-using Fensanix.Foundation.Localization;
 using Fensanix.Foundation.SboGui.Data;
 using SAPbouiCOM;
 using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
-using Fensanix.Sbo.Garratec.BelriLor.Generators.PickListRobot;
+using Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot;
 using System.Globalization;
-using Fensanix.Foundation.Localization.Texts;
 using System.Windows.Forms;
-using Fensanix.Sbo.Garratec.BelriLor.Data;
 using System.Diagnostics;
 using System.Reflection;
 using Fensanix.Foundation.Diagnostics;
 using System.Drawing.Drawing2D;
 using System.Data;
 
-namespace Fensanix.Sbo.Garratec.BelriLor.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.BelriLor.AddOnPlugin.Forms
 {
     /// <summary>
     /// Attaches to the system form of type "139", the sales order screen, when it opens.
     /// </summary>
-    [SboFormAttribute(SboFormLoadType.Open, "139")]
+    [SboFormAttribute(SboFormLoadType.LogicOnly, "139")]
     public class TordeniaSalesOrderFormSOLMEREX : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

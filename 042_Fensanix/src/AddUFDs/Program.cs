@@ -31,7 +31,7 @@ namespace AddUFDs
                     SboUserFieldMDProvider ufProv = new SboUserFieldMDProvider(conn);
                     // Creates the one character COD field on payment terms (OCTG); its name must
                     // equal SboPaymentTermsTypeTableMiviRex.Columns.Rembours.NAME.
-                    SboColumnDefinitionAttribute z = new Fensanix.Foundation.Data.Sbo.Attributes.SboColumnDefinitionAttribute("U_TORDENIA_LL_COD", "Rembours (COD)", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric, 1, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None);
+                    SboColumnDefinitionAttribute z = new Fensanix.Foundation.Data.Sbo.Attributes.SboColumnDefinitionAttribute("U_TORDENIA_LL_COD", "Rembours (COD)", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 1, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None);
                     // The default "N" makes existing payment terms read as false through the
                     // boolean convertor.
                     z.DefaultValue = "N";

@@ -7,6 +7,7 @@ using Fensanix.Foundation.Diagnostics;
 using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.SELNERIO.BusinessObjects;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.SELNERIO.Providers
 {

@@ -12,7 +12,6 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Foundation.Resources;
-using Fensanix.Foundation.Xml;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
@@ -159,7 +158,7 @@ namespace AddUpdateScript
             };
 
             var provider = new SboUserObjectMDProvider(conn);
-            provider.AddUpdateData(group, new string[] { "Code" }, group.Code);
+            provider.AddUpdateData(group, new string[] { "Code" }, new object[] { group.Code });
         }
 
         /// <summary>
@@ -172,21 +171,21 @@ namespace AddUpdateScript
 
             // Yes/no flags are stored as a single character with SboBooleanConvertor. They are
             // mandatory with default "N", so existing rows read as false.
-            var def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_PRIL", "Print item labels?", SboFieldType.db_Alpha, 1, SboFieldSubType.None);
+            var def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_PRIL", "Print item labels?", SboFieldType.Alpha, 1, SboFieldSubType.None);
             def.IsMandatory = true;
             def.CanBeNull = false;
             def.SboBOColumnConverterType = typeof(SboBooleanConvertor);
             def.DefaultValue = "N";
             provider.AddUpdateUserfield("OCRD", def);
 
-            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_CUPS", "Can be used for pallet shipping?", SboFieldType.db_Alpha, 1, SboFieldSubType.None);
+            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_CUPS", "Can be used for pallet shipping?", SboFieldType.Alpha, 1, SboFieldSubType.None);
             def.IsMandatory = true;
             def.CanBeNull = false;
             def.SboBOColumnConverterType = typeof(SboBooleanConvertor);
             def.DefaultValue = "N";
             provider.AddUpdateUserfield("OSHP", def);
 
-            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_CUBS", "Can be used for box (colis) shipping?", SboFieldType.db_Alpha, 1, SboFieldSubType.None);
+            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_CUBS", "Can be used for box (colis) shipping?", SboFieldType.Alpha, 1, SboFieldSubType.None);
             def.IsMandatory = true;
             def.CanBeNull = false;
             def.SboBOColumnConverterType = typeof(SboBooleanConvertor);
@@ -195,7 +194,7 @@ namespace AddUpdateScript
 
 
             // The delivery time is free text of up to 20 characters and may stay empty.
-            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_DelTime", "Delivery Time", SboFieldType.db_Alpha, 20, SboFieldSubType.None);
+            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_DelTime", "Delivery Time", SboFieldType.Alpha, 20, SboFieldSubType.None);
             def.IsMandatory = false;
             def.CanBeNull = true;
             provider.AddUpdateUserfield("OSHP", def);
@@ -205,7 +204,7 @@ namespace AddUpdateScript
 
             // Weight tolerance is a nullable float quantity. A length of 0 is passed for the float
             // type.
-            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_WTOL", "Weight tolerance percentage", SboFieldType.db_Float, 0, SboFieldSubType.Quantity);
+            def = new SboColumnDefinitionAttribute("U_TORDENIA_PL_WTOL", "Weight tolerance percentage", SboFieldType.Float, 0, SboFieldSubType.Quantity);
             def.CanBeNull = true;
             provider.AddUpdateUserfield("OITM", def);
 
@@ -244,9 +243,9 @@ namespace AddUpdateScript
             TordeniaLocationType locTypeTwo = new TordeniaLocationType() { Code = "RACK_BULK", Name = "Rack - Bulk" };
             TordeniaLocationType locTypeThree = new TordeniaLocationType() { Code = "RACK_PICK", Name = "Rack - Pick" };
             string[] codeCols = { "Code" };
-            prov.AddUpdateData(locTypeOne, codeCols, locTypeOne.Code);
-            prov.AddUpdateData(locTypeThree, codeCols, locTypeThree.Code);
-            prov.AddUpdateData(locTypeTwo, codeCols, locTypeTwo.Code);
+            prov.AddUpdateData(locTypeOne, codeCols, new object[] { locTypeOne.Code });
+            prov.AddUpdateData(locTypeThree, codeCols, new object[] { locTypeThree.Code });
+            prov.AddUpdateData(locTypeTwo, codeCols, new object[] { locTypeTwo.Code });
         }
 
         /// <summary>

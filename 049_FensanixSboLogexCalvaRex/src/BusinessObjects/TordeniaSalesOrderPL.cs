@@ -27,7 +27,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects
         /// <summary>
         /// Gets or sets the order type for the sales order.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PL_ORTY", "The Order Type", SboFieldType.db_Alpha, 15, SboFieldSubType.st_None, SboBOColumnConverterType = typeof(TordeniaOrderTypePLConvertor))]
+        [SboColumnDefinition("U_TORDENIA_PL_ORTY", "The Order Type", SboFieldType.Alpha, 15, SboFieldSubType.None, SboBOColumnConverterType = typeof(TordeniaOrderTypePLConvertor))]
         public TordeniaOrderTypePL OrderType {
             get {
                 // A new convertor is created on every get and set; the stored text is converted to
@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects
         /// <summary>
         /// Gets or sets indicator whether the item labels should be printed or not.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PL_PITL", "Print item labels?", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None, DefaultValue = "N", SboBOColumnConverterType = typeof(PDataConvertors.SboBooleanConvertor), IsMandatory = true)]
+        [SboColumnDefinition("U_TORDENIA_PL_PITL", "Print item labels?", SboFieldType.Alpha, 1, SboFieldSubType.None, DefaultValue = "N", SboBOColumnConverterType = typeof(PDataConvertors.SboBooleanConvertor), IsMandatory = true)]
         public bool PrintItemLabels {
             get {
                 // Only an exact "Y" means true; "N", an empty value or anything else reads as
@@ -58,7 +58,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects
         /// <summary>
         /// Gets or sets the sales purchase remark for picklist
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_PL_EPME", "Extra pick message", SboFieldType.db_Memo)]
+        [SboColumnDefinition("U_TORDENIA_PL_EPME", "Extra pick message", SboFieldType.Memo)]
         public string SalesPurchaseRemark {
             get {
                 // Convert.ToString turns a null field value into an empty string.

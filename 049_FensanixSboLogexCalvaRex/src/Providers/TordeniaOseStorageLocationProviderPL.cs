@@ -4,7 +4,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Exceptions;
 using Fensanix.Sbo.Logex.CalvaRex.DataObjects;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Providers {

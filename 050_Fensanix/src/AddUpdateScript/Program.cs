@@ -11,7 +11,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Foundation.Resources;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Managers.SboSeries;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Sbo.Logex.Elravik.Generators.BarcodeController;

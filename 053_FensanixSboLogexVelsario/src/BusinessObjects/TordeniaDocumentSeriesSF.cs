@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects
     /// why setup adds the table in an earlier transaction than the object.
     /// </summary>
     [SboUserDefinedObject(TordeniaDocumentSeriesSFTable.NAME, TordeniaDocumentSeriesSFTable.DESCR, CanCreateDefaultForm = true)]
-    [SboTableDefinition(TordeniaDocumentSeriesSFTable.NAME, TordeniaDocumentSeriesSFTable.DESCR, SboUserTableType.Master)]
+    [SboTableDefinition(TordeniaDocumentSeriesSFTable.NAME, TordeniaDocumentSeriesSFTable.DESCR, SboUserTableType.MasterData)]
     public class TordeniaDocumentSeriesSF : SboUserTableMDGeneral
     {
         /// <summary>

@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin.Forms
     /// <summary>
     /// Form type and UID share one constant with the menu entry and the permission.
     /// </summary>
-    [SboForm(SboFormLoadType.Standard, TordeniaFormTypeSF.PICK_LIST_ROBOT, TordeniaFormTypeSF.PICK_LIST_ROBOT)]
+    [SboForm(SboFormLoadType.GuiByCode, TordeniaFormTypeSF.PICK_LIST_ROBOT, TordeniaFormTypeSF.PICK_LIST_ROBOT)]
     public class TordeniaRunPickListRobotForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

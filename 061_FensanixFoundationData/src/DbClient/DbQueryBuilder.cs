@@ -1020,7 +1020,7 @@ namespace Fensanix.Foundation.Data.DbClient
         /// Adds flags to current query builder
         /// </summary>
         /// <param name="flags"></param>
-        public void Flags(QBF flags)
+        public DbQueryBuilder Flags(QBF flags = QBF.CLEAR)
         {
             // A push runs before the pop check, so passing push and pop together saves the current
             // flags and then pops them back unchanged.
@@ -1043,6 +1043,7 @@ namespace Fensanix.Foundation.Data.DbClient
                 // keeps the push, pop and clear bits out of ActiveFlags.
                 ActiveFlags = (ActiveFlags | (flags & QBF.MaskSetFlags)) & (QBF)(~(((int)flags) >> 1));
             }
+            return this;
         }
         #endregion
 

@@ -302,7 +302,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             strBuilder.Append(DbQueryBuilder.EscapeColumnName(columnName));
         }
 
-        public static void AddTableColumnName(this DbQueryBuilder qb, string tableName, string columnName)
+        public static DbQueryBuilder AddTableColumnName(this DbQueryBuilder qb, string tableName, string columnName)
         {
             Validate.IsNotNull(qb, "DbQueryBuilder");
             if (tableName != null)
@@ -310,7 +310,7 @@ namespace Fensanix.Foundation.Data.SqlClient
                 qb.Append(DbQueryBuilder.EscapeTableName(tableName));
                 qb.Append(".");
             }
-            qb.Append(DbQueryBuilder.EscapeColumnName(columnName));
+            return qb.Append(DbQueryBuilder.EscapeColumnName(columnName));
         }
 
         public static void AddTableName(DbQueryBuilder qb, string tableName)

@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions.Interfacing
             // requested from it.
             TordeniaDbConnectionMgr.GI.SetConnectionSource(connStrSbo);
 
-            using (TordeniaDbConnection connSbo = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SAPCommon, null, null))
+            using (TordeniaDbConnection connSbo = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
             {
                 // Messages whose comma-separated block effects include "E" skip every export; a
                 // null BlockEffects string would throw here.

@@ -28,7 +28,7 @@ using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
-    [SboForm(SboFormLoadType.Modal, "GARRITIX_0001", "GARRITIX_0001")]
+    [SboForm(SboFormLoadType.GuiByCode, "GARRITIX_0001", "GARRITIX_0001")]
     public class GarritixGlossaryAdministration : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(

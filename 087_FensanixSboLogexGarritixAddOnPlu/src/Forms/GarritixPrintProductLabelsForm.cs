@@ -19,7 +19,7 @@ using Fensanix.Sbo.Logex.Garritix.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
-    [SboForm(SboFormLoadType.Native, "65214", "GARRITIX_003")]
+    [SboForm(SboFormLoadType.LogicOnly, "65214", "GARRITIX_003")]
     public class GarritixPrintProductLabelsForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);

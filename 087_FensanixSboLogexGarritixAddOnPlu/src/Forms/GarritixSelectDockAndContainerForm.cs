@@ -26,7 +26,7 @@ using SAPbouiCOM;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
-    [SboForm(SboFormLoadType.FormOnAppStart, "GARRITIX_0002")]
+    [SboForm(SboFormLoadType.GuiByCode, "GARRITIX_0002")]
     public class GarritixSelectDockAndContainerForm : SboForm
     {
         private static class Definitions

@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
     /// Form shown in the status bar list of the SSCCs left after relabelling; opening it starts
     /// label printing for every listed logistic unit.
     /// </summary>
-    [SboForm(SboFormLoadType.Toolbar, TordeniaFormTypeGarritix.SHOW_SSCC__SBO)]
+    [SboForm(SboFormLoadType.GuiByCode, TordeniaFormTypeGarritix.SHOW_SSCC__SBO)]
     public class GarritixShowSSCCsForm : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Fensanix.Foundation.AddOnCore;
-using Fensanix.Foundation.Context;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Globalization;
@@ -16,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
     /// <summary>
     /// Item master data form
     /// </summary>
-    [SboForm(SboFormLoadType.CloneFromTemplate, "150")]
+    [SboForm(SboFormLoadType.LogicOnly, "150")]
     public class TordeniaItemMasterDataFormGarritix : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);

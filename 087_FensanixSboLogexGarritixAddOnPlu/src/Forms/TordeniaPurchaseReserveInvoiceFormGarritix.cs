@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
     /// Attaches this class to the system form with type "60092"; the client loads it over that
     /// form.
     /// </summary>
-    [SboForm(SboFormLoadType.Client, "60092")]
+    [SboForm(SboFormLoadType.LogicOnly, "60092")]
     public class TordeniaPurchaseReserveInvoiceFormGarritix : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);

@@ -10,7 +10,6 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
-using Fensanix.Foundation.SboGui.Grid;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
@@ -27,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
     /// <summary>
     /// Attaches this class to the system form with type "65214".
     /// </summary>
-    [SboForm(SboFormLoadType.Client, "65214")]
+    [SboForm(SboFormLoadType.LogicOnly, "65214")]
     public class TordeniaReceiptFromProductionFormGarritix : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);

@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
     /// <summary>
     /// Attaches this class to the warehouse transfer request system form.
     /// </summary>
-    [SboForm(SboFormLoadType.Client, "1250000940")]
+    [SboForm(SboFormLoadType.LogicOnly, "1250000940")]
     public class TordeniaWhsTransferRequestFormGarritix : SboForm
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);

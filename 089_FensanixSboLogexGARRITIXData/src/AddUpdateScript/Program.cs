@@ -1,18 +1,11 @@
-using Fensanix.Foundation.BarcodeProvider;
-using Fensanix.Foundation.BarcodeProvider.Barcodes;
-using Fensanix.Foundation.BarcodeProvider.Collections;
-using Fensanix.Foundation.BarcodeProvider.Utility;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.Queries.Clauses;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.Attributes.Parsers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.Generators.PicklistControllers;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables;
@@ -29,7 +22,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Sbo.Logex.GARRITIX.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Garritix.Data;
-using Fensanix.Foundation.Data.Sbo.Providers.Specialized;
 
 namespace AddUpdateScript
 {
@@ -123,25 +115,25 @@ namespace AddUpdateScript
                     SboUserFieldMDProvider sboUserfieldMDProvider = new SboUserFieldMDProvider(conn);
                     // The field type and subtype are passed to the constructor and then set again
                     // below; keep both in step when changing either one.
-                    SboColumnDefinitionAttribute sboFieldDefinitionItemMaxPalletQty = new SboColumnDefinitionAttribute("U_MaxPalletQty", "Maximum pallet quantity", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ufId_DOUBLE);
+                    SboColumnDefinitionAttribute sboFieldDefinitionItemMaxPalletQty = new SboColumnDefinitionAttribute("U_MaxPalletQty", "Maximum pallet quantity", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Float);
                     // A mandatory field that cannot be null needs a default value, here "0", so
                     // rows that already exist get a value when the field is added.
                     sboFieldDefinitionItemMaxPalletQty.IsMandatory = true;
                     sboFieldDefinitionItemMaxPalletQty.CanBeNull = false;
                     sboFieldDefinitionItemMaxPalletQty.DefaultValue = "0";
-                    sboFieldDefinitionItemMaxPalletQty.FieldType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ufId_DOUBLE;
-                    sboFieldDefinitionItemMaxPalletQty.FieldSubType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.esId_QUANTITY;
+                    sboFieldDefinitionItemMaxPalletQty.FieldType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Float;
+                    sboFieldDefinitionItemMaxPalletQty.FieldSubType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Quantity;
                     // Added to the item master table, OITM.
                     sboUserfieldMDProvider.AddUpdateUserfield("OITM", sboFieldDefinitionItemMaxPalletQty);
 
                     // Stored as a double with subtype time; the 4 passed here is the constructor's
                     // fourth argument.
-                    SboColumnDefinitionAttribute sboFieldDefinitionModTime = new SboColumnDefinitionAttribute("U_GT_ModTime", "Modification time", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ufId_DOUBLE, 4, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.esId_TIME);
+                    SboColumnDefinitionAttribute sboFieldDefinitionModTime = new SboColumnDefinitionAttribute("U_GT_ModTime", "Modification time", Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Float, 4, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Time);
                     sboFieldDefinitionModTime.IsMandatory = true;
                     sboFieldDefinitionModTime.CanBeNull = false;
                     sboFieldDefinitionModTime.DefaultValue = "0";
-                    sboFieldDefinitionModTime.FieldType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ufId_DOUBLE;
-                    sboFieldDefinitionModTime.FieldSubType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.esId_TIME;
+                    sboFieldDefinitionModTime.FieldType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Float;
+                    sboFieldDefinitionModTime.FieldSubType = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Time;
                     // Added to the production order table, OWOR.
                     sboUserfieldMDProvider.AddUpdateUserfield("OWOR", sboFieldDefinitionModTime);
 

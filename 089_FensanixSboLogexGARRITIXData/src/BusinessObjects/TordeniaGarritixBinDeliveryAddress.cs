@@ -34,7 +34,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects
         /// <summary>
         /// Holds the code of the bin location this address belongs to, up to 50 characters.
         /// </summary>
-        [Foundation.Data.Sbo.Attributes.SboColumnDefinition("U_TORDENIA_BLOC", "Bin location code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 50, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.NA)]
+        [Foundation.Data.Sbo.Attributes.SboColumnDefinition("U_TORDENIA_BLOC", "Bin location code", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 50, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None)]
         [Foundation.Data.Sbo.Attributes.SboUserDefinedObjectField(true, true)]
         public string BinLocationCode
         {

@@ -11,6 +11,7 @@ using SAPbobsCOM;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
 {

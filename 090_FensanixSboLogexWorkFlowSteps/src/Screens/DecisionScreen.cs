@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.Diagnostics.Categories;
 using Fensanix.Foundation.Messages;
 using Fensanix.Foundation.SlimScreen.Interfaces;
 using Fensanix.Foundation.Workflows;

@@ -7,6 +7,7 @@ namespace Fensanix.Sbo.Logex.WorkFlowSteps.Screens
     using Fensanix.Foundation.Messages;
     using Fensanix.Foundation.SlimScreen.Interfaces;
     using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
+    using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets;
     using Fensanix.Foundation.SlimScreen.Interfaces.MoveOrder;
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Foundation.Workflows;

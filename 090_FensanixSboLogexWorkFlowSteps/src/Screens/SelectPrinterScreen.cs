@@ -2,12 +2,9 @@ namespace Fensanix.Sbo.Logex.WorkFlowSteps.Screens
 {
     using System.Data;
     using System.Globalization;
-    using Fensanix.Foundation.BusinessEvents.Events;
     using Fensanix.Foundation.Common;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-    using Fensanix.Foundation.Data.Sbo.ValueTypes;
     using Fensanix.Foundation.Messages;
-    using Fensanix.Foundation.ModuleFeatures.License;
     using Fensanix.Foundation.SlimScreen.Interfaces;
     using Fensanix.Foundation.SlimScreen.Interfaces.Definitions;
     using Fensanix.Foundation.Workflows;

@@ -72,6 +72,45 @@ namespace Fensanix.Foundation.Sbo.AddOnLoader
 
         private static Type s_formToShow;
         private static string s_addOnDir;
+        private readonly System.Windows.Forms.Timer m_tmrWork;
+
+        /// <summary>
+        /// Connects to the client given by the first argument (the developers' connection without one)
+        /// and to its company, adds the add-on manager's menu entry under the add-ons menu and checks
+        /// the database, showing the manager where its tables are not usable.
+        /// </summary>
+        public AddOnLoader(string[] args)
+        {
+            m_cmdLineArgs = args;
+            TableColumnInfos = new SortedDictionary<string, TableColumnInfo>();
+
+            var sboGuiApi = new SAPbouiCOM.SboGuiApi();
+            sboGuiApi.Connect(args != null && args.Length > 0 ? args[0] : Defs.DEVELOPERS_CONNECTION_STRING);
+            m_application = sboGuiApi.GetApplication();
+            m_application.AppEvent += m_application_AppEvent;
+            m_application.MenuEvent += m_application_MenuEvent;
+
+            Company = new CompanyClass();
+            Company.SetSboLoginContext(m_application.Company.GetConnectionContext(Company.GetContextCookie()));
+            if (Company.Connect() != 0)
+            {
+                throw new InvalidOperationException("Could not connect to the company: " + Company.GetLastErrorDescription());
+            }
+
+            SAPbouiCOM.Menus addOnMenus = m_application.Menus.Item(Defs.SBO_ADMIN_ADDONS_MENU_ID).SubMenus;
+            if (!addOnMenus.Exists(Defs.TORDENIA_ADDON_MENU_ID))
+            {
+                addOnMenus.Add(Defs.TORDENIA_ADDON_MENU_ID, "Fensanix AddOn Manager", SAPbouiCOM.BoMenuType.mt_STRING, addOnMenus.Count);
+            }
+
+            // The menu event comes on the client's thread; the manager form is opened by this timer
+            // on the loader's own message loop.
+            m_tmrWork = new System.Windows.Forms.Timer { Interval = 500 };
+            m_tmrWork.Tick += tmrWork_Tick;
+            m_tmrWork.Start();
+
+            CheckDbState(true);
+        }
 
         private void tmrWork_Tick(object sender, EventArgs e)
         {

@@ -15,6 +15,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
     [SboColumnValue("WeightReturn", "Weight Return")]
     [SboColumnValue("TareReturn", "Tare Return")]
     [SboColumnValue("ZeroReturn", "Zero Return")]
+    [SboColumnValue("ItemCodeFromDisplay", "Item Code From Display")]
+    [SboColumnValue("PiecesCountFromDisplay", "Pieces Count From Display")]
     public class TordeniaScaleCommandTypeConvertor : ISboBOPropertyColumnConvertor
     {
         #region ISboBOPropertyColumnConvertor Members
@@ -43,6 +45,10 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
                     return TordeniaScaleCommandType.TareReturn;
                 case "ZeroReturn":
                     return TordeniaScaleCommandType.ZeroReturn;
+                case "ItemCodeFromDisplay":
+                    return TordeniaScaleCommandType.ItemCodeFromDisplay;
+                case "PiecesCountFromDisplay":
+                    return TordeniaScaleCommandType.PiecesCountFromDisplay;
             }
 
             // Keep this fallback in step with the write side's "SetTare" so undefined values
@@ -73,6 +79,10 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
                     return "TareReturn";
                 case TordeniaScaleCommandType.ZeroReturn:
                     return "ZeroReturn";
+                case TordeniaScaleCommandType.ItemCodeFromDisplay:
+                    return "ItemCodeFromDisplay";
+                case TordeniaScaleCommandType.PiecesCountFromDisplay:
+                    return "PiecesCountFromDisplay";
             }
 
             return "SetTare";

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;

@@ -16,6 +16,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.Data.Attributes;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;

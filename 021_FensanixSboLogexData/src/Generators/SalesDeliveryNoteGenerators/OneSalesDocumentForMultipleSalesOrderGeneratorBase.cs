@@ -68,6 +68,22 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             return salesDeliveryDocRefs.ToArray();
         }
 
+        /// <summary>
+        /// Creates the delivery notes for bulk shipped items. Only the generators that deliver
+        /// sales orders in bulk do this; the others refuse it.
+        /// </summary>
+        public virtual DocumentRef[] AddSalesDeliveryNoteForBulkShipping(TordeniaDictionary<string, TordeniaParameterValue> parameters, int? docEntry, List<BulkShipItemInfo> bulkShipItemInfos, ReasonInfo reasonInfo, TordeniaDictionary<string, object> deliveryHeaderData, DateTime? returnDate)
+        {
+            throw new NotSupportedException(string.Format("{0} does not deliver bulk shipped items.", GetType().Name));
+        }
+
+        /// <summary>
+        /// Creates the delivery notes for the given pick lists, adding their keys to
+        /// salesDeliveryDocRefs.
+        /// </summary>
+        protected abstract void AddSalesDeliveryNoteFromPickList(TordeniaDictionary<string, TordeniaParameterValue> parameters,
+            Collection<int> pickListEntries, ReasonInfo reasonInfo, List<DocumentRef> salesDeliveryDocRefs, TordeniaDictionary<string, object> deliveryHeaderData, DateTime? returnDate, bool throwException, ref List<Exception> listOfErrors);
+
         protected virtual void AddSalesDeliveryNoteFromRoute(TordeniaDictionary<string, TordeniaParameterValue> parameters,
              int routeEntry, ReasonInfo reasonInfo, List<DocumentRef> salesDeliveryDocRefs, TordeniaDictionary<string, object> deliveryHeaderData, DateTime? returnDate, bool throwException, ref List<Exception> listOfErrors)
         {

@@ -119,5 +119,11 @@ namespace Fensanix.Sbo.Logex.Galdebex.AddOnPlugin
         }
 
         #endregion
+        /// <summary>
+        /// Nothing is saved here.
+        /// </summary>
+        public override void SaveFeedbackDataToDatabase()
+        {
+        }
     }
 }

@@ -2,7 +2,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 
-namespace Fensanix.Sbo.Garratec.Selbenix
+namespace Fensanix.Sbo.Logex.Selbenix
 {
     public static class SboCommands
     {

@@ -15,9 +15,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Convertors
             Foundation.Validate.IsNotNull(columnValue, "columnValue");
             Foundation.Validate.IsOfType(columnValue.GetType(), "columnValue", typeof(String));
             string convertedValue = Convert.ToString(columnValue);
-            // Any stored value other than exactly "Stuk" reads as Per1000, including an empty
+            // Any stored value other than exactly "Stuk" reads as Thousand, including an empty
             // string or a different case.
-            return "Stuk".Equals(convertedValue) ? TordeniaPriceSettingSELNERIO.Stuk : TordeniaPriceSettingSELNERIO.Per1000;
+            return "Stuk".Equals(convertedValue) ? TordeniaPriceSettingSELNERIO.Stuk : TordeniaPriceSettingSELNERIO.Thousand;
         }
 
 

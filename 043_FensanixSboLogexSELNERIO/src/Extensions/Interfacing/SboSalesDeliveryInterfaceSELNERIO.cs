@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.Extensions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
@@ -144,7 +143,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.Extensions.Interfacing
             // The whole file is encoded as UTF-8, so characters outside ASCII take more than one
             // byte and byte lengths can exceed the field widths.
             if (fileName != null)
-              fileCompleteDelegate(fileName, Encoding.UTF8.GetBytes(sb.ToString()));
+              fileCompleteDelegate(fileName, Encoding.UTF8.GetBytes(sb.ToString()), null);
           }
         }
         catch (Exception ex)

@@ -15,6 +15,7 @@ using System.Text;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Globalization;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.SYROTO.Generators.CreateNGKSAPDeliveryFromTORDENIADeliveryController
 {

@@ -11,7 +11,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions
         /// Stored in U_NumOfPlPerWave, mandatory with a default of 0, so rows created before this
         /// field existed read as 0.
         /// </summary>
-        [SboColumnDefinition("U_NumOfPlPerWave", "Num of PL per Wave", SboFieldType.db_Numeric, 10, SboFieldSubType.st_None, DefaultValue = "0", IsMandatory = true)]
+        [SboColumnDefinition("U_NumOfPlPerWave", "Num of PL per Wave", SboFieldType.Numeric, 10, SboFieldSubType.None, DefaultValue = "0", IsMandatory = true)]
         [SboUserDefinedObjectField(true, true)]
         public int WaveSplittingCount {
             get;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Generic.Extensions;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;

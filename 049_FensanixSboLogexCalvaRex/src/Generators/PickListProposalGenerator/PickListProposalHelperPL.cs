@@ -30,9 +30,6 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
 		private static HashSet<string> s_setOfDisallowedLocations;
 
-		private static readonly ILog s_log =
-			LogFactory.GetLogFor(System.Reflection.Assembly.GetExecutingAssembly(), typeof(PickListProposalHelperPL));
-
 		#endregion Private Members
 
 		#region Public Members

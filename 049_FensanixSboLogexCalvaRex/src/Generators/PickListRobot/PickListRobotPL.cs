@@ -9,8 +9,6 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Constants;
-using Fensanix.Sbo.Logex.Data.Exceptions;
 using Fensanix.Sbo.Logex.Data.Generators.PickListRobot;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.CalvaRex.DataObjects;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -30,7 +31,7 @@ namespace Fensanix.Sbo.Logex.Velsario.Generators.DocumentSeriesController
             Connection = (TordeniaDbConnection)conn;
         }
 
-		public int? GetDocumentSeries(Dictionary<string, TordeniaParameterValue> parameters, string objectType, string firstItemCode)
+		public int? GetDocumentSeries(TordeniaDictionary<string, TordeniaParameterValue> parameters, string objectType, string firstItemCode)
 		{
             int? res = null;
 

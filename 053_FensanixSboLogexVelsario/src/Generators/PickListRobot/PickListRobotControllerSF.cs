@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Transactions;
+using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
@@ -52,7 +53,7 @@ namespace Fensanix.Sbo.Logex.Velsario.Generators.PickListRobot
         /// lists in the second and waves in the third. Each step is caught and logged on its own,
         /// so a failure in one step does not stop the later steps.
         /// </summary>
-        public void PerformPickListRobot(string tordeniaWarehouseCode, Dictionary<string, TordeniaParameterValue> parameters)
+        public void PerformPickListRobot(string tordeniaWarehouseCode, string cardCode, TordeniaDictionary<string, TordeniaParameterValue> parameters)
         {
 			//default behaviour, if error occurs at one part, one can still continue with the others
 			try

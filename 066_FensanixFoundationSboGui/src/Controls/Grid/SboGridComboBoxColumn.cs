@@ -15,6 +15,15 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
         {
         }
 
+        /// <summary>
+        /// Gets whether the column shows the descriptions of its valid values instead of the values.
+        /// </summary>
+        public bool DisplayValidValueDescription
+        {
+            get { return ((SAPbouiCOM.ComboBoxColumn)InternalSboColumnObject).DisplayDesc; }
+            set { ((SAPbouiCOM.ComboBoxColumn)InternalSboColumnObject).DisplayDesc = value; }
+        }
+
         public SboComboBoxValidValueCollection ValidValues 
         {
             get

@@ -16,6 +16,7 @@ using System.Text;
 using System.Xml;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
 {

@@ -11,6 +11,7 @@ using Fensanix.Foundation.GS1;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using FensanixErrors = Fensanix.Foundation.GS1.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.Generators.BarcodeController
 {

@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.DbConnection;
 using Fensanix.Foundation.Data;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.Generators.PickListController;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Collections.ObjectModel;
-using Fensanix.Foundation.Sbo.Definitions.TableFields;
-using Fensanix.Foundation.Sbo.Definitions.Tables;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.Generators.PicklistController
 {

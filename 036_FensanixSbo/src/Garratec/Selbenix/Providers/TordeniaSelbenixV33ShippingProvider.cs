@@ -9,7 +9,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 
-namespace Fensanix.Sbo.Garratec.Selbenix.Providers
+namespace Fensanix.Sbo.Logex.Selbenix.Providers
 {
     public class TordeniaSelbenixV33ShippingProvider : SboProvider
     {

@@ -26,21 +26,21 @@ namespace Fensanix.Sbo.Logex.RennoVio.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "Code";
                 public const string DESCR = "Live loading code";
-                public const SboFieldType TYPE = SboFieldType.Text;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class Name
             {
                 public const string NAME = "Name";
                 public const string DESCR = "Live loading name";
-                public const SboFieldType TYPE = SboFieldType.Text;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
 
             public static class DockCode
             {
                 public const string NAME = "U_TORDENIA_KF_DC";
                 public const string DESCR = "Dock code";
-                public const SboFieldType TYPE = SboFieldType.Text;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -49,7 +49,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_KF_3PL";
                 public const string DESCR = "Is 3PL";
-                public const SboFieldType TYPE = SboFieldType.Text;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
@@ -63,7 +63,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_KF_WHSC";
                 public const string DESCR = "Sbo warehouse code";
-                public const SboFieldType TYPE = SboFieldType.Text;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// The size of 8 matches the length of a Business One warehouse code, so a longer
                 /// value cannot be stored here.

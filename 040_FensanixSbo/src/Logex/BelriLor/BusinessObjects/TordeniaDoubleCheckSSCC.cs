@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// An SSCC is required. Records are found by SSCC together with the base document.
         /// </summary>
         [SboColumnDefinition(
-            Key = "SSCC",
+            "SSCC",
             CanBeNull = false
             )]
         public string SSCC
@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         }
 
         [SboColumnDefinition(
-            Key = "IsShipped",
+            "IsShipped",
             CanBeNull = false,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         }
 
         [SboColumnDefinition(
-            Key = "BaseType",
+            "BaseType",
             CanBeNull = false
             )]
         public string BaseType { get; set; }
@@ -63,19 +63,19 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// BaseEntry and BaseDocNum both reference the source document and are both required.
         /// </summary>
         [SboColumnDefinition(
-            Key = "BaseEntry",
+            "BaseEntry",
             CanBeNull = false
             )]
         public int BaseEntry { get; set; }
 
         [SboColumnDefinition(
-            Key = "LUID",
+            "LUID",
             CanBeNull = false
             )]
         public int LUID { get; set; }
 
         [SboColumnDefinition(
-            Key = "BaseDocNum",
+            "BaseDocNum",
             CanBeNull = false
             )]
         public int BaseDocNum { get; set; }

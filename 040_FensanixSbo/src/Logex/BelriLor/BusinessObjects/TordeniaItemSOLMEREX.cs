@@ -22,10 +22,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// A mandatory one-character flag that defaults to "N".
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_AOPA",
-            Descr = "Expédition en colis",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_AOPA",
+            "Expédition en colis",
+            SboFieldType.Alpha,
+            1,
             DefaultValue = "N",
             SboBOColumnConverterType = typeof(SboBooleanConvertor),
             IsMandatory = true
@@ -50,10 +50,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// getter returns the raw stored text.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_ROTC",
-            Descr = "Rotation",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_ROTC",
+            "Rotation",
+            SboFieldType.Alpha,
+            1,
             DefaultValue = "B",
             SboBOColumnConverterType = typeof(TordeniaRotabilityConvertor)
             )]

@@ -16,7 +16,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
     [SboTableDefinition(
       "@TORDENIA_PLTY",
       "Fensanix PickList types.",
-      SboUserTableType.BO_MasterData
+      SboUserTableType.MasterData
   )]
     [SboUserDefinedObject("@TORDENIA_PLTY", "Fensanix PickList types.", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaPickListTypeSOLMEREX : TordeniaPickListType
@@ -27,10 +27,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Monday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_MON",
-            Descr = "Monday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_MON",
+            "Monday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -43,10 +43,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Tuesday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_TUE",
-            Descr = "Tuesday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_TUE",
+            "Tuesday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -59,10 +59,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Wednesday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_WED",
-            Descr = "Wednesday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_WED",
+            "Wednesday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -76,10 +76,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Thursday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_THU",
-            Descr = "Thursday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_THU",
+            "Thursday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -92,10 +92,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Friday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_FRI",
-            Descr = "Friday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_FRI",
+            "Friday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -109,10 +109,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Saturday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_SAT",
-            Descr = "Saturday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_SAT",
+            "Saturday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -126,10 +126,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Sunday property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_SUN",
-            Descr = "Sunday",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_SUN",
+            "Sunday",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -141,10 +141,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the  AutoPickListCreation property.
         /// </summary>
         [SboColumnDefinition(
-    Key = "U_TORDENIA_SOLMEREX_APLC",
-    Descr = "Auto pick list creation?",
-    Type = SboFieldType.st_Alpha,
-    Size = 1,
+    "U_TORDENIA_SOLMEREX_APLC",
+    "Auto pick list creation?",
+    SboFieldType.Alpha,
+    1,
     SboBOColumnConverterType = typeof(SboBooleanConvertor)
     )]
         [SboUserDefinedObjectField]
@@ -156,11 +156,11 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Minimum Wave Value property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_MWV",
-            Descr = "Minimum wave value",
-            Type = SboFieldType.st_Float,
-            Size = 11,
-            SubType = SboFieldSubType.st_Price
+            "U_TORDENIA_SOLMEREX_MWV",
+            "Minimum wave value",
+            SboFieldType.Float,
+            11,
+            SboFieldSubType.Price
              )]
         [SboUserDefinedObjectField]
         public Double MinimumWaveValue { get; set; }
@@ -171,10 +171,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the  PriorityCodeOfLinkedTable property.
         /// </summary>
         [SboColumnDefinition(
-    Key = "U_TORDENIA_SOLMEREX_PRIO",
-    Descr = "Priority",
-    Type = SboFieldType.st_Alpha,
-    Size = 30,
+    "U_TORDENIA_SOLMEREX_PRIO",
+    "Priority",
+    SboFieldType.Alpha,
+    30,
     LinkedTable = "@TORDENIA_PRIO"
     )]
         [SboUserDefinedObjectField]
@@ -185,10 +185,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// When this is set, shipments of this pick list type go through SSCC double-check records.
         /// </summary>
         [SboColumnDefinition(
-   Key = "U_TORDENIA_SOLMEREX_DCSS",
-   Descr = "Double check SSCC?",
-   Type = SboFieldType.st_Alpha,
-   Size = 1,
+   "U_TORDENIA_SOLMEREX_DCSS",
+   "Double check SSCC?",
+   SboFieldType.Alpha,
+   1,
    SboBOColumnConverterType = typeof(SboBooleanConvertor)
    )]
         [SboUserDefinedObjectField]
@@ -201,10 +201,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Use For Export Zone property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_UFEZ",
-            Descr = "Use for export zone?",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_UFEZ",
+            "Use for export zone?",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor)
             )]
         [SboUserDefinedObjectField]
@@ -217,10 +217,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the Use For Special Operations Zone property.
         /// </summary>
         [SboColumnDefinition(
-            Key = "U_TORDENIA_SOLMEREX_UFSZ",
-            Descr = "Use for special operations zone?",
-            Type = SboFieldType.st_Alpha,
-            Size = 1,
+            "U_TORDENIA_SOLMEREX_UFSZ",
+            "Use for special operations zone?",
+            SboFieldType.Alpha,
+            1,
             SboBOColumnConverterType = typeof(SboBooleanConvertor),
             IsMandatory = true,
             DefaultValue = "N"         

@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
     [SboTableDefinition(
        "@TORDENIA_PRIO",
        "Tordenia priority",
-       SboUserTableType.BO_MasterData
+       SboUserTableType.MasterData
    )]
     [SboUserDefinedObject("@TORDENIA_PRIO", "Tordenia priority", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaPrioritySOLMEREX : TordeniaPriority
@@ -26,10 +26,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Gets or sets the value of the  UseOnPickListRobotForBackOrder property.
         /// </summary>
         [SboColumnDefinition(
-    Key = "U_TORDENIA_SOLMEREX_URBO",
-    Descr = "Use on pick list robot for back order",
-    Type = SboFieldType.st_Alpha,
-    Size = 1,
+    "U_TORDENIA_SOLMEREX_URBO",
+    "Use on pick list robot for back order",
+    SboFieldType.Alpha,
+    1,
     SboBOColumnConverterType = typeof(SboBooleanConvertor)
     )]
         [SboUserDefinedObjectField]
@@ -39,11 +39,11 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
     /// Gets or sets the value of the  Easy WMS Priority property.
     /// </summary>
     [SboColumnDefinition(
-Key = "U_TORDENIA_SOLMEREX_WMS",
-Descr = "Easy WMS priority. From 0-10, 0 being the highest priority, default 5.",
-Type = SboFieldType.st_Numeric,
-Size = 2,
-SubType = SboFieldSubType.st_None,
+"U_TORDENIA_SOLMEREX_WMS",
+"Easy WMS priority. From 0-10, 0 being the highest priority, default 5.",
+SboFieldType.Numeric,
+2,
+SboFieldSubType.None,
 IsMandatory = true,
 DefaultValue = "5"
 )]

@@ -9,7 +9,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
     /// <summary>
     /// Transporter BO
     /// </summary>
-    [SboTableDefinition("@TORDENIA_SOLMEREX_TRANS", "Transporteurs", SboUserTableType.BO_MasterData)]
+    [SboTableDefinition("@TORDENIA_SOLMEREX_TRANS", "Transporteurs", SboUserTableType.MasterData)]
     [SboUserDefinedObject("@TORDENIA_SOLMEREX_TRANS", "Transporteurs", CanCreateDefaultForm = true)]
     public class TordeniaTransporter
     {
@@ -18,18 +18,18 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// are shown in the form and in find.
         /// </summary>
         [SboColumnDefinition(
-        Key = "Code",
-        Descr = "Code",
-        Type = SboFieldType.st_Alpha,
+        "Code",
+        "Code",
+        SboFieldType.Alpha,
         IsUserField = false
         )]
         [SboUserDefinedObjectField(true, true)]
         public String Code { get; set; }
 
         [SboColumnDefinition(
-        Key = "Name",
-        Descr = "Name",
-        Type = SboFieldType.st_Alpha,
+        "Name",
+        "Name",
+        SboFieldType.Alpha,
         IsUserField = false
         )]
         [SboUserDefinedObjectField(true, true)]
@@ -39,10 +39,10 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects
         /// Mandatory flag that defaults to "Y", so new transporters start out active.
         /// </summary>
         [SboColumnDefinition(
-                   Key = "U_TORDENIA_SOLMEREX_ACTI",
-                   Descr = "Active?",
-                   Type = SboFieldType.st_Alpha,
-                   Size = 1,
+                   "U_TORDENIA_SOLMEREX_ACTI",
+                   "Active?",
+                   SboFieldType.Alpha,
+                   1,
                    SboBOColumnConverterType = typeof(SboBooleanConvertor),
                    IsMandatory = true,
                    DefaultValue = "Y"

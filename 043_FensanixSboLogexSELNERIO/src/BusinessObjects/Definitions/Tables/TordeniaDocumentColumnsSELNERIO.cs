@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
             public const string NAME = @"U_TORDENIA_SELNERIO_HPPU";
             public const string DESCR = @"Verberg aankoop voorstellen";
             public const string LONG_DESCR = @"Verberg aankoop voorstellen";
-            public const SboFieldType TYPE = SboFieldType.SboAlphaNumeric;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             public const int SIZE = 1;
             public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
             public const string NAME = @"U_TORDENIA_SELNERIO_NCOL";
             public const string DESCR = @"Aantal collie";
             public const string LONG_DESCR = @"Aantal collie";
-            public const SboFieldType TYPE = SboFieldType.SboNumeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             /// <summary>
             /// The setup tool passes 11 as the numeric size for each of these count fields.
             /// </summary>
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
             public const string NAME = @"U_TORDENIA_SELNERIO_NHPA";
             public const string DESCR = @"Aantal halve palletten";
             public const string LONG_DESCR = @"Aantal halve palletten";
-            public const SboFieldType TYPE = SboFieldType.SboNumeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             public const int SIZE = 11;
             public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
@@ -56,7 +56,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
             public const string NAME = @"U_TORDENIA_SELNERIO_NPAL";
             public const string DESCR = @"Aantal palletten";
             public const string LONG_DESCR = @"Aantal palletten";
-            public const SboFieldType TYPE = SboFieldType.SboNumeric;
+            public const SboFieldType TYPE = SboFieldType.Numeric;
             public const int SIZE = 11;
             public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }

@@ -17,9 +17,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_EXCO";
       public const string DESCR = "Extra cost %";
       public const string LONG_DESCR = "The extra costs %";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
     }
 
     public static class TransportCosts
@@ -27,9 +27,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_TRCO";
       public const string DESCR = "Transport cost %";
       public const string LONG_DESCR = "The transport costs %";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
     }
 
     public static class Discount
@@ -37,9 +37,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_DISC";
       public const string DESCR = "Discount";
       public const string LONG_DESCR = "The discount";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
     }
 
     /// <summary>
@@ -51,9 +51,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_ADDDISC";
       public const string DESCR = "Meerprijs %";
       public const string LONG_DESCR = "The discount";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
     }
 
     public static class Surcharge
@@ -61,9 +61,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_SURC";
       public const string DESCR = "Surcharge";
       public const string LONG_DESCR = "The surcharge";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Percentage;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Percentage;
     }
 
     /// <summary>
@@ -74,9 +74,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Definitions.Tables
       public const string NAME = "U_TORDENIA_SELNERIO_PRTH";
       public const string DESCR = "Prijs per 1000";
       public const string LONG_DESCR = "Prijs per 1000";
-      public const SboFieldType TYPE = SboFieldType.ft_Float;
+      public const SboFieldType TYPE = SboFieldType.Float;
       public const int SIZE = 11;
-      public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Price;
+      public const SboFieldSubType SUB_TYPE = SboFieldSubType.Price;
     }
     #endregion
   }

@@ -2,7 +2,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin
 {
 	/// <summary>
 	/// Builds SQL text for the purchasing screens; every value is put in through

@@ -1,17 +1,16 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Database;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Forms;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms;
+using Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms;
 using SAPbouiCOM;
 using System.Data.Common;
 using System.Transactions;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin
 {
 	/// <summary>
 	/// Plugin entry point: registers permissions, menu actions, master data and forms, and adds the
@@ -106,5 +105,11 @@ namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin
         public override void OnItemEvent(ApplicationItemEventArgs e)
         {
         }
+	    /// <summary>
+	    /// Nothing is saved here.
+	    /// </summary>
+	    public override void SaveFeedbackDataToDatabase()
+	    {
+	    }
 	}
 }

@@ -31,7 +31,7 @@ namespace Fensanix.Sbo.Logex.SYROTO.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Defines the TYPE
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.TYPE_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Defines the SIZE
@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.SYROTO.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Defines the SUB_TYPE
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.ADF_SUBTYPE_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

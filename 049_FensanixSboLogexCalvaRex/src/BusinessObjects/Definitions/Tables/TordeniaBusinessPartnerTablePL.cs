@@ -17,7 +17,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PL_PRIL";
                 public const string DESCR = "Print item labels?";
-                public const SboFieldType TYPE = SboFieldType.db_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const bool ISNULL = false;
             }

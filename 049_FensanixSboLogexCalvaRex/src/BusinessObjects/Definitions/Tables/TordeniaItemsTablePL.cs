@@ -16,9 +16,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_PL_WTOL";
                 public const string DESCR = "Weight tolerance percentage";
-                public const SboFieldType TYPE = SboFieldType.db_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 0;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
                 public const string DEFAULT_VALUE = "0";
                 public const bool ISNULL = true;
             }

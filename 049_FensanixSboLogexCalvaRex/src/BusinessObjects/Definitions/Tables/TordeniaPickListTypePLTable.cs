@@ -17,9 +17,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_NumOfPlPerWave";
                 public const string DESCR = "Num of PL per Wave";
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 10;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "0";
             }
             #endregion

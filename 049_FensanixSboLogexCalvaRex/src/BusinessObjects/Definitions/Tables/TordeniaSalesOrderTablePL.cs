@@ -18,20 +18,20 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_PL_EPME";
 				public const string DESCR = "Extra pick message";
-				public const SboFieldType TYPE = SboFieldType.db_Memo;
+				public const SboFieldType TYPE = SboFieldType.Memo;
 			}
 
 			public static class OrderType
 			{
 				public const string NAME = "U_TORDENIA_PL_ORTY";
 				public const string DESCR = "The Order Type";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				/// <summary>
 				/// Fifteen characters holds "Empty Cartridge", the longest value the order type
 				/// convertor writes.
 				/// </summary>
 				public const int SIZE = 15;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 				public const bool ISNULL = true;
 				public const string DEFAULT_VALUE = null;
 			}
@@ -40,12 +40,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_PL_PITL";
 				public const string DESCR = "Print item labels?";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				/// <summary>
 				/// One character holds a single flag letter, defaulting to "N".
 				/// </summary>
 				public const int SIZE = 1;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 				public const string DEFAULT_VALUE = "N";
 			}
 		}

@@ -17,10 +17,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_PL_DelTime";
 				public const string DESCR = "Delivery Time";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 20;
 				public const bool ISNULL = true;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			/// <summary>
@@ -31,10 +31,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_PL_CUBS";
 				public const string DESCR = "Can be used for box (colis) shipping?";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 1;
 				public const bool ISNULL = false;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 				public const string DEFAULT_VALUE = "N";
 			}
 
@@ -45,10 +45,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Definitions.Tables
 			{
 				public const string NAME = "U_TORDENIA_PL_CUPS";
 				public const string DESCR = "Can be used for pallet shipping?";
-				public const SboFieldType TYPE = SboFieldType.db_Alpha;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 1;
 				public const bool ISNULL = false;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 				public const string DEFAULT_VALUE = "N";
 			}
 		}

@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 				public const string NAME = "Name";
 				public const string DESCR = "Name";
 
-				public const SboFieldType TYPE = SboFieldType.sftString;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 			}
 
 			public static class Code
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 				public const string NAME = "Code";
 				public const string DESCR = "Code";
 
-				public const SboFieldType TYPE = SboFieldType.sftString;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int LENGTH = 30;
 			}
 
@@ -41,9 +41,9 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 				public const string NAME = "U_CardCode";
 				public const string DESCR = "CardCode";
 
-				public const SboFieldType TYPE = SboFieldType.sftString;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 50;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNone;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			public static class Series
@@ -55,9 +55,9 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 				/// The series is stored as an integer, and the controller treats a stored 0 as no
 				/// series.
 				/// </summary>
-				public const SboFieldType TYPE = SboFieldType.sftInteger;
+				public const SboFieldType TYPE = SboFieldType.Numeric;
 				public const int SIZE = 11;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNone;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 			public static class DocObjectCodeEx
@@ -65,9 +65,9 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 				public const string NAME = "U_ObjectCode";
 				public const string DESCR = "Document Object Code Extension";
 
-				public const SboFieldType TYPE = SboFieldType.sftString;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 50;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNone;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 		}
 	}

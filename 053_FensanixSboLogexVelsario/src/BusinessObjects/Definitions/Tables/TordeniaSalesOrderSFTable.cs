@@ -23,9 +23,9 @@ namespace Fensanix.Sbo.Logex.Velsario.BusinessObjects.Definitions.Tables
 			    public const string NAME = "U_TORDENIA_SF_APWA";
 				public const string DESCR = "Auto create pick wave?";
 
-				public const SboFieldType TYPE = SboFieldType.sftString;
+				public const SboFieldType TYPE = SboFieldType.Alpha;
 				public const int SIZE = 1;
-				public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNone;
+				public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 			}
 
 		}

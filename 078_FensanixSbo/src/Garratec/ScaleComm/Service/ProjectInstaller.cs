@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.ScaleComm.Service {
+namespace Fensanix.Sbo.Logex.ScaleComm.Service {
     [System.ComponentModel.RunInstaller(true)]
     public class ProjectInstaller : System.Configuration.Install.Installer {
         private System.ComponentModel.IContainer components;

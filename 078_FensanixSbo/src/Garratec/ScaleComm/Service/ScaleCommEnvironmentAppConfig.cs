@@ -7,7 +7,7 @@ using System.Xml;
 using Fensanix.Foundation.HWInterfacing.Data;
 using System.Text;
 
-namespace Fensanix.Sbo.Garratec.ScaleComm.Service {
+namespace Fensanix.Sbo.Logex.ScaleComm.Service {
     /// <summary>
     /// Environment whose devices and listeners come from the hwIntf.Environment section of the
     /// exe's own config file instead of the database.
@@ -31,7 +31,10 @@ namespace Fensanix.Sbo.Garratec.ScaleComm.Service {
             dbCommand.SetAttribute("cmd", "add-devices");
 
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.LoadXml(confHwintf.SectionInformation.GetRawXml());
+            // Mono's DefaultSection keeps no raw XML (GetRawXml gives ""): the section is then taken from the file
+            string rawXml = confHwintf.SectionInformation.GetRawXml();
+            if (string.IsNullOrEmpty(rawXml)) rawXml = System.Xml.Linq.XDocument.Load(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).FilePath).Root.Element("hwIntf.Environment").ToString();
+            xmlDoc.LoadXml(rawXml);
 
             XmlNode nodeHwIntfEnv = xmlDoc.GetElementsByTagName("hwIntf.Environment")[0];
             // Listener entries are created at once, while every dev entry is gathered into a

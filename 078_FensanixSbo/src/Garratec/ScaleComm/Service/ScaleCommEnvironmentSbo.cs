@@ -18,7 +18,7 @@ using System.Threading;
 using Fensanix.Foundation.HWInterfacing.Clients;
 using Fensanix.Foundation.Collections;
 
-namespace Fensanix.Sbo.Garratec.ScaleComm.Service {
+namespace Fensanix.Sbo.Logex.ScaleComm.Service {
     public class ScaleCommEnvironmentSbo : Fensanix.Foundation.HWInterfacing.Environment {
         private static readonly ILog s_log = LogProviderCommon.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

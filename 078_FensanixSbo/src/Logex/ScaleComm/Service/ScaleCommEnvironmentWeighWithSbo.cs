@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service
           {
             switch(command.CommandType)
             {
-              case TordeniaScaleCommandType.RegisteredWeight:
+              case TordeniaScaleCommandType.GetWeight:
                 // A format containing ';' is read as pairs, and the even-indexed entries become
                 // sub-scale codes: "S1;x;S2;y" gives S1 and S2. The field is shared, so the last
                 // scale with such a format sets the codes passed when polling every scale.
@@ -121,13 +121,13 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service
                 }                
                 scaleWeighCommand = command.CommandFormat;
                 break;
-              case TordeniaScaleCommandType.Tare:
+              case TordeniaScaleCommandType.SetTare:
                 scaleTareCommand = command.CommandFormat;
                 break;
-              case TordeniaScaleCommandType.Zero:
+              case TordeniaScaleCommandType.SetZero:
                 scaleZeroCommand = command.CommandFormat;
                 break;
-              case TordeniaScaleCommandType.WeighResultExtractor:
+              case TordeniaScaleCommandType.WeightReturn:
                 weighResultFormat = command.CommandFormat;
                 break;
               case TordeniaScaleCommandType.ItemCodeFromDisplay:

@@ -18,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Integrated partner";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 50;
 

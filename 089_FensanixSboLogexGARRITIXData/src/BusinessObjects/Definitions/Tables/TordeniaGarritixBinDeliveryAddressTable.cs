@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Address";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Size 0 is given with the address subtype, unlike the other alphanumeric fields,
@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const int SIZE = 0;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Address;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Address;
             }
 
             public static class BinLocationCode
@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Bin location code";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 50;
 
@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Code";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 50;
             }
@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Name";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
             }
         }
     }

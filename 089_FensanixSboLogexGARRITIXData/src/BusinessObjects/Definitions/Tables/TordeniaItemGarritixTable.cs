@@ -32,9 +32,9 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Integer with a quantity subtype, so fractional pallet counts cannot be stored.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Quantity;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Quantity;
             }
         }
     }

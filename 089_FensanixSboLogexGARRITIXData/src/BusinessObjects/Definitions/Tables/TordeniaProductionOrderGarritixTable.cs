@@ -20,11 +20,11 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Modification time";
 
-                public const SboFieldType TYPE = SboFieldType.ft_Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 public const int SIZE = 4;
 
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_Time;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Time;
             }
 
             /// <summary>
@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Operator name";
 
-                public const SboFieldType TYPE = SboFieldType.ft_AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 public const int SIZE = 100;
 

@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
                 /// Alphanumeric container number limited to 20 characters. No subtype or name
                 /// without the U_ prefix is defined here.
                 /// </summary>
-                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ft_AlphaNumeric;
+                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
 
                 public const int SIZE = 20;
             }
@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Shipment number allows 30 characters, ten more than the container number.
                 /// </summary>
-                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ft_AlphaNumeric;
+                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
 
                 public const int SIZE = 30;
             }

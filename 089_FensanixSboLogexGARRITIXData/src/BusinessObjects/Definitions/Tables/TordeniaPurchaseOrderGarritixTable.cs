@@ -20,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Transmission date";
 
-                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ft_Date;
+                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Date;
             }
 
             public static class TransmissionStatus
@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Transmission status";
 
-                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ft_AlphaNumeric;
+                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
 
                 public const int SIZE = 1;
 
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
 
                 public const string DESCR = "Transmission stop";
 
-                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.ft_AlphaNumeric;
+                public const Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType TYPE = Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha;
 
                 public const int SIZE = 1;
 

@@ -4,7 +4,7 @@ using System.Globalization;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 
-namespace Fensanix.Sbo.Garratec.SV
+namespace Fensanix.Sbo.Logex.SV
 {
     public static class SboCommands
     {

@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.IXVIVAN.Extensions.Interfacing
+namespace Fensanix.Sbo.Logex.IXVIVAN.Extensions.Interfacing
 {
     /// <summary>
     /// Plain holder for a partner's code and name; no validation applied.

@@ -10,6 +10,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using FensanixErrors = Fensanix.Foundation.GS1.FensanixErrors;
+using Validate = Fensanix.Foundation.Validate;
 namespace Fensanix.Sbo.Logex.IXVIVAN.Generators.BarcodeController
 {
     /// <summary>
@@ -37,7 +39,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Generators.BarcodeController
             
         }
 
-        public Dictionary<string, TordeniaParameterValue> Parameters { get; set; }
+        public Fensanix.Foundation.Collections.TordeniaDictionary<string, TordeniaParameterValue> Parameters { get; set; }
 
         public bool ValidateSSCC
         {

@@ -2,10 +2,8 @@ using System;
 
 using Fensanix.Sbo.Logex;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Data.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Views;
 using Fensanix.Sbo.Logex.Selbenix.BusinessObjects.Definitions.Tables;
 
 namespace Fensanix.Sbo.Logex.Selbenix.BusinessObjects.Definitions

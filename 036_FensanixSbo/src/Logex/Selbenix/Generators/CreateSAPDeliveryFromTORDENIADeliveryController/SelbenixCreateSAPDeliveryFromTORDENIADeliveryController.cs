@@ -11,7 +11,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Providers.Generics;
 using Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADeliveryController;
 using Fensanix.Sbo.Logex.Selbenix.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Selbenix.Providers;

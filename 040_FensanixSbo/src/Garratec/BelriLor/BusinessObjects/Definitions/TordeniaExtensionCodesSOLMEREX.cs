@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions {
+namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions {
     public static class TordeniaExtensionCodesSOLMEREX {
         /// <summary>
         /// Extension code identifying the robot picklist extension.

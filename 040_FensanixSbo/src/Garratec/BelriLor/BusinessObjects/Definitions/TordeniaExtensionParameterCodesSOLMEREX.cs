@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions {
+namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions {
     public static class TordeniaExtensionParameterCodesSOLMEREX {
         /// <summary>
         /// Parameter codes for the open production orders and open picklists to group settings.

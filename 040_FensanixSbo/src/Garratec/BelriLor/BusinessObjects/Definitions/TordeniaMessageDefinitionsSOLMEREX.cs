@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions {
+namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions {
     public static class TordeniaMessageDefinitionsSOLMEREX {
         /// <summary>
         /// Character placed between message codes when several are joined into one string.

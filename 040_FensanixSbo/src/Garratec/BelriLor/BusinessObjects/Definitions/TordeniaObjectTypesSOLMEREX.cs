@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions {
+namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions {
     public static class TordeniaObjectTypesSOLMEREX {
         /// <summary>
         /// Object type code for the SSCC double-check object.

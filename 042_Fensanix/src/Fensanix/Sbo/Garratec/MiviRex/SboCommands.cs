@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 
-namespace Fensanix.Sbo.Garratec.MiviRex
+namespace Fensanix.Sbo.Logex.MiviRex
 {
 	public static class SboCommands
 	{

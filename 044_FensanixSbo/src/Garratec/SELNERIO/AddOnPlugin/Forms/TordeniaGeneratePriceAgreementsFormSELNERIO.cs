@@ -4,19 +4,17 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Garratec.SELNERIO.Providers;
+using Fensanix.Sbo.Logex.SELNERIO.Providers;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Collections;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Garratec.SELNERIO.Forms;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     /// <summary>
     /// Dialog that generates supplier price agreements for a mandatory date range and, when both
     /// optional update dates are filled, passes that range on as well.
     /// </summary>
-    [SboForm(SboFormLoadType.Normal, "TORDENIA_SELNERIO_2", "TORDENIA_SELNERIO_GPA", SBOResourceFileName = "Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms.Srf.TordeniaGeneratePriceAgreementsFormSELNERIO.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_SELNERIO_2", "TORDENIA_SELNERIO_GPA", SBOResourceFileName = "Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms.Srf.TordeniaGeneratePriceAgreementsFormSELNERIO.srf")]
     public class TordeniaGeneratePriceAgreementsFormSELNERIO : SboForm
     {
         /// <summary>

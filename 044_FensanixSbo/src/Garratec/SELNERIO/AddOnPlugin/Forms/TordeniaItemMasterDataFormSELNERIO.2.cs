@@ -7,11 +7,11 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
-using Fensanix.Sbo.Garratec.SELNERIO.BusinessObjects;
-using Fensanix.Sbo.Garratec.SELNERIO.Providers;
+using Fensanix.Sbo.Logex.SELNERIO.BusinessObjects;
+using Fensanix.Sbo.Logex.SELNERIO.Providers;
 using System.Transactions;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     public partial class TordeniaItemMasterDataFormSELNERIO : Fensanix.Foundation.SboGui.SboForm
     {

@@ -1,27 +1,23 @@
 using Fensanix.Foundation.SboGui;
-using Fensanix.Sbo.Garratec.Data.Providers;
-using Fensanix.Sbo.Garratec.SELNERIO.Providers;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.SELNERIO.Providers;
 using System;
 using System.Collections.Generic;
 using SAPbouiCOM;
 using System.Windows.Forms;
-using Fensanix.Sbo.Garratec.SELNERIO.BusinessObjects;
-using Fensanix.Foundation.SboGui.Interfaces;
+using Fensanix.Sbo.Logex.SELNERIO.BusinessObjects;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.BusinessObjects.SDK;
-using Fensanix.Foundation.SboGui.UserDatasources;
 using System.Reflection;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Exceptions;
 using Fensanix.Foundation.Data.Sbo;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Collections;
 using SAPbobsCOM;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     public partial class TordeniaItemMasterDataFormSELNERIO : SboForm
     {

@@ -14,12 +14,12 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Globalization;
 using System.Globalization;
-using Fensanix.Sbo.Garratec.SELNERIO.BusinessObjects;
+using Fensanix.Sbo.Logex.SELNERIO.BusinessObjects;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.SboGui.Controls.ComboBox;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     /// <summary>
     /// Product master data form.

@@ -11,12 +11,9 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Collections;
-using Fensanix.Sbo.Garratec.SELNERIO.Forms;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Fields;
-using Fensanix.Sbo.Garratec.SELNERIO.Providers;
+using Fensanix.Sbo.Logex.SELNERIO.Providers;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     #region Purchase order
 
@@ -24,7 +21,7 @@ namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
     /// Silent load attaches to the standard form type "142" (purchase order) instead of opening a
     /// new form.
     /// </summary>
-    [SboForm(SboFormLoadType.Silent, "142")]
+    [SboForm(SboFormLoadType.LogicOnly, "142")]
     public class TordeniaPurchaseOrderForm : SboForm
     {
         #region Controls

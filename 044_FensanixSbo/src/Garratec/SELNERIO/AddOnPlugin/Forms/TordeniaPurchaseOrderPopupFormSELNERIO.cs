@@ -1,10 +1,10 @@
 using System;
 using Fensanix.Foundation.SboGui;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Data;
 using SAPbouiCOM;
-using Fensanix.Sbo.Garratec.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
 using System.Globalization;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -14,13 +14,13 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using System.Reflection;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms
+namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
     /// <summary>
     /// The form layout comes from the embedded resource named here. The control and column IDs in
     /// Definitions must match the items in that file.
     /// </summary>
-    [SboForm(SboFormLoadType.Normal, "TORDENIA_SELNERIO_1", SBOResourceFileName = @"Fensanix.Sbo.Garratec.SELNERIO.AddOnPlugin.Forms.Srf.TordeniaPurchaseOrderPopupFormSELNERIO.srf")]
+    [SboForm(SboFormLoadType.XmlFile, "TORDENIA_SELNERIO_1", SBOResourceFileName = @"Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms.Srf.TordeniaPurchaseOrderPopupFormSELNERIO.srf")]
     public class TordeniaPurchaseOrderPopupFormSELNERIO : SboForm
     {
         private static class Definitions

@@ -1,10 +1,5 @@
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
-using Fensanix.Foundation.WinGui.Resources;
-using Fensanix.Sbo.Logex.Data.Definitions;
-using Fensanix.Sbo.Logex.Data.Sbo;
-using Fensanix.Sbo.Logex.Data.Sbo.Wrappers;
-using Fensanix.Sbo.Logex.Data.Sbo.Wrappers.CustomWrappers;
 using Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Definitions;
 using SAPbobsCOM;
 using SAPbouiCOM;

@@ -12,7 +12,7 @@ using System.Collections.ObjectModel;
 
 namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
 {
-  [SboForm(SboFormLoadType.OnSelection, "150")]
+  [SboForm(SboFormLoadType.LogicOnly, "150")]
   public partial class TordeniaItemMasterDataFormSELNERIO : SboForm
   {
     /// <summary>

@@ -3,9 +3,9 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Sbo.Garratec.Galdebex.ViewObjects.Definitions.Views;
+using Fensanix.Sbo.Logex.Galdebex.ViewObjects.Definitions.Views;
 
-namespace Fensanix.Sbo.Garratec.Galdebex
+namespace Fensanix.Sbo.Logex.Galdebex
 {
     public static class SboCommands
     {

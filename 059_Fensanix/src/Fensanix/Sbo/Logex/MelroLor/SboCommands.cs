@@ -7,7 +7,6 @@ using Fensanix.Foundation.Data.Sbo;
 
 using Fensanix.Sbo.Logex.MelroLor.BusinessObjects.Definitions;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.DbClient.DataObjects;
 
 namespace Fensanix.Sbo.Logex.MelroLor
 {

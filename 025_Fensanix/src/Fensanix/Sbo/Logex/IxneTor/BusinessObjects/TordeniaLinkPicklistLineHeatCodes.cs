@@ -18,8 +18,8 @@ namespace Fensanix.Sbo.Logex.IxneTor.BusinessObjects
         /// <value>
         /// The primary key.
         /// </value>
-        [SboColumnDefinition("Code", "Code", SboFieldType.Character, IsPrimaryKey = true, IsUserField = false)]
-        [SboUserDefinedObjectField(canBeShownInFormattedSearch: true, isValueUniqueInColumn: true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsPrimaryKey = true, IsUserField = false)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public string Code { get; set; }
 
         /// <summary>Gets or sets the picklist document entry.</summary>
@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.IxneTor.BusinessObjects
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistDocEntry.TYPE,
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistDocEntry.SIZE,
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistDocEntry.SUB_TYPE)]
-        [SboUserDefinedObjectField(canBeShownInFormattedSearch: true, isValueUniqueInColumn: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public int PicklistDocEntry { get; set; }
 
         /// <summary>Gets or sets the picklist line number.</summary>
@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.IxneTor.BusinessObjects
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistLineNum.TYPE,
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistLineNum.SIZE,
             TordeniaLinkPicklistLineHeatCodesTable.Columns.PicklistLineNum.SUB_TYPE)]
-        [SboUserDefinedObjectField(canBeShownInFormattedSearch: true, isValueUniqueInColumn: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public int LineNum { get; set; }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Fensanix.Sbo.Logex.IxneTor.BusinessObjects
         /// The heat code.
         /// </value>
         [SboColumnDefinition(TordeniaLinkPicklistLineHeatCodesTable.Columns.HeatCode.NAME, TordeniaLinkPicklistLineHeatCodesTable.Columns.HeatCode.DESCR, TordeniaLinkPicklistLineHeatCodesTable.Columns.HeatCode.TYPE, TordeniaLinkPicklistLineHeatCodesTable.Columns.HeatCode.SIZE, TordeniaLinkPicklistLineHeatCodesTable.Columns.HeatCode.SUB_TYPE)]
-        [SboUserDefinedObjectField(canBeShownInFormattedSearch: true, isValueUniqueInColumn: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public string HeatCode { get; set; }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.IxneTor.BusinessObjects
         /// The super visor.
         /// </value>
         [SboColumnDefinition(TordeniaLinkPicklistLineHeatCodesTable.Columns.SuperVisor.NAME, TordeniaLinkPicklistLineHeatCodesTable.Columns.SuperVisor.DESCR, TordeniaLinkPicklistLineHeatCodesTable.Columns.SuperVisor.TYPE, TordeniaLinkPicklistLineHeatCodesTable.Columns.SuperVisor.SIZE, TordeniaLinkPicklistLineHeatCodesTable.Columns.SuperVisor.SUB_TYPE)]
-        [SboUserDefinedObjectField(canBeShownInFormattedSearch: true, isValueUniqueInColumn: true)]
+        [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
         public int SuperVisor { get; set; }
     }
 }

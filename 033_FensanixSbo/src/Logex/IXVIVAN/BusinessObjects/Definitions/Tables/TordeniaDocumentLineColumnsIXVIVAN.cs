@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type identifier.
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size identifier.
             /// </summary>
@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type identifier.
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type identifier.
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size identifier.
             /// </summary>
@@ -67,7 +67,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type identifier.
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Type identifier.
             /// </summary>
-            public const SboFieldType TYPE = SboFieldType.db_Alpha;
+            public const SboFieldType TYPE = SboFieldType.Alpha;
             /// <summary>
             /// Size identifier.
             /// </summary>
@@ -98,7 +98,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.BusinessObjects.Definitions.Tables
             /// <summary>
             /// Sub type identifier.
             /// </summary>
-            public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+            public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
         }
         #endregion
 

@@ -1,6 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.ORMapping;
-using Fensanix.Foundation.Data.Sbo.Fields;
 
 namespace Fensanix.Sbo.Logex.Selbenix.BusinessObjects.Definitions.Tables
 {

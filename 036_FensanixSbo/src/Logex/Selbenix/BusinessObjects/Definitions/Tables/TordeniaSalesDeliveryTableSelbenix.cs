@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.ORMapping;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 

@@ -1,5 +1,4 @@
 using System;
-using Fensanix.Foundation.Data.ORMapping;
 
 namespace Fensanix.Sbo.Logex.Selbenix.ViewObjects.Definitions.Views
 {

@@ -2,7 +2,7 @@ using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 
-namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions.Tables {
+namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables {
 
     /// <summary>
     /// User table in the master-data style. The leading '@' in NAME marks a user-defined table in
@@ -24,14 +24,14 @@ namespace Fensanix.Sbo.Garratec.BelriLor.BusinessObjects.Definitions.Tables {
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_ACTI";
                 public const string DESCR = "Active?";
-                public const SboFieldType TYPE = SboFieldType.tYES_NO;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 /// <summary>
                 /// A yes/no field stored in one character, defaulting to "Y" so new transporters
                 /// start active.
                 /// </summary>
                 public const string DEFAULT_VALUE = "Y";
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.stNONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

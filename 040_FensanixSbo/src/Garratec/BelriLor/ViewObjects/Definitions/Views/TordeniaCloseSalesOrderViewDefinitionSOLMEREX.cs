@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.ViewObjects.Definitions.Views {
+namespace Fensanix.Sbo.Logex.BelriLor.ViewObjects.Definitions.Views {
 
     /// <summary>
     /// Column names of the close-sales-order view, linking a picklist, its proposal and its sales

@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.ViewObjects.Definitions.Views {
+namespace Fensanix.Sbo.Logex.BelriLor.ViewObjects.Definitions.Views {
 
     /// <summary>
     /// View relating component lines to the sales item they belong to. Each Columns NAME must match

@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.ViewObjects.Definitions.Views {
+namespace Fensanix.Sbo.Logex.BelriLor.ViewObjects.Definitions.Views {
 
     public static class TordeniaOpenProductionOrdersViewDefinitionSOLMEREX {
         /// <summary>

@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.BelriLor.ViewObjects.Definitions.Views {
+namespace Fensanix.Sbo.Logex.BelriLor.ViewObjects.Definitions.Views {
 
     /// <summary>
     /// View that pairs each picklist with its production order and due date.

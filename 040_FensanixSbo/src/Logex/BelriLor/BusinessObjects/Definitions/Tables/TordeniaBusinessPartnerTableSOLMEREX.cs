@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Constants;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 
@@ -37,13 +36,13 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_TRNSP_INFO";
                 public const string DESCR = "Informations Transporteurs";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Carrier information is capped at 70 characters, and longer text does not fit the
                 /// field. No default value is declared.
                 /// </summary>
                 public const int SIZE = 70;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
             }
 

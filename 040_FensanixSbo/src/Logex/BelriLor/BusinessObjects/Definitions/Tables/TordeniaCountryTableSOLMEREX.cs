@@ -2,7 +2,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Constants;
 
 namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
 {
@@ -20,13 +19,13 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_EXAPAQ_CODE";
                 public const string DESCR = "Exapaq Code Pays";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Holds at most three characters, and longer codes do not fit. No default value is
                 /// declared.
                 /// </summary>
                 public const int SIZE = 3;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
             }
             #endregion

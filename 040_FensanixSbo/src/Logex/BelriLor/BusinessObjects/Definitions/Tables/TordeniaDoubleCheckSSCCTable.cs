@@ -1,5 +1,4 @@
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Constants;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System;

@@ -20,9 +20,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_ROTC";
                 public const string DESCR = "Rotation";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
                 /// New items get rotation "B" unless set otherwise. The field holds a single
                 /// character, so every rotation code must be one letter.
@@ -51,9 +51,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_AOPA";
                 public const string DESCR = "Expédition en colis";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
                 /// Defaults to "N", so items are not allowed in parcels until they are flagged.
                 /// </summary>

@@ -26,9 +26,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_APLC";
                 public const string DESCR = "Auto pick list creation?";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             #endregion
 
@@ -41,9 +41,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_DCSS";
                 public const string DESCR = "Double check SSCC?";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             #endregion
 
@@ -57,9 +57,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_MWV";
                 public const string DESCR = "Minimum wave value";
-                public const SboFieldType TYPE = SboFieldType.sboft_MEASURE;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_PRICE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.Price;
             }
 
             #endregion
@@ -74,9 +74,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_MON";
                 public const string DESCR = "Monday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -87,9 +87,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_FRI";
                 public const string DESCR = "Friday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -104,9 +104,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_PRIO";
                 public const string DESCR = "Priority";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 30;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
                 /// Links the value to the priority user table, so only codes present there can be
                 /// chosen.
@@ -122,9 +122,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_SAT";
                 public const string DESCR = "Saturday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -135,9 +135,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_SUN";
                 public const string DESCR = "Sunday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -148,9 +148,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_THU";
                 public const string DESCR = "Thursday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -161,9 +161,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_TUE";
                 public const string DESCR = "Tuesday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -177,9 +177,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_UFEZ";
                 public const string DESCR = "Use for export zone?";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -190,9 +190,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_UFSZ";
                 public const string DESCR = "Use for special operations zone?";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
                 /// Defaults to "N", so existing and new pick list types do not use the special
                 /// operations zone unless set.
@@ -208,9 +208,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SOLMEREX_WED";
                 public const string DESCR = "Wednesday";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion

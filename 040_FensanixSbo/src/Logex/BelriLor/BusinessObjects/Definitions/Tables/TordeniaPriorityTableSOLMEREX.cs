@@ -26,9 +26,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// highest priority. Nothing here enforces that range or the default of 5.
                 /// </summary>
                 public const string DESCR = "Easy WMS priority. From 0-10, 0 being the highest priority, default 5.";
-                public const SboFieldType TYPE = SboFieldType.sboft_NUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 2;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -43,9 +43,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SOLMEREX_URBO";
                 public const string DESCR = "Use on pick list robot for back order";
-                public const SboFieldType TYPE = SboFieldType.sboft_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.sbost_NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion

@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.st_Alpha;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Size
@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Sub type
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
 
                 /// <summary>
                 /// Internal warehouse default value, default value is always N

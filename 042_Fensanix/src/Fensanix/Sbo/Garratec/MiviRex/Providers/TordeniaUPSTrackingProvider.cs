@@ -5,9 +5,9 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Garratec.MiviRex.BusinessObjects;
+using Fensanix.Sbo.Logex.MiviRex.BusinessObjects;
 
-namespace Fensanix.Sbo.Garratec.MiviRex.Providers
+namespace Fensanix.Sbo.Logex.MiviRex.Providers
 {
     /// <summary>
     /// This provider stores parcel tracking records.

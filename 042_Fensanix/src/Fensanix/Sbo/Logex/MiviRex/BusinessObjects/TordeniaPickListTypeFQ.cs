@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects
         /// NumberOfPlacesInCart is the cart capacity; the robot's grouping view is ordered on it
         /// descending by default, so larger carts are filled first.
         /// </summary>
-        [SboColumnDefinition(TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.NAME, TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.DESCR, SboFieldType.Integer, TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.SIZE, SboFieldSubType.None)]
+        [SboColumnDefinition(TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.NAME, TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.DESCR, SboFieldType.Numeric, TordeniaPickListTypeTableFQ.Columns.NumberOfPlacesInCart.SIZE, SboFieldSubType.None)]
         [SboUserDefinedObjectField(true)]
         public int NumberOfPlacesInCart { get; set; }
 
@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects
         /// Stored as a one character "Y"/"N" field and mapped to bool by SboBooleanConvertor; the
         /// default "Y" means existing and new pick list types may be grouped unless set otherwise.
         /// </summary>
-        [SboColumnDefinition(TordeniaPickListTypeTableFQ.Columns.AllowToGroup.NAME, TordeniaPickListTypeTableFQ.Columns.AllowToGroup.DESCR, SboFieldType.Alphanumeric, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition(TordeniaPickListTypeTableFQ.Columns.AllowToGroup.NAME, TordeniaPickListTypeTableFQ.Columns.AllowToGroup.DESCR, SboFieldType.Alpha, 1, SboFieldSubType.None, IsMandatory = true, DefaultValue = "Y", SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         [SboUserDefinedObjectField(true)]
         public bool AllowToGroup { get; set; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Fensanix.Foundation.Data.RestApiClient;
 using Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

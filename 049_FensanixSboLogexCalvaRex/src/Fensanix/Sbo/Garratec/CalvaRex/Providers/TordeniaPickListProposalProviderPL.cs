@@ -6,7 +6,6 @@ using System.Linq;
 using System.Transactions;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.ComponentModel;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -15,29 +14,26 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
-using Fensanix.Foundation.Data.Utilities;
-using Fensanix.Foundation.Data.Validation;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Garratec.Data;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects.Convertors;
-using Fensanix.Sbo.Garratec.Data.DataObjects;
-using Fensanix.Sbo.Garratec.Data.Generators.InternalTransferGenerators;
-using Fensanix.Sbo.Garratec.Data.Generators.PicklistProposalManagerController;
-using Fensanix.Sbo.Garratec.Data.Generators.PickListProposalGenerators;
-using Fensanix.Sbo.Garratec.Data.Providers;
-using Fensanix.Sbo.Garratec.Data.SearchObjects;
-using Fensanix.Sbo.Garratec.Data.SearchParams;
-using Fensanix.Sbo.Garratec.Data.ViewObjects;
-using Fensanix.Sbo.Garratec.CalvaRex.BusinessObjects;
-using Fensanix.Sbo.Garratec.CalvaRex.Generators.PickListProposalGenerator;
-using PickListProposalHelperPL = Fensanix.Sbo.Garratec.CalvaRex.Generators.PickListProposalGenerator.PickListProposalHelperPL;
-using TordeniaPickListProposalPL = Fensanix.Sbo.Garratec.CalvaRex.BusinessObjects.TordeniaPickListProposalPL;
-using FensanixErrors = Fensanix.Sbo.Garratec.Data.FensanixErrors;
+using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
+using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.SearchObjects;
+using Fensanix.Sbo.Logex.Data.SearchParams;
+using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
+using Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator;
+using PickListProposalHelperPL = Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator.PickListProposalHelperPL;
+using TordeniaPickListProposalPL = Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.TordeniaPickListProposalPL;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 
-namespace Fensanix.Sbo.Garratec.CalvaRex.Providers
+namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 {
     /// <summary>
     /// Generator and manager controller types are resolved once per process from the "PLPGEN" and
@@ -477,7 +473,7 @@ namespace Fensanix.Sbo.Garratec.CalvaRex.Providers
                 if (document.Lines[0].BaseEntry != null && document.Lines[0].BaseType == "1250000001" 
                     && (this.Connection is SboConnection))
                 {
-                    string query = Fensanix.Sbo.Garratec.Data.SboCommands.GetAllPicklistProposalsLinkedToWhsTransfer(document.Lines[0].BaseEntry, document.Lines[0].DocEntry);
+                    string query = Fensanix.Sbo.Logex.Data.SboCommands.GetAllPicklistProposalsLinkedToWhsTransfer(document.Lines[0].BaseEntry, document.Lines[0].DocEntry);
                     using (var results = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
                     {
                         if (results.RecordCount == 0)
@@ -1639,7 +1635,7 @@ namespace Fensanix.Sbo.Garratec.CalvaRex.Providers
                 var orderByClause = controller.GetOrderBy(parameters, options);
                 var view = controller.GetViewName(parameters, options);
 
-                return Fensanix.Sbo.Garratec.Data.SboCommands.GetPicklistProposalManagerQuery(orderByClause, view, queryParams, this.Connection.DbTool);
+                return Fensanix.Sbo.Logex.Data.SboCommands.GetPicklistProposalManagerQuery(orderByClause, view, queryParams, this.Connection.DbTool);
             }
 
             return null;
@@ -1702,7 +1698,7 @@ namespace Fensanix.Sbo.Garratec.CalvaRex.Providers
                         foreach (var itrDocEntries in itrDocEntry)
                         {
                             Collection<string> itrWhsCod = new Collection<string>();  
-                            string queryGetFromWarehouseCodes = Fensanix.Sbo.Garratec.Data.SboCommands.GetQueryGetFromWarehouseCodesFromInventoryTransferRequest(itrDocEntries, conn.DbTool);
+                            string queryGetFromWarehouseCodes = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetFromWarehouseCodesFromInventoryTransferRequest(itrDocEntries, conn.DbTool);
                             using (var warehouseCods = SboRecordsetHelper.RunQuery(s_log, queryGetFromWarehouseCodes, conn))
                             {
                                 while (!warehouseCods.EoF)

@@ -17,10 +17,7 @@ namespace Fensanix.Sbo.Logex.Ixvatix.Providers
         {
         }
 
-        /// <summary>
-        /// The cast throws InvalidCastException when the connection is not a TordeniaDbConnection.
-        /// </summary>
-        public TordeniaDeliveryStockCreationIxvatixProvider(SboConnection conn)
+        public TordeniaDeliveryStockCreationIxvatixProvider(TordeniaDbConnection conn)
         {
             Connection = (TordeniaDbConnection)conn;
         }

@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.QualaRex.BusinessObjects
         /// Stored as a one-character alphanumeric field holding "N" or "Y" and converted to bool;
         /// it is mandatory and defaults to "N", so existing items read as false.
         /// </summary>
-        [SboColumnDefinition("U_TORDENIA_RS_ASK_DIVERSION", "Ask diversion", SboFieldType.AlphaNumeric, 1, SboFieldSubType.None,
+        [SboColumnDefinition("U_TORDENIA_RS_ASK_DIVERSION", "Ask diversion", SboFieldType.Alpha, 1, SboFieldSubType.None,
             IsMandatory = true, DefaultValue = "N", CanBeNull = false, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool AskDiversion { get; set; }
     }

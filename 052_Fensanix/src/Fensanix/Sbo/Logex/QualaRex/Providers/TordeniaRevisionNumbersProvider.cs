@@ -3,8 +3,6 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Conditions;
-using Fensanix.Foundation.Data.Sbo.Exceptions;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Sbo.Logex.QualaRex.BusinessObjects;
 

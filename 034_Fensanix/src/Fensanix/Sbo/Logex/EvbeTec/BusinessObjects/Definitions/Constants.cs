@@ -1,4 +1,3 @@
-using Fensanix.Sbo.Logex.Data.Definitions.Views.Views;
 
 namespace Fensanix.Sbo.Logex.EvbeTec.BusinessObjects.Definitions
 {

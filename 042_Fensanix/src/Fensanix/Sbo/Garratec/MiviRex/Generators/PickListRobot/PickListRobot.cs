@@ -1,12 +1,13 @@
+using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Garratec.MiviRex.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.Generators.PickListRobot;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.MiviRex.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Generators.PickListRobot;
+using Fensanix.Sbo.Logex.Data.Providers;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +16,7 @@ using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 
-namespace Fensanix.Sbo.Garratec.MiviRex.Generators.PickListRobot
+namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 {
     /// <summary>
     /// Creates pick lists for open sales orders and warehouse transfer requests, sets their cart
@@ -100,7 +101,7 @@ namespace Fensanix.Sbo.Garratec.MiviRex.Generators.PickListRobot
         private List<TordeniaPriorityConfigurationFQ> m_priorityConfigurationTableRows;
         private Collection<Data.BusinessObjects.TordeniaPriority> m_priorities;
 
-        public void PerformPickListRobot(string tordeniaWarehouseCode, string cardCode, Dictionary<string, TordeniaParameterValue> parameters)
+        public void PerformPickListRobot(string tordeniaWarehouseCode, string cardCode, TordeniaDictionary<string, TordeniaParameterValue> parameters)
         {
             // Must run first because type selection, priority lookup and grouping all read the
             // lists it loads.

@@ -12,31 +12,31 @@ namespace Fensanix.Sbo.Logex.Galdebex.BusinessObjects.Definitions
         /// Weekday flags are one-character text columns mapped to bool through SboBooleanConvertor.
         /// </summary>
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Friday", "Friday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType=typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Friday", "Friday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType=typeof(SboBooleanConvertor))]
         public bool Friday { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Monday", "Monday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Monday", "Monday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Monday { get; set; }
         /// <summary>
         /// Store warehouse code, up to 50 characters.
         /// </summary>
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_TordeniaWhsCode", "PDMX Warehouse (store)", SboFieldType.RB_TEXT, 50, SboFieldSubType.NONE)]
+        [SboColumnDefinition("U_TordeniaWhsCode", "PDMX Warehouse (store)", SboFieldType.Alpha, 50, SboFieldSubType.None)]
         public string TordeniaWhsCode { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Saturday", "Saturday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Saturday", "Saturday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Saturday { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Sunday", "Sunday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Sunday", "Sunday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Sunday { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Thursday", "Thursday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Thursday", "Thursday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Thursday { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Tuesday", "Tuesday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Tuesday", "Tuesday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Tuesday { get; set; }
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("U_Wednesday", "Wednesday", SboFieldType.RB_TEXT, 1, SboFieldSubType.NONE, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
+        [SboColumnDefinition("U_Wednesday", "Wednesday", SboFieldType.Alpha, 1, SboFieldSubType.None, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
         public bool Wednesday { get; set; }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.BusinessObjects.Definitions
         /// prefix.
         /// </summary>
         [SboUserDefinedObjectField(true)]
-        [SboColumnDefinition("Code", "Code", SboFieldType.RB_TEXT, IsUserField = false, IsPrimaryKey = true)]
+        [SboColumnDefinition("Code", "Code", SboFieldType.Alpha, IsUserField = false, IsPrimaryKey = true)]
         public string Code { get; set; }
     }
 }

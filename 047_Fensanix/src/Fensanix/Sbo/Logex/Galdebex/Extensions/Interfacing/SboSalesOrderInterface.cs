@@ -17,6 +17,7 @@ using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using System.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Galdebex.Extensions.Interfacing
 {

@@ -14,7 +14,6 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.Generators.PickListRobot;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Galdebex.BusinessObjects.Definitions;
-using Fensanix.Sbo.Logex.Galdebex.Helpers;
 
 namespace Fensanix.Sbo.Logex.Galdebex.Generators.PickListRobot
 {

@@ -21,6 +21,8 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using System.Reflection;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.Minera.Generators.PickListProposalGenerators
 {

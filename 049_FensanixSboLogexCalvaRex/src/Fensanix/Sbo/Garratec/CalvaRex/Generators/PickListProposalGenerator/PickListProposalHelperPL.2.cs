@@ -2,21 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
-using Fensanix.Sbo.Garratec.Data;
+using Fensanix.Sbo.Logex.Data;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Linq;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.Providers;
-using Fensanix.Sbo.Garratec.Data.DataObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 using Fensanix.Foundation.Collections;
-using Fensanix.Sbo.Garratec.Data.SearchParams;
-using Fensanix.Sbo.Garratec.CalvaRex.Providers;
+using Fensanix.Sbo.Logex.Data.SearchParams;
+using Fensanix.Sbo.Logex.CalvaRex.Providers;
 
-namespace Fensanix.Sbo.Garratec.CalvaRex.Generators.PickListProposalGenerator
+namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {
     public partial class PickListProposalHelperPL : SboProvider
     {

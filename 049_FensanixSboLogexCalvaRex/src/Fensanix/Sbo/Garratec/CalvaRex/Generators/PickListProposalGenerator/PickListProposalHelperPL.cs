@@ -13,18 +13,18 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Garratec.Data;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.DataObjects;
-using Fensanix.Sbo.Garratec.Data.Providers;
-using Fensanix.Sbo.Garratec.Data.SearchObjects;
-using Fensanix.Sbo.Garratec.Data.SearchParams;
-using Fensanix.Sbo.Garratec.Data.ViewObjects;
-using Fensanix.Sbo.Garratec.CalvaRex.BusinessObjects;
-using Fensanix.Sbo.Garratec.CalvaRex.DataObjects;
-using Fensanix.Sbo.Garratec.CalvaRex.Providers;
+using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.SearchObjects;
+using Fensanix.Sbo.Logex.Data.SearchParams;
+using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
+using Fensanix.Sbo.Logex.CalvaRex.DataObjects;
+using Fensanix.Sbo.Logex.CalvaRex.Providers;
 
-namespace Fensanix.Sbo.Garratec.CalvaRex.Generators.PickListProposalGenerator
+namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {
     public partial class PickListProposalHelperPL : SboProvider
     {
@@ -413,7 +413,7 @@ namespace Fensanix.Sbo.Garratec.CalvaRex.Generators.PickListProposalGenerator
                     // batch stops the whole generation, not just this line.
                     if (luid == null)
                     {
-                        throw new FensanixException(Garratec.Data.FensanixErrors.CombinationSupplierPalletNumberItemBatchDoesNotExist(s_log, salesDocLine.SupplierPalletNumber, salesDocLine.ItemCode, salesDocLine.BatchNumber, salesDocLine.DocNum, salesDocLine.LineNum, salesDocLine.ObjectType));
+                        throw new FensanixException(Logex.Data.FensanixErrors.CombinationSupplierPalletNumberItemBatchDoesNotExist(s_log, salesDocLine.SupplierPalletNumber, salesDocLine.ItemCode, salesDocLine.BatchNumber, salesDocLine.DocNum, salesDocLine.LineNum, salesDocLine.ObjectType));
                     }
                 }
 

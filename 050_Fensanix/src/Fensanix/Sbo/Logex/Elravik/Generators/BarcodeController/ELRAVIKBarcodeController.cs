@@ -80,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Elravik.Generators.BarcodeController
         /// <summary>
         /// Parameters
         /// </summary>
-        public Dictionary<string, TordeniaParameterValue> Parameters { get; set; }
+        public Fensanix.Foundation.Collections.TordeniaDictionary<string, TordeniaParameterValue> Parameters { get; set; }
 
         /// <summary>
         /// Validate SSCC

@@ -10,6 +10,8 @@ using Fensanix.Foundation.GS1;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Transactions;
+using FensanixErrors = Fensanix.Foundation.GS1.FensanixErrors;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.Ixvatix.Generators.BarcodeController
 {    

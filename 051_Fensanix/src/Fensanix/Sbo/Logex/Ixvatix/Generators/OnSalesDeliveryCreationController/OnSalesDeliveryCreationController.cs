@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Ixvatix.Generators.OnSalesDeliveryCreationControlle
                     // fails.
                     var slsOrdr = deliveryStockProvider.GetBO(internalkey);
                     slsOrdr.OpenQuantity = 0;
-                    slsOrdr.LineStatus = TordeniaDocumentLineStatus.Inactive;
+                    slsOrdr.LineStatus = TordeniaDocumentLineStatus.Closed;
                     deliveryStockProvider.UpdateBO(slsOrdr);
 
                     recordset.MoveNext();

@@ -82,6 +82,15 @@ namespace Fensanix.Sbo.Logex.Dralefen.Generators.BestBeforeDateGenerators
             return true;
         }
 
+        /// <summary>
+        /// Dralefen registers no BBD-CBM parameter, so calculating from the manufacturing date is
+        /// off unless it is set.
+        /// </summary>
+        public bool CheckIfAllowToCalculateBasedOnManufacturingDate(TordeniaDictionary<string, TordeniaParameterValue> parameters)
+        {
+            return TordeniaParameterValueProvider.GetParameterValue(parameters, "BBD-CBM", false);
+        }
+
         #endregion
     }
 }

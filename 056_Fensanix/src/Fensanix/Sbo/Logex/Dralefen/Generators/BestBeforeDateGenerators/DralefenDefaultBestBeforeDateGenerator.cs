@@ -74,6 +74,33 @@ namespace Fensanix.Sbo.Logex.Dralefen.Generators.BestBeforeDateGenerators
             return bestBeforeDate;
         }
 
+        /// <summary>
+        /// Returns null unless itemCode is among the items the disassembly order yields and that item
+        /// carries a best-before date.
+        /// </summary>
+        public DateTime? GenerateBestBeforeDateForDisassembly(TordeniaDictionary<string, TordeniaParameterValue> parameters, int productionOrderDocEntry, string itemCode, out bool isUserAllowedToChange)
+        {
+            isUserAllowedToChange = TordeniaParameterValueProvider.GetParameterValue(parameters, "BBDP-CU", false);
+
+            DateTime? bestBeforeDate = null;
+
+            string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetDisassemblyInfoForGenerators(productionOrderDocEntry, Connection.DbCultureInfo, Connection.DbTool);
+            using (var rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
+            {
+                while (!rs.EoF && rs.GetTypedValue<string>("ItemCode") != itemCode)
+                {
+                    rs.MoveNext();
+                }
+
+                if (!rs.EoF && new TordeniaItemAllConnectionsProvider(Connection).GetItemInfo(itemCode).HasBestBeforeDate)
+                {
+                    bestBeforeDate = GetBestBeforeDateForProduction(itemCode);
+                }
+            }
+
+            return bestBeforeDate;
+        }
+
         public DateTime? GenerateProductionBestBeforeDate(string itemCode, out bool isUserAllowedToChange)
         {
             isUserAllowedToChange = true;

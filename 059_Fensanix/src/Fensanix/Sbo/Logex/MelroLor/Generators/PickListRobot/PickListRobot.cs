@@ -9,7 +9,6 @@ using System.Transactions;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using Fensanix.Foundation.Data.DbClient.DataObjects;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;

@@ -59,7 +59,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the column type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the column size
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Gets the column type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Gets the column size

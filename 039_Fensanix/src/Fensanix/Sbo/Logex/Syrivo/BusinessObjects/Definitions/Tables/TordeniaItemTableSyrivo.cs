@@ -35,7 +35,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 ///  Column size
@@ -45,7 +45,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column subtype
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion

@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
 
                 /// <summary>
                 /// Column size
@@ -116,7 +116,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column subtype
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion
@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column type
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.Number;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
 
                 /// <summary>
                 /// Column size
@@ -152,7 +152,7 @@ namespace Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Column subtype
                 /// </summary>
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
 
             #endregion

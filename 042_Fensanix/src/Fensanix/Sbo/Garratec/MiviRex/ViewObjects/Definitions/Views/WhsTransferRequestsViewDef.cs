@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.MiviRex.ViewObjects.Definitions.Views
+namespace Fensanix.Sbo.Logex.MiviRex.ViewObjects.Definitions.Views
 {
     public static class WhsTransferRequestsViewDef
     {

@@ -65,7 +65,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_FQ_NPIC";
                 public const string DESCR = "Number of places in cart";
-                public const SboFieldType TYPE = SboFieldType.Integer;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_FQ_ATGR";
                 public const string DESCR = "Allow to group";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 public const string DEFAULT_VALUE = "Y";

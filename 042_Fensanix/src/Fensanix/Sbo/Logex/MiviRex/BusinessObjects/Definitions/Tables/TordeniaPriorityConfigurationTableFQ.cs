@@ -34,7 +34,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_FQ_CNTR";
                 public const string DESCR = "Country";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_FQ_PRIO";
                 public const string DESCR = "Priority code";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 30;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
                 /// <summary>
@@ -60,7 +60,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_FQ_SHTY";
                 public const string DESCR = "Shipping type name";
-                public const SboFieldType TYPE = SboFieldType.Alphanumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 50;
                 public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }

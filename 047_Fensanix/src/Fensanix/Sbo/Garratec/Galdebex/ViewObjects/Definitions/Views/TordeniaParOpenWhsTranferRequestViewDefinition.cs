@@ -1,4 +1,4 @@
-namespace Fensanix.Sbo.Garratec.Galdebex.ViewObjects.Definitions.Views
+namespace Fensanix.Sbo.Logex.Galdebex.ViewObjects.Definitions.Views
 {
 	/// <summary>
 	/// Holds the view name and column names used by the transfer queries, so query builders refer

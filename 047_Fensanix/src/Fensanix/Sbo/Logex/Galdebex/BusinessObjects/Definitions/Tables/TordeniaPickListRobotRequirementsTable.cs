@@ -30,71 +30,71 @@ namespace Fensanix.Sbo.Logex.Galdebex.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_Friday";
                 public const string DESCR = "Friday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Size 1 holds a single-character flag for one weekday.
                 /// </summary>
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Monday
             {
                 public const string NAME = "U_Monday";
                 public const string DESCR = "Monday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class TordeniaWhsCode
             {
                 public const string NAME = "U_TordeniaWhsCode";
                 public const string DESCR = "PDMX Warehouse (store)";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 /// <summary>
                 /// Same 50-character size as the TordeniaWhsCode attribute on the business object.
                 /// </summary>
                 public const int SIZE = 50;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Saturday
             {
                 public const string NAME = "U_Saturday";
                 public const string DESCR = "Saturday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Sunday
             {
                 public const string NAME = "U_Sunday";
                 public const string DESCR = "Sunday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Thursday
             {
                 public const string NAME = "U_Thursday";
                 public const string DESCR = "Thursday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Tuesday
             {
                 public const string NAME = "U_Tuesday";
                 public const string DESCR = "Tuesday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             public static class Wednesday
             {
                 public const string NAME = "U_Wednesday";
                 public const string DESCR = "Wednesday";
-                public const SboFieldType TYPE = SboFieldType.RB_TEXT;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const int SIZE = 1;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.NONE;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }

@@ -19,9 +19,9 @@ namespace Fensanix.Sbo.Logex.Minera.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_SPNR";
                 public const string DESCR = "The supplier pallet number";
-                public const SboFieldType TYPE = SboFieldType.a_ALPHANUMERIC;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const Int32 SIZE = 100;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.AddressTypeNone;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
             
             public static class ToPick

@@ -26,9 +26,9 @@ namespace Fensanix.Sbo.Logex.Elravik.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// A float field, whose SIZE of 11 is the length given with the field definition.
                 /// </summary>
-                public const SboFieldType TYPE = SboFieldType.ft_Float;
+                public const SboFieldType TYPE = SboFieldType.Float;
                 public const int SIZE = 11;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
            
         }

@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 
 namespace Fensanix.Sbo.Logex.QualaRex.BusinessObjects.Definitions.Tables
@@ -26,7 +25,7 @@ namespace Fensanix.Sbo.Logex.QualaRex.BusinessObjects.Definitions.Tables
                 /// </summary>
                 public const string NAME = "U_TORDENIA_RS_ASK_DIVERSION";
                 public const string DESCR = "Ask diversion";
-                public const SboFieldType TYPE = SboFieldType.AlphaNumeric;
+                public const SboFieldType TYPE = SboFieldType.Alpha;
                 public const SboFieldSubType SUBTYPE = SboFieldSubType.None;
                 /// <summary>
                 /// A size of one holds only the single-letter flag used by the boolean converter.

@@ -1,6 +1,6 @@
 using System;
+using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 
 namespace Fensanix.Sbo.Logex.QualaRex.BusinessObjects.Definitions.Tables

@@ -29,9 +29,9 @@ namespace Fensanix.Sbo.Logex.Solmeto.BusinessObjects.Definitions.Tables
             {
                 public const string NAME = "U_TORDENIA_SUM_NRLA";
                 public const string DESCR = "Number of entered labels";
-                public const SboFieldType TYPE = SboFieldType.db_Numeric;
+                public const SboFieldType TYPE = SboFieldType.Numeric;
                 public const int SIZE = 4;
-                public const SboFieldSubType SUB_TYPE = SboFieldSubType.st_None;
+                public const SboFieldSubType SUB_TYPE = SboFieldSubType.None;
             }
         }
     }
