@@ -351,7 +351,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             // Outside MSSQL2012, line feeds and carriage returns are stripped from both sides
             // before the address is compared, so addresses that differ only by line breaks still
             // match.
-            if (dbTool.DbServerType == DbServerType.MSSQL2012)
+            if (dbTool.DbServerType == DbServerType.MSSQL)
             {
                 SqlCommandHelper.AddTableColumnName(qryBuilder, "OINV", "Address2");
                 qryBuilder.Append(" = ");
@@ -851,7 +851,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             qryBuilder.Append(qryBuilder.AsString(cardCode));
             qryBuilder.Append(" ) AND ( ");
 
-            if (dbTool.DbServerType == DbServerType.MSSQL2012)
+            if (dbTool.DbServerType == DbServerType.MSSQL)
             {
                 SqlCommandHelper.AddTableColumnName(qryBuilder, "ORDR", "Address2");
                 qryBuilder.Append(" = ");

@@ -195,7 +195,7 @@ namespace AddUpdateScript
         {
             // The script is an embedded resource found by a name built from the namespace prefix
             // plus the file name, so renaming the file or its folder breaks the lookup.
-            var sql = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(SboCommands)), "Fensanix.Sbo.Logex.IXVIVAN.Scripts.Tables." + tableScript);
+            var sql = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(Fensanix.Sbo.Logex.IXVIVAN.SboCommands)), "Fensanix.Sbo.Logex.IXVIVAN.Scripts.Tables." + tableScript);
             SboRecordsetHelper.RunSqlScript(s_log, sql, conn);
         }
 
@@ -218,7 +218,7 @@ namespace AddUpdateScript
 
         private static void RunStoredProcedureSqlScript(string spScript, TordeniaDbConnection conn)
         {
-            var sql = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(SboCommands)), "Fensanix.Sbo.Logex.IXVIVAN.Scripts.StoredProcedures." + spScript);
+            var sql = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(Fensanix.Sbo.Logex.IXVIVAN.SboCommands)), "Fensanix.Sbo.Logex.IXVIVAN.Scripts.StoredProcedures." + spScript);
             SboRecordsetHelper.RunSqlScript(s_log, sql, conn);
         }
 

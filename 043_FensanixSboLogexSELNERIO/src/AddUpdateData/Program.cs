@@ -92,28 +92,28 @@ namespace AddUpdateData
                     #region Predefined
 
                     var catMd = new SboUserFieldMDProvider(conn);
-                    catMd.AddUpdateUserfield("OCRG", new SboColumnDefinitionAttribute("U_TORDENIA_SELNERIO_NAME", @"Klant-/leveranciersgroepnaam", SboFieldType.SboAlphaNumeric, 50, SboFieldSubType.None));
-                    catMd.AddUpdateUserfield("OCRY", new SboColumnDefinitionAttribute("U_TORDENIA_SELNERIO_LAND", @"Numerieke landcode", SboFieldType.SboAlphaNumeric, 3, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("OCRG", new SboColumnDefinitionAttribute("U_TORDENIA_SELNERIO_NAME", @"Klant-/leveranciersgroepnaam", SboFieldType.Alpha, 50, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("OCRY", new SboColumnDefinitionAttribute("U_TORDENIA_SELNERIO_LAND", @"Numerieke landcode", SboFieldType.Alpha, 3, SboFieldSubType.None));
                     // The field name comes from the table definition so the field and the code
                     // that reads it stay in step; the length 30 here matches CatNum.LENGTH.
-                    catMd.AddUpdateUserfield("OSCN", new SboColumnDefinitionAttribute(TordeniaAlternateCatNumTableSELNERIO.Columns.CatNum.NAME, @"Business Partner CatNum", SboFieldType.SboAlphaNumeric, 30, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("OSCN", new SboColumnDefinitionAttribute(TordeniaAlternateCatNumTableSELNERIO.Columns.CatNum.NAME, @"Business Partner CatNum", SboFieldType.Alpha, 30, SboFieldSubType.None));
 
-                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfColli.NAME, @"Aantal collie", SboFieldType.SboNumeric, 11, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfColli.NAME, @"Aantal collie", SboFieldType.Numeric, 11, SboFieldSubType.None));
 
-                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfHalfPallets.NAME, @"Aantal halve palletten", SboFieldType.SboNumeric, 11, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfHalfPallets.NAME, @"Aantal halve palletten", SboFieldType.Numeric, 11, SboFieldSubType.None));
 
-                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfPallets.NAME, @"Aantal palletten", SboFieldType.SboNumeric, 11, SboFieldSubType.None));
+                    catMd.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(TordeniaDocumentColumnsSELNERIO.NumberOfPallets.NAME, @"Aantal palletten", SboFieldType.Numeric, 11, SboFieldSubType.None));
 
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_DISC", @"Discount", SboFieldType.SboPrice, 11, SboFieldSubType.Percentage));
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_SURC", @"Surcharge", SboFieldType.SboPrice, 11, SboFieldSubType.Percentage));
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_ADDDISC", @"Meerprijs %", SboFieldType.SboPrice, 11, SboFieldSubType.Percentage));
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_PRTH", @"Prijs per 1000", SboFieldType.SboPrice, 11, SboFieldSubType.Price));
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_TRCO", @"Transport cost %", SboFieldType.SboPrice, 11, SboFieldSubType.Percentage));
-                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_EXCO", @"Extra cost %", SboFieldType.SboPrice, 11, SboFieldSubType.Percentage));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_DISC", @"Discount", SboFieldType.Float, 11, SboFieldSubType.Percentage));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_SURC", @"Surcharge", SboFieldType.Float, 11, SboFieldSubType.Percentage));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_ADDDISC", @"Meerprijs %", SboFieldType.Float, 11, SboFieldSubType.Percentage));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_PRTH", @"Prijs per 1000", SboFieldType.Float, 11, SboFieldSubType.Price));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_TRCO", @"Transport cost %", SboFieldType.Float, 11, SboFieldSubType.Percentage));
+                    catMd.AddUpdateUserfield("POR1", new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_EXCO", @"Extra cost %", SboFieldType.Float, 11, SboFieldSubType.Percentage));
 
                     // Stored as up to 10 characters but read through the price setting convertor,
                     // so only the values the convertor writes are meaningful.
-                    SboColumnDefinitionAttribute attr = new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_PRIC", @"Prijssetting", SboFieldType.SboAlphaNumeric, 10, SboFieldSubType.None);
+                    SboColumnDefinitionAttribute attr = new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_PRIC", @"Prijssetting", SboFieldType.Alpha, 10, SboFieldSubType.None);
                     attr.SboBOColumnConverterType = typeof(TordeniaPriceSettingConvertorSELNERIO);
                     // The default must be one of the convertor's column values; "Stuk" maps to the
                     // per-piece setting.
@@ -121,7 +121,7 @@ namespace AddUpdateData
                     attr.IsMandatory = true;
                     catMd.AddUpdateUserfield("OITM", attr);
 
-                    SboColumnDefinitionAttribute hidePurhcAttr = new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_HPPU", @"Verberg aankoop voorstellen", SboFieldType.SboAlphaNumeric, 1, SboFieldSubType.None);
+                    SboColumnDefinitionAttribute hidePurhcAttr = new SboColumnDefinitionAttribute(@"U_TORDENIA_SELNERIO_HPPU", @"Verberg aankoop voorstellen", SboFieldType.Alpha, 1, SboFieldSubType.None);
                     hidePurhcAttr.DefaultValue = "N";
                     // The one-character field holds the boolean convertor's column form, with "N"
                     // as the default.

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Transactions;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Factory;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
@@ -20,7 +19,6 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using System.Data.Common;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Providers.Definitions.Queries;
 
 namespace AddUpdateScript
 {

@@ -146,28 +146,28 @@ namespace AddUpdateScript {
                 // A one-character alpha field read through the boolean convertor; the default "N"
                 // gives existing partners false.
                 SboColumnDefinitionAttribute column =
-                    new SboColumnDefinitionAttribute( "U_EVBERA_CREDITAPPV", "Credit approval", SboFieldType.db_Alpha, 1, SboFieldSubType.st_None ) {
+                    new SboColumnDefinitionAttribute( "U_EVBERA_CREDITAPPV", "Credit approval", SboFieldType.Alpha, 1, SboFieldSubType.None ) {
                         SboBOColumnConverterType  = typeof(SboBooleanConvertor),
                         DefaultValue              = "N"
                     };
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_EVBERA_ShipFrequency", "Shipping frequency", SboFieldType.db_Numeric, 20, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_EVBERA_ShipFrequency", "Shipping frequency", SboFieldType.Numeric, 20, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_EVBERA_Complete", "Complete", SboFieldType.db_Numeric, 3, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_EVBERA_Complete", "Complete", SboFieldType.Numeric, 3, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_EVBERA_AsPossible", "As complete as possible", SboFieldType.db_Numeric, 3, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_EVBERA_AsPossible", "As complete as possible", SboFieldType.Numeric, 3, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_EVBERA_NotReqd", "Not required", SboFieldType.db_Numeric, 3, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_EVBERA_NotReqd", "Not required", SboFieldType.Numeric, 3, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_EVBERA_BO_Min", "BO minimum", SboFieldType.db_Numeric, 5, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_EVBERA_BO_Min", "BO minimum", SboFieldType.Numeric, 5, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("OCRD", column);
 
-                column = new SboColumnDefinitionAttribute("U_completion", "Completion", SboFieldType.db_Alpha, 30, SboFieldSubType.st_None);
+                column = new SboColumnDefinitionAttribute("U_completion", "Completion", SboFieldType.Alpha, 30, SboFieldSubType.None);
                 sboUserFieldMDProvider.AddUpdateUserfield("ORDR", column);
 
                 // The property code and its name both reuse "IPMXASN", the extension type code

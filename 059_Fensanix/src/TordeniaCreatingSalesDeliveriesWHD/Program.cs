@@ -18,19 +18,12 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Resources;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using System.Globalization;
-using Fensanix.Foundation.Data.Sbo.DataObjects.StringMappings;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Queryable;
 using Fensanix.Foundation.Collections;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.Queryable;
 using System.Transactions;
-using Fensanix.Sbo.Logex.Data.BusinessObjects.UserObjects;
-using Fensanix.Sbo.Logex.Data.ValidationLogic.Extensions;
-using Fensanix.Sbo.Logex.Data.Resources.Enumerations;
 
 
 

@@ -6,11 +6,14 @@ namespace Fensanix.Tests.DataSbo
     public class SboServerTypeTests
     {
         [Fact]
-        public void HanaConnectionStringRoundTrips()
+        public void HanaConnectionStringWithExtraDbRoundTrips()
         {
-            var cs = SboConnectionString.ParseStringToObject("Server=NDB@hana:30015;ServerType=hana;CompanyDB=SBODEMO");
+            var cs = SboConnectionString.ParseStringToObject("Server=NDB@hana:30015;ServerType=hana;CompanyDB=SBODEMO;ExtraDb=TORDENIA_SBODEMO");
             Assert.Equal(SboServerType.HANA, cs.ServerType);
-            Assert.Contains("ServerType=HANA", cs.ToString());
+            Assert.Equal("TORDENIA_SBODEMO", cs.ExtraDB);
+            var again = SboConnectionString.ParseStringToObject(cs.ToString(true, false), false);
+            Assert.Equal(SboServerType.HANA, again.ServerType);
+            Assert.Equal("TORDENIA_SBODEMO", again.ExtraDB);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Attributes;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.Convertors
 {
