@@ -25,6 +25,7 @@ namespace Fensanix.Foundation.Data.Sbo
         // ConnectionString values.
         private string m_server;
         private string m_companyDB;
+        private string m_extraDB;
         private bool m_useTrusted;
         private string m_dbPassword;
         private string m_dbUserName;
@@ -132,6 +133,36 @@ namespace Fensanix.Foundation.Data.Sbo
             {
                 m_recalculateHashCode = true;
                 m_companyDB = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the add-on's own database kept beside the company database (ExtraDb=).
+        /// </summary>
+        public string ExtraDB
+        {
+            get
+            {
+                return m_extraDB;
+            }
+
+            set
+            {
+                m_recalculateHashCode = true;
+                m_extraDB = value;
+            }
+        }
+
+        /// <summary>
+        /// The schema of ExtraDB, as CompanyDBSchema is that of CompanyDB.
+        /// </summary>
+        public DatabaseSchema ExtraDBSchema
+        {
+            get
+            {
+                return this.ServerType == SboServerType.HANA
+                    ? new DatabaseSchema((Identifier)(string)null, (Identifier)this.ExtraDB)
+                    : new DatabaseSchema((Identifier)this.ExtraDB, (Identifier)"dbo");
             }
         }
 
@@ -404,6 +435,11 @@ namespace Fensanix.Foundation.Data.Sbo
                 builder.Add("AddonIdentifier", this.AddonIdentifier);
             }
 
+            if (!string.IsNullOrEmpty(this.ExtraDB))
+            {
+                builder.Add("ExtraDb", this.ExtraDB);
+            }
+
             return builder.ToString();
         }
 
@@ -508,6 +544,9 @@ namespace Fensanix.Foundation.Data.Sbo
                             break;
                         case "ADDONIDENTIFIER":
                             result.AddonIdentifier = value;
+                            break;
+                        case "EXTRADB":
+                            result.ExtraDB = value;
                             break;
                         default:
                             // Unknown keys fail the whole parse rather than being ignored.

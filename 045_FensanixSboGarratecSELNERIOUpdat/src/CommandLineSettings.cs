@@ -1,6 +1,6 @@
 using Fensanix.Foundation.CommandLine;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.UpdatePricesWithExchangeRate
+namespace Fensanix.Sbo.Logex.SELNERIO.UpdatePricesWithExchangeRate
 {
     public class CommandLineSettings
     {

@@ -5,7 +5,7 @@ using Fensanix.Foundation.CommandLine;
 using Fensanix.Foundation.Diagnostics;
 
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.UpdatePricesWithExchangeRate
+namespace Fensanix.Sbo.Logex.SELNERIO.UpdatePricesWithExchangeRate
 {
     class Program
     {

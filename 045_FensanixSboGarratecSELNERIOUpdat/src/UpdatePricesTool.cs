@@ -10,12 +10,12 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.Providers;
-using Fensanix.Sbo.Garratec.SELNERIO.BusinessObjects;
-using Fensanix.Sbo.Garratec.SELNERIO.Providers;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.SELNERIO.BusinessObjects;
+using Fensanix.Sbo.Logex.SELNERIO.Providers;
 
-namespace Fensanix.Sbo.Garratec.SELNERIO.UpdatePricesWithExchangeRate
+namespace Fensanix.Sbo.Logex.SELNERIO.UpdatePricesWithExchangeRate
 {
     /// <summary>
     /// Recalculates purchase-price records against today's exchange rates and pushes the results

@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Velsario
                         // has it.
                         if (table == null)
                         {
-                            var columnDefinition = new SboColumnDefinitionAttribute("U_TORDENIA_SF_APWA", "Auto create pick wave?", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.sftString, 1, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.stNone);
+                            var columnDefinition = new SboColumnDefinitionAttribute("U_TORDENIA_SF_APWA", "Auto create pick wave?", Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 1, Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None);
                             // The one-character string is read and written as a boolean through
                             // the converter, and it defaults to Y, so orders are included in pick
                             // waves unless switched off.

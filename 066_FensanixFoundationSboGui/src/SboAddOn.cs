@@ -477,6 +477,21 @@ namespace Fensanix.Foundation.SboGui
 
         public SboConnection SboConnection { get; private set; }
 
+        /// <summary>
+        /// Opens a connection of the given kind from the connection manager: a direct one for a
+        /// TordeniaDbConnectionDirect type (with the DI API connection beside it where
+        /// useSecondarySboConnection is set), else one through the DI API. The caller disposes it.
+        /// </summary>
+        public TordeniaDbConnection GetOpenDbConnection(Type connectionType, bool useSecondarySboConnection = false)
+        {
+            if (typeof(TordeniaDbConnectionDirect).IsAssignableFrom(connectionType))
+            {
+                return TordeniaDbConnectionMgr.GI.GetOpenDirectConnection(useSecondarySboConnection);
+            }
+
+            return TordeniaDbConnectionMgr.GI.GetOpenSboConnection();
+        }
+
         public bool Connected { get; private set; }
 
         public bool SBOShutdownReceived { get; protected set; }

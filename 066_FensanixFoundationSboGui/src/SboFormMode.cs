@@ -10,6 +10,8 @@ namespace Fensanix.Foundation.SboGui
         Update = 2,
         Add = 3,
         View = 4,
-        Print = 5
+        Print = 5,
+        // Another name of OK that forms use.
+        Ok = OK
     }
 }

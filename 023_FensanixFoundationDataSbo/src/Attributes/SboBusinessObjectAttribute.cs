@@ -12,10 +12,11 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         /// Neither argument is checked, so a null provider type is stored as is. TordeniaBoStyleVersion
         /// starts at 1 and changes only through a named argument.
         /// </summary>
-        public SboBusinessObjectAttribute(Type typeProvider, bool logHistoryAllowed = false)
+        public SboBusinessObjectAttribute(Type typeProvider, bool logHistoryAllowed = false, bool isMasterData = false)
         {
             m_typeSboBOProvider = typeProvider;
             m_logHistoryAllowed = logHistoryAllowed;
+            IsMasterData = isMasterData;
             this.TordeniaBoStyleVersion = 1;
         }
 
@@ -36,5 +37,7 @@ namespace Fensanix.Foundation.Data.Sbo.Attributes
         }
 
         public int TordeniaBoStyleVersion { get; set; } 
+
+        public bool IsMasterData { get; }
     }
 }

@@ -6,14 +6,12 @@ using System.Transactions;
 using Fensanix.Foundation.Resources;
 using Fensanix.Foundation.Reflection;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.ORMapping;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Data.Sbo.Fields;
 using Fensanix.Sbo.Logex.Selbenix.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Selbenix.ViewObjects.Definitions.Views;
 

@@ -10,7 +10,6 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Resources;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Validation;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;

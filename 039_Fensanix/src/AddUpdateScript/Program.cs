@@ -5,11 +5,8 @@ namespace AddUpdateScript
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
     using Fensanix.Sbo.Logex.Data.Providers;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.FormType;
-    using Fensanix.Sbo.Logex.Data.BusinessObjects.Language;
     using Fensanix.Foundation.Resources;
     using Fensanix.Foundation.Data.Sbo.Providers;
-    using Fensanix.Sbo.Logex.Data.Providers.Language;
     using System.Reflection;
     using Fensanix.Sbo.Logex.Syrivo;
     using Fensanix.Foundation.Reflection;
@@ -113,15 +110,15 @@ namespace AddUpdateScript
                     Console.WriteLine("UDF's");
 
                     // Add UDF's
-                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute("U_TORDENIA_KOR_REP", "Report", global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric, 15, global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.NONE));
+                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute("U_TORDENIA_KOR_REP", "Report", global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 15, global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None));
                     // No size is passed for this numeric field, unlike the Report field, so its
                     // size comes from the attribute's own default.
-                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(name: "U_TORDENIA_K_SDDN", description: "Linked sales delivery doc num", type: global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Number));
+                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(name: "U_TORDENIA_K_SDDN", description: "Linked sales delivery doc num", type: global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric));
 
                     // These values repeat the IsGlassContainer constants in TordeniaItemTableSyrivo
                     // (name, description, alphanumeric, size 1) and must be changed together with
                     // them.
-                    var userFieldDefinition = new SboColumnDefinitionAttribute("U_TORDENIA_K_GLASS", "Is glass container?", global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alphanumeric, 1, global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.NONE);
+                    var userFieldDefinition = new SboColumnDefinitionAttribute("U_TORDENIA_K_GLASS", "Is glass container?", global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 1, global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None);
                     // The boolean converter maps the one-character field to a bool, which is why
                     // the default is the single character "N".
                     userFieldDefinition.SboBOColumnConverterType = typeof(SboBooleanConvertor);

@@ -15,6 +15,12 @@ namespace Fensanix.Foundation.SboGui.Data
         Percent,
         LongText,
         ShortText,
-        Date
+        Date,
+
+        // Other names the forms use for the types above.
+        Numeric = LongNumber,
+        Decimal = Sum,
+        Text = ShortText,
+        Alphanumeric = ShortText
     }
 }
