@@ -15,7 +15,6 @@ using System.Globalization;
 using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Utilities;
-using Fensanix.Foundation.ExecutionLimit;
 
 namespace Fensanix.Sbo.Logex.Tools.HanaMigrationTool
 {
@@ -344,7 +343,7 @@ namespace Fensanix.Sbo.Logex.Tools.HanaMigrationTool
                 return "Y";
             }
 
-            if (MessageBox.Show(questionText, "Question", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (System.Windows.Forms.MessageBox.Show(questionText, "Question", MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
                 return "Y";
             }

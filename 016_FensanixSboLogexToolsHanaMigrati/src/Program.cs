@@ -11,9 +11,7 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Utilities;
 using System.Windows.Forms;
 using Fensanix.Foundation.Data.HanaClient;
-using Fensanix.Foundation.Filesystem;
 using Encoding = System.Text.Encoding;
-using Fensanix.Sbo.Logex.Data.BaseTables;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.Providers;
 

@@ -7,7 +7,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Sbo.Logex.Data.BaseTables;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using System;
@@ -61,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Tools.HanaMigrationTool
                 ConsoleWriteLine("Upgrading table {0,3}/{1} {2}          ", i + 1, TordeniaDbVersionUpdaterProvider.TordeniaTables.Length, tableName);
                 try
                 {
-                    this.Connection.DbTool.CreateUpdateTableNotInTransaction(TordeniaDbVersionUpdaterProvider.TordeniaTables[i], DbTool.TableParts.Index);
+                    this.Connection.DbTool.CreateUpdateTableNotInTransaction(TordeniaDbVersionUpdaterProvider.TordeniaTables[i], DbTool.TableParts.Indices);
                 }
                 catch (Exception ex)
                 {
@@ -125,7 +124,7 @@ namespace Fensanix.Sbo.Logex.Tools.HanaMigrationTool
             // Tables not present in the current schema are skipped without error.
             foreach (Type item in TordeniaDbVersionUpdaterProvider.TordeniaTables)
             {
-                TableDefXml tableDef = DbmTool.GetTableDef(item, TableDefLayout.Hana);
+                TableDefXml tableDef = DbmTool.GetTableDef(item, TableDefLayout.FlattenInheritance);
                 DbCommand cmd = this.Connection.DbTool.DbConnection.CreateCommand();
                 // The name is sent as a string literal and upper-cased in SQL before comparing it
                 // with TABLE_NAME.

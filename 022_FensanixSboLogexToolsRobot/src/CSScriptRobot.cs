@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.Tools.Robot {
         public void SetSboUsername() {
             try {
                 using (SboConnection sboConnection = GetOpenSboConnection()) {
-                    SboHelperBase.SboUsername = sboConnection.SboUserName;
+                    SboHelper.SboUsername = sboConnection.SboUserName;
                 }
             }
             catch (Exception exc) {
@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Tools.Robot {
         /// logged below.
         /// </summary>
         public void PerformCSScript(string filePath, string arg) {
-            // Runs before the script so SboHelperBase.SboUsername is set. A failure here is only
+            // Runs before the script so SboHelper.SboUsername is set. A failure here is only
             // logged, and the script still runs.
             SetSboUsername();
             try {

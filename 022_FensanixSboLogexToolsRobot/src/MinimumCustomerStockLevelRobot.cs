@@ -43,11 +43,11 @@ namespace Fensanix.Sbo.Logex.Tools.Robot {
 
         /// <summary>
         /// The SBO connection is opened and closed only to read the user name into
-        /// SboHelperBase.SboUsername before the direct connection is created.
+        /// SboHelper.SboUsername before the direct connection is created.
         /// </summary>
         private TordeniaDbConnection GetOpenTordeniaDbConnection() {
             using (SboConnection sboConnection = GetOpenSboConnection()) {
-                SboHelperBase.SboUsername = sboConnection.SboUserName;
+                SboHelper.SboUsername = sboConnection.SboUserName;
             }
 
             TordeniaDbConnectionDirect tordeniaDbConnectionDirect = TordeniaDbConnectionMgr.GetDirectConnection(m_connectionStringObject);

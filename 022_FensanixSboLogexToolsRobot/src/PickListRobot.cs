@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Reflection;
 
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Files.Settings;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.CommandLine;
@@ -28,12 +27,12 @@ namespace Fensanix.Sbo.Logex.Tools.Robot
             return sboConnection;
         }
         /// <summary>
-        /// Sets SboHelperBase.SboUsername from a short-lived SBO connection, registers the
+        /// Sets SboHelper.SboUsername from a short-lived SBO connection, registers the
         /// connection source, then opens the direct connection, which the caller disposes.
         /// </summary>
         private TordeniaDbConnection GetOpenTordeniaDbConnection() {
             using (SboConnection sboConnection = GetOpenSboConnection()) {
-                SboHelperBase.SboUsername = sboConnection.SboUserName;
+                SboHelper.SboUsername = sboConnection.SboUserName;
             }
 
             TordeniaDbConnectionDirect tordeniaDbConnectionDirect = TordeniaDbConnectionMgr.GetDirectConnection(m_connectionStringObject);

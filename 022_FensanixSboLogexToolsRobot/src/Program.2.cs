@@ -4,18 +4,14 @@ using System.Reflection;
 using System.Data.SqlClient;
 
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Files.Settings;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Common;
 
 using Fensanix.Foundation.CommandLine;
 
-using Fensanix.Foundation.Data.Sbo.Sql.QueryProviders;
-using Fensanix.Foundation.Data.Sbo.Sql.Queries;
 
 using Fensanix.Sbo.Logex.Data.Providers;
-using Fensanix.Sbo.Logex.Data.Sql.QueryProviders;
 
 namespace Fensanix.Sbo.Logex.Tools.Robot
 {

@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin
 
         private void RegisterForms()
         {
-            this.AddOn.RegisterSboForm(typeof(TordeniaRunPickListRobotForm), true);
+            this.AddOn.RegisterSboForm(typeof(TordeniaRunPickListRobotForm));
          }
 
         private void LoadMasterData()

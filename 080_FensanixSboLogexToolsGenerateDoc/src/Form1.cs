@@ -6,7 +6,6 @@ using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Collections;
 using System.Data.SqlClient;
-using Fensanix.Foundation.Data.Common;
 using System.Xml;
 using Fensanix.Foundation.Convertors;
 using System.IO;
@@ -15,9 +14,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DatabaseModeling;
 using System.Xml.Serialization;
-using Fensanix.Foundation.Utilities.Extensions;
 using Fensanix.Foundation.Utilities;
-using Fensanix.Foundation.Collections.Extensions;
 
 #endregion
 
@@ -63,7 +60,7 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
             var dbQueryBuilder = conn.DbTool.GetQueryBuilder(false);
             // The HA catalog has one LENGTH column. For INTEGER, DECIMAL and SMALLINT it is
             // reported as the precision, and for every other type as the character length.
-            if (conn.DbTool.DbServerType == DbServerType.HA)
+            if (conn.DbTool.DbServerType == DbServerType.HANA)
             {
                 dbQueryBuilder.Append("SELECT c.table_name, column_name, data_type_name as data_type, is_nullable");
                 // For example, a DECIMAL column with LENGTH 19 and SCALE 6 gives numeric_precision
@@ -91,7 +88,7 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
 
             dbQueryBuilder.AppendFormat(@"
  FROM {0}", SqlCommandHelper.EscapeTableName("CUFD"));
-            if (conn.DbTool.DbServerType == DbServerType.HA)
+            if (conn.DbTool.DbServerType == DbServerType.HANA)
             {
                 dbQueryBuilder.Append(@"
  INNER JOIN sys.table_columns c");
@@ -104,11 +101,11 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
             dbQueryBuilder.AppendFormat(" ON c.table_name = {0}", SqlCommandHelper.EscapeTableColumnName("CUFD", "TableID"));
             // Only the column-name match is case-insensitive, and RESET turns the flag off again
             // for the rest of the query.
-            dbQueryBuilder.Flags(QBF.CASE_INSENSITIVE);
+            dbQueryBuilder.Flags(QBF.CaseSensitiveGetNameRestore);
             // The physical column is named U_ followed by the alias, so AliasID TORDENIA_QTY matches
             // column U_TORDENIA_QTY.
             dbQueryBuilder.AppendFormat(" AND c.column_name = 'U_' || {0}", SqlCommandHelper.EscapeTableColumnName("CUFD", "AliasID"));
-            dbQueryBuilder.Flags(QBF.RESET);
+            dbQueryBuilder.Flags(QBF.CLEAR);
             dbQueryBuilder.AppendFormat(@"
  LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("UFD1"));
             dbQueryBuilder.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("UFD1", "TableID"), SqlCommandHelper.EscapeTableColumnName("CUFD", "TableID"));
@@ -117,7 +114,7 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
             // followed by at least one more character.
             dbQueryBuilder.AppendFormat(@"
  WHERE {0} LIKE 'TORDENIA_%'", SqlCommandHelper.EscapeTableColumnName("CUFD", "AliasID"));
-            if (conn.DbTool.DbServerType == DbServerType.HA)
+            if (conn.DbTool.DbServerType == DbServerType.HANA)
             {
                 // Only the HA catalog is narrowed to the connection's schema. The database name is
                 // escaped as a literal value.

@@ -13,7 +13,6 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Foundation.CommonUI;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation;
 using Fensanix.Foundation.WinGui;

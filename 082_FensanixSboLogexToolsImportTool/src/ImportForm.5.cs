@@ -534,7 +534,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                 {
                     // The user name for later work is taken from the connection that was actually
                     // opened, not from the configuration text.
-                    SboHelperBase.SboUsername = sboConnection.SboUserName;
+                    SboHelper.SboUsername = sboConnection.SboUserName;
                 }
             }
             catch (Exception ex)

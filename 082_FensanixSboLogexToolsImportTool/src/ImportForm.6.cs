@@ -1,4 +1,3 @@
-using Fensanix.Foundation.Data.Common;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;

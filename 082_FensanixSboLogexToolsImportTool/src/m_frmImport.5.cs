@@ -7,7 +7,6 @@ using System.Transactions;
 using System.Windows.Forms;
 using System.Xml;
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.DataProviders;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;

@@ -6,19 +6,11 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using Fensanix.Foundation.Collections;
-using Fensanix.Foundation.Data.Containers;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Utils;
 using Fensanix.Foundation.WinGui.Sbo;
 
 
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
-using Fensanix.Sbo.Logex.Data.Containers.WinGui;
-using Fensanix.Sbo.Logex.Globalization;
-using Fensanix.Sbo.Logex.Model;
-using Fensanix.Sbo.Logex.Model.FMCG;
-using Fensanix.Sbo.Logex.Model.Logex;
-using Fensanix.Foundation.Extensions;
 using System.Data.SqlTypes;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool

@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Common.Model;
 
 namespace Fensanix.Sbo.Logex.Tools.ReplenishTool
 {

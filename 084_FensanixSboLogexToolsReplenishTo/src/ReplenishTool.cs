@@ -5,7 +5,6 @@ using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Data.Common;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Logex.Data.Common.Model;
 
 namespace Fensanix.Sbo.Logex.Tools.ReplenishTool
 {
@@ -38,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Tools.ReplenishTool
             // before the direct connection opens, and only the static SboUsername carries over.
             using (sboConnection = GetOpenSboConnection(m_connectionString))
             {
-                SboHelperBase.SboUsername = sboConnection.SboUserName;
+                SboHelper.SboUsername = sboConnection.SboUserName;
             }
 
             TordeniaDbConnectionDirect tordeniaConnection = TordeniaDbConnectionMgr.GetDirectConnection(m_connectionStringObject);

@@ -7,7 +7,6 @@ using System.Reflection;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.CommandLine;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Common.DAC;
 using Fensanix.Foundation.Diagnostics;
 
 using Fensanix.Sbo.Logex.Data.Generators;

@@ -172,7 +172,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                 if (!string.IsNullOrEmpty(addOnVersion)) break;
             }
             if (string.IsNullOrEmpty(addOnVersion)) {
-                MessageBox.Show(this, "Select an add-on to upload!", "Produmx AddOnLoader", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                System.Windows.Forms.MessageBox.Show(this, "Select an add-on to upload!", "Produmx AddOnLoader", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
@@ -303,7 +303,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                 m_lblStatus.Text = "Upload completed";
             }
 
-            MessageBox.Show(m_lblStatus.Text);
+            System.Windows.Forms.MessageBox.Show(m_lblStatus.Text);
 
             this.Close();
         }

@@ -10,20 +10,12 @@ using System.Windows.Forms;
 using Fensanix.Foundation;
 using Fensanix.Foundation.CommandLine;
 using Fensanix.Foundation.Common;
-using Fensanix.Foundation.Data.Common.BusinessObjects;
-using Fensanix.Foundation.Data.Common.DocumentSynchronization;
-using Fensanix.Foundation.Data.Common.Setters;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers;
-using Fensanix.Foundation.Data.Sbo.Setters;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Foundation.Manifest;
-using Fensanix.Foundation.Upgrade;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui.Sbo;
-using Fensanix.Sbo.Logex.Data.SboAddon;
-using Fensanix.Sbo.Logex.Data.SboAddon.SboBoProvider;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using PVUP = Fensanix.Sbo.Logex.Data.Providers.TordeniaDbVersionUpdaterProvider;
 
@@ -208,7 +200,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 						s_log.Info("Trying to upgrade the database to the latest version...");
 
 						sboConnection.Open();
-						SboHelperBase.SboUsername = sboConnection.SboUserName;
+						SboHelper.SboUsername = sboConnection.SboUserName;
 
 						// Upgrades db + prepares udfs
 						PVUP updateProv = new PVUP(sboConnection, m_dbVersionUpdaterParameters);
@@ -371,7 +363,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 			{
 				if (!m_isSilent)
 				{
-					MessageBox.Show(e.Message, "Message", MessageBoxButtons.OK);
+					System.Windows.Forms.MessageBox.Show(e.Message, "Message", MessageBoxButtons.OK);
 				}
 			}
 		}
@@ -589,7 +581,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 				return "Y";
 			}
 
-			if (MessageBox.Show(questionText, "Question", MessageBoxButtons.YesNo) == DialogResult.Yes)
+			if (System.Windows.Forms.MessageBox.Show(questionText, "Question", MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				return "Y";
 			}

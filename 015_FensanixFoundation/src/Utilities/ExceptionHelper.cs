@@ -11,6 +11,7 @@ namespace Fensanix.Foundation.Utilities
         [Flags]
         public enum Content
         {
+            Message = 0x0000,
             InnerExceptions = 0x0001,
             OuterStackTrace = 0x0002,
             InnerStackTraces = 0x0004,

@@ -17,6 +17,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Diagnostics;
+using SboCommands = Fensanix.Sbo.Logex.BelriLor.SboCommands;
 
 namespace AddUpdateData
 {

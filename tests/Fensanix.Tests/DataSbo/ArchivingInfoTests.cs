@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Fensanix.Tests.DataSbo
 {
+    [Collection("DataSbo")]
     public class ArchivingInfoTests
     {
         [Fact]

@@ -25,6 +25,7 @@ namespace Fensanix.Tests.DataSbo
         }
     }
 
+    [Collection("DataSbo")]
     public class BOMDocumentTests
     {
         [Fact]

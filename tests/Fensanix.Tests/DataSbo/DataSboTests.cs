@@ -35,6 +35,7 @@ namespace Fensanix.Tests.DataSbo
         public DateTime? Stamp { get; set; }
     }
 
+    [Collection("DataSbo")]
     public class DataSboTests
     {
         private static TordeniaRecordsetExternal Rows(params object[][] rows)

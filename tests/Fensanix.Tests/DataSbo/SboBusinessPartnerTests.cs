@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Fensanix.Tests.DataSbo
 {
+    [Collection("DataSbo")]
     public class SboBusinessPartnerTests
     {
         private class WrappedPartner : SboBusinessPartner

@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Fensanix.Tests.DataSbo
 {
+    [Collection("DataSbo")]
     public class ValidateSboTests
     {
         [Fact]

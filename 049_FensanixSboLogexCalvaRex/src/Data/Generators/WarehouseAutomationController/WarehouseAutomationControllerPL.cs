@@ -532,6 +532,24 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
 
         #region CONTROLLER->PDX
         /// <summary>
+        /// The Kardex takes single pick lists and moves only; these exports are not supported.
+        /// </summary>
+        public bool ExportPickListsForWarehouseAutomation(List<int> pickListDocEntries, string warehouseAutomationCode, IDictionary<string, TordeniaParameterValue> parameters, TordeniaDbConnection dbConn, FileCompleteDelegate fileCompleteDelegate)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool ExportMoveOrders(IDictionary<DocumentRef, string> moveOrders, IDictionary<string, TordeniaParameterValue> parameters, TordeniaDbConnection conn, FileCompleteDelegate fileCompleteDelegate)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool ExportCycleCountRequest(IDictionary<string, TordeniaParameterValue> parameters, TordeniaDbConnection conn, FileCompleteDelegate fileCompleteDelegate)
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
         /// Writes one CSV row per pick list line: doc entry, line number, the constant 1, the
         /// carrier code and grouping number of the first picking logistic unit, item code, an empty
         /// column and the quantity in base units.

@@ -3,6 +3,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Sbo.Logex.QualaRex.BusinessObjects;
 using SAPbobsCOM;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.QualaRex.Providers
 {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
-using Fensanix.Sbo.Garratec.Data;
-using Fensanix.Sbo.Garratec.Data.Providers;
+using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
@@ -12,13 +12,13 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.WinGui;
 using System.Linq;
 using System.Transactions;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects.Definitions;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Foundation.Diagnostics;
-using Fensanix.Sbo.Garratec.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 
-namespace Fensanix.Sbo.Garratec.Tools.ImportTool
+namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
     public partial class ImportForm : Fensanix.Foundation.WinGui.Sbo.Form
     {

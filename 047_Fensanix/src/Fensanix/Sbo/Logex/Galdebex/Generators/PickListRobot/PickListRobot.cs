@@ -339,7 +339,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.Generators.PickListRobot
                             {
                                 i = rsGetOpenDocs.GetTypedValue<int>("DocEntry");
                                 int lineNum = rsGetOpenDocs.GetTypedValue<int>("LineNum");
-                                TordeniaDocType doctype = TordeniaDocType.WAREHOUSE_TRANSFER_REQUEST;
+                                SboObjectType doctype = SboObjectType.StockTransferRequest;
                                 lines.Add(new DocumentLineRef((SboObjectType)doctype, i, lineNum));
                                 // Lines are sent in batches of exactly MaxLinesInPickList, each in
                                 // its own transaction. Example: cap 5 and 12 open lines gives

@@ -46,5 +46,17 @@ namespace Fensanix.Tests.CustomersB
             Assert.Equal(480, settings.InitialClientSizeWidth);
             Assert.Equal("SboConnectionString", settings.ConnectionStringName);
         }
+
+        [Fact]
+        public void LanroNix_OtherPickListsInWave_ExcludesGivenPickLists()
+        {
+            var own = new System.Collections.ObjectModel.Collection<int> { 3, 4 };
+            string sql = Fensanix.Sbo.Logex.LanroNix.SboCommands.GetOtherPickListsInWave(12, own, CultureInfo.InvariantCulture);
+            Assert.Contains("= 12", sql);
+            int notIn = sql.IndexOf("NOT IN", System.StringComparison.Ordinal);
+            Assert.True(notIn > 0);
+            Assert.Contains("3", sql.Substring(notIn));
+            Assert.Contains("4", sql.Substring(notIn));
+        }
     }
 }
