@@ -390,6 +390,28 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 		#region UPDATE
 
 		/// <summary>
+		/// Set only while UpdateBO(bo, false) runs.
+		/// </summary>
+		private bool m_onlyLogValidationErrors;
+
+		/// <summary>
+		/// Updates an existing BO, header and lines. With throwExceptionIfValidationErrorExists false
+		/// the validation errors are only logged and the update goes on.
+		/// </summary>
+		public void UpdateBO(T bo, bool throwExceptionIfValidationErrorExists)
+		{
+			m_onlyLogValidationErrors = !throwExceptionIfValidationErrorExists;
+			try
+			{
+				this.UpdateBO(bo, false, false);
+			}
+			finally
+			{
+				m_onlyLogValidationErrors = false;
+			}
+		}
+
+		/// <summary>
 		/// Updates an existing BO.
 		/// </summary>
 		/// <param name="bo">The BO to be updated.</param>
@@ -420,7 +442,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				Collection<FensanixError> errors = this.IsBOValid(bo);
 				if (errors.HasErrors())
 				{
-					throw new FensanixException(FensanixErrors.ErrorUpdatingBO(s_log, typeof(T).ToString(), Convert.ToString(GetPrimaryKeyValue(bo), CultureInfo.InvariantCulture), errors));
+					// The error is logged as it is created; only UpdateBO(bo, false) goes on after it.
+					FensanixError error = FensanixErrors.ErrorUpdatingBO(s_log, typeof(T).ToString(), Convert.ToString(GetPrimaryKeyValue(bo), CultureInfo.InvariantCulture), errors);
+					if (!m_onlyLogValidationErrors)
+					{
+						throw new FensanixException(error);
+					}
 				}
 
 				if (s_log.IsDebugEnabled)
