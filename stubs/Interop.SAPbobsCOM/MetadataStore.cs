@@ -161,7 +161,7 @@ namespace SAPbobsCOM
                 {
                     throw new DiException(-2035, "The field '" + ColumnName + "' of table '" + TableName + "' already exists.");
                 }
-                fieldId = Company.NextKey(db, "CUFD", "FieldID", "\"TableID\" = @p0", TableName) - 1;
+                fieldId = Convert.ToInt32(Company.Scalar(db, "SELECT COALESCE(MAX(\"FieldID\") + 1, 0) FROM \"CUFD\" WHERE \"TableID\" = @p0", TableName), CultureInfo.InvariantCulture);
                 Company.Execute(db, "ALTER TABLE " + Quoted(TableName) + " ADD COLUMN " + Quoted(ColumnName) + " " + ColumnType()
                     + (string.IsNullOrEmpty(DefaultValue) ? string.Empty : " DEFAULT " + Literal(DefaultValue)));
                 Values["FieldID"] = fieldId;

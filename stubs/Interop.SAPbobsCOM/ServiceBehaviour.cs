@@ -420,9 +420,30 @@ namespace SAPbobsCOM
             Values[Name] = Value;
         }
 
+        /// <summary>Reads a child table's rows the first time the child is asked for (data read from the database).</summary>
+        internal Action<string> LoadChild;
+
         public GeneralDataCollection Child(string Name)
         {
-            return Child<GeneralDataCollectionObject>(ChildPrefix + Name);
+            var load = LoadChild != null && !Values.ContainsKey(ChildPrefix + Name);
+            var child = Child<GeneralDataCollectionObject>(ChildPrefix + Name);
+            if (load)
+            {
+                LoadChild(Name);
+            }
+            return child;
+        }
+
+        /// <summary>The child collections by name.</summary>
+        internal IEnumerable<KeyValuePair<string, GeneralDataCollectionObject>> Children()
+        {
+            foreach (var pair in Values)
+            {
+                if (pair.Key.StartsWith(ChildPrefix, StringComparison.Ordinal))
+                {
+                    yield return new KeyValuePair<string, GeneralDataCollectionObject>(pair.Key.Substring(ChildPrefix.Length), (GeneralDataCollectionObject)pair.Value);
+                }
+            }
         }
 
         /// <summary>The property values (child tables left out).</summary>
@@ -488,10 +509,76 @@ namespace SAPbobsCOM
             return data.Values.ContainsKey("Code") ? "Code" : "DocEntry";
         }
 
+        /// <summary>The object's main table in the company database ("@" + its OUDO TableName); null without a database or registration.</summary>
+        private string DbTable()
+        {
+            var name = Company.HasDatabase
+                ? Company.InDatabase(db => Company.Scalar(db, "SELECT \"TableName\" FROM \"OUDO\" WHERE \"Code\" = @p0", ObjectCode), false) as string
+                : null;
+            return name == null ? null : "@" + name;
+        }
+
+        private static Dictionary<string, object> Row(GeneralDataObject data)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var pair in data.Properties())
+            {
+                row[pair.Key] = pair.Value;
+            }
+            return row;
+        }
+
+        /// <summary>Writes the data's row and its child rows (child table "@" + name, lines numbered by LineId).</summary>
+        private void Write(Npgsql.NpgsqlConnection db, string table, GeneralDataObject data, string keyProperty, bool add)
+        {
+            var key = data.Values[keyProperty];
+            if (add)
+            {
+                Company.Insert(db, table, Row(data));
+            }
+            else if (Company.Update(db, table, Row(data), keyProperty) == 0)
+            {
+                throw new COMException("No matching records found.", NotFound);
+            }
+            foreach (var child in data.Children())
+            {
+                var childTable = "@" + child.Key;
+                Company.Execute(db, "DELETE FROM \"" + childTable + "\" WHERE \"" + keyProperty + "\" = @p0", key);
+                int line = 0;
+                foreach (GeneralDataObject item in child.Value)
+                {
+                    var row = Row(item);
+                    row[keyProperty] = key;
+                    row["LineId"] = ++line;
+                    Company.Insert(db, childTable, row);
+                }
+            }
+        }
+
         public GeneralDataParams Add(GeneralData Data)
         {
-            var data = (DiObject)Data;
+            var data = (GeneralDataObject)Data;
             var keyProperty = KeyProperty(data);
+            var table = DbTable();
+            if (table != null)
+            {
+                Company.InDatabase(db =>
+                {
+                    if (keyProperty == "DocEntry")
+                    {
+                        data.Values["DocEntry"] = Company.NextKey(db, table, "DocEntry");
+                    }
+                    if (Company.Scalar(db, "SELECT 1 FROM \"" + table + "\" WHERE \"" + keyProperty + "\" = @p0", data.Values[keyProperty]) != null)
+                    {
+                        throw new COMException("This entry already exists in the " + table + " table.", -2035);
+                    }
+                    Write(db, table, data, keyProperty, true);
+                    return 0;
+                }, true);
+                var added = New<GeneralDataParamsObject>();
+                added.SetProperty(keyProperty, data.Values[keyProperty]);
+                return added;
+            }
             var key = AddData(Table, data, keyProperty, keyProperty == "DocEntry");
             var result = New<GeneralDataParamsObject>();
             result.SetProperty(keyProperty, key);
@@ -500,19 +587,78 @@ namespace SAPbobsCOM
 
         public void Update(GeneralData Data)
         {
-            var data = (DiObject)Data;
+            var data = (GeneralDataObject)Data;
+            var table = DbTable();
+            if (table != null)
+            {
+                Company.InDatabase(db => { Write(db, table, data, KeyProperty(data), false); return 0; }, true);
+                return;
+            }
             UpdateData(Table, data, KeyProperty(data));
         }
 
         public GeneralData GetByParams(GeneralDataParams Params)
         {
+            var table = DbTable();
+            if (table != null)
+            {
+                return Company.InDatabase(db => Read(db, table, (GeneralDataParamsObject)Params), false);
+            }
             return (GeneralData)Find((GeneralDataParamsObject)Params).Clone();
         }
 
         public void Delete(GeneralDataParams Params)
         {
+            var table = DbTable();
+            if (table != null)
+            {
+                Company.InDatabase(db =>
+                {
+                    var stored = Read(db, table, (GeneralDataParamsObject)Params);
+                    var keyProperty = KeyProperty(stored);
+                    return Company.Execute(db, "DELETE FROM \"" + table + "\" WHERE \"" + keyProperty + "\" = @p0", stored.Values[keyProperty]);
+                }, true);
+                return;
+            }
             var found = Find((GeneralDataParamsObject)Params);
             DeleteData(Table, found.Values[KeyProperty(found)]);
+        }
+
+        /// <summary>The first row whose columns equal all the parameters; its child rows are read when asked for.</summary>
+        private GeneralDataObject Read(Npgsql.NpgsqlConnection db, string table, GeneralDataParamsObject parameters)
+        {
+            var wheres = new List<string>();
+            var values = new List<object>();
+            foreach (var parameter in parameters.Properties())
+            {
+                wheres.Add("\"" + parameter.Key + "\" = @p" + values.Count.ToString(CultureInfo.InvariantCulture));
+                values.Add(parameter.Value);
+            }
+            var rows = Company.Rows(db, "SELECT * FROM \"" + table + "\"" + (wheres.Count == 0 ? string.Empty : " WHERE " + string.Join(" AND ", wheres)), values.ToArray());
+            if (rows.Count == 0)
+            {
+                throw new COMException("No matching records found.", NotFound);
+            }
+            var data = New<GeneralDataObject>();
+            foreach (var pair in rows[0])
+            {
+                data.Values[pair.Key] = pair.Value;
+            }
+            var keyProperty = KeyProperty(data);
+            data.LoadChild = name =>
+            {
+                var lines = Company.InDatabase(c => Company.Rows(c, "SELECT * FROM \"@" + name + "\" WHERE \"" + keyProperty + "\" = @p0 ORDER BY \"LineId\"", data.Values[keyProperty]), false);
+                var collection = (GeneralDataCollectionObject)data.Child(name);
+                foreach (var line in lines)
+                {
+                    var item = (GeneralDataObject)collection.Add();
+                    foreach (var pair in line)
+                    {
+                        item.Values[pair.Key] = pair.Value;
+                    }
+                }
+            };
+            return data;
         }
 
         private GeneralDataObject Find(GeneralDataParamsObject parameters)

@@ -270,6 +270,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 containerDocEntry, listOfQualityValueInfos, overruleParameters, false);
         }
 
+        public Fensanix.Sbo.Logex.Shared.DataObjects.AddPurchaseDeliveryNoteListOfLogisticUnitsResult AddPurchaseDeliveryNoteListOfLogisticUnits(
+            Fensanix.Sbo.Logex.Shared.DataObjects.ConnectionParams connectionParams,
+            Fensanix.Sbo.Logex.Shared.DataObjects.AddPurchaseDeliveryNoteListOfLogisticUnitsParams p) {
+            var result = this.AddPurchaseDeliveryNoteListOfLogisticUnits(p.CardCode, p.FolioNumbering, p.StorageLocationCode,
+                Mapper.LocalCollectionOfLogisticUnitGoodsReceipts(p.LogisticUnits), p.SupplierRef, p.ContainerDocEntry,
+                Mapper.LocalDictionaryOfQualityValueInfoCollections(p.ListOfQualityValueInfos), null, p.ReserveInvoicesAreAllowed);
+            return new Fensanix.Sbo.Logex.Shared.DataObjects.AddPurchaseDeliveryNoteListOfLogisticUnitsResult {
+                CreatedDeliveries = Mapper.SharedCollectionOfDocumentRefs(result.Key), ListOfLUIDs = result.Value };
+        }
+
         /// <summary>
         /// Returns false when no generator is configured.
         /// </summary>

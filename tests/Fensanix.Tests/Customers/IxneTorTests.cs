@@ -45,6 +45,7 @@ namespace Fensanix.Tests.Customers
             using (var connection = OpenCompany())
             {
                 new SboUserTableMDProvider(connection).AddUpdateBO(typeof(TordeniaLinkPicklistLineHeatCodes));
+                new SboUserObjectMDProvider(connection).AddUpdateBO(typeof(TordeniaLinkPicklistLineHeatCodes));
                 var heatCode = "H" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
                 new TordeniaHeatCodeProvider(connection).AddDocumentLinkToHeatCode(heatCode, null, 42, null, null);
