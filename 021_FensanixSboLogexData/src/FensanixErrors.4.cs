@@ -149,7 +149,7 @@ namespace Fensanix.Sbo.Logex.Data
             return Fensanix.Foundation.FensanixErrors.CreateError(log, 3000417, "Serial number '{0}' is not in stock", serialNumber);
         }
 
-        public static FensanixError SerialNumberQuantityDoesNotMatch(ILog log, string itemcode, double qty, int numberOfSerialNumbers, Collection<FensanixError> errors)
+        public static FensanixError SerialNumberQuantityDoesNotMatch(ILog log, string itemcode, double qty, int numberOfSerialNumbers, Collection<FensanixError> errors = null)
         {
             // A null list selects the overload without one, so the error is still created and
             // logged but not collected. Both branches keep the same number 3000265 and the same

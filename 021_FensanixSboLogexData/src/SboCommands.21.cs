@@ -7,6 +7,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Shared;
+using Fensanix.Sbo.Logex.Data.Functions.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -478,5 +479,211 @@ AND {0} = 'Y'", SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY
 
             return cmd.ToString();
         }
+
+        /// <summary>
+        /// Builds the recursive common table expression "Locations" (ParentCode, Code, Name, Level)
+        /// holding every location below parentCode, at any depth. With includeParent the location
+        /// parentCode itself is the Level 0 row; otherwise its direct children are.
+        /// </summary>
+        internal static string GetRecursiveLocations(string parentCode, bool includeParent, CultureInfo dbCultureInfo)
+        {
+            return string.Format(@"WITH Locations ( [ParentCode], [Code], [Name], [Level] ) AS (
+                SELECT [ParentCode], [Code], [Name], 0 AS [Level]
+                FROM TORDENIA_OSEL
+                WHERE {0} = {1}
+                UNION ALL
+                SELECT child.[ParentCode], child.[Code], child.[Name], [Level] + 1
+                FROM Locations parent
+                INNER JOIN TORDENIA_OSEL child ON child.[ParentCode] = parent.[Code]
+                )
+", includeParent ? "[Code]" : "[ParentCode]", SqlCommandHelper.FormatAndEscapeColumnValue(parentCode, dbCultureInfo));
+        }
+    }
+
+    // Names of the tables and columns the queries above are built from (the product's schema:
+    // BusinessObjects/Definitions/Tables). F_ is a column, C_ the name it is selected as.
+    file static class UserTables
+    {
+        public const string T_PMXPSLL = "TORDENIA_PSLL";
+        public const string T_PMXPLLI = "TORDENIA_PLLI";
+        public const string T_PMXPLHE = "TORDENIA_PLHE";
+        public const string T_PMXITRI = "TORDENIA_ITRI";
+        public const string T_PMXLUID = "TORDENIA_LUID";
+        public const string T_PMXWALO = "TORDENIA_WALO";
+        public const string T_OITM_MANAGED_BY_TORDENIA = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+        public const string TORDENIA_PLLI = "TORDENIA_PLLI";
+        public const string TORDENIA_PLHE = "TORDENIA_PLHE";
+        public const string TORDENIA_ITRI = "TORDENIA_ITRI";
+        public const string TORDENIA_LUID = "TORDENIA_LUID";
+        public const string TORDENIA_LMLU = "TORDENIA_LMLU";
+        public const string TORDENIA_WALO = "TORDENIA_WALO";
+        public const string TORDENIA_OITM_MANAGED_BY_TORDENIA = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+        public const string U_PLTY = "@TORDENIA_PLTY";
+    }
+    file static class SBOPSLLRows
+    {
+        public const string PK_InternalKey = "InternalKey";
+        public const string F_ParentKey = "ParentKey";
+        public const string F_ChildItemCode = "ChildItemCode";
+        public const string F_Sequence = "Sequence";
+        public const string F_IsDisassembly = "IsDisassembly";
+        public const string C_InternalKey = "InternalKey";
+        public const string C_Sequence = "Sequence";
+        public const string C_IsDisassembly = "IsDisassembly";
+    }
+    file static class BOPLLIRows
+    {
+        public const string PK_LineNum = "LineNum";
+        public const string F_DocEntry = "DocEntry";
+        public const string F_BaseType = "BaseType";
+        public const string F_BaseEntry = "BaseEntry";
+        public const string F_BaseLine = "BaseLine";
+        public const string F_ItemCode = "ItemCode";
+        public const string F_Dscription = "Dscription";
+        public const string F_StorLocCode = "StorLocCode";
+        public const string F_Quantity = "Quantity";
+        public const string F_QtyPicked = "QtyPicked";
+        public const string F_QuantityUom2 = "QuantityUom2";
+        public const string F_QtyPickedUom2 = "QtyPickedUom2";
+        public const string F_ItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+        public const string F_LogUnitIdentKey = "LogUnitIdentKey";
+        public const string F_QualityStatusCode = "QualityStatusCode";
+        public const string F_Uom = "Uom";
+        public const string F_Uom2 = "Uom2";
+        public const string F_QuantityPerUom = "QuantityPerUom";
+        public const string F_Sequence = "Sequence";
+        public const string F_PickListLineStatus = "PickListLineStatus";
+        public const string C_ItemCode = "ItemCode";
+        public const string C_StorLocCode = "StorLocCode";
+        public const string C_Quantity = "Quantity";
+        public const string C_QuantityUom2 = "QuantityUom2";
+        public const string C_ItemTransactionalInfoKey = "ItemTransactionalInfoKey";
+        public const string C_LogisticUnitIdentKey = "LogisticUnitIdentKey";
+        public const string C_QualityStatusCode = "QualityStatusCode";
+        public const string C_Uom = "Uom";
+        public const string C_Uom2 = "Uom2";
+        public const string C_QuantityPerUom = "QuantityPerUom";
+        public const string C_PickListLineID = "PickListLineID";
+        public const string C_Sequence = "Sequence";
+    }
+    file static class BOPLHERows
+    {
+        public const string F_DocEntry = "DocEntry";
+        public const string F_CardCode = "CardCode";
+        public const string F_DueDate = "DueDate";
+        public const string F_ShipToAddress = "ShipToAddress";
+        public const string F_MoveToWarehouse = "MoveToWarehouse";
+        public const string F_DestStorLocCode = "DestStorLocCode";
+        public const string F_RouteKey = "RouteKey";
+        public const string F_PickListType = "PickListType";
+        public const string F_WaveKey = "WaveKey";
+        public const string C_DocEntry = "DocEntry";
+        public const string C_CustomerCode = "CustomerCode";
+        public const string C_PickListDueDate = "PickListDueDate";
+        public const string C_ShipToAddress = "ShipToAddress";
+        public const string C_MoveToWarehouse = "MoveToWarehouse";
+        public const string C_DestinationStorLocCode = "DestinationStorLocCode";
+    }
+    file static class ITRIRows
+    {
+        public const string F_InternalKey = "InternalKey";
+        public const string F_BatchNumber = "BatchNumber";
+        public const string F_BestBeforeDate = "BestBeforeDate";
+        public const string C_BatchNumber = "BatchNumber";
+        public const string C_BestBeforeDate = "BestBeforeDate";
+    }
+    file static class LUIDRows
+    {
+        public const string PK_InternalKey = "InternalKey";
+        public const string F_InternalKey = "InternalKey";
+        public const string F_SSCC = "SSCC";
+    }
+    file static class LMLURows
+    {
+        public const string F_MasterLUID = "MasterLUID";
+    }
+    file static class WALORows
+    {
+        public const string WaveKey = "WaveKey";
+        public const string ItemCode = "ItemCode";
+        public const string QualityStatusCode = "QualityStatusCode";
+        public const string UserSign = "UserSign";
+    }
+    file static class WHSLRows
+    {
+        public const string F_Code = "Code";
+    }
+    file static class SBOItemLocRows
+    {
+        public const string F_Code = "Code";
+    }
+    file static class PickListTypesRows
+    {
+        public const string C_Code = "Code";
+    }
+    file static class SBOItemRows
+    {
+        public const string F_ItemCode = "ItemCode";
+        public const string F_InvntryUom = "InvntryUom";
+        public const string F_U_TORDENIA_LOCA = "U_TORDENIA_LOCA";
+        public const string F_U_TORDENIA_PITY = "U_TORDENIA_PITY";
+        public const string F_U_TORDENIA_PTY2 = "U_TORDENIA_PTY2";
+        public const string C_InventoryUom = "InventoryUom";
+    }
+    file static class SBOBomRows
+    {
+        public const string F_TreeType = "TreeType";
+    }
+    file static class BaseEntityRows
+    {
+        public const string F_Price = "Price";
+        public const string F_Currency = "Currency";
+        public const string F_VatGroupPu = "VatGroupPu";
+        public const string F_VatGourpSa = "VatGourpSa";
+    }
+    file static class SBORouteTemplatesHeaderRows
+    {
+        public const string T_TORDENIA_RTTH = "TORDENIA_RTTH";
+        public const string F_Code = "Code";
+        public const string F_Name = "Name";
+        public const string F_WeekDay = "WeekDay";
+    }
+    file static class SBORouteTemplatesLinesRows
+    {
+        public const string T_TORDENIA_RTTL = "TORDENIA_RTTL";
+        public const string F_ParentCode = "ParentCode";
+        public const string F_CardCode = "CardCode";
+        public const string F_ShipToCode = "ShipToCode";
+    }
+    file static class ViewPickListLinesRows
+    {
+        public const string C_IsLogisticCarrier = "IsLogisticCarrier";
+        public const string C_PickListType = "PickListType";
+        public const string C_PickListTypeDescription = "PickListTypeDescription";
+    }
+    file static class StringConsts
+    {
+        public const string F_Name = "Name";
+        public const string F_LUID = "LUID";
+        public const string C_RouteKey = "RouteKey";
+        public const string C_MasterLUID = "MasterLUID";
+    }
+    file static class DataConsts
+    {
+        public const string SSCC = "SSCC";
+        public const string MasterSSCC = "MasterSSCC";
+        public const string ItemBarcode = "ItemBarcode";
+        public const string MasterLUIDTable = "MasterLUIDTable";
+        public const string TORDENIA_LMLU = "TORDENIA_LMLU";
+        public const string TMP_RecursiveBoM = GetRecursiveBoMInTmpHanaProcedure.TMP_TABLE;
+    }
+    file static class DbConsts
+    {
+        public const string COLUMN_NAME_U_TORDENIA_RETR = "U_TORDENIA_RETR";
+    }
+    file static class SBOSQLProceduresNames
+    {
+        public const string TORDENIA_SP_GetLocationsForParentInTmp = GetLocationsForParentInTmpHanaProcedure.NAME;
+        public const string TORDENIA_SP_GetRecursiveBoMInTmp = GetRecursiveBoMInTmpHanaProcedure.NAME;
     }
 }

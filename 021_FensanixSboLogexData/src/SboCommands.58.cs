@@ -335,6 +335,89 @@ namespace Fensanix.Sbo.Logex.Data
     }
 
     /// <summary>
+    /// Builds the lookup of serial number links (TORDENIA_SELD) with their serial number, its
+    /// batch data and the number of the linked document. Null filters are left out. The
+    /// ignoreType/ignoreEntry/ignoreLineNums filter leaves out links to those lines of that
+    /// document, and ignoreDocEntry/ignoreDocType leaves out links to that whole document.
+    /// onlyOpenLinks leaves out closed links (LinkStatus 'C'); linkStatuses keeps only links in
+    /// one of the given statuses.
+    /// </summary>
+    public static string GetQueryGetLinkedDocumentSerialNumberKey(
+      int? serialKey,
+      Collection<string> serialNumbers,
+      int? itriKey,
+      string baseType,
+      int? baseEntry,
+      int? baseLine,
+      bool? inStock,
+      string tordeniaWarehouseCode,
+      string itemCode,
+      string ignoreType,
+      int? ignoreEntry,
+      Collection<int> ignoreLineNums,
+      Collection<string> linkStatuses,
+      bool onlyOpenLinks,
+      int? ignoreDocEntry,
+      string ignoreDocType,
+      DbTool dbTool)
+    {
+      DbQueryBuilder qb = dbTool.GetQueryBuilder(false);
+      qb.Select.EscTableColumnName("TORDENIA_SELD", "InternalKey").Comma.EscTableColumnName("TORDENIA_SELD", "SerialKey")
+        .Comma.EscTableColumnName("TORDENIA_SELD", "BaseType").Comma.EscTableColumnName("TORDENIA_SELD", "BaseEntry")
+        .Comma.EscTableColumnName("TORDENIA_SELD", "BaseLine").Comma.EscTableColumnName("TORDENIA_SELD", "LinkStatus")
+        .Comma.CRLF.EscTableColumnName("TORDENIA_SENU", "SerialNumber").Comma.EscTableColumnName("TORDENIA_SENU", "ItemCode")
+        .Comma.EscTableColumnName("TORDENIA_SENU", "ItriKey").Comma.EscTableColumnName("TORDENIA_SENU", "LUID")
+        .Comma.EscTableColumnName("TORDENIA_SENU", "Information1").Comma.EscTableColumnName("TORDENIA_SENU", "Information2")
+        .Comma.CRLF.EscTableColumnName("TORDENIA_ITRI", "BatchNumber").Comma.EscTableColumnName("TORDENIA_ITRI", "InternalBatchNumber")
+        .Comma.EscTableColumnName("TORDENIA_ITRI", "BestBeforeDate").Comma.EscTableColumnName("OSRN", "SysNumber")
+        // Deliveries (object type 15) are numbered by DocNum; the warehouse documents by DocEntry.
+        .Comma.CRLF.Append(qb.IFNULL, "(").EscTableColumnName("ODLN", "DocNum").Comma.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Append(")").As.EscColumnName("DocNum")
+        .CRLF.From.EscTableName("TORDENIA_SELD")
+        .CRLF.InnerJoin.EscTableName("TORDENIA_SENU").On.EscTableColumnName("TORDENIA_SENU", "InternalKey").Eq.EscTableColumnName("TORDENIA_SELD", "SerialKey")
+        .CRLF.LeftJoin.EscTableName("TORDENIA_ITRI").On.EscTableColumnName("TORDENIA_ITRI", "InternalKey").Eq.EscTableColumnName("TORDENIA_SENU", "ItriKey")
+        .CRLF.LeftJoin.EscTableName("OSRN").On.EscTableColumnName("OSRN", "ItemCode").Eq.EscTableColumnName("TORDENIA_SENU", "ItemCode")
+        .And.EscTableColumnName("OSRN", "DistNumber").Eq.EscTableColumnName("TORDENIA_SENU", "SerialNumber")
+        .CRLF.LeftJoin.EscTableName("ODLN").On.EscTableColumnName("ODLN", "DocEntry").Eq.EscTableColumnName("TORDENIA_SELD", "BaseEntry")
+        .And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) "15")
+        .CRLF.Where.Append("1 = 1");
+      if (serialKey.HasValue)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "SerialKey").Eq.AppendConstantValues((object) serialKey.Value);
+      if (serialNumbers != null && serialNumbers.Count > 0)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "SerialNumber").In.Append(" ( ").AppendConstantValues((object) serialNumbers).Append(" ) ");
+      if (itriKey.HasValue)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Eq.AppendConstantValues((object) itriKey.Value);
+      if (!string.IsNullOrEmpty(baseType))
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) baseType);
+      if (baseEntry.HasValue)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) baseEntry.Value);
+      if (baseLine.HasValue)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").Eq.AppendConstantValues((object) baseLine.Value);
+      if (inStock.HasValue)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "InStock").Eq.AppendConstantValues((object) (inStock.Value ? "Y" : "N"));
+      if (!string.IsNullOrEmpty(tordeniaWarehouseCode))
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "TordeniaWhsCode").Eq.AppendConstantValues((object) tordeniaWarehouseCode);
+      if (!string.IsNullOrEmpty(itemCode))
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItemCode").Eq.AppendConstantValues((object) itemCode);
+      if (!string.IsNullOrEmpty(ignoreType))
+      {
+        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) ignoreType);
+        if (ignoreEntry.HasValue)
+          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) ignoreEntry.Value);
+        if (ignoreLineNums != null && ignoreLineNums.Count > 0)
+          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").In.Append(" ( ").AppendConstantValues((object) ignoreLineNums).Append(" ) ");
+        qb.Append(")");
+      }
+      if (linkStatuses != null && linkStatuses.Count > 0)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").In.Append(" ( ").AppendConstantValues((object) linkStatuses).Append(" ) ");
+      if (onlyOpenLinks)
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").NotEq.AppendConstantValues((object) "C");
+      if (ignoreDocEntry.HasValue && !string.IsNullOrEmpty(ignoreDocType))
+        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) ignoreDocType)
+          .And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) ignoreDocEntry.Value).Append(")");
+      return ((object) qb).ToString();
+    }
+
+    /// <summary>
     /// Single-serial overload of the linked document lookup. It wraps the number in a collection
     /// and passes null, false, no value and null for the four extra trailing parameters.
     /// </summary>

@@ -9,6 +9,8 @@ using System.Linq;
 using System.Text;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Tables = Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
+using Views = Fensanix.Sbo.Logex.Data.ViewObjects.Definitions.Views;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -126,21 +128,21 @@ namespace Fensanix.Sbo.Logex.Data
         {
             var builder = dbTool.GetQueryBuilder(false);
             builder.Append("SELECT ");
-            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, TordeniaLocationType.CodeColumn.ColumnName);
+            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, Tables.TordeniaLocationTypeTable.Columns.Code.NAME);
             builder.Append(", ");
 
-            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, TordeniaLocationType.U_TORDENIA_3PITColumn.ColumnName);
+            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, Tables.TordeniaLocationTypeTable.Columns.ThreePLItemCode.NAME);
             builder.Append(" FROM ");
 
             builder.Append(SqlCommandHelper.EscapeTableName(SqlAdditionalTables.TordeniaLocationType));
             builder.Append(" WHERE ");
 
-            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, TordeniaLocationType.U_TORDENIA_3PITColumn.ColumnName);
+            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, Tables.TordeniaLocationTypeTable.Columns.ThreePLItemCode.NAME);
             builder.Append(" IS NOT NULL ");
 
             builder.Append(" AND ");
 
-            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, TordeniaLocationType.U_TORDENIA_3PACColumn.ColumnName);
+            builder.AddTableColumnName(SqlAdditionalTables.TordeniaLocationType, Tables.TordeniaLocationTypeTable.Columns.ThreePLIsActive.NAME);
             builder.Append(" = 'Y'");
 
             return builder.ToString();
@@ -464,16 +466,16 @@ namespace Fensanix.Sbo.Logex.Data
         public static string GetCloseTordeniaSalesShipping(TordeniaSalesShipping bo, System.Globalization.CultureInfo cultureInfo, DbTool dbTool)
         {
             var builder = dbTool.GetQueryBuilder(false);
-            builder.AppendFormat("UPDATE {0}", SqlCommandHelper.EscapeTableName(TordeniaSalesShipping.SqlTable));
+            builder.AppendFormat("UPDATE {0}", SqlCommandHelper.EscapeTableName(Tables.TordeniaSalesShippingTable.NAME));
             builder.Append(" SET ");
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.DocStatusColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.DocStatus.NAME);
             builder.AppendFormat("={0},", SqlCommandHelper.FormatAndEscapeColumnValue("C", cultureInfo));
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.VersionColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.Version.NAME);
             builder.Append("=");
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.VersionColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.Version.NAME);
             builder.Append("+1");
             builder.Append(" WHERE ");
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.DocEntryColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.DocEntry.NAME);
             builder.AppendFormat("={0}", SqlCommandHelper.FormatAndEscapeColumnValue(bo.DocEntry.Value, cultureInfo));
             return builder.ToString();
         }
@@ -484,12 +486,12 @@ namespace Fensanix.Sbo.Logex.Data
         public static string GetQueryOpenTordeniaSalesShipping(int docEntry, System.Globalization.CultureInfo cultureInfo, DbTool dbTool)
         {
             var builder = dbTool.GetQueryBuilder(false);
-            builder.AppendFormat("SELECT * FROM {0}", SqlCommandHelper.EscapeTableName(TordeniaSalesShipping.SqlTable));
+            builder.AppendFormat("SELECT * FROM {0}", SqlCommandHelper.EscapeTableName(Tables.TordeniaSalesShippingTable.NAME));
             builder.Append(" WHERE ");
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.DocEntryColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.DocEntry.NAME);
             builder.AppendFormat("={0}", SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, cultureInfo));
             builder.Append(" AND ");
-            builder.AddTableColumnName(TordeniaSalesShipping.SqlTable, TordeniaSalesShipping.DocStatusColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingTable.NAME, Tables.TordeniaSalesShippingTable.Columns.DocStatus.NAME);
             builder.AppendFormat("<>{0}", SqlCommandHelper.FormatAndEscapeColumnValue("C", cultureInfo));
             return builder.ToString();
         }
@@ -501,28 +503,176 @@ namespace Fensanix.Sbo.Logex.Data
         public static string GetCloseTordeniaSalesShippingLine(TordeniaSalesShippingLine line, System.Globalization.CultureInfo cultureInfo, DbTool dbTool)
         {
             var builder = dbTool.GetQueryBuilder(false);
-            builder.AppendFormat("UPDATE {0}", SqlCommandHelper.EscapeTableName(TordeniaSalesShippingLine.SqlTable));
+            builder.AppendFormat("UPDATE {0}", SqlCommandHelper.EscapeTableName(Tables.TordeniaSalesShippingLineTable.NAME));
             builder.Append(" SET ");
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, TordeniaSalesShippingLine.LineStatusColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, Tables.TordeniaSalesShippingLineTable.Columns.LineStatus.NAME);
             builder.AppendFormat("={0},", SqlCommandHelper.FormatAndEscapeColumnValue("C", cultureInfo));
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, LineColumnNames.OpenQty);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, LineColumnNames.OpenQty);
             builder.Append("= 0,");
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, LineColumnNames.OpenQtyUom2);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, LineColumnNames.OpenQtyUom2);
             // Subtracting the column from itself gives zero where a second-unit open quantity is
             // set, but leaves NULL on lines with no second unit; a literal 0 would fill those too.
-            builder.AppendFormat("= {0} - {0},", SqlCommandHelper.EscapeTableColumnName(TordeniaSalesShippingLine.SqlTable, LineColumnNames.OpenQtyUom2));
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, TordeniaSalesShippingLine.VersionColumn.ColumnName);
+            builder.AppendFormat("= {0} - {0},", SqlCommandHelper.EscapeTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, LineColumnNames.OpenQtyUom2));
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, Tables.TordeniaSalesShippingLineTable.Columns.Version.NAME);
             builder.Append("=");
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, TordeniaSalesShippingLine.VersionColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, Tables.TordeniaSalesShippingLineTable.Columns.Version.NAME);
             builder.Append("+1");
             builder.Append(" WHERE ");
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, TordeniaSalesShippingLine.DocEntryColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, Tables.TordeniaSalesShippingLineTable.Columns.DocEntry.NAME);
             builder.AppendFormat("={0}", SqlCommandHelper.FormatAndEscapeColumnValue(line.DocEntry.Value, cultureInfo));
             builder.Append(" AND ");
-            builder.AddTableColumnName(TordeniaSalesShippingLine.SqlTable, TordeniaSalesShippingLine.LineNumColumn.ColumnName);
+            builder.AddTableColumnName(Tables.TordeniaSalesShippingLineTable.NAME, Tables.TordeniaSalesShippingLineTable.Columns.LineNum.NAME);
             builder.AppendFormat("={0}", SqlCommandHelper.FormatAndEscapeColumnValue(line.LineNum.Value, cultureInfo));
             return builder.ToString();
         }
         #endregion
+    }
+
+    // Names of the tables and columns the queries above are built from, taken from the product's
+    // schema (BusinessObjects/Definitions/Tables, ViewObjects/Definitions/Views) and the ERP's
+    // own tables.
+    file sealed class SqlColumn
+    {
+        public SqlColumn(string columnName)
+        {
+            ColumnName = columnName;
+        }
+
+        public string ColumnName { get; }
+    }
+    file enum YesNoValue { N, Y }
+    file static class SqlAdditionalTables
+    {
+        public const string OCRD = "OCRD";
+        public const string TordeniaItemManagedByTordenia = "TORDENIA_OITM_MANAGED_BY_TORDENIA";
+        public const string TordeniaItemTransactionInfo = Tables.TordeniaItemTransactionalInfoTable.NAME;
+        public const string TordeniaItemTransactionPackagingTypes = Tables.TordeniaItemTransactionalPackagingTypeTable.NAME;
+        public const string TordeniaLocationType = Tables.TordeniaLocationTypeTable.NAME;
+    }
+    file static class CommonColumnNames
+    {
+        public const string ItemCode = "ItemCode";
+    }
+    file static class LineColumnNames
+    {
+        public const string OpenQty = "OpenQty";
+        public const string OpenQtyUom2 = "OpenQtyUom2";
+    }
+    file static class OcrdColumnNames
+    {
+        public const string Table = "OCRD";
+        public const string CardCode = "CardCode";
+        public const string U_TORDENIA_DFCU = "U_TORDENIA_DFCU";
+    }
+    file static class OCRD
+    {
+        public static readonly SqlColumn CardCodeColumn = new SqlColumn("CardCode");
+        public static readonly SqlColumn CurrencyColumn = new SqlColumn("Currency");
+    }
+    file static class OitwColumnNames
+    {
+        public const string SqlTable = "OITW";
+        public const string ItemCode = "ItemCode";
+        public const string WhsCode = "WhsCode";
+        public const string OnHand = "OnHand";
+        public const string U_TORDENIA_UOM2QTY_AV = "U_TORDENIA_UOM2QTY_AV";
+    }
+    file static class OWHS
+    {
+        public const string SqlTable = "OWHS";
+        public static readonly SqlColumn WhsCodeColumn = new SqlColumn("WhsCode");
+        public static readonly SqlColumn U_TORDENIA_IMBPColumn = new SqlColumn("U_TORDENIA_IMBP");
+    }
+    file static class OUOM
+    {
+        public const string SqlTable = "OUOM";
+        public static readonly SqlColumn UomEntryColumn = new SqlColumn("UomEntry");
+        public static readonly SqlColumn UomCodeColumn = new SqlColumn("UomCode");
+    }
+    file static class TordeniaInventorySnapshotDetail
+    {
+        public const string SqlTable = Tables.TordeniaInventoryDetailTable.NAME;
+        public static readonly SqlColumn InternalKeyColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.InternalKey.NAME);
+        public static readonly SqlColumn DocDateColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.DocDate.NAME);
+        public static readonly SqlColumn ItemCodeColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.ItemCode.NAME);
+        public static readonly SqlColumn StorLocCodeColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.StorLocCode.NAME);
+        public static readonly SqlColumn QuantityColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.Quantity.NAME);
+        public static readonly SqlColumn QualityStatusCodeColumn = new SqlColumn(Tables.TordeniaInventoryDetailTable.Columns.QualityStatusCode.NAME);
+    }
+    file static class TordeniaStorageBin
+    {
+        public const string SqlTable = Tables.TordeniaOseBinTable.NAME;
+        public static readonly SqlColumn CodeColumn = new SqlColumn("Code");
+    }
+    file static class TordeniaStorageLocation
+    {
+        public const string SqlTable = Tables.TordeniaOseStorageLocationGeneralTable.NAME;
+        public static readonly SqlColumn CodeColumn = new SqlColumn("Code");
+        public static readonly SqlColumn LocationTypeColumn = new SqlColumn(Tables.TordeniaOseStorageLocationGeneralTable.Columns.LocationType.NAME);
+        public static readonly SqlColumn QualityStatusCodeColumn = new SqlColumn(Tables.TordeniaOseStorageLocationGeneralTable.Columns.QualityStatusCode.NAME);
+    }
+    file static class TordeniaSerialManagedItem
+    {
+        public const string SqlTable = Tables.TordeniaSerialNumberTable.NAME;
+        public static readonly SqlColumn InternalKeyColumn = new SqlColumn("InternalKey");
+        public static readonly SqlColumn InStockColumn = new SqlColumn(Tables.TordeniaSerialNumberTable.Columns.InStock.NAME);
+        public static readonly SqlColumn UserSignColumn = new SqlColumn("UserSign");
+        public static readonly SqlColumn UpdateDateTimeColumn = new SqlColumn("UpdateDateTime");
+        public static readonly SqlColumn VersionColumn = new SqlColumn("Version");
+    }
+    file static class TordeniaItemManagedByTordenia
+    {
+        public static readonly SqlColumn ItemCodeColumn = new SqlColumn("ItemCode");
+        public static readonly SqlColumn ItemNameColumn = new SqlColumn("ItemName");
+        public static readonly SqlColumn CardCodeColumn = new SqlColumn("CardCode");
+        public static readonly SqlColumn InvntryUomColumn = new SqlColumn("InvntryUom");
+        public static readonly SqlColumn IUoMEntryColumn = new SqlColumn("IUoMEntry");
+        public static readonly SqlColumn U_TORDENIA_UOMDColumn = new SqlColumn("U_TORDENIA_UOMD");
+        public static readonly SqlColumn U_TORDENIA_UOM2Column = new SqlColumn("U_TORDENIA_UOM2");
+        public static readonly SqlColumn U_TORDENIA_UM2DColumn = new SqlColumn("U_TORDENIA_UM2D");
+    }
+    file static class TordeniaItemTransactionInfo
+    {
+        public static readonly SqlColumn InternalKeyColumn = new SqlColumn("InternalKey");
+        public static readonly SqlColumn ItemCodeColumn = new SqlColumn(Tables.TordeniaItemTransactionalInfoTable.Columns.ItemCode.NAME);
+    }
+    file static class TordeniaItemTransactionPackagingTypes
+    {
+        public const string SqlTable = Tables.TordeniaItemTransactionalPackagingTypeTable.NAME;
+        public static readonly SqlColumn ItriKeyColumn = new SqlColumn(Tables.TordeniaItemTransactionalPackagingTypeTable.Columns.ItemTransactionalInfoKey.NAME);
+        public static readonly SqlColumn PackagingTypeCodeColumn = new SqlColumn(Tables.TordeniaItemTransactionalPackagingTypeTable.Columns.PackagingTypeCode.NAME);
+        public static readonly SqlColumn QuantityColumn = new SqlColumn(Tables.TordeniaItemTransactionalPackagingTypeTable.Columns.Quantity.NAME);
+    }
+    file static class TordeniaPickListDetailPoc
+    {
+        public const string SqlTable = Tables.TordeniaPickListLineTable.NAME;
+        public const string DocEntry = "DocEntry";
+        public const string QtyPicked = "QtyPicked";
+    }
+    file static class TordeniaInventoryAporeportedHelper
+    {
+        public static class Columns
+        {
+            public const string BatchNumber1 = Views.TordeniaInventoryViewDefinition.Columns.BatchNumber1.NAME;
+            public const string BatchNumber2 = Views.TordeniaInventoryViewDefinition.Columns.BatchNumber2.NAME;
+            public const string BestBeforeDate = Views.TordeniaInventoryViewDefinition.Columns.BestBeforeDate.NAME;
+            public const string InventoryKey = Views.TordeniaInventoryViewDefinition.Columns.InventoryKey.NAME;
+            public const string IsFullPallet = Views.TordeniaInventoryViewDefinition.Columns.IsFullPallet.NAME;
+            public const string IsReadyForShipping = Views.TordeniaInventoryViewDefinition.Columns.IsReadyForShipping.NAME;
+            public const string ItemTransactionalKey = Views.TordeniaInventoryViewDefinition.Columns.ItemTransactionalKey.NAME;
+            public const string LUID = Views.TordeniaInventoryViewDefinition.Columns.LUID.NAME;
+            public const string LogisticCarrierCode = Views.TordeniaInventoryViewDefinition.Columns.LogisticCarrierCode.NAME;
+            public const string MasterLUID = Views.TordeniaInventoryViewDefinition.Columns.MasterLUID.NAME;
+            public const string QualityStatus = Views.TordeniaInventoryViewDefinition.Columns.QualityStatus.NAME;
+            public const string Quantity = Views.TordeniaInventoryViewDefinition.Columns.Quantity.NAME;
+            public const string QuantityUom2 = Views.TordeniaInventoryViewDefinition.Columns.QuantityUom2.NAME;
+            public const string SSCC = Views.TordeniaInventoryViewDefinition.Columns.SSCC.NAME;
+            public const string StorLocCode = Views.TordeniaInventoryViewDefinition.Columns.StorLocCode.NAME;
+            public const string Uom = Views.TordeniaInventoryViewDefinition.Columns.Uom.NAME;
+            public const string Uom2 = Views.TordeniaInventoryViewDefinition.Columns.Uom2.NAME;
+            public const string Uom2Decimals = Views.TordeniaInventoryViewDefinition.Columns.Uom2Decimals.NAME;
+            public const string UomDecimals = Views.TordeniaInventoryViewDefinition.Columns.UomDecimals.NAME;
+            public const string Warehouse = Views.TordeniaInventoryViewDefinition.Columns.Warehouse.NAME;
+        }
     }
 }

@@ -412,6 +412,18 @@ namespace Fensanix.Sbo.Logex.Data
 				.And.EscColumnName("LineNum").Eq.AppendConstantValues(lineNum);
 		}
 
+		/// <summary>
+		/// Lines of one sales invoice with their base reference and quantity.
+		/// </summary>
+		public static DbQueryBuilder GetSalesInvoiceLineInfo(int docEntry, DbTool dbTool)
+		{
+			return dbTool.GetQueryBuilder(false)
+				.Select.EscColumnName("DocEntry").Comma.EscColumnName("LineNum").Comma.EscColumnName("Quantity")
+				.Comma.EscColumnName("BaseType").Comma.EscColumnName("BaseEntry").Comma.EscColumnName("BaseLine")
+				.From.EscTableName("INV1")
+				.Where.EscColumnName("DocEntry").Eq.ParameterWithValue(docEntry);
+		}
+
 		public static string GetDocumentLineInfoForSelectStock(int docEntry, int? lineNum, string lineTableName, CultureInfo cultureInfo)
 		{
 			var selectStringBuilder = new StringBuilder();

@@ -576,6 +576,45 @@ namespace SAPbobsCOM
     {
     }
 
+    /// <summary>An attachment entry: the files of its lines (source folder, name, extension).</summary>
+    public interface IAttachments2
+    {
+        int Add();
+        bool GetByKey(int AbsoluteEntry);
+        int AbsoluteEntry { get; }
+        Attachments2_Lines Lines { get; }
+    }
+
+    public interface Attachments2 : IAttachments2 { }
+
+    internal partial class Attachments2Object : DiBusinessObject, Attachments2
+    {
+        protected override string[] KeyProperties => new[] { "AbsoluteEntry" };
+        protected override bool AutoKey => true;
+        public bool GetByKey(int AbsoluteEntry) => Load(AbsoluteEntry);
+        public int AbsoluteEntry => Get<int>();
+        public Attachments2_Lines Lines => Child<Attachments2_LinesObject>();
+    }
+
+    public interface IAttachments2_Lines
+    {
+        int Count { get; }
+        void Add();
+        void SetCurrentLine(int LineNum);
+        string SourcePath { get; set; }
+        string FileName { get; set; }
+        string FileExtension { get; set; }
+    }
+
+    public interface Attachments2_Lines : IAttachments2_Lines { }
+
+    internal partial class Attachments2_LinesObject : DiLines, Attachments2_Lines
+    {
+        public string SourcePath { get => Get<string>(); set => Set(value); }
+        public string FileName { get => Get<string>(); set => Set(value); }
+        public string FileExtension { get => Get<string>(); set => Set(value); }
+    }
+
     public interface IAlternateCatNum
     {
         int Add();

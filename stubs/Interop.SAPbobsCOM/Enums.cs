@@ -39,6 +39,7 @@ namespace SAPbobsCOM
         oPickLists = 156,
         oQueryCategories = 163,
         oFormattedSearches = 170,
+        oAttachments2 = 221,
         oUserQueries = 171,
         oProductionOrders = 202,
         oUserObjectsMD = 206,

@@ -44,6 +44,9 @@ namespace SAPbobsCOM
                 case BoObjectTypes.oItems:
                     created = new ItemsObject();
                     break;
+                case BoObjectTypes.oAttachments2:
+                    created = new Attachments2Object();
+                    break;
                 case BoObjectTypes.oAlternateCatNum:
                     created = new AlternateCatNumObject();
                     break;

@@ -262,5 +262,20 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
                 m_isSystem = value;
             }
         }
+
+        /// <summary>
+        /// Column names of the TORDENIA_INLD table, for queries built by hand.
+        /// </summary>
+        public static class Fields
+        {
+            public const string InternalKey = "InternalKey";
+            public const string BaseType = "BaseType";
+            public const string BaseEntry = "BaseEntry";
+            public const string ItemCode = "ItemCode";
+            public const string Quantity = "Quantity";
+            public const string QuantityUom2 = "QuantityUom2";
+            public const string CardCode = "CardCode";
+            public const string CardName = "CardName";
+        }
     }
 }

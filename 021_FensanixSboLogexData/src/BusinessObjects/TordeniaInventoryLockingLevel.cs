@@ -16,6 +16,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ItemQuality = 1,
         ItemBatchNumberBestBeforeDate = 2,
         ItemLUID = 4,
-        ItemDetail = 8
+        ItemDetail = 8,
+        LockAfterLinedUp = 16
     }
 }

@@ -88,5 +88,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinition("QuantityUom2", CanBeNull = true)]
         public double? QuantityUom2 { get; set; }
+
+        /// <summary>
+        /// Column names of TORDENIA_LPLM, for reading query results by name.
+        /// </summary>
+        public static class Fields
+        {
+            public const string PickListDocEntry = "PickListDocEntry";
+        }
     }
 }

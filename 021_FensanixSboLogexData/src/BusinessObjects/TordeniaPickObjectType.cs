@@ -25,5 +25,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [Description("Warehouse transfer request for production")]
         WhsTransferProd = 3,
+
+        [Description("Not defined")]
+        NotDefined = 4,
     }
 }

@@ -15,6 +15,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         Unknown = 1,
         CrystalReports = 2,
         Coresuite = 3,
-        CrystalReportsBySAP = 4
+        CrystalReportsBySAP = 4,
+        XSLTTransformation = 5
     }
 }

@@ -193,6 +193,11 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         }
 
         /// <summary>
+        /// Gets or sets the BEAS item version of the batch.
+        /// </summary>
+        public string BeasItemVersion { get; set; }
+
+        /// <summary>
         /// Gets or sets the second batch number.
         /// </summary>
         /// <value>

@@ -473,6 +473,16 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         /// Used in BOM WtH disassembly to differentiate the '66' IG for consumed and produced items.
         /// </summary>
         public int? TrnsCode { get; set; }
+
+        /// <summary>
+        /// When set, lines of the same item with the same key are merged on one document line.
+        /// </summary>
+        public string GroupingKey { get; set; }
+
+        /// <summary>
+        /// The line is the sales item (kit) of a sales BOM, not one of its components.
+        /// </summary>
+        public bool IsSalesItem { get; set; }
     }
 
     /// <summary>

@@ -219,6 +219,22 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
         /// <value>The list of picking item info for cash register packing.</value>
         public List<PickingItemInfo> ListOfpickingItemInfoForCashRegisterPacking { get; set; }
 
+        /// <summary>
+        /// Gets or sets the key that groups the lines sharing one per-LU packing quota; empty when
+        /// the line is packed whole on every LU.
+        /// </summary>
+        public string PackingItemKey { get; set; }
+
+        /// <summary>
+        /// Gets or sets the quantity of the PackingItemKey group that goes on one LU.
+        /// </summary>
+        public double LuidPackingQuantity { get; set; }
+
+        /// <summary>
+        /// Gets or sets the quantity of this line still to pack over the LUs.
+        /// </summary>
+        public double RemainingQuantityToPack { get; set; }
+
         #endregion
 
         #region Constructor

@@ -96,5 +96,19 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
 		public Boolean HasNoLogisticCarriersAtReception { get; set; }
 		public Boolean HasNoIdenticalLogUnitsOnReception { get; set; }
 		public Boolean HasNoMixedLogUnitsOnReception { get; set; }
+
+		/// <summary>
+		/// Frozen (inactive), for the period FrozenFrom..FrozenTo when one is given.
+		/// </summary>
+		public Boolean FrozenFor { get; set; }
+		public DateTime? FrozenFrom { get; set; }
+		public DateTime? FrozenTo { get; set; }
+
+		/// <summary>
+		/// Active only for the period ValidFrom..ValidTo.
+		/// </summary>
+		public Boolean ValidFor { get; set; }
+		public DateTime? ValidFrom { get; set; }
+		public DateTime? ValidTo { get; set; }
     }
 }

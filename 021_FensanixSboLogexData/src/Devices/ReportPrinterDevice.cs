@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.Devices
         /// <param name="reportParameters"></param>
         /// <param name="printReportFinishedFunction"></param>
         public void PrintReportASync(TordeniaReport report, TordeniaOsePrinter printer, CultureInfo cultureInfo, int numberOfCopies, System.Data.DataSet ds,
-                                     Collection<ReportParameter> reportParameters, EventHandler<ReportPrintFinishedEventArgs> printReportFinishedFunction)
+                                     Collection<ReportParameter> reportParameters, EventHandler<ReportPrintFinishedEventArgs> printReportFinishedFunction = null)
         {
             Validate.IsNotNull(report, "TordeniaReport");
             Validate.IsNotNull(printer, "TordeniaOsePrinter");
@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Data.Devices
         /// <param name="numberOfCopies">Numbers of copy for printing</param>
         /// <param name="ds"></param>
         /// <param name="reportParameters"></param>
-        public void PrintReport(TordeniaReport report, TordeniaOsePrinter printer, CultureInfo cultureInfo, int numberOfCopies, DataSet ds, Collection<ReportParameter> reportParameters)
+        public void PrintReport(TordeniaReport report, TordeniaOsePrinter printer, CultureInfo cultureInfo = null, int numberOfCopies = 1, DataSet ds = null, Collection<ReportParameter> reportParameters = null)
         {
             Validate.IsNotNull(report, "TordeniaReport");
             Validate.IsNotNull(printer, "TordeniaOsePrinter");
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.Devices
                     reportPrinter = new CrystalReportPrinter();
                     break;
 
-                case TordeniaReportFormat.QueryCrystalReport:
+                case TordeniaReportFormat.CrystalReportsBySAP:
                     s_log.DebugFormat("Creating Crystal Reports by SAP Printer device for printing the report '{0}'.", report.InternalKey);
                     reportPrinter = new CrystalReportBySAPPrinter();
                     break;
@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Data.Devices
 
             // Connection must be set before printing; the default constructor leaves it unset and
             // this line then fails.
-            reportPrinter.ConnectionString = connection.ConnectionStringObject.ToString(dbOnly: true, useSpecialChars: false);
+            reportPrinter.ConnectionString = connection.ConnectionStringObject.ToString(viewPassword: true, encryptPasswords: true);
             reportPrinter.Culture = cultureInfo;
             // The caller's collection is passed as is, not copied, and comes back in the event
             // args after a successful print.

@@ -38,14 +38,14 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             {
                 // Both logistic unit events use the same lookup, keyed by the LUID rather than a
                 // document entry.
-                case TordeniaPrintReportEventType.LogisticUnitID:
-                case TordeniaPrintReportEventType.LogisticUnitIDLoading:
+                case TordeniaPrintReportEventType.WarehouseCreatedLogisticUnit:
+                case TordeniaPrintReportEventType.PickingNewLogisticUnitFull:
                     query = GetIsCustomerCollectForLUID(key, Connection.DbTool);
                     break;
-                case TordeniaPrintReportEventType.PickListDocument:
+                case TordeniaPrintReportEventType.ShippingPicklistShipped:
                     query = GetIsCustomerCollectForPickList(key, Connection.DbTool);
                     break;
-                case TordeniaPrintReportEventType.DeliveryNoteDocument:
+                case TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated:
                     query = GetIsCustomerCollectForSalesDelivery(key, Connection.DbTool);
                     break;
                 default:

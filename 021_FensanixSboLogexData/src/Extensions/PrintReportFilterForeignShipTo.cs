@@ -32,8 +32,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             {
                 // The key and report name are not checked, so any delivery note or pick list is
                 // printed.
-                case TordeniaPrintReportEventType.DeliveryNoteDocument:
-                case TordeniaPrintReportEventType.PickListDocument:
+                case TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated:
+                case TordeniaPrintReportEventType.ShippingPicklistShipped:
                     // all reports may be printed if this filter passes.
                     return true;
                 default:

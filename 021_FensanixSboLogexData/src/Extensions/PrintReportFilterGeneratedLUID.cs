@@ -29,12 +29,12 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             {
                 // Every listed label and LUID event treats the key as a logistic unit ID. A key of
                 // a different kind would be looked up as a LUID.
-                case TordeniaPrintReportEventType.GoodsReceiptLasterLabel:
-                case TordeniaPrintReportEventType.GoodsReceiptLabel:
-                case TordeniaPrintReportEventType.LogisticUnitIDLoading:
-                case TordeniaPrintReportEventType.LogisticUnitIDACI:
-                case TordeniaPrintReportEventType.LogisticUnitID: //used when executing 'Create generated LUID'
-                case TordeniaPrintReportEventType.CustomReport: //used when executing 'Create generated LUID'
+                case TordeniaPrintReportEventType.ProductionLogisticUnitProduced:
+                case TordeniaPrintReportEventType.ReceptionNewLogisticUnitIdentified:
+                case TordeniaPrintReportEventType.PickingNewLogisticUnitFull:
+                case TordeniaPrintReportEventType.PackingFinishedLogisticUnit:
+                case TordeniaPrintReportEventType.WarehouseCreatedLogisticUnit: //used when executing 'Create generated LUID'
+                case TordeniaPrintReportEventType.CustomPrintReportEvent1: //used when executing 'Create generated LUID'
                     // A new provider is created on each call, so nothing is cached between calls.
                     TordeniaLogisticUnitIDProvider provider = new TordeniaLogisticUnitIDProvider(Connection);
                     var logUnit = provider.GetBO(key);
@@ -64,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             int? luid = null;
             // Only custom reports carry the LUID in their parameters. All other event types are
             // rejected before any lookup.
-            if (eventType == TordeniaPrintReportEventType.CustomReport)
+            if (eventType == TordeniaPrintReportEventType.CustomPrintReportEvent1)
             {
                 if (parameters != null)
                 {

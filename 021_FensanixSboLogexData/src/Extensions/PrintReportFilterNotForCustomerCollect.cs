@@ -30,14 +30,14 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             string isCustomerCollect = null;
             switch (eventType)
             {
-                case TordeniaPrintReportEventType.LogisticUnit:
-                case TordeniaPrintReportEventType.LogisticUnitStock:
+                case TordeniaPrintReportEventType.PickingNewLogisticUnitFull:
+                case TordeniaPrintReportEventType.WarehouseCreatedLogisticUnit:
                     isCustomerCollect = GetIsCustomerCollectForLUID(key, Connection.DbTool);
                     break;
-                case TordeniaPrintReportEventType.PickList:
+                case TordeniaPrintReportEventType.ShippingPicklistShipped:
                     isCustomerCollect = GetIsCustomerCollectForPickList(key, Connection.DbTool);
                     break;
-                case TordeniaPrintReportEventType.SalesDelivery:
+                case TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated:
                     isCustomerCollect = GetIsCustomerCollectForSalesDelivery(key, Connection.DbTool);
                     break;
                 // Unsupported event types fail closed: nothing is printed, and a warning is logged

@@ -31,6 +31,7 @@ using Fensanix.Sbo.Logex.Shared.DataObjects;
 using DocumentRef = Fensanix.Foundation.Data.Sbo.DataObjects.DocumentRef;
 using FolioNumbering = Fensanix.Sbo.Logex.Data.DataObjects.FolioNumbering;
 using LogisticUnitGoodsReceipt = Fensanix.Sbo.Logex.Data.DataObjects.LogisticUnitGoodsReceipt;
+using ReasonInfo = Fensanix.Sbo.Logex.Data.DataObjects.ReasonInfo;
 using SAPbobsCOM;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
@@ -100,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         // The notification runs inside the same scope as the insert, so if it fails the insert is
         // rolled back too.
-        RunTransactionNotification(bo, SboTransactionType.NoTransaction);
+        RunTransactionNotification(bo, SboTransactionType.Add);
 
         // Complete transaction scope.
         ts.Complete();
@@ -435,7 +436,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       if (listOfAsnForCardCode.Count > 0)
         supplierRefNo = listOfAsnForCardCode[0].SupplierRefNo;
 
-      result = poProv.AddPurchaseDeliveryNoteListOfLogisticUnits(cardCode, folioNumbering, locationCode, purchaseDeliveryNoteList, supplierRefNo: supplierRefNo);
+      result = poProv.AddPurchaseDeliveryNoteListOfLogisticUnits(cardCode, folioNumbering, locationCode, purchaseDeliveryNoteList, supplierRefNo, null, null, null);
 
       // Notices of the group are closed only when at least one delivery document was created.
       // Otherwise they remain open for another attempt.
@@ -444,7 +445,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         foreach (var listOfAsnForCardCodeItem in listOfAsnForCardCode)
         {
           listOfAsnForCardCodeItem.LineStatus = TordeniaDocumentLineStatus.Closed;
-          UpdateBO(listOfAsnForCardCodeItem, logChange:true, updateLock:true);
+          UpdateBO(listOfAsnForCardCodeItem, true, true);
         }
       }
       return result;
@@ -466,7 +467,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       foreach (var listOfAsnForCardCodeItem in listOfAsnForCardCode)
       {
         listOfAsnForCardCodeItem.LineStatus = TordeniaDocumentLineStatus.Closed;
-        UpdateBO(listOfAsnForCardCodeItem, logChange: true, updateLock: true);
+        UpdateBO(listOfAsnForCardCodeItem, true, true);
       }
     }
     public void RemoveASNForUser(string baseType, int baseEntry, int? baseLine, int? userSign)
@@ -700,7 +701,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             var bol = new DocumentLineInfo();
 
             if (whsTransferRequestDocEntry != null)
-              bol.BaseTypeForInv = SboInventoryLinkType.StockTransferReq;
+              bol.BaseTypeForInv = SboInventoryLinkType.InventoryTransferRequest;
 
             bol.BaseEntry = records.GetTypedValue<int>("BaseEntry");
             bol.BaseLine = records.GetTypedValue<int>("BaseLine");
@@ -752,7 +753,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
               bol.ListOfSerialNumbers = serialLinkProv.GetSerialNumbersLinkedToDocument("TORDENIA_ASND", records.GetTypedValue<int>("InternalKey"), null, null);
 
-              if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.BySerialNumbers)
+              if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly)
               {
                 // Serial numbers already present as SAP serials for the item are removed from the
                 // list. Only the rest need document references updated in the source warehouse.

@@ -19,6 +19,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.Common.Providers;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
@@ -195,27 +196,27 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 bpInfo.CardName = (string)rs["CardName"];
                 // "C" maps to Customer and "S" to Supplier. Every other value, including an
                 // unexpected one, maps to Lid.
-                bpInfo.CardType = (string)rs["CardType"] == "C" ? SboCardType.Customer : ((string)rs["CardType"] == "S" ? SboCardType.Supplier : SboCardType.Lid);
+                bpInfo.CardType = (string)rs["CardType"] == "C" ? SboCardType.Customer : ((string)rs["CardType"] == "S" ? SboCardType.Supplier : SboCardType.Lead);
                 bpInfo.Currency = (string)rs["Currency"];
                 bpInfo.ShipToDefault = (string)rs["ShipToDef"];
                 bpInfo.BillToDefault = (string)rs["BillToDef"];
-                bpInfo.FrozenFor = boolConvertor.ConvertColumnToBOProperty(rs["frozenFor"]);
-                bpInfo.FrozenFrom = dateTimeConvertor.ConvertColumnToBOProperty(rs["frozenFrom"]);
-                bpInfo.FrozenTo = dateTimeConvertor.ConvertColumnToBOProperty(rs["frozenTo"]);
-                bpInfo.ValidFor = boolConvertor.ConvertColumnToBOProperty(rs["validFor"]);
-                bpInfo.ValidFrom = dateTimeConvertor.ConvertColumnToBOProperty(rs["validFrom"]);
-                bpInfo.ValidTo = dateTimeConvertor.ConvertColumnToBOProperty(rs["validTo"]);
+                bpInfo.FrozenFor = (bool)boolConvertor.ConvertColumnToBOProperty(rs["frozenFor"]);
+                bpInfo.FrozenFrom = (DateTime?)dateTimeConvertor.ConvertColumnToBOProperty(rs["frozenFrom"]);
+                bpInfo.FrozenTo = (DateTime?)dateTimeConvertor.ConvertColumnToBOProperty(rs["frozenTo"]);
+                bpInfo.ValidFor = (bool)boolConvertor.ConvertColumnToBOProperty(rs["validFor"]);
+                bpInfo.ValidFrom = (DateTime?)dateTimeConvertor.ConvertColumnToBOProperty(rs["validFrom"]);
+                bpInfo.ValidTo = (DateTime?)dateTimeConvertor.ConvertColumnToBOProperty(rs["validTo"]);
                 bpInfo.DefaultLogisticCarrier = (string)rs["U_TORDENIA_DLCA"];
-                bpInfo.EnterPalletNumber = boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_EPNR"]);
-                bpInfo.HasNoIdenticalLogUnitsOnReception = boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_ILUR"]);
-                bpInfo.HasNoLabelsAtReception = boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LLSR"]);
-                bpInfo.HasNoLogisticCarriersAtReception = boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LCAR"]);
-                bpInfo.HasNoMixedLogUnitsOnReception = boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_MPOR"]);
+                bpInfo.EnterPalletNumber = (bool)boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_EPNR"]);
+                bpInfo.HasNoIdenticalLogUnitsOnReception = (bool)boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_ILUR"]);
+                bpInfo.HasNoLabelsAtReception = (bool)boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LLSR"]);
+                bpInfo.HasNoLogisticCarriersAtReception = (bool)boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LCAR"]);
+                bpInfo.HasNoMixedLogUnitsOnReception = (bool)boolConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_MPOR"]);
                 bpInfo.LinkedBusinessPartner = (string)rs["U_TORDENIA_LBPA"];
                 bpInfo.SalesPurchaseRemark = (string)rs["U_TORDENIA_SPRM"];
                 bpInfo.SalesPurchaseRemarkPopup = (string)rs["U_TORDENIA_SPRP"];
-                bpInfo.GroupSalesDeliveries = groupSalesDeliveryTypeConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_GSDL"]);
-                bpInfo.PalletPackingType = tordeniaPalletPackingTypeConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_PPTY"]);
+                bpInfo.GroupSalesDeliveries = (TordeniaGroupSalesDeliveryTypes)groupSalesDeliveryTypeConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_GSDL"]);
+                bpInfo.PalletPackingType = (TordeniaPalletPackingTypes)tordeniaPalletPackingTypeConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_PPTY"]);
             }
 
             return bpInfo;
@@ -223,6 +224,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public bool IsBusinessPartnerCurrentlyActive(string cardCode)
         {
             return TordeniaBusinessPartnerProviderCommon.IsBusinessPartnerCurrentlyActive(cardCode, Connection);
+        }
+
+        public bool IsBusinessPartnerCurrentlyActive(string cardCode, TordeniaDbConnection conn)
+        {
+            return TordeniaBusinessPartnerProviderCommon.IsBusinessPartnerCurrentlyActive(cardCode, conn);
         }
 
         private static ISboBusinessPartnerInterface GetSboBusinessPartnerInterface(TordeniaDbConnection conn)
@@ -343,7 +349,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutNo;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -351,7 +357,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutInconplete;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     monLine.Message = ex.Message;
                 }
 
@@ -438,7 +444,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutNo;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -446,7 +452,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.OutInconplete;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     monLine.Message = ex.Message;
                 }
 
@@ -545,7 +551,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         monLine.CreateDateTime = DateTime.Now;
-                        monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplNo;
+                        monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         //move processed files away.
                         string fileCheck = Path.Combine(archivePath, fi.Name);
@@ -568,7 +574,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
-                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplInconplete;
+                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             // SboProvider.GetErrorMessage is used here instead of ex.Message.
                             monLine.Message = SboProvider.GetErrorMessage(ex);
 
@@ -585,7 +591,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
-                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.InplInconplete;
+                            monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                             monLine.Message = ex2.Message;
                         }
                     }

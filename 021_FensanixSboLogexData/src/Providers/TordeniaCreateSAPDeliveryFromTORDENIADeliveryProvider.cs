@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
       public TordeniaDictionary<string, TordeniaParameterValue> GetParametersCreateDeliveryController()
       {
-         return new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("CDCCTRL");
+         return new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("CDCCTRL", true);
       }
    }
 }

@@ -378,10 +378,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         /// <summary>
         /// Books negative count differences as one production issue. Known serials are resolved and
-        /// taken out of stock, and units with unknown serials on batch-managed SAP-serial items get
+        /// taken out of stock, and units with unknown serials on SAP-serial items managed on release only get
         /// generated dummy serials.
         /// </summary>
-        private static void ExecuteDirectCycleCount_ManageMinusQuantityItem(ISboConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsIssue, ISboSerialNumberDetailProvider sndProv, ITordeniaProductionIssueProvider prdProv)
+        private static void ExecuteDirectCycleCount_ManageMinusQuantityItem(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsIssue, ISboSerialNumberDetailProvider sndProv, ITordeniaProductionIssueProvider prdProv)
         {
             TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
             TordeniaCycleCountProvider ccProv = new TordeniaCycleCountProvider(conn as TordeniaDbConnection);
@@ -438,9 +438,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     #region Manage Serial Numbers
 
                     // Serial handling runs for items whose serials are tracked per location. It
-                    // also runs for batch-managed items that carry SAP serial numbers, whether or
+                    // also runs for SAP-serial items managed on release only, whether or
                     // not their location is tracked.
-                    if (((ccItem.ItemInfo.HasSAPSerialNumber || ccItem.ItemInfo.HasSerialNumber) && ccItem.ItemInfo.TrackLocationSerialNumber) || (ccItem.ItemInfo.HasSAPSerialNumber && ccItem.ItemInfo.ManageMethod == SboItemManageMethod.ByBatch))
+                    if (((ccItem.ItemInfo.HasSAPSerialNumber || ccItem.ItemInfo.HasSerialNumber) && ccItem.ItemInfo.TrackLocationSerialNumber) || (ccItem.ItemInfo.HasSAPSerialNumber && ccItem.ItemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly))
                     {
                         string query = null;
                         string dummyFormat = Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.GetParameterValue<string>(ccProv.GetParametersCycleCountController(), "CC-DMSR", "");
@@ -450,11 +450,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             // Scanned serials are subtracted from the issue quantity. What
                             // remains, sysQuantToBook, is the count of units without a known
-                            // serial, and the batch-managed branch below books those under dummy
+                            // serial, and the on-release-only branch below books those under dummy
                             // serials.
                             sysQuantToBook -= ccItem.ListOfSerialNumbers.Count;
 
-                            if (ccItem.ItemInfo.ManageMethod == SboItemManageMethod.ByBatch)
+                            if (ccItem.ItemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly)
                             {
                                 // This starts as a copy of the scanned serials. Every serial the
                                 // query finds is removed from it, so at the end it holds only the
@@ -507,13 +507,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             TordeniaDictionary<string, SerialNumberDetails> serials;
 
-                            if (ccItem.ItemInfo.HasSAPSerialNumber && ccItem.ItemInfo.ManageMethod == SboItemManageMethod.ByBatch)
+                            if (ccItem.ItemInfo.HasSAPSerialNumber && ccItem.ItemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly)
                             {
-                                serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, onlyForListed: null, createLuid: false, logisticUnitIdentKey: ccItem.LogisticUnitIdentKey, warehouseCode: oseInfo.TordeniaWarehouseCode);
+                                serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, null, false, ccItem.LogisticUnitIdentKey, oseInfo.TordeniaWarehouseCode);
                             }
                             else
                             {
-                                serials = snProv.GetSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, onlyForListed: true, logisticUnitIdentKey: ccItem.LogisticUnitIdentKey);
+                                serials = snProv.GetSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, true, ccItem.LogisticUnitIdentKey);
                             }
 
                             // A count mismatch means at least one scanned serial was not resolved.
@@ -544,7 +544,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             snProv.SetInStock(listOfSerialNumbers, false);
                         }
 
-                        if (ccItem.ItemInfo.ManageMethod == SboItemManageMethod.ByBatch && sysQuantToBook > 0)
+                        if (ccItem.ItemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly && sysQuantToBook > 0)
                         {
                             if (ccItem.ListOfSerialNumbers == null)
                             {
@@ -616,8 +616,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             sndProv.UpdateSerialNumbers(listOfRefAbsEntry, new List<string>(listOfSN), true);
                             TordeniaDictionary<string, SerialNumberDetails> serials;
-                            serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, onlyForListed: null, createLuid: true,
-                                logisticUnitIdentKey: ccItem.ItemInfo.TrackLocationSerialNumber ? ccItem.LogisticUnitIdentKey : null, warehouseCode: oseInfo.TordeniaWarehouseCode);
+                            serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, null, true,
+                                ccItem.ItemInfo.TrackLocationSerialNumber ? ccItem.LogisticUnitIdentKey : null, oseInfo.TordeniaWarehouseCode);
 
                             if (serials.Count != ccItem.ListOfSerialNumbers.Count)
                             {
@@ -667,7 +667,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// Moves secondary-unit (weight) differences between the counted location and the
         /// warehouse's lost-and-found location, for items whose base quantity is unchanged.
         /// </summary>
-        private static void ExecuteDirectCycleCount_ManageWeightDifference(ISboConnection conn, Collection<CycleCountInventoryItemInfo> listOfItems)
+        private static void ExecuteDirectCycleCount_ManageWeightDifference(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItems)
         {
             TordeniaMoveProvider moveProv = new TordeniaMoveProvider(conn as TordeniaDbConnection);
             TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
@@ -735,7 +735,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// Books positive count differences as one production receipt. It prepares item
         /// transactional info, packaging types, logistic units and serials before posting.
         /// </summary>
-        private static void ExecuteDirectCycleCount_ManageAddQuantityItem(ISboConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsAdd, bool validateLuid, ITordeniaProductionReceiptProvider prdProv)
+        private static void ExecuteDirectCycleCount_ManageAddQuantityItem(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsAdd, bool validateLuid, ITordeniaProductionReceiptProvider prdProv)
         {
             TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
             TordeniaLogisticUnitIDProvider luidProv = new TordeniaLogisticUnitIDProvider(conn as TordeniaDbConnection);
@@ -858,7 +858,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (ccItem.ItemInfo.TrackLocationSerialNumber && ccItem.ListOfSerialNumbers != null && ccItem.ListOfSerialNumbers.Count > 0)
                         {
                             TordeniaDictionary<string, SerialNumberDetails> serials;
-                            serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, onlyForListed: true, createLuid:true, logisticUnitIdentKey: ccItem.LogisticUnitIdentKey, warehouseCode: oseInfo.TordeniaWarehouseCode);
+                            serials = snProv.GetCreateSerialNumberKeyList(ccItem.ItemCode, ccItem.ListOfSerialNumbers, ccItem.ItemTransactionalInfoKey, true, true, ccItem.LogisticUnitIdentKey, oseInfo.TordeniaWarehouseCode);
                             // A count mismatch means a scanned serial could not be created or
                             // resolved, which raises error "59" for the first missing one.
                             if (serials.Count != ccItem.ListOfSerialNumbers.Count)

@@ -247,7 +247,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // name must match that assembly's namespace and folder path exactly.
             var targeAssembly = typeof(BranchInfo).Assembly;
 
-            CreateUpdateView("TORDENIA_TABLE_NAMES_FOR_HISTORY_CONFIG", ResourceHelper.ReadResourceContentAsString(targeAssembly, @"Fensanix.Foundation.Data.Sbo.Common.Scripts.Views.TORDENIA_TABLE_NAMES_FOR_HISTORY_CONFIG.sql"), Connection);
+            CreateUpdateView("TORDENIA_TABLE_NAMES_FOR_HISTORY_CONFIG", targeAssembly, @"Fensanix.Foundation.Data.Sbo.Common.Scripts.Views.TORDENIA_TABLE_NAMES_FOR_HISTORY_CONFIG.sql", Connection);
 
             // First pass: every table is created or updated without foreign keys. This lets a
             // table reference another table that comes later in TordeniaTables.
@@ -348,7 +348,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // AI takes the identifier as a string. 422.ToString() gives "422", the GS1 application
             // identifier for country of origin. 11.ToString() gives "11", the GS1 identifier for
             // production date.
-            TordeniaBatchAttributeType batchAttributeCountryAttr = new TordeniaBatchAttributeType() { Code = "COUNTRY_OF_ORIGIN", Name = "Country of origin", Convertor = TordeniaValueConvertor.StringLower, AI = 422.ToString() };
+            TordeniaBatchAttributeType batchAttributeCountryAttr = new TordeniaBatchAttributeType() { Code = "COUNTRY_OF_ORIGIN", Name = "Country of origin", Convertor = TordeniaValueConvertor.String, AI = 422.ToString() };
             AddUpdateUserDefinedObjectData(batchAttributeCountryAttr);
 
             TordeniaBatchAttributeType batchAttributeManDateAttr = new TordeniaBatchAttributeType() { Code = "MANUFACTURING_DATE", Name = "Manufacturing date", Convertor = TordeniaValueConvertor.Date, AI = 11.ToString() };

@@ -24,30 +24,30 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
       // be registered before AddUpdateProperty refers to it.
       AddUpdateExtension("DEPLPGEN", "PickListProposalGenerator - Generates picklist proposals", typeof (Generators.PickListProposalGenerators.PickListProposalGenerator), "PLP_GEN");
       AddUpdateProperty("PLPGEN", "Picklist Proposal generator", "PLP_GEN", "DEPLPGEN");
-      // The two generators share each setting through a common last argument, here "PPGG-ER". The
+      // The two generators share each setting through a common sixth argument, here "PPGG-ER". The
       // first argument is the per-extension key and must be unique, so the second generator uses
       // "PPG-GER" instead of a "PLPGENCA." key.
       AddUpdateExtensionParameter("PPG-DER", "Add empty rows for items with insufficient stock? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-ER");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-ER", "General");
       AddUpdateExtensionParameter("PPG-GER", "Add empty rows for items with insufficient stock? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-ER");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-ER", "General");
       // From here on, each parameter key is the extension code plus a dot plus the shared code,
       // for example "DEPLPGEN.PPGG-ERZ". Each setting is registered once per generator, with the
       // same description and the same default.
       AddUpdateExtensionParameter("DEPLPGEN.PPGG-ERZ", "Add empty rows for items with quantity to reserve zero? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-ERZ");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-ERZ", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPGG-ERZ", "Add empty rows for items with quantity to reserve zero? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-ERZ");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-ERZ", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PPGG-BSB", "Allow broken-up (incomplete) sales-item BOM's? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "True", "PPGG-BSB");
+                                  "DEPLPGEN", "CONVBOOL", "True", "PPGG-BSB", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPGG-BSB", "Allow broken-up (incomplete) sales-item BOM's? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "True", "PPGG-BSB");
+                                  "PLPGENCA", "CONVBOOL", "True", "PPGG-BSB", "General");
       // The default "FEFO_PickLocation" has to match one of the PST-ORDB valid values registered
       // below, and it does.
       AddUpdateExtensionParameter("DEPLPGEN.PST-ORDB", "Stock order by", "DEPLPGEN", "CONVVL", 
-                                  "FEFO_PickLocation", "PST-ORDB");
+                                  "FEFO_PickLocation", "PST-ORDB", "General");
       AddUpdateExtensionParameter("PLPGENCA.PST-ORDB", "Stock order by", "PLPGENCA", "CONVVL",
-                                  "FEFO_PickLocation", "PST-ORDB");
+                                  "FEFO_PickLocation", "PST-ORDB", "General");
       // The valid values are registered per shared code ("PST-ORDB"), not per extension, so this
       // one list applies to both generators.
       AddUpdateParameterValidValue("PST-ORDB", "FEFO_PickLocation", "Order by FEFO");
@@ -59,21 +59,21 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
       // defaults to empty for both generators.
       AddUpdateParameterValidValue("PST-ORDB", "CustomizedCode", "Order by Customization");
       AddUpdateExtensionParameter("DEPLPGEN.PST-OBCC", "Stock order by custom code", "DEPLPGEN", "CONVSTR", "", 
-                                  "PST-OBCC");
+                                  "PST-OBCC", "General");
       AddUpdateExtensionParameter("PLPGENCA.PST-OBCC", "Stock order by custom code", "PLPGENCA", "CONVSTR", "",
-                                  "PST-OBCC");
+                                  "PST-OBCC", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PPGG-PBP", 
                                   "Prioritize pick locations over bulk locations? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-PBP");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-PBP", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPGG-PBP", 
                                   "Prioritize pick locations over bulk locations? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-PBP");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-PBP", "General");
       // Both generators default to "DocDueDate", which is the first PBD-ORDB valid value
       // registered below.
       AddUpdateExtensionParameter("PLPGENCA.PBD-ORDB", "Base document - order by", "PLPGENCA", "CONVVL", 
-                                  "DocDueDate", "PBD-ORDB");
+                                  "DocDueDate", "PBD-ORDB", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PBD-ORDB", "Base document - order by", "DEPLPGEN", "CONVVL", 
-                                  "DocDueDate", "PBD-ORDB");
+                                  "DocDueDate", "PBD-ORDB", "General");
       AddUpdateParameterValidValue("PBD-ORDB", "DocDueDate", "Order by doc due date");
       AddUpdateParameterValidValue("PBD-ORDB", "LineDeliveryDate_DocEntry",
                                    "Order by line delivery date, doc entry");
@@ -82,42 +82,42 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
       AddUpdateParameterValidValue("PBD-ORDB", "Docentry", "Order by doc entry");
 
       AddUpdateExtensionParameter("DEPLPGEN.PPGG-FB", "Force the proposed batch? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-FB");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPGG-FB", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPGG-FB", "Force the proposed batch? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-FB");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPGG-FB", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PPG-SPWP", "Show proposals with pick lists on open doc. report? (Y/N)", 
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-SPWP");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-SPWP", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPG-SPWP", "Show proposals with pick lists on open doc. report? (Y/N)", 
-                                  "PLPGENCA", "CONVBOOL", "False", "PPG-SPWP");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPG-SPWP", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PPG-TGIP", "Try to group items on 1 proposal? (Y/N)",
-                                  "DEPLPGEN", "CONVBOOL", "True", "PPG-TGIP");
+                                  "DEPLPGEN", "CONVBOOL", "True", "PPG-TGIP", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPG-TGIP", "Try to group items on 1 proposal? (Y/N)",
-                                  "PLPGENCA", "CONVBOOL", "True", "PPG-TGIP");
+                                  "PLPGENCA", "CONVBOOL", "True", "PPG-TGIP", "General");
       
       // "DEFAULT" is the neutral choice: it is registered below as "Use default order by", so
       // serial numbers follow the general stock order unless FIFO_SNAL is chosen.
       AddUpdateExtensionParameter("DEPLPGEN.PST-SNOR", "Serial numbers stock order by", "DEPLPGEN", "CONVVL", 
-                                  "DEFAULT", "PST-SNOR");
+                                  "DEFAULT", "PST-SNOR", "General");
       AddUpdateExtensionParameter("PLPGENCA.PST-SNOR", "Serial numbers stock order by", "PLPGENCA", "CONVVL",
-                                  "DEFAULT", "PST-SNOR");
+                                  "DEFAULT", "PST-SNOR", "General");
       AddUpdateParameterValidValue("PST-SNOR", "DEFAULT", "Use default order by");
       AddUpdateParameterValidValue("PST-SNOR", "FIFO_SNAL", "Order by serial numbers (alphanumerical)");
 
       AddUpdateExtensionParameter("DEPLPGEN.PPG-SPIS", "Show pick list proposal info screen on incomplete proposal? (Y/N)",
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-SPIS");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-SPIS", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPG-SPIS", "Show pick list proposal info screen on incomplete proposal? (Y/N)",
-                                  "PLPGENCA", "CONVBOOL", "False", "PPG-SPIS");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPG-SPIS", "General");
 
       // Existing databases default to "True" and new ones to "False", so an upgrade does not
       // switch off the expired-stock calculation that older databases already ran with.
       AddUpdateExtensionParameter("DEPLPGEN.PPG-CSST", "Calculate stock status for expired stock (= slower creation)? (Y/N)",
-                                  "DEPLPGEN", "CONVBOOL", (newDb ? "False" : "True"), "PPG-CSST");
+                                  "DEPLPGEN", "CONVBOOL", (newDb ? "False" : "True"), "PPG-CSST", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPG-CSST", "Calculate stock status for expired stock (= slower creation)? (Y/N)",
-                                  "PLPGENCA", "CONVBOOL", (newDb ? "False" : "True"), "PPG-CSST");
+                                  "PLPGENCA", "CONVBOOL", (newDb ? "False" : "True"), "PPG-CSST", "General");
       AddUpdateExtensionParameter("DEPLPGEN.PPG-AGNP", "Avoid generation if stock is reserved but not in pickable locations? (Y/N)",
-                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-AGNP");
+                                  "DEPLPGEN", "CONVBOOL", "False", "PPG-AGNP", "General");
       AddUpdateExtensionParameter("PLPGENCA.PPG-AGNP", "Avoid generation if stock is reserved but not in pickable locations? (Y/N)",
-                                  "PLPGENCA", "CONVBOOL", "False", "PPG-AGNP");
+                                  "PLPGENCA", "CONVBOOL", "False", "PPG-AGNP", "General");
     }
 
 
@@ -141,14 +141,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
       // defaults to it: the discontinued generators below do not exist on a new database.
       AddUpdateProperty("SALDELGE", "Sales delivery note generator", "SDN_GEN", "SDNCSOGE");
       AddUpdateExtensionParameter("SDNCSOGE.SDG-CTL", "Copy text lines from order to delivery? (Y/N)", 
-                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-CTL");
+                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-CTL", "General");
       AddUpdateExtensionParameter("SDNCSOGE.SDG-FPI", "Fill packing info in delivery? (Y/N)", 
-                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-FPI");
+                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-FPI", "General");
       AddUpdateExtensionParameter("SDNCSOGE.SDG-UPSH", "Use Tordenia sales shipping? (Y/N)", 
-                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-UPSH");
+                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-UPSH", "General");
       AddUpdateExtensionParameter("SDNCSOGE.SDG-AQNI", 
                                   "Add quantity to non-inventory sales BOM item? (Y/N)", 
-                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-AQNI");
+                                  "SDNCSOGE", "CONVBOOL", "False", "SDG-AQNI", "General");
       // The trailing "Grouping" and "Shipping" arguments put the parameters into groups. Keep the
       // grouping-filter parameters (GFC, JC, GFHL, GFOB) together with SDG-G1D.
       AddUpdateExtensionParameter("SDNCSOGE.SDG-G1D", "Group sales orders for the same customer to 1 delivery? (Y/N)", 

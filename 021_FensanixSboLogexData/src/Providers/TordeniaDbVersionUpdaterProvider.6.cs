@@ -385,9 +385,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             this.AddUpdateExtensionParameter("FGCONTR.FC-VN", "View name", "FGCONTR", TordeniaParameterType.CONVSTR, "TORDENIA_FREIGHT_CHARGES", "FC-VN", "General");
             // The default DocumentTotal is also the first valid value registered below, so the
             // default is always selectable.
-            this.AddUpdateExtensionParameter("FGCONTR.FC-DPR", "Document price reference", "FGCONTR", TordeniaParameterType.CONVVL, Foundation.Common.Definitions.FC_DocumentPriceReferences.DocumentTotal, "FC-DPR", "General");
-            this.AddUpdateParameterValidValue("FC-DPR", Foundation.Common.Definitions.FC_DocumentPriceReferences.DocumentTotal, "Document total");
-            this.AddUpdateParameterValidValue("FC-DPR", Foundation.Common.Definitions.FC_DocumentPriceReferences.DocumentTotalBeforeDiscount, "Document total before discount");
+            this.AddUpdateExtensionParameter("FGCONTR.FC-DPR", "Document price reference", "FGCONTR", TordeniaParameterType.CONVVL, BusinessObjects.Definitions.TordeniaFreightChargesDocumentPriceReferenceCodes.DOCUMENT_TOTAL, "FC-DPR", "General");
+            this.AddUpdateParameterValidValue("FC-DPR", BusinessObjects.Definitions.TordeniaFreightChargesDocumentPriceReferenceCodes.DOCUMENT_TOTAL, "Document total");
+            this.AddUpdateParameterValidValue("FC-DPR", BusinessObjects.Definitions.TordeniaFreightChargesDocumentPriceReferenceCodes.DOCUMENT_TOTAL_BEFORE_DISCOUNT, "Document total before discount");
 
             this.AddUpdateProperty("FCCTRL", "Freight charges controller", "FC_C", "FGCONTR");
         }

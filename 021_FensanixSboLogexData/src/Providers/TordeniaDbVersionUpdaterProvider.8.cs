@@ -309,7 +309,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         /// <param name="tableDefType">Type of the Table Definition</param>
         /// <param name="tableParts">Table Parts</param>
-        private void CreateUpdateTableNotInTransaction(Type tableDefType, TableParts tableParts)
+        private void CreateUpdateTableNotInTransaction(Type tableDefType, TableParts tableParts = TableParts.All)
         {
             // Every table created by a version step must also be listed in TordeniaTables; this
             // check stops an upgrade from adding a table that a fresh installation would not

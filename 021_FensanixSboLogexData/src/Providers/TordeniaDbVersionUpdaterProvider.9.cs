@@ -420,7 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="bo">BO with data</param>
         /// <param name="searchColumns">Columns to search</param>
         /// <param name="searchValues">Values for the columns</param>
-        public void AddUpdateUserDefinedObjectData( object bo, string[] searchColumns, object[] searchValues )
+        public void AddUpdateUserDefinedObjectData( object bo, string[] searchColumns = null, object[] searchValues = null )
         {
             new SboUserObjectMDProvider( this.SboConnection as SboConnection ).AddUpdateData( bo, searchColumns, searchValues );
         }
@@ -619,7 +619,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             ConsoleWriteLine( "\tUpdating WorkFlowScript Data..." );
             System.Xml.Serialization.XmlSerializer deserializer = new System.Xml.Serialization.XmlSerializer( typeof( Collection<TordeniaWorkflow> ) );
 
-            using (Stream sr = this.LogexDataSboAssembly.GetManifestResourceStream( "Fensanix.Sbo.Logex.Data.Scripts.WorkFlowScriptList.xml" ))
+            using (Stream sr = LogexDataSboAssembly.GetManifestResourceStream( "Fensanix.Sbo.Logex.Data.Scripts.WorkFlowScriptList.xml" ))
             {
                 Collection<TordeniaWorkflow> WorkFlowScripts = (Collection<TordeniaWorkflow>)deserializer.Deserialize( sr );
 

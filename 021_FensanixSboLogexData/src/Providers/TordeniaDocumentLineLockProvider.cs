@@ -341,5 +341,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+
+        /// <summary>
+        /// Columns of the invoice line query.
+        /// </summary>
+        private static class Columns
+        {
+            public const string OpenQty = "OpenQty";
+        }
     }
 }

@@ -25,7 +25,7 @@ using System.Collections.Immutable;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
-    public class TordeniaGeneralProvider : TordeniaGeneralProviderBase
+    public partial class TordeniaGeneralProvider : TordeniaGeneralProviderBase
     {
         private static readonly ILog s_log = LogProviderCommon.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 

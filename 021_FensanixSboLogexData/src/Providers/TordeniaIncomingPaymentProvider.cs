@@ -305,7 +305,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 						TordeniaInterfaceMonitorLine iml = intfMonProv.GetNewAddedLine(intfMon, true);
 						iml.CreateDateTime = DateTime.Now;
-						iml.ProcessType = TordeniaInterfaceMonitorProcessType.FileMoveToArchive;
+						iml.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
 						string destFile = Path.Combine(archivePath, fi.Name);
 

@@ -208,9 +208,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             {
                                 if (direction == "I")
                                 {
-                                    // Takes no DocEntry, so this retries pending notices in
-                                    // general rather than only this row.
-                                    new TordeniaAdvanceShippingNoticeProvider(tempConnection).ImportTordeniaAdvanceShippingNotice();
+                                    // The monitor entry is passed, so only this row's file
+                                    // is reprocessed.
+                                    new TordeniaAdvanceShippingNoticeProvider(tempConnection).ImportTordeniaAdvanceShippingNotice(docEntry);
                                     reprocessingWasInitiated = true;
                                 }
                             }

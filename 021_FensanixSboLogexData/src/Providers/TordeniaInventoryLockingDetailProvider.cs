@@ -209,7 +209,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			TordeniaInternalBusinessObjectHelper.GetBOsByWhereClause(s_log, Connection, typeof(TordeniaInventoryLockingDetail), SboCommands.GetWhereClauseGetInventoryLockingByProduct(itemCode, itemTransactionalInfoKey, luid, qualityStatusCode, locationCode, invLockingLevel, tordeniaWhsCode, Connection.DbCultureInfo), null, updateLock, inventoryLockingDetails);
 			return inventoryLockingDetails;
 		}
-        public CollectionWithDispose<TordeniaInventoryLockingDetail> GetInventoryLockingDetailsByProduct(Collection<string> itemCodes, int? itemTransactionalInfoKey, int? luid, string qualityStatusCode, string locationCode, TordeniaInventoryLockingLevel invLockingLevel, string tordeniaWhsCode, bool updateLock)
+        public CollectionWithDispose<TordeniaInventoryLockingDetail> GetInventoryLockingDetailsByProduct(Collection<string> itemCodes, int? itemTransactionalInfoKey, int? luid, string qualityStatusCode, string locationCode, TordeniaInventoryLockingLevel invLockingLevel, string tordeniaWhsCode, bool updateLock = false)
         {
             Validate.IsNotNullOrEmpty(itemCodes, "ItemCode");
 
@@ -613,7 +613,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 			CollectionWithDispose<TordeniaInventoryLockingDetail> inventoryLockingDetails = new CollectionWithDispose<TordeniaInventoryLockingDetail>();
 
-			TordeniaInternalBusinessObjectHelper.GetBOsByWhereClause(s_log, Connection, typeof(TordeniaInventoryLockingDetail), SboCommands.GetWhereClauseGetInventoryLockingByCustomerOrOrder(cardCode, itemCode, baseType, baseEntry, Connection.DbTool), SqlCommandHelper.EscapeColumnName("InvLockLevel"), updateLock, inventoryLockingDetails);
+			TordeniaInternalBusinessObjectHelper.GetBOsByWhereClause(s_log, Connection, typeof(TordeniaInventoryLockingDetail), SboCommands.GetWhereClauseGetInventoryLockingByCustomerOrOrder(cardCode, itemCode, baseType, baseEntry, null, Connection.DbTool), SqlCommandHelper.EscapeColumnName("InvLockLevel"), updateLock, inventoryLockingDetails);
 			return inventoryLockingDetails;
 		}
 
@@ -842,7 +842,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 				if (salesOrderDocEntry > 0)
 				{
-					baseType = ((int)SBOObjectType.ObjectType_Order).ToString();
+					baseType = ((int)Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.SalesOrder).ToString();
 					baseEntry = salesOrderDocEntry;
 
 					string sqlQueryGetOpenSalesOrderLine = SboCommands.GetQueryGetOpenSalesOrderLine(salesOrderDocEntry, itemCode, cardCodeParameter, Connection.DbTool);
@@ -857,7 +857,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 				if (salesInvoiceDocEntry > 0)
 				{
-					baseType = ((int)SBOObjectType.oInvoices).ToString();
+					baseType = ((int)Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.SalesInvoice).ToString();
 					baseEntry = salesInvoiceDocEntry;
 
 					string sqlQueryGetOpenSalesInvoiceLine = SboCommands.GetQueryGetOpenSalesInvoiceLine(salesInvoiceDocEntry, itemCode, cardCodeParameter, Connection.DbTool);
@@ -916,7 +916,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					if (baseEntry != -1)
 					{
 						string sqlQueryGetOpenSalesDocumentLineWithLockedQuantity = null;
-						if (baseType == ((int)SBOObjectType.ObjectType_Order).ToString())
+						if (baseType == ((int)Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.SalesOrder).ToString())
 						{
 							sqlQueryGetOpenSalesDocumentLineWithLockedQuantity = SboCommands.GetQueryGetOpenSalesOrderLineWithLockedQuantity(baseEntry, itemCode, Connection.DbTool);
 						}

@@ -576,6 +576,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return result;
         }
 
+        public double GetStockQuantity(string itemCode, int? itemTransactionalInfoKey, bool checkSpecificItemTransactionalInfoKey, string batchNumber, DateTime? bestBeforeDate, string locationCode)
+        {
+            return GetStockQuantity(itemCode, itemTransactionalInfoKey, checkSpecificItemTransactionalInfoKey, batchNumber, bestBeforeDate, locationCode, null, null, false, false);
+        }
+
         public double GetStockQuantity(
             string itemCode,
             int? itemTransactionalInfoKey,

@@ -398,7 +398,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					{
 						// The cache is shared and static, so an item may already be present when
 						// its row is read; it is then left as cached.
-						if (!s_cachedItemInfos.ContainsKey(rs["ItemCode"]))
+						if (!s_cachedItemInfos.ContainsKey(rs.GetTypedValue<string>("ItemCode")))
 						{
 							TordeniaItemInfo itemInfo = FillItemInfo(rs, listOfInventoryUomBarcodes, listOfZoneTypes, listOfBatchAttributesForItems, listOfDefaultWarehouseLocations);
 							s_cachedItemInfos.Add(itemInfo.ItemCode, itemInfo);
@@ -470,9 +470,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var barcodeTypeConvertor = new TordeniaBarcodeTypeConvertor();
 
                 itemInfo = new TordeniaItemInfo();
-                itemInfo.Description = rs["ItemName"];
-                itemInfo.CodeBars = rs["CodeBars"];
-                itemInfo.ItemCode = rs["ItemCode"];
+                itemInfo.Description = rs.GetTypedValue<string>("ItemName");
+                itemInfo.CodeBars = rs.GetTypedValue<string>("CodeBars");
+                itemInfo.ItemCode = rs.GetTypedValue<string>("ItemCode");
                 itemInfo.IsLogisticCarrier =(bool)booleanConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LOCA"]);
                 itemInfo.IsLogisticUnit = (bool)booleanConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_LOUN"]);
 				itemInfo.IsReturnableItem = (bool)booleanConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_RETR"]);
@@ -491,8 +491,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 itemInfo.ShelfLifeInDays = rs.GetTypedValue<int>("U_TORDENIA_SLID");
                 itemInfo.ShelfLifeInDaysReception = rs.GetTypedValue<int>("U_TORDENIA_SLDR");
 				itemInfo.ScanBaseComponent = (bool)booleanConvertor.ConvertColumnToBOProperty(rs["U_TORDENIA_SBCP"]);
-				itemInfo.ExpiryDefinitionCodeForProduction = rs["U_TORDENIA_EXDP"];
-                itemInfo.ExpiryDefinitionCodeForReception = rs["U_TORDENIA_EXDR"];
+				itemInfo.ExpiryDefinitionCodeForProduction = rs.GetTypedValue<string>("U_TORDENIA_EXDP");
+                itemInfo.ExpiryDefinitionCodeForReception = rs.GetTypedValue<string>("U_TORDENIA_EXDR");
 				itemInfo.InventoryUom = rs.GetTypedValue<string>("InvntryUom");
 				itemInfo.SalesUom = rs.GetTypedValue<string>("SalUnitMsr");
 				itemInfo.PurchaseUom = rs.GetTypedValue<string>("BuyUnitMsr");
@@ -1312,6 +1312,24 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             return itemVersions;
+        }
+
+        /// <summary>
+        /// The BEAS item version stored on an existing batch of the item; null when the batch does
+        /// not exist or has no version.
+        /// </summary>
+        public string GetExistingBeasItemVersion(string itemCode, string batchNumber)
+        {
+            string query = SboRecordsetHelper.ReplacePreparedStatementParametersToValues(SboCommands.GetQueryGetExistingBeasItemVersion(itemCode, batchNumber, Connection.DbTool));
+            using (var dr = Connection.CreateCommand(query).ExecuteReader())
+            {
+                if (dr.Read())
+                {
+                    return dr[KnownDataSets.StringValueDataSet.Columns.STRING_VALUE.Name] as string;
+                }
+            }
+
+            return null;
         }
 
     }

@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 			// The GTIN check applies only to GS1 barcodes; other barcode types are stored without
 			// format validation.
-			if (bo.BarcodeType == TordeniaBarcodeTypes.GS1Information && !string.IsNullOrEmpty(bo.Barcode))
+			if (bo.BarcodeType == TordeniaBarcodeTypes.GTIN && !string.IsNullOrEmpty(bo.Barcode))
 			{
 				var fensanixErr = GS1DataElementValidator.CheckGTIN(bo.Barcode);
 				if (fensanixErr != null)

@@ -219,7 +219,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The helper-table statement runs only on SQL Server and only when the command builder
             // returned one; other servers use the main query alone.
-            if (Connection.DbTool.DbServerType == DbClient.DbServerType.MSSQL && !string.IsNullOrEmpty(queryToolTableCreator))
+            if (Connection.DbTool.DbServerType == Fensanix.Foundation.Data.DbClient.DbServerType.MSSQL && !string.IsNullOrEmpty(queryToolTableCreator))
             {
                 SboRecordsetHelper.RunQueryNoReturn(s_log, queryToolTableCreator, Connection);
             }

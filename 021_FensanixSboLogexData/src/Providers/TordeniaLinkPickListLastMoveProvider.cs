@@ -29,15 +29,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public ISboRecordset GetBOByPickList(int pickListDocEntry, int? pickListLineNum)
         {
-            var queryStr = SboCommands.GetQueryGetLinkPickListMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, moveLineNum: null, moveDocEntry: null, pickListView: true, dbCultureInfo: this.Connection.DbCultureInfo);
+            var queryStr = SboCommands.GetQueryGetLinkPickListMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, moveLineNum: null, moveDocEntry: null, forceNULLForPickListLineNum: true, cultureDatabase: this.Connection.DbCultureInfo);
             var recordset = this.GetViewProvider().RunQuery(queryStr);
 
             return recordset;
         }
 
-        public TordeniaLinkPickListLastMove GetBODocumentByPickList(int pickListDocEntry, int? pickListLineNum)
+        public TordeniaLinkPickListLastMove GetBODocumentByPickList(int pickListDocEntry, int? pickListLineNum = null)
         {  
-            var queryStr = SboCommands.GetQueryGetLinkPickListMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, moveLineNum: null, moveDocEntry: null, pickListView: true, dbCultureInfo: this.Connection.DbCultureInfo);
+            var queryStr = SboCommands.GetQueryGetLinkPickListMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, moveLineNum: null, moveDocEntry: null, forceNULLForPickListLineNum: true, cultureDatabase: this.Connection.DbCultureInfo);
             using (var recordset = this.GetViewProvider().RunQuery(queryStr))
             {
                 // Zero rows returns null, one row loads the full object by its internal key, and
@@ -185,7 +185,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public void DeleteLink(int pickListDocEntry, int pickListLineNum)
         {
-            string query = SboCommands.GetQueryDeleteLinkPickListLastMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, dbCultureInfo: this.Connection.DbCultureInfo);
+            string query = SboCommands.GetQueryDeleteLinkPickListLastMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, cultureInfo: this.Connection.DbCultureInfo);
             SboRecordsetHelper.RunQueryNoReturn(s_log, query, this.Connection);
         }
 

@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return bo;
         }
 
-        public int NewLogisticUnitID(string sscc, string supplierPalletNumber)
+        public int NewLogisticUnitID(string sscc, string supplierPalletNumber = null)
         {
             var gs1Provider = new TordeniaBarcodeProvider(this.Connection);
 
@@ -92,7 +92,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return luid;
         }
 
-        public int GenerateNewLogisticUnit(String supplierPalletNumber)
+        public int GenerateNewLogisticUnit(String supplierPalletNumber = null)
         {
             string sscc;
             return this.GenerateNewLogisticUnitSSCC(supplierPalletNumber, out sscc);
@@ -143,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// Returns true only when the lookup finds no record. Records on ignoreStorageLocationCode
         /// are passed to the query so they can be left out of the duplicate check.
         /// </summary>
-        public bool CheckValidNewLuid(string sscc, string ignoreStorageLocationCode)
+        public bool CheckValidNewLuid(string sscc, string ignoreStorageLocationCode = null)
         {
             s_log.DebugFormat("Checking if sscc '{0}' is valid", sscc);
 
@@ -281,7 +281,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return this.GetSSCCByLUIDInternal(luid);
         }
 
-        public int? GetLUIDBySupplierPalletNumber(string supplierPalletNumber, string itemCode, string batchNumber, DateTime? bestBeforeDate)
+        public int? GetLUIDBySupplierPalletNumber(string supplierPalletNumber, string itemCode, string batchNumber, DateTime? bestBeforeDate = null)
         {
             s_log.DebugFormat("Getting luid by supplier pallet number '{0}'", supplierPalletNumber);
 
@@ -364,7 +364,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var sdnLineLinkPickLineProvider = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(this.Connection);
                 var commandProvider = new TordeniaCommandProviderInternal(this.Connection);
 
-                string queryGetPickList = SboCommands.GetQueryGetPickListFromLUID(logUnitIdentKey, this.Connection.DbTool);
+                string queryGetPickList = SboCommands.GetQueryGetPickListFromLUID(logUnitIdentKey, null, null, null, null, false, this.Connection.DbTool);
 
                 using (ISboRecordset rs = commandProvider.RunQuery(queryGetPickList))
                 {
@@ -468,7 +468,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <summary>
         /// Gets the LUID by SSCC from the local data. If there is no LUID the new one will be created.
         /// </summary>
-        public int GetCreateLUID(string sscc, string supplierPalletNumber)
+        public int GetCreateLUID(string sscc, string supplierPalletNumber = null)
         {
             return this.GetCreateLUID(sscc, supplierPalletNumber, true);
         }

@@ -26,6 +26,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PutAwayProductionGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.PutAwayReceiveFromWhsGenerator;
 using Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators;
 using Fensanix.Sbo.Logex.Data.Generators.WarehouseAutomationController;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -1551,7 +1552,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			foreach (DocumentRef moveOrderDocRef in moveOrders)
 			{
 				queueProvider.Enqueue(
-					TordeniaNotificationQueueAction.Add, moveOrderDocRef.DocType, moveOrderDocRef.DocEntry.ToString(), TordeniaNotificationQueueSource.TORDENIA, "");
+					TordeniaNotificationQueueAction.Add, moveOrderDocRef.DocType, moveOrderDocRef.DocEntry.ToString(), TordeniaNotificationQueueSource.BusinessObjectProvider, "");
 			}
 		}
 
@@ -1570,7 +1571,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			return GetNewAddedLine(moveOrder);
 		}
 
-		public void AddOrUpdateMoveOrderLineInMemory(TordeniaMoveOrder mo, string itemCode, TordeniaItemInfo itemInfo, string qualityStatusCode, string sourceStorageLocationCode, string destinationStorageLocationCode, double quantity, int? itri, int? sourceLogisticUnitIdentKey, int? destinationLogisticUnitIdentKey, TordeniaMoveOrderStockLevel? moveOrderStockLevel, string uom, string uom2)
+		public void AddOrUpdateMoveOrderLineInMemory(TordeniaMoveOrder mo, string itemCode, TordeniaItemInfo itemInfo, string qualityStatusCode, string sourceStorageLocationCode, string destinationStorageLocationCode, double quantity, int? itri, int? sourceLogisticUnitIdentKey, int? destinationLogisticUnitIdentKey, TordeniaMoveOrderStockLevel? moveOrderStockLevel = null, string uom = null, string uom2 = null)
 		{
 			var line = GetMoveOrderLineForMoveOrder(mo, itemCode, qualityStatusCode, itri, sourceStorageLocationCode, destinationStorageLocationCode, sourceLogisticUnitIdentKey, destinationLogisticUnitIdentKey);
 			line.ItemCode = itemInfo.ItemCode;
@@ -1595,7 +1596,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			line.Uom2 = uom2;
 		}
 
-		public TordeniaMoveOrder CreateMoveOrder(string srcTordeniaWhsCode, string destTordeniaWhsCode, int sequence, string remarks, DateTime dueDate, TordeniaMoveInOneTime? moveLogUnitIn1Time)
+		public TordeniaMoveOrder CreateMoveOrder(string srcTordeniaWhsCode, string destTordeniaWhsCode, int sequence, string remarks, DateTime dueDate, TordeniaMoveInOneTime? moveLogUnitIn1Time = null)
 		{
 			TordeniaMoveOrder moveOrder = GetNewBO();
 			moveOrder.FromTordeniaWhsCode = srcTordeniaWhsCode;

@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					// Only the stock already on this bin counts here, so the quantity being added
 					// plus the stock present must fit within the item's maximum, e.g. 8 on the bin
 					// plus 5 incoming against a max of 12 is refused.
-					decimal stockOnBin =
+					double stockOnBin =
 						invProvider.GetStockQuantity(
 							itemCode,
 							null,

@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             s_log.DebugFormat("Getting all movable locations of fensanix warehouse '{0}'", oseTordeniaWarehouseCode);
 
-            string query = SboCommands.GetQueryGetAllMovableLocationsOfWarehouse(oseTordeniaWarehouseCode: oseTordeniaWarehouseCode, isActive: true, dbCultureInfo: this.Connection.DbCultureInfo);
+            string query = SboCommands.GetQueryGetAllMovableLocationsOfWarehouse(oseTordeniaWarehouseCode: oseTordeniaWarehouseCode, active: true, cultureDatabase: this.Connection.DbCultureInfo);
             
             var movableLocationView = SboRecordsetHelper.RunQuery<TordeniaOseStorageLocationView>(s_log, query, Connection);
             return movableLocationView;

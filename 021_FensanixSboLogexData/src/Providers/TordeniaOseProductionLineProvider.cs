@@ -351,7 +351,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         string restLocationCode = string.IsNullOrEmpty(productionLineBo.RestLocationCode) ? productionLineBo.InputLocationCode : productionLineBo.RestLocationCode;
                         // Stock on the line is tied to the production order as its base document.
                         // The batch is passed as a string, or null when none is given.
-                        inventoryProvider.MoveInventoryToLocation(productionLineCode, restLocationCode, ((int)SboObjectType.ProductionOrders).ToString(), productionOrder, null, currentProductionBatch.HasValue ? currentProductionBatch.Value.ToString() : null);
+                        inventoryProvider.MoveInventoryToLocation(productionLineCode, restLocationCode, ((int)SboObjectType.ProductionOrders).ToString(), productionOrder, null, currentProductionBatch.HasValue ? currentProductionBatch.Value.ToString() : null, null);
                     }
                 }
 
@@ -390,7 +390,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         if (!moveLockedContent)
                         {
-                            using (TordeniaInventoryView inventory = inventoryProvider.GetInventoryForFEFO(pickToLocationCode, null, listOfItemCodes))
+                            using (TordeniaInventoryView inventory = inventoryProvider.GetInventoryForFEFO(pickToLocationCode, null, listOfItemCodes, null, null, null, null, null, false))
                             {
                                 TordeniaMoveProvider tordeniaMoveProvider = new TordeniaMoveProvider(this.Connection);
 

@@ -16,6 +16,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using BusinessObjects;
     using DataObjects;
     using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
+    using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
     /// <summary>
     /// The Provider which handles the data access of the <see cref="TordeniaOseStorageLocationBase"/> BusinessObject.
@@ -451,7 +452,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Storage-system usage has no summary error, only one error per parent, and it is read
             // through the recordset helper, not the view provider.
-            TordeniaDbQuery dbQuery = SboCommands.GetASRSForBin(bo.Code, this.Connection.DbTool);
+            DbQueryBuilder dbQuery = SboCommands.GetASRSForBin(bo.Code, this.Connection.DbTool);
             using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, dbQuery, this.Connection))
             {
                 while (!recordset.EoF)
@@ -526,7 +527,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var provider = new TordeniaOseStorageLocationGeneralProvider(this.Connection);
                 // The general record's own validation errors are merged into this object's errors,
                 // so one call reports both.
-                errors.MergeErrors(provider.IsBOValid(tordeniaOseStorageLocationGeneral));
+                FensanixErrorHelper.MergeErrors(errors, provider.IsBOValid(tordeniaOseStorageLocationGeneral));
             }
 
             return errors;
@@ -903,8 +904,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // blocks the store. The method still returns true in both cases, so
                             // callers must read Status as well as the result.
                             itemQuantityItriKeysBatchNums.Status = (storageLocation.WarnOnAddingDifferentItemOrLot == TordeniaBlockOnDifferentItemOrBatch.Warn)
-                                ? TordeniaStorageLocationCanItemBeStored.WarningSuggested
-                                : TordeniaStorageLocationCanItemBeStored.NotAllowedToStore;
+                                ? TordeniaStorageLocationCanItemBeStored.WarnDifferentItemOrBatch
+                                : TordeniaStorageLocationCanItemBeStored.BlockDifferentItemOrBatch;
                             // One differing row is enough to set the status, so the remaining rows
                             // are not checked.
                             break;

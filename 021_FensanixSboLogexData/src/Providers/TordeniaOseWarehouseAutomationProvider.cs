@@ -525,7 +525,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // The line is added as processed. The caller sets the type, and the message holds
             // either a file name or an error text.
-            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
             intfMonLine.CreateDateTime = DateTime.Now;
             intfMonLine.ProcessType = processType;
             intfMonLine.Message = message;
@@ -754,7 +754,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 listOfFileNames.Add(new KeyValuePair<string, string>(exportedFileName, exportedFileName + ".tmp"));
                                 File.WriteAllBytes(exportedFileName + ".tmp", fileBytes);
                                 
-                                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                                 intfMonLine.CreateDateTime = DateTime.Now;
                                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                                 intfMonLine.Message = exportedFileName;
@@ -770,7 +770,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // A processed line without a message records that the controller had
                             // nothing to export. The monitor itself is then deleted.
                             doExportDocument = false;
-                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         }
@@ -793,7 +793,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // If there is an error then write it to the interface monitor
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = outerExc.Message;
@@ -815,7 +815,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Report the error 
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = exc.Message;
@@ -911,7 +911,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             listOfFileNames.Add(new KeyValuePair<string, string>(exportedFileName, exportedFileName + ".tmp"));
                             File.WriteAllBytes(exportedFileName + ".tmp", fileBytes);
 
-                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                             intfMonLine.Message = exportedFileName;
@@ -925,7 +925,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         else
                         {
                             doExportDocument = false;
-                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         }
@@ -948,7 +948,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // If there is an error then write it to the interface monitor
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = outerExc.Message;
@@ -968,7 +968,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Report the error 
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = exc.Message;
@@ -1410,7 +1410,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                                                                 listOfFileNames.Add(new KeyValuePair<string, string>(exportedFileName, exportedFileName + ".tmp"));
                                                                                                 File.WriteAllBytes(exportedFileName + ".tmp", fileBytes);
 
-                                                                                                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                                                                                                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                                                                                                 intfMonLine.CreateDateTime = DateTime.Now;
                                                                                                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                                                                                                 intfMonLine.Message = exportedFileName;
@@ -1424,7 +1424,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         else
                         {
                             doExportDocument = false;
-                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                            TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         }
@@ -1447,7 +1447,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // If there is an error then write it to the interface monitor
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = outerExc.Message;
@@ -1467,7 +1467,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Report the error 
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
-                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, processedLine: true);
+                TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                 intfMonLine.CreateDateTime = DateTime.Now;
                 intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                 intfMonLine.Message = exc.Message;

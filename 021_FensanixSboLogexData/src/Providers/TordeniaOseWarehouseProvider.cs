@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             s_log.DebugFormat("Getting all ose warehouses");
 
             TordeniaCommandProviderInternal srp = new TordeniaCommandProviderInternal(this.Connection);
-            string query = SboCommands.GetQueryGetAllOseWarehouses(localizationSuffix: this.Connection.DbCultureInfo);
+            string query = SboCommands.GetQueryGetAllOseWarehouses(null, null, false, this.Connection.DbCultureInfo);
             
             return srp.RunQuery<TordeniaGetAllOseWarehousesView>(query);
         }
@@ -84,7 +84,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 TordeniaUserProvider userProvider = new TordeniaUserProvider();
                 // Limits the result to the SBO warehouses visible to the current SBO user.
-                sboWarehouseCodesSortedByWhsCode = userProvider.GetVisibleSboWarehouses(SboHelper.SboUsername, null, this.Connection);
+                sboWarehouseCodesSortedByWhsCode = TordeniaUserProviderCommon.GetVisibleSboWarehouses(SboHelper.SboUsername, null, this.Connection);
             }
             TordeniaCommandProviderInternal srp = new TordeniaCommandProviderInternal(this.Connection);
             // The first argument is false here, while GetAllOseWarehouses uses the query builder's
@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The SBO warehouse must exist in the ERP. Zero rows adds an error, and validation
             // goes on so that all errors are gathered.
-            string sboWhsCheck = SboCommands.GetSboWarehouses(bo.SboWarehouseCode, localizationSuffix: this.Connection.DbCultureInfo);
+            string sboWhsCheck = SboCommands.GetSboWarehouses(bo.SboWarehouseCode, this.Connection.DbCultureInfo);
             using (var rsWhs = SboRecordsetHelper.RunQuery(s_log, sboWhsCheck, this.Connection))
             {
                 if (rsWhs.RecordCount == 0)
@@ -363,7 +363,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // too, and existing entries are never overwritten.
             if (!s_listOfSboWhsByTordeniaWhs.ContainsKey(tordeniaWarehouseCode) || !getCachedData)
             {
-                string query = SboCommands.GetQueryGetSboWarehouseForTordeniaWarehouse(tordeniaWarehouseCode, localizationSuffix: this.Connection.DbCultureInfo);
+                string query = SboCommands.GetQueryGetSboWarehouseForTordeniaWarehouse(tordeniaWarehouseCode, this.Connection.DbCultureInfo);
                 using (var rs = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
                 {
                     switch (rs.RecordCount)
@@ -409,7 +409,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </returns>
         public Boolean ContainsLocationForWarehouse(String locationCode)
         {
-            string query = SboCommands.GetQueryGetWarehousesForLocation(locationCode, localizationSuffix: this.Connection.DbCultureInfo);
+            string query = SboCommands.GetQueryGetWarehousesForLocation(locationCode, this.Connection.DbCultureInfo);
             using (var rs = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
             {
                 // True when the query returns at least one row, so the location holds a location

@@ -111,7 +111,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
       public TordeniaDictionary<string, TordeniaParameterValue> GetParametersPackingController()
       {
-         return new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("PCTRL");
+         return new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("PCTRL", true, true);
       }
    }
 }

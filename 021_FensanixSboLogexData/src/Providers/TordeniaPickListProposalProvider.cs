@@ -85,7 +85,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 trans.Complete();
             }
 
-            // The second transaction uses a CHROMECO database connection to build proposals for
+            // The second transaction uses a direct database connection to build proposals for
             // the production orders and for each transfer request created above.
             using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
             {
@@ -94,11 +94,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     TordeniaDbConnectionMgr connMgr = new TordeniaDbConnectionMgr();
                     connMgr.SetConnectionSource(Connection.ConnectionStringObject);
-                    nConn = connMgr.GetOpenDbConnection(TordeniaDbConnectionType.CHROMECO, null, null);
+                    nConn = connMgr.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null);
                 }
                 else
                 {
-                    nConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.CHROMECO, null, null);
+                    nConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct, null, null);
                 }
 
                 TordeniaPickListProposalProviderBase plProp = new TordeniaPickListProposalProviderBase(nConn);

@@ -27,7 +27,7 @@ using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
-using Fensanix.Foundation.Data.Sbo.Utilities;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -64,11 +64,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // A null BaseType is allowed. Otherwise only the listed sales types and goods receipt
             // are accepted.
-            if (line.BaseType != null && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, line.BaseType) &&
-		        !Utilities.SboHelper.IsSameObjectType(SboObjectType.OIGN, line.BaseType))
+            if (line.BaseType != null && !SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) &&
+                !SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
+                !SboHelper.IsSameObjectType("23", line.BaseType) &&
+		        !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, line.BaseType))
             {
                 errors.Add(FensanixErrors.NotSupportedBaseTypeForPickListProposalLine(s_log, line.DocEntry, line.LineNum, line.BaseType));
             }
@@ -95,10 +94,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             else
             {
                 // A sales proposal is checked for an active partner even when CardCode is empty.
-                if (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_S)) // only needed when the customer is filled in, or when its a sales picklist proposal
+                if (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.Sales)) // only needed when the customer is filled in, or when its a sales picklist proposal
                 {
-                    var partnerProvider = new TordeniaBusinessPartnerProvider();
-                    if (!partnerProvider.IsBusinessPartnerCurrentlyActive(bo.CardCode, this.Connection))
+                    var partnerProvider = new TordeniaBusinessPartnerProvider(this.Connection);
+                    if (!partnerProvider.IsBusinessPartnerCurrentlyActive(bo.CardCode))
                     {
                         errors.Add(FensanixErrors.CannotCreateUpdatePickListProposalForFrozenBusinessPartner(s_log, bo.CardCode, bo.CardName));
                     }
@@ -106,7 +105,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 // Move and transfer proposals (types O and I) need both a target location and a
                 // target warehouse.
-                if (bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_O || bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_I)
+                if (bo.PickObjType == TordeniaPickObjectType.WhsTransferProd || bo.PickObjType == TordeniaPickObjectType.WhsTransfer)
                 {
                     if (String.IsNullOrEmpty(bo.MoveToLocationCode) || String.IsNullOrEmpty(bo.MoveToWarehouse))
                     {
@@ -149,10 +148,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // line-locked.
             if (picklistProposal != null && picklistProposalLine?.BaseType != null)
             {
-                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, picklistProposalLine.BaseType))
+                if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
+                    SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
+                    SboHelper.IsSameObjectType("23", picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProvider(this.Connection);
                     lineLockProvider.LockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine);
@@ -165,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // LineNum are available for the lock owner. Zero quantities and lines with locking
             // level NONE reserve nothing.
             if (picklistProposal != null && picklistProposalLine != null && picklistProposalLine.Quantity > 0
-                && picklistProposalLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.NONE)
+                && picklistProposalLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
             {
                 AddInventoryLocking(picklistProposal, picklistProposalLine, "RESERVED");
             }
@@ -308,7 +306,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     tempLocking.LogisticUnitIdentKey = line.LogisticUnitIdentKey;
                     tempLocking.Quantity = line.QuantityForTempLock.Value;
                     tempLocking.QualityStatusCode = line.QualityStatusCode;
-                    tempLocking.InventoryLockingLevel = TordeniaInventoryLockingLevel.FIXED;
+                    tempLocking.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemDetail;
                     tempLocking.InventoryLockStatusCode = inventoryLockStatusCode;
                     tempLocking.QuantityUom2 = line.QuantityUom2;
                     tempLocking.Uom2 = line.Uom2;
@@ -325,13 +323,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             if (picklistProposalLine?.BaseType != null)
             {
-                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, picklistProposalLine.BaseType))
+                if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
+                    SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
+                    SboHelper.IsSameObjectType("23", picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProvider(this.Connection);
-                    lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine);
+                    lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine, null);
                 }
             }
 
@@ -351,7 +348,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 TordeniaInventoryLockingDetailProvider lockProvider = new TordeniaInventoryLockingDetailProvider(this.Connection);
                 foreach (TordeniaInventoryLockingDetail invLockDetail in
-                    lockProvider.GetInventoryLockingDetailsByBase(Utilities.SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal)), line.DocEntry.Value, line.LineNum, true))
+                    lockProvider.GetInventoryLockingDetailsByBase(SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal)), line.DocEntry.Value, line.LineNum, true))
                 {
                     lockProvider.DeleteBO(invLockDetail);
                 }
@@ -382,7 +379,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 // Serial-number links need the DocEntry assigned by the add, so they are written
                 // after it inside the same transaction.
-                base.RunTransactionNotification(bo, SboTransactionType.Added);
+                base.RunTransactionNotification(bo, SboTransactionType.Add);
 
                 var serialNumberLinkProvider = new TordeniaSerialNumberLinkToDocumentProvider(this.Connection);
                 foreach (var line in bo.Lines)
@@ -395,7 +392,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             {
                                 link.BaseEntry = bo.DocEntry.Value;
                                 link.BaseLine = line.LineNum;
-                                link.BaseType = Utilities.SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal));
+                                link.BaseType = SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal));
                                 link.SerialKey = serialNumber.SerialKey;
 
                                 serialNumberLinkProvider.AddBO(link);
@@ -416,7 +413,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 SetStockStatuses(bo);
                 base.UpdateBO(bo, onlyUpdateHeader, baseDocumentIsClosing);
-                base.RunTransactionNotification(bo, SboTransactionType.Updated);
+                base.RunTransactionNotification(bo, SboTransactionType.Update);
 
                 ts.Complete();
             }
@@ -430,7 +427,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // removed.
                 this.CleanupLockings(bo);
                 base.DeleteBO(bo);
-                base.RunTransactionNotification(bo, SboTransactionType.Deleted);
+                base.RunTransactionNotification(bo, SboTransactionType.Delete);
 
                 ts.Complete();
             }
@@ -438,14 +435,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         public override void CloseDocument(TordeniaPickListProposal document)
         {
-            // Order matters: lockings are restored first, then a linked transfer request may be
-            // closed, then the document itself is closed.
+            // Lockings are restored first, then the document itself is closed. The linked
+            // transfer request is closed by TordeniaPickListProposalProvider.
             this.CleanupLockings(document);
-            this.CloseWhsTransferRequest(document);
             base.CloseDocument(document);
         }
 
-        private void CleanupLockings(TordeniaPickListProposal document)
+        protected void CleanupLockings(TordeniaPickListProposal document)
         {
             var provider = new TordeniaTempInventoryLockingProvider(this.Connection);
             String query = SboCommands.GetQueryGetTheOpenedPicklistInPicklistProposal(document.DocEntry.Value, this.Connection.DbCultureInfo);
@@ -459,53 +455,25 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             provider.ResetTempLockingToLocking(document, !openPickListsFound);
         }
 
-        private void CloseWhsTransferRequest(TordeniaPickListProposal document)
-        {
-            if (document.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_I)
-            {
-                // Only the first line is inspected; a transfer proposal is taken to come from a
-                // single transfer request. The request is closed only on an SBO connection, and
-                // only when no other proposal still links to it.
-                if (document.Lines[0].BaseEntry != null && document.Lines[0].BaseType == "1250000001" 
-                    && (this.Connection is SboConnection))
-                {
-                    string query = Fensanix.Sbo.Logex.Data.SboCommands.GetAllPicklistProposalsLinkedToWhsTransfer(document.Lines[0].BaseEntry, document.Lines[0].DocEntry);
-                    using (var results = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
-                    {
-                        if (results.RecordCount == 0)
-                        {
-                            int whsTransferDocEntry = document.Lines[0].BaseEntry.Value;
-                            TordeniaStockTransferRequestProvider whsTransferProvider = new TordeniaStockTransferRequestProvider((TordeniaDbConnection)this.SboConnection);
-                            using (var whsTransfer = whsTransferProvider.GetBO(whsTransferDocEntry))
-                            {
-                                whsTransferProvider.CloseBO(whsTransfer);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
         protected override void CloseLine(TordeniaPickListProposalLine line)
         {
             base.CloseLine(line);
 
             // Unlike the other checks, this one runs even when BaseType is null; it depends on
             // IsSameObjectType returning false for null.
-            if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, line.BaseType))
+            if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) ||
+                    SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) ||
+                    SboHelper.IsSameObjectType("23", line.BaseType))
             {
                 TordeniaDocumentLineLockProvider lineLockProvider =
                     new TordeniaDocumentLineLockProvider(this.Connection);
-                lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line);
+                lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line, null);
             }
 
             TordeniaInventoryLockingDetailProvider provider = new TordeniaInventoryLockingDetailProvider(this.Connection);
 
             foreach (TordeniaInventoryLockingDetail lockingDetail in provider.GetInventoryLockingDetailsByBase(
-                Utilities.SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal)), line.DocEntry.Value,
+                SboAttributeHelper.GetObjectType(typeof(TordeniaPickListProposal)), line.DocEntry.Value,
                 line.LineNum, true))
             {
                 provider.DeleteBO(lockingDetail);
@@ -625,7 +593,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return SboRecordsetHelper.RunQuery(s_log, query, Connection);
         }
 
-        public ISboRecordset GetOpenPickListProposalsOfRouteLine(int routeDocEntry, int? routeLineNum)
+        public ISboRecordset GetOpenPickListProposalsOfRouteLine(int routeDocEntry, int? routeLineNum = null)
         {
             string query = SboCommands.GetQueryGetOpenPickListProposalsOfRouteLine(routeDocEntry, routeLineNum, this.Connection.DbCultureInfo);
             return SboRecordsetHelper.RunQuery(s_log, query, Connection);
@@ -723,7 +691,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         public Collection<int> GeneratePickListProposalsForSalesOrders(Collection<DocumentRef> salesOrderDocEntries, string warehouse,
-            ProgressChangedEventHandler progress, IDictionary<string, TordeniaParameterValue> overruleParameters, String loadingDock)
+            ProgressChangedEventHandler progress = null, IDictionary<string, TordeniaParameterValue> overruleParameters = null, String loadingDock = null)
         {
             Collection<DocumentRef> _;
             return this.GeneratePickListProposalsForSalesOrders(salesOrderDocEntries, warehouse, loadingDock, progress, overruleParameters, out _);
@@ -754,7 +722,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // Overrides are applied to a deep copy, so the parameter dictionary the
                     // provider returned is left unchanged.
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -782,8 +750,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return results;
         }
 
-        public Collection<int> GeneratePickListProposalsForWarehouseTransferRequests(Collection<DocumentRef> whsTransferRequests, string warehouse, String loadingDock,
-            ProgressChangedEventHandler progress, IDictionary<string, TordeniaParameterValue> overruleParameters)
+        public Collection<int> GeneratePickListProposalsForWarehouseTransferRequests(Collection<DocumentRef> whsTransferRequests, string warehouse, String loadingDock = null,
+            ProgressChangedEventHandler progress = null, IDictionary<string, TordeniaParameterValue> overruleParameters = null)
         {
             return this.GeneratePickListProposalsForWarehouseTransferRequests(whsTransferRequests, null, warehouse, loadingDock, progress, overruleParameters);
         }
@@ -800,7 +768,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -820,7 +788,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         public Collection<int> GeneratePickListProposalsForProduction(Collection<DocumentRef> productionOrders, string warehouse, String productionLine,
-          ProgressChangedEventHandler progress, IDictionary<string, TordeniaParameterValue> overruleParameters)
+          ProgressChangedEventHandler progress = null, IDictionary<string, TordeniaParameterValue> overruleParameters = null)
         {
             Collection<int> results = null;
 
@@ -831,7 +799,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -851,7 +819,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         public Collection<int> GenerateInventoryTransferRequestForProductionOrders(Collection<DocumentRef> productionOrders, string warehouse, String productionLine,
-          ProgressChangedEventHandler progress, IDictionary<string, TordeniaParameterValue> overruleParameters)
+          ProgressChangedEventHandler progress = null, IDictionary<string, TordeniaParameterValue> overruleParameters = null)
         {
             Collection<int> results = new Collection<int>();
 
@@ -862,7 +830,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -887,7 +855,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return provider.GetParameterValuesAsDictionary("PLPGEN", true, true, true, true);
         }
 
-        private IPickListProposalGenerator GetPickListProposalGenerator()
+        protected IPickListProposalGenerator GetPickListProposalGenerator()
         {
             // Double-checked lock around the static type cache. It locks the instance, so two
             // providers may both resolve the type, which only repeats the lookup. If the type is
@@ -996,7 +964,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         //Unlock the line
 
-                        documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line);
+                        documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line, null);
 
                         //Unlock all the Temporary locks of the line
                         var tempInventoryLocks = tempInventoryLockingProvider.GetTempInventoryLockingByLockedBy(pickListProposal.ObjType, pickListProposal.DocEntry.Value, line.LineNum);
@@ -1031,7 +999,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     var openQuantities = new TordeniaDictionary<String, Double>();
                     // Open quantities of the base lines are read only for sales proposals. The key
                     // has the form "objType|docEntry|lineNum".
-                    if (pickListProposal.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_S)
+                    if (pickListProposal.PickObjType == TordeniaPickObjectType.Sales)
                     {
                         string query = SboCommands.GetQueryGetOpenQuantityBySalesDocLines(linesToBeRemoved, this.Connection.DbTool);
                         using (var results = new TordeniaCommandProviderInternal(this.Connection).RunQuery(query))
@@ -1075,19 +1043,19 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         double availableQuantity = 0;
 
-                        if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.NONE && lineInfo.IsInventoryItem)
+                        if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking && lineInfo.IsInventoryItem)
                         {
                             GetFreeStockParams searchParam = new GetFreeStockParams
                             {
                                 ItemTransactionalInfoKey =
                                     line.ItemTransactionalInfoKey,
-                                GroupingLevel = InventoryGroupingLevel.TransactionalAttribute,
+                                GroupingLevel = InventoryGroupingLevel.BatchNumberBestBeforeDate,
                                 ItemCode = line.ItemCode,
                                 CardCode = pickListProposal.CardCode,
                                 DateToGetExpiredStock = pickListProposal.DueDate,
                                 QualityStatusCodes = new Collection<string> { line.QualityStatusCode },
                                 AddShelfLifeToDateToGetExpiredStock = true,
-                                OrderBy = FreeStockOrderBy.POSITION,
+                                OrderBy = FreeStockOrderBy.FEFO_PickLocation,
                                 IgnoreDocEntry = line.BaseEntry,
                                 IgnoreDocLine = line.BaseLine,
                                 IgnoreDocType = line.BaseType,
@@ -1098,7 +1066,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             if (line.LogisticUnitIdentKey != null)
                             {
                                 searchParam.LogisticUnitIdentificationKey = line.LogisticUnitIdentKey;
-                                searchParam.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentification;
+                                searchParam.GroupingLevel = InventoryGroupingLevel.LUID;
                             }
 
                             using (var results = inventoryProvider.GetFreeStock<TordeniaGetFreeStockBatchNumberBestBeforeDateView>(searchParam))
@@ -1124,7 +1092,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         // Lines without locking, and non-inventory items, skip the stock check by
                         // treating the requested quantity as available.
-                        if (line.InventoryLockingLevel == TordeniaInventoryLockingLevel.NONE ||
+                        if (line.InventoryLockingLevel == TordeniaInventoryLockingLevel.ItemNoLocking ||
                             !lineInfo.IsInventoryItem)
                         {
                             // lineInfoInPicklistProposalLineInfo is not null here, because only
@@ -1383,10 +1351,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         // Lines without a sales-type base have no document line
                                         // lock to adjust.
                                         if (picklistProposalLine.BaseType == null ||
-                                            (!Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT,
+                                            (!SboHelper.IsSameObjectType(SboObjectType.SalesOrder,
+                                            picklistProposalLine.BaseType) && !SboHelper.IsSameObjectType(SboObjectType.SalesInvoice,
+                                            picklistProposalLine.BaseType) && !SboHelper.IsSameObjectType("23",
                                             picklistProposalLine.BaseType)))
                                         {
                                             break;
@@ -1478,10 +1445,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 return TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(
                         TordeniaParameterValueProvider.GetParameterValue<string>(generatorParameters, "PBD-ORDB", "DocDueDate"),
-                        BaseDocumentOrderBy.DOCDATE);
+                        BaseDocumentOrderBy.DocDueDate);
             }
 
-            return BaseDocumentOrderBy.DOCDATE;
+            return BaseDocumentOrderBy.DocDueDate;
         }
 
         /// <summary>
@@ -1564,10 +1531,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             List<TordeniaPickListProposal> results = new List<TordeniaPickListProposal>();
             
             string whereClause = string.Format("{0} IN ({1})", 
-                SqlCommandHelper.EscapeTableColumnName(SboAttributeHelper.GetTable(typeof(TordeniaPickListProposal)), "DocEntry"),
+                SqlCommandHelper.EscapeTableColumnName(SboAttributeHelper.GetTableName(typeof(TordeniaPickListProposal)), "DocEntry"),
                 SqlCommandHelper.FormatAndEscapeColumnValue(proposalsDocEntry, this.Connection.DbCultureInfo));
 
-            base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, results);
+            base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, results, true);
 
             return results;
         }
@@ -1621,13 +1588,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             if (controller != null && parameters != null)
             {
-                // Any option other than Main or WarehouseTransferRequests is treated as
-                // PicklistProposals.
-                if( options != PicklistProposalManagerOptions.Main && options != PicklistProposalManagerOptions.WarehouseTransferRequests )
-                {
-                    options = PicklistProposalManagerOptions.PicklistProposals;
-                }
-
                 var orderByClause = controller.GetOrderBy(parameters, options);
                 var view = controller.GetViewName(parameters, options);
 

@@ -74,17 +74,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		{
 			TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(Connection);
 
-			foreach (int pickListDocEntry in listOfItemsToMove.Select(info => info.PickListInfo.DocEntry).Distinct().ToList())
+			foreach (int pickListDocEntry in listOfItemsToMove.Select(info => info.BaseEntry.Value).Distinct().ToList())
 			{
 				using (TordeniaPickList picklist = GetBO(pickListDocEntry))
 				{
 					if (picklist != null)
 					{
-						foreach (MoveItemInfo moveInfo in listOfItemsToMove.Where(info => info.PickListInfo.DocEntry == pickListDocEntry))
+						foreach (MoveItemInfo moveInfo in listOfItemsToMove.Where(info => info.BaseEntry == pickListDocEntry))
 						{
 							TordeniaPickListLine picklistLine = picklist.Lines.FirstOrDefault(
-								line => line.LineNum == moveInfo.PickListInfo.LineNum
-								        && (moveInfo.PickListInfo.ItemType == ItemType.Serialized ? moveInfo.ListOfSerialNumbers.Contains(line.SerialNumber) : moveInfo.PickListInfo.LogisticUnitIdentKey == null || line.LogisticUnitIdentKey == moveInfo.PickListInfo.LogisticUnitIdentKey));
+								line => line.LineNum == moveInfo.BaseLine
+								        && (moveInfo.ListOfSerialNumbers != null && moveInfo.ListOfSerialNumbers.Count > 0 ? line.ListOfSerialNumbers != null && line.ListOfSerialNumbers.Any(serial => moveInfo.ListOfSerialNumbers.Contains(serial.SerialNumber)) : moveInfo.SourceLogisticUnitIdentKey == null || line.LogisticUnitIdentKey == moveInfo.SourceLogisticUnitIdentKey));
 
 							if (picklistLine != null)
 							{
@@ -422,6 +422,59 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			Validate.IsNotNull(storageLocationCode, "StorageLocationCode");
 
 			return AddPickListLineBasedOnExisting(pickList, existingLine, logUnitIdentKey, storageLocationCode, quantity, sequence, TordeniaPickListStatus.Ready, uom, quantityPerUom, itemInfo, quantityUom2, itemTransactionalInfoKey);
+		}
+
+		/// <summary>
+		/// Turns the existing not-ready line itself into the first ready line for the given stock,
+		/// instead of adding a new one. sourceLine is the copy of the line that carries the
+		/// remaining original quantity for the lines split off after it. Returns null when the
+		/// quantity is zero or less.
+		/// </summary>
+		public TordeniaPickListLine UpdateExistingPickListLineReady(TordeniaPickList pickList, TordeniaPickListLine existingLine, TordeniaPickListLine sourceLine, int? logUnitIdentKey, string storageLocationCode, double quantity, int sequence, TordeniaItemInfo itemInfo, double? quantityUom2)
+		{
+			Validate.IsNotNull(storageLocationCode, "StorageLocationCode");
+
+			if (SboQuantity.IsZeroOrLess(quantity * sourceLine.QuantityPerUom, itemInfo.UomDecimals))
+			{
+				return null;
+			}
+
+			using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+			{
+				if (itemInfo.IsCatchWeightItem)
+				{
+					if ((quantityUom2 != null) && (quantity == 1))
+					{
+						existingLine.QuantityUom2 = quantityUom2;
+					}
+					else if (sourceLine.Quantity != quantity)
+					{
+						existingLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(quantity * sourceLine.QuantityPerUom, itemInfo);
+					}
+				}
+
+				var orgQty = Math.Min(sourceLine.OriginalQuantity, quantity);
+				existingLine.OriginalQuantity = orgQty;
+				sourceLine.OriginalQuantity -= orgQty;
+
+				// The line is still unconsumed, so it stays fully open, as a newly added line does.
+				existingLine.Quantity = quantity;
+				existingLine.OpenQuantity = quantity;
+				existingLine.OpenQuantityUom2 = existingLine.QuantityUom2;
+				existingLine.LogisticUnitIdentKey = logUnitIdentKey;
+				existingLine.StorageLocationCode = storageLocationCode;
+				existingLine.Sequence = sequence;
+				existingLine.PickListLineStatus = TordeniaPickListStatus.Ready;
+				if (existingLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
+				{
+					existingLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemDetail;
+				}
+
+				UpdatePickListLine(pickList, existingLine);
+				scope.Complete();
+			}
+
+			return existingLine;
 		}
 
 		public TordeniaPickListLine AddPickListLineBasedOnExisting(TordeniaPickList pickList, TordeniaPickListLine existingLine, int? logUnitIdentKey, string storageLocationCode, double quantity, int sequence, TordeniaPickListStatus status, string uom, double quantityPerUom, TordeniaItemInfo itemInfo, double? quantityUom2)

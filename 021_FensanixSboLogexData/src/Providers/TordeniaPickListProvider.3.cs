@@ -124,14 +124,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							if (itemInfo.HasSerialNumber || itemInfo.HasSAPSerialNumber)
 							{
 								TordeniaSerialNumberLinkToDocumentProvider prov = new TordeniaSerialNumberLinkToDocumentProvider(Connection);
-								var serialLines = prov.GetLinkedDocumentSerialNumberObject(SboReference.ReferenceDoctypePickList, existingLine.DocEntry.Value,
+								var serialLines = prov.GetLinkedDocumentSerialNumberObject(BoName, existingLine.DocEntry.Value,
 									existingLine.LineNum.Value, existingLine.QuantityPicked > 0 ? new Collection<TordeniaSerialNumberLinkStatus>() { TordeniaSerialNumberLinkStatus.NotProcessed } : null);
 								// Serial links are counted in base units, one per link, so at most
 								// quantity times quantity per unit of measure links move. Example:
 								// 2 boxes of 6 move up to 12 links. Extra links stay on the
 								// existing line.
 								var remainingQuantity = existingLine.QuantityPerUom * quantity;
-								var iterator = serialLines.SboGetEnumerator();
+								var iterator = serialLines.GetEnumerator();
 								while (iterator.MoveNext())
 								{
 									var current = iterator.Current;
@@ -150,9 +150,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							if (itemInfo.HasSerialNumber || itemInfo.HasSAPSerialNumber)
 							{
 								TordeniaSerialNumberLinkToDocumentProvider prov = new TordeniaSerialNumberLinkToDocumentProvider(Connection);
-								var serialLines = prov.GetLinkedDocumentSerialNumberObject(SboReference.ReferenceDoctypePickList, existingLine.DocEntry.Value,
+								var serialLines = prov.GetLinkedDocumentSerialNumberObject(BoName, existingLine.DocEntry.Value,
 									existingLine.LineNum.Value, new Collection<TordeniaSerialNumberLinkStatus> { TordeniaSerialNumberLinkStatus.NotProcessed });
-								var iterator = serialLines.SboGetEnumerator();
+								var iterator = serialLines.GetEnumerator();
 								while (iterator.MoveNext())
 								{
 									var current = iterator.Current;
@@ -172,9 +172,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 								TordeniaSerialNumberLinkStatus.NotProcessed,
 								TordeniaSerialNumberLinkStatus.Picked
 							};
-								var serialLines = prov.GetLinkedDocumentSerialNumberObject(SboReference.ReferenceDoctypePickList, existingLine.DocEntry.Value,
+								var serialLines = prov.GetLinkedDocumentSerialNumberObject(BoName, existingLine.DocEntry.Value,
 									existingLine.LineNum.Value, collection);
-								var iterator = serialLines.SboGetEnumerator();
+								var iterator = serialLines.GetEnumerator();
 								while (iterator.MoveNext())
 								{
 									var current = iterator.Current;
@@ -354,7 +354,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				TordeniaInventoryLockingDetailProvider invProv = new TordeniaInventoryLockingDetailProvider(Connection);
 				var lines = invProv.GetInventoryLockingDetailsByBase(SboAttributeHelper.GetObjectType(typeof(TordeniaPickList)), line.DocEntry.Value, line.LineNum, true);
 				
-				var iterator = lines.SboGetEnumerator();
+				var iterator = lines.GetEnumerator();
 				while (iterator.MoveNext())
 				{
 					var current = iterator.Current;
@@ -369,7 +369,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		/// Must be called inside an open connection transaction, otherwise it throws. The route is
 		/// set on the pick list header and on the proposal lines together.
 		/// </summary>
-		public void UpdateRouteLine(Int32 docEntry, Int32? routeDocEntry, Int32? routeLineNum, String locationCode)
+		public void UpdateRouteLine(Int32 docEntry, Int32? routeDocEntry, Int32? routeLineNum, String locationCode = null)
 		{
 			if (!Connection.InTransaction)
 			{

@@ -241,7 +241,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         pickObjectLine.PickListLineStatus = TordeniaPickListStatus.NotReady;
                                         pickObjectLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
 
-                                        AddInventoryLocking(pickListBO, pickObjectLine);
+                                        AddInventoryLocking(pickListBO, pickObjectLine, "RESERVED");
                                     }
                                 }
 
@@ -367,7 +367,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         pickListLine.QualityStatusCode = moveLine.SourceQualityStatusCode;
                         pickListLine.LogisticUnitIdentKey = moveLine.SourceLogisticUnitIdentKey;
                         pickListLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemDetail;
-                        AddInventoryLocking(pickListBO, pickListLine);
+                        AddInventoryLocking(pickListBO, pickListLine, "RESERVED");
                     }
                 }
 

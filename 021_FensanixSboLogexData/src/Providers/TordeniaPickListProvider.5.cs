@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             plLine.PickListLineStatus = TordeniaPickListStatus.Packed;
 
                             // update all proposal related tables
-                            UpdateLinkedTablesAfterUndoPicking(plLine, FormattingHelper.RoundSAPDecimal(openQty - plLine.QuantityPacked), packInfo.QuantityUom2, itemInfoCache[plLine.ItemCode]);
+                            UpdateLinkedTablesAfterUndoPicking(plLine, FormattingHelper.RoundSAPDecimal(openQty - plLine.QuantityPacked, plLine.QuantityPerUom != 1 ? 6 : itemInfoCache[plLine.ItemCode].UomDecimals), packInfo.QuantityUom2, itemInfoCache[plLine.ItemCode]);
 
                             // create a new picklistline for the skipped quantity
                             var newPlLine = AddPickListLineBasedOnExisting(plBO, plLine, plLine.LogisticUnitIdentKey, null, openQty - plLine.QuantityPacked, plLine.Sequence, TordeniaPickListStatus.NotReady, plLine.Uom, plLine.QuantityPerUom, itemProvider.GetCachedItemInfo(plLine.ItemCode), packInfo.QuantityUom2);
@@ -300,7 +300,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                 inventoryItemInfo.ItemCode = plLine.ItemCode;
                                                 inventoryItemInfo.ItemTransactionalInfoKey = plLine.ItemTransactionalInfoKey;
 
-                                                Collection<InventoryItemInfo> freeStock = GetListOfAllowedStock(plBO.DocEntry.Value, inventoryItemInfo, null, itemInfo, 1);
+                                                Collection<InventoryItemInfo> freeStock = GetListOfAllowedStock(plBO.DocEntry.Value, inventoryItemInfo, null, itemInfo, 1, (plBO.PickObjType == TordeniaPickObjectType.Production));
                                                 double availableQuantity = 0;
                                                 foreach (InventoryItemInfo invInfo in freeStock)
                                                 {
@@ -496,7 +496,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         if (!recDestinationLoc.EoF)
                         {
-                            waveLocation = recDestinationLoc.GetTypedValue<string>(PackagingDataContext.DestStorLocCode.ToString());
+                            waveLocation = recDestinationLoc.GetTypedValue<string>("DestStorLocCode");
                         }
                     }
                 }
@@ -548,7 +548,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 while (!remarksCursor.EoF)
                 {
-                    string remark = remarksCursor.GetTypedValue<string>(PackagingDataContext.PickPackRemarks.ToString());
+                    string remark = remarksCursor.GetTypedValue<string>("PickPackRemarks");
 
                     if (!string.IsNullOrEmpty(remark))
                     {

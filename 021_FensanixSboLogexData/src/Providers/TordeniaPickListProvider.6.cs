@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public bool IsWavePacked(int waveKey)
         {
             bool isPacked;
-            string cmd = SboCommands.GetPickListsNotPackedForWave(waveKey, Connection.DbCultureInfo);
+            var cmd = SboCommands.GetPickListsNotPackedForWave(waveKey, Connection.DbTool);
 
             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, cmd, Connection))
             {

@@ -195,7 +195,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // Each try opens a new write connection, so a failed try does not reuse a
                     // broken connection.
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Write))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         connection.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection connInDelegate, object[] parameters)
                         {
@@ -549,7 +549,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
         }
 
-        public List<TordeniaPickListDeliveryData> GetDeliveryData(int docEntry, bool fillValueObject)
+        public List<TordeniaPickListDeliveryData> GetDeliveryData(int docEntry, bool fillValueObject = true)
         {
             List<TordeniaPickListDeliveryData> result = new List<TordeniaPickListDeliveryData>();
 

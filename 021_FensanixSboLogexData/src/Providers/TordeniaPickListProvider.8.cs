@@ -366,7 +366,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       {
         // On MySql this procedure must be run first in the same transaction before the grouped
         // open pick list query can return its data.
-        if (this.Connection.DbTool.DbServerType == DbServerType.MySql)
+        if (this.Connection.DbTool.DbServerType.ToString() == "MySql")
         {
           var dbQueryBuiler = Connection.DbTool.GetQueryBuilder();
           Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunQueryNoReturn(s_log, $"CALL {dbQueryBuiler.AsIdentifier("TORDENIA_SP_GetGroupedInfoOpenPickLists")}(', ')", Connection);
@@ -546,7 +546,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     {
       using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
       {
-        var query = SboCommands.GetQueryGetPickListLineNotLinkedToTordeniaSalesShipping(pickListDocEntry, Connection.DbCultureInfo);
+        var query = SboCommands.GetQueryGetPickListLineNotLinkedToTordeniaSalesShipping(pickListDocEntry, Connection.DbTool);
 
         using (var recordRetVal = SboRecordsetHelper.RunQuery(s_log, query, base.Connection))
         {

@@ -71,7 +71,7 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
                     // CreateDirectory does nothing if the folder already exists.
                     Directory.CreateDirectory(outputPath);
 
-                    if (!GetTordeniaStockInterface(connInDelegate).ExportPickList(
+                    if (!GetTordeniaPickListInterface(connInDelegate).ExportPickList(
                             pickListDocEntry,
                             connInDelegate,
                             new FileCompleteDelegate((string fileNameInDelegate, byte[] fileBytes, string customPath) =>
@@ -134,5 +134,44 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
 
                 return true;
             }));
+    }
+
+    /// <summary>
+    /// The implementing type is resolved once per process from the IPMXPL property. Each call
+    /// creates a new instance.
+    /// </summary>
+    private static ITordeniaPickListInterface GetTordeniaPickListInterface(TordeniaDbConnection conn)
+    {
+        if (s_tordeniaPickListInterface == null)
+        {
+            lock (s_log)
+            {
+                if (s_tordeniaPickListInterface == null)
+                {
+                    TordeniaPropertyProvider propProvider = new TordeniaPropertyProvider(conn);
+                    Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaProperty prop = propProvider.GetBO("IPMXPL");
+
+                    TordeniaExtensionProvider extProvider = new TordeniaExtensionProvider(conn);
+                    using (Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaExtension extension = extProvider.GetBO(prop.ExtensionCode))
+                    {
+                        if (extension != null)
+                        {
+                            string typeName = extension.Type;
+                            s_tordeniaPickListInterface = Type.GetType(typeName);
+                            if (s_tordeniaPickListInterface == null)
+                            {
+                                s_log.ErrorFormat("The pick list interface of type '{0}' can NOT be found.", typeName);
+                            }
+                        }
+                        else
+                        {
+                            s_log.ErrorFormat("Export pick list: No pick list interface is set.");
+                        }
+                    }
+                }
+            }
+        }
+
+        return (ITordeniaPickListInterface)Activator.CreateInstance(s_tordeniaPickListInterface);
     }
 }

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Transactions;
+using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -31,6 +32,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private static Type s_tordeniaPickListInterface = null;
 
         public static LockCounter BlockExportInterface { get; } = new LockCounter(null);
+
+        /// <summary>
+        /// Object type of the pick list, used as base and ignore document type.
+        /// </summary>
+        public const string BoName = "TORDENIA_PLHE";
 
         /// <summary>
         /// Default constructor.
@@ -137,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // A closed list gets no GenericUpdate entry. The "E" flag is set whenever
             // BlockExportInterface is held by at least one caller.
             if(bo.PickListStatus != TordeniaPickListStatus.Closed)
-                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Update, "WA.PLHE", bo.DocEntry.ToString(), TordeniaNotificationQueueSource.Transaction, BlockExportInterface.IsZero ? "" : "E");
+                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Update, "WA.PLHE", bo.DocEntry.ToString(), TordeniaNotificationQueueSource.BusinessObjectProvider, BlockExportInterface.IsZero ? "" : "E");
 
             RunTransactionNotification(bo, SboTransactionType.Update);
         }
@@ -197,10 +203,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             base.CheckBO(errors, bo, baseDocumentIsClosing);
             // The business partner check runs for open documents that have a CardCode, and also
-            // for PickObjType Nothing, even when CardCode is empty. In that case the empty code is
+            // for sales pick lists, even when CardCode is empty. In that case the empty code is
             // passed to the activity check.
             if (bo.DocStatus != TordeniaDocumentStatus.Closed
-                && (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.Nothing)))
+                && (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.Sales)))
             {
                 TordeniaBusinessPartnerProvider businessPartnerProvider = new TordeniaBusinessPartnerProvider();
                 if (!businessPartnerProvider.IsBusinessPartnerCurrentlyActive(bo.CardCode, Connection))
@@ -369,7 +375,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // and LineNum.
             base.AddLine(bo, line);
 
-            if (tordeniaPickList != null && tordeniaPickListLine != null && tordeniaPickListLine.InventoryLockingLevel != InventoryLockingLevel.None)
+            if (tordeniaPickList != null && tordeniaPickListLine != null && tordeniaPickListLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
             {
                 AddInventoryLocking(tordeniaPickList, tordeniaPickListLine, "RESERVED");
             }
@@ -437,7 +443,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(Connection);
                 foreach (TordeniaInventoryLockingDetail il in tordeniaInventoryLockingDetailProvider.GetInventoryLockingDetailsByBase(
                     SboAttributeHelper.GetObjectType(typeof(TordeniaPickList)),
-                    (int)document.DocEntry))
+                    (int)document.DocEntry, null, true))
                 {
                     tordeniaInventoryLockingDetailProvider.DeleteBO(il);
                 }
@@ -520,7 +526,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     waveProvider.CanWaveBeClosed((int)document.WaveKey);
                 }
 
-                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Close, "WA.PLHE", document.DocEntry.ToString(), TordeniaNotificationQueueSource.Transaction, BlockExportInterface.IsZero ? "" : "E");
+                new TordeniaNotificationQueueProvider(Connection).Enqueue(TordeniaNotificationQueueAction.Close, "WA.PLHE", document.DocEntry.ToString(), TordeniaNotificationQueueSource.BusinessObjectProvider, BlockExportInterface.IsZero ? "" : "E");
                 RunTransactionNotification(document, SboTransactionType.Close);
 
                 // Everything from lock release to notifications commits together, or nothing does.
@@ -584,7 +590,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 foreach (TordeniaInventoryLockingDetail il in tordeniaInventoryLockingDetailProvider.GetInventoryLockingDetailsByBase(
                                     SboAttributeHelper.GetObjectType(typeof(TordeniaPickList)),
                                     (int)pickListLine.DocEntry,
-                                    (int)pickListLine.LineNum))
+                                    (int)pickListLine.LineNum, true))
                                 {
                                     tordeniaInventoryLockingDetailProvider.DeleteBO(il);
                                 }
@@ -638,7 +644,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             foreach (TordeniaInventoryLockingDetail il in tordeniaInventoryLockingDetailProvider.GetInventoryLockingDetailsByBase(
                 SboAttributeHelper.GetObjectType(typeof(TordeniaPickList)),
                 (int)line.DocEntry,
-                (int)line.LineNum))
+                (int)line.LineNum, true))
             {
                 tordeniaInventoryLockingDetailProvider.DeleteBO(il);
             }

@@ -61,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaOsePrinterProvider provider = new TordeniaOsePrinterProvider(Connection);
             // This is the same lookup the print methods use: no selection callback and no prompt.
             // It can return null.
-            return provider.GetPrinterForLocation(locationCode, deviceID, report.Name, report.PageSizeCode, null, false);
+            return provider.GetPrinterForLocation(locationCode, deviceID, report, null, false);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaOsePrinterProvider provider = new TordeniaOsePrinterProvider(this.Connection);
             // No selection callback is passed and prompting is off, so this lookup never shows a
             // dialog.
-            TordeniaOsePrinter osePrinter = provider.GetPrinterForLocation(locationCode, deviceID, report.Name, report.PageSizeCode, null, false);
+            TordeniaOsePrinter osePrinter = provider.GetPrinterForLocation(locationCode, deviceID, report, null, false);
 
             // When no printer is found, nothing is printed and the error is only logged; the
             // caller sees this through the null return value.
@@ -317,7 +317,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 TordeniaOsePrinterProvider osePrinterProvider = new TordeniaOsePrinterProvider(this.Connection);
                 // One printer is chosen once and used for all serial numbers. No printer-selection
                 // callback is passed, so no prompt can appear here.
-                TordeniaOsePrinter osePrinter = osePrinterProvider.GetPrinterForLocation(locationCode, deviceID, report.Name, report.PageSizeCode, null, false);
+                TordeniaOsePrinter osePrinter = osePrinterProvider.GetPrinterForLocation(locationCode, deviceID, report, null, false);
 
                 if (osePrinter == null)
                 {
@@ -406,7 +406,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Otherwise, use the company label.
             TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(Connection);
-            TordeniaCompany company = companyProvider.GetCompanyInfo();
+            TordeniaOseCompanyInfo company = companyProvider.GetCompanyInfo();
 
             // This is the last fallback. Whether it returns a value decides if PrintItemLabel
             // prints anything at all.
@@ -550,7 +550,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 parameters.Add(moveDocEntry, docRef.DocEntry);
             }
 
-            return this.PrintReportsForEventWithParameters(TordeniaPrintReportEventType.WarehouseMove_WMMH_Added, locationCode, deviceID, parameters, false, out askReprint, selectPrinter);
+            return this.PrintReportsForEventWithParameters(TordeniaPrintReportEventType.WarehouseMoveAdded, locationCode, deviceID, parameters, false, out askReprint, selectPrinter);
         }
 
         /// <summary>
@@ -745,7 +745,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// Number of printed report for event.
         /// </returns>
         public int PrintReportsForEvent(TordeniaPrintReportEventType printReportEventType, string locationCode, string deviceID, int key, out bool askReprint,
-            Func<List<string>, string, string> selectPrinter)
+            Func<List<string>, string, string> selectPrinter = null)
         {
             // This overload always prints asynchronously.
             return this.PrintReportsForEvent(printReportEventType, locationCode, deviceID, key, false, out askReprint, selectPrinter);
@@ -903,79 +903,79 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // second parameter. Event types not listed get no key parameter.
                 switch (printReportEventType)
                 {
-                    case TordeniaPrintReportEventType.PO_PDN_Added:
-                        // The object id is only added to the parameters for Fiori reports, further
+                    case TordeniaPrintReportEventType.ReceptionPurchaseDeliveryNoteCreated:
+                        // The object id is only added to the parameters for Crystal Reports by SAP, further
                         // down.
                         secondReportParameter = new ReportParameter(isMsSqlServerType ? "P_OBJECTID" : "ObjectId@", 20);
                         parameter = isMsSqlServerType ? "P_PURCHASEDELIVERYNOTEDOCENTRY" : "@purchaseDeliveryNoteDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.ReceiptFolders_PUR5_Ended:
+                    case TordeniaPrintReportEventType.ReceptionNewLogisticUnitIdentified:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.PickingReceipt_PPR_Added:
+                    case TordeniaPrintReportEventType.PickingNewLogisticUnitFull:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.PickingReceipt_PPR_Updated:
+                    case TordeniaPrintReportEventType.PickingForProductionNewLogisticUnitFull:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.PickingOrders_PPR1_Updated:
+                    case TordeniaPrintReportEventType.PickingAfterWavePacked:
                         parameter = isMsSqlServerType ? "P_WAVEKEY" : "@wavekey";
                         break;
-                    case TordeniaPrintReportEventType.ReturnsSales_RSH_Added:
+                    case TordeniaPrintReportEventType.ShippingTordeniaSalesShippingCreated:
                         parameter = isMsSqlServerType ? "P_PMXSALESSHIPPINGDOCENTRY" : "@tordeniaSalesShippingDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.Shipments_SHP_Added:
+                    case TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated:
                         secondReportParameter = new ReportParameter(isMsSqlServerType ? "P_OBJECTID" : "ObjectId@", 15);
                         parameter = isMsSqlServerType ? "P_SALESDELIVERYNOTEDOCENTRY" : "@salesDeliveryNoteDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.Shipments_SHP_Ended:
+                    case TordeniaPrintReportEventType.ShippingRouteShipped:
                         parameter = isMsSqlServerType ? "P_ROUTEDOCENTRY" : "@routeDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.Shipments_SHP_Authorised:
+                    case TordeniaPrintReportEventType.ShippingPicklistShipped:
                         parameter = isMsSqlServerType ? "P_PICKLISTDOCENTRY" : "@pickListDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.ProductionOrders_POR_Added:
+                    case TordeniaPrintReportEventType.ProductionLogisticUnitProduced:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.ProductionOrders_POR_OrderUpdated:
+                    case TordeniaPrintReportEventType.PackingFinishedLogisticUnit:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.ProductionOrders_POR_Ended:
+                    case TordeniaPrintReportEventType.PackingForProductionFinishedLogisticUnit:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.WarehouseMove_WMMH_Added:
+                    case TordeniaPrintReportEventType.WarehouseMoveAdded:
                         parameter = isMsSqlServerType ? "P_STOCKTRANSFERDOCENTRY" : "@stockTransferDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.SalesOrders_SOR_Added:
+                    case TordeniaPrintReportEventType.SalesOrderHasBeenAdded:
                         secondReportParameter = new ReportParameter(isMsSqlServerType ? "P_OBJECTID" : "ObjectId@", 17);
                         parameter = isMsSqlServerType ? "P_SALESORDERDOCENTRY" : "@salesOrderDocEntry";
                         break;
-                    case TordeniaPrintReportEventType.BinQrCode_BQR:
+                    case TordeniaPrintReportEventType.WarehouseCreatedLogisticUnit:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.HardwarePrintouts_HWPO:
+                    case TordeniaPrintReportEventType.WarehouseCreatedMasterLogisticUnit:
                         parameter = isMsSqlServerType ? "P_MASTERLUID" : "@masterluid";
                         break;
-                    case TordeniaPrintReportEventType.SAP_Blades_DR:
+                    case TordeniaPrintReportEventType.SalesInvoicesAdded:
                         secondReportParameter = new ReportParameter(isMsSqlServerType ? "P_OBJECTID" : "ObjectId@", 13);
                         parameter = isMsSqlServerType ? "P_DOCKEY" : "DocKey@";
                         break;
-                    case TordeniaPrintReportEventType.SAP_Blades_FIC:
+                    case TordeniaPrintReportEventType.AfterPickingForProduction:
                         secondReportParameter = new ReportParameter(isMsSqlServerType ? "P_OBJECTID" : "ObjectId@", 202);
                         parameter = isMsSqlServerType ? "P_DOCKEY" : "DocKey@";
                         break;
-                    case TordeniaPrintReportEventType.SAP_Blades_SODN:
+                    case TordeniaPrintReportEventType.CustomPrintReportEvent1:
                         parameter = isMsSqlServerType ? "P_KEY" : "@key";
                         break;
-                    case TordeniaPrintReportEventType.PalletizationReceiving_PALR:
+                    case TordeniaPrintReportEventType.SalesReprintLogisticsLabel:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
-                    case TordeniaPrintReportEventType.PurchaseReturns_PWR1_Added:
+                    case TordeniaPrintReportEventType.PickingPrepareCartNewSSCCCreated:
                         parameter = isMsSqlServerType ? "P_LUID" : "@luid";
                         break;
                 }
 
-                // The key is added as the first parameter, which the Fiori step below relies on
+                // The key is added as the first parameter, which the Crystal Reports by SAP step below relies on
                 // when it renames index 0.
                 if (parameter != null)
                 {
@@ -985,14 +985,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 // For a warehouse move the move entry is always sent as well: -1 on MsSql and null
                 // otherwise, matching PrintReportsForWarehouseMoveAddedEvent.
-                if (printReportEventType == TordeniaPrintReportEventType.WarehouseMove_WMMH_Added)
+                if (printReportEventType == TordeniaPrintReportEventType.WarehouseMoveAdded)
                     reportParameters.Add(new ReportParameter(isMsSqlServerType ? "P_MOVEDOCENTRY" : "@moveDocEntry"
                                , isMsSqlServerType ? (int?)-1 : null));
 
-                // Fiori reports take the document key under the name DocKey@, whatever name the
+                // Crystal Reports by SAP take the document key under the name DocKey@, whatever name the
                 // event chose, plus the second parameter when only one is present. The renaming
                 // changes the object already stored in the collection.
-                if (report.ReportFormat == TordeniaReportFormat.Fiori)
+                if (report.ReportFormat == TordeniaReportFormat.CrystalReportsBySAP)
                 {
                     // This check runs before the rename, so the count reflects only the key
                     // parameter and the optional move parameter.
@@ -1065,7 +1065,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaOsePrinterProvider provider = new TordeniaOsePrinterProvider(Connection);
             // The selection callback and the prompt flag are passed through only here; the other
             // printer lookups in this class never prompt.
-            TordeniaOsePrinter osePrinter = provider.GetPrinterForLocation(locationCode, deviceID, report.Name, report.PageSizeCode, selectPrinter, askChoosePrinter);
+            TordeniaOsePrinter osePrinter = provider.GetPrinterForLocation(locationCode, deviceID, report, selectPrinter, askChoosePrinter);
             // Null is only logged and returned; each caller decides whether to skip the report or
             // stop.
             if (osePrinter == null)

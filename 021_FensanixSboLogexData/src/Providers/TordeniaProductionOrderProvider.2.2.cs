@@ -381,7 +381,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         foreach (var luid in receivedLUIDs.Keys)
                         {
                             var inventoryProvider = new TordeniaInventoryProvider(Connection);
-                            inventoryProvider.AddLogisticCarrierOnExistingSSCCForProduction(outputLocationCode, receivedLUIDs[luid], productionOrder.DocEntry, null, luid);
+                            inventoryProvider.AddLogisticCarrierOnExistingSSCCForProduction(outputLocationCode, receivedLUIDs[luid], productionOrder.DocEntry, null, luid, null);
                         }
 
                         // The order is updated only when a batch number, second batch number or

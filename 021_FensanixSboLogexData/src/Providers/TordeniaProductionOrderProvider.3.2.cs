@@ -104,14 +104,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // Deviated and the line is a resource or time-registration item;
                                 // on Deviated orders those lines go to the separate time
                                 // registration issue without a base document.
-                                if ((!consumeItem.IsResource && (item == null || !item.UseForTimeRegistration)) || tordeniaOrder.Type != SboProductionOrderType.Deviated)
+                                if ((!consumeItem.IsResource && (item == null || !item.UseForTimeRegistration)) || tordeniaOrder.Type != SboProductionOrderType.Special)
                                 {
                                     documentLineInfo.BaseEntry = tordeniaOrder.DocEntry;
                                     documentLineInfo.BaseType = SboLinkDocumentType.ProductionOrder;
                                     // Deviated orders get no BaseLine on the issue line; the base
                                     // line comes from the consume item when given, otherwise from
                                     // the first matching item code on the order.
-                                    if (tordeniaOrder.Type != SboProductionOrderType.Deviated)
+                                    if (tordeniaOrder.Type != SboProductionOrderType.Special)
                                     {
                                         documentLineInfo.BaseLine = consumeItem.LineNum ?? this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode); ;
                                     }
@@ -190,7 +190,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                             serialNumberProvider.SetInStock(listOfTordeniaInternalKeysToUpdate, false);
                                         }
 
-                                        if (item.HasSAPSerialNumber && item.ManageMethod == SboItemManageMethod.SN)
+                                        if (item.HasSAPSerialNumber && item.ManageMethod == SboItemManageMethod.OnEveryTransaction)
                                         {
                                             // For items managed by SAP serial number, the count of
                                             // serial numbers must equal the quantity being issued;
@@ -260,7 +260,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // documents are created per call.
                                     if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration))
                                     {
-                                        if (tordeniaOrder.Type == SboProductionOrderType.Deviated)
+                                        if (tordeniaOrder.Type == SboProductionOrderType.Special)
                                         {
                                             issueTimeRegistrationDI.DocumentLines.Add(documentLineInfo);
                                         }
@@ -285,7 +285,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // resource or time-registration line, or the order is not
                                     // Deviated; only plain material lines on a Deviated order are
                                     // left without it.
-                                    if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration) || tordeniaOrder.Type != SboProductionOrderType.Deviated)
+                                    if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration) || tordeniaOrder.Type != SboProductionOrderType.Special)
                                     {
                                         documentLineInfo.TordeniaBaseLine = consumeItem.LineNum ?? this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode);
                                     }
@@ -298,7 +298,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                                 documentLineInfo.BaseEntry = tordeniaOrder.DocEntry;
                                 documentLineInfo.BaseType = SboLinkDocumentType.ProductionOrder;
-                                if (tordeniaOrder.Type != SboProductionOrderType.Deviated)
+                                if (tordeniaOrder.Type != SboProductionOrderType.Special)
                                 {
                                     documentLineInfo.BaseLine = consumeItem.LineNum ?? this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode); ;
                                 }
@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 documentLineInfo.IsWaste = true;
                                 documentLineInfo.TordeniaBaseEntry = tordeniaOrder.DocEntry;
                                 documentLineInfo.TordeniaBaseType = Convert.ToInt32(SboLinkDocumentType.ProductionOrder).ToString(CultureInfo.InvariantCulture);
-                                if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration) || tordeniaOrder.Type != SboProductionOrderType.Deviated)
+                                if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration) || tordeniaOrder.Type != SboProductionOrderType.Special)
                                 {
                                     documentLineInfo.TordeniaBaseLine = this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode);
                                 }

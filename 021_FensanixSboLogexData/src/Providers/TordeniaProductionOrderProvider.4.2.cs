@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// The value of this method is that it chooses the batch for the customer depending on the BestBeforeDate. The earliest batch is chosen by the best before date.
         /// If the item has no Best Before Date then the earliest batch is chosen.
         /// </summary>
-        private static ConsumeItemInfo GetEarliestBestBeforeDateOrBatchFromList(string itemCode, Collection<ConsumeItemInfo> consumeList)
+        private ConsumeItemInfo GetEarliestBestBeforeDateOrBatchFromList(string itemCode, Collection<ConsumeItemInfo> consumeList)
         {
             // Tracks the earliest best-before date among entries of the requested item; any dated
             // entry takes priority over undated ones.
@@ -73,7 +73,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <summary>
         /// According to the item code, the method gets the line number that is to be completed first.
         /// </summary>
-        private static int GetLineNumFromItemCode(TordeniaProductionOrder prodOrder, string itemCode)
+        private int GetLineNumFromItemCode(TordeniaProductionOrder prodOrder, string itemCode)
         {
             // Returns the first line of the item that is not fully issued. If all are fully
             // issued, it returns the last matching line, and -1 if the item is not on the order.

@@ -316,7 +316,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     if (tordeniaMoveLine.SourceLogisticUnitIdentKey != tordeniaMoveLine.DestinationLogisticUnitIdentKey && tordeniaMoveLine.SourceLogisticUnitIdentKey.HasValue)
                                     {
-                                        TordeniaDictionary<string, SerialNumberDetails> existingSerials = serialProvider.GetSerialNumberKeyList(tordeniaMoveLine.ItemCode, null, moveItemInfo.ItemTransactionalInfoKey, null, null, (int)moveItemInfo.SourceLogisticUnitIdentKey);
+                                        TordeniaDictionary<string, SerialNumberDetails> existingSerials = serialProvider.GetSerialNumberKeyList(tordeniaMoveLine.ItemCode, (Collection<string>)null, moveItemInfo.ItemTransactionalInfoKey, true, null, (int)moveItemInfo.SourceLogisticUnitIdentKey);
                                         if (existingSerials != null)
                                         {
                                             serials = new Collection<string>();
@@ -330,7 +330,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                                 if (serials != null && serials.Count > 0)
                                 {
-                                    Collection<FensanixError> errors = serialProvider.IsSerialNumberAllowed("TORDENIA_MVHE", null, null, serials, moveItemInfo.ItemTransactionalInfoKey, true, moveItemInfo.SourceTordeniaWhsCode, moveItemInfo.DestinationTordeniaWhsCode, moveItemInfo.SourceLocationCode, moveItemInfo.DestinationLocationCode, tordeniaMoveLine.BaseEntry, tordeniaMoveLine.BaseType, tordeniaMoveLine.ItemCode, tordeniaMoveLine.SourceLogisticUnitIdentKey, tordeniaMoveLine.DestinationLogisticUnitIdentKey);
+                                    Collection<FensanixError> errors = serialProvider.IsSerialNumberAllowed("TORDENIA_MVHE", null, null, serials, moveItemInfo.ItemTransactionalInfoKey, true, moveItemInfo.SourceTordeniaWhsCode, moveItemInfo.DestinationTordeniaWhsCode, moveItemInfo.SourceLocationCode, moveItemInfo.DestinationLocationCode, tordeniaMoveLine.BaseEntry, tordeniaMoveLine.BaseType, tordeniaMoveLine.ItemCode, tordeniaMoveLine.SourceLogisticUnitIdentKey, tordeniaMoveLine.DestinationLogisticUnitIdentKey, null);
                                     if (errors != null)
                                     {
                                         // A single serial is named in the error; several are

@@ -204,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 if (moveLine.SourceLogisticUnitIdentKey != null)
                                 {
                                     TordeniaDictionary<string, SerialNumberDetails> serialNumberKeys =
-                                        tordeniaSerialNumberProvider.GetSerialNumberKeyList(moveLine.ItemCode, null, moveInfo.ItemTransactionalInfoKey, true, null, moveInfo.SourceLogisticUnitIdentKey);
+                                        tordeniaSerialNumberProvider.GetSerialNumberKeyList(moveLine.ItemCode, (Collection<string>)null, moveInfo.ItemTransactionalInfoKey, true, null, moveInfo.SourceLogisticUnitIdentKey);
                                     if (serialNumberKeys != null)
                                     {
                                         serialNumbers = new Collection<string>();
@@ -222,7 +222,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             var errors = tordeniaSerialNumberProvider.IsSerialNumberAllowed(
                                 "TORDENIA_MVHE", null, null, serialNumbers, moveInfo.ItemTransactionalInfoKey, true,
                                 moveInfo.SourceTordeniaWhsCode, moveInfo.DestinationTordeniaWhsCode, moveInfo.SourceLocationCode,
-                                moveInfo.DestinationLocationCode, moveLine.BaseEntry, moveLine.BaseType, moveLine.ItemCode, moveLine.SourceLogisticUnitIdentKey, moveLine.DestinationLogisticUnitIdentKey
+                                moveInfo.DestinationLocationCode, moveLine.BaseEntry, moveLine.BaseType, moveLine.ItemCode, moveLine.SourceLogisticUnitIdentKey, moveLine.DestinationLogisticUnitIdentKey, null
                             );
                             if (errors != null)
                             {

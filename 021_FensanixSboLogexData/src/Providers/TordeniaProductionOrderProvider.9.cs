@@ -317,7 +317,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // defined pool.
                                 if (produceItem.ListOfSerialNumbers != null)
                                 {
-                                    Collection<FensanixError> errors = serialNumberProvider.IsSerialNumberAllowed(((int)SboLinkDocumentType.ProductionOrder).ToString(), null, null, produceItem.ListOfSerialNumbers, itemTransactionalInfoKey, true, warehouseInfo.TordeniaWarehouseCode, null, null, outputLocationCode, tordeniaProductionOrder.DocEntry, ((int)SboLinkDocumentType.ProductionOrder).ToString(), tordeniaProductionOrder.ItemCode, myLuid);
+                                    Collection<FensanixError> errors = serialNumberProvider.IsSerialNumberAllowed(((int)SboLinkDocumentType.ProductionOrder).ToString(), null, null, produceItem.ListOfSerialNumbers, itemTransactionalInfoKey, true, warehouseInfo.TordeniaWarehouseCode, null, null, outputLocationCode, tordeniaProductionOrder.DocEntry, ((int)SboLinkDocumentType.ProductionOrder).ToString(), tordeniaProductionOrder.ItemCode, myLuid, null, null);
                                     if (errors != null)
                                         throw new FensanixException(FensanixErrors.SerialNumberAlreadyInStock(s_log, null, errors));
 
@@ -336,7 +336,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 else if (item.HasSerialNumber || item.HasSAPSerialNumber)
                                 {
                                     #region Create serial numbers for the production order
-                                    if (tordeniaProductionOrder.SerialNumberManagementMethod == TordeniaSerialNumberManagementMethod.DefinePoolManually)
+                                    if (tordeniaProductionOrder.SerialNumberManagementMethod == TordeniaSerialNumberManagementMethod.Pool)
                                     {
                                         // The quantity is cast to int, so a fractional quantity
                                         // reserves the truncated count, e.g. 2.7 reserves 2.
@@ -576,7 +576,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     {
                                         serialNumberLinkToDocument.BaseEntry = addedPr.DocEntry;
                                         serialNumberLinkToDocument.BaseLine = i;
-                                        serialNumberLinkToDocument.BaseType = ((int) SboLinkDocumentType.WarehouseReceipt).ToString();
+                                        serialNumberLinkToDocument.BaseType = ((int) SboLinkDocumentType.ProductionReceipt).ToString();
                                         serialNumberLinkToDocument.SerialKey = someDictionary[i][serialNumber].TordeniaInternalKey;
                                         serialNumberLinkToDocumentProvider.AddBO(serialNumberLinkToDocument);
 
@@ -602,7 +602,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             TordeniaInventoryProvider ipr = new TordeniaInventoryProvider(Connection);
                             foreach (int id in createdLuIds)
                             {
-                                ipr.AddLogisticCarrierOnExistingSSCCForProduction(outputLocationCode, logisticCarrierCode, tordeniaProductionOrder.DocEntry, null, id);
+                                ipr.AddLogisticCarrierOnExistingSSCCForProduction(outputLocationCode, logisticCarrierCode, tordeniaProductionOrder.DocEntry, null, id, null);
                             }
                         }
                         #endregion
@@ -634,7 +634,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             if (saveBatchOrBestBeforeDate)
                             {
-                                UpdateBO(tordeniaProductionOrder, false);
+                                UpdateBO(tordeniaProductionOrder, false, false);
                             }
                         }
                         #endregion

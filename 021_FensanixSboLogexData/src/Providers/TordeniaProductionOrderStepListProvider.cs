@@ -147,7 +147,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         InputForItemCode = productionStepLine.ChildItemCode,
                         IsDisassembly = productionStepLine.IsDisassembly,
                         OrderStartCondition = "N",
-                        ItemType = (int)ItemTypes.Resource
+                        ItemType = (int)SAPbobsCOM.ProductionItemType.pit_Resource
                     };
                     result.InputList.Add(input);
                     // A disassembly consumes one unit of the item per run. This is scaled later
@@ -263,7 +263,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 InputForItemCode = productionStepLine.ChildItemCode,
                                 IsDisassembly = productionStepLine.IsDisassembly,
                                 OrderStartCondition = "N",
-                                ItemType = (int)ItemTypes.Resource
+                                ItemType = (int)SAPbobsCOM.ProductionItemType.pit_Resource
                             };
                             result.InputList.Add(input);
                         }

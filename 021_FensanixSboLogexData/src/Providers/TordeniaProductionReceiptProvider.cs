@@ -22,6 +22,7 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Utilities;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
+using SboBoObjectTypes = SAPbobsCOM.BoObjectTypes;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -50,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             string itemCode = ((SboDocumentLine)bo.Lines[0]).ItemCode;
 
             // If Production Order must be created, TordeniaProductionOrder is not created yet  or more lines are there, ItemCode will be empty
-            if (string.IsNullOrEmpty(itemCode) && ((SboDocumentLine)bo.Lines[0]).BaseType == (int)SboBoObjectTypes.oProductionOrders)
+            if (string.IsNullOrEmpty(itemCode) && (int)((SboDocumentLine)bo.Lines[0]).BaseType == (int)SboBoObjectTypes.oProductionOrders)
             {
                 int baseEntry = ((SboDocumentLine)bo.Lines[0]).BaseEntry;
                 // This assumes the query returns a row. Unlike AddBOXml, there is no EoF check and
@@ -144,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         TordeniaPropertyProvider propertyProvider = new TordeniaPropertyProvider(conn);
                         TordeniaProperty property = propertyProvider.GetBO("ISBOGR");
 
-                        using (TordeniaExtensionProvider extendProvider = new TordeniaExtensionProvider(conn))
+                        TordeniaExtensionProvider extendProvider = new TordeniaExtensionProvider(conn);
                         using (TordeniaExtension extend = extendProvider.GetBO(property.ExtensionCode))
                         {
                             if (extend != null)
@@ -184,7 +185,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         TordeniaPropertyProvider propertyProvider = new TordeniaPropertyProvider(conn);
                         TordeniaProperty property = propertyProvider.GetBO("ISBOPRDR");
 
-                        using (TordeniaExtensionProvider extendProvider = new TordeniaExtensionProvider(conn))
+                        TordeniaExtensionProvider extendProvider = new TordeniaExtensionProvider(conn);
                         using (TordeniaExtension extend = extendProvider.GetBO(property.ExtensionCode))
                         {
                             if (extend != null)

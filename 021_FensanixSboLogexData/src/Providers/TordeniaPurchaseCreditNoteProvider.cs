@@ -49,7 +49,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private DocumentRef AddPurchaseCreditNote(BusinessObjects.XmlSerializing.TordeniaXmlPurchaseCreditNote purchaseCreditNote)
         {
-            int docEntry = Convert.ToInt32(base.AddBOXml(purchaseCreditNote.BO.Head, purchaseCreditNote.BO.Document_Lines, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.BoObjectTypes.oPurchaseCreditNotes.ToString(), delegate { return purchaseCreditNote.Serialize(); }));
+            int docEntry = Convert.ToInt32(base.AddBOXml(purchaseCreditNote.BO.Head, purchaseCreditNote.BO.Document_Lines, SAPbobsCOM.BoObjectTypes.oPurchaseCreditNotes.ToString(), delegate { return purchaseCreditNote.Serialize(); }));
             return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString(), docEntry);
         }
 

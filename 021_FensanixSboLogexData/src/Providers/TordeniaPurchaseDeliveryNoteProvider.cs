@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     // Overrides are applied to a deep copy, so the dictionary returned by the
                     // parameter provider is left unchanged. An override replaces the value for an
                     // existing key and adds any new key.
-                    IDictionary<string, TordeniaParameterValue> listOfParameterValuesCopy = listOfParameterValues.DeepCopy<IDictionary<string, TordeniaParameterValue>>();
+                    IDictionary<string, TordeniaParameterValue> listOfParameterValuesCopy = RuntimeHelper.DeepCopy<IDictionary<string, TordeniaParameterValue>>(listOfParameterValues);
 
                     foreach (var parameter in overruleParameters) {
                         listOfParameterValuesCopy[parameter.Key] = parameter.Value;
@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     if (lug != null && ((lug.LogisticUnitId != logUnitIdentKey) || (!systemSSCC && logUnitIdentKey == null))) {
                         // A copy of the finished unit is stored, and the next row starts a fresh
                         // one.
-                        listOfLogisticUnitGoodsReceipts.Add(lug.DeepCopy<LogisticUnitGoodsReceipt>());
+                        listOfLogisticUnitGoodsReceipts.Add(RuntimeHelper.DeepCopy<LogisticUnitGoodsReceipt>(lug));
                         lug = null;
                     }
 
@@ -226,7 +226,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 // The last unit is only added here, after the loop ends. An empty result adds
                 // nothing, and the generator then receives an empty list.
                 if (lug != null) {
-                    listOfLogisticUnitGoodsReceipts.Add(lug.DeepCopy<LogisticUnitGoodsReceipt>());
+                    listOfLogisticUnitGoodsReceipts.Add(RuntimeHelper.DeepCopy<LogisticUnitGoodsReceipt>(lug));
                 }
 
 
@@ -240,7 +240,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 IDictionary<string, TordeniaParameterValue> listOfParameterValues = GetParametersPurchaseOrderGenerator(Connection);
                 if (generator != null) {
                     if (overruleParameters != null) {
-                        IDictionary<string, TordeniaParameterValue> listOfParameterValuesCopy = listOfParameterValues.DeepCopy<IDictionary<string, TordeniaParameterValue>>();
+                        IDictionary<string, TordeniaParameterValue> listOfParameterValuesCopy = RuntimeHelper.DeepCopy<IDictionary<string, TordeniaParameterValue>>(listOfParameterValues);
 
                         foreach (var parameter in overruleParameters) {
                             listOfParameterValuesCopy[parameter.Key] = parameter.Value;
@@ -571,7 +571,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
             // Applies only to catch-weight items priced by the second quantity, on lines based on
             // an order that have a second quantity.
             if (unitPrice != null && itemInfo.IsCatchWeightItem && itemInfo.CatchWeightPriceCalculationForSales ==
-                TordeniaCatchWeightPriceCalculation.BySecondQuantity && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder) {
+                TordeniaCatchWeightPriceCalculation.PriceByWeight && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder) {
 
                 string[] splitQtyUOM2 = line.TordeniaQuantityUOM2.Split(TordeniaPurchaseDeliveryNoteProvider.SPLITTER);
                 double qty = 0;
@@ -857,7 +857,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.AddingPurchaseDeliveryInSBO;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 } catch (Exception ex) {
                     s_log.Error(String.Empty, ex);
 
@@ -962,7 +962,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                         intfMonLine.CreateDateTime = DateTime.Now;
-                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.AddingPurchaseDeliveryInSBO;
+                        intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         string archiveFile = Path.Combine(archivePath, currentFile.Name);
 

@@ -67,8 +67,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		{
 			// AddBOXml returns the new key as an object; it is converted here to the integer
 			// DocEntry.
-			int docEntry = Convert.ToInt32(AddBOXml(purchaseInvoice.BO.Head, purchaseInvoice.BO.Document_Lines, BoObjectTypes.oPurchaseInvoices.ToString(), new Func<string>(purchaseInvoice.Serialize)));
-			return new DocumentRef(((int)BoObjectTypes.oPurchaseInvoices).ToString(), docEntry);
+			int docEntry = Convert.ToInt32(AddBOXml(purchaseInvoice.BO.Head, purchaseInvoice.BO.Document_Lines, SAPbobsCOM.BoObjectTypes.oPurchaseInvoices.ToString(), new Func<string>(purchaseInvoice.Serialize)));
+			return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseInvoices).ToString(), docEntry);
 		}
 		/// <summary>
 		/// Gets the sbo purchase invoice interface.

@@ -73,7 +73,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 AddBOXml(
                     purchaseOrder.BO.Head,
                     purchaseOrder.BO.Document_Lines,
-                    Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.BoObjectTypes.oPurchaseOrders.ToString(),
+                    SAPbobsCOM.BoObjectTypes.oPurchaseOrders.ToString(),
                     purchaseOrder.Serialize)); // No default value is passed to <see cref="AddBOXml{THead,TLines}"/>, because purchase order has no default UDFs.
 
             DocumentRef purchaseOrderRef = new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString(), docEntry);
@@ -198,7 +198,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                                 TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                                 line.CreateDateTime = DateTime.Now;
-                                line.ProcessType = TordeniaInterfaceMonitorProcessType.ExportFileSaved;
+                                line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                                 line.Message = fileName;
                             }))
                             {
@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 doExportDocument = false;
                                 TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
                                 line.CreateDateTime = DateTime.Now;
-                                line.ProcessType = TordeniaInterfaceMonitorProcessType.ExportFileSaved;
+                                line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                             }
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         }
@@ -493,7 +493,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // Add file creation information
                     TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     monLine.CreateDateTime = DateTime.Now;
-                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.ExportFileSaved;
+                    monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -599,9 +599,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 #region Validations
                                     // if the connection is invalid, throws an error
                                     Fensanix.Foundation.Validate.IsOfType(
-                                        expression: connInDelegate,
-                                        paramName: "Connection",
-                                        type: typeof(SboConnection));
+                                        connInDelegate,
+                                        "Connection",
+                                        typeof(SboConnection));
 
                                     // cast to the actual connection
                                     SboConnection sboConn = (SboConnection)connInDelegate;
@@ -620,8 +620,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // Add file creation information
                         TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         monLine.CreateDateTime = DateTime.Now;
-                        // The import success line reuses the ExportFileSaved process type.
-                        monLine.ProcessType = TordeniaInterfaceMonitorProcessType.ExportFileSaved;
+                        // The import success line is written as Processed.
+                        monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         string newPath = Path.Combine(archievePath, fileInfo.Name);
                         // If the source file is gone after the booking, the exception sends the
@@ -791,34 +791,34 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (string.Compare(recordset.GetTypedValue<string>("Country"), purchaseOrderData.ShipTo.CountryCode, StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             err = FensanixErrors.IncorrectCountryImportedShipToAddressFoundForBP(
-                                log: null,
-                                cardCode: purchaseOrder.CardCode,
-                                countryInSBO: recordset.GetTypedValue<string>("Country"),
-                                countryInImport: purchaseOrderData.ShipTo.CountryCode);
+                                null,
+                                purchaseOrder.CardCode,
+                                recordset.GetTypedValue<string>("Country"),
+                                purchaseOrderData.ShipTo.CountryCode);
                         }
                         else if (string.Compare(recordset.GetTypedValue<string>("Street"), purchaseOrderData.ShipTo.Street, StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             err = FensanixErrors.IncorrectStreetImportedShipToAddressFoundForBP(
-                                log: null,
-                                cardCode: purchaseOrder.CardCode,
-                                streetInSBO: recordset.GetTypedValue<string>("Street"),
-                                streetInImport: purchaseOrderData.ShipTo.Street);
+                                null,
+                                purchaseOrder.CardCode,
+                                recordset.GetTypedValue<string>("Street"),
+                                purchaseOrderData.ShipTo.Street);
                         }
                         else if (string.Compare(recordset.GetTypedValue<string>("City"), purchaseOrderData.ShipTo.City, StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             err = FensanixErrors.IncorrectCityImportedShipToAddressFoundForBP(
-                                log: null,
-                                cardCode: purchaseOrder.CardCode,
-                                cityInSBO: recordset.GetTypedValue<string>("City"),
-                                cityInImport: purchaseOrderData.ShipTo.City);
+                                null,
+                                purchaseOrder.CardCode,
+                                recordset.GetTypedValue<string>("City"),
+                                purchaseOrderData.ShipTo.City);
                         }
                         else if (string.Compare(recordset.GetTypedValue<string>("ZipCode"), purchaseOrderData.ShipTo.PostalCode, StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             err = FensanixErrors.IncorrectZipCodeImportedShipToAddressFoundForBP(
-                                log: null,
-                                cardCode: purchaseOrder.CardCode,
-                                zipCodeInSBO: recordset.GetTypedValue<string>("ZipCode"),
-                                zipCodeInImport: purchaseOrderData.ShipTo.PostalCode);
+                                null,
+                                purchaseOrder.CardCode,
+                                recordset.GetTypedValue<string>("ZipCode"),
+                                purchaseOrderData.ShipTo.PostalCode);
                         }
                         else
                         {

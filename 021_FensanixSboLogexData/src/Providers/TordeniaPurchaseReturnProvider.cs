@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public override string AddBO(TordeniaPurchaseReturn bo)
         {
             // Modifies the lines, therefore is done first
-            SboDocumentHelper.AddReturnableItemsToDocument(SboConnection, bo);
+            SboDocumentHelper.AddReturnableItemsToDocument<TordeniaPurchaseReturn, TordeniaPurchaseReturnLine>(SboConnection, bo, null);
 
             TordeniaGeneralProvider generalProvider = new TordeniaGeneralProvider(Connection);
             TordeniaItemAllConnectionsProvider itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
@@ -254,10 +254,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             whs.TordeniaWarehouseCode,
                             null,
                             purchaseReturnItemInfo.LocationCode,
+                            null,
                             baseEntry: purchaseReturnItemInfo.LinkDocEntry,
                             baseType: ((int)purchaseReturnItemInfo.LinkType).ToString(),
-                            baseItemCode: purchaseReturnItemInfo.ItemCode,
-                            luid: purchaseReturnItemInfo.LUID);
+                            itemCode: purchaseReturnItemInfo.ItemCode,
+                            srcLuid: purchaseReturnItemInfo.LUID, dstLuid: null, listOfLineNumbers: null);
 
                         // Any non-null result counts as failure, even an empty collection.
                         if (snErrors != null)
@@ -321,7 +322,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // This runs after the series is chosen here, the reverse of the order in AddBO, so the
             // first item code comes from the lines as given.
-            SboDocumentHelper.AddReturnableItemsToDocument(SboConnection, document, documentLines);
+            SboDocumentHelper.AddReturnableItemsToDocument<TordeniaPurchaseReturn>(SboConnection, document, documentLines, null);
 
             return base.AddBOXml(document, documentLines, docObjectType, serializeBO);
         }
@@ -383,7 +384,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private DocumentRef AddPurchaseReturn(TordeniaXmlPurchaseReturn purchaseReturn)
         {
-            int newSalesReturnDocEntry = Convert.ToInt32(AddBOXml(purchaseReturn.BO.Head, purchaseReturn.BO.Document_Lines, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.BoObjectTypes.oReturns.ToString(), purchaseReturn.Serialize));
+            int newSalesReturnDocEntry = Convert.ToInt32(AddBOXml(purchaseReturn.BO.Head, purchaseReturn.BO.Document_Lines, SAPbobsCOM.BoObjectTypes.oReturns.ToString(), purchaseReturn.Serialize));
             return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString(), newSalesReturnDocEntry);
         }
 

@@ -58,8 +58,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private DocumentRef AddSalesCreditNote(TordeniaXmlSalesCreditNote salesCreditNote)
         {
-            int docEntry = Convert.ToInt32(this.AddBOXml(salesCreditNote.BO.Head, salesCreditNote.BO.Document_Lines, BoObjectTypes.oCreditNotes.ToString(), salesCreditNote.Serialize));
-            return new DocumentRef(BoObjectTypes.oCreditNotes.ToString(), docEntry);
+            int docEntry = Convert.ToInt32(this.AddBOXml(salesCreditNote.BO.Head, salesCreditNote.BO.Document_Lines, SAPbobsCOM.BoObjectTypes.oCreditNotes.ToString(), salesCreditNote.Serialize));
+            return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oCreditNotes).ToString(), docEntry);
         }
 
         /// <summary>

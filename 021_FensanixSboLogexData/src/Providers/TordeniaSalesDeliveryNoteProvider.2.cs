@@ -22,6 +22,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     public partial class TordeniaSalesDeliveryNoteProvider : SboSalesDeliveryNoteProvider<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>
     {
 		/// <summary>
+		/// Returns the given columns of one sales delivery line (one row, or none when the line does
+		/// not exist). The caller owns the returned recordset and must dispose it.
+		/// </summary>
+		public ISboRecordset GetSelectedDetailsByLineNum(int docEntry, int lineNum, string[] columnNames)
+		{
+			string sql = SboCommands.GetQueryGetSalesDeliveryLineColumns(docEntry, lineNum, columnNames, Connection.DbCultureInfo);
+			return SboRecordsetHelper.RunQuery(s_log, sql, Connection);
+		}
+
+		/// <summary>
 		/// Builds packages from the pipe-separated LUID, quantity, SSCC and master LUID columns of
 		/// each delivery line. Entry j of each column belongs together, e.g. LUID "5|7" with
 		/// quantity "2|3" puts 2 into package 5 and 3 into package 7.

@@ -166,7 +166,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // Indexing the cache throws KeyNotFoundException when the item code was never loaded,
             // so callers must fill itemInfosCache for every line item first.
-            if (itemInfosCache[delNoteLine.ItemCode].HasSAPSerialNumber && itemInfosCache[delNoteLine.ItemCode].ManageMethod == SboItemManageMethod.ItemHasSerialNumber)
+            if (itemInfosCache[delNoteLine.ItemCode].HasSAPSerialNumber && itemInfosCache[delNoteLine.ItemCode].ManageMethod == SboItemManageMethod.OnReleaseOnly)
             {
                 // A copy of the keys is taken because matching entries are removed from it below,
                 // and the line's own dictionary must stay unchanged.
@@ -222,7 +222,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // secondary weights were recorded, and only for lines based on a sales order; every
             // other line keeps the price it already has.
             if (unitPrice.HasValue && itemInfo.IsCatchWeightItem && 
-                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.AmountPerKilogram
+                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight
                 && !String.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder) //we decided not to change prices on IT
             {
                 string[] uom2splits = line.TordeniaQuantityUOM2.Split('|');
@@ -247,7 +247,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         protected static void SetCatchWeightPrice(TordeniaBOMBODocumentLinesRow line, double? unitPrice, TordeniaItemInfo itemInfo)
         {
             if (unitPrice.HasValue && itemInfo.IsCatchWeightItem &&
-                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.AmountPerKilogram
+                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight
                 && !String.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == (long)SboLinkDocumentType.SalesOrder) //we decided not to change prices on IT
             {
                 string[] uom2splits = line.TordeniaQuantityUOM2.Split('|');
@@ -358,7 +358,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             using (TransactionScope sboTransaction = TordeniaDbConnection.GetNewTransactionScope())
             {
                 //logistic units
-                string sqlQueryNotMappedSSCCs = SboCommands.GetSSCCsToShip(null, picklistEntries, null, null, null, null, null, null, null,null, Connection.DbTool);
+                string sqlQueryNotMappedSSCCs = SboCommands.GetSSCCsToShip(null, picklistEntries, null, null, null, null, null, null, Connection.DbCultureInfo);
                 TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(Connection);
                 TordeniaLogisticUnitIDProvider logisticUnitProvider = new TordeniaLogisticUnitIDProvider(Connection);
                 using (ISboRecordset oRecordSet = commandProvider.RunQuery(sqlQueryNotMappedSSCCs))
@@ -390,7 +390,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     List<Exception> ignoredExceptions = null;
                     // Exceptions collected by AddSalesDeliveryNote are received here but not acted
                     // on.
-                    deliveryNotesToCreate = AddSalesDeliveryNote(null, null, picklistEntries, null, deliveryHeaderData, returnDate, true, out ignoredExceptions);
+                    deliveryNotesToCreate = AddSalesDeliveryNote(null, null, picklistEntries, null, deliveryHeaderData, returnDate, true, ref ignoredExceptions);
                 }
 
                 sboTransaction.Complete();
@@ -421,7 +421,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Passes the delivery object type, the "P" transaction type, 1 and the DocEntry key to
             // the stored procedure, and the first argument tells it whether a direct database
             // connection is in use.
-            SboRecordsetHelperCommon.ProcessTransactionNotificationResults(Connection.DbTool.ExecuteTordeniaSP(Connection is TordeniaDbConnectionDirect, new object[]{SboObjectType.SalesDelivery, "P", 1, "DocEntry", docEntry.ToString()}), s_log);
+            SboRecordsetHelperCommon.ProcessTransactionNotificationResults(Connection.DbTool.ExecuteTordeniaSP(Connection is TordeniaDbConnectionDirect, new object[]{Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboObjectType.SalesDelivery, "P", 1, "DocEntry", docEntry.ToString()}), s_log);
         }
     }
 }

@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     pickListLineSource.StorageLocationCode,
                                     pickListLineSource.QuantityPicked - pickListLineSource.QuantityPacked,
                                     pickListLineSource.Sequence,
-                                    TordeniaPickListStatus.PartialShip,
+                                    TordeniaPickListStatus.PartiallyShipped,
                                     pickListLineSource.Uom,
                                     pickListLineSource.QuantityPerUom,
                                     itemInfo, 
@@ -169,7 +169,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // This picks out the remaining lines, which are either created by the
                         // split above or were already PartialShip, and still hold picked quantity.
-                        if (pickListLine.QuantityPicked > 0 && pickListLine.PickListLineStatus == TordeniaPickListStatus.PartialShip)
+                        if (pickListLine.QuantityPicked > 0 && pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyShipped)
                         {
                             TordeniaItemInfo itemInfo = new TordeniaItemAllConnectionsProvider(this.Connection).GetCachedItemInfo(pickListLine.ItemCode);
 
@@ -231,9 +231,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 pickListLine.QuantityPickedUom2 = 0;
                             }
                             pickListLine.StorageLocationCode = null;
-                            pickListLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.OnHistoryId;
+                            pickListLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
                             pickListLine.LogisticUnitIdentKey = null;
-                            pickListLine.PickListLineStatus = TordeniaPickListStatus.Open;
+                            pickListLine.PickListLineStatus = TordeniaPickListStatus.Ready;
 
                             pickListProvider.AddInventoryLocking(pickList, pickListLine, "RESERVED");
 

@@ -95,7 +95,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         newLine.CreateDateTime = DateTime.Now;
-                        newLine.ProcessType = TordeniaInterfaceMonitorProcessType.INCOMING_SALES_DELIVERY_NOTES;
+                        newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         string newfn = Path.Combine(archFolder, fi.Name);
                         if (File.Exists(fi.FullName))
                             File.Move(fi.FullName, newfn);
@@ -224,13 +224,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (listOfBaseSalesOrdersDocEntries.Count > 0)
                 {
                     CollectSalesDocumentVisOrderMapping(baseDocLineNumToVisByDoc, listOfBaseSalesOrdersDocEntries,
-                        SboObjectType.SalesDelivery, base.Connection.DbTool);
+                        SboObjectType.SalesOrder, base.Connection.DbTool);
                 }
 
                 if (listOfBaseReturnRequestDocEntries.Count > 0)
                 {
                     CollectSalesDocumentVisOrderMapping(baseDocLineNumToVisByDoc, listOfBaseReturnRequestDocEntries,
-                        SboObjectType.SalesCreditNote, base.Connection.DbTool);
+                        SboObjectType.SalesReturnRequest, base.Connection.DbTool);
                 }
 
                 TordeniaDictionary<(int objectType, int docEntry), SortedList<int, int>> baseDocVisToDeliveryVisByDoc =
@@ -388,8 +388,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         protected DocumentRef AddSalesDeliveryNote(TordeniaXmlSalesDeliveryNote salesDeliveryNote)
         {
-            int docEntry = Convert.ToInt32(AddBOXml(salesDeliveryNote.BO.Head, salesDeliveryNote.BO.Document_Lines, (BoObjectTypes.oDeliveryNotes).ToString(), salesDeliveryNote.Serialize));
-            return new DocumentRef(((int)BoObjectTypes.oDeliveryNotes).ToString(), docEntry);
+            int docEntry = Convert.ToInt32(AddBOXml(salesDeliveryNote.BO.Head, salesDeliveryNote.BO.Document_Lines, (SAPbobsCOM.BoObjectTypes.oDeliveryNotes).ToString(), salesDeliveryNote.Serialize));
+            return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oDeliveryNotes).ToString(), docEntry);
         }
 
         #endregion

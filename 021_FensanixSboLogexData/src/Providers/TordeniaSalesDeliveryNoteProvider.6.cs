@@ -218,7 +218,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = ((int)IntInterfTypeCode.SalesDelivery).ToString();
+                    intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oDeliveryNotes).ToString();
                     intfMon.LinkedDocEntry = salesDeliveryDocEntry;
                     intfMonProv.AddBO(intfMon);
                     intfLogDocEntry = intfMon.DocEntry;
@@ -403,7 +403,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var successLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     successLine.CreateDateTime = DateTime.Now;
-                    successLine.ProcessType = TordeniaInterfaceMonitorProcessType.Extracted;
+                    successLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {

@@ -177,7 +177,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     newLine.CreateDateTime = DateTime.Now;
-                    newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Generate;
+                    newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception exc)
                 {
@@ -420,7 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                    File.WriteAllBytes($"{path}.tmp", fileBytes);
                                                    TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                                                    newLine.CreateDateTime = DateTime.Now;
-                                                   newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Generate;
+                                                   newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                                                    newLine.Message = path;
                                                }
                                                ))
@@ -437,7 +437,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             doExportDocument = false;
                             TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             newLine.CreateDateTime = DateTime.Now;
-                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Generate;
+                            newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                         }
 
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;

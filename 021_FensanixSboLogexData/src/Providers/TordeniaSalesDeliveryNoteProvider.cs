@@ -95,7 +95,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             SetDocumentSeriesIfNeeded(bo, generalProvider.GetDocumentSeries, docObjectCode, firstDocumentItemCode);
             if (addReturnableItems)
             {
-                SboDocumentHelper.AddReturnableItemsToDocument(this.SboConnection, bo, itemInfosCache);
+                SboDocumentHelper.AddReturnableItemsToDocument<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>(this.SboConnection, bo, itemInfosCache);
             }
 
             // Returnable items must be on the document before the base add saves it.
@@ -235,7 +235,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (generatorParameters != null)
             {
                 // The SDG-GSP parameter also defaults to true when it is not set.
-                group = generatorParameters.GetParameterValue("SDG-GSP", true);
+                group = TordeniaParameterValueProvider.GetParameterValue(generatorParameters, "SDG-GSP", true);
             }
 
             return group;
@@ -260,7 +260,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var packingGeneralParams = packingGeneralProvider.GetParametersPackingController();
                 // Transportation codes are taken from the shipping only when the PAC-CSTL packing
                 // parameter is on.
-                bool isTransportationCodeEnabled = packingGeneralParams.GetParameterValue("PAC-CSTL", false);
+                bool isTransportationCodeEnabled = TordeniaParameterValueProvider.GetParameterValue(packingGeneralParams, "PAC-CSTL", false);
 
                 TordeniaDictionary<string, TordeniaSalesDeliveryNoteLine> mapAddLinesSalesShippingToSalesDeliveryLines = null;
                 TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> listAddSerialNumberInfo = null;
@@ -426,7 +426,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // QuantityPerUom gives a unit price, e.g. 12.0 / 4 = 3.0. A
                                     // zero QuantityPerUom yields infinity or NaN, and a null price
                                     // gives a null result.
-                                    this.SetCatchWeightPrice(line, sspRecordset.GetTypedValue<double?>("Price") / sspRecordset.GetTypedValue<double>("QuantityPerUom"), itemInfoDic[line.ItemCode]);
+                                    SetCatchWeightPrice(line, sspRecordset.GetTypedValue<double?>("Price") / sspRecordset.GetTypedValue<double>("QuantityPerUom"), itemInfoDic[line.ItemCode]);
 
                                     TordeniaLinkSalesDeliveryNoteLinePickListLine linkLine = new TordeniaLinkSalesDeliveryNoteLinePickListLine();
                                     linkLine.PickListLineDocEntry = SystemInt32Convertor.ObjectToInt(sspRecordset["PickListLineDocEntry"], 0);
@@ -469,12 +469,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 TordeniaDictionary<string, TordeniaParameterValue> generatorParameters = this.GetParametersSalesDeliveryGenerator();
                                 // Text lines and packing info are added after all item lines and
                                 // expenses so they act on the complete document.
-                                if (generatorParameters.GetParameterValue("SDG-CTL", false))
+                                if (TordeniaParameterValueProvider.GetParameterValue(generatorParameters, "SDG-CTL", false))
                                 {
                                     this.AddTextLinesToDocument(bo);
                                 }
 
-                                if (generatorParameters.GetParameterValue("SDG-FPI", false))
+                                if (TordeniaParameterValueProvider.GetParameterValue(generatorParameters, "SDG-FPI", false))
                                 {
                                     this.FillSBOPackingInfo(bo, totalNumberOfPacketsPerLine);
                                 }

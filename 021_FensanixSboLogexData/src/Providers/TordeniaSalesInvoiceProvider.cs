@@ -145,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // placeholder component lines.
                     if (line["SalesDocEntry"] is int && Convert.ToInt32(line["SalesDocEntry"]) > 0)
                     {
-                        currentSalesDocRef = new DocumentRef(((int)SboLinkDocumentType.Sales).ToString(), Convert.ToInt32(line["SalesDocEntry"]));
+                        currentSalesDocRef = new DocumentRef(((int)SboLinkDocumentType.SalesOrder).ToString(), Convert.ToInt32(line["SalesDocEntry"]));
                     }
                     currentWarehouse = Convert.ToString(line["SboWhsCode"]);
                     var itemCode = Convert.ToString(line["ItemCode"]);
@@ -218,7 +218,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // ingredient row; otherwise an InvalidOperationException is thrown. This
                         // key uses the order type/entry/line and is separate from the one used for
                         // itemLineSalesItemQuantities.
-                        var salesItemLineKey = String.Format("{0}/{1}/{2}", ((int)SboLinkDocumentType.Sales).ToString(), currentSalesOrder.ToString(), salesItemLinenum.Value.ToString());
+                        var salesItemLineKey = String.Format("{0}/{1}/{2}", ((int)SboLinkDocumentType.SalesOrder).ToString(), currentSalesOrder.ToString(), salesItemLinenum.Value.ToString());
 
                         var salesItemItemCode = line["SalesItemItemCode"] as string;
                         s_log.DebugFormat("The item '{0}' on sales line '{1}' is an ingredient of a sales item. Checking if the sales item '{2}' for sales line '{3}' is already added to this delivery.", itemCode, salesOrderLinenum, salesItemItemCode, salesItemLinenum);
@@ -275,7 +275,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 ItemCode = salesItemItemCode,
                                 Uom = tordeniaQuantityUom2,
                                 QuantityPerUom = numberOfItemsPerSalesUnit,
-                                BaseType = SboLinkDocumentType.Sales,
+                                BaseType = SboLinkDocumentType.SalesOrder,
                                 BaseEntry = currentSalesOrder,
                                 BaseLine = salesItemLinenum,
                                 WarehouseCode = line["SalesItemSboWhsCode"] as string
@@ -298,7 +298,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // entry and produces placeholder lines for those before it.
                             salesItemLineNumsAdded.Clear();
                             //We need to add the additional positions from Stuecklistpositionen tab
-                            var query1 = SboCommands.GetQueryGetSalesComponents(currentSalesOrder, ((int)SboLinkDocumentType.Sales).ToString(), salesInvoiceLine.BaseLine ?? -1, Connection.DbCultureInfo);
+                            var query1 = SboCommands.GetQueryGetSalesComponents(currentSalesOrder, ((int)SboLinkDocumentType.SalesOrder).ToString(), salesInvoiceLine.BaseLine ?? -1, Connection.DbCultureInfo);
                             using (var salesItemComponents = SboRecordsetHelper.RunQuery(s_log, query1, Connection, null))
                             {
                                 while (!salesItemComponents.EoF)
@@ -353,7 +353,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
 
                     var invoiceLine = new DocumentLineInfo();
-                    invoiceLine.BaseType = SboLinkDocumentType.Sales;
+                    invoiceLine.BaseType = SboLinkDocumentType.SalesOrder;
                     invoiceLine.BaseEntry = currentSalesOrderEntry;
                     invoiceLine.BaseLine = Convert.ToInt32(line["SalesLineNum"]);
                     invoiceLine.ItemCode = Convert.ToString(line["ItemCode"]);
@@ -440,8 +440,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // the reserved stock stays locked under the invoice.
                 foreach (int newlyCreatedInvoice in invoicesCreated)
                 {
-                    string invoiceLineInfoQuery = SboCommands.GetSalesInvoiceLineInfo(newlyCreatedInvoice, Connection.DbCultureInfo);
-                    using (ISboRecordset invoiceLines = SboRecordsetHelper.RunQuery(s_log, invoiceLineInfoQuery, Connection, null))
+                    var invoiceLineInfoQuery = SboCommands.GetSalesInvoiceLineInfo(newlyCreatedInvoice, Connection.DbTool);
+                    using (ISboRecordset invoiceLines = SboRecordsetHelper.RunQuery(s_log, invoiceLineInfoQuery, Connection))
                     {
                         while (!invoiceLines.EoF)
                         {
@@ -556,10 +556,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private static void SetCatchWeightPriceForLine(TordeniaBOMBODocumentLinesRow line, double? unitPrice, TordeniaItemInfo itemInfo)
         {
             // Only lines based on a sales order get repriced, and only for catch-weight items
-            // priced by the default weight per piece that carry a second-UoM quantity. All other
+            // priced by weight that carry a second-UoM quantity. All other
             // lines keep the price set on them.
-            if (unitPrice.HasValue && itemInfo.IsCatchWeightItem && itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.DefaultWeightForPiece &&
-                !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == ((int)SboLinkDocumentType.Sales))
+            if (unitPrice.HasValue && itemInfo.IsCatchWeightItem && itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight &&
+                !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == ((int)SboLinkDocumentType.SalesOrder))
             {
                 // TordeniaQuantityUOM2 holds one weight per pick, separated by '|'. The parts are
                 // parsed with the invariant culture, so they must use '.' as the decimal separator
@@ -712,7 +712,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 ItemCode = invoiceLines.GetTypedValue<string>("ItemCode"),
                                 BaseEntry = invoiceLines.GetTypedValue<int>("DocEntry"),
                                 BaseLine = invoiceLines.GetTypedValue<int>("LineNum"),
-                                BaseType = SboLinkDocumentType.Sales,
+                                BaseType = SboLinkDocumentType.SalesOrder,
                                 Quantity = invoiceLines.GetTypedValue<double>("OpenQty"),
                                 QuantityPerUom = 1.0
                             };
@@ -819,7 +819,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
-        /// Lines are converted with documentTypeCanHaveSameItemMultipleTimes set to false. Serial
+        /// Lines are converted with onlyConvertHeader set to false. Serial
         /// and logistic unit details come back from the helper but are not used here.
         /// </summary>
         private TordeniaXmlSalesInvoice ConvertDocumentInfoToTordeniaBOM(DocumentInfo invoiceDocInfo, TordeniaDictionary<string, TordeniaItemInfo> itemInfosCache)
@@ -829,8 +829,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> logisticUnitsAndReasonInfo;
             TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> serialNumberDetails;
 
-            DocumentInfoHelper.ConvertDocumentInfoToNewStructure(invoiceDocInfo, document, invoice.BO.Document_Lines, invoice.BO.BatchNumbers, invoice.BO.SerialNumbers, Connection, itemInfosCache, documentTypeCanHaveSameItemMultipleTimes: false,
-                                                                 objectType: invoice.BO.AdmInfo.Object, out serialNumberDetails, out logisticUnitsAndReasonInfo);
+            DocumentInfoHelper.ConvertDocumentInfoToNewStructure(invoiceDocInfo, document, invoice.BO.Document_Lines, invoice.BO.BatchNumbers, invoice.BO.SerialNumbers, Connection, itemInfosCache, false,
+                                                                 invoice.BO.AdmInfo.Object, out serialNumberDetails, out logisticUnitsAndReasonInfo);
 
             return invoice;
         }
@@ -1330,7 +1330,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Lines based on a sales order get one invoice line per detail line, each with its
                 // own quantity, quality status, logistic unit, location and batch. Lines based on
                 // other document types add nothing to the invoice.
-                if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.Sales)
+                if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.SalesOrder)
                 {
                     var qtyPerUomQuery = BuildQuery.GetSalesOrderQuantityPerUom(salesInvoiceLineData.BaseDocNum, salesInvoiceLineData.BaseLine, Connection.DbCultureInfo);
                     var qtyPerUomRecordset = SboRecordsetHelper.RunQuery(s_log, qtyPerUomQuery, Connection, null);

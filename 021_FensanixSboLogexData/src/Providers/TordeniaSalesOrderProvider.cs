@@ -118,9 +118,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
 		    // The order is added from its XML serialization, and the returned key is parsed as the
 		    // DocEntry.
-		    int addedDocEntry = Convert.ToInt32(AddBOXml((BoObjectTypes.oOrders).ToString(), () => salesOrder.Serialize()));
+		    int addedDocEntry = Convert.ToInt32(AddBOXml(salesOrder.BO.Head, salesOrder.BO.Document_Lines, (SAPbobsCOM.BoObjectTypes.oOrders).ToString(), () => salesOrder.Serialize()));
             
-            return new DocumentRef((BoObjectTypes.oOrders).ToString(), addedDocEntry);
+            return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oOrders).ToString(), addedDocEntry);
         }
         /// <summary>
         /// Resolves the sales order interface type once, using the type named in the ISBOSRDR
@@ -502,7 +502,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         addedSerialsFromInterface.Add(documentLineInfo.LineNum.Value, null);
                     }
-                    addedSerialsFromInterface[documentLineInfo.LineNum.Value] = serProv.GetSerialNumberKeyList(documentLineInfo.ItemCode, lineData.SerialNumbers);
+                    addedSerialsFromInterface[documentLineInfo.LineNum.Value] = serProv.GetSerialNumberKeyList(documentLineInfo.ItemCode, lineData.SerialNumbers, null, null, null);
                     // Every supplied serial number has to resolve to a key. Any unknown or
                     // duplicate number changes the count and rejects the order.
                     if (addedSerialsFromInterface[documentLineInfo.LineNum.Value].Keys.Count != lineData.SerialNumbers.Count)
@@ -514,7 +514,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // At this point addedSalesOrderDocEntry is still -1, because the order does
                     // not exist yet.
-                    var err = serProv.IsSerialNumberAllowed("17", addedSalesOrderDocEntry, null, lineData.SerialNumbers, null, true, itemCode: documentLineInfo.ItemCode);
+                    var err = serProv.IsSerialNumberAllowed("17", addedSalesOrderDocEntry, null, lineData.SerialNumbers, null, true, null, null, null, null, null, null, documentLineInfo.ItemCode, null, null, null);
                     if (err != null)
                     {
                         throw new FensanixException(FensanixErrors.SerialNumberNotValid(

@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // Validates the serials against the target warehouse and location, the
                         // base link and luid. Any returned error aborts the whole return. The
                         // error message shows the single serial, or "LIST" when there are several.
-                        Collection<FensanixError> errors = serProv.IsSerialNumberAllowed("16", null, null, listOfSerialNumbers, itriKey, true, whsInfo.TordeniaWarehouseCode, null, storageLocationCode, null, retInfo.LinkDocEntry, ((int)retInfo.LinkType).ToString(), retInfo.ItemCode, luid);
+                        Collection<FensanixError> errors = serProv.IsSerialNumberAllowed("16", null, null, listOfSerialNumbers, itriKey, true, whsInfo.TordeniaWarehouseCode, null, storageLocationCode, null, retInfo.LinkDocEntry, ((int)retInfo.LinkType).ToString(), retInfo.ItemCode, luid, null, null);
                         if (errors != null)
                         {
                             throw new FensanixException(FensanixErrors.SerialNumberNotValid(s_log, "16",
@@ -384,7 +384,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // When the DI API reports that the new object is a draft, no serial links are
                 // written. Instead the queued serial number calls run and the reference is flagged
                 // as a draft.
-                if (SboConnection.Company.GetNewObjectType() == ((int)SboObjectType.oDrafts).ToString(CultureInfo.InvariantCulture))
+                if (SboConnection.Company.GetNewObjectType() == ((int)SAPbobsCOM.BoObjectTypes.oDrafts).ToString(CultureInfo.InvariantCulture))
                 {
                     returnedDocRef.IsDraft = true;
                     addSerialNumberAction.ForEach(a => a());
@@ -456,9 +456,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         DocumentRef AddSalesReturn(TordeniaXmlSalesReturn salesReturn)
         {
             int docEntry = Convert.ToInt32(this.AddBOXml(salesReturn.BO.Head,
-                salesReturn.BO.Document_Lines, BoObjectTypes.oReturns.ToString(), salesReturn.Serialize));
+                salesReturn.BO.Document_Lines, SAPbobsCOM.BoObjectTypes.oReturns.ToString(), salesReturn.Serialize));
 
-            return new DocumentRef(((int)BoObjectTypes.oReturns).ToString(), docEntry);
+            return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oReturns).ToString(), docEntry);
         }
 
         /// <summary>

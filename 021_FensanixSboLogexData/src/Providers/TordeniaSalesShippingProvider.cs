@@ -117,13 +117,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Checked up front because DocEntry and Lines are dereferenced on both branches.
             Fensanix.Foundation.Validate.IsNotNull(bo, "TordeniaSalesShipping bo");
 
-            // On OleDb the header and each line are closed and verified one statement at a time;
-            // other servers close everything with one batch query.
-            if (this.Connection.DbTool.DbServerType == DbServerType.OleDb)
+            // Except on MSSQL the header and each line are closed and verified one statement at a time;
+            // MSSQL closes everything with one batch query.
+            if (this.Connection.DbTool.DbServerType != DbServerType.MSSQL)
             {
                 bool recordFound = false;
 
-                string queryStr = SboCommands.GetCloseTordeniaSalesShipping(bo.DocEntry.Value, this.Connection.DbCultureInfo, this.Connection.DbTool);
+                string queryStr = SboCommands.GetCloseTordeniaSalesShipping(bo, this.Connection.DbCultureInfo, this.Connection.DbTool);
                 SboRecordsetHelper.RunQueryNoReturn(s_log, queryStr, this.Connection);
 
                 // Verifies the close by re-reading the header as open; any row found means the

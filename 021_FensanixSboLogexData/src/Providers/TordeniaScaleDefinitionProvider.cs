@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             using (System.Transactions.TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                String sqlq = SboCommands.GetQueryGetScaleDefinition(scaleCode);
+                var sqlq = SboCommands.GetQueryGetScaleDefinition(scaleCode, (SboConnection as TordeniaDbConnection).DbTool);
 
                 using (ISboRecordset oRecordset = SboRecordsetHelper.RunQuery(s_log, sqlq, (SboConnection as TordeniaDbConnection)))
                 {
@@ -71,7 +71,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 // Every scale linked to the document or line is found, then cleared by relinking
                 // it to entry -1, no line and empty type.
-                string sqlq = SboCommands.GetQueryGetScales(objType, docEntry, lineNum, null, Connection.DbTool);
+                var sqlq = SboCommands.GetQueryGetScales(objType, docEntry, lineNum, null, Connection.DbTool);
 
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, sqlq, (SboConnection as TordeniaDbConnection)))
                 {

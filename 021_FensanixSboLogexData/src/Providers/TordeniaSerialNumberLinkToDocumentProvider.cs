@@ -331,7 +331,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             Connection.CreateCommand(query).ExecuteNonQuery();
         }
 
-        public void CloseAllSerialNumberLinks(string baseType, int? baseEntry, int? baseLine)
+        public void CloseAllSerialNumberLinks(string baseType, int? baseEntry, int? baseLine = null)
         {
             // The current user's internal key is passed along with the close query.
             string query = SboCommands.GetQueryCloseSerialNumberLinkToDocument(baseType, baseEntry,

@@ -15,6 +15,8 @@ using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Generators.SerialNumberController;
@@ -205,7 +207,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // when it sits in a pool and is out of stock.
                         if (string.IsNullOrEmpty(bo.PoolCode) || bo.InStock)
                         {
-                            errors.Add(FensanixErrors.ItriShouldBeSetForItem(s_log, bo.ItemCode, TordeniaSerialNumber.UDT));
+                            errors.Add(FensanixErrors.ItriShouldBeSetForItem(s_log, bo.ItemCode, TordeniaSerialNumberTable.NAME));
                         }
                     }
                 }
@@ -254,7 +256,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
             else
             {
-                errors.Add(FensanixErrors.ItemCodeNotFilledIn(s_log, bo.InternalKey.ToString(), TordeniaSerialNumber.UDT));
+                errors.Add(FensanixErrors.ItemCodeNotFilledIn(s_log, bo.InternalKey.ToString(), TordeniaSerialNumberTable.NAME));
             }
         }
 
@@ -266,8 +268,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Any serial number already on another pick list line (the own document and lines are
             // passed for exclusion) is an error before the general checks run.
-            string query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListHeader.UDT, null, null, inStock,
-                                                                                null, itemCode, TordeniaPickListHeader.UDT, docEntry, listOfLineNumbers, null, true, null, null, Connection.DbTool);
+            string query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListTable.NAME, null, null, inStock,
+                                                                                null, itemCode, TordeniaPickListTable.NAME, docEntry, listOfLineNumbers, null, true, null, null, Connection.DbTool);
             using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, Connection))
             {
                 while (!recordSet.EoF)
@@ -278,7 +280,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             // General checks
-            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaPickListHeader.UDT, docEntry, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode,
+            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaPickListTable.NAME, docEntry, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode,
                                                                  null, sourceStorageLocationCode, destinationStorageLocationCode, itemCode, null, false, null, null,
                                                                  luid, errorCollection, fullListOfSerialNumbers, ref warnings);
             //3. oSRN NoStock check
@@ -353,8 +355,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             recordSet.MoveNext();
                         }
                     }
-                    query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListHeader.UDT, null, null, inStock,
-                                                                                 null, itemCode, TordeniaPickListHeader.UDT, docEntry, listOfLineNumbers, null, false, null, null, Connection.DbTool);
+                    query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListTable.NAME, null, null, inStock,
+                                                                                 null, itemCode, TordeniaPickListTable.NAME, docEntry, listOfLineNumbers, null, false, null, null, Connection.DbTool);
                     using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                     {
                         if (!recordSet.EoF && warnings == null)
@@ -405,7 +407,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             // General checks
-            errorCollection = IsSerialNumberAllowedGeneralChecks(CommonDocumentTypes.PurchasingDelivery, null, serialKey, serialNumbers, itriKey,
+            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY, null, serialKey, serialNumbers, itriKey,
                                                                  inStock, tordeniaWarehouseCode, null, sourceStorageLocationCode, destinationStorageLocationCode, itemCode,
                                                                  null, true, baseEntry, baseType, null, errorCollection, fullListOfSerialNumbers, ref warnings);
             if (errorCollection != null && errorCollection.Count == 0)
@@ -434,28 +436,28 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // same check. An unknown object type yields null, which callers read as allowed.
             switch (objectType)
             {
-                case TordeniaMoveHeader.UDT:
+                case TordeniaMoveTable.NAME:
                 case "TORDENIA_MOHE":
                     return IsSerialNumberAllowedForMove(serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, destinationTordeniaWarehouseCode,
                                                         sourceStorageLocationCode, destinationStorageLocationCode, baseEntry, baseType, itemCode, srcLuid, dstLuid, fullListOfSerialNumbers, ref warnings);
 
-                case TordeniaPickListHeader.UDT:
+                case TordeniaPickListTable.NAME:
                     return IsSerialNumberAllowedForPickList(docEntry, serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, sourceStorageLocationCode,
                                                             destinationStorageLocationCode, itemCode, srcLuid, listOfLineNumbers, fullListOfSerialNumbers, ref warnings);
 
-                case CommonDocumentTypes.PurchasingDelivery:
+                case TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY:
                 case "22":
                     return IsSerialNumberAllowedForPurchaseDelivery(serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, sourceStorageLocationCode,
                                                                     destinationStorageLocationCode, baseEntry, baseType, itemCode, fullListOfSerialNumbers, ref warnings);
 
-                case CommonDocumentTypes.SalesReturn:
+                case TordeniaInterfaceTypeCodes.SALES_RETURN:
                     return IsSerialNumberAllowedForSalesReturn(serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, sourceStorageLocationCode,
                                                                     destinationStorageLocationCode, baseEntry, baseType, itemCode, fullListOfSerialNumbers, ref warnings);
 
-                case CommonDocumentTypes.PurchasingReturn:
+                case TordeniaInterfaceTypeCodes.PURCHASE_RETURN:
 					return IsSerialNumberAllowedForPurchaseReturn(serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, sourceStorageLocationCode,
                         baseEntry, baseType, itemCode, srcLuid, fullListOfSerialNumbers, ref warnings);
-                case CommonDocumentTypes.InventoryTransferRequest:
+                case TordeniaInterfaceTypeCodes.INVENTORY_TRANSFER_REQUEST:
                     return IsSerialNumberAllowedForInventoryTransferRequest(serialNumbers, itriKey, itemCode, docEntry, listOfLineNumbers, inStock, 
                                                                             destinationTordeniaWarehouseCode, destinationStorageLocationCode, sourceTordeniaWarehouseCode,
                                                                             fullListOfSerialNumbers, ref warnings);
@@ -492,7 +494,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (info.HasSAPSerialNumber)
                 {
                     string query;
-                    if (info.ManageMethod == SboItemManageMethod.InSerial)
+                    if (info.ManageMethod == SboItemManageMethod.OnEveryTransaction)
                     {
                         // Check SAP SN
                         List<string> sapSerialNumbers = new List<string>(fullListOfSerialNumbers);
@@ -595,7 +597,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // For items without an SAP serial number, only the destination side of the
                     // general checks is used, as when creating new stock.
-                    errorCollection = IsSerialNumberAllowedGeneralChecks(CommonDocumentTypes.InventoryTransferRequest, null,
+                    errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaInterfaceTypeCodes.INVENTORY_TRANSFER_REQUEST, null,
                         null, serialNumbers, itriKey, inStock, null, destinationTordeniaWarehouseCode,
                         null, destinationStorageLocationCode, itemCode,
                         null, true, null, null, null, errorCollection, fullListOfSerialNumbers, ref warnings);
@@ -712,7 +714,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // then run without the open-only filter and with the base document, and an
                     // empty result is the error.
                     bool isUndoReceive = baseType == "UNDO_TORDENIA_PLHE";
-                    query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListHeader.UDT,
+                    query = SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, serialNumbers, itriKey, TordeniaPickListTable.NAME,
                                                                                  null, null, null, null, null, null, null, null, null, !isUndoReceive, baseEntry, baseType, Connection.DbTool);
                     using (ISboRecordset recordSetLinkedSerialNumbers = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                     {
@@ -743,7 +745,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             #endregion
 
             // General checks
-            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaMoveHeader.UDT, null, serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode,
+            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaMoveTable.NAME, null, serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode,
                                                                  destinationTordeniaWarehouseCode, sourceStorageLocationCode, destinationStorageLocationCode, itemCode, null, false,
                                                                  baseEntry, baseType, srcLuid, errorCollection, fullListOfSerialNumbers, ref warnings);
             if (errorCollection != null && errorCollection.Count == 0)
@@ -760,7 +762,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             Collection<FensanixError> errorCollection = new Collection<FensanixError>();
             // General checks
-            errorCollection = IsSerialNumberAllowedGeneralChecks(CommonDocumentTypes.SalesReturn, null, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode, 
+            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaInterfaceTypeCodes.SALES_RETURN, null, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode, 
                                                                  null, sourceStorageLocationCode, destinationStorageLocationCode, itemCode, 
                                                                  null, true, baseEntry, baseType, null, errorCollection, fullListOfSerialNumbers, ref warnings);
 
@@ -788,7 +790,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         if (!linkedDoc.ContainsKey(sn))
                         {
-                            errorCollection.Add(FensanixErrors.SerialNumberWasNotPartOfBaseDocument(s_log, sn, baseType, baseEntry.Value, null, CommonDocumentTypes.SalesReturn));
+                            errorCollection.Add(FensanixErrors.SerialNumberWasNotPartOfBaseDocument(s_log, sn, baseType, baseEntry.Value, null, TordeniaInterfaceTypeCodes.SALES_RETURN));
                         }
                     }
 
@@ -796,7 +798,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // A serial key not found on the base document is reported with the key
                         // shown in brackets in place of the number.
-                        errorCollection.Add(FensanixErrors.SerialNumberWasNotPartOfBaseDocument(s_log, string.Format("[{0}]", serialKey.Value), baseType, baseEntry.Value, null, CommonDocumentTypes.SalesReturn));
+                        errorCollection.Add(FensanixErrors.SerialNumberWasNotPartOfBaseDocument(s_log, string.Format("[{0}]", serialKey.Value), baseType, baseEntry.Value, null, TordeniaInterfaceTypeCodes.SALES_RETURN));
                     }
                 }
             }
@@ -816,7 +818,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             Collection<FensanixError> errorCollection = new Collection<FensanixError>();
             // General checks
-            errorCollection = IsSerialNumberAllowedGeneralChecks(CommonDocumentTypes.PurchasingReturn, null, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode,
+            errorCollection = IsSerialNumberAllowedGeneralChecks(TordeniaInterfaceTypeCodes.PURCHASE_RETURN, null, serialKey, serialNumbers, itriKey, inStock, tordeniaWarehouseCode,
                                                                  null, sourceStorageLocationCode, null, itemCode,
                                                                  null, false, baseEntry, baseType, luid, errorCollection, fullListOfSerialNumbers, ref warnings);
             if (errorCollection != null && errorCollection.Count == 0)
@@ -1016,7 +1018,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if ((inStockForUpdate != null && (bool)inStockForUpdate == true) || inStockForInsert == true)
                     {
                         // Temp solution to prevnet the warning in the cases when we call it to get a list of serial numbers and they are no new for us yet: in such cases we will get this message.
-                        if (info.ManageMethod == SboItemManageMethod.InSerial || serialNumbers.Count > 0)
+                        if (info.ManageMethod == SboItemManageMethod.OnEveryTransaction || serialNumbers.Count > 0)
                         {
                             throw new FensanixException(FensanixErrors.LUIDShouldBeSetForSerialNumberTrackingLocation(s_log, itemCode));
                         }
@@ -1046,7 +1048,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // without a batch link.
                         if (itriKey == null && (string.IsNullOrEmpty(serialNumbersToBeCreated[0].PoolCode) || inStockForInsert))
                         {
-                            throw new FensanixException(FensanixErrors.ItriShouldBeSetForItem(s_log, itemCode, TordeniaSerialNumber.UDT));
+                            throw new FensanixException(FensanixErrors.ItriShouldBeSetForItem(s_log, itemCode, TordeniaSerialNumberTable.NAME));
                         }
                     }
 
@@ -1624,7 +1626,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // Only SAP batch-managed items with SAP serial numbers are affected; other items are
             // left as they are.
-            if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.ByBatch)
+            if (itemInfo.HasSAPSerialNumber && itemInfo.ManageMethod == SboItemManageMethod.OnReleaseOnly)
             {
                 using (TransactionScope trs = TordeniaDbConnection.GetNewTransactionScope())
                 {

@@ -620,10 +620,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         var dli = new DocumentLineInfo();
                         // The line is only linked to a base document when a sales line number
                         // exists. With no sales doc type it links as an inventory entry, otherwise
-                        // as a delivery.
+                        // to the transfer request.
                         if (row.SalesDocLineNum != null)
                         {
-                            dli.BaseTypeForInv = string.IsNullOrEmpty(row.SalesDocType) ? SboInventoryLinkType.INVENTORY_ENTRY : SboInventoryLinkType.DELIVERY;
+                            dli.BaseTypeForInv = string.IsNullOrEmpty(row.SalesDocType) ? SboInventoryLinkType.InventoryGeneralEntry : SboInventoryLinkType.InventoryTransferRequest;
                             dli.BaseEntry = row.SalesDocEntry.Value;
                             dli.BaseLine = row.SalesDocLineNum.Value;
                         }
@@ -689,7 +689,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // DistNumber is created or updated against document references found
                             // in the source warehouse. The lookup asks for one reference per
                             // missing serial.
-                            if (itemInfo[row.ItemCode].HasSAPSerialNumber && itemInfo[row.ItemCode].ManageMethod == SboItemManageMethod.SerialNumber)
+                            if (itemInfo[row.ItemCode].HasSAPSerialNumber && itemInfo[row.ItemCode].ManageMethod == SboItemManageMethod.OnReleaseOnly)
                             {
                                 List<string> serialsToCreateList = new List<string>(dli.ListOfSerialNumbers.Keys);
 
@@ -960,7 +960,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfLine.CreateDateTime = DateTime.Now;
-                    intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Export;
+                    intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.New;
                 }
                 catch (Exception e)
                 {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Transactions;
@@ -60,7 +61,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // never mix with the new ones.
                 SboRecordsetHelper.RunQueryNoReturn(s_log, query, Connection);
                 //get for each batch attribute combination the allowed ItriKeys
-                TordeniaDictionary<int, Collection<int>> values = new TordeniaItemTransactionalBatchAttributeProvider(Connection).GetListOfAllowedItriForPickList(pickListDocEntry);
+                TordeniaDictionary<int, Collection<int>> values = new TordeniaItemTransactionalBatchAttributeProvider(Connection).GetListOfAllowedItriForPickList(pickListDocEntry, null, null);
 
                 foreach (int batchAttribCombination in values.Keys)
                 {
@@ -77,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             allowedItris.Add(-1);
                         }
                         //insert the data
-                        ReadOnlyCollection<string> insertCommands = SboCommands.InsertTempAllowedItriList(pickListDocEntry, batchAttribCombination,
+                        IList<string> insertCommands = SboCommands.InsertTempAllowedItriList(pickListDocEntry, batchAttribCombination,
                                 "TORDENIA_PLHE", allowedItris, Connection.InternalKeySboUser, Connection.DbTool);
 
                         // The helper may split the rows over several statements; all run inside

@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -42,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // The new line is built from the document and its DownTime collection, then appended
             // so that it is saved with the document.
-            var line = GetNewExtraLineOfBO(timeRegistration, timeRegistration.DownTime);
+            var line = GetNewExtraLineOfBO(timeRegistration, timeRegistration.DownTime, false);
             timeRegistration.DownTime.Add(line);
             return line;
         }

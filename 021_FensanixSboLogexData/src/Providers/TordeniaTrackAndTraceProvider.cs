@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          // The license server is always contacted on port 9997, appended to the host.
          m_licenseServerClient.LicenseServerAddress = licenseServerAddress + ":9997";
 
-         m_licenseServerClient.Start(new List<string> { m_mainLicenseType });
+         m_licenseServerClient.Start(new List<string> { m_mainLicenseType }, null);
 
          m_licenseServerClient.OnLicenseReceived += OnLicenseReceived;
          m_licenseServerClient.OnLicenseFailed += OnLicenseFailed;
@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                   {
                      intfMon = intfMonProv.GetNewBO();
                      intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
-                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Tordenia;
+                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                      intfMon.InterfaceTypeCode = "TT_DECS";
                      intfMon.LinkedDocEntry = goodsissueDocEntry;
                      intfMonProv.AddBO(intfMon);
@@ -188,7 +188,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                    TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                    intfMonLine.CreateDateTime = DateTime.Now;
-                   intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.InfoReceived;
+                   intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
                 }
                 catch (Exception ex)
                 {
@@ -265,7 +265,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
       public TordeniaDictionary<string, TordeniaParameterValue> GetParametersTrackAndTraceController(TordeniaDbConnection conn)
       {
-         return new TordeniaParameterValueProvider(conn).GetParameterValuesAsDictionary("ITAT_C");
+         return new TordeniaParameterValueProvider(conn).GetParameterValuesAsDictionary("ITAT_C", true);
       }
    }
 }

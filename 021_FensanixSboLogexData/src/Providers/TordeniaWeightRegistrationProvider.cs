@@ -40,7 +40,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             using (System.Transactions.TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
 
-                String sqlq = SboCommands.GetQueryDeleteAllWeightRegistrations(objType, docEntry, lineNum, Connection.DbCultureInfo);
+                var sqlq = SboCommands.GetQueryDeleteAllWeightRegistrations(objType, docEntry, lineNum, Connection.DbTool);
 
                 SboRecordsetHelper.RunQueryNoReturn(s_log, sqlq, Connection);
 

@@ -45,7 +45,13 @@ namespace Fensanix.Sbo.Logex.Data.SearchParams
         BULK_FULL_LUID_BBD_ITRI_LUID,
         FIFO_Serial_Alphanumeric,
         FIFO_Quantity_LUID,
-        Customized_Code
+        Customized_Code,
+        BatchBasedOnFullPallets,
+        BatchBasedOnNoFullPallets,
+        InWhRcptDateShelfFef_ExpDate_ItemCode_BatchNum_LuIdent_SerNum,
+        LogisticUnit_ItemCode_BatchNumber_SerialNumber,
+        LogisticUnitASC_NonLogisticUnit,
+        NonLogisticUnitASC_LogisticUnit
     }
 
     /// <summary>

@@ -6,7 +6,9 @@ namespace Fensanix.Sbo.Logex.Data.SearchParams
     public enum FreeStockSerialNumberOrderBy
     {
         Default = 0,
-        FIFO_Serial_Alphanumeric
+        FIFO_Serial_Alphanumeric,
+        UseSerialNumber,
+        ExactSerialNumberByOrderLine
     }
 
     /// <summary>

@@ -291,7 +291,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
             // key is given, grouping is not disabled, the line has a base document, or it has no
             // base document and the item is a logistic carrier. So noGrouping only splits lines
             // without a base document that are not logistic carriers.
-            if (groupedLines.ContainsKey(key) && (!String.IsNullOrEmpty(lineInfo.GroupingKey) ||  !noGrouping || lineInfo.BaseType != (int)StockTransferBaseDoc.Undefined || (lineInfo.BaseType == (int)StockTransferBaseDoc.Undefined && itemInfo!=null && itemInfo.IsLogisticCarrier))) {
+            if (groupedLines.ContainsKey(key) && (!String.IsNullOrEmpty(lineInfo.GroupingKey) ||  !noGrouping || (long)lineInfo.BaseType != (int)StockTransferBaseDoc.Undefined || ((long)lineInfo.BaseType == (int)StockTransferBaseDoc.Undefined && itemInfo!=null && itemInfo.IsLogisticCarrier))) {
                 line = groupedLines[key];
             } else {
                 line = provider.GetNewAddedDocumentLine(bo);
@@ -342,7 +342,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 line.ShippingMethod = lineInfo.TrnsCode.Value;
             }
             // Quick stock transfer lines do not get the item code or description from the entry.
-            if ((long)StockTransferBaseDoc.QuickStockTransfer != lineInfo.BaseType) {
+            if ((long)StockTransferBaseDoc.QuickStockTransfer != (long)lineInfo.BaseType) {
                 line.ItemCode = lineInfo.ItemCode;
                 if (lineInfo.ItemDescription != null) {
                     line.ItemDescription = lineInfo.ItemDescription;
@@ -409,7 +409,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                     }
                 }
                 //load VatInformation for Logistic Carrier items
-                if (itemInfo.IsLogisticCarrier && itemInfo.IsReturnableItem && (long)StockTransferBaseDoc.Undefined == lineInfo.BaseType) {
+                if (itemInfo.IsLogisticCarrier && itemInfo.IsReturnableItem && (long)StockTransferBaseDoc.Undefined == (long)lineInfo.BaseType) {
                     if (bo is TordeniaPurchaseDeliveryNote || bo is TordeniaPurchaseReturn) {
                         DataTable dt = itemAllConnectionsProvider.GetVatInfo(lineInfo.ItemCode);
                         if (dt.Rows.Count > 0) {
@@ -425,7 +425,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
 
                 // The UoM is forced only for lines without a base document whose item has a UoM
                 // group. -1 means no group. Based lines keep the base document's UoM.
-                if ((int)StockTransferBaseDoc.Undefined == lineInfo.BaseType && itemInfo.UomGroupEntry != -1) {
+                if ((int)StockTransferBaseDoc.Undefined == (long)lineInfo.BaseType && itemInfo.UomGroupEntry != -1) {
                     if (bo is TordeniaPurchaseDeliveryNote || bo is TordeniaPurchaseReturn) {
                         SboUomProvider uomProvider = new SboUomProvider(provider.SboConnection);
                         if (!string.IsNullOrEmpty(lineInfo.Uom)) {
@@ -465,7 +465,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                             // document. Otherwise the serials exist only in the returned
                             // dictionary.
                             if (itemInfo.HasSAPSerialNumber) {
-                                SboDocumentSerialNumber serial = provider.GetNewAddedSerialNumber(line);
+                                SboSerialNumber serial = provider.GetNewAddedSerialNumber(line);
                                 serial.InternalSerialNumber = kp.Key;
                             }
                         }
@@ -500,6 +500,11 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 line.SboObject.EnableReturnCost = SAPbobsCOM.BoYesNoEnum.tNO;
             }
             return line;
+        }
+
+        public static TordeniaBOMBODocumentLinesRow AddDocumentLineInfoToBOMBO(DocumentLineInfo lineInfo, int boType, List<TordeniaBOMBODocumentLinesRow> boLines, List<TordeniaBOMBODocumentBatchNumbersRow> batchNumbers, List<TordeniaBOMBODocumentSerialNumbersRow> serialNumbers, TordeniaDbConnection connection, TordeniaDictionary<string, TordeniaItemInfo> itemInfosCache, ref TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> listOfSerialNumbersByLineNum, ref TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> listOfReasonsByZoneTypesByLineNum, ref TordeniaDictionary<string, TordeniaBOMBODocumentLinesRow> groupedLines) {
+            return AddDocumentLineInfoToBOMBO(lineInfo, boType, boLines, batchNumbers, serialNumbers, connection, itemInfosCache,
+                ref listOfSerialNumbersByLineNum, ref listOfReasonsByZoneTypesByLineNum, ref groupedLines, false);
         }
 
         public static TordeniaBOMBODocumentLinesRow AddDocumentLineInfoToBOMBO(DocumentLineInfo lineInfo, int boType, List<TordeniaBOMBODocumentLinesRow> boLines, List<TordeniaBOMBODocumentBatchNumbersRow> batchNumbers, List<TordeniaBOMBODocumentSerialNumbersRow> serialNumbers, TordeniaDbConnection connection, TordeniaDictionary<string, TordeniaItemInfo> itemInfosCache, ref TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> listOfSerialNumbersByLineNum, ref TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> listOfReasonsByZoneTypesByLineNum, ref TordeniaDictionary<string, TordeniaBOMBODocumentLinesRow> groupedLines, bool noGrouping) {
@@ -562,8 +567,8 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
             // This is the same reuse rule as the document variant. Extra parentheses do not change
             // it, so noGrouping only splits non-carrier lines that have no base document.
             if (groupedLines.ContainsKey(key) && (!String.IsNullOrEmpty(lineInfo.GroupingKey) ||
-                ( !noGrouping || lineInfo.BaseType != (int)StockTransferBaseDoc.Undefined ) ||
-                (lineInfo.BaseType == (int)StockTransferBaseDoc.Undefined && itemInfo != null && itemInfo.IsLogisticCarrier)))
+                ( !noGrouping || (long)lineInfo.BaseType != (int)StockTransferBaseDoc.Undefined ) ||
+                ((long)lineInfo.BaseType == (int)StockTransferBaseDoc.Undefined && itemInfo != null && itemInfo.IsLogisticCarrier)))
             {
                 line = groupedLines[key];
             } else {
@@ -572,7 +577,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 // to their line through BaseLineNumber, so these numbers must stay equal to list
                 // positions.
                 line.LineNum = boLines.Count;
-                if ((long) StockTransferBaseDoc.QuickStockTransfer != lineInfo.BaseType) {
+                if ((long) StockTransferBaseDoc.QuickStockTransfer != (long)lineInfo.BaseType) {
                     line.ItemCode = lineInfo.ItemCode;
                     line.ItemDescription = lineInfo.ItemDescription;
                 }
@@ -629,7 +634,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
             if (lineInfo.Uom2 != null) {
                 line.U_TORDENIA_UOM2 =lineInfo.Uom2;
             }
-            if ((long)StockTransferBaseDoc.QuickStockTransfer != lineInfo.BaseType) {
+            if ((long)StockTransferBaseDoc.QuickStockTransfer != (long)lineInfo.BaseType) {
                 line.ItemCode = lineInfo.ItemCode;
                 if (lineInfo.ItemDescription != null) {
                     line.ItemDescription = lineInfo.ItemDescription;
@@ -716,7 +721,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                     }
                 }
                 //load VatInformation for Logistic Carrier items
-                if (itemInfo.IsLogisticCarrier && itemInfo.IsReturnableItem && (long)StockTransferBaseDoc.Undefined == lineInfo.BaseType) {
+                if (itemInfo.IsLogisticCarrier && itemInfo.IsReturnableItem && (long)StockTransferBaseDoc.Undefined == (long)lineInfo.BaseType) {
                     if (boType == (int)SboBODocument.PurchaseDeliveryNote || boType == (int)SboBODocument.PurchaseReturn) {
                         DataTable dt = itemAllConnectionsProvider.GetVatInfo(lineInfo.ItemCode);
                         if (dt.Rows.Count > 0) {
@@ -730,9 +735,9 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                     }
                 }
 
-                if ((int)StockTransferBaseDoc.Undefined == lineInfo.BaseType && itemInfo.UomGroupEntry != -1) {
+                if ((int)StockTransferBaseDoc.Undefined == (long)lineInfo.BaseType && itemInfo.UomGroupEntry != -1) {
                     if (boType == (int)SboBODocument.PurchaseDeliveryNote || boType == (int)SboBODocument.PurchaseReturn) {
-                        SboUomProvider uomProvider = new SboUomProvider(connection);
+                        SboUomProvider uomProvider = new SboUomProvider((SboConnection)connection);
                         if(!string.IsNullOrEmpty(lineInfo.Uom)) {
                             line.UoMEntry = uomProvider.GetUomEntryOfUomCode(lineInfo.Uom);
                         } else {
@@ -746,7 +751,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                         // On a sales return the inventory UoM is also forced when the entry
                         // already uses the inventory UoM, not only when the item has no sales UoM.
                         if (string.IsNullOrEmpty(itemInfo.SalesUom) || lineInfo.Uom == itemInfo.InventoryUom) {
-                            SboUomProvider uomProvider = new SboUomProvider(connection);
+                            SboUomProvider uomProvider = new SboUomProvider((SboConnection)connection);
                             line.UoMEntry = uomProvider.GetUomEntryOfUomCode(itemInfo.InventoryUom);
                             line.Quantity = lineInfo.InventoryQuantity;
                         }
@@ -999,7 +1004,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
             if (!string.IsNullOrEmpty(lineInfo.Uom2)) {
                 line["U_TORDENIA_UOM2"] = lineInfo.Uom2;
             }
-            if ((int)StockTransferBaseDoc.QuickStockTransfer != lineInfo.BaseType) {
+            if ((int)StockTransferBaseDoc.QuickStockTransfer != (long)lineInfo.BaseType) {
                 line.ItemCode = lineInfo.ItemCode;
                 if (lineInfo.ItemDescription != null) {
                     line.ItemDescription = lineInfo.ItemDescription;
@@ -1074,7 +1079,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 }
                 if (itemInfo.HasSAPSerialNumber) {
                     foreach (string key in lineInfo.ListOfSerialNumbers.Keys) {
-                        SboDocumentSerialNumber serial = provider.GetNewAddedSerialNumber(line);
+                        SboSerialNumber serial = provider.GetNewAddedSerialNumber(line);
                         serial.InternalSerialNumber = key;
                     }
                 }

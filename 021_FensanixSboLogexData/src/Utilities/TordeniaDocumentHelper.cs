@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 if (!returnableItemsInDocument.TryGetValue(line.ItemCode, out returnableItems)) {
                     // The lookup depends on the document's customer and creation time, so the same
                     // item can give different returnables on other documents.
-                    returnableItems = itemProvider.GetReturnableItemsOfItem(line.ItemCode, Convert.ToString(document["CardCode"]), document.CreateDateTime, itemInfosCache);
+                    returnableItems = itemProvider.GetReturnableItemsOfItem(line.ItemCode, Convert.ToString(document["CardCode"]), document.CreateDateTime, itemInfosCache, null);
                     returnableItemsInDocument.Add(line.ItemCode, returnableItems);
                 }
                 

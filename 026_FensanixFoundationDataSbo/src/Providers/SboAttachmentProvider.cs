@@ -32,6 +32,30 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
         #region methods
         /// <summary>
+        /// Adds the file as a new attachment entry; returns its entry, or null when the company refuses it.
+        /// </summary>
+        public int? AddAttachment(string filePath)
+        {
+            SAPbobsCOM.Attachments2 attachment = (SAPbobsCOM.Attachments2)this.SboConnection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oAttachments2);
+            try
+            {
+                attachment.Lines.SourcePath = System.IO.Path.GetDirectoryName(filePath);
+                attachment.Lines.FileName = System.IO.Path.GetFileNameWithoutExtension(filePath);
+                attachment.Lines.FileExtension = System.IO.Path.GetExtension(filePath).TrimStart('.');
+                if (attachment.Add() != 0)
+                {
+                    s_log.Error("Adding attachment " + filePath + " failed: " + this.SboConnection.Company.GetLastErrorDescription());
+                    return null;
+                }
+                return int.Parse(this.SboConnection.Company.GetNewObjectKey(), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            finally
+            {
+                Marshal.ReleaseComObject(attachment);
+            }
+        }
+
+        /// <summary>
         /// Checks the type of the connection object.
         /// </summary>
         protected override void ValidateConnectionType()

@@ -33,6 +33,11 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         /// Builds a pooled connection string with 2 to 10 connections per pool. Setting pooling to
         /// false turns pooling off but keeps the size values.
         /// </summary>
+        public static string GetConnectionStringExtraDb(SboConnectionString connStringObj)
+        {
+            return GetConnectionStringForSqlServer(connStringObj.ExtraDB, connStringObj);
+        }
+
         public static string GetConnectionStringForSqlServer(string databaseName, SboConnectionString connStringObj, bool pooling = true)
         {
             SqlConnectionStringBuilder sqlConnStringBuilder = new SqlConnectionStringBuilder();

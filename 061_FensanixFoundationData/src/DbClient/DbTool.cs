@@ -679,6 +679,12 @@ SELECT @error, @error_message ";
 			Indices = 2,
 			ForeignKeys = 4,
 			All = 7,
+			// Other names the DB version updater uses for the same parts.
+			Keys = ForeignKeys,
+			Indexes = Indices,
+			PrimaryTable = Fields,
+			CudFlagTable = Fields,
+			LogTable = Fields,
 		}
 	}
 }

@@ -30,6 +30,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 				return TordeniaInventoryLockingLevel.ItemQuality;
 			case 'N':
 				return TordeniaInventoryLockingLevel.ItemNoLocking;
+			case 'U':
+				return TordeniaInventoryLockingLevel.LockAfterLinedUp;
 			default:
 				// Any unlisted single character reads as Detail, which is also what the write
 				// default produces ('D').
@@ -55,6 +57,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 				return 'Q'.ToString();
 			case TordeniaInventoryLockingLevel.ItemNoLocking:
 				return 'N'.ToString();
+			case TordeniaInventoryLockingLevel.LockAfterLinedUp:
+				return 'U'.ToString();
 			default:
 				return 'D'.ToString();
 			}

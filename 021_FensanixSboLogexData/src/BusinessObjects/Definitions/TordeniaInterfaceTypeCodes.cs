@@ -71,5 +71,6 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
         /// </summary>
         public const string PRODUCTION_ORDER = "202";
         public const string TRACK_AND_TRACE_DECOMMISSIONING = "TT_DECS";
+        public const string INVENTORY_TRANSFER_REQUEST = "1250000001";
     }
 }

@@ -5,10 +5,12 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions
     /// </summary>
     public enum TordeniaOtherOperationForCycleCountType
     {
+        None = 0,
         Picking = 1,
         AdHocPickingTransport = 2,
         AdHocPickingCollect = 3,
         CycleCount = 4,
-        AlternatePicking = 5
+        AlternatePicking = 5,
+        Receipt = 6
     }
 }

@@ -153,7 +153,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                 var printer = new TordeniaOsePrinterProvider(conn).GetNewBO();
                 printer.WindowsPrinterName = "pdf://" + fi;
                 var testdevice = new ReportPrinterDevice(conn);
-                testdevice.PrintReport(reportToPrint, printer, reportParams: reportParams);
+                testdevice.PrintReport(reportToPrint, printer, reportParameters: reportParams);
 
                 // The mail body is read from the MailBodyFile path, and the report PDF is
                 // attached.

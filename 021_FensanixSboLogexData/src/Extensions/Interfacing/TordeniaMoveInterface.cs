@@ -186,7 +186,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                }
                else
                {
-                  throw new FensanixException(FensanixErrors.LocationIsRequired(s_log, "Source location", "<new>", "TORDENIA_MVHE"));
+                  throw new FensanixException(FensanixErrors.LocationIsRequired(s_log, "Source location", "<new>", "TORDENIA_MVHE", null));
                }
                string destStorageLocationCode;
                if (colNameToColNbr.ContainsKey("DestStorLocCode") && !string.IsNullOrEmpty(data[colNameToColNbr["DestStorLocCode"]]))
@@ -199,7 +199,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                }
                else
                {
-                  throw new FensanixException(FensanixErrors.LocationIsRequired(s_log, "Destination location", "<new>", "TORDENIA_MVHE"));
+                  throw new FensanixException(FensanixErrors.LocationIsRequired(s_log, "Destination location", "<new>", "TORDENIA_MVHE", null));
                }
 
                //quantity
@@ -298,7 +298,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                {
                   // Catch-weight items that are not moved in pieces must state the second
                   // quantity. Items moved in pieces may omit it.
-                  if (itemInfo.UomToUseForInventoryTransitions != TordeniaUomToUse.Pieces && quantityUom2 == null)
+                  if (itemInfo.UomToUseForInventoryTransitions != TordeniaUomToUse.UOM1 && quantityUom2 == null)
                   {
                      throw new FensanixException(FensanixErrors.QuantityUom2ShouldBeSetForCatchWeightItem(s_log, itemCode, "TORDENIA_MVHE"));
                   }

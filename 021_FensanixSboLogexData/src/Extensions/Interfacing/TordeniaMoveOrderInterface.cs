@@ -123,7 +123,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                             // The order is created on the first line of each warehouse pair. Later
                             // lines of the same pair do not change that order's remarks or due
                             // date.
-                            string defaultPriority = priorityProvider.GetDefaultPriority().Sequence;
+                            int defaultPriority = priorityProvider.GetDefaultPriority().Sequence;
 
                             var moveOrder = provider.CreateMoveOrder(srcTordeniaWhsCode, destTordeniaWhsCode, defaultPriority, remarks, dueDate);
                             moveOrdersBySrcAndDestTordeniaWHCode.Add(combinationOfMoveOrderWhsCodes, moveOrder);
@@ -140,7 +140,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                         // A line with a serial number stands for exactly one unit, so its quantity
                         // must be 1.
                         if (!string.IsNullOrEmpty(serialNumber) && quantity != 1) {
-                            throw new FensanixException(FensanixErrors.SerialNumberQuantityDoesNotMatch(s_log, itemCode, quantity, 1));
+                            throw new FensanixException(FensanixErrors.SerialNumberQuantityDoesNotMatch(s_log, itemCode, quantity, 1, null));
                         }
                         // Serial numbers are accepted only for a move between different warehouses
                         // that the serial number provider says needs them.
@@ -177,7 +177,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
 
                         // The line is only kept in memory here. Nothing is written until AddBO
                         // runs after every line has been read.
-                        provider.AddOrUpdateMoveOrderLineInMemory(currentMoveOrder, itemCode, itemInfo, srcStorageLocationCode, dstStorageLocationCode, qualityStatusCode, quantity, itri, null, null);
+                        provider.AddOrUpdateMoveOrderLineInMemory(currentMoveOrder, itemCode, itemInfo, qualityStatusCode, srcStorageLocationCode, dstStorageLocationCode, quantity, itri, null, null);
 
 
                         //Support for serial numbers from import file
@@ -228,7 +228,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                             // The number of serial numbers listed must equal the quantity on the
                             // matching lines.
                             if (quantity != Convert.ToDouble(list.Count)) {
-                                throw new FensanixException(FensanixErrors.SerialNumberQuantityDoesNotMatch(s_log, itemCode, quantity, list.Count));
+                                throw new FensanixException(FensanixErrors.SerialNumberQuantityDoesNotMatch(s_log, itemCode, quantity, list.Count, null));
                             }
 
 

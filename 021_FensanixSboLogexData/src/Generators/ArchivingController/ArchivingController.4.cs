@@ -79,13 +79,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                 .Append("SELECT ", builderComp.AsIdentifier("DocEntry"), Environment.NewLine
                     , " FROM ", builderComp.AsIdentifier("TORDENIA_RTHE"), builderComp.WITH_NOLOCK, Environment.NewLine
                     , " WHERE ", builderComp.AsIdentifier("TORDENIA_RTHE", "UpdateDate"), " < ", m_maxDateSql, " AND "
-                    , builderComp.AsIdentifier("TORDENIA_RTHE", "DocStatus"), " = ", builderComp.AsString((Char)TordeniaDocumentStatus.Closed), " AND NOT EXISTS ("
+                    , builderComp.AsIdentifier("TORDENIA_RTHE", "DocStatus"), " = ", builderComp.AsString('C'), " AND NOT EXISTS ("
                     , Environment.NewLine, "    SELECT *"
                     , Environment.NewLine, "    FROM ", builderComp.AsIdentifier("TORDENIA_PLHE"), builderComp.WITH_NOLOCK
                     , Environment.NewLine, "    INNER JOIN ", builderComp.AsIdentifier("TORDENIA_WAVE"), builderComp.WITH_NOLOCK, " ON "
                     , builderComp.AsIdentifier("TORDENIA_WAVE", "InternalKey"), " = ", builderComp.AsIdentifier("TORDENIA_PLHE", "WaveKey")
                     , Environment.NewLine, "    WHERE ", builderComp.AsIdentifier("TORDENIA_PLHE", "RouteKey"), " = ", builderComp.AsIdentifier("TORDENIA_RTHE", "DocEntry")
-                    , " AND ", builderComp.AsIdentifier("TORDENIA_WAVE", "DocStatus"), " <> ", builderComp.AsString((Char)TordeniaDocumentStatus.Closed)
+                    , " AND ", builderComp.AsIdentifier("TORDENIA_WAVE", "DocStatus"), " <> ", builderComp.AsString('C')
                     , Environment.NewLine, " )"
                     );
 

@@ -174,12 +174,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 			var pkIsClustered = action.TableDef.PrimaryKey != null && (!action.TableDef.PrimaryKey.ClusteredSpecified || action.TableDef.PrimaryKey.Clustered);
 			action.DbTool.AddUpdateIndex(action.TableDef.ArchiveName,
 																			IndexFlags.Unique | (pkIsClustered ? IndexFlags.Clustered : IndexFlags.NonClustered),
-																			primaryKeyColumns.ToArray());
+																			primaryKeyColumns.ToArray(), null);
 
 			foreach (var index in action.TableDef.Indices)
 			{
 				action.DbTool.AddUpdateIndex(action.TableDef.ArchiveName,
-																				(index.UniqueSpecified && index.Unique ? IndexFlags.Unique : IndexFlags.None)
+																				(index.UniqueSpecified && index.Unique ? IndexFlags.Unique : IndexFlags.Default)
 																				| (index.ClusteredSpecified && index.Clustered ? IndexFlags.Clustered : IndexFlags.NonClustered),
 																				index.Columns.Select(c => c.Name).ToArray(),
 																				index.IncludeColumns.Select(c => c.Name).ToArray());
@@ -190,7 +190,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 		{
 			if (m_companyDbConn == null)
 			{
-				m_companyDbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MscCmpnyDb);
+				m_companyDbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct);
 			}
 		}
 

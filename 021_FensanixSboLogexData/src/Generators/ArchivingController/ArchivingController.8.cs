@@ -444,7 +444,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 
 				// The primary key and clustered flags come from the target layout, because the
 				// scanned database definition does not carry them reliably.
-				TableDefXml companyTableXml = DbmTool.GetTableDef(companyTableDef.TableDefClass, TableDefLayout.TargetVersion);
+				TableDefXml companyTableXml = DbmTool.GetTableDef(companyTableDef.TableDefClass, TableDefLayout.FlattenInheritance);
 				companyTableDef.PrimaryKey = companyTableXml.PrimaryKey;
 
 				foreach (IndexDefXml indexDef in companyTableDef.Indices)

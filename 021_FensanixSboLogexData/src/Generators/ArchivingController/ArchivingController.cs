@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                 {
                     // The physical database layout is used, so the default matches what is in the
                     // database.
-                    foreach (var column in otherDef.Value.TableDefClass.GetTableDef(TableDefLayout.PhysicalDatabase).ColumnDefs)
+                    foreach (var column in DbmTool.GetTableDef(otherDef.Value.TableDefClass, TableDefLayout.FlattenInheritance).ColumnDefs)
                     {
                         if (column.Name == action.ColumnDef.Name)
                         {

@@ -93,7 +93,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADelive
                              if(sboDocEntry.HasValue)
                              {
                                  //PMFDN-148 - EU PMF Solution: start printing after completion of the SBO Document
-                                 var PrintReports = printReportsProvider.PrintReportsForEvent(TordeniaPrintReportEventType.DeliveryDocPrinting, "01", null, sboDocEntry.Value, out askReprint);
+                                 var PrintReports = printReportsProvider.PrintReportsForEvent(TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated, "01", null, sboDocEntry.Value, out askReprint, null);
                              }
                         }
                         catch (Exception ex)
@@ -131,8 +131,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADelive
             {
                 bool reprint;
                 //PMFDN-148 - EU PMF Solution: start printing after completion of the SBO Document
-                var PrintReports = printReportsProvider.PrintReportsForEvent(TordeniaPrintReportEventType.DeliveryDocPrinting,
-                    "01", null, sboDocEntry.Value, out reprint);
+                var PrintReports = printReportsProvider.PrintReportsForEvent(TordeniaPrintReportEventType.ShippingSalesDeliveryNoteCreated,
+                    "01", null, sboDocEntry.Value, out reprint, null);
                 return 1;
             }
 

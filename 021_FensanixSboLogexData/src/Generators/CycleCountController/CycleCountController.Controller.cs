@@ -439,9 +439,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                 info.ItemCode,
                                 info.ListOfSerialNumbers,
                                 info.ItemTransactionalInfoKey,
-                                useLikeClause: true,
-                                luidKey: info.LogisticUnitIdentKey,
-                                warehouseCode: oseProv.GetTordeniaWarehouseInfo(info.LocationCode).TordeniaWarehouseCode);
+                                null,
+                                false,
+                                info.LogisticUnitIdentKey,
+                                oseProv.GetTordeniaWarehouseInfo(info.LocationCode).TordeniaWarehouseCode);
                             // A later merged line with serials replaces the serial list, it does
                             // not add to it.
                             registration.ListOfSerialNumbers = dicSerialKeys;
@@ -558,9 +559,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
             {
                 TordeniaDictionary<int, string> dicLUIDwithSSCC = new TordeniaDictionary<int, string>();
 
-                // Fetches inventory-line locks for every counted item once; they are matched to
-                // each move line further down.
-                CollectionWithDispose<TordeniaInventoryLockingDetail> listOfLocks = lockingProvider.GetInventoryLockingDetailsByProduct(listOfItemCodes, null, null, null, null, TordeniaInventoryLockingLevel.InventoryLine, null);
+                // Fetches the locks of every counted item once (item level, no further filter);
+                // they are matched to each move line on batch, status and location further down.
+                CollectionWithDispose<TordeniaInventoryLockingDetail> listOfLocks = lockingProvider.GetInventoryLockingDetailsByProduct(listOfItemCodes, null, null, null, null, TordeniaInventoryLockingLevel.ItemQuality, null);
 
                 if (listOfLUIDKeys.Count > 0)
                 {
@@ -727,13 +728,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                                 // A pick list that is already being worked on or
                                                 // finished cannot lose its stock, so the whole count
                                                 // fails.
-                                                if (pickListLine.PickListLineStatus == TordeniaPickListStatus.Processing ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.Finished ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.OnHold ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyCompleted ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.PartlyAvailable ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.TransferPending ||
-                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.Transferred
+                                                if (pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyPicked ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.Picked ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyPacked ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.Packed ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyDelivered ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.PartiallyShipped ||
+                                                    pickListLine.PickListLineStatus == TordeniaPickListStatus.Shipped
                                                     )
                                                 {
                                                     throw new FensanixException(FensanixErrors.CountedLocationCannotBeProcessedBecauseActivePicklistLocksStock(s_log, line.SourceStorageLocationCode, pickListBo.DocEntry.Value));
@@ -743,11 +744,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                                 // location reservation: the lock is widened to
                                                 // warehouse level so picking can choose stock
                                                 // elsewhere.
-                                                pickListLine.PickListLineStatus = TordeniaPickListStatus.No;
+                                                pickListLine.PickListLineStatus = TordeniaPickListStatus.NotReady;
 
                                                 pickListLine.StorageLocationCode = null;
                                                 pickListLine.LogisticUnitIdentKey = null;
-                                                pickListLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Warehouse;
+                                                pickListLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemQuality;
 
                                                 pickListProv.UpdateBO(pickListBo);
 
@@ -758,7 +759,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
 
                                     // The lock record is widened the same way, keeping the pick
                                     // list line and its lock in step.
-                                    lockingDetail.InventoryLockingLevel = TordeniaInventoryLockingLevel.Warehouse;
+                                    lockingDetail.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemQuality;
                                     lockingDetail.LogisticUnitIdentKey = null;
                                     lockingDetail.StorageLocationCode = null;
                                     lockingProvider.UpdateBO(lockingDetail);
@@ -1122,12 +1123,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                     + SqlCommandHelper.EscapeColumnName("NeedsToBeCounted") + " = " + SqlCommandHelper.FormatAndEscapeColumnValue(info.RemoveCount ? "N" : "Y", Connection.DbCultureInfo);
             // The same clause is run before and after the update; a location that appears only
             // afterwards is one the update changed.
-            List<string> oldLocationsToBeCounted = provStockGroup.GetBOsByWhereClause(s_log, clause).Select(x => x.Code).ToList();
+            List<string> oldLocationsToBeCounted = provStockGroup.GetBOsByWhereClause(s_log, clause, null, false).Select(x => x.Code).ToList();
             
             string query = SboCommands.GetQueryUpdateSetLocationsToCount(info, listOfLocationsToBeCounted, Connection.InternalKeySboUser, Connection.DbTool);
             SboRecordsetHelperCommon.RunSqlScript(s_log, query, Connection);
             
-            List<string> newLocationsToBeCounted = provStockGroup.GetBOsByWhereClause(s_log, clause).Select(x => x.Code).ToList();
+            List<string> newLocationsToBeCounted = provStockGroup.GetBOsByWhereClause(s_log, clause, null, false).Select(x => x.Code).ToList();
             List<string> newLocationsWithCount = new List<string>();
             foreach (var newLocation in newLocationsToBeCounted)
             {
@@ -1172,11 +1173,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
             string queryResults;
             queryResults = SboCommands.GetQueryGetRegistrationsForWarehouse(
                 tordeniaWarehouseCode: tordeniaWarehouseCode,
-                storageLocationCodeLostAndFound: ww.StorageLocationCodeLostAndFound,
-                listOfItemGroups: itemGroups,
-                isPriceSystemRelevant: s_isPriceSys.Value,
+                lostAndFoundLocation: ww.StorageLocationCodeLostAndFound,
+                itemGroups: itemGroups,
+                getWhsItemCost: s_isPriceSys.Value,
                 onlyOpenLines: onlyOpenLines,
-                cultureInfo: Connection.DbCultureInfo,
+                cultureDatabase: Connection.DbCultureInfo,
                 dbTool: Connection.DbTool);
             return SboRecordsetHelperCommon.RunQuery<TordeniaCycleCountProcessView>(s_log, queryResults, Connection);
         }
@@ -1329,7 +1330,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                 if (!totalValueByItemWarehouseLocationAndLUID.ContainsKey(qualityStatusDictionaryKey))
                                 {
                                     TordeniaDictionary<string, double> dicTotalValueByQualityStatus = new TordeniaDictionary<string, double>();
-                                    TordeniaDictionary<string, double?> dicQuantityUom2ByQualityStatus = new TordeniaDictionary<string, double?>();
+                                    TordeniaDictionary<string, double?> dicQuantityUom2ByQualityStatusToLoad = new TordeniaDictionary<string, double?>();
 
                                     //load internal dictionary with total quantities of each quality status
                                     InventoryReportParams rp = new InventoryReportParams();
@@ -1350,16 +1351,16 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                             if (!dicTotalValueByQualityStatus.ContainsKey(iv.QualityStatusCode))
                                             {
                                                 dicTotalValueByQualityStatus.Add(iv.QualityStatusCode, 0);
-                                                dicQuantityUom2ByQualityStatus.Add(iv.QualityStatusCode, 0);
+                                                dicQuantityUom2ByQualityStatusToLoad.Add(iv.QualityStatusCode, 0);
                                             }
                                             dicTotalValueByQualityStatus[iv.QualityStatusCode] += iv.Quantity;
-                                            dicQuantityUom2ByQualityStatus[iv.QualityStatusCode] = dicQuantityUom2ByQualityStatus[iv.QualityStatusCode] + iv.QuantityUom2;
+                                            dicQuantityUom2ByQualityStatusToLoad[iv.QualityStatusCode] = dicQuantityUom2ByQualityStatusToLoad[iv.QualityStatusCode] + iv.QuantityUom2;
                                             iv.MoveNext();
                                         }
                                     }
 
                                     totalValueByItemWarehouseLocationAndLUID.Add(qualityStatusDictionaryKey, dicTotalValueByQualityStatus);
-                                    quantityUom2ByItemWarehouseLocationAndLUID.Add(qualityStatusDictionaryKey, dicQuantityUom2ByQualityStatus);
+                                    quantityUom2ByItemWarehouseLocationAndLUID.Add(qualityStatusDictionaryKey, dicQuantityUom2ByQualityStatusToLoad);
                                 }
 
                                 TordeniaDictionary<string, double> dicTotalByQualityStatus = totalValueByItemWarehouseLocationAndLUID[qualityStatusDictionaryKey];
@@ -1481,7 +1482,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                         {
                                             if (!serialNumbers.ContainsKey(serial))
                                             {
-                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial));
+                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
                                             }
                                         }
                                     }
@@ -1579,7 +1580,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                         {
                                             if (!dummySerialKeys.ContainsKey(serial))
                                             {
-                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial));
+                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
                                             }
                                         }
                                     }
@@ -1661,7 +1662,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                     {
                                         if (!serialNumbers.ContainsKey(serial))
                                         {
-                                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial));
+                                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
                                         }
                                     }
                                 }

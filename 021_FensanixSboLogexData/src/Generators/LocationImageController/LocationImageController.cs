@@ -116,7 +116,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationImageController
             // item list.
             switch (img.LocationImageType)
             {
-                case TordeniaLocationImageTypes.Ose:
+                case TordeniaLocationImageTypes.ProductionLine:
                 {
                     string sqlOrder = SboCommands.GetStartedProductionOrders(img.LocationCode);
 
@@ -202,9 +202,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationImageController
             {
                 switch (img.LocationImageType)
                 {
-                    case TordeniaLocationImageTypes.Normal:
+                    case TordeniaLocationImageTypes.Background:
                         return true;
-                    case TordeniaLocationImageTypes.Ose:
+                    case TordeniaLocationImageTypes.ProductionLine:
                         string sql = SboCommands.GetStartedProductionOrders(img.LocationCode);
 
                         using (ISboRecordset rst = SboRecordsetHelper.RunQuery(s_log, sql, Connection))

@@ -176,7 +176,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                 newLine.StorageLocationCode = destinationLocationCode;
 
                                 newLine.PickListLineStatus = TordeniaPickListStatus.Packed;
-                                newLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.PackedAndMoveLocation;
+                                newLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemDetail;
 
                                 //Update picked quantity
                                 newLine.QuantityPacked = pi.Quantity;
@@ -207,7 +207,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                             prodProvider.AddBO(bo);
 
                             //update Pick list
-                            pickList.PickListStatus = TordeniaPickListStatus.Picking; // Register changes on pick list as partial picked => After this line user must PACK again
+                            pickList.PickListStatus = TordeniaPickListStatus.PartiallyPicked; // Register changes on pick list as partial picked => After this line user must PACK again
                             fromPickListProvider.UpdateBO(pickList);
 
                             //after packing, update lines in pick list link
@@ -442,7 +442,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
 
                                                 TordeniaDictionary<string, SerialNumberInfo> serialNumberLinkList = new TordeniaDictionary<string, SerialNumberInfo>();
                                                 foreach (SerialNumberInfo senuInfo in senuLinkProvider.GetSerialNumbersInfoLinkedToDocument("TORDENIA_PLHE", packingItemInfo.PickListDocEntry, packingItemInfo.PickListLineID,
-                                                        new Collection<TordeniaSerialNumberLinkStatus>() { TordeniaSerialNumberLinkStatus.SoftLink }).FullList)
+                                                        new Collection<TordeniaSerialNumberLinkStatus>() { TordeniaSerialNumberLinkStatus.NotProcessed }).FullList)
                                                 {
                                                     if (!serialNumberLinkList.ContainsKey(senuInfo.SerialNumber))
                                                     {
@@ -489,7 +489,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                                         using (TordeniaSerialNumberLinkToDocument senuLink = senuLinkProvider.GetBO(senuInfo.SerialLinkKey.Value))
                                                         {
                                                             Validate.IsNotNull(senuLink, nameof(TordeniaSerialNumberLinkToDocument));
-                                                            senuLink.LinkStatus = TordeniaSerialNumberLinkStatus.Tracking;
+                                                            senuLink.LinkStatus = TordeniaSerialNumberLinkStatus.Packed;
                                                             senuLinkProvider.UpdateBO(senuLink);
                                                         }
                                                     }
@@ -501,7 +501,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                                             senuLink.BaseLine = packingItemInfo.PickListLineNum;
                                                             senuLink.BaseType = "TORDENIA_PLHE";
                                                             senuLink.SerialKey = serialNumberList[serialNumber].TordeniaInternalKey;
-                                                            senuLink.LinkStatus = TordeniaSerialNumberLinkStatus.Tracking;
+                                                            senuLink.LinkStatus = TordeniaSerialNumberLinkStatus.Packed;
 
                                                             senuLinkProvider.AddBO(senuLink);
                                                         }
@@ -674,14 +674,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                 {
                                     dictToAddCarrier.Add(sscc, masterLUID);
                                 }
-                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, savedDocumentLine: null, dictOfSSCC: dictToAddCarrier);
+                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, baseLine: null, luidList: dictToAddCarrier);
                             }
                             else if (!isCustomizationActive)
                             {
                                 // With a master and PAC-ALCS off, only the first LU of the master
                                 // is passed together with the master LUID.
                                 int luid = retVal.ListOfCreatedMasterLUID[masterLUID ?? PickedResultInfo.NoMasterLUID][0];
-                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, savedDocumentLine: null, luid, masterLUID);
+                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, baseLine: null, luid, masterLUID);
                             }
                             else
                             {
@@ -692,7 +692,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                     dictToAddCarrier.Add(luid, masterLUID);
                                 }
 
-                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, savedDocumentLine: null, dictOfSSCC: dictToAddCarrier);
+                                invProvider.AddLogisticCarrierOnExistingSSCCForPacking(destinationLocationCode, logisticCarrierCode, documentEntry, baseLine: null, luidList: dictToAddCarrier);
                             }
                         }
                     }
@@ -886,7 +886,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
 
                             // Each pick item is picked directly onto the LU and master, so the
                             // stock arrives already packed.
-                            fromPickListProvider.PickItem(pickItem, pickItem.PickListDocEntry, luid, destinationLocationCode, null, false, false, pickItem.ListOfPickedSerialNumbers, false, masterLUID);
+                            fromPickListProvider.PickItem(pickItem, pickItem.PickListDocEntry, luid, destinationLocationCode, null, false, false, pickItem.ListOfPickedSerialNumbers, false, masterLUID, false);
                         }
                     }
                 }
@@ -1147,7 +1147,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
             DateTime? dueDateReference)
         {
             GetFreeStockParams getFreeStockGetParams = new GetFreeStockParams();
-            getFreeStockGetParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitLevel;
+            getFreeStockGetParams.GroupingLevel = InventoryGroupingLevel.LUID;
 
             //Quality status
             if (!string.IsNullOrEmpty(packInfo.QualityStatusCode))
@@ -1206,7 +1206,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
             getFreeStockGetParams.IsPickLocation = true;
             getFreeStockGetParams.TordeniaWarehouseCode = tordeniaWarehouseCode;
 
-            getFreeStockGetParams.OrderBy = FreeStockOrderBy.None;
+            getFreeStockGetParams.OrderBy = FreeStockOrderBy.FIFO;
             getFreeStockGetParams.AddShelfLifeToDateToGetExpiredStock = true;
             getFreeStockGetParams.CardCode = cardCode; //Customer
             // Expiry is checked against the pick list due date, or the current time when none is

@@ -5,6 +5,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
     using System.Collections.ObjectModel;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
+    using Foundation;
     using Foundation.Collections;
     using Foundation.Data.Sbo;
     using Foundation.Data.Sbo.DataObjects;
@@ -43,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                         allowedLocations = this.GetLocationsUnderDock(pickList.DestinationStorageLocationCode);
                     }
 
-                    Collection<string> disallowedLocations = this.GetDisallowedLocations(this.Connection);
+                    Collection<string> disallowedLocations = GetDisallowedLocations(this.Connection);
 
                     var tordeniaStorageLocationsProvider = new TordeniaOseWarehouseProvider(this.Connection);
                     var tordeniaOseProvider = new TordeniaOseProvider(this.Connection);
@@ -104,7 +105,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                 continue;
                             }
 
-                            var newLine = line.DeepCopy();
+                            var newLine = RuntimeHelper.DeepCopy(line);
                             bool first = false;
                             double newLineOpenQuantity = newLine.OpenQuantity;
                             double? openQtyUom2 = newLine.OpenQuantityUom2;

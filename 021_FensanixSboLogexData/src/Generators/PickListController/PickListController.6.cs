@@ -107,7 +107,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
             using (TordeniaPickList pickList = new TordeniaPickListProvider(Connection).GetBO(pickListDocEntry))
             {
                 var helper = new PickListProposalHelper(Connection);
-                IList<string> qualityCodesForPicking = helper.GetQualityStatusesThatCanBeShipped(pickList.PickObjType == TordeniaPickObjectType.Production, originalDocQualityCode, true);
+                IList<string> qualityCodesForPicking = helper.GetQualityStatusesThatCanBeShipped(pickList.PickObjType == TordeniaPickObjectType.Production, originalDocQualityCode, true, false);
                 // The line's current quality status is added when it is not already in the list,
                 // so stock in that status stays eligible. An empty status is not added.
                 if (!qualityCodesForPicking.Contains(nextItem.QualityStatusCode) && !string.IsNullOrEmpty(nextItem.QualityStatusCode))
@@ -159,7 +159,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 // The search is limited to pick locations only when none of the three bulk options
                 // is enabled. A null value leaves location type unfiltered.
                 freeStockParams.IsPickLocation = (!parameters.CanPickBulkQtyFromBulk && !parameters.CanPickFullLUFromBulk && !parameters.CanPickAlternateStockFromBulk) ? (bool?)true : null;
-                freeStockParams.OrderBy = parameters.MustFirstPickFullLUFromBulk ? FreeStockOrderBy.Quantity : FreeStockOrderBy.ItemLocationExpirationBatchLUIDDetail;
+                freeStockParams.OrderBy = parameters.MustFirstPickFullLUFromBulk ? FreeStockOrderBy.FIFO_Quantity_LUID : FreeStockOrderBy.FEFO_PickLocation;
 
                 TordeniaInventoryProvider invProvider = new TordeniaInventoryProvider(Connection);
                 using (TordeniaGetFreeStockDetailView freeStock = invProvider.GetFreeStock<TordeniaGetFreeStockDetailView>(freeStockParams))
@@ -296,7 +296,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
 
                                     // The tolerance is 6 decimals when a UOM conversion applies,
                                     // and otherwise the item's own UOM decimals.
-                                    if (qtyTmp.IsZeroOrLess(pickInfo.QuantityPerUom != 1 ? 6 : itemInfoTmp.UomDecimals))
+                                    if (SboQuantity.IsZeroOrLess(qtyTmp, pickInfo.QuantityPerUom != 1 ? 6 : itemInfoTmp.UomDecimals))
                                     {
                                         break;
                                     }
@@ -436,7 +436,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                             // for the whole pick and the weight calculated from the piece count.
                             // The gap is spread over the child lines in proportion to their
                             // quantities.
-                            qty2ToFix = (qty2.Value - TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(qty, itemInfo));
+                            qty2ToFix = (qty2.Value - TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(qty, itemInfo).Value);
                         }
 
                         for (int i = 0; i < pickingItemInfo.ListOfPickingItemInfos.Count; i++)
@@ -451,7 +451,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                     childDocLine.ListOfWeightDetails = pickingItemInfo.ListOfWeightDetails;
                                 }
                             }
-                            if (qty.IsZeroOrLess(6))
+                            if (SboQuantity.IsZeroOrLess(qty, 6))
                             {
                                 break;
                             }
@@ -491,7 +491,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                         // Anything still left after all child lines are filled means the pick
                         // exceeds what the consolidated lines can take. The exception aborts the
                         // whole transaction.
-                        if (!qty.IsZeroOrLess(6))
+                        if (!SboQuantity.IsZeroOrLess(qty, 6))
                         {
                             throw new FensanixException(FensanixErrors.UnableToPickFullQuantity(s_log, pickingItemInfo.ItemCode, pickingItemInfo.ItemTransactionalInfoKey, pickingItemInfo.LogisticUnitIdentKey, pickingItemInfo.LocationCode, pickingItemInfo.QualityStatusCode, qty));
                         }
@@ -531,7 +531,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                         allPickListDocEntrys.Add(picklistDocEntry);
                     }
 
-                    string queryGetSelectedPickListLineNumForLogisticCarrier = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(allPickListDocEntrys, logisticCarrierCode, Connection.DbCultureInfo);
+                    var queryGetSelectedPickListLineNumForLogisticCarrier = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(allPickListDocEntrys, logisticCarrierCode, Connection.DbTool);
                     using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, queryGetSelectedPickListLineNumForLogisticCarrier, Connection))
                     {
                         if (!recordset.EoF)

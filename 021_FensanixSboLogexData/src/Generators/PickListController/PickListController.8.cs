@@ -183,7 +183,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                 lineSSCC.BaseEntry = pickingItemInfo.PickListDocEntry;
                                 lineSSCC.BaseType = SboDocumentIdentifiers.TORDENIA_PLHE;
                                 var pickListArray = new Collection<int> { (pickingItemInfo.PickListDocEntry) };
-                                string query = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(pickListArray, view.ItemCode, Connection.DbCultureInfo);
+                                var query = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(pickListArray, view.ItemCode, Connection.DbTool);
                                 using (var recordset = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                                 {
                                     // When the pick list has no line for this carrier item,
@@ -320,7 +320,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                         lineSSCC.BaseEntry = subPickingItemInfo.PickListDocEntry;
                                         lineSSCC.BaseType = SboDocumentIdentifiers.TORDENIA_PLHE;
                                         var pickListArray = new Collection<int> { (subPickingItemInfo.PickListDocEntry) };
-                                        string query = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(pickListArray, view.ItemCode, Connection.DbCultureInfo);
+                                        var query = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(pickListArray, view.ItemCode, Connection.DbTool);
                                         using (var recordset = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                                         {
                                             if (!recordset.EoF)

@@ -374,7 +374,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                             var logisticCarrierInfo = itemAllConnectionsProvider.GetCachedItemInfo(logisticCarrierCode);
                             // Existing carrier line is reused so repeated calls add moves to one
                             // line rather than new lines.
-                            var plLineQuery = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(new Collection<int> { pickListDocEntry }, logisticCarrierCode, Connection.DbCultureInfo);
+                            var plLineQuery = SboCommands.GetQueryGetPickListLineNumForLogisticCarrier(new Collection<int> { pickListDocEntry }, logisticCarrierCode, Connection.DbTool);
                             using (var rs = SboRecordsetHelper.RunQuery(s_log, plLineQuery, Connection))
                             {
                                 if (!rs.EoF)

@@ -163,7 +163,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 if (salesOrderDocLines == null || salesOrderDocLines.Count == 0)
                 {
                     dbQueryBuilder = SboCommands.GetQueryGetAllSalesDocLinesForSalesDocEntries(
-                        salesOrderDocEntries, baseDocumentOrderBy, sboWarehouse, isCancelable: true, dbTool: Connection.DbTool);                    
+                        salesOrderDocEntries, baseDocumentOrderBy, sboWarehouse, updateLock: true, dbTool: Connection.DbTool);                    
                 }
                 else
                 {
@@ -177,9 +177,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         salesOrderDocLines,
                         baseDocumentOrderBy,
                         sboWarehouse,
-                        isCancelable: true,
-                        lockRecords: true,
-                        getOnlyBrokenUpBoms: false,
+                        updateLock: true,
+                        getMissingLinesForNonPartialDelivery: false,
+                        getMissingLinesForSalesBoms: false,
                         dbTool: Connection.DbTool);
 
                     // This query runs with lockRecords set and only collects which documents it
@@ -214,9 +214,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         salesOrderDocLines,
                         baseDocumentOrderBy,
                         sboWarehouse,
-                        isCancelable: true,
-                        lockRecords: false,
-                        getOnlyBrokenUpBoms: false,
+                        updateLock: false,
+                        getMissingLinesForNonPartialDelivery: false,
+                        getMissingLinesForSalesBoms: false,
                         dbTool: Connection.DbTool);
 
                     // Broken-up item BOMs are not allowed, so any selected line that belongs to a
@@ -253,9 +253,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     salesOrderDocLines,
                                     baseDocumentOrderBy,
                                     sboWarehouse,
-                                    isCancelable: true,
-                                    lockRecords: false,
-                                    getOnlyBrokenUpBoms: true,
+                                    updateLock: false,
+                                    getMissingLinesForNonPartialDelivery: false,
+                                    getMissingLinesForSalesBoms: true,
                                     dbTool: Connection.DbTool);
 
                                 using (TordeniaSalesOrderLinesWithNotLockedQuantityView rs2 = commandProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(dbQueryBuilder))
@@ -282,9 +282,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     remainingLines,
                                     baseDocumentOrderBy,
                                     sboWarehouse,
-                                    isCancelable: true,
-                                    lockRecords: false,
-                                    getOnlyBrokenUpBoms: false,
+                                    updateLock: false,
+                                    getMissingLinesForNonPartialDelivery: false,
+                                    getMissingLinesForSalesBoms: false,
                                     dbTool: Connection.DbTool);
                             }
                         }
@@ -305,7 +305,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                     }
                 }
 
-                // isSalesOrder is true here. Documents that fail are returned through
+                // newProposalForEachOrder is true here. Documents that fail are returned through
                 // salesDocumentsInError rather than stopping the run.
                 Collection<int> docEntriesFromGeneration = helper.GeneratePickListProposalNew(parameters, docLinesSorted, warehouse, loadingDock, true, salesOrderDocLines, out salesDocumentsInError);
 
@@ -447,9 +447,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 // The caller's subscribers are attached to the helper, so progress here comes from
                 // the helper itself, not from OnProgressChanged.
                 if (ProgressChanged != null) { helper.ProgressChanged += ProgressChanged; }
-                // Transfer requests are passed with isSalesOrder set to true, so they go through
-                // the same generation path as sales documents.
-                pickListProposals = helper.GeneratePickListProposalNew(parameters, docLines, warehouse, loadingDock, isSalesOrder: true, salesOrderDocLines: whsTransferRequestLines, salesDocumentsInError: out whsTranferRequestsInError);
+                // Transfer requests are passed with newProposalForEachOrder set to true, so each
+                // request gets its own proposal, as sales documents do here.
+                pickListProposals = helper.GeneratePickListProposalNew(parameters, docLines, warehouse, loadingDock, newProposalForEachOrder: true, docLineRefs: whsTransferRequestLines, documentsInError: out whsTranferRequestsInError);
 
                 scope.Complete();
             }

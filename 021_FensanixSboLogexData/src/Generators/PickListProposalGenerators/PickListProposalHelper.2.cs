@@ -110,7 +110,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             TordeniaInventoryProvider inventoryProvider = new TordeniaInventoryProvider(Connection);
             GetFreeStockParams getFreeStockParams = new GetFreeStockParams();
             getFreeStockParams.ItemCode = itemCode;
-            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.Item;
+            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.ItemQualityStatus;
             getFreeStockParams.QualityStatusCodes = qualityStatusCodes;
             getFreeStockParams.IgnoreDocType = ignoreObjType;
             getFreeStockParams.IgnoreDocEntry = ignoreDocEntry;
@@ -188,9 +188,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
         }
 
         /// <summary>
-        /// Same check for one item, batch and logistic unit combination at ItemBatchLuid grouping,
-        /// with one quality status code. At most one row is expected. A second row raises an
-        /// exception rather than being summed.
+        /// Same check for one item, batch and logistic unit combination (grouped by batch, or by
+        /// LUID when a unit is given), with one quality status code. At most one row is expected.
+        /// A second row raises an exception rather than being summed.
         /// </summary>
         private Boolean CheckFreeInventoryQtyOnItemSpecific(
             String tordeniaWarehouseCode,
@@ -209,7 +209,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
         {
             freeQty = 0;
             GetFreeStockParams getFreeStockParams = new GetFreeStockParams();
-            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.ItemBatchLuid;
+            getFreeStockParams.GroupingLevel = luid.HasValue ? InventoryGroupingLevel.LUID : InventoryGroupingLevel.BatchNumberBestBeforeDate;
             getFreeStockParams.ItemCode = itemCode;
             // Adds to the list the params object creates, instead of replacing it as the
             // item-level check does.
@@ -276,8 +276,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
         }
 
         /// <summary>
-        /// Differs from CheckFreeInventoryQtyOnItemSpecific only in using ItemBatchLuidLuid
-        /// grouping and forcing the given logistic unit key. The one-row rule and the true/false
+        /// Differs from CheckFreeInventoryQtyOnItemSpecific only in using LUID grouping
+        /// always and forcing the given logistic unit key. The one-row rule and the true/false
         /// outcome are the same.
         /// </summary>
         private Boolean CheckFreeInventoryQtyOnItemSpecificLuid(
@@ -297,7 +297,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
         {
             freeQty = 0;
             GetFreeStockParams getFreeStockParams = new GetFreeStockParams();
-            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.ItemBatchLuidLuid;
+            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
             getFreeStockParams.ItemCode = itemCode;
             getFreeStockParams.QualityStatusCodes.Add(qualityStatusCode);
             getFreeStockParams.ItemTransactionalInfoKey = itemTransactionalInfoKey;

@@ -347,7 +347,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
                     // The last listed document type has its own query for reserved stock. All
                     // other types share one query.
-                    query = objType != "2147483000"
+                    var lockedStockQuery = objType != "2147483000"
                         ? SboCommands.GetQueryGetLockedStockForOrderCustomer(itemCode,
                             plProposal.CardCode, tordeniaWarehouseCode, objType, docEntry, lineNum, customerNr,
                             inventoryLockingLevelInOrderBy, Connection.DbTool)
@@ -356,7 +356,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                             inventoryLockingLevelInOrderBy, Connection.DbTool);
                     // Runs the reservation query.
                     using (ISboRecordset rec =
-                        SboRecordsetHelperCommon.RunQuery(s_log, query, Connection))
+                        SboRecordsetHelperCommon.RunQuery(s_log, lockedStockQuery, Connection))
                     {
                         // Collects quantities skipped on this path.
                         double quantity = 0;
@@ -440,10 +440,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                 "ItemTransactionalInfoKey");
                                             // The batch's free stock in the warehouse.
                                             double quantityForSpecificItem = inventoryProvider
-                                                .GetQuantityForSpecificItem(itemCode,
-                                                    itemTransactionalInfoKey, null, null,
-                                                    data.QualityStatusesThatCanBeShipped
-                                                        .ToList(), null, false, true, true, tordeniaWarehouseCode);
+                                                .GetStockQuantityExtended(itemCode,
+                                                    itemTransactionalInfoKey, false, null, null, null,
+                                                    new Collection<string>(data.QualityStatusesThatCanBeShipped
+                                                        .ToList()), null, false, true, true, tordeniaWarehouseCode, out _);
 
                                             // Starts the sum at zero.
                                             double quantityReservedOnCurrentPickListProposalWithItriKey = 0;
@@ -961,8 +961,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         {
                             // Asks the document for the batch to use when the reservation gave
                             // none.
-                            query = SboCommands.GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(objType, docEntry, lineNum, Connection.DbTool);
-                            using (ISboRecordset batchRec = SboRecordsetHelperCommon.RunQuery(s_log, query, Connection))
+                            var batchQuery = SboCommands.GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(objType, docEntry, lineNum, Connection.DbTool);
+                            using (ISboRecordset batchRec = SboRecordsetHelperCommon.RunQuery(s_log, batchQuery, Connection))
                             {
                                 // With no row returned, the batch stays as requested.
                                 if (!batchRec.EoF)
@@ -1011,10 +1011,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                     // This total is used later as an upper bound when the main ordering lists the
                     // same batch on several rows. The out flag is overwritten by the next
                     // GetFreeStock call, which is the value the loop uses.
-                    if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
+                    if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
                     {
                         // Reads free stock with FEFO ordering.
-                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockRec = GetFreeStock(data.QualityStatusesThatCanBeShipped, tordeniaWarehouseCode, itemCode, plProposal.CardCode, countryCode, shelfLifeOverride, docDueDate, batchNumber, luid, true, data.ShelfLifePerItemCode, FreeStockOrderBy.Fefo, data.OrderByCustomCode, freeStockSerialNumberOrderBy, docEntry, lineNum, objType, additionalBatchAttributeSelections, out returnFreeStockLocationsOnNegativeQuantities))
+                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockRec = GetFreeStock(data.QualityStatusesThatCanBeShipped, tordeniaWarehouseCode, itemCode, plProposal.CardCode, countryCode, shelfLifeOverride, docDueDate, batchNumber, luid, true, data.ShelfLifePerItemCode, FreeStockOrderBy.FEFO, data.OrderByCustomCode, freeStockSerialNumberOrderBy, docEntry, lineNum, objType, additionalBatchAttributeSelections, out returnFreeStockLocationsOnNegativeQuantities))
                         {
                             // Starts the per-batch totals.
                             freeStockQuantityPerItri = new TordeniaDictionary<int, double>();
@@ -1073,7 +1073,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                         // Stays null unless the ordering returns a location.
                                         string storLocCode = null;
                                         // Only these orderings return a storage location to check.
-                                        if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
+                                        if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
                                         {
                                             // Only these orderings return a location.
                                             storLocCode = newRecord["StorLocCode"] as string;
@@ -1087,7 +1087,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
                                             // Only these orderings, or a requested LUID, split
                                             // stock by LUID.
-                                            if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || luid != null || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
+                                            if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || luid != null || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
                                             {
                                                 logUnitIdentKeyOnFreeStock = newRecord.GetTypedValue<int?>("LogUnitIdentKey");
                                             }
@@ -1190,7 +1190,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                         string storLocCode = null;
                                         // -1 stands for stock without a batch key.
                                         int itemTransactionalInfoKeyOnFreeStock = newRecord.ItemTransactionalInfoKey ?? -1;
-                                        if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
+                                        if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
                                         {
                                             storLocCode = newRecord["StorLocCode"] as string;
                                         }
@@ -1224,7 +1224,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                 int? logUnitIdentKeyOnFreeStock = null;
                                                 // Only these orderings, or a requested LUID, split
                                                 // stock by LUID.
-                                                if (data.OrderBy == FreeStockOrderBy.Custom ||
+                                                if (data.OrderBy == FreeStockOrderBy.Customized_Code ||
                                                     data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets ||
                                                     data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets ||
                                                     luid != null ||
@@ -1317,7 +1317,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                                 quantityForLineSerialNumber,
                                                                                 data.OrderBy,
                                                                                 additionalBatchAttributeSelections) &&
-                                                                            (!(data.OrderBy == FreeStockOrderBy.Custom ||
+                                                                            (!(data.OrderBy == FreeStockOrderBy.Customized_Code ||
                                                                                data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets ||
                                                                                data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets) ||
                                                                              (CheckFreeInventoryQtyOnItemSpecific(tordeniaWarehouseCode,
@@ -1428,7 +1428,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                     // Under custom or batch-and-pallet ordering, the
                                                                     // batch and its LUID must also hold enough free
                                                                     // stock.
-                                                                    if (!(data.OrderBy == FreeStockOrderBy.Custom ||
+                                                                    if (!(data.OrderBy == FreeStockOrderBy.Customized_Code ||
                                                                           data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets ||
                                                                           data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets) ||
                                                                         (CheckFreeInventoryQtyOnItemSpecific(
@@ -1463,7 +1463,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                             // A requested LUID always wins.
                                                                             luidToAdd = luid;
                                                                         }
-                                                                        else if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets)
+                                                                        else if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets)
                                                                         {
                                                                             // Rows without an integer LUID value get no LUID.
                                                                             if (newRecord["LogUnitIdentKey"] is int)
@@ -1624,7 +1624,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                         // Under custom or batch-and-pallet ordering, the
                                                         // row's LUID must also hold enough free stock.
                                                         if (weightOk &&
-                                                            (!(data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets) ||
+                                                            (!(data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets) ||
                                                              CheckFreeInventoryQtyOnItemSpecificLuid(tordeniaWarehouseCode, itemCode, newRecord.QualityStatusCode, objType, docEntry, lineNum, plProposal.CardCode, newRecord.ItemTransactionalInfoKey, multiplicationQuantityForSerialNumber, Convertor.ConvertToInt32Nullable(newRecord["LogUnitIdentKey"]), data.OrderBy, additionalBatchAttributeSelections)))
                                                         {
                                                             // Stays false except for parked pallet rows.
@@ -1750,7 +1750,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                             {
                                                                 newProposalLine.LogisticUnitIdentKey = luid;
                                                             }
-                                                            else if (data.OrderBy == FreeStockOrderBy.Custom || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
+                                                            else if (data.OrderBy == FreeStockOrderBy.Customized_Code || data.OrderBy == FreeStockOrderBy.BatchBasedOnFullPallets || data.OrderBy == FreeStockOrderBy.BatchBasedOnNoFullPallets || freeStockSerialNumberOrderBy == FreeStockSerialNumberOrderBy.ExactSerialNumberByOrderLine)
                                                             {
                                                                 // Only an integer LUID value is used.
                                                                 if (newRecord["LogUnitIdentKey"] is int)

@@ -306,7 +306,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             treeOptions.AddEmptyRowsWhenQtyIsZero = TordeniaParameterValueProvider.GetParameterValue<bool>(parameters, "PPGG-ERZ", false);
 
             string stockOrderType = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-ORDB", "FEFO_PickLocation");
-            var orderBySearchParams = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(stockOrderType, Fensanix.Sbo.Logex.Data.SearchParams.FreeStockOrderBy.DEFAULT);
+            var orderBySearchParams = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(stockOrderType, Fensanix.Sbo.Logex.Data.SearchParams.FreeStockOrderBy.FEFO_PickLocation);
             treeOptions.OrderBy = orderBySearchParams;
             treeOptions.OrderByCustomCode = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-OBCC", "");
 
@@ -314,7 +314,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 "DEFAULT");
             var serialNumbersOrderByParams = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(
                 serialNumbersOrderType,
-                Fensanix.Sbo.Logex.Data.SearchParams.FreeStockSerialNumberOrderBy.DEFAULT);
+                Fensanix.Sbo.Logex.Data.SearchParams.FreeStockSerialNumberOrderBy.Default);
             treeOptions.SerialNumberOrderBy = serialNumbersOrderByParams;
 
             UsedFreeStock usedFreeStockForSalesOrders = new UsedFreeStock();
@@ -516,7 +516,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 UsedFreeStock refUsedFreeStockForSalesOrders = new UsedFreeStock(usedFreeStockForSalesOrders);                
                 foreach (DocumentLineRef docLineRef in docLineRefs)
                 {
-                    foreach (PickListProposalData data in listOfData.Where(n => n.ObjectType == docLineRef.DocType && n.DocEntry == docLineRef.DocEntry && n.LineNum == docLineRef.LineNum))
+                    foreach (PickListProposalData data in listOfData.Where(n => n.SalesDocLines.Any(l => l.ObjectType == docLineRef.DocType && l.DocEntry == docLineRef.DocEntry && l.LineNum == docLineRef.LineNum)))
                     {
                         foreach (var salesRow in data.SalesDocLines.Where(n => n.ObjectType == docLineRef.DocType && n.DocEntry == docLineRef.DocEntry && n.LineNum == docLineRef.LineNum))
                         {

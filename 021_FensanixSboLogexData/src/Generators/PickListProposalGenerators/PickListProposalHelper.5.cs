@@ -252,7 +252,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
 												double quantityNotReserved = quantityMoved;
 
-												if (SboQuantity.IsGreaterThanZero(quantityNotReserved) == true)
+												if (SboQuantity.IsGreaterThanZero(quantityNotReserved, null) == true)
 												{
 													UsedFreeStock.Key key = UsedFreeStock.BuildUsedFreeStockKeyNew(proposalLine.ItemCode, proposalLine.ItemTransactionalInfoKey, proposalLine.QualityStatusCode, proposalLine.LogisticUnitIdentKey, string.Empty, string.Empty);
 													// The trimmed quantity is given back to free stock
@@ -370,7 +370,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                     salesDocLine.LineNum, salesDocLine.ItemCode, salesDocLine.Description, quantity, salesDocLine.BatchNumber, tordeniaSupplierPalletLogisticUnitId, salesDocLine.Uom, salesDocLine.QuantityPerUom,
 					salesDocLine.AllowMultipleBatches, salesDocLine.PartialSupplyOnLine, newUsedFreeStock, listOfItemInfos.ContainsKey(salesDocLine.ItemCode) ? listOfItemInfos[salesDocLine.ItemCode] : null, salesDocLine.ShipToCountryCode, salesDocLine.ShelfLifeOverride, out unprocessedQuantity);
 
-				if (SboQuantity.IsGreaterThanZero(unprocessedQuantity) == true && salesDocLine.PartialSupplyOnHeader == false)
+				if (SboQuantity.IsGreaterThanZero(unprocessedQuantity, null) == true && salesDocLine.PartialSupplyOnHeader == false)
 				{
 					salesDocumentsInError.Add(new DocumentRef(salesDocLine.ObjectType, salesDocLine.DocEntry));
 					return false;
@@ -386,6 +386,80 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 			}
 
 			return true;
+		}
+
+		/// <summary>
+		/// Gets the quality statuses that can be shipped, must be in descending order
+		/// </summary>
+		/// <param name="isForProduction">if set to <c>true</c> then we are generating proposals for production, otherwise false</param>
+		/// <returns>
+		/// list of quality statuses
+		/// </returns>
+		public List<string> GetQualityStatusesThatCanBeShipped(bool isForProduction, string shippingQualityOption, bool containsRegularOrders, bool containsSampleOrders)
+		{
+			ICollection<string> result;
+			var qualityStatusProvider = new TordeniaQualityStatusProvider(Connection);
+			// The regular and sample lists are loaded only when such orders are present. Otherwise
+			// they stay null, and the branches below must handle that.
+			ReadOnlyCollection<string> qualitySchema = containsRegularOrders ? qualityStatusProvider.GetQualityStatusesCanBeShippedAsCollection() : null;
+			ReadOnlyCollection<string> qualitySchemaQuarantine = qualityStatusProvider.GetQualityStatusesCanBeShippedUnderQuarantineAsCollection();
+			ICollection<string> sampleQualitySchema = containsSampleOrders ? qualityStatusProvider.GetAllQualityStatusesAsCollection() : null;
+			var productionSchema = qualityStatusProvider.GetQualityStatusesCanBePickedForProductionAsCollection();
+
+			if (isForProduction)
+			{
+				// Production uses its own list, whatever the shipping option says.
+				result = productionSchema;
+			}
+			else
+			{
+				switch (shippingQualityOption)
+				{
+					case "MUST_USE_SUQ":
+						result = qualitySchemaQuarantine;
+						break;
+					// Quarantine statuses come first, then the regular ones, with duplicates
+					// skipped, so the order of the two source lists is kept.
+					case "CAN_USE_SUQ":
+						result = new Collection<string>();
+						if (qualitySchemaQuarantine != null)
+						{
+							foreach (var s in qualitySchemaQuarantine)
+							{
+								if (!result.Contains(s))
+								{
+									result.Add(s);
+								}
+							}
+						}
+						if (qualitySchema != null)
+						{
+							foreach (var s in qualitySchema)
+							{
+								if (!result.Contains(s))
+								{
+									result.Add(s);
+								}
+							}
+						}
+						break;
+					// Any other option uses all statuses for sample orders, or else the regular
+					// list. result may be null here when the matching order kind was not loaded,
+					// and ToList would then throw.
+					default:
+						if (containsSampleOrders)
+						{
+							result = sampleQualitySchema;
+						}
+						else
+						{
+							result = qualitySchema;
+						}
+						break;
+				}
+			}
+
+			return result.ToList();
 		}
 	}
 }

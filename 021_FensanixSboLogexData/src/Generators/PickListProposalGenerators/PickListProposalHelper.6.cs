@@ -353,14 +353,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 // queries. Both are limited to the SBO warehouse code.
                 string GetAllProductionOrderLinesForProductionDocEntriesQuery =
                     isBeas ?
-                    SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(productionOrderDocEntries: productionOrderDocEntries, pomWhsCode: sboWarehouseCode, orderBy: orderBy, dbTool: Connection.DbTool)
-                    : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(productionOrderDocEntries: productionOrderDocEntries, orderBy: orderBy, toWhsCode: sboWarehouseCode, dbTool: Connection.DbTool);
+                    SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(beasWorkOrderPositionLines: productionOrderDocEntries, sboWarehouseCode: sboWarehouseCode, baseDocumentOrderBy: orderBy, dbTool: Connection.DbTool)
+                    : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(productionOrderDocEntries: productionOrderDocEntries, baseDocumentOrderBy: orderBy, sboWarehouseCode: sboWarehouseCode, dbTool: Connection.DbTool);
 
                 List<TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow> docLines;
 
                 using (var salesOrderLines = cmdProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(GetAllProductionOrderLinesForProductionDocEntriesQuery))
                 {
-                    docLines = GetDocLinesSorted(productionOrderDocEntries: productionOrderDocEntries, salesOrderDocLineRefs: null, salesOrderLines: salesOrderLines);
+                    docLines = GetDocLinesSorted(docEntries: productionOrderDocEntries, docLines: null, docLinesView: salesOrderLines);
                 }
 
                 var helper = new PickListProposalHelper(Connection);
@@ -368,14 +368,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 {
                     helper.ProgressChanged += this.ProgressChanged;
                 }
-                newPickListProposalDocEntries = GeneratePickListProposalNew(parameters, docLines, warehouse, pickToLocationCodeForProdLine, isShowDifferentItemsFillPercetageOnSamePallet: true, orderByForPickLocation: null, out _);
+                newPickListProposalDocEntries = GeneratePickListProposalNew(parameters, docLines, warehouse, pickToLocationCodeForProdLine, newProposalForEachOrder: true, docLineRefs: null, out _);
 
                 transactionScope.Complete();
             }
 
             // This runs only after the transaction has committed, because an exception leaves the
             // using block before it is reached.
-            this.ClearDisallowedLocations();
+            ClearDisallowedLocations();
 
 
             return newPickListProposalDocEntries;
@@ -428,17 +428,17 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                     productionOrderDocEntries.Add(prodOrder.DocEntry);
                 }
                 // Unlike proposal generation, the Beas query here is not filtered by warehouse,
-                // because pomWhsCode is null.
+                // because sboWarehouseCode is null.
                 string GetAllProductionOrderLinesForProductionDocEntriesQuery =
                     isBeas ?
-                    SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(productionOrderDocEntries: productionOrderDocEntries, pomWhsCode: null, orderBy: orderBy, dbTool: Connection.DbTool)
-                    : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(productionOrderDocEntries: productionOrderDocEntries, orderBy: orderBy, toWhsCode: sboWarehouseCode, dbTool: Connection.DbTool);
+                    SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(beasWorkOrderPositionLines: productionOrderDocEntries, sboWarehouseCode: null, baseDocumentOrderBy: orderBy, dbTool: Connection.DbTool)
+                    : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(productionOrderDocEntries: productionOrderDocEntries, baseDocumentOrderBy: orderBy, sboWarehouseCode: sboWarehouseCode, dbTool: Connection.DbTool);
 
                 TordeniaStockTransferRequestProvider stProv;
                 using (var salesOrderLines = cmdProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(GetAllProductionOrderLinesForProductionDocEntriesQuery))
                 {
                     stProv = new TordeniaStockTransferRequestProvider(SboConnection as TordeniaDbConnection);
-                    docEntries = stProv.AddStockTransferRequestForProductionOrder(parameters, salesOrderLines, warehouse, pickToLocationCodeForProdLine, storeDetailsForDocumentsInfo: false);
+                    docEntries = stProv.AddStockTransferRequestForProductionOrder(parameters, salesOrderLines, warehouse, pickToLocationCodeForProdLine, newProposalForEachOrder: false);
                 }
 
                 transactionScope.Complete();

@@ -81,9 +81,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 				// Parameter-driven ordering of pick locations, falling back to shelf-life order,
 				// and of serial numbers, falling back to the default order.
 				var pickLocationOrderBy = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-ORDB", "FEFO_PickLocation");
-				propInfo.OrderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(pickLocationOrderBy, FreeStockOrderBy.TordeniaShelfLife);
+				propInfo.OrderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(pickLocationOrderBy, FreeStockOrderBy.FEFO);
 				var serialLocationOrderBy = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-SNOR", "DEFAULT");
-				propInfo.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(serialLocationOrderBy, FreeStockSerialNumberOrderBy.TordeniaDefault);
+				propInfo.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(serialLocationOrderBy, FreeStockSerialNumberOrderBy.Default);
 
 				// The dictionary is created anew for each line, so it only ever holds the current
 				// card and item; the shelf-life lookup below sees a single item code.

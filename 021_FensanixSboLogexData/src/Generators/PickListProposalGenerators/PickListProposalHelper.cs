@@ -198,7 +198,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             
                 bool is_GroupingLevelBatchNumberBestBeforeDate_PrioritizedByPickLocations_OrderedByFEFOPickLocation;
                 using (var view = GetFreeStock(qualityStatusesThatCanBeShipped, tordeniaWarehouseCode, itemCode, routeStop.CardCode, countryCode2, shelfLifeOverride, 
-                    docDueDate, batchNumber, luid, false, listOfShelfLifes, orderBy, "", FreeStockSerialNumberOrderBy.IgnoreSerialNumber, ignoreDocEntry, ignoreDocLine, ignoreDocType, listOfBatchAttributes, out is_GroupingLevelBatchNumberBestBeforeDate_PrioritizedByPickLocations_OrderedByFEFOPickLocation))
+                    docDueDate, batchNumber, luid, false, listOfShelfLifes, orderBy, "", FreeStockSerialNumberOrderBy.Default, ignoreDocEntry, ignoreDocLine, ignoreDocType, listOfBatchAttributes, out is_GroupingLevelBatchNumberBestBeforeDate_PrioritizedByPickLocations_OrderedByFEFOPickLocation))
                 {
                     if (view.RecordCount > 0)
                     {
@@ -274,7 +274,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             if ((luid.HasValue || orderBy == FreeStockOrderBy.LogisticUnit_ItemCode_BatchNumber_SerialNumber) || orderBy == FreeStockOrderBy.LogisticUnitASC_NonLogisticUnit || orderBy == FreeStockOrderBy.NonLogisticUnitASC_LogisticUnit || orderBy == FreeStockOrderBy.InWhRcptDateShelfFef_ExpDate_ItemCode_BatchNum_LuIdent_SerNum)
             {
                 getFreeStockParams.LogisticUnitIdentificationKey = luid;
-                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LocationLogisticUnit;
+                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.Detail;
             }
             if (getFreeStockParams.SerialNumberOrderBy == FreeStockSerialNumberOrderBy.UseSerialNumber)
             {
@@ -395,7 +395,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             if ((luid.HasValue || orderBy == FreeStockOrderBy.LogisticUnit_ItemCode_BatchNumber_SerialNumber) || orderBy == FreeStockOrderBy.LogisticUnitASC_NonLogisticUnit || orderBy == FreeStockOrderBy.NonLogisticUnitASC_LogisticUnit || orderBy == FreeStockOrderBy.InWhRcptDateShelfFef_ExpDate_ItemCode_BatchNum_LuIdent_SerNum)
             {
                 getFreeStockParams.LogisticUnitIdentificationKey = luid;
-                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LocationLogisticUnit;
+                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.Detail;
             }
             if (getFreeStockParams.SerialNumberOrderBy == FreeStockSerialNumberOrderBy.UseSerialNumber)
             {

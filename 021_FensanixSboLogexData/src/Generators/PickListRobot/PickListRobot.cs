@@ -581,7 +581,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListRobot
                         // NotReady status; one pick list in any other status skips the whole key
                         // and leaves its waves untouched. The continue leaves the scope without
                         // Complete, so nothing done for this key is committed.
-                        List<int> pickListsNotInNotReadyStatus = picklistsToBeGroupedByWher.Value.Where(x => picklistStatuses[x.Key] != PickListStruct.PicklistStatuses.NotReady.ToString()).Select(x => x.Value).ToList();
+                        List<int> pickListsNotInNotReadyStatus = picklistsToBeGroupedByWher.Value.Where(x => picklistStatuses[x.Key] != BusinessObjects.Convertors.TordeniaPickListStatusConvertor.Me.ConvertBOPropertyToColumn(BusinessObjects.TordeniaPickListStatus.NotReady).ToString()).Select(x => x.Value).ToList();
                         if (pickListsNotInNotReadyStatus.Count > 0)
                         {
                             string pickListDocEntriesStrNotReady = string.Join(",", pickListsNotInNotReadyStatus);

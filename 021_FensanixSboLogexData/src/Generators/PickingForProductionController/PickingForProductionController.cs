@@ -69,7 +69,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
             // A missing or unrecognised order-by parameter falls back to production date and
             // pallet order. Free stock is visited in this order, and the first rows that pass
             // every check are the ones returned.
-            var orderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PFP-ORDB", "FEFO_LUID_PickProduction"), FreeStockOrderBy.DateOfProductionAndLuid);
+            var orderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PFP-ORDB", "FEFO_LUID_PickProduction"), FreeStockOrderBy.FEFO_LUID_PickProduction);
 
             var result = new Collection<PickingItemInfo>();
 
@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
 
             // This default only survives for new pick list orders. For other order types it is
             // overwritten by the option of the matching line.
-            var bestBeforeDateOption = TordeniaPickProdBestBeforeDateOption.AlwaysUseBestBeforeDate;
+            var bestBeforeDateOption = TordeniaPickProdBestBeforeDateOption.DueDateAndShelfLife;
             var processedItemsCount = 0;
             using (var prdOrder = prdOrderProvider.GetBO(productionOrderDocEntry))
             {
@@ -104,7 +104,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
 
                 // For a new pick list, the quantity comes from the order header. For other order
                 // types, it comes from the single line whose LineNum matches.
-                if (prdOrder.Type != SboProductionOrderType.NewPickList)
+                if (prdOrder.Type != SboProductionOrderType.Disassembly)
                 {
                     foreach (TordeniaProductionOrderLine line in prdOrder.Lines)
                     {
@@ -209,12 +209,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
                 // expiring before that date is not offered.
                 switch (bestBeforeDateOption)
                 {
-                    case TordeniaPickProdBestBeforeDateOption.UseCurrentDateAsBestBeforeDate:
+                    case TordeniaPickProdBestBeforeDateOption.PickDate:
                         param.DateToGetExpiredStock = DateTime.Now;
                         param.AddShelfLifeToDateToGetExpiredStock = true;
                         param.GetExpiredStock = false;
                         break;
-                    case TordeniaPickProdBestBeforeDateOption.ConsiderOtherDateThanDueDate:
+                    case TordeniaPickProdBestBeforeDateOption.BestBeforeDateFinishedProductAndShelfLife:
                         // A best-before date set on the order takes priority and is used as it
                         // stands, without adding shelf life.
                         if (prdOrder.BestBeforeDate != null && prdOrder.BestBeforeDate.HasValue)
@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
                         }
                         else
                         {
-                            if (prdOrder.Type == SboProductionOrderType.NewPickList)
+                            if (prdOrder.Type == SboProductionOrderType.Disassembly)
                             {
                                 // For a new pick list without a best-before date, the expiry
                                 // filter is left unset instead of false.
@@ -254,7 +254,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
                             }
                         }
                         break;
-                    case TordeniaPickProdBestBeforeDateOption.AlwaysUseBestBeforeDate:
+                    case TordeniaPickProdBestBeforeDateOption.DueDateAndShelfLife:
                     default:
                         int? days = itemProvider.GetShelfLifeInDays(prdOrder.ItemCode, prdOrder.CardCode, GetCountryCodeForProductionOrder(prdOrder));
                         if (days.HasValue)
@@ -408,7 +408,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
         public Collection<PickingItemInfo> GetItemsToPickForBeasProduction(TordeniaDictionary<string, TordeniaParameterValue> parameters, BeasProductionOrderInfo beasProduction,
             double inMemoryQuantityAlreadyPicked, int numberOfItems, int? luid, Collection<MoveItemInfo> moveItemsInMemory, bool isContinuousPicking)
         {
-            var orderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PFP-ORDB", "FEFO_LUID_PickProduction"), FreeStockOrderBy.DateOfProductionAndLuid);
+            var orderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PFP-ORDB", "FEFO_LUID_PickProduction"), FreeStockOrderBy.FEFO_LUID_PickProduction);
 
             var result = new Collection<PickingItemInfo>();
 
@@ -470,12 +470,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
 
             switch (selectedLine.BestBeforeDateOption)
             {
-                case TordeniaPickProdBestBeforeDateOption.UseCurrentDateAsBestBeforeDate:
+                case TordeniaPickProdBestBeforeDateOption.PickDate:
                     param.DateToGetExpiredStock = DateTime.Now;
                     param.AddShelfLifeToDateToGetExpiredStock = true;
                     param.GetExpiredStock = false;
                     break;
-                case TordeniaPickProdBestBeforeDateOption.AlwaysUseBestBeforeDate:
+                case TordeniaPickProdBestBeforeDateOption.DueDateAndShelfLife:
                 default:
                     if (beasProduction.DueDate != null && shelfLifeInDays != null)
                     {
@@ -677,7 +677,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
         {
             string resultCountry = null;
 
-            if (prd.Origin == SboProductionOrderOriginTypes.Order)
+            if (prd.Origin == SboProductionOrderOriginTypes.SalesOrder)
             {
                 if (prd.OriginAbs.HasValue)
                 {

@@ -314,7 +314,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 					var tordeniaSalesDeliveryNoteProvider = new TordeniaSalesDeliveryNoteProvider(conn);
 					// The note is created only after the links have been adjusted, so it reflects
 					// the delivered quantities and not the picked ones.
-					DocumentRef[] refs = tordeniaSalesDeliveryNoteProvider.AddSalesDeliveryNote(null, null, pickListIds, null);
+					DocumentRef[] refs = tordeniaSalesDeliveryNoteProvider.AddSalesDeliveryNote(null, null, pickListIds, null, null);
 
 					// The photo is attached only when an S line was read and a delivery note was
 					// created. Only the first returned note receives it.
@@ -330,7 +330,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 							var salesDeliveryNote = tordeniaSalesDeliveryNoteProvider.GetBO(refs[0].DocEntry);
 							salesDeliveryNote.SboObject.AttachmentEntry = Convert.ToInt32(attachmentEntry);
 
-							tordeniaSalesDeliveryNoteProvider.UpdateBaseBO(salesDeliveryNote);
+							tordeniaSalesDeliveryNoteProvider.UpdateBaseBO(salesDeliveryNote, true, false);
 						}
 					}
 				}
@@ -354,7 +354,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 							openPickListEntries.Add(docEntry);
 							// Each open pick list on the route is updated before its remaining
 							// links are removed.
-							pickLProvider.UpdateRouteLine(rs.GetTypedValue<int>("DocEntry"));
+							pickLProvider.UpdateRouteLine(rs.GetTypedValue<int>("DocEntry"), null, null, null);
 
 							rs.MoveNext();
 						}
@@ -966,7 +966,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 					poLine.ExpectedQuantity = poLine.OpenQuantity;
 				}
 
-				tordeniaPodProvider.UpdateBO(tordeniaPOD, forceUpdate: true);
+				tordeniaPodProvider.UpdateBO(tordeniaPOD, false, false);
 			}
 
 			return tordeniaPOD;

@@ -6,6 +6,8 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Foundation;
+using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation.Diagnostics;
 using System.Transactions;
 using System.Reflection;

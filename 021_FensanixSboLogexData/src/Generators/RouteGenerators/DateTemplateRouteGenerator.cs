@@ -268,7 +268,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.RouteGenerators
                     string orderBy = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-ORDB", "FEFO_PickLocation");
                     addProposalLineUsingFreeStockData.OrderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(orderBy, FreeStockOrderBy.FEFO_PickLocation);
                     addProposalLineUsingFreeStockData.OrderByCustomCode = TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PST-OBCC", "");
-                    addProposalLineUsingFreeStockData.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(orderBy, FreeStockSerialNumberOrderBy.FEFO_PickLocation);
+                    addProposalLineUsingFreeStockData.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(orderBy, FreeStockSerialNumberOrderBy.Default);
 
                     s_log.Debug("Getting all open sales order lines");
                     // Shared across all lines so that free stock reserved for one line is not

@@ -906,7 +906,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // One catch-weight item priced by item weight is enough to set the flag
                         // for the rest of the run.
                         if (!hasCatchWeightItemWithNetPriceCalcMethod && itemInfosCache[addDelNoteLine.ItemCode].IsCatchWeightItem &&
-                            itemInfosCache[addDelNoteLine.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.ItemWeight)
+                            itemInfosCache[addDelNoteLine.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight)
                         {
                             hasCatchWeightItemWithNetPriceCalcMethod = true;
                         }
@@ -949,7 +949,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 listOfSerialNumbersMappedByPickListAndSalesOrder[key].Remove(tempKey);
                             }
 
-                            if (itemInfosCache[addDelNoteLine.ItemCode].HasSAPSerialNumber && itemInfosCache[addDelNoteLine.ItemCode].ManageMethod == SboItemManageMethod.ByBatches)
+                            if (itemInfosCache[addDelNoteLine.ItemCode].HasSAPSerialNumber && itemInfosCache[addDelNoteLine.ItemCode].ManageMethod == SboItemManageMethod.OnReleaseOnly)
                             {
                                 List<string> systemSerialNumbers = new List<string>(addDelNoteLine.ListOfSerialNumbers.Keys);
 
@@ -1368,7 +1368,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                 var newLine = DocumentInfoHelper.AddDocumentLineInfoToBOMBO(currentLineInfo,
                     15, 
-                    delNote.Document_Lines,
+                    salesDeliveryNotes.BO.Document_Lines,
                     salesDeliveryNotes.BO.BatchNumbers, 
                     salesDeliveryNotes.BO.SerialNumbers,
                     delNoteProv.Connection, itemInfosCache,
@@ -1389,7 +1389,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                 // Only catch-weight lines priced by item weight get their price recalculated, and
                 // each line number is taken once.
-                if (itemInfosCache[currentLineInfo.ItemCode].IsCatchWeightItem && itemInfosCache[currentLineInfo.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.ItemWeight && !kitBomLinesDict.ContainsKey((int)newLine.LineNum))
+                if (itemInfosCache[currentLineInfo.ItemCode].IsCatchWeightItem && itemInfosCache[currentLineInfo.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight && !kitBomLinesDict.ContainsKey((int)newLine.LineNum))
                 {
                     kitBomLinesDict.Add((int)newLine.LineNum, newLine);
                 }
@@ -1896,7 +1896,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     TordeniaNotificationQueueProvider NotQProv = new TordeniaNotificationQueueProvider(Connection);
 
-                    NotQProv.Enqueue(TordeniaNotificationQueueAction.POD, "POD_RTHE", docRef.DocEntry.ToString(), TordeniaNotificationQueueSource.LogEx, "");
+                    NotQProv.Enqueue(TordeniaNotificationQueueAction.Add, "POD_RTHE", docRef.DocEntry.ToString(), TordeniaNotificationQueueSource.BusinessObjectProvider, "");
 
                     ts.Complete();
                 }
@@ -1928,9 +1928,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     // A proof-of-delivery route with some goods received is marked as all goods
                     // received.
-                    if (route.RouteStatus == TordeniaRouteStatus.OneOrMoreGoodsReceived && route.IsPOD)
+                    if (route.RouteStatus == TordeniaRouteStatus.PODPending && route.IsPOD)
                     {
-                        route.RouteStatus = TordeniaRouteStatus.AllGoodsReceived;
+                        route.RouteStatus = TordeniaRouteStatus.Closed;
                         routeUpdated = true;
                     }
 

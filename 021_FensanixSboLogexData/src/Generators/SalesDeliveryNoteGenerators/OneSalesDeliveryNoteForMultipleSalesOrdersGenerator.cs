@@ -245,7 +245,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             // below only ever sees the current line.
             var salesDeliveryNoteLinesDict       = new TordeniaDictionary<string, KeyValuePair<TordeniaSalesDeliveryNoteLine, double>>();
             salesDeliveryNote.CardCode           = addItem.CardCode;
-            var salesDeliveryNoteLine            = docLineInfo.AddDocumentLineInfoToBO(salesDeliveryNote, delNoteProv, itemInfosCache);
+            var salesDeliveryNoteLine            = DocumentInfoHelper.AddDocumentLineInfoToBO(docLineInfo, salesDeliveryNote, delNoteProv, itemInfosCache);
 
             // A base type of -1 is keyed the same way as a sales order, matching the BaseType the
             // line is given just below. A missing line number is keyed as -1. The first
@@ -706,7 +706,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                     docLineInfo.Quantity = -1.0;
                     docLineInfo.Uom = recordset.Uom;
                     docLineInfo.QuantityPerUom = recordset.QuantityPerUom;
-                    docLineInfo.BaseType = string.IsNullOrEmpty(recordset.SalesDocType) ? SboLinkDocumentType.PickList : (SboLinkDocumentType)Convert.ToInt32(recordset.SalesDocType);
+                    docLineInfo.BaseType = string.IsNullOrEmpty(recordset.SalesDocType) ? SboLinkDocumentType.NoLink : (SboLinkDocumentType)Convert.ToInt32(recordset.SalesDocType);
                     docLineInfo.BaseEntry = recordset.SalesDocEntry.Value;
                     docLineInfo.BaseLine = recordset.SalesItemLineNum;
 
@@ -720,7 +720,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     docLineInfo.WarehouseCode = recordset.SalesItemSboWhsCode;
 
-                    salesItemDeliveryNoteLine = docLineInfo.AddDocumentLineInfoToBO(salesDeliveryNote, delNoteProv, itemInfos, ref groupedLines);
+                    salesItemDeliveryNoteLine = DocumentInfoHelper.AddDocumentLineInfoToBO(docLineInfo, salesDeliveryNote, delNoteProv, itemInfos, ref groupedLines);
                     groupedSalesDeliveryNoteLines.Add(salesItemKey, salesItemDeliveryNoteLine);
 
                     // When adding a new sales item to a delivery we need to reset the currentSalesItemComponentToAdd, otherwise several different sales item documents will try to add this item component.
@@ -789,7 +789,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
               if (recordset.SalesDocLineNum != null)
               {
-                docline.BaseType = string.IsNullOrEmpty(recordset.SalesDocType) ? SboLinkDocumentType.PickList : (SboLinkDocumentType)Convert.ToInt32(recordset.SalesDocType);
+                docline.BaseType = string.IsNullOrEmpty(recordset.SalesDocType) ? SboLinkDocumentType.NoLink : (SboLinkDocumentType)Convert.ToInt32(recordset.SalesDocType);
                 docline.BaseEntry = recordset.SalesDocEntry.Value;
                 docline.BaseLine = recordset.SalesDocLineNum.Value;
 
@@ -799,7 +799,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                   listOfSourceSalesOrders.Add(docline.BaseEntry.Value);
                 }
 
-                if (docline.BaseType == SboLinkDocumentType.InvoiceItems && docline.BaseEntry != null && !listOfSourceSalesInvoices.Contains(docline.BaseEntry.Value))
+                if (docline.BaseType == SboLinkDocumentType.SalesInvoice && docline.BaseEntry != null && !listOfSourceSalesInvoices.Contains(docline.BaseEntry.Value))
                 {
                   listOfSourceSalesInvoices.Add(docline.BaseEntry.Value);
                 }
@@ -849,7 +849,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
               {
                 // This flag is sticky until the note is flushed. One weight-priced catch weight
                 // item makes the price step run for the whole note.
-                if (itemInfos[docline.ItemCode].IsCatchWeightItem && itemInfos[docline.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.Weight)
+                if (itemInfos[docline.ItemCode].IsCatchWeightItem && itemInfos[docline.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight)
                 {
                   foundAtLeast1CatchWeightItemForPriceByWeight = true;
                 }
@@ -898,7 +898,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                 delNoteProv.SetEmptySerialNumbers(itemInfos, ref docline);
               }
 
-              var salesDeliveryNoteLine = docline.AddDocumentLineInfoToBO(salesDeliveryNote, delNoteProv, itemInfos, ref listOfSerialNumbersByLineNum, ref listOfSerialNumberReasonsByLineNum, ref groupedLines);
+              var salesDeliveryNoteLine = DocumentInfoHelper.AddDocumentLineInfoToBO(docline, salesDeliveryNote, delNoteProv, itemInfos, ref listOfSerialNumbersByLineNum, ref listOfSerialNumberReasonsByLineNum, ref groupedLines);
               if (!listOfUnitPriceByLineNum.ContainsKey(salesDeliveryNoteLine.LineNum))
               {
                 // The price is stored per inventory unit, and only the first row for a line number
@@ -1077,7 +1077,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
       // add the Delivery note to the DI layer before closing Connection
       newDocEntry = Convert.ToInt32(delNoteProv.AddBO(delNote, itemInfosCache));
 
-      docRef = new DocumentRef(((int)SboDocumentTypeCode.SalesDelNote).ToString(), newDocEntry);
+      docRef = new DocumentRef(((int)SboLinkDocumentType.SalesDeliveryNote).ToString(), newDocEntry);
       salesDeliveryDocRefs.Add(docRef);
     }
 
@@ -1125,7 +1125,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
       {
         // An empty document type is matched as a pick list base type, the same mapping used when
         // the line is created.
-        if ((int)line.BaseType == (string.IsNullOrEmpty(kv.Value.DocType) ? (int)SboLinkDocumentType.PickList : Convert.ToInt32(kv.Value.DocType)) &&
+        if ((int)line.BaseType == (string.IsNullOrEmpty(kv.Value.DocType) ? (int)SboLinkDocumentType.NoLink : Convert.ToInt32(kv.Value.DocType)) &&
             (line.BaseEntry == kv.Value.DocEntry &&
              line.BaseLine == kv.Value.LineNum))
         {
@@ -1144,7 +1144,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                            string warehouseCode, TordeniaDictionary<string, TordeniaItemInfo> itemInfosCache, KeyValuePair<string, DocumentLineRef> kv)
     {
       DocumentLineInfo docline = new DocumentLineInfo();
-      docline.BaseType = string.IsNullOrEmpty(kv.Value.DocType) ? SboLinkDocumentType.PickList : (SboLinkDocumentType)Convert.ToInt32(kv.Value.DocType);
+      docline.BaseType = string.IsNullOrEmpty(kv.Value.DocType) ? SboLinkDocumentType.NoLink : (SboLinkDocumentType)Convert.ToInt32(kv.Value.DocType);
       docline.BaseEntry = kv.Value.DocEntry;
       docline.BaseLine = kv.Value.LineNum;
       docline.ItemCode = kv.Key.Split('|')[0];
@@ -1153,7 +1153,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
       // shipping any stock.
       docline.Quantity = 0;
       docline.QuantityPerUom = 1;
-      docline.AddDocumentLineInfoToBO(delNote, delNoteProv, itemInfosCache, ref groupedLines);
+      DocumentInfoHelper.AddDocumentLineInfoToBO(docline, delNote, delNoteProv, itemInfosCache, ref groupedLines);
     }
 
     public static void AddSerialNumberLinks(TordeniaSerialNumberLinkToDocumentProvider seldProv,
@@ -1178,7 +1178,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             {
               serialDoc.BaseEntry = newDocEntry;
               serialDoc.BaseLine = docLine;
-              serialDoc.BaseType = ((int)SboDocumentTypeCode.SalesDelNote).ToString();
+              serialDoc.BaseType = ((int)SboLinkDocumentType.SalesDeliveryNote).ToString();
               serialDoc.SerialKey = listOfSerialNumbersByLineNum[docLine][sn].TordeniaInternalKey;
 
               seldProv.AddBO(serialDoc);
@@ -1228,7 +1228,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
       {
         // Lines are repriced only for weight-priced catch weight items based on a sales order that
         // have weights recorded.
-        if (itemInfosCache[line.ItemCode].IsCatchWeightItem && itemInfosCache[line.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.Weight && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder)
+        if (itemInfosCache[line.ItemCode].IsCatchWeightItem && itemInfosCache[line.ItemCode].CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByWeight && !string.IsNullOrEmpty(line.TordeniaQuantityUOM2) && line.BaseType == SboLinkDocumentType.SalesOrder)
         {
           // Piece weights are pipe-separated and parsed with the invariant culture, so "1.2|1.3"
           // gives 2.5.

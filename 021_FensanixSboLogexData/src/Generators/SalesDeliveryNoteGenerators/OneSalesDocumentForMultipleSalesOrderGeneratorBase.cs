@@ -32,6 +32,15 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
     {
         protected static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
+        // Codes of the generator's extension parameters (registered by the DB version updater).
+        public const string ExtParamGroupOn1Delivery = "SDG-G1D";
+        public const string ExtParamCopyTextLines = "SDG-CTL";
+        public const string ExtParamFillPackingInfo = "SDG-FPI";
+        public const string ExtParamGroupingFilterColumns = "SDG-GFC";
+        public const string ExtParamJoinClauseForAdditionalInfo = "SDG-JC";
+        public const string ExtParamGroupingFilterOrderBy = "SDG-GFOB";
+        public const string ExtParamJoinGroupFilterAdditionOnHeaderLevel = "SDG-GFHL";
+
         /// <summary>
         /// When true, a wave's pick lists are delivered one at a time with per-pick-list error
         /// logging instead of in a single call.
@@ -119,11 +128,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         }
 
                         // An in-progress proof-of-delivery route is not turned into delivery notes
-                        // here. It moves to WaitingForDeliverSO and a print request is queued
+                        // here. It moves to PODPending and a print request is queued
                         // instead.
-                        if (route.RouteStatus == TordeniaRouteStatus.InProgress && route.IsPOD)
+                        if (route.RouteStatus == TordeniaRouteStatus.Released && route.IsPOD)
                         {
-                            route.RouteStatus = TordeniaRouteStatus.WaitingForDeliverSO;
+                            route.RouteStatus = TordeniaRouteStatus.PODPending;
                             isRouteClosed = true;
                             forceUpdate = true;
                         }
@@ -161,10 +170,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                     salesDeliveryDocRefs.Add(routeDocRef);
                     var notificationQueueProvider = new TordeniaNotificationQueueProvider(Connection);
                     notificationQueueProvider.Enqueue(
-                        TordeniaNotificationQueueAction.PrintPOD,
+                        TordeniaNotificationQueueAction.Add,
                         "POD_RTHE",
                         routeDocRef.DocEntry.ToString(),
-                        TordeniaNotificationQueueSource.YMS,
+                        TordeniaNotificationQueueSource.BusinessObjectProvider,
                         "");
                 }
 

@@ -280,7 +280,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                         // below need that entry, so they can only be written after
                                         // the add succeeds.
                                         var shippingEntry = System.Convert.ToInt32(tordeniaSalesShippingProvider.AddBO(tordeniaSalesShipping, itemInfosCache));
-                                        var tordeniaSalesShippingRef = new DocumentRef(SboDocEntryType.TORDENIA_SSHH, shippingEntry);
+                                        var tordeniaSalesShippingRef = new DocumentRef("TORDENIA_SSHH", shippingEntry);
                                         salesDeliveryDocRefs.Add(tordeniaSalesShippingRef);
 
                                         var linkEntriesArray = new TordeniaLinkSalesDeliveryNoteLinePickListLine[linkPickListOnSalesDeliveryNoteLine.Count];
@@ -365,7 +365,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                                         if (pickListUpdated)
                                         {
-                                            tordeniaPickListProvider.UpdateBO(tordeniaPickList, applyDBWorkOptions: false);
+                                            tordeniaPickListProvider.UpdateBO(tordeniaPickList);
                                         }
                                     }
 
@@ -464,7 +464,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                         }
 
                                         parentSalesLine = tordeniaSalesShippingProvider.GetNewAddedLine(tordeniaSalesShipping);
-                                        parentSalesLine.BaseType = string.IsNullOrEmpty(dbRec.SalesDocType) ? System.Convert.ToString((int) SboObjectType.oNone) : dbRec.SalesDocType;
+                                        parentSalesLine.BaseType = string.IsNullOrEmpty(dbRec.SalesDocType) ? System.Convert.ToString((int)SboLinkDocumentType.NoLink) : dbRec.SalesDocType;
                                         parentSalesLine.BaseEntry = dbRec.SalesDocEntry.Value;
                                         parentSalesLine.BaseLine = dbRec.SalesItemLineNum;
                                         parentSalesLine.ItemCode = dbRec.SalesItemItemCode;
@@ -592,7 +592,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 // string, and base entry and line are set only when the row has a
                                 // sales line. Rows without a sales reference give lines without a
                                 // base document.
-                                tordeniaSalesShippingLine.BaseType = string.IsNullOrEmpty(dbRec.SalesDocType) ? System.Convert.ToString((int)SboObjectType.oNone) : dbRec.SalesDocType;
+                                tordeniaSalesShippingLine.BaseType = string.IsNullOrEmpty(dbRec.SalesDocType) ? System.Convert.ToString((int)SboLinkDocumentType.NoLink) : dbRec.SalesDocType;
                                 tordeniaSalesShippingLine.BaseEntry = dbRec.SalesDocEntry.Value;
                                 tordeniaSalesShippingLine.BaseLine = dbRec.SalesDocLineNum.Value;
 
@@ -708,7 +708,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 SetCorrectSalesItemQuantity(deliveryLineSalesItemQuantities, itemInfosCache);
 
                                 var shippingEntry = System.Convert.ToInt32(tordeniaSalesShippingProvider.AddBO(tordeniaSalesShipping, itemInfosCache));
-                                var tordeniaSalesShippingRef = new DocumentRef(SboDocEntryType.TORDENIA_SSHH, shippingEntry);
+                                var tordeniaSalesShippingRef = new DocumentRef("TORDENIA_SSHH", shippingEntry);
                                 salesDeliveryDocRefs.Add(tordeniaSalesShippingRef);
 
                                 var linkEntriesArray = new TordeniaLinkSalesDeliveryNoteLinePickListLine[linkPickListOnSalesDeliveryNoteLine.Count];
@@ -737,7 +737,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                     using (var tordeniaSalesOrder = tordeniaSalesOrderProvider.GetBO(salesOrderDocEntry))
                                     {
                                         tordeniaSalesOrder.ReturnDate = returnDate.Value;
-                                        tordeniaSalesOrderProvider.UpdateBO(tordeniaSalesOrder, applyDBWorkOptions: false);
+                                        tordeniaSalesOrderProvider.UpdateBO(tordeniaSalesOrder);
                                     }
                                 }
 
@@ -746,7 +746,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                     using (var tordeniaSalesInvoice = tordeniaSalesInvoiceProvider.GetBO(salesInvoiceDocEntry))
                                     {
                                         tordeniaSalesInvoice.ReturnDate = returnDate.Value;
-                                        tordeniaSalesInvoiceProvider.UpdateBO(tordeniaSalesInvoice, applyDBWorkOptions: false);
+                                        tordeniaSalesInvoiceProvider.UpdateBO(tordeniaSalesInvoice);
                                     }
                                 }
                             }

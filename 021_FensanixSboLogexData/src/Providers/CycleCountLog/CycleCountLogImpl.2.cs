@@ -287,7 +287,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers.CycleCountLog
                         // The log always records the cycle count that was executed last.
                         log.CycleCountKey = cycleCountKey;
 
-                        m_tordeniaCycleCountLogProvider.UpdateBO(log, withRelations: false);
+                        m_tordeniaCycleCountLogProvider.UpdateBO(log, true);
 
                         if (cycleCountInventoryItemInfos != null)
                         {

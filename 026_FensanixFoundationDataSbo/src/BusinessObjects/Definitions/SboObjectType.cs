@@ -42,6 +42,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
         UserPermissionTree = BoObjectTypes.oUserPermissionTree,
         Queries = BoObjectTypes.oUserQueries,
         LanguageType = BoObjectTypes.oUserLanguages,
-        oCompanyService = BoObjectTypes.oFormattedSearches
+        oCompanyService = BoObjectTypes.oFormattedSearches,
+        BeasWorkOrder = 2147483000
     }
 }
