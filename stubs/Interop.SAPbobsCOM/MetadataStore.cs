@@ -196,7 +196,7 @@ namespace SAPbobsCOM
             Company.Insert(db, "CUFD", new Dictionary<string, object>
             {
                 { "TableID", TableName }, { "FieldID", fieldId }, { "AliasID", AliasId }, { "Descr", Description },
-                { "TypeID", s_typeIds[(int)Type] }, { "EditType", SubType == BoFldSubTypes.st_None ? null : ((int)SubType).ToString(CultureInfo.InvariantCulture) },
+                { "TypeID", s_typeIds[(int)Type] }, { "EditType", SubType == BoFldSubTypes.st_None ? null : ((char)(int)SubType).ToString() },
                 { "EditSize", EditSize > 0 ? EditSize : Size }, { "Dflt", DefaultValue }, { "NotNull", Mandatory == BoYesNoEnum.tYES ? "Y" : "N" },
                 { "RTable", LinkedTable },
             });
@@ -275,7 +275,7 @@ namespace SAPbobsCOM
             fresh.Name = row.TryGetValue("AliasID", out value) ? (string)value : string.Empty;
             fresh.Description = row.TryGetValue("Descr", out value) ? (string)value : string.Empty;
             fresh.Type = (BoFieldTypes)Math.Max(0, Array.IndexOf(s_typeIds, row.TryGetValue("TypeID", out value) ? (string)value : "A"));
-            fresh.SubType = row.TryGetValue("EditType", out value) ? (BoFldSubTypes)int.Parse((string)value, CultureInfo.InvariantCulture) : BoFldSubTypes.st_None;
+            fresh.SubType = row.TryGetValue("EditType", out value) ? (BoFldSubTypes)((string)value)[0] : BoFldSubTypes.st_None;
             fresh.EditSize = row.TryGetValue("EditSize", out value) ? (int)value : 0;
             fresh.Size = fresh.EditSize;
             fresh.DefaultValue = row.TryGetValue("Dflt", out value) ? (string)value : string.Empty;

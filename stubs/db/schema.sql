@@ -2041,6 +2041,15 @@ CREATE OR REPLACE VIEW sys.table_columns AS
            CAST(NULL AS VARCHAR) AS comments
     FROM information_schema.columns c;
 
+-- HANA's ODBC-typed twin of TABLE_COLUMNS; the stand-in keeps one set of types.
+CREATE OR REPLACE VIEW sys.table_columns_odbc AS SELECT * FROM sys.table_columns;
+
+-- The company's sequences (HANA's SEQUENCES); a sequence's RESET BY query is not kept.
+CREATE OR REPLACE VIEW sequences AS
+    SELECT CAST(sequence_schema AS VARCHAR) AS schema_name, CAST(sequence_name AS VARCHAR) AS sequence_name,
+           CAST(NULL AS VARCHAR) AS reset_by_query
+    FROM information_schema.sequences;
+
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
            CAST(k.column_name AS VARCHAR) AS column_name, CAST(k.ordinal_position AS INTEGER) AS position,
@@ -2097,6 +2106,18 @@ CREATE OR REPLACE VIEW "SYS"."INDEXES" AS
 CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
     SELECT schema_name AS "SCHEMA_NAME", table_name AS "TABLE_NAME", index_name AS "INDEX_NAME",
            column_name AS "COLUMN_NAME", position AS "POSITION", "constraint" AS "CONSTRAINT" FROM sys.index_columns;
+
+-- Further ERP tables the product adds user fields to (their key columns and names).
+CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
+CREATE TABLE IF NOT EXISTS "OITT" ("Code" VARCHAR(50) PRIMARY KEY, "TreeType" VARCHAR(1), "Qauntity" NUMERIC(19,6), "ToWH" VARCHAR(8));
+CREATE TABLE IF NOT EXISTS "ITT1" ("Father" VARCHAR(50), "ChildNum" INTEGER, "VisOrder" INTEGER, "Code" VARCHAR(50), "Quantity" NUMERIC(19,6), "Warehouse" VARCHAR(8), PRIMARY KEY ("Father", "ChildNum"));
+CREATE TABLE IF NOT EXISTS "ORSC" ("VisResCode" VARCHAR(50) PRIMARY KEY, "ResName" VARCHAR(100));
+CREATE TABLE IF NOT EXISTS "OINC" ("DocEntry" INTEGER PRIMARY KEY, "DocNum" INTEGER);
+CREATE TABLE IF NOT EXISTS "OLNG" ("Code" INTEGER PRIMARY KEY, "Name" VARCHAR(100));
+CREATE TABLE IF NOT EXISTS "MRV1" ("DocEntry" INTEGER, "LineNum" INTEGER, "ItemCode" VARCHAR(50), PRIMARY KEY ("DocEntry", "LineNum"));
+CREATE TABLE IF NOT EXISTS "MRV3" ("DocEntry" INTEGER, "LineNum" INTEGER, PRIMARY KEY ("DocEntry", "LineNum"));
+CREATE TABLE IF NOT EXISTS "DLN7" ("DocEntry" INTEGER, "PackageNum" INTEGER, "PackageTyp" VARCHAR(30), PRIMARY KEY ("DocEntry", "PackageNum"));
+CREATE TABLE IF NOT EXISTS "OCTG" ("GroupNum" INTEGER PRIMARY KEY, "PymntGroup" VARCHAR(100));
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back

@@ -58,10 +58,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             : base(conn)
         {
             m_parameters = parameters;
-            if (parameters != null)
-            {
-                m_updateUDF = parameters.CreateUDFs;
-            }
         }
 
         #region Events
@@ -673,6 +669,42 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             foreach (var v in parameterValidValues ?? Enumerable.Empty<TordeniaParameterValidValues>())
             {
                 AddUpdateParameterValidValue(v.ParameterCode, v.ParameterValidValue, v.ParameterValidValueDescription);
+            }
+        }
+
+        /// <summary>
+        /// Binds user query userQueryId as formatted search to an item (and column, "-1" when none)
+        /// of a form type. With refreshFieldId the search runs again when that field changes.
+        /// </summary>
+        public void AddUpdateFormattedSearch(string formType, string itemId, string columnId, int userQueryId, string refreshFieldId = null, bool forceRefresh = false)
+        {
+            var provider = new SboFormattedSearchProvider(SboConnection as SboConnection);
+            string column = string.IsNullOrEmpty(columnId) ? "-1" : columnId;
+
+            using (SboFormattedSearch existing = provider.GetFormattedSearchIndex(formType, itemId, column))
+            using (SboFormattedSearch bo = existing ?? provider.GetNewBO())
+            {
+                if (existing == null)
+                {
+                    bo.FormType = formType;
+                    bo.ItemID = itemId;
+                    bo.ColumnID = column;
+                }
+
+                bo.ActionType = SboFormattedSearchAction.Query;
+                bo.UserQueryID = userQueryId;
+                bo.Refresh = !string.IsNullOrEmpty(refreshFieldId);
+                if (bo.Refresh)
+                {
+                    bo.FieldID = refreshFieldId;
+                    bo.ByField = true;
+                    bo.ForceRefresh = forceRefresh;
+                }
+
+                if (existing == null)
+                    provider.AddBO(bo);
+                else
+                    provider.UpdateBO(bo, false, false);
             }
         }
 
