@@ -491,7 +491,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             // The flags are set around this raw CASE, which writes IFNULL directly. They are
             // cleared again at ALIAS_NAME_END at the end of the method, so every column appended
             // between the two calls falls under them.
-            qryBuilder.Flags(QBF.ALIAS_NAME_BEGIN_CSB | QBF.STRING_NULL);
+            qryBuilder.Flags(QBF.Push | QBF.QBF_CAST_AS_NVARCHAR);
             // When UomEntry is -1 the line has no UoM entry, so the unit falls back from unitMsr
             // to the item's inventory UoM. Otherwise UomCode is used, with unitMsr as the
             // fallback.
@@ -596,7 +596,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             qryBuilder.Append(", ");
             SqlCommandHelper.AddTableColumnNameWithAs(qryBuilder, linesTableName, "U_TORDENIA_SHLF", "ShelfLifeOverride");
 
-            qryBuilder.Flags(QBF.ALIAS_NAME_END);
+            qryBuilder.Flags(QBF.Pop);
         }
 
         /// <summary>
@@ -1456,7 +1456,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             SqlCommandHelper.AddTableColumnNameWithAs(qryBuilder, "OWOR", "DocNum", "DocNum");
             if (!forDisassembly)
             {
-                qryBuilder.Flags(QBF.ALIAS_NAME_BEGIN_CSB | QBF.STRING_NULL);
+                qryBuilder.Flags(QBF.Push | QBF.QBF_CAST_AS_NVARCHAR);
                 // The due date depends on U_TORDENIA_BBDO: "P" gives the current timestamp, "B" gives
                 // U_TORDENIA_BBDT falling back to DueDate, and any other value gives DueDate.
                 qryBuilder.AppendFormat(@", CASE WHEN {0} = {1} THEN current_timestamp WHEN {0} = {2} THEN " + qryBuilder.IFNULL + "( {3}, {4} ) ELSE {4} END AS {5}",
@@ -1466,7 +1466,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
                     SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_BBDT"),
                     SqlCommandHelper.EscapeTableColumnName("OWOR", "DueDate"),
                     SqlCommandHelper.EscapeColumnName("DocDueDate"));
-                qryBuilder.Flags(QBF.ALIAS_NAME_END);
+                qryBuilder.Flags(QBF.Pop);
 
                 qryBuilder.Append(", ");
                 SqlCommandHelper.AddTableColumnNameWithAs(qryBuilder, "WOR1", "U_TORDENIA_BAC1", "BatchAttributeCode1");
@@ -2084,12 +2084,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex
             DbQueryBuilder qryBuilder = dbTool.GetQueryBuilder();
 
             qryBuilder.Append(@"SELECT TOP 1 ");
-            qryBuilder.Flags(QBF.ALIAS_NAME_BEGIN_CSB | QBF.STRING_NULL);
+            qryBuilder.Flags(QBF.Push | QBF.QBF_CAST_AS_NVARCHAR);
             qryBuilder.AppendFormat(@" IFNULL({0}, {1}) AS {2} ",
                 SqlCommandHelper.EscapeTableColumnName("INV1", "U_TORDENIA_SHLF"),
                 SqlCommandHelper.EscapeTableColumnName("RDR1", "U_TORDENIA_SHLF"),
                 SqlCommandHelper.EscapeColumnName("U_TORDENIA_SHLF"));
-            qryBuilder.Flags(QBF.ALIAS_NAME_END);
+            qryBuilder.Flags(QBF.Pop);
             qryBuilder.Append(@" FROM ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName("INV1"));
             qryBuilder.Append(@" LEFT JOIN ");

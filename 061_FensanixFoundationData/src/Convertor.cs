@@ -93,7 +93,7 @@ namespace Fensanix.Foundation.Data
         /// </remarks>
         /// <param name="value">Value to convert</param>
         /// <returns>Int32</returns>
-        public static Int32 ConvertToInt32(object value)
+        public static Int32 ConvertToInt32(this object value)
         {
             Int32 voReturn = 0;
 
@@ -190,7 +190,7 @@ namespace Fensanix.Foundation.Data
         /// </remarks>
         /// <param name="value">Value to convert</param>
         /// <returns>double</returns>
-        public static double? ConvertToDoubleNullable(object value)
+        public static double? ConvertToDoubleNullable(this object value)
         {
             double? vnDouble;
             vnDouble = null;
@@ -231,7 +231,7 @@ namespace Fensanix.Foundation.Data
         /// </summary>
         /// <param name="value">Value to convert to a string.</param>
         /// <returns>String representation of a value or <c>null</c> if the value is null or DBNull</returns>
-        public static string ConvertToStringOrNull(object value)
+        public static string ConvertToStringOrNull(this object value)
         {
             // Only null and DBNull give null; an empty string stays an empty string.
             if (value == System.DBNull.Value || value == null)

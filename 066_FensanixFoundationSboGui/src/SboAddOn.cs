@@ -478,6 +478,11 @@ namespace Fensanix.Foundation.SboGui
         public SboConnection SboConnection { get; private set; }
 
         /// <summary>
+        /// The company's administration settings (currency, separators, decimals), read once.
+        /// </summary>
+        public SboCompanyAdminInfo CompanyAdminInfo => new SboCompanyProvider(SboConnection).GetAdminInfo();
+
+        /// <summary>
         /// Opens a connection of the given kind from the connection manager: a direct one for a
         /// TordeniaDbConnectionDirect type (with the DI API connection beside it where
         /// useSecondarySboConnection is set), else one through the DI API. The caller disposes it.

@@ -208,7 +208,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 																					// Any line that is not fully in stock makes full
 																					// delivery impossible for the whole order, across
 																					// all warehouses.
-																					if (proposalLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.Sufficient)
+																					if (proposalLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.All)
 																					{
 																						fullDelivPossible = false;
 																					}
@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 																					DataRow saleOrderLine = htblSalesOrderLines[proposalLine.BaseLine.Value]; //the sale order line with the corresponding LineNum
 																					string backOrder = Convert.ToString(saleOrderLine["BackOrdr"]);
 
-																					if (proposalLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.InsufficientStock)
+																					if (proposalLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.None)
 																					{
 																						mustMakeAMove = true;
 																					}
@@ -238,7 +238,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 																					// stock or the order line allows back orders;
 																					// otherwise it is left out of the regrouped
 																					// proposals entirely.
-																					if ((backOrder == "Y") || (proposalLine.NotExpiredStockStatus == TordeniaPickListProposalStockStatus.Sufficient))
+																					if ((backOrder == "Y") || (proposalLine.NotExpiredStockStatus == TordeniaPickListProposalStockStatus.All))
 																					{
 																						cgd.DelivDate = shipDate.HasValue ? shipDate.Value : deliveryDate;
 																						cgd.DelivMethod = trnsCode.HasValue ? trnsCode.Value : Convert.ToInt32(saleOrderLine["TrnsCode"]);

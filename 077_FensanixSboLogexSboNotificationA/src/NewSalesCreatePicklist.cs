@@ -5,6 +5,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -15,6 +16,7 @@ using Fensanix.Foundation.SboNotification.Config;
 using Fensanix.Foundation.SboNotification.Messages;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System;
 using System.Collections.Generic;
@@ -84,7 +86,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 						dbConn.InvokeMethodInTransactionWithRetries( ( conn, subParameters ) =>
 						{
 							string sql = GetQueryGetSalesOrderInfo( salesOrderDocEntry.Value, conn.DbTool );
-							using( ISboRecordset rsSalesOrderInfo = conn.RunQuery( s_log, sql ) )
+							using( ISboRecordset rsSalesOrderInfo = SboRecordsetHelper.RunQuery( s_log, sql, conn ) )
 							{
 								// The info query groups by header columns, so one order gives one
 								// row. It gets no row if the order has no lines, because of the
@@ -140,7 +142,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 
 								sql = GetQueryGetSalesOrderLines( salesOrderDocEntry.Value, conn.DbTool );
 								DataTable dtSalesOrderLines;
-								using( ISboRecordset rsSalesOrderLines = conn.RunQuery( s_log, sql ) )
+								using( ISboRecordset rsSalesOrderLines = SboRecordsetHelper.RunQuery( s_log, sql, conn ) )
 								{
 									dtSalesOrderLines = rsSalesOrderLines.ConvertRecordsetToDataSet( s_log ).Tables[0];
 								}
@@ -175,7 +177,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 									bool foundAtLeastOneProposalLineThatsNotCompleteForThisDoc = false;
 									foreach( TordeniaPickListProposalLine plLine in plpArray[i].DocLines )
 									{
-										if( plLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.Complete )
+										if( plLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.All )
 										{
 											allProposalLinesAreComplete = false;
 										}
@@ -187,7 +189,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 
 										string BackOrdr = Convert.ToString( dr_SalesOrderLine[ "BackOrdr" ] );
 
-										if( plLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.Zero )
+										if( plLine.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.None )
 										{
 											foundAtLeastOneProposalLineThatsNotCompleteForThisDoc = true;
 										}
@@ -211,7 +213,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 										// Only lines that may be backordered or are fully in stock
 										// are grouped. Other lines get no pick list line, although
 										// they still count toward the completeness flags above.
-										if( ( BackOrdr == "Y" ) || ( plLine.NotExpiredStockStatus == TordeniaPickListProposalStockStatus.Complete ) )
+										if( ( BackOrdr == "Y" ) || ( plLine.NotExpiredStockStatus == TordeniaPickListProposalStockStatus.All ) )
 										{
 											delivGroupingData.DelivDate = globalDelivDate.HasValue ? globalDelivDate.Value : shipDate;
 											// When grouping on shipping type is off, every line
@@ -438,7 +440,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 					TordeniaPickListProposal plProposal = null;
 					TordeniaWave wave = null;
 
-					using( ISboRecordset rsPickListsToExtend = dbConn.RunQuery( s_log, sql ) )
+					using( ISboRecordset rsPickListsToExtend = SboRecordsetHelper.RunQuery( s_log, sql, dbConn ) )
 					{
 						// Reuses the wave of the first open pick list that matches customer,
 						// ship-to, due date and transport code. With no match, a new wave is made
@@ -547,24 +549,24 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			CultureInfo culture = dbTool.CultureInfo;
 			var query = dbTool.GetQueryBuilder();
 
-			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLPH", TordeniaPickListProposal.Cols.DocEntry, "PLPH_DocEntry" ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLHE", TordeniaWave.Cols.DocEntry, "PLHE_DocEntry" ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLHE", TordeniaWave.Cols.WaveKey, "PLHE_WaveKey" ) );
+			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLPH", TordeniaPickListProposalTable.Columns.DocEntry.NAME, "PLPH_DocEntry" ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLHE", TordeniaPickListTable.Columns.DocEntry.NAME, "PLHE_DocEntry" ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnNameWithAlias( "TORDENIA_PLHE", TordeniaPickListTable.Columns.WaveKey.NAME, "PLHE_WaveKey" ) );
 			query.AppendFormat( "{0}FROM {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "TORDENIA_PLHE" ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "TORDENIA_PLPH" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPH", TordeniaPickListProposal.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaWave.Cols.PickListProposalEntry ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPH", TordeniaPickListProposalTable.Columns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaPickListTable.Columns.PickListProposalEntry.NAME ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "TORDENIA_PLPL" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPH", TordeniaPickListProposal.Cols.DocEntry ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLineTable.Columns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPH", TordeniaPickListProposalTable.Columns.DocEntry.NAME ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "RDR1" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.FormatAndEscapeColumnValue( ( (int)SboObjectType.SalesOrder ).ToString(), culture ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseType ) );
-			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseEntry ) );
-			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.LineNum ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLine.Cols.BaseLine ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.FormatAndEscapeColumnValue( ( (int)SboObjectType.SalesOrder ).ToString(), culture ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLineTable.Columns.BaseType.NAME ) );
+			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLineTable.Columns.BaseEntry.NAME ) );
+			query.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.LineNum.NAME ), SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLPL", TordeniaPickListProposalLineTable.Columns.BaseLine.NAME ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "ORDR" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.DocEntry ) );
-			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaWave.Cols.PickListStatus ), SqlCommandHelper.FormatAndEscapeColumnValue( 'N', culture ) );
-			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaWave.Cols.CardCode ), SqlCommandHelper.FormatAndEscapeColumnValue( cardCode, culture ) );
-			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaWave.Cols.ShipToCode ), SqlCommandHelper.FormatAndEscapeColumnValue( shipToCode, culture ) );
-			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaWave.Cols.DueDate ), SqlCommandHelper.FormatAndEscapeColumnValue( pickListGroupingData.DelivDate, culture ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.DocEntry.NAME ) );
+			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaPickListTable.Columns.PickListStatus.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( 'N', culture ) );
+			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaPickListTable.Columns.CardCode.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( cardCode, culture ) );
+			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaPickListTable.Columns.ShipToCode.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( shipToCode, culture ) );
+			query.AppendFormat( "{0}AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "TORDENIA_PLHE", TordeniaPickListTable.Columns.DueDate.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( pickListGroupingData.DelivDate, culture ) );
 
 			// The transport code is matched on the header for orders without partial supply. For
 			// orders with partial supply it is matched per line, falling back to the header code.
@@ -585,12 +587,12 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			CultureInfo culture = dbTool.CultureInfo;
 			var query = dbTool.GetQueryBuilder();
 
-			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocNum ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocTotal ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.CardCode ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.CardName ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.ShipToCode ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.Address2 ) );
+			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocNum.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocTotal.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.CardCode.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.CardName.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.ShipToCode.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.ShipToAddress.NAME ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "DocDueDate" ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "PartSupply" ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ) );
@@ -603,24 +605,24 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			query.AppendFormat( ", MIN( {4}( {0}, {1} ) ) AS {2}, MAX( {4}( {0}, {1} ) ) AS {3}", SqlCommandHelper.EscapeTableColumnName( "RDR1", "ShipDate" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "DocDueDate" ), SqlCommandHelper.EscapeColumnName( "MIN_ShipDate" ), SqlCommandHelper.EscapeColumnName( "MAX_ShipDate" ), query.IFNULL );
 			query.AppendFormat( ", MIN( {4}( {0}, {1} ) ) AS {2}, MAX( {4}( {0}, {1} ) ) AS {3}", SqlCommandHelper.EscapeTableColumnName( "RDR1", "BackOrdr" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "PartSupply" ), SqlCommandHelper.EscapeColumnName( "MIN_BackOrdr" ), SqlCommandHelper.EscapeColumnName( "MAX_BackOrdr" ), query.IFNULL );
 			query.AppendFormat( ", MIN( {4}( {0}, {1} ) ) AS {2}, MAX( {4}( {0}, {1} ) ) AS {3}", SqlCommandHelper.EscapeTableColumnName( "RDR1", "TrnsCode" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ), SqlCommandHelper.EscapeColumnName( "MIN_TrnsCode" ), SqlCommandHelper.EscapeColumnName( "MAX_TrnsCode" ), query.IFNULL );
-			query.AppendFormat( ", MIN( {0} ) AS {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.WhsCode ), SqlCommandHelper.EscapeColumnName( "MIN_WhsCode" ) );
+			query.AppendFormat( ", MIN( {0} ) AS {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.WhsCode.NAME ), SqlCommandHelper.EscapeColumnName( "MIN_WhsCode" ) );
 
 			query.AppendFormat( "{0}FROM {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "ORDR" ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "RDR1" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocEntry ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocEntry.NAME ) );
 			query.AppendFormat( "{0}LEFT JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "OCTG" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "OCTG", "GroupNum" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.GroupNum ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "OCTG", "GroupNum" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.GroupNum.NAME ) );
 
-			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocEntry ), SqlCommandHelper.FormatAndEscapeColumnValue( salesOrderDocEntry, culture ) );
+			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocEntry.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( salesOrderDocEntry, culture ) );
 
 			// The GROUP BY list has to name every non-aggregated column selected above. A column
 			// added to one list must also be added to the other.
-			query.AppendFormat( "{0}GROUP BY {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocNum ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocTotal ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.CardCode ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.CardName ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.ShipToCode ) );
-			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.Address2 ) );
+			query.AppendFormat( "{0}GROUP BY {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocNum.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocTotal.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.CardCode.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.CardName.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.ShipToCode.NAME ) );
+			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.ShipToAddress.NAME ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "DocDueDate" ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "PartSupply" ) );
 			query.AppendFormat( ", {0}", SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ) );
@@ -636,7 +638,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			CultureInfo culture = dbTool.CultureInfo;
 			var query = dbTool.GetQueryBuilder();
 
-			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.LineNum ) );
+			query.AppendFormat( "SELECT {0}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.LineNum.NAME ) );
 			// The IFNULL fallbacks here match those in the info query, so per-line values agree
 			// with the order-level MIN and MAX values.
 			query.AppendFormat( ", {3}( {0}, {1} ) AS {2}", SqlCommandHelper.EscapeTableColumnName( "RDR1", "ShipDate" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "DocDueDate" ), SqlCommandHelper.EscapeColumnName( "ShipDate" ), query.IFNULL );
@@ -651,9 +653,9 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 
 			query.AppendFormat( "{0}FROM {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "ORDR" ) );
 			query.AppendFormat( "{0}INNER JOIN {1}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableName( "RDR1" ) );
-			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", TordeniaDocumentLine.Cols.DocEntry ), SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocEntry ) );
+			query.AppendFormat( " ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "RDR1", SboDocumentLineColumns.DocEntry.NAME ), SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocEntry.NAME ) );
 
-			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", TordeniaDocument.Cols.DocEntry ), SqlCommandHelper.FormatAndEscapeColumnValue( salesOrderDocEntry, culture ) );
+			query.AppendFormat( "{0}WHERE {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", SboDocumentColumns.DocEntry.NAME ), SqlCommandHelper.FormatAndEscapeColumnValue( salesOrderDocEntry, culture ) );
 
 			return query.ToString();
 		}

@@ -169,7 +169,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
                                     // One line that is not fully available, counting only stock
                                     // that has not expired, blocks the whole order. The loop stops
                                     // early, so item codes after that line are not collected.
-                                    if (line.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.Available)
+                                    if (line.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.All)
                                     {
                                         pickListCanBeCreated = false;
                                         break;

@@ -41,7 +41,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
 				// then logged and not rethrown.
 				using (var dbConnection = GetOpenTordeniaDbConnection())
 				{
-					new TordeniaInventoryProvider(dbConnection).ExportStock();
+					new TordeniaInventoryProvider(dbConnection).ExportStock(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaAdvanceShippingNoticeProvider(dbConnection);
 
-					provider.ImportTordeniaAdvanceShippingNotice();
+					provider.ImportTordeniaAdvanceShippingNotice(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 using (var dbConnection = GetOpenSboDbConnection())
                 {
                     var provider = new TordeniaBusinessPartnerProvider(dbConnection);
-                    provider.ImportBusinessPatner();
+                    provider.ImportBusinessPatner(null);
                 }
             }
             catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaIncomingPaymentProvider(dbConnection);
 
-					provider.ImportIncomingPayment();
+					provider.ImportIncomingPayment(null);
 				}
 			}
 			catch (Exception ex)

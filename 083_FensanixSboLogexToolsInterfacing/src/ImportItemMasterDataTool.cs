@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaItemProvider(dbConnection);
 
-					provider.ImportItemMasterData();
+					provider.ImportItemMasterData(null);
 				}
 			}
 			catch (Exception ex)

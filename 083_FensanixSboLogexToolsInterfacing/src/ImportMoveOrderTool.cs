@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaMoveOrderProvider(dbConnection);
 
-					provider.ImportMoveOrder();
+					provider.ImportMoveOrder(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPODProvider(dbConnection);
 
-					provider.Import();
+					provider.Import(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaProductionIssueProvider(dbConnection);
 
-					provider.ImportProductionIssue();
+					provider.ImportProductionIssue(null);
 				}
 			}
 			catch (Exception ex)

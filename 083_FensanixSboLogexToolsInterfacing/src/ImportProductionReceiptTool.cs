@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaProductionReceiptProvider(dbConnection);
 
-					provider.ImportProductionReceipt();
+					provider.ImportProductionReceipt(null);
 				}
 			}
 			catch (Exception ex)

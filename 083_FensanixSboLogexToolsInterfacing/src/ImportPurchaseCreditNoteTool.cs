@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPurchaseCreditNoteProvider(dbConnection);
 
-					provider.ImportPurchaseCreditNote();
+					provider.ImportPurchaseCreditNote(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPurchaseDeliveryNoteProvider(dbConnection);
 
-					provider.ImportPurchaseDelivery();
+					provider.ImportPurchaseDelivery(null);
 				}
 			}
 			catch (Exception ex)

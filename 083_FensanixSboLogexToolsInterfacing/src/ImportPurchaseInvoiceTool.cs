@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPurchaseInvoiceProvider(dbConnection);
 
-					provider.ImportPurchaseInvoice();
+					provider.ImportPurchaseInvoice(null);
 				}
 			}
 			catch (Exception ex)

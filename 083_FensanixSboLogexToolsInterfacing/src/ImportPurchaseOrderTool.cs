@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPurchaseOrderProvider(dbConnection);
 
-					provider.ImportPurchaseOrder();
+					provider.ImportPurchaseOrder(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaPurchaseReturnProvider(dbConnection);
 
-					provider.ImportPurchaseReturn();
+					provider.ImportPurchaseReturn(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaSalesCreditNoteProvider(dbConnection);
 
-					provider.ImportSalesCreditNote();
+					provider.ImportSalesCreditNote(null);
 				}
 			}
 			catch (Exception ex)

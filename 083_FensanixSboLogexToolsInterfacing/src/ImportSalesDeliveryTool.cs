@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaSalesDeliveryNoteProvider(dbConnection);
 
-					provider.ImportSalesDelivery();
+					provider.ImportSalesDelivery(null);
 				}
 			}
 			catch (Exception ex)

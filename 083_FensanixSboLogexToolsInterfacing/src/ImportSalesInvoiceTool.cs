@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaSalesInvoiceProvider(dbConnection);
 
-					provider.ImportSalesInvoice();
+					provider.ImportSalesInvoice(null);
 				}
 			}
 			catch (Exception ex)

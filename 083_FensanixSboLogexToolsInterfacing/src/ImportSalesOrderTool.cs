@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaSalesOrderProvider(dbConnection);
 
-					provider.ImportSalesOrder();
+					provider.ImportSalesOrder(null);
 				}
 			}
 			catch (Exception ex)

@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaSalesReturnProvider(dbConnection);
 
-					provider.ImportSalesReturn();
+					provider.ImportSalesReturn(null);
 				}
 			}
 			catch (Exception ex)

@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 {
 					var provider = new TordeniaOseWarehouseAutomationProvider(dbConnection);
 
-					provider.ImportWarehouseAutomationTextMessage();
+					provider.ImportWarehouseAutomationTextMessage(null);
 				}
 			}
 			catch (Exception ex)

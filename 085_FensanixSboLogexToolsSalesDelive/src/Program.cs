@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Tools.SalesDeliveryTool
                 connection.Open();
 
                 var provider = new TordeniaCreateSAPDeliveryFromTORDENIADeliveryProvider(connection);
-                CreateSAPDeliveryFromTORDENIADeliveryController.ICreateSAPDeliveryFromTORDENIADeliveryController controller = provider.GetCreateDeliveryController();
+                Fensanix.Sbo.Logex.Data.Generators.CreateSAPDeliveryFromTORDENIADeliveryController.ICreateSAPDeliveryFromTORDENIADeliveryController controller = provider.GetCreateDeliveryController();
 
                 if (variables.Count > 0)
                 {

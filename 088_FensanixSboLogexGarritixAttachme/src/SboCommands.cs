@@ -42,18 +42,18 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             sb.Append("\r\n WHERE ");
             sb.Append(SqlCommandHelper.EscapeColumnName("Confirmed"));
             sb.Append(" = 'Y'");
-            sb.Flags(QBF.APPEND_AND_TO_PREVIOUS_FILTER);
+            sb.Flags(QBF.AND);
             // A null status counts as "W", so orders never handled before are selected, and orders
             // in "E" are retried; "U" and "T" are left out.
             sb.AppendFormat(" AND IFNULL({0}, '{1}') IN ('{2}', '{3}')", SqlCommandHelper.EscapeColumnName("U_GT_TXStatus"), "W", "W", "E");
-            sb.Flags(QBF.NO_CONDITION);
+            sb.Flags(QBF.ACTION_SEARCH);
             sb.Append(" AND ");
             sb.Append(SqlCommandHelper.EscapeColumnName("U_TXDate"));
             sb.Append(" IS NULL");
-            sb.Flags(QBF.APPEND_AND_TO_PREVIOUS_FILTER);
+            sb.Flags(QBF.AND);
             // A null stop flag counts as "N", so only an explicit "Y" keeps an order out.
             sb.AppendFormat(" AND IFNULL({0}, '{1}') <> '{2}'", SqlCommandHelper.EscapeColumnName("U_TXStop"), "N", "Y");
-            sb.Flags(QBF.NO_CONDITION);
+            sb.Flags(QBF.ACTION_SEARCH);
             sb.Append(" AND ");
             sb.Append(SqlCommandHelper.EscapeColumnName("U_IntegPar"));
             // Only business partners whose integration partner code is "ECC" qualify, through the
@@ -93,7 +93,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             sb.Append("SELECT ");
             SqlCommandHelper.AddTableColumnName(sb, "ATC1", "AbsEntry");
             sb.Append(", ");
-            sb.Flags(QBF.APPEND_COMMA_TO_PREVIOUS_COLUMN);
+            sb.Flags(QBF.APPEND_TO_SAME_LINE);
             SqlCommandHelper.AddTableColumnName(sb, "ATC1", "Line");
             // The path is cast and concatenated with an empty string so it comes back as a plain
             // string value.
@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             // reads it as the full file name.
             sb.AppendFormat(", {0} || '.' || {1} AS {2}", SqlCommandHelper.EscapeTableColumnName("ATC1", "FileName"), SqlCommandHelper.EscapeTableColumnName("ATC1", "FileExt"), "FileExt");
 
-            sb.Flags(QBF.NO_CONDITION);
+            sb.Flags(QBF.ACTION_SEARCH);
             sb.Append("\r\n FROM ");
             sb.Append(SqlCommandHelper.EscapeTableName("OPOR"));
             sb.Append("\r\n JOIN ");

@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data
             // The alias-ignoring flag is set only for the SELECT list and is unset again before
             // the join. Appending more columns between these two calls puts them under the same
             // flag.
-            qb.Flags((QBF)(QBF.TABLE_NAME_FROM_START | QBF.IGNORE_ENABLE_ALIAS_IN_COLUMNS));
+            qb.Flags((QBF)(QBF.ACTION_SEARCH | QBF.NO_AS));
             // IFNULL gives 0 when the LEFT JOIN finds no OWGT row for the item's sales weight
             // unit, or when SWeight1 is null. Items without a weight therefore still come back as
             // rows. For example, SWeight1 2.5 with WightInMG 1000000 yields 2500000 in WeightInMg.
@@ -473,7 +473,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data
                 SqlCommandHelper.EscapeTableName("TORDENIA_OITM_MANAGED_BY_TORDENIA"));
             // This must come after the SELECT text and before the join. The join and WHERE column
             // references are then built with the builder's normal alias handling.
-            qb.Flags((QBF)(QBF.UNSET_IGNORE_ENABLE_ALIAS_IN_COLUMNS));
+            qb.Flags((QBF)(QBF.RESET_NO_AS));
             qb.AppendFormat("\r\n LEFT JOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("OWGT"), 
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_OITM_MANAGED_BY_TORDENIA", "SWght1Unit"), 
                 SqlCommandHelper.EscapeTableColumnName("OWGT", "UnitCode"));

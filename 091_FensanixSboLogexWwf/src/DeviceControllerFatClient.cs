@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Wwf
                 TordeniaDbConnectionMgr.GI.SetConnectionSource(m_sboConnectionString);
                 using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDirectConnection())
                 {
-                    var updaterProvider = new TordeniaDbVersionUpdaterProvider();
+                    var updaterProvider = new TordeniaDbVersionUpdaterProvider(conn);
 
                     OnBeginSessionProgressChanged(new ProgressChangedEventArgs(0, "Checking server state..."));
 

@@ -39,19 +39,19 @@ namespace Fensanix.Sbo.Logex.Wwf
                     var thinClient = thinClientProvider.GetBO(deviceInstanceId);
                     if (thinClient == null)
                     {
-                        throw new FensanixException(FensanixErrors.UnknownDeviceInstanceId(s_log, deviceInstanceId));
+                        throw new FensanixException(Fensanix.Foundation.SlimScreen.FensanixErrors.UnknownDeviceInstanceId(s_log, deviceInstanceId));
                     }
                     var workflowProvider = new TordeniaWorkflowProvider(con);
                     // The "as" cast yields null when the workflow code resolves to a workflow that
                     // is not a TordeniaWorkflowWwf, so that case fails the same check as a missing
                     // workflow.
                     var workflow = workflowProvider.GetSpecializedWorkflow(thinClient.WorkflowCode) as TordeniaWorkflowWwf;
-                    Validate.IsNotNull(workflow, "Workflow");
+                    Foundation.Validate.IsNotNull(workflow, "Workflow");
                     // Type.GetType returns null rather than throwing when the name cannot be
                     // resolved, so the check below is what turns an unknown workflow type into a
                     // clear failure.
                     returningType = Type.GetType(workflow.TypeName);
-                    Validate.IsNotNull(returningType, "Workflow.TypeName");
+                    Foundation.Validate.IsNotNull(returningType, "Workflow.TypeName");
                 }
                 // Complete is reached only when every lookup succeeded; any exception leaves the
                 // scope uncompleted and it is rolled back on dispose.

@@ -552,12 +552,14 @@ namespace SAPbobsCOM
         void Delete();
         int PriceList { get; set; }
         double Price { get; set; }
+        string Currency { get; set; }
     }
 
     public interface Items_Prices : IItems_Prices { }
 
     internal partial class Items_PricesObject : DiLines, Items_Prices
     {
+        public string Currency { get => Get<string>(); set => Set(value); }
         public int PriceList { get => Get<int>(); set => Set(value); }
         public double Price { get => Get<double>(); set => Set(value); }
     }

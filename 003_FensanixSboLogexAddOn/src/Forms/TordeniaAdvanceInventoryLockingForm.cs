@@ -125,8 +125,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 				if (LogexGuiData.GI.VisibleItemGroups.Count > 1)
 				{
-					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 1, Alias: "ItmsGrpCod", Operation: SboConditionOperation.Equal,
-						Value: LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), Releationship: SboConditionReleationship.Or, ConditionClosedBrackets: 0);
+					m_itemChooseFromList.Conditions.Add(1, "ItmsGrpCod", SboConditionOperation.Equal,
+						LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.Or, 0);
 
 					// Items are filtered as U_TORDENIA_ASLA = Y AND InvntItem = Y AND (group 1 OR group
 					// 2 ... OR group n). The first group opens the bracket and the last one closes
@@ -137,8 +137,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[i].ToString(), SboConditionReleationship.Or);
 					}
 
-					m_itemChooseFromList.Conditions.Add(ConditionOpenBracketsCount: 0, Alias: "ItmsGrpCod", Operation: SboConditionOperation.Equal,
-						Value: LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), Releationship: SboConditionReleationship.None, ConditionClosedBrackets: 1);
+					m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.Equal,
+						LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.None, 1);
 				}
 				else
 				{

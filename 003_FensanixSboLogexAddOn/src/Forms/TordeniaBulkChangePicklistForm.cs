@@ -508,9 +508,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int docEntry = Convert.ToInt32(m_tblPickList.GetValue(Definitions.GRID_COLUMN_INDEX_DOC_ENTRY, m_grdPickList.GetDataTableRowIndex(e.Row)));
 
                 TordeniaFormFactory.Me.CreateTordeniaPickListForm(
-                    sboForm: this,
-                    archiveUse: null,
-                    pickListDocEntry: docEntry);
+                    this,
+                    null,
+                    docEntry);
             }
             catch (Exception ex)
             {

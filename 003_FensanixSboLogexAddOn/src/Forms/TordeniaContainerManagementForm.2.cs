@@ -35,10 +35,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       base.Initialize();
       SetChooseFromList();
 
-      // "SODS" and "PODS" are added as dt_DATE through the BoDataType overload. The TORDENIA_DT_*
-      // sources below use the SboUserDataSourceDataType overload instead.
-      base.UserDataSources.Add("SODS", BoDataType.dt_DATE);
-      base.UserDataSources.Add("PODS", BoDataType.dt_DATE);
+      // "SODS" and "PODS" are added as Date sources, like the TORDENIA_DT_*
+      // sources below.
+      base.UserDataSources.Add("SODS", SboUserDataSourceDataType.Date);
+      base.UserDataSources.Add("PODS", SboUserDataSourceDataType.Date);
       this.Title = "Container management";
       this.LocalizationKey = "Logex.AddOn.ContainerManagementForm";
       // The dummy edit text sits at a negative position outside the visible area and stays
@@ -114,7 +114,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       m_itemsMatrix.LocalizationKey = "Logex.AddOn.ContainerManagementForm.Matrix";
 
       // Multiple selection lets the delete button act on several selected rows at once.
-      m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Multiple;
+      m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
       m_itemsMatrix.LinkPressed += m_itemsMatrix_LinkPressed;
       m_itemsMatrix.Validate += m_itemsMatrix_Validate;
       ((SboControl)m_itemsMatrix).Enabled = true;
@@ -183,16 +183,16 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       // partner lists are created, filtered on CardType "C" and "S". The field starts on the
       // customer list (TORDENIA_CL_03). The supplier list (TORDENIA_CL_04) is registered here but
       // not attached in this method.
-      m_customerUserDataSource = this.UserDataSources.Add("DS_C", BoDataType.dt_SHORT_TEXT);
+      m_customerUserDataSource = this.UserDataSources.Add("DS_C", SboUserDataSourceDataType.ShortText);
       m_customerChooseFromList = this.ChooseFromLists.Add(
         "TORDENIA_CL_03",
-        SboBusinessObjectType.Partner,
+        SboBusinessObjectType.BusinessPartner,
         false);
       m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
 
       m_supplierChooseFromList = this.ChooseFromLists.Add(
         "TORDENIA_CL_04",
-        SboBusinessObjectType.Partner,
+        SboBusinessObjectType.BusinessPartner,
         false);
       m_supplierChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "S");
 
@@ -464,7 +464,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
       // The parameters come from the Logex database, not the SBO one. They are read after the form
       // data is loaded, so nothing that runs during the load can use them.
-      using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Logex))
+      using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
       {
         TordeniaContainerProvider logexProvider = new TordeniaContainerProvider(connection);
         TordeniaDictionary<string, TordeniaParameterValue> parameters = logexProvider.GetParametersContainerManagementController();

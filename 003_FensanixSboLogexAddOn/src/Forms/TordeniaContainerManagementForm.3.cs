@@ -37,6 +37,21 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     {
         #region Events
         /// <summary>
+        /// Before a base entry link opens, points the link at the line's document type, so a sales
+        /// line opens its sales order and a purchase line its purchase order.
+        /// </summary>
+        private void m_itemsMatrix_LinkPressed(object sender, SboLinkPressedEventArgs e)
+        {
+            if (e.BeforeAction && e.ColumnID == m_itemsMatrixBaseEntryColumn.UniqueID)
+            {
+                int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", e.Row).Value);
+                int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", e.Row).Value);
+                string docType = Convert.ToString(m_currentContainerLines.Select(string.Format("{0} = {1} and {2} = {3}", "BaseLine", baseLine, "BaseEntry", baseEntry))[0]["DocumentType"]);
+                m_itemsMatrixBaseEntryColumn.LinkedBusinessObject = (SboBusinessObjectType)Convert.ToInt32(docType);
+            }
+        }
+
+        /// <summary>
         /// Runs twice per cell edit: before the change is accepted it checks the new open quantity
         /// and can cancel it, after the change it recalculates the line's derived values.
         /// </summary>
@@ -100,7 +115,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                     using (var dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
                     {
-                        var query = SboCommands.GetOpenQuantityPurchaseSalesContainers(CurrentContainer.DocEntry, docEntryList, headerTable, lineTable, docType, dbConnection.DbTool);
+                        var query = Data.SboCommands.GetOpenQuantityPurchaseSalesContainers(CurrentContainer.DocEntry, docEntryList, headerTable, lineTable, docType, dbConnection.DbTool);
                         using (var recordset = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                         {
                             // With no result row the edit is allowed, so a source line the query
@@ -449,7 +464,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         var provider = new TordeniaContainerProvider(dbConnection);
                         
-                        DbQueryBuilder query = SboCommands.GetOpenASNDLinesForContainer(CurrentContainer.DocEntry.Value, dbConnection.DbTool);
+                        DbQueryBuilder query = AddOn.SboCommands.GetOpenASNDLinesForContainer(CurrentContainer.DocEntry.Value, dbConnection.DbTool);
                         using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                         {
                             // Open ASND lines block closing only for type "22" containers; for
@@ -484,10 +499,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         {    
                             bool ifOk = true;
 
-                            // Switching the status to TORDENIA_BOST counts as closing and asks for
+                            // Switching the status to Closed counts as closing and asks for
                             // confirmation, but only on Update and only when the container was not
                             // already in that status.
-                            if (CurrentContainer != null && FormMode == SboFormMode.Update && (TordeniaContainerStatus)m_statusConvertor.ConvertColumnToBOProperty(m_statusComboBox.Selected.Value) == TordeniaContainerStatus.TORDENIA_BOST && CurrentContainer.ContainerStatus != TordeniaContainerStatus.TORDENIA_BOST)
+                            if (CurrentContainer != null && FormMode == SboFormMode.Update && (TordeniaContainerStatus)m_statusConvertor.ConvertColumnToBOProperty(m_statusComboBox.Selected.Value) == TordeniaContainerStatus.Closed && CurrentContainer.ContainerStatus != TordeniaContainerStatus.Closed)
                                 if (Parent.ShowMessageBoxLocalized("Logex.AddOn.ContainerManagementForm.CloseContainer", MessageBoxButtons.YesNo) == DialogResult.No)
                                     ifOk = false;
 

@@ -109,7 +109,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 #endregion
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Logex))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         var whereClause = GetWhereClause(dbConn);
 
@@ -119,7 +119,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // Asks for at most one row, so the sort order alone decides which
                         // container is first. If nothing matches, the form keeps its current
                         // container.
-                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list);
+                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list, true);
                         if (list.Count > 0)
                         {
                             this.CurrentContainer = list[0];
@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 #endregion
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Logex))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         var whereClause = GetWhereClause(dbConn);
 
@@ -177,7 +177,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         orderBy.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_COHE", "DocEntry"));
                         orderBy.Append(" DESC");
                         var list = new List<TordeniaContainer>();
-                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list);
+                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list, true);
                         // When no lower container exists, the list is empty and the form stays on
                         // the current record without any message.
                         if (list.Count > 0)
@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Logex))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         var whereClause = GetWhereClause(dbConn);
 
@@ -235,7 +235,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         var orderBy = new StringBuilder();
                         orderBy.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_COHE", "DocEntry"));
                         var list = new List<TordeniaContainer>();
-                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list);
+                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list, true);
                         if (list.Count > 0)
                         {
                             this.CurrentContainer = list[0];
@@ -273,7 +273,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 #endregion
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Logex))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         var whereClause = GetWhereClause(dbConn);
 
@@ -281,7 +281,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         orderBy.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_COHE", "DocEntry"));
                         orderBy.Append(" DESC");
                         var list = new List<TordeniaContainer>();
-                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list);
+                        new TordeniaContainerProvider(dbConn).GetBOsByWhereClause(s_log, whereClause.ToString(), orderBy.ToString(), 1, false, list, true);
                         if (list.Count > 0)
                         {
                             this.CurrentContainer = list[0];

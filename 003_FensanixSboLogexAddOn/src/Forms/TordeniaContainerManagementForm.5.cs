@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // follows the same state.
                         m_itemsMatrixTotalOpenQuantityColumn.Editable = m_codeEditText.Enabled;
                         m_txtCardCode.SetChooseFromList("TORDENIA_CL_04", "CardCode");
-                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.PodContainer;
+                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.Purchase;
                         break;
                     case "17":
                         m_txtDocument.BindToUserDataSource("SODS");
@@ -71,7 +71,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         m_txtCardCode.Enabled = true;
                         m_itemsMatrixTotalOpenQuantityColumn.Editable = m_codeEditText.Enabled;
                         m_txtCardCode.SetChooseFromList("TORDENIA_CL_03", "CardCode");
-                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.SoContainer;
+                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.Sales;
                         break;
                     case "TORDENIA_RTHE":
                         ActiveControl = m_dummy;
@@ -84,7 +84,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // Receipt containers never allow open-quantity edits, whatever the code
                         // field's state.
                         m_itemsMatrixTotalOpenQuantityColumn.Editable = false;
-                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.ReceiptContainer;
+                        CurrentContainer.ContainerType = Data.BusinessObjects.TordeniaContainerType.Route;
                         break;
                     // An unknown type only hides controls. CurrentContainer.ContainerType and the
                     // lookups stay as they were.
@@ -407,7 +407,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
 
             using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompanyConnection))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 TordeniaContainer tempBo = new TordeniaContainerProvider(dbConn).GetNewBO();
                 if (tempBo != null)
@@ -455,7 +455,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             bool isFind = false;
             using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboCompanyConnection))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 DateTime? departureDateFrom = null;
                 DateTime? departureDateTo = null;

@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                             var tran = TordeniaDbConnection.GetNewTransactionScope()) {
                             using (
                                 var connection = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(
-                                    TordeniaDbConnectionType.SAP)) {
+                                    TordeniaDbConnectionType.Sbo)) {
                                     // A DocEntry on the current container takes priority over the
                                     // stored m_containerEntry. After a save, this lets the form
                                     // reload the record that was just created.
@@ -202,20 +202,20 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                                                 // or edited later without filling every field.
                                                 this.m_currentContainerLines = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, recordset).Tables[0];
                                                 foreach (var column in this.m_currentContainerLines.Columns) {
-                                                    ((DataColumn) column).AllowDBNull = true;
+                                                    ((System.Data.DataColumn) column).AllowDBNull = true;
                                                 }
                                             }
                                             this.m_dummy.Value = DateTime.Now.ToLongDateString();
                                             // Three states control editing. Waiting means open
-                                            // with status WaitingContainer. Closed means DocStatus
-                                            // is Closed. Leasing means open with status OnLease.
+                                            // with status Open. Closed means DocStatus
+                                            // is Closed. Leasing means open with status InTransit.
                                             // Most header fields and the line buttons can be
                                             // edited only while waiting, and the free-text and
                                             // actual-date fields stay editable unless the record
                                             // is closed.
-                                            var isWaitingContainer = this.CurrentContainer.DocStatus == TordeniaDocumentStatus.Open && this.CurrentContainer.ContainerStatus == TordeniaContainerStatus.WaitingContainer;
+                                            var isWaitingContainer = this.CurrentContainer.DocStatus == TordeniaDocumentStatus.Open && this.CurrentContainer.ContainerStatus == TordeniaContainerStatus.Open;
                                             var isClosedContainer = this.CurrentContainer.DocStatus == TordeniaDocumentStatus.Closed;
-                                            var isLeasingContainer = this.CurrentContainer.DocStatus == TordeniaDocumentStatus.Open && this.CurrentContainer.ContainerStatus == TordeniaContainerStatus.OnLease; 
+                                            var isLeasingContainer = this.CurrentContainer.DocStatus == TordeniaDocumentStatus.Open && this.CurrentContainer.ContainerStatus == TordeniaContainerStatus.InTransit; 
                                             m_docEntryEditText.Enabled = false;
                                             m_dateOfDepartureEditText.Enabled = isWaitingContainer;
                                             m_codeEditText.Enabled = isWaitingContainer; 

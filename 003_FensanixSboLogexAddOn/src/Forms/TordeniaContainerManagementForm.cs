@@ -214,7 +214,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // The provider uses this explicit-transaction connection inside the outer scope.
                 // All line edits and the add or update share it.
-                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ExplicitSqlTransaction))
+                using (TordeniaDbConnection tordeniaDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     TordeniaContainerProvider containerProvider = new TordeniaContainerProvider(tordeniaDbConnection);
                     // Matrix rows are 1-based, so the loop runs from 1 to RowCount inclusive.
@@ -239,16 +239,16 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             tordeniaContainerLine.BaseEntry = baseEntry;
                             tordeniaContainerLine.BaseLine = baseLine;
 
-                            // Containers of type Empty never get Quantity or QuantityPerUom set on
+                            // Containers of type Route never get Quantity or QuantityPerUom set on
                             // new lines, and their open quantity is left unchanged.
-                            if (CurrentContainer.ContainerType != TordeniaContainerType.Empty)
+                            if (CurrentContainer.ContainerType != TordeniaContainerType.Route)
                             {
                                 tordeniaContainerLine.Quantity = Convertor.ConvertToDoubleNullable(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_018", i).Value, Parent.SboConnection.DbCultureInfo);
                                 tordeniaContainerLine.QuantityPerUom = Convertor.ConvertToDoubleNullable(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_014", i).Value, Parent.SboConnection.DbCultureInfo);
                             }
                         }
 
-                        if (CurrentContainer.ContainerType != TordeniaContainerType.Empty)
+                        if (CurrentContainer.ContainerType != TordeniaContainerType.Route)
                         {
                             // SingleOrDefault throws if two lines share the same base type, entry
                             // and line. A null result just skips the open quantity update.
@@ -329,7 +329,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (var ts = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ExplicitSqlTransaction))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         TordeniaContainerProvider containerProvider = new TordeniaContainerProvider(dbConnection);
                         // Totals are computed in their own committed scope before the table is

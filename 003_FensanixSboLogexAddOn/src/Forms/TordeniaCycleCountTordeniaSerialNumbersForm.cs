@@ -306,21 +306,21 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // U_TORDENIA_HSER and U_TORDENIA_TLSN flags match what that type's query filters
                             // on. This way the user can only pick items that can appear in the
                             // list.
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
                             break;
                         case AdjustingTypes.SAPSerialNumbersWithTrackLocation:
                             keysQuery = BuildQuery.GetSAPSerialNumbersWithTrackLocation(itemCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "N", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
                             break;
                         case AdjustingTypes.TORDENIASerialNumbersWithoutTrackLocationWithBatch:
                             keysQuery = BuildQuery.GetTORDENIASerialNumbersWithoutTrackLocationWithBatch(itemCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.AND);
-                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "N", SboConditionReleationship.AND);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("ManSerNum", SboConditionOperation.Equal, "N", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y", SboConditionReleationship.And);
+                            this.m_itemChooseFromList.Conditions.ChangeCondition("U_TORDENIA_TLSN", SboConditionOperation.Equal, "N", SboConditionReleationship.And);
                             break;
                     }
 
@@ -328,22 +328,22 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // limited to those groups.
                     if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
                     {
-                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.Equal, @"Y", SboConditionReleationship.AND);
+                        this.m_itemChooseFromList.Conditions.Add(@"InvntItem", SboConditionOperation.Equal, @"Y", SboConditionReleationship.And);
                         if (LogexGuiData.GI.VisibleItemGroups.Count > 1)
                         {
                             // In this group (OR)
-                            this.m_itemChooseFromList.Conditions.Add(1, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.OR, 0);
+                            this.m_itemChooseFromList.Conditions.Add(1, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[0].ToString(), SboConditionReleationship.Or, 0);
                             // Only the middle groups are added here, from index 1 to Count - 2.
                             // With exactly two groups the loop does not run, and the opening and
                             // closing conditions cover both.
                             for (int index = 1; index < LogexGuiData.GI.VisibleItemGroups.Count - 1; index++)
                             {
-                                this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.OR);
+                                this.m_itemChooseFromList.Conditions.Add(@"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[index].ToString(), SboConditionReleationship.Or);
                             }
 
                             // The last group closes the bracket and uses NONE, because no
                             // condition follows it.
-                            this.m_itemChooseFromList.Conditions.Add(0, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.NONE, 1);
+                            this.m_itemChooseFromList.Conditions.Add(0, @"ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.None, 1);
                         } else
                         {
                             // In this group
@@ -441,7 +441,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             /// </summary>
             public static string GetSAPSerialNumbersWithTrackLocation(string itemCode, System.Globalization.CultureInfo cultureDatabase, DbTool dbTool)
             {
-                DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(appendSpaceBetweenParams: false);
+                DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 
                 queryBuilder.Append(@"SELECT ");
 
@@ -562,7 +562,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             /// </summary>
             public static string GetTORDENIASerialNumbersWithoutTrackLocationWithBatch(string itemCode, System.Globalization.CultureInfo cultureDatabase, DbTool dbTool)
             {
-                DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(appendSpaceBetweenParams: false);
+                DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 
                 queryBuilder.Append(@"SELECT ");
 

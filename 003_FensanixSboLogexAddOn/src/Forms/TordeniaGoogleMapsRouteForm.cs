@@ -76,12 +76,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 using (var conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     // Rögzített címek lekérdezése
-                    var recordSet = new TordeniaCommandProviderInternal(conn).RunQuery(SboCommands.GetWarehouseAddress(conn.DbCultureInfo, conn.DbTool));
+                    var recordSet = new TordeniaCommandProviderInternal(conn).RunQuery(Gui.SboCommands.GetWarehouseAddress(conn.DbCultureInfo, conn.DbTool));
                     var fixedAddress = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, recordSet);
 
                     // The recordset is disposed with this block, so the XML must be fully built
                     // inside it.
-                    using (var routeLinesRS = new TordeniaCommandProviderInternal(conn).RunQuery(SboCommands.GetQueryGetRouteLinesOfOpenRoutes(conn.DbCultureInfo)))
+                    using (var routeLinesRS = new TordeniaCommandProviderInternal(conn).RunQuery(Gui.SboCommands.GetQueryGetRouteLinesOfOpenRoutes(conn.DbCultureInfo)))
                     {
                         XmlElement root = xmlDoc.CreateElement("routes");
                         xmlDoc.AppendChild(root);

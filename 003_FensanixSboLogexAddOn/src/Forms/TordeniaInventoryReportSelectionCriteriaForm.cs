@@ -1086,7 +1086,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Looked up by form type "TORDENIA_0002" and item UID "TORDENIA_0013". The FormType and
                     // ItemID written below have the same values, so the next lookup finds this
                     // entry again instead of adding a duplicate.
-                    using (var indexBo = formattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0002", "TORDENIA_0013"))
+                    using (var indexBo = formattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0002", "TORDENIA_0013", null))
                     {
                         if (indexBo == null)
                         {
@@ -1114,7 +1114,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
 
                     // Same upsert for the To location edit, with item UID "TORDENIA_0049".
-                    using (var indexBo = formattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0002", "TORDENIA_0049"))
+                    using (var indexBo = formattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0002", "TORDENIA_0049", null))
                     {
                         if (indexBo == null)
                         {

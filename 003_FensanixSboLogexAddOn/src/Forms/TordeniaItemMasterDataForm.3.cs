@@ -34,6 +34,23 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             Initialize_TordeniaSubTab_3PL(itemActionAdd);
         }
 
+        /// <summary>
+        /// The Sales sub-tab (pane 102) holds only the minimum stock table and its delete button,
+        /// which Initialize_AddMatrixesForFensanixSubTabs and the form's XML set up; it has no
+        /// single fields of its own.
+        /// </summary>
+        private void Initialize_TordeniaSubTab_Sales(SboXmlFormItemAction itemActionAdd)
+        {
+        }
+
+        /// <summary>
+        /// The Purchase sub-tab (pane 103) holds only the quality status table and its delete
+        /// button, set up like the Sales sub-tab; it has no single fields of its own.
+        /// </summary>
+        private void Initialize_TordeniaSubTab_Purchase(SboXmlFormItemAction itemActionAdd)
+        {
+        }
+
         private void Initialize_TordeniaSubTab_Attributes(SboXmlFormItemAction itemActionAdd)
         {
             // Grids on the Attributes pane start one 15-pixel row below whichever of the two tab

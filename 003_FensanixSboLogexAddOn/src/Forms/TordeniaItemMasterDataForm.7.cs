@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Must run after each load so that the remembered prices and unit factor belong to the
             // item shown.
             LoadUom2PriceUDFs();
-            AddPackagingTypeCodes(m_lowestSellablePackagingTypeComboBox, returnEmptyValue: true);
+            AddPackagingTypeCodes(m_lowestSellablePackagingTypeComboBox, true);
         }
 
         private static void LoadExpiryDefinitions(SboXmlValidValueAction list)

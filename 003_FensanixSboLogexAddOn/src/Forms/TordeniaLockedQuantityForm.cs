@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
@@ -170,10 +171,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // combo.
             m_matrixDocTypeColumn = m_gridLockedQuantity.Columns.Get<SboMatrixComboBoxColumn>(Definitions.GRID_COLUMN_ID_BASETYPE);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(17.ToString(), string.Format("SboObjectType.{0}", 17), Parent.ScreenLocalizer);
-            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(SboObjectType.SalesInvoice.ToString(), string.Format("SboObjectType.{0}", SboObjectType.SalesInvoice), Parent.ScreenLocalizer);
+            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(((int)SboObjectType.SalesInvoice).ToString(), string.Format("SboObjectType.{0}", (int)SboObjectType.SalesInvoice), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(TordeniaObjectType.TORDENIA_PLHE, string.Format("TordeniaObjectType.{0}", TordeniaObjectType.TORDENIA_PLHE), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(TordeniaObjectType.TORDENIA_PLPH, string.Format("TordeniaObjectType.{0}", TordeniaObjectType.TORDENIA_PLPH), Parent.ScreenLocalizer);
-            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(SboObjectType.ProductionOrder.ToString(), string.Format("SboObjectType.{0}", SboObjectType.ProductionOrder), Parent.ScreenLocalizer);
+            m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(((int)SboObjectType.ProductionOrders).ToString(), string.Format("SboObjectType.{0}", (int)SboObjectType.ProductionOrders), Parent.ScreenLocalizer);
             m_matrixDocTypeColumn.ValidValues.AddLocalizedDescription(1250000001.ToString(), string.Format("SboObjectType.{0}", 1250000001), Parent.ScreenLocalizer);
             // The description is shown instead of the stored value, but the delete logic compares
             // against the stored value.

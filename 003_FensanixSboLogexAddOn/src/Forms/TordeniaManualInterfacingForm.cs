@@ -213,7 +213,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (SboConnection sboConnection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
             {
                 TordeniaPurchaseOrderProvider provider = new TordeniaPurchaseOrderProvider(sboConnection);
-                interfaceMonitor = provider.ExportOrders();
+                interfaceMonitor = provider.ExportOrders(null);
             }
 
             // A null monitor means no run was reported. It is shown as a status-bar notice, not a

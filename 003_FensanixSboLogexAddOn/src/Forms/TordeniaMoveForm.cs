@@ -208,7 +208,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_cancelButton.Size = new Size(65, 19);
 			m_cancelButton.Click += m_cancelButton_Click;
 
-			m_itemChooseFromList = ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.INVENTORY_ITEM, false);
+			m_itemChooseFromList = ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.Items, false);
 
 			if (LogexGuiData.GI.VisibleItemGroups.Count > 0)
 			{
@@ -241,7 +241,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_itemsMatrix = Controls.Add<SboMatrix>(Definitions.ITEMS_MATRIX_ID);
 			m_itemsMatrix.Location = new Point(5, 40);
 			m_itemsMatrix.Size = new Size(Size.Width - 20, m_okButton.Top - m_itemsMatrix.Top - 10);
-            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Multi;
+            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
 			m_itemsMatrix.Click += m_itemsMatrix_Click;
             m_itemsMatrix.LocalizationKey = "Logex.AddOn.MoveForm.MatrixItems";
 			m_itemsMatrix.ChooseFromList += m_itemsMatrix_ChooseFromList;
@@ -257,7 +257,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_itemsMatrixItemCodeColumn.Title = "Item Code";
 			m_itemsMatrixItemCodeColumn.Width = 80;
 			m_itemsMatrixItemCodeColumn.Editable = false;
-			m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.INVENTORY_ITEM;
+			m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Items;
 
             m_itemsMatrixItemBarcodeColumn = m_itemsMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.ITEMS_MATRIX_ITEM_BARCODE_COLUMN_ID);
             m_itemsMatrixItemBarcodeColumn.Title = "Barcode";
@@ -388,7 +388,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         using (SboFormattedSearch newFormattedSearch = sboFormattedSearchProvider.GetNewBO())
                         {
-                            newFormattedSearch.ActionType = SboFormattedSearchAction.Choose;
+                            newFormattedSearch.ActionType = SboFormattedSearchAction.Query;
                             newFormattedSearch.FormType = "TORDENIA_0012";
                             newFormattedSearch.ItemID = Definitions.ITEMS_MATRIX_ID;
                             newFormattedSearch.ColumnID = Definitions.ITEMS_MATRIX_DESTINATION_STORAGE_LOCATION_COLUMN_ID;
@@ -399,7 +399,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
                     else
                     {
-                        formattedSearch.ActionType = SboFormattedSearchAction.Choose;
+                        formattedSearch.ActionType = SboFormattedSearchAction.Query;
                         formattedSearch.FormType = "TORDENIA_0012";
                         formattedSearch.ItemID = Definitions.ITEMS_MATRIX_ID;
                         formattedSearch.ColumnID = Definitions.ITEMS_MATRIX_DESTINATION_STORAGE_LOCATION_COLUMN_ID;
@@ -430,7 +430,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	                {
 	                    using (SboFormattedSearch newFormattedSearch = sboFormattedSearchProvider.GetNewBO())
 	                    {
-	                        newFormattedSearch.ActionType = SboFormattedSearchAction.Choose;
+	                        newFormattedSearch.ActionType = SboFormattedSearchAction.Query;
 	                        newFormattedSearch.FormType = "TORDENIA_0012";
 	                        newFormattedSearch.ItemID = Definitions.ITEMS_MATRIX_ID;
 	                        newFormattedSearch.ColumnID = Definitions.ITEMS_MATRIX_SOURCE_STORAGE_LOCATION_COLUMN_ID;
@@ -441,7 +441,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	                }
                     else
                     {
-                        formattedSearch.ActionType = SboFormattedSearchAction.Choose;
+                        formattedSearch.ActionType = SboFormattedSearchAction.Query;
                         formattedSearch.FormType = "TORDENIA_0012";
                         formattedSearch.ItemID = Definitions.ITEMS_MATRIX_ID;
                         formattedSearch.ColumnID = Definitions.ITEMS_MATRIX_SOURCE_STORAGE_LOCATION_COLUMN_ID;
@@ -505,7 +505,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 					{
 						string whereClause = GetWhereClause(dbConn);
 
@@ -539,7 +539,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 					{
 						StringBuilder whereClause = new StringBuilder(GetWhereClause(dbConn));
 
@@ -582,7 +582,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 					{
 						StringBuilder whereClause = new StringBuilder(GetWhereClause(dbConn));
 
@@ -624,7 +624,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 				{
-					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+					using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 					{
 						StringBuilder whereClause = new StringBuilder(GetWhereClause(dbConn));
 
@@ -692,7 +692,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			if(!beforeAction)
 			{
 				using(new Freezer(this))
-				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 				using(TordeniaMove move = new TordeniaMoveProvider(dbConn).GetNewBO())
 				{
 					EnableMatrixColumns();
@@ -737,7 +737,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			using (new Freezer(this))
 			{
-				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 				{
 					var provider = new TordeniaMoveProvider(dbConn);
 
@@ -867,7 +867,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
 					{
-						using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+						using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 						{
 							TordeniaMoveProvider moveProvider = new TordeniaMoveProvider(dbConn);
 
@@ -910,7 +910,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			catch(Exception ex)
 			{
-				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Tordenia))
+				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 				{
 					TordeniaMoveProvider moveProvider = new TordeniaMoveProvider(dbConn);
 

@@ -331,10 +331,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_lblMoveOrderType.Caption = "Move order type";
             
             m_lblMoveOrderType.LocalizationKey = "Logex.AddOn.MoveOrderForm.LblMoveOrderType";
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.DocToDoc).ToString(), "Logex.AddOn.MoveOrderType." + 'M', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.DocToWhs).ToString(), "Logex.AddOn.MoveOrderType." + 'W', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.PickToDoc).ToString(), "Logex.AddOn.MoveOrderType." + 'R', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Addition).ToString(), "Logex.AddOn.MoveOrderType." + 'A', (Localizer)Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Move).ToString(), "Logex.AddOn.MoveOrderType." + 'M', (Localizer)Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.WarehouseTransfer).ToString(), "Logex.AddOn.MoveOrderType." + 'W', (Localizer)Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Replenish).ToString(), "Logex.AddOn.MoveOrderType." + 'R', (Localizer)Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.PutAway).ToString(), "Logex.AddOn.MoveOrderType." + 'A', (Localizer)Parent.ScreenLocalizer);
             top += Definitions.NEXT_CONTROL_HEIGHT;
             
             // Whs from - combo
@@ -426,7 +426,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         m_itemChooseFromList.Conditions.Add("ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[x].ToString(), SboConditionReleationship.Or);
                     }
 
-                    m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.NoRelationship, 1);
+                    m_itemChooseFromList.Conditions.Add(0, "ItmsGrpCod", SboConditionOperation.Equal, LogexGuiData.GI.VisibleItemGroups.Keys[LogexGuiData.GI.VisibleItemGroups.Count - 1].ToString(), SboConditionReleationship.None, 1);
                 }
                 else
                 {
@@ -451,7 +451,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // top 110 and the OK button at Height - 60, the height is Height - 185. The Width - 10
             // width with x = 5 leaves 5 pixels on each side.
             m_itemsMatrix.Size = new Size(Width - 10, Height - top - 15 - (Height - m_okButton.Location.Y));
-            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.SelectionCell;
+            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Single;
             m_itemsMatrix.Click += new EventHandler<SboMatrixEventArgs>(m_itemsMatrix_Click);
             m_itemsMatrix.LocalizationKey = "Logex.AddOn.MoveOrderForm.MatrixItems";
             m_itemsMatrix.ChooseFromList += new EventHandler<SboChooseFromListEventArgs>(m_itemsMatrix_ChooseFromList);
@@ -1148,7 +1148,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                             // This runs after the replacement above, so the due date comes from
                             // the new BO and not from the duplicated order.
-                            m_dateEditText.Value = SboHelper.ConvertDateToBoundEditTextValue(m_moveOrder.DueDate);
+                            m_dateEditText.Value = SboHelper.ConvertDateToBoundEditTextValue(m_moveOrder.DueDate.Value);
 
                             // The lines of the saved order are loaded into the grid. Because the
                             // new BO has no lines, every row becomes a new line on save.
@@ -1233,7 +1233,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             this.m_numberEditText.Value = String.Empty;
                         }
 
-                        m_dateEditText.Value = SboHelper.ConvertDateToBoundEditTextValue(move.DueDate);
+                        m_dateEditText.Value = SboHelper.ConvertDateToBoundEditTextValue(move.DueDate.Value);
 
                         string query = null;
                         // Inventory keys take priority over the stored lines. While they are set,
@@ -1260,8 +1260,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         RefreshFormData();
                         // The grid and warehouses are editable for a new order, or for an open
                         // DocToWhs or DocToDoc order. Every other order is shown read-only.
-                        EnableControls(!this.CurrentMoveOrder.DocEntry.HasValue || (this.CurrentMoveOrder.MoveOrderStatus == TordeniaMoveOrderStatus.Open &&
-                                                                                    (this.CurrentMoveOrder.MoveOrderType == TordeniaMoveOrderType.DocToWhs || this.CurrentMoveOrder.MoveOrderType == TordeniaMoveOrderType.DocToDoc)));
+                        EnableControls(!this.CurrentMoveOrder.DocEntry.HasValue || (this.CurrentMoveOrder.MoveOrderStatus == TordeniaMoveOrderStatus.NothingMoved &&
+                                                                                    (this.CurrentMoveOrder.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer || this.CurrentMoveOrder.MoveOrderType == TordeniaMoveOrderType.Move)));
                     }
                 }
             }
@@ -1344,7 +1344,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                     if (bo.Version != m_moveOrder.Version)
                                     {
                                         throw new
-                                          FensanixException(FensanixErrors.BusinessObjectChangedByOtherUser(s_log, typeof(TordeniaMoveOrder).ToString(), Convert.ToString(bo.DocEntry.Value, System.Globalization.CultureInfo.InvariantCulture)));
+                                          FensanixException(Foundation.Data.Sbo.FensanixErrors.BusinessObjectChangedByOtherUser(s_log, typeof(TordeniaMoveOrder).ToString(), Convert.ToString(bo.DocEntry.Value, System.Globalization.CultureInfo.InvariantCulture)));
                                     }
                                 }
                                 else
@@ -1360,10 +1360,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // Lines, due date, warehouses and type are written only for open
                             // DocToWhs and DocToDoc orders. Every other order keeps its stored
                             // lines, and only remarks and priority below are saved for it.
-                            if ((bo.MoveOrderType == TordeniaMoveOrderType.DocToWhs) || 
-                                (bo.MoveOrderType == TordeniaMoveOrderType.DocToDoc))
+                            if ((bo.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer) || 
+                                (bo.MoveOrderType == TordeniaMoveOrderType.Move))
                             {
-                                if(bo.MoveOrderStatus == TordeniaMoveOrderStatus.Open)
+                                if(bo.MoveOrderStatus == TordeniaMoveOrderStatus.NothingMoved)
                                 {
                                 foreach (SboDataTableRow row in m_itemsDataTable.Rows)
                                 {
@@ -1487,8 +1487,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                     bo.ToTordeniaWhsCode = null;
                                 }
 
-                                if (bo.MoveOrderType == TordeniaMoveOrderType.DocToWhs ||
-                                    bo.MoveOrderType == TordeniaMoveOrderType.DocToDoc)
+                                if (bo.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer ||
+                                    bo.MoveOrderType == TordeniaMoveOrderType.Move)
                                 {
                                     // The type is derived from the warehouses, not from the type
                                     // combo. The same From and To code gives DocToDoc, and
@@ -1498,11 +1498,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                     // equal, and give DocToDoc.
                                     if (bo.FromTordeniaWhsCode == bo.ToTordeniaWhsCode)
                                     {
-                                        bo.MoveOrderType = TordeniaMoveOrderType.DocToDoc;
+                                        bo.MoveOrderType = TordeniaMoveOrderType.Move;
                                     }
                                     else
                                     {
-                                        bo.MoveOrderType = TordeniaMoveOrderType.DocToWhs;
+                                        bo.MoveOrderType = TordeniaMoveOrderType.WarehouseTransfer;
                                     }
                                 }
                                 else
@@ -1728,8 +1728,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     // The duplicate entry under the Data menu is offered only for saved DocToDoc
                     // or DocToWhs orders in view mode, before the right-click action.
-                    if (this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.DocToDoc || 
-                        this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.DocToWhs)
+                    if (this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.Move || 
+                        this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer)
                     {
                         SAPbouiCOM.MenuItem editItem = null;
                         editItem = (SAPbouiCOM.MenuItem)InternalSboApplicationObject.Menus.Item("1280"); // Data            
@@ -1861,9 +1861,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         m_itemsMatrix.Enabled = true;
                     }
 
-                    // Remarks and priority are editable only on drafts, or when no order is loaded
+                    // Remarks and priority are editable only on open orders, or when no order is loaded
                     // at all.
-                    if (CurrentMoveOrder.DocStatus == TordeniaDocumentStatus.Draft)
+                    if (CurrentMoveOrder.DocStatus == TordeniaDocumentStatus.Open)
                     {
                         m_txtRemarks.Enabled = true;
                         m_priorityComboBox.Enabled = true;
@@ -1888,7 +1888,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // Warehouses and rows are validated only for DocToWhs and DocToDoc orders. Every other
             // type passes straight to saving.
-            if (this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.DocToWhs || this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.DocToDoc)
+            if (this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer || this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.Move)
             {
                 // Whs from validation           
                 if ((this.m_cmbFromWhs.Selected == null || string.IsNullOrEmpty(this.m_cmbFromWhs.Selected.Value)))
@@ -1925,9 +1925,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     double quantity = Convert.ToDouble(row[Definitions.ITEMS_DATA_TABLE_QUANTITY_COLUMN_ID]);
                     TordeniaMoveOrderStockLevelConvertor convertor = new TordeniaMoveOrderStockLevelConvertor();
                     // A quantity of 0 is accepted only when the row's stock level converts to
-                    // Mixed. Any other stock level with 0 stops the save and names the 0-based row
+                    // MasterLuid. Any other stock level with 0 stops the save and names the 0-based row
                     // number.
-                    if (quantity == 0 && (TordeniaMoveOrderStockLevel)convertor.ConvertColumnToBOProperty(row[Definitions.ITEMS_DATA_TABLE_STOCK_LEVEL_COLUMN_ID].ToString()) != TordeniaMoveOrderStockLevel.Mixed)
+                    if (quantity == 0 && (TordeniaMoveOrderStockLevel)convertor.ConvertColumnToBOProperty(row[Definitions.ITEMS_DATA_TABLE_STOCK_LEVEL_COLUMN_ID].ToString()) != TordeniaMoveOrderStockLevel.MasterLuid)
                     {
                         Parent.ShowMessageBoxLocalized("Logex.AddOn.MoveOrderForm.Errors.NoQuantity",
                                                        MessageBoxButtons.OK,

@@ -28,6 +28,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Shared.Interfaces;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -870,7 +871,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
               if (logisticUnits.Count > 0)
               {
                 ITordeniaPurchaseDeliveryNoteProvider prov = new TordeniaPurchaseDeliveryNoteProvider(dbConnection);
-                shippingNoticeProvider.AddPurchaseDeliveryNoteListOfLogisticUnitsForASNReception(cardCode, folioNumber, warehouse, asnEntry, logisticUnits, prov);
+                shippingNoticeProvider.AddPurchaseDeliveryNoteListOfLogisticUnitsForASNReception(cardCode, folioNumber, warehouse, asnEntry, logisticUnits);
               }
             }
 
@@ -1230,7 +1231,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       var doc = new XmlDocument();
       doc.LoadXml(formXml);
       var indexLocalizer = new SboFormXmlLocalizer(doc, Parent.FormHelper.Localizer.ResourceStore);
-      indexLocalizer.Localize(title: "Logex.AddOn.Forms.TordeniaOpenASNLinesForm.Title");
+      indexLocalizer.Localize(null, "Logex.AddOn.Forms.TordeniaOpenASNLinesForm.Title");
       // The localized form XML is written back as UTF-16 to match the string it is returned in.
       var settings = new XmlWriterSettings { Encoding = Encoding.Unicode };
       var sb = new StringBuilder();

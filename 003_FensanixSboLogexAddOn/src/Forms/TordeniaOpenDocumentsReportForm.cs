@@ -213,7 +213,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 switch ((OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)openDocumentsScreenDocumentType)
                 {
-                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                         m_resultsDataTableContainer = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_CONTAINER);
 
                         m_resultsGridContainer = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_CONTAINER);
@@ -221,7 +221,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridContainer, m_resultsDataTableContainer));
 
                         break;
-                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                         m_resultsDataTableWeighOrder = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_WEIGH_ORDER);
 
                         m_resultsGridWeighOrder = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_WEIGH_ORDER);
@@ -582,7 +582,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 switch (documentType)
                 {
-                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                         PrintWeighOrder(documentDocEntries);
                         shouldProcessRefreshClick = false;
                         break;
@@ -801,7 +801,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         TordeniaWaveProvider waveProvider = new TordeniaWaveProvider(dbConnection);
 
-                        waveProvider.AddPickListsToWave(docEntries);
+                        waveProvider.AddPickListsToWave(docEntries, null, false);
 
                         scope.Complete();
                     }
@@ -909,7 +909,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 TordeniaPickListProvider provider = new TordeniaPickListProvider(dbConnection);
                 // This runs without a TransactionScope. Each update commits as the provider
                 // performs it.
-                provider.SetPickListPrinted(dbConnection, docEntries);
+                provider.SetPickListPrinted(docEntries);
             }
         }
 
@@ -932,7 +932,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             {
                                 waveProvider.UnlockWave(waveKey);
                                 // The second argument is passed as true for every wave.
-                                waveLockProvider.UnlockWaveItem(waveKey, true);
+                                waveLockProvider.UnlockWaveItem(waveKey, true, null);
                             }
                         }
 
@@ -1156,7 +1156,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                         }
                                         break;
                                     }
-                                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                                     using (TordeniaContainer tordeniaContainer = tordeniaContainerProvider.GetBO(docEntryToClose))
                                     {
                                         if (tordeniaContainer != null)
@@ -1165,7 +1165,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                         }
                                         break;
                                     }
-                                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                                     using (TordeniaWeighOrder tordeniaWeighOrder = tordeniaWeighOrderProvider.GetBO(docEntryToClose))
                                     {
                                         if (tordeniaWeighOrder != null)
@@ -1216,7 +1216,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     var row = m_resultsGridCurrent.GetDataTableRowIndex(selectedRow);
                     switch (documentType)
                     {
-                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                             // Every listed type reads the "DocEntry" column as an int. Each type's
                             // view must supply that column with an integer type.
                             selectedDocuments.Add((int)m_resultsDataTableCurrent.GetValue("DocEntry", row));
@@ -1236,7 +1236,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
                             selectedDocuments.Add((int)m_resultsDataTableCurrent.GetValue("DocEntry", row));
                             break;
-                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                             selectedDocuments.Add((int)m_resultsDataTableCurrent.GetValue("DocEntry", row));
                             break;
                     }
@@ -1334,10 +1334,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 form.DocEntry = docEntry;
                                 Parent.AddUserForm(form);
                                 break;
-                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
-                                TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(this, docEntry);
+                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
+                                TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(this, docEntry, null);
                                 break;
-                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                                
                                 TordeniaFormFactory.Me.CreateTordeniaWeighOrderForm(this, docEntry);
                                 break;
@@ -1402,7 +1402,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Route:
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.MoveOrder:
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
-                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:    
+                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:    
                         SboApplicationHelper.AddMenuItem(InternalSboApplicationObject, parent, "TORDENIA_0012", Parent.ScreenLocalizer.GetMessage("Logex.AddOn.OpenDocumentsReportForm.Menu.Close"), SAPbouiCOM.BoMenuType.mt_STRING);
                         isSubMenuCreated = true;
                         break;
@@ -1475,7 +1475,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // Sales shipping has no action on this menu path.
                             case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
                                 break;
-                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                            case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                                 TordeniaContainerProvider tordeniaContainerProvider = new TordeniaContainerProvider(dbConnection);
                                 using (TordeniaContainer tordeniaContainer =  tordeniaContainerProvider.GetBO(docEntryToClose))
                                 {
@@ -1634,7 +1634,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     switch (documentType)
                     {
 
-                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                        case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                             this.m_button1.Visible = false;
                             this.m_button2.Caption = GetLocalizedMessage("Logex.AddOn.OpenDocumentsReportForm.BtnXPrint");
                             this.m_button2.Visible = true;
@@ -1923,7 +1923,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("CardCode").LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);
                         }
                         break;
-                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "ContainerType")
                         {
                             CreateContainerTypeComboboxColumn(m_resultsGridCurrent, m_resultsGridCurrent.Columns[i].UniqueID);
@@ -1933,7 +1933,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             CreateContainerStatusComboboxColumn(m_resultsGridCurrent, m_resultsGridCurrent.Columns[i].UniqueID);
                         }
                     break;
-                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaWeighOrder:
+                    case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
                         if (m_resultsGridCurrent.Columns[i].UniqueID == "DocEntry")
                         {
                             m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("DocEntry").LinkedObjectType = m_linkedObjectTypeToUse;
@@ -1982,7 +1982,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
                     m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("DocEntry").LinkedObjectType = m_linkedObjectTypeToUse;
                     break;
-                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaContainer:
+                case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
                     m_resultsGridCurrent.Columns.GetColumn<SboGridEditTextColumn>("DocEntry").LinkedObjectType = m_linkedObjectTypeToUse;
                     break;
                 default:

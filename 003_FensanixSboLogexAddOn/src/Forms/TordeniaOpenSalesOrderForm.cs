@@ -581,7 +581,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             TordeniaOseWarehouseProvider provider = new TordeniaOseWarehouseProvider(dbConn);
             m_cmbWarehouse.ValidValues.Clear();
-            using (TordeniaGetAllOseWarehousesView items = provider.GetAllOseWarehousesNotCancelled(withDepotMainWh: true))
+            using (TordeniaGetAllOseWarehousesView items = provider.GetAllOseWarehousesNotCancelled())
             {
                 while (!items.EoF)
                 {

@@ -32,6 +32,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListController;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
+using FensanixException = Fensanix.Foundation.FensanixException;
 
 using FormattingHelper = Fensanix.Foundation.SlimScreen.WinGui.FormattingHelper;
 

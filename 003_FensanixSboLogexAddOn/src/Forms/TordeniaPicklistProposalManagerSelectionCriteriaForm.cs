@@ -18,6 +18,7 @@ using Fensanix.Sbo.Logex.Gui;
 using SAPbouiCOM;
 using BoConditionOperation = Fensanix.Foundation.SboGui.SboConditionOperation;
 using ItemEventArgs = Fensanix.Foundation.SboGui.ItemEventArgs;
+using PicklistProposalManagerController = Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -198,7 +199,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_customerChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_ID, SboBusinessObjectType.BusinessPartner, false);
             // The lookup only lists business partners of card type C, so suppliers and leads
             // cannot be picked.
-            m_customerChooseFromList.Conditions.Add("CardType", BoConditionOperation.co_EQUAL, "C");
+            m_customerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
             m_txtCustomerCardCode.BindToUserDataSource(Definitions.DS_CUSTOMER_ID);
             m_txtCustomerCardCode.SetChooseFromList(Definitions.CFL_CUSTOMER_ID, "CardCode");
             m_txtCustomerCardCode.ChooseFromList += m_txtCustomerCardCode_ChooseFromList;
@@ -234,7 +235,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             m_customerToUserDataSource = UserDataSources.Add(Definitions.DS_CUSTOMER_TO_ID, 15);
             m_customerToChooseFromList = ChooseFromLists.Add(Definitions.CFL_CUSTOMER_TO_ID, SboBusinessObjectType.BusinessPartner, false);
-            m_customerToChooseFromList.Conditions.Add("CardType", BoConditionOperation.co_EQUAL, "C");
+            m_customerToChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
             m_txtCustomerToCardCode.BindToUserDataSource(Definitions.DS_CUSTOMER_TO_ID);
             m_txtCustomerToCardCode.SetChooseFromList(Definitions.CFL_CUSTOMER_TO_ID, "CardCode");
             m_txtCustomerToCardCode.ChooseFromList += m_txtCustomerToCardCode_ChooseFromList;

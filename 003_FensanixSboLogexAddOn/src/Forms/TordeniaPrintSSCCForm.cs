@@ -287,10 +287,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                                         }
 
-                                        // SSCC is passed by ref and overwritten on each call, so
+                                        // SSCC is passed as out and overwritten on each call, so
                                         // it always holds the code of the unit just generated.
                                         // Every iteration of the loop creates a new unit ID.
-                                        int luid = logProvider.GenerateNewLogisticUnitSSCC(null, ref SSCC);
+                                        int luid = logProvider.GenerateNewLogisticUnitSSCC(null, out SSCC);
 
                                         // Creates one temporary notice per unit. The notice
                                         // carries the full per-unit quantity, so 4 units of 25

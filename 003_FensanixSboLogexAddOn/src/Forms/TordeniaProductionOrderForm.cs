@@ -950,7 +950,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			}
 			TordeniaSelectReportForm tordeniaSelectReportForm = new TordeniaSelectReportForm(base.Parent);
 			tordeniaSelectReportForm.ReportType = SelectReportType.ItemLabel;
-			tordeniaSelectReportForm.SetItemInfo(itemCode, batchNumber, batchNumber2, null, bestBeforeDate);
+			tordeniaSelectReportForm.SetItemInfo(itemCode, batchNumber, batchNumber2, null, bestBeforeDate, null, null, null);
 			tordeniaSelectReportForm.SerialNumbers = reservedSerialNumbers.Keys.ToList();
 			base.Parent.AddUserForm(tordeniaSelectReportForm);
 		}
@@ -1387,7 +1387,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				using (SboConnection db_conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
 				{
 					SboFormattedSearchProvider sboFormattedSearchProvider = new SboFormattedSearchProvider(db_conn);
-					using (SboFormattedSearch boformattedSearch = sboFormattedSearchProvider.GetFormattedSearchIndex("65211", "TORDENIA_0006"))
+					using (SboFormattedSearch boformattedSearch = sboFormattedSearchProvider.GetFormattedSearchIndex("65211", "TORDENIA_0006", null))
 					{
 						if (boformattedSearch != null)
 						{
@@ -1439,7 +1439,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						using (TordeniaDbConnection db_conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
 						{
 							Collection<TordeniaExtensionParameter> parametersAsObjects = new TordeniaExtensionParameterProvider(db_conn).GetParametersAsObjects("PRDCONTR");
-							TordeniaDictionary<string, TordeniaParameterValue> parameterValuesAsDictionary = new TordeniaParameterValueProvider(db_conn).GetParameterValuesAsDictionary("PRDCTRL", showExceptions: true, onlyMandatoryParam: false, sortResults: false, execOriginalSP: true);
+							TordeniaDictionary<string, TordeniaParameterValue> parameterValuesAsDictionary = new TordeniaParameterValueProvider(db_conn).GetParameterValuesAsDictionary("PRDCTRL", false);
 							foreach (TordeniaExtensionParameter item in parametersAsObjects)
 							{
 								if (item.Code == "PRDCONTR.PC-CPOFS" && parameterValuesAsDictionary.TryGetValue(item.Code, out var parameterValue))
@@ -2043,7 +2043,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				if (int.TryParse(base.DBDataSources.Get("OWOR").GetValue("DocEntry", 0), out var docEntry))
 				{
-					using (CollectionWithDispose<TordeniaInventoryLockingDetail> collectionWithDispose = new TordeniaInventoryLockingDetailProvider(tordeniaDbConnection).GetInventoryLockingDetailsByBase(202.ToString(), docEntry))
+					using (CollectionWithDispose<TordeniaInventoryLockingDetail> collectionWithDispose = new TordeniaInventoryLockingDetailProvider(tordeniaDbConnection).GetInventoryLockingDetailsByBase(202.ToString(), docEntry, null, false))
 					{
 						// The lockings flag is set at load time only, and it drives the
 						// remove-lockings menu.

@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using SAPbouiCOM;
 
 using DataTable = System.Data.DataTable;
+using DataColumn = System.Data.DataColumn;
+using Validate = Fensanix.Foundation.Validate;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
@@ -109,7 +111,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       {
          base.Initialize();
          // The form opens in find mode, so the user starts by searching for a list.
-         FormMode = SboFormMode.Fm_FIND_MODE;
+         FormMode = SboFormMode.Find;
 
          this.m_itemDS = this.UserDataSources.Add(Definitions.ITEM_DS_ID, 50);
 
@@ -211,9 +213,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
          using (new Freezer(this))
          {
-            if (this.FormMode != SboFormMode.Fm_ADD_MODE)
+            if (this.FormMode != SboFormMode.Add)
             {
-               this.FormMode = SboFormMode.Fm_UPDATE_MODE;
+               this.FormMode = SboFormMode.Update;
             }
 
             LoadLineInfo();
@@ -259,9 +261,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          {
             LoadLineInfo();
 
-            if (this.FormMode != SboFormMode.Fm_ADD_MODE)
+            if (this.FormMode != SboFormMode.Add)
             {
-               this.FormMode = SboFormMode.Fm_UPDATE_MODE;
+               this.FormMode = SboFormMode.Update;
             }
 
             // The new line's sequence is also its matrix row, because the lines are reloaded
@@ -293,9 +295,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          using (new Freezer(this))
          {
             LoadLineInfo();
-            if (this.FormMode != SboFormMode.Fm_ADD_MODE)
+            if (this.FormMode != SboFormMode.Add)
             {
-               this.FormMode = SboFormMode.Fm_UPDATE_MODE;
+               this.FormMode = SboFormMode.Update;
             }
 
             this.m_matrixLines.SelectRow(newSequence);
@@ -385,14 +387,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          {
             // The prompt appears only when there are unsaved edits (UPDATE) or an unsaved new list
             // (ADD). Choosing Cancel leaves the form as it is.
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                {
 		          TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
                   TordeniaProductionOrderStepList newStepList = productionOrderStepListProvider.GetNewBO();
@@ -404,7 +406,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // LoadFormData ends in LoadHeaderInfo, which disables the item field, so
                         // the item field is re-enabled after the load; a new list still needs its
                         // item to produce.
-                        this.FormMode = SboFormMode.Fm_ADD_MODE;
+                        this.FormMode = SboFormMode.Add;
                         LoadFormData(newStepList);
                         m_txtItemToProduce.Enabled = true;
                         m_txtItemToProduce.Active = true;
@@ -420,7 +422,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       {
          // A close through Cancel, and any close in ADD mode, skips the prompt and discards edits.
          // Only UPDATE mode asks whether to save.
-         if (this.FormMode == SboFormMode.Fm_UPDATE_MODE && m_lastButtonClicked != Definitions.BTN_CANCEL_ID)
+         if (this.FormMode == SboFormMode.Update && m_lastButtonClicked != Definitions.BTN_CANCEL_ID)
          {
             switch (this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.SaveChanges", MessageBoxButtons.YesNoCancel))
             {
@@ -471,7 +473,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          base.OnFindPressed(beforeAction);
          if (beforeAction)
          {
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
@@ -494,14 +496,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          base.OnFirstRecordPressed(beforeAction);
          if (beforeAction)
          {
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                {
 		          TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
                   var firstPackageType = productionOrderStepListProvider.GetFirstBO();
@@ -524,14 +526,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          base.OnPreviousRecordPressed(beforeAction);
          if (beforeAction)
          {
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                {
 		          TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
                   TordeniaProductionOrderStepList previousStepList = null;
@@ -565,14 +567,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          base.OnNextRecordPressed(beforeAction);
          if (beforeAction)
          {
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                {
 		          TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
                   TordeniaProductionOrderStepList nextStepList = null;
@@ -605,14 +607,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
          base.OnLastRecordPressed(beforeAction);
          if (beforeAction)
          {
-            if ((this.FormMode == SboFormMode.Fm_UPDATE_MODE || this.FormMode == SboFormMode.Fm_ADD_MODE) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+            if ((this.FormMode == SboFormMode.Update || this.FormMode == SboFormMode.Add) && this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == DialogResult.Cancel)
             {
                return;
             }
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+               using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                {
 		          TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
                   var lastSupplierPackageType = productionOrderStepListProvider.GetLastBO();
@@ -641,9 +643,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             var oCFLs = this.InternalSboFormObject.ChooseFromLists;
             
             // The header list and the line list both offer only inventory items.
-            this.SetItemsCFLConditionsToOnlyInventoryItems(oCFLs, Definitions.CFL_ITEMS_ID);
+            SetItemsCFLConditionsToOnlyInventoryItems(oCFLs, Definitions.CFL_ITEMS_ID);
 
-            this.SetItemsCFLConditionsToOnlyInventoryItems(oCFLs, Definitions.CFL_ITEMS_IN_LINES_ID);
+            SetItemsCFLConditionsToOnlyInventoryItems(oCFLs, Definitions.CFL_ITEMS_IN_LINES_ID);
          }
          catch (Exception ex)
          {
@@ -676,7 +678,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       {
          switch (this.FormMode)
          {
-            case SboFormMode.Fm_FIND_MODE:
+            case SboFormMode.Find:
             {
                using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                {
@@ -699,7 +701,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                   // An empty item skips the search, so the warning below is shown.
                   if (!string.IsNullOrEmpty(itemToProduce))
                   {
-                     using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+                     using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                      {
                         TordeniaProductionOrderStepListProvider productionOrderStepListProvider = new TordeniaProductionOrderStepListProvider(connection);
 
@@ -728,7 +730,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                }
             }
             break;
-            case SboFormMode.Fm_UPDATE_MODE:
+            case SboFormMode.Update:
             {
                using (new Freezer(this))
                {
@@ -745,7 +747,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                }
             }
             break;
-            case SboFormMode.Fm_ADD_MODE: 
+            case SboFormMode.Add: 
             {
                using (new Freezer(this))
                {
@@ -762,7 +764,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             break;
             case SboFormMode.OK:
-            case SboFormMode.Fm_VIEW_MODE:
+            case SboFormMode.View:
             default:
                return;
          }
@@ -779,7 +781,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
          using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
          {
-            using (TordeniaDbConnection connection  = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.TordeniaDbConnection))
+            using (TordeniaDbConnection connection  = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                TordeniaProductionOrderStepListProvider provider = new TordeniaProductionOrderStepListProvider(connection);
                // Each load replaces the lines table with a fresh one, so unsaved line edits are
@@ -888,7 +890,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                      // The form mode chooses between AddBO and UpdateBO, so callers must save
                      // before they switch the form to OK mode.
-                     if (this.FormMode == SboFormMode.Fm_ADD_MODE)
+                     if (this.FormMode == SboFormMode.Add)
                      {
                         //add whole step list
                         provider.AddBO(this.CurrentStepList);

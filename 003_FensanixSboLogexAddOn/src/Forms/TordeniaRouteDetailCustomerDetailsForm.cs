@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
@@ -412,7 +413,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                                     tordeniaPickListProposal
                                         .DestinationStorageLocation,
                                     tordeniaPickListProposalProvider.GetBaseDocumentOrderBy(),
-                                    dbConnection );
+                                    dbConnection, ArchivingInfo.GI.Derive(ArchiveUse.Live) );
 
                         // The query's column aliases must match the ITEMS_DATA_TABLE_* names in
                         // Definitions. The bindings below look columns up by those names.

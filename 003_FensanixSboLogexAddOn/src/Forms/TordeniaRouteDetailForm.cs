@@ -28,6 +28,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 	using Fensanix.Sbo.Logex.Data.DataObjects;
 	using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
 	using Fensanix.Sbo.Logex.Data.Generators.RouteGenerators;
+	using SboCommands = Fensanix.Sbo.Logex.AddOn.SboCommands;
 	using Fensanix.Sbo.Logex.Data.Providers;
 	using Fensanix.Sbo.Logex.Data.ViewObjects;
 	using Fensanix.Sbo.Logex.Gui;
@@ -290,7 +291,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			m_generatePickListButton.LocalizationKey = "Logex.AddOn.RouteDetailForm.BtnGeneratePickList";
 
 			m_addCustomerChooseFromList = ChooseFromLists.Add(Definitions.ADD_CUSTOMER_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner, false);
-			m_addCustomerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equals, "C");
+			m_addCustomerChooseFromList.Conditions.Add("CardType", SboConditionOperation.Equal, "C");
 			
 			m_deleteCustomerButton = Controls.Add<SboButton>(Definitions.DELETE_CUSTOMER_BUTTON_ID);
 			m_deleteCustomerButton.Location = new System.Drawing.Point(445, 330);

@@ -24,6 +24,7 @@ using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Gui;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -323,7 +324,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_canceledStaticText.LocalizationKey = "Logex.AddOn.RouteTemplateForm.LblCanceled";
 
             // Docks are limited to the warehouses visible to the current user.
-            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection, null, null))
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
             {
                 TordeniaCommandProviderInternal provider = new TordeniaCommandProviderInternal(connection);
 
@@ -442,7 +443,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_stopsMatrix = this.Controls.Add<SboMatrix>(Definitions.MATRIX_ID);
             this.m_stopsMatrix.Location = new Point(10, 55);
             this.m_stopsMatrix.Size = formClientSize - new Size(40, 90);
-            this.m_stopsMatrix.SelectionMode = SboMatrixSelectionMode.SingleRow;
+            this.m_stopsMatrix.SelectionMode = SboMatrixSelectionMode.Single;
             this.m_stopsMatrix.Click += this.m_stopsMatrix_Click;
             this.m_stopsMatrix.ComboBoxSelect += this.m_stopsMatrix_ComboBoxSelect;
             this.m_stopsMatrix.ChooseFromList += this.m_stopsMatrix_ChooseFromList;
@@ -572,7 +573,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     int? weekday = this.CurrentRouteTemplate.Weekday != null ? (int?)this.CurrentRouteTemplate.Weekday : null;
                     if (weekday != null)
                     {
-                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                         {
                             TordeniaRouteTemplateProvider provider = new TordeniaRouteTemplateProvider(connection);
 
@@ -738,7 +739,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         string cardCode = row["CardCode"].ToString();
                         string shipToCode = selectedValidValue.Value;
 
-                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                        using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                         {
                             TordeniaRouteTemplateProvider provider = new TordeniaRouteTemplateProvider(connection);
 
@@ -1053,7 +1054,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             // message.
                             if (!string.IsNullOrEmpty(code))
                             {
-                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                                 {
                                     templateToOpen = new TordeniaRouteTemplateProvider(connection).SearchBO(code, name);
                                 }
@@ -1102,7 +1103,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 case SboFormMode.OK:
                 case SboFormMode.View:
-                case SboFormMode.Unknown:
                 default:
                     return;
             }
@@ -1145,7 +1145,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         TordeniaRouteTemplate template =
                             new TordeniaRouteTemplateProvider(connection).GetNewBO();
@@ -1223,7 +1223,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         TordeniaRouteTemplate templateToLoad =
                                 new TordeniaRouteTemplateProvider(connection).GetFirstBO();
@@ -1259,7 +1259,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         TordeniaRouteTemplateProvider provider = new TordeniaRouteTemplateProvider(connection);
 
@@ -1307,7 +1307,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         TordeniaRouteTemplateProvider provider = new TordeniaRouteTemplateProvider(connection);
 
@@ -1353,7 +1353,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                    using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                     {
                         TordeniaRouteTemplate templateToLoad =
                                 new TordeniaRouteTemplateProvider(connection).GetLastBO();
@@ -1418,7 +1418,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     TordeniaRouteTemplate templateToLoad = new TordeniaRouteTemplateProvider(connection).GetBO(templateCode);
                     if (templateToLoad != null)
@@ -1501,7 +1501,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.CurrentRouteTemplate = routeTemplate;
             using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.SboConnection))
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     using (TordeniaGetAllRouteTemplateStopsWithCardNameAndAddressView routeTemplateStops = new TordeniaRouteTemplateProvider(connection).GetAllRouteTemplateStopsWithCardNameAndAddress(routeTemplate.Code))
                     {
@@ -1789,13 +1789,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Links the code field to the user query named "TORDENIA_ROUTE_TEMPLATES" as a
                     // formatted search, creating the link on first use and rewriting it later,
                     // each time the form is initialized.
-                    using (var sboFormattedSearch = sboFormattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0006", Definitions.CODE_EDIT_TEXT_ID))
+                    using (var sboFormattedSearch = sboFormattedSearchProvider.GetFormattedSearchIndex("TORDENIA_0006", Definitions.CODE_EDIT_TEXT_ID, null))
                     {
                         if (sboFormattedSearch == null)
                         {
                             using (var sboFormattedSearchObject = sboFormattedSearchProvider.GetNewBO())
                             {
-                                sboFormattedSearchObject.ActionType = SboFormattedSearchAction.Search;
+                                sboFormattedSearchObject.ActionType = SboFormattedSearchAction.Query;
                                 sboFormattedSearchObject.FormType = "TORDENIA_0006";
                                 sboFormattedSearchObject.ItemID = Definitions.CODE_EDIT_TEXT_ID;
                                 sboFormattedSearchObject.UserQueryID = userQueryId;
@@ -1804,7 +1804,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         else
                         {
-                            sboFormattedSearch.ActionType = SboFormattedSearchAction.Search;
+                            sboFormattedSearch.ActionType = SboFormattedSearchAction.Query;
                             sboFormattedSearch.FormType = "TORDENIA_0006";
                             sboFormattedSearch.ItemID = Definitions.CODE_EDIT_TEXT_ID;
                             sboFormattedSearch.UserQueryID = userQueryId;

@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // Serial numbers can only be shown for a saved, unchanged document. In any other
                 // mode the stored DocEntry and LineNum may not match the screen.
-                if (FormMode != FormMode.Normal)
+                if (FormMode != SboFormMode.OK)
                 {
                     Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.SerialNumbersCanOnlyBeLinkedToOpenUnchangedDocument(s_log));
                     return;

@@ -321,7 +321,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // The query text is built for the connected database type, so it can differ per
                 // server kind.
-                string query = SboCommands.GetQueryGetSalesShippingLines(DocEntry, Parent.SboConnection.DbTool);
+                string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSalesShippingLines(DocEntry, Parent.SboConnection.DbTool);
 
                 this.m_itemsDataTable.ExecuteQuery(query);
 

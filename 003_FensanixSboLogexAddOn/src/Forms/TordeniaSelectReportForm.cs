@@ -779,7 +779,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 IReportPrinter printer;
                 // Reports in the integrated Crystal format go through the SAP-integrated printer.
                 // All other formats use the standalone Crystal printer.
-                if(m_tordeniaReport.ReportFormat == TordeniaReportFormat.IntegratedCrystalReport)
+                if(m_tordeniaReport.ReportFormat == TordeniaReportFormat.CrystalReportsBySAP)
                 {
                     printer = GetCryStalreportBySAPPrinter();
                 }
@@ -964,7 +964,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 IReportPrinter printer;
 
-                if (m_tordeniaReport.ReportFormat == TordeniaReportFormat.IntegratedCrystalReport)
+                if (m_tordeniaReport.ReportFormat == TordeniaReportFormat.CrystalReportsBySAP)
                 {
                     printer = GetCryStalreportBySAPPrinter();
                 }

@@ -2,6 +2,7 @@ using System;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
+using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;

@@ -12,6 +12,7 @@ using Fensanix.Foundation.SboGui.Attributes;
 using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Grid;
 using Fensanix.Sbo.Logex.Data;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -60,7 +61,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// The transaction completes only if FillGrid returns without throwing.
 			using (new Freezer(this))
 			using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
-			using (TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.OWN, null, null))
+			using (TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default, null, null))
 			{
 				FillGrid();
 				transactionScope.Complete();
@@ -111,8 +112,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		private void InitializeItems()
 		{
 			m_grid = AddGrid("GRD_SERNUM", "DT_SERNUM");
-			m_requiredQuantity = AddEditText("REQQTY", "Logex.AddOn.Forms.SelectTordeniaSerialNumberForm.RequiredQuantity", Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.dt_LONG_NUMBER, SboBusinessObjectType.unknown, null, false, true);
-			m_selectedQuantity = AddEditText("SELQTY", "Logex.AddOn.Forms.SelectTordeniaSerialNumberForm.SelectedQuantity", Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.dt_LONG_NUMBER, SboBusinessObjectType.unknown, null, false, true);
+			m_requiredQuantity = AddEditText("REQQTY", "Logex.AddOn.Forms.SelectTordeniaSerialNumberForm.RequiredQuantity", Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.LongNumber, SboBusinessObjectType.None, null, false, true);
+			m_selectedQuantity = AddEditText("SELQTY", "Logex.AddOn.Forms.SelectTordeniaSerialNumberForm.SelectedQuantity", Fensanix.Foundation.SboGui.Data.SboUserDataSourceDataType.LongNumber, SboBusinessObjectType.None, null, false, true);
 
 			// m_quantity holds pipe-separated decimals parsed with the invariant culture. For
 			// example, "2|1.5" gives a required quantity of 3.5.

@@ -13,6 +13,7 @@ using System.Windows.Forms;
 
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
@@ -26,6 +27,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.SerialNumberController;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {
@@ -296,7 +298,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         }
 
         s_log.Error(exception.Message, exception);
-        Parent.SetStatusBarMessage(exception.Format(CultureInfo.InvariantCulture), SboStatusBarMessageTime.Medium, 
+        Parent.SetStatusBarMessage(ExceptionHelper.Format(exception, CultureInfo.InvariantCulture), SboStatusBarMessageTime.Medium, 
           SboStatusBarMessageType.Error);
       }
     }
@@ -467,7 +469,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         if (serialNumberInfoList.Count >= 1000)
         {
           serialNumberProvider.GetCreateSerialNumberKeyList(m_serialNumberPoolBO.ItemCode, serialNumberInfoList,
-            checkDBConfigurationBefore: false, forceCreation: true);
+            null, null, true, null, null, false, null);
           serialNumberInfoList.Clear();
         }
       }
@@ -475,7 +477,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
       if (serialNumberInfoList.Count > 0)
       {
         serialNumberProvider.GetCreateSerialNumberKeyList(m_serialNumberPoolBO.ItemCode, serialNumberInfoList,
-          checkDBConfigurationBefore: false, forceCreation: true);
+          null, null, true, null, null, false, null);
       }
     }
 

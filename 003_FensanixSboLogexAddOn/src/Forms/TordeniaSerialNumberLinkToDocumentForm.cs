@@ -7,6 +7,7 @@ using System.Transactions;
 
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Globalization;
@@ -313,12 +314,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_docTypeComboBox.DisplayValidValueDescription = true;
             // Each valid value is an object type code. LoadFormData selects the one matching
             // m_objectType.
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("17", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentSalesOrder), this.Parent.ScreenLocalizer);
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("16", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentSalesReturn), this.Parent.ScreenLocalizer);
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("13", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentSales), this.Parent.ScreenLocalizer);
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("20", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentPurchaseDelivery), this.Parent.ScreenLocalizer);
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("22", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentPurchaseOrder), this.Parent.ScreenLocalizer);
-            m_docTypeComboBox.ValidValues.AddLocalizedDescription("15", string.Format("SboObjectType.{0}", (int)ObjectType.DocumentSalesDelivery), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("17", string.Format("SboObjectType.{0}", (int)SboObjectType.SalesOrder), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("16", string.Format("SboObjectType.{0}", (int)SboObjectType.SalesReturn), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("13", string.Format("SboObjectType.{0}", (int)SboObjectType.SalesInvoice), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("20", string.Format("SboObjectType.{0}", (int)SboObjectType.PurchaseDelivery), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("22", string.Format("SboObjectType.{0}", (int)SboObjectType.PurchaseOrder), this.Parent.ScreenLocalizer);
+            m_docTypeComboBox.ValidValues.AddLocalizedDescription("15", string.Format("SboObjectType.{0}", (int)SboObjectType.SalesDelivery), this.Parent.ScreenLocalizer);
             m_docTypeComboBox.ValidValues.AddLocalizedDescription("TORDENIA_PLHE", string.Format("TordeniaObjectType.{0}", "TORDENIA_PLHE"), this.Parent.ScreenLocalizer);
 
             m_okButton = Controls.Get<SboButton>(Definitions.OK_BUTTON_ID);
@@ -333,7 +334,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_itemsMatrix = Controls.Get<SboMatrix>(Definitions.ITEMS_MATRIX_ID);
             m_itemsMatrix.LinkPressed += this.m_itemsMatrix_LinkPressed;
             m_itemsMatrix.LocalizationKey = "Logex.AddOn.TordeniaSerialNumberLinkToDocumentForm.MatrixItems";
-            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.MultiSelectRows;
+            m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
             m_itemsMatrix.Validate += this.m_itemsMatrix_Validate;
             m_itemsMatrix.AffectsFormMode = true;
 
@@ -361,31 +362,31 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             // Column names must match the Definitions constants, which are used to read and write
             // rows by name.
-            m_itemsDataTable.Columns.Add("BaseDocNum", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("BaseEntry", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("BaseLine", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("BaseType", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("BatchNumber", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("InternalBatchNumber", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("BestBeforeDate", SboDataTableColumnType.DBDate);
-            m_itemsDataTable.Columns.Add("InternalKey", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("ItemCode", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("CodeBars", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("ItemDescription", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("SerialKey", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("SerialNumber", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("Index", SboDataTableColumnType.DBByte);
-            m_itemsDataTable.Columns.Add("IS_CHANGED", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("SAPSerialNumber", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("OriginalSerialNumber", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("Information1", SboDataTableColumnType.DBAlpha);
-            m_itemsDataTable.Columns.Add("Information2", SboDataTableColumnType.DBAlpha);
+            m_itemsDataTable.Columns.Add("BaseDocNum", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("BaseEntry", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("BaseLine", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("BaseType", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("BatchNumber", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("InternalBatchNumber", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("BestBeforeDate", SboDataTableColumnType.Date);
+            m_itemsDataTable.Columns.Add("InternalKey", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("ItemCode", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("CodeBars", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("ItemDescription", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("SerialKey", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("SerialNumber", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("Index", SboDataTableColumnType.Integer);
+            m_itemsDataTable.Columns.Add("IS_CHANGED", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("SAPSerialNumber", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("OriginalSerialNumber", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("Information1", SboDataTableColumnType.AlphaNumeric);
+            m_itemsDataTable.Columns.Add("Information2", SboDataTableColumnType.AlphaNumeric);
             
             m_serialDataTable = DataTables.Get(Definitions.SERIAL_DATA_TABLE_ID);
             
             m_serialMatrix = Controls.Get<SboMatrix>(Definitions.SERIAL_MATRIX_ID);
             m_serialMatrix.LocalizationKey = "Logex.AddOn.TordeniaSerialNumberLinkToDocumentForm.MatrixSerial";
-            m_serialMatrix.SelectionMode = SboMatrixSelectionMode.MultiSelectRows;
+            m_serialMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
             m_serialMatrix.AffectsFormMode = false;
 
             // The serial matrix height from the form resource is kept so that OnResize can restore
@@ -406,17 +407,17 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_serialMatrixSerialKeyColumn.Title = "";
             m_serialMatrixSerialKeyColumn.Width = 0;
 
-            m_serialDataTable.Columns.Add("BatchNumber", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("InternalBatchNumber", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("BestBeforeDate", SboDataTableColumnType.DBDate);
-            m_serialDataTable.Columns.Add("ItemCode", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("CodeBars", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("ItemName", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("SerialKey", SboDataTableColumnType.DBByte);
-            m_serialDataTable.Columns.Add("SerialNumber", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("Index", SboDataTableColumnType.DBByte);
-            m_serialDataTable.Columns.Add("Information1", SboDataTableColumnType.DBAlpha);
-            m_serialDataTable.Columns.Add("Information2", SboDataTableColumnType.DBAlpha);
+            m_serialDataTable.Columns.Add("BatchNumber", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("InternalBatchNumber", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("BestBeforeDate", SboDataTableColumnType.Date);
+            m_serialDataTable.Columns.Add("ItemCode", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("CodeBars", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("ItemName", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("SerialKey", SboDataTableColumnType.Integer);
+            m_serialDataTable.Columns.Add("SerialNumber", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("Index", SboDataTableColumnType.Integer);
+            m_serialDataTable.Columns.Add("Information1", SboDataTableColumnType.AlphaNumeric);
+            m_serialDataTable.Columns.Add("Information2", SboDataTableColumnType.AlphaNumeric);
 
             // LoadFormData reads DocEntry, LineNum, BaseType, ItemCode and SboWhsCode, so these
             // must be set before Initialize runs.
@@ -667,19 +668,19 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     switch (m_baseType)
                     {
                         case TordeniaSerialNumberFormBaseTypes.SalesDelivery:
-                            m_objectType = ((int)ObjectType.DocumentSalesDelivery).ToString(CultureInfo.InvariantCulture);
+                            m_objectType = ((int)SboObjectType.SalesDelivery).ToString(CultureInfo.InvariantCulture);
                             LoadForSAPDocument(m_objectType, conn);
                             break;
                         case TordeniaSerialNumberFormBaseTypes.PurchaseDelivery:
-                            m_objectType = ((int)ObjectType.DocumentPurchaseDelivery).ToString(CultureInfo.InvariantCulture);
+                            m_objectType = ((int)SboObjectType.PurchaseDelivery).ToString(CultureInfo.InvariantCulture);
                             LoadForSAPDocument(m_objectType, conn);
                             break;
                         case TordeniaSerialNumberFormBaseTypes.SalesOrder:
-                            m_objectType = ((int)ObjectType.DocumentSalesOrder).ToString(CultureInfo.InvariantCulture);
+                            m_objectType = ((int)SboObjectType.SalesOrder).ToString(CultureInfo.InvariantCulture);
                             LoadForSAPDocument(m_objectType, conn);
                             break;
                         case TordeniaSerialNumberFormBaseTypes.SalesReturn:
-                            m_objectType = ((int)ObjectType.DocumentSalesReturn).ToString(CultureInfo.InvariantCulture);
+                            m_objectType = ((int)SboObjectType.SalesReturn).ToString(CultureInfo.InvariantCulture);
                             LoadForSAPDocument(m_objectType, conn);
                             break;
                         default:
@@ -703,7 +704,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     switch (m_baseType)
                     {
                         case TordeniaSerialNumberFormBaseTypes.SalesOrder:
-                            m_objectType = ((int)ObjectType.DocumentSalesOrder).ToString(CultureInfo.InvariantCulture);
+                            m_objectType = ((int)SboObjectType.SalesOrder).ToString(CultureInfo.InvariantCulture);
                             LoadAvailableSerialNumbers(conn);
                             break;
                     }

@@ -20,6 +20,7 @@ using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
     [SboForm(
@@ -115,7 +116,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 // The transaction is completed even when no pool is found, because this path only
                 // reads.
                 using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope()) {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ExternalConnection)) {
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                         TordeniaSerialNumberPoolProvider serialNumberPoolProv = new TordeniaSerialNumberPoolProvider(dbConn);
                         // The header is filled only on success, so a failed navigation or search
                         // never overwrites the fields the user typed.
@@ -317,10 +318,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             this.m_docStatusComboBox.SboComboBox.SetSelection(0);
             SboConditionCollection conditionCollection = this.m_itemCodeEditText.ChooseFromList.Conditions;
             // The item picker offers only items with ManSerNum = 'Y' and U_TORDENIA_HSER = 'Y'.
-            conditionCollection.Add("ManSerNum", SboConditionOperation.Equals, "Y", 
-                SboConditionReleationship.AND);
-            conditionCollection.Add("U_TORDENIA_HSER", SboConditionOperation.Equals, "Y",
-                SboConditionReleationship.NONE);
+            conditionCollection.Add("ManSerNum", SboConditionOperation.Equal, "Y", 
+                SboConditionReleationship.And);
+            conditionCollection.Add("U_TORDENIA_HSER", SboConditionOperation.Equal, "Y",
+                SboConditionReleationship.None);
         }
 
         private void InitializeItems_Buttons() {
@@ -546,7 +547,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             bool updateExistingBO = (this.FormMode == SboFormMode.Update);
 
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope()) {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ExternalConnection)) {
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct)) {
                     TordeniaSerialNumberPoolProvider serialNumberPoolProv = new TordeniaSerialNumberPoolProvider(dbConn);
                     if (!updateExistingBO) {
                         this.m_serialNumberPoolBO = serialNumberPoolProv.GetNewBO();

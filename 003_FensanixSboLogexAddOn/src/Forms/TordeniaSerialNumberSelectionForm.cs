@@ -15,6 +15,7 @@ using System.Globalization;
 using System.Linq;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Foundation.WinGui.Extensions;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms
 {

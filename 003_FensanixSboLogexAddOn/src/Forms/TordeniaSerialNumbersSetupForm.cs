@@ -10,6 +10,7 @@ using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Sbo.Logex.Data;
 using FensanixFoundation = Fensanix.Foundation;
 using Diagnostics = Fensanix.Foundation.Diagnostics;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.AddOn.Forms {
   /// <summary>

@@ -272,7 +272,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             LocalizationKey = "Logex.AddOn.WeighOrderForm";
 
-            m_dueDateDataSource = UserDataSources.Add(Definitions.USER_DATA_DUE_DATE, SboUserDataSourceDataType.D_Date);
+            m_dueDateDataSource = UserDataSources.Add(Definitions.USER_DATA_DUE_DATE, SboUserDataSourceDataType.Date);
 
             // Pushed off-screen at one unit square. AffectsFormMode is false, so focusing it never
             // switches the form to update mode.
@@ -297,7 +297,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_itemLinkedButton = Controls.Add<SboLinkedButton>(Definitions.ITEM_CODE_LINKED_BUTTON_ID);
             this.m_itemLinkedButton.Location = new Point(105, 6);
             // The orange arrow opens the item master for the code in the item code box.
-            this.m_itemLinkedButton.LinkedBusinessObject = SboBusinessObjectType.et_OITEM;
+            this.m_itemLinkedButton.LinkedBusinessObject = SboBusinessObjectType.Items;
             this.m_itemLinkedButton.LinkTo = Definitions.ITEM_CODE_EDIT_TEXT_ID;
             this.m_itemLinkedButton.Size = new Size(9, 9);
 
@@ -405,7 +405,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             this.m_productionOrderLink = Controls.Add<SboLinkedButton>(Definitions.PRODUCTION_ORDER_LINK_ID);
             this.m_productionOrderLink.Location = new Point(380, 67);
-            this.m_productionOrderLink.LinkedBusinessObject = SboBusinessObjectType.et_PRODUCTION_ORDER;
+            this.m_productionOrderLink.LinkedBusinessObject = SboBusinessObjectType.ProductionOrder;
             // Links to the DocEntry box, not the DocNum box, because the production order object
             // is opened by key.
             this.m_productionOrderLink.LinkTo = Definitions.PRODUCTION_ORDER_DOC_ENTRY_EDIT_TEXT_ID;
@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_itemsMatrix.Location = new Point(10, 105);
             this.m_itemsMatrix.Size = new Size(500, 225);
             // Rows are selected by clicking, without a selection checkbox column.
-            this.m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.ssm_SelectionNotByCheck;
+            this.m_itemsMatrix.SelectionMode = SboMatrixSelectionMode.Auto;
             this.m_itemsMatrix.LocalizationKey = "Logex.AddOn.WeighOrderForm.MatrixItems";
 
             // Create matrix columns
@@ -475,7 +475,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             this.m_itemsMatrixItemCodeColumn.Title = "Item Code";
             this.m_itemsMatrixItemCodeColumn.Width = 80;
             this.m_itemsMatrixItemCodeColumn.Editable = false;
-            this.m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.et_OITEM;
+            this.m_itemsMatrixItemCodeColumn.LinkedBusinessObject = SboBusinessObjectType.Items;
 
             this.m_itemsMatrixDescriptionColumn = this.m_itemsMatrix.Columns
                 .Add<SboMatrixEditTextColumn>(Definitions.ITEMS_MATRIX_DESCRIPTION_COLUMN_ID);
@@ -515,7 +515,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             else
             {
-                FormMode = SboFormMode.fm_FIND_MODE;
+                FormMode = SboFormMode.Find;
                 ClearData();
             }
 
@@ -556,7 +556,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaWeighOrderProviderCommon weighOrderProvider = new TordeniaWeighOrderProviderCommon(dbConn);
 
@@ -611,7 +611,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = new StringBuilder();
                         whereClause.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_WOHE", "DocEntry"));
@@ -641,7 +641,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = new StringBuilder();
                         // Without a current entry there is no filter, and the descending order
@@ -679,7 +679,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = new StringBuilder();
                         // Without a current entry there is no filter, and the ascending order then
@@ -716,7 +716,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder orderByClause = new StringBuilder();
                         orderByClause.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_WOHE", "DocEntry"));
@@ -753,7 +753,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Freezer suspends redrawing until all fields are filled.
             using ( new Freezer(this) )
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaWeighOrderProviderCommon weighOrderProvider = new TordeniaWeighOrderProviderCommon(dbConn);
                     
@@ -834,7 +834,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (new Freezer(this))
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaWeighOrderProviderCommon weighOrderProvider = new TordeniaWeighOrderProviderCommon(dbConn);
 
@@ -973,7 +973,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     this.WeighOrderEntry = weighOrder.DocEntry;
                     this.m_numberEditText.Value = weighOrder.DocEntry.Value.ToString(CultureInfo.InvariantCulture);
                     // Written to the bound data source in its bound format, not to the edit box.
-                    this.m_dueDateDataSource.Value = weighOrder.DueDate.ConvertDateToBoundEditTextValue();
+                    this.m_dueDateDataSource.Value = SboHelper.ConvertDateToBoundEditTextValue(weighOrder.DueDate);
                     // Priority values are the priority Sequence as text, matching what
                     // FillComboboxes adds.
                     this.m_priorityComboBox.SetSelection(weighOrder.Priority.ToString());
@@ -1119,12 +1119,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             switch (FormMode)
             {
-                case SboFormMode.fm_FIND_MODE:
+                case SboFormMode.Find:
                     try
                     {
                         using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                         {
-                            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 List<int> weighOrders = new List<int>();
                                 int? docEntry = null;
@@ -1209,12 +1209,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         e.Cancel = true;
                     }
                     break;
-                case SboFormMode.fm_UPDATE_MODE:
+                case SboFormMode.Update:
                     try
                     {
                         using (TransactionScope trans = TordeniaDbConnection.GetNewTransactionScope())
                         {
-                            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 TordeniaWeighOrderProviderCommon weighOrderProvider = new TordeniaWeighOrderProviderCommon(dbConn);
                                 
@@ -1294,7 +1294,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             if (e.BeforeAction)
             {
-                if (FormMode == SboFormMode.fm_UPDATE_MODE)
+                if (FormMode == SboFormMode.Update)
                 {
                     if (this.Parent.ShowMessageBoxLocalized("Logex.AddOn.Messages.ChangesLost", MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.Cancel)
                     {
@@ -1319,7 +1319,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (new Freezer(this))
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.MainDbConnection))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     RefreshCurrentData(null, dbConn);
                 }

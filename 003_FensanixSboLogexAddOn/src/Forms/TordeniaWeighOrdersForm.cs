@@ -4,6 +4,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Globalization;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Attributes;
+using Fensanix.Foundation.SboGui.Controls;
 using Fensanix.Foundation.SboGui.Controls.Matrix;
 using Fensanix.Foundation.SboGui.Data;
 using Fensanix.Foundation.SboGui.SboXml;
@@ -78,15 +79,15 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			#region Data table
 
 			m_weighOrdersDataTable = DataTables.Add(Defs.WEIGH_ORDERS_DT_ID);
-			m_weighOrdersDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Long).Bind("DocEntry");
+			m_weighOrdersDataTable.Columns.Add("DocEntry", SboDataTableColumnType.Integer).Bind("DocEntry");
 			m_weighOrdersDataTable.Columns.Add("DueDate", SboDataTableColumnType.Date).Bind("DueDate");
-			m_weighOrdersDataTable.Columns.Add("Priority", SboDataTableColumnType.Short).Bind("Priority");
-			m_weighOrdersDataTable.Columns.Add("WeighingRoomCode", SboDataTableColumnType.Short).Bind("WeighingRoomCode");
-			m_weighOrdersDataTable.Columns.Add("DocNum", SboDataTableColumnType.Short).Bind("DocNum");
-			m_weighOrdersDataTable.Columns.Add("ItemCode", SboDataTableColumnType.Short).Bind("ItemCode");
-			m_weighOrdersDataTable.Columns.Add("ItemName", SboDataTableColumnType.Short).Bind("ItemName");
-			m_weighOrdersDataTable.Columns.Add("U_TORDENIA_WOST", SboDataTableColumnType.Short).Bind("U_TORDENIA_WOST");
-			m_weighOrdersDataTable.Columns.Add("DocStatus", SboDataTableColumnType.Short).Bind("DocStatus");
+			m_weighOrdersDataTable.Columns.Add("Priority", SboDataTableColumnType.AlphaNumeric).Bind("Priority");
+			m_weighOrdersDataTable.Columns.Add("WeighingRoomCode", SboDataTableColumnType.AlphaNumeric).Bind("WeighingRoomCode");
+			m_weighOrdersDataTable.Columns.Add("DocNum", SboDataTableColumnType.AlphaNumeric).Bind("DocNum");
+			m_weighOrdersDataTable.Columns.Add("ItemCode", SboDataTableColumnType.AlphaNumeric).Bind("ItemCode");
+			m_weighOrdersDataTable.Columns.Add("ItemName", SboDataTableColumnType.AlphaNumeric).Bind("ItemName");
+			m_weighOrdersDataTable.Columns.Add("U_TORDENIA_WOST", SboDataTableColumnType.AlphaNumeric).Bind("U_TORDENIA_WOST");
+			m_weighOrdersDataTable.Columns.Add("DocStatus", SboDataTableColumnType.AlphaNumeric).Bind("DocStatus");
 
 			#endregion Data table
 
@@ -163,7 +164,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// After the XML is loaded, these three columns are rebound from the data table to the
 			// text user data sources added in Initialize. LoadFormData writes the display texts
 			// for status, strategy and priority into their cells.
-			m_weighOrdersMatrix.SelectionMode = Foundation.SboGui.Controls.Matrix.SboMatrixSelectionMode.Multiple;
+			m_weighOrdersMatrix.SelectionMode = Foundation.SboGui.Controls.Matrix.SboMatrixSelectionMode.Auto;
 			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_STRATEGY_COL_ID)).BindSource(string.Empty, "StrategyT");
 			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_DOCUMENT_STATUS_COL_ID)).BindSource(string.Empty, "StatusT");
 			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_PRIORITY_COL_ID)).BindSource(string.Empty, "PriorityT");
@@ -210,7 +211,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				var localPriorities = new TordeniaDictionary<int, string>();
 				// The grid query and the priority lookup share one connection, which is disposed
 				// before the grid is filled.
-				using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sld))
+				using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
 				{
 					var queryStr = SboCommands.GetQueryGetAllWeighOrderEntries(DocEntries, connection.DbTool);
 					m_weighOrdersDataTable.ExecuteQuery(queryStr);

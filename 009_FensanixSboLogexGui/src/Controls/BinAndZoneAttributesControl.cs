@@ -313,7 +313,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
                 // Boolean attributes start with Add disabled. The value list handler enables Add
                 // once a value is picked. Inherited rows cannot be deleted.
-                m_btnAdd.Enabled = m_grdBOs.SelectedRows.Count == 0 && attrType.Convertor != TordeniaValueConvertor.E_BOOLEAN;
+                m_btnAdd.Enabled = m_grdBOs.SelectedRows.Count == 0 && attrType.Convertor != TordeniaValueConvertor.ValidValueList;
                 m_btnUpdate.Enabled = m_grdBOs.SelectedRows.Count > 0;
                 m_btnDelete.Enabled = m_grdBOs.SelectedRows.Count > 0 && parentBO == null;
                 string attrValue = null;
@@ -326,7 +326,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 m_btnReset.Visible = m_grdBOs.SelectedRows.Count > 0 && parentBO != null &&
                                      !((TordeniaOseAttributes)m_bindingSourceBO.Current).IsInheritedAttributeValue;
 
-                if (attrType.Convertor == TordeniaValueConvertor.E_BOOLEAN)
+                if (attrType.Convertor == TordeniaValueConvertor.ValidValueList)
                 {
                     m_cmbAttributeValueList.Visible = true;
                     m_txtAttributeValue.Visible = false;
@@ -335,7 +335,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
                 if (m_grdBOs.SelectedRows.Count > 0)
                 {
-                    if (attrType.Convertor == TordeniaValueConvertor.E_BOOLEAN)
+                    if (attrType.Convertor == TordeniaValueConvertor.ValidValueList)
                     {
                         m_cmbAttributeValueList.SelectedItem = attrValue;
                     }
@@ -358,7 +358,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         }
 
         /// <summary>
-        /// An unknown code falls back to a new type with the E_STRING convertor, so the value is
+        /// An unknown code falls back to a new type with the String convertor, so the value is
         /// handled as free text.
         /// </summary>
         private TordeniaOseAttributeType GetAttributeType(string attributeCode)
@@ -375,7 +375,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             }
 
             var retVal = new TordeniaOseAttributeType();
-            retVal.Convertor = TordeniaValueConvertor.E_STRING;
+            retVal.Convertor = TordeniaValueConvertor.String;
             return retVal;
         }
 
@@ -400,7 +400,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             var parentBO = GetParentAttributeBO(m_cmbAttributeCode.SelectedItem.ToString());
             var attrType = GetAttributeType(parentBO.AttributeCode);
 
-            if (attrType.Convertor == TordeniaValueConvertor.E_BOOLEAN)
+            if (attrType.Convertor == TordeniaValueConvertor.ValidValueList)
             {
                 m_cmbAttributeValueList.SelectedItem = parentBO.AttributeValue;
             }

@@ -215,7 +215,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
                 var registrationProvider = new TordeniaCycleCountRegistrationProvider(dbConn);
-                var isOpenRegistration = registrationProvider.OpenRegistrations();
+                var isOpenRegistration = registrationProvider.OpenRegistrations(null);
 
                 if (isOpenRegistration)
                 {

@@ -478,7 +478,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                     if (direction == "E")
                                     {
                                         TordeniaOseWarehouseAutomationProvider provider = new TordeniaOseWarehouseAutomationProvider(connection);
-                                        provider.ExportPickList(null, docEntry, exportOfFirstPickFromPickList: true);
+                                        provider.ExportPickList(null, docEntry, true);
                                         hasReprocessOccured = true;
                                     }
                                 }

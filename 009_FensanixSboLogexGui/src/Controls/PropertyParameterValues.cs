@@ -57,8 +57,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             public Grouping()
             {
                 Current = "";
-                // OnOff means grouping is off; only On enables it.
-                m_grpState = Fensanix.Foundation.FensanixValues.Grouping.OnOff;
+                // NonGrouping means grouping is off; only HasGrouping enables it.
+                m_grpState = Fensanix.Foundation.FensanixValues.Grouping.NonGrouping;
             }
             private Fensanix.Foundation.FensanixValues.Grouping m_grpState;
             public string Current { get; private set; }
@@ -69,16 +69,16 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             public static string Previous { get; private set; }
             public bool Enabled
             {
-                get { return m_grpState == Fensanix.Foundation.FensanixValues.Grouping.On; }
+                get { return m_grpState == Fensanix.Foundation.FensanixValues.Grouping.HasGrouping; }
                 set
                 {
                     if (value)
                     {
-                        m_grpState = Foundation.FensanixValues.Grouping.On;
+                        m_grpState = Foundation.FensanixValues.Grouping.HasGrouping;
                     }
                     else
                     {
-                        m_grpState = Foundation.FensanixValues.Grouping.OnOff;
+                        m_grpState = Foundation.FensanixValues.Grouping.NonGrouping;
                         Previous = null;
                         Current = "";
                     }

@@ -119,7 +119,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     {
                         TordeniaRouteProvider routeProvider = new TordeniaRouteProvider(dbConn);
                         TordeniaContainerProvider containerProvider = new TordeniaContainerProvider(dbConn);
-                        m_cscRoute.ContainerAllCalculationInfos = containerProvider.GetAllCalculationInfos("TORDENIA_RTHE", this.RouteDocEntry.Value);
+                        m_cscRoute.ContainerAllCalculationInfos = containerProvider.GetAllCalculationInfos("TORDENIA_RTHE", this.RouteDocEntry.Value, null);
 
                         m_route = routeProvider.GetBO(this.RouteDocEntry.Value);
                         string titleSbo = ScreenLocalizer.ResourceStore.GetValue<string>("Logex.AddOn.RouteEditControl.Title");
@@ -227,7 +227,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
                     // Editing is allowed only while the route is open. Disabling the control also
                     // disables its buttons and the grid.
-                    Enabled = m_route.RouteStatus == TordeniaRouteStatus.Open;
+                    Enabled = m_route.RouteStatus == TordeniaRouteStatus.NotReleased;
 
                     ScreenLocalizer.LocalizeObject(m_grdRouteLines, formKeyForRouteGridDetail);
                 }
@@ -585,7 +585,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         /// <param name="dbConn"></param>
         public void AddPicklistsAndProposals(PicklistAndOrProposalItem[] picklistAndOrProposalItems, int? destinationRouteDocEntry, TordeniaDbConnection dbConn)
         {
-            if (m_route.RouteStatus != TordeniaRouteStatus.Open)
+            if (m_route.RouteStatus != TordeniaRouteStatus.NotReleased)
             {
                 MessageBox.Show(ScreenLocalizer, "Logex.AddOn.RoutePlanningControl.ErrorRouteEditNotAllowedDueToStatus.Text",
                                 "Logex.AddOn.RoutePlanningControl.ErrorPopup.Caption", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -672,7 +672,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         // pick list.
                         var sourceRouteDocEntry = item.PicklistDocEntry != null ? item.PicklistDocEntry.Value : item.ProposalDocEntry.Value;
                         throw new FensanixException(
-                            FensanixErrors.PickListWarehouseDoesNotMatchRouteWarehouse(s_log, item.TordeniaWhsCode, destinationRouteTordeniaWhsCode, sourceRouteDocEntry));
+                            Fensanix.Sbo.Logex.Data.FensanixErrors.PickListWarehouseDoesNotMatchRouteWarehouse(s_log, item.TordeniaWhsCode, destinationRouteTordeniaWhsCode, sourceRouteDocEntry));
                     }
                 }
 
@@ -704,7 +704,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     switch (originalDocumentType)
                     {
                         case "TORDENIA_PLPH":
-                            pickListProposalProvider.UpdateRouteLine(docEntry, null, null);
+                            pickListProposalProvider.UpdateRouteLine(docEntry, null, null, null);
                             break;
 
                         case "TORDENIA_PLHE":
@@ -786,8 +786,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             // Both routes must be loaded and open. m_route is null after a failed or empty
             // refresh.
-            if (m_route == null || m_route.RouteStatus != TordeniaRouteStatus.Open ||
-                dstEditor.m_route == null || dstEditor.m_route.RouteStatus != TordeniaRouteStatus.Open)
+            if (m_route == null || m_route.RouteStatus != TordeniaRouteStatus.NotReleased ||
+                dstEditor.m_route == null || dstEditor.m_route.RouteStatus != TordeniaRouteStatus.NotReleased)
             {
                 MessageBox.Show(ScreenLocalizer, "Logex.AddOn.RoutePlanningControl.ErrorRouteEditNotAllowedDueToStatus.Text",
                                 "Logex.AddOn.RoutePlanningControl.ErrorPopup.Caption", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -660,7 +660,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
     {
       // Every child of a TabControl is a TabPage, so the cast in foreach holds. Pages copy the
       // designer's back colour so they do not keep their own.
-      foreach (TabPage control in m_tabControl.Controls)
+      foreach (System.Windows.Forms.TabPage control in m_tabControl.Controls)
       {
         control.BackColor = this.BackColor;
       }

@@ -129,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                             // Throwing leaves the scope without Complete, so nothing is written,
                             // and the OK button stays enabled because the line that disables it is
                             // never reached.
-                            throw new FensanixException(FensanixErrors.SSCCValueIsNotValid(null, this.m_neStartRangeSSCC.Text, this.m_lblStartRangeSSCC.Text));
+                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SSCCValueIsNotValid(null, this.m_neStartRangeSSCC.Text, this.m_lblStartRangeSSCC.Text));
                         }
                     }
 
@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                         }
                         else
                         {
-                            throw new FensanixException(FensanixErrors.SSCCValueIsNotValid(null, this.m_neEndRangeSSCC.Text, this.m_lblEndRangeSSCC.Text));
+                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SSCCValueIsNotValid(null, this.m_neEndRangeSSCC.Text, this.m_lblEndRangeSSCC.Text));
                         }
                     }
 

@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                 this.m_chbUseAsService.Checked = this.TordeniaOseScale.UseAsService;
                 
                 this.FillComboboxWithUom();
-                Foundation.WinGui.Sbo.ComboBoxHelper.SetSelectedIndexComboBoxItemKeyName(this.TordeniaOseScale.UomEntry, this.m_cmbUom);
+                ComboBoxHelper.SetSelectedIndexComboBoxItemKeyName(this.TordeniaOseScale.UomEntry, this.m_cmbUom);
                 this.FillComboboxWithCommandTypes();
 
                 this.m_numMinWeight.Text = this.TordeniaOseScale.MinWeight.ToString();
@@ -244,7 +244,7 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
                 Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseScaleCommand command = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseScaleCommand)this.m_bindingSourceScaleCommand.Current;
 
                 Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaScaleCommandTypeConvertor convertor = new Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors.TordeniaScaleCommandTypeConvertor();
-                Foundation.WinGui.Sbo.ComboBoxHelper.SetSelectedIndexComboBoxItemCodeName(convertor.ConvertBOPropertyToColumn(command.CommandType).ToString(), this.m_cmbCommandType);
+                ComboBoxHelper.SetSelectedIndexComboBoxItemCodeName(convertor.ConvertBOPropertyToColumn(command.CommandType).ToString(), this.m_cmbCommandType);
                 
                 this.m_txtCommandFormat.Text = command.CommandFormat;
                 this.m_txtDescription.Text = command.Description;

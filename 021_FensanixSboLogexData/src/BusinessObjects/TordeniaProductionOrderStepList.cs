@@ -90,6 +90,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
     [SboTableDefinition("TORDENIA_PSLL")]
     public class TordeniaProductionOrderStepListLine : TordeniaDataLineInternalKey
     {
+        public const string SequenceFieldName = "Sequence";
+        public const string IsDisassemblyFieldName = "IsDisassembly";
+
         /// <summary>
         /// Item code of the child item
         /// </summary>

@@ -30,7 +30,7 @@ using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
-    public class TordeniaInventoryProvider : SboProvider
+    public partial class TordeniaInventoryProvider : SboProvider
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

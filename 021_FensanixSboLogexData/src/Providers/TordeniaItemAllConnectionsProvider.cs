@@ -28,7 +28,7 @@ using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
-    public class TordeniaItemAllConnectionsProvider : SboProvider
+    public class TordeniaItemAllConnectionsProvider : SboProvider, ITordeniaItemProvider
     {
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 

@@ -27,6 +27,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         private int m_version;
         private const string CANCELED_NAME = "Canceled";
 
+        public const string InternalKeyFieldName = "InternalKey";
+
         protected internal TordeniaDataInternalKey() : base() { }
 
         [SboColumnDefinition("InternalKey", IsPrimaryKey = true, IsAutoIncrement = true, CanBeNull = false)]

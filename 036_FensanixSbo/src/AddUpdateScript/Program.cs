@@ -262,7 +262,7 @@ namespace AddUpdateScript
         {
             string dbType;
           
-            if (conn.ConnectionStringObject.ServerType == SboServerType.st_HANADB)
+            if (conn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 dbType = "HANA";
                 query = query.Replace("{DB-SCHEMA}", "\"" + conn.ConnectionStringObject.CompanyDBSchema.SchemaName + "\"");
@@ -299,7 +299,7 @@ namespace AddUpdateScript
                 }
                 p = query.IndexOf(startToken, p2);
             }
-            if (conn.ConnectionStringObject.ServerType == SboServerType.st_HANADB)
+            if (conn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 // replace ISNULL with IFNULL
                 var q = query.IndexOf("ISNULL(", StringComparison.OrdinalIgnoreCase);

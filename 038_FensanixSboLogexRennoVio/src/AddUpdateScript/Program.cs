@@ -197,9 +197,9 @@ namespace AddUpdateScript
 
 		private static void RunTableSqlScript(string tableScript, TordeniaDbConnection conn)
 		{
-			// Script is read from an embedded resource of the assembly that holds SboCommands,
+			// Script is read from an embedded resource of this customer's assembly,
 			// under the Scripts.Tables namespace.
-			string resource = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(SboCommands)), "Fensanix.Sbo.Logex.RennoVio.Scripts.Tables." + tableScript);
+			string resource = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(TordeniaItemMilarex)), "Fensanix.Sbo.Logex.RennoVio.Scripts.Tables." + tableScript);
 			SboRecordsetHelper.RunSqlScript(s_log, resource, conn);
 		}
 
@@ -220,7 +220,7 @@ namespace AddUpdateScript
 		{
 			// Script is read from an embedded resource under the Scripts.StoredProcedures
 			// namespace; a wrong file name fails here.
-			string resource = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(SboCommands)), "Fensanix.Sbo.Logex.RennoVio.Scripts.StoredProcedures." + spScript);
+			string resource = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(TordeniaItemMilarex)), "Fensanix.Sbo.Logex.RennoVio.Scripts.StoredProcedures." + spScript);
 			SboRecordsetHelper.RunSqlScript(s_log, resource, conn);
 		}
     }

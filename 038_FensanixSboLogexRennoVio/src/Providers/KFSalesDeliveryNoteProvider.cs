@@ -1,6 +1,8 @@
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -59,7 +61,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.Providers
                         {
                             if(currentObject != null)
                             {
-                                docRefList.Add(new DocumentRef(SboObjectType.SboObjectTypeDeliveryNote, Convert.ToInt32(tordeniaSalesNoteDeliveryProvider.AddBO(currentObject, new TordeniaDictionary<string,TordeniaItemInfo>()))));
+                                docRefList.Add(new DocumentRef(SboObjectType.SalesDelivery, Convert.ToInt32(tordeniaSalesNoteDeliveryProvider.AddBO(currentObject, new TordeniaDictionary<string,TordeniaItemInfo>()))));
                             }
                             currentObject = tordeniaSalesNoteDeliveryProvider.GetNewBO();
                             // Customer code and name are read from the first row of the table, not
@@ -75,11 +77,11 @@ namespace Fensanix.Sbo.Logex.RennoVio.Providers
 
                         // Recreated for every row, so warehouse and reason info passed by ref does
                         // not carry from one line to the next.
-                        TordeniaDictionary<int, TordeniaDictionary<string, int>> currentSourceWhsInfo = null;
+                        TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> currentSourceWhsInfo = null;
                         TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> currentSourceReasonInfo = null;
 
                         DocumentLineInfo docLine = new DocumentLineInfo();
-                        docLine.BaseType = SboLinkDocumentType.AsSalesOrder;
+                        docLine.BaseType = SboLinkDocumentType.SalesOrder;
                         docLine.BaseEntry = baseEntry;
                         docLine.BaseLine = Convert.ToInt32(row["BaseLine"]);
                         docLine.ItemCode = row["ItemCode"] as string;
@@ -122,7 +124,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.Providers
                     // Adds the last note, which no BaseEntry change closes inside the loop.
                     if (currentObject != null)
                     {
-                        docRefList.Add(new DocumentRef(SboObjectType.SboObjectTypeDeliveryNote, Convert.ToInt32(tordeniaSalesNoteDeliveryProvider.AddBO(currentObject, new TordeniaDictionary<string,TordeniaItemInfo>()))));
+                        docRefList.Add(new DocumentRef(SboObjectType.SalesDelivery, Convert.ToInt32(tordeniaSalesNoteDeliveryProvider.AddBO(currentObject, new TordeniaDictionary<string,TordeniaItemInfo>()))));
                     }
                 }
                 finally

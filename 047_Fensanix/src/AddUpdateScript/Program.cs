@@ -77,10 +77,10 @@ namespace AddUpdateScript
                 // The same helper builds two queries that differ only in where the warehouse comes
                 // from: the EDT_WH field here, and the matrix WhsCode column of the current row
                 // below. Each search is refreshed when its warehouse field changes.
-                int userQueryForWarehouse = tordeniaDbVersionUpdaterProvider.AddUpdateUserQuery("PAR_LOCATIONS_FOR_WAREHOUSE", queryCategoryForPAR, SboCommands.GetQuerySelectLocationForWarehouseGlobal("$[$EDT_WH.0.0]", sboConnection.DbCultureInfo, sboConnection.DbTool));
+                int userQueryForWarehouse = tordeniaDbVersionUpdaterProvider.AddUpdateUserQuery("PAR_LOCATIONS_FOR_WAREHOUSE", queryCategoryForPAR, SboCommands.GetQuerySelectLocationForWarehouseGlobal("$[$EDT_WH.0.0]", sboConnection.DbCultureInfo));
                 tordeniaDbVersionUpdaterProvider.AddUpdateFormattedSearch("PAR_OPOL", "EDT_SL", null, userQueryForWarehouse, "EDT_WH");
 
-                userQueryForWarehouse = tordeniaDbVersionUpdaterProvider.AddUpdateUserQuery("PAR_LOCATIONS_FOR_WAREHOUSE_COLUMN", queryCategoryForPAR, SboCommands.GetQuerySelectLocationForWarehouseGlobal("$[$MTX_OPOL.WhsCode.0]", sboConnection.DbCultureInfo, sboConnection.DbTool));
+                userQueryForWarehouse = tordeniaDbVersionUpdaterProvider.AddUpdateUserQuery("PAR_LOCATIONS_FOR_WAREHOUSE_COLUMN", queryCategoryForPAR, SboCommands.GetQuerySelectLocationForWarehouseGlobal("$[$MTX_OPOL.WhsCode.0]", sboConnection.DbCultureInfo));
                 tordeniaDbVersionUpdaterProvider.AddUpdateFormattedSearch("PAR_OPOL", "MTX_OPOL", "StorLocCod", userQueryForWarehouse, "WhsCode");
 
                 tordeniaDbVersionUpdaterProvider.AddUpdateExtension("PAR_PLRB", "Galdebex Pick List robot", typeof(PickListRobot), "PLRBT");

@@ -8,6 +8,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Providers {
 

@@ -13,6 +13,7 @@ using Fensanix.Sbo.Logex.Ixvatix.Generators.OnSalesDeliveryCreationController;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Ixvatix.BusinessObjects.Definitions.Tables;
+using SboCommands = Fensanix.Sbo.Logex.Ixvatix.SboCommands;
 
 namespace AddUpdateScript {
     class Program {
@@ -49,7 +50,7 @@ namespace AddUpdateScript {
                 Console.WriteLine("Tables");
                 // The table is created or updated outside the ambient transaction, so its column,
                 // index and list changes stay even when the extension work rolls back.
-                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaDeliveryStockCreationIxvatixTable), DbTool.TableParts.COLUMNS | DbTool.TableParts.INDEXES | DbTool.TableParts.LIST);
+                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaDeliveryStockCreationIxvatixTable), DbTool.TableParts.Fields | DbTool.TableParts.Indices | DbTool.TableParts.ForeignKeys);
 
                 Console.WriteLine("Stored procedures");
 

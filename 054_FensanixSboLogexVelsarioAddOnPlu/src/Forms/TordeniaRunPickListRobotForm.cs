@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin.Forms
                             var providerPickList = new Data.Providers.TordeniaPickListProvider(conn);
                             // The selected code, not the displayed name, is passed to the robot
                             // run.
-                            providerPickList.PerformPickListRobot(m_cmbWarehouse.Selected.Value);
+                            providerPickList.PerformPickListRobot(m_cmbWarehouse.Selected.Value, null);
                         }
 
                         // The success message is shown only when the run returns without throwing.

@@ -304,7 +304,7 @@ namespace AddUpdateScript
             const string commentSuffix = "--?>";
 
             string dbType;
-            if (conn.ConnectionStringObject.ServerType == SboServerType.dst_HANADB)
+            if (conn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 dbType = "HANA";
                 query = query.Replace("{DB-SCHEMA}", "\"" + conn.ConnectionStringObject.CompanyDBSchema.SchemaName + "\"");

@@ -25,6 +25,7 @@ using System.Transactions;
 using Fensanix.Sbo.Logex.Garritix.Data;
 using System.Globalization;
 using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects;
+using FensanixErrors = Fensanix.Foundation.Data.Sbo.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
@@ -410,7 +411,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             m_cancelButton.LocalizationKey = "Logex.AddOn.GarritixGlossaryAdministrationForm.BtnCancel";
            
             m_itemChooseFromList = ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.Items, false);
-            m_businessPartnersChooseFromList = ChooseFromLists.Add(Definitions.CARD_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartners, false);
+            m_businessPartnersChooseFromList = ChooseFromLists.Add(Definitions.CARD_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.BusinessPartner, false);
             // With visible item groups the filter becomes InvntItem = 'Y' AND one of the groups.
             // For groups [3, 7, 9]: InvntItem = 'Y' AND ( ItmsGrpCod = 3 OR ItmsGrpCod = 7 OR
             // ItmsGrpCod = 9 ).
@@ -512,7 +513,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             m_businessPartnersMatrixCardCodeColumn.Title = "Card Code";
             m_businessPartnersMatrixCardCodeColumn.Width = 90;
             m_businessPartnersMatrixCardCodeColumn.Editable = true;
-            m_businessPartnersMatrixCardCodeColumn.LinkedBusinessObject = SboBusinessObjectType.BusinessPartners;
+            m_businessPartnersMatrixCardCodeColumn.LinkedBusinessObject = SboBusinessObjectType.BusinessPartner;
 
             m_businessPartnersMatrixCardNameColumn = m_businessPartnersMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.BUSINESS_PARTNERS_MATRIX_CARD_NAME_COLUMN_ID);
             m_businessPartnersMatrixCardNameColumn.Title = "Card name";
@@ -686,7 +687,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 }
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = GetWhereClause(dbConn);
 
@@ -742,7 +743,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 }
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = GetWhereClause(dbConn);
                         // Code is the key and will only be empty if the user does not have a garritixGlossary open.
@@ -810,7 +811,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 }
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = GetWhereClause(dbConn);
                         if (Current != null && !string.IsNullOrEmpty(Current.Code))
@@ -866,7 +867,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 }
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                    using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         StringBuilder whereClause = GetWhereClause(dbConn);
 
@@ -904,7 +905,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         protected override void OnFindPressed(bool beforeAction)
         {
             base.OnFindPressed(beforeAction);
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 NewTordeniaGarritixGlossaryMasterData(dbConn, SboFormMode.Find);
             }
@@ -964,7 +965,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                         return;
                     }
                 }
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     NewTordeniaGarritixGlossaryMasterData(dbConn, SboFormMode.Add);
                 }
@@ -1026,7 +1027,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                     // DeleteBO skips Complete and rolls all of them back.
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             TordeniaGarritixGlossaryItemLinksProvider itemLinkProvider = new TordeniaGarritixGlossaryItemLinksProvider(dbConn);
                             TordeniaGarritixGlossaryProvider glossaryProvider = new TordeniaGarritixGlossaryProvider(dbConn);
@@ -1081,7 +1082,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         {
             using (new Freezer(this))
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     using (TordeniaGarritixGlossary GarritixGlossary = new TordeniaGarritixGlossaryProvider(dbConn).GetBO(code))
                     {
@@ -1239,7 +1240,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                        using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                         {
                             TordeniaGarritixGlossaryProvider glossaryProvider = new TordeniaGarritixGlossaryProvider(dbConn);
 
@@ -1748,7 +1749,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         /// </summary>
         private void SynchronizeItems()
         {
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 // Flushing first copies values typed into matrix cells into the data table;
                 // without it, the loop below would read what the table held at the last load.
@@ -1809,7 +1810,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
         private void SynchronizeBusinessPartners()
         {
-            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+            using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 m_businessPartnersMatrix.FlushToDataSource();
 
@@ -1912,7 +1913,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ApplicationDatabase))
+                using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     string query = Fensanix.Sbo.Logex.Garritix.Data.SboCommands.GetQueryFindGlossary(m_codeEditText.Value, dbConn.DbCultureInfo);
 

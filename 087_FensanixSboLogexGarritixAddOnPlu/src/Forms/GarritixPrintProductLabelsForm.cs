@@ -215,7 +215,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             // length.
             m_productUserDataSource = UserDataSources.Add(Definitions.ITEMS_USER_DATA_SOURCE_ID, 50);
             m_productChooseFromList = ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID,
-                SboBusinessObjectType.bo_Items, false);
+                SboBusinessObjectType.Items, false);
 
             m_productCodeEditText.BindToUserDataSource(Definitions.ITEMS_USER_DATA_SOURCE_ID);
             m_productCodeEditText.SetChooseFromList(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID,
@@ -234,7 +234,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             // pixel below the row top.
             m_productLinkedButton.Location = new Point(Definitions.LEFT_STATIC + Definitions.STATIC_WIDTH - 10,
                 controlTopCoordinate + 1);
-            m_productLinkedButton.LinkedBusinessObject = SboBusinessObjectType.bo_Items;
+            m_productLinkedButton.LinkedBusinessObject = SboBusinessObjectType.Items;
             m_productLinkedButton.LinkTo = Definitions.PRODUCT_CODE_EDIT_TEXT_ID;
             m_productLinkedButton.Size = new Size(9, 9);
 
@@ -283,7 +283,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             m_serialNumbersMatrix = Controls.Add<SboMatrix>(Definitions.SERIAL_NUMBERS_MATRIX_ID);
             m_serialNumbersMatrix.Location = new Point(Definitions.LEFT_STATIC, controlTopCoordinate);
             m_serialNumbersMatrix.Size = new Size(Definitions.WIDTH_MATRIX, Definitions.HEIGHT_MATRIX);
-            m_serialNumbersMatrix.SelectionMode = SboMatrixSelectionMode.ssmSingleSelection;
+            m_serialNumbersMatrix.SelectionMode = SboMatrixSelectionMode.Single;
             m_serialNumbersMatrix.LocalizationKey = "Logex.AddOn.GarritixPrintProductLabelsForm.MatrixSerialNumbers";
             // Deleting or adding rows marks the form as changed, unlike the product fields, which
             // have AffectsFormMode turned off.
@@ -297,7 +297,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             m_serialNumbersDataTable.Columns.Add(
                 Definitions.SERIAL_NUMBERS_DATA_TABLE_SERIAL_NUMBER_COLUMN_ID,
-                SboDataTableColumnType.dtc_Text);
+                SboDataTableColumnType.Text);
 
             // Opening with a production order locks the product to the one supplied by the caller.
             // Without one, the matrix gains 50 pixels of height, using space the header rows would
@@ -419,7 +419,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                         {
                             s_log.Error("Incorrect barcode: Barcode GetSerialNumber() ", ex);
                             Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.GarritixPrintProductLabelsForm.MSG_IncorrectBarcode",
-                                                    SboStatusBarMessageTime.medium,
+                                                    SboStatusBarMessageTime.Medium,
                                                     SboStatusBarMessageType.Error);
                         }
 
@@ -436,7 +436,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                                 {
                                     serialnumberExists = true;
                                     Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.GarritixPrintProductLabelsForm.MSG_SerialNumberIsAlreadyAdded",
-                                                    SboStatusBarMessageTime.medium,
+                                                    SboStatusBarMessageTime.Medium,
                                                     SboStatusBarMessageType.Error);
                                     if (!string.IsNullOrEmpty(m_serialNumberEditText.Value))
                                     {
@@ -464,7 +464,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                                     Definitions.SERIAL_NUMBERS_DATA_TABLE_SERIAL_NUMBER_COLUMN_ID);
                                 m_serialNumbersMatrix.LoadFromDataSource();
                                 Parent.SetStatusBarMessageLocalized("Logex.AddOn.GarritixPrintProductLabelsForm.MSG_AddedNewSerialNumber",
-                                                    SboStatusBarMessageTime.medium,
+                                                    SboStatusBarMessageTime.Medium,
                                                     SboStatusBarMessageType.Success);                        
                             }
                         }
@@ -509,7 +509,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                     m_itemCode = m_productCodeEditText.Value;
 
                     var frm = new TordeniaSelectReportForm(Parent, null);
-                    frm.ReportType = SelectReportType.SerialNumberLabel;
+                    frm.ReportType = SelectReportType.ItemLabel;
                     frm.SerialNumbers = new System.Collections.Generic.List<string>(m_serialNumbers);
                     frm.SetItemInfo(m_itemCode, null, null, null, null, null, null, null);
                     Parent.AddUserForm(frm);
@@ -518,13 +518,13 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 {
                     Parent.SetStatusBarMessageLocalized(
                         "Logex.AddOn.Errors.GarritixPrintProductLabelsForm.MSG_SelectAnItemFirst",
-                        SboStatusBarMessageTime.medium, SboStatusBarMessageType.Warning);
+                        SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Warning);
                 }
             }
             else
             {
                 var frm = new TordeniaSelectReportForm(Parent, null);
-                frm.ReportType = SelectReportType.SerialNumberLabel;
+                frm.ReportType = SelectReportType.ItemLabel;
                 frm.SerialNumbers = new System.Collections.Generic.List<string>(m_serialNumbers);
                 // With a production order, the product code field is disabled, so m_itemCode must
                 // have been supplied by the caller before Initialize.

@@ -23,6 +23,7 @@ using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Sbo.Logex.Garritix.Data;
 using Fensanix.Sbo.Logex.Garritix.Data.Providers;
 using SAPbouiCOM;
+using SboCommands = Fensanix.Sbo.Logex.Garritix.Data.SboCommands;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
@@ -233,7 +234,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
                 // Both configuration flags are read on their own connection, before the
                 // transaction scope is opened.
-                using (var conn = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Foundation))
+                using (var conn = Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     var garritixGeneralProvider = new TordeniaGarritixGeneralProvider(conn);
                     containerReceptionSplitMixedPallets = garritixGeneralProvider.Config_ContainerReceptionSplitMixedPallets();
@@ -622,7 +623,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             //Az OSE tábla alapján meghatározzuk a raktárkódot
             line.WarehouseCode = whsInfo.SboWarehouseCode;
 
-            line.BaseType = SboLinkDocumentType.APReserveInvoice;
+            line.BaseType = SboLinkDocumentType.PurchaseInvoice;
             line.BaseEntry = reserveInvoiceDocEntry;
             line.BaseLine = reserveInvoiceLineNumber;
 

@@ -101,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             this.m_ssccMatrix.Location = new System.Drawing.Point(Definitions.LEFT_STATIC, startingTop);
             this.m_ssccMatrix.Size = new System.Drawing.Size(Definitions.WIDTH_MATRIX, Definitions.HEIGHT_MATRIX);
             // Multi selection lets the user mark several rows at once.
-            this.m_ssccMatrix.SelectionMode = Foundation.SboGui.Controls.Matrix.SboMatrixSelectionMode.Multi;
+            this.m_ssccMatrix.SelectionMode = Foundation.SboGui.Controls.Matrix.SboMatrixSelectionMode.Auto;
             this.m_ssccMatrix.LocalizationKey = "Logex.AddOn.GarritixShowSSCCsForm.MatrixSSCC";
 
             this.m_ssccMatrixNewColumn = this.m_ssccMatrix.Columns.Add<SboMatrixEditTextColumn>(Definitions.SSCC_MATRIX_NEW_COLUMN_ID);
@@ -115,11 +115,11 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             this.m_ssccMatrixOldColumn.Editable = false;
 
             this.m_ssccDataTable = this.DataTables.Add(Definitions.SSCC_DATA_TABLE_ID);
-            this.m_ssccDataTableNewColumn = this.m_ssccDataTable.Columns.Add(Definitions.SSCC_DATA_TABLE_NEW_COLUMN_ID, SboDataTableColumnType.Type_String);
+            this.m_ssccDataTableNewColumn = this.m_ssccDataTable.Columns.Add(Definitions.SSCC_DATA_TABLE_NEW_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
             // Binds to the "NewSSCC" column of OldAndNewSSCCs, so the caller's table must use that
             // name.
             this.m_ssccDataTableNewColumn.Bind(NEWSSCCCOLUMN);
-            this.m_ssccDataTableOldColumn = this.m_ssccDataTable.Columns.Add(Definitions.SSCC_DATA_TABLE_OLD_COLUMN_ID, SboDataTableColumnType.Type_String);
+            this.m_ssccDataTableOldColumn = this.m_ssccDataTable.Columns.Add(Definitions.SSCC_DATA_TABLE_OLD_COLUMN_ID, SboDataTableColumnType.AlphaNumeric);
             // Binds to the "OldSSCC" column of OldAndNewSSCCs.
             this.m_ssccDataTableOldColumn.Bind(OLDSSCCCOLUMN);
             this.m_ssccMatrixNewColumn.BindDataTable(Definitions.SSCC_DATA_TABLE_ID, Definitions.SSCC_DATA_TABLE_NEW_COLUMN_ID);
@@ -175,7 +175,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             }
 
             TordeniaSelectReportForm reportForm = new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaSelectReportForm(this.Parent, null);
-            reportForm.ReportType = SelectReportType.LogisticUnitLabels;
+            reportForm.ReportType = SelectReportType.MasterLUReports;
 
             // Passes the list itself, not a copy, so later additions show up in it too.
             reportForm.Keys = printSSCC;

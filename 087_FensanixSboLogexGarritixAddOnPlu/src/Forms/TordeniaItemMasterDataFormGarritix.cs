@@ -187,7 +187,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             var characterTabFormItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Tab,
+                Type = (int)SboControlType.TabControl,
                 Uid = Definitions.GARRITIX_CHARACTERISTICS_TAB_CONTROL_ID,
                 Left = attachmentTabControl.Left + attachmentTabControl.Width + 500, //Ugly as sin hack to place the control somewhere that we can be sure is empty
                 Top = attachmentTabControl.Top,
@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             //create the sub tabs of the characteristics tab:
             SboXmlFormItem subTabMotorsItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Tab,
+                Type = (int)SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_MOTORS_CONTROL_ID,
                 Left = leftValue,
                 Top = characterTabFormItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -239,7 +239,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             SboXmlFormItem subTabAutomationItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Tab,
+                Type = (int)SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_AUTOMATION_CONTROL_ID,
                 Left = leftValue,
                 Top = characterTabFormItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -261,7 +261,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             
             SboXmlFormItem subTabEnergyItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Tab,
+                Type = (int)SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_ENERGY_CONTROL_ID,
                 Left = leftValue,
                 Top = characterTabFormItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -283,7 +283,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             SboXmlFormItem subTabPaintItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int) SboControlType.Tab,
+                Type = (int) SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_PAINT_CONTROL_ID,
                 Left = leftValue,
                 Top = characterTabFormItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -305,7 +305,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             SboXmlFormItem subTabTransAndDistrItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Tab,
+                Type = (int)SboControlType.TabControl,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_TRANSANDDISTR_CONTROL_ID,
                 Left = leftValue,
                 Top = characterTabFormItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             //Create the frame
             SboXmlFormItem rectangleItem = new SboXmlFormItem(sboXmlFormItemAction1)
             {
-                Type = (int)SboControlType.Rectangle,
+                Type = (int)SboControlType.Rectagle,
                 Uid = Definitions.FENSANIX_GARRITIX_SUBTAB_RECTANGLE_ID,
                 Left = subTabEnergyItem.Left,
                 Top = subTabEnergyItem.Top + Definitions.SUB_TAB_TOP_ADDITION,
@@ -631,7 +631,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             // default offsets that is 10 to 225 pixels into the column, a width of 215.
             SboXmlFormItem formItemStaticText = new SboXmlFormItem(formItemAction)
             {
-                Type = (int) SboControlType.Text,
+                Type = (int) SboControlType.StaticText,
                 Uid = uidStaticText,
                 LinkTo = uidEditField,
                 FromPane = paneLevel,

@@ -18,6 +18,7 @@ using System.Drawing;
 using System.Reflection;
 using SAPbouiCOM;
 using Fensanix.Sbo.Logex.Garritix.Data;
+using SboCommands = Fensanix.Sbo.Logex.Garritix.Data.SboCommands;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.SboGui.Data;
 
@@ -101,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             int ret;
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sql))
+                using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
                     // The culture of the connection is passed so that the value is formatted for
                     // the database rather than for the client.

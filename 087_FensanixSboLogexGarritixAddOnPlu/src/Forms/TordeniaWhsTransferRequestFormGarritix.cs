@@ -27,6 +27,7 @@ using Fensanix.Sbo.Logex.Garritix.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using System.ComponentModel;
 using System.Reflection;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 {
@@ -100,7 +101,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.DiApi))
+                using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
                 {
                     var whsProvider = new TordeniaGarritixGeneralProvider(dbc);
 
@@ -152,7 +153,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             // Proposals are only made from an open document in OK mode; unsaved edits would not be
             // in the database that the generators read.
             if (ds.GetValue("DocStatus", 0) != "O"
-                || FormMode != SboFormMode.FM_OK_MODE)
+                || FormMode != SboFormMode.OK)
             {
                 Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
                 return;
@@ -214,7 +215,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
             var documentReferences = new Collection<DocumentRef>()
                 {
-                    new DocumentRef(SboObjectType.TransferRequest, docEntry)
+                    new DocumentRef(SboObjectType.StockTransferRequest, docEntry)
                 };
 
             List<int> resultForFullPallets = new List<int>();
@@ -225,7 +226,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             {
                 using (TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sql))
+                    using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         var generationProvider = new TordeniaPickListProposalProvider(dbc);
                         var pickListProvider = new TordeniaPickListProvider(dbc);
@@ -287,7 +288,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                     // generate pl proposals
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope()) // next scope
                     {
-                        using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sql))
+                        using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                         {
                             var generationProvider = new TordeniaPickListProposalProvider(dbc);
                             var whProvider = new TordeniaOseWarehouseProvider(dbc);
@@ -310,7 +311,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                     // Switching to update mode and clicking OK makes the client save the document;
                     // without this step the lock on the document would prevent the proposal form
                     // from opening it.
-                    FormMode = SboFormMode.FM_UPDATE_MODE; // trick to let SAP commit the data - updates document
+                    FormMode = SboFormMode.Update; // trick to let SAP commit the data - updates document
                     m_docNumEditText.Value = _docNum.ToString();
                     m_btnOK.InternalSboItemObject.Click(SAPbouiCOM.BoCellClickType.ct_Regular);
                 }
@@ -319,7 +320,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             {
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sql))
+                    using (var dbc = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
                         var generationProvider = new TordeniaPickListProposalProvider(dbc);
                         var whProvider = new TordeniaOseWarehouseProvider(dbc);

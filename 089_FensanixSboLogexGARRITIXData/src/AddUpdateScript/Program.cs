@@ -10,6 +10,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables;
 using Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing;
+using Fensanix.Sbo.Logex.Garritix.Data.Generators.PicklistController;
 using Fensanix.Sbo.Logex.GARRITIX.Data.Generators.GarritixController;
 using System;
 using System.Linq;
@@ -102,9 +103,9 @@ namespace AddUpdateScript
 
                 // Structure, primary keys and unique keys are all requested, so rerunning the tool
                 // updates an existing table rather than failing on it.
-                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryTable), DbTool.TableParts.Structure | DbTool.TableParts.PrimaryKeys | DbTool.TableParts.UniqueKeys);
-                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryItemsTable), DbTool.TableParts.Structure | DbTool.TableParts.PrimaryKeys | DbTool.TableParts.UniqueKeys);
-                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryBusinessPartnersTable), DbTool.TableParts.Structure | DbTool.TableParts.PrimaryKeys | DbTool.TableParts.UniqueKeys);
+                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryTable), DbTool.TableParts.Fields | DbTool.TableParts.Indices);
+                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryItemsTable), DbTool.TableParts.Fields | DbTool.TableParts.Indices);
+                conn.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaGarritixGlossaryBusinessPartnersTable), DbTool.TableParts.Fields | DbTool.TableParts.Indices);
             }
 
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
@@ -197,10 +198,10 @@ namespace AddUpdateScript
                             AddUpdateExtensionParameter("GARRITIX_IBPL.PC-AMSCC", "Auto move SSCC on a customer-collected related move", "GARRITIX_IBPL", "CONVBOOL", "False", "PC-AMSCC", 1, tordeniaDbConnection);
                             // Default and valid values come from the enum's ToString, so renaming
                             // an enum member changes the stored strings.
-                            AddUpdateExtensionParameter("GARRITIX_IBPL.PC-ERSFL", "Reason requirements when skipping first location (Ad hoc picking)", "GARRITIX_IBPL", "CONVVL", TordeniaPicklistConditionDefinitions.RequiresEnum.RequiresNoReason.ToString(), "PC-ERSFL", 1, tordeniaDbConnection);
-                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPicklistConditionDefinitions.RequiresEnum.RequiresNoReason.ToString(), "No reason is necessary.", tordeniaDbConnection);
-                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPicklistConditionDefinitions.RequiresEnum.RequiresReasonFreeText.ToString(), "Requires user-entered reasontext", tordeniaDbConnection);
-                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPicklistConditionDefinitions.RequiresEnum.RequiresSelectedReason.ToString(), "Requires selected reason from list", tordeniaDbConnection);
+                            AddUpdateExtensionParameter("GARRITIX_IBPL.PC-ERSFL", "Reason requirements when skipping first location (Ad hoc picking)", "GARRITIX_IBPL", "CONVVL", TordeniaPickListRequiresReasonCodes.REQUIRES_NO_REASON, "PC-ERSFL", 1, tordeniaDbConnection);
+                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPickListRequiresReasonCodes.REQUIRES_NO_REASON, "No reason is necessary.", tordeniaDbConnection);
+                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPickListRequiresReasonCodes.REQUIRES_REASON_FREE_TEXT, "Requires user-entered reasontext", tordeniaDbConnection);
+                            AddUpdateParameterValidValue("PC-ERSFL", TordeniaPickListRequiresReasonCodes.REQUIRES_SELECTED_REASON, "Requires selected reason from list", tordeniaDbConnection);
                             AddUpdateExtensionParameter("GARRITIX_IBPL.PC-AMCS", "Allow multiple customers on SSCC?", "GARRITIX_IBPL", "CONVBOOL", "False", "PC-AMCS", tordeniaDbConnection);
                             AddUpdateExtensionParameter("GARRITIX_IBPL.PC-AFQ", "Auto fill quantity for packaging types?", "GARRITIX_IBPL", "CONVBOOL", "False", "PC-AFQ", tordeniaDbConnection);
                             // The default and the valid values come from enum names, so they stay
@@ -526,7 +527,7 @@ namespace AddUpdateScript
         private static string PreprocessSqlScript(string query, TordeniaDbConnection conn)
         {
             string schema;
-            if (conn.ConnectionStringObject.ServerType == SboServerType.dst_HANADB)
+            if (conn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 schema = "HANA";
                 query = query.Replace("{DB-SCHEMA}", "\"" + conn.ConnectionStringObject.CompanyDBSchema.SchemaName + "\"");
@@ -566,7 +567,7 @@ namespace AddUpdateScript
                 startIndex = query.IndexOf("--<?DB:", endIndex);
             }
 
-            if (conn.ConnectionStringObject.ServerType == SboServerType.dst_HANADB)
+            if (conn.ConnectionStringObject.ServerType == SboServerType.HANA)
             {
                 // replace IsNull to IfNull
                 int isNullIndex = query.IndexOf("ISNULL(", StringComparison.OrdinalIgnoreCase);

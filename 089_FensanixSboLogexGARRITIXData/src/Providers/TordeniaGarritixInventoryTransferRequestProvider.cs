@@ -10,6 +10,7 @@ using Fensanix.Sbo.Logex.Data.ViewObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
 {
@@ -77,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
                             addedLuis.Add((int)pickLine.LogisticUnitIdentKey);
                             // Only stock on this logistic unit is read. Lost-and-found and
                             // disallowed locations are left out.
-                            GetFreeStockParams searchParams = new GetFreeStockParams() { GroupingLevel = Fensanix.Sbo.Logex.Data.SearchParams.InventoryGroupingLevel.OnlyLuis, LogisticUnitIdentificationKey = (int)pickLine.LogisticUnitIdentKey, ExcludeLostAndFound = true, ExcludeDisallowedLocations = true};
+                            GetFreeStockParams searchParams = new GetFreeStockParams() { GroupingLevel = Fensanix.Sbo.Logex.Data.SearchParams.InventoryGroupingLevel.LUID, LogisticUnitIdentificationKey = (int)pickLine.LogisticUnitIdentKey, ExcludeLostAndFound = true, ExcludeDisallowedLocations = true};
                             using (var freeStockView = inventoryProvider.GetFreeStock<TordeniaGetFreeStockDetailView>(searchParams))
                             {
                                 while (!freeStockView.EoF)
@@ -114,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
                                             // business partner and no batch or serial information.
                                             ilD.CardCode = null;
                                             ilD.CardName = null;
-                                            ilD.InventoryLockingLevel = TordeniaInventoryLockingLevel.Document;
+                                            ilD.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                             ilD.InventoryLockStatusCode = "RESERVED";
                                             ilD.ItemCode = newLine.ItemCode;
                                             ilD.ItemTransactionalInfoKey = null;

@@ -139,7 +139,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
 
             using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
-                string query = SboCommands.GetMissingTimeRegistrationsForProduction(prodOrderDocEntries, dbConnection.DbTool);
+                string query = Fensanix.Sbo.Logex.Data.SboCommands.GetMissingTimeRegistrationsForProduction(prodOrderDocEntries, dbConnection.DbTool);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                 {
                     // Any order with missing time registrations blocks the stop. The ingredient
@@ -216,7 +216,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                     this.m_inputLocCode = productionLine.InputLocationCode;
 
                     // Refresh grid with all active production orders per multiple production line.
-                    string query = SboCommands.GetMultiProdLineOrderOverview(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                    string query = Fensanix.Sbo.Logex.Data.SboCommands.GetMultiProdLineOrderOverview(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         DataTable productionOrdersTable = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, rs).Tables[0];
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                     }
 
                     // Get all the items for the selected production lines.
-                    query = SboCommands.GetMultiProdLineTheoreticalItemQuantities(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                    query = Fensanix.Sbo.Logex.Data.SboCommands.GetMultiProdLineTheoreticalItemQuantities(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         m_prodOrdersItemDetailsTable = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, rs).Tables[0];
@@ -738,7 +738,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         }
 
                         // Ensure no production orders are open meanwhile.
-                        string openProdOrdersQry = SboCommands.GetOpenFollowUpProductionOrders(allDocEntries, sboConnection.DbCultureInfo);
+                        string openProdOrdersQry = Fensanix.Sbo.Logex.Data.SboCommands.GetOpenFollowUpProductionOrders(allDocEntries, sboConnection.DbCultureInfo);
                         using (ISboRecordset openProdOrders = SboRecordsetHelper.RunQuery(s_log, openProdOrdersQry, sboConnection))
                         {
                             // If any follow-up production order is still open, the stop is refused
@@ -1246,7 +1246,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
             {
                 // Open chosen production order form in SAP.
                 int prodOrderDocNum = Convert.ToInt32(m_grdProdOrders[m_grdProdOrders_ProdOrderDocNum.Index, e.RowIndex].Value);
-                m_sboAddOn.ShowSystemForm(SboObjectType.ProductionOrders, default(SboObjectType), prodOrderDocNum);
+                m_sboAddOn.ShowSystemForm(SboObjectType.ProductionOrders, default(SboObjectType), prodOrderDocNum, false);
                 DoMinimizeIfNeeded();
             }
         }
@@ -1340,7 +1340,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                 // Get query for available serial numbers.
                 TordeniaOseProvider mainProductionLineProvider = new TordeniaOseProvider(dbConnection);
                 TordeniaOseWarehouseInfo warehouseInfo = mainProductionLineProvider.GetTordeniaWarehouseInfo(rowProdLineCode);
-                string query = SboCommands.GetQueryGetSerialNumbersToConsumeForProduction(itemCode, itriKey, luid, warehouseInfo.TordeniaWarehouseCode, currentItemProdDocEntry, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSerialNumbersToConsumeForProduction(itemCode, itriKey, luid, warehouseInfo.TordeniaWarehouseCode, currentItemProdDocEntry, dbConnection.DbCultureInfo, dbConnection.DbTool);
 
                 // Load all available serial numbers in the data grid.
                 using (ISboRecordset sns = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))

@@ -339,12 +339,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // The filter is built from numeric values taken from the row; BaseEntry comes from a
             // nullable int and BaseLine from an int.
             string where = "BaseEntry = " + prodASNBO.BaseEntry + " AND BaseLine = " + prodASNBO.BaseLine;
-            asnProv.GetBOsByWhereClause(s_log, where, null, -1, false, asnList);
+            asnProv.GetBOsByWhereClause(s_log, where, null, -1, false, asnList, false);
             if (asnList.Count > 0)
             {
                 foreach (TordeniaAdvanceShippingNotice asn in asnList)
                 {
-                    asnProv.RemoveASN(asn.BaseType, asn.BaseEntry ?? -1, asn.BaseLine);
+                    asnProv.RemoveASNForUser(asn.BaseType, asn.BaseEntry ?? -1, asn.BaseLine, null);
                 }
             }
 
@@ -415,7 +415,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     dbConnection.Open();
                     // Get data from Database
-                    string query = SboCommands.GetQueryOpenPurchaseOrderLines(dbConnection.DbTool, UserDataSources[m_dueDateFromEDT.UserDataSourceId].Value, UserDataSources[m_dueDateToEDT.UserDataSourceId].Value, UserDataSources[m_supplierFromEDT.UserDataSourceId].Value, UserDataSources[m_supplierToEDT.UserDataSourceId].Value, UserDataSources[m_purchaseOrderNo.UserDataSourceId].Value, Parent.SboConnection.DbCultureInfo);
+                    string query = Galdebex.SboCommands.GetQueryOpenPurchaseOrderLines(dbConnection.DbTool, UserDataSources[m_dueDateFromEDT.UserDataSourceId].Value, UserDataSources[m_dueDateToEDT.UserDataSourceId].Value, UserDataSources[m_supplierFromEDT.UserDataSourceId].Value, UserDataSources[m_supplierToEDT.UserDataSourceId].Value, UserDataSources[m_purchaseOrderNo.UserDataSourceId].Value, Parent.SboConnection.DbCultureInfo);
                     using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         if (!recordSet.EoF)
@@ -565,7 +565,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     dbConnection.Open();
                     // Get data from Database
-                    string query = SboCommands.GetQueryGetItemCodeOnCodeBar(dbConnection.DbTool, m_itemBarCode.SboEditText.Value, Parent.SboConnection.DbCultureInfo);
+                    string query = Galdebex.SboCommands.GetQueryGetItemCodeOnCodeBar(dbConnection.DbTool, m_itemBarCode.SboEditText.Value, Parent.SboConnection.DbCultureInfo);
                     using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         if (!recordSet.EoF)

@@ -610,7 +610,7 @@ namespace Fensanix.Sbo.Logex.SYROTO.Extensions.Interfacing
 
                         if (null == logisticUnitIDkey)
                         {
-                            logisticUnitIDkey = logisticUnitIDProvider.GenerateNewLogisticUnitSSCC(asnInfo.SupplierPalletNumber, ref SSCC);
+                            logisticUnitIDkey = logisticUnitIDProvider.GenerateNewLogisticUnitSSCC(asnInfo.SupplierPalletNumber, out SSCC);
                         }
                         else
                         {

@@ -227,7 +227,7 @@ namespace Fensanix.Sbo.Logex.SYROTO.Generators.PickListRobot
                 {
                     // Each pick list is printed once, with its entry passed to the report as
                     // "docEntry".
-                    printreportProvider.PrintReport(reportParameters, reportKey, printCopies: 1, definedPrinter: null, printerLocation: locationCode);
+                    printreportProvider.PrintReport(reportParameters, reportKey, numberOfCopies: 1, deviceID: null, locationCode: locationCode);
                 }
             }
         }

@@ -24,6 +24,8 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using Validate = Fensanix.Foundation.Validate;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 #endregion Using Directives
 
@@ -83,7 +85,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
         public void HanaLockOnTordeniaDocumentLineLockTable(Collection<DocumentRef> salesDocRefs)
         {
             // The lock runs only on HANA; other database types return without locking.
-            if (Connection.DbTool.DbServerType != DbServerType.SAPHANA)
+            if (Connection.DbTool.DbServerType != DbServerType.HANA)
             {
                 return; //Csak SAPHANA DB esetén hivódjon meg
             }
@@ -107,7 +109,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             if (salesPickListIdsSelection.Count > 0 && salesOrderIdsSelection.Count > 0)
             {
                 DbQueryBuilder dbQueryBuilder = Connection.DbTool.GetQueryBuilder(false);
-                dbQueryBuilder = SboCommands.CreateForUpdateOfLockForTordeniaDocumentLineLockTable(salesPickListIdsSelection,
+                dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.CreateForUpdateOfLockForTordeniaDocumentLineLockTable(salesPickListIdsSelection,
                                                         salesOrderIdsSelection, Connection.DbTool);
                 // The using block has an empty body, so the recordset is disposed as soon as the
                 // query has run; only the side effect of the query is wanted.
@@ -202,7 +204,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 //Mivel az uj gyujteblokk svc-ben 1 az 1-hez viszony van és ilyenkor 1 doksi sor csak 1 aggregált kosárban lehet így a többi sor ki kell szedni
                 if (salesOrderDocLines == null || salesOrderDocLines.Count == 0)
                 {
-                    dbQueryBuilder = SboCommands.GetQueryGetAllSalesDocLinesForSalesDocEntries(salesOrderDocEntries,
+                    dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetAllSalesDocLinesForSalesDocEntries(salesOrderDocEntries,
                                                                                                orderByParam,
                                                                                                sboWarehouseCode, true,
                                                                                                Connection.DbTool);
@@ -212,9 +214,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                     #region Ez itt a robbot tree sorok legyűjtése
                     // A deep copy is worked on so that the caller's document list stays as passed
                     // in and is still used to sort rows later.
-                    var cOriginal = salesOrderDocEntries.DeepCopy();
+                    var cOriginal = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(salesOrderDocEntries);
 //egy kosárba kerülő sorok kihagyása
-                    dbQueryBuilder = SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
+                    dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
                         salesOrderDocEntries, salesOrderDocLines, orderByParam, sboWarehouseCode, true, true, false, Connection.DbTool);
                     using (TordeniaSalesOrderLinesWithNotLockedQuantityView commandResult =
                         commandProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(dbQueryBuilder))
@@ -245,7 +247,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                     //az összes sor a listából: akár több kosárba is kerülhet
 
-                    dbQueryBuilder = SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
+                    dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
                         cOriginal, salesOrderDocLines, orderByParam, sboWarehouseCode, true, false, false, Connection.DbTool);
                     // When sales BOMs must stay whole, selected component lines whose root also
                     // appears among the BOM rows are taken out of the line selection.
@@ -254,7 +256,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         //torlunk azon treebe vagyo root sorok keszletet ahol az abba a rootba tartozo graph levelbe kosarozunk.
                         List<KeyValuePair<DocumentLineRef, int>> rootTreeRoots = new List<KeyValuePair<DocumentLineRef, int>>();
                         // A deep copy is changed, so the caller's line list is not affected.
-                        List<DocumentLineRef> tempLine = salesOrderDocLines.DeepCopy();
+                        List<DocumentLineRef> tempLine = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(salesOrderDocLines);
 
                         using (TordeniaSalesOrderLinesWithNotLockedQuantityView commandResult =
                                 commandProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(dbQueryBuilder))
@@ -283,7 +285,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                             {
                                 // The third flag differs from the query above; its rows are
                                 // matched against the collected roots by TreeRootLineNum.
-                                dbQueryBuilder = SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
+                                dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
                                       cOriginal, salesOrderDocLines, orderByParam, sboWarehouseCode, true, false, true, Connection.DbTool);
                                 using (TordeniaSalesOrderLinesWithNotLockedQuantityView commandResult2 =
                                     commandProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(dbQueryBuilder))
@@ -307,7 +309,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                 // The final query uses the reduced line list; if no "I" rows were
                                 // found, the earlier query built for the working copy is used
                                 // unchanged.
-                                dbQueryBuilder = SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(cOriginal,
+                                dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(cOriginal,
                                                                                tempLine,
                                                                                orderByParam, sboWarehouseCode, true, false, false, Connection.DbTool);
                             }
@@ -453,11 +455,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 if (whsTransferRequestLines == null || whsTransferRequestLines.Count == 0 )
                 {
                     getWhsTransferRequestLinesForWhsTransferDocEntriesQuery =
-                             SboCommands.GetQueryGetAllWhsTransferLinesForWhsTransferDocEntries(whsRequestsDocEntries, orderByParam, warehouseInfo.SboWarehouseCode, Connection.DbTool);
+                             Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetAllWhsTransferLinesForWhsTransferDocEntries(whsRequestsDocEntries, orderByParam, warehouseInfo.SboWarehouseCode, Connection.DbTool);
                 }
                 else
                 {
-                    getWhsTransferRequestLinesForWhsTransferDocEntriesQuery = SboCommands.GetQueryGetSelectedWhsTransferLinesForWhsTransferDocEntries(whsRequestsDocEntries, whsTransferRequestLines, orderByParam, warehouseInfo.SboWarehouseCode, Connection.DbTool);
+                    getWhsTransferRequestLinesForWhsTransferDocEntriesQuery = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSelectedWhsTransferLinesForWhsTransferDocEntries(whsRequestsDocEntries, whsTransferRequestLines, orderByParam, warehouseInfo.SboWarehouseCode, Connection.DbTool);
                 }
 
                 List<TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow> dataRow;

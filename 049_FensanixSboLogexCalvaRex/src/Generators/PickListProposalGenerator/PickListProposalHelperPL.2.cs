@@ -12,6 +12,7 @@ using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.Diagnostics;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {
@@ -165,7 +166,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         
             GetFreeStockParams freeStockParams = new GetFreeStockParams
             {
-                GroupingLevel = InventoryGroupingLevel.Batch,
+                GroupingLevel = InventoryGroupingLevel.BatchNumberBestBeforeDate,
                 ItemCode = itemCode,
                 QualityStatusCodes = { qualityStatusCode },
                 ItemTransactionalInfoKey = itemTransactionalInfoKey,
@@ -265,7 +266,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
             GetFreeStockParams freeStockParams = new GetFreeStockParams
             {
-                GroupingLevel = InventoryGroupingLevel.ItemQualityStatusLogisticUnitIdentification,
+                GroupingLevel = InventoryGroupingLevel.LUID,
                 ItemCode = itemCode,
                 QualityStatusCodes = { qualityStatusCode },
                 ItemTransactionalInfoKey = itemTransactionalInfoKey,

@@ -17,6 +17,8 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using Validate = Fensanix.Foundation.Validate;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {
@@ -246,14 +248,14 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 _plLine.ItemTransactionalInfoKey = null;
                 _plLine.Quantity = quantityToReserve;
                 _plLine.QualityStatusCode = null;
-                _plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
+                _plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
                 _plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.Customer;
                 _plLine.Uom = uom;
                 _plLine.QuantityPerUom = quantityPerUom;
                 _plLine.ForceBatch = false;
                 _plLine.IsSampleOrder = data.IsSampleOrder;
                 _plLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
-                _plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
+                _plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
                 //Everything should be ok
                 quantityToReserveLeft = 0;
                 return;
@@ -406,16 +408,16 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                     // adds 0.25 per serial.
                                                     plLine.Quantity += 1 / quantityPerUom;
                                                     //a line that has a batch and is locked cannot have a status below partial full stock status
-                                                    plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                    plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                    plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                                    plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                    plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                    plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                     plLine.IsSampleOrder = data.IsSampleOrder;
                                                     plLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
 
                                                     plLine.LogisticUnitIdentKey = linkedSerialNumber.LUID;
                                                     if (plLine.LogisticUnitIdentKey != null)
                                                     {
-                                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                     }
 
                                                     quantityToReserveLeft -= 1;
@@ -436,16 +438,16 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                     plLine.ItemDescription = itemDescription;
                                                     plLine.Quantity += 1 / quantityPerUom;
                                                     //a line that has a batch and is locked cannot have a status below partial full stock status
-                                                    plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                    plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                    plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                                    plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                    plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                    plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                     plLine.IsSampleOrder = data.IsSampleOrder;
                                                     plLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
 
                                                     plLine.LogisticUnitIdentKey = logUnitIdent;
                                                     if (plLine.LogisticUnitIdentKey != null)
                                                     {
-                                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                     }
 
                                                     quantityToReserveLeft -= 1;
@@ -541,9 +543,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                         // UoM and 2 decimals gives 2.33.
                                         plLine.Quantity += FormattingHelper.RoundSAPDecimal(qtyUsedLocked / quantityPerUom, StartUpValues.GetStartUpValuesForClient().QuantityDecimals);
                                         //a line that has a batch and is locked cannot have a status below partial full stock status
-                                        plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                        plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                        plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                        plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                        plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                         plLine.IsSampleOrder = data.IsSampleOrder;
                                         plLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
                                         if (itemInfo.IsCatchWeightItem)
@@ -558,7 +560,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                         plLine.LogisticUnitIdentKey = logUnitIdent;
                                         if (plLine.LogisticUnitIdentKey != null)
                                         {
-                                            plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                            plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                         }
 
                                         quantityToReserveLeft -= qtyUsedLocked;
@@ -872,9 +874,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                                 }
                                                                 l_plLine.Uom = uom;
                                                                 l_plLine.QuantityPerUom = quantityPerUom;
-                                                                l_plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                                l_plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                                                l_plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                                l_plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                                 l_plLine.IsSampleOrder = data.IsSampleOrder;
                                                                 l_plLine.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
                                                                 l_plLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(l_plLine.Quantity * l_plLine.QuantityPerUom, itemInfo);
@@ -883,7 +885,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                                 l_plLine.LogisticUnitIdentKey = linkedSerialNumber.LUID;
                                                                 if (l_plLine.LogisticUnitIdentKey != null)
                                                                 {
-                                                                    l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                                    l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                                 }
 
                                                                 var l_usedFreeStockKey = UsedFreeStock.BuildUsedFreeStockKeyNew(l_plLine.ItemCode, l_plLine.ItemTransactionalInfoKey, l_plLine.QualityStatusCode, l_plLine.LogisticUnitIdentKey, "");
@@ -953,9 +955,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                             }
                                                             l_plLine.Uom = uom;
                                                             l_plLine.QuantityPerUom = quantityPerUom;
-                                                            l_plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                            l_plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                            l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                                            l_plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                            l_plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                            l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                             l_plLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(l_plLine.Quantity * l_plLine.QuantityPerUom, itemInfo);
                                                             l_plLine.Uom2 = itemInfo.Uom2;
                                                             l_plLine.IsSampleOrder = data.IsSampleOrder;
@@ -964,7 +966,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                             l_plLine.LogisticUnitIdentKey = luidToPass;
                                                             if (l_plLine.LogisticUnitIdentKey != null)
                                                             {
-                                                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                             }
 
                                                             var l_usedFreeStockKey = UsedFreeStock.BuildUsedFreeStockKeyNew(l_plLine.ItemCode, l_plLine.ItemTransactionalInfoKey, l_plLine.QualityStatusCode, l_plLine.LogisticUnitIdentKey, "");
@@ -1086,9 +1088,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                 }
                                                 plLine_.Uom = uom;
                                                 plLine_.QuantityPerUom = quantityPerUom;
-                                                plLine_.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                plLine_.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                                plLine_.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                                plLine_.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                plLine_.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                                plLine_.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                                 plLine_.IsSampleOrder = data.IsSampleOrder;
                                                 plLine_.MinimumQuantityUom2Required = data.MinimumQuantityUom2Required;
                                                 if (itemInfo.IsCatchWeightItem)
@@ -1127,7 +1129,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                 }
                                                 if (plLine_.LogisticUnitIdentKey != null)
                                                 {
-                                                    plLine_.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                    plLine_.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                                 }
 
                                                 // Buffered records do not reduce the remaining
@@ -1182,9 +1184,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                 plLine.QuantityForTempLock = (plLine.QuantityForTempLock ?? 0) + qtyToUpdate;
                                                 quantityWithLocks -= qtyToUpdate;
                                             }
-                                            plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                            plLine.FullStockStatus = TordeniaPickListProposalStockStatus.Full;
-                                            plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                                            plLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
+                                            plLine.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                            plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                                             plLine.Uom = uom;
                                             plLine.QuantityPerUom = quantityPerUom;
                                             plLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(plLine.Quantity * plLine.QuantityPerUom, itemInfo);
@@ -1196,7 +1198,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                             if (luid != null)
                                             {
                                                 plLine.LogisticUnitIdentKey = luid;
-                                                plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                                plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                                             }
                                             quantityToReserveLeft -= qtyToUse;
                                         }
@@ -1276,11 +1278,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 // for the remainder when asked for.
                 if (lastPickListProposalLineProccessed != null)
                 {
-                    lastPickListProposalLineProccessed.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Partial;
+                    lastPickListProposalLineProccessed.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Partially;
                     if (data.CalculateStockStatus)
                     {
                         lastPickListProposalLineProccessed.FullStockStatus = GetFullStockStatus(data.QualityStatusesThatCanBeShipped, tordeniaWarehouseCode, plProposal, docDueDate, itemCode, quantityToReserveLeft, batchNumber, luid,
-                            TordeniaPickListProposalStockStatus.Partial, data.ShelfLifePerItemCode, data.OrderBy, docEntry, lineNum, objType, _batchAttributeDict, shelfLifeOverride, countryCode, itemInfo);
+                            TordeniaPickListProposalStockStatus.Partially, data.ShelfLifePerItemCode, data.OrderBy, docEntry, lineNum, objType, _batchAttributeDict, shelfLifeOverride, countryCode, itemInfo);
                     }
                 }
                 else if (data.AllowPartialSupplyOnHeader) //We should add an empty proposal line to be able to save the proposal.
@@ -1315,8 +1317,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                             l_plLine.Quantity = 0;
                             l_plLine.QualityStatusCode = data.QualityStatusesThatCanBeShipped[0];
                             // Partial when something was ordered, None for a zero quantity.
-                            l_plLine.NotExpiredStockStatus = SboQuantity.IsGreaterThanZero(quantityToReserve - 0, 0) ? TordeniaPickListProposalStockStatus.Partial : TordeniaPickListProposalStockStatus.None;
-                            l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.SalesDoc;
+                            l_plLine.NotExpiredStockStatus = SboQuantity.IsGreaterThanZero(quantityToReserve - 0, 0) ? TordeniaPickListProposalStockStatus.Partially : TordeniaPickListProposalStockStatus.None;
+                            l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate;
                             l_plLine.Uom = uom;
                             l_plLine.QuantityPerUom = quantityPerUom;
                             l_plLine.ForceBatch = forceItriWithIdenticalBatchNumber && itemTransactionalInfoKeyWithLocks != null;
@@ -1330,7 +1332,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                             if (luid != null)
                             {
                                 l_plLine.LogisticUnitIdentKey = luid;
-                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.LogUnit;
+                                l_plLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemLUID;
                             }
                             if (data.CalculateStockStatus)
                             {

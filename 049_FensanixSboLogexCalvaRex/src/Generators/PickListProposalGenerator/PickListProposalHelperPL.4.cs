@@ -84,7 +84,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 cachedItemInfo = itemAllConnectionProvider.GetCachedItemInfoInDictionary(uniqueItemCodes);
             }
 
-            TordeniaPickObjectType pickObjType = TordeniaPickObjectType.NoPick;
+            TordeniaPickObjectType pickObjType = TordeniaPickObjectType.NotDefined;
 
             string sboWhsCodeForTordeniaWhsCode = oseWarehouseProvider.GetSboWarehouseCodeForTordeniaWarehouse(tordeniaWarehouseCode);
 
@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                             {
                                 // is it from production?
                                 int? productionOrderDocEntry = null;
-                                var queryGetProductionOrderDocEntry = SboCommands.GetQueryGetProductionOrderDocEntryForInventoryTransferRequest(dataRow.DocEntry, Connection.DbTool);
+                                var queryGetProductionOrderDocEntry = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetProductionOrderDocEntryForInventoryTransferRequest(dataRow.DocEntry, Connection.DbTool);
                                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, queryGetProductionOrderDocEntry, Connection))
                                 {
                                     if (!recordset.EoF)
@@ -137,13 +137,13 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                                 if (productionOrderDocEntry != null)
                                 {
-                                    proposalHeader.PickObjType = TordeniaPickObjectType.FromMachine;
+                                    proposalHeader.PickObjType = TordeniaPickObjectType.WhsTransferProd;
                                     proposalHeader.MoveToWarehouse = oseWarehouseProvider.GetTordeniaWarehouseCodeForSboWarehouse(dataRow.SboWhsCode, true);
                                     // From here on, the forced type "PRD" applies to every later
                                     // row. It overrides the type resolution below and suppresses
                                     // the type-change split in the grouping test.
                                     pickListTypeByParam = "PRD";
-                                    var queryGetProductionLineCode = SboCommands.GetQueryGetProductionLineCodeForProductionOrderDocEntry(productionOrderDocEntry.Value, Connection.DbTool);
+                                    var queryGetProductionLineCode = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetProductionLineCodeForProductionOrderDocEntry(productionOrderDocEntry.Value, Connection.DbTool);
                                     using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, queryGetProductionLineCode, Connection))
                                     {
                                         if (!recordset.EoF)
@@ -165,12 +165,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                 }
 
                                 // if not, it should be between warehouses (or it is the Trailer type)
-                                proposalHeader.PickObjType = TordeniaPickObjectType.BetweenWarehouses;
+                                proposalHeader.PickObjType = TordeniaPickObjectType.WhsTransfer;
                                 proposalHeader.MoveToWarehouse = oseWarehouseProvider.GetTordeniaWarehouseCodeForSboWarehouse(dataRow.SboWhsCode, true);
 
                                 //Gets first destination location based on item amount
                                 string destinationLocationCode = null;
-                                var queryGetFirstDestinationLocation = SboCommands.GetQueryGetFirstDestinationLocationForInventoryTransferRequest(dataRow.DocEntry, proposalHeader.MoveToWarehouse, Connection.DbTool);
+                                var queryGetFirstDestinationLocation = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetFirstDestinationLocationForInventoryTransferRequest(dataRow.DocEntry, proposalHeader.MoveToWarehouse, Connection.DbTool);
                                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, queryGetFirstDestinationLocation, Connection))
                                 {
                                     if (!recordset.EoF)
@@ -190,15 +190,15 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                             break;
 
                         case "202":// Production orders
-                            proposalHeader.PickObjType = TordeniaPickObjectType.FromWarehouse;
+                            proposalHeader.PickObjType = TordeniaPickObjectType.Production;
                             break;
 
                         case "2147483000":
-                            proposalHeader.PickObjType = TordeniaPickObjectType.FromWarehouse;
+                            proposalHeader.PickObjType = TordeniaPickObjectType.Production;
                             break;
 
                         default:
-                            proposalHeader.PickObjType = TordeniaPickObjectType.NoPick;
+                            proposalHeader.PickObjType = TordeniaPickObjectType.NotDefined;
                             break;
                     }
 
@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                 finalLoopData.DocEntry == salesDocumentReference.DocEntry)
                             {
                                 //do not take into considaration that warehouses do not match when creating Inventory transfer request picking List proposal
-                                if (pickObjType != TordeniaPickObjectType.FromWarehouse ||
+                                if (pickObjType != TordeniaPickObjectType.Production ||
                                     String.CompareOrdinal(finalLoopData.SboWhsCode, sboWhsCodeForTordeniaWhsCode) == 0)
                                 {
                                     usedFreeStockOriginal.ClearChanged();
@@ -480,7 +480,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                                                                  tordeniaPickListProposalLinePl
                                                                                                      .QuantityPerUom;
                                                             tordeniaPickListProposalLinePl.FullStockStatus =
-                                                                TordeniaPickListProposalStockStatus.NotFull;
+                                                                TordeniaPickListProposalStockStatus.Partially;
                                                             removeQty = 0.0;
                                                         }
                                                     }
@@ -496,7 +496,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                             qtyAvail = tordeniaPLProposalLineQuantityAsBase;
                                                             tordeniaPickListProposalLinePl.Quantity = 0.0;
                                                             tordeniaPickListProposalLinePl.FullStockStatus =
-                                                                TordeniaPickListProposalStockStatus.NotFull;
+                                                                TordeniaPickListProposalStockStatus.Partially;
                                                         }
                                                         else
                                                         {
@@ -566,7 +566,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 {
                     foreach (PickListProposalData proposalDataItem in proposalDataList.Where(p => p.Proposal.HasDocRef(docLineRef.DocType, docLineRef.DocEntry)))
                     {
-                        foreach (TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow finalLoopData in proposalDataItem.SalesDocLines.Where(line => line.ObjectType == docLineRef.DocType && line.DocEntry == docLineRef.DocEntry && line.LineNum == docLineRef.DocLine))
+                        foreach (TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow finalLoopData in proposalDataItem.SalesDocLines.Where(line => line.ObjectType == docLineRef.DocType && line.DocEntry == docLineRef.DocEntry && line.LineNum == docLineRef.LineNum))
                         {
                             usedFreeStockOriginal.ClearChanged();
                             AddProposalLine(proposalDataItem, finalLoopData, docLineRefs, addProposalData, cachedItemInfo, cardDataByCardCode, tordeniaWarehouseCode, treeQuantityByDocumentLineRef, pickListProposalBOProvider, itemAllConnectionProvider, logisticUnitProvider, doNotLockStockOnPicking, isSalesOrder, isSampleOrder, ref usedFreeStock, ref documentsInError);

@@ -25,6 +25,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
     using Sbo.Logex.Data.ViewObjects;
     using Sbo.Logex.CalvaRex.BusinessObjects;
     using Sbo.Logex.CalvaRex.Providers;
+    using Validate = Fensanix.Foundation.Validate;
 
     /// <summary>
     ///   This class should only contain logic for generating proposals
@@ -182,7 +183,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
         private TordeniaDictionary<string, int> GetListOfNumberOfPalletsByPickListType()
         {
             var returnDict = new TordeniaDictionary<string, int>();
-            string sql = SboCommands.GetAllPickListTypes(Connection.DbTool);
+            string sql = Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetAllPickListTypes(Connection.DbTool);
             using (var rs = SboRecordsetHelper.RunQuery(s_log, sql, Connection))
             {
                 while (!rs.EoF)
@@ -372,7 +373,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 s_log.Debug("Getting all open production order lines");
                 // The order of lines comes from the PBD-ORDB option and falls back to the due
                 // date.
-                var orderBy = TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PBD-ORDB", "DocDueDate"), BaseDocumentOrderBy.DueDate);
+                var orderBy = TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PBD-ORDB", "DocDueDate"), BaseDocumentOrderBy.DocDueDate);
                 // Need to filter here the productionorders because it is not filtered yet because of warehouses
                 var prodIds = new Collection<int>();
                 foreach (var prodOrder in productionOrders)
@@ -381,7 +382,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 }
                 // Beas production lines use their own query. Both queries are limited to the SBO
                 // warehouse.
-                var query = isBeas ? SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(prodIds, sboWarehouse, orderBy, Connection.DbTool) : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(prodIds, orderBy, sboWarehouse, Connection.DbTool);
+                var query = isBeas ? Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(prodIds, sboWarehouse, orderBy, Connection.DbTool) : Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(prodIds, orderBy, sboWarehouse, Connection.DbTool);
                 List<TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow> salesDocLines;
                 using (var productionOrderLines = cmdProv.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
                 {
@@ -443,7 +444,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 }
 
                 s_log.Debug("Getting all open production order lines");
-                var orderBy = TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PBD-ORDB", "DocDueDate"), BaseDocumentOrderBy.DueDate);
+                var orderBy = TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(TordeniaParameterValueProvider.GetParameterValue<string>(parameters, "PBD-ORDB", "DocDueDate"), BaseDocumentOrderBy.DocDueDate);
                 // Need to filter here the productionorders because it is not filtered yet because of warehouses
                 var prodIds = new Collection<int>();
                 foreach (var prodOrder in productionOrders)
@@ -452,7 +453,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 }
                 // For Beas the warehouse filter is passed as null, so lines from every warehouse
                 // are included. The manual query filters by the SBO warehouse.
-                string query = isBeas ? SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(prodIds, null, orderBy, Connection.DbTool) : SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(prodIds, orderBy, sboWarehouse, Connection.DbTool);
+                string query = isBeas ? Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(prodIds, null, orderBy, Connection.DbTool) : Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(prodIds, orderBy, sboWarehouse, Connection.DbTool);
                 using (var productionOrderLines = cmdProv.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
                 {
                     var stockTransferRequestProvider = new TordeniaStockTransferRequestProvider((TordeniaDbConnection)SboConnection);
@@ -532,20 +533,19 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 string queryShowInfoProposal = null;
                 switch (docTypeEnum)
                 {
-                    case SboObjectType.oOrders:
+                    case SboObjectType.SalesOrder:
                         queryShowInfoProposal = SboCommands.GetQueryGetSalesOrderDocLinesInfoForProposalInfo(docLines.Value, pickListProposals, true, Connection.DbTool);
                         break;
-                    case SboObjectType.oInvoices:
+                    case SboObjectType.SalesInvoice:
                         queryShowInfoProposal = SboCommands.GetQueryGetSalesInvoiceDocLinesInfoForProposalInfo(docLines.Value, pickListProposals, true, Connection.DbTool);
                         break;
-                    case SboObjectType.oProductionOrders:
+                    case SboObjectType.ProductionOrders:
                         queryShowInfoProposal = SboCommands.GetQueryGetProductionOrderDocLinesInfoForProposalInfo(docLines.Value, pickListProposals, true, Connection.DbTool);
                         break;
-                    case SboObjectType.oInventoryTransferRequest:
+                    case SboObjectType.StockTransferRequest:
                         queryShowInfoProposal = SboCommands.GetQueryGetWhsTransferRequestDocLinesInfoForProposalInfo(docLines.Value, pickListProposals, true, Connection.DbTool);
                         break;
                     // Types not listed leave the query null.
-                    case SboObjectType.oEmptyObject:
                     default:
                         break;
                 }

@@ -18,6 +18,7 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using FensanixErrors = Fensanix.Foundation.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {

@@ -21,6 +21,7 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 {
@@ -195,7 +196,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 				var stock = GetFreeStock(qualityStatusesThatCanBeShipped, tordeniaWarehouseCode, itemCode,
 					routeStop.CardCode, countryCodeToBeUsed, shelfLifeOverride,
 					docDueDate, batchNumber, luid, false, listOfShelfLifes, orderBy,
-					FreeStockSerialNumberOrderBy.None, ignoreDocEntry, ignoreDocLine, ignoreDocType,
+					FreeStockSerialNumberOrderBy.Default, ignoreDocEntry, ignoreDocLine, ignoreDocType,
 					listOfBatchAttributes, out dummy);
 
 				using (stock)
@@ -209,7 +210,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 							quantity += stock.Quantity;
 							if (quantity >= leftQuantityToReserve)
 							{
-								return TordeniaPickListProposalStockStatus.EnoughFreeStock;
+								return TordeniaPickListProposalStockStatus.All;
 							}
 
 							stock.MoveNext();
@@ -219,7 +220,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 						// kept instead of reporting too little stock.
 						if (quantity < leftQuantityToReserve && quantity > 0.0)
 						{
-							return TordeniaPickListProposalStockStatus.NotEnoughFreeStock;
+							return TordeniaPickListProposalStockStatus.None;
 						}
 					}
 				}
@@ -247,7 +248,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			// list, even an empty one, it goes down to logistic unit level.
 			var searchParameters = new GetFreeStockParams
 			{
-				GroupingLevel = locationTypes == null ? InventoryGroupingLevel.BatchNumberBestBeforeDate : InventoryGroupingLevel.LogisticUnitIdentificationKeyBatchNumberBestBeforeDate,
+				GroupingLevel = locationTypes == null ? InventoryGroupingLevel.BatchNumberBestBeforeDate : InventoryGroupingLevel.LUID,
 				ItemCode = itemCode,
 				CardCode = cardCode,
 				CountryCode = countryCode,
@@ -285,7 +286,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 				|| orderBy == FreeStockOrderBy.LuidPrioritizationOrderBySerialNumberExpDate)
 			{
 				searchParameters.LogisticUnitIdentificationKey = luid;
-				searchParameters.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentificationKeyBatchNumberBestBeforeDate;
+				searchParameters.GroupingLevel = InventoryGroupingLevel.LUID;
 			}
 
 			// Checked on the search parameters after the grouping is set, so serial number
@@ -304,7 +305,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			// read only when ordering by expiration date.
 			var parameters = parameterProvider.GetParameterValuesAsDictionary("PLPGEN", true, true, true, true);
 
-			if (searchParameters.OrderBy == FreeStockOrderBy.ExpirationDate)
+			if (searchParameters.OrderBy == FreeStockOrderBy.FEFO)
 				searchParameters.PrioritizeByPickLocations = Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.GetParameterValue<bool>(parameters, "PPGG-PBP", false);
 
 			var stock = inventoryProvider.GetFreeStock<TordeniaGetFreeStockBatchNumberBestBeforeDateView>(searchParameters);
@@ -316,7 +317,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			//the BatchNumbers proportional to their quantities
 
 			if (searchParameters.GroupingLevel == InventoryGroupingLevel.BatchNumberBestBeforeDate
-					&& searchParameters.PrioritizeByPickLocations &&  searchParameters.OrderBy == FreeStockOrderBy.ExpirationDate)
+					&& searchParameters.PrioritizeByPickLocations &&  searchParameters.OrderBy == FreeStockOrderBy.FEFO)
             {
 			    is_GroupingLevelBatchNumberBestBeforeDate_PrioritizedByPickLocations_OrderedByFEFOPickLocation = true;
 
@@ -428,7 +429,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 				|| orderBy == FreeStockOrderBy.LuidPrioritizationOrderBySerialNumberExpDate)
 			{
 				searchParameters.LogisticUnitIdentificationKey = luid;
-				searchParameters.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentificationKeyBatchNumberBestBeforeDate;
+				searchParameters.GroupingLevel = InventoryGroupingLevel.LUID;
 			}
 
 			if (searchParameters.SerialNumberOrderBy == FreeStockSerialNumberOrderBy.LuidPrioritizationOrderBySerialNumber)
@@ -463,7 +464,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			{
 				while (!rs.EoF)
 				{
-					var docRef = new DocumentRef(SboObjectType.amORDR, rs.DocEntry);
+					var docRef = new DocumentRef(SboObjectType.SalesOrder, rs.DocEntry);
 					// A document has several lines in the query result, so duplicates are skipped.
 					if (!documentRefs.Contains(docRef))
 						documentRefs.Add(docRef);
@@ -479,7 +480,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			{
 				while (!rs.EoF)
 				{
-					var docRef = new DocumentRef(SboObjectType.amOINV, rs.DocEntry);
+					var docRef = new DocumentRef(SboObjectType.SalesInvoice, rs.DocEntry);
 					if (!documentRefs.Contains(docRef))
 						documentRefs.Add(docRef);
 					rs.MoveNext();
@@ -499,7 +500,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			if (s_setOfDisallowedLocations == null)
 			{
 				s_setOfDisallowedLocations = new HashSet<string>();
-				string cmd = SboCommands.GetQueryGetDisallowedLocationsForOrderByLevelLUID();
+				string cmd = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetDisallowedLocationsForOrderByLevelLUID();
 				using (var rs = SboRecordsetHelper.RunQuery(s_log, cmd, Connection))
 				{
 					while (!rs.EoF)

@@ -152,7 +152,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
                                 {
                                     this.Connection.EnlistTransaction(Transaction.Current);
 
-                                    waveKey = new TordeniaWaveProvider(this.Connection).AddPickListsToWave(plForWaveCreation, originalWaveKey: null, shouldCheckForBlockedPicklists: true);
+                                    waveKey = new TordeniaWaveProvider(this.Connection).AddPickListsToWave(plForWaveCreation, waveKey: null, throwOnOldWaveLocked: true);
 
                                     transactionScope.Complete();
                                 }
@@ -299,13 +299,14 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
         {
             var bos = new List<TordeniaPickList>();
 
-            _ = pickListProvider.GetBOsByWhereClause(
+            pickListProvider.GetBOsByWhereClause(
                 s_log,
                 filter,
                 "DocEntry",
                 0,
                 false,
-                bos);
+                bos,
+                true);
             return bos;
         }
 
@@ -802,7 +803,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
                     }
 
                     proposal.Lines.Remove(oldTordeniaPickListProposalLine);
-                    proposalProvider.UpdateBO(proposal, shouldSave: false);
+                    proposalProvider.UpdateBO(proposal, false, false);
 
                     // The proposal is reloaded after the update so that later passes look up lines
                     // against the stored state.
@@ -1021,7 +1022,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
 
                 var proposalProvider = new TordeniaPickListProposalProviderPL(Connection);
 
-                var dockProvider = new Data.Providers.TordeniaOseDockProvider(this.Connection);
+                var dockProvider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseDockProvider(this.Connection);
 
                 // If the view returns no rows, whsCode stays null when the dock is looked up.
                 var dockDocEntry = dockProvider.GetFirstLoadingDockOfWarehouse(whsCode);

@@ -22,6 +22,7 @@ using Fensanix.Sbo.Logex.Data.SearchObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
 {
@@ -446,7 +447,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                             {
                                 // Non-inventory items need no stock, so the line is marked NoNeed
                                 // and is not searched.
-                                line.PickListLineStatus = TordeniaPickListStatus.NoNeed;
+                                line.PickListLineStatus = TordeniaPickListStatus.Closed;
                             }
                         }
                     }
@@ -637,7 +638,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                                             // pallet is taken whole. For partial picks, null is
                                             // passed and the provider decides the second-unit
                                             // value.
-                                            var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null);
+                                            var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null, null);
 
                                             if (addedLine != null)
                                             {
@@ -677,7 +678,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                                         // resort.
                                         if ((freeStock.IsPickLocation && !freeStock.IsFullPallet) || isFullLUPickLocationKick)
                                         {
-                                            TordeniaPickListLine addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null);
+                                            TordeniaPickListLine addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null, null);
 
                                             if (addedLine != null)
                                             {
@@ -702,7 +703,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                                             // is taken from this location.
                                             if (quantityBulkPickToBePicked > 0 && quantityBulkPickToBePickedInventory > 0)
                                             {
-                                                TordeniaPickListLine addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityBulkPickToBePicked, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null);
+                                                TordeniaPickListLine addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityBulkPickToBePicked, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null, null);
 
                                                 if (addedLine != null)
                                                 {
@@ -733,7 +734,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                                         // With any other custom order, the stock is used in the
                                         // order returned by the query, taking as much from each
                                         // record as still needed.
-                                        var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null);
+                                        var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, freeStock.LogUnitIdentKey, freeStock.StorageLocation, quantityStillToPickingRound, freeStock.Sequence, line.Uom, line.QuantityPerUom, itemInfo, freeStock.IsFullPallet && (freeStock.Quantity <= quantityStillToPickInventory) ? freeStock.QuantityUom2 : null, null);
 
                                         if (addedLine != null)
                                         {
@@ -769,7 +770,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                                 double valueToAdd = Math.Min(quantityStillToPick, FormattingHelper.RoundSAPDecimal(newPickListLine.Quantity / line.QuantityPerUom, uomDecimals));
                                 double valueToAddInventory = Math.Min(quantityStillToPickInventory, itemProv.RoundQuantity(itemInfo.ItemCode, newPickListLine.Quantity));
 
-                                var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, newPickListLine.LogisticUnitIdentKey, newPickListLine.StorageLocationCode, valueToAdd, newPickListLine.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null);
+                                var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, newPickListLine.LogisticUnitIdentKey, newPickListLine.StorageLocationCode, valueToAdd, newPickListLine.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null, null);
 
                                 if (addedLine != null)
                                 {
@@ -797,7 +798,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                             double valueToAdd = Math.Min(quantityStillToPick, FormattingHelper.RoundSAPDecimal(newPickListLine.Quantity / line.QuantityPerUom, uomDecimals));
                             double valueToAddInventory = Math.Min(quantityStillToPickInventory, itemProv.RoundQuantity(itemInfo.ItemCode, newPickListLine.Quantity));
 
-                            var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, newPickListLine.LogisticUnitIdentKey, newPickListLine.StorageLocationCode, valueToAdd, newPickListLine.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null);
+                            var addedLine = plProv.AddPickListLineReadyBasedOnExisting(pickList, line, newPickListLine.LogisticUnitIdentKey, newPickListLine.StorageLocationCode, valueToAdd, newPickListLine.Sequence, line.Uom, line.QuantityPerUom, itemInfo, null, null);
 
                             if (addedLine != null)
                             {
@@ -830,7 +831,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                             {
                                 // The open line carries the remaining line-unit and second-unit
                                 // quantities, not the inventory quantity.
-                                pickList.Lines.Add(plProv.AddPickListLineNotReadyBasedOnExisting(pickList, line, quantityStillToPick, line.Uom, line.QuantityPerUom, itemInfo, quantityStillToPickUom2));
+                                pickList.Lines.Add(plProv.AddPickListLineNotReadyBasedOnExisting(pickList, line, quantityStillToPick, line.Uom, line.QuantityPerUom, itemInfo, quantityStillToPickUom2, false));
                             }
                         }
                         else if (line.BaseEntry != null)
@@ -919,7 +920,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
         {
             var getFreeStockParams = new GetFreeStockParams();
             getFreeStockParams.ItemCode = pickListLine.ItemCode;
-            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentKey;
+            getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
             getFreeStockParams.QualityStatusCodes.Add(pickListLine.QualityStatusCode);
             getFreeStockParams.ItemTransactionalInfoKey = pickListLine.ItemTransactionalInfoKey;
             getFreeStockParams.LogisticUnitIdentificationKey = pickListLine.LogisticUnitIdentKey;
@@ -946,16 +947,16 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                 // used first.
                 if (parameters.MustFirstPickFullLUFromBulk)
                 {
-                    getFreeStockParams.OrderBy = FreeStockOrderBy.PickLocationFirstFullLogUnitFirst;
+                    getFreeStockParams.OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID;
                 }
                 else
                 {
-                    getFreeStockParams.OrderBy = FreeStockOrderBy.Default;
+                    getFreeStockParams.OrderBy = FreeStockOrderBy.FEFO_PickLocation;
                 }
             }
             else if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*" || string.IsNullOrEmpty(parameters.CustomStockOrderBy))
             {
-                getFreeStockParams.OrderBy = FreeStockOrderBy.BiggestPalletFirst;
+                getFreeStockParams.OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID;
             }
             else
             {

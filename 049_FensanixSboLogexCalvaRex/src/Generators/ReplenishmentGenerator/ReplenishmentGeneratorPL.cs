@@ -231,7 +231,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 									moveOrder.ToTordeniaWhsCode = mainTordeniaWhsCode;
 									moveOrder.DueDate = System.DateTime.Now;
 									moveOrder.FromTordeniaWhsCode = mainTordeniaWhsCode;
-									moveOrder.MoveOrderType = TordeniaMoveOrderType.ForCompleteLogisticUnitOrByPartOfStockStrictMode;
+									moveOrder.MoveOrderType = TordeniaMoveOrderType.Replenish;
 
 									String destinationStorLoc = replenish.Location;
 	
@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 								moveOrder.ToTordeniaWhsCode = destinationTordeniaWhsCode;
 								moveOrder.DueDate = System.DateTime.Now;
 								moveOrder.FromTordeniaWhsCode = sourceTordeniaWhsCode;
-								moveOrder.MoveOrderType = TordeniaMoveOrderType.ConsignmentReplenishment;
+								moveOrder.MoveOrderType = TordeniaMoveOrderType.Replenish;
 
 								GetFreeStockParams sparam = GetFreeStockByStorLocParams(qsProvider, itemCode, sourceTordeniaWhsCode);
 
@@ -635,7 +635,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 								moveOrder.ToTordeniaWhsCode = destinationTordeniaWhsCode;
 								moveOrder.DueDate = System.DateTime.Now;
 								moveOrder.FromTordeniaWhsCode = mainTordeniaWhsCode;
-								moveOrder.MoveOrderType = TordeniaMoveOrderType.ConsignmentReplenishment;
+								moveOrder.MoveOrderType = TordeniaMoveOrderType.Replenish;
 
 								GetFreeStockParams sparam = GetFreeStockByStorLocParams(qsProvider, itemCode, mainTordeniaWhsCode);
 	
@@ -693,11 +693,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			// first.
 			GetFreeStockParams retVal = new GetFreeStockParams
 							{
-								GroupingLevel = InventoryGroupingLevel.TordeniaInvGroupLocation,
+								GroupingLevel = InventoryGroupingLevel.Detail,
 								QualityStatusCodes = qsProv.GetQualityStatusesCanBeShippedAsCollection(),
 								ItemCode = itemCode,
 								TordeniaWarehouseCode = tordeniaMainWhs,
-								OrderBy = FreeStockOrderBy.ExpiredFirstThenExpirationDate,
+								OrderBy = FreeStockOrderBy.FEFO,
 								AddShelfLifeToDateToGetExpiredStock = true,
 								DateToGetExpiredStock = DateTime.Now,
 								ExcludeDisallowedLocations = true
@@ -729,7 +729,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			result.QuantityPerUom = 1;
 			result.SourceLogisticUnitIdentKey = freeStock.LogUnitIdentKey;
 			result.SourceStorageLocationCode = freeStock.StorageLocation;
-			result.StockLevel = TordeniaMoveOrderStockLevel.Quality;
+			result.StockLevel = TordeniaMoveOrderStockLevel.Detail;
 			result.Uom = itemInfo.InventoryUom;
 			result.ItemTransactionalInfoKey = freeStock.ItemTransactionalInfoKey;
 			result.DestinationStorageLocationCode = destinationDock;
@@ -757,7 +757,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			result.QuantityPerUom = 1;
 			result.SourceLogisticUnitIdentKey = freeStock.LogUnitIdentKey;
 			result.SourceStorageLocationCode = freeStock.StorageLocation;
-			result.StockLevel = TordeniaMoveOrderStockLevel.Quality;
+			result.StockLevel = TordeniaMoveOrderStockLevel.Detail;
 			result.Uom = itemInfo.InventoryUom;
 			result.ItemTransactionalInfoKey = freeStock.ItemTransactionalInfoKey;
 			result.DestinationStorageLocationCode = destinationDock;
@@ -786,7 +786,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			result.QuantityPerUom = 1;
 			result.SourceLogisticUnitIdentKey = freeStock.LogUnitIdentKey;
 			result.SourceStorageLocationCode = freeStock.StorageLocation;
-			result.StockLevel = TordeniaMoveOrderStockLevel.Quality;
+			result.StockLevel = TordeniaMoveOrderStockLevel.Detail;
 			result.Uom = itemInfo.InventoryUom;
 			result.ItemTransactionalInfoKey = freeStock.ItemTransactionalInfoKey;
 			result.DestinationStorageLocationCode = destinationDock;

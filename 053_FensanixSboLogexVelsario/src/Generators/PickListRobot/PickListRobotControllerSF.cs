@@ -15,6 +15,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListRobot;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using BoObjectTypes = SAPbobsCOM.BoObjectTypes;
 
 namespace Fensanix.Sbo.Logex.Velsario.Generators.PickListRobot
 {

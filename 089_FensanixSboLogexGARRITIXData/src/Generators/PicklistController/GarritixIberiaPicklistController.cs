@@ -68,6 +68,11 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Generators.PicklistController
             public enum ExtensionParameterType { Default = 0, AdHoc = 1, ZonePicking = 2, Packing = 10 };
         }
 
+        /// <summary>
+        /// Values of the wave order-by parameter (PC-WOB), stored by their names.
+        /// </summary>
+        public enum WaveOrderByOptions { PriorityDueDateWaveKey, DueDatePriorityWaveKey };
+
         private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         private Dictionary<string, int> m_itemGroupCodesForGetNextItems;

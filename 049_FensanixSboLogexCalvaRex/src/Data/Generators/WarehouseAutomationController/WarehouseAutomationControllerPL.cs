@@ -100,7 +100,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
 
                 // On reprocessing, the file is looked up where the previous run left it: the
                 // archive folder after a success, otherwise the error folder.
-                filesToImport.Add(Path.Combine(intfMonForReprocessing.InterfaceStatus == TordeniaInterfaceMonitorStatus.Success ? archivePath : errorPath, intfMonForReprocessing.FileName));
+                filesToImport.Add(Path.Combine(intfMonForReprocessing.InterfaceStatus == TordeniaInterfaceMonitorStatus.Processed ? archivePath : errorPath, intfMonForReprocessing.FileName));
             }
 
             //get wa location code
@@ -151,7 +151,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                         intfMon = intfMonProv.GetNewBO();
 
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Incoming;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                         intfMon.InterfaceTypeCode = "WA";
                         intfMon.FileName = fileName;
 
@@ -201,11 +201,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
 
                     // Success is set only after the scope is disposed, so the status is never
                     // recorded for work that was rolled back.
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Success;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 
                     TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.FileMove;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                     //successfull
                     pathToBeMoved = Path.Combine(archivePath, fileName);
@@ -327,7 +327,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                 string uom = plLine.Uom;
 
                 GetFreeStockParams activPickingParameters = new GetFreeStockParams();
-                activPickingParameters.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentKey;
+                activPickingParameters.GroupingLevel = InventoryGroupingLevel.LUID;
                 activPickingParameters.ItemCode = itemCode;
                 activPickingParameters.QualityStatusCodes = new List<string>() { qualityStatusCode };
                 activPickingParameters.StorageLocationCode = waLocationCode;
@@ -461,7 +461,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
             List<int> remainingPLLines = new List<int>();
             foreach (TordeniaPickListLine line in pl.Lines)
             {
-                if (line.PickListLineStatus == TordeniaPickListStatus.Closed || line.PickListLineStatus == TordeniaPickListStatus.Released)
+                if (line.PickListLineStatus == TordeniaPickListStatus.Closed || line.PickListLineStatus == TordeniaPickListStatus.Ready)
                 {
                     remainingPLLines.Add(line.LineNum.Value);
                 }
@@ -501,7 +501,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                 GetFreeStockParams getFreeStockParams = new GetFreeStockParams();
                 getFreeStockParams.ItemCode = components[0];
                 getFreeStockParams.StorageLocationCode = waInputLocationCode;
-                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentKey;
+                getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
 
 
 
@@ -666,7 +666,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
 
                 InventoryReportParams inventoryReportParameters = new InventoryReportParams();
                 inventoryReportParameters.StorageLocationFrom = waLocationCode;
-                inventoryReportParameters.GroupBy = InventoryReportGroupByParameter.ItemCode;
+                inventoryReportParameters.GroupBy = InventoryReportGroupByParameter.Item;
                 using (TordeniaInventoryReportView freeStock = invProv.GetInventoryReport(inventoryReportParameters))
                 {
                     while (!freeStock.EoF)
@@ -742,8 +742,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                         {
                             ItemCode = inventoryItemInfo.ItemCode,
                             StorageLocationCode = waLocationCode,
-                            GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentKey,
-                            OrderBy = FreeStockOrderBy.Quantity
+                            GroupingLevel = InventoryGroupingLevel.LUID,
+                            OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID
                         };
 
                         using (TordeniaGetFreeStockDetailView freeStockView = invProv.GetFreeStock<TordeniaGetFreeStockDetailView>(searchFreeStockParams))
@@ -809,8 +809,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                         {
                             ItemCode = inventoryItemInfo.ItemCode,
                             StorageLocationCode = waInfo.StorageLocationCodeLostAndFound,
-                            GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentKey,
-                            OrderBy = FreeStockOrderBy.Quantity
+                            GroupingLevel = InventoryGroupingLevel.LUID,
+                            OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID
                         };
 
                         using (TordeniaGetFreeStockDetailView freeStockView = invProv.GetFreeStock<TordeniaGetFreeStockDetailView>(searchFreeStockParams))

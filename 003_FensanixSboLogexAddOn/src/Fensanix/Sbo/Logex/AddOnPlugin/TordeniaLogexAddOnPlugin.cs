@@ -1113,7 +1113,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 
 			this.AddOn.RegisterMenuItemEventAction("TORDENIA_0041", "TORDENIA_CONT", delegate
 				{
-					TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(null, null, TordeniaContainerType.Receipt); //TORDENIA_0041
+					TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(null, null, TordeniaContainerType.Purchase); //TORDENIA_0041
 				},
 				"AddOnUser");
 

@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                         tordeniaPurchaseOrderForm.CardCode = m_txtSupplier.Value;
                         // Row tells the popup which matrix line to update.
                         tordeniaPurchaseOrderForm.Row = e.Row;
-                        Parent.AddSboForm(tordeniaPurchaseOrderForm);
+                        Parent.AddSboForm(tordeniaPurchaseOrderForm, true);
                         
                     }
                 }
@@ -162,7 +162,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                 tordeniaPurchaseOrderForm.ItemCode = itemCodeColumn.Value;
                 tordeniaPurchaseOrderForm.CardCode = m_txtSupplier.Value;
                 tordeniaPurchaseOrderForm.Row = activeRow;
-                Parent.AddSboForm(tordeniaPurchaseOrderForm);  
+                Parent.AddSboForm(tordeniaPurchaseOrderForm, true);  
             }  
         }       
     }

@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             m_supplierPricesMatrix = this.Controls.Get<SboMatrix>(Definitions.PRICES_MATRIX_ID);
             m_supplierPricesMatrix.LinkPressed += m_itemsMatrix_LinkPressed;
             m_supplierPricesMatrix.LocalizationKey = "Garratec.AddOn.TordeniaPurchaseOrderPopupForm.SELNERIO.SupplierMatrix";
-            m_supplierPricesMatrix.SelectionMode = SboMatrixSelectionMode.RowSelection;
+            m_supplierPricesMatrix.SelectionMode = SboMatrixSelectionMode.Single;
             m_supplierPricesMatrix.AffectsFormMode = true;
 
             m_supplierPricesMatrix.DoubleClick += m_supplierPricesMatrix_DoubleClick;

@@ -229,6 +229,31 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             AddStaticTextAndEditField(out staticText, out editField, uniqueIDStaticText, uniqueIDEditField, tableName, columnName, top, defaultCaption, localizationKey, paneLevel, 0);
         }
 
+        private void AddStaticTextAndEditField<T>(out SboStaticText staticText, out T editField, string uniqueIDStaticText, string uniqueIDEditField,
+            string tableName,
+            string columnName, int top, string defaultCaption, string localizationKey, int paneLevel, int extraLeft) where T : SboControl, new()
+        {
+            // Same layout as the XML variant below: label at LEFT_STATIC_TEXT, edit field at LEFT_EDIT_FIELD, both moved by extraLeft.
+            AddStaticTextAndEditField(out staticText, out editField, uniqueIDStaticText, uniqueIDEditField, tableName, columnName,
+                Definitions.LEFT_STATIC_TEXT + extraLeft, top, Definitions.LEFT_EDIT_FIELD + extraLeft, Definitions.WIDTH_EDIT_FIELD, defaultCaption, localizationKey, paneLevel);
+        }
+
+        private void AddEditField<T>(out T editField, string uidEditField, string tableName, string columnAlias, int left, int top, int widthEdit, int paneLevel) where T : SboControl, new()
+        {
+            // The control counterpart of the XML AddEditField below: width 150 plus widthEdit, and an empty table name leaves the form mode unaffected.
+            editField = Controls.Add<T>(uidEditField);
+            editField.Left = left;
+            editField.Top = top;
+            editField.Width = Definitions.WIDTH_EDIT_FIELD + widthEdit;
+            editField.Height = Definitions.HEIGHT_EDIT_FIELD;
+            editField.AffectsFormMode = !string.IsNullOrEmpty(tableName);
+            editField.PaneLevel = paneLevel;
+            (editField as SboEditTextBase)?.BindToDataSource(tableName, columnAlias);
+            (editField as SboOptionButton)?.BindToDataSource(tableName, columnAlias);
+            (editField as SboCheckBox)?.BindToDataSource(tableName, columnAlias);
+            (editField as SboComboBox)?.BindToDataSource(tableName, columnAlias);
+        }
+
         private SboXmlFormItem AddStaticTextAndEditField(SboXmlFormItemAction formItemAction, SboControlType controlType, string uidStaticText, string uidEditField, string tableName,
             string columnAlias, int left, int top, string defaultCaption, string localizationKey, int paneLevel)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Text;
@@ -307,6 +308,40 @@ namespace Fensanix.Sbo.Logex.Galdebex
             // The barcode is matched exactly as text, so leading zeros and case must equal the
             // stored value.
             sb.AppendFormat(" = {0}", SqlCommandHelper.FormatAndEscapeColumnValue(codeBar, cultureInfo));
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Returns the open pick list lines (LineStatus "O") of the given DocEntry/LineNum pairs,
+        /// with the due date and destination of their header and the batch of their transactional
+        /// info.
+        /// </summary>
+        public static string GetAllInfoDocumentsLines(List<KeyValuePair<string, string>> docEntriesLines, CultureInfo cultureInfo, DbTool dbTool)
+        {
+            var sb = dbTool.GetQueryBuilder(false);
+            sb.Append("SELECT ");
+            string[] lineColumns = { "DocEntry", "LineNum", "Quantity", "Uom", "QualityStatusCode", "ItemCode", "OpenQty", "QtyPicked", "QuantityPerUom", "LogUnitIdentKey", "ItemTransactionalInfoKey" };
+            foreach (string column in lineColumns)
+            {
+                sb.AppendFormat("{0}, ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", column));
+            }
+            sb.AppendFormat("{0}, {1}, ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "DueDate"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "DestStorLocCode"));
+            sb.AppendFormat("{0}, {1}, {2}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "BestBeforeDate"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "BatchNumber"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalBatchNumber"));
+            sb.AppendFormat("\r\n FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_PLLI"));
+            sb.AppendFormat("\r\n LEFT JOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_PLHE"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "DocEntry"));
+            sb.AppendFormat("\r\n LEFT JOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_ITRI"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalKey"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "ItemTransactionalInfoKey"));
+            sb.AppendFormat("\r\n WHERE {0} = {1} AND (", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "LineStatus"), SqlCommandHelper.FormatAndEscapeColumnValue("O", cultureInfo));
+            string separator = string.Empty;
+            foreach (var line in docEntriesLines)
+            {
+                // The pairs come from an import file: they are read as numbers, so no file text
+                // reaches the query.
+                sb.AppendFormat("{0}({1} = {2} AND {3} = {4})", separator,
+                    SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(int.Parse(line.Key, CultureInfo.InvariantCulture), cultureInfo),
+                    SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(int.Parse(line.Value, CultureInfo.InvariantCulture), cultureInfo));
+                separator = " OR ";
+            }
+            sb.Append(docEntriesLines.Count == 0 ? "1 = 0)" : ")");
             return sb.ToString();
         }
     }

@@ -203,7 +203,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex
             // This takes the ship-to address's GLN and falls back to the bill-to one. It falls
             // back when the ship-to join finds no row or its GLN is NULL. Example: ship-to NULL
             // and bill-to 8712345000001 gives 8712345000001. If both are NULL, the result is NULL.
-            queryBuilder.AppendFormat(", COALESCE({0},{1}) as {2} ", crd1ShipToTable.EscapeTableColumnName("GlblLocNum"), crd1BillToTable.EscapeTableColumnName("GlblLocNum"), SqlCommandHelper.EscapeColumnName("GlblLocNum"));
+            queryBuilder.AppendFormat(", COALESCE({0},{1}) as {2} ", SqlCommandHelper.EscapeTableColumnName(crd1ShipToTable, "GlblLocNum"), SqlCommandHelper.EscapeTableColumnName(crd1BillToTable, "GlblLocNum"), SqlCommandHelper.EscapeColumnName("GlblLocNum"));
             queryBuilder.Append(", ");
 
             queryBuilder.AddTableColumnNameWithAs(crd1ShipToTable, "LicTradNum", columnNameShipToLicTradNum);

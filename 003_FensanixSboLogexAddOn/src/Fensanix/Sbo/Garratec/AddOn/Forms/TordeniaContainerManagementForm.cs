@@ -50,7 +50,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         if (rs.EoF)
                         {
-                            this.Parent.SetStatusBarMessageLocalized("Garratec.AddOn.Errors.TordeniaContainerManagementForm.NoLinesAdded", SboStatusBarMessageTime.Normal, SboStatusBarMessageType.Error);
+                            this.Parent.SetStatusBarMessageLocalized("Garratec.AddOn.Errors.TordeniaContainerManagementForm.NoLinesAdded", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
                         }
 
                         while (!rs.EoF)
@@ -92,7 +92,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 // add lines from SBO trasfers (not importLines)
                                 if (containerLinesToImport == null)
                                 {
-                                    this.Parent.SetStatusBarMessageLocalized("Garratec.AddOn.Errors.TordeniaContainerManagementForm.DocumentAlreadyAdded", SboStatusBarMessageTime.Normal, SboStatusBarMessageType.Error);
+                                    this.Parent.SetStatusBarMessageLocalized("Garratec.AddOn.Errors.TordeniaContainerManagementForm.DocumentAlreadyAdded", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
                                 }
                             }
                             else
@@ -144,7 +144,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             foreach (var containerLine in containerLinesToImport)
                             {
                                 this.Parent.SetStatusBarMessage($"DocNum: '{containerLine.DocNum}' LineNum: '{containerLine.LineNum}' - already exists in another open Container OR the referred document line is already closed OR it doesn't exist.",
-                                    SboStatusBarMessageTime.Normal,
+                                    SboStatusBarMessageTime.Medium,
                                     SboStatusBarMessageType.Error);
                             }
                         }
@@ -156,11 +156,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             using (new Freezer(this))
             {
-                // Ok mode is kept as it is. Any other mode becomes DataChanged, so the new rows
+                // Ok mode is kept as it is. Any other mode becomes Update, so the new rows
                 // count as unsaved.
                 if (FormMode != SboFormMode.OK)
                 {
-                    FormMode = SboFormMode.DataChanged;
+                    FormMode = SboFormMode.Update;
                 }
 
                 RefreshFormData();
@@ -421,7 +421,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (ex is ThreadAbortException == false)
                 {
                     s_log.Error(ex.Message, ex);
-                    this.Parent.SetStatusBarMessage(ExceptionHelper.Format(ex, CultureInfo.InvariantCulture), SboStatusBarMessageTime.Normal, SboStatusBarMessageType.Error);
+                    this.Parent.SetStatusBarMessage(ExceptionHelper.Format(ex, CultureInfo.InvariantCulture), SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
                 }
                 else
                 {
@@ -442,24 +442,24 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             foreach (var line in containerLinesToImport)
             {
                 // Purchase and sales order DocNums are gathered together, but they are turned into
-                // entries by container type: Export uses purchase orders and Import uses sales
+                // entries by container type: Purchase uses purchase orders and Sales uses sales
                 // orders. File lines of the other order type will not resolve.
                 if (line.ObjectType == (int)SboLinkDocumentType.PurchaseOrder || line.ObjectType == (int)SboLinkDocumentType.SalesOrder)
                 {
                     purchaseOrderSalesOrderDocNums.Add(line.DocNum);
                 }
 
-                else if (line.ObjectType == (int)SboLinkDocumentType.ReserveInvoice)
+                else if (line.ObjectType == (int)SboLinkDocumentType.SalesInvoice)
                 {
                     reserveInvoiceDocNums.Add(line.DocNum);
                 }
             }
 
-            if (CurrentContainer.ContainerType == TordeniaContainerType.Export)
+            if (CurrentContainer.ContainerType == TordeniaContainerType.Purchase)
             {
                 purchaseOrderSalesOrderDocEntries = GetDocEntriesBasedOnDocNums(purchaseOrderSalesOrderDocNums, SboLinkDocumentType.PurchaseOrder);
             }
-            else if (CurrentContainer.ContainerType == TordeniaContainerType.Import)
+            else if (CurrentContainer.ContainerType == TordeniaContainerType.Sales)
             {
                 purchaseOrderSalesOrderDocEntries = GetDocEntriesBasedOnDocNums(purchaseOrderSalesOrderDocNums, SboLinkDocumentType.SalesOrder);
             }
@@ -472,7 +472,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
             if (reserveInvoiceDocNums.Count > 0)
             {
-                reserveInvoiceDocEntries = GetDocEntriesBasedOnDocNums(reserveInvoiceDocNums, SboLinkDocumentType.ReserveInvoice);
+                reserveInvoiceDocEntries = GetDocEntriesBasedOnDocNums(reserveInvoiceDocNums, SboLinkDocumentType.SalesInvoice);
             }
         }
 

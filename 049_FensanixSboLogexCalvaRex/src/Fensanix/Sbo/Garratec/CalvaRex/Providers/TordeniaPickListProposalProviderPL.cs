@@ -32,6 +32,8 @@ using PickListProposalHelperPL = Fensanix.Sbo.Logex.CalvaRex.Generators.PickList
 using TordeniaPickListProposalPL = Fensanix.Sbo.Logex.CalvaRex.BusinessObjects.TordeniaPickListProposalPL;
 using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 using Fensanix.Foundation.Data.Sbo.Utilities;
+using Validate = Fensanix.Foundation.Validate;
+using Utilities = Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 {
@@ -57,8 +59,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
         protected override TordeniaPickListProposalLinePL GetNewLine(TordeniaPickListProposalPL bo, bool autoLineNum)
         {
             TordeniaPickListProposalLinePL line = base.GetNewLine(bo, autoLineNum);
-            line.FullStockStatus = TordeniaPickListProposalStockStatus.RED;
-            line.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.RED;
+            line.FullStockStatus = TordeniaPickListProposalStockStatus.None;
+            line.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.None;
             return line;
         }
 
@@ -68,11 +70,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
             // A null BaseType is allowed. Otherwise only the listed sales types and goods receipt
             // are accepted.
-            if (line.BaseType != null && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, line.BaseType) &&
+            if (line.BaseType != null && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) &&
+                !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
                 !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, line.BaseType) &&
-		        !Utilities.SboHelper.IsSameObjectType(SboObjectType.OIGN, line.BaseType))
+                !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
+		        !Utilities.SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, line.BaseType))
             {
                 errors.Add(FensanixErrors.NotSupportedBaseTypeForPickListProposalLine(s_log, line.DocEntry, line.LineNum, line.BaseType));
             }
@@ -99,7 +101,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             else
             {
                 // A sales proposal is checked for an active partner even when CardCode is empty.
-                if (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_S)) // only needed when the customer is filled in, or when its a sales picklist proposal
+                if (!String.IsNullOrEmpty(bo.CardCode) || (bo.PickObjType == TordeniaPickObjectType.Sales)) // only needed when the customer is filled in, or when its a sales picklist proposal
                 {
                     var partnerProvider = new TordeniaBusinessPartnerProvider();
                     if (!partnerProvider.IsBusinessPartnerCurrentlyActive(bo.CardCode, this.Connection))
@@ -110,7 +112,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                 // Move and transfer proposals (types O and I) need both a target location and a
                 // target warehouse.
-                if (bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_O || bo.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_I)
+                if (bo.PickObjType == TordeniaPickObjectType.WhsTransferProd || bo.PickObjType == TordeniaPickObjectType.WhsTransfer)
                 {
                     if (String.IsNullOrEmpty(bo.MoveToLocationCode) || String.IsNullOrEmpty(bo.MoveToWarehouse))
                     {
@@ -153,10 +155,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             // line-locked.
             if (picklistProposal != null && picklistProposalLine?.BaseType != null)
             {
-                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, picklistProposalLine.BaseType) ||
+                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, picklistProposalLine.BaseType))
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProviderPL(this.Connection);
                     lineLockProvider.LockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine);
@@ -169,7 +171,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             // LineNum are available for the lock owner. Zero quantities and lines with locking
             // level NONE reserve nothing.
             if (picklistProposal != null && picklistProposalLine != null && picklistProposalLine.Quantity > 0
-                && picklistProposalLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.NONE)
+                && picklistProposalLine.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking)
             {
                 AddInventoryLocking(picklistProposal, picklistProposalLine, "RESERVED");
             }
@@ -312,7 +314,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                     tempLocking.LogisticUnitIdentKey = line.LogisticUnitIdentKey;
                     tempLocking.Quantity = line.QuantityForTempLock.Value;
                     tempLocking.QualityStatusCode = line.QualityStatusCode;
-                    tempLocking.InventoryLockingLevel = TordeniaInventoryLockingLevel.FIXED;
+                    tempLocking.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemDetail;
                     tempLocking.InventoryLockStatusCode = inventoryLockStatusCode;
                     tempLocking.QuantityUom2 = line.QuantityUom2;
                     tempLocking.Uom2 = line.Uom2;
@@ -329,13 +331,13 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
             if (picklistProposalLine?.BaseType != null)
             {
-                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, picklistProposalLine.BaseType) ||
+                if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, picklistProposalLine.BaseType))
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProviderPL(this.Connection);
-                    lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine);
+                    lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(picklistProposalLine, null);
                 }
             }
 
@@ -386,7 +388,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                 // Serial-number links need the DocEntry assigned by the add, so they are written
                 // after it inside the same transaction.
-                base.RunTransactionNotification(bo, SboTransactionType.Added);
+                base.RunTransactionNotification(bo, SboTransactionType.Add);
 
                 var serialNumberLinkProvider = new TordeniaSerialNumberLinkToDocumentProvider(this.Connection);
                 foreach (var line in bo.Lines)
@@ -420,7 +422,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 SetStockStatuses(bo);
                 base.UpdateBO(bo, onlyUpdateHeader, baseDocumentIsClosing);
-                base.RunTransactionNotification(bo, SboTransactionType.Updated);
+                base.RunTransactionNotification(bo, SboTransactionType.Update);
 
                 ts.Complete();
             }
@@ -434,7 +436,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                 // removed.
                 this.CleanupLockings(bo);
                 base.DeleteBO(bo);
-                base.RunTransactionNotification(bo, SboTransactionType.Deleted);
+                base.RunTransactionNotification(bo, SboTransactionType.Delete);
 
                 ts.Complete();
             }
@@ -465,7 +467,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
         private void CloseWhsTransferRequest(TordeniaPickListProposalPL document)
         {
-            if (document.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_I)
+            if (document.PickObjType == TordeniaPickObjectType.WhsTransfer)
             {
                 // Only the first line is inspected; a transfer proposal is taken to come from a
                 // single transfer request. The request is closed only on an SBO connection, and
@@ -496,14 +498,14 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
             // Unlike the other checks, this one runs even when BaseType is null; it depends on
             // IsSameObjectType returning false for null.
-            if (Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV, line.BaseType) ||
+            if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE, line.BaseType))
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType))
             {
                 TordeniaDocumentLineLockProviderPL lineLockProvider =
                     new TordeniaDocumentLineLockProviderPL(this.Connection);
-                lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line);
+                lineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line, null);
             }
 
             TordeniaInventoryLockingDetailProvider provider = new TordeniaInventoryLockingDetailProvider(this.Connection);
@@ -554,7 +556,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
         {
             TordeniaPickListProposalStockStatus stockStatus;
             var firstEntry = true;
-            stockStatus = TordeniaPickListProposalStockStatus.GREEN;
+            stockStatus = TordeniaPickListProposalStockStatus.All;
             foreach (var line in pickListProposal.Lines)
             {
                 var lineStockStatus = (TordeniaPickListProposalStockStatus)lineProperty.GetValue(line, null);
@@ -568,19 +570,19 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                 {
                     switch (lineStockStatus)
                     {
-                        case TordeniaPickListProposalStockStatus.RED:
-                            if (stockStatus == TordeniaPickListProposalStockStatus.GREEN)
+                        case TordeniaPickListProposalStockStatus.None:
+                            if (stockStatus == TordeniaPickListProposalStockStatus.All)
                             {
-                                stockStatus = TordeniaPickListProposalStockStatus.YELLOW;
+                                stockStatus = TordeniaPickListProposalStockStatus.Partially;
                             }
                             break;
-                        case TordeniaPickListProposalStockStatus.YELLOW:
-                            stockStatus = TordeniaPickListProposalStockStatus.YELLOW;
+                        case TordeniaPickListProposalStockStatus.Partially:
+                            stockStatus = TordeniaPickListProposalStockStatus.Partially;
                             break;
-                        case TordeniaPickListProposalStockStatus.GREEN:
-                            if (stockStatus != TordeniaPickListProposalStockStatus.GREEN)
+                        case TordeniaPickListProposalStockStatus.All:
+                            if (stockStatus != TordeniaPickListProposalStockStatus.All)
                             {
-                                stockStatus = TordeniaPickListProposalStockStatus.YELLOW;
+                                stockStatus = TordeniaPickListProposalStockStatus.Partially;
                             }
                             break;
                         default:
@@ -758,7 +760,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                 {
                     // Overrides are applied to a deep copy, so the parameter dictionary the
                     // provider returned is left unchanged.
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -804,7 +806,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -835,7 +837,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -866,7 +868,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)generatorParameters.DeepCopy();
+                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -1000,7 +1002,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                         //Unlock the line
 
-                        documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line);
+                        documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListProposalLine(line, null);
 
                         //Unlock all the Temporary locks of the line
                         var tempInventoryLocks = tempInventoryLockingProvider.GetTempInventoryLockingByLockedBy(pickListProposal.ObjType, pickListProposal.DocEntry.Value, line.LineNum);
@@ -1035,7 +1037,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                     var openQuantities = new TordeniaDictionary<String, Double>();
                     // Open quantities of the base lines are read only for sales proposals. The key
                     // has the form "objType|docEntry|lineNum".
-                    if (pickListProposal.PickObjType == TordeniaPickObjectType.TORDENIA_PICK_OBJECT_TYPE_S)
+                    if (pickListProposal.PickObjType == TordeniaPickObjectType.Sales)
                     {
                         string query = SboCommands.GetQueryGetOpenQuantityBySalesDocLines(linesToBeRemoved, this.Connection.DbTool);
                         using (var results = new TordeniaCommandProviderInternal(this.Connection).RunQuery(query))
@@ -1079,13 +1081,13 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                         double availableQuantity = 0;
 
-                        if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.NONE && lineInfo.IsInventoryItem)
+                        if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemNoLocking && lineInfo.IsInventoryItem)
                         {
                             GetFreeStockParams searchParam = new GetFreeStockParams
                             {
                                 ItemTransactionalInfoKey =
                                     line.ItemTransactionalInfoKey,
-                                GroupingLevel = InventoryGroupingLevel.TransactionalAttribute,
+                                GroupingLevel = InventoryGroupingLevel.BatchNumberBestBeforeDate,
                                 ItemCode = line.ItemCode,
                                 CardCode = pickListProposal.CardCode,
                                 DateToGetExpiredStock = pickListProposal.DueDate,
@@ -1102,7 +1104,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                             if (line.LogisticUnitIdentKey != null)
                             {
                                 searchParam.LogisticUnitIdentificationKey = line.LogisticUnitIdentKey;
-                                searchParam.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentification;
+                                searchParam.GroupingLevel = InventoryGroupingLevel.LUID;
                             }
 
                             using (var results = inventoryProvider.GetFreeStock<TordeniaGetFreeStockBatchNumberBestBeforeDateView>(searchParam))
@@ -1128,7 +1130,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                         // Lines without locking, and non-inventory items, skip the stock check by
                         // treating the requested quantity as available.
-                        if (line.InventoryLockingLevel == TordeniaInventoryLockingLevel.NONE ||
+                        if (line.InventoryLockingLevel == TordeniaInventoryLockingLevel.ItemNoLocking ||
                             !lineInfo.IsInventoryItem)
                         {
                             // lineInfoInPicklistProposalLineInfo is not null here, because only
@@ -1255,8 +1257,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                                     continue;
                                 }
 
-                                if (line.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.GREEN ||
-                                    line.FullStockStatus != TordeniaPickListProposalStockStatus.GREEN)
+                                if (line.NotExpiredStockStatus != TordeniaPickListProposalStockStatus.All ||
+                                    line.FullStockStatus != TordeniaPickListProposalStockStatus.All)
                                 {
                                     selectedLine = null;
                                     break;
@@ -1266,8 +1268,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
 
                             if (selectedLine != null)
                             {
-                                selectedLine.FullStockStatus = TordeniaPickListProposalStockStatus.YELLOW;
-                                selectedLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.YELLOW;
+                                selectedLine.FullStockStatus = TordeniaPickListProposalStockStatus.Partially;
+                                selectedLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.Partially;
                             }
                         }
                         else if (openQuantities[couple] == 0)
@@ -1279,8 +1281,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                                     continue;
                                 }
 
-                                line.FullStockStatus = TordeniaPickListProposalStockStatus.GREEN;
-                                line.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.GREEN;
+                                line.FullStockStatus = TordeniaPickListProposalStockStatus.All;
+                                line.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.All;
                             }
                         }
                     }
@@ -1387,9 +1389,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                                         // Lines without a sales-type base have no document line
                                         // lock to adjust.
                                         if (picklistProposalLine.BaseType == null ||
-                                            (!Utilities.SboHelper.IsSameObjectType(SboObjectType.OSO,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OINV,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.ARRESERVEINVOICE,
+                                            (!Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder,
+                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice,
+                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice,
                                             picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT,
                                             picklistProposalLine.BaseType)))
                                         {
@@ -1482,10 +1484,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 return TordeniaBaseDocumentOrderByConvertor.GetBaseDocumentOrderByParam(
                         TordeniaParameterValueProvider.GetParameterValue<string>(generatorParameters, "PBD-ORDB", "DocDueDate"),
-                        BaseDocumentOrderBy.DOCDATE);
+                        BaseDocumentOrderBy.DocDueDate);
             }
 
-            return BaseDocumentOrderBy.DOCDATE;
+            return BaseDocumentOrderBy.DocDueDate;
         }
 
         /// <summary>
@@ -1568,10 +1570,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             List<TordeniaPickListProposalPL> results = new List<TordeniaPickListProposalPL>();
             
             string whereClause = string.Format("{0} IN ({1})", 
-                SqlCommandHelper.EscapeTableColumnName(SboAttributeHelper.GetTable(typeof(TordeniaPickListProposalPL)), "DocEntry"),
+                SqlCommandHelper.EscapeTableColumnName(SboAttributeHelper.GetTableName(typeof(TordeniaPickListProposalPL)), "DocEntry"),
                 SqlCommandHelper.FormatAndEscapeColumnValue(proposalsDocEntry, this.Connection.DbCultureInfo));
 
-            base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, results);
+            base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, results, true);
 
             return results;
         }
@@ -1627,9 +1629,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 // Any option other than Main or WarehouseTransferRequests is treated as
                 // PicklistProposals.
-                if( options != PicklistProposalManagerOptions.Main && options != PicklistProposalManagerOptions.WarehouseTransferRequests )
+                if( options != PicklistProposalManagerOptions.Sales && options != PicklistProposalManagerOptions.Transfer )
                 {
-                    options = PicklistProposalManagerOptions.PicklistProposals;
+                    options = PicklistProposalManagerOptions.Production;
                 }
 
                 var orderByClause = controller.GetOrderBy(parameters, options);

@@ -259,7 +259,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.Extensions.Interfacing
         /// </summary>
         private int GetActualPickListLine(PickingItemInfo pickItem, TordeniaDbConnection dbConn)
         {
-            string query = SboCommands.GetActualPickListLineNum(pickItem.PickListDocEntry, pickItem.PickListLineID, dbConn.DbTool);
+            string query = Data.SboCommands.GetActualPickListLineNum(pickItem.PickListDocEntry, pickItem.PickListLineID, dbConn.DbTool);
             using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, query, dbConn))
             {
                 if (!recordset.EoF)

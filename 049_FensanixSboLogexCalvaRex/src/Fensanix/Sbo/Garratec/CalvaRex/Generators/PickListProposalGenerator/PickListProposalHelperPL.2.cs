@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             foreach (DocumentLineRef dlref in listOfDocLines)
             {
                 // The query is built with the database culture and tool of the connection.
-                string queryStatusFromDocument = SboCommands.GetQueryGetPickListProposalStatusFromDoc(dlref, Connection.DbCultureInfo, Connection.DbTool);
+                string queryStatusFromDocument = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetPickListProposalStatusFromDoc(dlref, Connection.DbCultureInfo, Connection.DbTool);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, queryStatusFromDocument, Connection))
                 {
                     if (!rs.EoF)
@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             TordeniaOseWarehouseProvider oseWhsProvider = new TordeniaOseWarehouseProvider(Connection);
 
             List<CheckProposalInfo> listOfProposalInfo = new List<CheckProposalInfo>();
-            string query = SboCommands.GetQueryGetProductionOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
+            string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetProductionOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
 
             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
             {
@@ -100,7 +100,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         proposalelem.WarehouseCode = rs.GetTypedValue<string>("Warehouse");
                         // The Tordenia warehouse code is derived from the SBO warehouse of the line,
                         // with the free-stock exclusion flag set.
-                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, isExcludedFromFreeStock: true);
+                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, true);
                         proposalelem.DocDueDate = rs.GetTypedValue<DateTime>("DueDate");
                         // The stored VisOrder is shifted up by one, so the first line shows as 1.
                         proposalelem.VisOrder = rs.GetTypedValue<int>("VisOrder") + 1;
@@ -133,7 +133,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             TordeniaOseWarehouseProvider oseWhsProvider = new TordeniaOseWarehouseProvider(Connection);
 
             List<CheckProposalInfo> listOfProposalInfo = new List<CheckProposalInfo>();
-            string query = SboCommands.GetQueryGetWhsTransferRequestDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
+            string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetWhsTransferRequestDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
 
             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
             {
@@ -158,7 +158,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         proposalelem.DocDueDate = rs.GetTypedValue<DateTime>("DocDueDate");
                         proposalelem.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
                         proposalelem.WarehouseCode = rs.GetTypedValue<string>("FromWhsCod");
-                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, isExcludedFromFreeStock: true);
+                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, true);
                         proposalelem.CardCode = rs.GetTypedValue<string>("CardCode");
                         proposalelem.VisOrder = rs.GetTypedValue<int>("VisOrder") + 1;
                         //Info of document
@@ -189,7 +189,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             TordeniaOseWarehouseProvider oseWhsProvider = new TordeniaOseWarehouseProvider(Connection);
 
             List<CheckProposalInfo> listOfProposalInfo = new List<CheckProposalInfo>();
-            string query = SboCommands.GetQueryGetSalesOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
+            string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSalesOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
 
             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
             {
@@ -210,7 +210,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         proposalelem.ItemCode = rs.GetTypedValue<string>("ItemCode");
                         proposalelem.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
                         proposalelem.WarehouseCode = rs.GetTypedValue<string>("WhsCode");
-                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, isExcludedFromFreeStock: true);
+                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, true);
                         proposalelem.DocDueDate = rs.GetTypedValue<DateTime>("DocDueDate");
                         proposalelem.CardCode = rs.GetTypedValue<string>("CardCode");
                         proposalelem.VisOrder = rs.GetTypedValue<int>("VisOrder") + 1;
@@ -253,7 +253,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             TordeniaOseWarehouseProvider oseWhsProvider = new TordeniaOseWarehouseProvider(Connection);
 
             List<CheckProposalInfo> listOfProposalInfo = new List<CheckProposalInfo>();
-            string query = SboCommands.GetQueryGetSalesOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
+            string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSalesOrderDocLinesInfoForProposalInfo(listOfDocLines, null, false, Connection.DbTool);
 
             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
             {
@@ -274,7 +274,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         proposalelem.ItemCode = rs.GetTypedValue<string>("ItemCode");
                         proposalelem.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
                         proposalelem.WarehouseCode = rs.GetTypedValue<string>("WhsCode");
-                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, isExcludedFromFreeStock: true);
+                        proposalelem.TordeniaWarehouseCode = oseWhsProvider.GetTordeniaWarehouseCodeForSboWarehouse(proposalelem.WarehouseCode, true);
                         proposalelem.DocDueDate = rs.GetTypedValue<DateTime>("DocDueDate");
                         proposalelem.CardCode = rs.GetTypedValue<string>("CardCode");
                         proposalelem.VisOrder = rs.GetTypedValue<int>("VisOrder") + 1;
@@ -320,7 +320,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             foreach (CheckProposalInfo proposalInfo in propInfos)
             {
                 // Get country code of item
-                var countryCode = itmProvider.GetCountryCode(proposalInfo.ObjectType, proposalInfo.DocEntry.Value, proposalInfo.LineNum.Value, throwIfItemOrCountryCodeNotSet: true);
+                var countryCode = itmProvider.GetCountryCode(proposalInfo.ObjectType, proposalInfo.DocEntry.Value, proposalInfo.LineNum.Value, true);
                 // Get ShelfLifeOverride from sales order line
                 var shelfLifeOverride = pickListProposalProviderPL.GetShelfLifeOverride(proposalInfo.ObjectType, proposalInfo.DocEntry.Value, proposalInfo.LineNum.Value);
                 
@@ -343,7 +343,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                     // Attribute types are read again for every info, even when several infos share
                     // an item.
-                    string query = SboCommands.GetQueryGetAllBatchAttributeTypes(proposalInfo.ItemCode, Connection.DbTool);
+                    string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetAllBatchAttributeTypes(proposalInfo.ItemCode, Connection.DbTool);
                     using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                     {
                         while (!rs.EoF)
@@ -377,13 +377,13 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 //Add FEFO pick location parameter to free stock search
                 string fefoPickLocationParam = TordeniaParameterValueProvider.GetParameterValue<string>(parameterCollection, "PST-ORDB", "FEFO_PickLocation");
                 // BATCH is given to the convertor as the default order for the free stock search.
-                proposalInfo.OrderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(fefoPickLocationParam, FreeStockOrderBy.BATCH);
+                proposalInfo.OrderBy = TordeniaFreeStockOrderByConvertor.GetFreeStockOrderByParam(fefoPickLocationParam, FreeStockOrderBy.FEFO_PickLocation);
 
                 //Add free stock serial number order by to free stock search
                 string freeStockSerialNumberOrderBy = TordeniaParameterValueProvider.GetParameterValue<string>(parameterCollection, "PST-SNOR", "DEFAULT");
                 // POSITIONWITHINMAINBIN is given to the convertor as the default serial number
                 // order.
-                proposalInfo.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(freeStockSerialNumberOrderBy, FreeStockSerialNumberOrderBy.POSITIONWITHINMAINBIN);
+                proposalInfo.SerialNumberOrderBy = TordeniaFreeStockSerialNumberOrderByConvertor.GetFreeStockOrderByParam(freeStockSerialNumberOrderBy, FreeStockSerialNumberOrderBy.Default);
 
                 //Add ShelfLifePerItemCode property to proposal info
                 TordeniaDictionary<string, CardData> itemData = new TordeniaDictionary<string, CardData>();

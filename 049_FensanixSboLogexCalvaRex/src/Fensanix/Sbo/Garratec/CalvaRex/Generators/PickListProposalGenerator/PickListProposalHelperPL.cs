@@ -34,7 +34,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             {
                 foreach (TordeniaPickListProposalLinePL line in pickListProposalData.Proposal.Lines)
                 {
-                    if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.Locked)
+                    if (line.InventoryLockingLevel != TordeniaInventoryLockingLevel.ItemLUID)
                     {
                         // A logistic unit only holds for locked stock. Clearing it on unlocked
                         // lines keeps those lines from pointing at a specific pallet.
@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
         {
             return new GetFreeStockParams
             {
-                GroupingLevel = InventoryGroupingLevel.StorageLocation,
+                GroupingLevel = InventoryGroupingLevel.Detail,
                 QualityStatusCodes = qsProv.GetQualityStatusesCanBeShippedAsCollection(),
                 ItemCode = itemCode,
                 TordeniaWarehouseCode = tordeniaMainWhs,
@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                     pickListProposalData.Proposal.Lines.RemoveAt(j);
                                                     j--;
                                                 }
-                                                if (SboQuantity.IsGreaterThanZero(quantityProcessed))
+                                                if (SboQuantity.IsGreaterThanZero(quantityProcessed, null))
                                                 {
                                                     UsedFreeStock.Key key = UsedFreeStock.BuildUsedFreeStockKeyNew(line.ItemCode, line.ItemTransactionalInfoKey, line.QualityStatusCode, line.LogisticUnitIdentKey, "");
                                                     // A negative amount releases the quantity no longer
@@ -359,7 +359,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
         {
             // Production orders always take the free-stock path, even when stock locking is
             // switched off.
-            if (doNotLockStock && proposalData.Proposal.PickObjType != TordeniaPickObjectType.ProductionOrder)
+            if (doNotLockStock && proposalData.Proposal.PickObjType != TordeniaPickObjectType.Production)
             {
                 TordeniaPickListProposalLinePL sapPickListProposalLine = plpProv.GetNewAddedLine(proposalData.Proposal);
                 sapPickListProposalLine.BaseType = salesDocLine.ObjectType;
@@ -372,7 +372,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 sapPickListProposalLine.Quantity = GetQuantityForProposal(salesOrderDocLineRefs, salesDocLine);
                 sapPickListProposalLine.Uom = salesDocLine.Uom;
                 sapPickListProposalLine.QuantityPerUom = salesDocLine.QuantityPerUom;
-                sapPickListProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.NotLocked;
+                sapPickListProposalLine.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
                 sapPickListProposalLine.NotExpiredStockStatus = TordeniaPickListProposalStockStatus.None;
                 sapPickListProposalLine.FullStockStatus = TordeniaPickListProposalStockStatus.None;
                 sapPickListProposalLine.ForceBatch = false;
@@ -450,7 +450,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                     salesDocLine.ShelfLifeOverride,
                     out double quantityNotFoundInTheProposal);
 
-                if (SboQuantity.IsGreaterThanZero(quantityNotFoundInTheProposal))
+                if (SboQuantity.IsGreaterThanZero(quantityNotFoundInTheProposal, null))
                 {
                     // A shortfall fails the whole document only when partial supply on header is
                     // not allowed. A document is added to the error list once per failing line, so

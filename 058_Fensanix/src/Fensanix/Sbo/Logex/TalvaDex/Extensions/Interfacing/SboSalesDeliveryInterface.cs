@@ -19,6 +19,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 {

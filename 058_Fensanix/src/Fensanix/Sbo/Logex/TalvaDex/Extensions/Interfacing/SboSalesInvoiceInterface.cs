@@ -15,6 +15,7 @@ using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 #endregion
 

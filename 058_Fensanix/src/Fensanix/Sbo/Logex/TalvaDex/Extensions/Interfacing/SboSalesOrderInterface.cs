@@ -15,6 +15,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 using System.IO;
 
 using System.Text;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 {

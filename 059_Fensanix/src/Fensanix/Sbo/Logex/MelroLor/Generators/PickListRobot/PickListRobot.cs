@@ -114,7 +114,7 @@ namespace Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot
 
             // On HANA the stored procedure is called first to fill a temporary table. The proposal
             // view depends on that table, so the call must come before the view is queried.
-            bool isHanaDatabase = Connection.DbTool.DbServerType == DbServerType.Hana;
+            bool isHanaDatabase = Connection.DbTool.DbServerType == DbServerType.HANA;
 
             List<int> proposalIds = new List<int>();
 
@@ -294,7 +294,7 @@ namespace Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot
 
             s_log.Info(string.Format("Picklist Robot - Group into waves view name: {0}", viewName));
 
-            string query = Data.SboCommands.GetQueryGetPickListRobotGroupIntoWaves(viewName, whsCode, cardCode, Connection.DbTool);
+            string query = Data.SboCommands.GetQueryGetPickListRobotGroupIntoWaves(viewName, whsCode, cardCode, false, Connection.DbTool);
 
             // Maps each grouping key to its pick lists as (DocEntry, WaveKey) pairs. A pick list
             // may appear in more than one row.

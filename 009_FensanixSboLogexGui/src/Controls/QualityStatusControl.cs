@@ -1,0 +1,13 @@
+namespace Fensanix.Sbo.Logex.Gui.Controls
+{
+    using Fensanix.Foundation.SboGui.Controls;
+
+    /// <summary>
+    /// Tab of the company designer for the company's quality statuses. Written from its caller (OseCompanyDesigner): the
+    /// designer sets ScreenLocalizer, calls LoadData, ValidateData and SaveData and listens to
+    /// UserControlChanged, all of which BaseUserControl holds.
+    /// </summary>
+    public class QualityStatusControl : BaseUserControl
+    {
+    }
+}
