@@ -62,7 +62,7 @@ namespace Fensanix.Sbo.Logex.SelvoRix.SboNotification.Actions
                         conn.InvokeMethodInTransactionWithRetries(
                             (TordeniaDbConnection conn1, Object[] subParameters) => {
                                 TordeniaGeneralProvider generalProvider = new TordeniaGeneralProvider(conn1);
-                                generalProvider.Export(salesDeliveryDocEntry.Value);
+                                generalProvider.Export(salesDeliveryDocEntry.Value, null);
                                 return true;
                             });
                     }

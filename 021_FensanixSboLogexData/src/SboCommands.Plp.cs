@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// first, every other order the earliest best-before date first. customerNr changes no
         /// row: the caller then takes whole reservations, with their QuantityUom2.
         /// </summary>
-        internal static DbQueryBuilder GetQueryGetLockedStockForOrderCustomer(string itemCode, string cardCode, string tordeniaWarehouseCode,
+        public static DbQueryBuilder GetQueryGetLockedStockForOrderCustomer(string itemCode, string cardCode, string tordeniaWarehouseCode,
             string objType, int docEntry, int lineNum, bool customerNr, string inventoryLockingLevelInOrderBy, DbTool dbTool)
         {
             DbQueryBuilder qryBuilder = dbTool.GetQueryBuilder(false);
@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Data
         /// in the inventory transaction log, lowest first; a batch whose allocation adds up to
         /// zero or less is left out.
         /// </summary>
-        internal static DbQueryBuilder GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(string objType, int docEntry, int lineNum, DbTool dbTool)
+        public static DbQueryBuilder GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(string objType, int docEntry, int lineNum, DbTool dbTool)
         {
             DbQueryBuilder qryBuilder = dbTool.GetQueryBuilder(false);
             qryBuilder.Select.EscTableColumnNameWithAlias("OBTN", "DistNumber", "DistNumber")

@@ -29,6 +29,7 @@ using System.Reflection;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Validate = Fensanix.Foundation.Validate;
 
 namespace Fensanix.Sbo.Logex.LanroNix
 {

@@ -213,7 +213,7 @@ namespace Fensanix.Foundation.Data
         /// <param name="value">Value to convert</param>
         /// <param name="formatProvider">Format provider</param>
         /// <returns>double</returns>
-        public static double? ConvertToDoubleNullable(object value, IFormatProvider formatProvider)
+        public static double? ConvertToDoubleNullable(this object value, IFormatProvider formatProvider)
         {
             double? vnDouble;
             vnDouble = null;

@@ -18,6 +18,7 @@ using System.IO;
 using System.Linq;
 using System.Transactions;
 using System.Windows.Forms;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
@@ -562,7 +563,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 							(bo as TordeniaOseWarehouse).StorageLocationCodeLostAndFound = scLf;
 							(bo as TordeniaOseWarehouse).StorageLocationCodeReturnableItem = scRi;
 
-							destBoProvider.UpdateBaseBO(bo);
+							destBoProvider.UpdateBaseBO(bo, false, false);
 						}
 					}
 					sourceRs.MoveNext();

@@ -16,6 +16,7 @@ using Fensanix.Foundation.WinGui.Sbo;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
@@ -183,7 +184,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             foreach (TordeniaReport report in reports)
             {
                 int oldKeyValue = report.InternalKey;
-                int newKeyValue = Convert.ToInt32(pmxreportProviderInDest.AddBO(report));
+                int newKeyValue = System.Convert.ToInt32(pmxreportProviderInDest.AddBO(report));
 
                 s_reportMapping.Add(oldKeyValue, newKeyValue);
             }
@@ -292,7 +293,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                 row.ReportKey = s_reportMapping[row.ReportKey];
 
                 var oldKeyValue = row.InternalKey;
-                var newKeyValue = Convert.ToInt32(toProvider.AddBO(row));
+                var newKeyValue = System.Convert.ToInt32(toProvider.AddBO(row));
 
                 // Source event key to destination event key, kept for later steps.
                 s_reportEventsMapping.Add(oldKeyValue, newKeyValue);
@@ -466,7 +467,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                         }
                         else
                         {
-                            int newKeyValue = Convert.ToInt32(tordeniaWorkflowScriptProviderInDest.AddBO(sourceWorkflowScript));
+                            int newKeyValue = System.Convert.ToInt32(tordeniaWorkflowScriptProviderInDest.AddBO(sourceWorkflowScript));
                             // Reloaded by the new key so that the compile step works on the stored
                             // destination record.
                             destinationWorkflowScript = tordeniaWorkflowScriptProviderInDest.GetBO(newKeyValue);
@@ -522,7 +523,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                         }
                         else
                         {
-                            Convert.ToInt32(tordeniaWorkflowWwfProviderInDest.AddBO(tordeniaNotification));
+                            System.Convert.ToInt32(tordeniaWorkflowWwfProviderInDest.AddBO(tordeniaNotification));
                         }
                     }
 

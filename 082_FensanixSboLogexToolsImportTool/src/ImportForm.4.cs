@@ -18,6 +18,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Transactions;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
@@ -188,7 +189,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                 // Finds the destination batch record with the same item, batch numbers and
                 // best-before date, or creates one, so every source batch has a destination
                 // counterpart.
-                TordeniaItemTransactionalInfo batchInfoDest = providerDest.GetBO(providerDest.GetCreateItemTransactionalInfoKey(batchInfo.ItemCode, batchInfo.BatchNumber1, batchInfo.BatchNumber2, batchInfo.BestBeforeDate, null).Value);
+                TordeniaItemTransactionalInfo batchInfoDest = providerDest.GetBO(providerDest.GetCreateItemTransactionalInfoKey(batchInfo.ItemCode, batchInfo.BatchNumber1, batchInfo.BatchNumber2, batchInfo.BestBeforeDate, null));
 
                 // Packaging types are copied only when the destination batch has none, so running
                 // the copy again does not duplicate them.

@@ -21,6 +21,9 @@ using System.Configuration;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors;
+using Label = System.Windows.Forms.Label;
+using ComboBox = System.Windows.Forms.ComboBox;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {

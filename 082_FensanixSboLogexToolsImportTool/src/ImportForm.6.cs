@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.WinGui;
 using Fensanix.Foundation.WinGui.Sbo;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {

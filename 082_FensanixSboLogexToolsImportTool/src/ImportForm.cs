@@ -21,6 +21,7 @@ using System.Transactions;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
@@ -390,7 +391,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 											Application.DoEvents();
 
 											// first, retrieve existing bo, to check if bo with the same name exists
-											using (TordeniaLocalizationKey existingLocalizationKey = provider.GetLocalizationKeyByLocalizationKey(newLocalizationKey.LocalizationKey, newLocalizationKey.ApplicationTypeCode))
+											using (TordeniaLocalizationKey existingLocalizationKey = provider.GetLocalizationKeyByLocalizationKey(newLocalizationKey.LocalizationKey, newLocalizationKey.ApplicationTypeCode, null))
 											{
 												// if the bo with the same localizationKey exists, delete it
 												if (existingLocalizationKey != null)
@@ -658,11 +659,11 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 					}
 					else if (prop.PropertyType == typeof(System.Int32))
 					{
-						prop.SetValue(bo, Convert.ToInt32(values[i]), null);
+						prop.SetValue(bo, System.Convert.ToInt32(values[i]), null);
 					}
 					else if (prop.PropertyType == typeof(System.Double))
 					{
-						prop.SetValue(bo, Convert.ToDouble(values[i]), null);
+						prop.SetValue(bo, System.Convert.ToDouble(values[i]), null);
 					}
 					else if (prop.PropertyType == typeof(System.Nullable<Int32>))
 					{
@@ -672,7 +673,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 						// keeps the current value.
 						if (int.TryParse(values[i], out value))
 						{
-							prop.SetValue(bo, Convert.ToInt32(value), null);
+							prop.SetValue(bo, System.Convert.ToInt32(value), null);
 						}
 					}
 					else if (prop.PropertyType == typeof(TordeniaBarcodeTypes))
@@ -700,7 +701,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 						// the Int16 range, is ignored.
 						if (short.TryParse(values[i], out value))
 						{
-							prop.SetValue(bo, Convert.ToInt16(value), null);
+							prop.SetValue(bo, System.Convert.ToInt16(value), null);
 						}
 					}
 					else

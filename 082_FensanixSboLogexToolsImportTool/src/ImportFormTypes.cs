@@ -29,25 +29,25 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 			OseMoveableLocation,
 			OseZone,
 		}
-	}
 
-	/// <summary>
-	/// What the status label of the import form says before its message.
-	/// </summary>
-	public enum StatusType
-	{
-		Info,
-		Warning,
-		Error,
-		Abort,
-		Finished,
-		AppendInfo,
+		/// <summary>
+		/// What the status label of the import form says before its message.
+		/// </summary>
+		public enum StatusType
+		{
+			Info,
+			Warning,
+			Error,
+			Abort,
+			Finished,
+			AppendInfo,
+		}
 	}
 
 	/// <summary>
 	/// Counts of the objects an import has inserted, updated, skipped and ignored.
 	/// </summary>
-	public class ImportCounters
+	public struct ImportCounters
 	{
 		public int InsertedBOs { get; set; }
 		public int UpdatedBOs { get; set; }

@@ -168,6 +168,7 @@ namespace Fensanix.Foundation.Data.DbClient
         MINQUERYPARAMETRIZE_OFF = 1 << 21,
         PARENTHESIS = 1 << 22,
         APPEND_SELECT = 1 << 23,
+        HanaSyntax = 1 << 24,
         /// <summary>
         /// Marks a point in the query (a separator, a closing part); changes no flag.
         /// </summary>

@@ -219,6 +219,10 @@ namespace Fensanix.Foundation.CommandLine
                     {
                         m_field.SetValue(destination, m_attribute.DefaultValue);
                     }
+                    else if (IsCollection)
+                    {
+                        m_field.SetValue(destination, Array.CreateInstance(ElementType, 0));
+                    }
                     return true;
                 }
                 if (m_values.Count == 0)

@@ -17,6 +17,7 @@ namespace Fensanix.Foundation.Utilities
             InnerStackTraces = 0x0004,
             MostInnerStackTrace = 0x0008,
             Default = InnerExceptions | OuterStackTrace,
+            MessageDetailsAndLastInner = InnerExceptions | MostInnerStackTrace,
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ItemBatchNumberBestBeforeDate = 2,
         ItemLUID = 4,
         ItemDetail = 8,
-        LockAfterLinedUp = 16
+        LockAfterLinedUp = 16,
+        Customer = 32
     }
 }

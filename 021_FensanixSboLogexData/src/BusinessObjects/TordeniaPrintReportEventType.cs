@@ -41,6 +41,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [Description("When an item is picked")]
         PickingAfterItemIsPicked = 204,
 
+        [Description("When a picklist is confirmed")]
+        ConfirmPicklist = 205,
+
         [Description("When a sales delivery note is added")]
         ShippingSalesDeliveryNoteCreated = 300,
 
@@ -52,6 +55,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
         [Description("When tordenia sales shipping is created")]
         ShippingTordeniaSalesShippingCreated = 303,
+
+        [Description("When a sales delivery is created from a sales shipping ready for shipping")]
+        AfterSalesShippingCreationFromReadyForShipping = 304,
 
         /// <summary>
         /// The codes are stored event codes, so new events need unused values and existing ones

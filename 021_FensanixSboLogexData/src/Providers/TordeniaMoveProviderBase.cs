@@ -63,6 +63,24 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         #endregion
 
         /// <summary>
+        /// A stored move line takes the pick-list locks along with the goods, consumes the pick-list
+        /// line it is based on, and carries the pick-list link to the move that holds the goods now.
+        /// </summary>
+        protected override void AddLine(SboBusinessObject bo, TordeniaBusinessObjectLine line)
+        {
+            base.AddLine(bo, line);
+            var moveLine = (TordeniaMoveLine)line;
+            new TordeniaInventoryLockingDetailProvider(Connection).UpdateInventoryLockingDetailsByMove(moveLine);
+            if (SboHelper.IsSameObjectType("TORDENIA_PLHE", moveLine.BaseType))
+            {
+                new TordeniaPickListProvider(Connection).ConsumePickListLineByMoveLine(moveLine);
+            }
+            var linkProvider = new TordeniaLinkPickListLastMoveProvider(Connection);
+            linkProvider.AddLink(moveLine);
+            linkProvider.UpdateLink(moveLine);
+        }
+
+        /// <summary>
         /// Adds a move the system makes itself (pick, pack and count handling). This provider
         /// applies the same checks to it as to any move, so the flag changes nothing here.
         /// </summary>

@@ -22,7 +22,13 @@ namespace Fensanix.Sbo.Logex.Data.SearchParams
     {
         DocDueDate,
         DocEntry,
-        LineDeliveryDate_DocEntry
+        LineDeliveryDate_DocEntry,
+        DocDueDateCardCodeDocEntry,
+        CardCodeDocEntry,
+        CardCodeDocDueDateDocEntry,
+        BusinessPartnerDoorDate,
+        BusinessPartnerCustomerDoorDate,
+        BusinessPartnerDeliveryDateDoorDate
     }
 
     /// <summary>
@@ -51,7 +57,15 @@ namespace Fensanix.Sbo.Logex.Data.SearchParams
         InWhRcptDateShelfFef_ExpDate_ItemCode_BatchNum_LuIdent_SerNum,
         LogisticUnit_ItemCode_BatchNumber_SerialNumber,
         LogisticUnitASC_NonLogisticUnit,
-        NonLogisticUnitASC_LogisticUnit
+        NonLogisticUnitASC_LogisticUnit,
+        FIFO_PickLocation,
+        PointOfInbound_PickLocation,
+        LuidPrioritizationOrderBySerialNumberExpDate,
+        FefoDistanceQuantityLuid,
+        DistanceFefoQuantityLuid,
+        DistanceQuantityFefoLuid,
+        StorageLocation,
+        POSITION
     }
 
     /// <summary>

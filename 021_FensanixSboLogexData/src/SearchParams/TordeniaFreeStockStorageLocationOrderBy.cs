@@ -8,7 +8,9 @@ namespace Fensanix.Sbo.Logex.Data.SearchParams
         Default = 0,
         FIFO_Serial_Alphanumeric,
         UseSerialNumber,
-        ExactSerialNumberByOrderLine
+        ExactSerialNumberByOrderLine,
+        ItemNoPalletID,
+        LuidPrioritizationOrderBySerialNumber
     }
 
     /// <summary>

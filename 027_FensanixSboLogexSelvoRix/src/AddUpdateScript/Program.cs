@@ -60,7 +60,7 @@ namespace AddUpdateScript
 
                 Console.WriteLine("Adding Views");
 
-                Assembly pelsaliaTransShipmentAssembly = typeof(Fensanix.Sbo.Logex.SelvoRix.SboCommands).Assembly;
+                Assembly pelsaliaTransShipmentAssembly = typeof(PelsaliaBoxType).Assembly;
 
                 // TORDENIA_PELSALIA_TNT_ADDRESS
                 string resourceFile = "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.TORDENIA_PELSALIA_TNT_ADDRESS.sql";
@@ -192,7 +192,7 @@ namespace AddUpdateScript
         {
             // The name is relative to "Fensanix.Sbo.Logex.SelvoRix.Scripts.Tables.", so callers pass
             // the file name including its extension.
-            string script = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(Fensanix.Sbo.Logex.SelvoRix.SboCommands)), "Fensanix.Sbo.Logex.SelvoRix.Scripts.Tables." + tableScript);
+            string script = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(PelsaliaBoxType)), "Fensanix.Sbo.Logex.SelvoRix.Scripts.Tables." + tableScript);
             SboRecordsetHelper.RunSqlScript(s_log, script, conn);
         }
 
@@ -213,7 +213,7 @@ namespace AddUpdateScript
         {
             // The name is relative to "Scripts.StoredProcedures." in the same assembly as the
             // views and table scripts.
-            string script = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(Fensanix.Sbo.Logex.SelvoRix.SboCommands)), "Fensanix.Sbo.Logex.SelvoRix.Scripts.StoredProcedures." + spScript);
+            string script = ResourceHelper.ReadResourceContentAsString(Assembly.GetAssembly(typeof(PelsaliaBoxType)), "Fensanix.Sbo.Logex.SelvoRix.Scripts.StoredProcedures." + spScript);
             SboRecordsetHelper.RunSqlScript(s_log, script, conn);
         }
     }

@@ -132,13 +132,13 @@ namespace AddUpdateScript
             updateProv.AddUpdateExtensionParameter("PLC-MRBP", "Make picklist ready before print? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PLC-MRBP", "General");
             // No default value is given; the sort orders 900 and 901 keep this pair together at
             // the end of General.
-            updateProv.AddUpdateExtensionParameter("PLC-CWDJ", "JOIN-sql for custom wave description for scanner", "PLC_FF", "CONVSTR", null, "PLC-CWDJ", iSortOrder: 900, strParameterGroup: "General");
-            updateProv.AddUpdateExtensionParameter("PLC-CWDF", "Custom wave description fields for scanner", "PLC_FF", "CONVSTR", null, "PLC-CWDF", iSortOrder: 901, strParameterGroup: "General");
+            updateProv.AddUpdateExtensionParameter("PLC-CWDJ", "JOIN-sql for custom wave description for scanner", "PLC_FF", "CONVSTR", null, "PLC-CWDJ", sequence: 900, grouping: "General");
+            updateProv.AddUpdateExtensionParameter("PLC-CWDF", "Custom wave description fields for scanner", "PLC_FF", "CONVSTR", null, "PLC-CWDF", sequence: 901, grouping: "General");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-CNIRI", "Copy non-inventory items to reserve invoice?", "PLC_FF", "CONVBOOL", "False", "PC-CNIRI", "General");
 
             // A CONVVL default must match one of the valid values added right after it, here
             // FullLocationNoPick.
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-PIOB", "Pick items order by", "PLC_FF", "CONVVL", "FullLocationNoPick", "PC-PIOB", iSortOrder: 900, strParameterGroup: "NotAdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-PIOB", "Pick items order by", "PLC_FF", "CONVVL", "FullLocationNoPick", "PC-PIOB", sequence: 900, grouping: "NotAdHocPicking");
             // Valid values are tied to the short code PC-PIOB, not to the full PLC_FF.PC-PIOB
             // name.
             updateProv.AddUpdateParameterValidValue("PC-PIOB", "FullLocationNoPick", "Order by Full LUID, sequence, no location");
@@ -147,16 +147,16 @@ namespace AddUpdateScript
             updateProv.AddUpdateParameterValidValue("PC-PIOB", "CustomSP", "Order by Custom stored procedure");
             // Sort order 901 puts the procedure name just after the PC-PIOB choice (900), which it
             // belongs to when CustomSP is chosen.
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-PIOBS", "Pick items order by - Stored procedure name", "PLC_FF", "CONVSTR", "TORDENIA_SP_PickItemsOrderByLineNum", "PC-PIOBS", iSortOrder: 901, strParameterGroup: "NotAdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-PIOBS", "Pick items order by - Stored procedure name", "PLC_FF", "CONVSTR", "TORDENIA_SP_PickItemsOrderByLineNum", "PC-PIOBS", sequence: 901, grouping: "NotAdHocPicking");
 
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AAI", "Ad hoc alternate item? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AAI", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AAGPC", "Allow confirmation that ALL goods were picked", "PLC_FF", "CONVBOOL", "True", "PC-AAGPC", iSortOrder: 1, strParameterGroup: "AdHocPicking");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AMSCC", "Auto move SSCC on a customer-collected related move", "PLC_FF", "CONVBOOL", "False", "PC-AMSCC", iSortOrder: 1, strParameterGroup: "AdHocPicking");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-ERSFL", "Reason requirements when skipping first location (Ad hoc picking)", "PLC_FF", "CONVVL", "RequiresNoReason", "PC-ERSFL", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AAI", "Ad hoc alternate item? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AAI", sequence: 0, grouping: "NotAdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AAGPC", "Allow confirmation that ALL goods were picked", "PLC_FF", "CONVBOOL", "True", "PC-AAGPC", sequence: 1, grouping: "AdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AMSCC", "Auto move SSCC on a customer-collected related move", "PLC_FF", "CONVBOOL", "False", "PC-AMSCC", sequence: 1, grouping: "AdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-ERSFL", "Reason requirements when skipping first location (Ad hoc picking)", "PLC_FF", "CONVVL", "RequiresNoReason", "PC-ERSFL", sequence: 1, grouping: "AdHocPicking");
             updateProv.AddUpdateParameterValidValue("PC-ERSFL", "RequiresNoReason", "No reason is necessary.");
             updateProv.AddUpdateParameterValidValue("PC-ERSFL", "RequiresReasonFreeText", "Requires user-entered reasontext");
             updateProv.AddUpdateParameterValidValue("PC-ERSFL", "RequiresSelectedReason", "Requires selected reason from list");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AHPWS", "Ad hoc: Force to scan SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AHPWS", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AHPWS", "Ad hoc: Force to scan SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AHPWS", sequence: 1, grouping: "AdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-ACMS", "Allow to create master SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-ACMS", "General");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AMCS", "Allow multiple customers on SSCC?", "PLC_FF", "CONVBOOL", "False", "PC-AMCS", "General");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AFQ", "Auto fill quantity for packaging types?", "PLC_FF", "CONVBOOL", "False", "PC-AFQ", "General");
@@ -174,52 +174,52 @@ namespace AddUpdateScript
             // Valid values come from the members of TordeniaRoutePickingPickListOrderByCodes, and the
             // default Priority-DueDate-DocEntry must be one of them.
             updateProv.AddUpdateParameterValidValues("PC-POROB", typeof(TordeniaRoutePickingPickListOrderByCodes));
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-CCOL", "Allow cycle count on alternate picking? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-CCOL", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-LWZU", "Lock wave by zone/user (Zone picking)", "PLC_FF", "CONVBOOL", "False", "PC-LWZU", iSortOrder: 2, strParameterGroup: "ZonePicking");
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-OSUW", "Only show completely unlocked waves in case of zone picking?", "PLC_FF", "CONVBOOL", "False", "PC-OSUW", iSortOrder: 2, strParameterGroup: "ZonePicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-CCOL", "Allow cycle count on alternate picking? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-CCOL", sequence: 0, grouping: "NotAdHocPicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-LWZU", "Lock wave by zone/user (Zone picking)", "PLC_FF", "CONVBOOL", "False", "PC-LWZU", sequence: 2, grouping: "ZonePicking");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC-OSUW", "Only show completely unlocked waves in case of zone picking?", "PLC_FF", "CONVBOOL", "False", "PC-OSUW", sequence: 2, grouping: "ZonePicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC_IPTI",
-                "Time to show 'item is picked' message?", "PLC_FF", "CONVINT", "0", "PC_IPTI", iSortOrder: 0, strParameterGroup: "General");
+                "Time to show 'item is picked' message?", "PLC_FF", "CONVINT", "0", "PC_IPTI", sequence: 0, grouping: "General");
             // The default -1 differs from the 0 used by PC_IPTI. This CONVINT value is stored as
             // text.
-            updateProv.AddUpdateExtensionParameter("PLC_FF.PC_PPTI", "Time to show pick/pack remarks on packing?", "PLC_FF", "CONVINT", "-1", "PC_PPTI", iSortOrder: 10, strParameterGroup: "Packing");
+            updateProv.AddUpdateExtensionParameter("PLC_FF.PC_PPTI", "Time to show pick/pack remarks on packing?", "PLC_FF", "CONVINT", "-1", "PC_PPTI", sequence: 10, grouping: "Packing");
             updateProv.AddUpdateExtensionParameter("PLC-CABQ",
                 "Can the user pick bulk quantity from bulk location? (Y/N)", "PLC_FF", "CONVBOOL", "False", "NotAdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC_PBAH",
-                "Allow ad hoc picking from bulk locations?", "PLC_FF", "CONVBOOL", "False", "PC_PBAH", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+                "Allow ad hoc picking from bulk locations?", "PLC_FF", "CONVBOOL", "False", "PC_PBAH", sequence: 1, grouping: "AdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC_CDAP",
-                "Choose dock on ad hoc picking?", "PLC_FF", "CONVBOOL", "False", "PC_CDAP", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+                "Choose dock on ad hoc picking?", "PLC_FF", "CONVBOOL", "False", "PC_CDAP", sequence: 1, grouping: "AdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-KPSI",
-                "Ad hoc picking: Keep picking same item? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-KPSI", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+                "Ad hoc picking: Keep picking same item? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-KPSI", sequence: 1, grouping: "AdHocPicking");
 
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-KPSL",
-                "Picking: Keep picking same location? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-KPSL", iSortOrder: 0, strParameterGroup: "Picking");
+                "Picking: Keep picking same location? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-KPSL", sequence: 0, grouping: "Picking");
 
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AHIQ",
-                "Ad hoc: Auto fill pick quantity? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AHIQ", iSortOrder: 1, strParameterGroup: "AdHocPicking");
+                "Ad hoc: Auto fill pick quantity? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-AHIQ", sequence: 1, grouping: "AdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-SLSA",
-                "Alternate: Show locked quantity for current line? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-SLSA", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Alternate: Show locked quantity for current line? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-SLSA", sequence: 0, grouping: "NotAdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-ASML",
-                "Auto selection of moveable location during picking? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-ASML", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Auto selection of moveable location during picking? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-ASML", sequence: 0, grouping: "NotAdHocPicking");
             // Uses type CONVVV, unlike the CONVVL lists above.
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-SOB",
-                "Stock order by", "PLC_FF", "CONVVV", "*DEFAULT*", "PC-SOB", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Stock order by", "PLC_FF", "CONVVV", "*DEFAULT*", "PC-SOB", sequence: 0, grouping: "NotAdHocPicking");
             updateProv.AddUpdateParameterValidValue("PC-SOB", "*DEFAULT*", "Default Order by");
             // This valid value is itself an ORDER BY column list with quoted identifiers. The
             // *DEFAULT* and *BIGGEST PALLET FIRST* entries are markers instead.
             updateProv.AddUpdateParameterValidValue("PC-SOB", "\"Quantity\", \"IsPickLoc\" DESC, \"LogUnitIdentKey_IsNull\" DESC, \"LogUnitIdentKey\", \"InternalKey\"", "Order by lowest quantity");
             updateProv.AddUpdateParameterValidValue("PC-SOB", "*BIGGEST PALLET FIRST*", "Order by Highest quantity, oldest LUID");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-PFSS",
-                "Item picking: Force user to scan SSCC when stock is on SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-PFSS", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Item picking: Force user to scan SSCC when stock is on SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-PFSS", sequence: 0, grouping: "NotAdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-AFQN",
-                "Auto fill quantity (No packaging types)? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-AFQN", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Auto fill quantity (No packaging types)? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-AFQN", sequence: 0, grouping: "NotAdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-MSMS",
-                "Multi picking: Set movable locations at start of picking? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-MSMS", iSortOrder: 0, strParameterGroup: "MultiPicking");
+                "Multi picking: Set movable locations at start of picking? (Y/N)", "PLC_FF", "CONVBOOL", "True", "PC-MSMS", sequence: 0, grouping: "MultiPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-SILS",
-                "Skip screen to identify the pick location? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-SILS", iSortOrder: 0, strParameterGroup: "NotAdHocPicking");
+                "Skip screen to identify the pick location? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-SILS", sequence: 0, grouping: "NotAdHocPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-MASW",
                 "Multi picking: Allow to select wave? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-MASW", "MultiPicking");
             updateProv.AddUpdateExtensionParameter("PLC_FF.PC-OP1S",
-                "Only pick on 1 SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-OP1S", iSortOrder: 1, strParameterGroup: "NotAdHocPicking");
+                "Only pick on 1 SSCC? (Y/N)", "PLC_FF", "CONVBOOL", "False", "PC-OP1S", sequence: 1, grouping: "NotAdHocPicking");
             #endregion Parameters
         }
 

@@ -113,7 +113,7 @@ namespace AddUpdateScript
                     m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute("U_TORDENIA_KOR_REP", "Report", global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Alpha, 15, global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None));
                     // No size is passed for this numeric field, unlike the Report field, so its
                     // size comes from the attribute's own default.
-                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(name: "U_TORDENIA_K_SDDN", description: "Linked sales delivery doc num", type: global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric));
+                    m_SboUserFieldsProvider.AddUpdateUserfield("ODLN", new SboColumnDefinitionAttribute(columnName: "U_TORDENIA_K_SDDN", columnDescr: "Linked sales delivery doc num", fieldType: global::Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric));
 
                     // These values repeat the IsGlassContainer constants in TordeniaItemTableSyrivo
                     // (name, description, alphanumeric, size 1) and must be changed together with

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -90,7 +91,7 @@ namespace TordeniaCreatingSalesDeliveriesGardavia
 
                                 udfs[Definitions.UDF1] = numOfPackages;
 
-                                tordeniaSalesDeliveryNoteProvider.ShipAllItemsForPickList(picklists, udfs);
+                                tordeniaSalesDeliveryNoteProvider.ShipAllItemsForPickList(picklists, udfs, null);
 
                                 scope.Complete();
                             }

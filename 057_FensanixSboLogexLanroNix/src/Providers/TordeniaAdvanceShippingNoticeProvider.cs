@@ -128,7 +128,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                             //create new interface log entry
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-                            intfMon.Direction = TordeniaInterfaceMonitorDirection.In;
+                            intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                             intfMon.InterfaceTypeCode = monitorCodeAdvancedShippingNoticeImport;
                             intfMon.FileName = fi.Name;
 
@@ -168,11 +168,11 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                             intfMon.LinkedDocNum = linkedDocEntries[0].DocEntry;
                         }
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processing;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 
                         TordeniaInterfaceMonitorLine tordeniaInterfaceLog = intfMonProv.GetNewAddedLine(intfMon, true);
                         tordeniaInterfaceLog.CreateDateTime = DateTime.Now;
-                        tordeniaInterfaceLog.ProcessType = TordeniaInterfaceMonitorProcessType.Information;
+                        tordeniaInterfaceLog.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         string fileArchivePath = Path.Combine(archivePath, fi.Name);
                         // The file is moved to the archive only after a successful import. If it
@@ -194,7 +194,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                         // failure.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ProcessedWithError;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
                             TordeniaInterfaceMonitorLine tordeniaInterfaceLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             tordeniaInterfaceLog.CreateDateTime = DateTime.Now;
@@ -211,7 +211,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error(string.Empty, ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.ProcessedWithError;
+                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 
                             TordeniaInterfaceMonitorLine tordeniaInterfaceLogError = intfMonProv.GetNewAddedLine(intfMon, true);
                             tordeniaInterfaceLogError.CreateDateTime = DateTime.Now;
@@ -438,7 +438,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
             // transaction scope. Any exception, for example no open order line, too many serial
             // numbers or receiving over the ordered quantity, rolls back every note, batch, serial
             // number and logistic unit id created here.
-            Validate.IsNotNull(storageLocationCode, "StorageLocationCode");
+            Fensanix.Foundation.Validate.IsNotNull(storageLocationCode, "StorageLocationCode");
             // With "PD-RFBD" the document rate is copied from the base document. It defaults to
             // off when the parameter is absent.
             bool parameterCalculateRate = TordeniaParameterValueProvider.GetParameterValue<Boolean>(parameters, "PD-RFBD", false);
@@ -509,7 +509,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                     using (
                         DbDataReader dataReader =
                             ((TordeniaDbConnection)this.SboConnection).CreateCommand(
-                                SboCommands.GetQueryGetQualityStatusesAllowedForShipping(((TordeniaDbConnection)this.SboConnection).DbCultureInfo)).
+                                Data.SboCommands.GetQueryGetQualityStatusesAllowedForShipping(((TordeniaDbConnection)this.SboConnection).DbCultureInfo)).
                                 ExecuteReader())
                     {
                         while (dataReader.Read())
@@ -768,7 +768,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                         #region create serial numbers
 
                         Collection<string> listOfSerialNumbers = logisticUnitGoodsReceiptItem.ListOfSerialNumbers;
-                        TordeniaDictionary<string, int> serialKeyListReceivedItem = null;
+                        TordeniaDictionary<string, SerialNumberDetails> serialKeyListReceivedItem = null;
                         if (listOfSerialNumbers != null)
                         {
                             // Serial numbers already in stock, or otherwise disallowed for a
@@ -827,7 +827,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                 using (
                                     ISboRecordset recordset =
                                         tordeniaCommand.RunQuery(
-                                            SboCommands.GetQtyLineNumFromOpenPurchaseOrderLines(
+                                            Data.SboCommands.GetQtyLineNumFromOpenPurchaseOrderLines(
                                                         logisticUnitGoodsReceiptItem.PurchaseDocRef,
                                                         logisticUnitGoodsReceiptItem.ItemCode,
                                                         cardCode, containerDocEntry,
@@ -1025,7 +1025,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                                 {
                                                     double quantitySerialLine = 0;
                                                     Collection<string> keysInSerialList = new Collection<string>();
-                                                    currentDocLine.ListOfSerialNumbers = new TordeniaDictionary<string, int>();
+                                                    currentDocLine.ListOfSerialNumbers = new TordeniaDictionary<string, SerialNumberDetails>();
                                                     foreach (string serialKey in serialKeyListReceivedItem.Keys)
                                                     {
                                                         keysInSerialList.Add(serialKey);
@@ -1084,7 +1084,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                                 {
                                                     double quantitySerialLine = 0;
                                                     Collection<string> keysInSerialList = new Collection<string>();
-                                                    newDocLineInfo.ListOfSerialNumbers = new TordeniaDictionary<string, int>();
+                                                    newDocLineInfo.ListOfSerialNumbers = new TordeniaDictionary<string, SerialNumberDetails>();
                                                     foreach (string serialKey in serialKeyListReceivedItem.Keys)
                                                     {
                                                         keysInSerialList.Add(serialKey);
@@ -1126,7 +1126,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                             {
                                                 double quantitySerialLine = 0;
                                                 Collection<string> keysInSerialList = new Collection<string>();
-                                                currentDocLine.ListOfSerialNumbers = new TordeniaDictionary<string, int>();
+                                                currentDocLine.ListOfSerialNumbers = new TordeniaDictionary<string, SerialNumberDetails>();
                                                 foreach (string serialKey in serialKeyListReceivedItem.Keys)
                                                 {
                                                     keysInSerialList.Add(serialKey);
@@ -1247,7 +1247,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                 {
                     using (TordeniaPurchaseDeliveryNote purchaseDeliveryNote = tordeniaPurchaseDeliveryNoteProv.GetNewBO())
                     {
-                        TordeniaDictionary<int, TordeniaDictionary<string, int>> keyListSerialItem = null;
+                        TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> keyListSerialItem = null;
                         TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> keyListReasonInfo = null;
                         TordeniaDictionary<string, TordeniaPurchaseDeliveryNoteLine> dicDeliveryLine = null;
                         purchaseDeliveryNote.CardCode = documentInfo.CardCode;
@@ -1328,7 +1328,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                         serialLinkDoc.BaseEntry = purchaseDeliveryNoteListDocEntry;
                                         serialLinkDoc.BaseLine = lineNumber;
                                         serialLinkDoc.BaseType = "20";
-                                        serialLinkDoc.SerialKey = keyListSerialItem[lineNumber][serialKey];
+                                        serialLinkDoc.SerialKey = keyListSerialItem[lineNumber][serialKey].TordeniaInternalKey;
                                         serialNumberLinkToDocumentProv.AddBO(serialLinkDoc);
                                         if (!allSerialNumber.Contains(serialKey))
                                             allSerialNumber.Add(serialKey);

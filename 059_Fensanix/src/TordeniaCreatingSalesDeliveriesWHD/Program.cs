@@ -85,7 +85,7 @@ namespace TordeniaCreatingSalesDeliveriesWHD
 
                 TordeniaDictionary<string, TordeniaSalesDeliveryNoteLine> lookForLine = null;
 
-                TordeniaDictionary<int, TordeniaDictionary<string, int>> warehouseDimensionDictionary = null;
+                TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> warehouseDimensionDictionary = null;
                 TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> batchAttributesCache = null;
                 TordeniaDictionary<string, TordeniaItemInfo> itemInfoCache = new TordeniaDictionary<string, TordeniaItemInfo>();
 
@@ -150,7 +150,7 @@ namespace TordeniaCreatingSalesDeliveriesWHD
                             // A missing BaseType becomes -1. Base entry and base line are only
                             // read when the line is linked to a base document.
                             documentInfo.BaseType = (SboLinkDocumentType)SystemInt32Convertor.ObjectToInt(itemLine["BaseType"], -1, -1);
-                            if (documentInfo.BaseType != SboLinkDocumentType.undefined)
+                            if (documentInfo.BaseType != SboLinkDocumentType.NoLink)
                             {
                                 documentInfo.BaseEntry = Convertor.ConvertToInt32Nullable(itemLine["BaseEntry"]);
                                 documentInfo.BaseLine = Convertor.ConvertToInt32Nullable(itemLine["BaseLine"]);
@@ -240,9 +240,9 @@ namespace TordeniaCreatingSalesDeliveriesWHD
         protected static void SetCatchWeightPrice( TordeniaSalesDeliveryNoteLine line, double? unitPrice, TordeniaItemInfo itemInfo)
         {
             if (unitPrice != null && itemInfo.IsCatchWeightItem && 
-                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PricePerPiece &&
+                itemInfo.CatchWeightPriceCalculationForSales == TordeniaCatchWeightPriceCalculation.PriceByPiece &&
                 !String.IsNullOrEmpty(line.TordeniaQuantityUOM2) &&
-                line.BaseType == SboLinkDocumentType.ordr)
+                line.BaseType == SboLinkDocumentType.SalesOrder)
             {
                 // TordeniaQuantityUOM2 holds pipe-separated weights, parsed with invariant culture, so
                 // "1.9|2.1" sums to 4.0.

@@ -84,10 +84,15 @@ namespace Fensanix.Foundation.SboGui.Data {
 			throw new Exception("The method or operation is not implemented.");
 		}
 		/// <summary>
-		/// Only sources added through this collection are found here.
+		/// A source the form's XML declares is taken from the form the first time it is asked for.
 		/// </summary>
 		public SboUserDataSource this[string uniqueID] {
 			get {
+				if (!m_userDataSources.ContainsKey(uniqueID)) {
+					m_userDataSources.Add(uniqueID, new SboUserDataSource {
+						InternalSboUserDataSourceObject = Parent.InternalSboFormObject.DataSources.UserDataSources.Item(uniqueID)
+					});
+				}
 				return m_userDataSources[uniqueID];
 			}
 		}	

@@ -32,6 +32,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 				return TordeniaInventoryLockingLevel.ItemNoLocking;
 			case 'U':
 				return TordeniaInventoryLockingLevel.LockAfterLinedUp;
+			case 'C':
+				return TordeniaInventoryLockingLevel.Customer;
 			default:
 				// Any unlisted single character reads as Detail, which is also what the write
 				// default produces ('D').
@@ -59,6 +61,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 				return 'N'.ToString();
 			case TordeniaInventoryLockingLevel.LockAfterLinedUp:
 				return 'U'.ToString();
+			case TordeniaInventoryLockingLevel.Customer:
+				return 'C'.ToString();
 			default:
 				return 'D'.ToString();
 			}

@@ -43,6 +43,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
         Queries = BoObjectTypes.oUserQueries,
         LanguageType = BoObjectTypes.oUserLanguages,
         oCompanyService = BoObjectTypes.oFormattedSearches,
-        BeasWorkOrder = 2147483000
+        BeasWorkOrder = 2147483000,
+        SalesQuotation = BoObjectTypes.oQuotations
     }
 }

@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 // The first query runs with partial supply allowed and the shelf-life list; only
                 // when it finds nothing are the relaxed queries below run to name a reason. If it
                 // does find stock, the line failed only because partial supply was not allowed.
-                using (var freeStock = GetFreeStock(propInfo.QualityStatusesThatCanBeShipped, propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, partialAllowedOnLine: true, fifoItemParameterList: propInfo.ListOfShelfLifes, orderBy: propInfo.OrderBy, serialNumberOrderBy: propInfo.SerialNumberOrderBy, docEntry: propInfo.DocEntry, lineNum: propInfo.LineNum, documentLineType: propInfo.BaseType.ToString(), listOfBatchAttributes: propInfo.ListOfBatchAttributes, firstItemWithQuantity: out firstItemHasQuantity))
+                using (var freeStock = GetFreeStock(propInfo.QualityStatusesThatCanBeShipped, propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, true, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(), propInfo.ListOfBatchAttributes, out firstItemHasQuantity))
                 {
                     if (freeStock.RecordCount == 0)
                     {
@@ -84,7 +84,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                         // decides the reason, so reordering them changes which reason a line gets.
                         // This query drops the shelf-life list but keeps quality statuses and
                         // batch attributes, so a hit means shelf life blocked the line.
-                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByShelfLife = GetFreeStock(propInfo.QualityStatusesThatCanBeShipped, propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, partialAllowedOnLine: false, fifoItemParameterList: null, orderBy: propInfo.OrderBy, serialNumberOrderBy: propInfo.SerialNumberOrderBy, docEntry: propInfo.DocEntry, lineNum: propInfo.LineNum, documentLineType: propInfo.BaseType.ToString(), listOfBatchAttributes: propInfo.ListOfBatchAttributes, filterByBatchAttributes: true, filterByLocationAccessCode: false))
+                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByShelfLife = GetFreeStock(propInfo.QualityStatusesThatCanBeShipped, propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, false, null, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(), propInfo.ListOfBatchAttributes, true, false))
                         {
                             if (filterByShelfLife.RecordCount > 0)
                             {
@@ -96,7 +96,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                         // An empty quality status list, with shelf life and batch attributes kept,
                         // is read as "stock exists in some status that cannot be shipped".
-                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByQualityStatus = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, partialAllowedOnLine: false, fifoItemParameterList: propInfo.ListOfShelfLifes, orderBy: propInfo.OrderBy, serialNumberOrderBy: propInfo.SerialNumberOrderBy, docEntry: propInfo.DocEntry, lineNum: propInfo.LineNum, documentLineType: propInfo.BaseType.ToString(), listOfBatchAttributes: propInfo.ListOfBatchAttributes, firstItemWithQuantity: out firstItemHasQuantity))
+                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByQualityStatus = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(), propInfo.ListOfBatchAttributes, out firstItemHasQuantity))
                         {
                             if (filterByQualityStatus.RecordCount > 0)
                             {
@@ -108,7 +108,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                         // This query also ignores quality statuses and turns on the location
                         // access filter; a hit is reported as a disallowed location.
-                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByLocationAccessTypeCode = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, partialAllowedOnLine: false, fifoItemParameterList: propInfo.ListOfShelfLifes, orderBy: propInfo.OrderBy, serialNumberOrderBy: propInfo.SerialNumberOrderBy, docEntry: propInfo.DocEntry, lineNum: propInfo.LineNum, documentLineType: propInfo.BaseType.ToString(), listOfBatchAttributes: propInfo.ListOfBatchAttributes, filterByBatchAttributes: false, filterByLocationAccessCode: true))
+                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByLocationAccessTypeCode = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(), propInfo.ListOfBatchAttributes, false, true))
                         {
                             if (filterByLocationAccessTypeCode.RecordCount > 0)
                             {
@@ -120,7 +120,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                         // Same as the location query but without batch attributes; a hit means
                         // only the batch attribute selection excluded the stock.
-                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByBatchAttributes = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, partialAllowedOnLine: false, fifoItemParameterList: propInfo.ListOfShelfLifes, orderBy: propInfo.OrderBy, serialNumberOrderBy: propInfo.SerialNumberOrderBy, docEntry: propInfo.DocEntry, lineNum: propInfo.LineNum, documentLineType: propInfo.BaseType.ToString(), listOfBatchAttributes: null, filterByBatchAttributes: false, filterByLocationAccessCode: true))
+                        using (TordeniaGetFreeStockBatchNumberBestBeforeDateView filterByBatchAttributes = GetFreeStock(new List<string>(), propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate, propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(), null, false, true))
                         {
                             if (filterByBatchAttributes.RecordCount > 0)
                             {

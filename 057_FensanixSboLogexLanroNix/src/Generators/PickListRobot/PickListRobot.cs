@@ -16,6 +16,7 @@ using Fensanix.Sbo.Logex.Data.Generators.PickListRobot;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Collections;
+using BoStatus = SAPbobsCOM.BoStatus;
 
 namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
 {
@@ -204,7 +205,7 @@ namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
                         s_log.InfoFormat("Picklist Robot - Moving partial quantity - " + (++numberOfDocsHandled) + " of " + recordset.RecordCount);
                         using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                         {
-                            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.NotSpecified))
+                            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 whsCode = recordset.GetTypedValue<string>("StorLocCode");
                                 itemCode = recordset.GetTypedValue<string>("ItemCode");
@@ -389,7 +390,7 @@ namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
                         s_log.InfoFormat("Picklist Robot - Creating picklists of sales order lines - Completion: '{0}' || MinimumCompletion: '{1}'", completion, minimumCompletion);
                         using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                         {
-                            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.NotSpecified))
+                            using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                             {
                                 TordeniaPickListProvider plProv = new TordeniaPickListProvider(conn);
                                 PickListProposalToPickListGenerator plGenerator = new PickListProposalToPickListGenerator(conn);
@@ -625,7 +626,7 @@ namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
         {
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.NotSpecified))
+                using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
                     TordeniaPickListProposalProvider pplProv = new TordeniaPickListProposalProvider(conn);
                     var prov = new TordeniaOseWarehouseProvider(conn);

@@ -8,6 +8,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
     using System.Linq;
 
     using Fensanix.Foundation;
+    using Fensanix.Foundation.Collections;
     using Fensanix.Foundation.Data.Sbo;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects;
     using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
@@ -24,6 +25,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Fensanix.Sbo.Logex.Data.Providers;
     using Fensanix.Sbo.Logex.Data.Utilities;
+    using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
  
     #endregion
@@ -70,7 +72,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
             TordeniaAdvanceShippingNoticeIXVIVAN asn = base.GetNewBO();
 
             // default values
-            asn.LineStatus = TordeniaDocumentLineStatus.OPEN;
+            asn.LineStatus = TordeniaDocumentLineStatus.Open;
             return asn;
         }
 
@@ -88,7 +90,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
             using (var tr = TordeniaDbConnection.GetNewTransactionScope())
             {
                 result = base.AddBO(bo);
-                RunTransactionNotification(bo, SboTransactionType.ADD);
+                RunTransactionNotification(bo, SboTransactionType.Add);
                 tr.Complete();
             }
 
@@ -131,7 +133,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
             {
                 if (asn.Count > 0)
                 {
-                    var closeASN = SboCommands.CloseASN(asn.Select(s => s.InternalKey).ToList(), Connection.InternalKeySboUser, Connection.DbTool);
+                    var closeASN = IXVIVAN.SboCommands.CloseASN(asn.Select(s => s.InternalKey).ToList(), Connection.InternalKeySboUser, Connection.DbTool);
                     SboRecordsetHelper.RunQueryNoReturn(s_log, closeASN, Connection);
                 }
             }
@@ -175,7 +177,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
   
                 var itemProvider = new TordeniaItemAllConnectionsProvider(this.Connection);
 
-                var tordeniaDocumentsWithWarehouseExport = new Dictionary<KeyValuePair<string, SboLinkDocumentType>, DocumentInfoIXVIVAN>();
+                var tordeniaDocumentsWithWarehouseExport = new Dictionary<KeyValuePair<string, SboObjectType>, DocumentInfoIXVIVAN>();
                 var cacheLuIds = new Dictionary<int, string>();
                 if (!string.IsNullOrEmpty(cardCode))
                 {
@@ -259,7 +261,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
 
                         // The quality status is read per line and can update itemInfo through the
                         // ref argument before the batch checks below use it.
-                        qualityStatusCode = itemProvider.GetQualityStatusCodeReception(itemOnLogisticUnit.ItemCode, itemOnLogisticUnit.BatchNumber1, ref itemInfo);
+                        qualityStatusCode = itemProvider.GetQualityStatusCodeReception(itemOnLogisticUnit.ItemCode, itemOnLogisticUnit.BatchNumber1, cardCode, ref itemInfo);
                         // Precedence for the location: the line override, then the unit's specific
                         // location, then the requested storage location.
                         string locationCodeAndImplicitDestination = string.IsNullOrEmpty(itemOnLogisticUnit.OverrideLocationCode) ?
@@ -405,7 +407,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                         }
 
                         Collection<string> serialNumberCache = itemOnLogisticUnit.ListOfSerialNumbers;
-                        Dictionary<string, int> serialKeyCache = null;
+                        TordeniaDictionary<string, SerialNumberDetails> serialKeyCache = null;
                         // A null list skips all serial handling, and the document line then gets a
                         // null serial map.
                         if (serialNumberCache != null)
@@ -440,7 +442,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                         {
                             if (string.IsNullOrEmpty(businessPartnerCode) == false)
                             {
-                                var key = new KeyValuePair<string, SboLinkDocumentType>(businessPartnerCode, SboLinkDocumentType.BusinessPartner);
+                                var key = new KeyValuePair<string, SboObjectType>(businessPartnerCode, SboObjectType.BusinessPartner);
                                 if (tordeniaDocumentsWithWarehouseExport.ContainsKey(key) == false)
                                 {
                                     var newDoc = new DocumentInfoIXVIVAN();
@@ -454,7 +456,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                         {
                             // All lines for the same card code are collected into one purchase
                             // delivery note.
-                            var key = new KeyValuePair<string, SboLinkDocumentType>(cardCode, SboLinkDocumentType.BusinessPartner);
+                            var key = new KeyValuePair<string, SboObjectType>(cardCode, SboObjectType.BusinessPartner);
                             if (tordeniaDocumentsWithWarehouseExport.ContainsKey(key) == false)
                             {
                                 var newDoc = new DocumentInfoIXVIVAN();
@@ -512,13 +514,13 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                 foreach (DocumentInfoIXVIVAN docInfo in (tordeniaDocumentsWithWarehouseExport.Values))
                 {
                     // created serial number keys per document line
-                    var cachedItemSerials = new Dictionary<int, Dictionary<string, int>>();
-                    var cachedByBatchNumbers = new Dictionary<int, Dictionary<string, Collection<ReasonInfo>>>();
+                    var cachedItemSerials = new TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>>();
+                    var cachedByBatchNumbers = new TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>>();
 
                     cachedItemSerials = null;
                     cachedByBatchNumbers = null;
 
-                    Dictionary<string, TordeniaPurchaseDeliveryNoteLine> cachedLInesForBulkUoms = null;
+                    TordeniaDictionary<string, TordeniaPurchaseDeliveryNoteLine> cachedLInesForBulkUoms = null;
                     using (TordeniaPurchaseDeliveryNote bo = purchaseDeliveryNoteProvider.GetNewBO())
                     {
                         if (!string.IsNullOrEmpty(docInfo.CardCode))
@@ -599,7 +601,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                                         tordeniaSerialLinkToDocument.BaseEntry = alreadySavedPurchaseDeliveryNoteId;
                                         tordeniaSerialLinkToDocument.BaseLine = docLineSerial;
                                         tordeniaSerialLinkToDocument.BaseType = PurchaseDeliveryNoteObjectType;
-                                        tordeniaSerialLinkToDocument.SerialKey = cachedItemSerials[docLineSerial][serialNumberItem];
+                                        tordeniaSerialLinkToDocument.SerialKey = cachedItemSerials[docLineSerial][serialNumberItem].TordeniaInternalKey;
 
                                         tordeniaSerialNumberLinkToDocumentProvider.AddBO(tordeniaSerialLinkToDocument);
 

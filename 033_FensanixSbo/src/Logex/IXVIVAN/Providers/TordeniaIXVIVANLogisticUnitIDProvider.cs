@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
             storLoc = null;
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                string sqlquery = SboCommands.GetSSCCInfo(sscc, this.Connection.DbCultureInfo);
+                string sqlquery = Data.SboCommands.GetSSCCInfo(sscc, this.Connection.DbCultureInfo);
                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, sqlquery, this.Connection))
                 {
                     if (recordset.RecordCount > 0)
@@ -117,7 +117,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                 }
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    string sqlquery = SboCommands.CheckIsLuidsInInventory(luids, this.Connection.DbCultureInfo);
+                    string sqlquery = Data.SboCommands.CheckIsLuidsInInventory(luids, this.Connection.DbCultureInfo);
                     using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, sqlquery, this.Connection))
                     {
                         if (recordset.RecordCount > 0)
@@ -136,7 +136,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Providers
                 {
                     using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        string sqlquery = SboCommands.GetMasterLuidOnLuid(ikey, this.Connection.DbCultureInfo);
+                        string sqlquery = Data.SboCommands.GetMasterLuidOnLuid(ikey, this.Connection.DbCultureInfo);
                         using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, sqlquery, this.Connection))
                         {
                             if (recordset.RecordCount > 0)

@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Providers
                 var tordeniaItemAllConnectionProvider = new TordeniaItemAllConnectionsProvider(SboConnection);
                 var tordeniaSerialNumberLinkToDocumentProvider = new TordeniaSerialNumberLinkToDocumentProvider(SboConnection);
                 TordeniaDictionary<string, TordeniaSalesDeliveryNoteLine> itemListWithBO = null;
-                TordeniaDictionary<int, TordeniaDictionary<string, int>> serialNumbersWithDocumentTypeAndLogisticUnitIdentifier = null;
+                TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> serialNumbersWithDocumentTypeAndLogisticUnitIdentifier = null;
                 TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> reasonInfoWithDocumentTypeAndLogisticUnitIdentifier = null;
                 var extProvider = new TordeniaExtensionProvider(this.Connection);
                 var companyInfo = new TordeniaOseCompanyProvider(SboConnection).GetCompanyInfo();
@@ -107,7 +107,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Providers
                                 {
                                     documentLineInfo = new DocumentLineInfo();
                                     documentLineInfo.BaseType = (SboLinkDocumentType)SystemInt32Convertor.ObjectToInt(rs["BaseType"], -1);
-                                    if (documentLineInfo.BaseType != SboLinkDocumentType.Unknown)
+                                    if (documentLineInfo.BaseType != SboLinkDocumentType.NoLink)
                                     {
                                         documentLineInfo.BaseEntry = rs.GetTypedValue<int?>("BaseEntry");
                                         documentLineInfo.BaseLine = rs.GetTypedValue<int?>("BaseLine");
@@ -139,7 +139,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Providers
                                     // lookup always finds it.
                                     if (itemInfoInDictionary[documentLineInfo.ItemCode].HasSAPSerialNumber || itemInfoInDictionary[documentLineInfo.ItemCode].HasSerialNumber)
                                     {
-                                        TordeniaDictionary<string, int> serialNumbers = tordeniaSerialNumberLinkToDocumentProvider.GetSerialNumbersLinkedToDocument("TORDENIA_SSHH", tordeniaDocEntry, rs.GetTypedValue<int?>("LineNum"));
+                                        TordeniaDictionary<string, SerialNumberDetails> serialNumbers = tordeniaSerialNumberLinkToDocumentProvider.GetSerialNumbersLinkedToDocument("TORDENIA_SSHH", tordeniaDocEntry, rs.GetTypedValue<int?>("LineNum"));
                                         documentLineInfo.ListOfSerialNumbers = serialNumbers;
                                         // This runs only for items with serial numbers. Lines of
                                         // other items never carry a serial number list.

@@ -17,6 +17,7 @@ using System.Linq;
 using System.Text;
 using System.Reflection;
 using System.Transactions;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.IXVIVAN.Extensions.Interfacing
 {
@@ -357,7 +358,7 @@ namespace Fensanix.Sbo.Logex.IXVIVAN.Extensions.Interfacing
                             // The file quantity is in purchase units and is stored in base units;
                             // e.g. 5 units at 12 items per purchase unit gives 60. A factor of 0
                             // is treated as 1.
-                            asnBookingObj.Quantity = item.Quantity * (itemInfo.NumberOfItemsPerPurchaseUnit != 0 ? itemInfo.NumberOfItemsPerPurchaseUnit : 1);
+                            asnBookingObj.InventoryQuantity = item.Quantity * (itemInfo.NumberOfItemsPerPurchaseUnit != 0 ? itemInfo.NumberOfItemsPerPurchaseUnit : 1);
                             asnBookingObj.GroupBy = groupId;
                             asnBookingObj.ItemCode = item.ItemCode;
                             asnBookingObj.UnitPriceIXVIVAN = item.UnitPriceIXVIVAN;

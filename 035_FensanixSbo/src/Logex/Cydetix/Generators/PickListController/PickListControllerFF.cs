@@ -10,6 +10,7 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PickListController;
 using Fensanix.Sbo.Logex.Data.Providers;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
 {
@@ -88,7 +89,7 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
             // no list throws along the way.
             using (var trans = TordeniaDbConnection.GetNewTransactionScope())
             {
-                var query = Data.SboCommands.GetQueryGetPickListsForWave(waveKey, base.Connection.DbCultureInfo);
+                var query = Data.SboCommands.GetQueryGetPickListsForWave(waveKey, base.Connection.DbTool);
                 using (var recordset = new TordeniaCommandProviderInternal(Connection).RunQuery(query))
                 {
                     while (!recordset.EoF)
@@ -142,7 +143,7 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
                 parameters.CanPickBulkQtyFromBulk = false;
                 parameters.CanPickFullLUFromBulk = false;
                 parameters.MustFirstPickFullLUFromBulk = false;
-                returnValue = base.MakePicklistReady(parameters, pickList);
+                returnValue = base.MakePicklistReady(parameters, ref pickList);
             }
             else
             {
@@ -150,7 +151,7 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
 
                 // Runs with the caller's settings unchanged. The pick location check below depends
                 // on the allocation this call makes.
-                returnValue = base.MakePicklistReady(parameters, pickList);
+                returnValue = base.MakePicklistReady(parameters, ref pickList);
 
                 // Switch to the item pick list type if there is allocated stock on a pick location.
                 if (HasPickListAllocatedStockForPickLocations(pickList.DocEntry ?? -1))

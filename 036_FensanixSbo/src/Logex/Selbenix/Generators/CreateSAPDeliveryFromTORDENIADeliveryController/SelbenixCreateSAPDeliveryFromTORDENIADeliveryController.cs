@@ -93,7 +93,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Generators.CreateSAPDeliveryFromTORDENIADe
                                 // Reports are printed only after the transaction has returned a
                                 // delivery DocEntry, so nothing is printed for a rolled-back
                                 // delivery. "01" is the copy count.
-                                printReportProv.PrintReportsForEvent(TordeniaPrintReportEventType.AfterSalesShippingCreationFromReadyForShipping, /*copies*/ "01", null, deliveryDocEntry.Value, ref printProblem);
+                                printReportProv.PrintReportsForEvent(TordeniaPrintReportEventType.AfterSalesShippingCreationFromReadyForShipping, /*copies*/ "01", null, deliveryDocEntry.Value, out printProblem);
                             }
                             else
                                 throw new Exception("Cannot add SBO Sales Delivery Note");

@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             // are accepted.
             if (line.BaseType != null && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) &&
                 !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
-                !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) &&
+                !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesQuotation, line.BaseType) &&
                 !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
 		        !Utilities.SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, line.BaseType))
             {
@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesQuotation, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProviderPL(this.Connection);
@@ -333,7 +333,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, picklistProposalLine.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesQuotation, picklistProposalLine.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, picklistProposalLine.BaseType))
                 {
                     var lineLockProvider = new TordeniaDocumentLineLockProviderPL(this.Connection);
@@ -500,7 +500,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             // IsSameObjectType returning false for null.
             if (Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) ||
-                    Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT, line.BaseType) ||
+                    Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesQuotation, line.BaseType) ||
                     Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType))
             {
                 TordeniaDocumentLineLockProviderPL lineLockProvider =
@@ -1392,7 +1392,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                                             (!Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesOrder,
                                             picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice,
                                             picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesInvoice,
-                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.OQUT,
+                                            picklistProposalLine.BaseType) && !Utilities.SboHelper.IsSameObjectType(SboObjectType.SalesQuotation,
                                             picklistProposalLine.BaseType)))
                                         {
                                             break;

@@ -22,7 +22,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 {
     public partial class ImportForm : Fensanix.Foundation.WinGui.Sbo.Form
     {
-        private static readonly ILog s_log = LogManager.GetLogger();
+        private static readonly ILog s_log = LogProvider.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
         /// Imports item zone types from a CSV file inside one transaction. Rows are read by
@@ -371,7 +371,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                         // Quantity is parsed with the current culture and compared
                                         // exactly. For example, "2,5" and "2.5" parse differently
                                         // depending on the machine's locale.
-                                        if (packagingType.Quantity != Convert.ToDouble(values[2]))
+                                        if (packagingType.Quantity != System.Convert.ToDouble(values[2]))
                                         {
                                             needsUpdate = true;
                                         }

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Definitions = Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 {
@@ -360,17 +361,17 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
         private Collection<int> GeneratePickListProposalsForDocuments(Definitions.SboObjectType objType, string warehouse, int docEntry)
         {
             TordeniaPickListProposalProvider plProp = new TordeniaPickListProposalProvider(this.Connection);
-            if (objType == Definitions.SboObjectType.Document_SalesOrder)
+            if (objType == Definitions.SboObjectType.SalesOrder)
             {
                 return plProp.GeneratePickListProposalsForSalesOrders(
-                        new Collection<DocumentRef> { new DocumentRef(Definitions.SboObjectType.Document_SalesOrder, docEntry) },
+                        new Collection<DocumentRef> { new DocumentRef(Definitions.SboObjectType.SalesOrder, docEntry) },
                         warehouse
                     );
             }
-            else if (objType == Definitions.SboObjectType.WarehouseTransferRequest)
+            else if (objType == Definitions.SboObjectType.StockTransferRequest)
             {
                 return plProp.GeneratePickListProposalsForWarehouseTransferRequests(
-                    new Collection<DocumentRef> { new DocumentRef(Definitions.SboObjectType.WarehouseTransferRequest, docEntry) },
+                    new Collection<DocumentRef> { new DocumentRef(Definitions.SboObjectType.StockTransferRequest, docEntry) },
                     warehouse
                 );
             }
@@ -386,7 +387,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
                 s_log.Info("Create picklists for whs transfer requests");
                 this.CreatePicklistsForDocuments(
                     parameters,
-                    Definitions.SboObjectType.WarehouseTransferRequest,
+                    Definitions.SboObjectType.StockTransferRequest,
                     "PLR_VWTR",
                     "PLR_VWTO",
                     "WhsCode");
@@ -404,7 +405,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
                 s_log.Info("Create picklists for sales orders");
                 this.CreatePicklistsForDocuments(
                     parameters, 
-                    Definitions.SboObjectType.Document_SalesOrder, 
+                    Definitions.SboObjectType.SalesOrder, 
                     "PLR_VSO", 
                     "PLR_VSOO",
                     "WhsCode");
@@ -485,7 +486,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
         {
             try
             {
-                if (objType == Definitions.SboObjectType.Document_SalesOrder)
+                if (objType == Definitions.SboObjectType.SalesOrder)
                 {
                     s_log.Info("Set picklist priority");
 
@@ -531,11 +532,11 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 
         private static string GetDocumentsForCreatingPicklists(string viewName, Fensanix.Foundation.Data.DbClient.DbTool dbTool, Definitions.SboObjectType objType)
         {
-            if (objType == Definitions.SboObjectType.Document_SalesOrder)
+            if (objType == Definitions.SboObjectType.SalesOrder)
             {
                 return SboCommands.GetSalesOrdersForCreatingPicklists(viewName, dbTool);
             }
-            else if (objType == Definitions.SboObjectType.WarehouseTransferRequest)
+            else if (objType == Definitions.SboObjectType.StockTransferRequest)
             {
                 return SboCommands.GetWhsTransferRequestsForCreatingPicklists(viewName, dbTool);
             }
@@ -545,11 +546,11 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 
         private static string GetWarehousesFromDocumentLinesByDocEntry(Fensanix.Foundation.Data.DbClient.DbTool dbTool, int docEntry, Definitions.SboObjectType objType)
         {
-            if (objType == Definitions.SboObjectType.Document_SalesOrder)
+            if (objType == Definitions.SboObjectType.SalesOrder)
             {
                 return SboCommands.GetWarehousesFromSalesOrderLinesByDocEntry(dbTool, docEntry);
             }
-            else if (objType == Definitions.SboObjectType.WarehouseTransferRequest)
+            else if (objType == Definitions.SboObjectType.StockTransferRequest)
             {
                 return SboCommands.GetWarehousesFromWhsTransferRequestLinesByDocEntry(dbTool, docEntry);
             }
@@ -564,7 +565,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
                 s_log.Info("Set picklist type");
 
                 //picklist type
-                if (objType == Definitions.SboObjectType.Document_SalesOrder)
+                if (objType == Definitions.SboObjectType.SalesOrder)
                 {
                     this.GetPicklistTotalVolume(pl.DocEntry.Value);
                     // Items whose dimensions are not found are left out of the fit check.
@@ -636,7 +637,7 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 
                     
                 }
-                else if (objType == Definitions.SboObjectType.WarehouseTransferRequest)
+                else if (objType == Definitions.SboObjectType.StockTransferRequest)
                 {
                     // All transfer request pick lists get the single type named in the parameter.
                     // The type is not chosen by dimensions.
@@ -705,12 +706,12 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
 
         private List<int> GetDocumentsForCreatingPicklistsByQuery(string query, Definitions.SboObjectType objType)
         {
-            if (objType == Definitions.SboObjectType.Document_SalesOrder)
+            if (objType == Definitions.SboObjectType.SalesOrder)
             {
                 return this.GetColumnValuesFromQueryResult<int>(query, "SalesOrderDocEntry");
             }
             
-            if (objType == Definitions.SboObjectType.WarehouseTransferRequest)
+            if (objType == Definitions.SboObjectType.StockTransferRequest)
             {
                 return this.GetColumnValuesFromQueryResult<int>(query, "WhsTransferRequestDocEntry");
             }

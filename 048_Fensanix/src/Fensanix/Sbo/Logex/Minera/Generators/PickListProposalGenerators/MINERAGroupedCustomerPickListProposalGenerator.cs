@@ -199,7 +199,7 @@ namespace Fensanix.Sbo.Logex.Minera.Generators.PickListProposalGenerators
                         generator.ProgressChanged += new ProgressChangedEventHandler(ProgressChanged);
                     }
 
-                    resultPickListProposals = generator.GeneratePickListProposalNew(parameters, openSalesOrdersLinesView, warehouse, loadingDock, false, null, ref salesDocumentsInError);
+                    resultPickListProposals = generator.GeneratePickListProposalNew(parameters, ToDataRows(openSalesOrdersLinesView), warehouse, loadingDock, false, null, out salesDocumentsInError);
                 }
 
                 // Without this call, disposing the scope rolls back both the closed proposals and
@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.Minera.Generators.PickListProposalGenerators
                     // Transfer documents that fail are collected here and never returned to the
                     // caller.
                     Collection<DocumentRef> whsTransfersInError = null;
-                    resultPickListProposals = generator.GeneratePickListProposalNew(parameters, openSalesOrdersLinesView, warehouse, loadingDock, false, null, ref whsTransfersInError);
+                    resultPickListProposals = generator.GeneratePickListProposalNew(parameters, ToDataRows(openSalesOrdersLinesView), warehouse, loadingDock, false, null, out whsTransfersInError);
                 }
 
                 tran.Complete();
@@ -407,6 +407,20 @@ namespace Fensanix.Sbo.Logex.Minera.Generators.PickListProposalGenerators
             public const string ExtParamAddEmptyRowsWhenQtyIsZero = "MINERA_PPG.PPGG-ERZ";
 
             public const string ExtParamTryToGroupItemsOn1Proposal = "MINERA_PPG.PPG-TGIP";
+        }
+
+        /// <summary>
+        /// The lines of the view as the proposal helper takes them, in the order of the query.
+        /// </summary>
+        private static List<TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow> ToDataRows(TordeniaSalesOrderLinesWithNotLockedQuantityView view)
+        {
+            var rows = new List<TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow>();
+            while (!view.EoF)
+            {
+                rows.Add(new TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow(view));
+                view.MoveNext();
+            }
+            return rows;
         }
     }
 }

@@ -28,6 +28,7 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using System.Data;
 using System.Data.Common;
+using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
 namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
 {
@@ -137,8 +138,8 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection connInDelegate, object[] parametersInMethod)
                     {
                         intfMon = intfMonProv.GetNewBO();
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Added;
-                        intfMon.Direction = TordeniaInterfaceMonitorDirection.In;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
+                        intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
                         intfMon.InterfaceTypeCode = "WA";
                         intfMon.FileName = fileName;
                         intfMonProv.AddBO(intfMon);
@@ -239,10 +240,10 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                 catch (Exception ex)
                 {
                     s_log.Error(ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.FailedOnce;
+                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
-                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                    intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                     // The inner exception message is preferred, because it usually carries the
                     // database or provider cause rather than a wrapper text.
                     intfMonLine.Message = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
@@ -258,10 +259,10 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     catch (Exception moveEx)
                     {
                         s_log.Error("", moveEx);
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.FailedOnce;
+                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                         var moveErrorLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         moveErrorLine.CreateDateTime = DateTime.Now;
-                        moveErrorLine.ProcessType = TordeniaInterfaceMonitorProcessType.Failed;
+                        moveErrorLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
                         moveErrorLine.Message = moveEx.Message;
                     }
                 }
@@ -379,7 +380,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
 
                     // One new logistic unit is generated per confirmation line, and every partial
                     // pick of that line below is placed on it at the output location.
-                    var newLuidkey = luidProv.GenerateNewLogisticUnitSSCC(null, ref newLuidSSCC);
+                    var newLuidkey = luidProv.GenerateNewLogisticUnitSSCC(null, out newLuidSSCC);
                     var pickListLine = pickList.Lines.FirstOrDefault(x => x.LineNum == plLineNum);
 
                     var pickingLuid = pickListLine.LogisticUnitIdentKey;
@@ -391,7 +392,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     // pick list line counts as free for it.
                     var getFreeStockParams = new GetFreeStockParams
                     {
-                        GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentAndQualityStatusCode,
+                        GroupingLevel = InventoryGroupingLevel.LUID,
                         ItemCode = itemCode,
                         QualityStatusCodes = new List<string> { sourceQualityStatusCode },
                         StorageLocationCode = locationCode,
@@ -560,7 +561,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     var getFreeStockParams = new GetFreeStockParams();
                     getFreeStockParams.ItemCode = lineSplit[4];
                     getFreeStockParams.StorageLocationCode = sourceLocationCode;
-                    getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentAndQualityStatusCode;
+                    getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
 
                     // The quality status and logistic unit come from the first free stock row at
                     // the source location.
@@ -986,7 +987,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     var inventoryParams = new InventoryReportParams
                     {
                         StorageLocationFrom = lineKey,
-                        GroupBy = InventoryReportGroupByParameter.ByItemCode
+                        GroupBy = InventoryReportGroupByParameter.Item
                     };
 
                     using (TordeniaInventoryReportView inventoryView = invProv.GetInventoryReport(inventoryParams))
@@ -1058,8 +1059,8 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                         var getFreeStockParams = new GetFreeStockParams();
                         getFreeStockParams.ItemCode = itemInfo.ItemCode;
                         getFreeStockParams.StorageLocationCode = waLocationCode;
-                        getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentAndQualityStatusCode;
-                        getFreeStockParams.OrderBy = FreeStockOrderBy.QuantityDescending;
+                        getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
+                        getFreeStockParams.OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID;
 
                         using (TordeniaGetFreeStockDetailView detailView = invProv.GetFreeStock<TordeniaGetFreeStockDetailView>(getFreeStockParams))
                         {
@@ -1127,8 +1128,8 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                         var getFreeStockParams = new GetFreeStockParams();
                         getFreeStockParams.ItemCode = itemInfo.ItemCode;
                         getFreeStockParams.StorageLocationCode = waLocationCode;
-                        getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LogisticUnitIdentAndQualityStatusCode;
-                        getFreeStockParams.OrderBy = FreeStockOrderBy.QuantityDescending;
+                        getFreeStockParams.GroupingLevel = InventoryGroupingLevel.LUID;
+                        getFreeStockParams.OrderBy = FreeStockOrderBy.FIFO_Quantity_LUID;
 
                         using (TordeniaGetFreeStockDetailView detailView = invProv.GetFreeStock<TordeniaGetFreeStockDetailView>(getFreeStockParams))
                         {
