@@ -116,16 +116,17 @@ namespace Fensanix.Sbo.Logex.Data
         }
 
         /// <summary>
-        /// Returns the given columns, under their own names, of one sales delivery line.
+        /// Returns the given columns, under their own names, of one sales delivery line; the line's
+        /// DocEntry and LineNum are the parameters @1 and @2.
         /// </summary>
-        public static string GetQueryGetSalesDeliveryLineColumns(int docEntry, int lineNum, string[] columnNames, CultureInfo cultureDatabase)
+        public static string GetQueryGetSalesDeliveryLineColumns(string[] columnNames)
         {
             StringBuilder query = new StringBuilder();
             query.Append("SELECT ");
             query.Append(string.Join(", ", columnNames.Select(columnName => SqlCommandHelper.EscapeTableColumnNameWithAlias("DLN1", columnName, columnName))));
             query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("DLN1"));
-            query.AppendFormat(" WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("DLN1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, cultureDatabase));
-            query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("DLN1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNum, cultureDatabase));
+            query.AppendFormat(" WHERE {0} = @1", SqlCommandHelper.EscapeTableColumnName("DLN1", "DocEntry"));
+            query.AppendFormat(" AND {0} = @2", SqlCommandHelper.EscapeTableColumnName("DLN1", "LineNum"));
             return query.ToString();
         }
 

@@ -35,20 +35,98 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         }
 
         /// <summary>
-        /// The Sales sub-tab (pane 102) holds only the minimum stock table and its delete button,
-        /// which Initialize_AddMatrixesForFensanixSubTabs and the form's XML set up; it has no
-        /// single fields of its own.
+        /// The Sales sub-tab (pane 102) holds the shelf-life grid and, to its right, the minimum
+        /// stock grid, below the last field row of the tab. Their size and place are set on resize.
         /// </summary>
         private void Initialize_TordeniaSubTab_Sales(SboXmlFormItemAction itemActionAdd)
         {
+            m_maxTopSales = Math.Max(GetNextTopValueSalesTab(0), GetNextTopValueSalesTab(1)) + 15;
+
+            var matrixShelfLife = AddSubTabMatrix(itemActionAdd, "TORDENIA_00003", 102, m_maxTopSales,
+                "Logex.AddOn.ItemMasterDataForm.MatrixShelfLife");
+            var columnActionAdd = new SboXmlMatrixColumnAction(matrixShelfLife, "add");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00004", "#", 30, 0, "TORDENIA_00002", "LineNum");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_00009", "Internal key", 0, 0, "TORDENIA_00002", "InternalKey");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_00008", "Country", 60, 1, "TORDENIA_00002", "CountryCode");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_00005", "Customer", 80, 1, "TORDENIA_00002", "CardCode")
+                .ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.BusinessPartner, SboObjectType.BusinessPartner);
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00006", "Customer name", 120, 0, "TORDENIA_00002", "CardName");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00007", "Shelf life", 60, 1, "TORDENIA_00002", "ShelfLife");
+            Parent.ScreenLocalizer.LocalizeObject(matrixShelfLife);
+
+            var matrixMinimumStock = AddSubTabMatrix(itemActionAdd, "TORDENIA_00287", 102, m_maxTopSales,
+                "Logex.AddOn.ItemMasterDataForm.MatrixMinimumStock");
+            columnActionAdd = new SboXmlMatrixColumnAction(matrixMinimumStock, "add");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00295", "#", 30, 0, "TORDENIA_00286", "LineNum");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00288", "Internal key", 0, 0, "TORDENIA_00286", "InternalKey");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_00289", "Customer", 80, 1, "TORDENIA_00286", "CardCode")
+                .ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.BusinessPartner, SboObjectType.BusinessPartner);
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00290", "Customer name", 120, 0, "TORDENIA_00286", "CardName");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_00291", "Warehouse", 60, 1, "TORDENIA_00286", "SboWhsCode")
+                .ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.oWarehouses, SboObjectType.oWarehouses);
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_00292", "Minimum stock", 80, 1, "TORDENIA_00286", "Quantity");
+            Parent.ScreenLocalizer.LocalizeObject(matrixMinimumStock);
         }
 
         /// <summary>
-        /// The Purchase sub-tab (pane 103) holds only the quality status table and its delete
-        /// button, set up like the Sales sub-tab; it has no single fields of its own.
+        /// The Purchase sub-tab (pane 103) holds the quality status grid: the quality status a
+        /// supplier's receptions of the item get. Its size and place are set on resize.
         /// </summary>
         private void Initialize_TordeniaSubTab_Purchase(SboXmlFormItemAction itemActionAdd)
         {
+            m_maxTopPurchase = Math.Max(GetNextTopValuePurchaseTab(0), GetNextTopValuePurchaseTab(1)) + 15;
+
+            var matrixQualityStatus = AddSubTabMatrix(itemActionAdd, "TORDENIA_Q_003", 103, m_maxTopPurchase,
+                "Logex.AddOn.ItemMasterDataForm.MatrixQualityStatus");
+            var columnActionAdd = new SboXmlMatrixColumnAction(matrixQualityStatus, "add");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_Q_004", "#", 30, 0, "TORDENIA_Q_002", "LineNum");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_Q_009", "Internal key", 0, 0, "TORDENIA_Q_002", "InternalKey");
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_LINKED_BUTTON, "TORDENIA_Q_005", "Supplier", 80, 1, "TORDENIA_Q_002", "CardCode")
+                .ExtendedObject = new SboXmlFormExtendedObject(SboObjectType.BusinessPartner, SboObjectType.BusinessPartner);
+            AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_EDIT, "TORDENIA_Q_006", "Supplier name", 120, 0, "TORDENIA_Q_002", "CardName");
+            var qualityStatusColumn = AddSubTabMatrixColumn(columnActionAdd, BoFormItemTypes.it_COMBO_BOX, "TORDENIA_Q_007", "Quality status", 100, 1, "TORDENIA_Q_002", "QualityStatusCode");
+            qualityStatusColumn.DisplayDesc = (int)BoYesNoEnum.tYES;
+            var qualityStatusValidValueAction = new SboXmlValidValueAction { Type = "add", ValidValues = new List<SboXmlValidValue>() };
+            AddQualityStatusCodes(qualityStatusValidValueAction.ValidValues, true);
+            qualityStatusColumn.ValidValues = new List<SboXmlValidValueAction> { qualityStatusValidValueAction };
+            Parent.ScreenLocalizer.LocalizeObject(matrixQualityStatus);
+        }
+
+        private static SboXmlFormItem AddSubTabMatrix(SboXmlFormItemAction itemActionAdd, string uid, int pane, int top, string localizationKey)
+        {
+            var matrix = new SboXmlFormItem(itemActionAdd)
+            {
+                Type = (int)BoFormItemTypes.it_MATRIX,
+                Uid = uid,
+                FromPane = pane,
+                ToPane = pane,
+                Visible = 1,
+                Left = 10,
+                Top = top,
+                Width = 400,
+                Height = 15 * 6,
+                LocalizationKey = localizationKey,
+                Specific = new SboXmlFormMatrixSpecific
+                {
+                    SelectionMode = 2,
+                }
+            };
+            matrix.Specific.AffectsFormMode = (int)BoYesNoEnum.tYES;
+            return matrix;
+        }
+
+        private static SboXmlMatrixColumn AddSubTabMatrixColumn(SboXmlMatrixColumnAction columnActionAdd, BoFormItemTypes type, string uid, string title,
+            int width, int editable, string dataTableUid, string dataTableColumn)
+        {
+            return new SboXmlMatrixColumn(columnActionAdd)
+            {
+                Type = (int)type,
+                Uid = uid,
+                Title = title,
+                Width = width,
+                Editable = editable,
+                DataBind = new SboXmlDataBind(true, dataTableUid, dataTableColumn)
+            };
         }
 
         private void Initialize_TordeniaSubTab_Attributes(SboXmlFormItemAction itemActionAdd)

@@ -1320,16 +1320,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public string GetExistingBeasItemVersion(string itemCode, string batchNumber)
         {
-            string query = SboRecordsetHelper.ReplacePreparedStatementParametersToValues(SboCommands.GetQueryGetExistingBeasItemVersion(itemCode, batchNumber, Connection.DbTool));
-            using (var dr = Connection.CreateCommand(query).ExecuteReader())
+            using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetQueryGetExistingBeasItemVersion(itemCode, batchNumber, Connection.DbTool), Connection))
             {
-                if (dr.Read())
-                {
-                    return dr[KnownDataSets.StringValueDataSet.Columns.STRING_VALUE.Name] as string;
-                }
+                return rs.EoF ? null : rs.GetTypedValue<string>(KnownDataSets.StringValueDataSet.Columns.STRING_VALUE.Name);
             }
-
-            return null;
         }
 
     }

@@ -18,11 +18,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public void CopyUDFsFromBOM(int prodOrderDocEntry, SboProductionOrderOriginTypes source)
         {
-            if (source != SboProductionOrderOriginTypes.BillOfMaterials)
-            {
-                throw new ArgumentOutOfRangeException("source", source, "Only the bill of materials is a source of user fields");
-            }
-
             var userFieldProvider = new SboUserFieldMDProvider(Connection);
             var bomFields = new HashSet<string>();
             foreach (KeyValuePair<string, string> field in userFieldProvider.GetUserFields("OITT"))

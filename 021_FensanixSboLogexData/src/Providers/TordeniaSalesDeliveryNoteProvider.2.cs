@@ -27,8 +27,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		/// </summary>
 		public ISboRecordset GetSelectedDetailsByLineNum(int docEntry, int lineNum, string[] columnNames)
 		{
-			string sql = SboCommands.GetQueryGetSalesDeliveryLineColumns(docEntry, lineNum, columnNames, Connection.DbCultureInfo);
-			return SboRecordsetHelper.RunQuery(s_log, sql, Connection);
+			string sql = SboCommands.GetQueryGetSalesDeliveryLineColumns(columnNames);
+			return SboRecordsetHelper.RunQuery(s_log, sql, Connection, new List<KeyValuePair<string, object>>
+			{
+				new KeyValuePair<string, object>("@1", docEntry), new KeyValuePair<string, object>("@2", lineNum)
+			});
 		}
 
 		/// <summary>

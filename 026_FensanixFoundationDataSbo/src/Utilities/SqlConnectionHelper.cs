@@ -30,14 +30,17 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         #endregion Additional Defs
 
         /// <summary>
-        /// Builds a pooled connection string with 2 to 10 connections per pool. Setting pooling to
-        /// false turns pooling off but keeps the size values.
+        /// The connection string of the add-on's companion database (ExtraDb).
         /// </summary>
         public static string GetConnectionStringExtraDb(SboConnectionString connStringObj)
         {
             return GetConnectionStringForSqlServer(connStringObj.ExtraDB, connStringObj);
         }
 
+        /// <summary>
+        /// Builds a pooled connection string with 2 to 10 connections per pool. Setting pooling to
+        /// false turns pooling off but keeps the size values.
+        /// </summary>
         public static string GetConnectionStringForSqlServer(string databaseName, SboConnectionString connStringObj, bool pooling = true)
         {
             SqlConnectionStringBuilder sqlConnStringBuilder = new SqlConnectionStringBuilder();

@@ -65,7 +65,7 @@ namespace Fensanix.Sbo.Logex.SelvoRix.Providers
       if (intfLogDocEntry == null) {
         tordeniaIntfLogDoc = tordeniaIntfLogProvider.GetNewBO();
         tordeniaIntfLogDoc.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
-        tordeniaIntfLogDoc.Direction = TordeniaInterfaceMonitorDirection.Outgoing;
+        tordeniaIntfLogDoc.Direction = TordeniaInterfaceMonitorDirection.Export;
         tordeniaIntfLogDoc.InterfaceTypeCode = ((int)InterfaceTypeDefinition.PelsaliaTntConversion).ToString();
         tordeniaIntfLogDoc.LinkedDocEntry = docEntry;
         tordeniaIntfLogProvider.AddBO(tordeniaIntfLogDoc);
@@ -112,17 +112,17 @@ namespace Fensanix.Sbo.Logex.SelvoRix.Providers
         else {
           doCommit = false;
         }
-        tordeniaIntfLogDoc.InterfaceStatus = TordeniaInterfaceMonitorStatus.Succeeded;
+        tordeniaIntfLogDoc.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
         var tordeniaIntfLogDocLine = tordeniaIntfLogProvider.GetNewAddedLine(tordeniaIntfLogDoc, true);
         tordeniaIntfLogDocLine.CreateDateTime = DateTime.Now;
-        tordeniaIntfLogDocLine.ProcessType = TordeniaInterfaceMonitorProcessType.ExportSucceed;
+        tordeniaIntfLogDocLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
       }
       catch (Exception exc) {
         s_log.Error("", exc);
         tordeniaIntfLogDoc.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
         var tordeniaIntfLogDocLine = tordeniaIntfLogProvider.GetNewAddedLine(tordeniaIntfLogDoc, true);
         tordeniaIntfLogDocLine.CreateDateTime = DateTime.Now;
-        tordeniaIntfLogDocLine.ProcessType = TordeniaInterfaceMonitorProcessType.ExportError;
+        tordeniaIntfLogDocLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
         tordeniaIntfLogDocLine.Message = exc.Message;
       }      
       // The monitor entry is updated on success or error, and deleted only when ExportFile reports

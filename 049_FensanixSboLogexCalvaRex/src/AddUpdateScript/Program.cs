@@ -31,6 +31,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Transactions;
+using SboCommands = Fensanix.Sbo.Logex.CalvaRex.SboCommands;
 
 namespace AddUpdateScript
 {
@@ -1251,7 +1252,7 @@ namespace AddUpdateScript
             string dbType;
             // dbType must match the text that follows "--<?DB:" exactly, with the same case, or
             // the block is dropped. Only HANA and MSSQL are ever chosen.
-            if (conn.ConnectionStringObject.ServerType == Fensanix.Foundation.Data.Sbo.SboServerType.dst_HANADB)
+            if (conn.ConnectionStringObject.ServerType == Fensanix.Foundation.Data.Sbo.SboServerType.HANA)
             {
                 dbType = "HANA";
                 // The schema name is wrapped in double quotes so that HANA keeps its case. The
@@ -1309,7 +1310,7 @@ namespace AddUpdateScript
             #region Replacement for HANA optimization
             // The two HANA rewrites below run after the DB blocks are resolved, so they also apply
             // to text kept from a HANA block.
-            if (conn.ConnectionStringObject.ServerType == Fensanix.Foundation.Data.Sbo.SboServerType.dst_HANADB)
+            if (conn.ConnectionStringObject.ServerType == Fensanix.Foundation.Data.Sbo.SboServerType.HANA)
             {
                 // HANA Specific optimization:
                 // Replace ISNULL(...) with IFNULL(...)

@@ -34,7 +34,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
         public static class IDs
         {
             public const string ExtCode = "DEASINT";
-            public const string ExtParamCsvCustomHeader = ExtCode + ".CSVCH";
         }
 
         private static class ColumnDefs

@@ -160,5 +160,23 @@ namespace Fensanix.Sbo.Logex.MiviRex
                 .Append(" AND ").Append("WaveKey").Append(" = ").Append(waveKey);
             return sb.ToString();
         }
-    }
+
+        /// <summary>
+        /// The fulfilment type (sales order field U_FulFilBT) of the sales orders behind the lines
+        /// of the given pick list proposals, one row per proposal and order.
+        /// </summary>
+        public static string GetStackAssistInfo(List<int> proposalDocEntries, DbTool dbTool)
+        {
+            var sb = dbTool.GetQueryBuilder();
+            sb.Append("SELECT DISTINCT ").Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry")).Append(", ")
+                .Append(SqlCommandHelper.EscapeTableColumnName("ORDR", "U_FulFilBT")).Append("\r\n")
+                .Append(" FROM ").Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLPL"))
+                .Append(" JOIN ").Append(SqlCommandHelper.EscapeTableName("ORDR")).Append(" ON ").Append(SqlCommandHelper.EscapeTableColumnName("ORDR", "DocEntry")).Append(" = ").Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"))
+                .Append(" AND ").Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseType")).Append(" = ").Append(sb.AsString("17")).Append("\r\n")
+                .Append(" WHERE ").Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"));
+            // The entries are numbers, so they are written into the list as they are.
+            sb.Append(proposalDocEntries.Count == 0 ? " IS NULL" : " IN (" + string.Join(", ", proposalDocEntries) + ")");
+            return sb.ToString();
+        }
+	}
 }
