@@ -65,6 +65,7 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin
             // if Complete is reached.
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
+                this.AddOn.SboConnection.EnlistTransaction(Transaction.Current);
                 // The permission is keyed to the same UID as the menu entry below, so both refer
                 // to one screen.
                 this.AddOn.AddUpdateUserPermission("TORDENIA_SF_PR", "Pick list robot", TordeniaMenuUIDSF.PICK_LIST_ROBOT,

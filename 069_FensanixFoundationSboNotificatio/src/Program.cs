@@ -95,12 +95,12 @@ namespace Fensanix.Foundation.SboNotification.ServiceHost
                 {
                     s_log.InfoFormat("Getting types for Assembly {0}", service);
 
-                    var assembly = Assembly.LoadFrom(service);
-
-                    // GetTypes can throw for assemblies with unresolvable dependencies. That is
-                    // caught per assembly, so the remaining assemblies are still listed.
+                    // LoadFrom (a native dll) and GetTypes (unresolvable dependencies) can throw.
+                    // That is caught per assembly, so the remaining assemblies are still listed.
                     try
                     {
+                        var assembly = Assembly.LoadFrom(service);
+
                         // Actions are keyed by Logic, so output is ordered by that key within each
                         // assembly only.
                         var sortedActions = new TordeniaSortedDictionary<string, string>();

@@ -137,7 +137,7 @@ namespace SAPbobsCOM
                 lines.SetCurrentLine(i);
                 var row = Row(lines, table, true);
                 object itemCode;
-                if (!row.TryGetValue("ItemCode", out itemCode) || Convert.ToString(itemCode, CultureInfo.InvariantCulture).Length == 0)
+                if (!row.TryGetValue(table.Column("ItemCode", true), out itemCode) || Convert.ToString(itemCode, CultureInfo.InvariantCulture).Length == 0)
                 {
                     if (lines.Count == 1 && lines.Values.Count == 0)
                     {
@@ -145,13 +145,15 @@ namespace SAPbobsCOM
                     }
                     throw new DiException(-5002, "Line " + i.ToString(CultureInfo.InvariantCulture) + " of the " + ObjectType + " object has no item.");
                 }
-                if (Company.Scalar(db, "SELECT 1 FROM \"OITM\" WHERE \"ItemCode\" = @p0", Convert.ToString(itemCode, CultureInfo.InvariantCulture)) == null)
+                var barCode = Company.Scalar(db, "SELECT \"CodeBars\" FROM \"OITM\" WHERE \"ItemCode\" = @p0", Convert.ToString(itemCode, CultureInfo.InvariantCulture));
+                if (barCode == null)
                 {
                     throw new DiException(-10, "Item '" + itemCode + "' does not exist (line " + i.ToString(CultureInfo.InvariantCulture) + ").");
                 }
-                row["DocEntry"] = documentKey;
-                Default(row, "LineNum", i);
+                row[table.LineParent] = documentKey;
+                Default(row, table.LineNumber, i);
                 Default(row, "VisOrder", i);
+                Default(row, "CodeBars", barCode);
                 Default(row, "ObjType", ObjectCode);
                 Default(row, "LineStatus", closed ? "C" : "O");
                 object quantity;
@@ -183,7 +185,7 @@ namespace SAPbobsCOM
                 return;
             }
             var lines = LinesOf(this);
-            if (lines == null || table.Header == "OWOR")
+            if (lines == null || table.Header == "OWOR" || table.Header == "OITT")
             {
                 return;
             }
@@ -330,7 +332,7 @@ namespace SAPbobsCOM
                 Company.Update(db, table.Header, header, KeyColumns);
                 if (entry != null && Values.ContainsKey(table.LinesProperty))
                 {
-                    Company.Execute(db, "DELETE FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0", entry);
+                    Company.Execute(db, "DELETE FROM \"" + table.Lines + "\" WHERE \"" + table.LineParent + "\" = @p0", entry);
                     InsertLines(db, table, entry);
                 }
                 if (entry != null && header.ContainsKey("DocStatus") && Convert.ToString(DiTables.ToDb(header["DocStatus"], "character varying"), CultureInfo.InvariantCulture) == "C")
@@ -364,7 +366,7 @@ namespace SAPbobsCOM
                 Company.Notify(db, ObjectType, "D", KeyColumns, key);
                 if (table.Lines != null)
                 {
-                    Company.Execute(db, "DELETE FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0", key[0]);
+                    Company.Execute(db, "DELETE FROM \"" + table.Lines + "\" WHERE \"" + table.LineParent + "\" = @p0", key[0]);
                 }
                 if (Company.Execute(db, "DELETE FROM \"" + table.Header + "\" WHERE " + KeyWhere(), key) == 0)
                 {
@@ -401,7 +403,7 @@ namespace SAPbobsCOM
                 var lines = LinesOf(fresh);
                 if (lines != null)
                 {
-                    var lineRows = Company.Rows(db, "SELECT * FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0 ORDER BY \"LineNum\"", key[0]);
+                    var lineRows = Company.Rows(db, "SELECT * FROM \"" + table.Lines + "\" WHERE \"" + table.LineParent + "\" = @p0 ORDER BY \"" + table.LineNumber + "\"", key[0]);
                     for (int i = 0; i < lineRows.Count; i++)
                     {
                         if (i > 0)

@@ -30,6 +30,10 @@ namespace SAPbobsCOM
         internal string Header;
         internal string Lines;
         internal string LinesProperty = "Lines";
+
+        /// <summary>The lines' columns holding the key of their object and the line's number.</summary>
+        internal string LineParent = "DocEntry";
+        internal string LineNumber = "LineNum";
         internal Dictionary<string, string> HeaderColumns = new Dictionary<string, string>();
         internal Dictionary<string, string> LineColumns = new Dictionary<string, string>();
 
@@ -134,6 +138,26 @@ namespace SAPbobsCOM
                 LineColumns = Map("LineNumber=LineNum", "DocumentAbsoluteEntry=DocEntry", "ItemNo=ItemCode",
                     "BaseQuantity=BaseQty", "PlannedQuantity=PlannedQty", "IssuedQuantity=IssuedQty",
                     "Warehouse=wareHouse", "ProductionOrderIssueType=IssueType", "VisualOrder=VisOrder"),
+            };
+            s_tables[BoObjectTypes.oProductTrees] = new DiTable
+            {
+                Header = "OITT",
+                Lines = "ITT1",
+                LinesProperty = "Items",
+                LineParent = "Father",
+                LineNumber = "ChildNum",
+                HeaderColumns = Map("TreeCode=Code", "Quantity=Qauntity"),
+                LineColumns = Map("ParentItem=Father", "ItemCode=Code"),
+            };
+            s_tables[BoObjectTypes.oQueryCategories] = new DiTable
+            {
+                Header = "OQCN",
+                HeaderColumns = Map("Code=CategoryId", "Name=CatName", "Permissions=PermMask"),
+            };
+            s_tables[BoObjectTypes.oUserQueries] = new DiTable
+            {
+                Header = "OUQR",
+                HeaderColumns = Map("InternalKey=IntrnalKey", "QueryCategory=QCategory", "QueryDescription=QName", "Query=QString"),
             };
         }
 

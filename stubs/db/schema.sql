@@ -2119,6 +2119,26 @@ CREATE TABLE IF NOT EXISTS "MRV3" ("DocEntry" INTEGER, "LineNum" INTEGER, PRIMAR
 CREATE TABLE IF NOT EXISTS "DLN7" ("DocEntry" INTEGER, "PackageNum" INTEGER, "PackageTyp" VARCHAR(30), PRIMARY KEY ("DocEntry", "PackageNum"));
 CREATE TABLE IF NOT EXISTS "OCTG" ("GroupNum" INTEGER PRIMARY KEY, "PymntGroup" VARCHAR(100));
 
+-- User queries and their categories (written by the DI API's UserQueries and QueryCategories objects).
+CREATE TABLE IF NOT EXISTS "OQCN" ("CategoryId" INTEGER PRIMARY KEY, "CatName" VARCHAR(100), "PermMask" VARCHAR(254));
+CREATE TABLE IF NOT EXISTS "OUQR" ("IntrnalKey" INTEGER, "QCategory" INTEGER, "QName" VARCHAR(100), "QString" TEXT,
+    PRIMARY KEY ("IntrnalKey", "QCategory"));
+
+-- The kind of a product tree's component (4: item, the only kind the DI API stand-in adds).
+ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Type" INTEGER DEFAULT 4;
+
+-- The item's bar code on the document lines (the host copies OITM."CodeBars" into the line).
+DO $do$
+DECLARE
+    line_table TEXT;
+BEGIN
+    FOREACH line_table IN ARRAY ARRAY['RDR1', 'DLN1', 'INV1', 'RIN1', 'RDN1', 'QUT1', 'POR1', 'PDN1', 'PCH1', 'RPC1',
+                                      'RPD1', 'IGN1', 'IGE1', 'DRF1', 'WTR1', 'WTQ1'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "CodeBars" VARCHAR(254)', line_table);
+    END LOOP;
+END
+$do$;
+
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
 -- when error is not 0. Partners change its body, as on the host.
