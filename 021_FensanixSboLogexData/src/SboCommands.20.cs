@@ -190,7 +190,7 @@ namespace Fensanix.Sbo.Logex.Data
     /// <summary>
     /// The locking level decides which detail columns take part. ItemQuality matches item and
     /// quality only. ItemBatchNumberBestBeforeDate adds ItemTransactionalInfoKey. ItemLUID adds
-    /// LogUnitIdentKey as well. ItemDetail also adds StorLocCode. Any other level throws.
+    /// LogUnitIdentKey as well. ItemDetail (and ProdOrder) also adds StorLocCode. Any other level throws.
     /// </summary>
     public static String GetWhereClauseGetInventoryLockingByProductAndBase(Collection<String> itemCodes, Int32? itemTransactionalInfoKey, Int32? luid, 
       String qualityStatusCode, String locationCode, TordeniaInventoryLockingLevel inventoryLockingLevel, String baseType, Int32? baseEntry, Int32? baseLine,
@@ -248,6 +248,7 @@ namespace Fensanix.Sbo.Logex.Data
           break;
         case TordeniaInventoryLockingLevel.ItemBatchNumberBestBeforeDate:
           break;
+        case TordeniaInventoryLockingLevel.ProdOrder:
         case TordeniaInventoryLockingLevel.ItemDetail:
           {
             // storageLocation

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
+using System.Text;
+using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 
 namespace Fensanix.Sbo.Logex.Tools.SupportTool
 {
@@ -97,6 +100,135 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
                 "CAST(COALESCE(CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION) AS int) AS LENGTH, CAST(NUMERIC_SCALE AS int) AS SCALE, IS_NULLABLE " +
                 "FROM INFORMATION_SCHEMA.COLUMNS WHERE (@table IS NULL OR TABLE_NAME = @table) ORDER BY TABLE_NAME, ORDINAL_POSITION",
                 new SqlParameter("@table", SqlDbType.NVarChar, 128) { Value = (object)tableName ?? DBNull.Value });
+        }
+
+        /// <summary>
+        /// Rows of a table: the given fields (all when none), with the row limit, filter and order
+        /// of tableDetails when given, else ordered by sortField.
+        /// </summary>
+        public static DataTable GetTableData(string database, string tableName, List<DbTableField> fields, DbTable tableDetails, string sortField = null)
+        {
+            var sql = new StringBuilder("SELECT ");
+            if (tableDetails != null && tableDetails.TopRecordNum.HasValue)
+                sql.Append("TOP " + tableDetails.TopRecordNum.Value + " ");
+            sql.Append(fields == null || fields.Count == 0 ? "*" : string.Join(", ", fields.Select(f => "\"" + f.FieldName + "\"")));
+            sql.Append(" FROM \"" + tableName + "\"");
+            if (tableDetails != null && tableDetails.IsTableFiltered && !string.IsNullOrWhiteSpace(tableDetails.FilterExpression))
+                sql.Append(" WHERE " + tableDetails.FilterExpression);
+            if (tableDetails != null && tableDetails.IsTableOrdered && !string.IsNullOrWhiteSpace(tableDetails.OrderByExpression))
+                sql.Append(" ORDER BY " + tableDetails.OrderByExpression);
+            else if (!string.IsNullOrEmpty(sortField))
+                sql.Append(" ORDER BY " + sortField);
+            return Query(database, sql.ToString());
+        }
+
+        /// <summary>
+        /// The source code stored for a workflow script; empty when it has none.
+        /// </summary>
+        public static string GetWorkflowSource(string database, int workflowKey)
+        {
+            DataTable dt = Query(database, "SELECT \"SourceCode\" FROM \"TORDENIA_WFSC\" WHERE \"InternalKey\" = @key", new SqlParameter("@key", workflowKey));
+            return dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value ? string.Empty : (string)dt.Rows[0][0];
+        }
+
+        /// <summary>
+        /// The mobile devices (thin clients) with the workflow each one runs: "Workflow Name",
+        /// "Device Code" and "Device Name".
+        /// </summary>
+        public static DataTable GetDevices(string database)
+        {
+            return Query(database,
+                "SELECT W.\"Name\" AS \"Workflow Name\", D.\"Code\" AS \"Device Code\", D.\"Name\" AS \"Device Name\" " +
+                "FROM \"TORDENIA_OSTC\" D JOIN \"TORDENIA_WOFL\" W ON W.\"InternalKey\" = D.\"WorkflowCode\" ORDER BY D.\"Code\"");
+        }
+
+        /// <summary>
+        /// Rows changed by the last UpdateTable or InsertIntoTable; its failure, if any, is kept
+        /// for GetErrorMessage.
+        /// </summary>
+        public static int LastUpdatedRows { get; private set; }
+
+        /// <summary>
+        /// The value of a field in the first row whose keyField equals keyValue (with OrderBy.Desc,
+        /// the row with the highest value); DBNull when no row matches.
+        /// </summary>
+        public static object GetFieldValue(string database, string tableName, string fieldName, string keyField, object keyValue, OrderBy orderBy)
+        {
+            string sql = "SELECT TOP 1 \"" + fieldName + "\" FROM \"" + tableName + "\" WHERE \"" + keyField + "\" = @key";
+            if (orderBy == OrderBy.Desc)
+                sql += " ORDER BY \"" + fieldName + "\" DESC";
+            DataTable dt = Query(database, sql, new SqlParameter("@key", keyValue ?? DBNull.Value));
+            return dt.Rows.Count == 0 ? DBNull.Value : dt.Rows[0][0];
+        }
+
+        /// <summary>
+        /// The columns of a view (COLUMN_NAME, DATA_TYPE), in their order; no rows for a table.
+        /// </summary>
+        public static DataTable GetViewFields(string database, string viewName)
+        {
+            return Query(database,
+                "SELECT C.COLUMN_NAME, C.DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS C JOIN INFORMATION_SCHEMA.VIEWS V " +
+                "ON V.TABLE_SCHEMA = C.TABLE_SCHEMA AND V.TABLE_NAME = C.TABLE_NAME WHERE C.TABLE_NAME = @view ORDER BY C.ORDINAL_POSITION",
+                new SqlParameter("@view", viewName));
+        }
+
+        /// <summary>
+        /// Number of rows of a table, of those matching filterExpression when given.
+        /// </summary>
+        public static int GetCountOfRecords(string database, string tableName, string filterExpression)
+        {
+            string sql = "SELECT COUNT(*) FROM \"" + tableName + "\"";
+            if (!string.IsNullOrWhiteSpace(filterExpression))
+                sql += " WHERE " + filterExpression;
+            return Convert.ToInt32(Query(database, sql).Rows[0][0]);
+        }
+
+        /// <summary>
+        /// Sets the given fields in the rows whose keyField equals keyValue, in every row when no
+        /// key field is given.
+        /// </summary>
+        public static void UpdateTable(string database, string tableName, IDictionary<string, object> changes, string keyField, object keyValue)
+        {
+            var parameters = new List<SqlParameter>();
+            var sql = new StringBuilder("UPDATE \"" + tableName + "\" SET ");
+            sql.Append(string.Join(", ", changes.Select(c => "\"" + c.Key + "\" = " + AddParameter(parameters, c.Value))));
+            if (!string.IsNullOrEmpty(keyField))
+                sql.Append(" WHERE \"" + keyField + "\" = " + AddParameter(parameters, keyValue));
+            Execute(database, sql.ToString(), parameters);
+        }
+
+        public static void InsertIntoTable(string database, string tableName, IDictionary<string, object> values)
+        {
+            var parameters = new List<SqlParameter>();
+            string sql = "INSERT INTO \"" + tableName + "\" (" + string.Join(", ", values.Keys.Select(k => "\"" + k + "\"")) + ") VALUES (" +
+                         string.Join(", ", values.Values.Select(v => AddParameter(parameters, v))) + ")";
+            Execute(database, sql, parameters);
+        }
+
+        private static string AddParameter(List<SqlParameter> parameters, object value)
+        {
+            string name = "@p" + parameters.Count;
+            parameters.Add(new SqlParameter(name, value ?? DBNull.Value));
+            return name;
+        }
+
+        private static void Execute(string database, string sql, List<SqlParameter> parameters)
+        {
+            s_errorMessage = null;
+            LastUpdatedRows = 0;
+            try
+            {
+                using (SqlConnection connection = Open(database))
+                using (var command = new SqlCommand(sql, connection))
+                {
+                    command.Parameters.AddRange(parameters.ToArray());
+                    LastUpdatedRows = command.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                s_errorMessage = ex.Message;
+            }
         }
 
         private static SqlConnection Open(string database)

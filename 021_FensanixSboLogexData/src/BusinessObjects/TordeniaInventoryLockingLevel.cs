@@ -18,6 +18,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         ItemLUID = 4,
         ItemDetail = 8,
         LockAfterLinedUp = 16,
-        Customer = 32
+        Customer = 32,
+        ProdOrder = 64
     }
 }

@@ -19,6 +19,7 @@ using Form = Fensanix.Foundation.WinGui.Sbo.Form;
 using GroupBox = Fensanix.Foundation.WinGui.Sbo.GroupBox;
 using Label = Fensanix.Foundation.WinGui.Sbo.Label;
 using TextBox = Fensanix.Foundation.WinGui.Sbo.TextBox;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 #endregion
 

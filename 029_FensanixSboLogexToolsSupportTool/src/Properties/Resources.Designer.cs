@@ -56,6 +56,34 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string: the go.bat of a custom project folder.
+        /// </summary>
+        internal static string go {
+            get {
+                return ResourceManager.GetString("go", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string: the run-dev.bat of a custom project's CS-Script folder.
+        /// </summary>
+        internal static string run_dev {
+            get {
+                return ResourceManager.GetString("run_dev", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a resource of type System.Byte[]: the ChangeSboVersion shortcut (blank placeholder).
+        /// </summary>
+        internal static byte[] ChangeSboVersion {
+            get {
+                object obj = ResourceManager.GetObject("ChangeSboVersion", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         internal static global::System.Drawing.Bitmap Activation_16X16 {

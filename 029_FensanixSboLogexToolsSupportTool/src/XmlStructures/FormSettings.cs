@@ -87,6 +87,14 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures
     }
 
     /// <summary>
+    /// A column picked for a table read.
+    /// </summary>
+    public class DbTableField
+    {
+        public string FieldName { get; set; }
+    }
+
+    /// <summary>
     /// A table shown in the tree, with the filter, order and row limit the user set for its grid.
     /// </summary>
     public class DbTable

@@ -102,6 +102,46 @@ namespace Fensanix.Tests.LogexNotification
         }
 
         [Fact]
+        public void NewProductionOrder_GetsTheUserFieldsItSharesWithItsBillOfMaterials()
+        {
+            using (var connection = Customers.IxneTorTests.OpenCompany())
+            {
+                SAPbobsCOM.Company company = connection.Company;
+                foreach (string table in new[] { "OITT", "OWOR" })
+                {
+                    var field = (SAPbobsCOM.UserFieldsMD)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+                    field.TableName = table;
+                    field.Name = "NTFCLR";
+                    field.Description = "Colour";
+                    field.Type = SAPbobsCOM.BoFieldTypes.db_Alpha;
+                    field.EditSize = 20;
+                    field.Add();   // -2035 on a second run: the company keeps its fields
+                }
+                string itemCode = "NTF" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                item.ItemCode = itemCode;
+                item.ItemName = "Built item";
+                Assert.Equal(0, item.Add());
+                var bom = (SAPbobsCOM.ProductTrees)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductTrees);
+                bom.TreeCode = itemCode;
+                bom.UserFields.Fields.Item("U_NTFCLR").Value = "Blue";
+                Assert.Equal(0, bom.Add());
+                var order = (SAPbobsCOM.ProductionOrders)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductionOrders);
+                order.ItemNo = itemCode;
+                order.Lines.ItemNo = itemCode;
+                order.Lines.PlannedQuantity = 1;
+                Assert.Equal(0, order.Add());
+                string docEntry = company.GetNewObjectKey();
+
+                Assert.Null(Failure(Dispatch("NewProdOrderCopyUDFsFromBOM", Message("202", "A", "DocEntry", docEntry))));
+
+                var saved = (SAPbobsCOM.ProductionOrders)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductionOrders);
+                Assert.True(saved.GetByKey(int.Parse(docEntry)));
+                Assert.Equal("Blue", saved.UserFields.Fields.Item("U_NTFCLR").Value);
+            }
+        }
+
+        [Fact]
         public void PrintReport_NeedsItsReportAndPrinterParameters()
         {
             string failure = Failure(Dispatch("PrintReport", Message("20", "A", "DocEntry", "1"),

@@ -216,7 +216,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                     this.m_inputLocCode = productionLine.InputLocationCode;
 
                     // Refresh grid with all active production orders per multiple production line.
-                    string query = Fensanix.Sbo.Logex.Data.SboCommands.GetMultiProdLineOrderOverview(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                    string query = Fensanix.Sbo.Logex.Gui.SboCommands.GetMultiProdLineOrderOverview(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         DataTable productionOrdersTable = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, rs).Tables[0];
@@ -250,7 +250,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                     }
 
                     // Get all the items for the selected production lines.
-                    query = Fensanix.Sbo.Logex.Data.SboCommands.GetMultiProdLineTheoreticalItemQuantities(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                    query = Fensanix.Sbo.Logex.Gui.SboCommands.GetMultiProdLineTheoreticalItemQuantities(this.m_inputLocCode, dbConnection.DbCultureInfo, dbConnection.DbTool);
                     using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
                     {
                         m_prodOrdersItemDetailsTable = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, rs).Tables[0];
@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
 
                     // Get available inventory for the selected location.
                     TordeniaInventoryProvider inventoryProvider = new TordeniaInventoryProvider(dbConnection);
-                    using (TordeniaInventoryView inventoryView = inventoryProvider.GetInventoryForFEFO(this.m_inputLocCode))
+                    using (TordeniaInventoryView inventoryView = inventoryProvider.GetInventoryForFEFO(this.m_inputLocCode, null, null, null, null, null, null, null, false))
                     {
                         while (!inventoryView.EoF)
                         {
@@ -738,7 +738,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         }
 
                         // Ensure no production orders are open meanwhile.
-                        string openProdOrdersQry = Fensanix.Sbo.Logex.Data.SboCommands.GetOpenFollowUpProductionOrders(allDocEntries, sboConnection.DbCultureInfo);
+                        string openProdOrdersQry = Fensanix.Sbo.Logex.Gui.SboCommands.GetOpenFollowUpProductionOrders(allDocEntries, sboConnection.DbCultureInfo);
                         using (ISboRecordset openProdOrders = SboRecordsetHelper.RunQuery(s_log, openProdOrdersQry, sboConnection))
                         {
                             // If any follow-up production order is still open, the stop is refused
@@ -1073,7 +1073,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                                             itemInfo.QualityStatusCode,
                                             itemInfo.LocationCode,
                                             TordeniaInventoryLockingLevel.ProdOrder,
-                                            prodOrderObjectType));
+                                            prodOrderObjectType, null, null, null, false));
                                 }
 
                                 CollectionWithDispose<TordeniaInventoryLockingDetail> lockingCollection = lockingDictionary[lockingDictionaryKey];
@@ -1167,7 +1167,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                                 productionOrderProvider.Consume(prodDocEntry, itemInfosPerProdOrder[prodDocEntry], true);
                             }
 
-                            productionOrderProvider.CloseOrder(prodDocEntry);
+                            productionOrderProvider.CloseBO(productionOrderProvider.GetBO(prodDocEntry));
                         }
 
                         // Clean production lining from selected production lines.
@@ -1340,7 +1340,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                 // Get query for available serial numbers.
                 TordeniaOseProvider mainProductionLineProvider = new TordeniaOseProvider(dbConnection);
                 TordeniaOseWarehouseInfo warehouseInfo = mainProductionLineProvider.GetTordeniaWarehouseInfo(rowProdLineCode);
-                string query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetSerialNumbersToConsumeForProduction(itemCode, itriKey, luid, warehouseInfo.TordeniaWarehouseCode, currentItemProdDocEntry, dbConnection.DbCultureInfo, dbConnection.DbTool);
+                string query = Fensanix.Sbo.Logex.Gui.SboCommands.GetQueryGetSerialNumbersToConsumeForProduction(itemCode, itriKey, luid, warehouseInfo.TordeniaWarehouseCode, currentItemProdDocEntry, dbConnection.DbCultureInfo, dbConnection.DbTool);
 
                 // Load all available serial numbers in the data grid.
                 using (ISboRecordset sns = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))

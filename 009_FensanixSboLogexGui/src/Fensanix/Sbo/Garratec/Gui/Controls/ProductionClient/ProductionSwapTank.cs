@@ -170,8 +170,8 @@ namespace Fensanix.Sbo.Garratec.Gui.Controls.ProductionClient
 							TordeniaInventoryProvider invProv = new TordeniaInventoryProvider(sboConn);
 
 							//first get qty to consume from the tanks
-							double invEntryQuantityOld = invProv.GetStockQuantity(m_itemCode, prodOrderDocEntry: null, fromBatch: false, panelGln: null, bestBeforeDate: null, locationCode: m_txtOldTank.Text, invEntryFlag: null, containerId: null, selectedCatchWeight: false, catchWeightBetweenMinAndMaxWeight: false, forBatchCw: false, invEntryQuantityUomOtherResult: out var invEntryQuantityUom2Old);
-							double invEntryQuantityNew = invProv.GetStockQuantity(m_itemCode, prodOrderDocEntry: null, fromBatch: false, panelGln: null, bestBeforeDate: null, locationCode: m_prodLineCode, invEntryFlag: null, containerId: null, selectedCatchWeight: false, catchWeightBetweenMinAndMaxWeight: false, forBatchCw: false, invEntryQuantityUomOtherResult: out var invEntryQuantityUom2New);
+							double invEntryQuantityOld = invProv.GetStockQuantity(m_itemCode, itemTransactionalInfoKey: null, checkSpecificItemTransactionalInfoKey: false, batchNumber: null, bestBeforeDate: null, locationCode: m_txtOldTank.Text, qualityStatusCode: null, luid: null, checkSpecificBatchBestBefore: false, checkSpecificLUID: false, updateLock: false, quantityUom2: out var invEntryQuantityUom2Old);
+							double invEntryQuantityNew = invProv.GetStockQuantity(m_itemCode, itemTransactionalInfoKey: null, checkSpecificItemTransactionalInfoKey: false, batchNumber: null, bestBeforeDate: null, locationCode: m_prodLineCode, qualityStatusCode: null, luid: null, checkSpecificBatchBestBefore: false, checkSpecificLUID: false, updateLock: false, quantityUom2: out var invEntryQuantityUom2New);
 							
 							// The expected amount is the stock still in the old tank plus the
 							// stock at the production line. For example, 40 in the tank plus 10 at
@@ -188,7 +188,7 @@ namespace Fensanix.Sbo.Garratec.Gui.Controls.ProductionClient
 							if (!forced)
 							{
 								//quantity that was actually taken from new tank
-								tmpQtyToConsumeFromDb = invProv.GetStockQuantity(m_itemCode, prodOrderDocEntry: null, fromBatch: false, panelGln: null, bestBeforeDate: null, locationCode: m_prodLineCode, invEntryFlag: "CONSUMED", containerId: null, selectedCatchWeight: false, catchWeightBetweenMinAndMaxWeight: false, forBatchCw: false, invEntryQuantityUomOtherResult: out tmpQtyUom2ToConsumeFromDb);
+								tmpQtyToConsumeFromDb = invProv.GetStockQuantity(m_itemCode, itemTransactionalInfoKey: null, checkSpecificItemTransactionalInfoKey: false, batchNumber: null, bestBeforeDate: null, locationCode: m_prodLineCode, qualityStatusCode: "CONSUMED", luid: null, checkSpecificBatchBestBefore: false, checkSpecificLUID: false, updateLock: false, quantityUom2: out tmpQtyUom2ToConsumeFromDb);
 								
 								//quantity that user gave to consume
 								tmpQtyToConsumeFromUser = invEntryQuantity - Convert.ToDouble(m_txtRestQuantity.Text);
