@@ -4,7 +4,7 @@
 // identifiers, symbols). parse() reports an unterminated string, quoted name or comment and
 // unbalanced parentheses; there is no grammar check beyond that. Each identifier gets the kind of
 // object it names from its place: a variable (@name), a table after FROM, JOIN, UPDATE or INTO
-// (and after a comma in a FROM list) as dotConstraint, a qualifier before a dot as table, a name
+// (and after a comma of a FROM list) as dotConstraint, a qualifier before a dot as table, a name
 // after a dot as column, any other name as table; aliases and schema names get notAnObject.
 using System;
 using System.Collections.Generic;
@@ -163,7 +163,7 @@ namespace gudusoft.gsqlparser
         /// </summary>
         private static readonly HashSet<string> s_fromEnders = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "WHERE", "GROUP", "ORDER", "HAVING", "UNION", "ON", "SET", "SELECT", "VALUES"
+            "WHERE", "GROUP", "ORDER", "HAVING", "UNION", "SET", "SELECT", "VALUES"
         };
 
         public TGSqlParser(EDbVendor vendor)
@@ -316,6 +316,8 @@ namespace gudusoft.gsqlparser
         private static void SetObjectTypes(TSourceTokenList list)
         {
             bool inFrom = false;
+            int depth = 0;
+            int fromDepth = 0;
             bool expectTable = false;
             bool expectAlias = false;
             TSourceToken previous = null;
@@ -334,8 +336,14 @@ namespace gudusoft.gsqlparser
                     if (s_tableStarters.Contains(word))
                     {
                         expectTable = true;
-                        inFrom = word == "FROM" || word == "JOIN" || inFrom;
+                        if (word == "FROM")
+                        {
+                            inFrom = true;
+                            fromDepth = depth;
+                        }
                     }
+                    else if (word == "ON")
+                        expectTable = false;
                     else if (s_fromEnders.Contains(word))
                     {
                         inFrom = false;
@@ -374,11 +382,19 @@ namespace gudusoft.gsqlparser
                 else if (token.astext == ",")
                 {
                     expectAlias = false;
-                    if (inFrom)
+                    if (inFrom && depth == fromDepth)
                         expectTable = true;
+                }
+                else if (token.astext == ")")
+                {
+                    // The end of a sub-select also ends its FROM list.
+                    if (--depth < fromDepth)
+                        inFrom = false;
+                    expectAlias = false;
                 }
                 else if (token.astext == "(")
                 {
+                    depth++;
                     // A sub-select or function call: no table name follows directly.
                     expectTable = false;
                     expectAlias = false;
