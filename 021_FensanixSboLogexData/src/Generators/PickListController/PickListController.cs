@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 var pickList = provider.GetBO(docEntry);
                 if (pickList == null)
                 {
-                    FensanixErrors.PickListNotFoundWithDocEntry(s_log, docEntry);
+                    throw new Fensanix.Foundation.FensanixException(FensanixErrors.PickListNotFoundWithDocEntry(s_log, docEntry));
                 }
 
                 retVal = MakePicklistReady(parameters, ref pickList, lineNum);
