@@ -786,21 +786,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 }
             }
 
-            if (lineInfo.ListOfReasonsByZoneTypes != null && lineInfo.ListOfReasonsByZoneTypes.Count > 0) {
-                TordeniaDictionary<string, Collection<ReasonInfo>> listOfReasonsByZoneTypes;
-                if (!listOfReasonsByZoneTypesByLineNum.TryGetValue((int)line.LineNum, out listOfReasonsByZoneTypes)) {
-                    listOfReasonsByZoneTypesByLineNum.Add((int)line.LineNum, listOfReasonsByZoneTypes = new TordeniaDictionary<string, Collection<ReasonInfo>>());
-                }
-                foreach (KeyValuePair<string, ReasonInfo> kp in lineInfo.ListOfReasonsByZoneTypes) {
-                    Collection<ReasonInfo> listOfReasons;
-                    if (!listOfReasonsByZoneTypes.TryGetValue(kp.Key, out listOfReasons)) {
-                        listOfReasonsByZoneTypes.Add(kp.Key, listOfReasons = new Collection<ReasonInfo>());
-                    }
-                    if (!listOfReasons.Contains(kp.Value)) {
-                        listOfReasons.Add(kp.Value);
-                    }
-                }
-            }
+            AddReasonsByZoneTypes(lineInfo, (int)line.LineNum, listOfReasonsByZoneTypesByLineNum);
 
             if (!string.IsNullOrEmpty(lineInfo.Usage)) {
                 long result;
@@ -1085,21 +1071,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 }
             }
 
-            if (lineInfo.ListOfReasonsByZoneTypes != null && lineInfo.ListOfReasonsByZoneTypes.Count > 0) {
-                TordeniaDictionary<string, Collection<ReasonInfo>> listOfReasonsByZoneTypes;
-                if (!listOfReasonsByZoneTypesByLineNum.TryGetValue(line.LineNum, out listOfReasonsByZoneTypes)) {
-                    listOfReasonsByZoneTypesByLineNum.Add(line.LineNum, listOfReasonsByZoneTypes = new TordeniaDictionary<string, Collection<ReasonInfo>>());
-                }
-                foreach (KeyValuePair<string, ReasonInfo> kp in lineInfo.ListOfReasonsByZoneTypes) {
-                    Collection<ReasonInfo> listOfReasons;
-                    if (!listOfReasonsByZoneTypes.TryGetValue(kp.Key, out listOfReasons)) {
-                        listOfReasonsByZoneTypes.Add(kp.Key, listOfReasons = new Collection<ReasonInfo>());
-                    }
-                    if (!listOfReasons.Contains(kp.Value)) {
-                        listOfReasons.Add(kp.Value);
-                    }
-                }
-            }
+            AddReasonsByZoneTypes(lineInfo, line.LineNum, listOfReasonsByZoneTypesByLineNum);
             return line;
         }
         /// <summary>

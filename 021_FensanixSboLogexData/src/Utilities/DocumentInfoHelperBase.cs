@@ -167,10 +167,18 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                 }
             }
 
+            AddReasonsByZoneTypes(lineInfo, (int)line.LineNum, listOfReasonsByZoneTypesByLineNum);
+            return line;
+        }
+
+        /// <summary>
+        /// Adds the line's reasons per zone type to the line number's list, each reason once.
+        /// </summary>
+        protected static void AddReasonsByZoneTypes(DocumentLineInfo lineInfo, int lineNum, TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> listOfReasonsByZoneTypesByLineNum) {
             if (lineInfo.ListOfReasonsByZoneTypes != null && lineInfo.ListOfReasonsByZoneTypes.Count > 0) {
                 TordeniaDictionary<string, Collection<ReasonInfo>> listOfReasonsByZoneTypes;
-                if (!listOfReasonsByZoneTypesByLineNum.TryGetValue((int)line.LineNum, out listOfReasonsByZoneTypes)) {
-                    listOfReasonsByZoneTypesByLineNum.Add((int)line.LineNum, listOfReasonsByZoneTypes = new TordeniaDictionary<string, Collection<ReasonInfo>>());
+                if (!listOfReasonsByZoneTypesByLineNum.TryGetValue(lineNum, out listOfReasonsByZoneTypes)) {
+                    listOfReasonsByZoneTypesByLineNum.Add(lineNum, listOfReasonsByZoneTypes = new TordeniaDictionary<string, Collection<ReasonInfo>>());
                 }
                 foreach (KeyValuePair<string, ReasonInfo> kp in lineInfo.ListOfReasonsByZoneTypes) {
                     Collection<ReasonInfo> listOfReasons;
@@ -182,7 +190,6 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                     }
                 }
             }
-            return line;
         }
 
         /// <summary>
