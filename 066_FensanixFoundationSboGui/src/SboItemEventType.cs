@@ -46,6 +46,11 @@ namespace Fensanix.Foundation.SboGui
         /// </summary>
         FORM_VISIBLE = 97,
         PICKER_CLICKED = 37,
-        DROP = 39
+        DROP = 39,
+        /// <summary>
+        /// A change of the form's mode. The UI API enum holds no member for it, so it is given as a
+        /// fixed number like PRINT and FORM_VISIBLE; the UI API stand-in raises none.
+        /// </summary>
+        FormModeSet = 98
     }
 }
