@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.RennoVio.AddOnPlugin
 
             // The top-level popup is created first because the submenu below is attached to it.
             // Both menu entries take their caption from the same localizer key.
-            var rootMenu = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP);
+            var rootMenu = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
             
             var fensanixMenu = SboApplicationHelper.AddMenuItem(application, rootMenu, string.Format("TORDENIA_0040"), LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP);
 

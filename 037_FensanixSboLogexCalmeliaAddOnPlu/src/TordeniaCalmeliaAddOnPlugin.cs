@@ -26,6 +26,12 @@ namespace Fensanix.Sbo.Logex.Calmelia.AddOnPlugin
             TordeniaSalesDocLineDetailForm.BuildCustomItemDescr += TordeniaSalesDocLineDetailForm_BuildCustomItemDescr;
         }
 
+        public override void InitializePlugin()
+        {
+            base.InitializePlugin();
+            AddOn.RegisterSboForm(typeof(Forms.TordeniaItemMasterDataFormCalmelia));
+        }
+
         /// <summary>
         /// Returning true with value unchanged keeps the existing description when the item has no
         /// foreign name and no non-zero dimensions.

@@ -38,11 +38,12 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin
             base.InitializePlugin();
 
             m_formHelper = AddOn.FormHelper;
-            // All three customized screens are registered under the same single license type,
+            // All customized screens are registered under the same single license type,
             // "AddOnUser".
             AddOn.RegisterSboForm(typeof(Forms.TordeniaPurchaseReserveInvoiceFormGarritix), new string[] { m_mainLicenseType });
             AddOn.RegisterSboForm(typeof(Forms.TordeniaReceiptFromProductionFormGarritix), new string[] { m_mainLicenseType });
             AddOn.RegisterSboForm(typeof(Forms.TordeniaWhsTransferRequestFormGarritix), new string[] { m_mainLicenseType });
+            AddOn.RegisterSboForm(typeof(Forms.TordeniaItemMasterDataFormGarritix), new string[] { m_mainLicenseType });
         }
 
         public override void OnMenuEvent(MenuEventArgs e)

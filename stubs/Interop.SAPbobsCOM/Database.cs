@@ -298,6 +298,7 @@ namespace SAPbobsCOM
         {
             var names = new List<string>();
             var types = new List<BoFieldTypes>();
+            var sizes = new List<int>();
             var rows = new List<object[]>();
             do
             {
@@ -307,11 +308,15 @@ namespace SAPbobsCOM
                 }
                 names.Clear();
                 types.Clear();
+                sizes.Clear();
                 rows.Clear();
+                var schema = reader.GetColumnSchema();
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     names.Add(reader.GetName(i));
                     types.Add(FieldTypeOf(reader.GetFieldType(i)));
+                    // A text column without a declared length (VARCHAR, TEXT) holds any length: -1.
+                    sizes.Add(types[i] == BoFieldTypes.db_Alpha ? schema[i].ColumnSize ?? -1 : 0);
                 }
                 while (reader.Read())
                 {
@@ -324,7 +329,7 @@ namespace SAPbobsCOM
                 }
             }
             while (reader.NextResult());
-            recordset.Load(names, types, rows);
+            recordset.Load(names, types, rows, sizes);
         }
 
         private static BoFieldTypes FieldTypeOf(Type type)
@@ -378,13 +383,18 @@ namespace SAPbobsCOM
     /// <summary>
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
     /// ALTER TABLE … ADD (…)/DROP (…), COLUMN TABLE and HANA's type names in definitions,
-    /// CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE. Text in literals, quoted names and comments stays as it is.
+    /// CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's SET targets.
+    /// Text in literals, quoted names and comments stays as it is.
     /// </summary>
     internal static class HanaSql
     {
-        private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s+(\d+)\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
-        private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_alterColumn = new Regex(@"^(""(?:[^""]|"""")+""|\S+)\s+(.*?)(?:\s+(NOT\s+NULL|NULL))?(?:\s+DEFAULT\s+(.*))?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
 
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
@@ -419,7 +429,37 @@ namespace SAPbobsCOM
                 sql = Replace(sql, word.Key, m => word.Value);
             }
             sql = RewriteTop(sql);
+            sql = RewriteSequenceResetBy(sql);
+            sql = RewriteUpdateSetTargets(sql);
             return RewriteAlterTable(sql);
+        }
+
+        /// <summary>
+        /// A sequence's RESET BY (the value HANA restarts it with after a database restart) has no
+        /// PostgreSQL form and no effect on a running database: the clause is left out, and an ALTER
+        /// SEQUENCE that held only it does nothing.
+        /// </summary>
+        private static string RewriteSequenceResetBy(string sql)
+        {
+            if (!Regex.IsMatch(sql, @"^\s*(CREATE|ALTER)\s+SEQUENCE\b", RegexOptions.IgnoreCase))
+            {
+                return sql;
+            }
+            sql = Replace(sql, s_resetBy, m => string.Empty);
+            return s_alterSequenceOnly.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : sql;
+        }
+
+        /// <summary>UPDATE t SET t.c = … becomes UPDATE t SET c = …: PostgreSQL takes no table name on a SET target.</summary>
+        private static string RewriteUpdateSetTargets(string sql)
+        {
+            var update = s_updateTable.Match(sql);
+            if (!update.Success)
+            {
+                return sql;
+            }
+            var target = new Regex(@"(\bSET\s+|,\s*)" + Regex.Escape(update.Groups[1].Value) + @"\s*\.\s*(?=(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s*=(?!=))", RegexOptions.IgnoreCase);
+            var mask = CodeMask(sql);
+            return target.Replace(sql, m => mask[m.Index] ? m.Groups[1].Value : m.Value);
         }
 
         /// <summary>True for each character that is SQL code (not in a literal, quoted name or comment).</summary>
@@ -475,7 +515,7 @@ namespace SAPbobsCOM
             return regex.Replace(sql, m => mask[m.Groups[m.Groups.Count - 1].Index] ? replacement(m) : m.Value);
         }
 
-        /// <summary>SELECT TOP n … becomes SELECT … LIMIT n, at the end of the SELECT's own level of parentheses.</summary>
+        /// <summary>SELECT TOP n (or TOP (n)) … becomes SELECT … LIMIT n, at the end of the SELECT's own level of parentheses.</summary>
         private static string RewriteTop(string sql)
         {
             while (true)
@@ -516,13 +556,30 @@ namespace SAPbobsCOM
                         break;
                     }
                 }
-                var limit = " LIMIT " + last.Groups[2].Value + " ";
+                var limit = " LIMIT " + (last.Groups[2].Success ? last.Groups[2].Value : last.Groups[3].Value) + " ";
                 sql = sql.Substring(0, end).TrimEnd() + limit + sql.Substring(end);
                 sql = sql.Substring(0, last.Index) + "SELECT" + last.Groups[1].Value + sql.Substring(last.Index + last.Length);
             }
         }
 
-        /// <summary>ALTER TABLE t ADD (a …, b …) becomes ALTER TABLE t ADD COLUMN a …, ADD COLUMN b …; DROP likewise.</summary>
+        /// <summary>HANA's "c type [NOT] NULL [DEFAULT x]" of ALTER (…) as PostgreSQL's TYPE, SET/DROP NOT NULL and SET DEFAULT of column c.</summary>
+        private static string AlterColumn(string definition)
+        {
+            var column = s_alterColumn.Match(definition);
+            var name = column.Groups[1].Value;
+            var text = new StringBuilder(name).Append(" TYPE ").Append(column.Groups[2].Value.Trim());
+            if (column.Groups[3].Success)
+            {
+                text.Append(", ALTER COLUMN ").Append(name).Append(column.Groups[3].Value.StartsWith("NOT", StringComparison.OrdinalIgnoreCase) ? " SET NOT NULL" : " DROP NOT NULL");
+            }
+            if (column.Groups[4].Success)
+            {
+                text.Append(", ALTER COLUMN ").Append(name).Append(" SET DEFAULT ").Append(column.Groups[4].Value.Trim());
+            }
+            return text.ToString();
+        }
+
+        /// <summary>ALTER TABLE t ADD (a …, b …) becomes ALTER TABLE t ADD COLUMN a …, ADD COLUMN b …; DROP and ALTER likewise.</summary>
         private static string RewriteAlterTable(string sql)
         {
             var match = s_alterTable.Match(sql);
@@ -570,7 +627,7 @@ namespace SAPbobsCOM
             var text = new StringBuilder("ALTER TABLE ").Append(match.Groups[1].Value).Append(' ');
             for (int i = 0; i < parts.Count; i++)
             {
-                text.Append(i > 0 ? ", " : string.Empty).Append(action).Append(parts[i]);
+                text.Append(i > 0 ? ", " : string.Empty).Append(action).Append(action == "ALTER COLUMN " ? AlterColumn(parts[i]) : parts[i]);
             }
             return text.Append(sql.Substring(close + 1)).ToString();
         }

@@ -71,13 +71,13 @@ namespace SAPbobsCOM
             Company.RunQuery(QueryStr, this);
         }
 
-        /// <summary>Takes over a result: the columns' names and types and the rows' values.</summary>
-        internal void Load(IList<string> names, IList<BoFieldTypes> types, IEnumerable<object[]> rows)
+        /// <summary>Takes over a result: the columns' names, types and sizes and the rows' values.</summary>
+        internal void Load(IList<string> names, IList<BoFieldTypes> types, IEnumerable<object[]> rows, IList<int> sizes = null)
         {
             m_columns.Clear();
             for (int i = 0; i < names.Count; i++)
             {
-                m_columns.Add(new FieldObject(names[i], types[i], this, i));
+                m_columns.Add(new FieldObject(names[i], types[i], this, i) { Size = sizes == null ? 0 : sizes[i] });
             }
             m_rows = new List<object[]>(rows);
             m_current = 0;

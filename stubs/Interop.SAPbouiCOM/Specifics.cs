@@ -77,7 +77,7 @@ namespace SAPbouiCOM
                 var table = m_form.DataSources.DataTables.Find(DataTable);
                 if (table == null || table.Rows.Count == 0)
                     return null;
-                return Convert.ToString(table.GetValue(ColumnUID, row < 0 ? 0 : row), System.Globalization.CultureInfo.InvariantCulture);
+                return SAPbouiCOM.DataTable.ToText(table.GetValue(ColumnUID, row < 0 ? 0 : row));
             }
             if (string.IsNullOrEmpty(TableName))
                 return m_form.DataSources.UserDataSources.Find(Alias)?.ValueEx;
@@ -441,17 +441,28 @@ namespace SAPbouiCOM
             }
         }
 
+        /// <summary>Joins the group; an option whose value is taken in the group gets the group's next number, as the client numbers them.</summary>
         public void GroupWith(string ItemUID)
         {
             GroupedWith = ItemUID;
+            var others = Group().Where(o => o != this).ToList();
+            if (others.Any(o => o.ValOn == ValOn))
+            {
+                int number;
+                ValOn = (others.Select(o => int.TryParse(o.ValOn, out number) ? number : 0).Max() + 1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
 
-        /// <summary>Selects this option and clears the others of its group.</summary>
+        /// <summary>Selects this option and clears the others of its group (and their bound sources).</summary>
         public void Select()
         {
             foreach (var other in Group())
                 if (other != this)
+                {
                     other.m_selected = false;
+                    if (other.DataBind.Read() == other.ValOn)
+                        other.DataBind.Write(other.ValOff);
+                }
             m_selected = true;
             DataBind.Write(ValOn);
         }

@@ -1969,6 +1969,11 @@ CREATE OR REPLACE FUNCTION to_decimal(anyelement) RETURNS NUMERIC
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS NUMERIC)';
 CREATE OR REPLACE FUNCTION to_double(anyelement) RETURNS DOUBLE PRECISION
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS DOUBLE PRECISION)';
+CREATE OR REPLACE FUNCTION to_binary(anyelement) RETURNS BYTEA
+    LANGUAGE sql IMMUTABLE AS 'SELECT convert_to(CAST($1 AS TEXT), ''UTF8'')';
+-- HANA casts the binary hash to its upper-case hex text; here the function gives that text itself.
+CREATE OR REPLACE FUNCTION hash_md5(BYTEA) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS 'SELECT upper(md5($1))';
 
 -- HANA compares text with numbers by converting the text; PostgreSQL needs the operators for it.
 CREATE OR REPLACE FUNCTION hana_text_number(VARCHAR) RETURNS NUMERIC
@@ -2041,14 +2046,33 @@ CREATE OR REPLACE VIEW sys.table_columns AS
            CAST(NULL AS VARCHAR) AS comments
     FROM information_schema.columns c;
 
--- HANA's ODBC-typed twin of TABLE_COLUMNS; the stand-in keeps one set of types.
-CREATE OR REPLACE VIEW sys.table_columns_odbc AS SELECT * FROM sys.table_columns;
+-- HANA's ODBC-typed twin of TABLE_COLUMNS, under its ODBC column names; the stand-in keeps one set of types.
+DROP VIEW IF EXISTS sys.table_columns_odbc;
+CREATE VIEW sys.table_columns_odbc AS
+    SELECT schema_name, table_name, column_name, position, data_type_name, is_nullable AS nullable,
+           default_value AS column_def, length AS column_size, scale AS decimal_digits
+    FROM sys.table_columns;
 
 -- The company's sequences (HANA's SEQUENCES); a sequence's RESET BY query is not kept.
 CREATE OR REPLACE VIEW sequences AS
     SELECT CAST(sequence_schema AS VARCHAR) AS schema_name, CAST(sequence_name AS VARCHAR) AS sequence_name,
            CAST(NULL AS VARCHAR) AS reset_by_query
     FROM information_schema.sequences;
+
+-- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to.
+CREATE OR REPLACE VIEW referential_constraints AS
+    SELECT CAST(k.table_schema AS VARCHAR) AS schema_name, CAST(k.table_name AS VARCHAR) AS table_name,
+           CAST(k.constraint_name AS VARCHAR) AS constraint_name, CAST(k.column_name AS VARCHAR) AS column_name,
+           CAST(k.ordinal_position AS INTEGER) AS position,
+           CAST(r.table_schema AS VARCHAR) AS referenced_schema_name, CAST(r.table_name AS VARCHAR) AS referenced_table_name,
+           CAST(r.column_name AS VARCHAR) AS referenced_column_name,
+           CAST(rc.update_rule AS VARCHAR) AS update_rule, CAST(rc.delete_rule AS VARCHAR) AS delete_rule
+    FROM information_schema.referential_constraints rc
+    JOIN information_schema.key_column_usage k
+      ON k.constraint_schema = rc.constraint_schema AND k.constraint_name = rc.constraint_name
+    JOIN information_schema.key_column_usage r
+      ON r.constraint_schema = rc.unique_constraint_schema AND r.constraint_name = rc.unique_constraint_name
+     AND r.ordinal_position = k.position_in_unique_constraint;
 
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
@@ -2118,6 +2142,9 @@ CREATE TABLE IF NOT EXISTS "MRV1" ("DocEntry" INTEGER, "LineNum" INTEGER, "ItemC
 CREATE TABLE IF NOT EXISTS "MRV3" ("DocEntry" INTEGER, "LineNum" INTEGER, PRIMARY KEY ("DocEntry", "LineNum"));
 CREATE TABLE IF NOT EXISTS "DLN7" ("DocEntry" INTEGER, "PackageNum" INTEGER, "PackageTyp" VARCHAR(30), PRIMARY KEY ("DocEntry", "PackageNum"));
 CREATE TABLE IF NOT EXISTS "OCTG" ("GroupNum" INTEGER PRIMARY KEY, "PymntGroup" VARCHAR(100));
+CREATE TABLE IF NOT EXISTS "OCRY" ("Code" VARCHAR(3) PRIMARY KEY, "Name" VARCHAR(100));
+-- The user's Windows account, which the user lookup of a direct connection also matches.
+ALTER TABLE "OUSR" ADD COLUMN IF NOT EXISTS "DomainUser" VARCHAR(100);
 
 -- User queries and their categories (written by the DI API's UserQueries and QueryCategories objects).
 CREATE TABLE IF NOT EXISTS "OQCN" ("CategoryId" INTEGER PRIMARY KEY, "CatName" VARCHAR(100), "PermMask" VARCHAR(254));

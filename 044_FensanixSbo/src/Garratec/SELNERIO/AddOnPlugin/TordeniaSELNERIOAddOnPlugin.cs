@@ -72,6 +72,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin
 		{
 			using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
 			{
+				AddOn.SboConnection.EnlistTransaction(Transaction.Current);
 				AddOn.AddUpdateUserPermission("TORDENIA_SELNERIO_POP", "PurchaseOrderPopup", null, SboUserPermissionOptions.Both);
 				AddOn.AddUpdateUserPermission("TORDENIA_SELNERIO_GPA", "GeneratePriceAgreement", null, SboUserPermissionOptions.Both);
 				transactionScope.Complete();

@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                                     m_txtDefaultNetPurchasePrice.Value = m_listOfPurchasePrices[storageUniqueID][i].NetPurchasePrice.ToString(m_fmtProvConvert);
                                     m_txtDefaultTransport.Value = m_listOfPurchasePrices[storageUniqueID][i].Transport.ToString(m_fmtProvConvert);
                                     m_txtDefaultCosts.Value = m_listOfPurchasePrices[storageUniqueID][i].ExtraCosts.ToString(m_fmtProvConvert);
-                                    m_txtDefaultLandedCost.Value = m_listOfPurchasePrices[storageUniqueID][i].ExtraCosts.ToString(m_fmtProvConvert);
+                                    m_txtDefaultLandedCost.Value = m_listOfPurchasePrices[storageUniqueID][i].LandedCost.ToString(m_fmtProvConvert);
                                     // This break leaves only the inner loop, so the scan goes on
                                     // with the next storage key, and a default row found under a
                                     // later key overwrites the fields set here. When several

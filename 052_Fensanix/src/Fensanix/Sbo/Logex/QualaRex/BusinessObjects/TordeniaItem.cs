@@ -21,6 +21,10 @@ namespace Fensanix.Sbo.Logex.QualaRex.BusinessObjects
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_RS_ASK_DIVERSION", "Ask diversion", SboFieldType.Alpha, 1, SboFieldSubType.None,
             IsMandatory = true, DefaultValue = "N", CanBeNull = false, SboBOColumnConverterType = typeof(SboBooleanConvertor))]
-        public bool AskDiversion { get; set; }
+        public bool AskDiversion
+        {
+            get { return "Y".Equals(this["U_TORDENIA_RS_ASK_DIVERSION"]); }
+            set { this["U_TORDENIA_RS_ASK_DIVERSION"] = value ? "Y" : "N"; }
+        }
     }
 }

@@ -82,10 +82,12 @@ namespace Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot
                 CreatePickLists(tordeniaWarehouseCode, cardCode, parameters);
             }
 
-            // The PLR-CW flag is read and logged, but wave grouping runs whatever its value.
             bool createWaves = TordeniaParameterValueProvider.GetParameterValue<bool>(parameters, "PLR-CW");
             s_log.Info(string.Format("Picklist Robot - Creating waves: {0}", createWaves));
-            CreateWaves(tordeniaWarehouseCode, cardCode, parameters);
+            if (createWaves)
+            {
+                CreateWaves(tordeniaWarehouseCode, cardCode, parameters);
+            }
 
 
 

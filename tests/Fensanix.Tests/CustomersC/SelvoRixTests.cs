@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.SboNotification;
+using Fensanix.Foundation.SboNotification.Config;
+using Fensanix.Foundation.SboNotification.Messages;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.SelvoRix.BusinessObjects.Definitions.Tables;
+using Fensanix.Sbo.Logex.SelvoRix.Providers;
+using TordeniaGeneralProvider = Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider;
+using log4net.Appender;
+using log4net.Core;
+using Xunit;
+
+namespace Fensanix.Tests.CustomersC
+{
+    /// <summary>
+    /// SelvoRix's carrier (TNT) export of a delivery and its notification action, on the company database
+    /// that stubs/db/setup.sh makes. The four views the export reads (TORDENIA_PELSALIA_TNT_ADDRESS, _CONS,
+    /// _PACK, _ARTICLE) come from SQL scripts SelvoRix's set-up embeds, which the tree does not hold.
+    /// </summary>
+    public class SelvoRixTests
+    {
+        const string ConnStr = "Server=127.0.0.1:5432;CompanyDB=SBOTEST;DbUserName=SBOTEST;DbPassword=FIXED_fensanix;UserName=manager;Password=FIXED_manager;ServerType=HANA";
+
+        /// <summary>
+        /// The service's dispatch of one message to the action as its config names it; returns what was logged.
+        /// </summary>
+        static LoggingEvent[] Dispatch(QueueMessage msg, string connStr = ConnStr)
+        {
+            var action = new NotificationAction
+            {
+                SenderType = "*", ObjectType = "15", TransactionType = "*",
+                Logic = "Fensanix.Sbo.Logex.SelvoRix.SboNotification.Actions.SalesDeliveryCreateTNT, Fensanix.Sbo.Logex.SelvoRix"
+            };
+            var listener = (QueueListener)FormatterServices.GetUninitializedObject(typeof(QueueListener));
+            typeof(QueueListener).GetField("m_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, new Settings { Actions = new[] { action } });
+            typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, connStr);
+            var appender = new MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(appender);
+            typeof(QueueListener).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(QueueMessage) }, null).Invoke(listener, new object[] { msg });
+            return appender.GetEvents();
+        }
+
+        static QueueMessage Delivery(string transactionType, string keyName, string keyValue)
+        {
+            return new QueueMessage("SboToTordenia", "1", "SBOTEST", "15", transactionType, new[] { new QueueMessageKey(keyName, keyValue) });
+        }
+
+        static LoggingEvent Failure(LoggingEvent[] events)
+        {
+            return events.FirstOrDefault(e => e.RenderedMessage.StartsWith("Failed to execute NotificationAction"));
+        }
+
+        /// <summary>
+        /// The interface monitor's tables as the product's database update makes them, and the interface
+        /// type the export writes (code 0, which no part of the tree registers).
+        /// </summary>
+        static void SetUpMonitor(SboConnection connection)
+        {
+            foreach (Type table in new[] { typeof(TordeniaInterfaceTypeTable), typeof(TordeniaInterfaceMonitorTable), typeof(TordeniaInterfaceMonitorLineTable) })
+                connection.DbTool.CreateUpdateTableNotInTransaction(table);
+            var types = new TordeniaInterfaceTypeProvider(connection);
+            if (types.GetBO("0") == null)
+            {
+                var type = types.GetNewBO();
+                type.Code = "0";
+                type.Name = "TNT conversion";
+                QualaRexTests.InTransaction(connection, () => types.AddBO(type));
+            }
+        }
+
+        static int[] MonitorEntries(SboConnection connection, int docEntry)
+        {
+            var rs = (SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("SELECT \"DocEntry\" FROM \"TORDENIA_IMHE\" WHERE \"LinkedDocEntry\" = " + docEntry + " ORDER BY \"DocEntry\"");
+            var entries = new System.Collections.Generic.List<int>();
+            for (; !rs.EoF; rs.MoveNext())
+                entries.Add(Convert.ToInt32(rs.Fields.Item(0).Value));
+            return entries.ToArray();
+        }
+
+        [Fact]
+        public void Export_RecordsEachCarrierFileRunInTheInterfaceMonitorAndCountsRetries()
+        {
+            using (var connection = Customers.IxneTorTests.OpenCompany())
+            {
+                SetUpMonitor(connection);
+                int docEntry = new Random().Next(1000000, int.MaxValue);
+
+                QualaRexTests.InTransaction(connection, () => new TordeniaGeneralProvider(connection).Export(docEntry, null));
+
+                // one entry per carrier file; each run stops at the missing output folder setting and views
+                int[] entries = MonitorEntries(connection, docEntry);
+                Assert.Equal(4, entries.Length);
+                var monitor = new TordeniaInterfaceMonitorProvider(connection);
+                foreach (int entry in entries)
+                {
+                    using (TordeniaInterfaceMonitor run = monitor.GetBO(entry))
+                    {
+                        Assert.Equal("0", run.InterfaceTypeCode);
+                        Assert.Equal(TordeniaInterfaceMonitorDirection.Export, run.Direction);
+                        Assert.Equal(TordeniaInterfaceMonitorStatus.Error, run.InterfaceStatus);
+                        Assert.Equal(TordeniaInterfaceMonitorProcessType.Error, Assert.Single(run.Lines).ProcessType);
+                        Assert.NotEmpty(run.Lines[0].Message);
+                    }
+                }
+
+                // a run again on an entry counts a retry and adds its line to the same entry
+                QualaRexTests.InTransaction(connection, () => new TordeniaGeneralProvider(connection).Export(docEntry, TordeniaGeneralProvider.ExportType.Address, entries[0], connection));
+                using (TordeniaInterfaceMonitor run = monitor.GetBO(entries[0]))
+                {
+                    Assert.Equal(1, run.NumberOfRetries);
+                    Assert.Equal(2, run.Lines.Count);
+                }
+                Assert.Equal(entries, MonitorEntries(connection, docEntry));
+            }
+        }
+
+        [Fact]
+        public void BoxTypeLink_KeepsTheBoxTypeAndQuantityOfALogisticUnit()
+        {
+            using (var connection = Customers.IxneTorTests.OpenCompany())
+            {
+                // the link table as SelvoRix's set-up (AddUpdateScript.SelvoRix) makes it, beside the product's
+                // logistic units it refers to; the set-up's box type user table is not made here: its name
+                // (TORDENIA_CYTATOR_BXTY, 21 characters) does not fit the company's 20-character table names
+                connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaLogisticUnitIDTable));
+                connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaLinkLuidBoxTypeTable));
+
+                var provider = new TordeniaLinkLuidBoxTypeProvider(connection);
+                var link = provider.GetNewBO();
+                link.BoxCode = "BOX" + new Random().Next(10000, 99999);
+                link.Quantity = 3;
+                string key = null;
+                QualaRexTests.InTransaction(connection, () => key = provider.AddBO(link));
+
+                using (var saved = provider.GetBO(int.Parse(key)))
+                {
+                    Assert.Equal(link.BoxCode, saved.BoxCode);
+                    Assert.Equal(3d, saved.Quantity);
+                    Assert.Null(saved.LogisticUnitIdentKey);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeliveryAction_ExportsOnlyAddedDeliveriesAndNeedsTheirDocEntry()
+        {
+            LoggingEvent[] updated = Dispatch(Delivery("U", "DocEntry", "1"));
+            Assert.Null(Failure(updated));
+            Assert.Contains(updated, e => e.RenderedMessage.EndsWith("SalesDeliveryCreateTNT' only applies to transaction types 'A'"));
+
+            Assert.Equal("Key with name 'DocEntry' is missing", Failure(Dispatch(Delivery("A", "LineNum", "1"))).ExceptionObject.Message);
+        }
+
+        [Fact]
+        public void DeliveryAction_TriesTheExportThreeTimesThenFails()
+        {
+            // the company refuses the sign-in, so every attempt fails
+            LoggingEvent[] events = Dispatch(Delivery("A", "DocEntry", "1"), ConnStr.Replace("FIXED_fensanix", "FIXED_wrong"));
+
+            Assert.Equal(new[] { "Unexpected exception on attempt 1", "Unexpected exception on attempt 2", "Unexpected exception on attempt 3" },
+                events.Where(e => e.Level == Level.Warn && e.RenderedMessage.StartsWith("Unexpected exception")).Select(e => e.RenderedMessage));
+            Assert.NotNull(Failure(events));
+        }
+    }
+}
