@@ -36,8 +36,17 @@ namespace Fensanix.Tests.Customers
                 DbServerType = SAPbobsCOM.BoDataServerTypes.dst_HANADB,
             });
             connection.Open();
+            if (!s_historyConfigMade)
+            {
+                // Adding or updating a Fensanix business object first looks for its table's history
+                // configuration; the table holding it comes with the product's database update.
+                connection.DbTool.CreateUpdateTableNotInTransaction(typeof(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables.TordeniaHistoryConfigTable));
+                s_historyConfigMade = true;
+            }
             return connection;
         }
+
+        private static bool s_historyConfigMade;
 
         [Fact]
         public void HeatCodeLinkIsStoredWithMinusOneForMissingLineAndSupervisor()
