@@ -130,8 +130,24 @@ namespace SAPbobsCOM
             {
                 return;
             }
-            var closed = Convert.ToString(DiTables.ToDb(Values.ContainsKey("DocumentStatus") ? Values["DocumentStatus"] : BoStatus.bost_Open, "character varying"), CultureInfo.InvariantCulture) == "C";
             var current = lines.CurrentIndex;
+            if (ObjectType == BoObjectTypes.oItems)
+            {
+                // An item's lines are its prices, one per price list.
+                for (int i = 0; i < lines.Count; i++)
+                {
+                    lines.SetCurrentLine(i);
+                    if (lines.Values.Count > 0)
+                    {
+                        var price = Row(lines, table, true);
+                        price[table.LineParent] = documentKey;
+                        Company.Insert(db, table.Lines, price);
+                    }
+                }
+                lines.SetCurrentLine(current);
+                return;
+            }
+            var closed = Convert.ToString(DiTables.ToDb(Values.ContainsKey("DocumentStatus") ? Values["DocumentStatus"] : BoStatus.bost_Open, "character varying"), CultureInfo.InvariantCulture) == "C";
             for (int i = 0; i < lines.Count; i++)
             {
                 lines.SetCurrentLine(i);
@@ -177,6 +193,9 @@ namespace SAPbobsCOM
             if (ObjectType == BoObjectTypes.oItems)
             {
                 Company.Execute(db, "INSERT INTO \"OITW\" (\"ItemCode\", \"WhsCode\", \"OnHand\", \"IsCommited\", \"OnOrder\") SELECT @p0, \"WhsCode\", 0, 0, 0 FROM \"OWHS\"", key);
+                // A new item has a price in every price list; those it was not given are 0.
+                Company.Execute(db, "INSERT INTO \"ITM1\" (\"ItemCode\", \"PriceList\", \"Price\") SELECT @p0, \"ListNum\", 0 FROM \"OPLN\" p " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM \"ITM1\" i WHERE i.\"ItemCode\" = @p0 AND i.\"PriceList\" = p.\"ListNum\")", key);
                 return;
             }
             if (ObjectType == BoObjectTypes.oWarehouses)

@@ -108,6 +108,10 @@ namespace SAPbobsCOM
             s_tables[BoObjectTypes.oItems] = new DiTable
             {
                 Header = "OITM",
+                Lines = "ITM1",
+                LinesProperty = "PriceList",
+                LineParent = "ItemCode",
+                LineNumber = "PriceList",
                 HeaderColumns = Map("ForeignName=FrgnName", "ItemsGroupCode=ItmsGrpCod", "InventoryItem=InvntItem",
                     "SalesItem=SellItem", "PurchaseItem=PrchseItem", "Valid=validFor", "Frozen=frozenFor",
                     "ManageBatchNumbers=ManBtchNum", "ManageSerialNumbers=ManSerNum", "SRIAndBatchManageMethod=MngMethod",

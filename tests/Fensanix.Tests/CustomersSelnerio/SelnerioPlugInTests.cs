@@ -422,10 +422,15 @@ namespace Fensanix.Tests.CustomersSelnerio
 
         private static object Stored(string item, string card, int sequence, string column)
         {
+            return Query("SELECT \"" + column + "\" FROM \"TORDENIA_SELNERIO_PUPR\" WHERE \"ItemCode\" = '" + item + "' AND \"CardCode\" = '" + card + "' AND \"Sequence\" = " + sequence);
+        }
+
+        private static object Query(string sql)
+        {
             using (var company = Customers.IxneTorTests.OpenCompany())
             {
                 var rs = (SAPbobsCOM.Recordset)company.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-                rs.DoQuery("SELECT \"" + column + "\" FROM \"TORDENIA_SELNERIO_PUPR\" WHERE \"ItemCode\" = '" + item + "' AND \"CardCode\" = '" + card + "' AND \"Sequence\" = " + sequence);
+                rs.DoQuery(sql);
                 return rs.Fields.Item(0).Value;
             }
         }
@@ -448,6 +453,36 @@ namespace Fensanix.Tests.CustomersSelnerio
             Assert.Equal(200.0, Convert.ToDouble(Stored(item, card, 1, "GrossPurchasePrice")));
             Assert.Equal(189.0, Convert.ToDouble(Stored(item, card, 1, "NetPurchasePrice")), 6);
             Assert.Equal(212.058, Convert.ToDouble(Stored(item, card, 1, "LandedCost")), 6);
+        }
+
+        [Fact]
+        public void SavedDefaultTierGoesIntoTheConfiguredGrossNetAndLandedCostPriceLists()
+        {
+            string[] codes = { "SELNERIO_GPPL", "SELNERIO_NPPL", "SELNERIO_LPPL" };
+            try
+            {
+                for (int i = 0; i < codes.Length; i++)
+                {
+                    Exec("INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") VALUES (" + (901 + i) + ", '" + codes[i] + "') ON CONFLICT DO NOTHING");
+                    Exec("INSERT INTO \"TORDENIA_CNFG\" (\"Code\", \"Name\", \"UserSign\", \"CreateDateTime\", \"Version\", \"ConvertorCode\", \"ConfigValue\") " +
+                         "VALUES ('" + codes[i] + "', '" + codes[i] + "', 1, CURRENT_TIMESTAMP, 1, 'INT', '" + (901 + i) + "') ON CONFLICT DO NOTHING");
+                }
+                string item, card;
+                var form = ItemMasterWithPrices(out item, out card);
+                Exec("INSERT INTO \"ITM1\" (\"ItemCode\", \"PriceList\", \"Price\") SELECT '" + item + "', \"ListNum\", 0 FROM \"OPLN\" WHERE \"ListNum\" BETWEEN 901 AND 903");
+
+                m_user.TypeValue(form.UniqueID, "TORDENIA_M_017", "200");
+                m_user.PressButton(form.UniqueID, "1");
+
+                Func<int, double> price = list => Convert.ToDouble(Query("SELECT \"Price\" FROM \"ITM1\" WHERE \"ItemCode\" = '" + item + "' AND \"PriceList\" = " + list));
+                Assert.Equal(200.0, price(901));
+                Assert.Equal(189.0, price(902), 6);
+                Assert.Equal(212.058, price(903), 6);
+            }
+            finally
+            {
+                Exec("DELETE FROM \"TORDENIA_CNFG\" WHERE \"Code\" IN ('SELNERIO_GPPL', 'SELNERIO_NPPL', 'SELNERIO_LPPL')");
+            }
         }
 
         [Fact]
