@@ -264,22 +264,17 @@ namespace Fensanix.Sbo.Logex.MiviRex.Generators.PickListRobot
                 foreach (int plDocEntry in picklists)
                 {
                     TordeniaPickList plCurrent = plProv.GetBO(plDocEntry);
-                    if (prevPlForWave != null)
+                    // The cast compares the priorities as whole numbers.
+                    if (prevPlForWave != null && (int)prevPlForWave.Priority != (int)plCurrent.Priority)
                     {
-                        // The cast compares the priorities as whole numbers.
-                        if ((int)prevPlForWave.Priority != (int)plCurrent.Priority)
-                        {
-                            //priority changed, generate wave
-                            this.CreateWaveForListOfPicklistsAndClearList(plsForWave, waveProv);
+                        //priority changed, generate wave
+                        this.CreateWaveForListOfPicklistsAndClearList(plsForWave, waveProv);
 
-                            //add first pcircklist for new wave
-                            plsForWave.Add(plCurrent);
-                        }
+                        //add first pcircklist for new wave
+                        plsForWave.Add(plCurrent);
                     }
                     else
                     {
-                        // This branch runs only while prevPlForWave is null, because prevPlForWave
-                        // is set at the end of every iteration.
                         int spacesCount = 0;
                         PicklistTypeDimensions pltd = this.m_listOfPicklistTypesDimensions.First(_ => _.PicklistType.Code == plCurrent.PickListType);
                         spacesCount += pltd.PicklistType.NumberOfPlacesInCart;
