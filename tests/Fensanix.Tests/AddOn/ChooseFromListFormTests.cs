@@ -7,6 +7,7 @@ using Fensanix.Sbo.Logex.AddOn.Forms;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.AddOn
 {
@@ -17,13 +18,7 @@ namespace Fensanix.Tests.AddOn
     [Collection("SboGui")]
     public class ChooseFromListFormTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("AddOnTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private readonly List<SAPbobsCOM.Items> m_items = new List<SAPbobsCOM.Items>();
         private readonly string m_prefix = "CFL-" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -33,7 +28,7 @@ namespace Fensanix.Tests.AddOn
         {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "AddOnTest");
             foreach (var code in new[] { "-100", "-105", "-200" })
             {
                 var item = (SAPbobsCOM.Items)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);

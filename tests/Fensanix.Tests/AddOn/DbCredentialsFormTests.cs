@@ -6,6 +6,7 @@ using Fensanix.Sbo.Logex.AddOn.Forms;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.AddOn
 {
@@ -16,19 +17,13 @@ namespace Fensanix.Tests.AddOn
     [Collection("SboGui")]
     public class DbCredentialsFormTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("AddOnTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
 
         public DbCredentialsFormTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "AddOnTest");
         }
 
         public void Dispose()

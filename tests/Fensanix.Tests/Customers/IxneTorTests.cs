@@ -48,6 +48,14 @@ namespace Fensanix.Tests.Customers
 
         private static bool s_historyConfigMade;
 
+        /// <summary>Runs a statement on the company through the DI API and gives its result.</summary>
+        internal static SAPbobsCOM.Recordset RunQuery(SboConnection connection, string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs;
+        }
+
         [Fact]
         public void HeatCodeLinkIsStoredWithMinusOneForMissingLineAndSupervisor()
         {

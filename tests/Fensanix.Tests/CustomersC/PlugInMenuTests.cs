@@ -6,6 +6,7 @@ using Fensanix.Sbo.Logex.RennoVio.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.CustomersC
 {
@@ -16,19 +17,13 @@ namespace Fensanix.Tests.CustomersC
     [Collection("SboGui")]
     public class PlugInMenuTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("CustomersCTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
 
         public PlugInMenuTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "CustomersCTest");
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
         }
 

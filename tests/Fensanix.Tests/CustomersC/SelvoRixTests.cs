@@ -76,8 +76,7 @@ namespace Fensanix.Tests.CustomersC
 
         static int[] MonitorEntries(SboConnection connection, int docEntry)
         {
-            var rs = (SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-            rs.DoQuery("SELECT \"DocEntry\" FROM \"TORDENIA_IMHE\" WHERE \"LinkedDocEntry\" = " + docEntry + " ORDER BY \"DocEntry\"");
+            var rs = Customers.IxneTorTests.RunQuery(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_IMHE\" WHERE \"LinkedDocEntry\" = " + docEntry + " ORDER BY \"DocEntry\"");
             var entries = new System.Collections.Generic.List<int>();
             for (; !rs.EoF; rs.MoveNext())
                 entries.Add(Convert.ToInt32(rs.Fields.Item(0).Value));

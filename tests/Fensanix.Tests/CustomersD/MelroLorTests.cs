@@ -15,15 +15,9 @@ namespace Fensanix.Tests.CustomersD
     /// </summary>
     public class MelroLorTests
     {
-        static void Query(SboConnection connection, string sql)
-        {
-            ((SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset)).DoQuery(sql);
-        }
-
         static string Status(SboConnection connection, string code)
         {
-            var rs = (SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-            rs.DoQuery("SELECT \"Status\" FROM \"MLR_REQ_TEST\" WHERE \"Code\" = '" + code + "'");
+            var rs = Customers.IxneTorTests.RunQuery(connection, "SELECT \"Status\" FROM \"MLR_REQ_TEST\" WHERE \"Code\" = '" + code + "'");
             return Convert.ToString(rs.Fields.Item(0).Value);
         }
 
@@ -40,13 +34,13 @@ namespace Fensanix.Tests.CustomersD
 
         static string NewRequirement(SboConnection connection)
         {
-            Query(connection, "CREATE TABLE IF NOT EXISTS \"MLR_REQ_TEST\" (\"Code\" VARCHAR(50) PRIMARY KEY, \"Status\" VARCHAR(20))");
-            Query(connection, "CREATE OR REPLACE VIEW mlr_giwv_test AS SELECT CAST('' AS VARCHAR(50)) AS \"Grouping\", 0 AS \"DocEntry\", 0 AS \"WaveKey\", CAST('N' AS VARCHAR(1)) AS \"PickListStatus\" WHERE 1 = 0");
+            Customers.IxneTorTests.RunQuery(connection, "CREATE TABLE IF NOT EXISTS \"MLR_REQ_TEST\" (\"Code\" VARCHAR(50) PRIMARY KEY, \"Status\" VARCHAR(20))");
+            Customers.IxneTorTests.RunQuery(connection, "CREATE OR REPLACE VIEW mlr_giwv_test AS SELECT CAST('' AS VARCHAR(50)) AS \"Grouping\", 0 AS \"DocEntry\", 0 AS \"WaveKey\", CAST('N' AS VARCHAR(1)) AS \"PickListStatus\" WHERE 1 = 0");
             // a row naming a column the table lacks comes first: its update fails and the next row still runs
-            Query(connection, "CREATE OR REPLACE VIEW mlr_prsc_test AS SELECT \"Code\", CAST('NoSuchColumn' AS VARCHAR(50)) AS \"Column\", CAST('x' AS VARCHAR(50)) AS \"Value\", CAST('MLR_REQ_TEST' AS VARCHAR(50)) AS \"Table\", 1 AS \"Sort\" FROM \"MLR_REQ_TEST\" WHERE \"Status\" = 'N'"
+            Customers.IxneTorTests.RunQuery(connection, "CREATE OR REPLACE VIEW mlr_prsc_test AS SELECT \"Code\", CAST('NoSuchColumn' AS VARCHAR(50)) AS \"Column\", CAST('x' AS VARCHAR(50)) AS \"Value\", CAST('MLR_REQ_TEST' AS VARCHAR(50)) AS \"Table\", 1 AS \"Sort\" FROM \"MLR_REQ_TEST\" WHERE \"Status\" = 'N'"
                 + " UNION ALL SELECT \"Code\", 'Status', 'Pick''able', 'MLR_REQ_TEST', 2 FROM \"MLR_REQ_TEST\" WHERE \"Status\" = 'N' ORDER BY 5");
             string code = "R" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Query(connection, "INSERT INTO \"MLR_REQ_TEST\" (\"Code\", \"Status\") VALUES ('" + code + "', 'N')");
+            Customers.IxneTorTests.RunQuery(connection, "INSERT INTO \"MLR_REQ_TEST\" (\"Code\", \"Status\") VALUES ('" + code + "', 'N')");
             return code;
         }
 

@@ -34,20 +34,13 @@ namespace Fensanix.Tests.CustomersD
                 field.Add();
             }
             string code = "S" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Query(connection, "INSERT INTO \"@EVBERA_SHIPPING\" (\"Code\", \"Name\", \"U_EVBERA_PROCESS\", \"U_EVBERA_DN\", \"U_EVBERA_PROCESSATTEMPT\") VALUES ('" + code + "', '" + code + "', 'N', 0, 2)");
+            Customers.IxneTorTests.RunQuery(connection, "INSERT INTO \"@EVBERA_SHIPPING\" (\"Code\", \"Name\", \"U_EVBERA_PROCESS\", \"U_EVBERA_DN\", \"U_EVBERA_PROCESSATTEMPT\") VALUES ('" + code + "', '" + code + "', 'N', 0, 2)");
             return code;
-        }
-
-        static SAPbobsCOM.Recordset Query(SboConnection connection, string sql)
-        {
-            var rs = (SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-            rs.DoQuery(sql);
-            return rs;
         }
 
         static object Shipping(SboConnection connection, string code, string column)
         {
-            return Query(connection, "SELECT \"" + column + "\" FROM \"@EVBERA_SHIPPING\" WHERE \"Code\" = '" + code + "'").Fields.Item(0).Value;
+            return Customers.IxneTorTests.RunQuery(connection, "SELECT \"" + column + "\" FROM \"@EVBERA_SHIPPING\" WHERE \"Code\" = '" + code + "'").Fields.Item(0).Value;
         }
 
         [Fact]
@@ -56,8 +49,8 @@ namespace Fensanix.Tests.CustomersD
             using (var connection = Customers.IxneTorTests.OpenCompany())
             {
                 string code = NewShipping(connection);
-                int docEntry = Convert.ToInt32(Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"ODLN\"").Fields.Item(0).Value);
-                Query(connection, "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"ObjType\") VALUES (" + docEntry + ", " + (docEntry + 900000) + ", '15')");
+                int docEntry = Convert.ToInt32(Customers.IxneTorTests.RunQuery(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"ODLN\"").Fields.Item(0).Value);
+                Customers.IxneTorTests.RunQuery(connection, "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"ObjType\") VALUES (" + docEntry + ", " + (docEntry + 900000) + ", '15')");
 
                 new TordeniaSelbenixV33ShippingProvider(connection).SetShippingResult(code, docEntry);
 
@@ -76,7 +69,7 @@ namespace Fensanix.Tests.CustomersD
                 // the update the failure path of SetShippingResultOnError runs for each open shipping record
                 string sql = (string)typeof(TordeniaSelbenixV33ShippingProvider).GetMethod("GetQuery_UpdateShippingResult", BindingFlags.NonPublic | BindingFlags.Static)
                     .Invoke(null, new object[] { code, "F", null, 6, "Item 'X' is not in stock", connection.DbTool });
-                Query(connection, sql);
+                Customers.IxneTorTests.RunQuery(connection, sql);
 
                 Assert.Equal("F", Convert.ToString(Shipping(connection, code, "U_EVBERA_PROCESS")));
                 Assert.Equal(6, Convert.ToInt32(Shipping(connection, code, "U_EVBERA_PROCESSATTEMPT")));

@@ -25,7 +25,7 @@ namespace Fensanix.Tests.CustomersE
             using (var connection = Customers.IxneTorTests.OpenCompany())
             {
                 foreach (string statement in DoubleCheckTable.Split(';'))
-                    ((SAPbobsCOM.Recordset)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset)).DoQuery(statement);
+                    Customers.IxneTorTests.RunQuery(connection, statement);
                 var provider = new TordeniaDoubleCheckSSCCProvider(connection);
                 string sscc = "3" + DateTime.Now.Ticks.ToString().PadLeft(17, '0').Substring(0, 17);
                 var check = provider.GetNewBO();

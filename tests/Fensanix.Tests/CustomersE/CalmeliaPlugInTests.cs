@@ -8,6 +8,7 @@ using Fensanix.Sbo.Logex.Calmelia.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.CustomersE
 {
@@ -20,19 +21,13 @@ namespace Fensanix.Tests.CustomersE
     [Collection("SboGui")]
     public class CalmeliaPlugInTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("CalmeliaTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
 
         public CalmeliaPlugInTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "CalmeliaTest");
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             var plugin = new TordeniaCalmeliaAddOnPlugin(m_addOn);
             m_addOn.AddPlugin(plugin);

@@ -10,6 +10,7 @@ using Fensanix.Sbo.Logex.Garritix.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.CustomersE
 {
@@ -22,13 +23,7 @@ namespace Fensanix.Tests.CustomersE
     [Collection("SboGui")]
     public class GarritixPlugInTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("GarritixTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private readonly TordeniaGarritixAddOnPlugin m_plugin;
 
@@ -62,7 +57,7 @@ namespace Fensanix.Tests.CustomersE
         public GarritixPlugInTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "GarritixTest");
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             m_plugin = new TordeniaGarritixAddOnPlugin(m_addOn);
             m_addOn.AddPlugin(m_plugin);

@@ -8,6 +8,7 @@ using Fensanix.Sbo.Logex.Velsario.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.CustomersE
 {
@@ -19,13 +20,7 @@ namespace Fensanix.Tests.CustomersE
     [Collection("SboGui")]
     public class VelsarioPlugInTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("VelsarioTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private static readonly string[] s_sourceFields = { "m_sboConnectionString", "m_sboConnectionStringForDirectConnection" };
         private readonly object[] m_savedSource = new object[2];
@@ -35,7 +30,7 @@ namespace Fensanix.Tests.CustomersE
         public VelsarioPlugInTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "VelsarioTest");
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             using (var company = Customers.IxneTorTests.OpenCompany())
             {

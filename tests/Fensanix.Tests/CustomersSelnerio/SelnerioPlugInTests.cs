@@ -11,6 +11,7 @@ using Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.CustomersSelnerio
 {
@@ -22,11 +23,6 @@ namespace Fensanix.Tests.CustomersSelnerio
     [Collection("SboGui")]
     public class SelnerioPlugInTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("SelnerioTest", false, "", application, null) { }
-        }
-
         /// <summary>A screen localizer without texts: keys stay as they are (the company has no localization tables).</summary>
         private class NoTextsResourceStore : TordeniaResourceStoreBase
         {
@@ -68,15 +64,14 @@ namespace Fensanix.Tests.CustomersSelnerio
                 company.DbTool.CreateUpdateTableNotInTransaction(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaConfigTable));
         }
 
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private readonly TordeniaSELNERIOAddOnPlugin m_plugin;
 
         public SelnerioPlugInTests()
         {
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "SelnerioTest");
             // The add-on the plug-in runs in localizes its screens.
             typeof(SboAddOn).GetField("<ScreenLocalizer>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(m_addOn, new SboLocalizer(new NoTextsResourceStore()));
@@ -103,10 +98,7 @@ namespace Fensanix.Tests.CustomersSelnerio
         private static void Exec(string sql)
         {
             using (var company = Customers.IxneTorTests.OpenCompany())
-            {
-                var rs = (SAPbobsCOM.Recordset)company.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-                rs.DoQuery(sql);
-            }
+                Customers.IxneTorTests.RunQuery(company, sql);
         }
 
         private static string NewCode(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
@@ -428,11 +420,7 @@ namespace Fensanix.Tests.CustomersSelnerio
         private static object Query(string sql)
         {
             using (var company = Customers.IxneTorTests.OpenCompany())
-            {
-                var rs = (SAPbobsCOM.Recordset)company.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
-                rs.DoQuery(sql);
-                return rs.Fields.Item(0).Value;
-            }
+                return Customers.IxneTorTests.RunQuery(company, sql).Fields.Item(0).Value;
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Fensanix.Sbo.Logex.AddOnPlugin;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.LogexAddOn1
 {
@@ -20,20 +21,14 @@ namespace Fensanix.Tests.LogexAddOn1
     [Collection("SboGui")]
     public class AddOnFormsTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("AddOnTest", false, "", application, null) { }
-        }
-
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
 
         public AddOnFormsTests()
         {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "AddOnTest");
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
         }
 

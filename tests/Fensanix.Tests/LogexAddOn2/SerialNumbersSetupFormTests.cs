@@ -5,6 +5,7 @@ using Fensanix.Sbo.Logex.AddOn.Forms;
 using SAPbouiCOM.Driver;
 using Xunit;
 using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 
 namespace Fensanix.Tests.LogexAddOn2
 {
@@ -16,11 +17,6 @@ namespace Fensanix.Tests.LogexAddOn2
     [Collection("SboGui")]
     public class SerialNumbersSetupFormTests : IDisposable
     {
-        private class TestAddOn : SboAddOn
-        {
-            public TestAddOn(UI.Application application) : base("AddOn2Test", false, "", application, null) { }
-        }
-
         // Document rows (matrix 43: item, needed, created, open quantity) and serials (matrix 3).
         private const string FormXml =
             "<Application><forms><action type=\"add\"><form FormType=\"21\"><items><action type=\"add\">" +
@@ -31,8 +27,7 @@ namespace Fensanix.Tests.LogexAddOn2
             "<item uid=\"3\" type=\"127\"><specific><columns><action type=\"add\"><column uid=\"54\"/></action></columns></specific></item>" +
             "</action></items></form></action></forms></Application>";
 
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private string m_openQuantity;
 
@@ -40,7 +35,7 @@ namespace Fensanix.Tests.LogexAddOn2
         {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            m_addOn = new TestAddOn(m_user.Application);
+            m_addOn = new TestAddOn(m_user.Application, "AddOn2Test");
             m_addOn.RegisterSboForm(typeof(TordeniaSerialNumbersSetupForm));
             m_user.Application.SystemFormXml["21"] = FormXml;
             // The client fills the document rows before the add-on sees the loaded form.

@@ -15,7 +15,14 @@ namespace Fensanix.Tests.SboGui
 {
     public class TestAddOn : SboAddOn
     {
-        public TestAddOn(UI.Application application) : base("Test", false, "", application, null) { }
+        public TestAddOn(UI.Application application, string name = "Test") : base(name, false, "", application, null) { }
+
+        /// <summary>A client of the UI API stand-in on the company database of stubs/db/setup.sh.</summary>
+        public static User StartClient()
+        {
+            return User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
+                + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        }
     }
 
     /// <summary>A form whose XML is built in code: a user data source, an edit text bound to it and a button.</summary>
@@ -69,8 +76,7 @@ namespace Fensanix.Tests.SboGui
     public class SboGuiTests : IDisposable
     {
         // The company database of stubs/db/setup.sh (SBOTEST, signed in as manager).
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly UI.Application m_app;
         private readonly TestAddOn m_addOn;
 

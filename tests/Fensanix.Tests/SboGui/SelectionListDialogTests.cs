@@ -16,8 +16,7 @@ namespace Fensanix.Tests.SboGui
     [Collection("SboGui")]
     public class SelectionListDialogTests : IDisposable
     {
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = TestAddOn.StartClient();
         private readonly TestAddOn m_addOn;
         private readonly List<SAPbobsCOM.Items> m_items = new List<SAPbobsCOM.Items>();
         private readonly string m_prefix = "SEL-" + Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -65,8 +65,7 @@ namespace Fensanix.Tests.UiApi
             public ProbeAddOn(UI.Application application) : base("UiApiProbe", false, "", application, null) { }
         }
 
-        private readonly User m_user = User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-            + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+        private readonly User m_user = Fensanix.Tests.SboGui.TestAddOn.StartClient();
         private readonly ProbeAddOn m_addOn;
         private readonly List<SAPbobsCOM.Items> m_items = new List<SAPbobsCOM.Items>();
 
