@@ -10,6 +10,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
+using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.GS1;
 using Fensanix.Foundation.Reflection;
@@ -424,25 +425,24 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         #region Extensions
 
-        public void AddUpdateExtensionType(string code, string name, Type interfaceType)
+        /// <summary>
+        /// Gets the object of the code, or a new one with that code; fill sets its values (told whether
+        /// it is new), then the object is added or updated.
+        /// </summary>
+        private static void AddUpdateByCode<T>(TordeniaUserTableMasterDataProvider<T> provider, string code, Action<T, bool> fill)
+            where T : TordeniaUserTableMasterData, new()
         {
-            var provider = new TordeniaExtensionTypeProvider(Connection);
-            TordeniaExtensionType bo = null;
-
+            T bo = provider.GetBO(code);
             try
             {
-                bool isNew = false;
-                bo = provider.GetBO(code);
-
-                if (bo == null)
+                bool isNew = bo == null;
+                if (isNew)
                 {
-                    isNew = true;
                     bo = provider.GetNewBO();
                     bo.Code = code;
                 }
 
-                bo.Name = name;
-                bo.InterfaceType = ReflectionHelper.GetTypeAndAssemblyName(interfaceType);
+                fill(bo, isNew);
 
                 if (isNew)
                     provider.AddBO(bo);
@@ -453,6 +453,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 bo?.Dispose();
             }
+        }
+
+        public void AddUpdateExtensionType(string code, string name, Type interfaceType)
+        {
+            AddUpdateByCode(new TordeniaExtensionTypeProvider(Connection), code, (bo, isNew) =>
+            {
+                bo.Name = name;
+                bo.InterfaceType = ReflectionHelper.GetTypeAndAssemblyName(interfaceType);
+            });
         }
 
         private void AddUpdateExtensionType(TordeniaExtensionType extensionType)
@@ -465,34 +474,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         public void AddUpdateExtension(string code, string name, Type type, string extensionTypeCode)
         {
-            var provider = new TordeniaExtensionProvider(Connection);
-            TordeniaExtension bo = null;
-
-            try
+            AddUpdateByCode(new TordeniaExtensionProvider(Connection), code, (bo, isNew) =>
             {
-                bool isNew = false;
-                bo = provider.GetBO(code);
-
-                if (bo == null)
-                {
-                    isNew = true;
-                    bo = provider.GetNewBO();
-                    bo.Code = code;
-                }
-
                 bo.Name = name;
                 bo.ExtensionTypeCode = extensionTypeCode;
                 bo.Type = ReflectionHelper.GetTypeAndAssemblyName(type);
-
-                if (isNew)
-                    provider.AddBO(bo);
-                else
-                    provider.UpdateBO(bo);
-            }
-            finally
-            {
-                bo?.Dispose();
-            }
+            });
         }
 
         private void AddUpdateExtension(TordeniaExtension extension)
@@ -514,37 +501,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public void AddUpdateProperty(string code, string name, string extensionTypeCode, string defaultNewExtensionCode)
         {
-            var provider = new TordeniaPropertyProvider(Connection);
-            TordeniaProperty bo = null;
-
-            try
+            AddUpdateByCode(new TordeniaPropertyProvider(Connection), code, (bo, isNew) =>
             {
-                bool isNew = false;
-                bo = provider.GetBO(code);
-
-                if (bo == null)
-                {
-                    isNew = true;
-                    bo = provider.GetNewBO();
-                    bo.Code = code;
-                }
-
                 bo.Name = name;
                 bo.ExtensionTypeCode = extensionTypeCode;
-
-                if (isNew)
-                {
-                    if (!string.IsNullOrEmpty(defaultNewExtensionCode))
-                        bo.ExtensionCode = defaultNewExtensionCode;
-                    provider.AddBO(bo);
-                }
-                else
-                    provider.UpdateBO(bo);
-            }
-            finally
-            {
-                bo?.Dispose();
-            }
+                if (isNew && !string.IsNullOrEmpty(defaultNewExtensionCode))
+                    bo.ExtensionCode = defaultNewExtensionCode;
+            });
         }
 
         private void AddUpdateProperty(TordeniaProperty property)
@@ -573,21 +536,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public void AddUpdateExtensionParameter(string code, string name, string extensionCode, string convertorCode, string defaultValue, string generalParameterCode, int sequence, string grouping)
         {
-            var provider = new TordeniaExtensionParameterProvider(Connection);
-            TordeniaExtensionParameter bo = null;
-
-            try
+            AddUpdateByCode(new TordeniaExtensionParameterProvider(Connection), code, (bo, isNew) =>
             {
-                bool isNew = false;
-                bo = provider.GetBO(code);
-
-                if (bo == null)
-                {
-                    isNew = true;
-                    bo = provider.GetNewBO();
-                    bo.Code = code;
-                }
-
                 bo.Name = name;
                 bo.ExtensionCode = extensionCode;
                 bo.ConvertorCode = convertorCode;
@@ -595,16 +545,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 bo.DefaultValue = defaultValue;
                 bo.Sequence = sequence;
                 bo.Grouping = grouping;
-
-                if (isNew)
-                    provider.AddBO(bo);
-                else
-                    provider.UpdateBO(bo);
-            }
-            finally
-            {
-                bo?.Dispose();
-            }
+            });
         }
 
         private void AddUpdateExtensionParameter(string code, string name, string extensionCode, TordeniaParameterType convertor, string defaultValue, string grouping)
