@@ -2024,11 +2024,18 @@ CREATE OR REPLACE VIEW sys.schemas AS
     SELECT CAST(nspname AS VARCHAR) AS schema_name, CAST(pg_get_userbyid(nspowner) AS VARCHAR) AS schema_owner
     FROM pg_namespace;
 
+-- Tables, and the table types (CREATE TYPE ... AS TABLE, composite types here) as user-defined types.
 CREATE OR REPLACE VIEW sys.tables AS
     SELECT CAST(table_schema AS VARCHAR) AS schema_name, CAST(table_name AS VARCHAR) AS table_name,
            CAST('COLUMN' AS VARCHAR) AS table_type, CAST('TRUE' AS VARCHAR) AS is_column_table,
            CAST('FALSE' AS VARCHAR) AS is_user_defined_type
-    FROM information_schema.tables WHERE table_type = 'BASE TABLE';
+    FROM information_schema.tables WHERE table_type = 'BASE TABLE'
+    UNION ALL
+    SELECT CAST(n.nspname AS VARCHAR), CAST(t.typname AS VARCHAR), CAST('COLUMN' AS VARCHAR), CAST('TRUE' AS VARCHAR),
+           CAST('TRUE' AS VARCHAR)
+    FROM pg_type t
+    JOIN pg_namespace n ON n.oid = t.typnamespace
+    JOIN pg_class c ON c.oid = t.typrelid AND c.relkind = 'c';
 
 CREATE OR REPLACE VIEW sys.m_tables AS
     SELECT schema_name, table_name, CAST(0 AS BIGINT) AS record_count, CAST(0 AS BIGINT) AS table_size

@@ -1,26 +1,30 @@
 #!/bin/bash
 # Creates (or brings up to date) a company database for the DI API stand-in on this machine's
-# PostgreSQL, and registers the PostgreSQL ODBC driver under the HANA driver names the direct
-# connection asks for. Safe to run again.
+# PostgreSQL, and builds and registers the HANA ODBC driver stand-in (stubs/HDBODBC) under the HANA
+# driver names the direct connection asks for (HDBODBC, HDBODBC32). Safe to run again.
 #
 #   stubs/db/setup.sh [COMPANY]
 #
 # COMPANY (default SBOTEST) names the database, the schema holding the company's tables and the
-# database role (its password: FENSANIX_DB_PASSWORD, default fensanix). The role is named as the
-# database because the ODBC driver, given a HANA connection string, connects with libpq's defaults:
-# this machine's socket and the database named as the user. The company's first user is
-# FENSANIX_SBO_USER / FENSANIX_SBO_PASSWORD (default manager / manager).
-# Needs: postgresql, unixodbc, odbc-postgresql (Debian packages); run as root.
+# database role (its password: FENSANIX_DB_PASSWORD, default fensanix). The database login
+# FENSANIX_DB_ADMIN (default SYSTEM, same password) reaches every company set up here, as the host's
+# database administrator does: in a company's database it works as the company's role. The company's
+# first user is FENSANIX_SBO_USER / FENSANIX_SBO_PASSWORD (default manager / manager).
+# Needs: postgresql, unixodbc, odbc-postgresql, gcc, unixodbc-dev (Debian packages; gcc and
+# unixodbc-dev are installed when missing); run as root.
 set -e
 COMPANY="${1:-SBOTEST}"
 DB_PASSWORD="${FENSANIX_DB_PASSWORD:-fensanix}"
+DB_ADMIN="${FENSANIX_DB_ADMIN:-SYSTEM}"
 SBO_USER="${FENSANIX_SBO_USER:-manager}"
 SBO_PASSWORD="${FENSANIX_SBO_PASSWORD:-manager}"
 HERE="$(cd "$(dirname "$0")" && pwd)"
 
-case "$COMPANY" in
-    *[!A-Za-z0-9_]*|"") echo "setup.sh: the company name may hold letters, digits and _ only" >&2; exit 2 ;;
-esac
+for NAME in "$COMPANY" "$DB_ADMIN"; do
+    case "$NAME" in
+        *[!A-Za-z0-9_]*|"") echo "setup.sh: the company and login names may hold letters, digits and _ only" >&2; exit 2 ;;
+    esac
+done
 
 # The server: start the cluster if it is down (create one if there is none).
 if ! pg_lsclusters -h 2>/dev/null | grep -q .; then
@@ -31,7 +35,7 @@ if [ "$STATUS" != "online" ]; then
     pg_ctlcluster "$VERSION" "$CLUSTER" start
 fi
 
-# Password sign-in over the local socket for the company's role (the ODBC path connects there).
+# Password sign-in over the local socket for the company's role.
 HBA="/etc/postgresql/$VERSION/$CLUSTER/pg_hba.conf"
 LINE="local   $COMPANY   $COMPANY   scram-sha-256"
 if ! grep -qxF "$LINE" "$HBA"; then
@@ -49,6 +53,12 @@ DO \$\$ BEGIN
     END IF;
 END \$\$;
 ALTER ROLE "$COMPANY" PASSWORD '$DB_PASSWORD';
+DO \$\$ BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = '$DB_ADMIN') THEN
+        CREATE ROLE "$DB_ADMIN" LOGIN;
+    END IF;
+END \$\$;
+ALTER ROLE "$DB_ADMIN" PASSWORD '$DB_PASSWORD';
 SQL
 if ! su postgres -c "psql -p $PORT -tAc \"SELECT 1 FROM pg_database WHERE datname = '$COMPANY'\" postgres" | grep -q 1; then
     psql_admin "-d postgres -c 'CREATE DATABASE \"$COMPANY\" OWNER \"$COMPANY\"'"
@@ -58,6 +68,13 @@ SET client_min_messages = warning;
 CREATE SCHEMA IF NOT EXISTS "$COMPANY" AUTHORIZATION "$COMPANY";
 ALTER DATABASE "$COMPANY" SET search_path = "$COMPANY", public;
 SQL
+if [ "$DB_ADMIN" != "$COMPANY" ]; then
+    psql_admin "-d $COMPANY" <<SQL
+SET client_min_messages = warning;
+GRANT "$COMPANY" TO "$DB_ADMIN";
+ALTER ROLE "$DB_ADMIN" IN DATABASE "$COMPANY" SET role = '$COMPANY';
+SQL
+fi
 
 # The ERP's tables and the compatibility objects, loaded as the company's role.
 PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$COMPANY" -d "$COMPANY" \
@@ -78,13 +95,34 @@ INSERT INTO "OWHS" ("WhsCode", "WhsName", "Inactive") SELECT '01', 'General Ware
 WHERE NOT EXISTS (SELECT 1 FROM "OWHS");
 SQL
 
-# The PostgreSQL ODBC driver under the names the direct HANA connection uses.
+# The HANA ODBC driver stand-in, built to a new file, tried on the company and then put in place,
+# registered under the names the direct HANA connection uses. The PostgreSQL driver it loads keeps
+# its communication log off (Debian registers it with CommLog=1).
+if ! command -v gcc >/dev/null || [ ! -f /usr/include/sql.h ]; then
+    apt-get install -y gcc libc6-dev unixodbc-dev >/dev/null 2>&1 || { apt-get update >/dev/null && apt-get install -y gcc libc6-dev unixodbc-dev >/dev/null; }
+fi
+INSTINI="$(odbcinst -j | sed -n 's/^DRIVERS\.*: //p')"
+sed '/^\[PostgreSQL Unicode\]/,/^\[/ s/^CommLog=1/CommLog=0/' "$INSTINI" > "$INSTINI.fensanix"
+if cmp -s "$INSTINI" "$INSTINI.fensanix"; then rm "$INSTINI.fensanix"; else mv "$INSTINI.fensanix" "$INSTINI"; fi
+PSQLODBC="$(ls /usr/lib/*/odbc/psqlodbcw.so /usr/lib/odbc/psqlodbcw.so 2>/dev/null | head -1)"
+LIBDIR=/usr/local/lib/fensanix
+DRIVER_SO="$LIBDIR/libodbcHDB.so"
+mkdir -p "$LIBDIR"
+gcc -shared -fPIC -O2 -DFENSANIX_PSQLODBC="\"$PSQLODBC\"" -o "$DRIVER_SO.new" \
+    "$HERE/../HDBODBC/hdbodbc.c" "$HERE/../HDBODBC/hanasql.c" -ldl
+if ! echo 'SELECT TOP 1 "USER_CODE" FROM "OUSR"' | isql -b -k "DRIVER={$DRIVER_SO.new};SERVERNODE=127.0.0.1:$PORT;CURRENTSCHEMA=\"$COMPANY\";UID=$DB_ADMIN;PWD=$DB_PASSWORD" | grep -q "$SBO_USER"; then
+    rm -f "$DRIVER_SO.new"
+    echo "setup.sh: the HANA ODBC driver stand-in does not answer on $COMPANY; the registered driver stays" >&2
+    exit 1
+fi
+mv "$DRIVER_SO.new" "$DRIVER_SO"
 for DRIVER in HDBODBC HDBODBC32; do
-    if ! odbcinst -q -d -n "$DRIVER" >/dev/null 2>&1; then
-        printf '[%s]\nDescription=PostgreSQL ODBC driver for the company database (stubs/db/setup.sh)\nDriver=psqlodbcw.so\nSetup=libodbcpsqlS.so\n' "$DRIVER" > /tmp/fensanix-odbc-driver.ini
-        odbcinst -i -d -f /tmp/fensanix-odbc-driver.ini >/dev/null
-        rm -f /tmp/fensanix-odbc-driver.ini
+    if [ "$(odbcinst -q -d -n "$DRIVER" 2>/dev/null | sed -n 's/^Driver=//p')" != "$DRIVER_SO" ]; then
+        awk -v name="[$DRIVER]" '/^\[/ { skip = ($0 == name) } !skip' "$INSTINI" > "$INSTINI.fensanix"
+        printf '\n[%s]\nDescription=HANA ODBC driver stand-in on the company database (stubs/HDBODBC)\nDriver=%s\nUsageCount=1\n' \
+            "$DRIVER" "$DRIVER_SO" >> "$INSTINI.fensanix"
+        mv "$INSTINI.fensanix" "$INSTINI"
     fi
 done
 
-echo "Company database $COMPANY ready: Server=127.0.0.1:$PORT CompanyDB=$COMPANY DbUserName=$COMPANY DbPassword=<FENSANIX_DB_PASSWORD> UserName=$SBO_USER"
+echo "Company database $COMPANY ready: Server=127.0.0.1:$PORT CompanyDB=$COMPANY DbUserName=$COMPANY (or $DB_ADMIN) DbPassword=<FENSANIX_DB_PASSWORD> UserName=$SBO_USER"

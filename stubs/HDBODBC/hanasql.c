@@ -1,0 +1,668 @@
+/* Stand-in for the ERP host's HANA ODBC driver (see hdbodbc.c): the HANA forms PostgreSQL has no
+ * function or view for, rewritten as the DI API stand-in's HanaSql.Rewrite does
+ * (stubs/Interop.SAPbobsCOM/Database.cs); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
+ * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
+ * ROW/COLUMN store, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
+ * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), CREATE TYPE ... AS TABLE
+ * and DO BEGIN ... END blocks (their results come back through cursors the block opens).
+ * Text in literals, quoted names and comments stays as it is. */
+#include <ctype.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+
+typedef struct { char *s; size_t n, cap; } text;
+
+static void put(text *t, const char *s, size_t n)
+{
+    if (t->n + n + 1 > t->cap) {
+        t->cap = (t->n + n + 1) * 2;
+        t->s = realloc(t->s, t->cap);
+    }
+    memcpy(t->s + t->n, s, n);
+    t->n += n;
+    t->s[t->n] = 0;
+}
+
+static void puts_(text *t, const char *s) { put(t, s, strlen(s)); }
+
+static int sp(char c) { return isspace((unsigned char)c); }
+static int wordc(char c) { return isalnum((unsigned char)c) || c == '_' || (unsigned char)c >= 0x80; }
+static int identc(char c) { return isalnum((unsigned char)c) || c == '_' || c == '$'; }
+static int ident0(char c) { return isalpha((unsigned char)c) || c == '_'; }
+static size_t ws(const char *s, size_t i) { while (s[i] && sp(s[i])) i++; return i; }
+
+/* 1 for each byte that is SQL code (not in a literal, quoted name or comment). */
+static char *code_mask(const char *s)
+{
+    size_t n = strlen(s), i = 0, end;
+    char *mask = calloc(n + 1, 1);
+    while (i < n) {
+        char c = s[i];
+        if (c == '\'' || c == '"') {
+            end = i + 1;
+            while (end < n) {
+                if (s[end] == c) {
+                    if (end + 1 < n && s[end + 1] == c) { end += 2; continue; }
+                    end++;
+                    break;
+                }
+                end++;
+            }
+        } else if (c == '-' && s[i + 1] == '-') {
+            const char *e = strchr(s + i, '\n');
+            end = e ? (size_t)(e - s) : n;
+        } else if (c == '/' && s[i + 1] == '*') {
+            const char *e = strstr(s + i + 2, "*/");
+            end = e ? (size_t)(e - s) + 2 : n;
+        } else {
+            mask[i++] = 1;
+            continue;
+        }
+        i = end;
+    }
+    return mask;
+}
+
+/* The word w (case-insensitive) at i, with word boundaries both sides; its end, or 0. */
+static size_t word(const char *s, size_t i, const char *w)
+{
+    size_t n = strlen(w);
+    if ((i > 0 && wordc(s[i - 1])) || strncasecmp(s + i, w, n) != 0 || wordc(s[i + n]))
+        return 0;
+    return i + n;
+}
+
+/* Words separated by one or more spaces ("COLUMN TABLE"); their end, or 0. */
+static size_t words(const char *s, size_t i, const char *spec)
+{
+    char w[64];
+    while (*spec) {
+        size_t n = strcspn(spec, " ");
+        memcpy(w, spec, n);
+        w[n] = 0;
+        if (!(i = word(s, i, w)))
+            return 0;
+        spec += n;
+        if (*spec == ' ') {
+            spec++;
+            if (!sp(s[i]))
+                return 0;
+            i = ws(s, i);
+        }
+    }
+    return i;
+}
+
+/* A quoted name ("a""b") at i; its end, or 0. */
+static size_t quoted(const char *s, size_t i)
+{
+    if (s[i] != '"')
+        return 0;
+    for (i++; s[i]; i++)
+        if (s[i] == '"') {
+            if (s[i + 1] == '"') { i++; continue; }
+            return i + 1;
+        }
+    return 0;
+}
+
+/* A quoted name or a run of non-space at i; its end, or 0. */
+static size_t name_or_nonspace(const char *s, size_t i)
+{
+    size_t e = quoted(s, i);
+    if (e && sp(s[e]))
+        return e;
+    for (e = i; s[e] && !sp(s[e]); e++) {}
+    return e > i ? e : 0;
+}
+
+static char *replace_range(char *sql, size_t from, size_t to, const char *with)
+{
+    text t = {0};
+    put(&t, sql, from);
+    puts_(&t, with);
+    puts_(&t, sql + to);
+    free(sql);
+    return t.s;
+}
+
+/* name.NEXTVAL / name.CURRVAL as nextval('name') / currval('name'). */
+static char *rewrite_sequences(char *sql)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, e;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        int next = (e = word(sql, i, "NEXTVAL")) != 0;
+        if (!mask[i] || (!next && !(e = word(sql, i, "CURRVAL"))))
+            continue;
+        size_t q = i, start, end;
+        while (q > 0 && sp(sql[q - 1])) q--;
+        if (q == 0 || sql[q - 1] != '.')
+            continue;
+        q--;
+        while (q > 0 && sp(sql[q - 1])) q--;
+        end = q;
+        if (end > 0 && sql[end - 1] == '"') {
+            start = end - 1;
+            while (start > 0 && !mask[start - 1]) start--;
+            if (sql[start] != '"' || start == end - 1 || start < copied)
+                continue;
+        } else {
+            size_t run = end, k;
+            while (run > 0 && identc(sql[run - 1])) run--;
+            start = end;
+            for (k = run; k < end; k++)
+                if (ident0(sql[k]) && (k == 0 || !wordc(sql[k - 1]))) { start = k; break; }
+            if (start == end || start < copied)
+                continue;
+        }
+        put(&t, sql + copied, start - copied);
+        puts_(&t, next ? "nextval('" : "currval('");
+        for (size_t k = start; k < end; k++)
+            put(&t, sql[k] == '\'' ? "''" : sql + k, 1 + (sql[k] == '\''));
+        puts_(&t, "')");
+        copied = e;
+        i = e - 1;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
+typedef size_t (*matcher)(const char *s, size_t i);
+
+static size_t m_column_table(const char *s, size_t i) { return words(s, i, "COLUMN TABLE"); }
+static size_t m_row_table(const char *s, size_t i) { return words(s, i, "ROW TABLE"); }
+static size_t m_nvarchar(const char *s, size_t i) { return word(s, i, "NVARCHAR"); }
+static size_t m_nchar(const char *s, size_t i) { return word(s, i, "NCHAR"); }
+static size_t m_clob(const char *s, size_t i) { size_t e = word(s, i, "NCLOB"); return e ? e : word(s, i, "CLOB"); }
+static size_t m_tinyint(const char *s, size_t i) { return word(s, i, "TINYINT"); }
+static size_t m_seconddate(const char *s, size_t i) { return word(s, i, "SECONDDATE"); }
+static size_t m_blob(const char *s, size_t i) { return word(s, i, "BLOB"); }
+static size_t m_double(const char *s, size_t i)
+{
+    size_t e = word(s, i, "DOUBLE"), p;
+    if (!e)
+        return 0;
+    p = ws(s, e);
+    return p > e && strncasecmp(s + p, "PRECISION", 9) == 0 ? 0 : e;
+}
+static size_t m_cs(const char *s, size_t i)
+{
+    size_t e = i + 3;
+    if ((i > 0 && wordc(s[i - 1])) || strncasecmp(s + i, "CS_", 3) != 0)
+        return 0;
+    while (isalpha((unsigned char)s[e]) || s[e] == '_') e++;
+    return e > i + 3 && !wordc(s[e]) ? e : 0;
+}
+static size_t m_utctimestamp(const char *s, size_t i) { return word(s, i, "CURRENT_UTCTIMESTAMP"); }
+static size_t m_utcdate(const char *s, size_t i) { return word(s, i, "CURRENT_UTCDATE"); }
+
+static const struct { matcher match; const char *with; } s_words[] = {
+    { m_column_table, "TABLE" },
+    { m_row_table, "TABLE" },
+    { m_nvarchar, "VARCHAR" },
+    { m_nchar, "CHAR" },
+    { m_clob, "TEXT" },
+    { m_tinyint, "SMALLINT" },
+    { m_seconddate, "TIMESTAMP" },
+    { m_blob, "BYTEA" },
+    { m_double, "DOUBLE PRECISION" },
+    { m_cs, "" },
+    { m_utctimestamp, "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')" },
+    { m_utcdate, "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)" },
+};
+
+static char *replace_words(char *sql, matcher match, const char *with)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, e;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++)
+        if (mask[i] && (e = match(sql, i))) {
+            put(&t, sql + copied, i - copied);
+            puts_(&t, with);
+            copied = e;
+            i = e - 1;
+        }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
+/* The closing parenthesis (code) of the one opened just before i; its index, or -1. */
+static long closing(const char *s, const char *mask, size_t i)
+{
+    int depth = 0;
+    for (; s[i]; i++)
+        if (mask[i]) {
+            if (s[i] == '(') depth++;
+            else if (s[i] == ')' && depth-- == 0) return (long)i;
+        }
+    return -1;
+}
+
+/* WITH HINT (...) is left out: PostgreSQL plans without hints. */
+static char *rewrite_hints(char *sql)
+{
+    for (;;) {
+        char *mask = code_mask(sql);
+        size_t i, e = 0, p;
+        long close = -1;
+        for (i = 0; sql[i]; i++)
+            if (mask[i] && (e = words(sql, i, "WITH HINT")) && sql[p = ws(sql, e)] == '(' && (close = closing(sql, mask, p + 1)) >= 0)
+                break;
+        free(mask);
+        if (close < 0)
+            return sql;
+        while (i > 0 && sp(sql[i - 1])) i--;
+        sql = replace_range(sql, i, (size_t)close + 1, "");
+    }
+}
+
+/* SELECT [DISTINCT] TOP n / TOP (n); its end, the number's place and length, or 0. */
+static size_t match_top(const char *s, size_t i, size_t *distinct_end, size_t *num, size_t *numlen)
+{
+    size_t e = word(s, i, "SELECT"), p, d;
+    if (!e)
+        return 0;
+    *distinct_end = e;
+    if (!sp(s[e]))
+        return 0;
+    p = ws(s, e);
+    if (strncasecmp(s + p, "DISTINCT", 8) == 0 && sp(s[p + 8])) {
+        *distinct_end = p + 8;
+        p = ws(s, p + 8);
+    }
+    if (strncasecmp(s + p, "TOP", 3) != 0)
+        return 0;
+    p = ws(s, p + 3);
+    if (s[p] == '(') {
+        p = ws(s, p + 1);
+        for (d = p; isdigit((unsigned char)s[d]); d++) {}
+        if (d == p)
+            return 0;
+        *num = p;
+        *numlen = d - p;
+        d = ws(s, d);
+        return s[d] == ')' ? d + 1 : 0;
+    }
+    for (d = p; isdigit((unsigned char)s[d]); d++) {}
+    if (d == p || wordc(s[d]))
+        return 0;
+    *num = p;
+    *numlen = d - p;
+    return d;
+}
+
+/* SELECT TOP n ... becomes SELECT ... LIMIT n, at the end of the SELECT's own level of parentheses. */
+static char *rewrite_top(char *sql)
+{
+    for (;;) {
+        char *mask = code_mask(sql);
+        size_t i, last = 0, last_end = 0, dend = 0, num = 0, numlen = 0, d, nu, nl, e, end;
+        int found = 0, depth = 0;
+        for (i = 0; sql[i]; i++)
+            if ((e = match_top(sql, i, &d, &nu, &nl))) {
+                if (mask[i]) { found = 1; last = i; last_end = e; dend = d; num = nu; numlen = nl; }
+                i = e - 1;
+            }
+        if (!found) {
+            free(mask);
+            return sql;
+        }
+        end = strlen(sql);
+        for (i = last_end; sql[i]; i++) {
+            if (!mask[i]) continue;
+            if (sql[i] == '(') depth++;
+            else if (sql[i] == ')' && depth-- == 0) { end = i; break; }
+            else if (sql[i] == ';' && depth == 0) { end = i; break; }
+        }
+        free(mask);
+        text t = {0};
+        size_t head = end;
+        while (head > 0 && sp(sql[head - 1])) head--;
+        put(&t, sql, last);
+        puts_(&t, "SELECT");
+        put(&t, sql + last + 6, dend - last - 6);
+        put(&t, sql + last_end, head > last_end ? head - last_end : 0);
+        puts_(&t, " LIMIT ");
+        put(&t, sql + num, numlen);
+        puts_(&t, " ");
+        puts_(&t, sql + end);
+        free(sql);
+        sql = t.s;
+    }
+}
+
+static size_t starts(const char *s, const char *spec) { return words(s, ws(s, 0), spec); }
+
+/* A sequence's RESET BY (HANA's restart value after a database restart) is left out; an ALTER
+ * SEQUENCE that held only it does nothing. */
+static char *rewrite_reset_by(char *sql)
+{
+    size_t p, q, e;
+    if (!starts(sql, "CREATE SEQUENCE") && !starts(sql, "ALTER SEQUENCE"))
+        return sql;
+    for (p = 0; sql[p]; p++) {
+        if (!sp(sql[p]))
+            continue;
+        q = ws(sql, p);
+        if (words(sql, q, "RESET BY")) {
+            char *mask = code_mask(sql);
+            int code = mask[q];
+            free(mask);
+            if (code)
+                sql[p] = 0;
+            break;
+        }
+        p = q - 1;
+    }
+    if ((e = starts(sql, "ALTER SEQUENCE")) && sp(sql[e])) {
+        p = ws(sql, e);
+        q = quoted(sql, p);
+        for (int pass = 0; pass < 2; pass++) {
+            if (pass == 1)
+                for (q = p; sql[q] && !sp(sql[q]); q++) {}
+            if (q > p) {
+                size_t r = ws(sql, q);
+                if (sql[r] == ';') r = ws(sql, r + 1);
+                if (!sql[r]) {
+                    free(sql);
+                    return strdup("SELECT 1 WHERE FALSE");
+                }
+            }
+        }
+    }
+    return sql;
+}
+
+/* An identifier [A-Za-z_][A-Za-z0-9_$]* at i; its end, or 0. */
+static size_t ident(const char *s, size_t i)
+{
+    size_t e = i;
+    if (!ident0(s[i]))
+        return 0;
+    while (identc(s[e])) e++;
+    return e;
+}
+
+/* UPDATE t SET t.c = ... becomes UPDATE t SET c = ...: PostgreSQL takes no table name on a SET target. */
+static char *rewrite_update_set_targets(char *sql)
+{
+    size_t u = starts(sql, "UPDATE"), ns, ne, i;
+    if (!u || !sp(sql[u]))
+        return sql;
+    ns = ws(sql, u);
+    if (!(ne = quoted(sql, ns)) && !(ne = ident(sql, ns)))
+        return sql;
+    if (!sp(sql[ne]) || !word(sql, ws(sql, ne), "SET") || !sp(sql[ws(sql, ne) + 3]))
+        return sql;
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, len = ne - ns;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        size_t p;
+        if (sql[i] == ',')
+            p = ws(sql, i + 1);
+        else if (word(sql, i, "SET") && sp(sql[i + 3]))
+            p = ws(sql, i + 3);
+        else
+            continue;
+        if (strncasecmp(sql + p, sql + ns, len) != 0)
+            continue;
+        size_t d = ws(sql, p + len), c, e;
+        if (sql[d] != '.')
+            continue;
+        c = ws(sql, d + 1);
+        if (!(e = quoted(sql, c)) && !(e = ident(sql, c)))
+            continue;
+        e = ws(sql, e);
+        if (sql[e] != '=' || sql[e + 1] == '=')
+            continue;
+        if (mask[i]) {
+            put(&t, sql + copied, p - copied);
+            copied = c;
+        }
+        i = c - 1;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
+static char *trimmed(const char *s, size_t n)
+{
+    while (n > 0 && sp(*s)) { s++; n--; }
+    while (n > 0 && sp(s[n - 1])) n--;
+    return strndup(s, n);
+}
+
+/* The rest of an ALTER (...) column definition after its type: [NOT] NULL, DEFAULT x; 1 when it matches. */
+static int column_tail(const char *t, size_t *null_at, size_t *def_at)
+{
+    size_t p;
+    *null_at = *def_at = 0;
+    if (sp(*t)) {
+        p = ws(t, 0);
+        size_t e = 0;
+        if (strncasecmp(t + p, "NOT", 3) == 0 && sp(t[p + 3]) && strncasecmp(t + ws(t, p + 3), "NULL", 4) == 0)
+            e = ws(t, p + 3) + 4;
+        else if (strncasecmp(t + p, "NULL", 4) == 0)
+            e = p + 4;
+        if (e) {
+            size_t d;
+            if (!t[e] || (t[e] == '\n' && !t[e + 1])) { *null_at = p; return 1; }
+            if (sp(t[e]) && strncasecmp(t + (d = ws(t, e)), "DEFAULT", 7) == 0 && sp(t[d + 7])) {
+                *null_at = p;
+                *def_at = ws(t, d + 7) + 1;
+                return 1;
+            }
+        }
+    }
+    if (sp(*t) && strncasecmp(t + (p = ws(t, 0)), "DEFAULT", 7) == 0 && sp(t[p + 7])) {
+        *def_at = ws(t, p + 7) + 1;
+        return 1;
+    }
+    return !*t || (*t == '\n' && !t[1]);
+}
+
+/* HANA's "c type [NOT] NULL [DEFAULT x]" as PostgreSQL's TYPE, SET/DROP NOT NULL and SET DEFAULT of column c. */
+static void alter_column(text *out, const char *def)
+{
+    size_t ne = name_or_nonspace(def, 0), k, null_at = 0, def_at = 0;
+    char *name = strndup(def, ne), *type;
+    const char *rest = def + ws(def, ne);
+    for (k = 0; rest[k] && !column_tail(rest + k, &null_at, &def_at); k++) {}
+    column_tail(rest + k, &null_at, &def_at);
+    type = trimmed(rest, k);
+    puts_(out, name);
+    puts_(out, " TYPE ");
+    puts_(out, type);
+    if (null_at) {
+        puts_(out, ", ALTER COLUMN ");
+        puts_(out, name);
+        puts_(out, strncasecmp(rest + k + null_at, "NOT", 3) == 0 ? " SET NOT NULL" : " DROP NOT NULL");
+    }
+    if (def_at) {
+        char *value = trimmed(rest + k + def_at - 1, strlen(rest + k + def_at - 1));
+        puts_(out, ", ALTER COLUMN ");
+        puts_(out, name);
+        puts_(out, " SET DEFAULT ");
+        puts_(out, value);
+        free(value);
+    }
+    free(name);
+    free(type);
+}
+
+/* ALTER TABLE t ADD (a ..., b ...) becomes ALTER TABLE t ADD COLUMN a ..., ADD COLUMN b ...; DROP and
+ * ALTER likewise. ALTER TABLE t ROW / COLUMN (the table's store) does nothing. */
+static char *rewrite_alter_table(char *sql)
+{
+    size_t p = starts(sql, "ALTER"), ns, ne, a, open;
+    const char *action;
+    if (!p || !sp(sql[p]))
+        return sql;
+    p = ws(sql, p);
+    if (sql[p] == '/' && sql[p + 1] == '*') {
+        char *e = strstr(sql + p + 2, "*/");
+        if (!e)
+            return sql;
+        p = ws(sql, (size_t)(e - sql) + 2);
+    }
+    if (!(p = word(sql, p, "TABLE")) || !sp(sql[p]))
+        return sql;
+    ns = ws(sql, p);
+    if (!(ne = name_or_nonspace(sql, ns)) || !sp(sql[ne]))
+        return sql;
+    a = ws(sql, ne);
+    if ((p = word(sql, a, "ROW")) || (p = word(sql, a, "COLUMN"))) {
+        p = ws(sql, p);
+        if (sql[p] == ';') p = ws(sql, p + 1);
+        if (!sql[p]) {
+            free(sql);
+            return strdup("SELECT 1 WHERE FALSE");
+        }
+        return sql;
+    }
+    if (strncasecmp(sql + a, "ADD", 3) == 0) { action = "ADD COLUMN "; open = a + 3; }
+    else if (strncasecmp(sql + a, "DROP", 4) == 0) { action = "DROP COLUMN "; open = a + 4; }
+    else if (strncasecmp(sql + a, "ALTER", 5) == 0) { action = "ALTER COLUMN "; open = a + 5; }
+    else return sql;
+    open = ws(sql, open);
+    if (sql[open] != '(')
+        return sql;
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t start = open + 1, i, parts = 0;
+    int depth = 0;
+    long close = -1;
+    puts_(&t, "ALTER TABLE ");
+    put(&t, sql + ns, ne - ns);
+    puts_(&t, " ");
+    for (i = start; sql[i] && close < 0; i++) {
+        if (!mask[i]) continue;
+        if (sql[i] == '(') depth++;
+        else if ((sql[i] == ')' && depth-- == 0) || (sql[i] == ',' && depth == 0)) {
+            char *part = trimmed(sql + start, i - start);
+            puts_(&t, parts++ ? ", " : "");
+            puts_(&t, action);
+            if (*action == 'A' && action[1] == 'L') alter_column(&t, part);
+            else puts_(&t, part);
+            free(part);
+            if (sql[i] == ')') close = (long)i;
+            start = i + 1;
+        }
+    }
+    free(mask);
+    if (close < 0) {
+        free(t.s);
+        return sql;
+    }
+    puts_(&t, sql + close + 1);
+    free(sql);
+    return t.s;
+}
+
+/* CREATE TYPE t AS TABLE (...) becomes the composite type CREATE TYPE t AS (...). */
+static char *rewrite_table_type(char *sql)
+{
+    size_t p = starts(sql, "CREATE TYPE"), e, t;
+    if (!p || !sp(sql[p]) || !(e = name_or_nonspace(sql, ws(sql, p))) || !sp(sql[e]))
+        return sql;
+    if (!(t = words(sql, ws(sql, e), "AS TABLE")) || sql[ws(sql, t)] != '(')
+        return sql;
+    return replace_range(sql, t - 5, ws(sql, t), "");
+}
+
+/* DO BEGIN ... END: a PostgreSQL DO block; its DECLAREs go to the block's declarations, each SELECT
+ * that returns rows opens a cursor of the block, and FETCH ALL after the block returns the rows. */
+static char *rewrite_do_block(char *sql)
+{
+    size_t p = starts(sql, "DO BEGIN"), end, i, start, k = 0;
+    if (!p)
+        return sql;
+    char *mask = code_mask(sql);
+    for (end = strlen(sql); end > 0 && (sp(sql[end - 1]) || sql[end - 1] == ';'); end--) {}
+    if (end < p + 3 || !mask[end - 3] || !word(sql, end - 3, "END")) {
+        free(mask);
+        return sql;
+    }
+    text decl = {0}, open = {0}, body = {0}, fetch = {0}, out = {0};
+    char name[32];
+    puts_(&decl, ""); puts_(&open, ""); puts_(&body, ""); puts_(&fetch, "");
+    for (i = start = p; i <= end - 3; i++) {
+        if (i < end - 3 && (!mask[i] || sql[i] != ';'))
+            continue;
+        char *whole = trimmed(sql + start, i - start), *stmt = whole, *smask = code_mask(whole);
+        size_t d, j;
+        int into = 0;
+        start = i + 1;
+        for (j = 0; whole[j] && (!smask[j] || sp(whole[j])); j++) {}   /* comments before the statement */
+        stmt += j;
+        memmove(smask, smask + j, strlen(stmt) + 1);
+        if (!*stmt) { free(smask); free(whole); continue; }
+        for (j = 0; stmt[j]; j++)   /* HANA's :variable is the variable itself */
+            if (smask[j] && stmt[j] == ':' && (j == 0 || stmt[j - 1] != ':') && ident0(stmt[j + 1])) {
+                memmove(stmt + j, stmt + j + 1, strlen(stmt + j));
+                memmove(smask + j, smask + j + 1, strlen(stmt + j) + 1);
+            }
+        for (j = 0; stmt[j]; j++)
+            if (smask[j] && word(stmt, j, "INTO")) into = 1;
+        free(smask);
+        if ((d = word(stmt, 0, "DECLARE"))) {
+            puts_(&decl, stmt + ws(stmt, d));
+            puts_(&decl, ";\n");
+        } else if (word(stmt, 0, "SELECT") && !into) {
+            snprintf(name, sizeof name, "fensanix_do_%zu", ++k);
+            puts_(&decl, name); puts_(&decl, " refcursor := '"); puts_(&decl, name); puts_(&decl, "';\n");
+            puts_(&open, "IF EXISTS (SELECT 1 FROM pg_cursors WHERE name = '"); puts_(&open, name);
+            puts_(&open, "') THEN CLOSE "); puts_(&open, name); puts_(&open, "; END IF;\n");
+            puts_(&body, "OPEN "); puts_(&body, name); puts_(&body, " FOR "); puts_(&body, stmt); puts_(&body, ";\n");
+            puts_(&fetch, ";\nFETCH ALL FROM "); puts_(&fetch, name);
+        } else {
+            puts_(&body, stmt);
+            puts_(&body, ";\n");
+        }
+        free(whole);
+    }
+    puts_(&out, "DO $fensanix_do$\nDECLARE\n");
+    puts_(&out, decl.s); puts_(&out, "BEGIN\n"); puts_(&out, open.s); puts_(&out, body.s);
+    puts_(&out, "END\n$fensanix_do$"); puts_(&out, fetch.s);
+    free(decl.s); free(open.s); free(body.s); free(fetch.s); free(mask); free(sql);
+    return out.s;
+}
+
+/* The statement in PostgreSQL's form, to be freed with fensanix_hana_free. */
+char *fensanix_hana_rewrite(const char *statement)
+{
+    char *sql = strdup(statement ? statement : "");
+    size_t w;
+    if (!*sql)
+        return sql;
+    sql = rewrite_sequences(sql);
+    for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
+        sql = replace_words(sql, s_words[w].match, s_words[w].with);
+    sql = rewrite_hints(sql);
+    sql = rewrite_top(sql);
+    sql = rewrite_reset_by(sql);
+    sql = rewrite_update_set_targets(sql);
+    sql = rewrite_alter_table(sql);
+    sql = rewrite_table_type(sql);
+    return rewrite_do_block(sql);
+}
+
+void fensanix_hana_free(char *sql)
+{
+    free(sql);
+}
