@@ -29,6 +29,12 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
         readonly List<string> m_PendingDirs = new List<string>();
         readonly List<string> m_CurrentDirs = new List<string>();
 
+        /// <summary>
+        /// Set by the tool's /Silent: when the scan is done every source found is uploaded and the
+        /// form closes without asking.
+        /// </summary>
+        internal bool Silent;
+
         #endregion
         #region Constructors & Destructors
 
@@ -94,7 +100,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 
                         foreach (var pd in Directory.GetDirectories(cd)) {
                             // Subdirectories ending in "\lib" are never scanned.
-                            if (!pd.EndsWith("\\lib", StringComparison.OrdinalIgnoreCase)) m_CurrentDirs.Add(pd);
+                            if (!pd.EndsWith(Path.DirectorySeparatorChar + "lib", StringComparison.OrdinalIgnoreCase)) m_CurrentDirs.Add(pd);
                         }
                         // Sorting places each child right after its parent path, so the scan order
                         // follows the path names.
@@ -109,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                         // obj\Release is ignored.
                         foreach (var f in ff) {
                             foreach (var an in Defs.AddOnExeNames) {
-                                if (f.EndsWith("\\" + an, StringComparison.OrdinalIgnoreCase) && !f.Contains("\\obj\\Debug\\") && !f.Contains("\\obj\\Release\\")) {
+                                if (f.EndsWith(Path.DirectorySeparatorChar + an, StringComparison.OrdinalIgnoreCase) && !f.Contains("\\obj\\Debug\\") && !f.Contains("\\obj\\Release\\")) {
 
                                     var fvi = FileVersionInfo.GetVersionInfo(f);
                                     tblAddOnSources.Rows.Add(new object[] { false, fvi.ProductVersion, cd, Path.GetFileName(f) });
@@ -146,6 +152,10 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                     m_btnBrowse.Enabled = true;
                     m_btnUpload.Enabled = true;
                     m_btnSelectAll.Enabled = true;
+                    if (Silent) {
+                        m_btnSelectAll_Click(this, e);
+                        OnBtnUploadClicked();
+                    }
                     return;
                 }
             }
@@ -172,6 +182,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                 if (!string.IsNullOrEmpty(addOnVersion)) break;
             }
             if (string.IsNullOrEmpty(addOnVersion)) {
+                if (Silent) { Close(); return; }
                 System.Windows.Forms.MessageBox.Show(this, "Select an add-on to upload!", "Produmx AddOnLoader", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
@@ -303,7 +314,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
                 m_lblStatus.Text = "Upload completed";
             }
 
-            System.Windows.Forms.MessageBox.Show(m_lblStatus.Text);
+            if (!Silent) System.Windows.Forms.MessageBox.Show(m_lblStatus.Text);
 
             this.Close();
         }

@@ -319,6 +319,7 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 				{
 					// ShowDialog blocks this worker thread until the uploader form is closed.
 					AddOnUploaderForm aouf = new AddOnUploaderForm(connectionStr);
+					aouf.Silent = m_isSilent;
 					aouf.ShowDialog();
 				}
 
@@ -346,8 +347,9 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 				}
 
 				// Runs on the worker thread, so re-enabling the controls is posted to the UI
-				// thread.
-				BeginInvoke(new System.Windows.Forms.MethodInvoker(() => { SetControlsEnabled(true); }));
+				// thread; a silent run ends the tool with its result as the exit code.
+				Environment.ExitCode = successful ? 0 : 1;
+				BeginInvoke(new System.Windows.Forms.MethodInvoker(() => { SetControlsEnabled(true); if (m_isSilent) Close(); }));
 			}
 
 		}
@@ -663,8 +665,16 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 			}
 		}
 
+		/// <summary>
+		/// With /Silent the run starts once the window is shown, with the options as preset, and
+		/// the window closes when it ends (the setup tool's test mode waits for the tool to exit).
+		/// </summary>
 		protected override void OnShown(EventArgs e)
 		{
+			if (m_isSilent && m_cmbConnection.SelectedItem != null)
+			{
+				m_btnStart_Click(this, e);
+			}
 		}
 
 		private void m_cmbConnection_TextChanged(object sender, EventArgs e)
