@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Fensanix.Foundation.Win32;
 
@@ -13,6 +14,9 @@ namespace Fensanix.Foundation.WinGui
 
         public static void SetForeground(Form form)
         {
+            // The user32 calls below stand only on Windows; elsewhere (Mono) the form is shown as it is.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             // Application was not getting focused.
             // Temporarily disable the foreground lock timeout to force the application to get the focus.
             uint nAffectedTimeout = 20000;
