@@ -90,6 +90,10 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
             // already appended it.
             TabPages.Insert(TabPages.Count - 1, newTabPage);
 
+            // Mono keeps the selected index, not the selected page, when a page is inserted at it,
+            // and would go on showing the "+" page: selecting that page where it now stands first
+            // lets the next line show the new one.
+            SelectedTab = m_tabAdd;
             SelectedTab = newTabPage;
 
             if (OnTabAdded != null)
