@@ -47,7 +47,9 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationPanels
             laySettings.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
             control.Width = 250;
             laySettings.Controls.Add(control, 1, row);
-            control.DataBindings.Add(controlProperty, m_configuration, propertyName, false, DataSourceUpdateMode.OnPropertyChanged);
+            // A combo box raises no SelectedItemChanged for the binding to follow, so its choice is
+            // written on validation, which Save runs before it writes the configuration.
+            control.DataBindings.Add(controlProperty, m_configuration, propertyName, false, control is ComboBox ? DataSourceUpdateMode.OnValidation : DataSourceUpdateMode.OnPropertyChanged);
             EventHandler changed = (sender, e) => OnPropertyChanged(propertyName);
             if (control is ComboBox)
                 ((ComboBox)control).SelectedIndexChanged += changed;
