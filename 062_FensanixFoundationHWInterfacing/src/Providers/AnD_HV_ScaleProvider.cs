@@ -191,6 +191,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 			{
 				m_activeRequest.Job = job;
 				m_activeRequest.Cmd = "CW";
+				m_activeRequest.Timeout = System.Environment.TickCount + Defs.CmdTimeoutMs;
 				// count 0 means poll until cancelled; a positive count stops after that many
 				// requests.
 				m_activeRequest.Count = SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1, 1);
@@ -265,10 +266,10 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 
             if (cmd == "CW") 
             {
-                this.Connector.Write(Defs.CurrentWeightCmd, 0, Defs.CurrentWeightCmd.Length);
                 // Deadline in TickCount milliseconds; ProcessJobExecute compares it by
                 // subtraction, so it keeps working when TickCount wraps.
                 m_activeRequest.Timeout = System.Environment.TickCount + Defs.CmdTimeoutMs;
+                this.Connector.Write(Defs.CurrentWeightCmd, 0, Defs.CurrentWeightCmd.Length);
             }
 
             lock (m_runLevel)
@@ -318,6 +319,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                     s_log.WarnFormat("{0}: Time-out waiting for complete response to '{1}'", this.Name, m_activeRequest.Cmd);
                     m_activeRequest.Cmd = null;
                 }
+                this.Environment.SetJobStartTime(job, 100); //Read again in 100 ms...
                 return true;
             }
             else if (m_runLevel.ActiveRunLevel >= 0) //Still transitioning...
