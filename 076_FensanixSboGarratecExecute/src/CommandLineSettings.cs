@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Execute {
       /// assembly replaces the listed default rather than adding to it, so a pocket-size screen set
       /// must be repeated explicitly if still wanted.
       /// </summary>
-      [Argument(ArgumentTypes.MultipleUnique, ShortName = "a", DefaultValue = new string[] { "Fensanix.Plm.SlimScreen.WinGui.PocketSize" }, LongName = "ScreenAssembly", HelpText = "The name of a assembly to load.  Multiple assemblies can be loaded by repeating this argument.  Screens will only be laoded from the specified assemblies.")]
+      [Argument(ArgumentTypes.MultipleUnique, ShortName = "a", DefaultValue = new string[] { "Fensanix.Foundation.SlimScreen.WinGui.PocketSize" }, LongName = "ScreenAssembly", HelpText = "The name of a assembly to load.  Multiple assemblies can be loaded by repeating this argument.  Screens will only be laoded from the specified assemblies.")]
       public string[] ScreenAssemblies;
 
       [Argument(ArgumentTypes.AtMostOnce, ShortName = "b", DefaultValue = true, HelpText = "If set to false, no border is shown. Ignored if 'FullScreen' or 'Sizeable' is set.")]
