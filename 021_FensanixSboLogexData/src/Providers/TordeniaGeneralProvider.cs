@@ -77,7 +77,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             referencePath.Add(Path.Combine(executingPath, "System.Data.dll"));
             referencePath.Add(Path.Combine(executingPath, "System.Transactions.dll"));
             referencePath.Add(Path.Combine(executingPath, "System.Xml.dll"));
-            referencePath.Add(Path.Combine(executingPath, "netstandard.dll"));
+            // Mono keeps netstandard.dll with the other facade assemblies in Facades/.
+            var netstandardPath = Path.Combine(executingPath, "netstandard.dll");
+            referencePath.Add(File.Exists(netstandardPath) ? netstandardPath : Path.Combine(executingPath, "Facades", "netstandard.dll"));
             // Every Fensanix library beside this assembly is referenced, letting scripts use the
             // add-on's own types without naming them.
             var probaliDependencies = Directory.GetFiles(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Fensanix.*.dll");
