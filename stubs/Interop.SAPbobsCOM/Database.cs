@@ -349,7 +349,7 @@ namespace SAPbobsCOM
             return BoFieldTypes.db_Alpha;
         }
 
-        /// <summary>A database value as the DI API gives it: int, double, DateTime or string; NULL as empty.</summary>
+        /// <summary>A database value as the DI API gives it: int, double, DateTime, string or bytes; NULL as empty.</summary>
         internal static object DiValue(object value, BoFieldTypes type)
         {
             switch (type)
@@ -374,8 +374,8 @@ namespace SAPbobsCOM
                     {
                         return string.Empty;
                     }
-                    var bytes = value as byte[];
-                    return bytes != null ? Convert.ToBase64String(bytes) : Convert.ToString(value, CultureInfo.InvariantCulture);
+                    // a binary column comes back as its bytes, as from the host
+                    return value is byte[] ? value : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
         }
     }

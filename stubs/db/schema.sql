@@ -2138,6 +2138,9 @@ CREATE TABLE IF NOT EXISTS "ITT1" ("Father" VARCHAR(50), "ChildNum" INTEGER, "Vi
 CREATE TABLE IF NOT EXISTS "ORSC" ("VisResCode" VARCHAR(50) PRIMARY KEY, "ResName" VARCHAR(100));
 CREATE TABLE IF NOT EXISTS "OINC" ("DocEntry" INTEGER PRIMARY KEY, "DocNum" INTEGER);
 CREATE TABLE IF NOT EXISTS "OLNG" ("Code" INTEGER PRIMARY KEY, "Name" VARCHAR(100));
+-- The company's languages with their short names; the first user's language (3) is there from the start.
+ALTER TABLE "OLNG" ADD COLUMN IF NOT EXISTS "ShortName" VARCHAR(10);
+INSERT INTO "OLNG" ("Code", "Name", "ShortName") VALUES (3, 'English (United States)', 'EN') ON CONFLICT DO NOTHING;
 CREATE TABLE IF NOT EXISTS "MRV1" ("DocEntry" INTEGER, "LineNum" INTEGER, "ItemCode" VARCHAR(50), PRIMARY KEY ("DocEntry", "LineNum"));
 CREATE TABLE IF NOT EXISTS "MRV3" ("DocEntry" INTEGER, "LineNum" INTEGER, PRIMARY KEY ("DocEntry", "LineNum"));
 CREATE TABLE IF NOT EXISTS "DLN7" ("DocEntry" INTEGER, "PackageNum" INTEGER, "PackageTyp" VARCHAR(30), PRIMARY KEY ("DocEntry", "PackageNum"));
