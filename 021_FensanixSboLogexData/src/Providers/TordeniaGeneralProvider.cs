@@ -155,8 +155,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var parsedSyntaxTree = SyntaxFactory.ParseSyntaxTree(sourceCode, CSharpParseOptions.Default.WithLanguageVersion(LanguageVersion.CSharp7), "", encoding);
                 
                 var references = referencePath.Select(x => MetadataReference.CreateFromFile(x)).ToArray();                
-                var result = CSharpCompilation.Create(Path.GetFileName(dllPath), new[] { parsedSyntaxTree }, references, options)
-                    .Emit(dllPath, pdbPath);
+                // Mono cannot write Windows PDBs: there the debug information is written portable.
+                var emitOptions = new EmitOptions(debugInformationFormat: Type.GetType("Mono.Runtime") != null ? DebugInformationFormat.PortablePdb : DebugInformationFormat.Pdb);
+                EmitResult result;
+                using (var dllStream = File.Create(dllPath))
+                using (var pdbStream = File.Create(pdbPath))
+                {
+                    result = CSharpCompilation.Create(Path.GetFileName(dllPath), new[] { parsedSyntaxTree }, references, options)
+                        .Emit(dllStream, pdbStream, options: emitOptions);
+                }
                 
                 // Only errors go into the exception text; warnings are dropped.
                 if (!result.Success)
