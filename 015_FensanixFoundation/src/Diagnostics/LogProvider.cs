@@ -95,11 +95,20 @@ namespace Fensanix.Foundation.Diagnostics
             ap.AddMapping(red);
             ap.AddMapping(yellow);
             ap.Layout = consoleLayout;
+            ap.Name = "Console";
             ap.ActivateOptions();
 
             // BasicConfigurator adds this appender to the root logger alongside what the
-            // configuration file set up, so calling this method twice gives two console outputs
-            // and each message is printed twice.
+            // configuration file set up; the console appender of an earlier call is taken off
+            // first, so a second call changes the console's level instead of printing each
+            // message twice.
+            log4net.Repository.Hierarchy.Logger root = ((log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository()).Root;
+            IAppender earlier = root.GetAppender(ap.Name);
+            if (earlier != null)
+            {
+                root.RemoveAppender(earlier);
+                earlier.Close();
+            }
             BasicConfigurator.Configure(ap);
         }
 
