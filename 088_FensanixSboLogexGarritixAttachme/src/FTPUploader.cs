@@ -44,7 +44,10 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             m_ftpPassword = ConfigurationManager.AppSettings[Definitions.FTP_CONNECTION_PASSWORD];
 
             // SAP Business One DB connection
-            InitializeConnection(settings.ConnectionStringName);
+            if (!InitializeConnection(settings.ConnectionStringName))
+            {
+                return;
+            }
 
             // process the records:
             m_processedDocEntries = new List<int>();
@@ -68,19 +71,19 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
             } while (nextDocEntryAndNumToProcess.HasValue);
         }
         /// <summary>
-        /// On a missing connection string this only logs and returns; the following queries then
-        /// run without a configured connection source.
+        /// On a missing connection string this logs and returns false, and the job stops there.
         /// </summary>
-        protected void InitializeConnection(string connectionStringName)
+        protected bool InitializeConnection(string connectionStringName)
         {
             ConnectionStringSettings connString = ConfigurationManager.ConnectionStrings[connectionStringName];
             if (connString == null)
             {
                 s_log.Error(connectionStringName + " is not found in the ConnectionStrings section! Cannot connect to SAP Business One!");
-                return;
+                return false;
             }
             this.m_sboConnectionString = connString.ConnectionString;
             TordeniaDbConnectionMgr.GI.SetConnectionSource(this.m_sboConnectionString);
+            return true;
         }
 
         protected KeyValuePair<int, int>? QueryFirstPurchaseOrderToUpload()

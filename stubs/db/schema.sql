@@ -2131,6 +2131,10 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
     SELECT schema_name AS "SCHEMA_NAME", table_name AS "TABLE_NAME", index_name AS "INDEX_NAME",
            column_name AS "COLUMN_NAME", position AS "POSITION", "constraint" AS "CONSTRAINT" FROM sys.index_columns;
 
+-- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
+-- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
+CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
+
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
 CREATE TABLE IF NOT EXISTS "OITT" ("Code" VARCHAR(50) PRIMARY KEY, "TreeType" VARCHAR(1), "Qauntity" NUMERIC(19,6), "ToWH" VARCHAR(8));
