@@ -2170,6 +2170,13 @@ BEGIN
 END
 $do$;
 
+-- The attachments (OATC, one per attached set; ATC1, its files: folder, name and extension) a document
+-- names in AtcEntry; a purchase order added without approval is confirmed.
+CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
+    "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
+ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
+
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
 -- when error is not 0. Partners change its body, as on the host.
