@@ -2138,6 +2138,10 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
     SELECT schema_name AS "SCHEMA_NAME", table_name AS "TABLE_NAME", index_name AS "INDEX_NAME",
            column_name AS "COLUMN_NAME", position AS "POSITION", "constraint" AS "CONSTRAINT" FROM sys.index_columns;
 
+-- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
+-- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
+CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
+
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
 CREATE TABLE IF NOT EXISTS "OITT" ("Code" VARCHAR(50) PRIMARY KEY, "TreeType" VARCHAR(1), "Qauntity" NUMERIC(19,6), "ToWH" VARCHAR(8));
@@ -2175,6 +2179,13 @@ BEGIN
     END LOOP;
 END
 $do$;
+
+-- The attachments (OATC, one per attached set; ATC1, its files: folder, name and extension) a document
+-- names in AtcEntry; a purchase order added without approval is confirmed.
+CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
+    "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
+ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
