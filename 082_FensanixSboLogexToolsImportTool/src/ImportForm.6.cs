@@ -93,7 +93,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 				{
 					// Warning text is appended after the Finished status. The extension count
 					// follows with a leading comma.
-					SetStatusLabel(StatusType.Warning, " - Missing controllers " + s_missingControllers.Count);
+					SetStatusLabel(StatusType.AppendInfo, " - Missing controllers " + s_missingControllers.Count);
 
 					foreach (var controller in s_missingControllers)
 					{
@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 				}
 				if (s_missingExtensions.Count > 0)
 				{
-					SetStatusLabel(StatusType.Warning, ", Missing extensions " + s_missingExtensions.Count);
+					SetStatusLabel(StatusType.AppendInfo, ", Missing extensions " + s_missingExtensions.Count);
 
 					foreach (var extension in s_missingExtensions)
 					{

@@ -1,0 +1,41 @@
+using Fensanix.Sbo.Logex.Tools.ImportTool;
+using Xunit;
+
+namespace Fensanix.Tests.ImportTool
+{
+    /// <summary>
+    /// The import tool's OSE settings file: each property is linked to the extension it names;
+    /// a property the company lacks is made (a missing controller), one whose extension the
+    /// company lacks (an obsolete or custom generator) is skipped, and both are counted in the
+    /// status line after "Import finished".
+    /// </summary>
+    public class OseSettingsImportTests
+    {
+        private const string Stamp = OseImportTests.Stamp;
+        private const string StampValues = OseImportTests.StampValues;
+
+        [Fact]
+        public void Properties_ObsoleteExtensionIsSkippedAndWarnedOf()
+        {
+            Company.Open().Dispose();
+            Company.Run(
+                "DELETE FROM \"TORDENIA_PROP\" WHERE \"Code\" LIKE 'IT%'", "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'IT%'",
+                "DELETE FROM \"TORDENIA_EXTY\" WHERE \"Code\" LIKE 'IT%'",
+                "INSERT INTO \"TORDENIA_EXTY\" (\"Code\", \"Name\", " + Stamp + "\"InterfaceType\") VALUES ('ITGEN', 'Generator', " + StampValues + "'IGenerator')",
+                "INSERT INTO \"TORDENIA_EXTE\" (\"Code\", \"Name\", " + Stamp + "\"ExtensionTypeCode\", \"Type\") VALUES ('ITGOLD', 'Old generator', " + StampValues + "'ITGEN', 'OldGenerator')",
+                "INSERT INTO \"TORDENIA_EXTE\" (\"Code\", \"Name\", " + Stamp + "\"ExtensionTypeCode\", \"Type\") VALUES ('ITGNEW', 'New generator', " + StampValues + "'ITGEN', 'NewGenerator')",
+                "INSERT INTO \"TORDENIA_PROP\" (\"Code\", \"Name\", " + Stamp + "\"ExtensionTypeCode\", \"ExtensionCode\") VALUES ('ITPUT', 'Put-away', " + StampValues + "'ITGEN', 'ITGOLD')");
+            string file = ImportToolRun.File_("<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<Root>", "  <Properties>",
+                "    <Property Code=\"ITPUT\" ExtensionCode=\"ITGNEW\" />",
+                "    <Property Code=\"ITPICK\" ExtensionCode=\"ITGNEW\" />",
+                "    <Property Code=\"ITEXP\" ExtensionCode=\"ITGGONE\" />",
+                "  </Properties>", "</Root>");
+
+            string status = ImportToolRun.Window.Import(ImportForm.ImportTypes.OseSettings, file);
+
+            Assert.Equal("Import finished - Missing controllers 1, Missing extensions 1", status);
+            Assert.Equal(new[] { "ITPICK|ITPICK|ITGNEW|ITGEN", "ITPUT|Put-away|ITGNEW|ITGEN" },
+                Company.Rows("SELECT \"Code\", \"Name\", \"ExtensionCode\", \"ExtensionTypeCode\" FROM \"TORDENIA_PROP\" WHERE \"Code\" LIKE 'IT%' ORDER BY \"Code\""));
+        }
+    }
+}
