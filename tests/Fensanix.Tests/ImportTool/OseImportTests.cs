@@ -21,12 +21,13 @@ namespace Fensanix.Tests.ImportTool
             Company.Run(
                 // The warehouse user field the product's update adds to the host's warehouses.
                 "ALTER TABLE \"OWHS\" ADD COLUMN IF NOT EXISTS \"U_TORDENIA_IMBP\" CHAR(1) DEFAULT 'N'",
-                "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
+                "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-%'",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = NULL WHERE \"Code\" = 'IT_WH'",
                 "DELETE FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'IT_WH'", "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'IT_WH'",
-                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML')",
+                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_WH', 'Warehouse', " + StampValues + "'" + Bo + "TordeniaOseWarehouse, Fensanix.Sbo.Logex.Data')",
+                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ZO', 'Zone', " + StampValues + "'" + Bo + "TordeniaOseZone, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ML', 'Movable location', " + StampValues + "'" + Bo + "TordeniaOseMovableLocation, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"IsWarehouse\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'IT_WH', 'Y')",
                 "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", " + Stamp + "\"SboWhsCode\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'01')",
@@ -84,6 +85,24 @@ namespace Fensanix.Tests.ImportTool
             Assert.Single(window.Dialogs);
             Assert.Equal("Import aborted - Ignored objects: 1", status);
             Assert.Equal(new[] { "IT-ML2|Trolley 2" }, Company.Rows("SELECT \"Code\", \"Name\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'IT-ML2'"));
+        }
+
+        [Fact]
+        public void Zones_AreAddedFromCsvAndUpdatedFromOseObjectsXml()
+        {
+            SeedWarehouse();
+            ImportToolRun window = ImportToolRun.Window;
+
+            string csv = window.Import(ImportForm.ImportTypes.OseZone, ImportToolRun.File_("Code,Name,ParentCode", "IT-Z1,Zone cold,IT_WH", "IT-Z2,Zone dry,IT_WH"));
+            string xml = window.Import(ImportForm.ImportTypes.OseObjects, ImportToolRun.File_("<?xml version=\"1.0\" encoding=\"utf-8\"?>",
+                "<Root>", "  <TordeniaOseZone>", "    <Code>IT-Z2</Code>", "    <Name>Zone dry, renamed</Name>", "    <ParentCode>IT_WH</ParentCode>",
+                "    <ZoneTypes />", "  </TordeniaOseZone>", "</Root>"));
+
+            Assert.Equal(new[] { "Import finished", "Import finished" }, new[] { csv, xml });
+            Assert.Equal(new[] { "IT-Z1|Zone cold|IT_WH|IT_ZO", "IT-Z2|Zone dry, renamed|IT_WH|IT_ZO" },
+                Company.Rows("SELECT \"Code\", \"Name\", \"ParentCode\", \"TypeCode\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
+            Assert.Equal(new[] { "IT-Z1|Zone cold", "IT-Z2|Zone dry, renamed" },
+                Company.Rows("SELECT \"Code\", \"Name\" FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
         }
     }
 }
