@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Tools.ImportTool;
+using Xunit;
 
 namespace Fensanix.Tests.ImportTool
 {
@@ -18,7 +19,7 @@ namespace Fensanix.Tests.ImportTool
     /// import type picked, the file path typed in, Import pressed; the dialogs it opens are answered
     /// from a timer on the window's thread.
     /// </summary>
-    public class ImportToolRun : MarshalByRefObject, IDisposable
+    public class ImportToolRun : MarshalByRefObject
     {
         public static string CompanyDb
         {
@@ -145,37 +146,83 @@ namespace Fensanix.Tests.ImportTool
             return path;
         }
 
-        public void Dispose()
+        /// <summary>Closes the window and its domain.</summary>
+        public static void Close()
         {
+            if (s_domain != null)
+            {
+                AppDomain.Unload(s_domain);
+                s_domain = null;
+                s_run = null;
+            }
         }
     }
 }
 
 namespace Fensanix.Tests.ImportTool
 {
-    /// <summary>
-    /// The company's product tables, made once per test run from the database version updater's
-    /// own table list through the DI API stand-in's connection, and a way to run SQL on it.
-    /// </summary>
-    internal static class Company
+    [CollectionDefinition("ImportTool")]
+    public class ImportToolCollection : ICollectionFixture<ProductTables>
     {
-        private static bool s_made;
+    }
 
-        public static SboConnection Open()
+    /// <summary>
+    /// The product tables the import tool works on, made for the import tool's tests from the
+    /// database version updater's own table list through the DI API stand-in's connection, where
+    /// the company lacks them, and dropped again afterwards, so that the company is left as the
+    /// other tests expect it (without the product's database update).
+    /// </summary>
+    public class ProductTables : IDisposable
+    {
+        private readonly List<Type> m_made = new List<Type>();
+
+        private static string Name(Type table)
         {
-            var connection = new SboConnection(ImportToolRun.ConnectionString);
-            connection.Open();
-            if (!s_made)
+            return (string)table.GetField("NAME").GetValue(null);
+        }
+
+        public ProductTables()
+        {
+            using (SboConnection connection = Company.Open())
             {
+                foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
+                {
+                    try
+                    {
+                        Company.Rows("SELECT 1 FROM \"" + Name(table) + "\" WHERE 1 = 0");
+                    }
+                    catch (Exception)
+                    {
+                        m_made.Add(table);
+                    }
+                }
                 foreach (DbTool.TableParts part in new[] { DbTool.TableParts.Fields, DbTool.TableParts.ForeignKeys })
                 {
-                    foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
+                    foreach (Type table in m_made)
                     {
                         connection.DbTool.CreateUpdateTableNotInTransaction(table, part);
                     }
                 }
-                s_made = true;
             }
+        }
+
+        public void Dispose()
+        {
+            ImportToolRun.Close();
+            Company.Run("DELETE FROM \"OITM\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"OCRD\" WHERE \"CardCode\" LIKE 'IT-%'");
+            foreach (Type table in Enumerable.Reverse(m_made))
+            {
+                Company.Run("DROP TABLE \"" + Name(table) + "\" CASCADE", "DROP SEQUENCE IF EXISTS \"" + Name(table) + "_S\"");
+            }
+        }
+    }
+
+    internal static class Company
+    {
+        public static SboConnection Open()
+        {
+            var connection = new SboConnection(ImportToolRun.ConnectionString);
+            connection.Open();
             return connection;
         }
 

@@ -8,6 +8,7 @@ namespace Fensanix.Tests.ImportTool
     /// The import tool's item imports (zone types, shelf life and quality status per business
     /// partner), each file imported in one transaction.
     /// </summary>
+    [Collection("ImportTool")]
     public class ItemImportTests
     {
         private const string Stamp = OseImportTests.Stamp;
@@ -15,7 +16,6 @@ namespace Fensanix.Tests.ImportTool
 
         private static void SeedItems()
         {
-            Company.Open().Dispose();
             Company.Run(
                 "DELETE FROM \"TORDENIA_ITZT\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ICSL\" WHERE \"ItemCode\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_IBPQ\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ZOTY\" WHERE \"Code\" LIKE 'ITZ%'",

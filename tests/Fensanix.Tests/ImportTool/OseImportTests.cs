@@ -8,6 +8,7 @@ namespace Fensanix.Tests.ImportTool
     /// The import tool's OSE element imports: a record that differs from the stored one is a
     /// conflict the user resolves in AskForResolveConflict (override or skip, once or for all).
     /// </summary>
+    [Collection("ImportTool")]
     public class OseImportTests
     {
         private const string Bo = "Fensanix.Sbo.Logex.Data.BusinessObjects.";
@@ -17,10 +18,18 @@ namespace Fensanix.Tests.ImportTool
 
         internal static void SeedWarehouse()
         {
-            Company.Open().Dispose();
-            Company.Run(
+            using (var company = Company.Open())
+            {
                 // The warehouse user field the product's update adds to the host's warehouses.
-                "ALTER TABLE \"OWHS\" ADD COLUMN IF NOT EXISTS \"U_TORDENIA_IMBP\" CHAR(1) DEFAULT 'N'",
+                var field = (SAPbobsCOM.UserFieldsMD)company.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+                field.TableName = "OWHS";
+                field.Name = "TORDENIA_IMBP";
+                field.Description = "Managed by the add-on";
+                field.Type = SAPbobsCOM.BoFieldTypes.db_Alpha;
+                field.EditSize = 1;
+                field.Add();   // refused once the company has it
+            }
+            Company.Run(
                 "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-%'",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = NULL WHERE \"Code\" = 'IT_WH'",

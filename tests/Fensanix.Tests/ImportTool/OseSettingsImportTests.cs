@@ -9,6 +9,7 @@ namespace Fensanix.Tests.ImportTool
     /// company lacks (an obsolete or custom generator) is skipped, and both are counted in the
     /// status line after "Import finished".
     /// </summary>
+    [Collection("ImportTool")]
     public class OseSettingsImportTests
     {
         private const string Stamp = OseImportTests.Stamp;
@@ -17,7 +18,6 @@ namespace Fensanix.Tests.ImportTool
         [Fact]
         public void Properties_ObsoleteExtensionIsSkippedAndWarnedOf()
         {
-            Company.Open().Dispose();
             Company.Run(
                 "DELETE FROM \"TORDENIA_PROP\" WHERE \"Code\" LIKE 'IT%'", "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'IT%'",
                 "DELETE FROM \"TORDENIA_EXTY\" WHERE \"Code\" LIKE 'IT%'",
