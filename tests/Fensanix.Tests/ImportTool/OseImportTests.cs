@@ -30,13 +30,16 @@ namespace Fensanix.Tests.ImportTool
                 field.Add();   // refused once the company has it
             }
             Company.Run(
+                "DELETE FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%'",
+                "DELETE FROM \"TORDENIA_OSBI\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-%'",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = NULL WHERE \"Code\" = 'IT_WH'",
                 "DELETE FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'IT_WH'", "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'IT_WH'",
-                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO')",
+                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO', 'IT_BI')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_WH', 'Warehouse', " + StampValues + "'" + Bo + "TordeniaOseWarehouse, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ZO', 'Zone', " + StampValues + "'" + Bo + "TordeniaOseZone, Fensanix.Sbo.Logex.Data')",
+                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_BI', 'Bin', " + StampValues + "'" + Bo + "TordeniaOseBin, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ML', 'Movable location', " + StampValues + "'" + Bo + "TordeniaOseMovableLocation, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"IsWarehouse\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'IT_WH', 'Y')",
                 "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", " + Stamp + "\"SboWhsCode\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'01')",
@@ -44,26 +47,26 @@ namespace Fensanix.Tests.ImportTool
         }
 
         /// <summary>
-        /// A moveable location as the product's database keeps it: its element (with the warehouse
+        /// A storage location (moveable location or bin) as the product's database keeps it: its element (with the warehouse
         /// the company's database procedures fill in from the parent), storage location and
-        /// moveable-location rows.
+        /// own rows.
         /// </summary>
-        internal static void SeedMoveableLocation(string code, string name)
+        internal static void SeedStorageLocation(string code, string name, string type = "IT_ML", string table = "TORDENIA_OSML")
         {
             Company.Run(
-                "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\") VALUES ('" + code + "', '" + name + "', " + StampValues + "'IT_ML', 'IT_WH', 'IT_WH', 'Y')",
+                "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\") VALUES ('" + code + "', '" + name + "', " + StampValues + "'" + type + "', 'IT_WH', 'IT_WH', 'Y')",
                 "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", " + Stamp + "\"Sequence\") VALUES ('" + code + "', '" + name + "', " + StampValues + "0)",
-                "INSERT INTO \"TORDENIA_OSML\" (\"Code\", \"Name\", " + Stamp + "\"Canceled\") VALUES ('" + code + "', '" + name + "', " + StampValues + "'N')");
+                "INSERT INTO \"" + table + "\" (\"Code\", \"Name\", " + Stamp + "\"Canceled\") VALUES ('" + code + "', '" + name + "', " + StampValues + "'N')");
         }
 
         [Fact]
         public void MoveableLocations_ConflictsAreOverriddenOrSkippedAsAnswered()
         {
             SeedWarehouse();
-            SeedMoveableLocation("IT-ML1", "Trolley 1");
-            SeedMoveableLocation("IT-ML2", "Trolley 2");
-            SeedMoveableLocation("IT-ML3", "Trolley 3");
-            SeedMoveableLocation("IT-ML4", "Trolley 4");
+            SeedStorageLocation("IT-ML1", "Trolley 1");
+            SeedStorageLocation("IT-ML2", "Trolley 2");
+            SeedStorageLocation("IT-ML3", "Trolley 3");
+            SeedStorageLocation("IT-ML4", "Trolley 4");
             ImportToolRun window = ImportToolRun.Window;
 
             // The first two differ in name, the third only in a column the rule does not compare.
@@ -84,8 +87,8 @@ namespace Fensanix.Tests.ImportTool
         public void MoveableLocations_AbortStopsTheImportAtTheConflict()
         {
             SeedWarehouse();
-            SeedMoveableLocation("IT-ML1", "Trolley 1");
-            SeedMoveableLocation("IT-ML2", "Trolley 2");
+            SeedStorageLocation("IT-ML1", "Trolley 1");
+            SeedStorageLocation("IT-ML2", "Trolley 2");
             ImportToolRun window = ImportToolRun.Window;
 
             string file = ImportToolRun.File_("Code,Name,ParentCode,IsActive", "IT-ML1,Trolley 1,IT_WH,Y", "IT-ML2,Cart 2,IT_WH,Y");
@@ -112,6 +115,22 @@ namespace Fensanix.Tests.ImportTool
                 Company.Rows("SELECT \"Code\", \"Name\", \"ParentCode\", \"TypeCode\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
             Assert.Equal(new[] { "IT-Z1|Zone cold", "IT-Z2|Zone dry, renamed" },
                 Company.Rows("SELECT \"Code\", \"Name\" FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
+        }
+
+        [Fact]
+        public void BinPutAwayZones_ReplaceTheBinsOwn()
+        {
+            SeedWarehouse();
+            SeedStorageLocation("IT-B1", "Bin 1", "IT_BI", "TORDENIA_OSBI");
+            ImportToolRun window = ImportToolRun.Window;
+            window.Import(ImportForm.ImportTypes.OseZone, ImportToolRun.File_("Code,Name,ParentCode", "IT-Z1,Zone cold,IT_WH", "IT-Z2,Zone dry,IT_WH"));
+
+            window.Import(ImportForm.ImportTypes.OseLocationPutAwayZones, ImportToolRun.File_("ParentCode,PutAwayZone,Sequence", "IT-B1,IT-Z1,1"));
+            string zones = window.Import(ImportForm.ImportTypes.OseLocationPutAwayZones, ImportToolRun.File_("ParentCode,PutAwayZone,Sequence", "IT-B1,IT-Z2,2", "IT-B1,IT-Z1,5"));
+
+            Assert.Equal("Import finished", zones);
+            Assert.Equal(new[] { "IT-B1|IT-Z1|5", "IT-B1|IT-Z2|2" },
+                Company.Rows("SELECT \"ParentCode\", \"PutAwayZone\", \"Sequence\" FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%' ORDER BY 2"));
         }
     }
 }
