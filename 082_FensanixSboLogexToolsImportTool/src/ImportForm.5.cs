@@ -248,7 +248,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 
                     using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                     {
-                        using (this.GetOpenTordeniaDbConnection())
+                        using (var routeConnection = this.GetOpenSboConnection())
                         {
                             while (++i < lines.Length)
                             {
@@ -259,9 +259,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                         throw new Exception(String.Format("Line {0}: number of columns ({1}) doesn't match header ({2})", i + 1, csvValues.Length, values.Length));
                                     for (int n = 0; n < values.Length; n++)
                                         csvValues[n] = csvValues[n].Trim(' ', '\t', '"', '\'');
-                                    // The provider is built on the open connection from
-                                    // GetOpenSboConnection, cast to the TORDENIA connection type.
-                                    var tordeniaMaterialSerialNoProvider = new TordeniaRouteTemplateProvider((TordeniaDbConnection)this.GetOpenSboConnection());
+                                    // The provider is built on the import's open connection.
+                                    var tordeniaMaterialSerialNoProvider = new TordeniaRouteTemplateProvider(routeConnection);
                                     using (var tordeniaRouteTemplate = tordeniaMaterialSerialNoProvider.GetBO(csvValues[codeColumnIndex]))
                                     {
                                         TordeniaRouteTemplate route = tordeniaRouteTemplate ?? tordeniaMaterialSerialNoProvider.GetNewBO();
@@ -287,7 +286,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                             }
                             // Stops are read only after all headers are stored, because each line
                             // looks up its parent template in this dictionary.
-                            ReadAndAddRouteTemplateLines(dicTordeniaRouteTemplate);
+                            ReadAndAddRouteTemplateLines(dicTordeniaRouteTemplate, routeConnection);
                         }
                         scope.Complete();
                     }
@@ -313,7 +312,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             }
         }
 
-      private  void ReadAndAddRouteTemplateLines(TordeniaDictionary<string, TordeniaRouteTemplate> dicTordeniaRouteTemplate)
+      private  void ReadAndAddRouteTemplateLines(TordeniaDictionary<string, TordeniaRouteTemplate> dicTordeniaRouteTemplate, SboConnection routeConnection)
         {
             string[] values = null;
             var lines = File.ReadAllLines(m_txtFileLocationImportRouteLine.Text);
@@ -353,7 +352,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                             throw new Exception(String.Format("Line {0}: number of columns ({1}) doesn't match header ({2})", i + 1, csvValues.Length, values.Length));
                         for (int n = 0; n < values.Length; n++)
                             csvValues[n] = csvValues[n].Trim(' ', '\t', '"', '\'');
-                        var tordeniaMaterialSerialNoProvider = new TordeniaRouteTemplateProvider((TordeniaDbConnection)this.GetOpenSboConnection());
+                        var tordeniaMaterialSerialNoProvider = new TordeniaRouteTemplateProvider(routeConnection);
 
                         // The first column must hold the parent template code. A code that is not
                         // among the imported headers throws a key-not-found error, caught below.

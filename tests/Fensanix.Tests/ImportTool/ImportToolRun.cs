@@ -110,6 +110,22 @@ namespace Fensanix.Tests.ImportTool
             return Field<ToolStripStatusLabel>("m_statusLabel").Text;
         }
 
+        /// <summary>Imports the route template header and line files, as Import Route Templates does.</summary>
+        public string ImportRoutes(string headerPath, string linePath)
+        {
+            Dialogs.Clear();
+            Field<Control>("m_txtFileLocationImportRouteHeader").Text = headerPath;
+            Field<Control>("m_txtFileLocationImportRouteLine").Text = linePath;
+            var none = new Queue<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) => AnswerDialogs(none);
+                timer.Start();
+                typeof(ImportForm).GetMethod("m_btnImportRoute_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_form, new object[] { m_form, EventArgs.Empty });
+            }
+            return Field<ToolStripStatusLabel>("m_statusLabel").Text;
+        }
+
         private void AnswerDialogs(Queue<string> answers)
         {
             foreach (Form open in Application.OpenForms.Cast<Form>().ToList())

@@ -32,11 +32,11 @@ namespace Fensanix.Tests.ImportTool
             Company.Run(
                 "DELETE FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSBI\" WHERE \"Code\" LIKE 'IT-%'",
-                "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
+                "DELETE FROM \"TORDENIA_OSDO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-%'",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = NULL WHERE \"Code\" = 'IT_WH'",
                 "DELETE FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'IT_WH'", "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'IT_WH'",
-                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO', 'IT_BI')",
+                "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO', 'IT_BI', 'IT_DO')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_WH', 'Warehouse', " + StampValues + "'" + Bo + "TordeniaOseWarehouse, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ZO', 'Zone', " + StampValues + "'" + Bo + "TordeniaOseZone, Fensanix.Sbo.Logex.Data')",
                 "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_BI', 'Bin', " + StampValues + "'" + Bo + "TordeniaOseBin, Fensanix.Sbo.Logex.Data')",
