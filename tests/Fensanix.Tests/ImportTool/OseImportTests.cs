@@ -30,6 +30,7 @@ namespace Fensanix.Tests.ImportTool
                 field.Add();   // refused once the company has it
             }
             Company.Run(
+                "DELETE FROM \"TORDENIA_RTTL\" WHERE \"ParentCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_RTTH\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSBI\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSDO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSML\"", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",

@@ -12,7 +12,6 @@ namespace Fensanix.Tests.ImportTool
         [Fact]
         public void RouteTemplates_AreStoredWithTheStopsOfTheLineFile()
         {
-            Company.Run("DELETE FROM \"TORDENIA_RTTL\"", "DELETE FROM \"TORDENIA_RTTH\" WHERE \"Code\" LIKE 'IT-%'");
             OseImportTests.SeedWarehouse();
             // A loading dock of the warehouse, the templates' standard loading dock.
             Company.Run("INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + OseImportTests.Stamp + "\"BusinessObjectType\") VALUES ('IT_DO', 'Dock', " + OseImportTests.StampValues + "'Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseDock, Fensanix.Sbo.Logex.Data')");
@@ -33,7 +32,7 @@ namespace Fensanix.Tests.ImportTool
             // The second import updates the template and replaces its stops.
             Assert.Equal(new[] { "Import finished", "Import finished" }, new[] { first, status });
             Assert.Equal(new[] { "IT-MON|Monday tour|1|IT-DOCK" }, Company.Rows("SELECT \"Code\", \"Name\", \"WeekDay\", \"StandardLoadingDock\" FROM \"TORDENIA_RTTH\" WHERE \"Code\" LIKE 'IT-%'"));
-            Assert.Equal(new[] { "IT-R2|1", "IT-R1|2" }, Company.Rows("SELECT \"CardCode\", \"Sequence\" FROM \"TORDENIA_RTTL\" ORDER BY \"Sequence\""));
+            Assert.Equal(new[] { "IT-R2|1", "IT-R1|2" }, Company.Rows("SELECT \"CardCode\", \"Sequence\" FROM \"TORDENIA_RTTL\" WHERE \"ParentCode\" LIKE 'IT-%' ORDER BY \"Sequence\""));
         }
     }
 }
