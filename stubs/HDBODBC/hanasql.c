@@ -643,6 +643,100 @@ static char *rewrite_do_block(char *sql)
     return out.s;
 }
 
+/* CREATE PROCEDURE / CREATE FUNCTION in SQLScript (name (parameters) [RETURNS r type] ... AS [declarations]
+ * BEGIN ... END) as a PL/pgSQL routine: an OUT parameter becomes INOUT ... DEFAULT NULL (CALL returns the
+ * OUT values as a row, and a caller may leave them out), a scalar function's RETURNS r type an OUT
+ * parameter r, the declarations before BEGIN and the DECLAREs of the body the routine's DECLARE, and
+ * :variable the variable itself. */
+static char *rewrite_sqlscript(char *sql)
+{
+    char *mask = code_mask(sql);
+    size_t p = 0, e, name, open, close = 0, i, as = 0, begin = 0, end, start, ret = 0, depth = 0;
+    int function;
+    while (sql[p] && (!mask[p] || sp(sql[p]))) p++;
+    function = words(sql, p, "CREATE FUNCTION") != 0;
+    if (!(e = function ? words(sql, p, "CREATE FUNCTION") : words(sql, p, "CREATE PROCEDURE"))) {
+        free(mask);
+        return sql;
+    }
+    name = ws(sql, e);
+    if (!(e = quoted(sql, name)))
+        for (e = name; identc(sql[e]) || sql[e] == '.'; e++) {}
+    open = ws(sql, e);
+    if (e == name || sql[open] != '(') { free(mask); return sql; }
+    for (i = open; sql[i]; i++) {
+        if (!mask[i]) continue;
+        if (sql[i] == '(') depth++;
+        else if (sql[i] == ')' && --depth == 0) { close = i; break; }
+    }
+    for (i = close + 1; close && sql[i] && !as; i++)
+        if (mask[i] && (i == 0 || !wordc(sql[i - 1]))) {
+            if (!ret && function && word(sql, i, "RETURNS")) ret = ws(sql, word(sql, i, "RETURNS"));
+            else if (word(sql, i, "AS")) as = word(sql, i, "AS");
+        }
+    for (i = as; as && sql[i] && !begin; i++)
+        if (mask[i] && word(sql, i, "BEGIN")) begin = i;
+    for (end = strlen(sql); end > 0 && (sp(sql[end - 1]) || sql[end - 1] == ';' || !mask[end - 1]); end--) {}
+    if (!begin || end < begin + 8 || !word(sql, end - 3, "END")) { free(mask); return sql; }
+    text out = {0}, decl = {0}, body = {0};
+    put(&out, sql, p);
+    put(&out, sql + p, name - p);
+    put(&out, sql + name, e - name);
+    puts_(&out, "(");
+    for (i = start = open + 1, depth = 0; i <= close; i++) {   /* the parameters */
+        if (!mask[i]) continue;
+        if (sql[i] == '(') depth++;
+        else if (sql[i] == ')' && depth) depth--;
+        else if ((sql[i] == ',' && !depth) || i == close) {
+            char *param = trimmed(sql + start, i - start);
+            size_t o = word(param, 0, "OUT");
+            if (*param) {
+                puts_(&out, start > open + 1 ? ", " : "");
+                puts_(&out, o ? "INOUT" : "");
+                puts_(&out, param + (o ? o : 0));
+                puts_(&out, o ? " DEFAULT NULL" : "");
+            }
+            free(param);
+            start = i + 1;
+        }
+    }
+    if (ret) {   /* RETURNS r type, up to the next keyword of the header */
+        for (i = ret; sql[i] && !word(sql, i, "LANGUAGE") && !word(sql, i, "SQL") && !word(sql, i, "READS")
+             && !word(sql, i, "DETERMINISTIC") && !word(sql, i, "AS"); i++) {}
+        char *r = trimmed(sql + ret, i - ret);
+        puts_(&out, close > ws(sql, open + 1) ? ", OUT " : "OUT ");
+        puts_(&out, r);
+        free(r);
+    }
+    puts_(&out, ") LANGUAGE plpgsql AS $fensanix_sqlscript$\nDECLARE\n");
+    char *d = trimmed(sql + as, begin - as);
+    puts_(&decl, d);
+    puts_(&decl, *d ? "\n" : "");
+    free(d);
+    puts_(&body, "");
+    for (i = start = word(sql, begin, "BEGIN"); i <= end - 3; i++) {   /* the body's statements */
+        if (i < end - 3 && (!mask[i] || sql[i] != ';')) continue;
+        char *stmt = trimmed(sql + start, i - start);
+        size_t dcl = word(stmt, 0, "DECLARE");
+        text *to = dcl ? &decl : &body;
+        puts_(to, stmt + (dcl ? ws(stmt, dcl) : 0));
+        puts_(to, *stmt && i < end - 3 ? ";\n" : "\n");
+        free(stmt);
+        start = i + 1;
+    }
+    char *bmask = code_mask(body.s);
+    for (i = 0; body.s[i]; i++)   /* HANA's :variable is the variable itself */
+        if (bmask[i] && body.s[i] == ':' && (i == 0 || body.s[i - 1] != ':') && ident0(body.s[i + 1]))
+            bmask[i] = 2;
+    puts_(&out, decl.s ? decl.s : "");
+    puts_(&out, "BEGIN\n");
+    for (i = 0; body.s[i]; i++)
+        if (bmask[i] != 2) put(&out, body.s + i, 1);
+    puts_(&out, "END\n$fensanix_sqlscript$");
+    free(bmask); free(decl.s); free(body.s); free(mask); free(sql);
+    return out.s;
+}
+
 /* The statement in PostgreSQL's form, to be freed with fensanix_hana_free. */
 char *fensanix_hana_rewrite(const char *statement)
 {
@@ -650,6 +744,7 @@ char *fensanix_hana_rewrite(const char *statement)
     size_t w;
     if (!*sql)
         return sql;
+    sql = rewrite_sqlscript(sql);
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);

@@ -388,6 +388,7 @@ namespace SAPbobsCOM
     /// </summary>
     internal static class HanaSql
     {
+        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -409,8 +410,25 @@ namespace SAPbobsCOM
             Word(@"\bDOUBLE\b(?!\s+PRECISION)", "DOUBLE PRECISION"),
             Word(@"\bCS_[A-Z_]+\b", string.Empty),
             Word(@"\bCURRENT_UTCTIMESTAMP\b", "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')"),
+            Word(@"\b(N)'", "'"),
             Word(@"\bCURRENT_UTCDATE\b", "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)"),
         };
+
+        /// <summary>
+        /// HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change
+        /// nothing PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists.
+        /// </summary>
+        private static string RewriteStoreOrRecompile(string sql)
+        {
+            var match = s_storeOrRecompile.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            bool table = match.Groups[1].Success;
+            var name = (table ? match.Groups[1] : match.Groups[2]).Value.Replace("'", "''");
+            return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
+        }
 
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
         {
@@ -423,6 +441,7 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
+            sql = RewriteStoreOrRecompile(sql);
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)
             {

@@ -418,7 +418,7 @@ namespace SAPbobsCOM
         internal void Notify(NpgsqlConnection connection, BoObjectTypes type, string transactionType, string[] keyColumns, object[] keyValues)
         {
             var values = Array.ConvertAll(keyValues, v => Convert.ToString(v, CultureInfo.InvariantCulture));
-            using (var command = Command(connection, "SELECT * FROM \"SBO_SP_TRANSACTIONNOTIFICATION\"(@p0, @p1, @p2, @p3, @p4)",
+            using (var command = Command(connection, "CALL \"SBO_SP_TRANSACTIONNOTIFICATION\"(@p0, @p1, @p2, @p3, @p4)",
                 ((int)type).ToString(CultureInfo.InvariantCulture), transactionType, keyColumns.Length, string.Join("\t", keyColumns), string.Join("\t", values)))
             using (var reader = command.ExecuteReader())
             {

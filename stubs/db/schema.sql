@@ -2189,16 +2189,53 @@ ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
--- when error is not 0. Partners change its body, as on the host.
+-- when error is not 0. A procedure with the host's parameters; its error and error_message (HANA's result
+-- row "SELECT :error, :error_message FROM DUMMY") come back as the row CALL returns. Partners change its
+-- body, as on the host: this company's calls the product's part once the product's updater has installed
+-- it. An older company's function of that name is replaced.
 DO $do$
 BEGIN
+    IF EXISTS (SELECT 1 FROM pg_proc WHERE proname = 'SBO_SP_TRANSACTIONNOTIFICATION' AND prokind = 'f'
+               AND pronamespace = (SELECT oid FROM pg_namespace WHERE nspname = current_schema())) THEN
+        DROP FUNCTION "SBO_SP_TRANSACTIONNOTIFICATION"(VARCHAR, VARCHAR, INTEGER, VARCHAR, VARCHAR);
+    END IF;
     IF NOT EXISTS (SELECT 1 FROM pg_proc WHERE proname = 'SBO_SP_TRANSACTIONNOTIFICATION'
                    AND pronamespace = (SELECT oid FROM pg_namespace WHERE nspname = current_schema())) THEN
-        CREATE FUNCTION "SBO_SP_TRANSACTIONNOTIFICATION"(
+        CREATE PROCEDURE "SBO_SP_TRANSACTIONNOTIFICATION"(
             object_type VARCHAR, transaction_type VARCHAR, num_of_cols_in_key INTEGER,
-            list_of_key_cols_tab_del VARCHAR, list_of_cols_val_tab_del VARCHAR)
-            RETURNS TABLE (error INTEGER, error_message VARCHAR)
-            LANGUAGE sql AS $$ SELECT 0, CAST('' AS VARCHAR) $$;
+            list_of_key_cols_tab_del VARCHAR, list_of_cols_val_tab_del VARCHAR,
+            INOUT error INTEGER DEFAULT NULL, INOUT error_message VARCHAR DEFAULT NULL)
+            LANGUAGE plpgsql AS $$
+        BEGIN
+            error := 0;
+            error_message := 'Ok';
+            IF to_regproc(quote_ident(current_schema()) || '."TORDENIA_SP_TransactionNotification"') IS NOT NULL THEN
+                CALL "TORDENIA_SP_TransactionNotification"(object_type, transaction_type, num_of_cols_in_key,
+                    list_of_key_cols_tab_del, list_of_cols_val_tab_del, error, error_message);
+            END IF;
+        END
+        $$;
     END IF;
 END
 $do$;
+
+-- HANA's BITXOR.
+CREATE OR REPLACE FUNCTION bitxor(BIGINT, BIGINT) RETURNS BIGINT LANGUAGE sql IMMUTABLE AS 'SELECT $1 # $2';
+
+-- The catalogue of the company's views, procedures and functions (HANA's VIEWS, PROCEDURES, FUNCTIONS).
+CREATE OR REPLACE VIEW sys.views AS
+    SELECT CAST(schemaname AS VARCHAR) AS schema_name, CAST(viewname AS VARCHAR) AS view_name,
+           CAST(definition AS VARCHAR) AS definition
+    FROM pg_views;
+CREATE OR REPLACE VIEW sys.procedures AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(p.proname AS VARCHAR) AS procedure_name
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE p.prokind = 'p';
+CREATE OR REPLACE VIEW sys.functions AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(p.proname AS VARCHAR) AS function_name
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE p.prokind = 'f';
+CREATE OR REPLACE VIEW "SYS"."VIEWS" AS
+    SELECT schema_name AS "SCHEMA_NAME", view_name AS "VIEW_NAME", definition AS "DEFINITION" FROM sys.views;
+CREATE OR REPLACE VIEW "SYS"."PROCEDURES" AS
+    SELECT schema_name AS "SCHEMA_NAME", procedure_name AS "PROCEDURE_NAME" FROM sys.procedures;
+CREATE OR REPLACE VIEW "SYS"."FUNCTIONS" AS
+    SELECT schema_name AS "SCHEMA_NAME", function_name AS "FUNCTION_NAME" FROM sys.functions;

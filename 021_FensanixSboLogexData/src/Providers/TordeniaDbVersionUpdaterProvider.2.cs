@@ -380,11 +380,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 shippingQuality = new TordeniaShippingQualityOption { Code = "MUST_USE_SUQ", Name = "Shipping under quarantine" };
                 AddUpdateUserDefinedObjectData(shippingQuality);
 
-                ConsoleWriteLine(@"Initializing...");
-                AddPrologCode();
-
+                // The convertors come first: the configuration entries of the prolog name them
+                // (TORDENIA_CNFG.ConvertorCode).
                 ConsoleWriteLine(@"	Adding convertors...");
                 AddConvertor();
+
+                ConsoleWriteLine(@"Initializing...");
+                AddPrologCode();
 
                 ConsoleWriteLine(@"	Adding report filters...");
                 AddPrintReportFilter();

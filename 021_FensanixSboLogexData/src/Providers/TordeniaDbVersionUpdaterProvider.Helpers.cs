@@ -188,8 +188,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         Connection.EnlistTransaction(Transaction.Current);
 
                         ConsoleWriteLine(@"Updating extensions...");
-                        AddPrologCode();
+                        // The configuration entries name their convertors (TORDENIA_CNFG.ConvertorCode).
                         AddConvertor();
+                        AddPrologCode();
                         AddPrintReportFilter();
                         AddUpdateAllExtensions(false);
 
@@ -229,20 +230,28 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private TordeniaDbVersion SaveDbVersion(TordeniaDbVersionProvider versionProvider, TordeniaDbVersion dbVersion, int version)
         {
-            if (dbVersion == null)
+            // Like the updater's other writes, the version row is written in a transaction.
+            using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                dbVersion = versionProvider.GetNewBO();
-                dbVersion.Code = Definitions.MODULE_NAME;
-                dbVersion.Name = Definitions.MODULE_NAME;
-                dbVersion.DbVersion = version;
-                dbVersion.BranchVersion = Definitions.MODULE_BRANCH_VERSION_NUMBER;
-                versionProvider.AddBO(dbVersion);
-            }
-            else
-            {
-                dbVersion.DbVersion = version;
-                dbVersion.BranchVersion = Definitions.MODULE_BRANCH_VERSION_NUMBER;
-                versionProvider.UpdateBO(dbVersion);
+                Connection.EnlistTransaction(Transaction.Current);
+
+                if (dbVersion == null)
+                {
+                    dbVersion = versionProvider.GetNewBO();
+                    dbVersion.Code = Definitions.MODULE_NAME;
+                    dbVersion.Name = Definitions.MODULE_NAME;
+                    dbVersion.DbVersion = version;
+                    dbVersion.BranchVersion = Definitions.MODULE_BRANCH_VERSION_NUMBER;
+                    versionProvider.AddBO(dbVersion);
+                }
+                else
+                {
+                    dbVersion.DbVersion = version;
+                    dbVersion.BranchVersion = Definitions.MODULE_BRANCH_VERSION_NUMBER;
+                    versionProvider.UpdateBO(dbVersion);
+                }
+
+                scope.Complete();
             }
 
             return dbVersion;
@@ -289,14 +298,19 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 TordeniaQualityStatusCodes.BLOCKED_CODE,
                 TordeniaQualityStatusCodes.SHIPPING_UNDER_QUARANTINE_CODE
             };
-            Func<string, string[]> otherStatuses = code => qualityStatuses.Where(c => c != code).ToArray();
+            // A transition points at its target status (foreign key on TORDENIA_QSTT): every status is
+            // added first, without transitions, and the transitions in a second pass.
+            foreach (bool withTransitions in new[] { false, true })
+            {
+                Func<string, string[]> otherStatuses = code => withTransitions ? qualityStatuses.Where(c => c != code).ToArray() : null;
 
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.RELEASED_CODE, "Released", true, true, true, true, false, otherStatuses(TordeniaQualityStatusCodes.RELEASED_CODE));
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.QUARANTINE_CODE, "Quarantine", false, otherStatuses(TordeniaQualityStatusCodes.QUARANTINE_CODE));
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.REJECTED_CODE, "Rejected", false, otherStatuses(TordeniaQualityStatusCodes.REJECTED_CODE));
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.RETURNED_CODE, "Returned", false, otherStatuses(TordeniaQualityStatusCodes.RETURNED_CODE));
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.BLOCKED_CODE, "Blocked", false, otherStatuses(TordeniaQualityStatusCodes.BLOCKED_CODE));
-            AddUpdateQualityStatus(TordeniaQualityStatusCodes.SHIPPING_UNDER_QUARANTINE_CODE, "Shipping under quarantine", false, false, false, false, true, otherStatuses(TordeniaQualityStatusCodes.SHIPPING_UNDER_QUARANTINE_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.RELEASED_CODE, "Released", true, true, true, true, false, otherStatuses(TordeniaQualityStatusCodes.RELEASED_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.QUARANTINE_CODE, "Quarantine", false, otherStatuses(TordeniaQualityStatusCodes.QUARANTINE_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.REJECTED_CODE, "Rejected", false, otherStatuses(TordeniaQualityStatusCodes.REJECTED_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.RETURNED_CODE, "Returned", false, otherStatuses(TordeniaQualityStatusCodes.RETURNED_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.BLOCKED_CODE, "Blocked", false, otherStatuses(TordeniaQualityStatusCodes.BLOCKED_CODE));
+                AddUpdateQualityStatus(TordeniaQualityStatusCodes.SHIPPING_UNDER_QUARANTINE_CODE, "Shipping under quarantine", false, false, false, false, true, otherStatuses(TordeniaQualityStatusCodes.SHIPPING_UNDER_QUARANTINE_CODE));
+            }
 
             AddUpdateInventoryLockStatus(TordeniaInventoryLockingStatusCodes.FREE_CODE, "Free");
             AddUpdateInventoryLockStatus(TordeniaInventoryLockingStatusCodes.RESERVED_CODE, "Reserved");
