@@ -643,6 +643,28 @@ static char *rewrite_do_block(char *sql)
     return out.s;
 }
 
+/* RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
+ * of a name, is a already (HANA keeps names of up to 127 characters). */
+static char *rewrite_rename_index(char *sql)
+{
+    size_t p = starts(sql, "RENAME INDEX"), e, to, n;
+    if (!p || !(e = name_or_nonspace(sql, ws(sql, p))) || !(to = words(sql, ws(sql, e), "TO")))
+        return sql;
+    const char *from = sql + ws(sql, p) + (sql[ws(sql, p)] == '"'), *into = sql + ws(sql, to) + (sql[ws(sql, to)] == '"');
+    for (n = 0; n < 63 && from[n] && from[n] != '"' && from[n] == into[n]; n++) {}
+    if (n == 63 || ((!from[n] || from[n] == '"') && (!into[n] || into[n] == '"'))) {
+        free(sql);
+        return strdup("SELECT 1 WHERE FALSE");
+    }
+    text t = {0};
+    puts_(&t, "ALTER INDEX ");
+    put(&t, sql + ws(sql, p), e - ws(sql, p));
+    puts_(&t, " RENAME TO ");
+    puts_(&t, sql + ws(sql, to));
+    free(sql);
+    return t.s;
+}
+
 /* CREATE PROCEDURE / CREATE FUNCTION in SQLScript (name (parameters) [RETURNS r type] ... AS [declarations]
  * BEGIN ... END) as a PL/pgSQL routine: an OUT parameter becomes INOUT ... DEFAULT NULL (CALL returns the
  * OUT values as a row, and a caller may leave them out), a scalar function's RETURNS r type an OUT
@@ -745,6 +767,7 @@ char *fensanix_hana_rewrite(const char *statement)
     if (!*sql)
         return sql;
     sql = rewrite_sqlscript(sql);
+    sql = rewrite_rename_index(sql);
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);

@@ -389,6 +389,7 @@ namespace SAPbobsCOM
     internal static class HanaSql
     {
         private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)\s+TO\s+", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -430,6 +431,25 @@ namespace SAPbobsCOM
             return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
         }
 
+        /// <summary>
+        /// RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
+        /// of a name, is a already (HANA keeps names of up to 127 characters).
+        /// </summary>
+        private static string RewriteRenameIndex(string sql)
+        {
+            var match = s_renameIndex.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            Func<string, string> name = n => n.Trim().Trim('"');
+            var from = name(match.Groups[1].Value);
+            var into = name(sql.Substring(match.Length).TrimEnd(';', ' '));
+            return into.Substring(0, Math.Min(into.Length, 63)) == from.Substring(0, Math.Min(from.Length, 63))
+                ? "SELECT 1 WHERE FALSE"
+                : "ALTER INDEX " + match.Groups[1].Value + " RENAME TO " + sql.Substring(match.Length);
+        }
+
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
         {
             return new KeyValuePair<Regex, string>(new Regex(pattern, RegexOptions.IgnoreCase), replacement);
@@ -442,6 +462,7 @@ namespace SAPbobsCOM
                 return sql;
             }
             sql = RewriteStoreOrRecompile(sql);
+            sql = RewriteRenameIndex(sql);
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)
             {

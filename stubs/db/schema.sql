@@ -2066,20 +2066,28 @@ CREATE OR REPLACE VIEW sequences AS
            CAST(NULL AS VARCHAR) AS reset_by_query
     FROM information_schema.sequences;
 
--- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to.
-CREATE OR REPLACE VIEW referential_constraints AS
-    SELECT CAST(k.table_schema AS VARCHAR) AS schema_name, CAST(k.table_name AS VARCHAR) AS table_name,
-           CAST(k.constraint_name AS VARCHAR) AS constraint_name, CAST(k.column_name AS VARCHAR) AS column_name,
-           CAST(k.ordinal_position AS INTEGER) AS position,
-           CAST(r.table_schema AS VARCHAR) AS referenced_schema_name, CAST(r.table_name AS VARCHAR) AS referenced_table_name,
-           CAST(r.column_name AS VARCHAR) AS referenced_column_name,
-           CAST(rc.update_rule AS VARCHAR) AS update_rule, CAST(rc.delete_rule AS VARCHAR) AS delete_rule
-    FROM information_schema.referential_constraints rc
-    JOIN information_schema.key_column_usage k
-      ON k.constraint_schema = rc.constraint_schema AND k.constraint_name = rc.constraint_name
-    JOIN information_schema.key_column_usage r
-      ON r.constraint_schema = rc.unique_constraint_schema AND r.constraint_name = rc.unique_constraint_name
-     AND r.ordinal_position = k.position_in_unique_constraint;
+-- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to
+-- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name).
+DROP VIEW IF EXISTS referential_constraints;
+CREATE VIEW referential_constraints AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
+           CAST(c.conname AS VARCHAR) AS constraint_name, CAST(a.attname AS VARCHAR) AS column_name,
+           CAST(k.ord AS INTEGER) AS position,
+           CAST(rn.nspname AS VARCHAR) AS referenced_schema_name, CAST(rt.relname AS VARCHAR) AS referenced_table_name,
+           CAST(ra.attname AS VARCHAR) AS referenced_column_name,
+           CAST(CASE c.confupdtype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
+                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS update_rule,
+           CAST(CASE c.confdeltype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
+                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS delete_rule
+    FROM pg_constraint c
+    JOIN pg_class t ON t.oid = c.conrelid
+    JOIN pg_namespace n ON n.oid = t.relnamespace
+    JOIN pg_class rt ON rt.oid = c.confrelid
+    JOIN pg_namespace rn ON rn.oid = rt.relnamespace
+    CROSS JOIN LATERAL unnest(c.conkey, c.confkey) WITH ORDINALITY AS k(attnum, refattnum, ord)
+    JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.attnum
+    JOIN pg_attribute ra ON ra.attrelid = c.confrelid AND ra.attnum = k.refattnum
+    WHERE c.contype = 'f';
 
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
