@@ -382,9 +382,11 @@ namespace SAPbobsCOM
 
     /// <summary>
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
-    /// ALTER TABLE … ADD (…)/DROP (…), COLUMN TABLE and HANA's type names in definitions,
-    /// CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's SET targets.
-    /// Text in literals, quoted names and comments stays as it is.
+    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
+    /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
+    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
+    /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
     internal static class HanaSql
     {
@@ -395,6 +397,12 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
+        private static readonly Regex s_tableStore = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)\b\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
+        private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
+        private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
 
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
@@ -428,10 +436,135 @@ namespace SAPbobsCOM
             {
                 sql = Replace(sql, word.Key, m => word.Value);
             }
+            sql = RewriteHints(sql);
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
-            return RewriteAlterTable(sql);
+            sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
+            return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
+        }
+
+        /// <summary>WITH HINT (…) is left out: PostgreSQL plans without hints.</summary>
+        private static string RewriteHints(string sql)
+        {
+            while (true)
+            {
+                var mask = CodeMask(sql);
+                int close = -1;
+                Match hint = null;
+                foreach (Match match in s_hint.Matches(sql))
+                {
+                    if (mask[match.Groups[1].Index] && (close = Closing(sql, mask, match.Index + match.Length)) >= 0)
+                    {
+                        hint = match;
+                        break;
+                    }
+                }
+                if (hint == null)
+                {
+                    return sql;
+                }
+                sql = sql.Substring(0, hint.Index) + sql.Substring(close + 1);
+            }
+        }
+
+        /// <summary>True when the regex matches in SQL code (not in a literal, quoted name or comment).</summary>
+        private static bool InCode(string sql, Regex regex)
+        {
+            var mask = CodeMask(sql);
+            foreach (Match match in regex.Matches(sql))
+            {
+                if (mask[match.Index])
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>The closing parenthesis (code) of the one opened just before start, or -1.</summary>
+        private static int Closing(string sql, bool[] mask, int start)
+        {
+            int depth = 0;
+            for (int i = start; i < sql.Length; i++)
+            {
+                if (mask[i] && sql[i] == '(')
+                {
+                    depth++;
+                }
+                else if (mask[i] && sql[i] == ')' && depth-- == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// DO BEGIN … END as a PostgreSQL DO block: its DECLAREs go to the block's declarations, each
+        /// SELECT that returns rows opens a cursor of the block, and FETCH ALL after the block returns them.
+        /// </summary>
+        private static string RewriteDoBlock(string sql)
+        {
+            var start = s_doBlock.Match(sql);
+            if (!start.Success)
+            {
+                return sql;
+            }
+            var mask = CodeMask(sql);
+            int end = sql.Length;
+            while (end > 0 && (char.IsWhiteSpace(sql[end - 1]) || sql[end - 1] == ';'))
+            {
+                end--;
+            }
+            if (end < start.Length + 3 || !mask[end - 3] || !Regex.IsMatch(sql.Substring(0, end), @"\bEND$", RegexOptions.IgnoreCase))
+            {
+                return sql;
+            }
+            var declarations = new StringBuilder();
+            var open = new StringBuilder();
+            var body = new StringBuilder();
+            var fetch = new StringBuilder();
+            int from = start.Length;
+            int cursors = 0;
+            for (int i = from; i <= end - 3; i++)
+            {
+                if (i < end - 3 && (!mask[i] || sql[i] != ';'))
+                {
+                    continue;
+                }
+                var whole = sql.Substring(from, i - from).Trim();
+                from = i + 1;
+                var wholeMask = CodeMask(whole);
+                int lead = 0;
+                while (lead < whole.Length && (!wholeMask[lead] || char.IsWhiteSpace(whole[lead])))
+                {
+                    lead++;
+                }
+                var statement = Replace(whole.Substring(lead), s_variable, m => string.Empty);
+                if (statement.Length == 0)
+                {
+                    continue;
+                }
+                var declare = Regex.Match(statement, @"^DECLARE\b", RegexOptions.IgnoreCase);
+                if (declare.Success)
+                {
+                    declarations.Append(statement.Substring(declare.Length).TrimStart()).Append(";\n");
+                }
+                else if (Regex.IsMatch(statement, @"^SELECT\b", RegexOptions.IgnoreCase) && !InCode(statement, s_into))
+                {
+                    var cursor = "fensanix_do_" + (++cursors).ToString(CultureInfo.InvariantCulture);
+                    declarations.Append(cursor).Append(" refcursor := '").Append(cursor).Append("';\n");
+                    open.Append("IF EXISTS (SELECT 1 FROM pg_cursors WHERE name = '").Append(cursor).Append("') THEN CLOSE ").Append(cursor).Append("; END IF;\n");
+                    body.Append("OPEN ").Append(cursor).Append(" FOR ").Append(statement).Append(";\n");
+                    fetch.Append(";\nFETCH ALL FROM ").Append(cursor);
+                }
+                else
+                {
+                    body.Append(statement).Append(";\n");
+                }
+            }
+            return "DO $fensanix_do$\nDECLARE\n" + declarations + "BEGIN\n" + open + body + "END\n$fensanix_do$" + fetch;
         }
 
         /// <summary>

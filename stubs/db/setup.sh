@@ -95,27 +95,31 @@ INSERT INTO "OWHS" ("WhsCode", "WhsName", "Inactive") SELECT '01', 'General Ware
 WHERE NOT EXISTS (SELECT 1 FROM "OWHS");
 SQL
 
-# The HANA ODBC driver stand-in, built to a new file, tried on the company and then put in place,
-# registered under the names the direct HANA connection uses. The PostgreSQL driver it loads keeps
-# its communication log off (Debian registers it with CommLog=1).
+# The HANA ODBC driver stand-in, built to a file of this run, tried on the company and then put in
+# place when it differs, registered under the names the direct HANA connection uses; one run at a
+# time does this (programs load the driver meanwhile). The PostgreSQL driver it loads keeps its
+# communication log off (Debian registers it with CommLog=1).
 if ! command -v gcc >/dev/null || [ ! -f /usr/include/sql.h ]; then
     apt-get install -y gcc libc6-dev unixodbc-dev >/dev/null 2>&1 || { apt-get update >/dev/null && apt-get install -y gcc libc6-dev unixodbc-dev >/dev/null; }
 fi
+LIBDIR=/usr/local/lib/fensanix
+DRIVER_SO="$LIBDIR/libodbcHDB.so"
+mkdir -p "$LIBDIR"
+exec 9> "$LIBDIR/.setup.lock"
+flock 9
 INSTINI="$(odbcinst -j | sed -n 's/^DRIVERS\.*: //p')"
 sed '/^\[PostgreSQL Unicode\]/,/^\[/ s/^CommLog=1/CommLog=0/' "$INSTINI" > "$INSTINI.fensanix"
 if cmp -s "$INSTINI" "$INSTINI.fensanix"; then rm "$INSTINI.fensanix"; else mv "$INSTINI.fensanix" "$INSTINI"; fi
 PSQLODBC="$(ls /usr/lib/*/odbc/psqlodbcw.so /usr/lib/odbc/psqlodbcw.so 2>/dev/null | head -1)"
-LIBDIR=/usr/local/lib/fensanix
-DRIVER_SO="$LIBDIR/libodbcHDB.so"
-mkdir -p "$LIBDIR"
-gcc -shared -fPIC -O2 -DFENSANIX_PSQLODBC="\"$PSQLODBC\"" -o "$DRIVER_SO.new" \
+NEW_SO="$(mktemp "$LIBDIR/libodbcHDB.XXXXXX.so")"
+gcc -shared -fPIC -O2 -DFENSANIX_PSQLODBC="\"$PSQLODBC\"" -o "$NEW_SO" \
     "$HERE/../HDBODBC/hdbodbc.c" "$HERE/../HDBODBC/hanasql.c" -ldl
-if ! echo 'SELECT TOP 1 "USER_CODE" FROM "OUSR"' | isql -b -k "DRIVER={$DRIVER_SO.new};SERVERNODE=127.0.0.1:$PORT;CURRENTSCHEMA=\"$COMPANY\";UID=$DB_ADMIN;PWD=$DB_PASSWORD" | grep -q "$SBO_USER"; then
-    rm -f "$DRIVER_SO.new"
+if ! echo 'SELECT TOP 1 "USER_CODE" FROM "OUSR"' | isql -b -k "DRIVER={$NEW_SO};SERVERNODE=127.0.0.1:$PORT;CURRENTSCHEMA=\"$COMPANY\";UID=$DB_ADMIN;PWD=$DB_PASSWORD" | grep -q "$SBO_USER"; then
+    rm -f "$NEW_SO"
     echo "setup.sh: the HANA ODBC driver stand-in does not answer on $COMPANY; the registered driver stays" >&2
     exit 1
 fi
-mv "$DRIVER_SO.new" "$DRIVER_SO"
+if cmp -s "$NEW_SO" "$DRIVER_SO"; then rm "$NEW_SO"; else chmod 755 "$NEW_SO" && mv "$NEW_SO" "$DRIVER_SO"; fi
 for DRIVER in HDBODBC HDBODBC32; do
     if [ "$(odbcinst -q -d -n "$DRIVER" 2>/dev/null | sed -n 's/^Driver=//p')" != "$DRIVER_SO" ]; then
         awk -v name="[$DRIVER]" '/^\[/ { skip = ($0 == name) } !skip' "$INSTINI" > "$INSTINI.fensanix"
@@ -124,5 +128,6 @@ for DRIVER in HDBODBC HDBODBC32; do
         mv "$INSTINI.fensanix" "$INSTINI"
     fi
 done
+exec 9>&-
 
 echo "Company database $COMPANY ready: Server=127.0.0.1:$PORT CompanyDB=$COMPANY DbUserName=$COMPANY (or $DB_ADMIN) DbPassword=<FENSANIX_DB_PASSWORD> UserName=$SBO_USER"
