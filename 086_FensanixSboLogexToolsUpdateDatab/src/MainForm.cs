@@ -53,6 +53,9 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 			ParseArgs(args);
 
 			InitializeComponent();
+			// Mono's drop-down list raises no TextChanged when an item is selected; its index change
+			// enables Start and the options the same way.
+			m_cmbConnection.SelectedIndexChanged += m_cmbConnection_TextChanged;
 			FillComboBoxValues();
 		}
 
