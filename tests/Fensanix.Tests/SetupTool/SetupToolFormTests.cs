@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
+using Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationPanels;
+using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms;
+using Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool;
+using Xunit;
+
+namespace Fensanix.Tests.SetupTool
+{
+    /// <summary>
+    /// The setup tool's windows as the user works them under Xvfb: the "+" dialog, the tab it adds,
+    /// the General tab's Save, and the update tool's Start once its connection is selected.
+    /// </summary>
+    public class SetupToolFormTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "SetupToolFormTests_" + Guid.NewGuid().ToString("N"));
+
+        public SetupToolFormTests()
+        {
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        private static T Find<T>(Control parent) where T : Control
+        {
+            return parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
+        }
+
+        [Fact]
+        public void AddSystemDialog_OpensAndReturnsTheName()
+        {
+            using (var dialog = new InputDialog())
+            {
+                dialog.Text = "New system";
+                // As the user does: the dialog is shown, a name typed and OK clicked.
+                dialog.Shown += (sender, e) =>
+                {
+                    dialog.Value = "Main";
+                    ((Button)dialog.Controls.Find("btnOk", true).Single()).PerformClick();
+                };
+
+                DialogResult result = dialog.ShowDialog(null, "System name:");
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal("Main", dialog.Value);
+            }
+        }
+
+        [Fact]
+        public void TabAddedBeforeTheSelectedAddPage_IsTheOneShown()
+        {
+            Type tabControlType = typeof(InputDialog).Assembly.GetType("Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls.FensanixTabControl");
+            var tabControl = (TabControl)Activator.CreateInstance(tabControlType, true);
+            MethodInfo addNewTab = tabControlType.GetMethod("AddNewTab");
+            using (var form = new Form())
+            {
+                // As the main form's designer and LoadTabs do: the "+" page is added on EndInit,
+                // then the General tab and a system tab go before it.
+                ((System.ComponentModel.ISupportInitialize)tabControl).BeginInit();
+                form.Controls.Add(tabControl);
+                ((System.ComponentModel.ISupportInitialize)tabControl).EndInit();
+                form.Show();
+                Application.DoEvents();
+
+                var general = (TabPage)addNewTab.Invoke(tabControl, new object[] { "General", false });
+                Assert.True(general.Visible);
+                tabControl.SelectedIndex = tabControl.TabCount - 1;
+                var system = (TabPage)addNewTab.Invoke(tabControl, new object[] { "Main", true });
+
+                Assert.Same(system, tabControl.SelectedTab);
+                Assert.True(system.Visible);
+                Assert.False(tabControl.TabPages[tabControl.TabCount - 1].Visible);
+                Assert.Equal(new[] { "General", "Main" }, tabControl.TabPages.Cast<TabPage>().Take(2).Select(p => p.Text));
+            }
+        }
+
+        [Fact]
+        public void GeneralTab_ChosenServerTypeIsSavedAndReadBack()
+        {
+            var general = new GeneralConfiguration("General");
+            string path = Path.Combine(m_dir, "FensanixInstallConfig.xml");
+            using (var form = new Form())
+            {
+                var panel = new GeneralConfigurationPanel(general) { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                Application.DoEvents();
+                Find<ComboBox>(panel).SelectedItem = SboServerType.HANA;
+                Find<TextBox>(panel).Focus();
+
+                // As Save does: pending edits are validated, then the configuration is written.
+                form.ValidateChildren();
+                FensanixConfiguration config = FensanixConfiguration.LoadFensanixConfiguration(path);
+                config.GeneralConfiguration = general;
+                FensanixConfiguration.SaveFensanixConfiguration(path, config);
+            }
+
+            Assert.Equal(SboServerType.HANA, FensanixConfiguration.LoadFensanixConfiguration(path).GeneralConfiguration.SAPDbServerType);
+        }
+
+        /// <summary>
+        /// Opens the update tool's main form in an application domain of its own that reads the
+        /// given config file, as the started tool reads its own.
+        /// </summary>
+        public class UpdateToolProbe : MarshalByRefObject
+        {
+            public bool[] Open(string[] args)
+            {
+                using (var form = new Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool.MainForm(args))
+                {
+                    Func<string, Control> control = name => (Control)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    return new[] { "m_btnStart", "m_chbUpgradeDB", "m_chbUpdateLocalizations" }.Select(name => control(name).Enabled).ToArray();
+                }
+            }
+        }
+
+        [Fact]
+        public void UpdateTool_ConnectionSelectedAtStart_EnablesStartAndOptions()
+        {
+            string configPath = Path.Combine(m_dir, "Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool.exe.config");
+            var doc = new XmlDocument();
+            doc.Load(new Uri(typeof(CommandLineSettings_UpdateDatabaseTool).Assembly.CodeBase).LocalPath + ".config");
+            doc.Save(configPath);
+            AppDomain domain = AppDomain.CreateDomain("UpdateDatabaseToolStart", null, new AppDomainSetup
+            {
+                ApplicationBase = Path.GetDirectoryName(new Uri(typeof(UpdateToolProbe).Assembly.CodeBase).LocalPath),
+                ConfigurationFile = configPath,
+            });
+            try
+            {
+                var probe = (UpdateToolProbe)domain.CreateInstanceAndUnwrap(typeof(UpdateToolProbe).Assembly.FullName, typeof(UpdateToolProbe).FullName);
+
+                Assert.Equal(new[] { true, true, true }, probe.Open(new string[0]));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+}
