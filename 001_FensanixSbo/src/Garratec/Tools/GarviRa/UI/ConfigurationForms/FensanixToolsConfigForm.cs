@@ -39,7 +39,9 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
             m_fensanixToolsComponent = fensanixToolsComponent;
 
             var generalProp = m_fensanixToolsComponent.Parent.Parent.GeneralConfiguration;
-            bsSboConnections.DataSource = generalProp.SboConnectionConfigurations.Where(sboConnConfig => sboConnConfig.Environment == fensanixToolsComponent.Environment);
+            // A list, not the query itself: Mono's BindingSource resets what it is given, which a
+            // query cannot do.
+            bsSboConnections.DataSource = generalProp.SboConnectionConfigurations.Where(sboConnConfig => sboConnConfig.Environment == fensanixToolsComponent.Environment).ToList();
         }
 
         private void btnRunUpdateDatabase_Click(object sender, EventArgs e)
