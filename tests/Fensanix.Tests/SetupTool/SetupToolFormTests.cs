@@ -5,7 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Business;
 using Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration;
+using Fensanix.Sbo.Logex.Tools.GarviRa.Providers;
+using Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationPanels;
 using Fensanix.Sbo.Logex.Tools.GarviRa.UI.Forms;
 using Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool;
@@ -106,6 +110,46 @@ namespace Fensanix.Tests.SetupTool
             }
 
             Assert.Equal(SboServerType.HANA, FensanixConfiguration.LoadFensanixConfiguration(path).GeneralConfiguration.SAPDbServerType);
+        }
+
+        [Fact]
+        public void ShippedComponents_EachHasItsSetupProviderAndItsProgramBesideTheSetupTool()
+        {
+            // The solution's bin/, where the setup tool and the programs it installs are built.
+            string bin = Fensanix.Tests.LogexServices.LogexAssemblies.BinFolder;
+            var manager = new ComponentManager();
+
+            FensanixComponent[] components = Directory.GetFiles(bin, "Fensanix.*.Component.xml")
+                .Select(file => XmlHelper.ReadXml<FensanixComponent>(File.ReadAllText(file))).ToArray();
+
+            Assert.Equal(new[] { FensanixComponentCodes.FensanixSboLogexFatClient, FensanixComponentCodes.FensanixSboLogexSboNotificationListener, FensanixComponentCodes.FensanixSboLogexScaleCommService, FensanixComponentCodes.FensanixSboLogexTools },
+                components.Select(c => c.Code).OrderBy(c => c, StringComparer.Ordinal));
+            foreach (FensanixComponent component in components)
+            {
+                Assert.NotNull(manager.GetSetupProvider(new FensanixComponentConfiguration { AvailableComponent = component }));
+                Assert.True(File.Exists(Path.Combine(bin, component.BaseAssembly)), component.BaseAssembly);
+            }
+        }
+
+        [Fact]
+        public void ToolsConfigureForm_ListsTheConnectionsOfTheComponentsEnvironment()
+        {
+            var config = FensanixConfiguration.LoadFensanixConfiguration(Path.Combine(m_dir, "none.xml"));
+            var general = new GeneralConfiguration("General") { Parent = config };
+            general.SboConnectionConfigurations.Add(new SboConnectionConfiguration { Alias = "PROD", CompanyDb = "FRM1", Environment = InstallEnvironment.Production });
+            general.SboConnectionConfigurations.Add(new SboConnectionConfiguration { Alias = "TRY", CompanyDb = "FRM2", Environment = InstallEnvironment.Test });
+            var system = new SystemConfiguration("Main") { Parent = config };
+            var tools = new FensanixComponentConfiguration { Parent = system, Environment = InstallEnvironment.Test };
+
+            using (var form = new FensanixToolsConfigForm())
+            {
+                form.Prepare(tools);
+                form.Show();
+                Application.DoEvents();
+                var grid = (DataGridView)form.Controls.Find("grdConnectionStrings", true).Single();
+
+                Assert.Equal(new[] { "TRY" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((SboConnectionConfiguration)r.DataBoundItem).Alias));
+            }
         }
 
         /// <summary>
