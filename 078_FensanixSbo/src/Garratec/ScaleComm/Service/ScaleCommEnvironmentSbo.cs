@@ -73,7 +73,7 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service {
 
             m_scaleProviders = new TordeniaDictionary<string, Scale>();
 
-            using (TordeniaDbConnectionSql conn = new TordeniaDbConnectionSql(m_connStrSbo, true)) {
+            using (TordeniaDbConnectionDirect conn = TordeniaDbConnectionMgr.GetDirectConnection(m_connStrSbo)) {
                 conn.Open();
 
                 DbCommand cmd = conn.CreateCommand();
@@ -150,7 +150,7 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service {
                 s_log.InfoFormat("Rx'd LRW from {0}: {1}", sender.Name, data);
 
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope()) {
-                    using (TordeniaDbConnectionSql conn = new TordeniaDbConnectionSql(m_connStrSbo, true)) {
+                    using (TordeniaDbConnectionDirect conn = TordeniaDbConnectionMgr.GetDirectConnection(m_connStrSbo)) {
                         conn.Open();
 
                         string objType = null;
@@ -255,7 +255,11 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service {
                     // A null argument is passed to ReadLastRegisteredWeight. Results come back
                     // through LastRegisteredWeightRead, not as a return value.
                     if ((DateTime.Now - kvp.Value.LastReadTime).TotalMilliseconds >= Defs.RegisteredWeightPollingDelay) {
-                        kvp.Value.Provider.ReadLastRegisteredWeight(null);
+                        try {
+                            kvp.Value.Provider.ReadLastRegisteredWeight(null);
+                        } catch (NotSupportedException) {
+                            // a provider that keeps no registered weights only serves its clients
+                        }
                         kvp.Value.LastReadTime = DateTime.Now;
                     }
                 }
