@@ -2024,11 +2024,18 @@ CREATE OR REPLACE VIEW sys.schemas AS
     SELECT CAST(nspname AS VARCHAR) AS schema_name, CAST(pg_get_userbyid(nspowner) AS VARCHAR) AS schema_owner
     FROM pg_namespace;
 
+-- Tables, and the table types (CREATE TYPE ... AS TABLE, composite types here) as user-defined types.
 CREATE OR REPLACE VIEW sys.tables AS
     SELECT CAST(table_schema AS VARCHAR) AS schema_name, CAST(table_name AS VARCHAR) AS table_name,
            CAST('COLUMN' AS VARCHAR) AS table_type, CAST('TRUE' AS VARCHAR) AS is_column_table,
            CAST('FALSE' AS VARCHAR) AS is_user_defined_type
-    FROM information_schema.tables WHERE table_type = 'BASE TABLE';
+    FROM information_schema.tables WHERE table_type = 'BASE TABLE'
+    UNION ALL
+    SELECT CAST(n.nspname AS VARCHAR), CAST(t.typname AS VARCHAR), CAST('COLUMN' AS VARCHAR), CAST('TRUE' AS VARCHAR),
+           CAST('TRUE' AS VARCHAR)
+    FROM pg_type t
+    JOIN pg_namespace n ON n.oid = t.typnamespace
+    JOIN pg_class c ON c.oid = t.typrelid AND c.relkind = 'c';
 
 CREATE OR REPLACE VIEW sys.m_tables AS
     SELECT schema_name, table_name, CAST(0 AS BIGINT) AS record_count, CAST(0 AS BIGINT) AS table_size
@@ -2131,6 +2138,10 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
     SELECT schema_name AS "SCHEMA_NAME", table_name AS "TABLE_NAME", index_name AS "INDEX_NAME",
            column_name AS "COLUMN_NAME", position AS "POSITION", "constraint" AS "CONSTRAINT" FROM sys.index_columns;
 
+-- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
+-- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
+CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
+
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
 CREATE TABLE IF NOT EXISTS "OITT" ("Code" VARCHAR(50) PRIMARY KEY, "TreeType" VARCHAR(1), "Qauntity" NUMERIC(19,6), "ToWH" VARCHAR(8));
@@ -2168,6 +2179,13 @@ BEGIN
     END LOOP;
 END
 $do$;
+
+-- The attachments (OATC, one per attached set; ATC1, its files: folder, name and extension) a document
+-- names in AtcEntry; a purchase order added without approval is confirmed.
+CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
+    "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
+ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
