@@ -230,6 +230,11 @@ namespace Fensanix.Foundation.Data.Sbo
 
         public override Type GetFieldType(int ordinal)
         {
+            // A binary column holds the bytes the host gives for it.
+            if (m_fields[ordinal].ValueField.Value is byte[])
+            {
+                return typeof(byte[]);
+            }
             // Only these five field types are mapped; any other type throws MemberAccessException.
             switch (m_fields[ordinal].ValueField.Type)
             {
@@ -333,6 +338,10 @@ namespace Fensanix.Foundation.Data.Sbo
                             break;
                     }
 
+                    if (field.ValueField.Value is byte[])
+                    {
+                        dataType = typeof(byte[]);
+                    }
                     m_schemaTable.Rows.Add(new object[] { field.Name, index, columnSize, dataType });
                 }
             }
