@@ -23,7 +23,8 @@ namespace Fensanix.Tests.LogexNotification
     public class NotificationActionsTests
     {
         const string Actions = "Fensanix.Sbo.Logex.SboNotification.Actions.";
-        const string ConnStr = "Server=127.0.0.1:5432;CompanyDB=SBOTEST;DbUserName=SBOTEST;DbPassword=FIXED_fensanix;UserName=manager;Password=FIXED_manager;ServerType=HANA";
+        // the test company (FENSANIX_COMPANY_DB, else SBOTEST), as OpenCompany opens it
+        static readonly string ConnStr = Notification.QueueListenerTests.ConnectionString;
 
         /// <summary>
         /// Runs the listener's dispatch of one message to one action (named by class, as in the host's
