@@ -2024,11 +2024,18 @@ CREATE OR REPLACE VIEW sys.schemas AS
     SELECT CAST(nspname AS VARCHAR) AS schema_name, CAST(pg_get_userbyid(nspowner) AS VARCHAR) AS schema_owner
     FROM pg_namespace;
 
+-- Tables, and the table types (CREATE TYPE ... AS TABLE, composite types here) as user-defined types.
 CREATE OR REPLACE VIEW sys.tables AS
     SELECT CAST(table_schema AS VARCHAR) AS schema_name, CAST(table_name AS VARCHAR) AS table_name,
            CAST('COLUMN' AS VARCHAR) AS table_type, CAST('TRUE' AS VARCHAR) AS is_column_table,
            CAST('FALSE' AS VARCHAR) AS is_user_defined_type
-    FROM information_schema.tables WHERE table_type = 'BASE TABLE';
+    FROM information_schema.tables WHERE table_type = 'BASE TABLE'
+    UNION ALL
+    SELECT CAST(n.nspname AS VARCHAR), CAST(t.typname AS VARCHAR), CAST('COLUMN' AS VARCHAR), CAST('TRUE' AS VARCHAR),
+           CAST('TRUE' AS VARCHAR)
+    FROM pg_type t
+    JOIN pg_namespace n ON n.oid = t.typnamespace
+    JOIN pg_class c ON c.oid = t.typrelid AND c.relkind = 'c';
 
 CREATE OR REPLACE VIEW sys.m_tables AS
     SELECT schema_name, table_name, CAST(0 AS BIGINT) AS record_count, CAST(0 AS BIGINT) AS table_size
@@ -2142,6 +2149,9 @@ CREATE TABLE IF NOT EXISTS "ITT1" ("Father" VARCHAR(50), "ChildNum" INTEGER, "Vi
 CREATE TABLE IF NOT EXISTS "ORSC" ("VisResCode" VARCHAR(50) PRIMARY KEY, "ResName" VARCHAR(100));
 CREATE TABLE IF NOT EXISTS "OINC" ("DocEntry" INTEGER PRIMARY KEY, "DocNum" INTEGER);
 CREATE TABLE IF NOT EXISTS "OLNG" ("Code" INTEGER PRIMARY KEY, "Name" VARCHAR(100));
+-- The company's languages with their short names; the first user's language (3) is there from the start.
+ALTER TABLE "OLNG" ADD COLUMN IF NOT EXISTS "ShortName" VARCHAR(10);
+INSERT INTO "OLNG" ("Code", "Name", "ShortName") VALUES (3, 'English (United States)', 'EN') ON CONFLICT DO NOTHING;
 CREATE TABLE IF NOT EXISTS "MRV1" ("DocEntry" INTEGER, "LineNum" INTEGER, "ItemCode" VARCHAR(50), PRIMARY KEY ("DocEntry", "LineNum"));
 CREATE TABLE IF NOT EXISTS "MRV3" ("DocEntry" INTEGER, "LineNum" INTEGER, PRIMARY KEY ("DocEntry", "LineNum"));
 CREATE TABLE IF NOT EXISTS "DLN7" ("DocEntry" INTEGER, "PackageNum" INTEGER, "PackageTyp" VARCHAR(30), PRIMARY KEY ("DocEntry", "PackageNum"));

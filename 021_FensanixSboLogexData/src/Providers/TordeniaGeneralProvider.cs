@@ -77,7 +77,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             referencePath.Add(Path.Combine(executingPath, "System.Data.dll"));
             referencePath.Add(Path.Combine(executingPath, "System.Transactions.dll"));
             referencePath.Add(Path.Combine(executingPath, "System.Xml.dll"));
-            referencePath.Add(Path.Combine(executingPath, "netstandard.dll"));
+            // Mono keeps netstandard.dll with the other facade assemblies in Facades/.
+            var netstandardPath = Path.Combine(executingPath, "netstandard.dll");
+            referencePath.Add(File.Exists(netstandardPath) ? netstandardPath : Path.Combine(executingPath, "Facades", "netstandard.dll"));
             // Every Fensanix library beside this assembly is referenced, letting scripts use the
             // add-on's own types without naming them.
             var probaliDependencies = Directory.GetFiles(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Fensanix.*.dll");
@@ -153,8 +155,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var parsedSyntaxTree = SyntaxFactory.ParseSyntaxTree(sourceCode, CSharpParseOptions.Default.WithLanguageVersion(LanguageVersion.CSharp7), "", encoding);
                 
                 var references = referencePath.Select(x => MetadataReference.CreateFromFile(x)).ToArray();                
-                var result = CSharpCompilation.Create(Path.GetFileName(dllPath), new[] { parsedSyntaxTree }, references, options)
-                    .Emit(dllPath, pdbPath);
+                // Mono cannot write Windows PDBs: there the debug information is written portable.
+                var emitOptions = new EmitOptions(debugInformationFormat: Type.GetType("Mono.Runtime") != null ? DebugInformationFormat.PortablePdb : DebugInformationFormat.Pdb);
+                EmitResult result;
+                using (var dllStream = File.Create(dllPath))
+                using (var pdbStream = File.Create(pdbPath))
+                {
+                    result = CSharpCompilation.Create(Path.GetFileName(dllPath), new[] { parsedSyntaxTree }, references, options)
+                        .Emit(dllStream, pdbStream, options: emitOptions);
+                }
                 
                 // Only errors go into the exception text; warnings are dropped.
                 if (!result.Success)
