@@ -2141,6 +2141,10 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 -- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
 -- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
+-- HANA's M_DATABASE: the database, its host and the server's version.
+CREATE OR REPLACE VIEW "M_DATABASE" AS
+    SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
+           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST(current_setting('server_version') AS VARCHAR) AS "VERSION";
 
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
@@ -2186,6 +2190,30 @@ CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
     "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
 ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
+
+-- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
+-- whether item costs are kept per warehouse (PriceSys).
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1;
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 3;
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N';
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N';
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
+
+-- Document settings per object type (ADP1: stock costs set on the document), user groups (OUGR) and the
+-- users' membership in them (USR7), each with its validity.
+CREATE TABLE IF NOT EXISTS "ADP1" ("ObjType" VARCHAR(20) PRIMARY KEY, "EnSetCost" VARCHAR(1) DEFAULT 'N',
+    "Enitemcost" VARCHAR(1) DEFAULT 'N');
+CREATE TABLE IF NOT EXISTS "OUGR" ("GroupId" INTEGER PRIMARY KEY, "GroupName" VARCHAR(100), "StartDate" TIMESTAMP,
+    "DueDate" TIMESTAMP);
+CREATE TABLE IF NOT EXISTS "USR7" ("UserId" INTEGER, "GroupId" INTEGER, "StartDate" TIMESTAMP, "DueDate" TIMESTAMP,
+    PRIMARY KEY ("UserId", "GroupId"));
+
+-- The installation's information (CINF: its number, database version, localisation, serial-number and
+-- user-counting switches), one row.
+CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "LawsSet" VARCHAR(2),
+    "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
+INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
+SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
