@@ -6,6 +6,7 @@
  * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), CREATE TYPE ... AS TABLE
  * and DO BEGIN ... END blocks (their results come back through cursors the block opens).
  * Text in literals, quoted names and comments stays as it is. */
+#define _GNU_SOURCE
 #include <ctype.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -202,6 +203,7 @@ static size_t m_cs(const char *s, size_t i)
 }
 static size_t m_utctimestamp(const char *s, size_t i) { return word(s, i, "CURRENT_UTCTIMESTAMP"); }
 static size_t m_utcdate(const char *s, size_t i) { return word(s, i, "CURRENT_UTCDATE"); }
+static size_t m_national(const char *s, size_t i) { return (s[i] == 'N' || s[i] == 'n') && s[i + 1] == '\'' && (i == 0 || !wordc(s[i - 1])) ? i + 1 : 0; }
 
 static const struct { matcher match; const char *with; } s_words[] = {
     { m_column_table, "TABLE" },
@@ -216,6 +218,7 @@ static const struct { matcher match; const char *with; } s_words[] = {
     { m_cs, "" },
     { m_utctimestamp, "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')" },
     { m_utcdate, "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)" },
+    { m_national, "" },
 };
 
 static char *replace_words(char *sql, matcher match, const char *with)
@@ -768,6 +771,10 @@ char *fensanix_hana_rewrite(const char *statement)
         return sql;
     sql = rewrite_sqlscript(sql);
     sql = rewrite_rename_index(sql);
+    if (starts(sql, "ALTER PROCEDURE") && strcasestr(sql, "RECOMPILE")) {   /* HANA's RECOMPILE: nothing to do */
+        free(sql);
+        sql = strdup("SELECT 1 WHERE FALSE");
+    }
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);

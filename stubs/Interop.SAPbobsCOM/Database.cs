@@ -390,7 +390,7 @@ namespace SAPbobsCOM
     /// </summary>
     internal static class HanaSql
     {
-        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_recompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)\s+TO\s+", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
@@ -424,22 +424,6 @@ namespace SAPbobsCOM
         };
 
         /// <summary>
-        /// HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change
-        /// nothing PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists.
-        /// </summary>
-        private static string RewriteStoreOrRecompile(string sql)
-        {
-            var match = s_storeOrRecompile.Match(sql);
-            if (!match.Success)
-            {
-                return sql;
-            }
-            bool table = match.Groups[1].Success;
-            var name = (table ? match.Groups[1] : match.Groups[2]).Value.Replace("'", "''");
-            return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
-        }
-
-        /// <summary>
         /// RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
         /// of a name, is a already (HANA keeps names of up to 127 characters).
         /// </summary>
@@ -469,7 +453,7 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-            sql = RewriteStoreOrRecompile(sql);
+            sql = s_recompile.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : sql;
             sql = RewriteRenameIndex(sql);
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)

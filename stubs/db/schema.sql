@@ -2149,10 +2149,12 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 -- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
 -- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
--- HANA's M_DATABASE: the database, its host and the server's version.
-CREATE OR REPLACE VIEW "M_DATABASE" AS
+-- HANA's M_DATABASE (a public synonym on the host): the database, its host and the server's version, as a
+-- HANA version string.
+DROP VIEW IF EXISTS "M_DATABASE";
+CREATE VIEW "M_DATABASE" AS
     SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
-           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST(current_setting('server_version') AS VARCHAR) AS "VERSION";
+           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST('2.00.070.00.0' AS VARCHAR) AS "VERSION";
 
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
@@ -2222,9 +2224,6 @@ CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "
     "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
 INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
--- The database's system view M_DATABASE (a public synonym on the host) with its version string.
-CREATE OR REPLACE VIEW "M_DATABASE" AS SELECT CAST(current_database() AS VARCHAR(256)) AS "DATABASE_NAME",
-    CAST('2.00.070.00.0' AS VARCHAR(32)) AS "VERSION";
 
 -- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
 -- whether item costs are kept per warehouse (PriceSys).
