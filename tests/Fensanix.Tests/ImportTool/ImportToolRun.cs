@@ -84,6 +84,13 @@ namespace Fensanix.Tests.ImportTool
             Application.DoEvents();
         }
 
+        private void CloseForm()
+        {
+            m_form.Close();
+            m_form.Dispose();
+            Application.DoEvents();
+        }
+
         private T Field<T>(string name)
         {
             return (T)typeof(ImportForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_form);
@@ -165,10 +172,11 @@ namespace Fensanix.Tests.ImportTool
         /// <summary>Closes the window and its domain.</summary>
         public static void Close()
         {
-            if (s_domain != null)
+            if (s_run != null)
             {
-                AppDomain.Unload(s_domain);
-                s_domain = null;
+                // The domain itself stays until the test run ends: unloading a domain that ran
+                // WinForms crashes Mono now and then.
+                s_run.CloseForm();
                 s_run = null;
             }
         }
@@ -212,12 +220,25 @@ namespace Fensanix.Tests.ImportTool
                         m_made.Add(table);
                     }
                 }
-                foreach (DbTool.TableParts part in new[] { DbTool.TableParts.Fields, DbTool.TableParts.ForeignKeys })
+                foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
                 {
-                    foreach (Type table in m_made)
+                    try
                     {
-                        connection.DbTool.CreateUpdateTableNotInTransaction(table, part);
+                        connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.Fields);
                     }
+                    catch (Exception)
+                    {
+                        // A table another test made in a shorter form of its own, with rows that the
+                        // product's required columns cannot be added to, is made anew (that test
+                        // makes its own again when it does not find it).
+                        Company.Run("DROP TABLE \"" + Name(table) + "\" CASCADE");
+                        connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.Fields);
+                        m_made.Add(table);
+                    }
+                }
+                foreach (Type table in m_made)
+                {
+                    connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.ForeignKeys);
                 }
             }
         }
