@@ -18,8 +18,8 @@ namespace Fensanix.Tests.ImportTool
         {
             Company.Run(
                 "DELETE FROM \"TORDENIA_ITZT\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ICSL\" WHERE \"ItemCode\" LIKE 'IT-%'",
-                "DELETE FROM \"TORDENIA_IBPQ\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ZOTY\" WHERE \"Code\" LIKE 'ITZ%'",
-                "DELETE FROM \"TORDENIA_QYST\" WHERE \"Code\" LIKE 'ITQ%'",
+                "DELETE FROM \"TORDENIA_IBPQ\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ZOTY\" WHERE \"Code\" IN ('ITZ1', 'ITZ2')",
+                "DELETE FROM \"TORDENIA_QYST\" WHERE \"Code\" IN ('ITQ1', 'ITQ2')",
                 "DELETE FROM \"OITM\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"OCRD\" WHERE \"CardCode\" LIKE 'IT-%'",
                 "INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\") VALUES ('IT-ITEM1', 'Item 1')",
                 "INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\") VALUES ('IT-ITEM2', 'Item 2')",

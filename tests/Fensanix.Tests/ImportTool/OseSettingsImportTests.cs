@@ -14,13 +14,14 @@ namespace Fensanix.Tests.ImportTool
     {
         private const string Stamp = OseImportTests.Stamp;
         private const string StampValues = OseImportTests.StampValues;
+        private const string Properties = "('ITPUT', 'ITPICK', 'ITEXP')";
 
         [Fact]
         public void Properties_ObsoleteExtensionIsSkippedAndWarnedOf()
         {
             Company.Run(
-                "DELETE FROM \"TORDENIA_PROP\" WHERE \"Code\" LIKE 'IT%'", "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'IT%'",
-                "DELETE FROM \"TORDENIA_EXTY\" WHERE \"Code\" LIKE 'IT%'",
+                "DELETE FROM \"TORDENIA_PROP\" WHERE \"Code\" IN " + Properties, "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('ITGOLD', 'ITGNEW')",
+                "DELETE FROM \"TORDENIA_EXTY\" WHERE \"Code\" = 'ITGEN'",
                 "INSERT INTO \"TORDENIA_EXTY\" (\"Code\", \"Name\", " + Stamp + "\"InterfaceType\") VALUES ('ITGEN', 'Generator', " + StampValues + "'IGenerator')",
                 "INSERT INTO \"TORDENIA_EXTE\" (\"Code\", \"Name\", " + Stamp + "\"ExtensionTypeCode\", \"Type\") VALUES ('ITGOLD', 'Old generator', " + StampValues + "'ITGEN', 'OldGenerator')",
                 "INSERT INTO \"TORDENIA_EXTE\" (\"Code\", \"Name\", " + Stamp + "\"ExtensionTypeCode\", \"Type\") VALUES ('ITGNEW', 'New generator', " + StampValues + "'ITGEN', 'NewGenerator')",
@@ -35,7 +36,7 @@ namespace Fensanix.Tests.ImportTool
 
             Assert.Equal("Import finished - Missing controllers 1, Missing extensions 1", status);
             Assert.Equal(new[] { "ITPICK|ITPICK|ITGNEW|ITGEN", "ITPUT|Put-away|ITGNEW|ITGEN" },
-                Company.Rows("SELECT \"Code\", \"Name\", \"ExtensionCode\", \"ExtensionTypeCode\" FROM \"TORDENIA_PROP\" WHERE \"Code\" LIKE 'IT%' ORDER BY \"Code\""));
+                Company.Rows("SELECT \"Code\", \"Name\", \"ExtensionCode\", \"ExtensionTypeCode\" FROM \"TORDENIA_PROP\" WHERE \"Code\" IN " + Properties + " ORDER BY \"Code\""));
         }
     }
 }
