@@ -4,7 +4,10 @@
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
  * ROW/COLUMN store, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
  * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), CREATE TYPE ... AS TABLE
- * and DO BEGIN ... END blocks (their results come back through cursors the block opens).
+ * and DO BEGIN ... END blocks (their results come back through cursors the block opens), N'...' literals,
+ * RENAME INDEX, ALTER PROCEDURE ... RECOMPILE, a table named unquoted in upper case, and SQLScript's
+ * CREATE PROCEDURE / CREATE FUNCTION (as PL/pgSQL; the DI API stand-in has no copy of this one: the
+ * product creates its procedures and functions over the direct connection).
  * Text in literals, quoted names and comments stays as it is. */
 #define _GNU_SOURCE
 #include <ctype.h>
@@ -646,6 +649,42 @@ static char *rewrite_do_block(char *sql)
     return out.s;
 }
 
+/* HANA folds an unquoted name to upper case, PostgreSQL to lower case: a table named unquoted in upper
+ * case after FROM, JOIN, UPDATE or INSERT INTO (a name with an underscore, neither qualified nor called,
+ * nor CURRENT_...) is quoted, so that it names the upper-case table. */
+static char *rewrite_table_names(char *sql)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, e, n, k;
+    int underscore, upper;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        if (!mask[i] || !((e = word(sql, i, "FROM")) || (e = word(sql, i, "JOIN")) || (e = word(sql, i, "UPDATE"))
+                          || (e = words(sql, i, "INSERT INTO"))))
+            continue;
+        n = ws(sql, e);
+        if (n == e || !isupper((unsigned char)sql[n]) || strncmp(sql + n, "CURRENT_", 8) == 0)
+            continue;
+        for (k = n, underscore = 0, upper = 1; identc(sql[k]); k++) {
+            underscore |= sql[k] == '_';
+            upper &= !islower((unsigned char)sql[k]);
+        }
+        if (!underscore || !upper || sql[k] == '.' || sql[k] == '(' || sql[k] == '"')
+            continue;
+        put(&t, sql + copied, n - copied);
+        puts_(&t, "\"");
+        put(&t, sql + n, k - n);
+        puts_(&t, "\"");
+        copied = k;
+        i = k - 1;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 /* RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
  * of a name, is a already (HANA keeps names of up to 127 characters). */
 static char *rewrite_rename_index(char *sql)
@@ -782,6 +821,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_top(sql);
     sql = rewrite_reset_by(sql);
     sql = rewrite_update_set_targets(sql);
+    sql = rewrite_table_names(sql);
     sql = rewrite_alter_table(sql);
     sql = rewrite_table_type(sql);
     return rewrite_do_block(sql);

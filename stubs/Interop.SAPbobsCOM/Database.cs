@@ -384,7 +384,8 @@ namespace SAPbobsCOM
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
     /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
     /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
-    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks, N'…' literals,
+    /// RENAME INDEX, ALTER PROCEDURE … RECOMPILE, a table named unquoted in upper case.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -392,6 +393,7 @@ namespace SAPbobsCOM
     {
         private static readonly Regex s_recompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)\s+TO\s+", RegexOptions.IgnoreCase);
+        private static readonly Regex s_tableName = new Regex(@"(?<![A-Za-z0-9_$])(?i:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+(?!CURRENT_)([A-Z][A-Z0-9_$]*)(?![A-Za-z0-9_$.(""])");
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -464,6 +466,7 @@ namespace SAPbobsCOM
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
+            sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
             sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
