@@ -1,0 +1,105 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using System.Transactions;
+using Fensanix.Foundation.Data.Sbo.Providers;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Tests.Customers;
+using Fensanix.Tests.LogexServices;
+using Xunit;
+
+namespace Fensanix.Tests.Scale
+{
+    /// <summary>
+    /// The scale service's mode "WSBO": the scales named in its settings are read from the company with the
+    /// product's scale definitions (scale, its commands, the organizational element it is), polled through
+    /// the generic scale provider, and each weight is written to the scale's row of @TORDENIA_SCWR.
+    /// Its listener takes port 9991, as the service's does.
+    /// </summary>
+    public class ScaleServiceWeighWithSboTests
+    {
+        public sealed class ServiceDomain : MarshalByRefObject
+        {
+            public void Start(string scaleCodes)
+            {
+                Type type = Type.GetType("Fensanix.Sbo.Logex.ScaleComm.Service.ScaleCommEnvironmentWeighWithSbo, Fensanix.Sbo.Logex.ScaleComm.Service", true);
+                Activator.CreateInstance(type, "SCALE-TEST", scaleCodes, false, 500);
+            }
+        }
+
+        static string Setting(string name, string fallback)
+        {
+            string value = System.Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+
+        [Fact]
+        public void WeighWithSbo_WritesTheStandInsWeightToTheScalesWeighResult()
+        {
+            string code = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+            AppDomain domain = null;
+            using (var scale = new ScaleStandInProcess("12.5"))
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                try
+                {
+                    // the tables the database update makes, an element type for scales and the scale itself
+                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseTypeTable));
+                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseGeneralTable));
+                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleTable));
+                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleCommandTable));
+                    new SboUserTableMDProvider(connection).AddUpdateBO(typeof(TordeniaScaleWeighResult));
+                    string scaleType = typeof(TordeniaOseScale).FullName + ", Fensanix.Sbo.Logex.Data";
+                    if (Convert.ToInt32(IxneTorTests.RunQuery(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSET\" WHERE \"BusinessObjectType\" = '" + scaleType + "'").Fields.Item(0).Value) == 0)
+                        IxneTorTests.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"Canceled\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") " +
+                            "VALUES ('SCALE', 'Scale', 'N', 1, CURRENT_DATE, 0, 1, '" + scaleType + "')");
+
+                    var provider = new TordeniaOseScaleProvider(connection);
+                    TordeniaOseScale definition = provider.GetNewBO();
+                    definition.Code = code;
+                    definition.Name = code;
+                    definition.ScaleDefinition = scale.ConnStr;
+                    TordeniaOseScaleCommand weigh = provider.GetNewAddedScaleCommandLine(definition);
+                    weigh.CommandType = TordeniaScaleCommandType.GetWeight;
+                    weigh.CommandFormat = "W\\r\\n";
+                    TordeniaOseScaleCommand reply = provider.GetNewAddedScaleCommandLine(definition);
+                    reply.CommandType = TordeniaScaleCommandType.WeightReturn;
+                    reply.CommandFormat = "(?<weight>[-0-9.]+) (?<uom>[a-z]+)\\r\\n";
+                    using (var transaction = new TransactionScope())
+                    {
+                        connection.EnlistTransaction(Transaction.Current);
+                        provider.AddBO(definition);
+                        transaction.Complete();
+                    }
+                    IxneTorTests.RunQuery(connection, "INSERT INTO \"@TORDENIA_SCWR\" (\"Code\", \"Name\") VALUES ('" + code + "', '" + code + "')");
+
+                    string companyDb = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+                    string config = Path.Combine(Path.GetTempPath(), "scale-" + Guid.NewGuid().ToString("N") + ".config");
+                    File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><connectionStrings>" +
+                        "<add name=\"SboConnectionString\" connectionString=\"Server=" + Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432") +
+                        ";CompanyDB=" + companyDb + ";DbUserName=" + companyDb + ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") +
+                        ";UserName=manager;Password=FIXED_manager;ServerType=HANA\" /></connectionStrings></configuration>");
+                    domain = AppDomain.CreateDomain("ScaleService", null, new AppDomainSetup { ApplicationBase = LogexAssemblies.BinFolder, ConfigurationFile = config });
+                    ((ServiceDomain)domain.CreateInstanceFromAndUnwrap(typeof(ServiceDomain).Assembly.Location, typeof(ServiceDomain).FullName)).Start(code);
+
+                    string weight = null;
+                    DateTime end = DateTime.Now.AddSeconds(20);
+                    while (weight != "12.5 kg" && DateTime.Now < end)
+                    {
+                        Thread.Sleep(500);
+                        var rs = IxneTorTests.RunQuery(connection, "SELECT \"U_TORDENIA_WEIGH\", \"U_TORDENIA_WUOM\" FROM \"@TORDENIA_SCWR\" WHERE \"Code\" = '" + code + "'");
+                        weight = Convert.ToDouble(rs.Fields.Item(0).Value).ToString(CultureInfo.InvariantCulture) + " " + rs.Fields.Item(1).Value;
+                    }
+                    Assert.Equal("12.5 kg", weight);
+                }
+                finally
+                {
+                    if (domain != null) { try { AppDomain.Unload(domain); } catch (CannotUnloadAppDomainException) { } }
+                }
+            }
+        }
+    }
+}
