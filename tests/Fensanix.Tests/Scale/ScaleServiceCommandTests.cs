@@ -27,7 +27,7 @@ namespace Fensanix.Tests.Scale
             }
         }
 
-        sealed class ServiceClient : IDisposable
+        internal sealed class ServiceClient : IDisposable
         {
             readonly TcpClient m_tcp;
             readonly List<byte> m_pending = new List<byte>();
