@@ -2141,6 +2141,10 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 -- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
 -- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
+-- HANA's M_DATABASE: the database, its host and the server's version.
+CREATE OR REPLACE VIEW "M_DATABASE" AS
+    SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
+           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST(current_setting('server_version') AS VARCHAR) AS "VERSION";
 
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
@@ -2181,24 +2185,112 @@ END
 $do$;
 
 -- The attachments (OATC, one per attached set; ATC1, its files: folder, name and extension) a document
--- names in AtcEntry; a purchase order added without approval is confirmed.
+-- names in AtcEntry; a purchase or sales order added without approval is confirmed.
 CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
     "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
 ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
+ALTER TABLE "ORDR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
+
+-- The company settings the product's start-up tasks read beside those above: standard length and
+-- weight units, branches, batch unit display and the price system.
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1,
+    ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 1, ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N',
+    ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N', ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
+
+-- Document settings per object type (ADP1): whether return lines may set the item cost.
+CREATE TABLE IF NOT EXISTS "ADP1" ("ObjType" VARCHAR(20) PRIMARY KEY, "EnSetCost" VARCHAR(1) DEFAULT 'N',
+    "Enitemcost" VARCHAR(1) DEFAULT 'N');
+
+-- User groups (OUGR) and their members (USR7), each with an optional validity period.
+CREATE TABLE IF NOT EXISTS "OUGR" ("GroupId" INTEGER PRIMARY KEY, "GroupName" VARCHAR(100), "StartDate" TIMESTAMP,
+    "DueDate" TIMESTAMP);
+CREATE TABLE IF NOT EXISTS "USR7" ("UserId" INTEGER, "GroupId" INTEGER, "StartDate" TIMESTAMP, "DueDate" TIMESTAMP,
+    PRIMARY KEY ("UserId", "GroupId"));
+
+-- The installation's data (one row): the host's version, localization and feature switches the
+-- product's start-up tasks and feedback cache read.
+CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "LawsSet" VARCHAR(2),
+    "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
+INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
+SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
+-- The database's system view M_DATABASE (a public synonym on the host) with its version string.
+CREATE OR REPLACE VIEW "M_DATABASE" AS SELECT CAST(current_database() AS VARCHAR(256)) AS "DATABASE_NAME",
+    CAST('2.00.070.00.0' AS VARCHAR(32)) AS "VERSION";
+
+-- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
+-- whether item costs are kept per warehouse (PriceSys).
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1;
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 3;
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N';
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N';
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
+
+-- Document settings per object type (ADP1: stock costs set on the document), user groups (OUGR) and the
+-- users' membership in them (USR7), each with its validity.
+CREATE TABLE IF NOT EXISTS "ADP1" ("ObjType" VARCHAR(20) PRIMARY KEY, "EnSetCost" VARCHAR(1) DEFAULT 'N',
+    "Enitemcost" VARCHAR(1) DEFAULT 'N');
+CREATE TABLE IF NOT EXISTS "OUGR" ("GroupId" INTEGER PRIMARY KEY, "GroupName" VARCHAR(100), "StartDate" TIMESTAMP,
+    "DueDate" TIMESTAMP);
+CREATE TABLE IF NOT EXISTS "USR7" ("UserId" INTEGER, "GroupId" INTEGER, "StartDate" TIMESTAMP, "DueDate" TIMESTAMP,
+    PRIMARY KEY ("UserId", "GroupId"));
+
+-- The installation's information (CINF: its number, database version, localisation, serial-number and
+-- user-counting switches), one row.
+CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "LawsSet" VARCHAR(2),
+    "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
+INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
+SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
--- when error is not 0. Partners change its body, as on the host.
+-- when error is not 0. A procedure with the host's parameters; its error and error_message (HANA's result
+-- row "SELECT :error, :error_message FROM DUMMY") come back as the row CALL returns. Partners change its
+-- body, as on the host: this company's calls the product's part once the product's updater has installed
+-- it. An older company's function of that name is replaced.
 DO $do$
 BEGIN
+    IF EXISTS (SELECT 1 FROM pg_proc WHERE proname = 'SBO_SP_TRANSACTIONNOTIFICATION' AND prokind = 'f'
+               AND pronamespace = (SELECT oid FROM pg_namespace WHERE nspname = current_schema())) THEN
+        DROP FUNCTION "SBO_SP_TRANSACTIONNOTIFICATION"(VARCHAR, VARCHAR, INTEGER, VARCHAR, VARCHAR);
+    END IF;
     IF NOT EXISTS (SELECT 1 FROM pg_proc WHERE proname = 'SBO_SP_TRANSACTIONNOTIFICATION'
                    AND pronamespace = (SELECT oid FROM pg_namespace WHERE nspname = current_schema())) THEN
-        CREATE FUNCTION "SBO_SP_TRANSACTIONNOTIFICATION"(
+        CREATE PROCEDURE "SBO_SP_TRANSACTIONNOTIFICATION"(
             object_type VARCHAR, transaction_type VARCHAR, num_of_cols_in_key INTEGER,
-            list_of_key_cols_tab_del VARCHAR, list_of_cols_val_tab_del VARCHAR)
-            RETURNS TABLE (error INTEGER, error_message VARCHAR)
-            LANGUAGE sql AS $$ SELECT 0, CAST('' AS VARCHAR) $$;
+            list_of_key_cols_tab_del VARCHAR, list_of_cols_val_tab_del VARCHAR,
+            INOUT error INTEGER DEFAULT NULL, INOUT error_message VARCHAR DEFAULT NULL)
+            LANGUAGE plpgsql AS $$
+        BEGIN
+            error := 0;
+            error_message := 'Ok';
+            IF to_regproc(quote_ident(current_schema()) || '."TORDENIA_SP_TransactionNotification"') IS NOT NULL THEN
+                CALL "TORDENIA_SP_TransactionNotification"(object_type, transaction_type, num_of_cols_in_key,
+                    list_of_key_cols_tab_del, list_of_cols_val_tab_del, error, error_message);
+            END IF;
+        END
+        $$;
     END IF;
 END
 $do$;
+
+-- HANA's BITXOR.
+CREATE OR REPLACE FUNCTION bitxor(BIGINT, BIGINT) RETURNS BIGINT LANGUAGE sql IMMUTABLE AS 'SELECT $1 # $2';
+
+-- The catalogue of the company's views, procedures and functions (HANA's VIEWS, PROCEDURES, FUNCTIONS).
+CREATE OR REPLACE VIEW sys.views AS
+    SELECT CAST(schemaname AS VARCHAR) AS schema_name, CAST(viewname AS VARCHAR) AS view_name,
+           CAST(definition AS VARCHAR) AS definition
+    FROM pg_views;
+CREATE OR REPLACE VIEW sys.procedures AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(p.proname AS VARCHAR) AS procedure_name
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE p.prokind = 'p';
+CREATE OR REPLACE VIEW sys.functions AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(p.proname AS VARCHAR) AS function_name
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE p.prokind = 'f';
+CREATE OR REPLACE VIEW "SYS"."VIEWS" AS
+    SELECT schema_name AS "SCHEMA_NAME", view_name AS "VIEW_NAME", definition AS "DEFINITION" FROM sys.views;
+CREATE OR REPLACE VIEW "SYS"."PROCEDURES" AS
+    SELECT schema_name AS "SCHEMA_NAME", procedure_name AS "PROCEDURE_NAME" FROM sys.procedures;
+CREATE OR REPLACE VIEW "SYS"."FUNCTIONS" AS
+    SELECT schema_name AS "SCHEMA_NAME", function_name AS "FUNCTION_NAME" FROM sys.functions;
