@@ -708,10 +708,9 @@ static char *rewrite_rename_index(char *sql)
 }
 
 /* CREATE PROCEDURE / CREATE FUNCTION in SQLScript (name (parameters) [RETURNS r type] ... AS [declarations]
- * BEGIN ... END) as a PL/pgSQL routine: an OUT parameter becomes INOUT ... DEFAULT NULL (CALL returns the
- * OUT values as a row, and a caller may leave them out), a scalar function's RETURNS r type an OUT
- * parameter r, the declarations before BEGIN and the DECLAREs of the body the routine's DECLARE, and
- * :variable the variable itself. */
+ * BEGIN ... END) as a PL/pgSQL routine (CALL returns the OUT parameters as a row): a scalar function's
+ * RETURNS r type becomes an OUT parameter r, the declarations before BEGIN and the DECLAREs of the body
+ * the routine's DECLARE, and :variable the variable itself. */
 static char *rewrite_sqlscript(char *sql)
 {
     char *mask = code_mask(sql);
@@ -753,12 +752,9 @@ static char *rewrite_sqlscript(char *sql)
         else if (sql[i] == ')' && depth) depth--;
         else if ((sql[i] == ',' && !depth) || i == close) {
             char *param = trimmed(sql + start, i - start);
-            size_t o = word(param, 0, "OUT");
             if (*param) {
                 puts_(&out, start > open + 1 ? ", " : "");
-                puts_(&out, o ? "INOUT" : "");
-                puts_(&out, param + (o ? o : 0));
-                puts_(&out, o ? " DEFAULT NULL" : "");
+                puts_(&out, param);
             }
             free(param);
             start = i + 1;
