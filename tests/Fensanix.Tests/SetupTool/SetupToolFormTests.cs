@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -129,6 +130,57 @@ namespace Fensanix.Tests.SetupTool
                 Assert.NotNull(manager.GetSetupProvider(new FensanixComponentConfiguration { AvailableComponent = component }));
                 Assert.True(File.Exists(Path.Combine(bin, component.BaseAssembly)), component.BaseAssembly);
             }
+        }
+
+        [Fact]
+        public void ToolsComponent_InstallCopiesAndConfiguresItAndRemoveTakesItAway()
+        {
+            string source = Path.Combine(m_dir, "media", FensanixComponentCodes.FensanixSboLogexTools);
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "Tool.exe"), "tool");
+            File.WriteAllText(Path.Combine(source, "Tool.exe.config"), "<configuration><connectionStrings><add name=\"SboConnectionString\" connectionString=\"\" /></connectionStrings></configuration>");
+            var config = FensanixConfiguration.LoadFensanixConfiguration(Path.Combine(m_dir, "none.xml"));
+            var general = new GeneralConfiguration("General") { Parent = config, DatabaseServer = "127.0.0.1:5432", SAPDbServerType = SboServerType.HANA, DbUserName = "FRM1", DbPassword = "fensanix" };
+            general.SboConnectionConfigurations.Add(new SboConnectionConfiguration { Alias = "FRM1", CompanyDb = "FRM1", SAPUserName = "manager", SAPPassword = "manager" });
+            var system = new SystemConfiguration("Main") { Parent = config };
+            // A name of its own: the install state is kept in the registry under it.
+            var tools = new FensanixComponentConfiguration
+            {
+                Parent = system,
+                Code = FensanixComponentCodes.FensanixSboLogexTools,
+                InstallName = "Tools",
+                AvailableComponent = new FensanixComponent { Code = FensanixComponentCodes.FensanixSboLogexTools, Name = "Tools " + Guid.NewGuid().ToString("N"), BaseAssembly = "Tool.exe", SourceDirectory = source },
+                // As the tab reads it from the program in the media folder.
+                AvailableVersion = "1.0.0.0",
+            };
+            var manager = new ComponentManager();
+            var failures = new List<string>();
+            TaskExecutionDialog.CallbackProgress progress = (task, text, state, info) => { if (state == TaskExecutionDialog.Progress.Failed) failures.Add(task.Descr + ": " + info); };
+            string key = @"SOFTWARE\Fensanix\" + tools.FullName;
+
+            var tasks = new List<TaskExecutionDialog.Task>();
+            manager.Install(tools, Path.Combine(m_dir, "target"), tasks, null);
+            tasks.ForEach(task => task.Execute(progress));
+            string installed = Path.Combine(m_dir, "target", "Tools");
+            string toolConfig = File.ReadAllText(Path.Combine(installed, "Tool.exe.config"));
+            string state;
+            using (var registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                state = Convert.ToString(registryKey.GetValue("InstallState"));
+
+            Assert.Empty(failures);
+            Assert.Equal(InstallState.Installed, tools.InstallState);
+            Assert.Equal("Installed", state);
+            Assert.True(File.Exists(Path.Combine(installed, "Tool.exe")));
+            Assert.Contains("<add name=\"FRM1\" connectionString=\"Server=127.0.0.1:5432;ServerType=HANA;CompanyDB=FRM1;", toolConfig);
+
+            tasks.Clear();
+            manager.Uninstall(tools, tasks);
+            tasks.ForEach(task => task.Execute(progress));
+
+            Assert.Empty(failures);
+            Assert.Equal(InstallState.NotInstalled, tools.InstallState);
+            Assert.Null(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key));
+            Assert.Equal(new[] { "Tool.exe.config" }, Directory.GetFiles(installed).Select(Path.GetFileName));
         }
 
         [Fact]
