@@ -3,8 +3,8 @@
  * (stubs/Interop.SAPbobsCOM/Database.cs); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
  * ROW/COLUMN store, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
- * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), CREATE TYPE ... AS TABLE
- * and DO BEGIN ... END blocks (their results come back through cursors the block opens).
+ * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), RENAME INDEX, CREATE TYPE ...
+ * AS TABLE and DO BEGIN ... END blocks (their results come back through cursors the block opens).
  * Text in literals, quoted names and comments stays as it is. */
 #include <ctype.h>
 #include <stdio.h>
@@ -574,6 +574,24 @@ static char *rewrite_alter_table(char *sql)
     return t.s;
 }
 
+/* RENAME INDEX a TO b becomes ALTER INDEX a RENAME TO b. */
+static char *rewrite_rename_index(char *sql)
+{
+    size_t p = starts(sql, "RENAME INDEX"), a, e;
+    if (!p || !sp(sql[p]))
+        return sql;
+    a = ws(sql, p);
+    if (!(e = name_or_nonspace(sql, a)) || !sp(sql[e]) || !word(sql, ws(sql, e), "TO"))
+        return sql;
+    text t = {0};
+    puts_(&t, "ALTER INDEX ");
+    put(&t, sql + a, e - a);
+    puts_(&t, " RENAME");
+    puts_(&t, sql + e);
+    free(sql);
+    return t.s;
+}
+
 /* CREATE TYPE t AS TABLE (...) becomes the composite type CREATE TYPE t AS (...). */
 static char *rewrite_table_type(char *sql)
 {
@@ -658,6 +676,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_reset_by(sql);
     sql = rewrite_update_set_targets(sql);
     sql = rewrite_alter_table(sql);
+    sql = rewrite_rename_index(sql);
     sql = rewrite_table_type(sql);
     return rewrite_do_block(sql);
 }

@@ -47,13 +47,15 @@ void fensanix_hana_free(char *sql);
 FORWARDED(POINTER)
 
 #if defined(__x86_64__)
+#define FUNCTION "@function"
 #define JUMP(name) "jmp *fwd_" #name "(%rip)\n"
 #elif defined(__aarch64__)
+#define FUNCTION "%function"
 #define JUMP(name) "adrp x16, fwd_" #name "\nldr x16, [x16, #:lo12:fwd_" #name "]\nbr x16\n"
 #else
 #error "hdbodbc.c: no forwarding jump for this architecture"
 #endif
-#define TRAMPOLINE(name) __asm__(".text\n.globl " #name "\n.type " #name ", @function\n" #name ":\n" JUMP(name) ".size " #name ", .-" #name "\n");
+#define TRAMPOLINE(name) __asm__(".text\n.globl " #name "\n.type " #name ", " FUNCTION "\n" #name ":\n" JUMP(name) ".size " #name ", .-" #name "\n");
 FORWARDED(TRAMPOLINE)
 
 static SQLRETURN (*real_SQLDriverConnect)(SQLHDBC, SQLHWND, SQLCHAR *, SQLSMALLINT, SQLCHAR *, SQLSMALLINT, SQLSMALLINT *, SQLUSMALLINT);

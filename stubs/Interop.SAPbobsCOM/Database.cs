@@ -384,7 +384,7 @@ namespace SAPbobsCOM
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
     /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
     /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
-    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// UPDATE's SET targets, WITH HINT (…), RENAME INDEX, CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -400,6 +400,7 @@ namespace SAPbobsCOM
         private static readonly Regex s_tableStore = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)\b\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
+        private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
@@ -441,6 +442,7 @@ namespace SAPbobsCOM
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
             sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
+            sql = s_renameIndex.Replace(sql, "ALTER INDEX $1 RENAME");
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
 
