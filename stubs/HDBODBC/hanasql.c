@@ -2,9 +2,11 @@
  * function or view for, rewritten as the DI API stand-in's HanaSql.Rewrite does
  * (stubs/Interop.SAPbobsCOM/Database.cs); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
- * ROW/COLUMN store, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
- * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), RENAME INDEX, CREATE TYPE ...
- * AS TABLE and DO BEGIN ... END blocks (their results come back through cursors the block opens).
+ * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
+ * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
+ * SET targets, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE and DO BEGIN ... END blocks (their
+ * results come back through cursors the block opens); here only, as the product sends them over the
+ * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
  * Text in literals, quoted names and comments stays as it is. */
 #include <ctype.h>
 #include <stdio.h>
@@ -118,12 +120,49 @@ static size_t name_or_nonspace(const char *s, size_t i)
     return e > i ? e : 0;
 }
 
+static size_t starts(const char *s, const char *spec) { return words(s, ws(s, 0), spec); }
+
 static char *replace_range(char *sql, size_t from, size_t to, const char *with)
 {
     text t = {0};
     put(&t, sql, from);
     puts_(&t, with);
     puts_(&t, sql + to);
+    free(sql);
+    return t.s;
+}
+
+/* HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change nothing
+ * PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists. */
+static char *rewrite_store_or_recompile(char *sql)
+{
+    size_t p = starts(sql, "ALTER"), n, e, k;
+    int table;
+    if (!p || !sp(sql[p]))
+        return sql;
+    p = ws(sql, p);
+    if ((e = word(sql, p, "TABLE")))
+        table = 1;
+    else if ((e = word(sql, p, "PROCEDURE")))
+        table = 0;
+    else
+        return sql;
+    if (!sp(sql[e]))
+        return sql;
+    n = ws(sql, e);
+    if (!(e = name_or_nonspace(sql, n)) || !sp(sql[e]))
+        return sql;
+    k = ws(sql, e);
+    if (!(table ? (word(sql, k, "ROW") || word(sql, k, "COLUMN")) : word(sql, k, "RECOMPILE")))
+        return sql;
+    const char *semicolon = strchr(sql + k, ';');
+    if (semicolon && sql[ws(sql, (size_t)(semicolon - sql) + 1)])
+        return sql;
+    text t = {0};
+    puts_(&t, "SELECT CAST(CAST('");
+    for (size_t i = n; i < e; i++)
+        put(&t, sql[i] == '\'' ? "''" : sql + i, 1 + (sql[i] == '\''));
+    puts_(&t, table ? "' AS regclass) AS VARCHAR)" : "' AS regproc) AS VARCHAR)");
     free(sql);
     return t.s;
 }
@@ -202,6 +241,10 @@ static size_t m_cs(const char *s, size_t i)
 }
 static size_t m_utctimestamp(const char *s, size_t i) { return word(s, i, "CURRENT_UTCTIMESTAMP"); }
 static size_t m_utcdate(const char *s, size_t i) { return word(s, i, "CURRENT_UTCDATE"); }
+static size_t m_national(const char *s, size_t i)
+{
+    return (i == 0 || !wordc(s[i - 1])) && (s[i] == 'N' || s[i] == 'n') && s[i + 1] == '\'' ? i + 1 : 0;
+}
 
 static const struct { matcher match; const char *with; } s_words[] = {
     { m_column_table, "TABLE" },
@@ -215,6 +258,7 @@ static const struct { matcher match; const char *with; } s_words[] = {
     { m_double, "DOUBLE PRECISION" },
     { m_cs, "" },
     { m_utctimestamp, "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')" },
+    { m_national, "" },
     { m_utcdate, "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)" },
 };
 
@@ -341,8 +385,6 @@ static char *rewrite_top(char *sql)
         sql = t.s;
     }
 }
-
-static size_t starts(const char *s, const char *spec) { return words(s, ws(s, 0), spec); }
 
 /* A sequence's RESET BY (HANA's restart value after a database restart) is left out; an ALTER
  * SEQUENCE that held only it does nothing. */
@@ -506,7 +548,7 @@ static void alter_column(text *out, const char *def)
 }
 
 /* ALTER TABLE t ADD (a ..., b ...) becomes ALTER TABLE t ADD COLUMN a ..., ADD COLUMN b ...; DROP and
- * ALTER likewise. ALTER TABLE t ROW / COLUMN (the table's store) does nothing. */
+ * ALTER likewise. */
 static char *rewrite_alter_table(char *sql)
 {
     size_t p = starts(sql, "ALTER"), ns, ne, a, open;
@@ -526,15 +568,6 @@ static char *rewrite_alter_table(char *sql)
     if (!(ne = name_or_nonspace(sql, ns)) || !sp(sql[ne]))
         return sql;
     a = ws(sql, ne);
-    if ((p = word(sql, a, "ROW")) || (p = word(sql, a, "COLUMN"))) {
-        p = ws(sql, p);
-        if (sql[p] == ';') p = ws(sql, p + 1);
-        if (!sql[p]) {
-            free(sql);
-            return strdup("SELECT 1 WHERE FALSE");
-        }
-        return sql;
-    }
     if (strncasecmp(sql + a, "ADD", 3) == 0) { action = "ADD COLUMN "; open = a + 3; }
     else if (strncasecmp(sql + a, "DROP", 4) == 0) { action = "DROP COLUMN "; open = a + 4; }
     else if (strncasecmp(sql + a, "ALTER", 5) == 0) { action = "ALTER COLUMN "; open = a + 5; }
@@ -763,6 +796,7 @@ char *fensanix_hana_rewrite(const char *statement)
     if (!*sql)
         return sql;
     sql = rewrite_sqlscript(sql);
+    sql = rewrite_store_or_recompile(sql);
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);

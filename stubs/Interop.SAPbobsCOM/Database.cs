@@ -382,9 +382,10 @@ namespace SAPbobsCOM
 
     /// <summary>
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
-    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
-    /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
-    /// UPDATE's SET targets, WITH HINT (…), RENAME INDEX, CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store and ALTER PROCEDURE … RECOMPILE,
+    /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
+    /// a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (…), RENAME INDEX,
+    /// CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -398,7 +399,6 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
-        private static readonly Regex s_tableStore = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)\b\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
@@ -460,7 +460,7 @@ namespace SAPbobsCOM
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
-            sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
+            sql = RewriteAlterTable(sql);
             sql = s_renameIndex.Replace(sql, "ALTER INDEX $1 RENAME");
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
