@@ -210,9 +210,12 @@ namespace Fensanix.Tests.HanaOdbc
                 Assert.Equal(500, Convert.ToInt32(connection.CreateCommand(
                     "SELECT \"LENGTH\" FROM \"SYS\".\"TABLE_COLUMNS\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_NOTQ' AND \"COLUMN_NAME\" = 'BlockEffects'").ExecuteScalar()));
 
-                // The product's transaction notification as the company would hold it, called with output
-                // parameters (CALL … ?, ?) and from a DO BEGIN … END block that returns them as a result.
-                connection.CreateCommand("CREATE OR REPLACE PROCEDURE \"TORDENIA_SP_TransactionNotification\"(object_type VARCHAR, transaction_type VARCHAR, " +
+                // A transaction notification of the test's own in place of the company's (rolled back with the
+                // rest), called with output parameters (CALL … ?, ?) and from a DO BEGIN … END block that
+                // returns them as a result.
+                connection.CreateCommand("DO $$ DECLARE p REGPROCEDURE; BEGIN FOR p IN SELECT oid FROM pg_proc WHERE proname = 'TORDENIA_SP_TransactionNotification' " +
+                    "AND pronamespace = (SELECT oid FROM pg_namespace WHERE nspname = current_schema()) LOOP EXECUTE 'DROP ROUTINE ' || p; END LOOP; END $$").ExecuteNonQuery();
+                connection.CreateCommand("CREATE PROCEDURE \"TORDENIA_SP_TransactionNotification\"(object_type VARCHAR, transaction_type VARCHAR, " +
                     "num_of_cols_in_key INTEGER, list_of_key_cols_tab_del VARCHAR, list_of_cols_val_tab_del VARCHAR, OUT error INTEGER, OUT error_message VARCHAR) " +
                     "LANGUAGE plpgsql AS $$ BEGIN error := num_of_cols_in_key * 7; error_message := object_type || transaction_type || list_of_cols_val_tab_del; END $$").ExecuteNonQuery();
                 foreach (var prepared in new[] { true, false })
