@@ -391,7 +391,7 @@ namespace SAPbobsCOM
     /// </summary>
     internal static class HanaSql
     {
-        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -424,8 +424,8 @@ namespace SAPbobsCOM
         };
 
         /// <summary>
-        /// HANA's ALTER PROCEDURE p RECOMPILE changes nothing PostgreSQL keeps: it only checks, as the host
-        /// does, that the procedure exists (a table's ROW / COLUMN store: s_tableStore).
+        /// HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change
+        /// nothing PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists.
         /// </summary>
         private static string RewriteStoreOrRecompile(string sql)
         {
@@ -434,8 +434,9 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-            var name = match.Groups[1].Value.Replace("'", "''");
-            return "SELECT CAST(CAST('" + name + "' AS regproc) AS VARCHAR)";
+            bool table = match.Groups[1].Success;
+            var name = (table ? match.Groups[1] : match.Groups[2]).Value.Replace("'", "''");
+            return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
         }
 
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
