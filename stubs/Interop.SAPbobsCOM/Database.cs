@@ -382,15 +382,16 @@ namespace SAPbobsCOM
 
     /// <summary>
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
-    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
-    /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
-    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store and ALTER PROCEDURE … RECOMPILE,
+    /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
+    /// a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (…), RENAME INDEX,
+    /// CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
     internal static class HanaSql
     {
-        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -398,9 +399,9 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
-        private static readonly Regex s_tableStore = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)\b\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
+        private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
@@ -423,8 +424,8 @@ namespace SAPbobsCOM
         };
 
         /// <summary>
-        /// HANA's ALTER PROCEDURE p RECOMPILE changes nothing PostgreSQL keeps: it only checks, as the host
-        /// does, that the procedure exists (a table's ROW / COLUMN store: s_tableStore).
+        /// HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change
+        /// nothing PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists.
         /// </summary>
         private static string RewriteStoreOrRecompile(string sql)
         {
@@ -433,8 +434,9 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-            var name = match.Groups[1].Value.Replace("'", "''");
-            return "SELECT CAST(CAST('" + name + "' AS regproc) AS VARCHAR)";
+            bool table = match.Groups[1].Success;
+            var name = (table ? match.Groups[1] : match.Groups[2]).Value.Replace("'", "''");
+            return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
         }
 
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
@@ -458,7 +460,8 @@ namespace SAPbobsCOM
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
-            sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
+            sql = RewriteAlterTable(sql);
+            sql = s_renameIndex.Replace(sql, "ALTER INDEX $1 RENAME");
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
 
