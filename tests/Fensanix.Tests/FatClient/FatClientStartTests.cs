@@ -21,6 +21,7 @@ namespace Fensanix.Tests.FatClient
     public sealed class FatClientDomain : IDisposable
     {
         public static readonly string CompanyDb = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+        public readonly string ConnectionString;
         public readonly string ScriptAssembliesPath = Path.Combine(Path.GetTempPath(), "fatclient-" + Guid.NewGuid().ToString("N"));
         private readonly AppDomain m_domain;
 
@@ -45,9 +46,9 @@ namespace Fensanix.Tests.FatClient
             string bin = BinFolder();
             var config = new XmlDocument();
             config.Load(Path.Combine(bin, "Fensanix.Sbo.Logex.Execute.FatClient.exe.config"));
-            ((XmlElement)config.SelectSingleNode("configuration/connectionStrings/add[@name='SboConnectionString']")).SetAttribute("connectionString",
-                $"Server={Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432")};CompanyDB={CompanyDb};DbUserName={CompanyDb};" +
-                $"DbPassword=FIXED_{Setting("FENSANIX_DB_PASSWORD", "fensanix")};UserName=manager;Password=FIXED_manager;ServerType=HANA");
+            ConnectionString = $"Server={Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432")};CompanyDB={CompanyDb};DbUserName={CompanyDb};" +
+                $"DbPassword=FIXED_{Setting("FENSANIX_DB_PASSWORD", "fensanix")};UserName=manager;Password=FIXED_manager;ServerType=HANA";
+            ((XmlElement)config.SelectSingleNode("configuration/connectionStrings/add[@name='SboConnectionString']")).SetAttribute("connectionString", ConnectionString);
             ((XmlElement)config.SelectSingleNode("configuration/appSettings/add[@key='Fensanix.ScriptAssembliesPath']")).SetAttribute("value", ScriptAssembliesPath);
             Directory.CreateDirectory(ScriptAssembliesPath);
             string configFile = Path.Combine(ScriptAssembliesPath, "FatClient.config");
