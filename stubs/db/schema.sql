@@ -2192,32 +2192,6 @@ CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath"
 ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 ALTER TABLE "ORDR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
--- The company settings the product's start-up tasks read beside those above: standard length and
--- weight units, branches, batch unit display and the price system.
-ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1,
-    ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 1, ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N',
-    ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N', ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
-
--- Document settings per object type (ADP1): whether return lines may set the item cost.
-CREATE TABLE IF NOT EXISTS "ADP1" ("ObjType" VARCHAR(20) PRIMARY KEY, "EnSetCost" VARCHAR(1) DEFAULT 'N',
-    "Enitemcost" VARCHAR(1) DEFAULT 'N');
-
--- User groups (OUGR) and their members (USR7), each with an optional validity period.
-CREATE TABLE IF NOT EXISTS "OUGR" ("GroupId" INTEGER PRIMARY KEY, "GroupName" VARCHAR(100), "StartDate" TIMESTAMP,
-    "DueDate" TIMESTAMP);
-CREATE TABLE IF NOT EXISTS "USR7" ("UserId" INTEGER, "GroupId" INTEGER, "StartDate" TIMESTAMP, "DueDate" TIMESTAMP,
-    PRIMARY KEY ("UserId", "GroupId"));
-
--- The installation's data (one row): the host's version, localization and feature switches the
--- product's start-up tasks and feedback cache read.
-CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "LawsSet" VARCHAR(2),
-    "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
-INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
-SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
--- The database's system view M_DATABASE (a public synonym on the host) with its version string.
-CREATE OR REPLACE VIEW "M_DATABASE" AS SELECT CAST(current_database() AS VARCHAR(256)) AS "DATABASE_NAME",
-    CAST('2.00.070.00.0' AS VARCHAR(32)) AS "VERSION";
-
 -- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
 -- whether item costs are kept per warehouse (PriceSys).
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1;
