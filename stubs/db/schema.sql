@@ -2216,6 +2216,38 @@ CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "
 INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
 
+-- The documents' tax and discount amounts (header: VatSum, DiscSum; line: VatPrcnt, LineVat) and a line's
+-- base document number (BaseRef), which the interface exports write.
+DO $do$
+DECLARE
+    doc TEXT;
+BEGIN
+    FOREACH doc IN ARRAY ARRAY['RDR', 'DLN', 'INV', 'RIN', 'RDN', 'POR', 'PDN', 'PCH', 'RPC', 'RPD'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatSum" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "DiscSum" NUMERIC(19, 6) DEFAULT 0', 'O' || doc);
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatPrcnt" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "LineVat" NUMERIC(19, 6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BaseRef" VARCHAR(16)',
+            doc || '1');
+    END LOOP;
+END
+$do$;
+
+-- The documents' address and tax extension (<line table>12): the bill-to and ship-to address each
+-- document keeps, one row per document.
+DO $do$
+DECLARE
+    address_table TEXT;
+BEGIN
+    FOREACH address_table IN ARRAY ARRAY['RDR12', 'DLN12', 'INV12', 'RIN12', 'RDN12', 'POR12', 'PDN12', 'PCH12', 'RPC12',
+                                         'RPD12'] LOOP
+        EXECUTE format('CREATE TABLE IF NOT EXISTS %I ("DocEntry" INTEGER PRIMARY KEY, "StreetB" VARCHAR(100), '
+            '"StreetNoB" VARCHAR(100), "CityB" VARCHAR(100), "ZipCodeB" VARCHAR(20), "CountryB" VARCHAR(3), '
+            '"GlbLocNumB" VARCHAR(50), "StreetS" VARCHAR(100), "StreetNoS" VARCHAR(100), "CityS" VARCHAR(100), '
+            '"ZipCodeS" VARCHAR(20), "CountryS" VARCHAR(3), "GlbLocNumS" VARCHAR(50))', address_table);
+    END LOOP;
+END
+$do$;
+
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
 -- when error is not 0. A procedure with the host's parameters; its error and error_message (HANA's result
