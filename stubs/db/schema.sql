@@ -2217,7 +2217,7 @@ INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
 
 -- The documents' tax and discount amounts (header: VatSum, DiscSum; line: VatPrcnt, LineVat) and a line's
--- base document number (BaseRef), which the interface exports write.
+-- base document number (BaseRef, BaseDocNum), which the interface exports write.
 DO $do$
 DECLARE
     doc TEXT;
@@ -2226,7 +2226,8 @@ BEGIN
         EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatSum" NUMERIC(19, 6) DEFAULT 0, '
             'ADD COLUMN IF NOT EXISTS "DiscSum" NUMERIC(19, 6) DEFAULT 0', 'O' || doc);
         EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatPrcnt" NUMERIC(19, 6) DEFAULT 0, '
-            'ADD COLUMN IF NOT EXISTS "LineVat" NUMERIC(19, 6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BaseRef" VARCHAR(16)',
+            'ADD COLUMN IF NOT EXISTS "LineVat" NUMERIC(19, 6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BaseRef" VARCHAR(16), '
+            'ADD COLUMN IF NOT EXISTS "BaseDocNum" INTEGER',
             doc || '1');
     END LOOP;
 END

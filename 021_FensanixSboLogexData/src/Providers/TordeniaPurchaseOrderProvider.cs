@@ -290,10 +290,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    // This records the type code of sales orders (oOrders), unlike ExportOrders
-                    // and the import, which use oPurchaseOrders. Monitor lists filtered by type
-                    // code will show these entries under orders.
-                    intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oOrders).ToString();
+                    intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString();
 
                     intfMon.LinkedDocEntry = purchaseOrderDocEntry;
 
