@@ -44,6 +44,11 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                 // master data export takes no connection string, so it must rely on this global
                 // source.
                 TordeniaDbConnectionMgr.GI.SetConnectionSource(connectionString);
+                // The direct connections of the exports and the retry look their user up by the
+                // name the first DI API sign-in through the manager sets (SboHelper.SboUsername).
+                using (TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+                {
+                }
 
                 // Reprocessing runs before the type switch, so a single run can retry failed
                 // messages and then process one new interface type. Any error during the retry is
