@@ -9,6 +9,23 @@ namespace Fensanix.Tests.ToolsJobs
     /// </summary>
     public class RobotJobTests
     {
+        [Theory]
+        [InlineData("picklist", "Picklist Robot - Done.")]
+        [InlineData("cyclecount", "")]
+        [InlineData("customerminimumstock", "There are no Minimum Customer Stock Level settings in the database.")]
+        public void Task_OnAnUpToDateCompany_RunsToItsEnd(string task, string said)
+        {
+            // The update tool's properties name each task's controller; with the parameters it leaves
+            // (nothing switched on, no settings) each task has nothing to do and says so.
+            using (var job = new ToolJob())
+            {
+                string output = job.Run(typeof(RobotToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-t:" + task);
+
+                Assert.Contains(said, output);
+                Assert.DoesNotContain(" ERROR ", output);
+            }
+        }
+
         [Fact]
         public void CsScript_RunsTheScriptsProgramOnTheToolsCompany()
         {
