@@ -156,8 +156,15 @@ namespace Fensanix.Tests.ToolsJobs
 
         public void Dispose()
         {
-            if (Directory.Exists(Folder))
-                Directory.Delete(Folder, true);
+            // A tool may still be closing its log in the folder: what cannot be removed stays in the temp folder.
+            try
+            {
+                if (Directory.Exists(Folder))
+                    Directory.Delete(Folder, true);
+            }
+            catch (IOException)
+            {
+            }
         }
     }
 }
