@@ -382,16 +382,18 @@ namespace SAPbobsCOM
 
     /// <summary>
     /// The HANA forms PostgreSQL has no function or view for: SELECT TOP n, sequence.NEXTVAL/CURRVAL,
-    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store, COLUMN TABLE and HANA's type
-    /// names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on
-    /// UPDATE's SET targets, WITH HINT (…), CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// ALTER TABLE … ADD (…)/DROP (…)/ALTER (…), a table's ROW/COLUMN store and ALTER PROCEDURE … RECOMPILE,
+    /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
+    /// a sequence's RESET BY, a table name on UPDATE's SET targets, a table named unquoted in upper case,
+    /// WITH HINT (…), RENAME INDEX,
+    /// CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
     internal static class HanaSql
     {
-        private static readonly Regex s_recompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
-        private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)\s+TO\s+", RegexOptions.IgnoreCase);
+        private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex s_tableName = new Regex(@"(?<![A-Za-z0-9_$])(?i:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+(?!CURRENT_)([A-Z][A-Z0-9_$]*)(?![A-Za-z0-9_$.(""])");
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -399,9 +401,9 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
-        private static readonly Regex s_tableStore = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)\b\s*;?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
+        private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
@@ -424,6 +426,22 @@ namespace SAPbobsCOM
         };
 
         /// <summary>
+        /// HANA's ALTER TABLE t ROW / COLUMN (the table's store) and ALTER PROCEDURE p RECOMPILE change
+        /// nothing PostgreSQL keeps: each only checks, as the host does, that the table or procedure exists.
+        /// </summary>
+        private static string RewriteStoreOrRecompile(string sql)
+        {
+            var match = s_storeOrRecompile.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            bool table = match.Groups[1].Success;
+            var name = (table ? match.Groups[1] : match.Groups[2]).Value.Replace("'", "''");
+            return "SELECT CAST(CAST('" + name + "' AS " + (table ? "regclass" : "regproc") + ") AS VARCHAR)";
+        }
+
+        /// <summary>
         /// RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
         /// of a name, is a already (HANA keeps names of up to 127 characters).
         /// </summary>
@@ -435,11 +453,11 @@ namespace SAPbobsCOM
                 return sql;
             }
             Func<string, string> name = n => n.Trim().Trim('"');
-            var from = name(match.Groups[1].Value);
-            var into = name(sql.Substring(match.Length).TrimEnd(';', ' '));
-            return into.Substring(0, Math.Min(into.Length, 63)) == from.Substring(0, Math.Min(from.Length, 63))
+            var rest = sql.Substring(match.Length).TrimStart();
+            var into = rest.Substring(2).Trim().TrimEnd(';', ' ');
+            return name(into).Substring(0, Math.Min(name(into).Length, 63)) == name(match.Groups[1].Value).Substring(0, Math.Min(name(match.Groups[1].Value).Length, 63))
                 ? "SELECT 1 WHERE FALSE"
-                : "ALTER INDEX " + match.Groups[1].Value + " RENAME TO " + sql.Substring(match.Length);
+                : "ALTER INDEX " + match.Groups[1].Value + " RENAME " + rest;
         }
 
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
@@ -453,7 +471,7 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-            sql = s_recompile.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : sql;
+            sql = RewriteStoreOrRecompile(sql);
             sql = RewriteRenameIndex(sql);
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)
@@ -464,7 +482,8 @@ namespace SAPbobsCOM
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
-            sql = s_tableStore.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : RewriteAlterTable(sql);
+            sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
+            sql = RewriteAlterTable(sql);
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
 

@@ -1959,6 +1959,9 @@ CREATE OR REPLACE FUNCTION to_nvarchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
 CREATE OR REPLACE FUNCTION to_date(TIMESTAMP) RETURNS DATE
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS DATE)';
+-- TO_DATS: a date as ABAP's date text, YYYYMMDD.
+CREATE OR REPLACE FUNCTION to_dats(TIMESTAMP) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT to_char($1, 'YYYYMMDD') $$;
 CREATE OR REPLACE FUNCTION to_int(anyelement) RETURNS INTEGER
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS NUMERIC)::INTEGER';
 CREATE OR REPLACE FUNCTION to_integer(anyelement) RETURNS INTEGER
@@ -2068,7 +2071,7 @@ CREATE OR REPLACE VIEW sequences AS
 
 -- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to
 -- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name).
-DROP VIEW IF EXISTS referential_constraints;
+DROP VIEW IF EXISTS referential_constraints CASCADE;
 CREATE VIEW referential_constraints AS
     SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
            CAST(c.conname AS VARCHAR) AS constraint_name, CAST(a.attname AS VARCHAR) AS column_name,
@@ -2088,6 +2091,8 @@ CREATE VIEW referential_constraints AS
     JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.attnum
     JOIN pg_attribute ra ON ra.attrelid = c.confrelid AND ra.attnum = k.refattnum
     WHERE c.contype = 'f';
+-- ... also as the SQL writes it unquoted in HANA's upper case (the stand-ins quote it).
+CREATE VIEW "REFERENTIAL_CONSTRAINTS" AS SELECT * FROM referential_constraints;
 
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
@@ -2149,8 +2154,8 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 -- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
 -- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
--- HANA's M_DATABASE (a public synonym on the host): the database, its host and the server's version, as a
--- HANA version string.
+-- HANA's M_DATABASE (a public synonym on the host): the database, its host and a version string in the
+-- host's form (the start-up reads its parts).
 DROP VIEW IF EXISTS "M_DATABASE";
 CREATE VIEW "M_DATABASE" AS
     SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
@@ -2202,29 +2207,6 @@ CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath"
 ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 ALTER TABLE "ORDR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
--- The company settings the product's start-up tasks read beside those above: standard length and
--- weight units, branches, batch unit display and the price system.
-ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1,
-    ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 1, ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N',
-    ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N', ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
-
--- Document settings per object type (ADP1): whether return lines may set the item cost.
-CREATE TABLE IF NOT EXISTS "ADP1" ("ObjType" VARCHAR(20) PRIMARY KEY, "EnSetCost" VARCHAR(1) DEFAULT 'N',
-    "Enitemcost" VARCHAR(1) DEFAULT 'N');
-
--- User groups (OUGR) and their members (USR7), each with an optional validity period.
-CREATE TABLE IF NOT EXISTS "OUGR" ("GroupId" INTEGER PRIMARY KEY, "GroupName" VARCHAR(100), "StartDate" TIMESTAMP,
-    "DueDate" TIMESTAMP);
-CREATE TABLE IF NOT EXISTS "USR7" ("UserId" INTEGER, "GroupId" INTEGER, "StartDate" TIMESTAMP, "DueDate" TIMESTAMP,
-    PRIMARY KEY ("UserId", "GroupId"));
-
--- The installation's data (one row): the host's version, localization and feature switches the
--- product's start-up tasks and feedback cache read.
-CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "LawsSet" VARCHAR(2),
-    "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
-INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
-SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
-
 -- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
 -- whether item costs are kept per warehouse (PriceSys).
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1;
@@ -2248,6 +2230,39 @@ CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "
     "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
 INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
+
+-- The documents' tax and discount amounts (header: VatSum, DiscSum; line: VatPrcnt, LineVat) and a line's
+-- base document number (BaseRef, BaseDocNum), which the interface exports write.
+DO $do$
+DECLARE
+    doc TEXT;
+BEGIN
+    FOREACH doc IN ARRAY ARRAY['RDR', 'DLN', 'INV', 'RIN', 'RDN', 'POR', 'PDN', 'PCH', 'RPC', 'RPD'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatSum" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "DiscSum" NUMERIC(19, 6) DEFAULT 0', 'O' || doc);
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatPrcnt" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "LineVat" NUMERIC(19, 6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BaseRef" VARCHAR(16), '
+            'ADD COLUMN IF NOT EXISTS "BaseDocNum" INTEGER',
+            doc || '1');
+    END LOOP;
+END
+$do$;
+
+-- The documents' address and tax extension (<line table>12): the bill-to and ship-to address each
+-- document keeps, one row per document.
+DO $do$
+DECLARE
+    address_table TEXT;
+BEGIN
+    FOREACH address_table IN ARRAY ARRAY['RDR12', 'DLN12', 'INV12', 'RIN12', 'RDN12', 'POR12', 'PDN12', 'PCH12', 'RPC12',
+                                         'RPD12'] LOOP
+        EXECUTE format('CREATE TABLE IF NOT EXISTS %I ("DocEntry" INTEGER PRIMARY KEY, "StreetB" VARCHAR(100), '
+            '"StreetNoB" VARCHAR(100), "CityB" VARCHAR(100), "ZipCodeB" VARCHAR(20), "CountryB" VARCHAR(3), '
+            '"GlbLocNumB" VARCHAR(50), "StreetS" VARCHAR(100), "StreetNoS" VARCHAR(100), "CityS" VARCHAR(100), '
+            '"ZipCodeS" VARCHAR(20), "CountryS" VARCHAR(3), "GlbLocNumS" VARCHAR(50))', address_table);
+    END LOOP;
+END
+$do$;
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back
