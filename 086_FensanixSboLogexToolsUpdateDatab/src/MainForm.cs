@@ -320,10 +320,14 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 				string updateAddOnFiles = m_dbVersionUpdaterParameters.UpdateAddOnFiles ? "Y" : "N";
 				if (updateAddOnFiles.StartsWith("Y", true, CultureInfo.InvariantCulture))
 				{
-					// ShowDialog blocks this worker thread until the uploader form is closed.
-					AddOnUploaderForm aouf = new AddOnUploaderForm(connectionStr);
-					aouf.Silent = m_isSilent;
-					aouf.ShowDialog();
+					// The uploader form is made and shown on the UI thread (Mono's forms are not safe on
+					// this worker); Invoke blocks this worker thread until the uploader form is closed.
+					Invoke(new System.Windows.Forms.MethodInvoker(() =>
+					{
+						AddOnUploaderForm aouf = new AddOnUploaderForm(connectionStr);
+						aouf.Silent = m_isSilent;
+						aouf.ShowDialog(this);
+					}));
 				}
 
 				successful = true;
