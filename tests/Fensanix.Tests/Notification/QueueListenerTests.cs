@@ -44,11 +44,16 @@ namespace Fensanix.Tests.Notification
 
         /// <summary>
         /// A listener as the host builds it from its config (the constructor itself reads the host's
-        /// .exe.config, which the test runner has not): its actions, the company and no pause between polls.
+        /// .exe.config, which the test runner has not): its actions, the company and its signed-in user, and
+        /// no pause between polls.
         /// </summary>
         internal static QueueListener Listener(params NotificationAction[] actions)
         {
             TordeniaDbConnectionMgr.GI.SetConnectionSource(ConnectionString);
+            using (SboConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                SboHelper.SboUsername = conn.SboUserName;
+            }
             var listener = (QueueListener)FormatterServices.GetUninitializedObject(typeof(QueueListener));
             typeof(QueueListener).GetField("m_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, new Settings { Actions = actions });
             typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, ConnectionString);
