@@ -1959,6 +1959,9 @@ CREATE OR REPLACE FUNCTION to_nvarchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
 CREATE OR REPLACE FUNCTION to_date(TIMESTAMP) RETURNS DATE
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS DATE)';
+-- TO_DATS: a date as ABAP's date text, YYYYMMDD.
+CREATE OR REPLACE FUNCTION to_dats(TIMESTAMP) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT to_char($1, 'YYYYMMDD') $$;
 CREATE OR REPLACE FUNCTION to_int(anyelement) RETURNS INTEGER
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS NUMERIC)::INTEGER';
 CREATE OR REPLACE FUNCTION to_integer(anyelement) RETURNS INTEGER
@@ -2066,20 +2069,30 @@ CREATE OR REPLACE VIEW sequences AS
            CAST(NULL AS VARCHAR) AS reset_by_query
     FROM information_schema.sequences;
 
--- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to.
-CREATE OR REPLACE VIEW referential_constraints AS
-    SELECT CAST(k.table_schema AS VARCHAR) AS schema_name, CAST(k.table_name AS VARCHAR) AS table_name,
-           CAST(k.constraint_name AS VARCHAR) AS constraint_name, CAST(k.column_name AS VARCHAR) AS column_name,
-           CAST(k.ordinal_position AS INTEGER) AS position,
-           CAST(r.table_schema AS VARCHAR) AS referenced_schema_name, CAST(r.table_name AS VARCHAR) AS referenced_table_name,
-           CAST(r.column_name AS VARCHAR) AS referenced_column_name,
-           CAST(rc.update_rule AS VARCHAR) AS update_rule, CAST(rc.delete_rule AS VARCHAR) AS delete_rule
-    FROM information_schema.referential_constraints rc
-    JOIN information_schema.key_column_usage k
-      ON k.constraint_schema = rc.constraint_schema AND k.constraint_name = rc.constraint_name
-    JOIN information_schema.key_column_usage r
-      ON r.constraint_schema = rc.unique_constraint_schema AND r.constraint_name = rc.unique_constraint_name
-     AND r.ordinal_position = k.position_in_unique_constraint;
+-- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to
+-- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name).
+DROP VIEW IF EXISTS referential_constraints CASCADE;
+CREATE VIEW referential_constraints AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
+           CAST(c.conname AS VARCHAR) AS constraint_name, CAST(a.attname AS VARCHAR) AS column_name,
+           CAST(k.ord AS INTEGER) AS position,
+           CAST(rn.nspname AS VARCHAR) AS referenced_schema_name, CAST(rt.relname AS VARCHAR) AS referenced_table_name,
+           CAST(ra.attname AS VARCHAR) AS referenced_column_name,
+           CAST(CASE c.confupdtype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
+                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS update_rule,
+           CAST(CASE c.confdeltype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
+                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS delete_rule
+    FROM pg_constraint c
+    JOIN pg_class t ON t.oid = c.conrelid
+    JOIN pg_namespace n ON n.oid = t.relnamespace
+    JOIN pg_class rt ON rt.oid = c.confrelid
+    JOIN pg_namespace rn ON rn.oid = rt.relnamespace
+    CROSS JOIN LATERAL unnest(c.conkey, c.confkey) WITH ORDINALITY AS k(attnum, refattnum, ord)
+    JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.attnum
+    JOIN pg_attribute ra ON ra.attrelid = c.confrelid AND ra.attnum = k.refattnum
+    WHERE c.contype = 'f';
+-- ... also as the SQL writes it unquoted in HANA's upper case (the stand-ins quote it).
+CREATE VIEW "REFERENTIAL_CONSTRAINTS" AS SELECT * FROM referential_constraints;
 
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
@@ -2141,10 +2154,12 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 -- HANA's catalogue views are also reached without SYS. (SELECT * FROM "CONSTRAINTS" … AND SCHEMA_NAME =
 -- CURRENT_SCHEMA): upper-case columns, and the schema's name also lower case for SQL that writes it unquoted.
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
--- HANA's M_DATABASE: the database, its host and the server's version.
-CREATE OR REPLACE VIEW "M_DATABASE" AS
+-- HANA's M_DATABASE (a public synonym on the host): the database, its host and a version string in the
+-- host's form (the start-up reads its parts).
+DROP VIEW IF EXISTS "M_DATABASE";
+CREATE VIEW "M_DATABASE" AS
     SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
-           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST(current_setting('server_version') AS VARCHAR) AS "VERSION";
+           CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST('2.00.070.00.0' AS VARCHAR) AS "VERSION";
 
 -- Further ERP tables the product adds user fields to (their key columns and names).
 CREATE TABLE IF NOT EXISTS "OSCN" ("ItemCode" VARCHAR(50), "CardCode" VARCHAR(15), "Substitute" VARCHAR(50), PRIMARY KEY ("ItemCode", "CardCode", "Substitute"));
