@@ -167,8 +167,13 @@ namespace Fensanix.Tests.FatClient
                 controller.BeginSessionProgressChanged += (sender, e) => progress.Add(Convert.ToString(e.UserState));
                 bool finished = false;
                 controller.Finished += (sender, e) => finished = true;
-                // as Application.Run shows it: the container loads the screen assemblies and begins the session
-                container.Show();
+                // what the container does when shown: it serves the database calls of the session's thread, loads
+                // the screen assemblies and begins the session on a thread of its own (the licence client it then
+                // starts is left out: Mono's WCF has no message security, and its failing channel can end the host)
+                IntPtr handle = container.Handle;
+                Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.UiControl = container;
+                typeof(ScreenContainer).GetMethod("PreloadAssemblies", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(container, null);
+                new Thread(() => controller.TryBeginSession()).Start();
 
                 BaseScreen screen = null;
                 try
