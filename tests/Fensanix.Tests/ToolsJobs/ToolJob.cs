@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.Utilities;
-using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Tests.ToolsJobs
 {
@@ -76,21 +74,17 @@ namespace Fensanix.Tests.ToolsJobs
                             if (process.ExitCode != 0)
                                 throw new InvalidOperationException(setup + " " + company + " failed");
                         }
-                        // Its own application domain, as the update tool runs apart: the updater sets the
-                        // connection manager's source and other process-wide values.
-                        AppDomain domain = AppDomain.CreateDomain("Updater", null, new AppDomainSetup { ApplicationBase = bin });
-                        try
+                        // In a process of its own, as the update tool runs apart: through the robot's csscript
+                        // task, whose script gets the company's connection string.
+                        using (var job = new ToolJob())
                         {
-                            // The updater names its script resources after the program that runs it (the entry
-                            // assembly): a tool's start that only prints its usage makes one.
-                            domain.ExecuteAssembly(Path.Combine(bin, "Fensanix.Sbo.Logex.Tools.HanaReportSettingTool.exe"), new[] { "/?" });
-                            var updater = (Updater)domain.CreateInstanceAndUnwrap(typeof(Updater).Assembly.FullName, typeof(Updater).FullName);
-                            if (!updater.UpdateToLatestVersion(ConnectionStringOf(company)))
-                                throw new InvalidOperationException("The database version updater stopped on " + company);
-                        }
-                        finally
-                        {
-                            AppDomain.Unload(domain);
+                            Directory.CreateDirectory(job.Folder);
+                            string script = Path.Combine(job.Folder, "update.cs");
+                            File.WriteAllText(script, UpdaterScript);
+                            string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, company, null,
+                                "-t:csscript", "-a1:" + script);
+                            if (!output.Contains("UPDATED True"))
+                                throw new InvalidOperationException("The database version updater stopped on " + company + ":\n" + output);
                         }
                         s_upToDate = true;
                     }
@@ -100,24 +94,24 @@ namespace Fensanix.Tests.ToolsJobs
         }
 
         /// <summary>What the update tool's Start runs with its default choices (upgrade, user fields) on a company not at the updater's version.</summary>
-        public class Updater : MarshalByRefObject
-        {
-            public bool UpdateToLatestVersion(string connectionString)
-            {
-                AppDomain.CurrentDomain.AssemblyResolve += TordeniaGeneralProviderBase.CurrentDomain_AssemblyResolve;
-                TordeniaDbConnectionMgr.GI.SetConnectionSource(connectionString);
-                using (var connection = new SboConnection(connectionString))
-                {
-                    connection.Open();
-                    SboHelper.SboUsername = connection.SboUserName;
-                    // A company an earlier run brought up to date stays as it is.
-                    if (TordeniaDbVersionUpdaterProvider.HasLatestVersion(out _, out _, out _, connection))
-                        return true;
-                    var parameters = new TordeniaDbVersionUpdaterProvider.TordeniaDbVersionUpdaterParameters { UpgradeDatabase = true, CreateUDFs = true };
-                    return new TordeniaDbVersionUpdaterProvider(connection, parameters).UpdateToLatestVersion();
-                }
-            }
-        }
+        private const string UpdaterScript =
+            "using System;\n" +
+            "using Fensanix.Foundation.Data.Sbo;\n" +
+            "using Fensanix.Foundation.Data.Sbo.Utilities;\n" +
+            "using Fensanix.Foundation.Data.Sbo.BusinessObjects;\n" +
+            "using Fensanix.Sbo.Logex.Data.Providers;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        AppDomain.CurrentDomain.AssemblyResolve += TordeniaGeneralProviderBase.CurrentDomain_AssemblyResolve;\n" +
+            "        TordeniaDbConnectionMgr.GI.SetConnectionSource(CONNECTION_STRING);\n" +
+            "        using (var connection = new SboConnection(CONNECTION_STRING))\n        {\n" +
+            "            connection.Open();\n" +
+            "            SboHelper.SboUsername = connection.SboUserName;\n" +
+            "            TordeniaDbVersion version; int current, branch;\n" +
+            "            bool done = TordeniaDbVersionUpdaterProvider.HasLatestVersion(out version, out current, out branch, connection) ||\n" +
+            "                new TordeniaDbVersionUpdaterProvider(connection, new TordeniaDbVersionUpdaterProvider.TordeniaDbVersionUpdaterParameters { UpgradeDatabase = true, CreateUDFs = true }).UpdateToLatestVersion();\n" +
+            "            Console.WriteLine(\"UPDATED \" + done);\n" +
+            "        }\n    }\n}\n";
 
         /// <summary>Starts the tool on the test company; editConfig may change its config text further. Gives what it wrote.</summary>
         public string Run(Assembly tool, Func<string, string> editConfig, params string[] args)
