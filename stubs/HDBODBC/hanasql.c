@@ -6,6 +6,7 @@
  * a sequence's RESET BY, a table name on UPDATE's SET targets, WITH HINT (...), CREATE TYPE ... AS TABLE
  * and DO BEGIN ... END blocks (their results come back through cursors the block opens).
  * Text in literals, quoted names and comments stays as it is. */
+#define _GNU_SOURCE
 #include <ctype.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -202,6 +203,7 @@ static size_t m_cs(const char *s, size_t i)
 }
 static size_t m_utctimestamp(const char *s, size_t i) { return word(s, i, "CURRENT_UTCTIMESTAMP"); }
 static size_t m_utcdate(const char *s, size_t i) { return word(s, i, "CURRENT_UTCDATE"); }
+static size_t m_national(const char *s, size_t i) { return (s[i] == 'N' || s[i] == 'n') && s[i + 1] == '\'' && (i == 0 || !wordc(s[i - 1])) ? i + 1 : 0; }
 
 static const struct { matcher match; const char *with; } s_words[] = {
     { m_column_table, "TABLE" },
@@ -216,6 +218,7 @@ static const struct { matcher match; const char *with; } s_words[] = {
     { m_cs, "" },
     { m_utctimestamp, "(CURRENT_TIMESTAMP AT TIME ZONE 'UTC')" },
     { m_utcdate, "CAST(CURRENT_TIMESTAMP AT TIME ZONE 'UTC' AS DATE)" },
+    { m_national, "" },
 };
 
 static char *replace_words(char *sql, matcher match, const char *with)
@@ -643,6 +646,28 @@ static char *rewrite_do_block(char *sql)
     return out.s;
 }
 
+/* RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
+ * of a name, is a already (HANA keeps names of up to 127 characters). */
+static char *rewrite_rename_index(char *sql)
+{
+    size_t p = starts(sql, "RENAME INDEX"), e, to, n;
+    if (!p || !(e = name_or_nonspace(sql, ws(sql, p))) || !(to = words(sql, ws(sql, e), "TO")))
+        return sql;
+    const char *from = sql + ws(sql, p) + (sql[ws(sql, p)] == '"'), *into = sql + ws(sql, to) + (sql[ws(sql, to)] == '"');
+    for (n = 0; n < 63 && from[n] && from[n] != '"' && from[n] == into[n]; n++) {}
+    if (n == 63 || ((!from[n] || from[n] == '"') && (!into[n] || into[n] == '"'))) {
+        free(sql);
+        return strdup("SELECT 1 WHERE FALSE");
+    }
+    text t = {0};
+    puts_(&t, "ALTER INDEX ");
+    put(&t, sql + ws(sql, p), e - ws(sql, p));
+    puts_(&t, " RENAME TO ");
+    puts_(&t, sql + ws(sql, to));
+    free(sql);
+    return t.s;
+}
+
 /* CREATE PROCEDURE / CREATE FUNCTION in SQLScript (name (parameters) [RETURNS r type] ... AS [declarations]
  * BEGIN ... END) as a PL/pgSQL routine: an OUT parameter becomes INOUT ... DEFAULT NULL (CALL returns the
  * OUT values as a row, and a caller may leave them out), a scalar function's RETURNS r type an OUT
@@ -745,6 +770,11 @@ char *fensanix_hana_rewrite(const char *statement)
     if (!*sql)
         return sql;
     sql = rewrite_sqlscript(sql);
+    sql = rewrite_rename_index(sql);
+    if (starts(sql, "ALTER PROCEDURE") && strcasestr(sql, "RECOMPILE")) {   /* HANA's RECOMPILE: nothing to do */
+        free(sql);
+        sql = strdup("SELECT 1 WHERE FALSE");
+    }
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);
