@@ -390,12 +390,8 @@ namespace SAPbobsCOM
     /// </summary>
     internal static class HanaSql
     {
-<<<<<<< HEAD
         private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
-=======
-        private static readonly Regex s_recompile = new Regex(@"^\s*ALTER\s+PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)\s+TO\s+", RegexOptions.IgnoreCase);
->>>>>>> h/upd
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -428,13 +424,23 @@ namespace SAPbobsCOM
         };
 
         /// <summary>
-<<<<<<< HEAD
         /// HANA's ALTER PROCEDURE p RECOMPILE changes nothing PostgreSQL keeps: it only checks, as the host
         /// does, that the procedure exists (a table's ROW / COLUMN store: s_tableStore).
-=======
+        /// </summary>
+        private static string RewriteStoreOrRecompile(string sql)
+        {
+            var match = s_storeOrRecompile.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            var name = match.Groups[1].Value.Replace("'", "''");
+            return "SELECT CAST(CAST('" + name + "' AS regproc) AS VARCHAR)";
+        }
+
+        /// <summary>
         /// RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
         /// of a name, is a already (HANA keeps names of up to 127 characters).
->>>>>>> h/upd
         /// </summary>
         private static string RewriteRenameIndex(string sql)
         {
@@ -443,17 +449,12 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-<<<<<<< HEAD
-            var name = match.Groups[1].Value.Replace("'", "''");
-            return "SELECT CAST(CAST('" + name + "' AS regproc) AS VARCHAR)";
-=======
             Func<string, string> name = n => n.Trim().Trim('"');
             var from = name(match.Groups[1].Value);
             var into = name(sql.Substring(match.Length).TrimEnd(';', ' '));
             return into.Substring(0, Math.Min(into.Length, 63)) == from.Substring(0, Math.Min(from.Length, 63))
                 ? "SELECT 1 WHERE FALSE"
                 : "ALTER INDEX " + match.Groups[1].Value + " RENAME TO " + sql.Substring(match.Length);
->>>>>>> h/upd
         }
 
         private static KeyValuePair<Regex, string> Word(string pattern, string replacement)
@@ -467,7 +468,7 @@ namespace SAPbobsCOM
             {
                 return sql;
             }
-            sql = s_recompile.IsMatch(sql) ? "SELECT 1 WHERE FALSE" : sql;
+            sql = RewriteStoreOrRecompile(sql);
             sql = RewriteRenameIndex(sql);
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)
