@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Fensanix.Foundation.Data.DbClient;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.Generators.PickListController;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.ViewObjects;
+using Xunit;
+
+namespace Fensanix.Tests.Views
+{
+    /// <summary>
+    /// The stock views the updater makes (Scripts.Views), read through the product's commands and providers
+    /// on rows of the test: the item master, the locations closed for picking, the free stock and the
+    /// locations to replenish.
+    /// </summary>
+    public class StockViewsTests : IClassFixture<ViewsCompany>
+    {
+        private readonly ViewsCompany m_company;
+
+        public StockViewsTests(ViewsCompany company)
+        {
+            m_company = company;
+            Assert.True(company.RunsEnded);
+        }
+
+        private static string Internal(string name, params object[] args)
+        {
+            return (string)typeof(SboCommands).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, args);
+        }
+
+        [Fact]
+        public void AQualityStatusSetOnAManagedItemOnlyCannotBeDeleted()
+        {
+            using (var connection = m_company.Open())
+            {
+                string managed = ViewsCompany.AddItem(connection, "VWM"), other = ViewsCompany.AddItem(connection, "VWO");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VWQ1', 'Q1', 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VWQ2', 'Q2', 1, CURRENT_DATE, 0, 1)",
+                    "UPDATE \"OITM\" SET \"U_TORDENIA_QSCR\" = 'VWQ1' WHERE \"ItemCode\" = '" + managed + "'",
+                    "UPDATE \"OITM\" SET \"U_TORDENIA_QSCR\" = 'VWQ2', \"U_TORDENIA_IMBP\" = 'N' WHERE \"ItemCode\" = '" + other + "'");
+                var provider = new TordeniaQualityStatusProvider(connection);
+                using (var used = provider.GetBO("VWQ1"))
+                using (var unused = provider.GetBO("VWQ2"))
+                {
+                    Assert.NotEmpty(provider.IsDeleteBOValid(used));
+                    Assert.Empty(provider.IsDeleteBOValid(unused));
+                }
+            }
+        }
+
+        [Fact]
+        public void MoveLocationsAreClosedForPickingOnceTheStartUpHasCachedThem()
+        {
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.AddLocations(connection, "VWW1", "MOVLOC", "VW-MOVE");
+                ViewsCompany.AddLocations(connection, "VWW1", "VWPICK", "VW-PICK");
+                new TordeniaStartUpProviderBase(connection).CacheDisallowedLocationsForPicking();
+                var closed = PickListController.GetDisallowedLocations(connection);
+                Assert.Contains("VW-MOVE", closed);
+                Assert.DoesNotContain("VW-PICK", closed);
+            }
+        }
+
+        [Fact]
+        public void FreeStockIsTheStockLessWhatIsLockedAtEachLevel()
+        {
+            using (var connection = m_company.Open())
+            {
+                string item = ViewsCompany.AddItem(connection, "VWF");
+                ViewsCompany.AddLocations(connection, "VWW2", "VWSTOR", "VW-F1", "VW-F2");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9101, '" + item + "', 'VW-F1', 10, 'RELEASED', 'pc')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9102, '" + item + "', 'VW-F2', 5, 'RELEASED', 'pc')",
+                    // 3 locked on the first location's row, 4 on the item in status RELEASED.
+                    "INSERT INTO \"TORDENIA_INLD\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"ItemCode\", \"Quantity\", \"TordeniaWhsCode\", \"StorLocCode\", \"QualityStatusCode\", \"InvLockLevel\") VALUES (9201, CURRENT_DATE, 0, 1, '" + item + "', 3, 'VWW2', 'VW-F1', 'RELEASED', 'D')",
+                    "INSERT INTO \"TORDENIA_INLD\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"ItemCode\", \"Quantity\", \"TordeniaWhsCode\", \"QualityStatusCode\", \"InvLockLevel\") VALUES (9202, CURRENT_DATE, 0, 1, '" + item + "', 4, 'VWW2', 'RELEASED', 'Q')");
+
+                string query = SboCommands.GetFreeStockFromViewForMove(item, "VWW2", "VW-F1", null, null, "RELEASED", connection.DbTool);
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, query, connection))
+                {
+                    Assert.False(rs.EoF);
+                    Assert.Equal(7.0, rs.GetTypedValue<double>("FreeQuantityDetail"));
+                    Assert.Equal(10.0, rs.GetTypedValue<double>("FreeQuantityLUID"));
+                    Assert.Equal(11.0, rs.GetTypedValue<double>("FreeQuantityItem"));
+                }
+            }
+        }
+
+        [Fact]
+        public void ALocationBelowItsMinimumIsReplenishedUpToItsMaximumLessWhatIsThereOrOnItsWay()
+        {
+            using (var connection = m_company.Open())
+            {
+                string item = ViewsCompany.AddItem(connection, "VWR");
+                ViewsCompany.AddLocations(connection, "VWW3", "VWREPL", "VW-R1", "VW-R2");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (9301, 'VW-R1', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (9302, 'VW-R2', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\") VALUES (9301, '" + item + "', 'VW-R1', 3, 'RELEASED')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\") VALUES (9302, '" + item + "', 'VW-R2', 8, 'RELEASED')");
+
+                string sql = Internal("GetQueryGetLocationsToReplenish", new List<string>(), connection.DbTool, "VWW3");
+                var rows = new List<string>();
+                using (var view = SboRecordsetHelper.RunQuery<TordeniaLocationsToReplenishView>(ViewsCompany.Log, sql, connection))
+                {
+                    while (!view.EoF)
+                    {
+                        rows.Add(view.StorLocCode + " " + view.QtyOnStorLoc + " " + view.QtyToReplenish + " " + view.ReplenishQty);
+                        view.MoveNext();
+                    }
+                }
+                Assert.Equal(new[] { "VW-R1 3 17 4" }, rows);
+
+                sql = Internal("GetQueryGetLocationsByItemToReplenish", new List<string> { "VW-R1", "VW-R2" }, connection.DbTool);
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, sql, connection))
+                {
+                    Assert.Equal(2, rs.RecordCount);
+                    Assert.Equal("VW-R1", rs.GetTypedValue<string>("StorLocCode"));
+                }
+            }
+        }
+    }
+}
