@@ -2068,7 +2068,7 @@ CREATE OR REPLACE VIEW sequences AS
 
 -- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to
 -- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name).
-DROP VIEW IF EXISTS referential_constraints;
+DROP VIEW IF EXISTS referential_constraints CASCADE;
 CREATE VIEW referential_constraints AS
     SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
            CAST(c.conname AS VARCHAR) AS constraint_name, CAST(a.attname AS VARCHAR) AS column_name,
@@ -2088,6 +2088,8 @@ CREATE VIEW referential_constraints AS
     JOIN pg_attribute a ON a.attrelid = c.conrelid AND a.attnum = k.attnum
     JOIN pg_attribute ra ON ra.attrelid = c.confrelid AND ra.attnum = k.refattnum
     WHERE c.contype = 'f';
+-- ... also as the SQL writes it unquoted in HANA's upper case (the stand-ins quote it).
+CREATE VIEW "REFERENTIAL_CONSTRAINTS" AS SELECT * FROM referential_constraints;
 
 CREATE OR REPLACE VIEW sys.constraints AS
     SELECT CAST(tc.table_schema AS VARCHAR) AS schema_name, CAST(tc.table_name AS VARCHAR) AS table_name,
