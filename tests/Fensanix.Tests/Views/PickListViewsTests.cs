@@ -13,7 +13,8 @@ namespace Fensanix.Tests.Views
     /// The pick-list proposal manager's views (the views its controller names), read through the proposal
     /// provider's query on a sales order added through the DI API.
     /// </summary>
-    public class PickListViewsTests : IClassFixture<ViewsCompany>
+    [Collection("Views")]
+    public class PickListViewsTests
     {
         private readonly ViewsCompany m_company;
 
@@ -68,7 +69,7 @@ namespace Fensanix.Tests.Views
                 // 2 of the line on an open proposal: 3 left to propose.
                 int docEntry = int.Parse(connection.Company.GetNewObjectKey());
                 ViewsCompany.Exec(connection,
-                    "INSERT INTO \"TORDENIA_PLPH\" (\"DocEntry\", \"Canceled\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + (9400 + docEntry) + ", 'N', 1, CURRENT_DATE, 0, 1, 'TORDENIA_PLPH', 'O', '" + partner.CardCode + "')",
+                    "INSERT INTO \"TORDENIA_PLPH\" (\"DocEntry\", \"Canceled\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DueDate\") VALUES (" + (9400 + docEntry) + ", 'N', 1, CURRENT_DATE, 0, 1, 'TORDENIA_PLPH', 'O', '" + partner.CardCode + "', CURRENT_DATE)",
                     "INSERT INTO \"TORDENIA_PLPL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"OpenQty\", \"Quantity\", \"LineStatus\", \"Version\") VALUES (" + (9400 + docEntry) + ", " + (9400 + docEntry) + ", 0, '17', " + docEntry + ", 0, '" + managed + "', 2, 2, 'O', 1)");
                 Assert.Equal(new[] { managed + " 3" }, Rows(provider, search, PicklistProposalManagerOptions.Sales));
                 Assert.Empty(Rows(provider, new PicklistProposalManagerParams { DocumentType = PicklistProposalManagerOptions.Transfer, CustomerFrom = partner.CardCode }, PicklistProposalManagerOptions.Transfer));

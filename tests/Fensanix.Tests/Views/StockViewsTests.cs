@@ -16,7 +16,8 @@ namespace Fensanix.Tests.Views
     /// on rows of the test: the item master, the locations closed for picking, the free stock and the
     /// locations to replenish.
     /// </summary>
-    public class StockViewsTests : IClassFixture<ViewsCompany>
+    [Collection("Views")]
+    public class StockViewsTests
     {
         private readonly ViewsCompany m_company;
 

@@ -19,6 +19,12 @@ namespace Fensanix.Tests.Views
     /// </summary>
     public sealed class ViewsCompany
     {
+        /// <summary>The test classes of the views share the company (made once: a second drop would cut their pooled connections).</summary>
+        [CollectionDefinition("Views")]
+        public class Collection : ICollectionFixture<ViewsCompany>
+        {
+        }
+
         public const string Company = "VWTEST";
 
         public readonly string ConnectionString = "Server=" + (Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1:5432") +
