@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.Data.Generators.OpenDocumentsScreenController;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Xunit;
+
+namespace Fensanix.Tests.Views
+{
+    /// <summary>
+    /// The open documents report's views (as its controller names them), read through the report's query
+    /// (the add-on's command) on pick lists and move orders of the test.
+    /// </summary>
+    [Collection("Views")]
+    public class DocumentViewsTests
+    {
+        private readonly ViewsCompany m_company;
+
+        public DocumentViewsTests(ViewsCompany company)
+        {
+            m_company = company;
+            Assert.True(company.RunsEnded);
+        }
+
+        private static List<int> DocEntries(SboConnection connection, OpenDocumentsScreenDocumentType type, string itemCode)
+        {
+            string view = new TordeniaGeneralProvider(connection).GetOpenDocumentScreenViewName(type);
+            MethodInfo report = typeof(Fensanix.Sbo.Logex.AddOn.SboCommands).GetMethod("GetOpenDocumentsReportQuery", BindingFlags.Static | BindingFlags.NonPublic);
+            var query = (string)report.Invoke(null, new object[] { type, view, null, connection.DbTool, null, itemCode, null, false });
+            var entries = new List<int>();
+            using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, query, connection))
+            {
+                while (!rs.EoF)
+                {
+                    entries.Add(rs.GetTypedValue<int>("DocEntry"));
+                    rs.MoveNext();
+                }
+            }
+            return entries;
+        }
+
+        [Fact]
+        public void TheReportShowsTheOpenPickListsAndMoveOrdersNarrowedByAnItemOfTheirLines()
+        {
+            using (var connection = m_company.Open())
+            {
+                string item = ViewsCompany.AddItem(connection, "VWD");
+                ViewsCompany.AddLocations(connection, "VWW4", "VWDOC");
+                ViewsCompany.AddLocations(connection, "VWW5", "VWDOC");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9501, 1, CURRENT_DATE, 'O')",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9502, 1, CURRENT_DATE, 'O')",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9503, 1, CURRENT_DATE, 'C')",
+                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"LineStatus\") VALUES (9501, 9501, 0, 1, '" + item + "', 'O')",
+                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"LineStatus\") VALUES (9503, 9503, 0, 1, '" + item + "', 'O')",
+                    "INSERT INTO \"TORDENIA_MOHE\" (\"DocEntry\", \"Version\", \"FromTordeniaWhsCode\", \"ToTordeniaWhsCode\", \"DocStatus\") VALUES (9601, 1, 'VWW4', 'VWW5', 'O')",
+                    "INSERT INTO \"TORDENIA_MOHE\" (\"DocEntry\", \"Version\", \"FromTordeniaWhsCode\", \"ToTordeniaWhsCode\", \"DocStatus\") VALUES (9602, 1, 'VWW4', 'VWW5', 'C')");
+
+                List<int> pickLists = DocEntries(connection, OpenDocumentsScreenDocumentType.PickList, null);
+                Assert.Contains(9501, pickLists);
+                Assert.Contains(9502, pickLists);
+                Assert.DoesNotContain(9503, pickLists);
+                Assert.Equal(new[] { 9501 }, DocEntries(connection, OpenDocumentsScreenDocumentType.PickList, item));
+
+                List<int> moveOrders = DocEntries(connection, OpenDocumentsScreenDocumentType.MoveOrder, null);
+                Assert.Contains(9601, moveOrders);
+                Assert.DoesNotContain(9602, moveOrders);
+                foreach (OpenDocumentsScreenDocumentType other in new[] { OpenDocumentsScreenDocumentType.Route, OpenDocumentsScreenDocumentType.PickListProposal, OpenDocumentsScreenDocumentType.Container, OpenDocumentsScreenDocumentType.WeighOrder })
+                {
+                    Assert.Empty(DocEntries(connection, other, item));
+                }
+            }
+        }
+    }
+}
