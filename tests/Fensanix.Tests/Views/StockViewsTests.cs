@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Generators.PickListController;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Xunit;
 
@@ -93,7 +94,7 @@ namespace Fensanix.Tests.Views
         }
 
         [Fact]
-        public void ALocationBelowItsMinimumIsReplenishedUpToItsMaximumLessWhatIsThereOrOnItsWay()
+        public void ALocationBelowItsMinimumIsReplenishedUpToItsMaximumAndTheReportShowsTheStockOfEach()
         {
             using (var connection = m_company.Open())
             {
@@ -116,6 +117,20 @@ namespace Fensanix.Tests.Views
                     }
                 }
                 Assert.Equal(new[] { "VW-R1 3 17 4" }, rows);
+
+                // The inventory report's detail rows, from its view: the item's stock per location in ERP warehouse 01.
+                var search = new InventoryReportParams { GroupBy = InventoryReportGroupByParameter.Detail, UseViewForDetailQuery = true, IncludePurchaseDeliveryData = false, ItemCodeFrom = item, SboWarehouses = new List<string> { "01" } };
+                var report = new List<string>();
+                using (var view = new TordeniaInventoryProvider(connection).GetInventoryReport(search))
+                {
+                    while (!view.EoF)
+                    {
+                        report.Add(view.StorLocCode + " " + view.Warehouse + " " + view.Quantity + " " + view.QualityStatusCode);
+                        view.MoveNext();
+                    }
+                }
+                report.Sort();
+                Assert.Equal(new[] { "VW-R1 01 3 RELEASED", "VW-R2 01 8 RELEASED" }, report);
 
                 sql = Internal("GetQueryGetLocationsByItemToReplenish", new List<string> { "VW-R1", "VW-R2" }, connection.DbTool);
                 using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, sql, connection))
