@@ -364,6 +364,8 @@ CREATE TABLE IF NOT EXISTS "OUOM" (
     "WghtUnit" VARCHAR(254),
     PRIMARY KEY ("UomEntry")
 );
+-- An item's inventory unit of measure (OUOM; -1 when the item has no unit group).
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "IUoMEntry" INTEGER DEFAULT -1;
 
 CREATE TABLE IF NOT EXISTS "OUGP" (
     "UgpEntry" INTEGER,
