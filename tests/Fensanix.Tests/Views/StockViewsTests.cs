@@ -118,6 +118,21 @@ namespace Fensanix.Tests.Views
                 }
                 Assert.Equal(new[] { "VW-R1 3 17 4" }, rows);
 
+                // The item-based generator's items: the item over both pick locations of its warehouse.
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, Internal("GetQueryGetItemsToReplenish"), connection))
+                {
+                    var items = new List<string>();
+                    for (; !rs.EoF; rs.MoveNext())
+                    {
+                        if (rs.GetTypedValue<string>("ItemCode") == item)
+                        {
+                            items.Add(rs.GetTypedValue<string>("TordeniaWhsCode") + " " + rs.GetTypedValue<double>("MaximumQuantityOnPickLocations") + " " +
+                                rs.GetTypedValue<double>("QuantityOnPickLocation") + " " + rs.GetTypedValue<double>("EstimatedSalesQuantityByMonth"));
+                        }
+                    }
+                    Assert.Equal(new[] { "VWW3 40 11 0" }, items);
+                }
+
                 // The inventory report's detail rows, from its view: the item's stock per location in ERP warehouse 01.
                 var search = new InventoryReportParams { GroupBy = InventoryReportGroupByParameter.Detail, UseViewForDetailQuery = true, IncludePurchaseDeliveryData = false, ItemCodeFrom = item, SboWarehouses = new List<string> { "01" } };
                 var report = new List<string>();
