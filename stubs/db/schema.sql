@@ -364,8 +364,20 @@ CREATE TABLE IF NOT EXISTS "OUOM" (
     "WghtUnit" VARCHAR(254),
     PRIMARY KEY ("UomEntry")
 );
--- An item's inventory unit of measure (OUOM; -1 when the item has no unit group).
-ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "IUoMEntry" INTEGER DEFAULT -1;
+-- An item's inventory, sales and purchase units of measure (OUOM; -1 when the item has no unit group), the
+-- items per sales and purchase unit, and its picture's file name.
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "IUoMEntry" INTEGER DEFAULT -1, ADD COLUMN IF NOT EXISTS "SUoMEntry" INTEGER DEFAULT -1,
+    ADD COLUMN IF NOT EXISTS "PUoMEntry" INTEGER DEFAULT -1, ADD COLUMN IF NOT EXISTS "NumInSale" NUMERIC(19,6) DEFAULT 1,
+    ADD COLUMN IF NOT EXISTS "NumInBuy" NUMERIC(19,6) DEFAULT 1, ADD COLUMN IF NOT EXISTS "PicturName" VARCHAR(200);
+-- An item added without them is managed neither by batch nor by serial number, on every transaction (A).
+ALTER TABLE "OITM" ALTER COLUMN "ManBtchNum" SET DEFAULT 'N', ALTER COLUMN "ManSerNum" SET DEFAULT 'N',
+    ALTER COLUMN "MngMethod" SET DEFAULT 'A';
+-- The items' bar codes per unit of measure (OBCD).
+CREATE TABLE IF NOT EXISTS "OBCD" ("BcdEntry" INTEGER PRIMARY KEY, "BcdCode" VARCHAR(254), "ItemCode" VARCHAR(50),
+    "BcdName" VARCHAR(100), "UomEntry" INTEGER);
+-- The company's path settings (OADP, one row): the folder of the item pictures.
+CREATE TABLE IF NOT EXISTS "OADP" ("BitmapPath" VARCHAR(254));
+INSERT INTO "OADP" ("BitmapPath") SELECT '' WHERE NOT EXISTS (SELECT 1 FROM "OADP");
 
 CREATE TABLE IF NOT EXISTS "OUGP" (
     "UgpEntry" INTEGER,
