@@ -1973,6 +1973,9 @@ CREATE OR REPLACE FUNCTION to_nvarchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
 CREATE OR REPLACE FUNCTION to_date(TIMESTAMP) RETURNS DATE
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS DATE)';
+-- TO_DATS: a date as ABAP's date text, YYYYMMDD.
+CREATE OR REPLACE FUNCTION to_dats(TIMESTAMP) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT to_char($1, 'YYYYMMDD') $$;
 CREATE OR REPLACE FUNCTION to_int(anyelement) RETURNS INTEGER
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS NUMERIC)::INTEGER';
 CREATE OR REPLACE FUNCTION to_integer(anyelement) RETURNS INTEGER
@@ -2167,7 +2170,8 @@ CREATE OR REPLACE VIEW "SYS"."INDEX_COLUMNS" AS
 CREATE OR REPLACE VIEW "CONSTRAINTS" AS SELECT c.*, c."SCHEMA_NAME" AS schema_name FROM "SYS"."CONSTRAINTS" c;
 -- HANA's M_DATABASE (a public synonym on the host): the database, its host and a version string in the
 -- host's form (the start-up reads its parts).
-CREATE OR REPLACE VIEW "M_DATABASE" AS
+DROP VIEW IF EXISTS "M_DATABASE";
+CREATE VIEW "M_DATABASE" AS
     SELECT CAST(current_database() AS VARCHAR) AS "DATABASE_NAME", CAST(COALESCE(inet_server_addr()::TEXT, 'localhost') AS VARCHAR) AS "HOST",
            CAST(pg_postmaster_start_time() AS TIMESTAMP) AS "START_TIME", CAST('2.00.070.00.0' AS VARCHAR) AS "VERSION";
 
@@ -2240,6 +2244,39 @@ CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "
     "SPNEnabled" VARCHAR(1), "PrsWkCntEb" VARCHAR(1));
 INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
+
+-- The documents' tax and discount amounts (header: VatSum, DiscSum; line: VatPrcnt, LineVat) and a line's
+-- base document number (BaseRef, BaseDocNum), which the interface exports write.
+DO $do$
+DECLARE
+    doc TEXT;
+BEGIN
+    FOREACH doc IN ARRAY ARRAY['RDR', 'DLN', 'INV', 'RIN', 'RDN', 'POR', 'PDN', 'PCH', 'RPC', 'RPD'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatSum" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "DiscSum" NUMERIC(19, 6) DEFAULT 0', 'O' || doc);
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "VatPrcnt" NUMERIC(19, 6) DEFAULT 0, '
+            'ADD COLUMN IF NOT EXISTS "LineVat" NUMERIC(19, 6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BaseRef" VARCHAR(16), '
+            'ADD COLUMN IF NOT EXISTS "BaseDocNum" INTEGER',
+            doc || '1');
+    END LOOP;
+END
+$do$;
+
+-- The documents' address and tax extension (<line table>12): the bill-to and ship-to address each
+-- document keeps, one row per document.
+DO $do$
+DECLARE
+    address_table TEXT;
+BEGIN
+    FOREACH address_table IN ARRAY ARRAY['RDR12', 'DLN12', 'INV12', 'RIN12', 'RDN12', 'POR12', 'PDN12', 'PCH12', 'RPC12',
+                                         'RPD12'] LOOP
+        EXECUTE format('CREATE TABLE IF NOT EXISTS %I ("DocEntry" INTEGER PRIMARY KEY, "StreetB" VARCHAR(100), '
+            '"StreetNoB" VARCHAR(100), "CityB" VARCHAR(100), "ZipCodeB" VARCHAR(20), "CountryB" VARCHAR(3), '
+            '"GlbLocNumB" VARCHAR(50), "StreetS" VARCHAR(100), "StreetNoS" VARCHAR(100), "CityS" VARCHAR(100), '
+            '"ZipCodeS" VARCHAR(20), "CountryS" VARCHAR(3), "GlbLocNumS" VARCHAR(50))', address_table);
+    END LOOP;
+END
+$do$;
 
 -- The ERP's transaction notification: the host calls it in the transaction of every add, update, close,
 -- cancel and removal of a business object (transaction_type A, U, L, C, D) and rolls the change back

@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Tools.ImportTool;
+using Xunit;
 
 namespace Fensanix.Tests.ImportTool
 {
@@ -18,7 +19,7 @@ namespace Fensanix.Tests.ImportTool
     /// import type picked, the file path typed in, Import pressed; the dialogs it opens are answered
     /// from a timer on the window's thread.
     /// </summary>
-    public class ImportToolRun : MarshalByRefObject, IDisposable
+    public class ImportToolRun : MarshalByRefObject
     {
         public static string CompanyDb
         {
@@ -83,6 +84,13 @@ namespace Fensanix.Tests.ImportTool
             Application.DoEvents();
         }
 
+        private void CloseForm()
+        {
+            m_form.Close();
+            m_form.Dispose();
+            Application.DoEvents();
+        }
+
         private T Field<T>(string name)
         {
             return (T)typeof(ImportForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m_form);
@@ -105,6 +113,22 @@ namespace Fensanix.Tests.ImportTool
                 timer.Tick += (sender, e) => AnswerDialogs(pending);
                 timer.Start();
                 typeof(ImportForm).GetMethod("m_btnGeneralImport_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_form, new object[] { m_form, EventArgs.Empty });
+            }
+            return Field<ToolStripStatusLabel>("m_statusLabel").Text;
+        }
+
+        /// <summary>Imports the route template header and line files, as Import Route Templates does.</summary>
+        public string ImportRoutes(string headerPath, string linePath)
+        {
+            Dialogs.Clear();
+            Field<Control>("m_txtFileLocationImportRouteHeader").Text = headerPath;
+            Field<Control>("m_txtFileLocationImportRouteLine").Text = linePath;
+            var none = new Queue<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) => AnswerDialogs(none);
+                timer.Start();
+                typeof(ImportForm).GetMethod("m_btnImportRoute_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_form, new object[] { m_form, EventArgs.Empty });
             }
             return Field<ToolStripStatusLabel>("m_statusLabel").Text;
         }
@@ -145,37 +169,97 @@ namespace Fensanix.Tests.ImportTool
             return path;
         }
 
-        public void Dispose()
+        /// <summary>Closes the window and its domain.</summary>
+        public static void Close()
         {
+            if (s_run != null)
+            {
+                // The domain itself stays until the test run ends: unloading a domain that ran
+                // WinForms crashes Mono now and then.
+                s_run.CloseForm();
+                s_run = null;
+            }
         }
     }
 }
 
 namespace Fensanix.Tests.ImportTool
 {
+    [CollectionDefinition("ImportTool")]
+    public class ImportToolCollection : ICollectionFixture<ProductTables>
+    {
+    }
+
     /// <summary>
-    /// The company's product tables, made once per test run from the database version updater's
-    /// own table list through the DI API stand-in's connection, and a way to run SQL on it.
+    /// The product tables the import tool works on, made for the import tool's tests from the
+    /// database version updater's own table list through the DI API stand-in's connection, where
+    /// the company lacks them, and dropped again afterwards, so that the company is left as the
+    /// other tests expect it (without the product's database update).
     /// </summary>
+    public class ProductTables : IDisposable
+    {
+        private readonly List<Type> m_made = new List<Type>();
+
+        private static string Name(Type table)
+        {
+            return (string)table.GetField("NAME").GetValue(null);
+        }
+
+        public ProductTables()
+        {
+            using (SboConnection connection = Company.Open())
+            {
+                foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
+                {
+                    try
+                    {
+                        Company.Rows("SELECT 1 FROM \"" + Name(table) + "\" WHERE 1 = 0");
+                    }
+                    catch (Exception)
+                    {
+                        m_made.Add(table);
+                    }
+                }
+                foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
+                {
+                    try
+                    {
+                        connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.Fields);
+                    }
+                    catch (Exception)
+                    {
+                        // A table another test made in a shorter form of its own, with rows that the
+                        // product's required columns cannot be added to, is made anew (that test
+                        // makes its own again when it does not find it).
+                        Company.Run("DROP TABLE \"" + Name(table) + "\" CASCADE");
+                        connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.Fields);
+                        m_made.Add(table);
+                    }
+                }
+                foreach (Type table in m_made)
+                {
+                    connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.ForeignKeys);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            ImportToolRun.Close();
+            Company.Run("DELETE FROM \"OITM\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"OCRD\" WHERE \"CardCode\" LIKE 'IT-%'");
+            foreach (Type table in Enumerable.Reverse(m_made))
+            {
+                Company.Run("DROP TABLE \"" + Name(table) + "\" CASCADE", "DROP SEQUENCE IF EXISTS \"" + Name(table) + "_S\"");
+            }
+        }
+    }
+
     internal static class Company
     {
-        private static bool s_made;
-
         public static SboConnection Open()
         {
             var connection = new SboConnection(ImportToolRun.ConnectionString);
             connection.Open();
-            if (!s_made)
-            {
-                foreach (DbTool.TableParts part in new[] { DbTool.TableParts.Fields, DbTool.TableParts.ForeignKeys })
-                {
-                    foreach (Type table in TordeniaDbVersionUpdaterProvider.TordeniaTables)
-                    {
-                        connection.DbTool.CreateUpdateTableNotInTransaction(table, part);
-                    }
-                }
-                s_made = true;
-            }
             return connection;
         }
 

@@ -8,6 +8,7 @@ namespace Fensanix.Tests.ImportTool
     /// The import tool's item imports (zone types, shelf life and quality status per business
     /// partner), each file imported in one transaction.
     /// </summary>
+    [Collection("ImportTool")]
     public class ItemImportTests
     {
         private const string Stamp = OseImportTests.Stamp;
@@ -15,11 +16,10 @@ namespace Fensanix.Tests.ImportTool
 
         private static void SeedItems()
         {
-            Company.Open().Dispose();
             Company.Run(
                 "DELETE FROM \"TORDENIA_ITZT\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ICSL\" WHERE \"ItemCode\" LIKE 'IT-%'",
-                "DELETE FROM \"TORDENIA_IBPQ\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ZOTY\" WHERE \"Code\" LIKE 'ITZ%'",
-                "DELETE FROM \"TORDENIA_QYST\" WHERE \"Code\" LIKE 'ITQ%'",
+                "DELETE FROM \"TORDENIA_IBPQ\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_ZOTY\" WHERE \"Code\" IN ('ITZ1', 'ITZ2')",
+                "DELETE FROM \"TORDENIA_QYST\" WHERE \"Code\" IN ('ITQ1', 'ITQ2')",
                 "DELETE FROM \"OITM\" WHERE \"ItemCode\" LIKE 'IT-%'", "DELETE FROM \"OCRD\" WHERE \"CardCode\" LIKE 'IT-%'",
                 "INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\") VALUES ('IT-ITEM1', 'Item 1')",
                 "INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\") VALUES ('IT-ITEM2', 'Item 2')",
