@@ -205,6 +205,15 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
             Execute(database, sql, parameters);
         }
 
+        /// <summary>
+        /// Deletes the rows whose keyField equals keyValue.
+        /// </summary>
+        public static void DeleteFromTable(string database, string tableName, string keyField, object keyValue)
+        {
+            var parameters = new List<SqlParameter>();
+            Execute(database, "DELETE FROM \"" + tableName + "\" WHERE \"" + keyField + "\" = " + AddParameter(parameters, keyValue), parameters);
+        }
+
         private static string AddParameter(List<SqlParameter> parameters, object value)
         {
             string name = "@p" + parameters.Count;
@@ -229,6 +238,90 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
             {
                 s_errorMessage = ex.Message;
             }
+        }
+
+        /// <summary>
+        /// The databases of the server, by name.
+        /// </summary>
+        public static List<string> GetDatabases()
+        {
+            return Query(null, "SELECT name FROM sys.databases ORDER BY name").Rows.Cast<DataRow>().Select(r => (string)r[0]).ToList();
+        }
+
+        /// <summary>
+        /// A B1 company database holds the company table OADM.
+        /// </summary>
+        public static bool IsSboDatabase(string database)
+        {
+            return HasTable(database, "OADM");
+        }
+
+        /// <summary>
+        /// The warehouse add-on's tables are in the company when its workflow table is.
+        /// </summary>
+        public static bool IsWmsDatabase(string database)
+        {
+            return HasTable(database, "TORDENIA_WOFL");
+        }
+
+        private static bool HasTable(string database, string table)
+        {
+            try
+            {
+                return Query(database, "SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @t", new SqlParameter("@t", table)).Rows[0][0].ToString() != "0";
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The version of the B1 company (CINF.Version); null when it can't be read.
+        /// </summary>
+        public static string GetSboVersion(string database)
+        {
+            try
+            {
+                DataTable dt = Query(database, "SELECT \"Version\" FROM \"CINF\"");
+                return dt.Rows.Count == 0 ? null : dt.Rows[0][0].ToString();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The add-ons registered in the company.
+        /// </summary>
+        public static DataTable GetAddOns(string database)
+        {
+            return Query(database, "SELECT * FROM \"SARI\"");
+        }
+
+        /// <summary>
+        /// The result of a query, with the row limit, filter and order of tableDetails around it.
+        /// </summary>
+        public static DataTable RunQuery(string database, string sql, DbTable tableDetails)
+        {
+            var text = new StringBuilder("SELECT ");
+            if (tableDetails != null && tableDetails.TopRecordNum.HasValue)
+                text.Append("TOP " + tableDetails.TopRecordNum.Value + " ");
+            text.Append("* FROM (" + sql + ") Q");
+            if (tableDetails != null && tableDetails.IsTableFiltered && !string.IsNullOrWhiteSpace(tableDetails.FilterExpression))
+                text.Append(" WHERE " + tableDetails.FilterExpression);
+            if (tableDetails != null && tableDetails.IsTableOrdered && !string.IsNullOrWhiteSpace(tableDetails.OrderByExpression))
+                text.Append(" ORDER BY " + tableDetails.OrderByExpression);
+            return Query(database, text.ToString());
+        }
+
+        /// <summary>
+        /// Name and text of the warehouse stored procedures of the database.
+        /// </summary>
+        public static DataTable GetStoredProcedures(string database)
+        {
+            return Query(database, "SELECT ROUTINE_NAME, ROUTINE_DEFINITION FROM INFORMATION_SCHEMA.ROUTINES WHERE ROUTINE_TYPE = 'PROCEDURE' AND ROUTINE_NAME LIKE 'TORDENIA%' ORDER BY ROUTINE_NAME");
         }
 
         private static SqlConnection Open(string database)

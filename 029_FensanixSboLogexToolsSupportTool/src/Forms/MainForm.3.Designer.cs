@@ -253,7 +253,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
             dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
             this.dgvNodeData.DefaultCellStyle = dataGridViewCellStyle2;
             this.dgvNodeData.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dgvNodeData.EnableAutoResizeColumns = false;
+            this.dgvNodeData.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.None;
             this.dgvNodeData.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(204)))), ((int)(((byte)(204)))), ((int)(((byte)(204)))));
             this.dgvNodeData.LocalizationKey = null;
             this.dgvNodeData.Location = new System.Drawing.Point(0, 0);

@@ -1,11 +1,9 @@
 using System.Windows.Forms;
+using MessageBox = System.Windows.Forms.MessageBox;
 using log4net;
-using Fensanix.Foundation.WinGui.Common;
 using Fensanix.Foundation.WinGui.Sbo;
-using Fensanix.Sbo.Logex.Tools.SupportTool.Extensions;
 using Fensanix.Sbo.Logex.Tools.SupportTool.Properties;
 using Fensanix.Sbo.Logex.Tools.SupportTool.Providers;
-using Fensanix.Sbo.Logex.Tools.SupportTool.ToolForms;
 using Fensanix.Sbo.Logex.Tools.SupportTool.TreeNodeTypes;
 using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 using System;
@@ -19,7 +17,6 @@ using System.ServiceProcess;
 using Fensanix.Foundation;
 using Fensanix.Foundation.Common;
 using Fensanix.Foundation.Data;
-using Fensanix.Foundation.Data.Common;
 using Form = Fensanix.Foundation.WinGui.Sbo.Form;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Licensing;
@@ -263,7 +260,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                 }
 
                 this.cmiTvActivateDevMode.Visible = !MainFormProvider.Me.IsDevMode && MainFormProvider.IsUserAdministrator;
-                this.cmiTvCheckForUpdate.Visible = !base.IsIntegratedIntoWMS();
+                this.cmiTvCheckForUpdate.Visible = !IsIntegratedIntoWMS();
 
                 // Only a node whose Tag is exactly SboDbNodeType counts here. m_sboNode stays null
                 // for every other node, including subclasses.
