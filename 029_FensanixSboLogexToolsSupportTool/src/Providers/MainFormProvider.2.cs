@@ -116,7 +116,6 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Providers
             if (this.IsDevMode && !string.IsNullOrEmpty(this.DevRoot) && Directory.Exists(this.DevRoot))
                 tv.Nodes.Add(this.BuildDevSourceNode());
 
-            this.RestoreNodeStats(tv.Nodes);
             tv.EndUpdate();
             pb.Value = 100;
             pb.Visible = false;
@@ -208,22 +207,6 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Providers
                 root.TreeNode.Nodes.Add(group.TreeNode);
             }
             return root.TreeNode;
-        }
-
-        /// <summary>
-        /// Expands and selects the nodes as the stored node states say.
-        /// </summary>
-        private void RestoreNodeStats(TreeNodeCollection nodes)
-        {
-            foreach (TreeNode node in nodes)
-            {
-                NodeState state = this.Nodes.NodeStats.Find(s => s.FullPath == node.FullPath);
-                if (state != null && (state.Stat == NodeStat.Expanded || state.Stat == NodeStat.ExpandedAndSelected))
-                    node.Expand();
-                if (state != null && (state.Stat == NodeStat.CollapsedAndSelected || state.Stat == NodeStat.ExpandedAndSelected) && node.TreeView != null)
-                    node.TreeView.SelectedNode = node;
-                this.RestoreNodeStats(node.Nodes);
-            }
         }
 
         /// <summary>
