@@ -79,9 +79,9 @@ namespace SAPbobsCOM
         }
 
         /// <summary>The connection string of the company database: Server is "host", "host:port" or "tenant@host:port".</summary>
-        private string DatabaseConnectionString()
+        private string DatabaseConnectionString(string server, string companyDb, string dbUser, string dbPassword)
         {
-            var server = Server ?? string.Empty;
+            server = server ?? string.Empty;
             var at = server.IndexOf('@');
             if (at >= 0)
             {
@@ -98,17 +98,47 @@ namespace SAPbobsCOM
             {
                 builder.Host = server;
             }
-            builder.Database = CompanyDB;
-            builder.Username = DbUserName;
-            builder.Password = DbPassword;
+            builder.Database = companyDb;
+            builder.Username = dbUser;
+            builder.Password = dbPassword;
             builder.Enlist = false;
             builder.Pooling = false;
             return builder.ConnectionString;
         }
 
+        /// <summary>
+        /// Points a server name that FENSANIX_DI_REDIRECT lists (comma-separated host names, port ignored, or
+        /// "*" for any) at this machine's company: FENSANIX_COMPANY_SERVER (default 127.0.0.1:5432) and
+        /// FENSANIX_COMPANY_DB (default SBOTEST), with the company's database role and FENSANIX_DB_PASSWORD
+        /// (default fensanix) and the user FENSANIX_SBO_USER / FENSANIX_SBO_PASSWORD (default manager /
+        /// manager), as stubs/db/setup.sh made them. The server, company and logins the program set stay as
+        /// it set them; the server type becomes HANA's, that company's type.
+        /// </summary>
+        private bool Redirect(out string server, out string companyDb, out string dbUser, out string dbPassword, out string user, out string password)
+        {
+            server = Server; companyDb = CompanyDB; dbUser = DbUserName; dbPassword = DbPassword; user = UserName; password = Password;
+            var names = Environment.GetEnvironmentVariable("FENSANIX_DI_REDIRECT");
+            var host = (Server ?? string.Empty).Substring((Server ?? string.Empty).IndexOf('@') + 1).Split(':')[0].Trim();
+            if (string.IsNullOrEmpty(names) || Array.FindIndex(names.Split(','), n => n.Trim() == "*" || string.Equals(n.Trim(), host, StringComparison.OrdinalIgnoreCase)) < 0)
+            {
+                return false;
+            }
+            server = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1:5432";
+            companyDb = dbUser = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
+            dbPassword = Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix";
+            user = Environment.GetEnvironmentVariable("FENSANIX_SBO_USER") ?? "manager";
+            password = Environment.GetEnvironmentVariable("FENSANIX_SBO_PASSWORD") ?? "manager";
+            return true;
+        }
+
         private int ConnectDatabase()
         {
             var singleSignOn = ApplyLoginContext();
+            string server, companyDb, dbUser, dbPassword, user, password;
+            if (Redirect(out server, out companyDb, out dbUser, out dbPassword, out user, out password))
+            {
+                DbServerType = BoDataServerTypes.dst_HANADB;
+            }
             if (DbServerType == 0)
             {
                 DbServerType = BoDataServerTypes.dst_HANADB;
@@ -120,7 +150,7 @@ namespace SAPbobsCOM
             var connection = new NpgsqlConnection();
             try
             {
-                connection.ConnectionString = DatabaseConnectionString();
+                connection.ConnectionString = DatabaseConnectionString(server, companyDb, dbUser, dbPassword);
                 connection.Open();
             }
             catch (Exception ex) when (ex is NpgsqlException || ex is ArgumentException || ex is FormatException || ex is System.Net.Sockets.SocketException)
@@ -134,8 +164,8 @@ namespace SAPbobsCOM
                     "SELECT \"INTERNAL_K\" FROM \"OUSR\" WHERE \"USER_CODE\" = @user" + (singleSignOn ? string.Empty : " AND \"PASSWORD\" = md5(@password)"),
                     connection))
                 {
-                    command.Parameters.AddWithValue("user", UserName ?? string.Empty);
-                    command.Parameters.AddWithValue("password", Password ?? string.Empty);
+                    command.Parameters.AddWithValue("user", user ?? string.Empty);
+                    command.Parameters.AddWithValue("password", password ?? string.Empty);
                     var key = command.ExecuteScalar();
                     if (key == null)
                     {
