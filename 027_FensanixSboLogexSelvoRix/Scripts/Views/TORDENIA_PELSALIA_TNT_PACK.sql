@@ -1,0 +1,24 @@
+-- TNT export (pack file): the packages: one package per sales delivery; the columns TordeniaGeneralProvider.ExportFile reads, the rest empty.
+SELECT
+    T0."CardCode" AS "Account number",
+    T0."DocEntry" AS "Delivery ID",
+    '' AS "Depth",
+    T0."DocEntry" AS "DocEntry",
+    '' AS "Free Format 1",
+    '' AS "Free Format 2",
+    '' AS "Free Format 3",
+    '' AS "Free Format 4",
+    '' AS "Free Format 5",
+    '' AS "Height",
+    '' AS "Markings",
+    '' AS "Package Code",
+    1 AS "Package Seq",
+    1 AS "Quantity Nr",
+    IFNULL(T0."NumAtCard", '') AS "Reference",
+    '' AS "Scan Ref ID",
+    (SELECT TO_VARCHAR(COUNT(*)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Total Article Count",
+    '' AS "Type Description",
+    '' AS "Volume",
+    (SELECT TO_VARCHAR(IFNULL(SUM(L."Weight1"), 0)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Weight",
+    '' AS "Width"
+FROM "ODLN" T0

@@ -1,0 +1,71 @@
+using System;
+using System.Reflection;
+using System.Text;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Resources;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.SelvoRix.BusinessObjects;
+using Xunit;
+using RunQuery = Fensanix.Tests.Customers.IxneTorTests;
+using TordeniaGeneralProvider = Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider;
+
+namespace Fensanix.Tests.CustomerJobs
+{
+    /// <summary>
+    /// Customer jobs that read the scripts their set-up embeds, on the test company: each script is put in
+    /// place as the customer's set-up program does (read from its assembly, preprocessed, created as a view).
+    /// </summary>
+    public class CustomerScriptsTests
+    {
+        internal static void CreateViews(SboConnection connection, Assembly assembly, string prefix, params string[] views)
+        {
+            var updater = new TordeniaDbVersionUpdaterProvider(connection);
+            foreach (string view in views)
+                connection.DbTool.CreateUpdateView(view, updater.PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(assembly, prefix + view + ".sql")));
+        }
+
+        /// <summary>A sales delivery of one line, written as the host keeps it.</summary>
+        internal static int AddDelivery(SboConnection connection)
+        {
+            int docEntry = new Random().Next(1000000, int.MaxValue);
+            RunQuery.RunQuery(connection, "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"CardCode\", \"CardName\", \"Address2\", \"NumAtCard\", \"DocDueDate\", \"DocCur\", \"DocTotal\") " +
+                "VALUES (" + docEntry + ", " + docEntry + ", 'C20000', 'Customer One', '1 Main Street', 'PO-7', '2026-12-15', 'EUR', 120)");
+            RunQuery.RunQuery(connection, "INSERT INTO \"DLN1\" (\"DocEntry\", \"LineNum\", \"ItemCode\", \"Dscription\", \"Quantity\", \"Price\", \"LineTotal\", \"Weight1\") " +
+                "VALUES (" + docEntry + ", 0, 'A00001', 'Article one', 3, 40, 120, 1.5)");
+            return docEntry;
+        }
+
+        [Fact]
+        public void SelvoRixTnt_WritesTheFourCarrierFilesOfADelivery()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                CreateViews(connection, typeof(PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
+                    "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
+                int docEntry = AddDelivery(connection);
+                var provider = new TordeniaGeneralProvider(connection);
+
+                Func<TordeniaGeneralProvider.ExportType, string> export = type =>
+                {
+                    byte[] bytes;
+                    string name;
+                    Assert.True(provider.ExportFile(docEntry, type, out bytes, out name, connection));
+                    Assert.Equal(provider.GetFileName(type), name);
+                    return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+                };
+
+                string address = export(TordeniaGeneralProvider.ExportType.Address);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), address);
+                Assert.Contains("Customer One", address);
+                Assert.Contains("1 Main Street", address);
+                string cons = export(TordeniaGeneralProvider.ExportType.Cons);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24) + "20261215", cons);
+                string pack = export(TordeniaGeneralProvider.ExportType.Pack);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), pack);
+                string article = export(TordeniaGeneralProvider.ExportType.Article);
+                Assert.Contains("Article one", article);
+                Assert.Single(article.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries), l => l.Trim().Length > 0);
+            }
+        }
+    }
+}
