@@ -4,6 +4,9 @@ using System.Text;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Resources;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.MiviRex.BusinessObjects;
+using Fensanix.Sbo.Logex.MiviRex.Providers;
 using Fensanix.Sbo.Logex.SelvoRix.BusinessObjects;
 using Xunit;
 using RunQuery = Fensanix.Tests.Customers.IxneTorTests;
@@ -65,6 +68,29 @@ namespace Fensanix.Tests.CustomerJobs
                 string article = export(TordeniaGeneralProvider.ExportType.Article);
                 Assert.Contains("Article one", article);
                 Assert.Single(article.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries), l => l.Trim().Length > 0);
+            }
+        }
+
+        [Fact]
+        public void MiviRexUpsTracking_KeepsTheTrackingNumberOfADelivery()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                // the table script as MiviRex's set-up runs it, once per company
+                if (RunQuery.RunQuery(connection, "SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_LL_UPSN'").Fields.Item(0).Value.Equals(0))
+                    SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests)), ResourceHelper.ReadResourceContentAsString(typeof(TordeniaUPSTracking).Assembly, "Fensanix.Sbo.Logex.MiviRex.Scripts.Tables.TORDENIA_LL_UPSN.sql"), connection);
+                var provider = new TordeniaUPSTrackingProvider(connection);
+                var tracking = provider.GetNewBO();
+                tracking.UPSTrackingNumber = "1Z" + new Random().Next(100000, 999999);
+                tracking.SalesDeliveryDocEntry = 42;
+                string key = null;
+                CustomersC.QualaRexTests.InTransaction(connection, () => key = provider.AddBO(tracking));
+
+                using (var saved = provider.GetBO(int.Parse(key)))
+                {
+                    Assert.Equal(tracking.UPSTrackingNumber, saved.UPSTrackingNumber);
+                    Assert.Equal(42, saved.SalesDeliveryDocEntry);
+                }
             }
         }
     }
