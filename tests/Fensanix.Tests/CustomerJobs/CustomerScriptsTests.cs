@@ -134,5 +134,48 @@ namespace Fensanix.Tests.CustomerJobs
                 Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
             }
         }
+        [Fact]
+        public void MelroLorPickListRobot_ProposalStepFillsItsTableThroughTheProcedure()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                Assembly melroLor = typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly;
+                string prefix = "Fensanix.Sbo.Logex.MelroLor.Scripts.";
+                var log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests));
+                // the table, the procedure (SQLScript, over the direct connection) and the view, once per company
+                if (Column(connection, "SELECT \"TABLE_NAME\" FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_WHD_OPEN_SO_TMP'", "TABLE_NAME").Length == 0)
+                {
+                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "Tables.TORDENIA_WHD_OPEN_SO_TMP.sql"), connection);
+                    using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
+                    {
+                        direct.Open();
+                        SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
+                    }
+                }
+                CreateViews(connection, melroLor, prefix + "Views.", "TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS");
+                string whs = "W" + new Random().Next(1000000, 9999999);
+                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
+                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
+                int docEntry = new Random().Next(1000000, int.MaxValue);
+                RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", 0, '17', 'A00001', 2, 2, '" + whs + "', 'O')");
+
+                // the status-change step's view, here with nothing to change
+                RunQuery.RunQuery(connection, "CREATE OR REPLACE VIEW mlr_prsc_none AS SELECT CAST('' AS VARCHAR(50)) AS \"Code\", CAST('' AS VARCHAR(50)) AS \"Column\", CAST('' AS VARCHAR(50)) AS \"Value\", CAST('' AS VARCHAR(50)) AS \"Table\", 1 AS \"Sort\" WHERE 1 = 0");
+                var parameters = new Fensanix.Foundation.Collections.TordeniaDictionary<string, Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue>();
+                foreach (var p in new[] { Tuple.Create("PLR-CP", (object)true), Tuple.Create("PLR-CPVN", (object)"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS"),
+                    Tuple.Create("PLR-CPOB", (object)"\"DocDueDate\", \"DocEntry\""), Tuple.Create("PLR-CPL", (object)false), Tuple.Create("PLR-CW", (object)false), Tuple.Create("PLR_PRSC", (object)"mlr_prsc_none") })
+                    parameters.Add("WHD_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("WHD_PLRB." + p.Item1, p.Item1, p.Item2));
+                var robot = (Fensanix.Sbo.Logex.Data.Generators.PickListRobot.IPickListRobot)Activator.CreateInstance(typeof(Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot.PickListRobot));
+                robot.Connection = connection;
+                robot.PerformPickListRobot(null, null, parameters);
+
+                // the order's line, out of stock, is in the procedure's table and not among the lines to propose
+                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_WHD_OPEN_SO_TMP\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
+                Assert.Empty(Column(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE \"DocEntry\" = " + docEntry, "DocEntry"));
+            }
+        }
     }
 }
