@@ -1,0 +1,181 @@
+using System;
+using System.Reflection;
+using System.Text;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Resources;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.MiviRex.BusinessObjects;
+using Fensanix.Sbo.Logex.MiviRex.Providers;
+using Fensanix.Sbo.Logex.SelvoRix.BusinessObjects;
+using Xunit;
+using RunQuery = Fensanix.Tests.Customers.IxneTorTests;
+using TordeniaGeneralProvider = Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider;
+
+namespace Fensanix.Tests.CustomerJobs
+{
+    /// <summary>
+    /// Customer jobs that read the scripts their set-up embeds, on the test company: each script is put in
+    /// place as the customer's set-up program does (read from its assembly, preprocessed, created as a view).
+    /// </summary>
+    public class CustomerScriptsTests
+    {
+        internal static void CreateViews(SboConnection connection, Assembly assembly, string prefix, params string[] views)
+        {
+            var updater = new TordeniaDbVersionUpdaterProvider(connection);
+            foreach (string view in views)
+                connection.DbTool.CreateUpdateView(view, updater.PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(assembly, prefix + view + ".sql")));
+        }
+
+        /// <summary>A sales delivery of one line, written as the host keeps it.</summary>
+        internal static int AddDelivery(SboConnection connection)
+        {
+            int docEntry = new Random().Next(1000000, int.MaxValue);
+            RunQuery.RunQuery(connection, "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"CardCode\", \"CardName\", \"Address2\", \"NumAtCard\", \"DocDueDate\", \"DocCur\", \"DocTotal\") " +
+                "VALUES (" + docEntry + ", " + docEntry + ", 'C20000', 'Customer One', '1 Main Street', 'PO-7', '2026-12-15', 'EUR', 120)");
+            RunQuery.RunQuery(connection, "INSERT INTO \"DLN1\" (\"DocEntry\", \"LineNum\", \"ItemCode\", \"Dscription\", \"Quantity\", \"Price\", \"LineTotal\", \"Weight1\") " +
+                "VALUES (" + docEntry + ", 0, 'A00001', 'Article one', 3, 40, 120, 1.5)");
+            return docEntry;
+        }
+
+        [Fact]
+        public void SelvoRixTnt_WritesTheFourCarrierFilesOfADelivery()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                CreateViews(connection, typeof(PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
+                    "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
+                int docEntry = AddDelivery(connection);
+                var provider = new TordeniaGeneralProvider(connection);
+
+                Func<TordeniaGeneralProvider.ExportType, string> export = type =>
+                {
+                    byte[] bytes;
+                    string name;
+                    Assert.True(provider.ExportFile(docEntry, type, out bytes, out name, connection));
+                    Assert.Equal(provider.GetFileName(type), name);
+                    return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+                };
+
+                string address = export(TordeniaGeneralProvider.ExportType.Address);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), address);
+                Assert.Contains("Customer One", address);
+                Assert.Contains("1 Main Street", address);
+                string cons = export(TordeniaGeneralProvider.ExportType.Cons);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24) + "20261215", cons);
+                string pack = export(TordeniaGeneralProvider.ExportType.Pack);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), pack);
+                string article = export(TordeniaGeneralProvider.ExportType.Article);
+                Assert.Contains("Article one", article);
+                Assert.Single(article.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries), l => l.Trim().Length > 0);
+            }
+        }
+
+        [Fact]
+        public void MiviRexUpsTracking_KeepsTheTrackingNumberOfADelivery()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                // the table script as MiviRex's set-up runs it, once per company
+                if (RunQuery.RunQuery(connection, "SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_LL_UPSN'").Fields.Item(0).Value.Equals(0))
+                    SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests)), ResourceHelper.ReadResourceContentAsString(typeof(TordeniaUPSTracking).Assembly, "Fensanix.Sbo.Logex.MiviRex.Scripts.Tables.TORDENIA_LL_UPSN.sql"), connection);
+                var provider = new TordeniaUPSTrackingProvider(connection);
+                var tracking = provider.GetNewBO();
+                tracking.UPSTrackingNumber = "1Z" + new Random().Next(100000, 999999);
+                tracking.SalesDeliveryDocEntry = 42;
+                string key = null;
+                CustomersC.QualaRexTests.InTransaction(connection, () => key = provider.AddBO(tracking));
+
+                using (var saved = provider.GetBO(int.Parse(key)))
+                {
+                    Assert.Equal(tracking.UPSTrackingNumber, saved.UPSTrackingNumber);
+                    Assert.Equal(42, saved.SalesDeliveryDocEntry);
+                }
+            }
+        }
+        static string[] Column(SboConnection connection, string sql, string column)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            for (var rs = RunQuery.RunQuery(connection, sql); !rs.EoF; rs.MoveNext())
+                values.Add(Convert.ToString(rs.Fields.Item(column).Value));
+            return values.ToArray();
+        }
+
+        [Fact]
+        public void SyrotoPickListRobot_ReadsOpenSalesOrdersOnceWithTheirWarehouse()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                CreateViews(connection, typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).Assembly, "Fensanix.Sbo.Logex.SYROTO.Scripts.Views.",
+                    "TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS", "TORDENIA_SYROTO_PROPOSALS_TO_PICK_LIST");
+                // the order field SYROTO's set-up adds (a second run finds it there)
+                var field = (SAPbobsCOM.UserFieldsMD)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+                field.TableName = "ORDR";
+                field.Name = "TORDENIA_SYROTO_BCPL";
+                field.Description = "Backorder pick list";
+                field.Type = SAPbobsCOM.BoFieldTypes.db_Alpha;
+                field.EditSize = 1;
+                field.Add();
+                string whs = "W" + new Random().Next(1000000, 9999999);
+                // a product warehouse of the organisation structure: element (type WHS), then warehouse
+                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
+                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
+                int docEntry = new Random().Next(1000000, int.MaxValue);
+                RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\", \"U_TORDENIA_SYROTO_BCPL\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15', 'N')");
+                foreach (int line in new[] { 0, 1 })
+                    RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", " + line + ", '17', 'A00001', 2, 2, '" + whs + "', 'O')");
+
+                var query = (string)typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).GetMethod("GetOpenSalesOrderWithStockStatus", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { connection.DbTool });
+                string[] entries = Column(connection, query, "DocEntry");
+                Assert.Single(entries, docEntry.ToString());
+                Assert.Equal(new[] { whs }, Column(connection, "SELECT \"TordeniaWhsCode\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "TordeniaWhsCode"));
+                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
+            }
+        }
+        [Fact]
+        public void MelroLorPickListRobot_ProposalStepFillsItsTableThroughTheProcedure()
+        {
+            using (var connection = RunQuery.OpenCompany())
+            {
+                Assembly melroLor = typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly;
+                string prefix = "Fensanix.Sbo.Logex.MelroLor.Scripts.";
+                var log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests));
+                // the table, the procedure (SQLScript, over the direct connection) and the view, once per company
+                if (Column(connection, "SELECT \"TABLE_NAME\" FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_WHD_OPEN_SO_TMP'", "TABLE_NAME").Length == 0)
+                {
+                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "Tables.TORDENIA_WHD_OPEN_SO_TMP.sql"), connection);
+                    using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
+                    {
+                        direct.Open();
+                        SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
+                    }
+                }
+                CreateViews(connection, melroLor, prefix + "Views.", "TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS");
+                string whs = "W" + new Random().Next(1000000, 9999999);
+                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
+                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
+                int docEntry = new Random().Next(1000000, int.MaxValue);
+                RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15')");
+                RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", 0, '17', 'A00001', 2, 2, '" + whs + "', 'O')");
+
+                // the status-change step's view, here with nothing to change
+                RunQuery.RunQuery(connection, "CREATE OR REPLACE VIEW mlr_prsc_none AS SELECT CAST('' AS VARCHAR(50)) AS \"Code\", CAST('' AS VARCHAR(50)) AS \"Column\", CAST('' AS VARCHAR(50)) AS \"Value\", CAST('' AS VARCHAR(50)) AS \"Table\", 1 AS \"Sort\" WHERE 1 = 0");
+                var parameters = new Fensanix.Foundation.Collections.TordeniaDictionary<string, Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue>();
+                foreach (var p in new[] { Tuple.Create("PLR-CP", (object)true), Tuple.Create("PLR-CPVN", (object)"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS"),
+                    Tuple.Create("PLR-CPOB", (object)"\"DocDueDate\", \"DocEntry\""), Tuple.Create("PLR-CPL", (object)false), Tuple.Create("PLR-CW", (object)false), Tuple.Create("PLR_PRSC", (object)"mlr_prsc_none") })
+                    parameters.Add("WHD_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("WHD_PLRB." + p.Item1, p.Item1, p.Item2));
+                var robot = (Fensanix.Sbo.Logex.Data.Generators.PickListRobot.IPickListRobot)Activator.CreateInstance(typeof(Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot.PickListRobot));
+                robot.Connection = connection;
+                robot.PerformPickListRobot(null, null, parameters);
+
+                // the order's line, out of stock, is in the procedure's table and not among the lines to propose
+                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_WHD_OPEN_SO_TMP\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
+                Assert.Empty(Column(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE \"DocEntry\" = " + docEntry, "DocEntry"));
+            }
+        }
+    }
+}
