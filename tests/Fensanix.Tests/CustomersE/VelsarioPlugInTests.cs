@@ -64,13 +64,15 @@ namespace Fensanix.Tests.CustomersE
             m_addOn.Dispose();
         }
 
-        // The Logex warehouse table the Logex database update makes (not in stubs/db/schema.sql), with
-        // one warehouse managed by the add-on (its field U_TORDENIA_IMBP added as a user field).
+        // One warehouse managed by the add-on (its field U_TORDENIA_IMBP added as a user field), in the
+        // Logex warehouse table the update tool makes: an organisation-structure element first (the
+        // warehouse's key refers to it), with the stamp columns the product's tables require.
         private const string WarehouseTables =
-            "CREATE TABLE IF NOT EXISTS \"TORDENIA_OSWH\" (\"Code\" VARCHAR(30) PRIMARY KEY, \"Name\" VARCHAR(100), \"SboWhsCode\" VARCHAR(8), \"Canceled\" CHAR(1) DEFAULT 'N');" +
+            "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH' WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS');" +
+            "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") SELECT 'VW', 'Velsario warehouse', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y' WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'VW');" +
             "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") SELECT 'VELS', 'Velsario' WHERE NOT EXISTS (SELECT 1 FROM \"OWHS\" WHERE \"WhsCode\" = 'VELS');" +
             "UPDATE \"OWHS\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"WhsCode\" = 'VELS';" +
-            "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\") SELECT 'VW', 'Velsario warehouse', 'VELS' WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'VW')";
+            "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") SELECT 'VW', 'Velsario warehouse', 1, CURRENT_DATE, 0, 1, 'VELS' WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'VW')";
 
         [Fact]
         public void PlugInStoresTheRobotPermissionAndHangsTheRobotEntryUnderItsSalesMenu()
@@ -93,15 +95,25 @@ namespace Fensanix.Tests.CustomersE
             m_user.PressButton(form.UniqueID, "TORDENIA_0001");
             Assert.Contains("NoWarehouseSelected", m_user.Application.StatusBar.LastText);
 
-            // The robot's parameters live in a Logex table this database does not hold.
-            m_user.SelectValue(form.UniqueID, "TORDENIA_0003", "VW");
-            m_user.PressButton(form.UniqueID, "TORDENIA_0001");
-            Assert.Equal(UI.BoStatusBarMessageType.smt_Error, m_user.Application.StatusBar.LastType);
-            Assert.Contains("TORDENIA_PROP", m_user.Application.StatusBar.LastText);
-            // The failed run released its lock: the next press runs the robot again.
-            int shown = m_user.Application.StatusBar.Texts.Count;
-            m_user.PressButton(form.UniqueID, "TORDENIA_0001");
-            Assert.Equal(shown + 1, m_user.Application.StatusBar.Texts.Count);
+            // The robot's parameters live in a Logex table the update tool made: put aside for these
+            // runs, it is missing and each run fails.
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("ALTER TABLE \"TORDENIA_PROP\" RENAME TO \"TORDENIA_PROP_ASIDE\"");
+            try
+            {
+                m_user.SelectValue(form.UniqueID, "TORDENIA_0003", "VW");
+                m_user.PressButton(form.UniqueID, "TORDENIA_0001");
+                Assert.Equal(UI.BoStatusBarMessageType.smt_Error, m_user.Application.StatusBar.LastType);
+                Assert.Contains("TORDENIA_PROP", m_user.Application.StatusBar.LastText);
+                // The failed run released its lock: the next press runs the robot again.
+                int shown = m_user.Application.StatusBar.Texts.Count;
+                m_user.PressButton(form.UniqueID, "TORDENIA_0001");
+                Assert.Equal(shown + 1, m_user.Application.StatusBar.Texts.Count);
+            }
+            finally
+            {
+                rs.DoQuery("ALTER TABLE \"TORDENIA_PROP_ASIDE\" RENAME TO \"TORDENIA_PROP\"");
+            }
         }
     }
 }

@@ -453,7 +453,7 @@ namespace Fensanix.Tests.CustomersSelnerio
                 {
                     Exec("INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") VALUES (" + (901 + i) + ", '" + codes[i] + "') ON CONFLICT DO NOTHING");
                     Exec("INSERT INTO \"TORDENIA_CNFG\" (\"Code\", \"Name\", \"UserSign\", \"CreateDateTime\", \"Version\", \"ConvertorCode\", \"ConfigValue\") " +
-                         "VALUES ('" + codes[i] + "', '" + codes[i] + "', 1, CURRENT_TIMESTAMP, 1, 'INT', '" + (901 + i) + "') ON CONFLICT DO NOTHING");
+                         "VALUES ('" + codes[i] + "', '" + codes[i] + "', 1, CURRENT_TIMESTAMP, 1, 'CONVINT', '" + (901 + i) + "') ON CONFLICT DO NOTHING");
                 }
                 string item, card;
                 var form = ItemMasterWithPrices(out item, out card);

@@ -83,14 +83,23 @@ namespace Fensanix.Tests.LogexAddOn1
         [Fact]
         public void PlugInRefusesACompanyWhoseDatabaseIsNotAtItsVersion()
         {
-            // The company of setup.sh was never brought to the add-on's version by the update tool.
-            var e = Assert.Throws<FensanixException>(() => new TordeniaLogexAddOnPlugin(m_addOn));
-            Assert.Equal(41084, e.Error.ErrorCode);
-
-            // The plug-in hooked itself into the shared connection manager before it refused; unhook it
-            // so later tests' direct connections do not ask the refused plug-in.
-            typeof(TordeniaDbConnectionMgr).GetField("OnGetSboConnectionStringForDirectConnection", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(TordeniaDbConnectionMgr.GI, null);
+            // The update tool brought the company to the add-on's version: its version row is put one
+            // version back for the plug-in's start, and forward again afterwards.
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("UPDATE \"TORDENIA_DBVE\" SET \"DbVersion\" = \"DbVersion\" - 1 WHERE \"Code\" = 'Logex'");
+            try
+            {
+                var e = Assert.Throws<FensanixException>(() => new TordeniaLogexAddOnPlugin(m_addOn));
+                Assert.Equal(41084, e.Error.ErrorCode);
+            }
+            finally
+            {
+                rs.DoQuery("UPDATE \"TORDENIA_DBVE\" SET \"DbVersion\" = \"DbVersion\" + 1 WHERE \"Code\" = 'Logex'");
+                // The plug-in hooked itself into the shared connection manager before it refused; unhook it
+                // so later tests' direct connections do not ask the refused plug-in.
+                typeof(TordeniaDbConnectionMgr).GetField("OnGetSboConnectionStringForDirectConnection", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(TordeniaDbConnectionMgr.GI, null);
+            }
         }
 
         [Fact]
