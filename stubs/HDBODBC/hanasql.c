@@ -4,8 +4,8 @@
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
  * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
- * SET targets, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE
- * and DO BEGIN ... END blocks (their
+ * SET targets, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE,
+ * CREATE GLOBAL TEMPORARY TABLE, WHILE ... DO ... END WHILE and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
  * Text in literals, quoted names and comments stays as it is. */
@@ -619,6 +619,70 @@ static char *rewrite_table_type(char *sql)
     return replace_range(sql, t - 5, ws(sql, t), "");
 }
 
+/* CREATE GLOBAL TEMPORARY [COLUMN|ROW] TABLE t (...) [ON COMMIT PRESERVE ROWS]: PostgreSQL has no global
+ * temporary table (a name all sessions share, rows each session's own), so it stands as an unlogged table
+ * whose rows all sessions share. */
+static char *rewrite_global_temporary(char *sql)
+{
+    char *mask = code_mask(sql);
+    size_t c = 0, p, k, e, end, i;
+    while (sql[c] && (!mask[c] || sp(sql[c]))) c++;   /* comments before the statement */
+    if (!(p = words(sql, c, "CREATE GLOBAL TEMPORARY")) || !sp(sql[p])) {
+        free(mask);
+        return sql;
+    }
+    k = ws(sql, p);
+    if (((e = word(sql, k, "COLUMN")) || (e = word(sql, k, "ROW"))) && sp(sql[e]))
+        k = ws(sql, e);
+    if (!word(sql, k, "TABLE")) {
+        free(mask);
+        return sql;
+    }
+    for (end = strlen(sql); end > k && (sp(sql[end - 1]) || sql[end - 1] == ';'); end--) {}
+    size_t cut = end;
+    for (i = k; i < end; i++)
+        if (mask[i] && sp(sql[i - 1]) && words(sql, i, "ON COMMIT PRESERVE ROWS") == end) {
+            for (cut = i; cut > k && sp(sql[cut - 1]); cut--) {}
+            break;
+        }
+    free(mask);
+    text t = {0};
+    put(&t, sql, c);
+    puts_(&t, "CREATE UNLOGGED ");
+    put(&t, sql + k, cut - k);
+    puts_(&t, sql + end);
+    free(sql);
+    return t.s;
+}
+
+/* SQLScript's WHILE c DO ... END WHILE as PL/pgSQL's WHILE c LOOP ... END LOOP. */
+static char *rewrite_while(char *sql)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, e;
+    int in_while = 0;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        if (!mask[i])
+            continue;
+        if ((e = words(sql, i, "END WHILE")) || (in_while && (e = word(sql, i, "DO")))) {
+            put(&t, sql + copied, i - copied);
+            puts_(&t, in_while && word(sql, i, "DO") ? "LOOP" : "END LOOP");
+            in_while = 0;
+            copied = e;
+            i = e - 1;
+        } else if ((e = word(sql, i, "WHILE"))) {
+            in_while = 1;
+            i = e - 1;
+        }
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 /* DO BEGIN ... END: a PostgreSQL DO block; its DECLAREs go to the block's declarations, each SELECT
  * that returns rows opens a cursor of the block, and FETCH ALL after the block returns the rows. */
 static char *rewrite_do_block(char *sql)
@@ -833,6 +897,7 @@ char *fensanix_hana_rewrite(const char *statement)
     if (!*sql)
         return sql;
     sql = rewrite_sqlscript(sql);
+    sql = rewrite_global_temporary(sql);
     sql = rewrite_store_or_recompile(sql);
     sql = rewrite_sequences(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
@@ -845,6 +910,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_alter_table(sql);
     sql = rewrite_rename_index(sql);
     sql = rewrite_table_type(sql);
+    sql = rewrite_while(sql);
     return rewrite_do_block(sql);
 }
 

@@ -437,6 +437,8 @@ namespace SAPbobsCOM
         private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_loopWords = new Regex(@"\bEND\s+WHILE\b|\bWHILE\b|\bDO\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_globalTemporary = new Regex(@"^((?:\s*--[^\n]*\n)*\s*CREATE\s+)GLOBAL\s+TEMPORARY\s+(?:(?:COLUMN|ROW)\s+)?(TABLE\b.*?)(?:\s+ON\s+COMMIT\s+PRESERVE\s+ROWS)?(\s*;?\s*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
@@ -503,6 +505,7 @@ namespace SAPbobsCOM
             }
             sql = RewriteStoreOrRecompile(sql);
             sql = RewriteRenameIndex(sql);
+            sql = s_globalTemporary.Replace(sql, "$1UNLOGGED $2$3");
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             foreach (var word in s_words)
             {
@@ -514,7 +517,31 @@ namespace SAPbobsCOM
             sql = RewriteUpdateSetTargets(sql);
             sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
             sql = RewriteAlterTable(sql);
-            return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
+            return RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1")));
+        }
+
+        /// <summary>SQLScript's WHILE c DO … END WHILE as PL/pgSQL's WHILE c LOOP … END LOOP.</summary>
+        private static string RewriteWhile(string sql)
+        {
+            var mask = CodeMask(sql);
+            var text = new StringBuilder();
+            int copied = 0;
+            bool inWhile = false;
+            foreach (Match match in s_loopWords.Matches(sql))
+            {
+                var word = match.Value.ToUpperInvariant();
+                if (!mask[match.Index] || (word == "DO" && !inWhile))
+                {
+                    continue;
+                }
+                inWhile = word == "WHILE";
+                if (!inWhile)
+                {
+                    text.Append(sql, copied, match.Index - copied).Append(word == "DO" ? "LOOP" : "END LOOP");
+                    copied = match.Index + match.Length;
+                }
+            }
+            return text.Append(sql.Substring(copied)).ToString();
         }
 
         /// <summary>WITH HINT (…) is left out: PostgreSQL plans without hints.</summary>

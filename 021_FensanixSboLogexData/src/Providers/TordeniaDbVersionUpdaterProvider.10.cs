@@ -63,6 +63,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             public static readonly string LOCATION_SP_SCRIPTS =
                 ReflectionHelper.GetAssemblyName(MethodBase.GetCurrentMethod()) + ".Scripts.StoredProcedures.";
 
+            public static readonly string LOCATION_TABLE_SCRIPTS =
+                ReflectionHelper.GetAssemblyName(MethodBase.GetCurrentMethod()) + ".Scripts.Tables.";
+
             public static readonly string LOCATION_DATA_MANIPULATION_SCRIPTS =
                 ReflectionHelper.GetAssemblyName(MethodBase.GetCurrentMethod()) + ".Scripts.DataManipulations.";
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Configuration;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -769,6 +770,25 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 conn.DbTool.CreateUpdateStoredProc(procedureName, PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(assembly, resourceName), conn), onlyCreate);
             }
+        }
+
+        /// <summary>
+        /// A procedure of Scripts.StoredProcedures that fills a temporary table for the statement after its
+        /// CALL, after the table (Scripts.Tables, a global temporary table) where it is missing.
+        /// </summary>
+        private void CreateUpdateInTmpProcedure(string procedureName, string tableName, TordeniaDbConnection conn)
+        {
+            string resourceName = Definitions.LOCATION_TABLE_SCRIPTS + tableName + ".sql";
+            bool tableExists;
+            using (DbDataReader reader = conn.CreateCommand(conn.DbTool.GetQueryFactory().GetTableInfo(tableName)).ExecuteReader())
+            {
+                tableExists = reader.Read();
+            }
+            if (!tableExists && IsScriptAvailable(LogexDataSboAssembly, resourceName))
+            {
+                conn.CreateCommand(PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(LogexDataSboAssembly, resourceName), conn)).ExecuteNonQuery();
+            }
+            CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
         }
 
         private void CreateUpdateUserType(string typeName, string definition, TordeniaDbConnection conn)

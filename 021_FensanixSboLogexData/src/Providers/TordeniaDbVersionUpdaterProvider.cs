@@ -401,6 +401,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // made in the same HANA-only block.
                 CreateTempTablesForHANA(dbConn);
                 CreateUpdateFunction("TORDENIA_FN_XOR", temporaryTablesAssembly, dbConn);
+
+                // The procedures that fill a temporary table for the statement after their CALL, each
+                // after its table.
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetLocationTreeInTmpHanaProcedure.NAME, Functions.Definitions.GetLocationTreeInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetLocationsForParentInTmpHanaProcedure.NAME, Functions.Definitions.GetLocationsForParentInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetLocationSearchTreeInTmpHanaProcedure.NAME, Functions.Definitions.GetLocationSearchTreeInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.NAME, Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.NAME, Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }

@@ -1,0 +1,2 @@
+-- The location tree TORDENIA_SP_GetLocationTreeInTmp leaves for the statement after its CALL (the session's own rows).
+CREATE GLOBAL TEMPORARY TABLE "TMP_GetLocationTree" ("ParentCode" NVARCHAR(50), "Code" NVARCHAR(50) NOT NULL, "Name" NVARCHAR(100), "Level" INTEGER NOT NULL) ON COMMIT PRESERVE ROWS

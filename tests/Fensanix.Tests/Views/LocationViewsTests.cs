@@ -1,0 +1,55 @@
+using System.Transactions;
+using Fensanix.Foundation;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Xunit;
+
+namespace Fensanix.Tests.Views
+{
+    /// <summary>
+    /// The location procedures the updater makes (Scripts.StoredProcedures, with the temporary tables of
+    /// Scripts.Tables), through the organisation structure's provider on storage elements of the test.
+    /// </summary>
+    [Collection("Views")]
+    public class LocationViewsTests
+    {
+        private readonly ViewsCompany m_company;
+
+        public LocationViewsTests(ViewsCompany company)
+        {
+            m_company = company;
+            Assert.True(company.RunsEnded);
+        }
+
+        [Fact]
+        public void AZoneWhoseLocationsHoldStockAtAnyDepthCannotMoveToAnotherWarehouse()
+        {
+            using (var connection = m_company.Open())
+            {
+                string item = ViewsCompany.AddItem(connection, "VWT");
+                ViewsCompany.AddLocations(connection, "VWW5", "VWLOC", "VW-T1");
+                ViewsCompany.AddLocations(connection, "VWW6", "VWLOC");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWWHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseWarehouse).AssemblyQualifiedName + "')",
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWZONE', 'Zone', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseZone).AssemblyQualifiedName + "')",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"TypeCode\" = 'VWWHS', \"TordeniaWhsCode\" = \"Code\" WHERE \"Code\" IN ('VWW5', 'VWW6')",
+                    // The zone under the first warehouse, a rack in it and the location in the rack, which holds the stock.
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 'VWZONE', 'VWW5', 'VWW5', NULL, 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_OSZO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 1, CURRENT_DATE, 0, 1)",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-TZ'",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 'VWLOC', 'VW-TZ', 'VWW5', 'VW-TZ', 1, CURRENT_DATE, 0, 1)",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-TR', \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-T1'",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9501, '" + item + "', 'VW-T1', 2, 'RELEASED', 'pc')");
+
+                // The move as the structure editor makes it: in its transaction, which the refusal leaves uncompleted.
+                using (new TransactionScope())
+                {
+                    connection.EnlistTransaction(Transaction.Current);
+                    var error = Assert.Throws<FensanixException>(() => new TordeniaOseProvider(connection).MoveOseItem("VW-TZ", "VWW6"));
+                    Assert.True(error.Message.Contains("VW-T1"), error.Message);
+                    Assert.DoesNotContain("VW-TR", error.Message);
+                }
+            }
+        }
+    }
+}
