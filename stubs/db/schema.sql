@@ -2200,6 +2200,10 @@ CREATE TABLE IF NOT EXISTS "OUQR" ("IntrnalKey" INTEGER, "QCategory" INTEGER, "Q
 
 -- The kind of a product tree's component (4: item, the only kind the DI API stand-in adds).
 ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Type" INTEGER DEFAULT 4;
+-- A component's price and currency, and the item's purchase and sales tax groups (the returnable items of a
+-- bill of materials read them).
+ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Price" NUMERIC(19,6), ADD COLUMN IF NOT EXISTS "Currency" VARCHAR(3);
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "VatGroupPu" VARCHAR(8), ADD COLUMN IF NOT EXISTS "VatGourpSa" VARCHAR(8);
 
 -- The item's bar code on the document lines (the host copies OITM."CodeBars" into the line).
 DO $do$

@@ -217,9 +217,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             string queryToolTableCreator;
             string query = SboCommands.GetQueryGetReturnableItemsOfItemsRecursive(itemCode, Connection.DbCultureInfo, Connection.DbTool, out queryToolTableCreator);
 
-            // The helper-table statement runs only on SQL Server and only when the command builder
-            // returned one; other servers use the main query alone.
-            if (Connection.DbTool.DbServerType == Fensanix.Foundation.Data.DbClient.DbServerType.MSSQL && !string.IsNullOrEmpty(queryToolTableCreator))
+            // The helper-table statement (HANA's CALL filling the bill of materials) runs first when the
+            // command builder returned one; other servers use the main query alone.
+            if (!string.IsNullOrEmpty(queryToolTableCreator))
             {
                 SboRecordsetHelper.RunQueryNoReturn(s_log, queryToolTableCreator, Connection);
             }
