@@ -2204,6 +2204,8 @@ ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Type" INTEGER DEFAULT 4;
 -- bill of materials read them).
 ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Price" NUMERIC(19,6), ADD COLUMN IF NOT EXISTS "Currency" VARCHAR(3);
 ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "VatGroupPu" VARCHAR(8), ADD COLUMN IF NOT EXISTS "VatGourpSa" VARCHAR(8);
+-- The business partner's group (the stock allocation screen filters and shows it).
+ALTER TABLE "OCRD" ADD COLUMN IF NOT EXISTS "GroupCode" SMALLINT;
 
 -- The item's bar code on the document lines (the host copies OITM."CodeBars" into the line).
 DO $do$

@@ -10,16 +10,16 @@ BEGIN
     DELETE FROM "TMP_RecursiveBoM";
     INSERT INTO "TMP_RecursiveBoM" ("Father", "Code", "Quantity", "Level")
     SELECT NULL, I."ItemCode", B."Qauntity", 0
-    FROM "TORDENIA_OITM_MANAGED_BY_TORDENIA" I
+    FROM "OITM" I
     INNER JOIN "OITT" B ON B."Code" = I."ItemCode"
-    WHERE I."ItemCode" = :item_code;
+    WHERE I."ItemCode" = :item_code AND I."U_TORDENIA_IMBP" = 'Y';
     SELECT COUNT(*) INTO found FROM "TMP_RecursiveBoM";
     WHILE :found > 0 DO
         INSERT INTO "TMP_RecursiveBoM" ("Father", "Code", "Quantity", "Level")
         SELECT L."Father", L."Code", P."Quantity" * L."Quantity", :lvl + 1
         FROM "TMP_RecursiveBoM" P
         INNER JOIN "ITT1" L ON L."Father" = P."Code"
-        INNER JOIN "TORDENIA_OITM_MANAGED_BY_TORDENIA" I ON I."ItemCode" = L."Code"
+        INNER JOIN "OITM" I ON I."ItemCode" = L."Code" AND I."U_TORDENIA_IMBP" = 'Y'
         WHERE P."Level" = :lvl;
         lvl := :lvl + 1;
         SELECT COUNT(*) INTO found FROM "TMP_RecursiveBoM" WHERE "Level" = :lvl;
