@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Fensanix.Foundation.Data;
+using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects
@@ -8,6 +9,7 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
     /// <summary>
     /// OSE objects (warehouses, zones, locations) with their type information and the number of objects under them.
     /// </summary>
+    [SboTableDefinition(Definitions.Views.TordeniaGetOseWithTypeInfoAndCountDefinition.NAME)]
     public class TordeniaGetOseWithTypeInfoAndCount : SboRecordsetWrapper
     {
         public TordeniaGetOseWithTypeInfoAndCount() : base()

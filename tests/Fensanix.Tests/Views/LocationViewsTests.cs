@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Transactions;
 using Fensanix.Foundation;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Xunit;
@@ -8,7 +10,8 @@ namespace Fensanix.Tests.Views
 {
     /// <summary>
     /// The location procedures the updater makes (Scripts.StoredProcedures, with the temporary tables of
-    /// Scripts.Tables), through the organisation structure's provider on storage elements of the test.
+    /// Scripts.Tables) and the structure editor's view of the elements, through the organisation structure's
+    /// provider on storage elements of the test.
     /// </summary>
     [Collection("Views")]
     public class LocationViewsTests
@@ -22,7 +25,7 @@ namespace Fensanix.Tests.Views
         }
 
         [Fact]
-        public void AZoneWhoseLocationsHoldStockAtAnyDepthCannotMoveToAnotherWarehouse()
+        public void AZoneMovesToAnotherWarehouseWithAllItsLocationsOnceNoneOfThemHoldsStock()
         {
             using (var connection = m_company.Open())
             {
@@ -32,13 +35,16 @@ namespace Fensanix.Tests.Views
                 ViewsCompany.Exec(connection,
                     "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWWHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseWarehouse).AssemblyQualifiedName + "')",
                     "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWZONE', 'Zone', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseZone).AssemblyQualifiedName + "')",
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWBIN', 'Bin', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseBin).AssemblyQualifiedName + "')",
                     "UPDATE \"TORDENIA_OSEL\" SET \"TypeCode\" = 'VWWHS', \"TordeniaWhsCode\" = \"Code\" WHERE \"Code\" IN ('VWW5', 'VWW6')",
-                    // The zone under the first warehouse, a rack in it and the location in the rack, which holds the stock.
+                    // The zone under the first warehouse, a zone in it and a bin in that, which holds the stock.
                     "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 'VWZONE', 'VWW5', 'VWW5', NULL, 1, CURRENT_DATE, 0, 1)",
                     "INSERT INTO \"TORDENIA_OSZO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 1, CURRENT_DATE, 0, 1)",
                     "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-TZ'",
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 'VWLOC', 'VW-TZ', 'VWW5', 'VW-TZ', 1, CURRENT_DATE, 0, 1)",
-                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-TR', \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-T1'",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 'VWZONE', 'VW-TZ', 'VWW5', 'VW-TZ', 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_OSZO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_OSBI\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-T1', 'Bin', 1, CURRENT_DATE, 0, 1)",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-TR', \"TypeCode\" = 'VWBIN', \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-T1'",
                     "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9501, '" + item + "', 'VW-T1', 2, 'RELEASED', 'pc')");
 
                 // The move as the structure editor makes it: in its transaction, which the refusal leaves uncompleted.
@@ -48,6 +54,26 @@ namespace Fensanix.Tests.Views
                     var error = Assert.Throws<FensanixException>(() => new TordeniaOseProvider(connection).MoveOseItem("VW-TZ", "VWW6"));
                     Assert.True(error.Message.Contains("VW-T1"), error.Message);
                     Assert.DoesNotContain("VW-TR", error.Message);
+                }
+
+            }
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.Exec(connection, "DELETE FROM \"TORDENIA_INVT\" WHERE \"InternalKey\" = 9501");
+                using (var scope = new TransactionScope())
+                {
+                    connection.EnlistTransaction(Transaction.Current);
+                    new TordeniaOseProvider(connection).MoveOseItem("VW-TZ", "VWW6");
+                    scope.Complete();
+                }
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT \"Code\", \"ParentCode\", \"TordeniaWhsCode\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'VW-T%' ORDER BY \"Code\"", connection))
+                {
+                    var rows = new List<string>();
+                    for (; !rs.EoF; rs.MoveNext())
+                    {
+                        rows.Add(rs.GetTypedValue<string>("Code") + " " + rs.GetTypedValue<string>("ParentCode") + " " + rs.GetTypedValue<string>("TordeniaWhsCode"));
+                    }
+                    Assert.Equal(new[] { "VW-T1 VW-TR VWW6", "VW-TR VW-TZ VWW6", "VW-TZ VWW6 VWW6" }, rows);
                 }
             }
         }
