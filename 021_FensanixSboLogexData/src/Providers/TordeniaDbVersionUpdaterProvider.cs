@@ -409,6 +409,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetLocationSearchTreeInTmpHanaProcedure.NAME, Functions.Definitions.GetLocationSearchTreeInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.NAME, Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.NAME, Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.NAME, Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }
