@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -5,9 +6,11 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.Generators.PickListController;
+using Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
+using SAPbobsCOM;
 using Xunit;
 
 namespace Fensanix.Tests.Views
@@ -15,7 +18,7 @@ namespace Fensanix.Tests.Views
     /// <summary>
     /// The stock views the updater makes (Scripts.Views), read through the product's commands and providers
     /// on rows of the test: the item master, the locations closed for picking, the free stock and the
-    /// locations to replenish.
+    /// locations to replenish, and the stock allocation screen.
     /// </summary>
     [Collection("Views")]
     public class StockViewsTests
@@ -153,6 +156,55 @@ namespace Fensanix.Tests.Views
                     Assert.Equal(2, rs.RecordCount);
                     Assert.Equal("VW-R1", rs.GetTypedValue<string>("StorLocCode"));
                 }
+            }
+        }
+
+        [Fact]
+        public void TheStockAllocationScreenShowsPerOrderLineAndPerCustomerWhatIsAllocatedAndWhatIsFree()
+        {
+            using (var connection = m_company.Open())
+            {
+                string item = ViewsCompany.AddItem(connection, "VWA");
+                var partner = (IBusinessPartners)connection.Company.GetBusinessObject(BoObjectTypes.oBusinessPartners);
+                partner.CardCode = "C" + item;
+                partner.CardName = "Customer";
+                partner.CardType = BoCardTypes.cCustomer;
+                Assert.Equal(0, partner.Add());
+                var orders = new List<int>();
+                foreach (int quantity in new[] { 5, 6 })
+                {
+                    var order = (IDocuments)connection.Company.GetBusinessObject(BoObjectTypes.oOrders);
+                    order.CardCode = partner.CardCode;
+                    order.DocDueDate = DateTime.Today;
+                    order.Lines.ItemCode = item;
+                    order.Lines.Quantity = quantity;
+                    order.Lines.WarehouseCode = "01";
+                    Assert.Equal(0, order.Add());
+                    orders.Add(int.Parse(connection.Company.GetNewObjectKey()));
+                }
+                ViewsCompany.AddLocations(connection, "VWW7", "VWALLO", "VW-A1");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9131, '" + item + "', 'VW-A1', 10, 'RELEASED', 'pc')",
+                    // 4 allocated to the second order's line, 1 locked for no order.
+                    "INSERT INTO \"TORDENIA_INLD\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"ItemCode\", \"Quantity\", \"TordeniaWhsCode\", \"QualityStatusCode\", \"InvLockLevel\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"CardCode\") VALUES (9132, CURRENT_DATE, 0, 1, '" + item + "', 4, 'VWW7', 'RELEASED', 'Q', '17', " + orders[1] + ", 0, '" + partner.CardCode + "')",
+                    "INSERT INTO \"TORDENIA_INLD\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"ItemCode\", \"Quantity\", \"TordeniaWhsCode\", \"QualityStatusCode\", \"InvLockLevel\") VALUES (9133, CURRENT_DATE, 0, 1, '" + item + "', 1, 'VWW7', 'RELEASED', 'Q')");
+
+                var locks = new TordeniaInventoryLockingDetailProvider(connection);
+                Func<StockAllocationScreenGroupingOptions, List<string>> rows = grouping =>
+                {
+                    var found = new List<string>();
+                    using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, locks.GetStockAllocationScreenQuery(grouping, item, "01", null, null, null), connection))
+                    {
+                        for (; !rs.EoF; rs.MoveNext())
+                        {
+                            found.Add(rs.GetTypedValue<int>("DocEntry") + " " + rs.GetTypedValue<string>("CardCode") + " " + rs.GetTypedValue<double>("OpenQuantity") + " " +
+                                rs.GetTypedValue<double>("AllocatedQuantity") + " " + rs.GetTypedValue<double>("OpenQtyNotAllocated") + " " + rs.GetTypedValue<double>("FreeQuantity"));
+                        }
+                    }
+                    return found;
+                };
+                Assert.Equal(new[] { orders[0] + " " + partner.CardCode + " 5 0 5 5", orders[1] + " " + partner.CardCode + " 6 4 2 5" }, rows(StockAllocationScreenGroupingOptions.SalesOrder));
+                Assert.Equal(new[] { "0 " + partner.CardCode + " 11 4 7 5" }, rows(StockAllocationScreenGroupingOptions.Customer));
             }
         }
     }
