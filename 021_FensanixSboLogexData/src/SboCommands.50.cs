@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data
 		internal static string GetQueryUpdateSetLocationsToCount(CycleCountSelectLocationInfo info, Collection<string> listOfLocationsToBeCounted, int userSign, DbTool dbTool)
         {
             //Create location tree if required
-            bool isMsSql = dbTool.DbServerType == DbServerType.MSSQL;
+            bool isHana = dbTool.DbServerType == DbServerType.HANA;
             DbQueryBuilder sbQuery = dbTool.GetQueryBuilder();
             if (!String.IsNullOrEmpty(info.Zone))
             {
@@ -29,7 +29,7 @@ namespace Fensanix.Sbo.Logex.Data
                 // procedure call ending in a GO separator or as a recursive CTE that must come
                 // directly before the UPDATE it feeds. The join on the tree is added further down
                 // under the same Zone test, so both places must stay in step.
-                if (isMsSql)
+                if (isHana)
                 {
                     sbQuery.Append("CALL ", sbQuery.AsIdentifier("TORDENIA_SP_GetLocationTreeInTmp"), "( ", sbQuery.AsString(info.Zone), " )", "\r\nGO\r\n");
                 }
@@ -131,7 +131,7 @@ namespace Fensanix.Sbo.Logex.Data
             {
                 // The tree is joined as "Locations" in both branches, so the join condition below
                 // can use that one name whichever server built it.
-                string treeName =  isMsSql ? sbQuery.AsIdentifierWithAlias("TMP_GetLocationTree", "Locations") : sbQuery.AsIdentifier("Locations");
+                string treeName = isHana ? sbQuery.AsIdentifierWithAlias("TMP_GetLocationTree", "Locations") : sbQuery.AsIdentifier("Locations");
                 sbQuery.Append("\r\n INNER JOIN ", treeName, " ON ", sbQuery.AsIdentifier("Locations", "Code"), " = ", sbQuery.AsIdentifier("TORDENIA_OSSL", "Code"));
             }
 

@@ -42,12 +42,11 @@ namespace Fensanix.Sbo.Logex.Data
         /// </summary>
         internal static string GetQuerySelectLocationsToCount(CycleCountSelectLocationInfo info, DbTool dbTool)
         {
-            bool isMsSql = dbTool.DbServerType == DbServerType.MSSQL;
             bool isHana = dbTool.DbServerType == DbServerType.HANA;
             DbQueryBuilder sbQuery = dbTool.GetQueryBuilder();
             if (!String.IsNullOrEmpty(info.Zone))
             {
-                if (isMsSql)
+                if (isHana)
                 {
                     sbQuery.Append("CALL ", sbQuery.AsIdentifier("TORDENIA_SP_GetLocationTreeInTmp"), "( ", sbQuery.AsString(info.Zone), " )", "\r\nGO\r\n");
                 }
@@ -121,7 +120,7 @@ namespace Fensanix.Sbo.Logex.Data
             }
             if (!String.IsNullOrEmpty(info.Zone))
             {
-                string treeName = isMsSql ? sbQuery.AsIdentifierWithAlias("TMP_GetLocationTree", "Locations") : sbQuery.AsIdentifier("Locations");
+                string treeName = isHana ? sbQuery.AsIdentifierWithAlias("TMP_GetLocationTree", "Locations") : sbQuery.AsIdentifier("Locations");
                 sbQuery.Append("\r\n INNER JOIN ", treeName, " ON ", sbQuery.AsIdentifier("Locations", "Code"), " = ", sbQuery.AsIdentifier("TORDENIA_OSSL", "Code"));
             }
 
