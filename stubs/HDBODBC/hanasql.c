@@ -4,7 +4,7 @@
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
  * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
- * SET targets, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE,
+ * SET targets and the target table in UPDATE ... FROM, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE,
  * CREATE GLOBAL TEMPORARY TABLE, WHILE ... DO ... END WHILE and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
@@ -438,9 +438,22 @@ static size_t ident(const char *s, size_t i)
 }
 
 /* UPDATE t SET t.c = ... becomes UPDATE t SET c = ...: PostgreSQL takes no table name on a SET target. */
+/* Where the statement's code starts, after white space and -- comment lines. */
+static size_t after_line_comments(const char *s)
+{
+    size_t i = ws(s, 0);
+    while (s[i] == '-' && s[i + 1] == '-') {
+        const char *e = strchr(s + i, '\n');
+        if (!e)
+            return strlen(s);
+        i = ws(s, (size_t)(e - s) + 1);
+    }
+    return i;
+}
+
 static char *rewrite_update_set_targets(char *sql)
 {
-    size_t u = starts(sql, "UPDATE"), ns, ne, i;
+    size_t u = words(sql, after_line_comments(sql), "UPDATE"), ns, ne, i;
     if (!u || !sp(sql[u]))
         return sql;
     ns = ws(sql, u);
@@ -546,6 +559,51 @@ static void alter_column(text *out, const char *def)
     }
     free(name);
     free(type);
+}
+
+/* UPDATE t SET ... FROM t [JOIN ...] [WHERE ...]: PostgreSQL takes no target table in FROM, so the rows of t the
+ * FROM ... WHERE ... selects are named by their ctid: UPDATE t SET ... WHERE ctid IN (SELECT t.ctid FROM t ...). */
+static char *rewrite_update_from_target(char *sql)
+{
+    size_t u = words(sql, after_line_comments(sql), "UPDATE"), ns, ne, i, e, end, n;
+    int depth = 0;
+    if (!u || !sp(sql[u]))
+        return sql;
+    ns = ws(sql, u);
+    if (!(ne = quoted(sql, ns)) && !(ne = ident(sql, ns)))
+        return sql;
+    if (!sp(sql[ne]) || !word(sql, ws(sql, ne), "SET"))
+        return sql;
+    n = ne - ns;
+    char *mask = code_mask(sql);
+    for (i = ne; sql[i]; i++) {
+        if (!mask[i])
+            continue;
+        if (sql[i] == '(')
+            depth++;
+        else if (sql[i] == ')')
+            depth--;
+        else if (!depth && (e = word(sql, i, "FROM")) && sp(sql[e])) {
+            size_t t0 = ws(sql, e), cut = i;
+            if (strncasecmp(sql + t0, sql + ns, n) != 0 || identc(sql[t0 + n]) || sql[t0 + n] == '"')
+                continue;
+            for (end = strlen(sql); end > i && (sp(sql[end - 1]) || sql[end - 1] == ';'); end--) {}
+            while (cut > ne && sp(sql[cut - 1])) cut--;
+            text t = {0};
+            put(&t, sql, cut);
+            puts_(&t, " WHERE ctid IN (SELECT ");
+            put(&t, sql + ns, n);
+            puts_(&t, ".ctid ");
+            put(&t, sql + i, end - i);
+            puts_(&t, ")");
+            puts_(&t, sql + end);
+            free(mask);
+            free(sql);
+            return t.s;
+        }
+    }
+    free(mask);
+    return sql;
 }
 
 /* ALTER TABLE t ADD (a ..., b ...) becomes ALTER TABLE t ADD COLUMN a ..., ADD COLUMN b ...; DROP and
@@ -906,6 +964,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_top(sql);
     sql = rewrite_reset_by(sql);
     sql = rewrite_update_set_targets(sql);
+    sql = rewrite_update_from_target(sql);
     sql = rewrite_table_names(sql);
     sql = rewrite_alter_table(sql);
     sql = rewrite_rename_index(sql);

@@ -430,7 +430,7 @@ namespace SAPbobsCOM
         private static readonly Regex s_alterColumn = new Regex(@"^(""(?:[^""]|"""")+""|\S+)\s+(.*?)(?:\s+(NOT\s+NULL|NULL))?(?:\s+DEFAULT\s+(.*))?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
-        private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
+        private static readonly Regex s_updateTable = new Regex(@"^(?:\s*--[^\n]*\n)*\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
@@ -515,6 +515,7 @@ namespace SAPbobsCOM
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
+            sql = RewriteUpdateFromTarget(sql);
             sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
             sql = RewriteAlterTable(sql);
             return RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1")));
@@ -693,6 +694,41 @@ namespace SAPbobsCOM
             var target = new Regex(@"(\bSET\s+|,\s*)" + Regex.Escape(update.Groups[1].Value) + @"\s*\.\s*(?=(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s*=(?!=))", RegexOptions.IgnoreCase);
             var mask = CodeMask(sql);
             return target.Replace(sql, m => mask[m.Index] ? m.Groups[1].Value : m.Value);
+        }
+
+        /// <summary>
+        /// UPDATE t SET … FROM t [JOIN …] [WHERE …]: PostgreSQL takes no target table in FROM, so the rows of
+        /// t the FROM … WHERE … selects are named by their ctid: UPDATE t SET … WHERE ctid IN (SELECT t.ctid FROM t …).
+        /// </summary>
+        private static string RewriteUpdateFromTarget(string sql)
+        {
+            var update = s_updateTable.Match(sql);
+            if (!update.Success)
+            {
+                return sql;
+            }
+            var target = update.Groups[1].Value;
+            var mask = CodeMask(sql);
+            int depth = 0;
+            for (int i = update.Index + update.Length; i < sql.Length; i++)
+            {
+                if (!mask[i])
+                {
+                    continue;
+                }
+                depth += sql[i] == '(' ? 1 : sql[i] == ')' ? -1 : 0;
+                var from = depth == 0 ? Regex.Match(sql.Substring(i), @"^FROM\s+" + Regex.Escape(target) + @"(?![A-Za-z0-9_$""])", RegexOptions.IgnoreCase) : Match.Empty;
+                if (from.Success && (i == 0 || !char.IsLetterOrDigit(sql[i - 1])))
+                {
+                    int end = sql.Length;
+                    while (end > i && (char.IsWhiteSpace(sql[end - 1]) || sql[end - 1] == ';'))
+                    {
+                        end--;
+                    }
+                    return sql.Substring(0, i).TrimEnd() + " WHERE ctid IN (SELECT " + target + ".ctid " + sql.Substring(i, end - i) + ")" + sql.Substring(end);
+                }
+            }
+            return sql;
         }
 
         /// <summary>True for each character that is SQL code (not in a literal, quoted name or comment).</summary>
