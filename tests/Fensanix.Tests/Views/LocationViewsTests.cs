@@ -1,8 +1,12 @@
 using System.Collections.Generic;
 using System.Transactions;
 using Fensanix.Foundation;
+using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.Generators.CycleCountController;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Xunit;
 
@@ -11,7 +15,7 @@ namespace Fensanix.Tests.Views
     /// <summary>
     /// The location procedures the updater makes (Scripts.StoredProcedures, with the temporary tables of
     /// Scripts.Tables) and the structure editor's view of the elements, through the organisation structure's
-    /// provider on storage elements of the test.
+    /// provider and the cycle count's selection on storage elements of the test.
     /// </summary>
     [Collection("Views")]
     public class LocationViewsTests
@@ -75,6 +79,37 @@ namespace Fensanix.Tests.Views
                     }
                     Assert.Equal(new[] { "VW-T1 VW-TR VWW6", "VW-TR VW-TZ VWW6", "VW-TZ VWW6 VWW6" }, rows);
                 }
+            }
+        }
+
+        [Fact]
+        public void SelectingTheLocationsToCountOfAZoneFlagsItsLocationsAtAnyDepthOnly()
+        {
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.AddLocations(connection, "VWW8", "VWCNT", "VW-C1", "VW-C2", "VW-C3", "VW-C4");
+                ViewsCompany.Exec(connection,
+                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-C1' WHERE \"Code\" = 'VW-C3'",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-C3' WHERE \"Code\" = 'VW-C4'",
+                    "UPDATE \"TORDENIA_OSSL\" SET \"AllowCountDuringCycleCount\" = 'Y' WHERE \"Code\" LIKE 'VW-C%'",
+                    "INSERT INTO \"TORDENIA_OSBI\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") SELECT \"Code\", \"Name\", 1, CURRENT_DATE, 0, 1 FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'VW-C%'");
+                using (var scope = new TransactionScope())
+                {
+                    connection.EnlistTransaction(Transaction.Current);
+                    new CycleCountController(connection).SelectLocationsToCount(new TordeniaDictionary<string, TordeniaParameterValue>(),
+                        new CycleCountSelectLocationInfo { Zone = "VW-C1", PickLocations = true, NonPickLocations = true });
+                    scope.Complete();
+                }
+            }
+            using (var connection = m_company.Open())
+            using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT \"Code\", \"NeedsToBeCounted\" FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'VW-C%' ORDER BY \"Code\"", connection))
+            {
+                var rows = new List<string>();
+                for (; !rs.EoF; rs.MoveNext())
+                {
+                    rows.Add(rs.GetTypedValue<string>("Code") + " " + rs.GetTypedValue<string>("NeedsToBeCounted"));
+                }
+                Assert.Equal(new[] { "VW-C1 Y", "VW-C2 N", "VW-C3 Y", "VW-C4 Y" }, rows);
             }
         }
     }
