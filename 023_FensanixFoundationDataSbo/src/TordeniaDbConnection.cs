@@ -360,6 +360,11 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         private void AmbientTransaction_TransactionCompleted(object sender, TransactionEventArgs e)
         {
+            // Mono raises the event again when the outer scope of an aborted inner scope ends: the
+            // reference is dropped once.
+            if (AmbientTransaction == null)
+                return;
+
             if (Thread.CurrentThread != m_tranThread) //Check if the transaction is completed from another thread.
                 s_log.Warn("TransactionCompleted has been called from a different thread, a transaction time-out could have occurred.");
 
