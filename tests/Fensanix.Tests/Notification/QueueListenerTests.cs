@@ -49,14 +49,20 @@ namespace Fensanix.Tests.Notification
         /// </summary>
         internal static QueueListener Listener(params NotificationAction[] actions)
         {
-            TordeniaDbConnectionMgr.GI.SetConnectionSource(ConnectionString);
+            return Listener(ConnectionString, actions);
+        }
+
+        /// <summary>A listener on the company of the given connection string.</summary>
+        internal static QueueListener Listener(string connectionString, params NotificationAction[] actions)
+        {
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(connectionString);
             using (SboConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
             {
                 SboHelper.SboUsername = conn.SboUserName;
             }
             var listener = (QueueListener)FormatterServices.GetUninitializedObject(typeof(QueueListener));
             typeof(QueueListener).GetField("m_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, new Settings { Actions = actions });
-            typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, ConnectionString);
+            typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, connectionString);
             return listener;
         }
 

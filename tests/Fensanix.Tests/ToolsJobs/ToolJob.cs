@@ -27,7 +27,7 @@ namespace Fensanix.Tests.ToolsJobs
 
         public static string ConnectionString => ConnectionStringOf(Company);
 
-        private static string ConnectionStringOf(string company) =>
+        internal static string ConnectionStringOf(string company) =>
             "Server=" + Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432") + ";CompanyDB=" + company + ";DbUserName=" + company +
             ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") + ";UserName=" + Setting("FENSANIX_SBO_USER", "manager") +
             ";Password=FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager") + ";ServerType=HANA";
@@ -39,6 +39,23 @@ namespace Fensanix.Tests.ToolsJobs
             var connection = new SboConnection(ConnectionString);
             connection.Open();
             return connection;
+        }
+
+        /// <summary>The given company, opened through the data layer without making it the connection source.</summary>
+        public static SboConnection OpenCompany(string company)
+        {
+            var connection = new SboConnection(ConnectionStringOf(company));
+            connection.Open();
+            return connection;
+        }
+
+        /// <summary>Runs a statement with values (@1, @2, …) on the company, as the product's providers do.</summary>
+        public static void Run(TordeniaDbConnection connection, string statement, params object[] values)
+        {
+            var parameters = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>>();
+            for (int i = 0; i < values.Length; i++)
+                parameters.Add(new System.Collections.Generic.KeyValuePair<string, object>("@" + (i + 1), values[i]));
+            Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(ToolJob)), statement, connection, parameters).Dispose();
         }
 
         /// <summary>Runs a statement on the company through the DI API.</summary>

@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Tools.InterfacingTool;
 using Fensanix.Sbo.Logex.Tools.SalesDeliveryTool;
 using Xunit;
@@ -46,6 +50,40 @@ namespace Fensanix.Tests.ToolsJobs
 
                 Assert.Contains("Export stock: No controller is set.", output);
                 Assert.DoesNotContain("Could not retrieve key for user", output);
+            }
+        }
+
+        [Fact]
+        public void InterfacingImport_RecordsAFailedFileAndMovesItToTheErrorFolder()
+        {
+            // The move order's item is unknown: its transaction is rolled back, and the import's error
+            // path records the file in the interface monitor in a transaction of its own.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string input = Path.Combine(job.Folder, "In");
+                string file = "TORDENIA_MO_" + Guid.NewGuid().ToString("N") + ".csv";
+                Directory.CreateDirectory(input);
+                File.WriteAllText(Path.Combine(input, file), "FromTordeniaWhsCode,ToTordeniaWhsCode,ItemCode,Quantity\n01,01,NOSUCHITEM,2\n");
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_PTH'", input);
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_A_P'", Path.Combine(input, "Archive"));
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_E_P'", Path.Combine(input, "Error"));
+                }
+
+                string output = job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:import", "-t:moveorder");
+
+                Assert.Contains("The item with code 'NOSUCHITEM' could not be found.", output);
+                Assert.DoesNotContain("NullReferenceException", output);
+                Assert.True(File.Exists(Path.Combine(input, "Error", file)));
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                using (var rs = SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(WarehouseToolsJobTests)),
+                    "SELECT \"InterfaceStatus\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = @1", connection,
+                    new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> { new System.Collections.Generic.KeyValuePair<string, object>("@1", file) }))
+                {
+                    Assert.Equal("E", rs.GetTypedValue<string>("InterfaceStatus"));
+                }
             }
         }
     }

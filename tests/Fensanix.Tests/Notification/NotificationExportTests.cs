@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Foundation.Diagnostics;
+using Fensanix.Foundation.SboNotification.Config;
+using Fensanix.Tests.ToolsJobs;
+using log4net.Appender;
+using Xunit;
+
+namespace Fensanix.Tests.Notification
+{
+    /// <summary>
+    /// The notification service on a company the update tool has brought up to date (ToolJob.UpToDateCompany):
+    /// a document added through the DI API is queued by the product's transaction notification (Source S)
+    /// and the listener runs the configured actions on it.
+    /// </summary>
+    public class NotificationExportTests
+    {
+        const string Actions = "Fensanix.Sbo.Logex.SboNotification.Actions.";
+
+        [Fact]
+        public void NewSalesOrder_IsExportedByItsActionAfterAFailingActionBeforeIt()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string folder = Path.Combine(Path.GetTempPath(), "fensanix-notification-" + Guid.NewGuid().ToString("N"));
+            string docEntry;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                // the configuration a user makes: the export folder and the sales-order interface
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESOINT' WHERE \"Code\" = 'ISBOSRDR'");
+
+                SAPbobsCOM.Company sbo = connection.Company;
+                string code = "NX" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                var partner = (SAPbobsCOM.BusinessPartners)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                partner.CardCode = code;
+                partner.CardName = "Export customer";
+                Assert.Equal(0, partner.Add());
+                var item = (SAPbobsCOM.Items)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                item.ItemCode = code;
+                item.ItemName = "Export item";
+                Assert.Equal(0, item.Add());
+                var order = (SAPbobsCOM.Documents)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                order.CardCode = code;
+                order.DocDueDate = DateTime.Today;
+                order.Lines.ItemCode = code;
+                order.Lines.Quantity = 4;
+                order.Lines.Price = 2.5;
+                order.Lines.WarehouseCode = "01";
+                Assert.Equal(0, order.Add());
+                docEntry = sbo.GetNewObjectKey();
+            }
+            var appender = new MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(appender);
+            try
+            {
+                // the report action fails (no report is registered); the export after it still runs
+                QueueListenerTests.Listener(ToolJob.ConnectionStringOf(company),
+                    new NotificationAction { SenderType = "SboToTordenia", ObjectType = "17", TransactionType = "A", Logic = Actions + "PrintReport, Fensanix.Sbo.Logex.SboNotification",
+                        Parameters = new[] { new NotificationActionParameter { Name = "ReportPath", Value = "order.rpt" }, new NotificationActionParameter { Name = "PrinterDevice", Value = "P1" } } },
+                    new NotificationAction { SenderType = "SboToTordenia", ObjectType = "17", TransactionType = "A", Logic = Actions + "Interfacing.SboSalesOrderExportAction, Fensanix.Sbo.Logex.SboNotification" }).Execute();
+            }
+            finally
+            {
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(QueueListenerTests.ConnectionString);
+            }
+
+            Assert.Contains(appender.GetEvents(), e => e.RenderedMessage.StartsWith("Failed to execute NotificationAction '" + Actions + "PrintReport"));
+            string file = Directory.GetFiles(folder, "ORDR_" + docEntry + "_*.XML").Single();
+            string xml = File.ReadAllText(file);
+            Assert.Contains("<DocumentNumber>" + docEntry + "</DocumentNumber>", xml);
+            Assert.Contains("<Quantity>4</Quantity><UnitPrice>2.5</UnitPrice>", xml);
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            using (var rs = SboRecordsetHelper.RunQuery(LogProvider.GetLogger(typeof(NotificationExportTests)),
+                "SELECT \"InterfaceStatus\", \"FileName\" FROM \"TORDENIA_IMHE\" WHERE \"InterfaceTypeCode\" = '17' AND \"LinkedDocEntry\" = @1", connection,
+                new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("@1", int.Parse(docEntry)) }))
+            {
+                Assert.Equal("P", rs.GetTypedValue<string>("InterfaceStatus"));
+                Assert.Equal(Path.GetFileName(file), rs.GetTypedValue<string>("FileName"));
+            }
+            Directory.Delete(folder, true);
+        }
+    }
+}
