@@ -15,8 +15,10 @@ namespace Fensanix.Tests.Notification
     /// <summary>
     /// The notification service on a company the update tool has brought up to date (ToolJob.UpToDateCompany):
     /// a document added through the DI API is queued by the product's transaction notification (Source S)
-    /// and the listener runs the configured actions on it.
+    /// and the listener runs the configured actions on it. The company's interface folders are shared with
+    /// the interfacing tool's tests, hence their common collection.
     /// </summary>
+    [Collection("UpToDateCompanyInterfaces")]
     public class NotificationExportTests
     {
         const string Actions = "Fensanix.Sbo.Logex.SboNotification.Actions.";

@@ -12,6 +12,7 @@ namespace Fensanix.Tests.ToolsJobs
     /// The replenishment, sales-delivery and interfacing tools from their starts on an up-to-date company
     /// (ToolJob.UpToDateCompany).
     /// </summary>
+    [Collection("UpToDateCompanyInterfaces")]
     public class WarehouseToolsJobTests
     {
         [Fact]
@@ -84,6 +85,32 @@ namespace Fensanix.Tests.ToolsJobs
                 {
                     Assert.Equal("E", rs.GetTypedValue<string>("InterfaceStatus"));
                 }
+            }
+        }
+
+        [Fact]
+        public void InterfacingExport_WritesTheItemMasterDataFileTheCompanyNames()
+        {
+            // The update tool names the default item master data interface (ISBOIMD); the export writes
+            // every item into one file of the output folder.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string output = Path.Combine(job.Folder, "Out");
+                string itemCode;
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", output);
+                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    item.ItemCode = itemCode = "IMD" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                    item.ItemName = "Exported item";
+                    Assert.Equal(0, item.Add());
+                }
+
+                job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:export", "-t:itemmasterdata");
+
+                string xml = File.ReadAllText(Assert.Single(Directory.GetFiles(output, "OITM_*.XML")));
+                Assert.Contains("<ItemNumber>" + itemCode + "</ItemNumber><Description>Exported item</Description>", xml);
             }
         }
     }
