@@ -131,9 +131,9 @@ namespace SAPbobsCOM
                 return;
             }
             var current = lines.CurrentIndex;
-            if (ObjectType == BoObjectTypes.oItems)
+            if (ObjectType == BoObjectTypes.oItems || ObjectType == BoObjectTypes.oBusinessPartners)
             {
-                // An item's lines are its prices, one per price list.
+                // An item's lines are its prices, one per price list; a partner's are its addresses.
                 for (int i = 0; i < lines.Count; i++)
                 {
                     lines.SetCurrentLine(i);
@@ -204,7 +204,7 @@ namespace SAPbobsCOM
                 return;
             }
             var lines = LinesOf(this);
-            if (lines == null || table.Header == "OWOR" || table.Header == "OITT")
+            if (lines == null || table.Header == "OWOR" || table.Header == "OITT" || table.Header == "OCRD")
             {
                 return;
             }

@@ -121,6 +121,12 @@ namespace SAPbobsCOM
             s_tables[BoObjectTypes.oBusinessPartners] = new DiTable
             {
                 Header = "OCRD",
+                Lines = "CRD1",
+                LinesProperty = "Addresses",
+                LineParent = "CardCode",
+                LineNumber = "Address",
+                LineColumns = Map("AddressName=Address", "AddressType=AdresType", "AddressName2=Address2", "AddressName3=Address3",
+                    "BuildingFloorRoom=Building", "FederalTaxID=LicTradNum"),
                 HeaderColumns = Map("ContactPerson=CntctPrsn", "PriceListNum=ListNum", "PayTermsGrpCode=GroupNum",
                     "FederalTaxID=LicTradNum", "Valid=validFor", "Frozen=frozenFor", "ShipToDefault=ShipToDef",
                     "BilltoDefault=BillToDef"),
