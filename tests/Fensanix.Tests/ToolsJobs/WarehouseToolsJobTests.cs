@@ -68,9 +68,7 @@ namespace Fensanix.Tests.ToolsJobs
                 File.WriteAllText(Path.Combine(input, file), "FromTordeniaWhsCode,ToTordeniaWhsCode,ItemCode,Quantity\n01,01,NOSUCHITEM,2\n");
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
-                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_PTH'", input);
-                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_A_P'", Path.Combine(input, "Archive"));
-                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_E_P'", Path.Combine(input, "Error"));
+                    SetInputFolder(connection, input);
                 }
 
                 string output = job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:import", "-t:moveorder");
@@ -78,13 +76,7 @@ namespace Fensanix.Tests.ToolsJobs
                 Assert.Contains("The item with code 'NOSUCHITEM' could not be found.", output);
                 Assert.DoesNotContain("NullReferenceException", output);
                 Assert.True(File.Exists(Path.Combine(input, "Error", file)));
-                using (SboConnection connection = ToolJob.OpenCompany(company))
-                using (var rs = SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(WarehouseToolsJobTests)),
-                    "SELECT \"InterfaceStatus\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = @1", connection,
-                    new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> { new System.Collections.Generic.KeyValuePair<string, object>("@1", file) }))
-                {
-                    Assert.Equal("E", rs.GetTypedValue<string>("InterfaceStatus"));
-                }
+                Assert.StartsWith("E|", MonitorRow(company, file));
             }
         }
 
@@ -111,6 +103,80 @@ namespace Fensanix.Tests.ToolsJobs
 
                 string xml = File.ReadAllText(Assert.Single(Directory.GetFiles(output, "OITM_*.XML")));
                 Assert.Contains("<ItemNumber>" + itemCode + "</ItemNumber><Description>Exported item</Description>", xml);
+            }
+        }
+
+        [Fact]
+        public void InterfacingImport_MakesTheSalesOrderOfAFileForAPartnersShipToAddress()
+        {
+            // The company's sales order interface is the default one (a user's choice in the property);
+            // the file's ship-to address must be one of the partner's.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string input = Path.Combine(job.Folder, "In");
+                string code = "SOI" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                string file = "ORDR_" + code + ".xml";
+                Directory.CreateDirectory(input);
+                File.WriteAllText(Path.Combine(input, file), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document><DocumentHeader><ObjectType>17</ObjectType>" +
+                    "<DocumentNumber>1</DocumentNumber><DocumentDate>20261215</DocumentDate><DocumentDueDate>20261220</DocumentDueDate><NumAtCard>PO-" + code + "</NumAtCard>" +
+                    "<CardCode>" + code + "</CardCode><ShipTo><Street>Main 1</Street><City>Gent</City><ZipCode>9000</ZipCode><CountryCode>BE</CountryCode></ShipTo>" +
+                    "</DocumentHeader><DocumentLineList><DocumentLine><LineNumber>0</LineNumber><ItemCode>" + code + "</ItemCode><Quantity>5</Quantity>" +
+                    "<UnitPrice>2</UnitPrice><WarehouseCode>01</WarehouseCode></DocumentLine></DocumentLineList></Document>");
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    SetInputFolder(connection, input);
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESOINT' WHERE \"Code\" = 'ISBOSRDR'");
+                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    partner.CardCode = code;
+                    partner.CardName = "Importing customer";
+                    partner.Addresses.AddressName = "SHIP1";
+                    partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                    partner.Addresses.Street = "Main 1";
+                    partner.Addresses.City = "Gent";
+                    partner.Addresses.ZipCode = "9000";
+                    partner.Addresses.Country = "BE";
+                    Assert.Equal(0, partner.Add());
+                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    item.ItemCode = code;
+                    item.ItemName = "Imported item";
+                    Assert.Equal(0, item.Add());
+                }
+
+                job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:import", "-t:salesorder");
+
+                Assert.True(File.Exists(Path.Combine(input, "Archive", file)));
+                string monitor = MonitorRow(company, file);
+                Assert.StartsWith("P|", monitor);
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    Assert.True(order.GetByKey(int.Parse(monitor.Substring(2))));
+                    Assert.Equal(code, order.CardCode);
+                    Assert.Equal("PO-" + code, order.NumAtCard);
+                    Assert.Equal("SHIP1", order.ShipToCode);
+                    Assert.Equal(5, order.Lines.Quantity);
+                }
+            }
+        }
+
+        /// <summary>The company's interface input folder and its archive and error folders, as a user configures them.</summary>
+        private static void SetInputFolder(SboConnection connection, string input)
+        {
+            ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_PTH'", input);
+            ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_A_P'", Path.Combine(input, "Archive"));
+            ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_E_P'", Path.Combine(input, "Error"));
+        }
+
+        /// <summary>The interface monitor's status and linked document of the file: "status|docEntry".</summary>
+        private static string MonitorRow(string company, string file)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            using (var rs = SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(WarehouseToolsJobTests)),
+                "SELECT \"InterfaceStatus\", \"LinkedDocEntry\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = @1", connection,
+                new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> { new System.Collections.Generic.KeyValuePair<string, object>("@1", file) }))
+            {
+                return rs.GetTypedValue<string>("InterfaceStatus") + "|" + rs.GetTypedValue<int?>("LinkedDocEntry");
             }
         }
     }
