@@ -160,6 +160,40 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        [Fact]
+        public void InterfacingReprocess_RetriesAFailedImport()
+        {
+            // The order's partner has no ship-to address: the import fails, and -rf takes it again.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string input = Path.Combine(job.Folder, "In");
+                string file = "ORDR_RF" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xml";
+                Directory.CreateDirectory(input);
+                File.WriteAllText(Path.Combine(input, file), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document><DocumentHeader><ObjectType>17</ObjectType>" +
+                    "<CardCode>NOSHIPTO</CardCode><ShipTo><Street>Main 1</Street></ShipTo></DocumentHeader><DocumentLineList><DocumentLine><ItemCode>X</ItemCode>" +
+                    "<Quantity>1</Quantity></DocumentLine></DocumentLineList></Document>");
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    SetInputFolder(connection, input);
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESOINT' WHERE \"Code\" = 'ISBOSRDR'");
+                }
+                job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:import", "-t:salesorder");
+                Assert.StartsWith("E|", MonitorRow(company, file));
+
+                string output = job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-rf", "-d:import");
+
+                Assert.DoesNotContain("Error reprocessing failed interfacings", output);
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                using (var rs = SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(WarehouseToolsJobTests)),
+                    "SELECT \"NumberOfRetries\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = @1", connection,
+                    new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> { new System.Collections.Generic.KeyValuePair<string, object>("@1", file) }))
+                {
+                    Assert.Equal(1, rs.GetTypedValue<int>("NumberOfRetries"));
+                }
+            }
+        }
+
         /// <summary>The company's interface input folder and its archive and error folders, as a user configures them.</summary>
         private static void SetInputFolder(SboConnection connection, string input)
         {
