@@ -183,6 +183,27 @@ namespace Fensanix.Tests.SetupTool
             Assert.Equal(new[] { "Tool.exe.config" }, Directory.GetFiles(installed).Select(Path.GetFileName));
         }
 
+        [Fact]
+        public void ToolsConfigureForm_ListsTheConnectionsOfTheComponentsEnvironment()
+        {
+            var config = FensanixConfiguration.LoadFensanixConfiguration(Path.Combine(m_dir, "none.xml"));
+            var general = new GeneralConfiguration("General") { Parent = config };
+            general.SboConnectionConfigurations.Add(new SboConnectionConfiguration { Alias = "PROD", CompanyDb = "FRM1", Environment = InstallEnvironment.Production });
+            general.SboConnectionConfigurations.Add(new SboConnectionConfiguration { Alias = "TRY", CompanyDb = "FRM2", Environment = InstallEnvironment.Test });
+            var system = new SystemConfiguration("Main") { Parent = config };
+            var tools = new FensanixComponentConfiguration { Parent = system, Environment = InstallEnvironment.Test };
+
+            using (var form = new FensanixToolsConfigForm())
+            {
+                form.Prepare(tools);
+                form.Show();
+                Application.DoEvents();
+                var grid = (DataGridView)form.Controls.Find("grdConnectionStrings", true).Single();
+
+                Assert.Equal(new[] { "TRY" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((SboConnectionConfiguration)r.DataBoundItem).Alias));
+            }
+        }
+
         /// <summary>
         /// Opens the update tool's main form in an application domain of its own that reads the
         /// given config file, as the started tool reads its own.
