@@ -4,8 +4,8 @@
  * SELECT TOP n, sequence.NEXTVAL/CURRVAL, ALTER TABLE ... ADD (...)/DROP (...)/ALTER (...), a table's
  * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
- * SET targets, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE
- * and DO BEGIN ... END blocks (their
+ * SET targets, a table named unquoted in upper case, WITH HINT (...), RENAME INDEX, CREATE TYPE ... AS TABLE,
+ * a CALL's number arguments and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
  * Text in literals, quoted names and comments stays as it is. */
@@ -825,6 +825,50 @@ static char *rewrite_sqlscript(char *sql)
     return out.s;
 }
 
+/* HANA converts a procedure's arguments to its parameters' types (15 to NVARCHAR); PostgreSQL picks a
+ * procedure by the arguments' types, so a CALL's number arguments go as untyped literals ('15'). */
+static char *rewrite_call_numbers(char *sql)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, e, n;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        if (!mask[i] || !(e = word(sql, i, "CALL")) || !sp(sql[e]))
+            continue;
+        e = ws(sql, e);
+        if (!(n = quoted(sql, e)))
+            for (n = e; ident0(sql[e]) && (identc(sql[n]) || sql[n] == '.'); n++) {}
+        if (n == e || sql[n = ws(sql, n)] != '(')
+            continue;
+        for (i = n; sql[i] && !(mask[i] && sql[i] == ';'); i++) {
+            size_t a, d;
+            if (!mask[i] || (sql[i] != '(' && sql[i] != ','))
+                continue;
+            a = ws(sql, i + 1);
+            d = a + (sql[a] == '-');
+            if (!isdigit((unsigned char)sql[d]))
+                continue;
+            while (isdigit((unsigned char)sql[d])) d++;
+            if (sql[d] == '.' && isdigit((unsigned char)sql[d + 1]))
+                for (d++; isdigit((unsigned char)sql[d]); d++) {}
+            if (sql[ws(sql, d)] != ',' && sql[ws(sql, d)] != ')')
+                continue;
+            put(&t, sql + copied, a - copied);
+            puts_(&t, "'");
+            put(&t, sql + a, d - a);
+            puts_(&t, "'");
+            copied = d;
+        }
+        if (!sql[i])
+            break;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 /* The statement in PostgreSQL's form, to be freed with fensanix_hana_free. */
 char *fensanix_hana_rewrite(const char *statement)
 {
@@ -845,6 +889,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_alter_table(sql);
     sql = rewrite_rename_index(sql);
     sql = rewrite_table_type(sql);
+    sql = rewrite_call_numbers(sql);
     return rewrite_do_block(sql);
 }
 

@@ -416,7 +416,7 @@ namespace SAPbobsCOM
     /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
     /// a sequence's RESET BY, a table name on UPDATE's SET targets, a table named unquoted in upper case,
     /// WITH HINT (…), RENAME INDEX,
-    /// CREATE TYPE … AS TABLE and DO BEGIN … END blocks.
+    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks and a CALL's number arguments.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -437,6 +437,7 @@ namespace SAPbobsCOM
         private static readonly Regex s_doBlock = new Regex(@"^\s*DO\s+BEGIN\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_variable = new Regex(@"(?<!:):(?=[A-Za-z_])");
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
+        private static readonly Regex s_callNumber = new Regex(@"(?<=\bCALL\s+(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$.]*)\s*\((?:[^;]*?[(,])?\s*)(-?\d+(?:\.\d+)?)(?=\s*[,)])", RegexOptions.IgnoreCase);
 
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
@@ -514,6 +515,9 @@ namespace SAPbobsCOM
             sql = RewriteUpdateSetTargets(sql);
             sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
             sql = RewriteAlterTable(sql);
+            // HANA converts a procedure's arguments to its parameters' types (15 to NVARCHAR); PostgreSQL
+            // picks a procedure by the arguments' types, so a CALL's number arguments go as untyped literals
+            sql = Replace(sql, s_callNumber, m => "'" + m.Groups[1].Value + "'");
             return RewriteDoBlock(s_tableType.Replace(sql, "$1"));
         }
 
