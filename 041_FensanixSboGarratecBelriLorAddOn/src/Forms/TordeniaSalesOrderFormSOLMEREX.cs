@@ -108,11 +108,11 @@ namespace Fensanix.Sbo.Logex.BelriLor.AddOnPlugin.Forms
 
                     // Despite the name, this holds the order's customer code, which is passed as
                     // the customer argument to the robot.
-                    string docNum = docEntryDS.GetValue("CardCode");
-                    Parent.SetStatusBarMessageLocalized("BelriLor.AddOn.PickListRobot.Start",SboStatusBarMessageTime.ExtraLong);
+                    string docNum = docEntryDS.GetValue("CardCode", 0);
+                    Parent.SetStatusBarMessageLocalized("BelriLor.AddOn.PickListRobot.Start",SboStatusBarMessageTime.Long);
                     // Connection is disposed before the success message, even when the robot
                     // throws.
-                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.ThreadConnection))
+                    using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                     {
                         PickListRobot plr = new PickListRobot(dbConnection);
                         plr.OverrideAutoCreatePickList = overrideAutoCreatePickList;

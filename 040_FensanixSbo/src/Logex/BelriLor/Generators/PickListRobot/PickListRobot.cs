@@ -210,7 +210,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
             try
             {
                 s_log.Info("* ExportPickList");
-                new TordeniaOseWarehouseAutomationProvider(this.Connection).ExportPickList();
+                new TordeniaOseWarehouseAutomationProvider(this.Connection).ExportPickList(null, null, false);
             }
             catch (Exception ex)
             {
