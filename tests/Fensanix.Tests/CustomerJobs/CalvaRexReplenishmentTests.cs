@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator;
+using Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators;
+using Xunit;
+using RunQuery = Fensanix.Tests.Customers.IxneTorTests;
+
+namespace Fensanix.Tests.CustomerJobs
+{
+    /// <summary>
+    /// CalvaRex's replenishment generator through the views its set-up embeds, on the test company: the rack pick
+    /// location below its minimum is listed for a refill from rack bulk, and the replenishment move order to one that
+    /// holds its minimum again is closed (the refill itself then stops in the product's free-stock query, whose
+    /// TMP_TN_GetFreeStockInventoryDetail table nothing creates yet).
+    /// </summary>
+    public class CalvaRexReplenishmentTests
+    {
+        [Fact]
+        public void ReplenishmentGenerator_ListsTheLocationBelowItsMinimumAndClosesTheMoveOrderNoLongerNeeded()
+        {
+            string item, pick;
+            int key;
+            using (var connection = RunQuery.OpenCompany())
+            {
+                CustomerScriptsTests.CreateViews(connection, typeof(ReplenishmentGeneratorPL).Assembly, "Fensanix.Sbo.Logex.CalvaRex.Scripts.Views.",
+                    "TORDENIA_PL_REPLENISHMENT_CLOSE_MOVE_ORDERS", "TORDENIA_PL_RACK_BULK_TO_RACK_PICK", "TORDENIA_PL_RACK_PICK_TO_DYNAMIC_PICK");
+                item = Views.ViewsCompany.AddItem(connection, "PL");
+                string whs = "W" + new Random().Next(1000000, 9999999);
+                pick = whs + "P";
+                string bulk = whs + "B", full = whs + "F";
+                Views.ViewsCompany.AddLocations(connection, whs, "PLL", bulk, pick, full);
+                key = new Random().Next(1000000, int.MaxValue - 1);
+                Views.ViewsCompany.Exec(connection,
+                    "UPDATE \"TORDENIA_OSSL\" SET \"LocationType\" = 'RACK_BULK' WHERE \"Code\" = '" + bulk + "'",
+                    "UPDATE \"TORDENIA_OSSL\" SET \"LocationType\" = 'RACK_PICK' WHERE \"Code\" IN ('" + pick + "', '" + full + "')",
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (" + (key + 1) + ", '" + full + "', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + (key + 2) + ", '" + item + "', '" + full + "', 6, 'RELEASED', 'pc')",
+                    "INSERT INTO \"TORDENIA_MOHE\" (\"DocEntry\", \"Version\", \"MoveOrderType\", \"FromTordeniaWhsCode\", \"ToTordeniaWhsCode\") VALUES (" + key + ", 1, 'R', '" + whs + "', '" + whs + "')",
+                    "INSERT INTO \"TORDENIA_MOLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"SrcStorLocCode\", \"DestStorLocCode\") VALUES (" + key + ", " + key + ", 0, 1, '" + item + "', 4, 4, 'pc', 1, '" + bulk + "', '" + full + "')",
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (" + key + ", '" + pick + "', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + key + ", '" + item + "', '" + pick + "', 3, 'RELEASED', 'pc')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + (key + 1) + ", '" + item + "', '" + bulk + "', 50, 'RELEASED', 'pc')");
+
+                var rs = RunQuery.RunQuery(connection, "SELECT \"StorLocCode\", \"QtyOnStorLoc\", \"ReplenishQty\" FROM \"TORDENIA_PL_RACK_BULK_TO_RACK_PICK\" WHERE \"ItemCode\" = '" + item + "'");
+                Assert.Equal(pick, Convert.ToString(rs.Fields.Item(0).Value));
+                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(1).Value));
+                Assert.Equal(4.0, Convert.ToDouble(rs.Fields.Item(2).Value));
+                rs.MoveNext();
+                Assert.True(rs.EoF);
+
+                // joined as the replenishment tool joins the generator its extension names, on the warehouse its parameter names
+                var parameters = new TordeniaDictionary<string, TordeniaParameterValue>();
+                parameters.Add(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, new TordeniaParameterValue(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, "PL_MPWHS", whs));
+                var generator = (IReplenishmentGenerator)Activator.CreateInstance(typeof(ReplenishmentGeneratorPL));
+                generator.Connection = connection;
+                Record.Exception(() => generator.CreateReplenishOrders(parameters, new List<string>()));
+            }
+            // a new connection: the generator's stop leaves its own without a company (What is left, tools)
+            using (var connection = RunQuery.OpenCompany())
+            {
+                Assert.Equal("C", Convert.ToString(RunQuery.RunQuery(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_MOHE\" WHERE \"DocEntry\" = " + key).Fields.Item(0).Value));
+            }
+        }
+    }
+}
