@@ -4,7 +4,8 @@
  * the company database that stubs/db/setup.sh makes (one database per company, named and searched as
  * its schema), and the host's SQL forms in SQLExecDirect/SQLPrepare (hanasql.c). Without a CommLog
  * key in the connection string the PostgreSQL driver's communication log stays off; FENSANIX_ODBC_LOG=1
- * switches it on for a run. Built and registered by stubs/db/setup.sh. */
+ * switches it on for a run; FENSANIX_DI_REDIRECT points a placeholder SERVERNODE at this machine (redirected()).
+ * Built and registered by stubs/db/setup.sh. */
 #include <ctype.h>
 #include <dlfcn.h>
 #include <stdio.h>
@@ -153,13 +154,47 @@ static char *schema_name(const char *value)
     return s;
 }
 
+/* FENSANIX_DI_REDIRECT (host names separated by commas, the port ignored, or "*" for any) points such a SERVERNODE
+ * at this machine's company as the DI API stand-in does: FENSANIX_COMPANY_SERVER (default 127.0.0.1:5432),
+ * FENSANIX_COMPANY_DB (default SBOTEST) as its schema and login, FENSANIX_DB_PASSWORD (default fensanix). */
+static const char *setting(const char *name, const char *fallback)
+{
+    const char *value = getenv(name);
+    return value && *value ? value : fallback;
+}
+
+static int redirected(const char *in)
+{
+    const char *names = getenv("FENSANIX_DI_REDIRECT"), *p, *node = NULL;
+    for (p = in; names && *p && !node; p++)
+        if ((p == in || p[-1] == ';' || isspace((unsigned char)p[-1])) && strncasecmp(p, "SERVERNODE", 10) == 0) {
+            const char *q = p + 10;
+            while (isspace((unsigned char)*q)) q++;
+            if (*q == '=') node = q + 1;
+        }
+    if (!node)
+        return 0;
+    while (isspace((unsigned char)*node) || *node == '{') node++;
+    size_t host = strcspn(node, ":,;}");
+    while (host > 0 && isspace((unsigned char)node[host - 1])) host--;
+    for (p = names; *p; ) {
+        while (*p == ',' || isspace((unsigned char)*p)) p++;
+        size_t n = strcspn(p, ",");
+        while (n > 0 && isspace((unsigned char)p[n - 1])) n--;
+        if ((n == 1 && *p == '*') || (n == host && n > 0 && strncasecmp(p, node, n) == 0))
+            return 1;
+        p += strcspn(p, ",");
+    }
+    return 0;
+}
+
 /* The host's connection string as the PostgreSQL driver's: SERVERNODE host:port to Servername and
  * Port, the database named as CURRENTSCHEMA (else DATABASENAME, else the user) with the schema first in
  * its search path; other keys (DRIVER, UID, PWD, ...) as they are. */
 static char *map_connection_string(const char *in)
 {
     char *out = strdup(""), *schema = NULL, *database = NULL, *user = NULL;
-    int log = 0;
+    int log = 0, redirect = redirected(in);
     const char *p = in;
     while (*p) {
         const char *eq = strchr(p, '='), *end;
@@ -184,6 +219,11 @@ static char *map_connection_string(const char *in)
             end = strchr(p, ';');
             value = strndup(p, end ? (size_t)(end - p) : strlen(p));
             p = end ? end + 1 : p + strlen(p);
+        }
+        if (redirect && (strcasecmp(k, "SERVERNODE") == 0 || strcasecmp(k, "CURRENTSCHEMA") == 0 || strcasecmp(k, "DATABASENAME") == 0 || strcasecmp(k, "UID") == 0 || strcasecmp(k, "PWD") == 0)) {
+            free(value);
+            value = strdup(strcasecmp(k, "SERVERNODE") == 0 ? setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432")
+                : strcasecmp(k, "PWD") == 0 ? setting("FENSANIX_DB_PASSWORD", "fensanix") : setting("FENSANIX_COMPANY_DB", "SBOTEST"));
         }
         if (strcasecmp(k, "SERVERNODE") == 0) {
             char *node = strndup(value, strcspn(value, ",;")), *colon = strrchr(node, ':');
