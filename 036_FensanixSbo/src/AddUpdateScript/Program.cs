@@ -60,6 +60,8 @@ namespace AddUpdateScript
                 using (var connPreliminary = new SboConnection(CONNECTION_STRING))
                 {
                     connPreliminary.Open();
+                    // the signed-in user, which the direct connection below looks up for its writes
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = connPreliminary.SboUserName;
                     Console.WriteLine("SBO connection is open to database");
                 }
                 ta.Complete(); // complete the transaction scope opened for the SBO connection
