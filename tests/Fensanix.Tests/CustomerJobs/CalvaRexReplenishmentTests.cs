@@ -31,6 +31,9 @@ namespace Fensanix.Tests.CustomerJobs
                 pick = whs + "P";
                 string bulk = whs + "B", full = whs + "F";
                 Views.ViewsCompany.AddLocations(connection, whs, "PLL", bulk, pick, full);
+                // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
+                Views.ViewsCompany.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
                 key = new Random().Next(1000000, int.MaxValue - 1);
                 Views.ViewsCompany.Exec(connection,
                     "UPDATE \"TORDENIA_OSSL\" SET \"LocationType\" = 'RACK_BULK' WHERE \"Code\" = '" + bulk + "'",
