@@ -1,13 +1,16 @@
 using System;
 using System.Globalization;
 using Fensanix.Foundation.Data;
+using Fensanix.Foundation.Data.Sbo.Attributes;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.ViewObjects.Definitions.Views;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects
 {
     /// <summary>
     /// OSE objects (warehouses, zones, locations) with their type information and the number of objects under them.
     /// </summary>
+    [SboTableDefinition(TordeniaGetOseWithTypeInfoAndCountDefinition.NAME)]
     public class TordeniaGetOseWithTypeInfoAndCount : SboRecordsetWrapper
     {
         public TordeniaGetOseWithTypeInfoAndCount() : base()
