@@ -230,8 +230,17 @@ namespace Fensanix.Tests.ImportTool
                     {
                         // A table another test made in a shorter form of its own, with rows that the
                         // product's required columns cannot be added to, is made anew (that test
-                        // makes its own again when it does not find it).
-                        Company.Run("DROP TABLE \"" + Name(table) + "\" CASCADE");
+                        // makes its own again when it does not find it). A table that the company's
+                        // views read (PostgreSQL alters none of their columns) stays as the update
+                        // made it: dropping it would take the views with it.
+                        try
+                        {
+                            Company.Run("DROP TABLE \"" + Name(table) + "\"");
+                        }
+                        catch (Exception)
+                        {
+                            continue;
+                        }
                         connection.DbTool.CreateUpdateTableNotInTransaction(table, DbTool.TableParts.Fields);
                         m_made.Add(table);
                     }

@@ -119,6 +119,26 @@ namespace Fensanix.Tests.ImportTool
         }
 
         [Fact]
+        public void CopyOse_WalksTheStructureViewOfEachParent()
+        {
+            SeedWarehouse();
+            SeedStorageLocation("IT-B1", "Bin 1", "IT_BI", "TORDENIA_OSBI");
+
+            // What Copy OSE reads for each parent: its children with their type and own child count.
+            var rows = new System.Collections.Generic.List<string>();
+            using (var connection = Company.Open())
+            using (var view = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseProvider(connection).GetOrganizationalStructureView("IT_WH"))
+            {
+                for (; !view.EoF; view.MoveNext())
+                {
+                    rows.Add(view.Code + "|" + view.BusinessObjectType + "|" + view.NumberOfLeaves + "|" + view.IsStorageLocation);
+                }
+            }
+
+            Assert.Equal(new[] { "IT-B1|" + Bo + "TordeniaOseBin, Fensanix.Sbo.Logex.Data|0|True" }, rows);
+        }
+
+        [Fact]
         public void BinPutAwayZones_ReplaceTheBinsOwn()
         {
             SeedWarehouse();
