@@ -4,6 +4,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -59,7 +60,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
-        /// Adds the general record and then the element, in one transaction.
+        /// Adds the general record and then the element, in one transaction. A warehouse is its own
+        /// warehouse and a zone outside any zone its own zone; the general record can name them
+        /// only once the element's row exists.
         /// </summary>
         public override string AddBO(T bo)
         {
@@ -68,6 +71,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 this.BeforeBaseAdding(bo);
                 boKey = base.AddBO(bo);
+                if (bo.IsWarehouse)
+                {
+                    bo.TordeniaWarehouseCode = bo.Code;
+                    new TordeniaOseGeneralProvider(this.Connection).UpdateBO(bo.Ose, false, false);
+                }
+                else if (TordeniaAttributeHelper.IsZone(bo) && bo.TordeniaZoneCode == null)
+                {
+                    bo.TordeniaZoneCode = bo.Code;
+                    new TordeniaOseGeneralProvider(this.Connection).UpdateBO(bo.Ose, false, false);
+                }
+
                 transactionScope.Complete();
             }
 
@@ -76,7 +90,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         /// <summary>
         /// Hook run before the element itself is added: adds its general record, refusing a code
-        /// that another element already uses.
+        /// that another element already uses. The record takes its kind from the element's type and
+        /// its warehouse and zone from its parent, as a move into that parent sets them.
         /// </summary>
         protected virtual void BeforeBaseAdding(T bo)
         {
@@ -86,6 +101,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (existing != null)
                 {
                     throw new FensanixException(FensanixErrors.OseAlreadyExistingWithCode(s_log, bo.Code));
+                }
+            }
+
+            bo.IsWarehouse = TordeniaAttributeHelper.IsWarehouse(bo);
+            bo.IsStorageLocation = TordeniaAttributeHelper.IsStorageLocation(bo);
+            if (bo.ParentCode != null)
+            {
+                using (TordeniaOseGeneral parent = generalProvider.GetBO(bo.ParentCode, false))
+                {
+                    bo.TordeniaWarehouseCode = parent?.TordeniaWarehouseCode;
+                    bo.TordeniaZoneCode = parent?.TordeniaZoneCode;
                 }
             }
 
