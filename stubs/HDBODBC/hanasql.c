@@ -312,6 +312,22 @@ static char *rewrite_hints(char *sql)
     }
 }
 
+/* HANA's FOR UPDATE OF names a column ("T"."C"), PostgreSQL's a table: the column is left out. */
+static char *rewrite_for_update_of(char *sql)
+{
+    for (;;) {
+        char *mask = code_mask(sql);
+        size_t i, e, q = 0, c = 0;
+        for (i = 0; sql[i]; i++)
+            if (mask[i] && (e = words(sql, i, "FOR UPDATE OF")) && (q = quoted(sql, ws(sql, e))) && sql[q] == '.' && (c = quoted(sql, q + 1)))
+                break;
+        free(mask);
+        if (!sql[i])
+            return sql;
+        sql = replace_range(sql, q, c, "");
+    }
+}
+
 /* SELECT [DISTINCT] TOP n / TOP (n); its end, the number's place and length, or 0. */
 static size_t match_top(const char *s, size_t i, size_t *distinct_end, size_t *num, size_t *numlen)
 {
@@ -838,6 +854,7 @@ char *fensanix_hana_rewrite(const char *statement)
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);
     sql = rewrite_hints(sql);
+    sql = rewrite_for_update_of(sql);
     sql = rewrite_top(sql);
     sql = rewrite_reset_by(sql);
     sql = rewrite_update_set_targets(sql);
