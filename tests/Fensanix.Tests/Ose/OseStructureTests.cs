@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using Fensanix.Foundation;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Tests.ToolsJobs;
+using Xunit;
+
+namespace Fensanix.Tests.Ose
+{
+    /// <summary>
+    /// The organisation structure on the up-to-date company (ToolJob.UpToDateCompany), each element saved
+    /// as the structure editor saves it (OseContainer: a transaction, the element type's provider): two
+    /// warehouses on ERP warehouses of their own, a zone with bins in the first, a bin right under the second.
+    /// </summary>
+    [Collection("UpToDateCompanyInterfaces")]
+    public class OseStructureTests
+    {
+        private readonly string m_id = Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
+
+        private string Code(string name) => name + m_id;
+
+        /// <summary>Runs the saves on the up-to-date company in one transaction, as the editor's Save does.</summary>
+        private static void Save(string company, Action<TordeniaDbConnection> save)
+        {
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+            SboHelper.SboUsername = "manager";
+            try
+            {
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
+                {
+                    save(connection);
+                    scope.Complete();
+                }
+            }
+            finally
+            {
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionString);
+            }
+        }
+
+        /// <summary>The element types a user defines first, where the company has none for them yet.</summary>
+        private static void AddType(TordeniaDbConnection connection, string code, Type boType)
+        {
+            var types = new TordeniaOseTypeProvider(connection);
+            if (types.GetCodeForBOType(boType) == null)
+            {
+                TordeniaOseType type = types.GetNewBO();
+                type.Code = code;
+                type.Name = boType.Name;
+                type.BusinessObjectType = boType.FullName + ", " + boType.Assembly.GetName().Name;
+                types.AddBO(type);
+            }
+        }
+
+        private static void AddWarehouse(TordeniaDbConnection connection, string code, string parent, string sboWarehouse)
+        {
+            var warehouses = new TordeniaOseWarehouseProvider(connection);
+            using (TordeniaOseWarehouse warehouse = warehouses.GetNewBO())
+            {
+                warehouse.Code = code;
+                warehouse.Name = "Warehouse " + code;
+                warehouse.ParentCode = parent;
+                warehouse.SboWarehouseCode = sboWarehouse;
+                warehouses.AddBO(warehouse);
+            }
+        }
+
+        private static void AddBin(TordeniaDbConnection connection, string code, string parent)
+        {
+            var bins = new TordeniaOseBinProvider(connection);
+            using (TordeniaOseBin bin = bins.GetNewBO())
+            {
+                bin.Code = code;
+                bin.Name = "Bin " + code;
+                bin.ParentCode = parent;
+                bin.IsActive = true;
+                bins.AddBO(bin);
+            }
+        }
+
+        /// <summary>The structure of this test, under the company's element (made when the company has none).</summary>
+        private string Build()
+        {
+            string company = ToolJob.UpToDateCompany;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                foreach (string warehouse in new[] { Code("A"), Code("B") })
+                {
+                    var sboWarehouse = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+                    sboWarehouse.WarehouseCode = warehouse;
+                    sboWarehouse.WarehouseName = "Warehouse " + warehouse;
+                    Assert.Equal(0, sboWarehouse.Add());
+                }
+            }
+            Save(company, connection =>
+            {
+                AddType(connection, "COMPANY", typeof(TordeniaOseCompany));
+                AddType(connection, "WHS", typeof(TordeniaOseWarehouse));
+                AddType(connection, "ZONE", typeof(TordeniaOseZone));
+                AddType(connection, "BIN", typeof(TordeniaOseBin));
+                var companies = new TordeniaOseCompanyProvider(connection);
+                using (TordeniaOseCompany element = companies.GetCompany() ?? companies.GetNewBO())
+                {
+                    if (element.Code == null)
+                    {
+                        element.Code = "CO";
+                        element.Name = "Company";
+                        element.LanguageCode = 3;
+                        companies.AddBO(element);
+                    }
+                    AddWarehouse(connection, Code("WA"), element.Code, Code("A"));
+                    AddWarehouse(connection, Code("WB"), element.Code, Code("B"));
+                }
+                var zones = new TordeniaOseZoneProvider(connection);
+                using (TordeniaOseZone zone = zones.GetNewBO())
+                {
+                    zone.Code = Code("Z");
+                    zone.Name = "Zone";
+                    zone.ParentCode = Code("WA");
+                    zones.AddBO(zone);
+                }
+                AddBin(connection, Code("B1"), Code("Z"));
+                AddBin(connection, Code("B2"), Code("Z"));
+                AddBin(connection, Code("B3"), Code("WB"));
+            });
+            return company;
+        }
+
+        [Fact]
+        public void ElementsAddedThroughTheirProviders_TakeTheirKindWarehouseAndZone()
+        {
+            string company = Build();
+
+            Save(company, connection =>
+            {
+                using (TordeniaOseWarehouse warehouse = new TordeniaOseWarehouseProvider(connection).GetBO(Code("WA")))
+                {
+                    Assert.True(warehouse.IsWarehouse);
+                    Assert.False(warehouse.IsStorageLocation);
+                    Assert.Equal(Code("WA"), warehouse.TordeniaWarehouseCode);
+                    Assert.Null(warehouse.TordeniaZoneCode);
+                }
+                using (TordeniaOseZone zone = new TordeniaOseZoneProvider(connection).GetBO(Code("Z")))
+                {
+                    Assert.False(zone.IsWarehouse || zone.IsStorageLocation);
+                    Assert.Equal(Code("WA"), zone.TordeniaWarehouseCode);
+                    Assert.Equal(Code("Z"), zone.TordeniaZoneCode);
+                }
+                var bins = new TordeniaOseBinProvider(connection);
+                using (TordeniaOseBin inZone = bins.GetBO(Code("B1")))
+                using (TordeniaOseBin inWarehouse = bins.GetBO(Code("B3")))
+                {
+                    Assert.True(inZone.IsStorageLocation);
+                    Assert.False(inZone.IsWarehouse);
+                    Assert.Equal(Code("WA"), inZone.TordeniaWarehouseCode);
+                    Assert.Equal(Code("Z"), inZone.TordeniaZoneCode);
+                    Assert.Equal(Code("WB"), inWarehouse.TordeniaWarehouseCode);
+                    Assert.Null(inWarehouse.TordeniaZoneCode);
+                }
+                Assert.Equal(Code("WA"), new TordeniaOseWarehouseProvider(connection).GetTordeniaWarehouseCodeForSboWarehouse(Code("A")));
+            });
+
+            // A bin outside any warehouse is refused.
+            string parent = null;
+            Save(company, connection => parent = new TordeniaOseCompanyProvider(connection).GetCompany().Code);
+            var refused = Assert.Throws<FensanixException>(() => Save(company, connection => AddBin(connection, Code("BX"), parent)));
+            Assert.Contains("can only exist under warehouse", refused.ToString());
+        }
+
+        [Fact]
+        public void MoveOrder_TakesLocationsOfItsWarehouseOnly()
+        {
+            string company = Build();
+            string item = Code("I");
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var sboItem = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                sboItem.ItemCode = item;
+                sboItem.ItemName = "Moved item";
+                Assert.Equal(0, sboItem.Add());
+            }
+
+            // The same move order to a bin of its warehouse and to one of the other warehouse.
+            foreach (string destination in new[] { Code("B2"), Code("B3") })
+            {
+                Save(company, connection =>
+                {
+                    var orders = new TordeniaMoveOrderProvider(connection);
+                    using (TordeniaMoveOrder order = orders.GetNewBO())
+                    {
+                        order.DueDate = DateTime.Today;
+                        order.MoveOrderType = TordeniaMoveOrderType.Move;
+                        order.FromTordeniaWhsCode = Code("WA");
+                        order.ToTordeniaWhsCode = Code("WA");
+                        TordeniaMoveOrderLine line = orders.GetNewAddedLine(order);
+                        line.ItemCode = item;
+                        line.Quantity = 2;
+                        line.QuantityPerUom = 1;
+                        line.QualityStatusCode = "RELEASED";
+                        line.SourceStorageLocationCode = Code("B1");
+                        line.DestinationStorageLocationCode = destination;
+
+                        var errors = orders.IsNewBOValid(order).Select(e => e.ErrorCode).ToList();
+                        if (destination == Code("B2"))
+                        {
+                            Assert.Empty(errors);
+                            Assert.False(string.IsNullOrEmpty(orders.AddBO(order)));
+                        }
+                        else
+                        {
+                            Assert.Equal(new[] { Fensanix.Sbo.Logex.Data.FensanixErrorCodes.LocationNotAllowed }, errors);
+                        }
+                    }
+                });
+            }
+        }
+    }
+}
