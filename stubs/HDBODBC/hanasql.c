@@ -312,20 +312,24 @@ static char *rewrite_hints(char *sql)
     }
 }
 
-/* HANA's FOR UPDATE OF names a column ("T"."C"), PostgreSQL's a table: the column is left out. */
+/* HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out. */
 static char *rewrite_for_update_of(char *sql)
 {
-    for (;;) {
-        char *mask = code_mask(sql);
-        size_t i, e, q = 0, c = 0;
-        for (i = 0; sql[i]; i++)
-            if (mask[i] && (e = words(sql, i, "FOR UPDATE OF")) && (q = quoted(sql, ws(sql, e))) && sql[q] == '.' && (c = quoted(sql, q + 1)))
-                break;
-        free(mask);
-        if (!sql[i])
-            return sql;
-        sql = replace_range(sql, q, c, "");
+    char *mask = code_mask(sql);
+    size_t i, e = 0, q, c;
+    for (i = 0; sql[i]; i++)
+        if (mask[i] && (e = words(sql, i, "FOR UPDATE OF")))
+            break;
+    free(mask);
+    if (!sql[i])
+        return sql;
+    for (i = ws(sql, e); (q = quoted(sql, i)); i = ws(sql, i + 1)) {
+        if (sql[q] == '.' && (c = quoted(sql, q + 1)))
+            sql = replace_range(sql, q, c, "");
+        if (sql[i = ws(sql, q)] != ',')
+            break;
     }
+    return sql;
 }
 
 /* SELECT [DISTINCT] TOP n / TOP (n); its end, the number's place and length, or 0. */

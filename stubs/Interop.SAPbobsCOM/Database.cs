@@ -431,7 +431,8 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
-        private static readonly Regex s_forUpdateOf = new Regex(@"\bFOR\s+UPDATE\s+OF\s+""(?:[^""]|"""")+""(\.""(?:[^""]|"""")+"")", RegexOptions.IgnoreCase);
+        private static readonly Regex s_forUpdateOf = new Regex(@"\b(FOR)\s+UPDATE\s+OF\s+(?:""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?\s*,\s*)*""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?", RegexOptions.IgnoreCase);
+        private static readonly Regex s_qualifiedColumn = new Regex(@"(""(?:[^""]|"""")+"")\.""(?:[^""]|"""")+""");
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
@@ -510,8 +511,8 @@ namespace SAPbobsCOM
                 sql = Replace(sql, word.Key, m => word.Value);
             }
             sql = RewriteHints(sql);
-            // HANA's FOR UPDATE OF names a column ("T"."C"), PostgreSQL's a table: the column is left out.
-            sql = Replace(sql, s_forUpdateOf, m => m.Value.Substring(0, m.Groups[1].Index - m.Index));
+            // HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out.
+            sql = Replace(sql, s_forUpdateOf, m => s_qualifiedColumn.Replace(m.Value, "$1"));
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
