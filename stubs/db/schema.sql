@@ -96,6 +96,8 @@ CREATE TABLE IF NOT EXISTS "OITM" (
     "PrchseItem" VARCHAR(254),
     "validFor" VARCHAR(254),
     "frozenFor" VARCHAR(254),
+    "frozenFrom" TIMESTAMP,
+    "frozenTo" TIMESTAMP,
     "ManBtchNum" VARCHAR(254),
     "ManSerNum" VARCHAR(254),
     "MngMethod" VARCHAR(254),
