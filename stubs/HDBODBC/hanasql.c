@@ -313,6 +313,26 @@ static char *rewrite_hints(char *sql)
     }
 }
 
+/* HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out. */
+static char *rewrite_for_update_of(char *sql)
+{
+    char *mask = code_mask(sql);
+    size_t i, e = 0, q, c;
+    for (i = 0; sql[i]; i++)
+        if (mask[i] && (e = words(sql, i, "FOR UPDATE OF")))
+            break;
+    free(mask);
+    if (!sql[i])
+        return sql;
+    for (i = ws(sql, e); (q = quoted(sql, i)); i = ws(sql, i + 1)) {
+        if (sql[q] == '.' && (c = quoted(sql, q + 1)))
+            sql = replace_range(sql, q, c, "");
+        if (sql[i = ws(sql, q)] != ',')
+            break;
+    }
+    return sql;
+}
+
 /* SELECT [DISTINCT] TOP n / TOP (n); its end, the number's place and length, or 0. */
 static size_t match_top(const char *s, size_t i, size_t *distinct_end, size_t *num, size_t *numlen)
 {
@@ -1006,6 +1026,7 @@ char *fensanix_hana_rewrite(const char *statement)
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);
     sql = rewrite_hints(sql);
+    sql = rewrite_for_update_of(sql);
     sql = rewrite_top(sql);
     sql = rewrite_reset_by(sql);
     sql = rewrite_update_set_targets(sql);
