@@ -41,6 +41,13 @@ CREATE TABLE IF NOT EXISTS "OUSR" (
     "Locked" VARCHAR(1) DEFAULT 'N'
 );
 
+-- User defaults (a user's OUSR.DfltsGroup): the form colour the add-on's embedded screens take.
+CREATE TABLE IF NOT EXISTS "OUDG" (
+    "Code" VARCHAR(8) PRIMARY KEY,
+    "Name" VARCHAR(100),
+    "Color" INTEGER
+);
+
 -- User tables, user fields and their valid values, user-defined objects (written by the metadata objects).
 CREATE TABLE IF NOT EXISTS "OUTB" (
     "TableName" VARCHAR(20) PRIMARY KEY,
@@ -2226,6 +2233,8 @@ ALTER TABLE "ORDR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefLengthU" INTEGER DEFAULT 1;
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DefWeightU" INTEGER DEFAULT 3;
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N';
+-- The company's form colour (SboFormHelper.GetBackColor when the user's defaults name none).
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "Color" INTEGER;
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
 

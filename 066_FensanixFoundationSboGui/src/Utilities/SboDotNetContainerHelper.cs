@@ -37,24 +37,31 @@ namespace Fensanix.Foundation.SboGui.Utilities
 
         /// <summary>
         /// Returns the client's main window, or IntPtr.Zero when no window title holds the company
-        /// name or database.
+        /// name or database, or on a system without the window functions (the client of the UI API
+        /// stand-in has no window).
         /// </summary>
         public static IntPtr FindSBOClientWindow(string companyName, string companyDB)
         {
             IntPtr result = IntPtr.Zero;
-            EnumWindows((hWnd, lParam) =>
+            try
             {
-                var title = new StringBuilder(256);
-                GetWindowText(hWnd, title, title.Capacity);
-                string text = title.ToString();
-                if ((!string.IsNullOrEmpty(companyName) && text.Contains(companyName))
-                    || (!string.IsNullOrEmpty(companyDB) && text.Contains(companyDB)))
+                EnumWindows((hWnd, lParam) =>
                 {
-                    result = hWnd;
-                    return false;
-                }
-                return true;
-            }, IntPtr.Zero);
+                    var title = new StringBuilder(256);
+                    GetWindowText(hWnd, title, title.Capacity);
+                    string text = title.ToString();
+                    if ((!string.IsNullOrEmpty(companyName) && text.Contains(companyName))
+                        || (!string.IsNullOrEmpty(companyDB) && text.Contains(companyDB)))
+                    {
+                        result = hWnd;
+                        return false;
+                    }
+                    return true;
+                }, IntPtr.Zero);
+            }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+            {
+            }
             return result;
         }
 
@@ -99,6 +106,8 @@ namespace Fensanix.Foundation.SboGui.Utilities
         /// </summary>
         public static IntPtr SetParent(IntPtr child, IntPtr newParent)
         {
+            if (newParent == IntPtr.Zero)
+                return IntPtr.Zero;
             return NativeSetParent(child, newParent);
         }
 
@@ -107,6 +116,8 @@ namespace Fensanix.Foundation.SboGui.Utilities
         /// </summary>
         public static void FixWindowStyle(IntPtr container)
         {
+            if (container == IntPtr.Zero)
+                return;
             SetWindowLong(container, GWL_STYLE, GetWindowLong(container, GWL_STYLE) | WS_CLIPCHILDREN);
         }
     }

@@ -1498,7 +1498,8 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 			
 			if (e.BeforeAction)
 			{
-				string addOnDirectory = Assembly.GetExecutingAssembly().Location.Substring(0, Assembly.GetExecutingAssembly().Location.LastIndexOf("Fensanix.Sbo.Logex.AddOnPlugin.dll"));
+				// the plug-in is built into the add-on's exe (see SboAddOnMaster.LoadPlugins): its folder is taken
+				string addOnDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + Path.DirectorySeparatorChar;
 
 				switch (e.MenuUID)
 				{
