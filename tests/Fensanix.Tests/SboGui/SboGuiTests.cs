@@ -17,11 +17,26 @@ namespace Fensanix.Tests.SboGui
     {
         public TestAddOn(UI.Application application, string name = "Test") : base(name, false, "", application, null) { }
 
-        /// <summary>A client of the UI API stand-in on the company database of stubs/db/setup.sh.</summary>
+        /// <summary>
+        /// A client of the UI API stand-in on the test company of stubs/db/setup.sh (FENSANIX_COMPANY_SERVER /
+        /// FENSANIX_COMPANY_DB, else SBOTEST, as the other tests take it).
+        /// </summary>
         public static User StartClient()
         {
-            return User.StartClient("Server=127.0.0.1;Database=SBOTEST;DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=SBOTEST;DbPassword="
-                + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix"));
+            return User.StartClient(ConnectionString);
+        }
+
+        /// <summary>The UI API connection string of the test company, as the add-on is started with it.</summary>
+        public static string ConnectionString
+        {
+            get
+            {
+                string company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB");
+                company = string.IsNullOrEmpty(company) ? "SBOTEST" : company;
+                return "Server=" + (Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1") + ";Database=" + company
+                    + ";DbServerType=dst_HANADB;UserName=manager;CompanyName=Test;DbUserName=" + company + ";DbPassword="
+                    + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix");
+            }
         }
     }
 
@@ -75,7 +90,7 @@ namespace Fensanix.Tests.SboGui
     [Collection("SboGui")]
     public class SboGuiTests : IDisposable
     {
-        // The company database of stubs/db/setup.sh (SBOTEST, signed in as manager).
+        // The test company of stubs/db/setup.sh (FENSANIX_COMPANY_DB, else SBOTEST, signed in as manager).
         private readonly User m_user = TestAddOn.StartClient();
         private readonly UI.Application m_app;
         private readonly TestAddOn m_addOn;
