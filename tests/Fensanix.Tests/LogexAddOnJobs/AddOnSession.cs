@@ -60,6 +60,11 @@ namespace Fensanix.Tests.LogexAddOnJobs
         {
             User?.ShutDown();
             m_thread.Join(TimeSpan.FromSeconds(30));
+            // The plug-in hooked itself into the shared connection manager; unhook it so later tests'
+            // direct connections do not ask the ended add-on (as LogexAddOn1's version test does).
+            typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr).GetField("OnGetSboConnectionStringForDirectConnection",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI, null);
+            Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.IsAddOnStartingMode = false;
         }
     }
 }
