@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.AddOn.Forms;
+using SAPbouiCOM.Driver;
+using Xunit;
+using UI = SAPbouiCOM;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+using WinForms = System.Windows.Forms;
+
+namespace Fensanix.Tests.AddOnJobs
+{
+    /// <summary>
+    /// The add-on as the loader starts it (Program.ExecuteAddOn with the client's application) on the
+    /// up-to-date test company (FENSANIX_COMPANY_DB), its user played by the UI API stand-in's driver
+    /// inside the add-on's message loop.
+    /// </summary>
+    [Collection("SboGui")]
+    public class AddOnStartTests
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+
+        /// <summary>Starts the add-on, runs the user's steps once its message loop runs, then ends the loop.</summary>
+        private void RunAddOn(Action steps)
+        {
+            // The client check timers would end the process when no client window is found.
+            ConfigMgr.GI.DontCheckSAPUIConnection = true;
+            Exception failure = null;
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                WinForms.Application.Idle -= idle;
+                try { steps(); }
+                catch (Exception ex) { failure = ex; }
+                finally { WinForms.Application.Exit(); }
+            };
+            WinForms.Application.Idle += idle;
+            typeof(TordeniaAddOn).Assembly.GetType("Fensanix.Sbo.Logex.AddOn.Program").GetMethod("ExecuteAddOn")
+                .Invoke(null, new object[] { new[] { TestAddOn.ConnectionString }, m_user.Application });
+            if (failure != null)
+                throw new Exception("The user's steps failed", failure);
+        }
+
+        private int FormCount => m_user.Application.Forms.Count;
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.Fields.Item(0).Value;
+        }
+
+        private void AddItem(string code, string lockable)
+        {
+            var item = (SAPbobsCOM.Items)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = code;
+            item.ItemName = "Advance locking " + lockable;
+            item.UserFields.Fields.Item("U_TORDENIA_ASLA").Value = lockable;
+            Assert.Equal(0, item.Add());
+        }
+
+        /// <summary>
+        /// One start per process (the add-on's start hooks process-wide handlers): the product's menus
+        /// appear; each licensed form's menu (pick list, proposals, move, advance locking, serial number
+        /// pool, open documents, open sales orders) stops on the licence service's refusal. Behind the
+        /// refusal, the advance locking form (opened by the add-on's form factory, as its menu would)
+        /// offers for its item only the company's items set up for advance locking.
+        /// </summary>
+        [Fact]
+        public void MenusAppearLicensedFormsStopOnTheRefusalAndAdvanceLockingOffersLockableItems()
+        {
+            string prefix = "ASL" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            AddItem(prefix + "Y", "Y");
+            AddItem(prefix + "N", "N");
+            RunAddOn(() =>
+            {
+                Assert.True(m_user.Application.Menus.Exists("TORDENIA_ROOT"));
+                foreach (string menu in new[] { "TORDENIA_0009", "TORDENIA_0008", "TORDENIA_0013", "TORDENIA_0039", "TORDENIA_0062", "TORDENIA_0011", "TORDENIA_0017" })
+                {
+                    int forms = FormCount;
+                    m_user.ClickMenu(menu);
+                    Assert.Contains("52999", m_user.Application.StatusBar.LastText);
+                    Assert.Equal(forms, FormCount);
+                }
+
+                var form = TordeniaFormFactory.Me.CreateTordeniaAdvanceInventoryLockingForm();
+                Assert.Equal("TORDENIA_0041", m_user.Application.Forms.Item(form.UniqueID).TypeEx);
+                m_user.ObjectTables["4"] = "OITM";
+                var offered = new System.Collections.Generic.List<string>();
+                Assert.True(m_user.ChooseFromList(form.UniqueID, "TORDENIA_E_001", row =>
+                {
+                    offered.Add((string)row["ItemCode"]);
+                    return (string)row["ItemCode"] == prefix + "Y";
+                }));
+                Assert.Contains(prefix + "Y", offered);
+                Assert.DoesNotContain(prefix + "N", offered);
+                Assert.Equal(prefix + "Y", m_user.Application.Forms.Item(form.UniqueID).DataSources.UserDataSources.Item("OITMDS").ValueEx);
+            });
+        }
+    }
+}
