@@ -98,5 +98,32 @@ namespace Fensanix.Tests.AddOnJobs
                 Assert.Equal(prefix + "Y", m_user.Application.Forms.Item(form.UniqueID).DataSources.UserDataSources.Item("OITMDS").ValueEx);
             });
         }
+    
+        /// <summary>
+        /// Behind the licence refusal, the serial number pool form (opened by the add-on's form factory,
+        /// as its menu would): OK on the empty form names the first mandatory field and stores
+        /// nothing; with code, sorting sequence and item typed, OK adds the open pool to the company.
+        /// </summary>
+        [Fact]
+        public void SerialNumberPoolNeedsItsCodeAndIsAddedToTheCompany()
+        {
+            string code = "SNP" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            RunAddOn(() =>
+            {
+                var form = TordeniaFormFactory.Me.CreateTordeniaSerialNumberPoolManagementForm(null);
+                Assert.Equal(UI.BoFormMode.fm_ADD_MODE, m_user.Application.Forms.Item(form.UniqueID).Mode);
+                int pools = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_SNPL\""));
+
+                m_user.PressButton(form.UniqueID, "1");
+                Assert.Contains("mandatory", m_user.Application.StatusBar.LastText);
+                Assert.Equal(pools, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_SNPL\"")));
+
+                Assert.True(m_user.TypeValue(form.UniqueID, "EDT_CODE", code));
+                Assert.True(m_user.TypeValue(form.UniqueID, "EDT_SORSEQ", "1"));
+                Assert.True(m_user.TypeValue(form.UniqueID, "EDT_ITMCOD", "A1"));
+                m_user.PressButton(form.UniqueID, "1");
+            });
+            Assert.Equal("A1|O", Scalar("SELECT \"ItemCode\" || '|' || \"DocStatus\" FROM \"TORDENIA_SNPL\" WHERE \"Code\" = '" + code + "'"));
+        }
     }
 }
