@@ -1,5 +1,33 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using log4net.Appender;
 using Xunit;
+using Xunit.Sdk;
 
 // The tests show WinForms screens under Xvfb and load the programs' assemblies from bin/; run in parallel on
 // Mono, their test host now and then aborts (SIGABRT) at start. They run one collection at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Fensanix.Tests.DetachMemoryAppenders]
+
+namespace Fensanix.Tests
+{
+    /// <summary>
+    /// Takes off the root logger, after each test, the log4net MemoryAppenders a test put there to read what
+    /// was logged: left on, each kept every later event of the run with its stack, and the test host grew to
+    /// gigabytes that every GC.Collect of the data layer then walked.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    internal sealed class DetachMemoryAppendersAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            var root = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root;
+            foreach (MemoryAppender appender in root.Appenders.OfType<MemoryAppender>().ToList())
+            {
+                root.RemoveAppender(appender);
+                appender.Clear();
+            }
+        }
+    }
+}
