@@ -202,6 +202,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                         insertCommand.ExecuteNonQuery();
                         identity = null;
                     }
+                    // As after an update: a later update compares against the row just inserted,
+                    // not against one this object was loaded from (another company's, in a copy).
+                    bo.SelfCloneForDBUpdate = CloneBOUsingReflection(log, bo, false);
                     ts.Complete();
 
                     return identity;
