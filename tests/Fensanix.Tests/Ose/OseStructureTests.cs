@@ -218,5 +218,32 @@ namespace Fensanix.Tests.Ose
                 });
             }
         }
+
+        /// <summary>
+        /// What Copy OSE rests on: an object loaded from a stored row and added as a new one (as the copy
+        /// adds the source's elements to the destination) is then updated against the row it was added as.
+        /// </summary>
+        [Fact]
+        public void AnObjectAddedFromALoadedRow_IsUpdatedAgainstTheAddedRow()
+        {
+            Save(ToolJob.UpToDateCompany, connection =>
+            {
+                var types = new TordeniaZoneTypeProvider(connection);
+                TordeniaZoneType type = types.GetNewBO();
+                type.Code = Code("T");
+                type.Name = "Zone type";
+                type.NeedsReason = true;
+                types.AddBO(type);
+
+                TordeniaZoneType copy = types.GetBO(Code("T"));
+                copy.Code = Code("U");
+                copy.NeedsReason = false;
+                types.AddBO(copy);
+                copy.NeedsReason = true;
+                types.UpdateBO(copy);
+
+                Assert.True(types.GetBO(Code("U")).NeedsReason);
+            });
+        }
     }
 }
