@@ -59,7 +59,13 @@ namespace Fensanix.Tests.LogexAddOnJobs
         public void Dispose()
         {
             User?.ShutDown();
-            m_thread.Join(TimeSpan.FromSeconds(30));
+            // The add-on's end may show its error box (Program's catch); left open, it would hold the add-on's
+            // thread, and with it the unload of the tests' domain at the end of the run.
+            for (var watch = Stopwatch.StartNew(); !m_thread.Join(500) && watch.Elapsed < TimeSpan.FromSeconds(30);)
+            {
+                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    box.BeginInvoke(new Action(box.Close));
+            }
             // The plug-in hooked itself into the shared connection manager; unhook it so later tests'
             // direct connections do not ask the ended add-on (as LogexAddOn1's version test does).
             typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr).GetField("OnGetSboConnectionStringForDirectConnection",

@@ -46,11 +46,15 @@ namespace Fensanix.Tests.Scale
             {
                 try
                 {
-                    // the tables the database update makes, an element type for scales and the scale itself
-                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseTypeTable));
-                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseGeneralTable));
-                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleTable));
-                    connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleCommandTable));
+                    // the tables the database update makes (on a company it has not brought up to date, whose
+                    // element tables no view reads), an element type for scales and the scale itself
+                    if (!Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.CheckIfTableExist(null, "TORDENIA_OSEL", connection))
+                    {
+                        connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseTypeTable));
+                        connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseGeneralTable));
+                        connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleTable));
+                        connection.DbTool.CreateUpdateTableNotInTransaction(typeof(TordeniaOseScaleCommandTable));
+                    }
                     new SboUserTableMDProvider(connection).AddUpdateBO(typeof(TordeniaScaleWeighResult));
                     string scaleType = typeof(TordeniaOseScale).FullName + ", Fensanix.Sbo.Logex.Data";
                     if (Convert.ToInt32(IxneTorTests.RunQuery(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSET\" WHERE \"BusinessObjectType\" = '" + scaleType + "'").Fields.Item(0).Value) == 0)
