@@ -15,7 +15,8 @@ namespace Fensanix.Tests
     /// <summary>
     /// Takes off the root logger, after each test, the log4net MemoryAppenders a test put there to read what
     /// was logged: left on, each kept every later event of the run with its stack, and the test host grew to
-    /// gigabytes that every GC.Collect of the data layer then walked.
+    /// gigabytes that every GC.Collect of the data layer then walked. Also drops a closed shared connection
+    /// from the connection manager.
     /// </summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     internal sealed class DetachMemoryAppendersAttribute : BeforeAfterTestAttribute
@@ -27,6 +28,16 @@ namespace Fensanix.Tests
             {
                 root.RemoveAppender(appender);
                 appender.Clear();
+            }
+
+            // The shared connection an add-on or plug-in of a test set as the connection manager's source
+            // (SetConnectionSource(company)) is closed once that test has ended it; left there, the manager
+            // would hand it to later tests' jobs, which then fail as not open.
+            var source = typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr).GetField("m_sboConnection", BindingFlags.Instance | BindingFlags.NonPublic);
+            var shared = (Fensanix.Foundation.Data.Sbo.SboConnection)source.GetValue(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI);
+            if (shared != null && (shared.Company == null || shared.State != System.Data.ConnectionState.Open))
+            {
+                source.SetValue(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI, null);
             }
         }
     }
