@@ -56,11 +56,8 @@ namespace Fensanix.Tests.Notification
         internal static QueueListener Listener(string connectionString, params NotificationAction[] actions)
         {
             TordeniaDbConnectionMgr.GI.SetConnectionSource(connectionString);
-            // A connection of its own: the manager may hand this thread a connection an earlier test's add-on
-            // closed when it ended.
-            using (SboConnection conn = new SboConnection(connectionString))
+            using (SboConnection conn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
             {
-                conn.Open();
                 SboHelper.SboUsername = conn.SboUserName;
             }
             var listener = (QueueListener)FormatterServices.GetUninitializedObject(typeof(QueueListener));
