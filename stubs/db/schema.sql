@@ -2003,6 +2003,12 @@ CREATE OR REPLACE FUNCTION to_double(anyelement) RETURNS DOUBLE PRECISION
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS DOUBLE PRECISION)';
 CREATE OR REPLACE FUNCTION to_binary(anyelement) RETURNS BYTEA
     LANGUAGE sql IMMUTABLE AS 'SELECT convert_to(CAST($1 AS TEXT), ''UTF8'')';
+-- HANA's SUBSTR_BEFORE / SUBSTR_AFTER: the text before / after the first occurrence of the pattern, empty
+-- when the pattern is not in it.
+CREATE OR REPLACE FUNCTION substr_before(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN left($1, strpos($1, $2) - 1) ELSE '' END $$;
+CREATE OR REPLACE FUNCTION substr_after(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN substr($1, strpos($1, $2) + length($2)) ELSE '' END $$;
 -- HANA casts the binary hash to its upper-case hex text; here the function gives that text itself.
 CREATE OR REPLACE FUNCTION hash_md5(BYTEA) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT upper(md5($1))';

@@ -120,7 +120,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			{
 				try
 				{
-					CreateUpdateStoredProc(storedProcedureName, LogexDataSboAssembly, Connection, false);
+					// SQLScript procedures go over the direct connection, as the transaction notification does.
+					using (TordeniaDbConnectionDirect connection = TordeniaDbConnectionMgr.GetDirectConnection(Connection.ConnectionStringObject))
+					{
+						connection.Open();
+						CreateUpdateStoredProc(storedProcedureName, LogexDataSboAssembly, connection, false);
+					}
 					break;
 				}
 				catch (Exception ex)

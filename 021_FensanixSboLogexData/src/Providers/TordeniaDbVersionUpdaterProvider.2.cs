@@ -199,6 +199,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         typeof(TordeniaPurchaseReturnLine),
                         typeof(TordeniaResource),
                         typeof(TordeniaSalesDeliveryNote),
+                        typeof(TordeniaSalesDeliveryNoteLine),
                         typeof(TordeniaSalesOrder),
                         typeof(TordeniaSalesOrderLine),
                         typeof(TordeniaSalesReturn),
