@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Transactions;
+using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.Utilities;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing;
+using Fensanix.Foundation.Collections;
+using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Tests.Views;
 using Xunit;
 
@@ -28,19 +34,79 @@ namespace Fensanix.Tests.Stock
             return connection;
         }
 
-        /// <summary>A warehouse on ERP warehouse 01 with two storage locations, an item and the quality status RELEASED.</summary>
+        /// <summary>
+        /// A warehouse with two bins on an ERP warehouse of its own, set up through the structure's providers as
+        /// its editor saves them; an item counted in pieces without a unit-of-measure group (the ERP's manual
+        /// group, -1); the quality status RELEASED.
+        /// </summary>
         private string Setup(SboConnection connection, out string item)
         {
+            string code = "SW" + m_suffix;
+            var sboWarehouse = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+            sboWarehouse.WarehouseCode = code;
+            sboWarehouse.WarehouseName = "Stock " + code;
+            Assert.Equal(0, sboWarehouse.Add());
             item = ViewsCompany.AddItem(connection, "STK");
-            ViewsCompany.AddLocations(connection, "SW" + m_suffix, "STKLOC", "SA" + m_suffix, "SB" + m_suffix);
-            ViewsCompany.Exec(connection, "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
+            ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'",
+                "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
                 "SELECT 'RELEASED', 'Released', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_QYST\" WHERE \"Code\" = 'RELEASED')");
-            return "SW" + m_suffix;
+            InTransaction(connection, () =>
+            {
+                AddType(connection, "COMPANY", typeof(TordeniaOseCompany));
+                AddType(connection, "WHS", typeof(TordeniaOseWarehouse));
+                AddType(connection, "BIN", typeof(TordeniaOseBin));
+                var companies = new TordeniaOseCompanyProvider(connection);
+                using (TordeniaOseCompany element = companies.GetCompany() ?? companies.GetNewBO())
+                {
+                    if (element.Code == null)
+                    {
+                        element.Code = "CO";
+                        element.Name = "Company";
+                        element.LanguageCode = 3;
+                        companies.AddBO(element);
+                    }
+                    var warehouses = new TordeniaOseWarehouseProvider(connection);
+                    using (TordeniaOseWarehouse warehouse = warehouses.GetNewBO())
+                    {
+                        warehouse.Code = code;
+                        warehouse.Name = code;
+                        warehouse.ParentCode = element.Code;
+                        warehouse.SboWarehouseCode = code;
+                        warehouses.AddBO(warehouse);
+                    }
+                }
+                var bins = new TordeniaOseBinProvider(connection);
+                foreach (string bin in new[] { "SA" + m_suffix, "SB" + m_suffix })
+                {
+                    using (TordeniaOseBin element = bins.GetNewBO())
+                    {
+                        element.Code = bin;
+                        element.Name = bin;
+                        element.ParentCode = code;
+                        element.IsActive = true;
+                        bins.AddBO(element);
+                    }
+                }
+            });
+            return code;
         }
 
-        private static DocumentLineInfo Line(string item, double quantity, string location)
+        private static void AddType(TordeniaDbConnection connection, string code, Type boType)
         {
-            return new DocumentLineInfo { ItemCode = item, Quantity = quantity, QuantityPerUom = 1, WarehouseCode = "01", StorageLocationCode = location, QualityStatusCode = "RELEASED" };
+            var types = new TordeniaOseTypeProvider(connection);
+            if (types.GetCodeForBOType(boType) == null)
+            {
+                TordeniaOseType type = types.GetNewBO();
+                type.Code = code;
+                type.Name = boType.Name;
+                type.BusinessObjectType = boType.FullName + ", " + boType.Assembly.GetName().Name;
+                types.AddBO(type);
+            }
+        }
+
+        private DocumentLineInfo Line(string item, double quantity, string location)
+        {
+            return new DocumentLineInfo { ItemCode = item, Quantity = quantity, QuantityPerUom = 1, WarehouseCode = "SW" + m_suffix, StorageLocationCode = location, QualityStatusCode = "RELEASED" };
         }
 
         private static double Stock(SboConnection connection, string item, string location)
@@ -93,6 +159,93 @@ namespace Fensanix.Tests.Stock
                     Assert.Equal(12.0, rs.GetTypedValue<double>("Quantity"));
                     Assert.Equal("RELEASED", rs.GetTypedValue<string>("QualityStatusCode"));
                 }
+            }
+        }
+
+        /// <summary>12 received on the first location as a goods receipt PO from a supplier.</summary>
+        private void Receive(SboConnection connection, string item)
+        {
+            var info = new DocumentInfo { CardCode = "S" + m_suffix };
+            info.DocumentLines.Add(Line(item, 12, "SA" + m_suffix));
+            InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
+            Assert.Equal(12.0, Stock(connection, item, "SA" + m_suffix));
+        }
+
+        [Fact]
+        public void ADeliveryTakesItsStockFromTheLocationAndIsRefusedWhatIsNotThere()
+        {
+            using (var connection = Open())
+            {
+                string item;
+                Setup(connection, out item);
+                Receive(connection, item);
+                var provider = new TordeniaSalesDeliveryNoteProvider(connection);
+                var delivery = new DocumentInfo { CardCode = "C" + m_suffix };
+                delivery.DocumentLines.Add(Line(item, 5, "SA" + m_suffix));
+                InTransaction(connection, () =>
+                {
+                    using (TordeniaSalesDeliveryNote note = provider.GetNewBO())
+                    {
+                        DocumentInfoHelper.ConvertDocumentInfoToNewBO(delivery, note, provider);
+                        provider.AddBO(note);
+                    }
+                });
+                Assert.Equal(7.0, Stock(connection, item, "SA" + m_suffix));
+
+                delivery.DocumentLines[0].Quantity = 8;
+                var refused = Assert.ThrowsAny<Exception>(() => InTransaction(connection, () =>
+                {
+                    using (TordeniaSalesDeliveryNote note = provider.GetNewBO())
+                    {
+                        DocumentInfoHelper.ConvertDocumentInfoToNewBO(delivery, note, provider);
+                        provider.AddBO(note);
+                    }
+                }));
+                Assert.Contains("Not enough stock of item " + item, refused.Message);
+                Assert.Equal(7.0, Stock(connection, item, "SA" + m_suffix));
+            }
+        }
+
+        [Fact]
+        public void AGoodsIssueTakesItsStockFromTheLocation()
+        {
+            using (var connection = Open())
+            {
+                string item;
+                Setup(connection, out item);
+                Receive(connection, item);
+                var provider = new TordeniaProductionIssueProvider(connection);
+                var issue = new DocumentInfo();
+                issue.DocumentLines.Add(Line(item, 12, "SA" + m_suffix));
+                InTransaction(connection, () => provider.AddProductionIssue(provider.ConvertDocumentInfoToTordeniaBOM(issue), new List<DocumentRef>()));
+                Assert.Equal(0.0, Stock(connection, item, "SA" + m_suffix));
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT SUM(\"Quantity\") AS \"Q\", COUNT(*) AS \"N\" FROM \"TORDENIA_INVD\" WHERE \"ItemCode\" = '" + item + "' AND \"TransType\" = '60'", connection))
+                {
+                    Assert.Equal(-12.0, rs.GetTypedValue<double>("Q"));
+                }
+            }
+        }
+
+        [Fact]
+        public void AnInventoryTransferMovesTheStockFromItsSourceLocationToItsDestination()
+        {
+            using (var connection = Open())
+            {
+                string item;
+                Setup(connection, out item);
+                Receive(connection, item);
+                var provider = new TordeniaStockTransferProvider(connection);
+                var transfer = new TordeniaXmlStockTransfer();
+                var line = Line(item, 4, "SB" + m_suffix);
+                line.SourceStorageLocationCode = "SA" + m_suffix;
+                line.FromWarehouseCode = "SW" + m_suffix;
+                TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> serials = null;
+                TordeniaDictionary<int, TordeniaDictionary<string, System.Collections.ObjectModel.Collection<ReasonInfo>>> reasons = null;
+                transfer.BO.Head.FromWarehouse = "SW" + m_suffix;
+                DocumentInfoHelperBase.AddDocumentLineInfoToBOMBO(line, transfer.BO, null, connection, ref serials, ref reasons);
+                InTransaction(connection, () => provider.AddBOXml(transfer.BO.Head, transfer.BO.StockTransfer_Lines, "67", transfer.Serialize));
+                Assert.Equal(8.0, Stock(connection, item, "SA" + m_suffix));
+                Assert.Equal(4.0, Stock(connection, item, "SB" + m_suffix));
             }
         }
     }
