@@ -41,15 +41,25 @@ namespace Fensanix.Tests.Stock
         /// </summary>
         private string Setup(SboConnection connection, out string item)
         {
+            item = "STK" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+            return Setup(connection, item, "RELEASED");
+        }
+
+        /// <summary>The same on a company given, with the item's code and the quality status given.</summary>
+        private string Setup(SboConnection connection, string item, string qualityStatus)
+        {
             string code = "SW" + m_suffix;
             var sboWarehouse = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
             sboWarehouse.WarehouseCode = code;
             sboWarehouse.WarehouseName = "Stock " + code;
             Assert.Equal(0, sboWarehouse.Add());
-            item = ViewsCompany.AddItem(connection, "STK");
+            var sboItem = (SAPbobsCOM.IItems)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            sboItem.ItemCode = item;
+            sboItem.ItemName = "Stock " + item;
+            Assert.Equal(0, sboItem.Add());
             ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'",
                 "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                "SELECT 'RELEASED', 'Released', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_QYST\" WHERE \"Code\" = 'RELEASED')");
+                "SELECT '" + qualityStatus + "', 'Status', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_QYST\" WHERE \"Code\" = '" + qualityStatus + "')");
             InTransaction(connection, () =>
             {
                 AddType(connection, "COMPANY", typeof(TordeniaOseCompany));
@@ -246,6 +256,38 @@ namespace Fensanix.Tests.Stock
                 InTransaction(connection, () => provider.AddBOXml(transfer.BO.Head, transfer.BO.StockTransfer_Lines, "67", transfer.Serialize));
                 Assert.Equal(8.0, Stock(connection, item, "SA" + m_suffix));
                 Assert.Equal(4.0, Stock(connection, item, "SB" + m_suffix));
+            }
+        }
+
+        [Fact]
+        public void TheImportToolsCopyStockReceivesTheSourcesStockOnTheSameLocationsOfTheDestination()
+        {
+            string item = "STK" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(), status = "Q" + m_suffix;
+            string destination = ToolsJobs.ToolJob.UpToDateCompany;
+            using (var connection = Open())
+            {
+                Setup(connection, item, status);
+                var info = new DocumentInfo { CardCode = "S" + m_suffix };
+                info.DocumentLines.Add(Line(item, 12, "SA" + m_suffix));
+                info.DocumentLines.Add(Line(item, 3, "SB" + m_suffix));
+                info.DocumentLines[0].QualityStatusCode = info.DocumentLines[1].QualityStatusCode = status;
+                InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
+            }
+            using (var connection = ToolsJobs.ToolJob.OpenCompany(destination))
+            {
+                Setup(connection, item, status);
+                // the receipt's price list (the company stand-in makes none)
+                ViewsCompany.Exec(connection, "INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") SELECT 1, 'Base price' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"OPLN\")");
+            }
+
+            var run = CopyStockRun.Open(ImportTool.ImportToolRun.ConnectionString, ToolsJobs.ToolJob.ConnectionStringOf(destination));
+            string result = run.CopyStock(status);
+            Assert.Empty(run.Dialogs);
+            Assert.Equal("Stock copied", result);
+            using (var connection = ToolsJobs.ToolJob.OpenCompany(destination))
+            {
+                Assert.Equal(12.0, Stock(connection, item, "SA" + m_suffix));
+                Assert.Equal(3.0, Stock(connection, item, "SB" + m_suffix));
             }
         }
     }
