@@ -8,7 +8,9 @@
 -- U_TORDENIA_LOCO; delivery (15), goods issue (60) and goods return (21) take it from there; an inventory
 -- transfer (67) takes it from U_TORDENIA_SLOC (source LUID U_TORDENIA_SLUI, quality status U_TORDENIA_SQSC)
 -- and puts it on U_TORDENIA_LOCO, on the LUID and quality status of U_TORDENIA_LUID/QYSC or else those it
--- had. Stock taken is taken from the matching inventory rows in their order; what is not there refuses the
+-- had. A move of the product (TORDENIA_MVHE, which its provider passes on when added) takes each line's
+-- quantity from its source location, LUID, batch and quality status and puts it on its destination ones.
+-- Stock taken is taken from the matching inventory rows in their order; what is not there refuses the
 -- document (error 666001). A line without a storage location is left alone. An incoming segment without a
 -- quality status takes the location's, else the company's reception default; its batch (number, second
 -- number, best-before date as YYYYMMDD) is found or made in TORDENIA_ITRI.
@@ -82,15 +84,22 @@ BEGIN
 	DECLARE inv_qs NVARCHAR(8);
 	DECLARE inv_sscc NVARCHAR(18);
 	DECLARE create_time INTEGER;
+	DECLARE line_itri INTEGER;
+	DECLARE moving INTEGER;
 
 	error := 0;
 	error_message := N'Ok';
 
-	IF :transaction_type = N'A' AND :object_type IN (N'15', N'16', N'20', N'21', N'59', N'60', N'67') THEN
+	IF :transaction_type = N'A' AND :object_type IN (N'15', N'16', N'20', N'21', N'59', N'60', N'67', N'TORDENIA_MVHE') THEN
 		doc_entry := TO_INTEGER(:list_of_cols_val_tab_del);
 		direction := 1;
 		IF :object_type IN (N'15', N'21', N'60') THEN
 			direction := -1;
+		END IF;
+		-- a transfer or move takes from its source and puts on its destination
+		moving := 0;
+		IF :object_type IN (N'67', N'TORDENIA_MVHE') THEN
+			moving := 1;
 		END IF;
 		create_time := TO_INTEGER(TO_VARCHAR(CURRENT_TIMESTAMP, 'HH24MI'));
 
@@ -103,6 +112,7 @@ BEGIN
 			UNION ALL SELECT N'59', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OIGN"
 			UNION ALL SELECT N'60', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OIGE"
 			UNION ALL SELECT N'67', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OWTR"
+			UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "DocEntry", "CreateDate", NULL, NULL FROM "TORDENIA_MVHE"
 		) H
 		WHERE H."ObjType" = :object_type AND H."DocEntry" = :doc_entry;
 
@@ -115,38 +125,43 @@ BEGIN
 			UNION ALL SELECT N'59', "DocEntry", "LineNum" FROM "IGN1"
 			UNION ALL SELECT N'60', "DocEntry", "LineNum" FROM "IGE1"
 			UNION ALL SELECT N'67', "DocEntry", "LineNum" FROM "WTR1"
+			UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "LineNum" FROM "TORDENIA_MVLI"
 		) L
 		WHERE L."ObjType" = :object_type AND L."DocEntry" = :doc_entry;
 
 		WHILE :line_num IS NOT NULL AND :error = 0 DO
 			SELECT MAX(L."ItemCode"), MAX(L."Dscription"), MAX(L."BaseType"), MAX(L."BaseEntry"), MAX(L."BaseLine"),
 				MAX(L."LOCO"), MAX(L."QUAN"), MAX(L."LUID"), MAX(L."SSCC"), MAX(L."QYSC"), MAX(L."BATC"), MAX(L."BAT2"), MAX(L."BBDT"),
-				MAX(L."PQY2"), MAX(L."SLOC"), MAX(L."SLUI"), MAX(L."SQSC")
+				MAX(L."PQY2"), MAX(L."SLOC"), MAX(L."SLUI"), MAX(L."SQSC"), MAX(L."ITRI")
 			INTO item_code, item_name, base_type, base_entry, base_line, r_loco, r_quan, r_luid, r_sscc, r_qysc, r_batc, r_bat2, r_bbdt,
-				r_pqy2, r_sloc, r_slui, r_sqsc
+				r_pqy2, r_sloc, r_slui, r_sqsc, line_itri
 			FROM (
-				SELECT N'15' AS "ObjType", "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+				SELECT N'15' AS "ObjType", "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO" AS "LOCO", "U_TORDENIA_QUAN" AS "QUAN", "U_TORDENIA_LUID" AS "LUID", NULL AS "SSCC",
 					"U_TORDENIA_QYSC" AS "QYSC", "U_TORDENIA_BATC" AS "BATC", "U_TORDENIA_BAT2" AS "BAT2", "U_TORDENIA_BBDT" AS "BBDT",
-					"U_TORDENIA_PQY2" AS "PQY2", NULL AS "SLOC", NULL AS "SLUI", NULL AS "SQSC" FROM "DLN1"
-				UNION ALL SELECT N'16', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_PQY2" AS "PQY2", NULL AS "SLOC", NULL AS "SLUI", NULL AS "SQSC", CAST(NULL AS INTEGER) AS "ITRI" FROM "DLN1"
+				UNION ALL SELECT N'16', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", NULL, "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL FROM "RDN1"
-				UNION ALL SELECT N'20', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL, NULL FROM "RDN1"
+				UNION ALL SELECT N'20', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", "U_TORDENIA_SSCC", "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", "U_TORDENIA_PQY2", NULL, NULL, NULL FROM "PDN1"
-				UNION ALL SELECT N'21', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", "U_TORDENIA_PQY2", NULL, NULL, NULL, NULL FROM "PDN1"
+				UNION ALL SELECT N'21', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", NULL, "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL FROM "RPD1"
-				UNION ALL SELECT N'59', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL, NULL FROM "RPD1"
+				UNION ALL SELECT N'59', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", NULL, "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL FROM "IGN1"
-				UNION ALL SELECT N'60', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL, NULL FROM "IGN1"
+				UNION ALL SELECT N'60', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", NULL, "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL FROM "IGE1"
-				UNION ALL SELECT N'67', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", NULL, NULL, NULL, NULL, NULL FROM "IGE1"
+				UNION ALL SELECT N'67', "DocEntry", "LineNum", "ItemCode", "Dscription", TO_NVARCHAR("BaseType") AS "BaseType", "BaseEntry", "BaseLine",
 					"U_TORDENIA_LOCO", "U_TORDENIA_QUAN", "U_TORDENIA_LUID", NULL, "U_TORDENIA_QYSC", "U_TORDENIA_BATC",
-					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", "U_TORDENIA_PQY2", "U_TORDENIA_SLOC", "U_TORDENIA_SLUI", "U_TORDENIA_SQSC" FROM "WTR1"
+					"U_TORDENIA_BAT2", "U_TORDENIA_BBDT", "U_TORDENIA_PQY2", "U_TORDENIA_SLOC", "U_TORDENIA_SLUI", "U_TORDENIA_SQSC", NULL FROM "WTR1"
+				UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "LineNum", "ItemCode", "Dscription", "BaseType", "BaseEntry", "BaseLine",
+					"DestStorLocCode", TO_NVARCHAR("Quantity" * IFNULL("QuantityPerUom", 1)), TO_NVARCHAR("DestLogUnitIdentKey"), NULL,
+					"DestQualityStatusCode", NULL, NULL, NULL, TO_NVARCHAR("QuantityUom2"), "SrcStorLocCode", TO_NVARCHAR("SrcLogUnitIdentKey"),
+					"SrcQualityStatusCode", "ItemTransactionalInfoKey" FROM "TORDENIA_MVLI"
 			) L
 			WHERE L."ObjType" = :object_type AND L."DocEntry" = :doc_entry AND L."LineNum" = :line_num;
 
@@ -190,7 +205,7 @@ BEGIN
 					IF :s_luid <> N'' THEN
 						luid := TO_INTEGER(:s_luid);
 					END IF;
-					itri := NULL;
+					itri := :line_itri;
 					IF :s_batc <> N'' OR :s_bat2 <> N'' OR :s_bbdt <> N'' THEN
 						SELECT MIN("InternalKey") INTO itri FROM "TORDENIA_ITRI"
 						WHERE "ItemCode" = :item_code AND IFNULL("BatchNumber", N'') = :s_batc AND IFNULL("InternalBatchNumber", N'') = :s_bat2
@@ -209,7 +224,7 @@ BEGIN
 					from_loc := :s_loco;
 					from_luid := :luid;
 					from_qs := :s_qysc;
-					IF :object_type = N'67' THEN
+					IF :moving = 1 THEN
 						from_loc := :s_sloc;
 						from_luid := NULL;
 						IF :s_slui <> N'' THEN
@@ -223,7 +238,7 @@ BEGIN
 						p_luid := :luid;
 						p_itri := :itri;
 						p_qs := NULLIF(:s_qysc, N'');
-						IF :direction = -1 OR :object_type = N'67' THEN
+						IF :direction = -1 OR :moving = 1 THEN
 							SELECT MIN("InternalKey") INTO inv_key FROM "TORDENIA_INVT"
 							WHERE "ItemCode" = :item_code AND "StorLocCode" = :from_loc AND "Quantity" > 0
 								AND (:from_luid IS NULL OR "LogUnitIdentKey" = :from_luid)
@@ -252,6 +267,9 @@ BEGIN
 								END IF;
 								-- A transfer keeps the LUID, batch and quality status the segment does not change.
 								p_luid := IFNULL(:luid, :inv_luid);
+								IF :object_type = N'TORDENIA_MVHE' THEN
+									p_luid := :luid;
+								END IF;
 								p_itri := :inv_itri;
 								p_qs := IFNULL(NULLIF(:s_qysc, N''), :inv_qs);
 							END IF;
@@ -303,6 +321,7 @@ BEGIN
 				UNION ALL SELECT N'59', "DocEntry", "LineNum" FROM "IGN1"
 				UNION ALL SELECT N'60', "DocEntry", "LineNum" FROM "IGE1"
 				UNION ALL SELECT N'67', "DocEntry", "LineNum" FROM "WTR1"
+				UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "LineNum" FROM "TORDENIA_MVLI"
 			) L
 			WHERE L."ObjType" = :object_type AND L."DocEntry" = :doc_entry AND L."LineNum" > :line_num;
 		END WHILE;

@@ -11,6 +11,7 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
@@ -78,6 +79,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             var linkProvider = new TordeniaLinkPickListLastMoveProvider(Connection);
             linkProvider.AddLink(moveLine);
             linkProvider.UpdateLink(moveLine);
+        }
+
+        /// <summary>
+        /// The Add notification is raised once the move and its lines are written: the transaction
+        /// notification takes the stock from each line's source and puts it on its destination.
+        /// </summary>
+        public override string AddBO(TordeniaMove bo)
+        {
+            string docEntry = base.AddBO(bo);
+            RunTransactionNotification(bo, SboTransactionType.Add);
+            return docEntry;
         }
 
         /// <summary>

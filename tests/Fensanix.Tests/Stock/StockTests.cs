@@ -260,6 +260,21 @@ namespace Fensanix.Tests.Stock
         }
 
         [Fact]
+        public void AMoveOfTheProductMovesTheStockBetweenLocations()
+        {
+            using (var connection = Open())
+            {
+                string item;
+                Setup(connection, out item);
+                Receive(connection, item);
+                var move = new MoveItemInfo { ItemCode = item, Quantity = 5, QuantityPerUom = 1, SourceLocationCode = "SA" + m_suffix, SourceQualityStatusCode = "RELEASED", DestinationLocationCode = "SB" + m_suffix };
+                InTransaction(connection, () => Assert.Single(new TordeniaMoveProvider(connection).MakeMoveFromMoveItemInfoList(new[] { move })));
+                Assert.Equal(7.0, Stock(connection, item, "SA" + m_suffix));
+                Assert.Equal(5.0, Stock(connection, item, "SB" + m_suffix));
+            }
+        }
+
+        [Fact]
         public void TheImportToolsCopyStockReceivesTheSourcesStockOnTheSameLocationsOfTheDestination()
         {
             string item = "STK" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(), status = "Q" + m_suffix;
