@@ -127,9 +127,15 @@ namespace Fensanix.Tests.Stock
             }
         }
 
+        /// <summary>The free stock a move from the location finds, on the batch of the item's stock there.</summary>
         private static double FreeStock(SboConnection connection, string item, string warehouse, string location)
         {
-            using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, SboCommands.GetFreeStockFromViewForMove(item, warehouse, location, null, null, "RELEASED", connection.DbTool), connection))
+            int? batch;
+            using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT MAX(\"ItemTransactionalInfoKey\") AS \"K\" FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + item + "' AND \"StorLocCode\" = '" + location + "'", connection))
+            {
+                batch = rs.GetTypedValue<int?>("K");
+            }
+            using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, SboCommands.GetFreeStockFromViewForMove(item, warehouse, location, null, batch, "RELEASED", connection.DbTool), connection))
             {
                 return rs.EoF ? 0 : rs.GetTypedValue<double>("FreeQuantityDetail");
             }
@@ -157,17 +163,25 @@ namespace Fensanix.Tests.Stock
                 {
                     using (TordeniaProductionReceipt receipt = provider.GetNewBO())
                     {
-                        DocumentInfoHelper.AddDocumentLineInfoToBO(Line(item, 12, "SA" + m_suffix), receipt, provider);
+                        DocumentLineInfo line = Line(item, 12, "SA" + m_suffix);
+                        line.BatchNumber1 = "B" + m_suffix;
+                        line.BestBeforeDate = new DateTime(2027, 3, 31);
+                        DocumentInfoHelper.AddDocumentLineInfoToBO(line, receipt, provider);
                         provider.AddBO(receipt);
                     }
                 });
                 Assert.Equal(12.0, Stock(connection, item, "SA" + m_suffix));
                 Assert.Equal(12.0, FreeStock(connection, item, warehouse, "SA" + m_suffix));
-                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT \"TransType\", \"Quantity\", \"QualityStatusCode\" FROM \"TORDENIA_INVD\" WHERE \"ItemCode\" = '" + item + "'", connection))
+                // the receipt's detail row, on the batch it made
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT D.\"TransType\", D.\"Quantity\", D.\"QualityStatusCode\", B.\"BatchNumber\", " +
+                    "TO_VARCHAR(B.\"BestBeforeDate\", 'YYYYMMDD') AS \"BBD\" FROM \"TORDENIA_INVD\" D INNER JOIN \"TORDENIA_ITRI\" B ON B.\"InternalKey\" = D.\"ItemTransactionalInfoKey\" " +
+                    "WHERE D.\"ItemCode\" = '" + item + "'", connection))
                 {
                     Assert.Equal("59", rs.GetTypedValue<string>("TransType"));
                     Assert.Equal(12.0, rs.GetTypedValue<double>("Quantity"));
                     Assert.Equal("RELEASED", rs.GetTypedValue<string>("QualityStatusCode"));
+                    Assert.Equal("B" + m_suffix, rs.GetTypedValue<string>("BatchNumber"));
+                    Assert.Equal("20270331", rs.GetTypedValue<string>("BBD"));
                 }
             }
         }
