@@ -1100,6 +1100,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 // line with no details adds no document line.
                 if (purchaseDeliveryLineData.Lines.Count > 0) {
                     foreach (TordeniaDocumentLineData tordeniaLine in purchaseDeliveryLineData.Lines) {
+                        lineInfo.Quantity = tordeniaLine.Quantity;
                         lineInfo.BatchNumber1 = tordeniaLine.BatchNumber;
                         lineInfo.BatchNumber2 = tordeniaLine.BatchNumber2;
                         if (tordeniaLine.ExpiryDate != null) {

@@ -149,10 +149,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     foreach (var item in line.Lines)
                     {
-                        // documentLineInfo is reused across sub-lines. Batch numbers, storage
-                        // location, quality status are overwritten each pass, but BestBeforeDate
+                        // documentLineInfo is reused across sub-lines. Quantity, batch numbers,
+                        // storage location, quality status are overwritten each pass, but BestBeforeDate
                         // and LogisticUnitIdentKey are only set when present, so a sub-line
                         // without them keeps the previous sub-line's values.
+                        documentLineInfo.Quantity = item.Quantity;
                         documentLineInfo.BatchNumber1 = item.BatchNumber;
                         documentLineInfo.BatchNumber2 = item.BatchNumber2;
                         if (item.ExpiryDate != null)

@@ -119,7 +119,7 @@ namespace Fensanix.Tests.Stock
             return new DocumentLineInfo { ItemCode = item, Quantity = quantity, QuantityPerUom = 1, WarehouseCode = "SW" + m_suffix, StorageLocationCode = location, QualityStatusCode = "RELEASED" };
         }
 
-        private static double Stock(SboConnection connection, string item, string location)
+        internal static double Stock(SboConnection connection, string item, string location)
         {
             using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT IFNULL(SUM(\"Quantity\"), 0) AS \"Q\" FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + item + "' AND \"StorLocCode\" = '" + location + "'", connection))
             {
@@ -184,6 +184,20 @@ namespace Fensanix.Tests.Stock
                     Assert.Equal("20270331", rs.GetTypedValue<string>("BBD"));
                 }
             }
+        }
+
+        internal string Warehouse => "SW" + m_suffix;
+        internal string LocationA => "SA" + m_suffix;
+        internal string LocationB => "SB" + m_suffix;
+
+        /// <summary>The warehouse and item of Setup, 12 received on the first location and 5 on the second.</summary>
+        internal void Stocked(SboConnection connection, out string item)
+        {
+            Setup(connection, out item);
+            Receive(connection, item);
+            var info = new DocumentInfo { CardCode = "S" + m_suffix };
+            info.DocumentLines.Add(Line(item, 5, LocationB));
+            InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
         }
 
         /// <summary>12 received on the first location as a goods receipt PO from a supplier.</summary>
