@@ -21,7 +21,9 @@ namespace Fensanix.Tests.Stock
     /// <summary>
     /// The product's stock per storage location (TORDENIA_INVT/INVD), kept by the transaction notification's
     /// stock procedure, as the product's providers add the ERP's stock documents with their lines' locations;
-    /// on the test company (FENSANIX_COMPANY_DB, else SBOTEST) brought up to date by the update tool.
+    /// on the test company's up-to-date twin (ToolJob.UpToDateCompany), whose structure has the element types
+    /// a user defines (the structure tests define the same); the import tool's tests seed their own types on
+    /// the test company itself.
     /// </summary>
     public class StockTests
     {
@@ -29,9 +31,7 @@ namespace Fensanix.Tests.Stock
 
         private static SboConnection Open()
         {
-            var connection = new SboConnection(ImportTool.ImportToolRun.ConnectionString);
-            connection.Open();
-            return connection;
+            return ToolsJobs.ToolJob.OpenCompany(ToolsJobs.ToolJob.UpToDateCompany);
         }
 
         /// <summary>
@@ -306,7 +306,6 @@ namespace Fensanix.Tests.Stock
         public void TheImportToolsCopyStockReceivesTheSourcesStockOnTheSameLocationsOfTheDestination()
         {
             string item = "STK" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant(), status = "Q" + m_suffix;
-            string destination = ToolsJobs.ToolJob.UpToDateCompany;
             using (var connection = Open())
             {
                 Setup(connection, item, status);
@@ -316,14 +315,36 @@ namespace Fensanix.Tests.Stock
                 info.DocumentLines[0].QualityStatusCode = info.DocumentLines[1].QualityStatusCode = status;
                 InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
             }
+            // The destination (the test company) has the item, the quality status, a price list (the company
+            // stand-in makes none) and the warehouse and locations of the same codes, as Copy OSE leaves them.
+            string destination = ToolsJobs.ToolJob.Company, warehouse = "SW" + m_suffix;
             using (var connection = ToolsJobs.ToolJob.OpenCompany(destination))
             {
-                Setup(connection, item, status);
-                // the receipt's price list (the company stand-in makes none)
-                ViewsCompany.Exec(connection, "INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") SELECT 1, 'Base price' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"OPLN\")");
+                var sboWarehouse = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+                sboWarehouse.WarehouseCode = warehouse;
+                sboWarehouse.WarehouseName = "Stock " + warehouse;
+                Assert.Equal(0, sboWarehouse.Add());
+                var sboItem = (SAPbobsCOM.IItems)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                sboItem.ItemCode = item;
+                sboItem.ItemName = "Stock " + item;
+                Assert.Equal(0, sboItem.Add());
+                const string stamp = "\"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\"", values = "1, CURRENT_DATE, 0, 1";
+                ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'",
+                    "INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") SELECT 1, 'Base price' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"OPLN\")",
+                    "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + status + "', 'Status', " + values + ")",
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + stamp + ", \"BusinessObjectType\") VALUES ('" + warehouse + "', 'Stock', " + values + ", 'L')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + stamp + ", \"TypeCode\", \"IsWarehouse\") VALUES ('" + warehouse + "', 'Stock', " + values + ", '" + warehouse + "', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", " + stamp + ", \"SboWhsCode\") VALUES ('" + warehouse + "', 'Stock', " + values + ", '" + warehouse + "')");
+                foreach (string location in new[] { "SA" + m_suffix, "SB" + m_suffix })
+                {
+                    ViewsCompany.Exec(connection,
+                        "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + stamp + ", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\") VALUES ('" +
+                            location + "', 'Bin', " + values + ", '" + warehouse + "', '" + warehouse + "', '" + warehouse + "', 'Y')",
+                        "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", " + stamp + ", \"Sequence\") VALUES ('" + location + "', 'Bin', " + values + ", 0)");
+                }
             }
 
-            var run = CopyStockRun.Open(ImportTool.ImportToolRun.ConnectionString, ToolsJobs.ToolJob.ConnectionStringOf(destination));
+            var run = CopyStockRun.Open(ToolsJobs.ToolJob.ConnectionStringOf(ToolsJobs.ToolJob.UpToDateCompany), ToolsJobs.ToolJob.ConnectionStringOf(destination));
             string result = run.CopyStock(status);
             Assert.Empty(run.Dialogs);
             Assert.Equal("Stock copied", result);
