@@ -7,8 +7,8 @@ SELECT D0."DocEntry", D0."DocNum" AS "DeliveryNumber", 'P' AS "DeliveryType", D0
 	A0."Country", A0."Country" AS "CountryPrefix",
 	IFNULL(D0."U_TORDENIA_SELNERIO_NCOL", 0) AS "NumberOfColli", IFNULL(D0."U_TORDENIA_SELNERIO_NHPA", 0) AS "NumberOfHalfPallets",
 	IFNULL(D0."U_TORDENIA_SELNERIO_NPAL", 0) AS "NumberOfPallets",
-	(SELECT IFNULL(SUM(L0."Weight1"), 0) FROM "DLN1" L0 WHERE L0."DocEntry" = D0."DocEntry") AS "TotalWeight",
-	0 AS "RemboursInCent", D0."Comments" AS "ExtraComment"
+	CAST((SELECT IFNULL(SUM(L0."Weight1"), 0) FROM "DLN1" L0 WHERE L0."DocEntry" = D0."DocEntry") AS DOUBLE) AS "TotalWeight",
+	CAST(0 AS DOUBLE) AS "RemboursInCent", D0."Comments" AS "ExtraComment"
 FROM "ODLN" D0
 LEFT JOIN "CRD1" A0 ON A0."CardCode" = D0."CardCode" AND A0."Address" = D0."ShipToCode" AND A0."AdresType" = 'S'
 WHERE D0."CANCELED" = 'N'
