@@ -92,5 +92,39 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
             }
         }
+
+        [Fact]
+        public void MelroLorCreatingSalesDeliveries_DeliversThePickedLineOfASalesOrder()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly, "Fensanix.Sbo.Logex.MelroLor.Scripts.Views.",
+                    "TORDENIA_WHD_CREATING_SALES_DELIVERY", "TORDENIA_WHD_CREATING_SALES_DELIVERY_DATA");
+                int order = s_key + 20;
+                string item = Views.ViewsCompany.AddItem(connection, "WHD");
+                string whs = "W" + order, location = whs + "L";
+                Views.ViewsCompany.AddLocations(connection, whs, "WHDL", location);
+                Exec(connection,
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '01', 'O', 1)",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
+                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\", \"StorLocCode\", \"QualityStatusCode\") " +
+                    "VALUES (" + order + ", " + order + ", 0, 1, '17', " + order + ", 0, 'O', '" + item + "', 5, 0, 3, 'pc', 1, '" + location + "', 'RELEASED')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + order + ", '" + item + "', '" + location + "', 3, 'RELEASED', 'pc')");
+
+                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+                // a second run finds the picked quantity delivered
+                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+
+                var rs = IxneTorTests.RunQuery(connection, "SELECT H.\"CardCode\", H.\"NumAtCard\", L.\"Quantity\", L.\"PriceBefDi\" FROM \"DLN1\" L INNER JOIN \"ODLN\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE L.\"BaseType\" = 17 AND L.\"BaseEntry\" = " + order);
+                Assert.False(rs.EoF);
+                Assert.Equal("C20000", Convert.ToString(rs.Fields.Item(0).Value));
+                Assert.Equal("PO-W", Convert.ToString(rs.Fields.Item(1).Value));
+                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(2).Value));
+                Assert.Equal(8.0, Convert.ToDouble(rs.Fields.Item(3).Value));
+                rs.MoveNext();
+                Assert.True(rs.EoF);
+            }
+        }
     }
 }
