@@ -778,6 +778,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private void CreateUpdateInTmpProcedure(string procedureName, string tableName, TordeniaDbConnection conn)
         {
+            CreateTmpTable(tableName, conn);
+            CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
+        }
+
+        /// <summary>
+        /// A global temporary table of Scripts.Tables, where it is missing.
+        /// </summary>
+        private void CreateTmpTable(string tableName, TordeniaDbConnection conn)
+        {
             string resourceName = Definitions.LOCATION_TABLE_SCRIPTS + tableName + ".sql";
             bool tableExists;
             using (DbDataReader reader = conn.CreateCommand(conn.DbTool.GetQueryFactory().GetTableInfo(tableName)).ExecuteReader())
@@ -788,7 +797,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 conn.CreateCommand(PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(LogexDataSboAssembly, resourceName), conn)).ExecuteNonQuery();
             }
-            CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
         }
 
         private void CreateUpdateUserType(string typeName, string definition, TordeniaDbConnection conn)
@@ -797,13 +805,22 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
-        /// The product's temporary tables (the Temp* tables of TordeniaTables).
+        /// The product's temporary tables (the Temp* tables of TordeniaTables), and the work tables the free stock
+        /// fills on HANA before its combined query (SboCommands.GetFreeStockPreQueries_HANA), inventory and locked
+        /// quantities per grouping level.
         /// </summary>
         private void CreateTempTablesForHANA(TordeniaDbConnectionDirect dbConn)
         {
             foreach (Type tableDefType in TordeniaTables.Where(t => t.Name.StartsWith("TordeniaTemp", StringComparison.Ordinal)))
             {
                 dbConn.DbTool.CreateUpdateTableNotInTransaction(tableDefType);
+            }
+            foreach (string kind in new[] { "Inventory", "Locked" })
+            {
+                foreach (string level in new[] { "Detail", "LUID", "Batch", "Item" })
+                {
+                    CreateTmpTable("TMP_TN_GetFreeStock" + kind + level, dbConn);
+                }
             }
         }
 

@@ -12,8 +12,8 @@ namespace Fensanix.Tests.CustomerJobs
     /// <summary>
     /// CalvaRex's replenishment generator through the views its set-up embeds, on the test company: the rack pick
     /// location below its minimum is listed for a refill from rack bulk, and the replenishment move order to one that
-    /// holds its minimum again is closed (the refill itself then stops in the product's free-stock query, whose
-    /// TMP_TN_GetFreeStockInventoryDetail table nothing creates yet).
+    /// holds its minimum again is closed (the refill itself then stops adding its move order line: the free stock
+    /// gives its logistic unit and batch key as 0, which the line's foreign keys refuse).
     /// </summary>
     public class CalvaRexReplenishmentTests
     {
