@@ -39,7 +39,7 @@ namespace Fensanix.Tests.Customers
         }
 
         [Fact]
-        public void SelnerioTransOFlex_ExportsADeliveryToItsShipToAddress()
+        public void Selnerio_KeepsAPurchasePriceAndExportsADeliveryToItsShipToAddress()
         {
             using (var connection = IxneTorTests.OpenCompany())
             {
@@ -48,7 +48,18 @@ namespace Fensanix.Tests.Customers
                 if (Value(connection, "SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_SELNERIO_PUPR'") == "0")
                     SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerProgramsTests)),
                         ResourceHelper.ReadResourceContentAsString(selnerio, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Tables.TORDENIA_SELNERIO_PUPR.sql"), connection);
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_SELNERIO_PUPR\" WHERE \"InternalKey\" < 0"));
+                // the table fits its business object: a supplier's price is kept and read back per item
+                var prices = new Fensanix.Sbo.Logex.SELNERIO.Providers.TordeniaPurchasePricesSELNERIOProvider(connection);
+                var price = prices.GetNewBO();
+                price.CardCode = "V" + s_key;
+                price.Sequence = 1;
+                price.ItemCode = "A00001";
+                price.GrossPurchasePrice = 10;
+                price.NetPurchasePrice = 9.5;
+                price.IsDefault = true;
+                price.ExchangeRate = 1;
+                CustomersC.QualaRexTests.InTransaction(connection, () => prices.AddBO(price));
+                Assert.Equal(9.5, prices.GetPurchasePrices("A00001", false)["V" + s_key][0].NetPurchasePrice);
                 var fields = new Fensanix.Foundation.Data.Sbo.Providers.SboUserFieldMDProvider(connection);
                 foreach (string field in new[] { "U_TORDENIA_SELNERIO_NCOL", "U_TORDENIA_SELNERIO_NHPA", "U_TORDENIA_SELNERIO_NPAL" })
                     if (Value(connection, "SELECT COUNT(*) FROM \"CUFD\" WHERE \"TableID\" = 'ODLN' AND \"AliasID\" = '" + field.Substring(2) + "'") == "0")
