@@ -46,12 +46,6 @@ namespace Fensanix.Tests.CustomersSelnerio
             "ALTER TABLE \"OITM\" ADD COLUMN IF NOT EXISTS \"U_TORDENIA_SELNERIO_PRIC\" VARCHAR(10);" +
             "ALTER TABLE \"OSCN\" ADD COLUMN IF NOT EXISTS \"U_TORDENIA_SELNERIO_ZPCAT\" VARCHAR(50);" +
             "ALTER TABLE \"OPOR\" ADD COLUMN IF NOT EXISTS \"U_TORDENIA_SELNERIO_HPPU\" VARCHAR(1);" +
-            "CREATE SEQUENCE IF NOT EXISTS \"TORDENIA_SELNERIO_PUPR_S\";" +
-            "CREATE TABLE IF NOT EXISTS \"TORDENIA_SELNERIO_PUPR\" (\"InternalKey\" INTEGER DEFAULT nextval('\"TORDENIA_SELNERIO_PUPR_S\"') PRIMARY KEY, \"Canceled\" CHAR(1) DEFAULT 'N', " +
-            "\"UserSign\" INTEGER, \"CreateDateTime\" TIMESTAMP, \"UpdateDateTime\" TIMESTAMP, \"Version\" INTEGER, \"CardCode\" VARCHAR(15), \"Sequence\" INTEGER, " +
-            "\"ItemCode\" VARCHAR(50), \"ValidFrom\" TIMESTAMP, \"ValidTo\" TIMESTAMP, \"GrossPurchasePrice\" DOUBLE PRECISION, \"NetPurchasePrice\" DOUBLE PRECISION, " +
-            "\"QtyDiscQuantity\" DOUBLE PRECISION, \"QtyDiscDiscount\" DOUBLE PRECISION, \"QtyDiscCost\" DOUBLE PRECISION, \"Transport\" DOUBLE PRECISION, " +
-            "\"ExtraCosts\" DOUBLE PRECISION, \"LandedCost\" DOUBLE PRECISION, \"IsDefault\" CHAR(1), \"ExchangeRate\" DOUBLE PRECISION);" +
             "CREATE TABLE IF NOT EXISTS \"TORDENIA_SELNERIO_SPECIAL_PRICES\" (\"CardCode\" VARCHAR(15), \"ItemCode\" VARCHAR(50), \"Currency\" VARCHAR(3), " +
             "\"Header_Price\" DOUBLE PRECISION, \"Header_PriceList\" INTEGER, \"Header_Discount\" DOUBLE PRECISION, \"Date_Price\" DOUBLE PRECISION, " +
             "\"Date_PriceList\" INTEGER, \"Date_Discount\" DOUBLE PRECISION, \"Quantity\" DOUBLE PRECISION, \"Quantity_Price\" DOUBLE PRECISION, \"Quantity_Discount\" DOUBLE PRECISION)";
@@ -60,6 +54,11 @@ namespace Fensanix.Tests.CustomersSelnerio
         {
             foreach (string statement in SelnerioTables.Split(';'))
                 Exec(statement);
+            // the purchase price table as the set-up's table script makes it, once per company
+            if (Convert.ToInt32(Query("SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_SELNERIO_PUPR'")) == 0)
+                using (var company = Customers.IxneTorTests.OpenCompany())
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(SelnerioPlugInTests)),
+                        Fensanix.Foundation.Resources.ResourceHelper.ReadResourceContentAsString(typeof(Fensanix.Sbo.Logex.SELNERIO.SboCommands).Assembly, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Tables.TORDENIA_SELNERIO_PUPR.sql"), company);
             using (var company = Customers.IxneTorTests.OpenCompany())
                 company.DbTool.CreateUpdateTableNotInTransaction(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaConfigTable));
         }
@@ -100,6 +99,9 @@ namespace Fensanix.Tests.CustomersSelnerio
             using (var company = Customers.IxneTorTests.OpenCompany())
                 Customers.IxneTorTests.RunQuery(company, sql);
         }
+
+        /// <summary>The next purchase price key, as the product's provider takes it.</summary>
+        private const string Key = "\"TORDENIA_SELNERIO_PUPR_S\".NEXTVAL";
 
         private static string NewCode(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
@@ -232,10 +234,10 @@ namespace Fensanix.Tests.CustomersSelnerio
             Exec("INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\", \"CardType\", \"Currency\") VALUES ('" + card + "', 'Supplier', 'S', '" + currency + "'), ('" + otherCard + "', 'Other', 'S', 'EUR')");
             Exec("INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\", \"CardCode\", \"U_TORDENIA_SELNERIO_PRIC\") VALUES ('" + item + "', 'Bolts', '" + card + "', '" + priceSetting + "')");
             Exec("INSERT INTO \"OSCN\" VALUES ('" + item + "', '" + card + "', '1', 'REF-1'), ('" + item + "', '" + otherCard + "', '1', 'REF-2')");
-            Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
+            Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"InternalKey\", \"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
                  "\"QtyDiscQuantity\", \"QtyDiscDiscount\", \"QtyDiscCost\", \"Transport\", \"ExtraCosts\", \"LandedCost\", \"IsDefault\", \"ExchangeRate\", \"Version\") VALUES " +
-                 "('" + card + "', 1, '" + item + "', '2020-01-01', '2099-12-31', 20, 18, 10, 10, 0, 2, 1, 18.54, 'Y', 1, 1), " +
-                 "('" + otherCard + "', 1, '" + item + "', '2020-01-01', '2021-12-31', 30, 30, 5, 0, 0, 0, 0, 30, 'N', 1, 1)");
+                 "(" + Key + ", CURRENT_TIMESTAMP, '" + card + "', 1, '" + item + "', '2020-01-01', '2099-12-31', 20, 18, 10, 10, 0, 2, 1, 18.54, 'Y', 1, 1), " +
+                 "(" + Key + ", CURRENT_TIMESTAMP, '" + otherCard + "', 1, '" + item + "', '2020-01-01', '2021-12-31', 30, 30, 5, 0, 0, 0, 0, 30, 'N', 1, 1)");
 
             m_user.Application.SystemFormXml["142"] = PurchaseOrderXml;
             var order = m_user.Application.OpenSystemForm("142");
@@ -390,11 +392,11 @@ namespace Fensanix.Tests.CustomersSelnerio
             Exec("INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\", \"CardCode\") VALUES ('" + item + "', 'Bolts', '" + card + "')");
             Exec("INSERT INTO \"OSCN\" VALUES ('" + item + "', '" + card + "', '1', 'REF-1'), ('" + item + "', '" + otherCard + "', '1', 'REF-2')");
             for (int sequence = 1; sequence <= 5; sequence++)
-                Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
+                Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"InternalKey\", \"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
                      "\"QtyDiscQuantity\", \"QtyDiscDiscount\", \"QtyDiscCost\", \"Transport\", \"ExtraCosts\", \"LandedCost\", \"IsDefault\", \"ExchangeRate\", \"Version\") VALUES " +
-                     "('" + card + "', " + sequence + ", '" + item + "', '2020-01-01', '2099-12-31', " + (sequence * 100) + ", 0, " + (sequence * 10) + ", 10, 5, 10, 2, " + (sequence * 111) + ", '" +
+                     "(" + Key + ", CURRENT_TIMESTAMP, '" + card + "', " + sequence + ", '" + item + "', '2020-01-01', '2099-12-31', " + (sequence * 100) + ", 0, " + (sequence * 10) + ", 10, 5, 10, 2, " + (sequence * 111) + ", '" +
                      (sequence == 1 ? "Y" : "N") + "', 1, 1), " +
-                     "('" + otherCard + "', " + sequence + ", '" + item + "', NULL, NULL, 7, 7, 0, 0, 0, 0, 0, 7, 'N', 1, 1)");
+                     "(" + Key + ", CURRENT_TIMESTAMP, '" + otherCard + "', " + sequence + ", '" + item + "', NULL, NULL, 7, 7, 0, 0, 0, 0, 0, 7, 'N', 1, 1)");
 
             m_user.Application.SystemFormXml["150"] = ItemMasterXml;
             var form = m_user.Application.OpenSystemForm("150");
