@@ -35,6 +35,8 @@ namespace Fensanix.Tests.Customers
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
             program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);
+            // a program that fails waits for Enter on its console: here the answer is there at once
+            Console.SetIn(new System.IO.StringReader(Environment.NewLine));
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
         }
 
