@@ -119,7 +119,7 @@ namespace Fensanix.Tests.Stock
             return new DocumentLineInfo { ItemCode = item, Quantity = quantity, QuantityPerUom = 1, WarehouseCode = "SW" + m_suffix, StorageLocationCode = location, QualityStatusCode = "RELEASED" };
         }
 
-        internal static double Stock(SboConnection connection, string item, string location)
+        internal static double Stock(TordeniaDbConnection connection, string item, string location)
         {
             using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT IFNULL(SUM(\"Quantity\"), 0) AS \"Q\" FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + item + "' AND \"StorLocCode\" = '" + location + "'", connection))
             {
@@ -142,7 +142,7 @@ namespace Fensanix.Tests.Stock
         }
 
         /// <summary>Adds a document as the product's jobs do: in a transaction the connection takes part in.</summary>
-        private static void InTransaction(SboConnection connection, Action add)
+        private static void InTransaction(TordeniaDbConnection connection, Action add)
         {
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
@@ -288,17 +288,27 @@ namespace Fensanix.Tests.Stock
         }
 
         [Fact]
-        public void AMoveOfTheProductMovesTheStockBetweenLocations()
+        public void AMoveOfTheProductMovesPartOfAnInventoryRowToAnotherLocation()
         {
+            string item;
             using (var connection = Open())
             {
-                string item;
-                Setup(connection, out item);
-                Receive(connection, item);
-                var move = new MoveItemInfo { ItemCode = item, Quantity = 5, QuantityPerUom = 1, SourceLocationCode = "SA" + m_suffix, SourceQualityStatusCode = "RELEASED", DestinationLocationCode = "SB" + m_suffix };
-                InTransaction(connection, () => Assert.Single(new TordeniaMoveProvider(connection).MakeMoveFromMoveItemInfoList(new[] { move })));
-                Assert.Equal(7.0, Stock(connection, item, "SA" + m_suffix));
-                Assert.Equal(5.0, Stock(connection, item, "SB" + m_suffix));
+                Stocked(connection, out item);
+            }
+            // over the direct connection, as the SlimScreen client's move screens do
+            using (var direct = TordeniaDbConnectionMgr.GetDirectConnection(SboConnectionString.ParseStringToObject(ToolsJobs.ToolJob.ConnectionStringOf(ToolsJobs.ToolJob.UpToDateCompany), true)))
+            {
+                direct.Open();
+                SboHelper.SboUsername = "manager";
+                int key;
+                using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, "SELECT \"InternalKey\" FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + item + "' AND \"StorLocCode\" = '" + LocationA + "'", direct))
+                {
+                    key = rs.GetTypedValue<int>("InternalKey");
+                }
+                var moves = new TordeniaDictionary<int, MoveItemInfo> { { key, new MoveItemInfo { Quantity = 4 } } };
+                InTransaction(direct, () => Assert.Single(new TordeniaMoveProvider(direct).MoveInventoryByKey(moves, LocationB)));
+                Assert.Equal(8.0, Stock(direct, item, LocationA));
+                Assert.Equal(9.0, Stock(direct, item, LocationB));
             }
         }
 
