@@ -8,7 +8,8 @@
 -- U_TORDENIA_LOCO; delivery (15), goods issue (60) and goods return (21) take it from there; an inventory
 -- transfer (67) takes it from U_TORDENIA_SLOC (source LUID U_TORDENIA_SLUI, quality status U_TORDENIA_SQSC)
 -- and puts it on U_TORDENIA_LOCO, on the LUID and quality status of U_TORDENIA_LUID/QYSC or else those it
--- had. A move of the product (TORDENIA_MVHE, which its provider passes on when added) takes each line's
+-- had; a transfer without a source location only puts, one without a destination location only takes
+-- (from or to a warehouse the product does not manage). A move of the product (TORDENIA_MVHE, which its provider passes on when added) takes each line's
 -- quantity from its source location, LUID, batch and quality status and puts it on its destination ones.
 -- Stock taken is taken from the matching inventory rows in their order; what is not there refuses the
 -- document (error 666001). A line without a storage location is left alone. An incoming segment without a
@@ -195,7 +196,7 @@ BEGIN
 				s_slui := SUBSTR_BEFORE(:r_slui, N'|'); r_slui := SUBSTR_AFTER(:r_slui, N'|');
 				s_sqsc := SUBSTR_BEFORE(:r_sqsc, N'|'); r_sqsc := SUBSTR_AFTER(:r_sqsc, N'|');
 
-				IF :s_loco <> N'' AND :s_quan <> N'' THEN
+				IF :s_quan <> N'' AND (:s_loco <> N'' OR (:moving = 1 AND :s_sloc <> N'')) THEN
 					qty := TO_DECIMAL(:s_quan);
 					qty_uom2 := NULL;
 					IF :s_pqy2 <> N'' THEN
@@ -238,7 +239,7 @@ BEGIN
 						p_luid := :luid;
 						p_itri := :itri;
 						p_qs := NULLIF(:s_qysc, N'');
-						IF :direction = -1 OR :moving = 1 THEN
+						IF :direction = -1 OR (:moving = 1 AND :from_loc <> N'') THEN
 							SELECT MIN("InternalKey") INTO inv_key FROM "TORDENIA_INVT"
 							WHERE "ItemCode" = :item_code AND "StorLocCode" = :from_loc AND "Quantity" > 0
 								AND (:from_luid IS NULL OR "LogUnitIdentKey" = :from_luid)
@@ -275,7 +276,7 @@ BEGIN
 							END IF;
 						END IF;
 
-						IF :direction = 1 AND :error = 0 THEN
+						IF :direction = 1 AND :s_loco <> N'' AND :error = 0 THEN
 							IF :p_qs IS NULL THEN
 								SELECT MAX("QualityStatusCode") INTO p_qs FROM "TORDENIA_OSSL" WHERE "Code" = :s_loco;
 							END IF;

@@ -281,9 +281,13 @@ namespace Fensanix.Tests.Stock
                 TordeniaDictionary<int, TordeniaDictionary<string, System.Collections.ObjectModel.Collection<ReasonInfo>>> reasons = null;
                 transfer.BO.Head.FromWarehouse = "SW" + m_suffix;
                 DocumentInfoHelperBase.AddDocumentLineInfoToBOMBO(line, transfer.BO, null, connection, ref serials, ref reasons);
+                // and 2 from the company's warehouse 01, where the product keeps no locations: only put
+                var unmanaged = Line(item, 2, "SB" + m_suffix);
+                unmanaged.FromWarehouseCode = "01";
+                DocumentInfoHelperBase.AddDocumentLineInfoToBOMBO(unmanaged, transfer.BO, null, connection, ref serials, ref reasons);
                 InTransaction(connection, () => provider.AddBOXml(transfer.BO.Head, transfer.BO.StockTransfer_Lines, "67", transfer.Serialize));
                 Assert.Equal(8.0, Stock(connection, item, "SA" + m_suffix));
-                Assert.Equal(4.0, Stock(connection, item, "SB" + m_suffix));
+                Assert.Equal(6.0, Stock(connection, item, "SB" + m_suffix));
             }
         }
 
