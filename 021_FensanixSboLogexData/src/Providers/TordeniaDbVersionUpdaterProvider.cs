@@ -309,14 +309,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             CreateUpdateView("TORDENIA_OITM_MANAGED_BY_TORDENIA", LogexDataSboAssembly, Connection);
             CreateUpdateView("TORDENIA_DISALLOWED_LOCATIONS_FOR_PICKING", LogexDataSboAssembly, Connection);
 
-            // On HANA this function and the view after it are not created. The stock status view
-            // below is created on every server type.
+            // On HANA this function is not created. The views below are created on every server
+            // type (the open sales orders controllers read them on HANA).
             if (Connection.ConnectionStringObject.ServerType != SboServerType.HANA)
             {
-                // The function is created before the views in this block.
+                // The function is created before the views.
                 CreateUpdateFunction("TORDENIA_FN_GetOpenSalesOrdersWithStockStatus", LogexDataSboAssembly, Connection);
-                CreateUpdateView("TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_NOT_DELIVERED", LogexDataSboAssembly, Connection);
             }
+
+            CreateUpdateView("TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_NOT_DELIVERED", LogexDataSboAssembly, Connection);
 
             CreateUpdateView("TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_STATUS", LogexDataSboAssembly, Connection);
 
