@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.Tools.SalesDeliveryTool
                             // Ordinal matching, so the case must agree with the property name.
                             if (keyValue.Key.Equals(publicProperty.Name, StringComparison.Ordinal))
                             {
-                                publicProperty.SetValue(controller, keyValue.Value);
+                                publicProperty.SetValue(controller, Convert.ChangeType(keyValue.Value, publicProperty.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
                                 // This removes from the dictionary being enumerated, so the break
                                 // right after it is required.
                                 variables.Remove(keyValue.Key);
