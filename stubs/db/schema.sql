@@ -2372,3 +2372,10 @@ CREATE TABLE IF NOT EXISTS "OWGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitName" VA
     "WightInMG" NUMERIC(19,6));
 INSERT INTO "OWGT" VALUES (1, 'Milligram', 'mg', 1), (2, 'Gram', 'g', 1000), (3, 'Kilogram', 'kg', 1000000)
 ON CONFLICT DO NOTHING;
+
+-- A sales order's expenses per line (RDR2, per expense group GroupNum) and per document (RDR3), each open (Status
+-- O) until copied to a delivery: the product's additional expenses carry the open ones over to the delivery.
+CREATE TABLE IF NOT EXISTS "RDR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "GroupNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17',
+    "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
+CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17', "ExpnsCode" INTEGER,
+    "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));

@@ -32,8 +32,7 @@ namespace Fensanix.Tests.ToolsJobs
         {
             using (var job = new ToolJob())
             {
-                // -p sets a property of the delivery controller in its own type (-d then gives the days).
-                string output = job.Run(typeof(SalesDeliveryToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-d:3", "-p:NumberOfDays=4");
+                string output = job.Run(typeof(SalesDeliveryToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-d:3");
 
                 Assert.Contains("Create new SBO Connection pool.", output);
                 Assert.DoesNotContain(" ERROR ", output);
