@@ -411,6 +411,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.NAME, Functions.Definitions.GetWhsLocationsInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.NAME, Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.NAME, Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.NAME, Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }
