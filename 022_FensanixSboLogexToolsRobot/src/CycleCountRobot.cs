@@ -1,4 +1,5 @@
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System;
@@ -26,6 +27,12 @@ namespace Fensanix.Sbo.Logex.Tools.Robot {
         /// The caller owns the returned open connection and must dispose it.
         /// </summary>
         private TordeniaDbConnection GetOpenTordeniaDbConnection() {
+            // The direct connection finds the user it writes as from the signed-in user, as the other robots set it.
+            using (SboConnection sboConnection = new SboConnection(m_connectionString)) {
+                sboConnection.Open();
+                SboHelper.SboUsername = sboConnection.SboUserName;
+            }
+
             TordeniaDbConnectionDirect tordeniaDbConnectionDirect = TordeniaDbConnectionMgr.GetDirectConnection(m_connectionStringObject);
             tordeniaDbConnectionDirect.Open();
             return tordeniaDbConnectionDirect;

@@ -6,11 +6,11 @@ using Xunit;
 namespace Fensanix.Tests.ToolsJobs
 {
     /// <summary>
-    /// The robot's pick-list task from its start with its pick-list and wave steps switched on, as a user sets the
-    /// robot's parameters: the open proposals of a warehouse (-a1) become pick lists, grouped into one wave.
+    /// The robot's tasks from its start on work of theirs: the pick-list task with its pick-list and wave steps
+    /// switched on, as a user sets the robot's parameters, and the cycle count.
     /// </summary>
     [Collection("UpToDateCompanyInterfaces")]
-    public class PickListRobotJobTests
+    public class RobotTasksJobTests
     {
         [Fact]
         public void OpenProposalsOfAWarehouse_BecomePickListsInOneWave()
@@ -33,13 +33,7 @@ namespace Fensanix.Tests.ToolsJobs
 
                     // A product warehouse on the ERP warehouse 01 with a dock, and a proposal to pick each of two orders
                     // to it, at item lock level (Q), as the proposal generator leaves them.
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                        "SELECT 'PLRLOC', 'PLRLOC', 'L', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'PLRLOC')");
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'PLRLOC', 'Y', 1, CURRENT_DATE, 0, 1)", code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, '01', 1, CURRENT_DATE, 0, 1)", code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                        "VALUES (@1, @1, 'PLRLOC', @2, @2, 'Y', 'Y', 1, CURRENT_DATE, 0, 1)", code + "D", code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"Sequence\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 1, 1, CURRENT_DATE, 0, 1)", code + "D");
+                    AddWarehouse(connection, code, code + "D");
                     for (int i = 0; i < proposals.Length; i++)
                     {
                         var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
@@ -83,6 +77,42 @@ namespace Fensanix.Tests.ToolsJobs
                     Assert.Equal(Convert.ToInt32(wave), Convert.ToInt32(rs.Fields.Item("WaveKey").Value));
                 }
             }
+        }
+
+        [Fact]
+        public void CycleCount_FlagsALocationDueForCounting()
+        {
+            // A bin to count every day that was never counted.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string code = "CCR" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    AddWarehouse(connection, code, code + "B");
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSBI\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 1, CURRENT_DATE, 0, 1)", code + "B");
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_OSSL\" SET \"AllowCountDuringCycleCount\" = 'Y', \"CountAfterNumberOfDays\" = 1 WHERE \"Code\" = @1", code + "B");
+                }
+
+                string output = job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:cyclecount");
+
+                Assert.DoesNotContain(" ERROR ", output);
+                Assert.Contains(code + "B (" + code + "B) location needs to be counted now.", output);
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                    Assert.Equal("Y", Convert.ToString(ToolJob.Query(connection, "SELECT \"NeedsToBeCounted\" FROM \"TORDENIA_OSSL\" WHERE \"Code\" = '" + code + "B'").Fields.Item(0).Value));
+            }
+        }
+
+        /// <summary>A product warehouse (its element and ERP warehouse 01) with one storage location of it.</summary>
+        private static void AddWarehouse(SboConnection connection, string warehouse, string location)
+        {
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
+                "SELECT 'RBTLOC', 'RBTLOC', 'L', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'RBTLOC')");
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'RBTLOC', 'Y', 1, CURRENT_DATE, 0, 1)", warehouse);
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, '01', 1, CURRENT_DATE, 0, 1)", warehouse);
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
+                "VALUES (@1, @1, 'RBTLOC', @2, @2, 'Y', 'Y', 1, CURRENT_DATE, 0, 1)", location, warehouse);
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"Sequence\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 1, 1, CURRENT_DATE, 0, 1)", location);
         }
 
         /// <summary>The robot's pick-list and wave steps (its parameters PLR-CPL and PLR-CW), as the parameter screen stores them.</summary>
