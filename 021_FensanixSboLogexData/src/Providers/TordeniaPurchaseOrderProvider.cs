@@ -870,6 +870,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // empty serial, reason and overwrite maps.
                 TordeniaDictionary<string, TordeniaBOMBODocumentLinesRow> linesToBeOverwritten = null; // For purchase order entry mode, it is not needed
                 DocumentLineInfo lineInfo = new DocumentLineInfo();
+                // One unit per unit of measure, as the sales order import takes it (unset, the line's
+                // quantity came out as 0 / 0).
+                lineInfo.QuantityPerUom = 1;
                 lineInfo.WarehouseCode = purchaseOrderLinesData.WarehouseCode;
                 lineInfo.ItemCode = purchaseOrderLinesData.ItemCode;
                 lineInfo.Quantity = purchaseOrderLinesData.Quantity;

@@ -161,6 +161,51 @@ namespace Fensanix.Tests.ToolsJobs
         }
 
         [Fact]
+        public void InterfacingImport_MakesThePurchaseOrderOfAFile()
+        {
+            // The company's purchase order interface is the default one (a user's choice in the property).
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string input = Path.Combine(job.Folder, "In");
+                string code = "POI" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                string file = "OPOR_" + code + ".xml";
+                Directory.CreateDirectory(input);
+                File.WriteAllText(Path.Combine(input, file), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document><DocumentHeader><ObjectType>22</ObjectType>" +
+                    "<DocumentDate>20261215</DocumentDate><DocumentDueDate>20261220</DocumentDueDate><NumAtCard>SO-" + code + "</NumAtCard><CardCode>" + code + "</CardCode>" +
+                    "</DocumentHeader><DocumentLineList><DocumentLine><LineNumber>0</LineNumber><ItemCode>" + code + "</ItemCode><Quantity>7</Quantity>" +
+                    "<UnitPrice>3</UnitPrice><WarehouseCode>01</WarehouseCode></DocumentLine></DocumentLineList></Document>");
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    SetInputFolder(connection, input);
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DEPOINT' WHERE \"Code\" = 'ISBOPURO'");
+                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    partner.CardCode = code;
+                    partner.CardName = "Supplier";
+                    partner.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
+                    Assert.Equal(0, partner.Add());
+                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    item.ItemCode = code;
+                    item.ItemName = "Purchased item";
+                    Assert.Equal(0, item.Add());
+                }
+
+                job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, company, null, "-d:import", "-t:purchaseorder");
+
+                Assert.True(File.Exists(Path.Combine(input, "Archive", file)));
+                string monitor = MonitorRow(company, file);
+                Assert.StartsWith("P|", monitor);
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
+                    Assert.True(order.GetByKey(int.Parse(monitor.Substring(2))));
+                    Assert.Equal(code, order.CardCode);
+                    Assert.Equal(7, order.Lines.Quantity);
+                }
+            }
+        }
+
+        [Fact]
         public void InterfacingReprocess_RetriesAFailedImport()
         {
             // The order's partner has no ship-to address: the import fails, and -rf takes it again.
