@@ -268,9 +268,32 @@ namespace SAPbobsCOM
                 InDatabase(connection =>
                 {
                     using (var command = new NpgsqlCommand(sql, connection))
-                    using (var reader = command.ExecuteReader())
                     {
-                        LoadResult(reader, recordset);
+                        try
+                        {
+                            using (var reader = command.ExecuteReader())
+                            {
+                                LoadResult(reader, recordset);
+                            }
+                        }
+                        catch (OverflowException)
+                        {
+                            // A number with more decimals than a System.Decimal holds (PostgreSQL keeps every
+                            // decimal of a product, where the host gives a double): its columns are read as text.
+                            using (var reader = command.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+                            {
+                                var numeric = new bool[reader.FieldCount];
+                                for (int i = 0; i < numeric.Length; i++)
+                                {
+                                    numeric[i] = reader.GetDataTypeName(i) == "numeric";
+                                }
+                                command.UnknownResultTypeList = numeric;
+                            }
+                            using (var reader = command.ExecuteReader())
+                            {
+                                LoadResult(reader, recordset);
+                            }
+                        }
                     }
                     return 0;
                 }, false);
@@ -344,7 +367,7 @@ namespace SAPbobsCOM
                 for (int i = 0; i < reader.FieldCount; i++)
                 {
                     names.Add(reader.GetName(i));
-                    types.Add(FieldTypeOf(reader.GetFieldType(i)));
+                    types.Add(reader.GetDataTypeName(i) == "numeric" ? BoFieldTypes.db_Float : FieldTypeOf(reader.GetFieldType(i)));
                     // A text column without a declared length (VARCHAR, TEXT) holds any length: -1.
                     sizes.Add(types[i] == BoFieldTypes.db_Alpha ? schema[i].ColumnSize ?? -1 : 0);
                 }
