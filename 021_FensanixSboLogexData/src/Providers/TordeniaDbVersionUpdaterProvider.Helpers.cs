@@ -778,6 +778,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private void CreateUpdateInTmpProcedure(string procedureName, string tableName, TordeniaDbConnection conn)
         {
+            CreateTemporaryTable(tableName, conn);
+            CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
+        }
+
+        /// <summary>A global temporary table of Scripts.Tables, where it is missing.</summary>
+        private void CreateTemporaryTable(string tableName, TordeniaDbConnection conn)
+        {
             string resourceName = Definitions.LOCATION_TABLE_SCRIPTS + tableName + ".sql";
             bool tableExists;
             using (DbDataReader reader = conn.CreateCommand(conn.DbTool.GetQueryFactory().GetTableInfo(tableName)).ExecuteReader())
@@ -788,7 +795,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 conn.CreateCommand(PreprocessSqlScript(ResourceHelper.ReadResourceContentAsString(LogexDataSboAssembly, resourceName), conn)).ExecuteNonQuery();
             }
-            CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
         }
 
         private void CreateUpdateUserType(string typeName, string definition, TordeniaDbConnection conn)

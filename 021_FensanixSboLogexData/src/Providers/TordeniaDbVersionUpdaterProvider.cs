@@ -401,6 +401,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // The user types are created before the temporary tables and TORDENIA_FN_XOR, which are
                 // made in the same HANA-only block.
                 CreateTempTablesForHANA(dbConn);
+                // The free stock's work tables, which the inventory provider fills before its free-stock query.
+                foreach (string level in new[] { "Detail", "LUID", "Batch", "Item" })
+                {
+                    CreateTemporaryTable("TMP_TN_GetFreeStockInventory" + level, dbConn);
+                    CreateTemporaryTable("TMP_TN_GetFreeStockLocked" + level, dbConn);
+                }
                 CreateUpdateFunction("TORDENIA_FN_XOR", temporaryTablesAssembly, dbConn);
 
                 // The procedures that fill a temporary table for the statement after their CALL, each

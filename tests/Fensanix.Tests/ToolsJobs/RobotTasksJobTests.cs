@@ -26,14 +26,13 @@ namespace Fensanix.Tests.ToolsJobs
                     partner.CardCode = code;
                     partner.CardName = "Picking customer";
                     Assert.Equal(0, partner.Add());
+                    // A product warehouse with a dock, and a proposal to pick each of two orders to it, at item lock level
+                    // (Q), as the proposal generator leaves them.
+                    string erp = AddWarehouse(connection, code, code + "D");
                     var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
                     item.ItemCode = code;
                     item.ItemName = "Picking item";
                     Assert.Equal(0, item.Add());
-
-                    // A product warehouse on the ERP warehouse 01 with a dock, and a proposal to pick each of two orders
-                    // to it, at item lock level (Q), as the proposal generator leaves them.
-                    AddWarehouse(connection, code, code + "D");
                     for (int i = 0; i < proposals.Length; i++)
                     {
                         var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
@@ -41,7 +40,7 @@ namespace Fensanix.Tests.ToolsJobs
                         order.DocDueDate = DateTime.Today;
                         order.Lines.ItemCode = code;
                         order.Lines.Quantity = 2 + i;
-                        order.Lines.WarehouseCode = "01";
+                        order.Lines.WarehouseCode = erp;
                         Assert.Equal(0, order.Add());
                         int orderEntry = int.Parse(connection.Company.GetNewObjectKey());
                         proposals[i] = Convert.ToInt32(ToolJob.Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"TORDENIA_PLPH\"").Fields.Item(0).Value);
@@ -103,16 +102,71 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
-        /// <summary>A product warehouse (its element and ERP warehouse 01) with one storage location of it.</summary>
-        private static void AddWarehouse(SboConnection connection, string warehouse, string location)
+        [Fact]
+        public void CustomerMinimumStock_ReservesTheCustomersQuantityOfTheFreeStock()
         {
+            // 10 pieces on a location of a warehouse, and a customer's minimum of 3 there.
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string code = "MCS" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    partner.CardCode = code;
+                    partner.CardName = "Reserving customer";
+                    Assert.Equal(0, partner.Add());
+                    string erp = AddWarehouse(connection, code, code + "L");
+                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    item.ItemCode = code;
+                    item.ItemName = "Reserved item";
+                    Assert.Equal(0, item.Add());
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, @2, 10, 'RELEASED', '' FROM \"TORDENIA_INVT\"", code, code + "L");
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_ICMS\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ItemCode\", \"CardCode\", \"SboWhsCode\", \"Quantity\", \"UserSign\") " +
+                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, CURRENT_TIMESTAMP, 1, @1, @1, @2, 3, 1 FROM \"TORDENIA_ICMS\"", code, erp);
+                }
+
+                try
+                {
+                    string output = job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:customerminimumstock");
+
+                    Assert.DoesNotContain(" ERROR ", output);
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                    {
+                        var rs = ToolJob.Query(connection, "SELECT \"Quantity\", \"TordeniaWhsCode\", \"InvLockLevel\" FROM \"TORDENIA_INLD\" WHERE \"CardCode\" = '" + code + "'");
+                        Assert.Equal(1, rs.RecordCount);
+                        Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item("Quantity").Value));
+                        Assert.Equal(code, Convert.ToString(rs.Fields.Item("TordeniaWhsCode").Value));
+                    }
+                }
+                finally
+                {
+                    // The company's settings hold no minimum again for the other tests.
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                        ToolJob.Run(connection, "DELETE FROM \"TORDENIA_ICMS\" WHERE \"CardCode\" = @1", code);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A product warehouse on an ERP warehouse of its own (its code's last 8 characters, returned) with one storage
+        /// location of it; items added after it have stock rows there.
+        /// </summary>
+        internal static string AddWarehouse(SboConnection connection, string warehouse, string location)
+        {
+            var erp = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+            erp.WarehouseCode = warehouse.Substring(warehouse.Length - 8);
+            erp.WarehouseName = warehouse;
+            Assert.Equal(0, erp.Add());
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
                 "SELECT 'RBTLOC', 'RBTLOC', 'L', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'RBTLOC')");
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'RBTLOC', 'Y', 1, CURRENT_DATE, 0, 1)", warehouse);
-            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, '01', 1, CURRENT_DATE, 0, 1)", warehouse);
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, @2, 1, CURRENT_DATE, 0, 1)", warehouse, erp.WarehouseCode);
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
                 "VALUES (@1, @1, 'RBTLOC', @2, @2, 'Y', 'Y', 1, CURRENT_DATE, 0, 1)", location, warehouse);
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"Sequence\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 1, 1, CURRENT_DATE, 0, 1)", location);
+            return erp.WarehouseCode;
         }
 
         /// <summary>The robot's pick-list and wave steps (its parameters PLR-CPL and PLR-CW), as the parameter screen stores them.</summary>

@@ -29,6 +29,9 @@ namespace Fensanix.Tests.ToolsJobs
                     partner.CardCode = code;
                     partner.CardName = "Delivered customer";
                     Assert.Equal(0, partner.Add());
+                    // A storage location of a product warehouse, and the shipping of the order line's picked stock from it,
+                    // as the pick list's closing leaves it.
+                    string erp = RobotTasksJobTests.AddWarehouse(connection, code, code + "L");
                     var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
                     item.ItemCode = code;
                     item.ItemName = "Delivered item";
@@ -39,7 +42,7 @@ namespace Fensanix.Tests.ToolsJobs
                     document.Lines.ItemCode = code;
                     document.Lines.Quantity = 5;
                     document.Lines.Price = 2;
-                    document.Lines.WarehouseCode = "01";
+                    document.Lines.WarehouseCode = erp;
                     Assert.Equal(0, document.Add());
                     order = int.Parse(connection.Company.GetNewObjectKey());
 
@@ -64,13 +67,6 @@ namespace Fensanix.Tests.ToolsJobs
                         }
                     }
 
-                    // A storage location of a product warehouse on the ERP warehouse 01, and the shipping of the
-                    // order line's picked stock from it, as the pick list's closing leaves it.
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                        "SELECT 'SDTLOC', 'SDTLOC', 'L', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'SDTLOC')");
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'SDTLOC', 'Y', 1, CURRENT_DATE, 0, 1)", code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, '01', 1, CURRENT_DATE, 0, 1)", code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'SDTLOC', @2, @2, 'Y', 1, CURRENT_DATE, 0, 1)", code + "L", code);
                     shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"TORDENIA_SSHH\"").Fields.Item(0).Value);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"CreateDateTime\", \"Version\", \"CardCode\") VALUES (@1, CURRENT_TIMESTAMP, 1, @2)", shipping, code);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", " +

@@ -1,0 +1,2 @@
+-- The free stock's work table of the session that the inventory provider fills on HANA before its free-stock query (the session's own rows): the stock per logistic unit and batch.
+CREATE GLOBAL TEMPORARY TABLE "TMP_TN_GetFreeStockInventoryLUID" ("InventoryQuantity" DECIMAL(21,6), "InventoryQuantityUom2" DECIMAL(21,6), "ItemCode" NVARCHAR(50), "QualityStatus" NVARCHAR(8), "TordeniaWhsCode" NVARCHAR(50), "LUID" INTEGER, "MasterLUID" INTEGER, "ItriKey" INTEGER) ON COMMIT PRESERVE ROWS

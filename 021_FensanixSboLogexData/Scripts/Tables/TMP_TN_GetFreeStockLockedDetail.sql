@@ -1,0 +1,2 @@
+-- The free stock's work table of the session that the inventory provider fills on HANA before its free-stock query (the session's own rows): the locked quantity per location, logistic unit and batch.
+CREATE GLOBAL TEMPORARY TABLE "TMP_TN_GetFreeStockLockedDetail" ("LockedQuantity" DECIMAL(21,6), "LockedQuantityUom2" DECIMAL(21,6), "ItemCode" NVARCHAR(50), "QualityStatus" NVARCHAR(8), "TordeniaWhsCode" NVARCHAR(50), "LocationCode" NVARCHAR(50), "LUID" INTEGER, "BatchNumber" NVARCHAR(36), "BatchNumber2" NVARCHAR(36), "BBD" TIMESTAMP, "ItriKey" INTEGER) ON COMMIT PRESERVE ROWS
