@@ -1,2 +1,4 @@
--- The free stock's work table of the session that the inventory provider fills on HANA before its free-stock query (the session's own rows): the locked quantity per item, quality status and warehouse.
-CREATE GLOBAL TEMPORARY TABLE "TMP_TN_GetFreeStockLockedItem" ("LockedQuantity" DECIMAL(21,6), "LockedQuantityUom2" DECIMAL(21,6), "ItemCode" NVARCHAR(50), "QualityStatus" NVARCHAR(8), "TordeniaWhsCode" NVARCHAR(50)) ON COMMIT PRESERVE ROWS
+-- The free stock's locked quantities per item and quality status (Item) that TordeniaInventoryProvider.GetFreeStock leaves on HANA for its
+-- combined query (SboCommands.GetFreeStockPreQueries_HANA: DELETE, then INSERT of the SELECT of
+-- BuildCombinedFreeStockLockedFromPart, whose columns these are in their order; the session's own rows).
+CREATE GLOBAL TEMPORARY TABLE "TMP_TN_GetFreeStockLockedItem" ("LockedQuantity" DECIMAL(19,6), "LockedQuantityUom2" DECIMAL(19,6), "ItemCode" NVARCHAR(50), "QualityStatus" NVARCHAR(8), "TordeniaWhsCode" NVARCHAR(50)) ON COMMIT PRESERVE ROWS

@@ -778,12 +778,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private void CreateUpdateInTmpProcedure(string procedureName, string tableName, TordeniaDbConnection conn)
         {
-            CreateTemporaryTable(tableName, conn);
+            CreateTmpTable(tableName, conn);
             CreateUpdateStoredProc(procedureName, LogexDataSboAssembly, conn, false);
         }
 
-        /// <summary>A global temporary table of Scripts.Tables, where it is missing.</summary>
-        private void CreateTemporaryTable(string tableName, TordeniaDbConnection conn)
+        /// <summary>
+        /// A global temporary table of Scripts.Tables, where it is missing.
+        /// </summary>
+        private void CreateTmpTable(string tableName, TordeniaDbConnection conn)
         {
             string resourceName = Definitions.LOCATION_TABLE_SCRIPTS + tableName + ".sql";
             bool tableExists;
@@ -803,13 +805,22 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
-        /// The product's temporary tables (the Temp* tables of TordeniaTables).
+        /// The product's temporary tables (the Temp* tables of TordeniaTables), and the work tables the free stock
+        /// fills on HANA before its combined query (SboCommands.GetFreeStockPreQueries_HANA), inventory and locked
+        /// quantities per grouping level.
         /// </summary>
         private void CreateTempTablesForHANA(TordeniaDbConnectionDirect dbConn)
         {
             foreach (Type tableDefType in TordeniaTables.Where(t => t.Name.StartsWith("TordeniaTemp", StringComparison.Ordinal)))
             {
                 dbConn.DbTool.CreateUpdateTableNotInTransaction(tableDefType);
+            }
+            foreach (string kind in new[] { "Inventory", "Locked" })
+            {
+                foreach (string level in new[] { "Detail", "LUID", "Batch", "Item" })
+                {
+                    CreateTmpTable("TMP_TN_GetFreeStock" + kind + level, dbConn);
+                }
             }
         }
 
