@@ -313,23 +313,55 @@ static char *rewrite_hints(char *sql)
     }
 }
 
-/* HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out. */
+/* The table named at q..e (quoted) follows LEFT, RIGHT or FULL [OUTER] JOIN in the code: 1, else 0. */
+static int outer_joined(const char *sql, const char *mask, size_t q, size_t e)
+{
+    static const char *joins[] = { "LEFT JOIN", "LEFT OUTER JOIN", "RIGHT JOIN", "RIGHT OUTER JOIN", "FULL JOIN", "FULL OUTER JOIN" };
+    size_t i, j, p;
+    for (i = 0; sql[i]; i++)
+        for (j = 0; mask[i] && j < sizeof joins / sizeof *joins; j++)
+            if ((p = words(sql, i, joins[j])) && (p = ws(sql, p), quoted(sql, p) == p + (e - q)) && strncmp(sql + p, sql + q, e - q) == 0)
+                return 1;
+    return 0;
+}
+
+/* HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out. HANA
+ * also locks the matched rows of an outer join's nullable side, which PostgreSQL refuses: those tables
+ * are left out of the list, and the clause when none is left. */
 static char *rewrite_for_update_of(char *sql)
 {
     char *mask = code_mask(sql);
-    size_t i, e = 0, q, c;
+    size_t i, e = 0, q, c, from;
+    text kept = {0};
     for (i = 0; sql[i]; i++)
         if (mask[i] && (e = words(sql, i, "FOR UPDATE OF")))
             break;
     free(mask);
     if (!sql[i])
         return sql;
+    from = i;
     for (i = ws(sql, e); (q = quoted(sql, i)); i = ws(sql, i + 1)) {
         if (sql[q] == '.' && (c = quoted(sql, q + 1)))
             sql = replace_range(sql, q, c, "");
         if (sql[i = ws(sql, q)] != ',')
             break;
     }
+    if (!quoted(sql, ws(sql, e)))
+        return sql;
+    mask = code_mask(sql);
+    for (i = ws(sql, e); (q = quoted(sql, i)); i = ws(sql, i + 1)) {
+        if (!outer_joined(sql, mask, i, q)) {
+            puts_(&kept, kept.n ? ", " : "FOR UPDATE OF ");
+            put(&kept, sql + i, q - i);
+        }
+        if (sql[i = ws(sql, q)] != ',')
+            break;
+    }
+    free(mask);
+    if (!kept.n)
+        while (from > 0 && sp(sql[from - 1])) from--;
+    sql = replace_range(sql, from, q ? q : i, kept.n ? kept.s : "");
+    free(kept.s);
     return sql;
 }
 

@@ -431,8 +431,10 @@ namespace SAPbobsCOM
         private static readonly Regex s_resetBy = new Regex(@"\s+(RESET)\s+BY\b.*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_alterSequenceOnly = new Regex(@"^\s*ALTER\s+SEQUENCE\s+(""(?:[^""]|"""")+""|\S+)\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_updateTable = new Regex(@"^(?:\s*--[^\n]*\n)*\s*UPDATE\s+(""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$]*)\s+SET\s", RegexOptions.IgnoreCase);
-        private static readonly Regex s_forUpdateOf = new Regex(@"\b(FOR)\s+UPDATE\s+OF\s+(?:""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?\s*,\s*)*""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?", RegexOptions.IgnoreCase);
+        private static readonly Regex s_forUpdateOf = new Regex(@"(\s*)\b(FOR)\s+UPDATE\s+OF\s+(?:""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?\s*,\s*)*""(?:[^""]|"""")+""(?:\.""(?:[^""]|"""")+"")?", RegexOptions.IgnoreCase);
         private static readonly Regex s_qualifiedColumn = new Regex(@"(""(?:[^""]|"""")+"")\.""(?:[^""]|"""")+""");
+        private static readonly Regex s_quotedName = new Regex(@"""(?:[^""]|"""")+""");
+        private static readonly Regex s_outerJoin = new Regex(@"\b(?:LEFT|RIGHT|FULL)\s+(?:OUTER\s+)?JOIN\s+(""(?:[^""]|"""")+"")", RegexOptions.IgnoreCase);
         private static readonly Regex s_hint = new Regex(@"\s*\b(WITH)\s+HINT\s*\(", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableType = new Regex(@"^(\s*CREATE\s+TYPE\s+(?:""(?:[^""]|"""")+""|\S+)\s+AS\s+)TABLE\s*(?=\()", RegexOptions.IgnoreCase);
         private static readonly Regex s_renameIndex = new Regex(@"^\s*RENAME\s+INDEX\s+(""(?:[^""]|"""")+""|\S+)(?=\s+TO\b)", RegexOptions.IgnoreCase);
@@ -515,8 +517,7 @@ namespace SAPbobsCOM
                 sql = Replace(sql, word.Key, m => word.Value);
             }
             sql = RewriteHints(sql);
-            // HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out.
-            sql = Replace(sql, s_forUpdateOf, m => s_qualifiedColumn.Replace(m.Value, "$1"));
+            sql = RewriteForUpdateOf(sql);
             sql = RewriteTop(sql);
             sql = RewriteSequenceResetBy(sql);
             sql = RewriteUpdateSetTargets(sql);
@@ -527,6 +528,36 @@ namespace SAPbobsCOM
             // picks a procedure by the arguments' types, so a CALL's number arguments go as untyped literals
             sql = Replace(sql, s_callNumber, m => "'" + m.Groups[1].Value + "'");
             return RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1")));
+        }
+
+        /// <summary>
+        /// HANA's FOR UPDATE OF names columns ("T"."C", …), PostgreSQL's tables: the columns are left out. HANA
+        /// also locks the matched rows of an outer join's nullable side, which PostgreSQL refuses: those tables
+        /// are left out of the list, and the clause when none is left.
+        /// </summary>
+        private static string RewriteForUpdateOf(string sql)
+        {
+            var mask = CodeMask(sql);
+            var outer = new HashSet<string>();
+            foreach (Match join in s_outerJoin.Matches(sql))
+            {
+                if (mask[join.Index])
+                {
+                    outer.Add(join.Groups[1].Value);
+                }
+            }
+            return Replace(sql, s_forUpdateOf, m =>
+            {
+                var kept = new List<string>();
+                foreach (Match name in s_quotedName.Matches(s_qualifiedColumn.Replace(m.Value, "$1")))
+                {
+                    if (!outer.Contains(name.Value))
+                    {
+                        kept.Add(name.Value);
+                    }
+                }
+                return kept.Count == 0 ? string.Empty : m.Groups[1].Value + "FOR UPDATE OF " + string.Join(", ", kept);
+            });
         }
 
         /// <summary>SQLScript's WHILE c DO … END WHILE as PL/pgSQL's WHILE c LOOP … END LOOP.</summary>

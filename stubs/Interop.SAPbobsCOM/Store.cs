@@ -209,6 +209,7 @@ namespace SAPbobsCOM
                 return;
             }
             var entry = Convert.ToInt32(key, CultureInfo.InvariantCulture);
+            AddressesAndTotal(db, table, entry);
             var current = lines.CurrentIndex;
             var rows = Company.Rows(db, "SELECT * FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0 ORDER BY \"LineNum\"", entry);
             for (int i = 0; i < rows.Count && i < lines.Count; i++)
@@ -246,6 +247,51 @@ namespace SAPbobsCOM
                 }
             }
             lines.SetCurrentLine(current);
+        }
+
+        /// <summary>
+        /// What the host fills in on a new sales or purchase document (those with an address table, the
+        /// lines' table name and 2): the partner's name and default ship-to and bill-to addresses where the
+        /// document names none, the lines' prices, units (one
+        /// per unit, an item without unit-of-measure group in its manual unit), totals and ship-to, the document total (lines with their
+        /// tax, less the document's discount) and the address row with both addresses of the partner.
+        /// </summary>
+        private void AddressesAndTotal(NpgsqlConnection db, DiTable table, int entry)
+        {
+            var addresses = table.Lines + "2";
+            if (Company.Scalar(db, "SELECT to_regclass(@p0)::text", "\"" + addresses + "\"") == null)
+            {
+                return;
+            }
+            string header = "\"" + table.Header + "\"", lines = "\"" + table.Lines + "\"";
+            Func<string, string> address = kind => "(SELECT CONCAT_WS(CHR(13), NULLIF(TRIM(CONCAT_WS(' ', a.\"Street\", a.\"StreetNo\")), ''), " +
+                "NULLIF(TRIM(CONCAT_WS(' ', a.\"ZipCode\", a.\"City\")), ''), a.\"Country\") FROM \"CRD1\" a WHERE a.\"CardCode\" = d.\"CardCode\" " +
+                "AND a.\"Address\" = d.\"" + (kind == "S" ? "ShipToCode" : "PayToCode") + "\" AND a.\"AdresType\" = '" + kind + "')";
+            Company.Execute(db, "UPDATE " + header + " d SET \"CardName\" = COALESCE(d.\"CardName\", p.\"CardName\"), " +
+                "\"ShipToCode\" = COALESCE(d.\"ShipToCode\", p.\"ShipToDef\"), \"PayToCode\" = COALESCE(d.\"PayToCode\", p.\"BillToDef\") " +
+                "FROM \"OCRD\" p WHERE p.\"CardCode\" = d.\"CardCode\" AND d.\"DocEntry\" = @p0", entry);
+            Company.Execute(db, "UPDATE " + header + " d SET \"Address2\" = COALESCE(d.\"Address2\", " + address("S") + "), " +
+                "\"Address\" = COALESCE(d.\"Address\", " + address("B") + ") WHERE d.\"DocEntry\" = @p0", entry);
+            Company.Execute(db, "UPDATE " + lines + " l SET \"Price\" = COALESCE(l.\"Price\", l.\"PriceBefDi\" * (1 - COALESCE(l.\"DiscPrcnt\", 0) / 100), 0), " +
+                "\"PriceBefDi\" = COALESCE(l.\"PriceBefDi\", l.\"Price\", 0), \"ShipToCode\" = COALESCE(l.\"ShipToCode\", d.\"ShipToCode\"), " +
+                "\"NumPerMsr\" = COALESCE(l.\"NumPerMsr\", 1), \"UomEntry\" = COALESCE(l.\"UomEntry\", CASE WHEN COALESCE(i.\"UgpEntry\", -1) = -1 THEN -1 END) " +
+                "FROM " + header + " d, \"OITM\" i WHERE d.\"DocEntry\" = l.\"DocEntry\" AND i.\"ItemCode\" = l.\"ItemCode\" AND l.\"DocEntry\" = @p0", entry);
+            Company.Execute(db, "UPDATE " + lines + " SET \"LineTotal\" = COALESCE(\"LineTotal\", \"Quantity\" * \"Price\") WHERE \"DocEntry\" = @p0", entry);
+            Company.Execute(db, "UPDATE " + header + " SET \"DocTotal\" = COALESCE(\"DocTotal\", (SELECT COALESCE(SUM(\"LineTotal\" + COALESCE(\"LineVat\", 0)), 0) " +
+                "FROM " + lines + " WHERE \"DocEntry\" = @p0) - COALESCE(\"DiscSum\", 0)) WHERE \"DocEntry\" = @p0", entry);
+            var columns = new List<string>();
+            var values = new List<string>();
+            foreach (var kind in new[] { "B", "S" })
+            {
+                foreach (var column in new[] { "Street", "StreetNo", "City", "ZipCode", "Country", "GlbLocNum" })
+                {
+                    columns.Add("\"" + column + kind + "\"");
+                    values.Add(kind.ToLowerInvariant() + ".\"" + (column == "GlbLocNum" ? "GlblLocNum" : column) + "\"");
+                }
+            }
+            Company.Execute(db, "INSERT INTO \"" + addresses + "\" (\"DocEntry\", " + string.Join(", ", columns) + ") SELECT d.\"DocEntry\", " + string.Join(", ", values) +
+                " FROM " + header + " d LEFT JOIN \"CRD1\" b ON b.\"CardCode\" = d.\"CardCode\" AND b.\"Address\" = d.\"PayToCode\" AND b.\"AdresType\" = 'B' " +
+                "LEFT JOIN \"CRD1\" s ON s.\"CardCode\" = d.\"CardCode\" AND s.\"Address\" = d.\"ShipToCode\" AND s.\"AdresType\" = 'S' WHERE d.\"DocEntry\" = @p0", entry);
         }
 
         private static double Number(Dictionary<string, object> row, string column)
