@@ -310,7 +310,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 		{
 			TordeniaConfigProvider configProvider = new TordeniaConfigProvider( dbConn );
 			List<TordeniaConfig> configs = new List<TordeniaConfig>();
-			configProvider.GetBOsByWhereClause( s_log, string.Format( "{0} LIKE '{1}%'", "Code", "ASOPLG/" ), null, false, configs );
+			configProvider.GetBOsByWhereClause( s_log, string.Format( "{0} LIKE '{1}%'", SqlCommandHelper.EscapeColumnName( "Code" ), "ASOPLG/" ), null, false, configs );
 
 			TordeniaSortedDictionary<string, TordeniaConfig> configSorted = new TordeniaSortedDictionary<string, TordeniaConfig>();
 			string categoryCode = partialDeliveryCreated ? "ASOPLG/PS_SO_DL_AE" : "ASOPLG/PS_SO_NODL_AE";

@@ -251,10 +251,10 @@ namespace SAPbobsCOM
 
         /// <summary>
         /// What the host fills in on a new sales or purchase document (those with an address table, the
-        /// lines' table name and 2): the partner's name and default ship-to and bill-to addresses where the
-        /// document names none, the lines' prices, units (one
-        /// per unit, an item without unit-of-measure group in its manual unit), totals and ship-to, the document total (lines with their
-        /// tax, less the document's discount) and the address row with both addresses of the partner.
+        /// lines' table name and 2): the partner's name, payment terms and default ship-to and bill-to
+        /// addresses where the document names none, the lines' prices, units (one per unit; an item without
+        /// unit-of-measure group in its manual unit), totals and ship-to, the document total (the lines with
+        /// their tax, less the document's discount) and the address row with both addresses.
         /// </summary>
         private void AddressesAndTotal(NpgsqlConnection db, DiTable table, int entry)
         {
@@ -268,7 +268,8 @@ namespace SAPbobsCOM
                 "NULLIF(TRIM(CONCAT_WS(' ', a.\"ZipCode\", a.\"City\")), ''), a.\"Country\") FROM \"CRD1\" a WHERE a.\"CardCode\" = d.\"CardCode\" " +
                 "AND a.\"Address\" = d.\"" + (kind == "S" ? "ShipToCode" : "PayToCode") + "\" AND a.\"AdresType\" = '" + kind + "')";
             Company.Execute(db, "UPDATE " + header + " d SET \"CardName\" = COALESCE(d.\"CardName\", p.\"CardName\"), " +
-                "\"ShipToCode\" = COALESCE(d.\"ShipToCode\", p.\"ShipToDef\"), \"PayToCode\" = COALESCE(d.\"PayToCode\", p.\"BillToDef\") " +
+                "\"ShipToCode\" = COALESCE(d.\"ShipToCode\", p.\"ShipToDef\"), \"PayToCode\" = COALESCE(d.\"PayToCode\", p.\"BillToDef\"), " +
+                "\"GroupNum\" = COALESCE(d.\"GroupNum\", p.\"GroupNum\") " +
                 "FROM \"OCRD\" p WHERE p.\"CardCode\" = d.\"CardCode\" AND d.\"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + header + " d SET \"Address2\" = COALESCE(d.\"Address2\", " + address("S") + "), " +
                 "\"Address\" = COALESCE(d.\"Address\", " + address("B") + ") WHERE d.\"DocEntry\" = @p0", entry);
