@@ -167,6 +167,12 @@ namespace SAPbobsCOM
                     throw new DiException(-10, "Item '" + itemCode + "' does not exist (line " + i.ToString(CultureInfo.InvariantCulture) + ").");
                 }
                 row[table.LineParent] = documentKey;
+                if (!table.Transfer && table.Header != "OWOR" && table.Header != "OITT" && !row.ContainsKey("WhsCode"))
+                {
+                    // a line given no warehouse is in the item's default one, else in the company's
+                    row["WhsCode"] = Company.Scalar(db, "SELECT COALESCE(\"DfltWH\", (SELECT \"DfltWhs\" FROM \"OADM\" LIMIT 1)) FROM \"OITM\" WHERE \"ItemCode\" = @p0",
+                        Convert.ToString(itemCode, CultureInfo.InvariantCulture));
+                }
                 Default(row, table.LineNumber, i);
                 Default(row, "VisOrder", i);
                 Default(row, "CodeBars", barCode);
@@ -362,6 +368,7 @@ namespace SAPbobsCOM
                 { "LogEntry", log }, { "ItemCode", item }, { "DocEntry", entry }, { "DocLine", line }, { "DocType", (int)ObjectType },
                 { "ApplyEntry", entry }, { "ApplyLine", line }, { "ApplyType", ObjectCode }, { "StockEff", stockEffect },
                 { "LocCode", warehouse }, { "DocQty", direction * total }, { "DefinedQty", direction * total }, { "CreateDate", DateTime.Today },
+                { "CardCode", Values.ContainsKey("CardCode") ? Values["CardCode"] : null },
             });
             foreach (var move in moves)
             {

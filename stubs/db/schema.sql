@@ -337,6 +337,12 @@ CREATE TABLE IF NOT EXISTS "OITL" (
     "DefinedQty" NUMERIC(19,6),
     "CreateDate" TIMESTAMP
 );
+-- the partner of the document that moved or allocated the batches (the sample generator's allocations)
+ALTER TABLE "OITL" ADD COLUMN IF NOT EXISTS "CardCode" VARCHAR(254);
+-- the company's default warehouse and an item's own (a document line given none is in the item's, else
+-- in the company's)
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DfltWhs" VARCHAR(8);
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "DfltWH" VARCHAR(8);
 
 CREATE TABLE IF NOT EXISTS "ITL1" (
     "LogEntry" INTEGER,

@@ -93,6 +93,7 @@ SELECT COALESCE(MAX("INTERNAL_K"), 0) + 1, COALESCE(MAX("INTERNAL_K"), 0) + 1, :
 FROM "OUSR" HAVING NOT EXISTS (SELECT 1 FROM "OUSR" WHERE "USER_CODE" = :'user');
 INSERT INTO "OWHS" ("WhsCode", "WhsName", "Inactive") SELECT '01', 'General Warehouse', 'N'
 WHERE NOT EXISTS (SELECT 1 FROM "OWHS");
+UPDATE "OADM" SET "DfltWhs" = (SELECT MIN("WhsCode") FROM "OWHS") WHERE "DfltWhs" IS NULL;
 SQL
 
 # The HANA ODBC driver stand-in, built to a file of this run, tried on the company and then put in
