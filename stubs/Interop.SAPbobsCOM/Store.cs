@@ -259,7 +259,8 @@ namespace SAPbobsCOM
         /// What the host fills in on a new sales or purchase document (those with an address table, the
         /// lines' table name and 2): the partner's name, payment terms and default ship-to and bill-to
         /// addresses where the document names none, the lines' prices, units (one per unit; an item without
-        /// unit-of-measure group in its manual unit), totals and ship-to, the document total (the lines with
+        /// unit-of-measure group in its manual unit), totals, ship-to and
+        /// shipping type (-1: the document's), the document total (the lines with
         /// their tax, less the document's discount) and the address row with both addresses.
         /// </summary>
         private void AddressesAndTotal(NpgsqlConnection db, DiTable table, int entry)
@@ -281,7 +282,7 @@ namespace SAPbobsCOM
                 "\"Address\" = COALESCE(d.\"Address\", " + address("B") + ") WHERE d.\"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + lines + " l SET \"Price\" = COALESCE(l.\"Price\", l.\"PriceBefDi\" * (1 - COALESCE(l.\"DiscPrcnt\", 0) / 100), 0), " +
                 "\"PriceBefDi\" = COALESCE(l.\"PriceBefDi\", l.\"Price\", 0), \"ShipToCode\" = COALESCE(l.\"ShipToCode\", d.\"ShipToCode\"), " +
-                "\"NumPerMsr\" = COALESCE(l.\"NumPerMsr\", 1), \"UomEntry\" = COALESCE(l.\"UomEntry\", CASE WHEN COALESCE(i.\"UgpEntry\", -1) = -1 THEN -1 END) " +
+                "\"NumPerMsr\" = COALESCE(l.\"NumPerMsr\", 1), \"TrnsCode\" = COALESCE(l.\"TrnsCode\", -1), \"UomEntry\" = COALESCE(l.\"UomEntry\", CASE WHEN COALESCE(i.\"UgpEntry\", -1) = -1 THEN -1 END) " +
                 "FROM " + header + " d, \"OITM\" i WHERE d.\"DocEntry\" = l.\"DocEntry\" AND i.\"ItemCode\" = l.\"ItemCode\" AND l.\"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + lines + " SET \"LineTotal\" = COALESCE(\"LineTotal\", \"Quantity\" * \"Price\") WHERE \"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + header + " SET \"DocTotal\" = COALESCE(\"DocTotal\", (SELECT COALESCE(SUM(\"LineTotal\" + COALESCE(\"LineVat\", 0)), 0) " +

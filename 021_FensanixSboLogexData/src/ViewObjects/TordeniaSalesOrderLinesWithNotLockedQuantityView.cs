@@ -116,7 +116,7 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 
         public string BatchNumber
         {
-            get { return Convert.ToString(this["BatchNumber"], CultureInfo.InvariantCulture); }
+            get { return GetTypedValue<string>("BatchNumber"); }
         }
 
         public string BatchAttributeCode1
