@@ -576,7 +576,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 			query.AppendFormat( "{0}    AND {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ), SqlCommandHelper.FormatAndEscapeColumnValue( pickListGroupingData.DelivMethod, culture ) );
 			query.Append( "" + DbClientConstants.NEW_LINE + "  ) OR (" );
 			query.AppendFormat( "{0}    {1} = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "ORDR", "PartSupply" ), SqlCommandHelper.FormatAndEscapeColumnValue( "Y", culture ) );
-			query.AppendFormat( "{0}    AND {3}( {0}, {1} ) = {2}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "RDR1", "TrnsCode" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ), SqlCommandHelper.FormatAndEscapeColumnValue( pickListGroupingData.DelivMethod, culture ), query.IFNULL );
+			query.AppendFormat( "{0}    AND {4}( {1}, {2} ) = {3}", DbClientConstants.NEW_LINE, SqlCommandHelper.EscapeTableColumnName( "RDR1", "TrnsCode" ), SqlCommandHelper.EscapeTableColumnName( "ORDR", "TrnspCode" ), SqlCommandHelper.FormatAndEscapeColumnValue( pickListGroupingData.DelivMethod, culture ), query.IFNULL );
 			query.Append( "" + DbClientConstants.NEW_LINE + ") )" );
 
 			return query.ToString();

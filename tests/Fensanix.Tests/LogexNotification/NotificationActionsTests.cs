@@ -100,6 +100,7 @@ namespace Fensanix.Tests.LogexNotification
             Assert.Contains("\"TORDENIA_PLHE\".\"CardCode\" = N'C1'", sql);
             Assert.Contains("\"TORDENIA_PLHE\".\"ShipToCode\" = N'S1'", sql);
             Assert.Contains("\"ORDR\".\"TrnspCode\" = 3", sql);
+            Assert.Contains("IFNULL( \"RDR1\".\"TrnsCode\", \"ORDR\".\"TrnspCode\" ) = 3", sql);
         }
 
         [Fact]
