@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.DbClient;
@@ -41,7 +42,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            return new TordeniaMoveProvider(Connection).ChangeQualityStatus(inventoryKeys, qualityStatusCode, reasonInfo);
+            // the moves that change the status are stored in one transaction, which the connection joins
+            using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                Connection.EnlistTransaction(Transaction.Current);
+                Collection<DocumentRef> moves = new TordeniaMoveProvider(Connection).ChangeQualityStatus(inventoryKeys, qualityStatusCode, reasonInfo);
+                scope.Complete();
+                return moves;
+            }
         }
     }
 }
