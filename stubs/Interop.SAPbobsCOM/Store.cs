@@ -266,7 +266,7 @@ namespace SAPbobsCOM
         private void AddressesAndTotal(NpgsqlConnection db, DiTable table, int entry)
         {
             var addresses = table.Lines + "2";
-            if (Company.Scalar(db, "SELECT to_regclass(@p0)::text", "\"" + addresses + "\"") == null)
+            if (!(Company.Scalar(db, "SELECT to_regclass(@p0)::text", "\"" + addresses + "\"") is string))
             {
                 return;
             }
