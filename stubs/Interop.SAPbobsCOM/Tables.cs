@@ -169,6 +169,11 @@ namespace SAPbobsCOM
                 Header = "OUQR",
                 HeaderColumns = Map("InternalKey=IntrnalKey", "QueryCategory=QCategory", "QueryDescription=QName", "Query=QString"),
             };
+            s_tables[BoObjectTypes.oFormattedSearches] = new DiTable
+            {
+                Header = "CSHS",
+                HeaderColumns = Map("Index=IndexID", "ColumnID=ColID"),
+            };
         }
 
         private static Dictionary<string, string> Map(params string[] pairs)

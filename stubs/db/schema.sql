@@ -2212,6 +2212,10 @@ ALTER TABLE "OUSR" ADD COLUMN IF NOT EXISTS "DomainUser" VARCHAR(100);
 CREATE TABLE IF NOT EXISTS "OQCN" ("CategoryId" INTEGER PRIMARY KEY, "CatName" VARCHAR(100), "PermMask" VARCHAR(254));
 CREATE TABLE IF NOT EXISTS "OUQR" ("IntrnalKey" INTEGER, "QCategory" INTEGER, "QName" VARCHAR(100), "QString" TEXT,
     PRIMARY KEY ("IntrnalKey", "QCategory"));
+-- Formatted searches (the DI API's FormattedSearches object): a user query run on a form's item or matrix column.
+CREATE TABLE IF NOT EXISTS "CSHS" ("IndexID" INTEGER PRIMARY KEY, "FormID" VARCHAR(20), "ItemID" VARCHAR(50),
+    "ColID" VARCHAR(50), "Action" INTEGER, "QueryID" INTEGER, "Refresh" VARCHAR(1), "FieldID" VARCHAR(50),
+    "ForceRefresh" VARCHAR(1), "ByField" VARCHAR(1));
 
 -- The kind of a product tree's component (4: item, the only kind the DI API stand-in adds).
 ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Type" INTEGER DEFAULT 4;
@@ -2251,6 +2255,15 @@ ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "Color" INTEGER;
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
+-- The length units (OLGT: display, volume display, size in millimetres) and weight units (OWGT: weight in
+-- milligrams) those codes name, as the container management form and the wave workload read them.
+CREATE TABLE IF NOT EXISTS "OLGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitDisply" VARCHAR(20), "VolDisply" VARCHAR(20),
+    "SizeInMM" NUMERIC(19,6));
+INSERT INTO "OLGT" ("UnitCode", "UnitDisply", "VolDisply", "SizeInMM") VALUES (1, 'mm', 'mm3', 1), (2, 'cm', 'cm3', 10),
+    (3, 'dm', 'dm3', 100), (4, 'm', 'm3', 1000) ON CONFLICT DO NOTHING;
+CREATE TABLE IF NOT EXISTS "OWGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitDisply" VARCHAR(20), "WightInMG" NUMERIC(19,6));
+INSERT INTO "OWGT" ("UnitCode", "UnitDisply", "WightInMG") VALUES (1, 'mg', 1), (2, 'g', 1000), (3, 'kg', 1000000)
+    ON CONFLICT DO NOTHING;
 
 -- Document settings per object type (ADP1: stock costs set on the document), user groups (OUGR) and the
 -- users' membership in them (USR7), each with its validity.

@@ -420,6 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // END OF DATA THAT NEEDS TO BE IN THE SAME TRANSACTION
 
             AddFeedbackConfigurationLine();
+            AddUserQueries();
 
             // Views and SP must be recreated since they may contain new columns
             AddUpdateViewsFunctionsSP();

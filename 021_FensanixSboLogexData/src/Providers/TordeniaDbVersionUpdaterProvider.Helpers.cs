@@ -629,6 +629,39 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
+        /// The add-on's user query category and the user queries its forms look up by name: the move and
+        /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations").
+        /// </summary>
+        private void AddUserQueries()
+        {
+            using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                Connection.EnlistTransaction(Transaction.Current);
+
+                var categoryProvider = new SboUserQueryCategoryProvider(SboConnection as SboConnection);
+                int categoryCode;
+                using (SboUserQueryCategory category = categoryProvider.GetUserQueryCategoryByName(TordeniaUserQueryCategoryName.TORDENIA_ADDON))
+                {
+                    if (category != null)
+                    {
+                        categoryCode = category.Code;
+                    }
+                    else
+                    {
+                        using (SboUserQueryCategory newCategory = categoryProvider.GetNewBO())
+                        {
+                            newCategory.Name = TordeniaUserQueryCategoryName.TORDENIA_ADDON;
+                            categoryCode = Convert.ToInt32(categoryProvider.AddBO(newCategory));
+                        }
+                    }
+                }
+
+                AddUpdateUserQuery(TordeniaUserQueryName.ACTIVE_LOCATIONS, categoryCode, SboCommands.GetQuerySelectLocation(true));
+                scope.Complete();
+            }
+        }
+
+        /// <summary>
         /// Binds user query userQueryId as formatted search to an item (and column, "-1" when none)
         /// of a form type. With refreshFieldId the search runs again when that field changes.
         /// </summary>
