@@ -143,8 +143,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
 
         public void Clear()
         {
-            // Always removes index 0 because the list shrinks after each removal. If Remove
-            // swallows error -7017 without shrinking the list, this loop never ends.
+            // Always removes index 0 because the list shrinks after each removal.
             while (InternalSboValidValuesObject.Count > 0)
             {
                 SboComboBoxValidValue validValue = this[0];
@@ -203,7 +202,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
             int originalCount = m_validValues.Count;
             try
             {
-                m_validValues.Remove(item.Value);
+                m_validValues.Remove(item.Value, SAPbouiCOM.BoSearchKey.psk_ByValue);
             }
             catch (System.Runtime.InteropServices.COMException comExc)
             {
