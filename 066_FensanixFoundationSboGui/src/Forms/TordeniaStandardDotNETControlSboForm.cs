@@ -1,11 +1,14 @@
 using System;
+using Fensanix.Foundation.SboGui.Attributes;
 
 namespace Fensanix.Foundation.SboGui.Forms
 {
     /// <summary>
     /// Hosts a .NET form or user control of the type given at creation inside a client form; the
-    /// add-on creates it for ShowDotNetFormOrSboContainer when forms are embedded.
+    /// add-on creates it for ShowDotNetFormOrSboContainer when forms are embedded. Its form type is used
+    /// where the caller names none (the browser and the route map).
     /// </summary>
+    [SboForm(SboFormLoadType.GuiByCode, "TORDENIA_DNC1")]
     public class TordeniaStandardDotNETControlSboForm : TordeniaDotNetContainerForm
     {
         private readonly Type m_winFormType;
