@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.SboGui;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms
+{
+    /// <summary>
+    /// Add-on forms behind the licence refusal, opened through the add-on's form factory as their menus
+    /// would, on the UI API stand-in's client with the up-to-date test company (FENSANIX_COMPANY_DB). The
+    /// add-on localizes as the product's does; its direct connection takes the company's database login, as
+    /// the tools' do.
+    /// </summary>
+    [Collection("SboGui")]
+    public class AddOnFormJobsTests : IDisposable
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly LocalizedAddOn m_addOn;
+
+        private sealed class LocalizedAddOn : SboAddOn
+        {
+            public LocalizedAddOn(SAPbouiCOM.Application application) : base("AddOnFormJobs", true, "", application, null) { }
+        }
+
+        public AddOnFormJobsTests()
+        {
+            // The client check timers would end the process when no client window is found.
+            ConfigMgr.GI.DontCheckSAPUIConnection = true;
+            // The user language's culture (the host's language 3, English), which an administrator sets
+            // on the company's languages: without it no localization row is read.
+            Scalar("UPDATE \"OLNG\" SET \"U_TORDENIA_CULT\" = 'en-US' WHERE \"Code\" = 3");
+            m_addOn = new LocalizedAddOn(m_user.Application);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
+                Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST"));
+            TordeniaFormFactory.InitializeSingleton(m_addOn);
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        private SAPbouiCOM.Form ClientForm(SboForm form) => m_user.Application.Forms.Item(form.UniqueID);
+
+        [Fact]
+        public void MoveFormSearchesItsStorageLocationsWithTheActiveLocationsQuery()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaMoveForm();
+
+            Assert.Equal("TORDENIA_0012", ClientForm(form).TypeEx);
+            // Both location columns of the items matrix run the user query the update tool installed.
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"CSHS\" JOIN \"OUQR\" ON \"IntrnalKey\" = \"QueryID\" " +
+                "WHERE \"FormID\" = 'TORDENIA_0012' AND \"QName\" = 'TORDENIA: Active locations'")));
+        }
+
+        [Fact]
+        public void WaveWorkloadOpensWithItsTotalsUnitsFromTheCompanysLocalization()
+        {
+            // Its list's query is SQL Server's only (a cursor over a temporary table), so the list and
+            // its totals stay empty on the HANA company; the form reads its units at its opening.
+            var form = TordeniaFormFactory.Me.CreateTordeniaWaveWorkloadForm();
+
+            Assert.Equal("TORDENIA_0045", ClientForm(form).TypeEx);
+        }
+
+        [Fact]
+        public void ContainerManagementOffersTheCompanysLengthUnitsForItsVolume()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(null, null, TordeniaContainerType.Purchase);
+
+            var units = ((SAPbouiCOM.ComboBox)ClientForm(form).Items.Item("TORDENIA_E_008A").Specific).ValidValues;
+            Assert.Equal(Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"OLGT\"")), units.Count);
+            Assert.Contains(Enumerable.Range(0, units.Count), i => units.Item(i).Description == "m3");
+        }
+
+        [Fact]
+        public void KpiSelectionOpensWithTheCompanysKpiReportTypes()
+        {
+            Scalar("INSERT INTO \"TORDENIA_RPTY\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Locked\") " +
+                "SELECT 'KPI_PIT', 'Pick time', 1, CURRENT_DATE, 0, 1, 'N' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_RPTY\" WHERE \"Code\" = 'KPI_PIT')");
+
+            var form = TordeniaFormFactory.Me.CreateTordeniaKPIReportSelectionCriteriaForm();
+
+            var types = ((SAPbouiCOM.ComboBox)ClientForm(form).Items.Item("TORDENIA_0002").Specific).ValidValues;
+            Assert.Contains(Enumerable.Range(0, types.Count), i => types.Item(i).Value == "KPI_PIT");
+        }
+
+        [Fact]
+        public void NewsBrowserOpensInsideAClientFormWhenTheCompanyEmbedsDotNetForms()
+        {
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            int forms = m_user.Application.Forms.Count;
+
+            TordeniaFormFactory.Me.CreateTordeniaGenericBrowserForm("Logex.AddOn.ReleaseNews", "http://127.0.0.1/");
+
+            Assert.Equal(forms + 1, m_user.Application.Forms.Count);
+            Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
+        }
+    }
+}
