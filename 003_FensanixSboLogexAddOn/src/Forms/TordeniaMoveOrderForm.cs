@@ -1096,7 +1096,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     if (m_listOfInventoryKeysToMove == null ||
                         m_listOfInventoryKeysToMove.Count == 0)
                     {
-                        AddAndInitializeNewMatrixRow();
+                        AddAndInitializeNewDataTableRow();
                     }
 
                     // Rebinds the grid after the optional blank row so it appears in the matrix.

@@ -68,6 +68,18 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void NewMoveOrderOpensWithItsEntryLineAtTheDefaultStockLevel()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaMoveOrderForm(null, null);
+
+            var client = ClientForm(form);
+            Assert.Equal(SAPbouiCOM.BoFormMode.fm_ADD_MODE, client.Mode);
+            var lines = client.DataSources.DataTables.Item("TORDENIA_0002");
+            Assert.Equal(lines.Rows.Count, ((SAPbouiCOM.Matrix)client.Items.Item("TORDENIA_0011").Specific).RowCount);
+            Assert.Equal("D", lines.GetValue("StockLevel", lines.Rows.Count - 1));
+        }
+
+        [Fact]
         public void WaveWorkloadOpensWithItsTotalsUnitsFromTheCompanysLocalization()
         {
             // Its list's query is SQL Server's only (a cursor over a temporary table), so the list and
