@@ -421,6 +421,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             AddFeedbackConfigurationLine();
             AddUserQueries();
+            AddOseTypes();
 
             // Views and SP must be recreated since they may contain new columns
             AddUpdateViewsFunctionsSP();

@@ -662,6 +662,62 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
+        /// The element types of the organisation structure, one per kind of element the structure's
+        /// providers make (TordeniaOseBaseProvider takes an element's type from its business object
+        /// type), with the structure editor's designer where Logex.Gui has one and its icon. A kind
+        /// the company already has a type for keeps it.
+        /// </summary>
+        private void AddOseTypes()
+        {
+            const string designers = "Fensanix.Sbo.Logex.Gui.Designers.";
+            const string icon = "Fensanix.Sbo.Logex.Gui.Icons.OseRootIcon, Fensanix.Sbo.Logex.Gui";
+            var types = new[]
+            {
+                new { Code = "COMPANY", Name = "Company", Type = typeof(TordeniaOseCompany), Designer = "OseCompanyDesigner" },
+                new { Code = "WHS", Name = "Warehouse", Type = typeof(TordeniaOseWarehouse), Designer = "OseWarehouseDesigner" },
+                new { Code = "ZONE", Name = "Zone", Type = typeof(TordeniaOseZone), Designer = "OseZoneDesigner" },
+                new { Code = "BIN", Name = "Bin", Type = typeof(TordeniaOseBin), Designer = (string)null },
+                new { Code = "DOCK", Name = "Dock", Type = typeof(TordeniaOseDock), Designer = "OseDockDesigner" },
+                new { Code = "MOVLOC", Name = "Movable location", Type = typeof(TordeniaOseMovableLocation), Designer = "OseMovableLocationDesigner" },
+                new { Code = "PRODLINE", Name = "Production line", Type = typeof(TordeniaOseProductionLine), Designer = "OseProductionLineDesigner" },
+                new { Code = "PACKLINE", Name = "Packing line", Type = typeof(TordeniaOsePackingLine), Designer = "OsePackingLineDesigner" },
+                new { Code = "WEIGHRM", Name = "Weighing room", Type = typeof(TordeniaOseWeighingRoom), Designer = "OseWeighingRoomDesigner" },
+                new { Code = "SCALE", Name = "Scale", Type = typeof(TordeniaOseScale), Designer = "OseScaleDesigner" },
+                new { Code = "PRINTER", Name = "Printer", Type = typeof(TordeniaOsePrinter), Designer = (string)null },
+                new { Code = "THINCL", Name = "Thin client", Type = typeof(TordeniaOseThinClient), Designer = (string)null },
+                new { Code = "SILOTANK", Name = "Silo tank", Type = typeof(TordeniaOseSiloTank), Designer = (string)null },
+                new { Code = "AUTOSTOR", Name = "Automated storage", Type = typeof(TordeniaOseAutomatedStorage), Designer = (string)null },
+                new { Code = "WHSAUTO", Name = "Warehouse automation", Type = typeof(TordeniaOseWarehouseAutomation), Designer = (string)null },
+            };
+
+            using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                Connection.EnlistTransaction(Transaction.Current);
+
+                var provider = new TordeniaOseTypeProvider(Connection);
+                foreach (var type in types)
+                {
+                    if (provider.GetCodeForBOType(type.Type) != null)
+                    {
+                        continue;
+                    }
+
+                    using (TordeniaOseType bo = provider.GetNewBO())
+                    {
+                        bo.Code = type.Code;
+                        bo.Name = type.Name;
+                        bo.BusinessObjectType = type.Type.FullName + ", " + type.Type.Assembly.GetName().Name;
+                        bo.DesignerType = type.Designer == null ? null : designers + type.Designer + ", Fensanix.Sbo.Logex.Gui";
+                        bo.IconType = icon;
+                        provider.AddBO(bo);
+                    }
+                }
+
+                scope.Complete();
+            }
+        }
+
+        /// <summary>
         /// Binds user query userQueryId as formatted search to an item (and column, "-1" when none)
         /// of a form type. With refreshFieldId the search runs again when that field changes.
         /// </summary>

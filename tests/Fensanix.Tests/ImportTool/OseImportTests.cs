@@ -32,18 +32,17 @@ namespace Fensanix.Tests.ImportTool
             Company.Run(
                 "DELETE FROM \"TORDENIA_RTTL\" WHERE \"ParentCode\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_RTTH\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%'",
+                // The cache of locations not picked from, which holds the moveable locations (type MOVLOC).
+                "DELETE FROM \"TORDENIA_CDLP\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSBI\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSDO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSML\"",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaZoneCode\" = NULL WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-%'",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = NULL WHERE \"Code\" = 'IT_WH'",
                 "DELETE FROM \"TORDENIA_OSWH\" WHERE \"Code\" = 'IT_WH'", "DELETE FROM \"TORDENIA_OSEL\" WHERE \"Code\" = 'IT_WH'",
+                // The element types are those the update tool makes (WHS, ZONE, BIN, MOVLOC, DOCK).
                 "DELETE FROM \"TORDENIA_OSET\" WHERE \"Code\" IN ('IT_WH', 'IT_ML', 'IT_ZO', 'IT_BI', 'IT_DO')",
-                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_WH', 'Warehouse', " + StampValues + "'" + Bo + "TordeniaOseWarehouse, Fensanix.Sbo.Logex.Data')",
-                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ZO', 'Zone', " + StampValues + "'" + Bo + "TordeniaOseZone, Fensanix.Sbo.Logex.Data')",
-                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_BI', 'Bin', " + StampValues + "'" + Bo + "TordeniaOseBin, Fensanix.Sbo.Logex.Data')",
-                "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + Stamp + "\"BusinessObjectType\") VALUES ('IT_ML', 'Movable location', " + StampValues + "'" + Bo + "TordeniaOseMovableLocation, Fensanix.Sbo.Logex.Data')",
-                "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"IsWarehouse\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'IT_WH', 'Y')",
+                "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"IsWarehouse\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'WHS', 'Y')",
                 "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", " + Stamp + "\"SboWhsCode\") VALUES ('IT_WH', 'Test warehouse', " + StampValues + "'01')",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = 'IT_WH' WHERE \"Code\" = 'IT_WH'");
         }
@@ -53,7 +52,7 @@ namespace Fensanix.Tests.ImportTool
         /// the company's database procedures fill in from the parent), storage location and
         /// own rows.
         /// </summary>
-        internal static void SeedStorageLocation(string code, string name, string type = "IT_ML", string table = "TORDENIA_OSML")
+        internal static void SeedStorageLocation(string code, string name, string type = "MOVLOC", string table = "TORDENIA_OSML")
         {
             Company.Run(
                 "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + Stamp + "\"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\") VALUES ('" + code + "', '" + name + "', " + StampValues + "'" + type + "', 'IT_WH', 'IT_WH', 'Y')",
@@ -113,7 +112,7 @@ namespace Fensanix.Tests.ImportTool
                 "    <ZoneTypes />", "  </TordeniaOseZone>", "</Root>"));
 
             Assert.Equal(new[] { "Import finished", "Import finished" }, new[] { csv, xml });
-            Assert.Equal(new[] { "IT-Z1|Zone cold|IT_WH|IT_ZO", "IT-Z2|Zone dry, renamed|IT_WH|IT_ZO" },
+            Assert.Equal(new[] { "IT-Z1|Zone cold|IT_WH|ZONE", "IT-Z2|Zone dry, renamed|IT_WH|ZONE" },
                 Company.Rows("SELECT \"Code\", \"Name\", \"ParentCode\", \"TypeCode\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
             Assert.Equal(new[] { "IT-Z1|Zone cold", "IT-Z2|Zone dry, renamed" },
                 Company.Rows("SELECT \"Code\", \"Name\" FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-Z%' ORDER BY 1"));
@@ -123,7 +122,7 @@ namespace Fensanix.Tests.ImportTool
         public void CopyOse_WalksTheStructureViewOfEachParent()
         {
             SeedWarehouse();
-            SeedStorageLocation("IT-B1", "Bin 1", "IT_BI", "TORDENIA_OSBI");
+            SeedStorageLocation("IT-B1", "Bin 1", "BIN", "TORDENIA_OSBI");
 
             // What Copy OSE reads for each parent: its children with their type and own child count.
             var rows = new System.Collections.Generic.List<string>();
@@ -143,7 +142,7 @@ namespace Fensanix.Tests.ImportTool
         public void BinPutAwayZones_ReplaceTheBinsOwn()
         {
             SeedWarehouse();
-            SeedStorageLocation("IT-B1", "Bin 1", "IT_BI", "TORDENIA_OSBI");
+            SeedStorageLocation("IT-B1", "Bin 1", "BIN", "TORDENIA_OSBI");
             ImportToolRun window = ImportToolRun.Window;
             window.Import(ImportForm.ImportTypes.OseZone, ImportToolRun.File_("Code,Name,ParentCode", "IT-Z1,Zone cold,IT_WH", "IT-Z2,Zone dry,IT_WH"));
 

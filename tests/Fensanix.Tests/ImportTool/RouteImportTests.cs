@@ -14,8 +14,7 @@ namespace Fensanix.Tests.ImportTool
         {
             OseImportTests.SeedWarehouse();
             // A loading dock of the warehouse, the templates' standard loading dock.
-            Company.Run("INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + OseImportTests.Stamp + "\"BusinessObjectType\") VALUES ('IT_DO', 'Dock', " + OseImportTests.StampValues + "'Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseDock, Fensanix.Sbo.Logex.Data')");
-            OseImportTests.SeedStorageLocation("IT-DOCK", "Dock", "IT_DO", "TORDENIA_OSDO");
+            OseImportTests.SeedStorageLocation("IT-DOCK", "Dock", "DOCK", "TORDENIA_OSDO");
             Company.Run(
                 "UPDATE \"TORDENIA_OSEL\" SET \"IsDestinationForPicking\" = 'Y' WHERE \"Code\" = 'IT-DOCK'",
                 "UPDATE \"TORDENIA_OSDO\" SET \"IsLoadingDock\" = 'Y' WHERE \"Code\" = 'IT-DOCK'",

@@ -49,8 +49,7 @@ namespace Fensanix.Tests.Views
             using (var scope = new TransactionScope())
             {
                 connection.EnlistTransaction(Transaction.Current);
-                Exec(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('COMPANY', 'Company', 1, CURRENT_DATE, 0, 1, '" +
-                    typeof(TordeniaOseCompany) + ", " + typeof(TordeniaOseCompany).Assembly.GetName().Name + "')");
+                // The company element's type (COMPANY) is one the update tool makes.
                 var companies = new TordeniaOseCompanyProvider(connection);
                 using (var company = companies.GetNewBO())
                 {
