@@ -1,0 +1,198 @@
+using System;
+using System.Reflection;
+using System.Text;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Foundation.Resources;
+using Fensanix.Sbo.Logex.SELNERIO.Extensions.Interfacing;
+using Fensanix.Tests.CustomerJobs;
+using Fensanix.Tests.ToolsJobs;
+using Xunit;
+
+namespace Fensanix.Tests.Customers
+{
+    /// <summary>
+    /// Customer jobs that read the scripts their set-up embeds, on the test company: the scripts are put in place
+    /// as the set-up does; the programs whose given connection string names a SQL Server run with that string
+    /// pointed at the test company, as the product's updater runs a script program (its CONNECTION_STRING set).
+    /// </summary>
+    public class CustomerProgramsTests
+    {
+        static readonly int s_key = new Random().Next(1000000, int.MaxValue / 2);
+
+        static void Exec(SboConnection connection, params string[] statements)
+        {
+            foreach (string statement in statements)
+                IxneTorTests.RunQuery(connection, statement);
+        }
+
+        static string Value(SboConnection connection, string sql)
+        {
+            return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
+        }
+
+        static void RunProgram(string assemblyName, string typeName)
+        {
+            Type program = Assembly.Load(assemblyName).GetType(typeName, true);
+            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);
+            // a program that fails waits for Enter on its console: here the answer is there at once
+            Console.SetIn(new System.IO.StringReader(Environment.NewLine));
+            program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+        }
+
+        [Fact]
+        public void Selnerio_KeepsAPurchasePriceAndExportsADeliveryToItsShipToAddress()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                Assembly selnerio = typeof(SboSalesDeliveryInterfaceSELNERIO).Assembly;
+                // the purchase price table, once per company, and the user fields the view reads, as the set-up adds them
+                if (Value(connection, "SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_SELNERIO_PUPR'") == "0")
+                    SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerProgramsTests)),
+                        ResourceHelper.ReadResourceContentAsString(selnerio, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Tables.TORDENIA_SELNERIO_PUPR.sql"), connection);
+                // the table fits its business object: a supplier's price is kept and read back per item
+                var prices = new Fensanix.Sbo.Logex.SELNERIO.Providers.TordeniaPurchasePricesSELNERIOProvider(connection);
+                var price = prices.GetNewBO();
+                price.CardCode = "V" + s_key;
+                price.Sequence = 1;
+                price.ItemCode = "A00001";
+                price.GrossPurchasePrice = 10;
+                price.NetPurchasePrice = 9.5;
+                price.IsDefault = true;
+                price.ExchangeRate = 1;
+                CustomersC.QualaRexTests.InTransaction(connection, () => prices.AddBO(price));
+                Assert.Equal(9.5, prices.GetPurchasePrices("A00001", false)["V" + s_key][0].NetPurchasePrice);
+                var fields = new Fensanix.Foundation.Data.Sbo.Providers.SboUserFieldMDProvider(connection);
+                foreach (string field in new[] { "U_TORDENIA_SELNERIO_NCOL", "U_TORDENIA_SELNERIO_NHPA", "U_TORDENIA_SELNERIO_NPAL" })
+                    if (Value(connection, "SELECT COUNT(*) FROM \"CUFD\" WHERE \"TableID\" = 'ODLN' AND \"AliasID\" = '" + field.Substring(2) + "'") == "0")
+                        fields.AddUpdateUserfield("ODLN", new Fensanix.Foundation.Data.Sbo.Attributes.SboColumnDefinitionAttribute(field, field, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 11, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None));
+                CustomerScriptsTests.CreateViews(connection, selnerio, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Views.", "TORDENIA_SELNERIO_TRANS_O_FLEX");
+
+                string card = "S" + s_key;
+                Exec(connection,
+                    "INSERT INTO \"CRD1\" (\"CardCode\", \"Address\", \"AdresType\", \"Address2\", \"Street\", \"StreetNo\", \"ZipCode\", \"City\", \"Country\") VALUES ('" + card + "', 'DEPOT', 'S', 'Dock 3', 'Hafenstrasse', '12', '20457', 'Hamburg', 'DE')",
+                    "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"CANCELED\", \"CardCode\", \"CardName\", \"ShipToCode\", \"NumAtCard\", \"DocDate\", \"Comments\", \"U_TORDENIA_SELNERIO_NCOL\", \"U_TORDENIA_SELNERIO_NPAL\") " +
+                    "VALUES (" + s_key + ", " + s_key + ", 'N', '" + card + "', '" + card + "', 'DEPOT', 'PO-9', '2031-03-04', 'Ring first', 2, 1)",
+                    "INSERT INTO \"DLN1\" (\"DocEntry\", \"LineNum\", \"ItemCode\", \"Quantity\", \"Weight1\") VALUES (" + s_key + ", 0, 'A00001', 3, 12.6)");
+
+                string file = null;
+                Assert.True(new SboSalesDeliveryInterfaceSELNERIO().ExportAll(new DateTime(2031, 3, 4), connection, (name, bytes, path) => file = Encoding.UTF8.GetString(bytes)));
+                string record = Array.Find(file.Split(new[] { "\r\n" }, StringSplitOptions.None), r => r.Contains(card));
+                Assert.StartsWith("84020" + s_key.ToString().Substring(0, 8) + "PF" + card.PadRight(40) + "Dock 3".PadRight(40) + "Hafenstrasse 12".PadRight(40) + "20457 " + "Hamburg".PadRight(25) + "DE" + "  2" + "  1" + "   13", record);
+                Assert.EndsWith("PO-9", record);
+            }
+        }
+
+        [Fact]
+        public void Part047ClosePickLists_ClosesThePickListOfAClosedSalesOrderAndLeavesAnOpenOnesPickList()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.Galdebex.SboCommands).Assembly, "Fensanix.Sbo.Logex.Galdebex.Scripts.Views.",
+                    "TORDENIA_P8_PICK_LISTS_TO_CLOSE", "TORDENIA_P8_WHS_TRANSFER_REQUESTS_TO_CLOSE");
+                int closedOrder = s_key + 10, openOrder = s_key + 11;
+                string item = Views.ViewsCompany.AddItem(connection, "P8");
+                foreach (var order in new[] { Tuple.Create(closedOrder, "C"), Tuple.Create(openOrder, "O") })
+                    Exec(connection,
+                        "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + order.Item1 + ", " + order.Item1 + ", '17', '" + order.Item2 + "', 'C20000')",
+                        "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order.Item1 + ", 1, CURRENT_DATE, 'O', 'N', 'C20000')",
+                        "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\") " +
+                        "VALUES (" + order.Item1 + ", " + order.Item1 + ", 0, 1, '17', " + order.Item1 + ", 0, 'O', '" + item + "', 2, 2, 0, 'pc', 1)");
+
+                RunProgram("AddUpdateData.Part047", "AddUpdateData.Program");
+
+                Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
+                Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
+            }
+        }
+
+        [Fact]
+        public void MelroLorCreatingSalesDeliveries_DeliversThePickedLineOfASalesOrder()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly, "Fensanix.Sbo.Logex.MelroLor.Scripts.Views.",
+                    "TORDENIA_WHD_CREATING_SALES_DELIVERY", "TORDENIA_WHD_CREATING_SALES_DELIVERY_DATA", "TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE");
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
+                int order = s_key + 20;
+                string item = Views.ViewsCompany.AddItem(connection, "WHD");
+                string whs = "M" + order % 10000000, location = whs + "L";
+                Views.ViewsCompany.AddLocations(connection, whs, "WHDL", location);
+                // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
+                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
+                Exec(connection,
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '" + whs + "', 'O', 1)",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
+                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\", \"StorLocCode\", \"QualityStatusCode\") " +
+                    "VALUES (" + order + ", " + order + ", 0, 1, '17', " + order + ", 0, 'O', '" + item + "', 5, 0, 3, 'pc', 1, '" + location + "', 'RELEASED')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + order + ", '" + item + "', '" + location + "', 3, 'RELEASED', 'pc')");
+
+                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+                // a second run finds the picked quantity delivered
+                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+
+                var rs = IxneTorTests.RunQuery(connection, "SELECT H.\"CardCode\", H.\"NumAtCard\", L.\"Quantity\", L.\"PriceBefDi\" FROM \"DLN1\" L INNER JOIN \"ODLN\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE L.\"BaseType\" = 17 AND L.\"BaseEntry\" = " + order);
+                Assert.False(rs.EoF);
+                Assert.Equal("C20000", Convert.ToString(rs.Fields.Item(0).Value));
+                Assert.Equal("PO-W", Convert.ToString(rs.Fields.Item(1).Value));
+                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(2).Value));
+                Assert.Equal(8.0, Convert.ToDouble(rs.Fields.Item(3).Value));
+                rs.MoveNext();
+                Assert.True(rs.EoF);
+            }
+        }
+
+        [Fact]
+        public void CalvaRexPickListRobot_HandsAnOpenSalesOrderLineToTheProposalGenerator()
+        {
+            using (var connection = ToolJob.OpenCompany())
+            {
+                string[] views = { "TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL", "TORDENIA_PICK_LIST_ROBOT_VOLUMETRIC_ANALYSIS_PL", "TORDENIA_PICK_LIST_ROBOT_PROPOSAL_SPLIT_UP_PL",
+                    "TORDENIA_PICK_LIST_ROBOT_PROPOSALS_TO_PICKLIST_PL", "TORDENIA_PICK_LIST_ROBOT_EXPORT_KARDEX_PL", "TORDENIA_PL_RACK_PICK_TO_PRODUCTION", "TORDENIA_PL_CONSIGNMENT_STOCK" };
+                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.CalvaRex.SboCommands).Assembly, "Fensanix.Sbo.Logex.CalvaRex.Scripts.Views.", views);
+                // the user fields the set-up adds (its other steps are written for SQL Server)
+                Assembly.Load("AddUpdateScript.CalvaRex").GetType("AddUpdateScript.Program", true)
+                    .GetMethod("CreatingUDFs", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { connection });
+                int order = s_key + 30;
+                string item = Views.ViewsCompany.AddItem(connection, "PLR");
+                string whs = "R" + order % 10000000;
+                // a product warehouse of the organisation structure on an ERP warehouse of its own
+                if (Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'") == "0")
+                    Exec(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
+                Exec(connection,
+                    "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'",
+                    // its loading dock, the pick lists' destination
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'DOCK', 'Dock', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSDO' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'DOCK')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 'DOCK', '" + whs + "', '" + whs + "', 'Y', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Sequence\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 0)",
+                    "INSERT INTO \"TORDENIA_OSDO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Canceled\", \"IsLoadingDock\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 'N', 'Y')",
+                    "INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\", \"CardType\") VALUES ('" + whs + "', 'Robot customer', 'C')",
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', '" + whs + "', 'Robot customer', '2001-03-06')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\", \"ShipDate\") VALUES (" + order + ", 0, '17', '" + item + "', 'Robot item', 4, 4, 2, '" + whs + "', 'O', 1, '2001-03-06')");
+                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL\" WHERE \"DocEntry\" = " + order));
+
+                // joined as the robot tool joins the robot its extension names, with the views its set-up names
+                var parameters = new Fensanix.Foundation.Collections.TordeniaDictionary<string, Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue>();
+                foreach (var p in new[] { Tuple.Create("PL_VWSOL", views[0]), Tuple.Create("PL_VWSOB", "ShipDate"), Tuple.Create("PL_VWVAN", views[1]), Tuple.Create("PL_CPSU", views[2]), Tuple.Create("PL_VWPLP", views[3]), Tuple.Create("PL_VWEXK", views[4]) })
+                    parameters.Add("PL_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("PL_PLRB." + p.Item1, p.Item1, p.Item2));
+                var robot = (Fensanix.Sbo.Logex.Data.Generators.PickListRobot.IPickListRobot)Activator.CreateInstance(typeof(Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot.PickListRobotPL));
+                robot.Connection = connection;
+                var log = new log4net.Appender.MemoryAppender();
+                log4net.Config.BasicConfigurator.Configure(log);
+                robot.PerformPickListRobot(null, null, parameters);
+
+                // the order's line is grouped on its own and handed to the proposal generator, which then stops on its row
+                // lock of an outer-joined table on this machine's company (README, What is left)
+                Assert.Contains(log.GetEvents(), e => e.RenderedMessage == "Create proposals for SOs: " + order);
+                Assert.DoesNotContain(log.GetEvents(), e => e.RenderedMessage.StartsWith("Stop creating proposals with error", StringComparison.Ordinal));
+                foreach (string view in views)
+                    IxneTorTests.RunQuery(connection, "SELECT COUNT(*) FROM \"" + view + "\"");
+            }
+        }
+    }
+}
