@@ -421,6 +421,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // END OF DATA THAT NEEDS TO BE IN THE SAME TRANSACTION
 
             AddFeedbackConfigurationLine();
+            AddUserQueries();
+            AddOseTypes();
 
             // Views and SP must be recreated since they may contain new columns
             AddUpdateViewsFunctionsSP();
