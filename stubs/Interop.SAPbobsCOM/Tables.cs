@@ -169,6 +169,11 @@ namespace SAPbobsCOM
                 Header = "OUQR",
                 HeaderColumns = Map("InternalKey=IntrnalKey", "QueryCategory=QCategory", "QueryDescription=QName", "Query=QString"),
             };
+            s_tables[BoObjectTypes.oUserLanguages] = new DiTable
+            {
+                Header = "OLNG",
+                HeaderColumns = Map("LanguageShortName=ShortName", "LanguageFullName=Name"),
+            };
         }
 
         private static Dictionary<string, string> Map(params string[] pairs)

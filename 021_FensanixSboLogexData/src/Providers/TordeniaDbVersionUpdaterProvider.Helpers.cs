@@ -318,6 +318,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             AddUpdateInventoryLockStatus(TordeniaInventoryLockingStatusCodes.LOCKED_CODE, "Locked");
 
             AddUpdateApplicationType("SBOGUIAP", "SBO GUI add-on");
+            AddUpdateApplicationType("SLIM_SCR", "SlimScreen client");
 
             AddTORDENIAConfig();
             AddUpdateInterfacing();

@@ -66,7 +66,7 @@ namespace Fensanix.Tests.FatClient
                 Assert.Equal(new[]
                 {
                     "LogonScreen", "DecisionScreen: Does a carrier check in?", "IdentifyLocationScreen: A-99",
-                    "ShowMessageScreen: invalid dock", "IdentifyLocationScreen: DOCK-1", "ShowMessageScreen: Checked in at DOCK-1",
+                    "ShowMessageScreen: This location is not a dock.", "IdentifyLocationScreen: DOCK-1", "ShowMessageScreen: Checked in at DOCK-1",
                     "DecisionScreen: Does a carrier check in?", "finished"
                 }, shown);
             }
@@ -90,6 +90,22 @@ namespace Fensanix.Tests.FatClient
                 bool upToDate = TordeniaDbVersionUpdaterProvider.HasLatestVersion(out version, out dbVersion, out branch, direct);
                 version?.Dispose();
                 return upToDate;
+            }
+        }
+
+        /// <summary>Gives the company's language (3) a culture as the administrator fills its field; returns the one it had.</summary>
+        private static string SetCulture(string culture)
+        {
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var sbo = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                var languages = new Fensanix.Foundation.Data.Sbo.Providers.TordeniaUserLanguageProvider(sbo);
+                TordeniaUserLanguage language = languages.GetBO(3);
+                string before = language.CultureName;
+                language.CultureName = culture;
+                languages.UpdateBO(language, false, false);
+                scope.Complete();
+                return before;
             }
         }
 
@@ -155,6 +171,20 @@ namespace Fensanix.Tests.FatClient
 
         public string[] Run(string flowSource)
         {
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(System.Configuration.ConfigurationManager.ConnectionStrings["SboConnectionString"].ConnectionString);
+            string culture = SetCulture("en-US");
+            try
+            {
+                return RunFlow(flowSource);
+            }
+            finally
+            {
+                SetCulture(culture);
+            }
+        }
+
+        private string[] RunFlow(string flowSource)
+        {
             string id = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
             var settings = new CommandLineSettings();
             Parser.ParseArguments(new[] { "-t:RFScanner", "-i:RF" + id, "-f-" }, settings, message => { });
@@ -204,8 +234,7 @@ namespace Fensanix.Tests.FatClient
                     Call(screen, "Forward");
 
                     Next(container, "ShowMessageScreen", ref screen);
-                    string message = Find<Control>(screen, "m_lblMessage").Text.Trim();
-                    shown.Add("ShowMessageScreen: " + (message == screen.GetMessage("MSG_ERROR_INVALID_DOCK").Trim() ? "invalid dock" : message));
+                    shown.Add("ShowMessageScreen: " + Find<Control>(screen, "m_lblMessage").Text.Trim());
                     Call(Find<Control>(screen, "m_btnOK"), "OnClick");
                 }
 
