@@ -62,12 +62,32 @@ namespace Fensanix.Tests.FatClient
                 {
                     Assert.Equal(0, RunUpdateTool(domain));
                 }
-                var shown = run.Run(FlowSource());
+                var shown = run.Run(FlowSource(), false);
                 Assert.Equal(new[]
                 {
                     "LogonScreen", "DecisionScreen: Does a carrier check in?", "IdentifyLocationScreen: A-99",
                     "ShowMessageScreen: This location is not a dock.", "IdentifyLocationScreen: DOCK-1", "ShowMessageScreen: Checked in at DOCK-1",
                     "DecisionScreen: Does a carrier check in?", "finished"
+                }, shown);
+            }
+        }
+
+        [Fact]
+        public void DevicesFlow_RunsThroughTheTouchScreens()
+        {
+            using (var domain = new FatClientDomain())
+            {
+                var run = domain.Create<FlowRun>();
+                if (!run.IsUpToDate())
+                {
+                    Assert.Equal(0, RunUpdateTool(domain));
+                }
+                var shown = run.Run(FlowSource(), true);
+                Assert.Equal(new[]
+                {
+                    "LogonScreen", "DecisionScreen: Does a carrier check in?", "ScanStringValueScreen: A-99",
+                    "ErrorWindow: This location is not a dock.", "ScanStringValueScreen: DOCK-1",
+                    "DecisionScreen: Checked in at DOCK-1: Does a carrier check in?", "finished"
                 }, shown);
             }
         }
@@ -169,13 +189,13 @@ namespace Fensanix.Tests.FatClient
             throw new TimeoutException("no " + name);
         }
 
-        public string[] Run(string flowSource)
+        public string[] Run(string flowSource, bool touch)
         {
             TordeniaDbConnectionMgr.GI.SetConnectionSource(System.Configuration.ConfigurationManager.ConnectionStrings["SboConnectionString"].ConnectionString);
             string culture = SetCulture("en-US");
             try
             {
-                return RunFlow(flowSource);
+                return RunFlow(flowSource, touch);
             }
             finally
             {
@@ -183,11 +203,12 @@ namespace Fensanix.Tests.FatClient
             }
         }
 
-        private string[] RunFlow(string flowSource)
+        private string[] RunFlow(string flowSource, bool touch)
         {
             string id = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
             var settings = new CommandLineSettings();
-            Parser.ParseArguments(new[] { "-t:RFScanner", "-i:RF" + id, "-f-" }, settings, message => { });
+            Parser.ParseArguments(touch ? new[] { "-t:Touch", "-i:RF" + id, "-f-", "-k", "-a:Fensanix.Foundation.SlimScreen.WinGui.TouchScreen" }
+                : new[] { "-t:RFScanner", "-i:RF" + id, "-f-" }, settings, message => { });
             var shown = new List<string>();
             using (ScreenContainer container = Program.CreateScreenContainer(settings))
             {
@@ -220,7 +241,11 @@ namespace Fensanix.Tests.FatClient
                 Find<TextBox>(screen, "m_txtPassword").Text = Environment.GetEnvironmentVariable("FENSANIX_SBO_PASSWORD") ?? "manager";
                 Call(screen, "Forward");
 
-                foreach (string scan in new[] { "A-99", "DOCK-1" })
+                if (touch)
+                {
+                    TouchScreens(container, ref screen, shown);
+                }
+                foreach (string scan in touch ? new string[0] : new[] { "A-99", "DOCK-1" })
                 {
                     if (scan == "A-99")
                     {
@@ -239,7 +264,7 @@ namespace Fensanix.Tests.FatClient
                 }
 
                 Next(container, "DecisionScreen", ref screen);
-                shown.Add("DecisionScreen: " + Find<Control>(screen, "m_lblMessage").Text);
+                shown.Add("DecisionScreen: " + (touch ? screen.GetType().GetProperty("Title").GetValue(screen) + ": " : "") + Find<Control>(screen, "m_lblMessage").Text);
                 Call(Find<Control>(screen, "m_btnNo"), "OnClick");
                 for (int i = 0; i < 500 && !finished; i++)
                 {
@@ -249,6 +274,36 @@ namespace Fensanix.Tests.FatClient
                 shown.Add(finished && container.IsDisposed ? "finished" : "running");
             }
             return shown.ToArray();
+        }
+
+        /// <summary>
+        /// The touch screens' part: the dock is scanned on the string-value scan screen; a wrong scan comes
+        /// back as that screen's error window (a modal dialog, read and closed by a timer in its loop).
+        /// </summary>
+        private static void TouchScreens(Form container, ref BaseScreen screen, List<string> shown)
+        {
+            Next(container, "DecisionScreen", ref screen);
+            shown.Add("DecisionScreen: " + Find<Control>(screen, "m_lblMessage").Text);
+            Call(Find<Control>(screen, "m_btnYes"), "OnClick");
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (ErrorWindow window in Application.OpenForms.OfType<ErrorWindow>().ToArray())
+                    {
+                        shown.Add("ErrorWindow: " + window.ErrorText);
+                        window.Close();
+                    }
+                };
+                timer.Start();
+                foreach (string scan in new[] { "A-99", "DOCK-1" })
+                {
+                    Next(container, "ScanStringValueScreen", ref screen);
+                    Find<TextBox>(screen, "m_txtStringValue").Text = scan;
+                    shown.Add("ScanStringValueScreen: " + scan);
+                    Call(screen, "Forward");
+                }
+            }
         }
     }
 }
