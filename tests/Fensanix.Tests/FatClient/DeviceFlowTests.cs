@@ -65,7 +65,7 @@ namespace Fensanix.Tests.FatClient
                 var shown = run.Run(FlowSource(), false);
                 Assert.Equal(new[]
                 {
-                    "LogonScreen", "DecisionScreen: Does a carrier check in?", "IdentifyLocationScreen: A-99",
+                    "LogonScreen", "DecisionScreen: Does a carrier check in? Yes", "IdentifyLocationScreen: A-99",
                     "ShowMessageScreen: This location is not a dock.", "IdentifyLocationScreen: DOCK-1", "ShowMessageScreen: Checked in at DOCK-1",
                     "DecisionScreen: Does a carrier check in?", "finished"
                 }, shown);
@@ -250,7 +250,7 @@ namespace Fensanix.Tests.FatClient
                     if (scan == "A-99")
                     {
                         Next(container, "DecisionScreen", ref screen);
-                        shown.Add("DecisionScreen: " + Find<Control>(screen, "m_lblMessage").Text);
+                        shown.Add("DecisionScreen: " + Find<Control>(screen, "m_lblMessage").Text + " " + Find<Control>(screen, "m_btnYes").Text);
                         Call(Find<Control>(screen, "m_btnYes"), "OnClick");
                     }
                     Next(container, "IdentifyLocationScreen", ref screen);
