@@ -2383,8 +2383,7 @@ CREATE OR REPLACE VIEW "SYS"."FUNCTIONS" AS
     SELECT schema_name AS "SCHEMA_NAME", function_name AS "FUNCTION_NAME" FROM sys.functions;
 
 -- An item's sales and purchase measurements (length, width, volume, weight, each with its unit: OLGT codes
--- for length and volume, OWGT codes for weight), and the host's length and weight units with their size in
--- millimetres and weight in milligrams.
+-- for length and volume, OWGT codes for weight; the units are above).
 ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "SLength1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWidth1" NUMERIC(19,6) DEFAULT 0,
     ADD COLUMN IF NOT EXISTS "SVolume" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SVolUnit" INTEGER,
     ADD COLUMN IF NOT EXISTS "SWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWght1Unit" INTEGER,
@@ -2392,14 +2391,6 @@ ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "SLength1" NUMERIC(19,6) DEFAULT 0, 
     ADD COLUMN IF NOT EXISTS "BWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BWght1Unit" INTEGER;
 -- The item's shipping type (OSHP code), which a delivery made from a sales shipping carries.
 ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "ShipType" SMALLINT;
-CREATE TABLE IF NOT EXISTS "OLGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitName" VARCHAR(20), "UnitDisply" VARCHAR(10),
-    "SizeInMM" NUMERIC(19,6));
-INSERT INTO "OLGT" VALUES (1, 'Millimeter', 'mm', 1), (2, 'Centimeter', 'cm', 10), (3, 'Meter', 'm', 1000)
-ON CONFLICT DO NOTHING;
-CREATE TABLE IF NOT EXISTS "OWGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitName" VARCHAR(20), "UnitDisply" VARCHAR(10),
-    "WightInMG" NUMERIC(19,6));
-INSERT INTO "OWGT" VALUES (1, 'Milligram', 'mg', 1), (2, 'Gram', 'g', 1000), (3, 'Kilogram', 'kg', 1000000)
-ON CONFLICT DO NOTHING;
 
 -- A sales order's expenses per line (RDR2, per expense group GroupNum) and per document (RDR3), each open (Status
 -- O) until copied to a delivery: the product's additional expenses carry the open ones over to the delivery.
