@@ -2401,3 +2401,30 @@ CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjTy
 -- A business partner added without them is neither limited in time nor frozen (the open sales order queries
 -- keep a partner unless one of the two is Y).
 ALTER TABLE "OCRD" ALTER COLUMN "validFor" SET DEFAULT 'N', ALTER COLUMN "frozenFor" SET DEFAULT 'N';
+-- The rest of the documents' address columns a delivery made from picked stock copies from its order's (<line table>12).
+DO $do$
+DECLARE
+    address_table TEXT;
+BEGIN
+    FOREACH address_table IN ARRAY ARRAY['RDR12', 'DLN12', 'INV12', 'RIN12', 'RDN12', 'POR12', 'PDN12', 'PCH12', 'RPC12',
+                                         'RPD12'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "Address2B" VARCHAR(50), ADD COLUMN IF NOT EXISTS "Address2S" VARCHAR(50), '
+            'ADD COLUMN IF NOT EXISTS "Address3B" VARCHAR(50), ADD COLUMN IF NOT EXISTS "Address3S" VARCHAR(50), '
+            'ADD COLUMN IF NOT EXISTS "AddrTypeB" VARCHAR(100), ADD COLUMN IF NOT EXISTS "AddrTypeS" VARCHAR(100), '
+            'ADD COLUMN IF NOT EXISTS "BlockB" VARCHAR(100), ADD COLUMN IF NOT EXISTS "BlockS" VARCHAR(100), '
+            'ADD COLUMN IF NOT EXISTS "BuildingB" VARCHAR(100), ADD COLUMN IF NOT EXISTS "BuildingS" VARCHAR(100), '
+            'ADD COLUMN IF NOT EXISTS "CountyB" VARCHAR(100), ADD COLUMN IF NOT EXISTS "CountyS" VARCHAR(100), '
+            'ADD COLUMN IF NOT EXISTS "StateB" VARCHAR(3), ADD COLUMN IF NOT EXISTS "StateS" VARCHAR(3)', address_table);
+    END LOOP;
+END
+$do$;
+-- A sales document line's sales employee (OSLP code; -1: none), which the delivery of picked stock carries over.
+DO $do$
+DECLARE
+    line_table TEXT;
+BEGIN
+    FOREACH line_table IN ARRAY ARRAY['RDR1', 'DLN1', 'INV1', 'RIN1', 'RDN1', 'QUT1'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "SlpCode" INTEGER DEFAULT -1', line_table);
+    END LOOP;
+END
+$do$;

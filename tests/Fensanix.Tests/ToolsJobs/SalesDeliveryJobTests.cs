@@ -30,7 +30,7 @@ namespace Fensanix.Tests.ToolsJobs
                     partner.CardName = "Delivered customer";
                     Assert.Equal(0, partner.Add());
                     // A storage location of a product warehouse, and the shipping of the order line's picked stock from it,
-                    // as the pick list's closing leaves it.
+                    // as the pick list's closing leaves it, with the picked stock there on its logistic unit.
                     string erp = RobotTasksJobTests.AddWarehouse(connection, code, code + "L");
                     var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
                     item.ItemCode = code;
@@ -46,32 +46,16 @@ namespace Fensanix.Tests.ToolsJobs
                     Assert.Equal(0, document.Add());
                     order = int.Parse(connection.Company.GetNewObjectKey());
 
-                    // The company's element of the organisation structure, which the delivery reads its settings from.
-                    if (Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSCO\"").Fields.Item(0).Value) == 0)
-                    {
-                        ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                            "SELECT 'COMPANY', 'Company', @1, 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'COMPANY')",
-                            typeof(TordeniaOseCompany) + ", " + typeof(TordeniaOseCompany).Assembly.GetName().Name);
-                        using (var scope = new TransactionScope())
-                        {
-                            connection.EnlistTransaction(Transaction.Current);
-                            var companies = new TordeniaOseCompanyProvider(connection);
-                            using (var element = companies.GetNewBO())
-                            {
-                                element.Code = company;
-                                element.Name = "Delivering company";
-                                element.LanguageCode = 3;
-                                companies.AddBO(element);
-                            }
-                            scope.Complete();
-                        }
-                    }
-
-                    shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"TORDENIA_SSHH\"").Fields.Item(0).Value);
+                    AddCompanyElement(connection, company);
+                    shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_SSHH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
+                    int luid = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_LUID_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_LUID\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"SSCC\") VALUES (@1, CURRENT_DATE, 0, 1, @2)", luid, code);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"CreateDateTime\", \"Version\", \"CardCode\") VALUES (@1, CURRENT_TIMESTAMP, 1, @2)", shipping, code);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", " +
-                        "\"StorLocCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
-                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, 0, 1, '17', @2, 0, @3, 'Delivered item', @4, 5, 5, '', 1, 2 FROM \"TORDENIA_SSHL\"", shipping, order, code, code + "L");
+                        "\"StorLocCode\", \"LogUnitIdentKey\", \"QualityStatusCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
+                        "SELECT \"TORDENIA_SSHL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Delivered item', @4, @5, 'RELEASED', 5, 5, '', 1, 2 FROM DUMMY", shipping, order, code, code + "L", luid);
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"LogUnitIdentKey\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, @3, 5, 'RELEASED', '' FROM DUMMY", code, code + "L", luid);
                 }
 
                 // -p sets the delivery controller's properties by name, in their own type; -d (or its default) gives the days.
@@ -86,6 +70,29 @@ namespace Fensanix.Tests.ToolsJobs
                     Assert.Equal(5.0, Convert.ToDouble(rs.Fields.Item("Quantity").Value));
                     Assert.Equal(order, Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
                     Assert.Equal("C", Convert.ToString(ToolJob.Query(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_SSHH\" WHERE \"DocEntry\" = " + shipping).Fields.Item(0).Value));
+                }
+            }
+        }
+            /// <summary>The company's element of the organisation structure, which deliveries read their settings from, where it is missing.</summary>
+        internal static void AddCompanyElement(SboConnection connection, string company)
+        {
+            if (Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSCO\"").Fields.Item(0).Value) == 0)
+            {
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
+                    "SELECT 'COMPANY', 'Company', @1, 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'COMPANY')",
+                    typeof(TordeniaOseCompany) + ", " + typeof(TordeniaOseCompany).Assembly.GetName().Name);
+                using (var scope = new TransactionScope())
+                {
+                    connection.EnlistTransaction(Transaction.Current);
+                    var companies = new TordeniaOseCompanyProvider(connection);
+                    using (var element = companies.GetNewBO())
+                    {
+                        element.Code = company;
+                        element.Name = "Delivering company";
+                        element.LanguageCode = 3;
+                        companies.AddBO(element);
+                    }
+                    scope.Complete();
                 }
             }
         }

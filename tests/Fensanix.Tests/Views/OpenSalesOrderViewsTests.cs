@@ -11,7 +11,8 @@ namespace Fensanix.Tests.Views
 {
     /// <summary>
     /// The open sales orders screen's queries as its controllers build them (the one the property OSOCTRL names), on
-    /// the up-to-date company of the tools' tests (ToolJob.UpToDateCompany): TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_NOT_DELIVERED.
+    /// the up-to-date company of the tools' tests (ToolJob.UpToDateCompany): TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_NOT_DELIVERED
+    /// and TORDENIA_OITM_MEASUREMENTS.
     /// </summary>
     [Collection("UpToDateCompanyInterfaces")]
     public class OpenSalesOrderViewsTests
@@ -34,6 +35,32 @@ namespace Fensanix.Tests.Views
             }
         }
 
+        [Fact]
+        public void OpenSalesOrderController_GivesEachOrdersOpenVolumeAndWeight()
+        {
+            // The item's sales volume 2 cm³ and weight 500 g: an order of 4 has 8E-06 m³ and 2 kg open.
+            string code = "OSM" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+            {
+                int[] orders = AddOrders(connection, code, 0, 4);
+                ToolJob.Run(connection, "UPDATE \"OITM\" SET \"SVolume\" = 2, \"SVolUnit\" = 2, \"SWeight1\" = 500, \"SWght1Unit\" = 2 WHERE \"ItemCode\" = @1", code);
+
+                var controller = new OpenSalesOrderController { Connection = connection };
+                var rs = ToolJob.Query(connection, controller.GetOpenSalesOrderQuery(new TordeniaDictionary<string, TordeniaParameterValue>(), null));
+
+                bool found = false;
+                for (; !rs.EoF; rs.MoveNext())
+                {
+                    if (Convert.ToInt32(rs.Fields.Item("DocEntry").Value) != orders[0] || Convert.ToString(rs.Fields.Item("ObjType").Value) != "17")
+                        continue;
+                    found = true;
+                    Assert.Equal(8E-06, Convert.ToDouble(rs.Fields.Item("OpenVolume").Value), 12);
+                    Assert.Equal(2.0, Convert.ToDouble(rs.Fields.Item("OpenWeight").Value), 6);
+                }
+                Assert.True(found);
+            }
+        }
+
         /// <summary>A customer and an item (code), a product warehouse (code) with stock of the item, and an order of each quantity.</summary>
         private static int[] AddOrders(SboConnection connection, string code, double stock, params double[] quantities)
         {
@@ -47,7 +74,7 @@ namespace Fensanix.Tests.Views
             item.ItemName = "Ordered item";
             Assert.Equal(0, item.Add());
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, @2, @3, 'RELEASED', '' FROM \"TORDENIA_INVT\"", code, code + "L", stock);
+                "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, @3, 'RELEASED', '' FROM DUMMY", code, code + "L", stock);
             var entries = new List<int>();
             foreach (double quantity in quantities)
             {
