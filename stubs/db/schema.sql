@@ -2428,3 +2428,5 @@ BEGIN
     END LOOP;
 END
 $do$;
+-- An item added without a unit-of-measure group is in the host's manual group (-1).
+ALTER TABLE "OITM" ALTER COLUMN "UgpEntry" SET DEFAULT -1;

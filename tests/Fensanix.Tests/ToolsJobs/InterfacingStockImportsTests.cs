@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Transactions;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Tools.InterfacingTool;
+using Xunit;
+
+namespace Fensanix.Tests.ToolsJobs
+{
+    /// <summary>
+    /// The interfacing tool's imports of stock documents from its start: each file's line gives its stock line
+    /// (TordeniaDocumentLine: bin, quantity, quality status), on a warehouse set up through the structure's providers;
+    /// the transaction notification's stock procedure books it on the bin.
+    /// </summary>
+    [Collection("UpToDateCompanyInterfaces")]
+    public class InterfacingStockImportsTests
+    {
+        private const string Address = "<ShipTo><Street>Main 1</Street><City>Gent</City><ZipCode>9000</ZipCode><CountryCode>BE</CountryCode></ShipTo>";
+
+        [Fact]
+        public void PurchaseDeliveryAndDelivery_PutTheirStockOnTheBinAndTakeItFromThere()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "IST" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+
+                Import(job, input, "OPDN", code, "purchasedelivery", "ISBOPDLN", "DEPDINT", 20, "<CardCode>V" + code + "</CardCode>", "<BaseType>-1</BaseType>", 4);
+                Assert.Equal(4, StockOn(code));
+
+                Import(job, input, "ODLN", code, "salesdelivery", "ISBOSDLN", "DESDINT", 15, "<CardCode>C" + code + "</CardCode>" + Address, "<BaseType>-1</BaseType>", 1);
+                Assert.Equal(3, StockOn(code));
+
+                Import(job, input, "ORDN", code, "salesreturn", "ISBOSR", "DESRINT", 16, "<CardCode>C" + code + "</CardCode>" + Address, "<BaseType>-1</BaseType>", 1);
+                Assert.Equal(4, StockOn(code));
+            }
+        }
+
+        [Fact]
+        public void SalesInvoice_OfAnOrderLineFromItsBin()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISI" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                int docNum;
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = "C" + code;
+                    order.DocDueDate = DateTime.Today;
+                    order.Lines.ItemCode = code;
+                    order.Lines.Quantity = 2;
+                    order.Lines.Price = 2;
+                    order.Lines.WarehouseCode = code;
+                    Assert.Equal(0, order.Add());
+                    Assert.True(order.GetByKey(int.Parse(connection.Company.GetNewObjectKey())));
+                    docNum = order.DocNum;
+                }
+
+                int invoice = Import(job, input, "OINV", code, "salesinvoice", "ISBOSINV", "DESIINT", 13, "<CardCode>C" + code + "</CardCode>" + Address,
+                    "<BaseType>17</BaseType><BaseDocNum>" + docNum + "</BaseDocNum><BaseLine>0</BaseLine>", 1);
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                {
+                    var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oInvoices);
+                    Assert.True(document.GetByKey(invoice));
+                    Assert.Equal(1, document.Lines.Quantity);
+                    Assert.Equal(17, (int)document.Lines.BaseType);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A supplier (V + code) and a customer (C + code) with the file's ship-to address, an item (code) in the host's
+        /// manual unit group, a warehouse (code, on an ERP warehouse code) with a bin (code + B) set up through the
+        /// structure's providers as its editor saves them, and the company's input folders; returns the input folder.
+        /// </summary>
+        private static string Setup(ToolJob job, string code)
+        {
+            string input = Path.Combine(job.Folder, "In");
+            Directory.CreateDirectory(input);
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_PTH'", input);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_A_P'", Path.Combine(input, "Archive"));
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_I_E_P'", Path.Combine(input, "Error"));
+                var supplier = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                supplier.CardCode = "V" + code;
+                supplier.CardName = "Supplier";
+                supplier.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
+                Assert.Equal(0, supplier.Add());
+                var customer = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                customer.CardCode = "C" + code;
+                customer.CardName = "Customer";
+                customer.Addresses.AddressName = "SHIP1";
+                customer.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                customer.Addresses.Street = "Main 1";
+                customer.Addresses.City = "Gent";
+                customer.Addresses.ZipCode = "9000";
+                customer.Addresses.Country = "BE";
+                Assert.Equal(0, customer.Add());
+                var erp = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+                erp.WarehouseCode = code;
+                erp.WarehouseName = code;
+                Assert.Equal(0, erp.Add());
+                var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                item.ItemCode = code;
+                item.ItemName = "Interfaced item";
+                Assert.Equal(0, item.Add());
+                using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+                {
+                    connection.EnlistTransaction(Transaction.Current);
+                    SalesDeliveryJobTests.AddCompanyElement(connection, ToolJob.UpToDateCompany);
+                    var companies = new TordeniaOseCompanyProvider(connection);
+                    using (TordeniaOseCompany company = companies.GetCompany())
+                    {
+                        var warehouses = new TordeniaOseWarehouseProvider(connection);
+                        using (TordeniaOseWarehouse warehouse = warehouses.GetNewBO())
+                        {
+                            warehouse.Code = code;
+                            warehouse.Name = code;
+                            warehouse.ParentCode = company.Code;
+                            warehouse.SboWarehouseCode = code;
+                            warehouses.AddBO(warehouse);
+                        }
+                    }
+                    var bins = new TordeniaOseBinProvider(connection);
+                    using (TordeniaOseBin bin = bins.GetNewBO())
+                    {
+                        bin.Code = code + "B";
+                        bin.Name = bin.Code;
+                        bin.ParentCode = code;
+                        bin.IsActive = true;
+                        bins.AddBO(bin);
+                    }
+                    scope.Complete();
+                }
+            }
+            return input;
+        }
+
+        /// <summary>Imports a file of one line of the item from the bin (its stock line), with the type's default interface; returns the document made.</summary>
+        private static int Import(ToolJob job, string input, string table, string code, string type, string property, string extension, int objectType,
+            string header, string lineBase, double quantity)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", extension, property);
+            string file = table + "_" + code + ".xml";
+            File.WriteAllText(Path.Combine(input, file), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document><DocumentHeader><ObjectType>" + objectType + "</ObjectType>" +
+                "<DocumentDueDate>20261220</DocumentDueDate><NumAtCard>" + table + "-" + code + "</NumAtCard>" + header + "</DocumentHeader><DocumentLineList><DocumentLine>" +
+                "<LineNumber>0</LineNumber>" + lineBase + "<ItemCode>" + code + "</ItemCode><Quantity>" + quantity + "</Quantity><UnitPrice>2</UnitPrice><WarehouseCode>" + code +
+                "</WarehouseCode><TordeniaDocumentLineList><TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>" + quantity +
+                "</Quantity><QualityStatusCode>RELEASED</QualityStatusCode></TordeniaDocumentLine></TordeniaDocumentLineList></DocumentLine></DocumentLineList></Document>");
+
+            string output = job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-d:import", "-t:" + type);
+
+            Assert.True(File.Exists(Path.Combine(input, "Archive", file)), output);
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+            {
+                var rs = ToolJob.Query(connection, "SELECT \"InterfaceStatus\", \"LinkedDocEntry\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = '" + file + "'");
+                Assert.Equal("P", Convert.ToString(rs.Fields.Item("InterfaceStatus").Value));
+                return Convert.ToInt32(rs.Fields.Item("LinkedDocEntry").Value);
+            }
+        }
+
+        private static double StockOn(string code)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                return Convert.ToDouble(ToolJob.Query(connection, "SELECT COALESCE(SUM(\"Quantity\"), 0) FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + code + "' AND \"StorLocCode\" = '" + code + "B'").Fields.Item(0).Value);
+        }
+    }
+}
