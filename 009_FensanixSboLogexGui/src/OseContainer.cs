@@ -70,8 +70,13 @@ namespace Fensanix.Sbo.Logex.Gui
         public void NewOse(Type designerType, Type oseType, string parentOseCode)
         {
             Clear();
-            ISboBOProvider provider = SboBusinessObjectHelper.GetProvider(oseType);
-            var ose = (TordeniaOseBase)provider.GetNewBaseBO();
+            TordeniaOseBase ose;
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
+            {
+                ISboBOProvider provider = SboBusinessObjectHelper.GetProvider(oseType);
+                provider.Connection = connection;
+                ose = (TordeniaOseBase)provider.GetNewBaseBO();
+            }
             ose.ParentCode = parentOseCode;
             ShowOse(designerType, ose, true);
         }
@@ -120,7 +125,13 @@ namespace Fensanix.Sbo.Logex.Gui
             m_designer.Dock = DockStyle.Fill;
             m_pnlDesigner.Controls.Add(m_designer);
             ScreenLocalizer?.LocalizeControl(m_designer);
-            m_designer.ShowDesigner();
+            // A designer may store what it needs to show the element (the company's SSCC range):
+            // in a transaction, as Save does.
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                m_designer.ShowDesigner();
+                scope.Complete();
+            }
             Enabled = true;
             // Filling the designer is no change; a new element counts as changed until saved.
             IsCurrentBusinessObjectChanged = isNew;

@@ -1,10 +1,15 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Gui.Designers;
 using SAPbouiCOM.Driver;
 using Xunit;
 using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
@@ -121,6 +126,58 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.Equal(forms + 1, m_user.Application.Forms.Count);
             Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
+        }
+
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static T WaitFor<T>(Func<T> get) where T : class
+        {
+            T value = null;
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); value == null && watch.Elapsed < TimeSpan.FromSeconds(30); System.Threading.Thread.Sleep(100))
+                value = get();
+            return Assert.IsAssignableFrom<T>(value);
+        }
+
+        [Fact]
+        public void StructureEditorOffersTheElementTypesAndItsCompanyDesignerNamesAnEmptyName()
+        {
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            TordeniaFormFactory.Me.CreateTordeniaOseForm(new TordeniaOseFormParameters(null));
+            var container = m_addOn.GetSboFormByUID(m_user.Application.Forms.ActiveForm.UniqueID);
+            // The editor runs on a thread of its own, as the add-on shows it.
+            var editor = WaitFor(() => typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm).GetField("m_dotNetForm", Members).GetValue(container) is Form f && f.IsHandleCreated ? f : null);
+            int companies = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_OSEL\" WHERE \"TypeCode\" = 'COMPANY'"));
+            try
+            {
+                string[] types = null;
+                Control designer = null;
+                editor.Invoke(new Action(() =>
+                {
+                    // The user opens the root's context menu and picks New, Company.
+                    var structure = editor.Controls.Find("m_osTreeView", true).Single();
+                    var tree = (TreeView)structure.Controls.Find("m_treeView", true).Single();
+                    tree.SelectedNode = tree.Nodes[0];
+                    var menu = (ContextMenuStrip)structure.GetType().GetField("m_contextMenuStrip", Members).GetValue(structure);
+                    structure.GetType().GetMethod("m_contextMenuStrip_Opening", Members).Invoke(structure, new object[] { menu, new CancelEventArgs() });
+                    var items = ((ToolStripMenuItem)menu.Items[0]).DropDownItems.Cast<ToolStripItem>().Where(i => i.Tag is TordeniaOseType).ToList();
+                    types = items.Select(i => ((TordeniaOseType)i.Tag).Code).ToArray();
+                    items.Single(i => ((TordeniaOseType)i.Tag).Code == "COMPANY").PerformClick();
+                    designer = editor.Controls.Find("m_pnlDesigner", true).Single().Controls.Cast<Control>().SingleOrDefault();
+                }));
+                Assert.Contains("WHS", types);
+                Assert.IsType<OseCompanyDesigner>(designer);
+
+                editor.BeginInvoke(new Action(() => ((Button)editor.Controls.Find("m_btnSave", true).Single()).PerformClick()));
+                var box = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"));
+                Assert.Contains("41032", (string)box.GetType().GetField("msgbox_text", Members).GetValue(box));
+                Assert.Equal(companies, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_OSEL\" WHERE \"TypeCode\" = 'COMPANY'")));
+            }
+            finally
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    box.BeginInvoke(new Action(box.Close));
+                editor.BeginInvoke(new Action(editor.Close));
+            }
         }
     }
 }
