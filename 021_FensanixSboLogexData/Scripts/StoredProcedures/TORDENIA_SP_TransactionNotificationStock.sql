@@ -12,7 +12,8 @@
 -- (from or to a warehouse the product does not manage). A move of the product (TORDENIA_MVHE, which its provider passes on when added) takes each line's
 -- quantity from its source location, LUID, batch and quality status and puts it on its destination ones.
 -- Stock taken is taken from the matching inventory rows in their order; what is not there refuses the
--- document (error 666001). A line without a storage location is left alone. An incoming segment without a
+-- document (error 666001). A line without a storage location is left alone; a LUID 0 is none (the DI API
+-- reads an empty key as 0). An incoming segment without a
 -- quality status takes the location's, else the company's reception default; its batch (number, second
 -- number, best-before date as YYYYMMDD) is found or made in TORDENIA_ITRI.
 CREATE PROCEDURE "TORDENIA_SP_TransactionNotificationStock"
@@ -203,7 +204,7 @@ BEGIN
 						qty_uom2 := TO_DECIMAL(:s_pqy2);
 					END IF;
 					luid := NULL;
-					IF :s_luid <> N'' THEN
+					IF :s_luid <> N'' AND :s_luid <> N'0' THEN
 						luid := TO_INTEGER(:s_luid);
 					END IF;
 					itri := :line_itri;
@@ -228,7 +229,7 @@ BEGIN
 					IF :moving = 1 THEN
 						from_loc := :s_sloc;
 						from_luid := NULL;
-						IF :s_slui <> N'' THEN
+						IF :s_slui <> N'' AND :s_slui <> N'0' THEN
 							from_luid := TO_INTEGER(:s_slui);
 						END IF;
 						from_qs := :s_sqsc;

@@ -79,6 +79,9 @@ namespace Fensanix.Tests.CustomerJobs
                     RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"Version\", \"DocStatus\", \"CardCode\", \"CreateDateTime\") VALUES (" + key + ", 1, 'O', 'C20000', CURRENT_TIMESTAMP)");
                     RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"LineStatus\", \"BaseType\", \"ItemCode\", \"Dscription\", \"StorLocCode\", \"QualityStatusCode\", \"LogUnitIdentKey\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
                         "VALUES (" + key + ", " + key + ", 0, 1, 'O', -1, '" + item + "', 'Shipped item', '" + whs + "L', 'RELEASED', " + key + ", 4, 4, 'Box', 6, 12)");
+                    // the shipped boxes' 24 pieces in stock on their logistic unit there, which the delivery takes
+                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"LogUnitIdentKey\", \"Quantity\", \"SSCC\", \"QualityStatusCode\", \"Uom\") " +
+                        "VALUES (" + key + ", '" + item + "', '" + whs + "L', " + key + ", 24, '" + sscc + "', 'RELEASED', 'pc')");
                     string code = "S" + key;
                     RunQuery.RunQuery(connection, "INSERT INTO \"@EVBERA_SHIPPING\" (\"Code\", \"Name\", \"U_EVBERA_SSCC\", \"U_EVBERA_TRACK\", \"U_EVBERA_CARRIER\", \"U_EVBERA_FREIGHT\", \"U_EVBERA_WEIGHT\", \"U_EVBERA_PROCESS\", \"U_EVBERA_PROCESSATTEMPT\") " +
                         "VALUES ('" + code + "', '" + code + "', '" + sscc + "', 'TRK" + key + "', 'UPS', 7.5, 12, 'N', 0)");
