@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects
 {
@@ -26,7 +27,7 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 
         public int? ItemTransactionalKey
         {
-            get { return Convertor.ConvertToInt32Nullable(this["ItemTransactionalKey"]); }
+            get { return NullableInt32("ItemTransactionalKey"); }
         }
 
         public string BatchNumber
@@ -56,12 +57,12 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 
         public int? LUID
         {
-            get { return Convertor.ConvertToInt32Nullable(this["LUID"]); }
+            get { return NullableInt32("LUID"); }
         }
 
         public int? MasterLUID
         {
-            get { return Convertor.ConvertToInt32Nullable(this["MasterLUID"]); }
+            get { return NullableInt32("MasterLUID"); }
         }
 
         public string SSCC
@@ -108,6 +109,23 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
         public string Uom2
         {
             get { return Convert.ToString(this["Uom2"], CultureInfo.InvariantCulture); }
+        }
+
+        /// <summary>
+        /// An integer column, null where the query's "_IsNull" flag of it says so: the DI API reads an
+        /// empty integer as 0.
+        /// </summary>
+        private int? NullableInt32(string column)
+        {
+            string flag = SboRecordsetHelper.GetSpecialColumnNameForNullCheck(column);
+            for (int i = 0; i < FieldCount; i++)
+            {
+                if (GetFieldName(i) == flag && Convert.ToInt32(this[flag], CultureInfo.InvariantCulture) == 1)
+                {
+                    return null;
+                }
+            }
+            return Convertor.ConvertToInt32Nullable(this[column]);
         }
     }
 }

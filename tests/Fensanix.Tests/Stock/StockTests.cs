@@ -292,7 +292,7 @@ namespace Fensanix.Tests.Stock
         }
 
         [Fact]
-        public void AMoveOfTheProductMovesPartOfAnInventoryRowToAnotherLocation()
+        public void AMoveOfTheProductMovesPartOfAnInventoryRowToAnotherLocationOverEitherConnection()
         {
             string item;
             using (var connection = Open())
@@ -313,6 +313,15 @@ namespace Fensanix.Tests.Stock
                 InTransaction(direct, () => Assert.Single(new TordeniaMoveProvider(direct).MoveInventoryByKey(moves, LocationB)));
                 Assert.Equal(8.0, Stock(direct, item, LocationA));
                 Assert.Equal(9.0, Stock(direct, item, LocationB));
+
+                // and over the DI API's connection, as the add-on's forms do (it reads the row's empty LUID as 0)
+                using (var connection = Open())
+                {
+                    moves[key].Quantity = 3;
+                    InTransaction(connection, () => Assert.Single(new TordeniaMoveProvider(connection).MoveInventoryByKey(moves, LocationB)));
+                    Assert.Equal(5.0, Stock(connection, item, LocationA));
+                    Assert.Equal(12.0, Stock(connection, item, LocationB));
+                }
             }
         }
 
