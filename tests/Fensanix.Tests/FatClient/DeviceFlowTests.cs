@@ -143,15 +143,6 @@ namespace Fensanix.Tests.FatClient
                 script.ExecutionType = "MAIN_FLOW";
                 scripts.UpdateSourceFromCodeAndCompile(script, flowSource, conn);
 
-                var types = new TordeniaOseTypeProvider(conn);
-                if (types.GetCodeForBOType(typeof(TordeniaOseThinClient)) == null)
-                {
-                    TordeniaOseType type = types.GetNewBO();
-                    type.Code = "THINCL";
-                    type.Name = "Thin client";
-                    type.BusinessObjectType = typeof(TordeniaOseThinClient).FullName + ", " + typeof(TordeniaOseThinClient).Assembly.GetName().Name;
-                    types.AddBO(type);
-                }
                 var devices = new TordeniaOseThinClientProvider(conn);
                 TordeniaOseThinClient device = devices.GetNewBO();
                 device.Code = deviceId;
