@@ -142,15 +142,15 @@ namespace Fensanix.Tests.CustomerJobs
                 Assembly melroLor = typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly;
                 string prefix = "Fensanix.Sbo.Logex.MelroLor.Scripts.";
                 var log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests));
-                // the table, the procedure (SQLScript, over the direct connection) and the view, once per company
+                // the table once per company, the procedure (SQLScript, over the direct connection) and the view
                 if (Column(connection, "SELECT \"TABLE_NAME\" FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_WHD_OPEN_SO_TMP'", "TABLE_NAME").Length == 0)
-                {
                     SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "Tables.TORDENIA_WHD_OPEN_SO_TMP.sql"), connection);
-                    using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
-                    {
-                        direct.Open();
-                        SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
-                    }
+                using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
+                {
+                    direct.Open();
+                    // MelroLor's procedure takes the product's name: it replaces the product's one here, which is put back at the end
+                    SboRecordsetHelper.RunSqlScript(log, "DROP PROCEDURE \"TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp\"", direct);
+                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
                 }
                 CreateViews(connection, melroLor, prefix + "Views.", "TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS");
                 string whs = "W" + new Random().Next(1000000, 9999999);
@@ -175,6 +175,12 @@ namespace Fensanix.Tests.CustomerJobs
                 // the order's line, out of stock, is in the procedure's table and not among the lines to propose
                 Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_WHD_OPEN_SO_TMP\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
                 Assert.Empty(Column(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE \"DocEntry\" = " + docEntry, "DocEntry"));
+                using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
+                {
+                    direct.Open();
+                    SboRecordsetHelper.RunSqlScript(log, "DROP PROCEDURE \"TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp\"", direct);
+                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(typeof(Fensanix.Sbo.Logex.Data.SboCommands).Assembly, "Fensanix.Sbo.Logex.Data.Scripts.StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
+                }
             }
         }
     }
