@@ -27,25 +27,28 @@ namespace Fensanix.Tests.AddOnJobs
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
             Exception failure = null;
+            var done = new System.Threading.ManualResetEvent(false);
+            System.Threading.Thread loop = null;
             EventHandler idle = null;
             idle = (s, e) =>
             {
+                if (System.Threading.Thread.CurrentThread != loop)
+                    return;
                 WinForms.Application.Idle -= idle;
                 try { steps(); }
                 catch (Exception ex) { failure = ex; }
-                finally { WinForms.Application.Exit(); }
+                finally { done.Set(); }
             };
-            var thread = new System.Threading.Thread(() =>
+            var addOn = new AddOnThread(m_user.Application, TestAddOn.ConnectionString, () =>
             {
+                loop = System.Threading.Thread.CurrentThread;
                 WinForms.Application.Idle += idle;
-                typeof(TordeniaAddOn).Assembly.GetType("Fensanix.Sbo.Logex.AddOn.Program").GetMethod("ExecuteAddOn")
-                    .Invoke(null, new object[] { new[] { TestAddOn.ConnectionString }, m_user.Application });
-            }) { IsBackground = true };
-            thread.SetApartmentState(System.Threading.ApartmentState.STA);
-            thread.Start();
-            if (!thread.Join(60000))
-                System.IO.File.WriteAllText("/tmp/addon_stuck.txt", string.Join("\n", m_user.Application.StatusBar.Texts.Concat(m_user.Application.MessageBoxTexts)));
-            Assert.True(thread.ThreadState == System.Threading.ThreadState.Stopped, "The add-on did not end its message loop");
+            });
+            bool stepsRan = done.WaitOne(120000);
+            bool ended = addOn.Quit(TimeSpan.FromSeconds(30));
+            Assert.True(stepsRan, "The user's steps did not run: " + addOn.Error + " " + string.Join(" | ", m_user.Application.StatusBar.Texts.Concat(m_user.Application.MessageBoxTexts)));
+            Assert.True(ended, "The add-on did not end its message loop");
+            Assert.Null(addOn.Error);
             if (failure != null)
                 throw new Exception("The user's steps failed", failure);
         }

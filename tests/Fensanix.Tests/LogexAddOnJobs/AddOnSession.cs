@@ -17,7 +17,7 @@ namespace Fensanix.Tests.LogexAddOnJobs
     /// </summary>
     public sealed class AddOnSession : IDisposable
     {
-        private readonly Thread m_thread;
+        private readonly AddOnJobs.AddOnThread m_addOn;
 
         public User User { get; }
 
@@ -26,28 +26,14 @@ namespace Fensanix.Tests.LogexAddOnJobs
             var user = TestAddOn.StartClient();
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
-            var execute = typeof(Fensanix.Sbo.Logex.AddOn.TordeniaAddOn).Assembly.GetType("Fensanix.Sbo.Logex.AddOn.Program").GetMethod("ExecuteAddOn");
-            Exception error = null;
-            m_thread = new Thread(() =>
-            {
-                try
-                {
-                    execute.Invoke(null, new object[] { new[] { TestAddOn.ConnectionString }, user.Application });
-                }
-                catch (Exception e)
-                {
-                    error = e;
-                }
-            }) { IsBackground = true };
-            m_thread.SetApartmentState(ApartmentState.STA);
-            m_thread.Start();
+            m_addOn = new AddOnJobs.AddOnThread(user.Application, TestAddOn.ConnectionString);
             // The add-on's start ends with the plug-ins' load failures in a message box, or else its success on the status bar.
             Func<bool> loaded = () => user.Application.MessageBoxTexts.Any(t => t.Contains("LoadingPlugins")) ||
                 user.Application.StatusBar.Texts.Any(t => t.Contains("successfully loaded"));
             var watch = Stopwatch.StartNew();
             while (!loaded() && watch.Elapsed < TimeSpan.FromSeconds(120))
             {
-                Assert.True(m_thread.IsAlive, "The add-on ended in its start: " + error);
+                Assert.True(m_addOn.Thread.IsAlive, "The add-on ended in its start: " + m_addOn.Error);
                 Thread.Sleep(200);
             }
             Assert.True(loaded(), "The add-on did not finish its start.");
@@ -59,18 +45,14 @@ namespace Fensanix.Tests.LogexAddOnJobs
         public void Dispose()
         {
             User?.ShutDown();
-            // The add-on's end may show its error box (Program's catch); left open, it would hold the add-on's
-            // thread, and with it the unload of the tests' domain at the end of the run.
-            for (var watch = Stopwatch.StartNew(); !m_thread.Join(500) && watch.Elapsed < TimeSpan.FromSeconds(30);)
-            {
-                foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    box.BeginInvoke(new Action(box.Close));
-            }
+            bool ended = m_addOn.Quit(TimeSpan.FromSeconds(30));
             // The plug-in hooked itself into the shared connection manager; unhook it so later tests'
             // direct connections do not ask the ended add-on (as LogexAddOn1's version test does).
             typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr).GetField("OnGetSboConnectionStringForDirectConnection",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI, null);
             Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.IsAddOnStartingMode = false;
+            Assert.True(ended, "The add-on did not end.");
+            Assert.Null(m_addOn.Error);
         }
     }
 }
