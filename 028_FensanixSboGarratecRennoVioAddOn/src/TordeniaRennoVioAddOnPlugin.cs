@@ -42,10 +42,11 @@ namespace Fensanix.Sbo.Logex.RennoVio.AddOnPlugin
             base.AddMenuItems(application, rootMenuItem, addOnMenuItem);
 
             // The top-level popup is created first because the submenu below is attached to it.
-            // Both menu entries take their caption from the same localizer key.
+            // Both menu entries take their caption from the same localizer key; an existing one
+            // (the product's root and its Purchase submenu TORDENIA_0040) is kept with its entries.
             var rootMenu = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
             
-            var fensanixMenu = SboApplicationHelper.AddMenuItem(application, rootMenu, string.Format("TORDENIA_0040"), LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP);
+            var fensanixMenu = SboApplicationHelper.AddMenuItem(application, rootMenu, string.Format("TORDENIA_0040"), LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
 
             try
             {

@@ -6,9 +6,9 @@ namespace Fensanix.Tests.LogexAddOnJobs
     /// The product's menus of purchase documents, production, routes, reports and interfacing, clicked
     /// from the add-on's start on the up-to-date company: every form behind them is registered for the
     /// 'AddOnUser' licence, which the licence service (a stand-in that always refuses) does not give, so
-    /// each click ends with the refusal on the status bar and opens no form. The purchase submenu
-    /// (TORDENIA_0040) is taken over by the RennoVio plug-in beside the add-on, so the purchase group is
-    /// tried on the ERP forms the add-on extends.
+    /// each click ends with the refusal on the status bar and opens no form. The purchase group is tried
+    /// from the product's Purchase submenu (TORDENIA_0040, which the customer plug-ins beside the add-on
+    /// keep) and on the ERP forms the add-on extends.
     /// </summary>
     [Collection("SboGui")]
     public class LicensedMenuTests : IClassFixture<AddOnSession>
@@ -21,6 +21,8 @@ namespace Fensanix.Tests.LogexAddOnJobs
         }
 
         [Theory]
+        [InlineData("TORDENIA_0041")] // purchase: container management
+        [InlineData("TORDENIA_0056")] // purchase: open ASN lines
         [InlineData("TORDENIA_0015")] // production: step list
         [InlineData("TORDENIA_0025")] // production: overview (menu action)
         [InlineData("TORDENIA_0060")] // production: weigh orders
@@ -35,6 +37,7 @@ namespace Fensanix.Tests.LogexAddOnJobs
         public void MenuOfAFormBehindTheLicenceShowsTheRefusalAndOpensNothing(string menu)
         {
             var user = m_session.User;
+            Assert.True(user.Application.Menus.Exists(menu));
             int forms = user.Application.Forms.Count;
             int texts = user.Application.StatusBar.Texts.Count;
 
