@@ -63,9 +63,11 @@ namespace Fensanix.Tests.AddOnJobs
         {
             if (Thread.Join(500))
                 return true;
-            s_winForms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
-                new[] { typeof(IntPtr), s_winForms.GetType("System.Windows.Forms.Msg"), typeof(IntPtr), typeof(IntPtr) }, null)
-                .Invoke(null, new[] { m_anchor, Enum.ToObject(s_winForms.GetType("System.Windows.Forms.Msg"), 0x12 /* WM_QUIT */), IntPtr.Zero, IntPtr.Zero });
+            // Mono's driver layer; on the host's framework Exit has ended the loop already.
+            var msg = s_winForms.GetType("System.Windows.Forms.Msg");
+            s_winForms.GetType("System.Windows.Forms.XplatUI")?.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                ?.Invoke(null, new[] { m_anchor, Enum.ToObject(msg, 0x12 /* WM_QUIT */), IntPtr.Zero, IntPtr.Zero });
             return Thread.Join(timeout);
         }
     }
