@@ -174,6 +174,11 @@ namespace SAPbobsCOM
                 Header = "CSHS",
                 HeaderColumns = Map("Index=IndexID", "ColumnID=ColID"),
             };
+            s_tables[BoObjectTypes.oUserLanguages] = new DiTable
+            {
+                Header = "OLNG",
+                HeaderColumns = Map("LanguageShortName=ShortName", "LanguageFullName=Name"),
+            };
         }
 
         private static Dictionary<string, string> Map(params string[] pairs)

@@ -337,6 +337,12 @@ CREATE TABLE IF NOT EXISTS "OITL" (
     "DefinedQty" NUMERIC(19,6),
     "CreateDate" TIMESTAMP
 );
+-- the partner of the document that moved or allocated the batches (the sample generator's allocations)
+ALTER TABLE "OITL" ADD COLUMN IF NOT EXISTS "CardCode" VARCHAR(254);
+-- the company's default warehouse and an item's own (a document line given none is in the item's, else
+-- in the company's)
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DfltWhs" VARCHAR(8);
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "DfltWH" VARCHAR(8);
 
 CREATE TABLE IF NOT EXISTS "ITL1" (
     "LogEntry" INTEGER,
@@ -1982,6 +1988,9 @@ CREATE OR REPLACE FUNCTION to_varchar(anyelement) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS VARCHAR)';
 CREATE OR REPLACE FUNCTION to_varchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
+-- TO_VARCHAR(CURRENT_TIMESTAMP, format): HANA's CURRENT_TIMESTAMP is a local TIMESTAMP.
+CREATE OR REPLACE FUNCTION to_varchar(TIMESTAMPTZ, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql STABLE AS 'SELECT to_char(CAST($1 AS TIMESTAMP), $2)';
 CREATE OR REPLACE FUNCTION to_nvarchar(anyelement) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS VARCHAR)';
 CREATE OR REPLACE FUNCTION to_nvarchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
@@ -2003,6 +2012,12 @@ CREATE OR REPLACE FUNCTION to_double(anyelement) RETURNS DOUBLE PRECISION
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS DOUBLE PRECISION)';
 CREATE OR REPLACE FUNCTION to_binary(anyelement) RETURNS BYTEA
     LANGUAGE sql IMMUTABLE AS 'SELECT convert_to(CAST($1 AS TEXT), ''UTF8'')';
+-- HANA's SUBSTR_BEFORE / SUBSTR_AFTER: the text before / after the first occurrence of the pattern, empty
+-- when the pattern is not in it.
+CREATE OR REPLACE FUNCTION substr_before(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN left($1, strpos($1, $2) - 1) ELSE '' END $$;
+CREATE OR REPLACE FUNCTION substr_after(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN substr($1, strpos($1, $2) + length($2)) ELSE '' END $$;
 -- HANA casts the binary hash to its upper-case hex text; here the function gives that text itself.
 CREATE OR REPLACE FUNCTION hash_md5(BYTEA) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT upper(md5($1))';
@@ -2366,3 +2381,23 @@ CREATE OR REPLACE VIEW "SYS"."PROCEDURES" AS
     SELECT schema_name AS "SCHEMA_NAME", procedure_name AS "PROCEDURE_NAME" FROM sys.procedures;
 CREATE OR REPLACE VIEW "SYS"."FUNCTIONS" AS
     SELECT schema_name AS "SCHEMA_NAME", function_name AS "FUNCTION_NAME" FROM sys.functions;
+
+-- An item's sales and purchase measurements (length, width, volume, weight, each with its unit: OLGT codes
+-- for length and volume, OWGT codes for weight; the units are above).
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "SLength1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWidth1" NUMERIC(19,6) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS "SVolume" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SVolUnit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "SWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWght1Unit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "BVolume" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BVolUnit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "BWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BWght1Unit" INTEGER;
+-- The item's shipping type (OSHP code), which a delivery made from a sales shipping carries.
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "ShipType" SMALLINT;
+
+-- A sales order's expenses per line (RDR2, per expense group GroupNum) and per document (RDR3), each open (Status
+-- O) until copied to a delivery: the product's additional expenses carry the open ones over to the delivery.
+CREATE TABLE IF NOT EXISTS "RDR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "GroupNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17',
+    "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
+CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17', "ExpnsCode" INTEGER,
+    "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
+-- A business partner added without them is neither limited in time nor frozen (the open sales order queries
+-- keep a partner unless one of the two is Y).
+ALTER TABLE "OCRD" ALTER COLUMN "validFor" SET DEFAULT 'N', ALTER COLUMN "frozenFor" SET DEFAULT 'N';
