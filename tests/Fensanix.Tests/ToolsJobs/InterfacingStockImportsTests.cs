@@ -102,44 +102,67 @@ namespace Fensanix.Tests.ToolsJobs
                 customer.Addresses.ZipCode = "9000";
                 customer.Addresses.Country = "BE";
                 Assert.Equal(0, customer.Add());
-                var erp = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
-                erp.WarehouseCode = code;
-                erp.WarehouseName = code;
-                Assert.Equal(0, erp.Add());
+                AddStructureWarehouse(connection, code, false);
                 var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
                 item.ItemCode = code;
                 item.ItemName = "Interfaced item";
                 Assert.Equal(0, item.Add());
-                using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
-                {
-                    connection.EnlistTransaction(Transaction.Current);
-                    SalesDeliveryJobTests.AddCompanyElement(connection, ToolJob.UpToDateCompany);
-                    var companies = new TordeniaOseCompanyProvider(connection);
-                    using (TordeniaOseCompany company = companies.GetCompany())
-                    {
-                        var warehouses = new TordeniaOseWarehouseProvider(connection);
-                        using (TordeniaOseWarehouse warehouse = warehouses.GetNewBO())
-                        {
-                            warehouse.Code = code;
-                            warehouse.Name = code;
-                            warehouse.ParentCode = company.Code;
-                            warehouse.SboWarehouseCode = code;
-                            warehouses.AddBO(warehouse);
-                        }
-                    }
-                    var bins = new TordeniaOseBinProvider(connection);
-                    using (TordeniaOseBin bin = bins.GetNewBO())
-                    {
-                        bin.Code = code + "B";
-                        bin.Name = bin.Code;
-                        bin.ParentCode = code;
-                        bin.IsActive = true;
-                        bins.AddBO(bin);
-                    }
-                    scope.Complete();
-                }
             }
             return input;
+        }
+
+        /// <summary>
+        /// A warehouse (code, on an ERP warehouse code) with a bin (code + B) and, if asked, a loading dock (code + D),
+        /// set up through the structure's providers as its editor saves them, under the company's element.
+        /// </summary>
+        internal static void AddStructureWarehouse(SboConnection connection, string code, bool loadingDock)
+        {
+            var erp = (SAPbobsCOM.Warehouses)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+            erp.WarehouseCode = code;
+            erp.WarehouseName = code;
+            Assert.Equal(0, erp.Add());
+            using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(Transaction.Current);
+                SalesDeliveryJobTests.AddCompanyElement(connection, ToolJob.UpToDateCompany);
+                var companies = new TordeniaOseCompanyProvider(connection);
+                using (TordeniaOseCompany company = companies.GetCompany())
+                {
+                    var warehouses = new TordeniaOseWarehouseProvider(connection);
+                    using (TordeniaOseWarehouse warehouse = warehouses.GetNewBO())
+                    {
+                        warehouse.Code = code;
+                        warehouse.Name = code;
+                        warehouse.ParentCode = company.Code;
+                        warehouse.SboWarehouseCode = code;
+                        warehouses.AddBO(warehouse);
+                    }
+                }
+                var bins = new TordeniaOseBinProvider(connection);
+                using (TordeniaOseBin bin = bins.GetNewBO())
+                {
+                    bin.Code = code + "B";
+                    bin.Name = bin.Code;
+                    bin.ParentCode = code;
+                    bin.IsActive = true;
+                    bin.IsPickLocation = true;
+                    bins.AddBO(bin);
+                }
+                if (loadingDock)
+                {
+                    var docks = new TordeniaOseDockProvider(connection);
+                    using (TordeniaOseDock dock = docks.GetNewBO())
+                    {
+                        dock.Code = code + "D";
+                        dock.Name = dock.Code;
+                        dock.ParentCode = code;
+                        dock.IsActive = true;
+                        dock.IsLoadingDock = true;
+                        docks.AddBO(dock);
+                    }
+                }
+                scope.Complete();
+            }
         }
 
         /// <summary>Imports a file of one line of the item from the bin (its stock line), with the type's default interface; returns the document made.</summary>

@@ -6,48 +6,50 @@ using Xunit;
 namespace Fensanix.Tests.ToolsJobs
 {
     /// <summary>
-    /// The robot's tasks from its start on work of theirs: the pick-list task with its pick-list and wave steps
-    /// switched on, as a user sets the robot's parameters, and the cycle count.
+    /// The robot's tasks from its start on work of theirs: the pick-list task with its steps switched on, as a user
+    /// sets the robot's parameters, the cycle count and the customers' minimum stock.
     /// </summary>
     [Collection("UpToDateCompanyInterfaces")]
     public class RobotTasksJobTests
     {
         [Fact]
-        public void OpenProposalsOfAWarehouse_BecomePickListsInOneWave()
+        public void OrdersWithStock_BecomeProposalsAndPickListsInOneWave()
         {
+            // Two orders of an item with stock on a bin of a warehouse with a loading dock (set up through the
+            // structure's providers); the robot's three steps switched on, for that warehouse (-a1).
             using (var job = new ToolJob())
             {
                 string company = ToolJob.UpToDateCompany;
-                string code = "PLR" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-                int[] proposals = new int[2];
+                string code = "PLR" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                var orders = new int[2];
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
                     var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
                     partner.CardCode = code;
                     partner.CardName = "Picking customer";
+                    partner.Addresses.AddressName = "SHIP1";
+                    partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                    partner.Addresses.Street = "Main 1";
                     Assert.Equal(0, partner.Add());
-                    // A product warehouse with a dock, and a proposal to pick each of two orders to it, at item lock level
-                    // (Q), as the proposal generator leaves them.
-                    string erp = AddWarehouse(connection, code, code + "D");
+                    InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
                     var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
                     item.ItemCode = code;
                     item.ItemName = "Picking item";
                     Assert.Equal(0, item.Add());
-                    for (int i = 0; i < proposals.Length; i++)
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", code, code + "B");
+                    for (int i = 0; i < orders.Length; i++)
                     {
                         var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
                         order.CardCode = code;
                         order.DocDueDate = DateTime.Today;
+                        order.ShipToCode = "SHIP1";
                         order.Lines.ItemCode = code;
                         order.Lines.Quantity = 2 + i;
-                        order.Lines.WarehouseCode = erp;
+                        order.Lines.Price = 2;
+                        order.Lines.WarehouseCode = code;
                         Assert.Equal(0, order.Add());
-                        int orderEntry = int.Parse(connection.Company.GetNewObjectKey());
-                        proposals[i] = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_PLPH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
-                        ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLPH\" (\"DocEntry\", \"Version\", \"CardCode\", \"CardName\", \"DestStorLocCode\", \"DueDate\", \"ShipToAddress\", \"UserSign\", \"CreateDate\", \"CreateTime\") " +
-                            "VALUES (@1, 1, @2, 'Picking customer', @3, CURRENT_DATE, 'Main 1', 1, CURRENT_DATE, 0)", proposals[i], code, code + "D");
-                        ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLPL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", \"OpenQty\", \"Quantity\", \"Uom\", \"QuantityPerUom\", \"QualityStatusCode\", \"PickListQuantity\", \"InvLockLevel\") " +
-                            "SELECT \"TORDENIA_PLPL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Picking item', @4, @4, '', 1, 'RELEASED', 0, 'Q' FROM DUMMY", proposals[i], orderEntry, code, 2 + i);
+                        orders[i] = int.Parse(connection.Company.GetNewObjectKey());
                     }
                     SwitchOn(connection, true);
                 }
@@ -64,15 +66,17 @@ namespace Fensanix.Tests.ToolsJobs
                 }
 
                 Assert.DoesNotContain(" ERROR ", output);
-                Assert.Contains("Grouping key: " + code + ",", output);
+                Assert.Contains("Generated 2 proposals", output);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
-                    var rs = ToolJob.Query(connection, "SELECT \"PickListProposalEntry\", \"WaveKey\" FROM \"TORDENIA_PLHE\" WHERE \"DestStorLocCode\" = '" + code + "D' ORDER BY \"PickListProposalEntry\"");
+                    var rs = ToolJob.Query(connection, "SELECT H.\"WaveKey\", P.\"BaseEntry\", P.\"Quantity\" FROM \"TORDENIA_PLHE\" H INNER JOIN \"TORDENIA_PLPL\" P ON P.\"DocEntry\" = H.\"PickListProposalEntry\" " +
+                        "WHERE H.\"DestStorLocCode\" = '" + code + "D' ORDER BY P.\"BaseEntry\"");
                     Assert.Equal(2, rs.RecordCount);
-                    Assert.Equal(proposals[0], Convert.ToInt32(rs.Fields.Item("PickListProposalEntry").Value));
+                    Assert.Equal(orders[0], Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
+                    Assert.Equal(2.0, Convert.ToDouble(rs.Fields.Item("Quantity").Value));
                     object wave = rs.Fields.Item("WaveKey").Value;
                     rs.MoveNext();
-                    Assert.Equal(proposals[1], Convert.ToInt32(rs.Fields.Item("PickListProposalEntry").Value));
+                    Assert.Equal(orders[1], Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
                     Assert.Equal(Convert.ToInt32(wave), Convert.ToInt32(rs.Fields.Item("WaveKey").Value));
                 }
             }
@@ -169,13 +173,13 @@ namespace Fensanix.Tests.ToolsJobs
             return erp.WarehouseCode;
         }
 
-        /// <summary>The robot's pick-list and wave steps (its parameters PLR-CPL and PLR-CW), as the parameter screen stores them.</summary>
+        /// <summary>The robot's proposal, pick-list and wave steps (its parameters PLR-CP, PLR-CPL and PLR-CW), as the parameter screen stores them.</summary>
         private static void SwitchOn(SboConnection connection, bool on)
         {
-            ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"PropertyCode\" = 'PLRBT' AND \"GeneralParameterCode\" IN ('PLR-CPL', 'PLR-CW')");
+            ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"PropertyCode\" = 'PLRBT' AND \"GeneralParameterCode\" IN ('PLR-CP', 'PLR-CPL', 'PLR-CW')");
             if (on)
             {
-                foreach (string parameter in new[] { "PLR-CPL", "PLR-CW" })
+                foreach (string parameter in new[] { "PLR-CP", "PLR-CPL", "PLR-CW" })
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
                         "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, @1, 'PLRBT', 'True', @2, 'DEFAULT', 1 FROM DUMMY", "PLRBTCTR." + parameter, parameter);
             }
