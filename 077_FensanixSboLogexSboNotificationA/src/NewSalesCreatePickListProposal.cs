@@ -500,17 +500,9 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 
 					TordeniaPickListProposal proposal = null;
 
-					string startUpLocationCode = null;
-					// Looks up the warehouse's own record for the SAP warehouse; when none is
-					// found, the location code stays null before the dock lookup.
-					string sqlQueryGetMobileWarehouses = SboCommands.GetQueryGetTordeniaWarehouseForSboWarehouse(de.Key.WareHouseCode, dbConn.DbCultureInfo);
-					using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, sqlQueryGetMobileWarehouses, dbConn, null))
-					{
-						if (!rs.EoF)
-						{
-							startUpLocationCode = Convert.ToString(rs["Code"]);
-						}
-					}
+					// The group's warehouse is the warehouse element's code (the order's warehouse query gives it), which
+					// the dock lookup takes as it is.
+					string startUpLocationCode = de.Key.WareHouseCode;
 
 					TordeniaOseDockProvider oseDockProvider = new TordeniaOseDockProvider(dbConn);
 					proposal = pickListProposalProvider.GetNewBO();

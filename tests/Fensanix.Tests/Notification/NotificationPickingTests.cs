@@ -47,9 +47,10 @@ namespace Fensanix.Tests.Notification
             }
         }
 
-        /// <summary>The warehouse, the customer with its ship-to address and the item with its stock.</summary>
-        private void Setup(SboConnection connection)
+        /// <summary>The warehouse (its element's code that of its ERP warehouse unless given), the customer with its ship-to address and the item with its stock.</summary>
+        private void Setup(SboConnection connection, string elementCode = null)
         {
+            elementCode = elementCode ?? m_code;
             SAPbobsCOM.Company sbo = connection.Company;
             var warehouse = (SAPbobsCOM.Warehouses)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
             warehouse.WarehouseCode = m_code;
@@ -91,7 +92,8 @@ namespace Fensanix.Tests.Notification
                     var warehouses = new TordeniaOseWarehouseProvider(connection);
                     using (TordeniaOseWarehouse element = warehouses.GetNewBO())
                     {
-                        element.Code = element.Name = element.SboWarehouseCode = m_code;
+                        element.Code = element.Name = elementCode;
+                        element.SboWarehouseCode = m_code;
                         element.ParentCode = company.Code;
                         warehouses.AddBO(element);
                     }
@@ -100,7 +102,7 @@ namespace Fensanix.Tests.Notification
                 using (TordeniaOseBin bin = bins.GetNewBO())
                 {
                     bin.Code = bin.Name = "B" + m_code;
-                    bin.ParentCode = m_code;
+                    bin.ParentCode = elementCode;
                     bin.IsActive = true;
                     bins.AddBO(bin);
                 }
@@ -108,7 +110,7 @@ namespace Fensanix.Tests.Notification
                 using (TordeniaOseDock dock = docks.GetNewBO())
                 {
                     dock.Code = dock.Name = "D" + m_code;
-                    dock.ParentCode = m_code;
+                    dock.ParentCode = elementCode;
                     dock.IsActive = true;
                     dock.IsLoadingDock = true;
                     docks.AddBO(dock);
@@ -186,7 +188,8 @@ namespace Fensanix.Tests.Notification
         {
             using (SboConnection connection = ToolJob.OpenCompany(m_company))
             {
-                Setup(connection);
+                // a warehouse element whose code is not its ERP warehouse's
+                Setup(connection, "W" + m_code);
                 Order(connection);
             }
 
@@ -266,6 +269,8 @@ namespace Fensanix.Tests.Notification
             Listen("TordeniaQCChangeQualityStatus", "QCSTATUS", "U");
 
             Assert.Equal(10d, Convert.ToDouble(Scalar("SELECT SUM(\"Quantity\") FROM \"TORDENIA_MVLI\" WHERE \"ItemCode\" = @code AND \"SrcStorLocCode\" = 'B" + m_code + "' AND \"DestQualityStatusCode\" = 'QUARANTI'")));
+            // the transaction notification books the move: the bin's stock now has that status
+            Assert.Equal(10d, Convert.ToDouble(Scalar("SELECT SUM(\"Quantity\") FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = @code AND \"StorLocCode\" = 'B" + m_code + "' AND \"QualityStatusCode\" = 'QUARANTI'")));
         }
     }
 }
