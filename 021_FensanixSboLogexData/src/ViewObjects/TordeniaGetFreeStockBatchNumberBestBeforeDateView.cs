@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 
 namespace Fensanix.Sbo.Logex.Data.ViewObjects
 {
@@ -39,7 +40,24 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 
         public int? ItemTransactionalInfoKey
         {
-            get { return Convertor.ConvertToInt32Nullable(this["ItemTransactionalInfoKey"]); }
+            get { return NullableInt32("ItemTransactionalInfoKey"); }
+        }
+
+        /// <summary>
+        /// An integer column, null where the query's "_IsNull" flag of it says so: the DI API reads an
+        /// empty integer as 0.
+        /// </summary>
+        protected int? NullableInt32(string column)
+        {
+            string flag = SboRecordsetHelper.GetSpecialColumnNameForNullCheck(column);
+            for (int i = 0; i < FieldCount; i++)
+            {
+                if (GetFieldName(i) == flag && Convert.ToInt32(this[flag], CultureInfo.InvariantCulture) == 1)
+                {
+                    return null;
+                }
+            }
+            return Convertor.ConvertToInt32Nullable(this[column]);
         }
     }
 }

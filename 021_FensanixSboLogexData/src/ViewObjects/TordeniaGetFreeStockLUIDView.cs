@@ -14,7 +14,7 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
 
 	    public int? LogUnitIdentKey
 	    {
-	        get { return GetTypedValue<int?>("LogUnitIdentKey"); }
+	        get { return NullableInt32("LogUnitIdentKey"); }
 	    }
 
         public string SSCC 

@@ -12,20 +12,21 @@ namespace Fensanix.Tests.CustomerJobs
     /// <summary>
     /// CalvaRex's replenishment generator through the views its set-up embeds, on the test company: the rack pick
     /// location below its minimum is listed for a refill from rack bulk, and the replenishment move order to one that
-    /// holds its minimum again is closed (the refill itself then stops adding its move order line: the free stock
-    /// gives its logistic unit and batch key as 0, which the line's foreign keys refuse).
+    /// holds its minimum again is closed, and the refill makes its move order from rack bulk (its free stock's
+    /// missing logistic unit and batch key stay null, which the line's foreign keys take).
     /// </summary>
     public class CalvaRexReplenishmentTests
     {
         [Fact]
-        public void ReplenishmentGenerator_ListsTheLocationBelowItsMinimumAndClosesTheMoveOrderNoLongerNeeded()
+        public void ReplenishmentGenerator_ListsTheLocationBelowItsMinimumClosesTheMoveOrderNoLongerNeededAndRefillsIt()
         {
             string item, pick;
             int key;
             using (var connection = RunQuery.OpenCompany())
             {
                 CustomerScriptsTests.CreateViews(connection, typeof(ReplenishmentGeneratorPL).Assembly, "Fensanix.Sbo.Logex.CalvaRex.Scripts.Views.",
-                    "TORDENIA_PL_REPLENISHMENT_CLOSE_MOVE_ORDERS", "TORDENIA_PL_RACK_BULK_TO_RACK_PICK", "TORDENIA_PL_RACK_PICK_TO_DYNAMIC_PICK");
+                    "TORDENIA_PL_REPLENISHMENT_CLOSE_MOVE_ORDERS", "TORDENIA_PL_RACK_BULK_TO_RACK_PICK", "TORDENIA_PL_RACK_PICK_TO_DYNAMIC_PICK",
+                    "TORDENIA_PL_RACK_PICK_TO_PRODUCTION", "TORDENIA_PL_CONSIGNMENT_STOCK");
                 item = Views.ViewsCompany.AddItem(connection, "PL");
                 string whs = "W" + new Random().Next(1000000, 9999999);
                 pick = whs + "P";
@@ -58,12 +59,16 @@ namespace Fensanix.Tests.CustomerJobs
                 parameters.Add(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, new TordeniaParameterValue(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, "PL_MPWHS", whs));
                 var generator = (IReplenishmentGenerator)Activator.CreateInstance(typeof(ReplenishmentGeneratorPL));
                 generator.Connection = connection;
-                Record.Exception(() => generator.CreateReplenishOrders(parameters, new List<string>()));
+                Assert.Null(Record.Exception(() => generator.CreateReplenishOrders(parameters, new List<string>())));
             }
-            // a new connection: the generator's stop leaves its own without a company (What is left, tools)
+            // read back over a new connection, as the replenishment tool leaves its own
             using (var connection = RunQuery.OpenCompany())
             {
                 Assert.Equal("C", Convert.ToString(RunQuery.RunQuery(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_MOHE\" WHERE \"DocEntry\" = " + key).Fields.Item(0).Value));
+                var line = RunQuery.RunQuery(connection, "SELECT \"SrcStorLocCode\", \"Quantity\", \"SrcLogUnitIdentKey\" FROM \"TORDENIA_MOLI\" WHERE \"ItemCode\" = '" + item + "' AND \"DestStorLocCode\" = '" + pick + "'");
+                Assert.False(line.EoF);
+                Assert.Equal(4.0, Convert.ToDouble(line.Fields.Item(1).Value));
+                Assert.Equal(pick.Substring(0, pick.Length - 1) + "B", Convert.ToString(line.Fields.Item(0).Value));
             }
         }
     }
