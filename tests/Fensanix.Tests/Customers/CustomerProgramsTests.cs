@@ -186,8 +186,8 @@ namespace Fensanix.Tests.Customers
                 log4net.Config.BasicConfigurator.Configure(log);
                 robot.PerformPickListRobot(null, null, parameters);
 
-                // the order's line is grouped on its own and handed to the proposal generator, which then stops on its row
-                // lock of an outer-joined table on this machine's company (README, What is left)
+                // the order's line is grouped on its own and handed to the proposal generator (whose robot ordering reads
+                // the entry assembly, which the test host has not: Robot.exe is tried in the README)
                 Assert.Contains(log.GetEvents(), e => e.RenderedMessage == "Create proposals for SOs: " + order);
                 Assert.DoesNotContain(log.GetEvents(), e => e.RenderedMessage.StartsWith("Stop creating proposals with error", StringComparison.Ordinal));
                 foreach (string view in views)
