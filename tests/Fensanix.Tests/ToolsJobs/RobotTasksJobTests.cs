@@ -65,7 +65,7 @@ namespace Fensanix.Tests.ToolsJobs
                         SwitchOn(connection, false);
                 }
 
-                Assert.DoesNotContain(" ERROR ", output);
+                Assert.False(output.Contains(" ERROR "), output);
                 Assert.Contains("Generated 2 proposals", output);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
