@@ -416,9 +416,8 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
                 ScanSbo(conn, tableDefs);
             }
             DbmUtil.ScanAssembly(Assembly.Load("Fensanix.Foundation.Data.Sbo"), tableDefs);
+            // The ...Common namespaces are built into these two assemblies.
             DbmUtil.ScanAssembly(Assembly.Load("Fensanix.Sbo.Logex.Data"), tableDefs);
-            DbmUtil.ScanAssembly(Assembly.Load("Fensanix.Foundation.Data.Sbo.Common"), tableDefs);
-            DbmUtil.ScanAssembly(Assembly.Load("Fensanix.Sbo.Logex.Data.Common"), tableDefs);
 
             // The relative path puts the file in the current working directory.
             XmlWriter wr = XmlWriter.Create(Definitions.OUTPUT_HTML_FILE);

@@ -5,7 +5,7 @@
  * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
  * SET targets and the target table in UPDATE ... FROM, a table named unquoted in upper case, WITH HINT (...),
- * RENAME INDEX, CREATE TYPE ... AS TABLE, a CALL's number arguments, CREATE GLOBAL TEMPORARY TABLE,
+ * RENAME INDEX, CREATE TYPE ... AS TABLE, a CALL's number arguments, a quoted qualifier naming an unquoted alias, CREATE GLOBAL TEMPORARY TABLE,
  * WHILE ... DO ... END WHILE and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
@@ -856,6 +856,42 @@ static char *rewrite_table_names(char *sql)
     return t.s;
 }
 
+/* HANA folds an unquoted alias to upper case, so "C"."X" names the alias written c: a quoted upper-case
+ * qualifier whose name stands in lower case, unquoted, in the statement's code is written as that word. */
+static char *rewrite_quoted_aliases(char *sql)
+{
+    char *mask = code_mask(sql);
+    text t = {0};
+    size_t copied = 0, i, k, j, n;
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        if (sql[i] != '"' || (i > 0 && !mask[i - 1]) || !isupper((unsigned char)sql[i + 1]))
+            continue;
+        for (k = i + 1; isupper((unsigned char)sql[k]) || isdigit((unsigned char)sql[k]) || sql[k] == '_'; k++) {}
+        if (sql[k] != '"' || sql[k + 1] != '.')
+            continue;
+        n = k - i - 1;
+        for (j = 0; sql[j]; j++) {
+            size_t m;
+            if (!mask[j] || (j > 0 && (identc(sql[j - 1]) || sql[j - 1] == '"')))
+                continue;
+            for (m = 0; m < n && sql[j + m] == (char)tolower((unsigned char)sql[i + 1 + m]); m++) {}
+            if (m == n && !identc(sql[j + n]) && sql[j + n] != '"')
+                break;
+        }
+        if (!sql[j])
+            continue;
+        put(&t, sql + copied, i - copied);
+        put(&t, sql + j, n);
+        copied = k + 1;
+        i = k;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 /* RENAME INDEX a TO b as ALTER INDEX a RENAME TO b; nothing when b, cut to PostgreSQL's 63 characters
  * of a name, is a already (HANA keeps names of up to 127 characters). */
 static char *rewrite_rename_index(char *sql)
@@ -1032,6 +1068,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_update_set_targets(sql);
     sql = rewrite_update_from_target(sql);
     sql = rewrite_table_names(sql);
+    sql = rewrite_quoted_aliases(sql);
     sql = rewrite_alter_table(sql);
     sql = rewrite_rename_index(sql);
     sql = rewrite_table_type(sql);

@@ -34,7 +34,7 @@ void fensanix_hana_free(char *sql);
     X(SQLFreeHandle) X(SQLFreeStmt) X(SQLGetConnectAttr) X(SQLGetConnectAttrW) X(SQLGetCursorName) \
     X(SQLGetCursorNameW) X(SQLGetData) X(SQLGetDescField) X(SQLGetDescFieldW) X(SQLGetDescRec) \
     X(SQLGetDescRecW) X(SQLGetDiagField) X(SQLGetDiagFieldW) X(SQLGetDiagRec) X(SQLGetDiagRecW) \
-    X(SQLGetEnvAttr) X(SQLGetFunctions) X(SQLGetInfo) X(SQLGetInfoW) X(SQLGetStmtAttr) \
+    X(SQLGetEnvAttr) X(SQLGetFunctions) X(SQLGetStmtAttr) \
     X(SQLGetStmtAttrW) X(SQLGetTypeInfo) X(SQLGetTypeInfoW) X(SQLMoreResults) X(SQLNativeSql) \
     X(SQLNativeSqlW) X(SQLNumParams) X(SQLNumResultCols) X(SQLParamData) X(SQLPrimaryKeys) \
     X(SQLPrimaryKeysW) X(SQLProcedureColumns) X(SQLProcedureColumnsW) X(SQLProcedures) \
@@ -65,6 +65,8 @@ static SQLRETURN (*real_SQLExecDirect)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
 static SQLRETURN (*real_SQLExecDirectW)(SQLHSTMT, SQLWCHAR *, SQLINTEGER);
 static SQLRETURN (*real_SQLPrepare)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
 static SQLRETURN (*real_SQLPrepareW)(SQLHSTMT, SQLWCHAR *, SQLINTEGER);
+static SQLRETURN (*real_SQLGetInfo)(SQLHDBC, SQLUSMALLINT, SQLPOINTER, SQLSMALLINT, SQLSMALLINT *);
+static SQLRETURN (*real_SQLGetInfoW)(SQLHDBC, SQLUSMALLINT, SQLPOINTER, SQLSMALLINT, SQLSMALLINT *);
 
 /* Stands for every call when the PostgreSQL driver cannot be loaded. */
 static SQLRETURN unavailable(void) { return SQL_ERROR; }
@@ -79,6 +81,7 @@ __attribute__((constructor)) static void load(void)
     FORWARDED(RESOLVE)
 #define REAL(name) *(void **)&real_##name = driver && dlsym(driver, #name) ? dlsym(driver, #name) : (void *)unavailable;
     REAL(SQLDriverConnect) REAL(SQLDriverConnectW) REAL(SQLExecDirect) REAL(SQLExecDirectW) REAL(SQLPrepare) REAL(SQLPrepareW)
+    REAL(SQLGetInfo) REAL(SQLGetInfoW)
 }
 
 /* UTF-16 (SQLWCHAR) to UTF-8 and back. */
@@ -317,3 +320,32 @@ SQLRETURN SQL_API SQLExecDirect(SQLHSTMT hstmt, SQLCHAR *sql, SQLINTEGER length)
 SQLRETURN SQL_API SQLPrepare(SQLHSTMT hstmt, SQLCHAR *sql, SQLINTEGER length) { return statement(real_SQLPrepare, hstmt, sql, length); }
 SQLRETURN SQL_API SQLExecDirectW(SQLHSTMT hstmt, SQLWCHAR *sql, SQLINTEGER length) { return statementW(real_SQLExecDirectW, hstmt, sql, length); }
 SQLRETURN SQL_API SQLPrepareW(SQLHSTMT hstmt, SQLWCHAR *sql, SQLINTEGER length) { return statementW(real_SQLPrepareW, hstmt, sql, length); }
+
+/* The server's version (SQL_DBMS_VER) in the host's form major.minor.revision.patch.build, the VERSION
+ * of the company's M_DATABASE (stubs/db/schema.sql); every other information type as the PostgreSQL
+ * driver answers it. */
+#define HANA_VERSION "2.00.070.00.0"
+
+static SQLRETURN version(int wide, SQLPOINTER value, SQLSMALLINT max, SQLSMALLINT *length)
+{
+    size_t n = strlen(HANA_VERSION), unit = wide ? sizeof(SQLWCHAR) : 1, i, fit;
+    if (length)
+        *length = (SQLSMALLINT)(n * unit);
+    if (!value || max < (SQLSMALLINT)unit)
+        return value ? SQL_SUCCESS_WITH_INFO : SQL_SUCCESS;
+    fit = (size_t)max / unit - 1 < n ? (size_t)max / unit - 1 : n;
+    for (i = 0; i < fit; i++)
+        if (wide) ((SQLWCHAR *)value)[i] = (SQLWCHAR)HANA_VERSION[i]; else ((char *)value)[i] = HANA_VERSION[i];
+    if (wide) ((SQLWCHAR *)value)[fit] = 0; else ((char *)value)[fit] = 0;
+    return fit < n ? SQL_SUCCESS_WITH_INFO : SQL_SUCCESS;
+}
+
+SQLRETURN SQL_API SQLGetInfo(SQLHDBC hdbc, SQLUSMALLINT type, SQLPOINTER value, SQLSMALLINT max, SQLSMALLINT *length)
+{
+    return type == SQL_DBMS_VER ? version(0, value, max, length) : real_SQLGetInfo(hdbc, type, value, max, length);
+}
+
+SQLRETURN SQL_API SQLGetInfoW(SQLHDBC hdbc, SQLUSMALLINT type, SQLPOINTER value, SQLSMALLINT max, SQLSMALLINT *length)
+{
+    return type == SQL_DBMS_VER ? version(1, value, max, length) : real_SQLGetInfoW(hdbc, type, value, max, length);
+}

@@ -416,7 +416,7 @@ namespace SAPbobsCOM
     /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
     /// a sequence's RESET BY, a table name on UPDATE's SET targets, a table named unquoted in upper case,
     /// WITH HINT (…), RENAME INDEX,
-    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks and a CALL's number arguments.
+    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks, a CALL's number arguments and a quoted qualifier naming an unquoted alias.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -424,6 +424,7 @@ namespace SAPbobsCOM
     {
         private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableName = new Regex(@"(?<![A-Za-z0-9_$])(?i:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+(?!CURRENT_)([A-Z][A-Z0-9_$]*)(?![A-Za-z0-9_$.(""])");
+        private static readonly Regex s_quotedQualifier = new Regex(@"""([A-Z][A-Z0-9_]*)""(?=\.)");
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -522,11 +523,37 @@ namespace SAPbobsCOM
             sql = RewriteUpdateSetTargets(sql);
             sql = RewriteUpdateFromTarget(sql);
             sql = Replace(sql, s_tableName, m => m.Groups[1].Value.Contains("_") ? m.Value.Substring(0, m.Groups[1].Index - m.Index) + "\"" + m.Groups[1].Value + "\"" : m.Value);
+            sql = RewriteQuotedAliases(sql);
             sql = RewriteAlterTable(sql);
             // HANA converts a procedure's arguments to its parameters' types (15 to NVARCHAR); PostgreSQL
             // picks a procedure by the arguments' types, so a CALL's number arguments go as untyped literals
             sql = Replace(sql, s_callNumber, m => "'" + m.Groups[1].Value + "'");
             return RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1")));
+        }
+
+        /// <summary>
+        /// HANA folds an unquoted alias to upper case, so "C"."X" names the alias written c: a quoted upper-case
+        /// qualifier whose name stands in lower case, unquoted, in the statement's code is written as that word.
+        /// </summary>
+        private static string RewriteQuotedAliases(string sql)
+        {
+            var mask = CodeMask(sql);
+            return s_quotedQualifier.Replace(sql, m =>
+            {
+                if (m.Index > 0 && !mask[m.Index - 1])
+                {
+                    return m.Value;
+                }
+                string alias = m.Groups[1].Value.ToLowerInvariant();
+                foreach (Match word in new Regex(@"(?<![A-Za-z0-9_$""])" + Regex.Escape(alias) + @"(?![A-Za-z0-9_$""])").Matches(sql))
+                {
+                    if (mask[word.Index])
+                    {
+                        return alias;
+                    }
+                }
+                return m.Value;
+            });
         }
 
         /// <summary>SQLScript's WHILE c DO … END WHILE as PL/pgSQL's WHILE c LOOP … END LOOP.</summary>

@@ -2073,6 +2073,7 @@ CREATE OR REPLACE VIEW sys.m_tables AS
     SELECT schema_name, table_name, CAST(0 AS BIGINT) AS record_count, CAST(0 AS BIGINT) AS table_size
     FROM sys.tables;
 
+-- (the schema also in upper case, as SQL that quotes the column of the view written unquoted names it)
 CREATE OR REPLACE VIEW sys.table_columns AS
     SELECT CAST(c.table_schema AS VARCHAR) AS schema_name, CAST(c.table_name AS VARCHAR) AS table_name,
            CAST(c.column_name AS VARCHAR) AS column_name, CAST(c.ordinal_position AS INTEGER) AS position,
@@ -2082,7 +2083,9 @@ CREATE OR REPLACE VIEW sys.table_columns AS
            CAST(CASE c.is_nullable WHEN 'YES' THEN 'TRUE' ELSE 'FALSE' END AS VARCHAR) AS is_nullable,
            CAST(c.column_default AS VARCHAR) AS default_value,
            CAST(c.generation_expression AS VARCHAR) AS generated_always_as,
-           CAST(NULL AS VARCHAR) AS comments
+           CAST(NULL AS VARCHAR) AS comments,
+           CAST(CAST(to_regclass(quote_ident(c.table_schema) || '.' || quote_ident(c.table_name)) AS OID) AS BIGINT) AS table_oid,
+           CAST(c.table_schema AS VARCHAR) AS "SCHEMA_NAME"
     FROM information_schema.columns c;
 
 -- HANA's ODBC-typed twin of TABLE_COLUMNS, under its ODBC column names; the stand-in keeps one set of types.
@@ -2099,7 +2102,8 @@ CREATE OR REPLACE VIEW sequences AS
     FROM information_schema.sequences;
 
 -- HANA's REFERENTIAL_CONSTRAINTS: one row per column of each foreign key, with the column it refers to
--- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name).
+-- (from PostgreSQL's own catalogue: a key that refers to a unique index has no unique constraint to name;
+-- the referenced key's constraint is named as its index, which a primary key or unique constraint shares).
 DROP VIEW IF EXISTS referential_constraints CASCADE;
 CREATE VIEW referential_constraints AS
     SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
@@ -2110,8 +2114,10 @@ CREATE VIEW referential_constraints AS
            CAST(CASE c.confupdtype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
                 WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS update_rule,
            CAST(CASE c.confdeltype WHEN 'c' THEN 'CASCADE' WHEN 'n' THEN 'SET NULL' WHEN 'd' THEN 'SET DEFAULT'
-                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS delete_rule
+                WHEN 'r' THEN 'RESTRICT' ELSE 'NO ACTION' END AS VARCHAR) AS delete_rule,
+           CAST(ri.relname AS VARCHAR) AS referenced_constraint_name
     FROM pg_constraint c
+    JOIN pg_class ri ON ri.oid = c.conindid
     JOIN pg_class t ON t.oid = c.conrelid
     JOIN pg_namespace n ON n.oid = t.relnamespace
     JOIN pg_class rt ON rt.oid = c.confrelid
@@ -2138,7 +2144,8 @@ CREATE OR REPLACE VIEW sys.indexes AS
     SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
            CAST(i.relname AS VARCHAR) AS index_name,
            CAST(CASE WHEN x.indisprimary THEN 'PRIMARY KEY' WHEN x.indisunique THEN 'UNIQUE' END AS VARCHAR) AS "constraint",
-           CAST('CPBTREE' AS VARCHAR) AS index_type
+           CAST('CPBTREE' AS VARCHAR) AS index_type,
+           CAST(t.oid AS BIGINT) AS table_oid, CAST(i.oid AS BIGINT) AS index_oid
     FROM pg_index x
     JOIN pg_class i ON i.oid = x.indexrelid
     JOIN pg_class t ON t.oid = x.indrelid
@@ -2148,13 +2155,25 @@ CREATE OR REPLACE VIEW sys.index_columns AS
     SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(t.relname AS VARCHAR) AS table_name,
            CAST(i.relname AS VARCHAR) AS index_name, CAST(a.attname AS VARCHAR) AS column_name,
            CAST(k.ord AS INTEGER) AS position,
-           CAST(CASE WHEN x.indisprimary THEN 'PRIMARY KEY' WHEN x.indisunique THEN 'UNIQUE' END AS VARCHAR) AS "constraint"
+           CAST(CASE WHEN x.indisprimary THEN 'PRIMARY KEY' WHEN x.indisunique THEN 'UNIQUE' END AS VARCHAR) AS "constraint",
+           CAST(t.oid AS BIGINT) AS table_oid, CAST(i.oid AS BIGINT) AS index_oid
     FROM pg_index x
     JOIN pg_class i ON i.oid = x.indexrelid
     JOIN pg_class t ON t.oid = x.indrelid
     JOIN pg_namespace n ON n.oid = t.relnamespace
     CROSS JOIN LATERAL unnest(x.indkey) WITH ORDINALITY AS k(attnum, ord)
     JOIN pg_attribute a ON a.attrelid = t.oid AND a.attnum = k.attnum;
+
+-- HANA's OBJECTS: the schema's tables, views, sequences and indices with their object ids (the OIDs of
+-- TABLE_COLUMNS, INDEXES and INDEX_COLUMNS).
+CREATE OR REPLACE VIEW sys.objects AS
+    SELECT CAST(n.nspname AS VARCHAR) AS schema_name, CAST(c.relname AS VARCHAR) AS object_name,
+           CAST(CASE c.relkind WHEN 'v' THEN 'VIEW' WHEN 'm' THEN 'VIEW' WHEN 'S' THEN 'SEQUENCE' WHEN 'i' THEN 'INDEX'
+                ELSE 'TABLE' END AS VARCHAR) AS object_type,
+           CAST(c.oid AS BIGINT) AS object_oid
+    FROM pg_class c
+    JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE c.relkind IN ('r', 'p', 'v', 'm', 'S', 'i');
 
 CREATE OR REPLACE VIEW "SYS"."SCHEMAS" AS
     SELECT schema_name AS "SCHEMA_NAME", schema_owner AS "SCHEMA_OWNER" FROM sys.schemas;
