@@ -5,7 +5,8 @@
  * ROW/COLUMN store and ALTER PROCEDURE ... RECOMPILE, N'...' literals, COLUMN TABLE and HANA's type names
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
  * SET targets and the target table in UPDATE ... FROM, a table named unquoted in upper case, WITH HINT (...),
- * RENAME INDEX, CREATE TYPE ... AS TABLE, a CALL's number arguments, a quoted qualifier naming an unquoted alias, CREATE GLOBAL TEMPORARY TABLE,
+ * RENAME INDEX, CREATE TYPE ... AS TABLE, a CALL's number arguments, a quoted qualifier naming an unquoted alias,
+ * ALTER TABLE ... DROP PRIMARY KEY, CREATE GLOBAL TEMPORARY TABLE,
  * WHILE ... DO ... END WHILE and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
@@ -1048,6 +1049,35 @@ static char *rewrite_call_numbers(char *sql)
     return t.s;
 }
 
+/* HANA's ALTER TABLE t DROP PRIMARY KEY: PostgreSQL drops a key by its constraint's name, which a DO block
+ * looks up (an unquoted table name in upper case, as HANA folds it). */
+static char *rewrite_drop_primary_key(char *sql)
+{
+    size_t p = starts(sql, "ALTER TABLE"), n, e, k, i;
+    if (!p || !sp(sql[p]))
+        return sql;
+    n = ws(sql, p);
+    if (!(e = name_or_nonspace(sql, n)) || !sp(sql[e]) || !(k = words(sql, ws(sql, e), "DROP PRIMARY KEY")))
+        return sql;
+    k = ws(sql, k);
+    if (sql[k] && (sql[k] != ';' || sql[ws(sql, k + 1)]))
+        return sql;
+    text t = {0};
+    puts_(&t, "DO $fensanix_pk$ BEGIN EXECUTE (SELECT format('ALTER TABLE %s DROP CONSTRAINT %I', CAST(c.conrelid AS regclass), c.conname) "
+              "FROM pg_constraint c WHERE c.contype = 'p' AND c.conrelid = CAST('");
+    if (sql[n] != '"')
+        puts_(&t, "\"");
+    for (i = n; i < e; i++) {
+        char c = sql[n] == '"' ? sql[i] : (char)toupper((unsigned char)sql[i]);
+        put(&t, c == '\'' ? "''" : &c, 1 + (c == '\''));
+    }
+    if (sql[n] != '"')
+        puts_(&t, "\"");
+    puts_(&t, "' AS regclass)); END $fensanix_pk$");
+    free(sql);
+    return t.s;
+}
+
 /* The statement in PostgreSQL's form, to be freed with fensanix_hana_free. */
 char *fensanix_hana_rewrite(const char *statement)
 {
@@ -1074,7 +1104,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_table_type(sql);
     sql = rewrite_call_numbers(sql);
     sql = rewrite_while(sql);
-    return rewrite_do_block(sql);
+    return rewrite_drop_primary_key(rewrite_do_block(sql));
 }
 
 void fensanix_hana_free(char *sql)

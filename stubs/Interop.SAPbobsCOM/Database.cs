@@ -416,7 +416,7 @@ namespace SAPbobsCOM
     /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
     /// a sequence's RESET BY, a table name on UPDATE's SET targets, a table named unquoted in upper case,
     /// WITH HINT (…), RENAME INDEX,
-    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks, a CALL's number arguments and a quoted qualifier naming an unquoted alias.
+    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks, a CALL's number arguments, a quoted qualifier naming an unquoted alias and ALTER TABLE … DROP PRIMARY KEY.
     /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
@@ -425,6 +425,7 @@ namespace SAPbobsCOM
         private static readonly Regex s_storeOrRecompile = new Regex(@"^\s*ALTER\s+(?:TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(?:ROW|COLUMN)|PROCEDURE\s+(""(?:[^""]|"""")+""|\S+)\s+RECOMPILE)\b[^;]*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_tableName = new Regex(@"(?<![A-Za-z0-9_$])(?i:FROM|JOIN|UPDATE|INSERT\s+INTO)\s+(?!CURRENT_)([A-Z][A-Z0-9_$]*)(?![A-Za-z0-9_$.(""])");
         private static readonly Regex s_quotedQualifier = new Regex(@"""([A-Z][A-Z0-9_]*)""(?=\.)");
+        private static readonly Regex s_dropPrimaryKey = new Regex(@"^\s*ALTER\s+TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+DROP\s+PRIMARY\s+KEY\s*;?\s*$", RegexOptions.IgnoreCase);
         private static readonly Regex s_top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+)\b)", RegexOptions.IgnoreCase);
         private static readonly Regex s_sequence = new Regex(@"(""(?:[^""]|"""")+""|\b[A-Za-z_][A-Za-z0-9_$]*)\s*\.\s*(NEXTVAL|CURRVAL)\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_alterTable = new Regex(@"^\s*ALTER\s+(?:/\*.*?\*/\s*)?TABLE\s+(""(?:[^""]|"""")+""|\S+)\s+(ADD|DROP|ALTER)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -528,7 +529,7 @@ namespace SAPbobsCOM
             // HANA converts a procedure's arguments to its parameters' types (15 to NVARCHAR); PostgreSQL
             // picks a procedure by the arguments' types, so a CALL's number arguments go as untyped literals
             sql = Replace(sql, s_callNumber, m => "'" + m.Groups[1].Value + "'");
-            return RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1")));
+            return RewriteDropPrimaryKey(RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1"))));
         }
 
         /// <summary>
@@ -554,6 +555,22 @@ namespace SAPbobsCOM
                 }
                 return m.Value;
             });
+        }
+
+        /// <summary>
+        /// HANA's ALTER TABLE t DROP PRIMARY KEY: PostgreSQL drops a key by its constraint's name, which a DO block
+        /// looks up (an unquoted table name in upper case, as HANA folds it).
+        /// </summary>
+        private static string RewriteDropPrimaryKey(string sql)
+        {
+            var match = s_dropPrimaryKey.Match(sql);
+            if (!match.Success)
+            {
+                return sql;
+            }
+            string table = match.Groups[1].Value.StartsWith("\"") ? match.Groups[1].Value : "\"" + match.Groups[1].Value.ToUpperInvariant() + "\"";
+            return "DO $fensanix_pk$ BEGIN EXECUTE (SELECT format('ALTER TABLE %s DROP CONSTRAINT %I', CAST(c.conrelid AS regclass), c.conname) " +
+                "FROM pg_constraint c WHERE c.contype = 'p' AND c.conrelid = CAST('" + table.Replace("'", "''") + "' AS regclass)); END $fensanix_pk$";
         }
 
         /// <summary>SQLScript's WHILE c DO … END WHILE as PL/pgSQL's WHILE c LOOP … END LOOP.</summary>
