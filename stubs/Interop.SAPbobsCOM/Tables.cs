@@ -169,6 +169,16 @@ namespace SAPbobsCOM
                 Header = "OUQR",
                 HeaderColumns = Map("InternalKey=IntrnalKey", "QueryCategory=QCategory", "QueryDescription=QName", "Query=QString"),
             };
+            s_tables[BoObjectTypes.oFormattedSearches] = new DiTable
+            {
+                Header = "CSHS",
+                HeaderColumns = Map("Index=IndexID", "ColumnID=ColID"),
+            };
+            s_tables[BoObjectTypes.oUserLanguages] = new DiTable
+            {
+                Header = "OLNG",
+                HeaderColumns = Map("LanguageShortName=ShortName", "LanguageFullName=Name"),
+            };
         }
 
         private static Dictionary<string, string> Map(params string[] pairs)

@@ -337,6 +337,12 @@ CREATE TABLE IF NOT EXISTS "OITL" (
     "DefinedQty" NUMERIC(19,6),
     "CreateDate" TIMESTAMP
 );
+-- the partner of the document that moved or allocated the batches (the sample generator's allocations)
+ALTER TABLE "OITL" ADD COLUMN IF NOT EXISTS "CardCode" VARCHAR(254);
+-- the company's default warehouse and an item's own (a document line given none is in the item's, else
+-- in the company's)
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DfltWhs" VARCHAR(8);
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "DfltWH" VARCHAR(8);
 
 CREATE TABLE IF NOT EXISTS "ITL1" (
     "LogEntry" INTEGER,
@@ -1982,6 +1988,9 @@ CREATE OR REPLACE FUNCTION to_varchar(anyelement) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS VARCHAR)';
 CREATE OR REPLACE FUNCTION to_varchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
+-- TO_VARCHAR(CURRENT_TIMESTAMP, format): HANA's CURRENT_TIMESTAMP is a local TIMESTAMP.
+CREATE OR REPLACE FUNCTION to_varchar(TIMESTAMPTZ, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql STABLE AS 'SELECT to_char(CAST($1 AS TIMESTAMP), $2)';
 CREATE OR REPLACE FUNCTION to_nvarchar(anyelement) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST($1 AS VARCHAR)';
 CREATE OR REPLACE FUNCTION to_nvarchar(TIMESTAMP, VARCHAR) RETURNS VARCHAR
@@ -2003,6 +2012,12 @@ CREATE OR REPLACE FUNCTION to_double(anyelement) RETURNS DOUBLE PRECISION
     LANGUAGE sql IMMUTABLE AS 'SELECT CAST(CAST($1 AS VARCHAR) AS DOUBLE PRECISION)';
 CREATE OR REPLACE FUNCTION to_binary(anyelement) RETURNS BYTEA
     LANGUAGE sql IMMUTABLE AS 'SELECT convert_to(CAST($1 AS TEXT), ''UTF8'')';
+-- HANA's SUBSTR_BEFORE / SUBSTR_AFTER: the text before / after the first occurrence of the pattern, empty
+-- when the pattern is not in it.
+CREATE OR REPLACE FUNCTION substr_before(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN left($1, strpos($1, $2) - 1) ELSE '' END $$;
+CREATE OR REPLACE FUNCTION substr_after(VARCHAR, VARCHAR) RETURNS VARCHAR
+    LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN strpos($1, $2) > 0 THEN substr($1, strpos($1, $2) + length($2)) ELSE '' END $$;
 -- HANA casts the binary hash to its upper-case hex text; here the function gives that text itself.
 CREATE OR REPLACE FUNCTION hash_md5(BYTEA) RETURNS VARCHAR
     LANGUAGE sql IMMUTABLE AS 'SELECT upper(md5($1))';
@@ -2231,6 +2246,10 @@ ALTER TABLE "OUSR" ADD COLUMN IF NOT EXISTS "DomainUser" VARCHAR(100);
 CREATE TABLE IF NOT EXISTS "OQCN" ("CategoryId" INTEGER PRIMARY KEY, "CatName" VARCHAR(100), "PermMask" VARCHAR(254));
 CREATE TABLE IF NOT EXISTS "OUQR" ("IntrnalKey" INTEGER, "QCategory" INTEGER, "QName" VARCHAR(100), "QString" TEXT,
     PRIMARY KEY ("IntrnalKey", "QCategory"));
+-- Formatted searches (the DI API's FormattedSearches object): a user query run on a form's item or matrix column.
+CREATE TABLE IF NOT EXISTS "CSHS" ("IndexID" INTEGER PRIMARY KEY, "FormID" VARCHAR(20), "ItemID" VARCHAR(50),
+    "ColID" VARCHAR(50), "Action" INTEGER, "QueryID" INTEGER, "Refresh" VARCHAR(1), "FieldID" VARCHAR(50),
+    "ForceRefresh" VARCHAR(1), "ByField" VARCHAR(1));
 
 -- The kind of a product tree's component (4: item, the only kind the DI API stand-in adds).
 ALTER TABLE "ITT1" ADD COLUMN IF NOT EXISTS "Type" INTEGER DEFAULT 4;
@@ -2270,6 +2289,15 @@ ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "MltpBrnchs" VARCHAR(1) DEFAULT 'N';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "Color" INTEGER;
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "DspBUoM" VARCHAR(1) DEFAULT 'N';
 ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PriceSys" VARCHAR(1) DEFAULT 'N';
+-- The length units (OLGT: display, volume display, size in millimetres) and weight units (OWGT: weight in
+-- milligrams) those codes name, as the container management form and the wave workload read them.
+CREATE TABLE IF NOT EXISTS "OLGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitDisply" VARCHAR(20), "VolDisply" VARCHAR(20),
+    "SizeInMM" NUMERIC(19,6));
+INSERT INTO "OLGT" ("UnitCode", "UnitDisply", "VolDisply", "SizeInMM") VALUES (1, 'mm', 'mm3', 1), (2, 'cm', 'cm3', 10),
+    (3, 'dm', 'dm3', 100), (4, 'm', 'm3', 1000) ON CONFLICT DO NOTHING;
+CREATE TABLE IF NOT EXISTS "OWGT" ("UnitCode" INTEGER PRIMARY KEY, "UnitDisply" VARCHAR(20), "WightInMG" NUMERIC(19,6));
+INSERT INTO "OWGT" ("UnitCode", "UnitDisply", "WightInMG") VALUES (1, 'mg', 1), (2, 'g', 1000), (3, 'kg', 1000000)
+    ON CONFLICT DO NOTHING;
 
 -- Document settings per object type (ADP1: stock costs set on the document), user groups (OUGR) and the
 -- users' membership in them (USR7), each with its validity.
@@ -2372,3 +2400,23 @@ CREATE OR REPLACE VIEW "SYS"."PROCEDURES" AS
     SELECT schema_name AS "SCHEMA_NAME", procedure_name AS "PROCEDURE_NAME" FROM sys.procedures;
 CREATE OR REPLACE VIEW "SYS"."FUNCTIONS" AS
     SELECT schema_name AS "SCHEMA_NAME", function_name AS "FUNCTION_NAME" FROM sys.functions;
+
+-- An item's sales and purchase measurements (length, width, volume, weight, each with its unit: OLGT codes
+-- for length and volume, OWGT codes for weight; the units are above).
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "SLength1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWidth1" NUMERIC(19,6) DEFAULT 0,
+    ADD COLUMN IF NOT EXISTS "SVolume" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SVolUnit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "SWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "SWght1Unit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "BVolume" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BVolUnit" INTEGER,
+    ADD COLUMN IF NOT EXISTS "BWeight1" NUMERIC(19,6) DEFAULT 0, ADD COLUMN IF NOT EXISTS "BWght1Unit" INTEGER;
+-- The item's shipping type (OSHP code), which a delivery made from a sales shipping carries.
+ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "ShipType" SMALLINT;
+
+-- A sales order's expenses per line (RDR2, per expense group GroupNum) and per document (RDR3), each open (Status
+-- O) until copied to a delivery: the product's additional expenses carry the open ones over to the delivery.
+CREATE TABLE IF NOT EXISTS "RDR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "GroupNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17',
+    "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
+CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17', "ExpnsCode" INTEGER,
+    "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
+-- A business partner added without them is neither limited in time nor frozen (the open sales order queries
+-- keep a partner unless one of the two is Y).
+ALTER TABLE "OCRD" ALTER COLUMN "validFor" SET DEFAULT 'N', ALTER COLUMN "frozenFor" SET DEFAULT 'N';

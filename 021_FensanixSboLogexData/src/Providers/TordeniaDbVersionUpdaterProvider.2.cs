@@ -199,6 +199,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         typeof(TordeniaPurchaseReturnLine),
                         typeof(TordeniaResource),
                         typeof(TordeniaSalesDeliveryNote),
+                        typeof(TordeniaSalesDeliveryNoteLine),
                         typeof(TordeniaSalesOrder),
                         typeof(TordeniaSalesOrderLine),
                         typeof(TordeniaSalesReturn),
@@ -420,6 +421,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // END OF DATA THAT NEEDS TO BE IN THE SAME TRANSACTION
 
             AddFeedbackConfigurationLine();
+            AddUserQueries();
+            AddOseTypes();
 
             // Views and SP must be recreated since they may contain new columns
             AddUpdateViewsFunctionsSP();
