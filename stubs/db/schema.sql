@@ -2088,7 +2088,8 @@ CREATE OR REPLACE VIEW sys.m_tables AS
     SELECT schema_name, table_name, CAST(0 AS BIGINT) AS record_count, CAST(0 AS BIGINT) AS table_size
     FROM sys.tables;
 
--- (the schema also in upper case, as SQL that quotes the column of the view written unquoted names it)
+-- (a default as HANA gives it, without PostgreSQL's literal quotes and type cast; the schema also in upper
+-- case, as SQL that quotes the column of the view written unquoted names it)
 CREATE OR REPLACE VIEW sys.table_columns AS
     SELECT CAST(c.table_schema AS VARCHAR) AS schema_name, CAST(c.table_name AS VARCHAR) AS table_name,
            CAST(c.column_name AS VARCHAR) AS column_name, CAST(c.ordinal_position AS INTEGER) AS position,
@@ -2096,7 +2097,8 @@ CREATE OR REPLACE VIEW sys.table_columns AS
            CAST(COALESCE(c.character_maximum_length, c.numeric_precision) AS INTEGER) AS length,
            CAST(c.numeric_scale AS INTEGER) AS scale,
            CAST(CASE c.is_nullable WHEN 'YES' THEN 'TRUE' ELSE 'FALSE' END AS VARCHAR) AS is_nullable,
-           CAST(c.column_default AS VARCHAR) AS default_value,
+           CAST(replace(regexp_replace(regexp_replace(c.column_default, '^''(.*)''::[a-z ]+$', '\1'),
+                '^\(?(-?[0-9.]+)\)?::[a-z ]+$', '\1'), '''''', '''') AS VARCHAR) AS default_value,
            CAST(c.generation_expression AS VARCHAR) AS generated_always_as,
            CAST(NULL AS VARCHAR) AS comments,
            CAST(CAST(to_regclass(quote_ident(c.table_schema) || '.' || quote_ident(c.table_name)) AS OID) AS BIGINT) AS table_oid,
