@@ -117,7 +117,7 @@ namespace SAPbobsCOM
     {
         internal override bool InDatabase => Company != null && Company.HasDatabase;
 
-        private static readonly string[] s_typeIds = { "A", "N", "D", "B", "M" };
+        private static readonly string[] s_typeIds = { "A", "M", "N", "D", "B" };
 
         private string ColumnName => Name.StartsWith("U_", StringComparison.Ordinal) ? Name : "U_" + Name;
 
