@@ -184,16 +184,17 @@ namespace SAPbouiCOM.Driver
         /// Opens the choose-from-list of an item and chooses rows: the list shows the rows of the table of
         /// its object type (ObjectTables) that meet its conditions; choose picks from them (none picked
         /// closes the list without a choice). Choose from list before and after, the chosen rows in
-        /// SelectedObjects of the after event.
+        /// SelectedObjects of the after event. With a column, the list of that matrix column's cell in the row (from 1).
         /// </summary>
-        public bool ChooseFromList(string formUid, string itemUid, Func<System.Data.DataRow, bool> choose)
+        public bool ChooseFromList(string formUid, string itemUid, Func<System.Data.DataRow, bool> choose, string columnUid = "", int row = -1)
         {
             var form = Application.Forms.Item(formUid);
             var item = Usable(form, itemUid);
-            string listUid = (item.Specific as EditText)?.ChooseFromListUID ?? (item.Specific as Button)?.ChooseFromListUID;
+            string listUid = columnUid != "" ? ((Matrix)item.Specific).Columns.Item(columnUid).ChooseFromListUID :
+                (item.Specific as EditText)?.ChooseFromListUID ?? (item.Specific as Button)?.ChooseFromListUID;
             var list = form.ChooseFromLists.Item(listUid);
             ActivateForm(formUid);
-            var pVal = ListEvent(form, itemUid, listUid, true);
+            var pVal = ListEvent(form, itemUid, listUid, true, columnUid, row);
             if (!Application.RaiseItemEvent(formUid, pVal))
                 return false;
             string table;
@@ -201,10 +202,10 @@ namespace SAPbouiCOM.Driver
                 throw new InvalidOperationException("No table is known for object type '" + list.ObjectType + "' (User.ObjectTables).");
             var shown = list.GetConditions().Filter(Application.Company.ReadTable(table));
             var chosen = shown.Clone();
-            foreach (System.Data.DataRow row in shown.Rows)
-                if (choose(row) && (list.MultiSelection || chosen.Rows.Count == 0))
-                    chosen.ImportRow(row);
-            pVal = ListEvent(form, itemUid, listUid, false);
+            foreach (System.Data.DataRow line in shown.Rows)
+                if (choose(line) && (list.MultiSelection || chosen.Rows.Count == 0))
+                    chosen.ImportRow(line);
+            pVal = ListEvent(form, itemUid, listUid, false, columnUid, row);
             if (chosen.Rows.Count > 0)
             {
                 pVal.SelectedObjects = new DataTable(form, listUid);
@@ -214,12 +215,12 @@ namespace SAPbouiCOM.Driver
             return true;
         }
 
-        private static ItemEvent ListEvent(Form form, string itemUid, string listUid, bool before)
+        private static ItemEvent ListEvent(Form form, string itemUid, string listUid, bool before, string columnUid, int row)
         {
             return new ItemEvent
             {
                 FormUID = form.UniqueID, FormTypeEx = form.TypeEx, FormTypeCount = form.TypeCount, FormMode = (int)form.Mode,
-                ItemUID = itemUid, ColUID = "", Row = -1, EventType = BoEventTypes.et_CHOOSE_FROM_LIST,
+                ItemUID = itemUid, ColUID = columnUid, Row = row, EventType = BoEventTypes.et_CHOOSE_FROM_LIST,
                 BeforeAction = before, ActionSuccess = !before, ChooseFromListUID = listUid
             };
         }

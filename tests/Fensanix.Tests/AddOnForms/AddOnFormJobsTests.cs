@@ -28,23 +28,31 @@ namespace Fensanix.Tests.AddOnForms
         private readonly User m_user = TestAddOn.StartClient();
         private readonly LocalizedAddOn m_addOn;
 
-        private sealed class LocalizedAddOn : SboAddOn
+        internal sealed class LocalizedAddOn : SboAddOn
         {
             public LocalizedAddOn(SAPbouiCOM.Application application) : base("AddOnFormJobs", true, "", application, null) { }
         }
 
         public AddOnFormJobsTests()
         {
+            m_addOn = StartAddOn(m_user);
+        }
+
+        /// <summary>The add-on on the user's client, its form factory set up as the add-on's start does.</summary>
+        internal static LocalizedAddOn StartAddOn(User user)
+        {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
             // The user language's culture (the host's language 3, English), which an administrator sets
             // on the company's languages: without it no localization row is read.
-            Scalar("UPDATE \"OLNG\" SET \"U_TORDENIA_CULT\" = 'en-US' WHERE \"Code\" = 3");
-            m_addOn = new LocalizedAddOn(m_user.Application);
+            var rs = (SAPbobsCOM.Recordset)user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("UPDATE \"OLNG\" SET \"U_TORDENIA_CULT\" = 'en-US' WHERE \"Code\" = 3");
+            var addOn = new LocalizedAddOn(user.Application);
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
                 Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST"));
-            TordeniaFormFactory.InitializeSingleton(m_addOn);
+            TordeniaFormFactory.InitializeSingleton(addOn);
+            return addOn;
         }
 
         public void Dispose()
