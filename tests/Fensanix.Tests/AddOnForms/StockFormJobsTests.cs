@@ -64,5 +64,51 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(8.0, Stock(m_stock.LocationA));
             Assert.Equal(9.0, Stock(m_stock.LocationB));
         }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        /// <summary>A customer's sales order of the item on the stock's warehouse; gives the customer's code.</summary>
+        private string Order(double quantity)
+        {
+            var company = m_user.Application.Company.DataCompany;
+            var partner = (SAPbobsCOM.BusinessPartners)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = "C" + m_item;
+            partner.CardName = "Customer " + m_item;
+            partner.CardType = SAPbobsCOM.BoCardTypes.cCustomer;
+            Assert.Equal(0, partner.Add());
+            var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+            order.CardCode = partner.CardCode;
+            order.DocDueDate = DateTime.Today;
+            order.Lines.ItemCode = m_item;
+            order.Lines.Quantity = quantity;
+            order.Lines.WarehouseCode = m_stock.Warehouse;
+            Assert.Equal(0, order.Add());
+            return partner.CardCode;
+        }
+
+        [Fact]
+        public void AdvanceLockingLocksPartOfACustomersOpenOrderQuantity()
+        {
+            // The item is set up for advance locking, its warehouse for locking by business partner.
+            Scalar("UPDATE \"OITM\" SET \"U_TORDENIA_ASLA\" = 'Y' WHERE \"ItemCode\" = '" + m_item + "'");
+            Scalar("UPDATE \"OWHS\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"WhsCode\" = '" + m_stock.Warehouse + "'");
+            string customer = Order(6);
+            var form = TordeniaFormFactory.Me.CreateTordeniaAdvanceInventoryLockingForm();
+            string uid = form.UniqueID;
+
+            Assert.True(m_user.ChooseFromList(uid, "TORDENIA_E_001", row => (string)row["ItemCode"] == m_item));
+            var open = (SAPbouiCOM.Matrix)m_user.Application.Forms.Item(uid).Items.Item("TORDENIA_M_SRC").Specific;
+            Assert.True(1 == open.RowCount, string.Join(" / ", m_user.Application.StatusBar.Texts));
+            Assert.True(m_user.TypeCell(uid, "TORDENIA_M_SRC", "TORDENIA_CS_03", 1, "4"));
+            open.SelectRow(1, true, false);
+            Assert.True(m_user.PressButton(uid, "TORDENIA_B_01"));
+
+            Assert.Equal(4.0, Convert.ToDouble(Scalar("SELECT SUM(\"Quantity\") FROM \"TORDENIA_AINL\" WHERE \"ItemCode\" = '" + m_item + "' AND \"CardCode\" = '" + customer + "'")));
+        }
     }
 }
