@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.Utilities;
@@ -109,6 +110,23 @@ namespace Fensanix.Tests.AddOnForms
             Assert.True(m_user.PressButton(uid, "TORDENIA_B_01"));
 
             Assert.Equal(4.0, Convert.ToDouble(Scalar("SELECT SUM(\"Quantity\") FROM \"TORDENIA_AINL\" WHERE \"ItemCode\" = '" + m_item + "' AND \"CardCode\" = '" + customer + "'")));
+        }
+
+        [Fact]
+        public void TheInventoryReportListsTheItemsStockPerBin()
+        {
+            // as its selection criteria form asks for one item's details
+            var parameters = new Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportParams
+            {
+                ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportGroupByParameter.Detail
+            };
+            var form = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters);
+
+            var rows = m_user.Application.Forms.Item(form.UniqueID).DataSources.DataTables.Item("TORDENIA_0003");
+            Assert.True(rows.Rows.Count == 2, string.Join(" / ", m_user.Application.StatusBar.Texts));
+            var stock = Enumerable.Range(0, 2).ToDictionary(i => (string)rows.GetValue(10, i), i => Convert.ToDouble(rows.GetValue(13, i)));
+            Assert.Equal(12.0, stock[m_stock.LocationA]);
+            Assert.Equal(5.0, stock[m_stock.LocationB]);
         }
     }
 }
