@@ -164,17 +164,21 @@ namespace SAPbouiCOM.Driver
             return true;
         }
 
-        /// <summary>Selects a value of a combo box: combo select before and after.</summary>
+        /// <summary>Selects a value of a combo box or button combo: combo select before and after.</summary>
         public bool SelectValue(string formUid, string itemUid, string value)
         {
             var form = Application.Forms.Item(formUid);
             var item = Usable(form, itemUid);
-            var comboBox = (ComboBox)item.Specific;
+            var comboBox = item.Specific as ComboBox;
+            var buttonCombo = item.Specific as ButtonCombo;
             ActivateForm(formUid);
-            bool changed = comboBox.Value != value;
+            bool changed = (comboBox != null ? comboBox.Value : (string)buttonCombo.Selected?.Value) != value;
             return Application.ItemAction(form, BoEventTypes.et_COMBO_SELECT, itemUid, () =>
             {
-                comboBox.Select(value, BoSearchKey.psk_ByValue);
+                if (buttonCombo != null)
+                    buttonCombo.Select(value, BoSearchKey.psk_ByValue);
+                else
+                    comboBox.Select(value, BoSearchKey.psk_ByValue);
                 if (changed && item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE)
                     form.Mode = BoFormMode.fm_UPDATE_MODE;
             }, itemChanged: changed);

@@ -128,5 +128,40 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(12.0, stock[m_stock.LocationA]);
             Assert.Equal(5.0, stock[m_stock.LocationB]);
         }
+
+        /// <summary>The inventory report of the item's details, its row on the bin selected.</summary>
+        private string ReportWithRowSelected(string location)
+        {
+            var parameters = new Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportParams
+            {
+                ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportGroupByParameter.Detail
+            };
+            string uid = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters).UniqueID;
+            var client = m_user.Application.Forms.Item(uid);
+            var rows = client.DataSources.DataTables.Item("TORDENIA_0003");
+            ((SAPbouiCOM.Grid)client.Items.Item("TORDENIA_0002").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => (string)rows.GetValue(10, i) == location));
+            return uid;
+        }
+
+        [Fact]
+        public void TheInventoryReportLocksAQuantityOfItsSelectedRowForACustomer()
+        {
+            string customer = Order(6);
+            string report = ReportWithRowSelected(m_stock.LocationA);
+
+            // Locking, Add: the locked quantity form opens for the row.
+            Assert.True(m_user.SelectValue(report, "TORDENIA_0018", "1"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.NotEqual(report, uid);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0002", customer));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0004", "3"));
+            Assert.True(m_user.PressButton(uid, "TORDENIA_0005"));
+
+            Assert.True(null == m_user.Application.StatusBar.LastMessageBoxText, m_user.Application.StatusBar.LastMessageBoxText);
+            // with no lock level chosen, for the customer on the item (level B)
+            Assert.Equal("3 B", Scalar("SELECT TO_VARCHAR(CAST(SUM(\"Quantity\") AS INTEGER)) || ' ' || MAX(\"InvLockLevel\") FROM \"TORDENIA_INLD\" WHERE \"ItemCode\" = '" + m_item +
+                "' AND \"CardCode\" = '" + customer + "'"));
+        }
     }
 }
