@@ -163,5 +163,32 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal("3 B", Scalar("SELECT TO_VARCHAR(CAST(SUM(\"Quantity\") AS INTEGER)) || ' ' || MAX(\"InvLockLevel\") FROM \"TORDENIA_INLD\" WHERE \"ItemCode\" = '" + m_item +
                 "' AND \"CardCode\" = '" + customer + "'"));
         }
+
+        [Fact]
+        public void TheLockedQuantityFormDeletesACustomersLock()
+        {
+            string customer = Order(6);
+            // 3 locked for the customer, as the locked quantity form's Update does
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                Assert.Null(new Fensanix.Sbo.Logex.Data.Providers.TordeniaInventoryLockingDetailProvider(connection).UpdateInventoryLocking(3, null, -1, 0, 0, customer,
+                    m_item, null, m_stock.LocationA, "RELEASED", m_stock.Warehouse, null, null, true));
+                scope.Complete();
+            }
+            string count = "SELECT COUNT(*) FROM \"TORDENIA_INLD\" WHERE \"ItemCode\" = '" + m_item + "'";
+            Assert.Equal(1, Convert.ToInt32(Scalar(count)));
+
+            // Locking, View on the inventory report's row: the item's locks, of which the user deletes the selected one.
+            Assert.True(m_user.SelectValue(ReportWithRowSelected(m_stock.LocationA), "TORDENIA_0018", "0"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            var locks = (SAPbouiCOM.Matrix)m_user.Application.Forms.Item(uid).Items.Item("TORDENIA_G_LOCK").Specific;
+            Assert.True(1 == locks.RowCount, string.Join(" / ", m_user.Application.StatusBar.Texts));
+            locks.SelectRow(1, true, false);
+            Assert.True(m_user.PressButton(uid, "TORDENIA_1001"));
+
+            Assert.Equal(0, Convert.ToInt32(Scalar(count)));
+        }
     }
 }
