@@ -52,6 +52,11 @@ namespace Fensanix.Tests.AddOnForms
             TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
                 Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST"));
             TordeniaFormFactory.InitializeSingleton(addOn);
+            // as the add-on's plug-in starts: the company's start-up values (decimal separator …)
+            using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                new Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider(dbConn).PerformStartupTasks();
+            }
             return addOn;
         }
 

@@ -190,5 +190,20 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.Equal(0, Convert.ToInt32(Scalar(count)));
         }
+
+        [Fact]
+        public void TheInventoryReportsMovePerformsAMoveOfItsSelectedRowToAnotherBin()
+        {
+            // Move, Move on the inventory report's row: the perform move form asks for the destination and quantity.
+            Assert.True(m_user.SelectValue(ReportWithRowSelected(m_stock.LocationA), "TORDENIA_0019", "1"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.Equal("TORDENIA_0043", m_user.Application.Forms.Item(uid).TypeEx);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_TXT002", m_stock.LocationB));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_T_01", "5"));
+            Assert.True(m_user.PressButton(uid, "TORDENIA_BTN101"), string.Join(" / ", m_user.Application.StatusBar.Texts));
+
+            Assert.True(7.0 == Stock(m_stock.LocationA), string.Join(" / ", m_user.Application.StatusBar.Texts) + m_user.Application.StatusBar.LastMessageBoxText);
+            Assert.Equal(10.0, Stock(m_stock.LocationB));
+        }
     }
 }
