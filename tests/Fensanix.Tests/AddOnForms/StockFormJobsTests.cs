@@ -205,5 +205,19 @@ namespace Fensanix.Tests.AddOnForms
             Assert.True(7.0 == Stock(m_stock.LocationA), string.Join(" / ", m_user.Application.StatusBar.Texts) + m_user.Application.StatusBar.LastMessageBoxText);
             Assert.Equal(10.0, Stock(m_stock.LocationB));
         }
+
+        [Fact]
+        public void StockAllocationShowsPerCustomerTheOpenOrderQuantityAndTheStock()
+        {
+            string customer = Order(6);
+            string uid = TordeniaFormFactory.Me.CreateTordeniaStockAllocationForm().UniqueID;
+
+            Assert.True(m_user.SelectValue(uid, "CMB_GROUP", "1"));
+            var rows = m_user.Application.Forms.Item(uid).DataSources.DataTables.Item("DT_ALLOC");
+            int row = Enumerable.Range(0, rows.Rows.Count).SingleOrDefault(i => (string)rows.GetValue("CardCode", i) == customer && (string)rows.GetValue("ItemCode", i) == m_item);
+            Assert.True(rows.Rows.Count > 0 && (string)rows.GetValue("CardCode", row) == customer, string.Join(" / ", m_user.Application.StatusBar.Texts));
+            Assert.Equal(6.0, Convert.ToDouble(rows.GetValue("OpenQuantity", row)));
+            Assert.Equal(17.0, Convert.ToDouble(rows.GetValue("InventoryQuantity", row)));
+        }
     }
 }
