@@ -191,6 +191,46 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         }
 
         /// <summary>
+        /// Gets or sets the stock quantities, as the delivery line keeps them
+        /// </summary>
+        [SboColumnDefinition("U_TORDENIA_QUAN", "Tordenia quantity", SboFieldType.Memo)]
+        public string TordeniaQuantity
+        {
+            get { return SboHelper.GetValueCanBeNull((string)base["U_TORDENIA_QUAN"]); }
+            set { base["U_TORDENIA_QUAN"] = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the 1st batch numbers
+        /// </summary>
+        [SboColumnDefinition("U_TORDENIA_BATC", "1st batch number", SboFieldType.Memo)]
+        public string TordeniaBatchNumber1
+        {
+            get { return SboHelper.GetValueCanBeNull((string)base["U_TORDENIA_BATC"]); }
+            set { base["U_TORDENIA_BATC"] = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the 2nd batch numbers
+        /// </summary>
+        [SboColumnDefinition("U_TORDENIA_BAT2", "2nd batch number", SboFieldType.Memo)]
+        public string TordeniaBatchNumber2
+        {
+            get { return SboHelper.GetValueCanBeNull((string)base["U_TORDENIA_BAT2"]); }
+            set { base["U_TORDENIA_BAT2"] = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the best before dates
+        /// </summary>
+        [SboColumnDefinition("U_TORDENIA_BBDT", "Best before date", SboFieldType.Memo, 254, SboFieldSubType.None)]
+        public string BestBeforeDate
+        {
+            get { return SboHelper.GetValueCanBeNull((string)base["U_TORDENIA_BBDT"]); }
+            set { base["U_TORDENIA_BBDT"] = value; }
+        }
+
+        /// <summary>
         /// Gets or sets the packaging type
         /// </summary>
         [SboColumnDefinition("U_TORDENIA_PATY", "Packaging type",
