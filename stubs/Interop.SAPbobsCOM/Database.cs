@@ -470,6 +470,8 @@ namespace SAPbobsCOM
         private static readonly Regex s_globalTemporary = new Regex(@"^((?:\s*--[^\n]*\n)*\s*CREATE\s+)GLOBAL\s+TEMPORARY\s+(?:(?:COLUMN|ROW)\s+)?(TABLE\b.*?)(?:\s+ON\s+COMMIT\s+PRESERVE\s+ROWS)?(\s*;?\s*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_callNumber = new Regex(@"(?<=\bCALL\s+(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$.]*)\s*\((?:[^;]*?[(,])?\s*)(-?\d+(?:\.\d+)?)(?=\s*[,)])", RegexOptions.IgnoreCase);
 
+        // HANA's CHAR(n) function (the character of code n) where an expression stands, not the CHAR(n) type
+        private static readonly Regex s_charFunction = new Regex(@"(?<=[(,=+|]\s*)N?CHAR\s*\(\s*(\d+)\s*\)", RegexOptions.IgnoreCase);
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
             Word(@"\bCOLUMN\s+TABLE\b", "TABLE"),
@@ -537,6 +539,7 @@ namespace SAPbobsCOM
             sql = RewriteRenameIndex(sql);
             sql = s_globalTemporary.Replace(sql, "$1UNLOGGED $2$3");
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
+            sql = Replace(sql, s_charFunction, m => "CHR(" + m.Groups[1].Value + ")");
             foreach (var word in s_words)
             {
                 sql = Replace(sql, word.Key, m => word.Value);

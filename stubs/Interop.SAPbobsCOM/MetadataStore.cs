@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Npgsql;
 
 namespace SAPbobsCOM
@@ -161,12 +162,17 @@ namespace SAPbobsCOM
                 {
                     throw new DiException(-2035, "The field '" + ColumnName + "' of table '" + TableName + "' already exists.");
                 }
-                fieldId = Convert.ToInt32(Company.Scalar(db, "SELECT COALESCE(MAX(\"FieldID\") + 1, 0) FROM \"CUFD\" WHERE \"TableID\" = @p0", TableName), CultureInfo.InvariantCulture);
-                Company.Execute(db, "ALTER TABLE " + Quoted(TableName) + " ADD COLUMN " + Quoted(ColumnName) + " " + ColumnType()
-                    + (string.IsNullOrEmpty(DefaultValue) ? string.Empty : " DEFAULT " + Literal(DefaultValue)));
+                fieldId = AddTo(db, TableName);
                 Values["FieldID"] = fieldId;
-                Write(db, fieldId);
-                Company.ForgetColumns(TableName);
+                // The host keeps the marketing documents' user fields alike: one added to a document's header
+                // (or lines) table stands on every sales, purchase and draft document's.
+                foreach (var group in s_marketingDocuments.Where(g => g.Contains(TableName)))
+                {
+                    foreach (var table in group.Where(t => t != TableName && Company.Scalar(db, "SELECT 1 FROM \"CUFD\" WHERE \"TableID\" = @p0 AND \"AliasID\" = @p1", t, AliasId) == null))
+                    {
+                        AddTo(db, table);
+                    }
+                }
                 return 0;
             });
             if (result == 0)
@@ -174,6 +180,23 @@ namespace SAPbobsCOM
                 Company.SetNewObject(ObjectType, TableName + "\t" + fieldId.ToString(CultureInfo.InvariantCulture));
             }
             return result;
+        }
+
+        private static readonly string[][] s_marketingDocuments =
+        {
+            new[] { "OQUT", "ORDR", "ODLN", "ORDN", "OINV", "ORIN", "OPOR", "OPDN", "ORPD", "OPCH", "ORPC", "ODRF" },
+            new[] { "QUT1", "RDR1", "DLN1", "RDN1", "INV1", "RIN1", "POR1", "PDN1", "RPD1", "PCH1", "RPC1", "DRF1" },
+        };
+
+        /// <summary>Adds the field's column and its rows in CUFD and UFD1 to a table; its field number there.</summary>
+        private int AddTo(NpgsqlConnection db, string table)
+        {
+            int fieldId = Convert.ToInt32(Company.Scalar(db, "SELECT COALESCE(MAX(\"FieldID\") + 1, 0) FROM \"CUFD\" WHERE \"TableID\" = @p0", table), CultureInfo.InvariantCulture);
+            Company.Execute(db, "ALTER TABLE " + Quoted(table) + " ADD COLUMN IF NOT EXISTS " + Quoted(ColumnName) + " " + ColumnType()
+                + (string.IsNullOrEmpty(DefaultValue) ? string.Empty : " DEFAULT " + Literal(DefaultValue)));
+            Write(db, fieldId, table);
+            Company.ForgetColumns(table);
+            return fieldId;
         }
 
         private string Literal(string value)
@@ -189,13 +212,14 @@ namespace SAPbobsCOM
         }
 
         /// <summary>Writes the field's row in CUFD and its valid values in UFD1.</summary>
-        private void Write(NpgsqlConnection db, int fieldId)
+        private void Write(NpgsqlConnection db, int fieldId, string table = null)
         {
-            Company.Execute(db, "DELETE FROM \"CUFD\" WHERE \"TableID\" = @p0 AND \"FieldID\" = @p1", TableName, fieldId);
-            Company.Execute(db, "DELETE FROM \"UFD1\" WHERE \"TableID\" = @p0 AND \"FieldID\" = @p1", TableName, fieldId);
+            table = table ?? TableName;
+            Company.Execute(db, "DELETE FROM \"CUFD\" WHERE \"TableID\" = @p0 AND \"FieldID\" = @p1", table, fieldId);
+            Company.Execute(db, "DELETE FROM \"UFD1\" WHERE \"TableID\" = @p0 AND \"FieldID\" = @p1", table, fieldId);
             Company.Insert(db, "CUFD", new Dictionary<string, object>
             {
-                { "TableID", TableName }, { "FieldID", fieldId }, { "AliasID", AliasId }, { "Descr", Description },
+                { "TableID", table }, { "FieldID", fieldId }, { "AliasID", AliasId }, { "Descr", Description },
                 { "TypeID", s_typeIds[(int)Type] }, { "EditType", SubType == BoFldSubTypes.st_None ? null : ((char)(int)SubType).ToString() },
                 { "EditSize", EditSize > 0 ? EditSize : Size }, { "Dflt", DefaultValue }, { "NotNull", Mandatory == BoYesNoEnum.tYES ? "Y" : "N" },
                 { "RTable", LinkedTable },
@@ -208,7 +232,7 @@ namespace SAPbobsCOM
                 if (!string.IsNullOrEmpty(values.Value))
                 {
                     Company.Execute(db, "INSERT INTO \"UFD1\" (\"TableID\", \"FieldID\", \"IndexID\", \"FldValue\", \"Descr\") VALUES (@p0, @p1, @p2, @p3, @p4)",
-                        TableName, fieldId, i, values.Value, values.Description);
+                        table, fieldId, i, values.Value, values.Description);
                 }
             }
             values.SetCurrentLine(current);

@@ -2451,3 +2451,6 @@ END
 $do$;
 -- An item added without a unit-of-measure group is in the host's manual group (-1).
 ALTER TABLE "OITM" ALTER COLUMN "UgpEntry" SET DEFAULT -1;
+-- The sales employees, with the host's "no sales employee" (-1) from the start.
+CREATE TABLE IF NOT EXISTS "OSLP" ("SlpCode" INTEGER PRIMARY KEY, "SlpName" VARCHAR(155));
+INSERT INTO "OSLP" ("SlpCode", "SlpName") VALUES (-1, '-No Sales Employee-') ON CONFLICT DO NOTHING;

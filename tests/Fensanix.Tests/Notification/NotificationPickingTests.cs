@@ -21,8 +21,8 @@ namespace Fensanix.Tests.Notification
     [Collection("UpToDateCompanyInterfaces")]
     public class NotificationPickingTests
     {
-        private readonly string m_code = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
-        private readonly string m_company = ToolJob.UpToDateCompany;
+        internal readonly string m_code = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+        private string m_company => ToolJob.UpToDateCompany;
 
         private static void InTransaction(SboConnection connection, Action add)
         {
@@ -48,7 +48,7 @@ namespace Fensanix.Tests.Notification
         }
 
         /// <summary>The warehouse (its element's code that of its ERP warehouse unless given), the customer with its ship-to address and the item with its stock.</summary>
-        private void Setup(SboConnection connection, string elementCode = null)
+        internal void Setup(SboConnection connection, string elementCode = null)
         {
             elementCode = elementCode ?? m_code;
             SAPbobsCOM.Company sbo = connection.Company;
@@ -122,7 +122,7 @@ namespace Fensanix.Tests.Notification
         }
 
         /// <summary>The customer's order of 4 pieces at 2.5, on the payment terms given.</summary>
-        private void Order(SboConnection connection, int paymentTerms = 0)
+        internal void Order(SboConnection connection, int paymentTerms = 0)
         {
             var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
             order.CardCode = m_code;
@@ -143,14 +143,14 @@ namespace Fensanix.Tests.Notification
         /// robot's csscript task), as the service host runs it: the proposal generator asks for the process's
         /// entry assembly, which the test runner's process has not.
         /// </summary>
-        private void Listen(string actionClass, string objectType = "17", string transactionType = "A")
+        internal void Listen(string actionClass, string objectType = "17", string transactionType = "A", string company = null)
         {
             using (var job = new ToolJob())
             {
                 Directory.CreateDirectory(job.Folder);
                 string script = Path.Combine(job.Folder, "listen.cs");
                 File.WriteAllText(script, ListenerScript);
-                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, m_company, null,
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, company ?? m_company, null,
                     "-t:csscript", "-a1:" + script, "-a2:" + objectType + ";" + transactionType + ";Fensanix.Sbo.Logex.SboNotification.Actions." + actionClass + ", Fensanix.Sbo.Logex.SboNotification");
                 Assert.True(output.Contains("LISTENED") && !output.Contains("Failed to execute"), output);
             }

@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.SboGui;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Foundation.SboGui.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.AddOn.Forms;
+using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
+using Fensanix.Tests.Notification;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms
+{
+    /// <summary>
+    /// The pick-list forms behind the licence refusal, opened through the add-on's form factory or, for a
+    /// menu's form, as the add-on opens a registered form, on the test company (FENSANIX_COMPANY_DB): a
+    /// warehouse with a bin and a loading dock, stock on the bin and a customer's sales order, made as the
+    /// notification tests make them.
+    /// </summary>
+    [Collection("SboGui")]
+    public class PickListFormJobsTests : IDisposable
+    {
+        private static readonly string s_company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly SboAddOn m_addOn;
+        private readonly NotificationPickingTests m_stock = new NotificationPickingTests();
+
+        private sealed class LocalizedAddOn : SboAddOn
+        {
+            public LocalizedAddOn(SAPbouiCOM.Application application) : base("PickListFormJobs", true, "", application, null) { }
+        }
+
+        public PickListFormJobsTests()
+        {
+            ConfigMgr.GI.DontCheckSAPUIConnection = true;
+            m_addOn = new LocalizedAddOn(m_user.Application);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(s_company));
+            TordeniaFormFactory.InitializeSingleton(m_addOn);
+            m_user.ObjectTables["2"] = "OCRD";
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                m_stock.Setup(connection);
+                m_stock.Order(connection);
+            }
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private string Code => m_stock.m_code;
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql.Replace("@code", "'" + Code + "'"));
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        /// <summary>A form of a menu, made as the add-on makes a registered form.</summary>
+        private T OpenMenuForm<T>() where T : SboForm
+        {
+            var form = (T)Activator.CreateInstance(typeof(T), m_addOn, SboApplicationHelper.GetUniqueID(), null);
+            m_addOn.AddUserForm(form);
+            return form;
+        }
+
+        private SAPbouiCOM.Form ClientForm(SboForm form) => m_user.Application.Forms.Item(form.UniqueID);
+
+        private string StatusBar => string.Join("\n", m_user.Application.StatusBar.Texts);
+
+        /// <summary>The order's proposal, made by the notification action in a process of its own (the proposal generator asks for the process's entry assembly, which the test runner's has not).</summary>
+        private int Proposal()
+        {
+            m_stock.Listen("NewSalesCreatePickListProposal", company: s_company);
+            return Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
+        }
+
+        [Fact]
+        public void ProposalSelectionCriteriaAskForTheCustomerFirst()
+        {
+            var form = OpenMenuForm<TordeniaPickListProposalSelectionCriteriaForm>();
+
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.Equal("Set input parameters first", m_user.Application.StatusBar.LastText);
+            Assert.Null(Scalar("SELECT 1 FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code"));
+        }
+
+        [Fact]
+        public void ProposalFormListsTheProposalsLines()
+        {
+            int proposal = Proposal();
+
+            var form = TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(null, null, proposal);
+
+            var lines = ClientForm(form).DataSources.DataTables.Item("DT_LINES");
+            Assert.True(lines.Rows.Count == 1, StatusBar);
+            Assert.Equal(Code, lines.GetValue("ItemCode", 0));
+        }
+
+        [Fact]
+        public void GeneratedProposalsMakeAPickListOfTheSelectedProposal()
+        {
+            int proposal = Proposal();
+            var form = TordeniaFormFactory.Me.CreateTordeniaGeneratedPickListProposalForm(null, false, null, new[] { proposal }.ToList());
+
+            Assert.True(((SAPbouiCOM.Matrix)ClientForm(form).Items.Item("GRID_LINES").Specific).RowCount == 1, StatusBar);
+            ((SAPbouiCOM.Matrix)ClientForm(form).Items.Item("GRID_LINES").Specific).SelectRow(1, true, false);
+            m_user.PressButton(form.UniqueID, "BTN_GEN_PL");
+
+            Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"TORDENIA_PLHE\" h JOIN \"TORDENIA_PLLI\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"PickListProposalEntry\" = " + proposal) ?? 0d), StatusBar);
+        }
+    }
+}
