@@ -2,8 +2,9 @@
 -- the product manages, with what is still to be put on a pick-list proposal (QuantityToPropose: the
 -- line's open quantity less the open quantity of the lines of open proposals made from it,
 -- TORDENIA_PLPH/PLPL), when that is more than zero. The manager filters on ItemCode, CardCode,
--- ItmsGrpCod, WhsCode and DocLineShipDate, and opens the document by ObjType and DocEntry.
-SELECT T."ObjType", T."DocEntry", T."DocNum", T."LineNum", T."CardCode", T."CardName", T."DocDueDate", T."DocLineShipDate",
+-- ItmsGrpCod, WhsCode and DocLineShipDate, and opens the document by ObjType and DocEntry; it writes the
+-- document type's name into ObjTypeString.
+SELECT T."ObjType", CAST('' AS NVARCHAR(100)) AS "ObjTypeString", T."DocEntry", T."DocNum", T."LineNum", T."CardCode", T."CardName", T."DocDueDate", T."DocLineShipDate",
 	T."ItemCode", T."Dscription", T."ItmsGrpCod", T."WhsCode", T."OpenQty", T."QuantityOnProposals",
 	T."OpenQty" - T."QuantityOnProposals" AS "QuantityToPropose", T."unitMsr"
 FROM (

@@ -7,6 +7,9 @@ using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOn.Forms;
 using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
+using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
+using Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
+using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Tests.Notification;
 using Fensanix.Tests.ToolsJobs;
 using SAPbouiCOM.Driver;
@@ -82,6 +85,19 @@ namespace Fensanix.Tests.AddOnForms
             return Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
         }
 
+        /// <summary>A pick list of the order's proposal, made as the generated proposals list makes it.</summary>
+        private int PickList()
+        {
+            int proposal = Proposal();
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                int pickList = new PickListProposalToPickListGenerator(connection).GeneratePickList(proposal).Value;
+                scope.Complete();
+                return pickList;
+            }
+        }
+
         [Fact]
         public void ProposalSelectionCriteriaAskForTheCustomerFirst()
         {
@@ -117,6 +133,28 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"TORDENIA_PLHE\" h JOIN \"TORDENIA_PLLI\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
                 "WHERE h.\"PickListProposalEntry\" = " + proposal) ?? 0d), StatusBar);
+        }
+
+        [Fact]
+        public void PickListFormListsThePickListsLines()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaPickListForm(null, null, PickList());
+
+            var lines = ClientForm(form).DataSources.DataTables.Item("DT_LINES");
+            Assert.True(lines.Rows.Count == 1, StatusBar);
+            Assert.Equal(Code, lines.GetValue("ItemCode", 0));
+        }
+
+        [Fact]
+        public void ProposalManagerListsTheCustomersOpenOrder()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaPicklistProposalManagerForm(null, new PicklistProposalManagerParams
+            {
+                DocumentType = PicklistProposalManagerOptions.Sales, CustomerFrom = Code, CustomerTo = Code, SboWarehouse = Code,
+            });
+
+            var orders = ClientForm(form).DataSources.DataTables.Item("TORDENIA_DT1");
+            Assert.True(orders.Rows.Count == 1, StatusBar);
         }
     }
 }
