@@ -310,8 +310,14 @@ namespace SAPbouiCOM
             recordset.DoQuery(statement);
             var table = new System.Data.DataTable();
             var fields = recordset.Fields;
+            // A query may name two columns alike (read by position); the repeat gets a number after its name
             for (int i = 0; i < fields.Count; i++)
-                table.Columns.Add(fields.Item(i).Name, TypeOf(fields.Item(i).Type));
+            {
+                string name = fields.Item(i).Name;
+                for (int k = 1; table.Columns.Contains(name); k++)
+                    name = fields.Item(i).Name + k;
+                table.Columns.Add(name, TypeOf(fields.Item(i).Type)).Caption = fields.Item(i).Name;
+            }
             for (recordset.MoveFirst(); !recordset.EoF; recordset.MoveNext())
             {
                 var row = table.NewRow();

@@ -156,5 +156,20 @@ namespace Fensanix.Tests.AddOnForms
             var orders = ClientForm(form).DataSources.DataTables.Item("TORDENIA_DT1");
             Assert.True(orders.Rows.Count == 1, StatusBar);
         }
+
+        [Fact]
+        public void BulkChangeSetsTheChosenPriorityOnThePickLists()
+        {
+            int pickList = PickList();
+            var form = new TordeniaBulkChangePicklistForm(m_addOn, null) { PicklistKeyCollection = new System.Collections.ObjectModel.Collection<int> { pickList } };
+            m_addOn.AddUserForm(form);
+
+            var priorities = ((SAPbouiCOM.ComboBox)ClientForm(form).Items.Item("TORDENIA_0002").Specific).ValidValues;
+            string priority = priorities.Item(priorities.Count - 1).Value;
+            Assert.True(m_user.SelectValue(form.UniqueID, "TORDENIA_0002", priority));
+            m_user.PressButton(form.UniqueID, "TORDENIA_0003");
+
+            Assert.True(priority == Convert.ToString(Scalar("SELECT \"Priority\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)), StatusBar);
+        }
     }
 }
