@@ -146,15 +146,19 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
-        public void ProposalManagerListsTheCustomersOpenOrder()
+        public void ProposalManagerSelectionCriteriaOpenTheManagerWithTheCustomersOpenOrder()
         {
-            var form = TordeniaFormFactory.Me.CreateTordeniaPicklistProposalManagerForm(null, new PicklistProposalManagerParams
-            {
-                DocumentType = PicklistProposalManagerOptions.Sales, CustomerFrom = Code, CustomerTo = Code, SboWarehouse = Code,
-            });
+            var criteria = OpenMenuForm<TordeniaPicklistProposalManagerSelectionCriteriaForm>();
+            Assert.True(m_user.SelectValue(criteria.UniqueID, "TORDENIA_0025", ((int)PicklistProposalManagerOptions.Sales).ToString()));
+            Assert.True(m_user.SelectValue(criteria.UniqueID, "TORDENIA_0013", Code));
+            Assert.True(m_user.ChooseFromList(criteria.UniqueID, "TORDENIA_0003", row => (string)row["CardCode"] == Code));
+            Assert.True(m_user.ChooseFromList(criteria.UniqueID, "TORDENIA_0007", row => (string)row["CardCode"] == Code));
 
-            var orders = ClientForm(form).DataSources.DataTables.Item("TORDENIA_DT1");
-            Assert.True(orders.Rows.Count == 1, StatusBar);
+            m_user.PressButton(criteria.UniqueID, "1");
+
+            var manager = m_user.Application.Forms.ActiveForm;
+            Assert.True(manager.UniqueID != criteria.UniqueID, StatusBar);
+            Assert.Equal(1, manager.DataSources.DataTables.Item("TORDENIA_DT1").Rows.Count);
         }
 
         [Fact]
