@@ -43,11 +43,11 @@ namespace Fensanix.Tests.ToolsJobs
                         order.Lines.WarehouseCode = erp;
                         Assert.Equal(0, order.Add());
                         int orderEntry = int.Parse(connection.Company.GetNewObjectKey());
-                        proposals[i] = Convert.ToInt32(ToolJob.Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"TORDENIA_PLPH\"").Fields.Item(0).Value);
+                        proposals[i] = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_PLPH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
                         ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLPH\" (\"DocEntry\", \"Version\", \"CardCode\", \"CardName\", \"DestStorLocCode\", \"DueDate\", \"ShipToAddress\", \"UserSign\", \"CreateDate\", \"CreateTime\") " +
                             "VALUES (@1, 1, @2, 'Picking customer', @3, CURRENT_DATE, 'Main 1', 1, CURRENT_DATE, 0)", proposals[i], code, code + "D");
                         ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLPL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", \"OpenQty\", \"Quantity\", \"Uom\", \"QuantityPerUom\", \"QualityStatusCode\", \"PickListQuantity\", \"InvLockLevel\") " +
-                            "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, 0, 1, '17', @2, 0, @3, 'Picking item', @4, @4, '', 1, 'RELEASED', 0, 'Q' FROM \"TORDENIA_PLPL\"", proposals[i], orderEntry, code, 2 + i);
+                            "SELECT \"TORDENIA_PLPL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Picking item', @4, @4, '', 1, 'RELEASED', 0, 'Q' FROM DUMMY", proposals[i], orderEntry, code, 2 + i);
                     }
                     SwitchOn(connection, true);
                 }
@@ -122,9 +122,9 @@ namespace Fensanix.Tests.ToolsJobs
                     item.ItemName = "Reserved item";
                     Assert.Equal(0, item.Add());
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, @2, 10, 'RELEASED', '' FROM \"TORDENIA_INVT\"", code, code + "L");
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", code, code + "L");
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_ICMS\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ItemCode\", \"CardCode\", \"SboWhsCode\", \"Quantity\", \"UserSign\") " +
-                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, CURRENT_TIMESTAMP, 1, @1, @1, @2, 3, 1 FROM \"TORDENIA_ICMS\"", code, erp);
+                        "SELECT \"TORDENIA_ICMS_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, @1, @1, @2, 3, 1 FROM DUMMY", code, erp);
                 }
 
                 try
@@ -177,7 +177,7 @@ namespace Fensanix.Tests.ToolsJobs
             {
                 foreach (string parameter in new[] { "PLR-CPL", "PLR-CW" })
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
-                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, CURRENT_TIMESTAMP, 1, @1, 'PLRBT', 'True', @2, 'DEFAULT', 1 FROM \"TORDENIA_PAVA\"", "PLRBTCTR." + parameter, parameter);
+                        "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, @1, 'PLRBT', 'True', @2, 'DEFAULT', 1 FROM DUMMY", "PLRBTCTR." + parameter, parameter);
             }
         }
     }

@@ -36,6 +36,9 @@ namespace Fensanix.Tests.ToolsJobs
                     item.ItemCode = code;
                     item.ItemName = "Delivered item";
                     Assert.Equal(0, item.Add());
+                    // The picked 5 in stock on the location first, which the delivery takes.
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 5, 'RELEASED', '' FROM DUMMY", code, code + "L");
                     var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
                     document.CardCode = code;
                     document.DocDueDate = DateTime.Today;
@@ -67,11 +70,11 @@ namespace Fensanix.Tests.ToolsJobs
                         }
                     }
 
-                    shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT COALESCE(MAX(\"DocEntry\"), 0) + 1 FROM \"TORDENIA_SSHH\"").Fields.Item(0).Value);
+                    shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_SSHH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"CreateDateTime\", \"Version\", \"CardCode\") VALUES (@1, CURRENT_TIMESTAMP, 1, @2)", shipping, code);
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", " +
                         "\"StorLocCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
-                        "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, 0, 1, '17', @2, 0, @3, 'Delivered item', @4, 5, 5, '', 1, 2 FROM \"TORDENIA_SSHL\"", shipping, order, code, code + "L");
+                        "SELECT \"TORDENIA_SSHL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Delivered item', @4, 5, 5, '', 1, 2 FROM DUMMY", shipping, order, code, code + "L");
                 }
 
                 // -p sets the delivery controller's properties by name, in their own type; -d (or its default) gives the days.

@@ -47,7 +47,7 @@ namespace Fensanix.Tests.Views
             item.ItemName = "Ordered item";
             Assert.Equal(0, item.Add());
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                "SELECT COALESCE(MAX(\"InternalKey\"), 0) + 1, @1, @2, @3, 'RELEASED', '' FROM \"TORDENIA_INVT\"", code, code + "L", stock);
+                "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, @3, 'RELEASED', '' FROM DUMMY", code, code + "L", stock);
             var entries = new List<int>();
             foreach (double quantity in quantities)
             {
