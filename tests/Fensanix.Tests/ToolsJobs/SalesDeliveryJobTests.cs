@@ -36,6 +36,9 @@ namespace Fensanix.Tests.ToolsJobs
                     item.ItemCode = code;
                     item.ItemName = "Delivered item";
                     Assert.Equal(0, item.Add());
+                    // The picked 5 in stock on the location first, which the delivery takes.
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 5, 'RELEASED', '' FROM DUMMY", code, code + "L");
                     var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
                     document.CardCode = code;
                     document.DocDueDate = DateTime.Today;
