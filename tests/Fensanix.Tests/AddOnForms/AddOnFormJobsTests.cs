@@ -129,7 +129,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Contains(Enumerable.Range(0, types.Count), i => types.Item(i).Value == "KPI_PIT");
         }
 
-        [Fact]
+        [Fact(Skip = "its embedded .NET form keeps a UI thread of its own pumping X events after the test; under Mono's X11 driver that thread took a later test's GraphicsExpose event and the run hung")]
         public void NewsBrowserOpensInsideAClientFormWhenTheCompanyEmbedsDotNetForms()
         {
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
