@@ -69,8 +69,10 @@ namespace Fensanix.Foundation.CommandLine
             }
 
             bool ok = true;
-            foreach (string argument in arguments ?? new string[0])
+            arguments = arguments ?? new string[0];
+            for (int i = 0; i < arguments.Length; i++)
             {
+                string argument = arguments[i];
                 if (argument.Length > 1 && (argument[0] == '-' || argument[0] == '/'))
                 {
                     string text = argument.Substring(1);
@@ -89,6 +91,20 @@ namespace Fensanix.Foundation.CommandLine
                     {
                         reporter(string.Format("Unrecognized command line argument '{0}'", argument));
                         ok = false;
+                        continue;
+                    }
+                    if (target.IsCollection && value != null)
+                    {
+                        // A list is written as "/c:A, B, C" (the setup tool's batch files): a value
+                        // ending in ',' goes on in the next argument; each item is one value.
+                        while (value.EndsWith(",") && i + 1 < arguments.Length)
+                        {
+                            value += arguments[++i];
+                        }
+                        foreach (string item in value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            ok &= target.SetValue(item.Trim(), reporter);
+                        }
                         continue;
                     }
                     ok &= target.SetValue(value, reporter);
@@ -168,7 +184,7 @@ namespace Fensanix.Foundation.CommandLine
 
             public string ShortName { get { return m_attribute.ShortName; } }
 
-            private bool IsCollection { get { return m_field.FieldType.IsArray; } }
+            public bool IsCollection { get { return m_field.FieldType.IsArray; } }
 
             public Type ElementType { get { return IsCollection ? m_field.FieldType.GetElementType() : m_field.FieldType; } }
 
