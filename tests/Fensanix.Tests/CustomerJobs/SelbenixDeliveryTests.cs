@@ -15,7 +15,7 @@ namespace Fensanix.Tests.CustomerJobs
     /// </summary>
     public class SelbenixDeliveryTests
     {
-        static void AddUserFields(SboConnection connection, string table, params Tuple<string, SAPbobsCOM.BoFieldTypes, int>[] fields)
+        internal static void AddUserFields(SboConnection connection, string table, params Tuple<string, SAPbobsCOM.BoFieldTypes, int>[] fields)
         {
             foreach (var f in fields)
             {
