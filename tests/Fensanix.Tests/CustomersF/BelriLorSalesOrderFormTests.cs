@@ -26,6 +26,11 @@ namespace Fensanix.Tests.CustomersF
         private static readonly string[] s_sourceFields = { "m_sboConnectionString", "m_sboConnectionStringForDirectConnection" };
         private readonly object[] m_savedSource = new object[2];
 
+        // The client's start-up values are the first the process keeps (one in the add-on's process): the
+        // test's own, set aside from other tests' and given back to them at the end.
+        private static readonly PropertyInfo s_startUpValues = typeof(Fensanix.Foundation.Data.Sbo.DataObjects.StartUpValues).GetProperty("Values", BindingFlags.Static | BindingFlags.NonPublic);
+        private readonly object m_savedStartUpValues = s_startUpValues.GetValue(null);
+
         private static FieldInfo Source(int i) => typeof(TordeniaDbConnectionMgr).GetField(s_sourceFields[i], BindingFlags.Instance | BindingFlags.NonPublic);
 
         // The sales order (type 139): OK, Cancel and its header data source.
@@ -45,6 +50,7 @@ namespace Fensanix.Tests.CustomersF
             var plugin = new TordeniaBelriLorAddOnPlugin(m_addOn);
             m_addOn.AddPlugin(plugin);
             plugin.InitializePlugin();
+            s_startUpValues.SetValue(null, Activator.CreateInstance(s_startUpValues.PropertyType));
             // as the add-on's Logex plug-in starts: the company's start-up values (decimal separator …)
             using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
                 new Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider(dbConn).PerformStartupTasks();
@@ -56,6 +62,7 @@ namespace Fensanix.Tests.CustomersF
             for (int i = 0; i < s_sourceFields.Length; i++)
                 Source(i).SetValue(TordeniaDbConnectionMgr.GI, m_savedSource[i]);
             m_addOn.Dispose();
+            s_startUpValues.SetValue(null, m_savedStartUpValues);
         }
 
         /// <summary>An order of the customer, without back order, whose line has been delivered in part.</summary>
