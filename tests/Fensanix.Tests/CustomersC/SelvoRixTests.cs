@@ -25,12 +25,13 @@ namespace Fensanix.Tests.CustomersC
     /// </summary>
     public class SelvoRixTests
     {
-        const string ConnStr = "Server=127.0.0.1:5432;CompanyDB=SBOTEST;DbUserName=SBOTEST;DbPassword=FIXED_fensanix;UserName=manager;Password=FIXED_manager;ServerType=HANA";
+        // the test company (FENSANIX_COMPANY_SERVER / FENSANIX_COMPANY_DB, else SBOTEST), as the other tests take it
+        static readonly string ConnStr = Fensanix.Tests.ToolsJobs.ToolJob.ConnectionString;
 
         /// <summary>
         /// The service's dispatch of one message to the action as its config names it; returns what was logged.
         /// </summary>
-        static LoggingEvent[] Dispatch(QueueMessage msg, string connStr = ConnStr)
+        static LoggingEvent[] Dispatch(QueueMessage msg, string connStr = null)
         {
             var action = new NotificationAction
             {
@@ -39,7 +40,7 @@ namespace Fensanix.Tests.CustomersC
             };
             var listener = (QueueListener)FormatterServices.GetUninitializedObject(typeof(QueueListener));
             typeof(QueueListener).GetField("m_settings", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, new Settings { Actions = new[] { action } });
-            typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, connStr);
+            typeof(QueueListener).GetField("m_connStrSbo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(listener, connStr ?? ConnStr);
             var appender = new MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(appender);
             typeof(QueueListener).GetMethod("Execute", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(QueueMessage) }, null).Invoke(listener, new object[] { msg });
@@ -48,7 +49,7 @@ namespace Fensanix.Tests.CustomersC
 
         static QueueMessage Delivery(string transactionType, string keyName, string keyValue)
         {
-            return new QueueMessage("SboToTordenia", "1", "SBOTEST", "15", transactionType, new[] { new QueueMessageKey(keyName, keyValue) });
+            return new QueueMessage("SboToTordenia", "1", Fensanix.Tests.ToolsJobs.ToolJob.Company, "15", transactionType, new[] { new QueueMessageKey(keyName, keyValue) });
         }
 
         static LoggingEvent Failure(LoggingEvent[] events)
@@ -161,7 +162,7 @@ namespace Fensanix.Tests.CustomersC
         public void DeliveryAction_TriesTheExportThreeTimesThenFails()
         {
             // the company refuses the sign-in, so every attempt fails
-            LoggingEvent[] events = Dispatch(Delivery("A", "DocEntry", "1"), ConnStr.Replace("FIXED_fensanix", "FIXED_wrong"));
+            LoggingEvent[] events = Dispatch(Delivery("A", "DocEntry", "1"), ConnStr.Replace("DbPassword=FIXED_", "DbPassword=FIXED_wrong"));
 
             Assert.Equal(new[] { "Unexpected exception on attempt 1", "Unexpected exception on attempt 2", "Unexpected exception on attempt 3" },
                 events.Where(e => e.Level == Level.Warn && e.RenderedMessage.StartsWith("Unexpected exception")).Select(e => e.RenderedMessage));
