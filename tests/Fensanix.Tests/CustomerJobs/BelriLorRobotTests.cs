@@ -22,7 +22,7 @@ namespace Fensanix.Tests.CustomerJobs
             return Convert.ToString(RunQuery.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        [Fact(Skip = "in CI's full run the order it should close stays open (order-dependent; passes alone and in other orders; cause not yet found)")]
+        [Fact]
         public void PickListRobot_ClosesTheOrderThatKeepsNoBackOrderAndListsTheOtherWithItsStockStatus()
         {
             using (var connection = RunQuery.OpenCompany())
@@ -72,7 +72,19 @@ namespace Fensanix.Tests.CustomerJobs
                 var parameters = new Fensanix.Foundation.Collections.TordeniaDictionary<string, Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue>();
                 foreach (var p in new[] { Tuple.Create("SOLMEREX_OPPO", "TORDENIA_OPEN_PRODUCTION_ORDERS_SOLMEREX"), Tuple.Create("SOLMEREX_OPTG", "TORDENIA_OPEN_PICKLISTS_TO_GROUP_SOLMEREX") })
                     parameters.Add("SOLMEREX_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("SOLMEREX_PLRB." + p.Item1, p.Item1, p.Item2));
-                robot.PerformPickListRobot(null, null, parameters);
+                // as in the robot tool's process, the connection manager holds no add-on's company: another test's
+                // add-on may leave its own there, open and in a transaction, in which the robot's closing would be lost
+                var shared = typeof(TordeniaDbConnectionMgr).GetField("m_sboConnection", BindingFlags.Instance | BindingFlags.NonPublic);
+                object addOnCompany = shared.GetValue(TordeniaDbConnectionMgr.GI);
+                shared.SetValue(TordeniaDbConnectionMgr.GI, null);
+                try
+                {
+                    robot.PerformPickListRobot(null, null, parameters);
+                }
+                finally
+                {
+                    shared.SetValue(TordeniaDbConnectionMgr.GI, addOnCompany);
+                }
 
                 Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"ORDR\" WHERE \"DocEntry\" = " + noBackOrder));
                 Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"ORDR\" WHERE \"DocEntry\" = " + open));

@@ -114,11 +114,10 @@ namespace Fensanix.Tests.CustomersF
                     header.InsertRecord(0);
                     header.SetValue("CardCode", 0, card);
                     form.Mode = UI.BoFormMode.fm_OK_MODE;
-                    string asked = null;
-                    m_user.Application.MessageBoxHandler = (text, defaultButton, captions) => { asked = text; return 2; };   // No: no override
+                    m_user.MessageBoxAnswers.Enqueue(2);   // No: no override of the orders' automatic pick list
                     m_user.PressButton(form.UniqueID, "TORDENIA_K_01");
 
-                    Assert.Equal("BelriLor.AddOn.Questions.SalesOrderForm.OverrideAutoCreatePickList", asked);
+                    Assert.Equal("BelriLor.AddOn.Questions.SalesOrderForm.OverrideAutoCreatePickList", m_user.Application.StatusBar.LastMessageBoxText);
                     Assert.True(UI.BoStatusBarMessageType.smt_Success == m_user.Application.StatusBar.LastType, m_user.Application.StatusBar.LastText);
                     Assert.Equal("C", Status(connection, order));
                     Assert.Equal("O", Status(connection, otherOrder));
