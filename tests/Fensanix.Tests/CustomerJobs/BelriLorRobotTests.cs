@@ -73,17 +73,21 @@ namespace Fensanix.Tests.CustomerJobs
                 foreach (var p in new[] { Tuple.Create("SOLMEREX_OPPO", "TORDENIA_OPEN_PRODUCTION_ORDERS_SOLMEREX"), Tuple.Create("SOLMEREX_OPTG", "TORDENIA_OPEN_PICKLISTS_TO_GROUP_SOLMEREX") })
                     parameters.Add("SOLMEREX_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("SOLMEREX_PLRB." + p.Item1, p.Item1, p.Item2));
                 // as in the robot tool's process, the connection manager holds no add-on's company: another test's
-                // add-on may leave its own there, open and in a transaction, in which the robot's closing would be lost
-                var shared = typeof(TordeniaDbConnectionMgr).GetField("m_sboConnection", BindingFlags.Instance | BindingFlags.NonPublic);
-                object addOnCompany = shared.GetValue(TordeniaDbConnectionMgr.GI);
-                shared.SetValue(TordeniaDbConnectionMgr.GI, null);
+                // add-on may leave its own there, open and in a transaction, in which the robot's closing would be lost;
+                // the robot points the manager at its connection's string: later tests get theirs back
+                var managerFields = new[] { "m_sboConnection", "m_sboConnectionString", "m_sboConnectionStringForDirectConnection" };
+                var saved = new object[managerFields.Length];
+                for (int i = 0; i < managerFields.Length; i++)
+                    saved[i] = typeof(TordeniaDbConnectionMgr).GetField(managerFields[i], BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TordeniaDbConnectionMgr.GI);
+                typeof(TordeniaDbConnectionMgr).GetField(managerFields[0], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TordeniaDbConnectionMgr.GI, null);
                 try
                 {
                     robot.PerformPickListRobot(null, null, parameters);
                 }
                 finally
                 {
-                    shared.SetValue(TordeniaDbConnectionMgr.GI, addOnCompany);
+                    for (int i = 0; i < managerFields.Length; i++)
+                        typeof(TordeniaDbConnectionMgr).GetField(managerFields[i], BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TordeniaDbConnectionMgr.GI, saved[i]);
                 }
 
                 Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"ORDR\" WHERE \"DocEntry\" = " + noBackOrder));
