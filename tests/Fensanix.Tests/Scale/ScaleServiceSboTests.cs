@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml.Linq;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
@@ -16,26 +15,11 @@ namespace Fensanix.Tests.Scale
     /// </summary>
     public class ScaleServiceSboTests
     {
-        public sealed class ServiceDomain : MarshalByRefObject
-        {
-            public void Start(string instanceId)
-            {
-                Type type = Type.GetType("Fensanix.Sbo.Logex.ScaleComm.Service.ScaleCommEnvironmentSbo, Fensanix.Sbo.Logex.ScaleComm.Service", true);
-                Activator.CreateInstance(type, instanceId);
-            }
-        }
-
-        static string Setting(string name, string fallback)
-        {
-            string value = System.Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         [Fact]
         public void Sbo_ServesTheScalesOfItsInstanceFromTheCompany()
         {
             string instance = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-            AppDomain domain = null;
+            ScaleServiceProcess service = null;
             using (var scale = new ScaleStandInProcess("3.25"))
             using (var connection = IxneTorTests.OpenCompany())
             {
@@ -47,14 +31,7 @@ namespace Fensanix.Tests.Scale
                     IxneTorTests.RunQuery(connection, "INSERT INTO \"@TORDENIA_SCLD\" (\"Code\", \"Name\", \"U_TORDENIA_INID\", \"U_TORDENIA_SETT\") VALUES " +
                         "('" + instance + "A', 'A', '" + instance + "', 'AnD_HV_Scale|tcp://127.0.0.1:" + ScaleStandInProcess.FreeLoopbackPort() + "')");
 
-                    string companyDb = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
-                    string config = Path.Combine(Path.GetTempPath(), "scale-" + Guid.NewGuid().ToString("N") + ".config");
-                    File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><connectionStrings>" +
-                        "<add name=\"SboConnectionString\" connectionString=\"Server=" + Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432") +
-                        ";CompanyDB=" + companyDb + ";DbUserName=" + companyDb + ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") +
-                        ";UserName=manager;Password=FIXED_manager;ServerType=HANA\" /></connectionStrings></configuration>");
-                    domain = AppDomain.CreateDomain("ScaleService", null, new AppDomainSetup { ApplicationBase = LogexAssemblies.BinFolder, ConfigurationFile = config });
-                    ((ServiceDomain)domain.CreateInstanceFromAndUnwrap(typeof(ServiceDomain).Assembly.Location, typeof(ServiceDomain).FullName)).Start(instance);
+                    service = new ScaleServiceProcess("InstanceID", instance, "Mode", "SBO");
 
                     using (var client = new ScaleServiceCommandTests.ServiceClient(9991))
                     {
@@ -65,7 +42,7 @@ namespace Fensanix.Tests.Scale
                 }
                 finally
                 {
-                    if (domain != null) { try { AppDomain.Unload(domain); } catch (CannotUnloadAppDomainException) { } }
+                    service?.Dispose();
                 }
             }
         }

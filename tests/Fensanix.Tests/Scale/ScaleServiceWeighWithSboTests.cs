@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Threading;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo.Providers;
@@ -21,26 +20,11 @@ namespace Fensanix.Tests.Scale
     /// </summary>
     public class ScaleServiceWeighWithSboTests
     {
-        public sealed class ServiceDomain : MarshalByRefObject
-        {
-            public void Start(string scaleCodes)
-            {
-                Type type = Type.GetType("Fensanix.Sbo.Logex.ScaleComm.Service.ScaleCommEnvironmentWeighWithSbo, Fensanix.Sbo.Logex.ScaleComm.Service", true);
-                Activator.CreateInstance(type, "SCALE-TEST", scaleCodes, false, 500);
-            }
-        }
-
-        static string Setting(string name, string fallback)
-        {
-            string value = System.Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         [Fact]
         public void WeighWithSbo_WritesTheStandInsWeightToTheScalesWeighResult()
         {
             string code = "SC" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-            AppDomain domain = null;
+            ScaleServiceProcess service = null;
             using (var scale = new ScaleStandInProcess("12.5"))
             using (var connection = IxneTorTests.OpenCompany())
             {
@@ -80,14 +64,7 @@ namespace Fensanix.Tests.Scale
                     }
                     IxneTorTests.RunQuery(connection, "INSERT INTO \"@TORDENIA_SCWR\" (\"Code\", \"Name\") VALUES ('" + code + "', '" + code + "')");
 
-                    string companyDb = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
-                    string config = Path.Combine(Path.GetTempPath(), "scale-" + Guid.NewGuid().ToString("N") + ".config");
-                    File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><connectionStrings>" +
-                        "<add name=\"SboConnectionString\" connectionString=\"Server=" + Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432") +
-                        ";CompanyDB=" + companyDb + ";DbUserName=" + companyDb + ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") +
-                        ";UserName=manager;Password=FIXED_manager;ServerType=HANA\" /></connectionStrings></configuration>");
-                    domain = AppDomain.CreateDomain("ScaleService", null, new AppDomainSetup { ApplicationBase = LogexAssemblies.BinFolder, ConfigurationFile = config });
-                    ((ServiceDomain)domain.CreateInstanceFromAndUnwrap(typeof(ServiceDomain).Assembly.Location, typeof(ServiceDomain).FullName)).Start(code);
+                    service = new ScaleServiceProcess("InstanceID", "SCALE-TEST", "Mode", "WSBO", "Scales", code, "SkipPolling", "false", "PollingInterval", "500");
 
                     string weight = null;
                     DateTime end = DateTime.Now.AddSeconds(20);
@@ -101,7 +78,7 @@ namespace Fensanix.Tests.Scale
                 }
                 finally
                 {
-                    if (domain != null) { try { AppDomain.Unload(domain); } catch (CannotUnloadAppDomainException) { } }
+                    service?.Dispose();
                 }
             }
         }
