@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Tests.AddOnForms;
+using Fensanix.Tests.Stock;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms5
+{
+    /// <summary>
+    /// The add-on's report and interfacing forms behind the licence refusal, opened through the add-on's form
+    /// factory as AddOnFormJobsTests opens them, on the test company (FENSANIX_COMPANY_DB).
+    /// </summary>
+    [Collection("SboGui")]
+    public class ReportAndInterfacingFormJobsTests : IDisposable
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly AddOnFormJobsTests.LocalizedAddOn m_addOn;
+        private readonly StockTests m_stock = new StockTests();
+        private readonly string m_item;
+
+        public ReportAndInterfacingFormJobsTests()
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            {
+                m_stock.Stocked(connection, out m_item);
+            }
+            m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
+            m_user.ObjectTables["4"] = "OITM";
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private string Texts => string.Join(" / ", m_user.Application.StatusBar.Texts) + " " + string.Join(" / ", m_user.Application.MessageBoxTexts);
+
+        [Fact]
+        public void TheOpenDocumentsReportListsAnOpenMoveOrderAndClosesIt()
+        {
+            int moveOrder;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var provider = new TordeniaMoveOrderProvider(connection);
+                var order = provider.CreateMoveOrder(m_stock.Warehouse, m_stock.Warehouse, 1, "Open documents " + m_item, DateTime.Today);
+                provider.AddBO(order);
+                moveOrder = order.DocEntry.Value;
+                scope.Complete();
+            }
+            var form = TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm();
+            string uid = form.UniqueID;
+
+            // Document type: move orders (the report's third type).
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0004", "3"));
+            var rows = m_user.Application.Forms.Item(uid).DataSources.DataTables.Item("TORDENIA_03_5");
+            Assert.True(Enumerable.Range(0, rows.Rows.Count).Any(i => Convert.ToInt32(rows.GetValue("DocEntry", i)) == moveOrder), Texts);
+
+            // Close with the move order's row selected, Yes to the question: the move order is closed.
+            var client = m_user.Application.Forms.Item(uid);
+            ((SAPbouiCOM.Grid)client.Items.Item("TORDENIA_02_5").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => Convert.ToInt32(rows.GetValue("DocEntry", i)) == moveOrder));
+            m_user.MessageBoxAnswers.Enqueue(1);
+            Assert.True(m_user.PressButton(uid, "TORDENIA_BTN_CL"));
+            Assert.Equal("C", Convert.ToString(Scalar("SELECT \"DocStatus\" FROM \"TORDENIA_MOHE\" WHERE \"DocEntry\" = " + moveOrder)).Trim());
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        [Fact]
+        public void ManualInterfacingExportsTheChosenItemToTheExportFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ar-export-" + m_item);
+            Directory.CreateDirectory(folder);
+            string before;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            {
+                before = Convert.ToString(ToolJob.Query(connection, "SELECT \"ConfigValue\" FROM \"TORDENIA_CNFG\" WHERE \"Code\" = 'IM_O_PTH'").Fields.Item(0).Value);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder + Path.DirectorySeparatorChar);
+            }
+            try
+            {
+                string uid = TordeniaFormFactory.Me.CreateTordeniaManualInterfacingForm().UniqueID;
+
+                Assert.True(m_user.ChooseFromList(uid, "TORDENIA_LBL002", row => (string)row["ItemCode"] == m_item));
+                Assert.True(m_user.PressButton(uid, "TORDENIA_BTN002"), Texts);
+
+                string file = Directory.GetFiles(folder).SingleOrDefault();
+                Assert.True(file != null && Path.GetFileName(file).StartsWith("OITM_"), Texts);
+                // The product's item interface writes every item it manages, the chosen one among them.
+                Assert.Contains("<ItemNumber>" + m_item + "</ItemNumber>", File.ReadAllText(file));
+                Assert.Contains(file + " : Processed", m_user.Application.StatusBar.LastMessageBoxText);
+            }
+            finally
+            {
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+                {
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", before);
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
