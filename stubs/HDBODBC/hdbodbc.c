@@ -258,7 +258,7 @@ static char *map_connection_string(const char *in)
         for (const char *c = db; *c; c++) { *q++ = *c; if (*c == '"') *q++ = '"'; }
         strcpy(q, "\"");
         char *settings = malloc(strlen(quoted) + 40);
-        sprintf(settings, "SET search_path TO %s, public", quoted);
+        sprintf(settings, "SET search_path TO %s, public, \"SYS\"", quoted);
         append(&out, "ConnSettings", settings);
         free(quoted);
         free(settings);

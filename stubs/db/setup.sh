@@ -66,7 +66,7 @@ fi
 psql_admin "-d $COMPANY" <<SQL
 SET client_min_messages = warning;
 CREATE SCHEMA IF NOT EXISTS "$COMPANY" AUTHORIZATION "$COMPANY";
-ALTER DATABASE "$COMPANY" SET search_path = "$COMPANY", public;
+ALTER DATABASE "$COMPANY" SET search_path = "$COMPANY", public, "SYS";
 SQL
 if [ "$DB_ADMIN" != "$COMPANY" ]; then
     psql_admin "-d $COMPANY" <<SQL

@@ -73,6 +73,25 @@ namespace Fensanix.Tests.AddOnForms5
             Assert.Equal("C", Convert.ToString(Scalar("SELECT \"DocStatus\" FROM \"TORDENIA_MOHE\" WHERE \"DocEntry\" = " + moveOrder)).Trim());
         }
 
+        [Fact]
+        public void TheAuditTrailSearchOffersAnAuditedTablesColumnsAndOpensItsTrail()
+        {
+            // Its user field searches with the update tool's user query TORDENIA_USER.
+            string uid = TordeniaFormFactory.Me.CreateTordeniaAuditTrailSearchForm().UniqueID;
+            var client = m_user.Application.Forms.Item(uid);
+            string table = ((SAPbouiCOM.ComboBox)client.Items.Item("TORDENIA_0020").Specific).ValidValues.Item(0).Value;
+
+            // The table's columns come from the catalogue (HANA's TABLE_COLUMNS).
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0020", table));
+            var columns = ((SAPbouiCOM.ComboBox)client.Items.Item("TORDENIA_002").Specific).ValidValues;
+            Assert.True(columns.Count > 1, Texts);
+            Assert.True(m_user.PressButton(uid, "1"));
+
+            var trail = m_user.Application.Forms.ActiveForm;
+            Assert.Equal("TORDENIA_0021", trail.TypeEx);
+            Assert.True(trail.DataSources.DataTables.Item("DT_AUDIT").Columns.Count == 11, Texts);
+        }
+
         private object Scalar(string sql)
         {
             var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
