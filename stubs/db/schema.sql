@@ -318,6 +318,18 @@ CREATE TABLE IF NOT EXISTS "OIBT" (
     PRIMARY KEY ("ItemCode", "BatchNum", "WhsCode")
 );
 
+-- The batch number transactions of the host's older batch tables (a document line's batches); the DI API
+-- stand-in keeps batches in OBTN/OBTQ, so it stays empty.
+CREATE TABLE IF NOT EXISTS "IBT1" (
+    "ItemCode" VARCHAR(254),
+    "BatchNum" VARCHAR(254),
+    "WhsCode" VARCHAR(254),
+    "BaseType" INTEGER,
+    "BaseEntry" INTEGER,
+    "BaseLinNum" INTEGER,
+    "Quantity" NUMERIC(19,6)
+);
+
 CREATE TABLE IF NOT EXISTS "OITL" (
     "LogEntry" INTEGER PRIMARY KEY,
     "ItemCode" VARCHAR(254),
@@ -2262,7 +2274,8 @@ ALTER TABLE "OITM" ADD COLUMN IF NOT EXISTS "VatGroupPu" VARCHAR(8), ADD COLUMN 
 -- The business partner's group (the stock allocation screen filters and shows it).
 ALTER TABLE "OCRD" ADD COLUMN IF NOT EXISTS "GroupCode" SMALLINT;
 
--- The item's bar code on the document lines (the host copies OITM."CodeBars" into the line).
+-- The item's bar code on the document lines (the host copies OITM."CodeBars" into the line) and the line's
+-- number of packages.
 DO $do$
 DECLARE
     line_table TEXT;
@@ -2270,6 +2283,7 @@ BEGIN
     FOREACH line_table IN ARRAY ARRAY['RDR1', 'DLN1', 'INV1', 'RIN1', 'RDN1', 'QUT1', 'POR1', 'PDN1', 'PCH1', 'RPC1',
                                       'RPD1', 'IGN1', 'IGE1', 'DRF1', 'WTR1', 'WTQ1'] LOOP
         EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "CodeBars" VARCHAR(254)', line_table);
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "PackQty" NUMERIC(19,6)', line_table);
     END LOOP;
 END
 $do$;

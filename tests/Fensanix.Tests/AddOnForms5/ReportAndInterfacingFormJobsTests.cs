@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
+using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.AddOn.Forms;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Tests.AddOnForms;
 using Fensanix.Tests.Stock;
@@ -90,6 +93,29 @@ namespace Fensanix.Tests.AddOnForms5
             var trail = m_user.Application.Forms.ActiveForm;
             Assert.Equal("TORDENIA_0021", trail.TypeEx);
             Assert.True(trail.DataSources.DataTables.Item("DT_AUDIT").Columns.Count == 11, Texts);
+        }
+
+        [Fact]
+        public void PrintSsccListsThePurchaseOrdersLineAndRefusesToPrintWithoutLayoutAndPrinter()
+        {
+            var company = m_user.Application.Company.DataCompany;
+            var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
+            order.CardCode = "S" + m_stock.Warehouse.Substring(2);
+            order.DocDueDate = DateTime.Today;
+            order.Lines.ItemCode = m_item;
+            order.Lines.Quantity = 10;
+            order.Lines.WarehouseCode = m_stock.Warehouse;
+            Assert.Equal(0, order.Add());
+            // as the purchase order form's Print SSCC's button opens it
+            var form = new TordeniaPrintSSCCForm(m_addOn);
+            form.Key = new DocumentRef(SboObjectType.PurchaseOrder, int.Parse(company.GetNewObjectKey()));
+            m_addOn.AddUserForm(form);
+
+            Assert.Equal(1, ((SAPbouiCOM.Matrix)m_user.Application.Forms.Item(form.UniqueID).Items.Item("TORDENIA_MATRIX").Specific).RowCount);
+            // The company has no goods receipt label layouts (report type GR-LBL) and the machine no printer.
+            Assert.True(m_user.PressButton(form.UniqueID, "TORDENIA_B_01"));
+            // (the company's localization has no text for the box's key, so it shows the key)
+            Assert.Equal("Logex.AddOn.TordeniaPrintSSCCForm.Errors.MainMessage", m_user.Application.StatusBar.LastMessageBoxText);
         }
 
         private object Scalar(string sql)
