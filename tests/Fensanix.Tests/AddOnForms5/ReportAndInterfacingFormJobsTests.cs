@@ -118,6 +118,31 @@ namespace Fensanix.Tests.AddOnForms5
             Assert.Equal("Logex.AddOn.TordeniaPrintSSCCForm.Errors.MainMessage", m_user.Application.StatusBar.LastMessageBoxText);
         }
 
+        [Fact]
+        public void ThreePlInvoicingListsTheLogisticPartnersCustomersOfThePeriod()
+        {
+            string customer = "C" + m_stock.Warehouse;
+            var partner = (SAPbobsCOM.BusinessPartners)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = customer;
+            partner.CardName = "3PL " + customer;
+            partner.CardType = SAPbobsCOM.BoCardTypes.cCustomer;
+            Assert.Equal(0, partner.Add());
+            // a partner whose logistic partner is the customer (here the customer itself)
+            Scalar("UPDATE \"OCRD\" SET \"U_TORDENIA_LBPA\" = '" + customer + "' WHERE \"CardCode\" = '" + customer + "'");
+            string uid = TordeniaFormFactory.Me.CreateTordeniaThreePLInvoicingSelectionCriteriaForm().UniqueID;
+
+            // No period: the form asks for one.
+            Assert.True(m_user.PressButton(uid, "TORDENIA_0003"));
+            Assert.Equal("Set invoicing period first", m_user.Application.StatusBar.LastText);
+
+            Assert.True(m_user.PressButton(uid, "TORDENIA_0013"), Texts);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0009", DateTime.Today.AddDays(-7).ToString("yyyyMMdd")), Texts);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0010", DateTime.Today.ToString("yyyyMMdd")), Texts);
+            Assert.True(m_user.PressButton(uid, "TORDENIA_0003"), Texts);
+            var rows = m_user.Application.Forms.Item(uid).DataSources.DataTables.Item("TORDENIA_0003");
+            Assert.True(Enumerable.Range(0, rows.Rows.Count).Any(i => (string)rows.GetValue("CardCode", i) == customer), Texts + " rows " + rows.Rows.Count);
+        }
+
         private object Scalar(string sql)
         {
             var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
