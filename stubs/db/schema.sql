@@ -2419,6 +2419,11 @@ CREATE TABLE IF NOT EXISTS "RDR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "Group
     "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
 CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17', "ExpnsCode" INTEGER,
     "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
+-- A sales invoice's alike (INV2, INV3), which the additional expenses read for a delivery's lines not copied from an order.
+CREATE TABLE IF NOT EXISTS "INV2" ("DocEntry" INTEGER, "LineNum" INTEGER, "GroupNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '13',
+    "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
+CREATE TABLE IF NOT EXISTS "INV3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '13', "ExpnsCode" INTEGER,
+    "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
 -- A business partner added without them is neither limited in time nor frozen (the open sales order queries
 -- keep a partner unless one of the two is Y).
 ALTER TABLE "OCRD" ALTER COLUMN "validFor" SET DEFAULT 'N', ALTER COLUMN "frozenFor" SET DEFAULT 'N';

@@ -188,8 +188,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         
         /// <summary>
         /// Reads the archiving parameters into the process-wide ArchivingInfo; AR-SEPDB moves the
-        /// archive into a separate database named after the company database, AR-GLA also archives
-        /// document lines.
+        /// archive into a separate database named after the company database, AR-GLA lets the forms
+        /// look documents up in the archive too.
         /// </summary>
         public void InitArchiving()
         {

@@ -42,14 +42,14 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         TraceabilityLog = Live | Archive,
 
         /// <summary>
-        /// Archiving is set up for document headers: documents are looked for in the live tables, then in the archive.
+        /// The company's archiving without its general look-up (ARCHCTRL.AR-GLA): the forms read the live tables.
         /// </summary>
-        HeaderOnly = Live | Archive,
+        HeaderOnly = Live,
 
         /// <summary>
-        /// As HeaderOnly; document lines are archived too.
+        /// With the general look-up: documents are looked for in the live tables, then in the archive.
         /// </summary>
-        HeaderAndLine = HeaderOnly | 4
+        HeaderAndLine = Live | Archive
     }
 
     public static class ArchiveUseExtensions

@@ -109,7 +109,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Null(Scalar("SELECT 1 FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code"));
         }
 
-        [Fact(Skip = "in the full run its proposal, made by the listener in a process of its own, is not there (order-dependent; cause not yet found)")]
+        [Fact]
         public void ProposalFormListsTheProposalsLines()
         {
             int proposal = Proposal();
@@ -121,7 +121,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(Code, lines.GetValue("ItemCode", 0));
         }
 
-        [Fact(Skip = "in the full run its proposal, made by the listener in a process of its own, is not there (order-dependent; cause not yet found)")]
+        [Fact]
         public void GeneratedProposalsMakeAPickListOfTheSelectedProposal()
         {
             int proposal = Proposal();
@@ -135,7 +135,7 @@ namespace Fensanix.Tests.AddOnForms
                 "WHERE h.\"PickListProposalEntry\" = " + proposal) ?? 0d), StatusBar);
         }
 
-        [Fact(Skip = "in the full run its proposal, made by the listener in a process of its own, is not there (order-dependent; cause not yet found)")]
+        [Fact]
         public void PickListFormListsThePickListsLines()
         {
             var form = TordeniaFormFactory.Me.CreateTordeniaPickListForm(null, null, PickList());
@@ -161,7 +161,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(1, manager.DataSources.DataTables.Item("TORDENIA_DT1").Rows.Count);
         }
 
-        [Fact(Skip = "in the full run its proposal, made by the listener in a process of its own, is not there (order-dependent; cause not yet found)")]
+        [Fact]
         public void BulkChangeSetsTheChosenPriorityOnThePickLists()
         {
             int pickList = PickList();

@@ -34,7 +34,7 @@ namespace Fensanix.Tests.CustomerJobs
             return Convert.ToString(RunQuery.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        [Fact(Skip = "in CI's full run the delivery's freight comes back 0 (its view's join to the carrier's shipping table by SSCC finds nothing; order-dependent, passes alone; cause not yet found)")]
+        [Fact]
         public void DeliveryController_MakesTheDeliveryOfAnOpenShippingAndMarksItsCarrierRecordDone()
         {
             using (var connection = RunQuery.OpenCompany())

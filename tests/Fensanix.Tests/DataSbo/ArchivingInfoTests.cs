@@ -31,6 +31,8 @@ namespace Fensanix.Tests.DataSbo
         public void ArchivingSetUpLooksInLiveThenArchiveTables()
         {
             Assert.True(ArchiveUse.HeaderOnly.Has(ArchiveUse.StandardOnly));
+            // without the general look-up the forms read the live tables only (the company may have no archive tables)
+            Assert.False(ArchiveUse.HeaderOnly.Has(ArchiveUse.ArchivedTables));
             Assert.True(ArchiveUse.HeaderAndLine.Has(ArchiveUse.ArchiveOnly));
             Assert.True(ArchiveUse.TraceabilityLog.Has(ArchiveUse.ScanForArchivedDocuments));
             Assert.False(ArchiveUse.NonArchivedOnly.Has(ArchiveUse.ArchivedTables));

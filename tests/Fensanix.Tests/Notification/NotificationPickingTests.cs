@@ -23,6 +23,8 @@ namespace Fensanix.Tests.Notification
     {
         internal readonly string m_code = "N" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
         private string m_company => ToolJob.UpToDateCompany;
+        /// <summary>The last message queued before the set-up: the messages up to it are earlier tests' documents.</summary>
+        private int m_queuedBefore;
 
         private static void InTransaction(SboConnection connection, Action add)
         {
@@ -51,6 +53,7 @@ namespace Fensanix.Tests.Notification
         internal void Setup(SboConnection connection, string elementCode = null)
         {
             elementCode = elementCode ?? m_code;
+            m_queuedBefore = Convert.ToInt32(ToolJob.Query(connection, "SELECT IFNULL(MAX(\"InternalKey\"), 0) FROM \"TORDENIA_NOTQ\"").Fields.Item(0).Value);
             SAPbobsCOM.Company sbo = connection.Company;
             var warehouse = (SAPbobsCOM.Warehouses)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
             warehouse.WarehouseCode = m_code;
@@ -141,10 +144,15 @@ namespace Fensanix.Tests.Notification
         /// <summary>
         /// The queue listener with the one action (for new sales orders unless said), in a process of its own (through the
         /// robot's csscript task), as the service host runs it: the proposal generator asks for the process's
-        /// entry assembly, which the test runner's process has not.
+        /// entry assembly, which the test runner's process has not. The listener takes every queued message; those
+        /// of earlier tests' documents (orders on warehouses outside the structure…) are taken out of the queue first.
         /// </summary>
         internal void Listen(string actionClass, string objectType = "17", string transactionType = "A", string company = null)
         {
+            using (SboConnection connection = ToolJob.OpenCompany(company ?? m_company))
+            {
+                ToolJob.Run(connection, "DELETE FROM \"TORDENIA_NOTQ\" WHERE \"InternalKey\" <= @1", m_queuedBefore);
+            }
             using (var job = new ToolJob())
             {
                 Directory.CreateDirectory(job.Folder);
