@@ -30,6 +30,17 @@ namespace Fensanix.Tests
                 appender.Clear();
             }
 
+            DropClosedSharedConnection();
+        }
+
+        /// <summary>Also before each test: a test class ends its add-on in its Dispose, after the test's After.</summary>
+        public override void Before(MethodInfo methodUnderTest)
+        {
+            DropClosedSharedConnection();
+        }
+
+        private static void DropClosedSharedConnection()
+        {
             // The shared connection an add-on or plug-in of a test set as the connection manager's source
             // (SetConnectionSource(company)) is closed once that test has ended it; left there, the manager
             // would hand it to later tests' jobs, which then fail as not open.

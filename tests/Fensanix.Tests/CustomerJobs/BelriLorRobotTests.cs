@@ -22,7 +22,7 @@ namespace Fensanix.Tests.CustomerJobs
             return Convert.ToString(RunQuery.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        [Fact(Skip = "in CI's full run the order it should close stays open (order-dependent; passes alone and in other orders; cause not yet found)")]
+        [Fact]
         public void PickListRobot_ClosesTheOrderThatKeepsNoBackOrderAndListsTheOtherWithItsStockStatus()
         {
             using (var connection = RunQuery.OpenCompany())
