@@ -92,7 +92,7 @@ namespace Fensanix.Tests.CustomerJobs
                     controller.MakeSalesDelivery();
 
                     string delivery = Value(connection, "SELECT \"DocEntry\" FROM \"ODLN\" WHERE \"U_TORDENIA_PSSD\" = " + key);
-                    Assert.NotEqual("", delivery);
+                    Assert.NotEqual("0", delivery);   // no row reads as 0
                     Assert.Equal("7.5", Value(connection, "SELECT \"U_EVBERA_FREIGHT\" FROM \"ODLN\" WHERE \"DocEntry\" = " + delivery));
                     Assert.Equal("Y", Value(connection, "SELECT \"U_EVBERA_PROCESS\" FROM \"@EVBERA_SHIPPING\" WHERE \"Code\" = '" + code + "'"));
                     Assert.Equal(Value(connection, "SELECT \"DocNum\" FROM \"ODLN\" WHERE \"DocEntry\" = " + delivery),
