@@ -289,7 +289,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         Definitions.GRID_COLUMN_INDEX_IS_FULL_PALLET
                     };
                     break;
-                case InventoryReportGroupByParameter.Detail:
+                case InventoryReportGroupByParameter.Warehouse:
                     columnsToHide = new int[]
                     { //GRID_COLUMN_INDEX_ITEM is needed
                         Definitions.GRID_COLUMN_INDEX_BATCHNUMBER1,
@@ -332,7 +332,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         Definitions.GRID_COLUMN_INDEX_IS_FULL_PALLET
                     };
                     break;
-                case InventoryReportGroupByParameter.Warehouse:
+                case InventoryReportGroupByParameter.StorageLocation:
                     columnsToHide = new int[]
                     {
                         Definitions.GRID_COLUMN_INDEX_BATCHNUMBER1,
@@ -353,7 +353,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         Definitions.GRID_COLUMN_INDEX_IS_FULL_PALLET
                     };
                     break;
-                case InventoryReportGroupByParameter.StorageLocation:
+                case InventoryReportGroupByParameter.Detail:
                     columnsToHide = new int[]
                     { //GRID_COLUMN_INDEX_ITEM is needed
                         Definitions.GRID_COLUMN_INDEX_KEY,
@@ -879,11 +879,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void ChangeQualityStatus()
         {
-            // The quality status change is only available in the storage-location grouping. In the
+            // The quality status change is only available in the detail grouping. In the
             // other groupings the key column is hidden, and rows may combine several inventory
             // lines.
             if (this.ReportParameters != null
-                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.StorageLocation)
+                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.Detail)
             {
                 string qualityStatusCode;
                 // A null result covers both an empty selection and mixed quality statuses. In the
@@ -1224,10 +1224,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void MakeMoveOrder()
         {
-            // A move order can only be created in the storage-location grouping. In other
+            // A move order can only be created in the detail grouping. In other
             // groupings the call does nothing.
             if (this.ReportParameters != null
-                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.StorageLocation)
+                && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.Detail)
             {
                 bool errorShown;
                 string sboWarehouse;
@@ -1799,7 +1799,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     TordeniaInventoryProvider invProvider = new TordeniaInventoryProvider(dbConn);
                     string balanceDateQuery;
 
-                    if (initLocalizationKey && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.StorageLocation)
+                    if (initLocalizationKey && this.ReportParameters.GroupBy == InventoryReportGroupByParameter.Detail)
                     {
                         TordeniaDictionary<string, TordeniaParameterValue> allParam = invProvider.GetParametersInventoryController();
                         this.m_grdResults.LocalizationKey = TordeniaParameterValueProvider.GetParameterValue<string>(allParam, "IC-LKDE",
@@ -1843,10 +1843,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             m_grdResults.Columns.GetColumn<SboGridEditTextColumn>(22).LinkedObjectType = SboBusinessObjectTypeHelper.BusinessObjectTypeAsString(SboBusinessObjectType.BusinessPartner);//CardCode
                         }
 
-                        if (this.ReportParameters.GroupBy == InventoryReportGroupByParameter.StorageLocation)
+                        if (this.ReportParameters.GroupBy == InventoryReportGroupByParameter.Detail)
                         {
                             // The full-pallet column is shown as a checkbox only in the
-                            // storage-location grouping.
+                            // detail grouping.
                             m_grdResults.InternalSboGridObject.Columns.Item(Definitions.GRID_COLUMN_INDEX_IS_FULL_PALLET).Type = SAPbouiCOM.BoGridColumnType.gct_CheckBox;
                         }
 

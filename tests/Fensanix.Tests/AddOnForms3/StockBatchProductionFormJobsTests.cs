@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.SearchParams;
+using Fensanix.Tests.AddOnForms;
+using Fensanix.Tests.Stock;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms3
+{
+    /// <summary>
+    /// The add-on's stock, batch and production forms behind the licence refusal, opened through the
+    /// add-on's form factory as AddOnFormJobsTests opens them, on stock received on a warehouse's bins
+    /// (StockTests.Stocked: 12 on the first bin, 5 on the second) of the up-to-date test company
+    /// (FENSANIX_COMPANY_DB).
+    /// </summary>
+    [Collection("SboGui")]
+    public class StockBatchProductionFormJobsTests : IDisposable
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly AddOnFormJobsTests.LocalizedAddOn m_addOn;
+        private readonly StockTests m_stock = new StockTests();
+        private readonly string m_item;
+
+        public StockBatchProductionFormJobsTests()
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            {
+                m_stock.Stocked(connection, out m_item);
+            }
+            m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        private string Status => string.Join(" / ", m_user.Application.StatusBar.Texts) + " " + m_user.Application.StatusBar.LastMessageBoxText;
+
+        /// <summary>The inventory report of the item's details (its selection criteria's default grouping), its row on the bin selected.</summary>
+        private string ReportWithRowSelected(string location)
+        {
+            var parameters = new InventoryReportParams { ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = InventoryReportGroupByParameter.Detail };
+            string uid = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters).UniqueID;
+            var client = m_user.Application.Forms.Item(uid);
+            var rows = client.DataSources.DataTables.Item("TORDENIA_0003");
+            ((SAPbouiCOM.Grid)client.Items.Item("TORDENIA_0002").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => (string)rows.GetValue(10, i) == location));
+            return uid;
+        }
+
+        [Fact]
+        public void TheInventoryReportsMoveOrderMovesItsSelectedRowToAnotherBin()
+        {
+            // Move, Move order on the report's row: a new move order with the row's stock as its line.
+            Assert.True(m_user.SelectValue(ReportWithRowSelected(m_stock.LocationA), "TORDENIA_0019", "0"), Status);
+            var form = m_user.Application.Forms.ActiveForm;
+            Assert.True("TORDENIA_0035" == form.TypeEx, Status);
+            var lines = form.DataSources.DataTables.Item("TORDENIA_0002");
+            // the row's stock, then the entry line for another
+            Assert.Equal(m_item, lines.GetValue("ItemCode", 0));
+            Assert.Equal(m_stock.LocationA, lines.GetValue("SrcStorLocCode", 0));
+            Assert.Equal(12.0, Convert.ToDouble(lines.GetValue("Quantity", 0)));
+
+            // The report's warehouse stands in both warehouse combos; the user picks it as the destination
+            // warehouse, which loads the bins allowed there.
+            string warehouse = ((SAPbouiCOM.ComboBox)form.Items.Item("TORDENIA_1002").Specific).Value;
+            Assert.False(string.IsNullOrEmpty(warehouse));
+            Assert.True(m_user.SelectValue(form.UniqueID, "TORDENIA_1004", warehouse), "select " + Status);
+            Assert.True(m_user.TypeCell(form.UniqueID, "TORDENIA_0011", "TORDENIA_0023", 1, m_stock.LocationB), "type " + Status);
+            // Add saves the order and keeps it open in view mode (the form cancels the click).
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.True(m_stock.LocationB == (string)Scalar("SELECT MAX(\"DestStorLocCode\") FROM \"TORDENIA_MOLI\" WHERE \"ItemCode\" = '" + m_item + "'"), Status);
+        }
+    }
+}
