@@ -31,6 +31,9 @@ namespace Fensanix.Tests.AddOnForms3
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
             {
                 m_stock.Stocked(connection, out m_item);
+                // The forms read the start-up values (decimal separator …) of the first connection the
+                // process made to a company, here this one: loaded as the plug-in's start loads them.
+                new Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider(connection).PerformStartupTasks();
             }
             m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
         }
@@ -84,6 +87,22 @@ namespace Fensanix.Tests.AddOnForms3
             m_user.PressButton(form.UniqueID, "1");
 
             Assert.True(m_stock.LocationB == (string)Scalar("SELECT MAX(\"DestStorLocCode\") FROM \"TORDENIA_MOLI\" WHERE \"ItemCode\" = '" + m_item + "'"), Status);
+        }
+
+        [Fact]
+        public void TheInventoryReportsQualityStatusChangePutsPartOfItsSelectedRowInQuarantine()
+        {
+            // Change, Quality status on the report's row: the statuses the row's status may go to.
+            Assert.True(m_user.SelectValue(ReportWithRowSelected(m_stock.LocationA), "TORDENIA_0020", "2"), Status);
+            var form = m_user.Application.Forms.ActiveForm;
+            Assert.True("TORDENIA_0015" == form.TypeEx, Status);
+            Assert.True(m_user.SelectValue(form.UniqueID, "TORDENIA_0002", "QUARANTI"), Status);
+            Assert.True(m_user.TypeValue(form.UniqueID, "TORDENIA_T_01", "5"), Status);
+            m_user.PressButton(form.UniqueID, "TORDENIA_0003");
+
+            string stock = "SELECT SUM(\"Quantity\") FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + m_item + "' AND \"StorLocCode\" = '" + m_stock.LocationA + "' AND \"QualityStatusCode\" = ";
+            Assert.True(5.0 == Convert.ToDouble(Scalar(stock + "'QUARANTI'")), Status);
+            Assert.Equal(7.0, Convert.ToDouble(Scalar(stock + "'RELEASED'")));
         }
     }
 }
