@@ -104,5 +104,29 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.True(5.0 == Convert.ToDouble(Scalar(stock + "'QUARANTI'")), Status);
             Assert.Equal(7.0, Convert.ToDouble(Scalar(stock + "'RELEASED'")));
         }
+
+        [Fact]
+        public void AProductionOrderStepListOfAnItemIsAddedWithItsStep()
+        {
+            // the step's item beside the stocked one
+            var component = (SAPbobsCOM.Items)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            component.ItemCode = "P" + m_item;
+            component.ItemName = "Step of " + m_item;
+            Assert.Equal(0, component.Add());
+            m_user.ObjectTables["4"] = "OITM";
+            string uid = TordeniaFormFactory.Me.CreateTordeniaProductionOrderStepListForm().UniqueID;
+
+            // Add: the item to produce, a description and one step of the other item.
+            m_user.ActivateForm(uid);
+            m_user.ClickMenu("1282");
+            Assert.True(m_user.ChooseFromList(uid, "TXT_ITEM", row => (string)row["ItemCode"] == m_item), Status);
+            Assert.True(m_user.TypeValue(uid, "TXT_DESCR", "Steps of " + m_item), Status);
+            Assert.True(m_user.PressButton(uid, "BTN_ADD"), Status);
+            Assert.True(m_user.ChooseFromList(uid, "GRID_LINES", row => (string)row["ItemCode"] == "P" + m_item, "COL_ITEM", 1), Status);
+            m_user.PressButton(uid, "1");
+
+            Assert.True("1 P" + m_item == (string)Scalar("SELECT TO_VARCHAR(L.\"Sequence\") || ' ' || L.\"ChildItemCode\" FROM \"TORDENIA_PSLH\" H " +
+                "JOIN \"TORDENIA_PSLL\" L ON L.\"ParentKey\" = H.\"InternalKey\" WHERE H.\"ParentItemCode\" = '" + m_item + "'"), Status);
+        }
     }
 }
