@@ -128,5 +128,44 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.True("1 P" + m_item == (string)Scalar("SELECT TO_VARCHAR(L.\"Sequence\") || ' ' || L.\"ChildItemCode\" FROM \"TORDENIA_PSLH\" H " +
                 "JOIN \"TORDENIA_PSLL\" L ON L.\"ParentKey\" = H.\"InternalKey\" WHERE H.\"ParentItemCode\" = '" + m_item + "'"), Status);
         }
+
+        /// <summary>The client's goods issue (720): its header table, its QR code text and its lines (item, warehouse, quantity and the product's stock fields).</summary>
+        private const string GoodsIssueXml =
+            "<Application><forms><action type=\"add\"><form FormType=\"720\">" +
+            "<datasources><dbdatasources><action type=\"add\"><datasource tablename=\"OIGE\"/></action></dbdatasources></datasources>" +
+            "<items><action type=\"add\"><item uid=\"1\" type=\"4\"/><item uid=\"2\" type=\"4\"/><item uid=\"83\" type=\"8\"/><item uid=\"84\" type=\"118\"/>" +
+            "<item uid=\"13\" type=\"127\" left=\"5\" top=\"100\" width=\"600\" height=\"150\"><specific><columns><action type=\"add\">" +
+            "<column uid=\"0\"/><column uid=\"1\"/><column uid=\"15\"/><column uid=\"9\"/><column uid=\"U_TORDENIA_QUAN\"/><column uid=\"U_TORDENIA_PQY2\"/>" +
+            "<column uid=\"U_TORDENIA_LOCO\"/><column uid=\"U_TORDENIA_LUID\"/><column uid=\"U_TORDENIA_QYSC\"/><column uid=\"U_TORDENIA_BATC\"/>" +
+            "<column uid=\"U_TORDENIA_BAT2\"/><column uid=\"U_TORDENIA_BBDT\"/><column uid=\"U_TORDENIA_SSCC\"/>" +
+            "</action></columns></specific></item></action></items></form></action></forms></Application>";
+
+        [Fact]
+        public void TheGoodsIssuesStockSelectionTakesTheLineFromTheChosenBin()
+        {
+            m_addOn.RegisterSboForm(typeof(Fensanix.Sbo.Logex.AddOn.Forms.TordeniaGoodsIssueForm));
+            m_user.Application.SystemFormXml["720"] = GoodsIssueXml;
+            var issue = m_user.Application.OpenSystemForm("720");
+            m_user.ActivateForm(issue.UniqueID);
+            m_user.ClickMenu("1282");
+            var lines = (SAPbouiCOM.Matrix)issue.Items.Item("13").Specific;
+            lines.AddRow(1);
+            Assert.True(m_user.TypeCell(issue.UniqueID, "13", "1", 1, m_item), Status);
+            Assert.True(m_user.TypeCell(issue.UniqueID, "13", "15", 1, m_stock.Warehouse), Status);
+            lines.SelectRow(1, true, false);
+
+            // Select stock: the item's stock on the warehouse's bins; the user takes 4 from the second bin.
+            Assert.True(m_user.PressButton(issue.UniqueID, "TORDENIA_00004"), Status);
+            var selection = m_user.Application.Forms.ActiveForm;
+            Assert.True("TORDENIA_0049" == selection.TypeEx, Status);
+            var stock = (SAPbouiCOM.Matrix)selection.Items.Item("GRID_LINES").Specific;
+            int row = Enumerable.Range(1, stock.RowCount).Single(r => ((SAPbouiCOM.EditText)stock.GetCellSpecific("COL_LOC", r)).Value == m_stock.LocationB);
+            Assert.True(m_user.TypeCell(selection.UniqueID, "GRID_LINES", "COL_QTY_AJ", row, "4"), Status);
+            stock.SelectRow(row, true, false);
+            m_user.PressButton(selection.UniqueID, "1");
+
+            Assert.Equal(m_stock.LocationB, ((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_LOCO", 1)).Value);
+            Assert.Equal("4", ((SAPbouiCOM.EditText)lines.GetCellSpecific("9", 1)).Value);
+        }
     }
 }
