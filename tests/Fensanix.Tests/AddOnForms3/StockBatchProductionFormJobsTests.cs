@@ -167,5 +167,37 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.Equal(m_stock.LocationB, ((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_LOCO", 1)).Value);
             Assert.Equal("4", ((SAPbouiCOM.EditText)lines.GetCellSpecific("9", 1)).Value);
         }
+
+        [Fact]
+        public void TheInventoryReportsBestBeforeChangeMovesTheDateOfItsRowsBatch()
+        {
+            // The item keeps a best-before date; 3 more come in on the second bin as batch B1, best before 31 March 2027.
+            Scalar("UPDATE \"OITM\" SET \"U_TORDENIA_HBBD\" = 'Y' WHERE \"ItemCode\" = '" + m_item + "'");
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var info = new Fensanix.Sbo.Logex.Data.DataObjects.DocumentInfo { CardCode = "S" + m_stock.LocationA.Substring(2) };
+                info.DocumentLines.Add(new Fensanix.Sbo.Logex.Data.DataObjects.DocumentLineInfo { ItemCode = m_item, Quantity = 3, QuantityPerUom = 1, WarehouseCode = m_stock.Warehouse,
+                    StorageLocationCode = m_stock.LocationB, QualityStatusCode = "RELEASED", BatchNumber1 = "B1", BestBeforeDate = new DateTime(2027, 3, 31) });
+                new Fensanix.Sbo.Logex.Data.Providers.TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info);
+                scope.Complete();
+            }
+            var parameters = new InventoryReportParams { ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = InventoryReportGroupByParameter.Detail };
+            string report = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters).UniqueID;
+            var rows = m_user.Application.Forms.Item(report).DataSources.DataTables.Item("TORDENIA_0003");
+            ((SAPbouiCOM.Grid)m_user.Application.Forms.Item(report).Items.Item("TORDENIA_0002").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => (rows.GetValue(3, i) as string) == "B1"));
+
+            // Change, BBD on batch: the new date, 30 April 2027.
+            Assert.True(m_user.SelectValue(report, "TORDENIA_0020", "1"), Status);
+            var form = m_user.Application.Forms.ActiveForm;
+            Assert.True("TORDENIA_0044" == form.TypeEx, Status);
+            Assert.True(m_user.TypeValue(form.UniqueID, "TORDENIA_1008", "20270430"), Status);
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.True("20270430" == (string)Scalar("SELECT TO_VARCHAR(MAX(B.\"BestBeforeDate\"), 'YYYYMMDD') FROM \"TORDENIA_INVT\" I JOIN \"TORDENIA_ITRI\" B " +
+                "ON B.\"InternalKey\" = I.\"ItemTransactionalInfoKey\" WHERE I.\"ItemCode\" = '" + m_item + "'"), Status);
+        }
     }
 }
