@@ -69,11 +69,13 @@ namespace SAPbouiCOM.Driver
             var form = Application.Forms.Item(formUid);
             var item = Usable(form, itemUid);
             ActivateForm(formUid);
+            // the mode the button was pressed in: an add-on may switch the form to OK mode after its add
+            bool close = itemUid == "2" || (itemUid == "1" && form.Mode == BoFormMode.fm_OK_MODE && item.Type == BoFormItemTypes.it_BUTTON);
             if (!Application.ItemAction(form, BoEventTypes.et_CLICK, itemUid, null))
                 return false;
             if (!Application.ItemAction(form, BoEventTypes.et_ITEM_PRESSED, itemUid, () => Press(form, item)))
                 return false;
-            if (itemUid == "2" || (itemUid == "1" && form.Mode == BoFormMode.fm_OK_MODE && item.Type == BoFormItemTypes.it_BUTTON))
+            if (close)
                 form.Close();
             return true;
         }

@@ -199,5 +199,29 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.True("20270430" == (string)Scalar("SELECT TO_VARCHAR(MAX(B.\"BestBeforeDate\"), 'YYYYMMDD') FROM \"TORDENIA_INVT\" I JOIN \"TORDENIA_ITRI\" B " +
                 "ON B.\"InternalKey\" = I.\"ItemTransactionalInfoKey\" WHERE I.\"ItemCode\" = '" + m_item + "'"), Status);
         }
+
+        [Fact]
+        public void ASerialNumberPoolOfTheItemGeneratesItsSerialNumbers()
+        {
+            string code = "SNP" + m_item.Substring(3);
+            string uid = TordeniaFormFactory.Me.CreateTordeniaSerialNumberPoolManagementForm(null).UniqueID;
+            Assert.True(m_user.TypeValue(uid, "EDT_CODE", code), Status);
+            Assert.True(m_user.TypeValue(uid, "EDT_SORSEQ", "1"), Status);
+            Assert.True(m_user.TypeValue(uid, "EDT_ITMCOD", m_item), Status);
+            m_user.PressButton(uid, "1");
+            Assert.True(m_item + "|O" == (string)Scalar("SELECT \"ItemCode\" || '|' || \"DocStatus\" FROM \"TORDENIA_SNPL\" WHERE \"Code\" = '" + code + "'"), Status);
+
+            // The user clicks into the pool's list, which enables Generate serial numbers for the saved pool.
+            m_user.PressButton(uid, "GRD_SNPM");
+            Assert.True(m_user.PressButton(uid, "BTN_GSN"), Status);
+            string generation = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.True(m_user.TypeValue(generation, "EDT_PREFIX", "SN" + m_item.Substring(3)), Status);
+            Assert.True(m_user.TypeValue(generation, "EDT_TOTL", "14"), Status);
+            Assert.True(m_user.TypeValue(generation, "EDT_NOSN", "3"), Status);
+            m_user.PressButton(generation, "BTN_GEN");
+
+            string prefix = "SN" + m_item.Substring(3);
+            Assert.Equal(prefix + "0001," + prefix + "0002," + prefix + "0003", Scalar("SELECT STRING_AGG(\"SerialNumber\", ',' ORDER BY \"SerialNumber\") FROM \"TORDENIA_SENU\" WHERE \"SerialNumber\" LIKE '" + prefix + "%'"));
+        }
     }
 }
