@@ -296,7 +296,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// Proposals are generated only from a saved, open document: "O" status and update mode
 			// (no unsaved edits) are both required, otherwise the request is rejected with a
 			// status bar error.
-			if (ds.GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.Update)
+			if (ds.GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.OK)
 			{
 				Parent.SetStatusBarErrorMessageLocalized(FensanixErrors.PickListProposalCanOnlyBeCreatedFromOpenUnchangedDocument(s_log));
 				return;
