@@ -293,7 +293,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private void m_btnCreatePickListProposal_Click(object sender, SboButtonEventArgs e)
         {
 			SboDBDataSource ds = DBDataSources.Get("OWTQ");
-			// Proposals are generated only from a saved, open document: "O" status and update mode
+			// Proposals are generated only from a saved, open document: "O" status and OK mode
 			// (no unsaved edits) are both required, otherwise the request is rejected with a
 			// status bar error.
 			if (ds.GetValue("DocStatus", 0) != "O" || FormMode != SboFormMode.OK)
