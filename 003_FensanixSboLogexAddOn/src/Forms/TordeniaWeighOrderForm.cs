@@ -953,9 +953,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     }
 
                     TordeniaOseWarehouseProvider wareLocProvider = new TordeniaOseWarehouseProvider(dbConn);
-                    // Converts the warehouse to its SBO code and refills all combos for this
-                    // order's warehouse and strategy.
-                    FillComboboxes(dbConn, wareLocProvider.GetSboWarehouseCodeForTordeniaWarehouse(warehouse), weighStrategy, false);
+                    // Converts the order's SBO warehouse to its structure warehouse and refills all
+                    // combos for this order's warehouse and strategy.
+                    FillComboboxes(dbConn, wareLocProvider.GetTordeniaWarehouseCodeForSboWarehouse(warehouse), weighStrategy, false);
 
                     if (weighOrder.WeighingRoomCode != null)
                     {

@@ -223,5 +223,60 @@ namespace Fensanix.Tests.AddOnForms3
             string prefix = "SN" + m_item.Substring(3);
             Assert.Equal(prefix + "0001," + prefix + "0002," + prefix + "0003", Scalar("SELECT STRING_AGG(\"SerialNumber\", ',' ORDER BY \"SerialNumber\") FROM \"TORDENIA_SENU\" WHERE \"SerialNumber\" LIKE '" + prefix + "%'"));
         }
+
+        [Fact]
+        public void AWeighOrderOfAReleasedProductionOrderIsFoundAndGetsItsPriority()
+        {
+            // A released production order of the item whose line of another item needs weighing, a weighing
+            // room in the warehouse, and the order's weigh order as its Create weigh order button makes it.
+            var company = m_user.Application.Company.DataCompany;
+            var component = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            component.ItemCode = "W" + m_item;
+            component.ItemName = "Weighed for " + m_item;
+            Assert.Equal(0, component.Add());
+            var order = (SAPbobsCOM.ProductionOrders)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductionOrders);
+            order.ItemNo = m_item;
+            order.DueDate = DateTime.Today;
+            order.ProductionOrderStatus = SAPbobsCOM.BoProductionOrderStatusEnum.boposReleased;
+            order.Lines.ItemNo = component.ItemCode;
+            order.Lines.PlannedQuantity = 5;
+            order.Lines.Warehouse = m_stock.Warehouse;
+            order.Lines.UserFields.Fields.Item("U_TORDENIA_WENE").Value = "Y";
+            Assert.Equal(0, order.Add());
+            int? weighOrder;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var rooms = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseWeighingRoomProvider(connection);
+                using (var room = rooms.GetNewBO())
+                {
+                    room.Code = "R" + m_stock.Warehouse.Substring(2);
+                    room.Name = room.Code;
+                    room.ParentCode = m_stock.Warehouse;
+                    room.IsActive = true;
+                    room.InputLocationCode = m_stock.LocationA;
+                    room.OutputLocationCode = m_stock.LocationB;
+                    rooms.AddBO(room);
+                }
+                weighOrder = new Fensanix.Sbo.Logex.Data.Providers.TordeniaWeighOrderProvider(connection).GenerateWeighOrderForProductionOrder(
+                    int.Parse(company.GetNewObjectKey()), m_stock.Warehouse);
+                scope.Complete();
+            }
+
+            // Find by its number: the weigh order with its line to weigh; the user makes it high priority (100).
+            string find = TordeniaFormFactory.Me.CreateTordeniaWeighOrderForm(null, null).UniqueID;
+            Assert.True(m_user.TypeValue(find, "TORDENIA_0030", weighOrder.ToString()), Status);
+            m_user.PressButton(find, "1");
+            var form = m_user.Application.Forms.ActiveForm;
+            Assert.True("TORDENIA_0068" == form.TypeEx && form.UniqueID != find, Status);
+            var lines = form.DataSources.DataTables.Item("TORDENIA_0002");
+            Assert.Equal(component.ItemCode, lines.GetValue("ItemCode", 0));
+            Assert.Equal(5.0, Convert.ToDouble(lines.GetValue("Quantity", 0)));
+            Assert.True(m_user.SelectValue(form.UniqueID, "TORDENIA_0026", "100"), Status);
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.Equal(100, Convert.ToInt32(Scalar("SELECT \"Priority\" FROM \"TORDENIA_WOHE\" WHERE \"DocEntry\" = " + weighOrder)));
+        }
     }
 }
