@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Tests.AddOnForms;
@@ -25,15 +26,23 @@ namespace Fensanix.Tests.AddOnForms3
         private readonly AddOnFormJobsTests.LocalizedAddOn m_addOn;
         private readonly StockTests m_stock = new StockTests();
         private readonly string m_item;
+        private readonly StartUpValues m_client;
+        private readonly string[] m_separators;
 
         public StockBatchProductionFormJobsTests()
         {
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
             {
                 m_stock.Stocked(connection, out m_item);
-                // The forms read the start-up values (decimal separator …) of the first connection the
-                // process made to a company, here this one: loaded as the plug-in's start loads them.
+                // The forms read the separators of the client's start-up values, the first company's the
+                // process cached (in the add-on, its only one); here they are this company's, loaded as
+                // the plug-in's start loads them, and given back at the end.
                 new Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider(connection).PerformStartupTasks();
+                var own = StartUpValues.GetStartUpValues(connection);
+                m_client = StartUpValues.GetStartUpValuesForClient();
+                m_separators = new[] { m_client.DecimalsSeparator, m_client.ThousandsSeparator };
+                m_client.DecimalsSeparator = own.DecimalsSeparator;
+                m_client.ThousandsSeparator = own.ThousandsSeparator;
             }
             m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
         }
@@ -41,6 +50,8 @@ namespace Fensanix.Tests.AddOnForms3
         public void Dispose()
         {
             m_addOn.Dispose();
+            m_client.DecimalsSeparator = m_separators[0];
+            m_client.ThousandsSeparator = m_separators[1];
         }
 
         private object Scalar(string sql)
@@ -160,8 +171,12 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.True("TORDENIA_0049" == selection.TypeEx, Status);
             var stock = (SAPbouiCOM.Matrix)selection.Items.Item("GRID_LINES").Specific;
             int row = Enumerable.Range(1, stock.RowCount).Single(r => ((SAPbouiCOM.EditText)stock.GetCellSpecific("COL_LOC", r)).Value == m_stock.LocationB);
-            Assert.True(m_user.TypeCell(selection.UniqueID, "GRID_LINES", "COL_QTY_AJ", row, "4"), Status);
             stock.SelectRow(row, true, false);
+            // nothing typed: the row's quantity must be more than 0
+            Assert.True(m_user.TypeCell(selection.UniqueID, "GRID_LINES", "COL_QTY_AJ", row, "0"), Status);
+            Assert.False(m_user.PressButton(selection.UniqueID, "1"));
+            Assert.Contains("should be greater than 0", m_user.Application.StatusBar.LastText);
+            Assert.True(m_user.TypeCell(selection.UniqueID, "GRID_LINES", "COL_QTY_AJ", row, "4"), Status);
             m_user.PressButton(selection.UniqueID, "1");
 
             Assert.Equal(m_stock.LocationB, ((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_LOCO", 1)).Value);
@@ -264,8 +279,12 @@ namespace Fensanix.Tests.AddOnForms3
                 scope.Complete();
             }
 
-            // Find by its number: the weigh order with its line to weigh; the user makes it high priority (100).
+            // Find by a number no weigh order has: the form says so; by its number: the weigh order with its line to weigh; the user makes it high priority (100).
             string find = TordeniaFormFactory.Me.CreateTordeniaWeighOrderForm(null, null).UniqueID;
+            Assert.True(m_user.TypeValue(find, "TORDENIA_0030", (weighOrder + 1000).ToString()), Status);
+            m_user.PressButton(find, "1");
+            Assert.Equal(SAPbouiCOM.BoStatusBarMessageType.smt_Warning, m_user.Application.StatusBar.LastType);
+            Assert.Equal(find, m_user.Application.Forms.ActiveForm.UniqueID);
             Assert.True(m_user.TypeValue(find, "TORDENIA_0030", weighOrder.ToString()), Status);
             m_user.PressButton(find, "1");
             var form = m_user.Application.Forms.ActiveForm;
