@@ -165,7 +165,8 @@ namespace SAPbobsCOM
                 fieldId = AddTo(db, TableName);
                 Values["FieldID"] = fieldId;
                 // The host keeps the marketing documents' user fields alike: one added to a document's header
-                // (or lines) table stands on every sales, purchase and draft document's.
+                // (or lines) table stands on every sales, purchase and draft document's, and on the inventory
+                // transfer request's (the product's pick-list proposals read the order's fields there).
                 foreach (var group in s_marketingDocuments.Where(g => g.Contains(TableName)))
                 {
                     foreach (var table in group.Where(t => t != TableName && Company.Scalar(db, "SELECT 1 FROM \"CUFD\" WHERE \"TableID\" = @p0 AND \"AliasID\" = @p1", t, AliasId) == null))
@@ -184,8 +185,8 @@ namespace SAPbobsCOM
 
         private static readonly string[][] s_marketingDocuments =
         {
-            new[] { "OQUT", "ORDR", "ODLN", "ORDN", "OINV", "ORIN", "OPOR", "OPDN", "ORPD", "OPCH", "ORPC", "ODRF" },
-            new[] { "QUT1", "RDR1", "DLN1", "RDN1", "INV1", "RIN1", "POR1", "PDN1", "RPD1", "PCH1", "RPC1", "DRF1" },
+            new[] { "OQUT", "ORDR", "ODLN", "ORDN", "OINV", "ORIN", "OPOR", "OPDN", "ORPD", "OPCH", "ORPC", "ODRF", "OWTQ" },
+            new[] { "QUT1", "RDR1", "DLN1", "RDN1", "INV1", "RIN1", "POR1", "PDN1", "RPD1", "PCH1", "RPC1", "DRF1", "WTQ1" },
         };
 
         /// <summary>Adds the field's column and its rows in CUFD and UFD1 to a table; its field number there.</summary>
