@@ -297,5 +297,36 @@ namespace Fensanix.Tests.AddOnForms3
 
             Assert.Equal(100, Convert.ToInt32(Scalar("SELECT \"Priority\" FROM \"TORDENIA_WOHE\" WHERE \"DocEntry\" = " + weighOrder)));
         }
+
+        /// <summary>The client's inventory revaluation (70001): its items, FIFO and serial/batch matrices with the product's price by weight.</summary>
+        private const string RevaluationXml =
+            "<Application><forms><action type=\"add\"><form FormType=\"70001\">" +
+            "<items><action type=\"add\"><item uid=\"1\" type=\"4\"/><item uid=\"2\" type=\"4\"/>" +
+            "<item uid=\"41\" type=\"127\" left=\"5\" top=\"100\" width=\"600\" height=\"150\"><specific><columns><action type=\"add\">" +
+            "<column uid=\"0\"/><column uid=\"6\"/><column uid=\"4\"/><column uid=\"1002\"/><column uid=\"2\"/><column uid=\"U_TORDENIA_PRPW\"/>" +
+            "</action></columns></specific></item>" +
+            "<item uid=\"1004\" type=\"127\"><specific><columns><action type=\"add\"><column uid=\"1009\"/></action></columns></specific></item>" +
+            "<item uid=\"1980001014\" type=\"127\"><specific><columns><action type=\"add\">" +
+            "<column uid=\"1980000001\"/><column uid=\"1980000009\"/><column uid=\"U_TORDENIA_PRPW\"/></action></columns></specific></item>" +
+            "</action></items></form></action></forms></Application>";
+
+        [Fact]
+        public void TheInventoryRevaluationTakesTheItemsOfOpenCatchWeightVariances()
+        {
+            // an open catch-weight batch variance of the item, as a delivery of a catch-weight item leaves one
+            Scalar("INSERT INTO \"TORDENIA_CWBV\" (\"InternalKey\", \"ItemCode\", \"Quantity\", \"DocStatus\") " +
+                "SELECT \"TORDENIA_CWBV_S\".NEXTVAL, '" + m_item + "', 2, 'O' FROM DUMMY");
+            m_addOn.RegisterSboForm(typeof(Fensanix.Sbo.Logex.AddOn.Forms.TordeniaInventoryRevaluationForm));
+            m_user.Application.SystemFormXml["70001"] = RevaluationXml;
+            var revaluation = m_user.Application.OpenSystemForm("70001");
+            m_user.ActivateForm(revaluation.UniqueID);
+            m_user.ClickMenu("1282");
+            var items = (SAPbouiCOM.Matrix)revaluation.Items.Item("41").Specific;
+            items.AddRow(1);
+
+            Assert.True(m_user.PressButton(revaluation.UniqueID, "TORDENIA_GCWI"), Status);
+
+            Assert.Contains(m_item, Enumerable.Range(1, items.RowCount).Select(r => ((SAPbouiCOM.EditText)items.GetCellSpecific("6", r)).Value));
+        }
     }
 }
