@@ -134,7 +134,7 @@ namespace Fensanix.Foundation.Data.Sbo
 			DbQueryBuilder queryBuilder = dbTool.GetQueryBuilder(false);
 			// The query text depends on the server type. Each branch builds its own SELECT and
 			// lock clause, so a change to one must be mirrored in the other.
-			if (dbTool.DbServerType == DbServerType.MSSQL)
+			if (dbTool.DbServerType == DbServerType.HANA)
 			{
 				queryBuilder
 					.Append("SELECT TOP 1 ", queryBuilder.AsIdentifier(primaryKeyColumnName),

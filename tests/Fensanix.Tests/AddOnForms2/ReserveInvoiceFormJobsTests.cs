@@ -1,0 +1,98 @@
+using System;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.SboGui;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Tests.Notification;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms2
+{
+    /// <summary>
+    /// Reserve invoices from pick lists, behind the licence refusal, opened through the add-on's form factory
+    /// on the test company (FENSANIX_COMPANY_DB): a customer's sales order of stock on a bin, its proposal
+    /// (made by the notification action in a process of its own) and the pick list made of it.
+    /// </summary>
+    [Collection("SboGui")]
+    public class ReserveInvoiceFormJobsTests : IDisposable
+    {
+        private static readonly string s_company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly SboAddOn m_addOn;
+        private readonly NotificationPickingTests m_stock = new NotificationPickingTests();
+
+        public ReserveInvoiceFormJobsTests()
+        {
+            m_addOn = Fensanix.Tests.AddOnForms.AddOnFormJobsTests.StartAddOn(m_user);
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                m_stock.Setup(connection);
+                m_stock.Order(connection);
+            }
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql.Replace("@code", "'" + m_stock.m_code + "'"));
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        [Fact]
+        public void PickListOfStockOnAPickLocationIsMadeReadyListedForReserveInvoicesAndPickedOntoTheDock()
+        {
+            m_stock.Listen("NewSalesCreatePickListProposal", company: s_company);
+            // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
+            // picking (PLC-CABQ and the like, all off by default): the bin is made a pick location.
+            Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B' || @code");
+            int proposal = Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
+            int pickList;
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                pickList = new PickListProposalToPickListGenerator(connection).GeneratePickList(proposal).Value;
+                bool ready = new TordeniaPickListProvider(connection).MakePicklistReadyFromDocEntry(pickList);
+                Assert.True(ready);
+                scope.Complete();
+            }
+            var form = TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm();
+            var client = m_user.Application.Forms.Item(form.UniqueID);
+            var rows = client.DataSources.DataTables.Item("DT_PL");
+            int row = -1;
+            for (int i = 0; i < rows.Rows.Count; i++)
+            {
+                if (Convert.ToInt32(rows.GetValue("DocEntry", i)) == pickList) row = i;
+            }
+            Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+            // the company's SSCC range, which an administrator sets up, for the picked unit's number
+            Scalar("INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
+                "SELECT 1, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
+            // the picker takes the ready line's 4 pieces from the bin to the loading dock, as the handheld's picking does
+            int line = Convert.ToInt32(Scalar("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'"));
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
+                {
+                    PickListDocEntry = pickList, PickListLineID = line, ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
+                    LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
+                };
+                new TordeniaPickListProvider(connection).PickItem(item, pickList, null, "D" + m_stock.m_code, null, false, false, null, false, null, false);
+                scope.Complete();
+            }
+            // onto the dock: packed on a new unit numbered from the range
+            Assert.Equal("K", Convert.ToString(Scalar("SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)));
+            Assert.NotNull(Scalar("SELECT 1 FROM \"TORDENIA_INVT\" i JOIN \"TORDENIA_LUID\" u ON u.\"InternalKey\" = i.\"LogUnitIdentKey\" WHERE i.\"ItemCode\" = @code AND i.\"StorLocCode\" = 'D' || @code AND u.\"SSCC\" LIKE '354%'"));
+        }
+    }
+}
