@@ -318,6 +318,18 @@ CREATE TABLE IF NOT EXISTS "OIBT" (
     PRIMARY KEY ("ItemCode", "BatchNum", "WhsCode")
 );
 
+-- The batch numbers of each document line (the print SSCC form reads a purchase order line's batch).
+CREATE TABLE IF NOT EXISTS "IBT1" (
+    "ItemCode" VARCHAR(254),
+    "BatchNum" VARCHAR(254),
+    "WhsCode" VARCHAR(254),
+    "BaseType" INTEGER,
+    "BaseEntry" INTEGER,
+    "BaseLinNum" INTEGER,
+    "Quantity" NUMERIC(19,6),
+    "Direction" INTEGER
+);
+
 CREATE TABLE IF NOT EXISTS "OITL" (
     "LogEntry" INTEGER PRIMARY KEY,
     "ItemCode" VARCHAR(254),
@@ -2454,3 +2466,13 @@ ALTER TABLE "OITM" ALTER COLUMN "UgpEntry" SET DEFAULT -1;
 -- The sales employees, with the host's "no sales employee" (-1) from the start.
 CREATE TABLE IF NOT EXISTS "OSLP" ("SlpCode" INTEGER PRIMARY KEY, "SlpName" VARCHAR(155));
 INSERT INTO "OSLP" ("SlpCode", "SlpName") VALUES (-1, '-No Sales Employee-') ON CONFLICT DO NOTHING;
+-- A document line's number of packages (the print SSCC form offers a purchase order line's as its units).
+DO $do$
+DECLARE
+    line_table TEXT;
+BEGIN
+    FOREACH line_table IN ARRAY ARRAY['RDR1', 'DLN1', 'INV1', 'RIN1', 'RDN1', 'QUT1', 'POR1', 'PDN1', 'PCH1', 'RPC1', 'RPD1', 'IGN1', 'IGE1', 'DRF1', 'WTR1', 'WTQ1'] LOOP
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "PackQty" NUMERIC(19,6)', line_table);
+    END LOOP;
+END
+$do$;

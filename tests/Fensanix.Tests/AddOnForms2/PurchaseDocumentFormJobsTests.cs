@@ -1,0 +1,92 @@
+using System;
+using Fensanix.Foundation.SboGui;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.AddOn.Forms;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms2
+{
+    /// <summary>
+    /// The add-on's extensions of the ERP purchase documents, behind the licence
+    /// refusal, on the test company (FENSANIX_COMPANY_DB); the extensions attached as in
+    /// <see cref="SalesDocumentFormJobsTests"/>.
+    /// </summary>
+    [Collection("SboGui")]
+    public class PurchaseDocumentFormJobsTests : IDisposable
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly SboAddOn m_addOn;
+
+        public PurchaseDocumentFormJobsTests()
+        {
+            m_addOn = Fensanix.Tests.AddOnForms.AddOnFormJobsTests.StartAddOn(m_user);
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        [Fact]
+        public void PurchaseDocumentsOpenWithTheAddOnsItemsAndAnOpenOrdersSsccPrintAsksForLayoutAndPrinter()
+        {
+            // delivery, return, correction invoice and its reversal
+            foreach (var (extension, table) in new[] { (typeof(TordeniaPurchaseDeliveryForm), "PDN"), (typeof(TordeniaPurchaseReturnForm), "RPD"),
+                (typeof(TordeniaPurchaseCorrectionInvoiceForm), "CPI"), (typeof(TordeniaPurchaseCorrectionInvoiceReversalForm), "CPV") })
+            {
+                Assert.Same(SalesDocumentFormJobsTests.OpenDocument(m_user, m_addOn, extension, table), m_user.Application.Forms.ActiveForm);
+            }
+
+            // a supplier's open order in the company
+            string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+            var company = m_user.Application.Company.DataCompany;
+            var partner = (SAPbobsCOM.BusinessPartners)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = code;
+            partner.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
+            Assert.Equal(0, partner.Add());
+            var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = code;
+            Assert.Equal(0, item.Add());
+            var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
+            order.CardCode = code;
+            order.DocDueDate = DateTime.Today;
+            order.Lines.ItemCode = code;
+            order.Lines.Quantity = 5;
+            Assert.Equal(0, order.Add());
+            int docEntry = int.Parse(company.GetNewObjectKey());
+
+            // the client shows the order: its record loaded, the data load event before and after
+            var form = SalesDocumentFormJobsTests.OpenDocument(m_user, m_addOn, typeof(TordeniaPurchaseOrderForm), "POR");
+            Assert.False(form.Items.Item("TORDENIA_B_001").Enabled);
+            var conditions = new SAPbouiCOM.Conditions();
+            var condition = conditions.Add();
+            condition.Alias = "DocEntry";
+            condition.Operation = SAPbouiCOM.BoConditionOperation.co_EQUAL;
+            condition.CondVal = docEntry.ToString();
+            form.DataSources.DBDataSources.Item("OPOR").Query(conditions);
+            form.Mode = SAPbouiCOM.BoFormMode.fm_OK_MODE;
+            foreach (bool before in new[] { true, false })
+                m_user.Application.RaiseFormDataEvent(new SAPbouiCOM.BusinessObjectInfo
+                {
+                    FormUID = form.UniqueID, FormTypeEx = form.TypeEx, EventType = SAPbouiCOM.BoEventTypes.et_FORM_DATA_LOAD,
+                    BeforeAction = before, ActionSuccess = !before, Type = "22"
+                });
+
+            Assert.True(m_user.PressButton(form.UniqueID, "TORDENIA_B_001"), string.Join("\n", m_user.Application.StatusBar.Texts));
+
+            var print = m_user.Application.Forms.ActiveForm;
+            Assert.NotEqual(form.UniqueID, print.UniqueID);
+            Assert.Equal(docEntry.ToString(), ((SAPbouiCOM.EditText)print.Items.Item("TORDENIA_E_001").Specific).Value);
+
+            // Print without a label layout or printer chosen (the company has no labels): the form's error box
+            // (the tree ships no text for its key), and no unit is made.
+            Assert.True(m_user.PressButton(print.UniqueID, "TORDENIA_B_01"));
+            Assert.Contains("TordeniaPrintSSCCForm.Errors.MainMessage", m_user.Application.StatusBar.LastMessageBoxText);
+            var rs = (SAPbobsCOM.Recordset)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("SELECT COUNT(*) FROM \"TORDENIA_ASND\" WHERE \"BaseEntry\" = " + docEntry);
+            Assert.Equal(0, Convert.ToInt32(rs.Fields.Item(0).Value));
+        }
+    }
+}
