@@ -615,8 +615,9 @@ static void alter_column(text *out, const char *def)
     free(type);
 }
 
-/* UPDATE t SET ... FROM t [JOIN ...] [WHERE ...]: PostgreSQL takes no target table in FROM, so the rows of t the
- * FROM ... WHERE ... selects are named by their ctid: UPDATE t SET ... WHERE ctid IN (SELECT t.ctid FROM t ...). */
+/* UPDATE t SET ... FROM t [JOIN ...] [WHERE w]: PostgreSQL takes no target table in FROM, so the target gets an
+ * alias and is matched to the FROM's t by its ctid, which lets SET read the joined tables too:
+ * UPDATE t AS "_target" SET ... FROM t ... WHERE "_target".ctid = t.ctid [AND (w)]. */
 static char *rewrite_update_from_target(char *sql)
 {
     size_t u = words(sql, after_line_comments(sql), "UPDATE"), ns, ne, i, e, end, n;
@@ -638,18 +639,35 @@ static char *rewrite_update_from_target(char *sql)
         else if (sql[i] == ')')
             depth--;
         else if (!depth && (e = word(sql, i, "FROM")) && sp(sql[e])) {
-            size_t t0 = ws(sql, e), cut = i;
+            size_t t0 = ws(sql, e);
             if (strncasecmp(sql + t0, sql + ns, n) != 0 || identc(sql[t0 + n]) || sql[t0 + n] == '"')
                 continue;
+            size_t w = 0, j;
+            int d = 0;
             for (end = strlen(sql); end > i && (sp(sql[end - 1]) || sql[end - 1] == ';'); end--) {}
-            while (cut > ne && sp(sql[cut - 1])) cut--;
+            for (j = i; j < end && !w; j++) {
+                if (!mask[j])
+                    continue;
+                if (sql[j] == '(')
+                    d++;
+                else if (sql[j] == ')')
+                    d--;
+                else if (!d && word(sql, j, "WHERE"))
+                    w = j;
+            }
             text t = {0};
-            put(&t, sql, cut);
-            puts_(&t, " WHERE ctid IN (SELECT ");
+            put(&t, sql, ne);
+            puts_(&t, " AS \"_target\"");
+            put(&t, sql + ne, (w ? w : end) - ne);
+            puts_(&t, w ? "WHERE \"_target\".ctid = " : " WHERE \"_target\".ctid = ");
             put(&t, sql + ns, n);
-            puts_(&t, ".ctid ");
-            put(&t, sql + i, end - i);
-            puts_(&t, ")");
+            puts_(&t, ".ctid");
+            if (w) {
+                size_t b = ws(sql, w + 5), z = end;
+                puts_(&t, " AND (");
+                put(&t, sql + b, z - b);
+                puts_(&t, ")");
+            }
             puts_(&t, sql + end);
             free(mask);
             free(sql);

@@ -806,8 +806,9 @@ namespace SAPbobsCOM
         }
 
         /// <summary>
-        /// UPDATE t SET … FROM t [JOIN …] [WHERE …]: PostgreSQL takes no target table in FROM, so the rows of
-        /// t the FROM … WHERE … selects are named by their ctid: UPDATE t SET … WHERE ctid IN (SELECT t.ctid FROM t …).
+        /// UPDATE t SET … FROM t [JOIN …] [WHERE w]: PostgreSQL takes no target table in FROM, so the target gets
+        /// an alias and is matched to the FROM's t by its ctid, which lets SET read the joined tables too:
+        /// UPDATE t AS "_target" SET … FROM t … WHERE "_target".ctid = t.ctid [AND (w)].
         /// </summary>
         private static string RewriteUpdateFromTarget(string sql)
         {
@@ -834,10 +835,36 @@ namespace SAPbobsCOM
                     {
                         end--;
                     }
-                    return sql.Substring(0, i).TrimEnd() + " WHERE ctid IN (SELECT " + target + ".ctid " + sql.Substring(i, end - i) + ")" + sql.Substring(end);
+                    string match = "\"_target\".ctid = " + target + ".ctid";
+                    string body = sql.Substring(i, end - i);
+                    int where = TopLevelWhere(body);
+                    body = where < 0 ? body + " WHERE " + match : body.Substring(0, where) + "WHERE " + match + " AND (" + body.Substring(where + 5).Trim() + ")";
+                    int afterTarget = update.Groups[1].Index + update.Groups[1].Length;
+                    return sql.Substring(0, afterTarget) + " AS \"_target\"" + sql.Substring(afterTarget, i - afterTarget) + body + sql.Substring(end);
                 }
             }
             return sql;
+        }
+
+        /// <summary>Where the statement's own WHERE (not one inside parentheses, a literal or a name) starts, else -1.</summary>
+        private static int TopLevelWhere(string sql)
+        {
+            var mask = CodeMask(sql);
+            int depth = 0;
+            for (int i = 0; i < sql.Length; i++)
+            {
+                if (!mask[i])
+                {
+                    continue;
+                }
+                depth += sql[i] == '(' ? 1 : sql[i] == ')' ? -1 : 0;
+                if (depth == 0 && (i == 0 || !(char.IsLetterOrDigit(sql[i - 1]) || sql[i - 1] == '_' || sql[i - 1] == '"'))
+                    && Regex.IsMatch(sql.Substring(i), @"^WHERE(?![A-Za-z0-9_$""])", RegexOptions.IgnoreCase))
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>True for each character that is SQL code (not in a literal, quoted name or comment).</summary>

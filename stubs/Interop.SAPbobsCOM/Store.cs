@@ -257,7 +257,7 @@ namespace SAPbobsCOM
 
         /// <summary>
         /// What the host fills in on a new sales or purchase document (those with an address table, the
-        /// lines' table name and 2): the partner's name, payment terms and default ship-to and bill-to
+        /// lines' table name and 2): the base document's partner where it names none, the partner's name, payment terms and default ship-to and bill-to
         /// addresses where the document names none, the lines' prices, units (one per unit; an item without
         /// unit-of-measure group in its manual unit), totals, ship-to and
         /// shipping type (-1: the document's), the document total (the lines with
@@ -271,6 +271,14 @@ namespace SAPbobsCOM
                 return;
             }
             string header = "\"" + table.Header + "\"", lines = "\"" + table.Lines + "\"";
+            // A document whose lines copy another document's takes that document's partner where it names none.
+            var based = Company.Rows(db, "SELECT \"BaseType\", \"BaseEntry\" FROM " + lines + " WHERE \"DocEntry\" = @p0 AND \"BaseEntry\" > 0 ORDER BY \"LineNum\" LIMIT 1", entry);
+            var baseTable = based.Count > 0 ? DiTables.ForObjectCode((int)Number(based[0], "BaseType")) : null;
+            if (baseTable != null && baseTable.Lines != null)
+            {
+                Company.Execute(db, "UPDATE " + header + " SET \"CardCode\" = (SELECT b.\"CardCode\" FROM \"" + baseTable.Header + "\" b WHERE b.\"DocEntry\" = @p1) " +
+                    "WHERE \"DocEntry\" = @p0 AND COALESCE(\"CardCode\", '') = ''", entry, (int)Number(based[0], "BaseEntry"));
+            }
             Func<string, string> address = kind => "(SELECT CONCAT_WS(CHR(13), NULLIF(TRIM(CONCAT_WS(' ', a.\"Street\", a.\"StreetNo\")), ''), " +
                 "NULLIF(TRIM(CONCAT_WS(' ', a.\"ZipCode\", a.\"City\")), ''), a.\"Country\") FROM \"CRD1\" a WHERE a.\"CardCode\" = d.\"CardCode\" " +
                 "AND a.\"Address\" = d.\"" + (kind == "S" ? "ShipToCode" : "PayToCode") + "\" AND a.\"AdresType\" = '" + kind + "')";

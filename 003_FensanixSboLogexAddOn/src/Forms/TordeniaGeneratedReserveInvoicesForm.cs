@@ -133,14 +133,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 Editable = 0
             };
 
-            // Binds to a "DocDueDate" data table column, but the data table defines only DocDate,
-            // so the binding name must match a column the query returns and the table holds.
+            // Binds to the data table's DocDate, the date the header query returns.
             SboXmlMatrixColumn cDate = new SboXmlMatrixColumn(columnAction)
             {
                 Type = (int)BoFormItemTypes.it_EDIT,
                 Uid = Defs.RESERVE_INVOICES_GRID_DATE_COL_ID,
                 Title = "DocDueDate",
-                DataBind = new SboXmlDataBind(true, Defs.RESERVE_INVOICES_DT_ID, "DocDueDate"),
+                DataBind = new SboXmlDataBind(true, Defs.RESERVE_INVOICES_DT_ID, "DocDate"),
                 Width = 70,
                 Editable = 0
             };

@@ -48,8 +48,20 @@ namespace Fensanix.Tests.AddOnForms2
             return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
         }
 
+        /// <summary>The row of the pick list in the form's list, -1 if not listed.</summary>
+        private static int Row(SAPbouiCOM.Form client, int pickList)
+        {
+            var rows = client.DataSources.DataTables.Item("DT_PL");
+            for (int i = 0; i < rows.Rows.Count; i++)
+            {
+                if (Convert.ToInt32(rows.GetValue("DocEntry", i)) == pickList)
+                    return i;
+            }
+            return -1;
+        }
+
         [Fact]
-        public void PickListOfStockOnAPickLocationIsMadeReadyListedForReserveInvoicesAndPickedOntoTheDock()
+        public void PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice()
         {
             m_stock.Listen("NewSalesCreatePickListProposal", company: s_company);
             // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
@@ -67,32 +79,49 @@ namespace Fensanix.Tests.AddOnForms2
             }
             var form = TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm();
             var client = m_user.Application.Forms.Item(form.UniqueID);
-            var rows = client.DataSources.DataTables.Item("DT_PL");
-            int row = -1;
-            for (int i = 0; i < rows.Rows.Count; i++)
-            {
-                if (Convert.ToInt32(rows.GetValue("DocEntry", i)) == pickList) row = i;
-            }
+            int row = Row(client, pickList);
             Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
             // the company's SSCC range, which an administrator sets up, for the picked unit's number
             Scalar("INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
                 "SELECT 1, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
-            // the picker takes the ready line's 4 pieces from the bin to the loading dock, as the handheld's picking does
+            // the picker takes the ready line's 4 pieces from the bin onto a cart (a movable location of the
+            // warehouse), on a new unit numbered from the range, as the handheld's picking does: picked, not packed
+            string cart = "M" + m_stock.m_code;
             int line = Convert.ToInt32(Scalar("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'"));
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
+                var carts = new TordeniaOseMovableLocationProvider(connection);
+                using (var element = carts.GetNewBO())
+                {
+                    element.Code = element.Name = cart;
+                    element.ParentCode = m_stock.m_code;
+                    element.IsActive = true;
+                    carts.AddBO(element);
+                }
                 var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
                 {
                     PickListDocEntry = pickList, PickListLineID = line, ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
                     LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
                 };
-                new TordeniaPickListProvider(connection).PickItem(item, pickList, null, "D" + m_stock.m_code, null, false, false, null, false, null, false);
+                new TordeniaPickListProvider(connection).PickItem(item, pickList, null, cart, null, false, false, null, false, null, false);
                 scope.Complete();
             }
-            // onto the dock: packed on a new unit numbered from the range
-            Assert.Equal("K", Convert.ToString(Scalar("SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)));
-            Assert.NotNull(Scalar("SELECT 1 FROM \"TORDENIA_INVT\" i JOIN \"TORDENIA_LUID\" u ON u.\"InternalKey\" = i.\"LogUnitIdentKey\" WHERE i.\"ItemCode\" = @code AND i.\"StorLocCode\" = 'D' || @code AND u.\"SSCC\" LIKE '354%'"));
+            Assert.Equal("P", Convert.ToString(Scalar("SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)));
+            Assert.NotNull(Scalar("SELECT 1 FROM \"TORDENIA_INVT\" i JOIN \"TORDENIA_LUID\" u ON u.\"InternalKey\" = i.\"LogUnitIdentKey\" WHERE i.\"ItemCode\" = @code AND i.\"StorLocCode\" = '" + cart + "' AND u.\"SSCC\" LIKE '354%'"));
+
+            // the user refreshes the list, selects the picked pick list and presses OK: its reserve invoice
+            m_user.ClickMenu("1304");
+            row = Row(client, pickList);
+            ((SAPbouiCOM.Matrix)client.Items.Item("TORDENIA_02").Specific).SelectRow(row + 1, true, false);
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y'") ?? 0d), string.Join("\n", m_user.Application.StatusBar.Texts));
+            // the generated reserve invoices list it
+            var generated = m_user.Application.Forms.ActiveForm;
+            Assert.Equal("TORDENIA_0031", generated.TypeEx);
+            Assert.Equal(Convert.ToInt32(Scalar("SELECT MAX(\"DocEntry\") FROM \"OINV\" WHERE \"CardCode\" = @code")), Convert.ToInt32(generated.DataSources.DataTables.Item("DT_RES_INV").GetValue("DocEntry", 0)));
         }
     }
 }
