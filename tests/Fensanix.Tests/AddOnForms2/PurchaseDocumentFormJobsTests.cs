@@ -1,7 +1,10 @@
 using System;
+using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOn.Forms;
+using Fensanix.Tests.Notification;
+using Fensanix.Tests.ToolsJobs;
 using SAPbouiCOM.Driver;
 using Xunit;
 using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
@@ -16,6 +19,7 @@ namespace Fensanix.Tests.AddOnForms2
     [Collection("SboGui")]
     public class PurchaseDocumentFormJobsTests : IDisposable
     {
+        private static readonly string s_company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
         private readonly User m_user = TestAddOn.StartClient();
         private readonly SboAddOn m_addOn;
 
@@ -30,8 +34,18 @@ namespace Fensanix.Tests.AddOnForms2
         }
 
         [Fact]
-        public void PurchaseDocumentsOpenWithTheAddOnsItemsAndAnOpenOrdersSsccPrintAsksForLayoutAndPrinter()
+        public void PurchaseDocumentsOpenWithTheAddOnsItemsAndANewOrderOverItsMaximumAsksAndAnOpenOrdersSsccPrintAsksForALayout()
         {
+            // the company's structure (a warehouse with a bin and stock of an item, which the new order takes) and
+            // the item's storage environment, which allows 12
+            var stock = new NotificationPickingTests();
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                stock.Setup(connection);
+                ToolJob.Run(connection, "INSERT INTO \"@TORDENIA_SEVE\" (\"Code\", \"Name\", \"U_TORDENIA_MQTY\") VALUES (@1, @1, 12)", stock.m_code);
+                ToolJob.Run(connection, "UPDATE \"OITM\" SET \"U_TORDENIA_SEVE\" = @1 WHERE \"ItemCode\" = @1", stock.m_code);
+            }
+
             // delivery, return, correction invoice and its reversal
             foreach (var (extension, table) in new[] { (typeof(TordeniaPurchaseDeliveryForm), "PDN"), (typeof(TordeniaPurchaseReturnForm), "RPD"),
                 (typeof(TordeniaPurchaseCorrectionInvoiceForm), "CPI"), (typeof(TordeniaPurchaseCorrectionInvoiceReversalForm), "CPV") })
@@ -79,6 +93,42 @@ namespace Fensanix.Tests.AddOnForms2
             var print = m_user.Application.Forms.ActiveForm;
             Assert.NotEqual(form.UniqueID, print.UniqueID);
             Assert.Equal(docEntry.ToString(), ((SAPbouiCOM.EditText)print.Items.Item("TORDENIA_E_001").Specific).Value);
+
+            // A new order of 5 pieces of the item, whose storage environment holds 10 already: the form asks whether to go over the maximum; No cancels the add, Yes lets it go on.
+            var newOrder = SalesDocumentFormJobsTests.OpenDocument(m_user, m_addOn, typeof(TordeniaPurchaseOrderForm), "POR");
+            // the client's lines source holds the typed line
+            var orderLines = newOrder.DataSources.DBDataSources.Item("POR1");
+            var none = new SAPbouiCOM.Conditions();
+            var noLine = none.Add();
+            noLine.Alias = "DocEntry";
+            noLine.Operation = SAPbouiCOM.BoConditionOperation.co_EQUAL;
+            noLine.CondVal = "-1";
+            orderLines.Query(none);
+            orderLines.InsertRecord(0);
+            orderLines.SetValue("ItemCode", 0, stock.m_code);
+            orderLines.SetValue("Quantity", 0, "5");
+            int added = 0;
+            SAPbouiCOM._IApplicationEvents_FormDataEventEventHandler count = (ref SAPbouiCOM.BusinessObjectInfo info, out bool bubble) =>
+            {
+                bubble = true;
+                if (info.FormUID == newOrder.UniqueID && !info.BeforeAction)
+                    added++;
+            };
+            m_user.Application.FormDataEvent += count;
+            try
+            {
+                m_user.MessageBoxAnswers.Enqueue(2);
+                m_user.PressButton(newOrder.UniqueID, "1");
+                Assert.Contains("MaximumQuantityExceeded", m_user.Application.StatusBar.LastMessageBoxText);
+                Assert.Equal(0, added);
+                m_user.MessageBoxAnswers.Enqueue(1);
+                m_user.PressButton(newOrder.UniqueID, "1");
+                Assert.Equal(1, added);
+            }
+            finally
+            {
+                m_user.Application.FormDataEvent -= count;
+            }
 
             // Print without a label layout or printer chosen (the company has no labels): the form's error box
             // (the tree ships no text for its key), and no unit is made.
