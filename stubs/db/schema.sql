@@ -2433,6 +2433,12 @@ CREATE TABLE IF NOT EXISTS "RDR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "Group
     "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
 CREATE TABLE IF NOT EXISTS "RDR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '17', "ExpnsCode" INTEGER,
     "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
+-- A purchase order's expenses per line and per document, likewise (the goods receipt of notified lines carries the
+-- open ones over).
+CREATE TABLE IF NOT EXISTS "POR2" ("DocEntry" INTEGER, "LineNum" INTEGER, "GroupNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '22',
+    "ExpnsCode" INTEGER, "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum", "GroupNum"));
+CREATE TABLE IF NOT EXISTS "POR3" ("DocEntry" INTEGER, "LineNum" INTEGER, "ObjType" VARCHAR(20) DEFAULT '22', "ExpnsCode" INTEGER,
+    "LineTotal" NUMERIC(19,6), "Status" VARCHAR(1) DEFAULT 'O', PRIMARY KEY ("DocEntry", "LineNum"));
 -- A business partner added without them is neither limited in time nor frozen (the open sales order queries
 -- keep a partner unless one of the two is Y).
 ALTER TABLE "OCRD" ALTER COLUMN "validFor" SET DEFAULT 'N', ALTER COLUMN "frozenFor" SET DEFAULT 'N';
@@ -2468,13 +2474,15 @@ ALTER TABLE "OITM" ALTER COLUMN "UgpEntry" SET DEFAULT -1;
 -- The sales employees, with the host's "no sales employee" (-1) from the start.
 CREATE TABLE IF NOT EXISTS "OSLP" ("SlpCode" INTEGER PRIMARY KEY, "SlpName" VARCHAR(155));
 INSERT INTO "OSLP" ("SlpCode", "SlpName") VALUES (-1, '-No Sales Employee-') ON CONFLICT DO NOTHING;
--- A document line's number of packages (the print SSCC form offers a purchase order line's as its units).
+-- A document line's number of packages (the print SSCC form offers a purchase order line's as its units) and
+-- its quantity still open for target documents (the goods receipt of notified lines reads a purchase order line's).
 DO $do$
 DECLARE
     line_table TEXT;
 BEGIN
     FOREACH line_table IN ARRAY ARRAY['RDR1', 'DLN1', 'INV1', 'RIN1', 'RDN1', 'QUT1', 'POR1', 'PDN1', 'PCH1', 'RPC1', 'RPD1', 'IGN1', 'IGE1', 'DRF1', 'WTR1', 'WTQ1'] LOOP
         EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "PackQty" NUMERIC(19,6)', line_table);
+        EXECUTE format('ALTER TABLE %I ADD COLUMN IF NOT EXISTS "OpenCreQty" NUMERIC(19,6) GENERATED ALWAYS AS ("OpenQty") STORED', line_table);
     END LOOP;
 END
 $do$;

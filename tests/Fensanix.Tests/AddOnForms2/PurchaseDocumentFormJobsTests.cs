@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOn.Forms;
+using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Tests.Notification;
 using Fensanix.Tests.ToolsJobs;
 using SAPbouiCOM.Driver;
@@ -12,7 +14,7 @@ using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
 namespace Fensanix.Tests.AddOnForms2
 {
     /// <summary>
-    /// The add-on's extensions of the ERP purchase documents, behind the licence
+    /// The add-on's extensions of the ERP purchase documents and its open ASN lines, behind the licence
     /// refusal, on the test company (FENSANIX_COMPANY_DB); the extensions attached as in
     /// <see cref="SalesDocumentFormJobsTests"/>.
     /// </summary>
@@ -34,7 +36,7 @@ namespace Fensanix.Tests.AddOnForms2
         }
 
         [Fact]
-        public void PurchaseDocumentsOpenWithTheAddOnsItemsAndANewOrderOverItsMaximumAsksAndAnOpenOrdersSsccPrintAsksForALayout()
+        public void PurchaseDocumentsOpenAnOrderOverItsMaximumAsksItsSsccPrintNeedsALayoutAndItsNotifiedLineIsReceived()
         {
             // the company's structure (a warehouse with a bin and stock of an item, which the new order takes) and
             // the item's storage environment, which allows 12
@@ -53,21 +55,14 @@ namespace Fensanix.Tests.AddOnForms2
                 Assert.Same(SalesDocumentFormJobsTests.OpenDocument(m_user, m_addOn, extension, table), m_user.Application.Forms.ActiveForm);
             }
 
-            // a supplier's open order in the company
-            string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+            // the supplier's open order of 5 pieces of the item into the warehouse
             var company = m_user.Application.Company.DataCompany;
-            var partner = (SAPbobsCOM.BusinessPartners)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
-            partner.CardCode = code;
-            partner.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
-            Assert.Equal(0, partner.Add());
-            var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
-            item.ItemCode = code;
-            Assert.Equal(0, item.Add());
             var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
-            order.CardCode = code;
+            order.CardCode = "S" + stock.m_code;
             order.DocDueDate = DateTime.Today;
-            order.Lines.ItemCode = code;
+            order.Lines.ItemCode = stock.m_code;
             order.Lines.Quantity = 5;
+            order.Lines.WarehouseCode = stock.m_code;
             Assert.Equal(0, order.Add());
             int docEntry = int.Parse(company.GetNewObjectKey());
 
@@ -137,6 +132,46 @@ namespace Fensanix.Tests.AddOnForms2
             var rs = (SAPbobsCOM.Recordset)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
             rs.DoQuery("SELECT COUNT(*) FROM \"TORDENIA_ASND\" WHERE \"BaseEntry\" = " + docEntry);
             Assert.Equal(0, Convert.ToInt32(rs.Fields.Item(0).Value));
+
+            // The supplier's notice of the order line's 5 pieces for the bin in one group (lines without a group go to the
+            // handheld's reception flow), as the print of SSCCs stores it: the
+            // open ASN lines list it, and Receive goods (selected line) receives them on the bin.
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                var notices = new TordeniaAdvanceShippingNoticeProvider(connection);
+                using (var notice = notices.GetNewBO())
+                {
+                    notice.BaseType = "22";
+                    notice.BaseEntry = docEntry;
+                    notice.BaseLine = 0;
+                    notice.ItemCode = stock.m_code;
+                    notice.InventoryQuantity = 5;
+                    notice.QuantityPerUom = 1;
+                    notice.Uom = "pc";
+                    notice.CardCode = "S" + stock.m_code;
+                    notice.StorLocCode = "B" + stock.m_code;
+                    notice.GroupBy = docEntry;
+                    notices.AddBO(notice);
+                }
+                scope.Complete();
+            }
+            var asnLines = m_user.Application.Forms.Item(TordeniaFormFactory.Me.CreateTordeniaOpenASNLinesForm().UniqueID);
+            var listed = (SAPbouiCOM.Matrix)asnLines.Items.Item("MTX_LINES").Specific;
+            int asnRow = Enumerable.Range(1, listed.RowCount).FirstOrDefault(r => ((SAPbouiCOM.EditText)listed.GetCellSpecific("ItemCode", r)).Value == stock.m_code);
+            Assert.True(asnRow > 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+            listed.SelectRow(asnRow, true, false);
+            m_user.PressButton(asnLines.UniqueID, "BTN_RECGDS");
+            // reception runs on a thread of its own: until its last message and events are on again
+            var bar = m_user.Application.StatusBar;
+            for (var watch = System.Diagnostics.Stopwatch.StartNew(); watch.Elapsed < TimeSpan.FromSeconds(60); System.Threading.Thread.Sleep(200))
+            {
+                if (bar.Texts.Contains("Receiving Goods started") && !bar.LastText.StartsWith("Receiving Goods ") && m_addOn.EnabledEvents || bar.LastText == "Receiving Goods finished" && m_addOn.EnabledEvents)
+                    break;
+            }
+            rs.DoQuery("SELECT SUM(l.\"Quantity\") FROM \"PDN1\" l WHERE l.\"BaseEntry\" = " + docEntry + " AND l.\"BaseType\" = 22");
+            object received = rs.Fields.Item(0).Value;
+            Assert.True(5d == Convert.ToDouble(received ?? 0d), string.Join("\n", m_user.Application.StatusBar.Texts));
         }
     }
 }
