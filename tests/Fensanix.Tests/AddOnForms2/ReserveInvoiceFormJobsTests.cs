@@ -16,7 +16,7 @@ namespace Fensanix.Tests.AddOnForms2
     /// <summary>
     /// Reserve invoices from pick lists, behind the licence refusal, opened through the add-on's form factory
     /// on the test company (FENSANIX_COMPANY_DB): a customer's sales order of stock on a bin, its proposal
-    /// (made by the notification action in a process of its own) and the pick list made of it.
+    /// (made by the notification service's action in a process of its own) and the pick list made of it.
     /// </summary>
     [Collection("SboGui")]
     public class ReserveInvoiceFormJobsTests : IDisposable
@@ -48,6 +48,36 @@ namespace Fensanix.Tests.AddOnForms2
             return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
         }
 
+        /// <summary>
+        /// The order's proposal, made by the notification service's action for the order's message in a process
+        /// of its own (through the robot's csscript task), as the service runs it: the proposal generator asks for
+        /// the process's entry assembly, which the test runner's process has not. Only this order's message is
+        /// handed to the action, not the company's whole queue.
+        /// </summary>
+        private static void Propose(int order)
+        {
+            using (var job = new ToolJob())
+            {
+                System.IO.Directory.CreateDirectory(job.Folder);
+                string script = System.IO.Path.Combine(job.Folder, "propose.cs");
+                System.IO.File.WriteAllText(script, ProposalScript);
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, s_company, null,
+                    "-t:csscript", "-a1:" + script, "-a2:" + order);
+                Assert.True(output.Contains("PROPOSED"), output);
+            }
+        }
+
+        private const string ProposalScript =
+            "using Fensanix.Foundation.SboNotification.Config;\n" +
+            "using Fensanix.Foundation.SboNotification.Messages;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        var message = new QueueMessage { SenderType = \"*\", ObjectType = \"17\", TransactionType = \"A\", KeyColumns = new[] { new QueueMessageKey(\"DocEntry\", args[0]) } };\n" +
+            "        var action = new NotificationAction { SenderType = \"*\", ObjectType = \"17\", TransactionType = \"A\" };\n" +
+            "        new Fensanix.Sbo.Logex.SboNotification.Actions.NewSalesCreatePickListProposal().Execute(action, message, CONNECTION_STRING);\n" +
+            "        System.Console.WriteLine(\"PROPOSED\");\n" +
+            "    }\n}\n";
+
         /// <summary>The row of the pick list in the form's list, -1 if not listed.</summary>
         private static int Row(SAPbouiCOM.Form client, int pickList)
         {
@@ -63,7 +93,7 @@ namespace Fensanix.Tests.AddOnForms2
         [Fact]
         public void PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice()
         {
-            m_stock.Listen("NewSalesCreatePickListProposal", company: s_company);
+            Propose(Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"ORDR\" WHERE \"CardCode\" = @code")));
             // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
             // picking (PLC-CABQ and the like, all off by default): the bin is made a pick location.
             Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B' || @code");
