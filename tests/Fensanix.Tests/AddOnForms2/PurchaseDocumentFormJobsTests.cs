@@ -156,6 +156,7 @@ namespace Fensanix.Tests.AddOnForms2
                 }
                 scope.Complete();
             }
+            ReserveInvoiceFormJobsTests.SsccRange(company);
             var asnLines = m_user.Application.Forms.Item(TordeniaFormFactory.Me.CreateTordeniaOpenASNLinesForm().UniqueID);
             var listed = (SAPbouiCOM.Matrix)asnLines.Items.Item("MTX_LINES").Specific;
             int asnRow = Enumerable.Range(1, listed.RowCount).FirstOrDefault(r => ((SAPbouiCOM.EditText)listed.GetCellSpecific("ItemCode", r)).Value == stock.m_code);

@@ -78,6 +78,14 @@ namespace Fensanix.Tests.AddOnForms2
             "        System.Console.WriteLine(\"PROPOSED\");\n" +
             "    }\n}\n";
 
+        /// <summary>The company's SSCC range, which an administrator sets up, for new units' numbers (where it has none).</summary>
+        internal static void SsccRange(SAPbobsCOM.Company company)
+        {
+            ((SAPbobsCOM.Recordset)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset)).DoQuery(
+                "INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
+                "SELECT 1, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
+        }
+
         /// <summary>The row of the pick list in the form's list, -1 if not listed.</summary>
         private static int Row(SAPbouiCOM.Form client, int pickList)
         {
@@ -111,9 +119,7 @@ namespace Fensanix.Tests.AddOnForms2
             var client = m_user.Application.Forms.Item(form.UniqueID);
             int row = Row(client, pickList);
             Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
-            // the company's SSCC range, which an administrator sets up, for the picked unit's number
-            Scalar("INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
-                "SELECT 1, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
+            SsccRange(m_user.Application.Company.DataCompany);
             // the picker takes the ready line's 4 pieces from the bin onto a cart (a movable location of the
             // warehouse), on a new unit numbered from the range, as the handheld's picking does: picked, not packed
             string cart = "M" + m_stock.m_code;
