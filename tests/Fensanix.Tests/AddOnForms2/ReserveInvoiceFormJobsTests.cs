@@ -83,7 +83,7 @@ namespace Fensanix.Tests.AddOnForms2
         {
             ((SAPbobsCOM.Recordset)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset)).DoQuery(
                 "INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
-                "SELECT 1, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
+                "SELECT \"TORDENIA_SSCC_S\".NEXTVAL, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
         }
 
         /// <summary>The row of the pick list in the form's list, -1 if not listed.</summary>
