@@ -412,6 +412,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.NAME, Functions.Definitions.GetRecursiveBoMInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.NAME, Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.NAME, Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }

@@ -248,6 +248,20 @@ namespace SAPbouiCOM.Driver
             return true;
         }
 
+        /// <summary>
+        /// Presses the link arrow of a matrix or grid cell: matrix link pressed before and after; the before
+        /// event can be cancelled (an add-on that opens its own form for the link does). A read-only (disabled)
+        /// matrix or grid keeps its link arrows.
+        /// </summary>
+        public bool PressLink(string formUid, string itemUid, string columnUid, int row)
+        {
+            var form = Application.Forms.Item(formUid);
+            if (!form.Items.Item(itemUid).Visible)
+                throw new InvalidOperationException("Item '" + itemUid + "' of form '" + formUid + "' cannot be used (hidden).");
+            ActivateForm(formUid);
+            return Application.ItemAction(form, BoEventTypes.et_MATRIX_LINK_PRESSED, itemUid, null, columnUid, row);
+        }
+
         /// <summary>Prints (or previews) the active form: the print event before and after.</summary>
         public bool Print(bool preview)
         {

@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOn.Forms;
+using Fensanix.Sbo.Logex.Data.Generators.OpenDocumentsScreenController;
 using Fensanix.Tests.Notification;
 using Fensanix.Tests.ToolsJobs;
 using SAPbouiCOM.Driver;
@@ -61,7 +64,7 @@ namespace Fensanix.Tests.AddOnForms2
         }
 
         [Fact]
-        public void SalesDocumentsOpenWithTheAddOnsItemsAndTheOrdersFreeStockComesFromTheCompany()
+        public void SalesDocumentsOpenTheOrdersFreeStockComesFromTheCompanyAndAShippingOpensFromTheOpenDocuments()
         {
             // quote, delivery, invoice, reserve invoice, return, correction invoice and its reversal
             foreach (var (extension, table) in new[] { (typeof(TordeniaSalesQuoteForm), "QUT"), (typeof(TordeniaSalesDeliveryForm), "DLN"),
@@ -89,6 +92,33 @@ namespace Fensanix.Tests.AddOnForms2
             Assert.True(m_user.PressButton(order.UniqueID, "TORDENIA_B_06"), string.Join("\n", m_user.Application.StatusBar.Texts));
 
             Assert.Equal(10d, Convert.ToDouble(((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_FREE", 1)).Value, System.Globalization.CultureInfo.InvariantCulture));
+
+            // The shipping of 4 picked pieces of the customer's order on the loading dock, as closing its pick list
+            // leaves it: the open documents report lists it, and its link opens the shipping with its line.
+            int shipping;
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                stock.Order(connection);
+                int salesOrder = Convert.ToInt32(ToolJob.Query(connection, "SELECT MAX(\"DocEntry\") FROM \"ORDR\" WHERE \"CardCode\" = '" + stock.m_code + "'").Fields.Item(0).Value);
+                shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_SSHH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"CreateDateTime\", \"Version\", \"CardCode\") VALUES (@1, CURRENT_TIMESTAMP, 1, @2)", shipping, stock.m_code);
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", " +
+                    "\"StorLocCode\", \"QualityStatusCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
+                    "SELECT \"TORDENIA_SSHL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Shipped item', @4, 'RELEASED', 4, 4, 'pc', 1, 2.5 FROM DUMMY", shipping, salesOrder, stock.m_code, "D" + stock.m_code);
+            }
+            var report = TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm();
+            Assert.True(m_user.SelectValue(report.UniqueID, "TORDENIA_0004", ((int)OpenDocumentsScreenDocumentType.TordeniaSalesShipping).ToString()));
+            var shippings = m_user.Application.Forms.Item(report.UniqueID).DataSources.DataTables.Item("TORDENIA_03_6");
+            int listed = Enumerable.Range(0, shippings.Rows.Count).Where(r => Convert.ToInt32(shippings.GetValue("DocEntry", r)) == shipping).DefaultIfEmpty(-1).First();
+            Assert.True(listed >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+
+            m_user.PressLink(report.UniqueID, "TORDENIA_02_6", "DocEntry", listed);
+
+            var shown = m_user.Application.Forms.ActiveForm;
+            Assert.Equal("TORDENIA_0024", shown.TypeEx);
+            var shippedLines = shown.DataSources.DataTables.Item("TORDENIA_0001");
+            Assert.Equal(1, shippedLines.Rows.Count);
+            Assert.Equal(stock.m_code, shippedLines.GetValue("ItemCode", 0));
         }
     }
 }
