@@ -106,19 +106,30 @@ namespace Fensanix.Tests.AddOnForms2
                     "\"StorLocCode\", \"QualityStatusCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
                     "SELECT \"TORDENIA_SSHL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Shipped item', @4, 'RELEASED', 4, 4, 'pc', 1, 2.5 FROM DUMMY", shipping, salesOrder, stock.m_code, "D" + stock.m_code);
             }
-            var report = TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm();
-            Assert.True(m_user.SelectValue(report.UniqueID, "TORDENIA_0004", ((int)OpenDocumentsScreenDocumentType.TordeniaSalesShipping).ToString()));
-            var shippings = m_user.Application.Forms.Item(report.UniqueID).DataSources.DataTables.Item("TORDENIA_03_6");
-            int listed = Enumerable.Range(0, shippings.Rows.Count).Where(r => Convert.ToInt32(shippings.GetValue("DocEntry", r)) == shipping).DefaultIfEmpty(-1).First();
-            Assert.True(listed >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+            try
+            {
+                var report = TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm();
+                Assert.True(m_user.SelectValue(report.UniqueID, "TORDENIA_0004", ((int)OpenDocumentsScreenDocumentType.TordeniaSalesShipping).ToString()));
+                var shippings = m_user.Application.Forms.Item(report.UniqueID).DataSources.DataTables.Item("TORDENIA_03_6");
+                int listed = Enumerable.Range(0, shippings.Rows.Count).Where(r => Convert.ToInt32(shippings.GetValue("DocEntry", r)) == shipping).DefaultIfEmpty(-1).First();
+                Assert.True(listed >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
 
-            m_user.PressLink(report.UniqueID, "TORDENIA_02_6", "DocEntry", listed);
+                m_user.PressLink(report.UniqueID, "TORDENIA_02_6", "DocEntry", listed);
 
-            var shown = m_user.Application.Forms.ActiveForm;
-            Assert.Equal("TORDENIA_0024", shown.TypeEx);
-            var shippedLines = shown.DataSources.DataTables.Item("TORDENIA_0001");
-            Assert.Equal(1, shippedLines.Rows.Count);
-            Assert.Equal(stock.m_code, shippedLines.GetValue("ItemCode", 0));
+                var shown = m_user.Application.Forms.ActiveForm;
+                Assert.Equal("TORDENIA_0024", shown.TypeEx);
+                var shippedLines = shown.DataSources.DataTables.Item("TORDENIA_0001");
+                Assert.Equal(1, shippedLines.Rows.Count);
+                Assert.Equal(stock.m_code, shippedLines.GetValue("ItemCode", 0));
+            }
+            finally
+            {
+                // closed again: the sales-delivery tool delivers every open shipping
+                using (SboConnection connection = ToolJob.OpenCompany(s_company))
+                {
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_SSHH\" SET \"DocStatus\" = 'C' WHERE \"DocEntry\" = @1", shipping);
+                }
+            }
         }
     }
 }
