@@ -134,8 +134,8 @@ namespace Fensanix.Tests.AddOnForms2
             Assert.Equal(0, Convert.ToInt32(rs.Fields.Item(0).Value));
 
             // The supplier's notice of the order line's 5 pieces for the bin in one group (lines without a group go to the
-            // handheld's reception flow), as the print of SSCCs stores it: the
-            // open ASN lines list it, and Receive goods (selected line) receives them on the bin.
+            // handheld's reception flow), stored as the print of SSCCs stores one: the open ASN lines list it, and Receive
+            // goods (selected line) receives them on the bin.
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
