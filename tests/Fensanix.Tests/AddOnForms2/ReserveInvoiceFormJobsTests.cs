@@ -1,0 +1,163 @@
+using System;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.SboGui;
+using Fensanix.Foundation.Utilities;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.Generators.PickListGenerators;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Tests.Notification;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms2
+{
+    /// <summary>
+    /// Reserve invoices from pick lists, behind the licence refusal, opened through the add-on's form factory
+    /// on the test company (FENSANIX_COMPANY_DB): a customer's sales order of stock on a bin, its proposal
+    /// (made by the notification service's action in a process of its own) and the pick list made of it.
+    /// </summary>
+    [Collection("SboGui")]
+    public class ReserveInvoiceFormJobsTests : IDisposable
+    {
+        private static readonly string s_company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly SboAddOn m_addOn;
+        private readonly NotificationPickingTests m_stock = new NotificationPickingTests();
+
+        public ReserveInvoiceFormJobsTests()
+        {
+            m_addOn = Fensanix.Tests.AddOnForms.AddOnFormJobsTests.StartAddOn(m_user);
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                m_stock.Setup(connection);
+                m_stock.Order(connection);
+            }
+        }
+
+        public void Dispose()
+        {
+            m_addOn.Dispose();
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql.Replace("@code", "'" + m_stock.m_code + "'"));
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        /// <summary>
+        /// The order's proposal, made by the notification service's action for the order's message in a process
+        /// of its own (through the robot's csscript task), as the service runs it: the proposal generator asks for
+        /// the process's entry assembly, which the test runner's process has not. Only this order's message is
+        /// handed to the action, not the company's whole queue.
+        /// </summary>
+        private static void Propose(int order)
+        {
+            using (var job = new ToolJob())
+            {
+                System.IO.Directory.CreateDirectory(job.Folder);
+                string script = System.IO.Path.Combine(job.Folder, "propose.cs");
+                System.IO.File.WriteAllText(script, ProposalScript);
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, s_company, null,
+                    "-t:csscript", "-a1:" + script, "-a2:" + order);
+                Assert.True(output.Contains("PROPOSED"), output);
+            }
+        }
+
+        private const string ProposalScript =
+            "using Fensanix.Foundation.SboNotification.Config;\n" +
+            "using Fensanix.Foundation.SboNotification.Messages;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        var message = new QueueMessage { SenderType = \"*\", ObjectType = \"17\", TransactionType = \"A\", KeyColumns = new[] { new QueueMessageKey(\"DocEntry\", args[0]) } };\n" +
+            "        var action = new NotificationAction { SenderType = \"*\", ObjectType = \"17\", TransactionType = \"A\" };\n" +
+            "        new Fensanix.Sbo.Logex.SboNotification.Actions.NewSalesCreatePickListProposal().Execute(action, message, CONNECTION_STRING);\n" +
+            "        System.Console.WriteLine(\"PROPOSED\");\n" +
+            "    }\n}\n";
+
+        /// <summary>The company's SSCC range, which an administrator sets up, for new units' numbers (where it has none).</summary>
+        internal static void SsccRange(SAPbobsCOM.Company company)
+        {
+            ((SAPbobsCOM.Recordset)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset)).DoQuery(
+                "INSERT INTO \"TORDENIA_SSCC\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"StartRange\", \"EndRange\", \"CurrentSSCC\") " +
+                "SELECT \"TORDENIA_SSCC_S\".NEXTVAL, CURRENT_DATE, 0, 1, '35400000000000000', '35400000009999999', '35400000000000000' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_SSCC\")");
+        }
+
+        /// <summary>The row of the pick list in the form's list, -1 if not listed.</summary>
+        private static int Row(SAPbouiCOM.Form client, int pickList)
+        {
+            var rows = client.DataSources.DataTables.Item("DT_PL");
+            for (int i = 0; i < rows.Rows.Count; i++)
+            {
+                if (Convert.ToInt32(rows.GetValue("DocEntry", i)) == pickList)
+                    return i;
+            }
+            return -1;
+        }
+
+        [Fact]
+        public void PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice()
+        {
+            Propose(Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"ORDR\" WHERE \"CardCode\" = @code")));
+            // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
+            // picking (PLC-CABQ and the like, all off by default): the bin is made a pick location.
+            Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B' || @code");
+            int proposal = Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
+            int pickList;
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                pickList = new PickListProposalToPickListGenerator(connection).GeneratePickList(proposal).Value;
+                bool ready = new TordeniaPickListProvider(connection).MakePicklistReadyFromDocEntry(pickList);
+                Assert.True(ready);
+                scope.Complete();
+            }
+            var form = TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm();
+            var client = m_user.Application.Forms.Item(form.UniqueID);
+            int row = Row(client, pickList);
+            Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+            SsccRange(m_user.Application.Company.DataCompany);
+            // the picker takes the ready line's 4 pieces from the bin onto a cart (a movable location of the
+            // warehouse), on a new unit numbered from the range, as the handheld's picking does: picked, not packed
+            string cart = "M" + m_stock.m_code;
+            int line = Convert.ToInt32(Scalar("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'"));
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                var carts = new TordeniaOseMovableLocationProvider(connection);
+                using (var element = carts.GetNewBO())
+                {
+                    element.Code = element.Name = cart;
+                    element.ParentCode = m_stock.m_code;
+                    element.IsActive = true;
+                    carts.AddBO(element);
+                }
+                var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
+                {
+                    PickListDocEntry = pickList, PickListLineID = line, ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
+                    LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
+                };
+                new TordeniaPickListProvider(connection).PickItem(item, pickList, null, cart, null, false, false, null, false, null, false);
+                scope.Complete();
+            }
+            Assert.Equal("P", Convert.ToString(Scalar("SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)));
+            Assert.NotNull(Scalar("SELECT 1 FROM \"TORDENIA_INVT\" i JOIN \"TORDENIA_LUID\" u ON u.\"InternalKey\" = i.\"LogUnitIdentKey\" WHERE i.\"ItemCode\" = @code AND i.\"StorLocCode\" = '" + cart + "' AND u.\"SSCC\" LIKE '354%'"));
+
+            // the user refreshes the list, selects the picked pick list and presses OK: its reserve invoice
+            m_user.ClickMenu("1304");
+            row = Row(client, pickList);
+            ((SAPbouiCOM.Matrix)client.Items.Item("TORDENIA_02").Specific).SelectRow(row + 1, true, false);
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y'") ?? 0d), string.Join("\n", m_user.Application.StatusBar.Texts));
+            // the generated reserve invoices list it
+            var generated = m_user.Application.Forms.ActiveForm;
+            Assert.Equal("TORDENIA_0031", generated.TypeEx);
+            Assert.Equal(Convert.ToInt32(Scalar("SELECT MAX(\"DocEntry\") FROM \"OINV\" WHERE \"CardCode\" = @code")), Convert.ToInt32(generated.DataSources.DataTables.Item("DT_RES_INV").GetValue("DocEntry", 0)));
+        }
+    }
+}
