@@ -69,11 +69,13 @@ namespace SAPbouiCOM.Driver
             var form = Application.Forms.Item(formUid);
             var item = Usable(form, itemUid);
             ActivateForm(formUid);
+            // the mode the button was pressed in: an add-on may switch the form to OK mode after its add
+            bool close = itemUid == "2" || (itemUid == "1" && form.Mode == BoFormMode.fm_OK_MODE && item.Type == BoFormItemTypes.it_BUTTON);
             if (!Application.ItemAction(form, BoEventTypes.et_CLICK, itemUid, null))
                 return false;
             if (!Application.ItemAction(form, BoEventTypes.et_ITEM_PRESSED, itemUid, () => Press(form, item)))
                 return false;
-            if (itemUid == "2" || (itemUid == "1" && form.Mode == BoFormMode.fm_OK_MODE && item.Type == BoFormItemTypes.it_BUTTON))
+            if (close)
                 form.Close();
             return true;
         }
@@ -246,6 +248,20 @@ namespace SAPbouiCOM.Driver
                 return false;
             Application.RaiseRightClickEvent(new ContextMenuInfo { FormUID = formUid, ItemUID = itemUid, ColUID = columnUid, Row = row, EventType = BoEventTypes.et_RIGHT_CLICK, ActionSuccess = true });
             return true;
+        }
+
+        /// <summary>
+        /// Presses the link arrow of a matrix or grid cell: matrix link pressed before and after; the before
+        /// event can be cancelled (an add-on that opens its own form for the link does). A read-only (disabled)
+        /// matrix or grid keeps its link arrows.
+        /// </summary>
+        public bool PressLink(string formUid, string itemUid, string columnUid, int row)
+        {
+            var form = Application.Forms.Item(formUid);
+            if (!form.Items.Item(itemUid).Visible)
+                throw new InvalidOperationException("Item '" + itemUid + "' of form '" + formUid + "' cannot be used (hidden).");
+            ActivateForm(formUid);
+            return Application.ItemAction(form, BoEventTypes.et_MATRIX_LINK_PRESSED, itemUid, null, columnUid, row);
         }
 
         /// <summary>Prints (or previews) the active form: the print event before and after.</summary>
