@@ -52,6 +52,7 @@ namespace Fensanix.Tests.AddOnForms
             TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
                 Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST"));
             TordeniaFormFactory.InitializeSingleton(addOn);
+            ClearStartUpValues();
             // as the add-on's plug-in starts: the company's start-up values (decimal separator …)
             using (var dbConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
             {
@@ -62,7 +63,59 @@ namespace Fensanix.Tests.AddOnForms
 
         public void Dispose()
         {
-            m_addOn.Dispose();
+            StopAddOn(m_addOn);
+        }
+
+        /// <summary>Disposes the add-on and drops the start-up values its start loaded.</summary>
+        internal static void StopAddOn(LocalizedAddOn addOn)
+        {
+            addOn.Dispose();
+            ClearStartUpValues();
+        }
+
+        /// <summary>
+        /// Empties the process's start-up values (one entry per company, of which the add-on's forms read the
+        /// first): the add-on's own process holds only its company's, the test host those of every company
+        /// the tests before opened.
+        /// </summary>
+        private static void ClearStartUpValues()
+        {
+            object values = typeof(Fensanix.Foundation.Data.Sbo.DataObjects.StartUpValues).GetProperty("Values", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ((System.Collections.IDictionary)values).Clear();
+        }
+
+        /// <summary>
+        /// Closes an embedded .NET form as the user does (the close box of its client form, whose container
+        /// closes the form on the form's own thread), then ends that thread's message loop, which runs on
+        /// after the form: Mono's Application.ExitThread would post the quit to the test host's first
+        /// WinForms thread (see AddOnJobs.AddOnThread), so the quit goes to a window made on the form's thread.
+        /// </summary>
+        internal static void CloseEmbedded(User user, SboAddOn addOn, string formUid)
+        {
+            var form = WaitFor(() => typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm).GetField("m_dotNetForm", Members).GetValue(addOn.GetSboFormByUID(formUid)) is Form f && f.IsHandleCreated ? f : null);
+            System.Threading.Thread thread = null;
+            Control anchor = null;
+            IntPtr handle = (IntPtr)form.Invoke(new Func<IntPtr>(() =>
+            {
+                thread = System.Threading.Thread.CurrentThread;
+                anchor = new Control();
+                return anchor.Handle;
+            }));
+            try
+            {
+                Assert.True(user.CloseForm(formUid));
+            }
+            finally
+            {
+                var winForms = typeof(Control).Assembly;
+                var msg = winForms.GetType("System.Windows.Forms.Msg");
+                winForms.GetType("System.Windows.Forms.XplatUI")?.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                    new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                    ?.Invoke(null, new[] { handle, Enum.ToObject(msg, 0x12 /* WM_QUIT */), IntPtr.Zero, IntPtr.Zero });
+                bool ended = thread.Join(TimeSpan.FromSeconds(30));
+                anchor.Dispose();
+                Assert.True(ended, "The embedded form's thread did not end");
+            }
         }
 
         private object Scalar(string sql)
@@ -129,7 +182,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Contains(Enumerable.Range(0, types.Count), i => types.Item(i).Value == "KPI_PIT");
         }
 
-        [Fact(Skip = "its embedded .NET form keeps a UI thread of its own pumping X events after the test; under Mono's X11 driver that thread took a later test's GraphicsExpose event and the run hung")]
+        [Fact]
         public void NewsBrowserOpensInsideAClientFormWhenTheCompanyEmbedsDotNetForms()
         {
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
@@ -139,6 +192,7 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.Equal(forms + 1, m_user.Application.Forms.Count);
             Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
+            CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID);
         }
 
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -151,12 +205,13 @@ namespace Fensanix.Tests.AddOnForms
             return Assert.IsAssignableFrom<T>(value);
         }
 
-        [Fact(Skip = "in the full run other tests leave structure elements the editor never makes (types of business object L, warehouses without a company), and the tree gets no root")]
+        [Fact]
         public void StructureEditorOffersTheElementTypesAndItsCompanyDesignerNamesAnEmptyName()
         {
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
             TordeniaFormFactory.Me.CreateTordeniaOseForm(new TordeniaOseFormParameters(null));
-            var container = m_addOn.GetSboFormByUID(m_user.Application.Forms.ActiveForm.UniqueID);
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            var container = m_addOn.GetSboFormByUID(uid);
             // The editor runs on a thread of its own, as the add-on shows it.
             var editor = WaitFor(() => typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm).GetField("m_dotNetForm", Members).GetValue(container) is Form f && f.IsHandleCreated ? f : null);
             int companies = Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_OSEL\" WHERE \"TypeCode\" = 'COMPANY'"));
@@ -189,7 +244,7 @@ namespace Fensanix.Tests.AddOnForms
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
                     box.BeginInvoke(new Action(box.Close));
-                editor.BeginInvoke(new Action(editor.Close));
+                CloseEmbedded(m_user, m_addOn, uid);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace Fensanix.Tests.AddOnForms
 
         public void Dispose()
         {
-            m_addOn.Dispose();
+            AddOnFormJobsTests.StopAddOn(m_addOn);
         }
 
         private double Stock(string location)
@@ -191,7 +191,7 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(0, Convert.ToInt32(Scalar(count)));
         }
 
-        [Fact(Skip = "in the full run the company's start-up values (decimal separator) are not loaded when the perform move form opens (order-dependent)")]
+        [Fact]
         public void TheInventoryReportsMovePerformsAMoveOfItsSelectedRowToAnotherBin()
         {
             // Move, Move on the inventory report's row: the perform move form asks for the destination and quantity.

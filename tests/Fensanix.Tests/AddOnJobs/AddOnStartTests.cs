@@ -115,7 +115,7 @@ namespace Fensanix.Tests.AddOnJobs
         /// as its menu would): OK on the empty form names the first mandatory field and stores
         /// nothing; with code, sorting sequence and item typed, OK adds the open pool to the company.
         /// </summary>
-        [Fact(Skip = "in the full run the form now and then finds a transaction already active on the add-on's company (a thread of the add-on not yet found)")]
+        [Fact]
         public void SerialNumberPoolNeedsItsCodeAndIsAddedToTheCompany()
         {
             string code = "SNP" + Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -52,7 +52,7 @@ namespace Fensanix.Tests.CustomerJobs
                 CustomerScriptsTests.CreateViews(connection, belriLor, "Fensanix.Sbo.Logex.BelriLor.Scripts.Views.", "TORDENIA_OPEN_PICKLISTS_TO_GROUP_SOLMEREX", "TORDENIA_OPEN_PRODUCTION_ORDERS_SOLMEREX");
 
                 string whs = "W" + new Random().Next(1000000, 9999999);
-                Views.ViewsCompany.AddLocations(connection, whs, "BLL", whs + "L");
+                Views.ViewsCompany.AddLocations(connection, whs, whs + "L");
                 RunQuery.RunQuery(connection, "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
                 RunQuery.RunQuery(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')");
                 string item = Views.ViewsCompany.AddItem(connection, "BL");

@@ -31,7 +31,7 @@ namespace Fensanix.Tests.CustomerJobs
                 string whs = "W" + new Random().Next(1000000, 9999999);
                 pick = whs + "P";
                 string bulk = whs + "B", full = whs + "F";
-                Views.ViewsCompany.AddLocations(connection, whs, "PLL", bulk, pick, full);
+                Views.ViewsCompany.AddLocations(connection, whs, bulk, pick, full);
                 // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
                 Views.ViewsCompany.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
                     "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");

@@ -69,7 +69,7 @@ namespace Fensanix.Tests.CustomerJobs
                 {
                     string item = Views.ViewsCompany.AddItem(connection, "SB");
                     string whs = "W" + new Random().Next(1000000, 9999999);
-                    Views.ViewsCompany.AddLocations(connection, whs, "SBL", whs + "L");
+                    Views.ViewsCompany.AddLocations(connection, whs, whs + "L");
                     // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
                     Views.ViewsCompany.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
                         "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");

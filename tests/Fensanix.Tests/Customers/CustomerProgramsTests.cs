@@ -117,7 +117,7 @@ namespace Fensanix.Tests.Customers
                 int order = s_key + 20;
                 string item = Views.ViewsCompany.AddItem(connection, "WHD");
                 string whs = "M" + order % 10000000, location = whs + "L";
-                Views.ViewsCompany.AddLocations(connection, whs, "WHDL", location);
+                Views.ViewsCompany.AddLocations(connection, whs, location);
                 // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
                 Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
                     "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");

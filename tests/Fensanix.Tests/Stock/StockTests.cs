@@ -352,17 +352,19 @@ namespace Fensanix.Tests.Stock
                 sboItem.ItemName = "Stock " + item;
                 Assert.Equal(0, sboItem.Add());
                 const string stamp = "\"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\"", values = "1, CURRENT_DATE, 0, 1";
+                // the element types the update tool makes (one per business object type)
+                var types = new TordeniaOseTypeProvider(connection);
+                string warehouseType = types.GetCodeForBOType(typeof(TordeniaOseWarehouse)).Code, binType = types.GetCodeForBOType(typeof(TordeniaOseBin)).Code;
                 ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'",
                     "INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") SELECT 1, 'Base price' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"OPLN\")",
                     "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + status + "', 'Status', " + values + ")",
-                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", " + stamp + ", \"BusinessObjectType\") VALUES ('" + warehouse + "', 'Stock', " + values + ", 'L')",
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + stamp + ", \"TypeCode\", \"IsWarehouse\") VALUES ('" + warehouse + "', 'Stock', " + values + ", '" + warehouse + "', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + stamp + ", \"TypeCode\", \"IsWarehouse\") VALUES ('" + warehouse + "', 'Stock', " + values + ", '" + warehouseType + "', 'Y')",
                     "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", " + stamp + ", \"SboWhsCode\") VALUES ('" + warehouse + "', 'Stock', " + values + ", '" + warehouse + "')");
                 foreach (string location in new[] { "SA" + m_suffix, "SB" + m_suffix })
                 {
                     ViewsCompany.Exec(connection,
                         "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", " + stamp + ", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\") VALUES ('" +
-                            location + "', 'Bin', " + values + ", '" + warehouse + "', '" + warehouse + "', '" + warehouse + "', 'Y')",
+                            location + "', 'Bin', " + values + ", '" + binType + "', '" + warehouse + "', '" + warehouse + "', 'Y')",
                         "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", " + stamp + ", \"Sequence\") VALUES ('" + location + "', 'Bin', " + values + ", 0)");
                 }
             }

@@ -163,12 +163,14 @@ namespace Fensanix.Tests.ToolsJobs
             erp.WarehouseCode = warehouse.Substring(warehouse.Length - 8);
             erp.WarehouseName = warehouse;
             Assert.Equal(0, erp.Add());
-            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"BusinessObjectType\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                "SELECT 'RBTLOC', 'RBTLOC', 'L', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'RBTLOC')");
-            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 'RBTLOC', 'Y', 1, CURRENT_DATE, 0, 1)", warehouse);
+            // of the element types the update tool makes (one per business object type)
+            var types = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseTypeProvider(connection);
+            string warehouseType = types.GetCodeForBOType(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseWarehouse)).Code;
+            string binType = types.GetCodeForBOType(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseBin)).Code;
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"IsWarehouse\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, @2, 'Y', 1, CURRENT_DATE, 0, 1)", warehouse, warehouseType);
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"SboWhsCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, @2, 1, CURRENT_DATE, 0, 1)", warehouse, erp.WarehouseCode);
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
-                "VALUES (@1, @1, 'RBTLOC', @2, @2, 'Y', 'Y', 1, CURRENT_DATE, 0, 1)", location, warehouse);
+                "VALUES (@1, @1, @3, @2, @2, 'Y', 'Y', 1, CURRENT_DATE, 0, 1)", location, warehouse, binType);
             ToolJob.Run(connection, "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"Sequence\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES (@1, @1, 1, 1, CURRENT_DATE, 0, 1)", location);
             return erp.WarehouseCode;
         }

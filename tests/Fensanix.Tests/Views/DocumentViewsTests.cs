@@ -46,8 +46,8 @@ namespace Fensanix.Tests.Views
             using (var connection = m_company.Open())
             {
                 string item = ViewsCompany.AddItem(connection, "VWD");
-                ViewsCompany.AddLocations(connection, "VWW4", "VWDOC");
-                ViewsCompany.AddLocations(connection, "VWW5", "VWDOC");
+                ViewsCompany.AddLocations(connection, "VWW4");
+                ViewsCompany.AddLocations(connection, "VWW5");
                 ViewsCompany.Exec(connection,
                     "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9501, 1, CURRENT_DATE, 'O')",
                     "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9502, 1, CURRENT_DATE, 'O')",

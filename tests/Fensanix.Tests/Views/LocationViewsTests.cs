@@ -34,21 +34,18 @@ namespace Fensanix.Tests.Views
             using (var connection = m_company.Open())
             {
                 string item = ViewsCompany.AddItem(connection, "VWT");
-                ViewsCompany.AddLocations(connection, "VWW5", "VWLOC", "VW-T1");
-                ViewsCompany.AddLocations(connection, "VWW6", "VWLOC");
+                ViewsCompany.AddLocations(connection, "VWW5", "VW-T1");
+                ViewsCompany.AddLocations(connection, "VWW6");
                 ViewsCompany.Exec(connection,
-                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWWHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseWarehouse).AssemblyQualifiedName + "')",
-                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWZONE', 'Zone', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseZone).AssemblyQualifiedName + "')",
-                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('VWBIN', 'Bin', 1, CURRENT_DATE, 0, 1, '" + typeof(TordeniaOseBin).AssemblyQualifiedName + "')",
-                    "UPDATE \"TORDENIA_OSEL\" SET \"TypeCode\" = 'VWWHS', \"TordeniaWhsCode\" = \"Code\" WHERE \"Code\" IN ('VWW5', 'VWW6')",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"TypeCode\" = 'WHS', \"TordeniaWhsCode\" = \"Code\" WHERE \"Code\" IN ('VWW5', 'VWW6')",
                     // The zone under the first warehouse, a zone in it and a bin in that, which holds the stock.
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 'VWZONE', 'VWW5', 'VWW5', NULL, 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 'ZONE', 'VWW5', 'VWW5', NULL, 1, CURRENT_DATE, 0, 1)",
                     "INSERT INTO \"TORDENIA_OSZO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TZ', 'Zone', 1, CURRENT_DATE, 0, 1)",
                     "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-TZ'",
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 'VWZONE', 'VW-TZ', 'VWW5', 'VW-TZ', 1, CURRENT_DATE, 0, 1)",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"TordeniaZoneCode\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 'ZONE', 'VW-TZ', 'VWW5', 'VW-TZ', 1, CURRENT_DATE, 0, 1)",
                     "INSERT INTO \"TORDENIA_OSZO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-TR', 'Rack', 1, CURRENT_DATE, 0, 1)",
                     "INSERT INTO \"TORDENIA_OSBI\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") VALUES ('VW-T1', 'Bin', 1, CURRENT_DATE, 0, 1)",
-                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-TR', \"TypeCode\" = 'VWBIN', \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-T1'",
+                    "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-TR', \"TypeCode\" = 'BIN', \"TordeniaZoneCode\" = 'VW-TZ' WHERE \"Code\" = 'VW-T1'",
                     "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9501, '" + item + "', 'VW-T1', 2, 'RELEASED', 'pc')");
 
                 // The move as the structure editor makes it: in its transaction, which the refusal leaves uncompleted.
@@ -87,7 +84,7 @@ namespace Fensanix.Tests.Views
         {
             using (var connection = m_company.Open())
             {
-                ViewsCompany.AddLocations(connection, "VWW8", "VWCNT", "VW-C1", "VW-C2", "VW-C3", "VW-C4");
+                ViewsCompany.AddLocations(connection, "VWW8", "VW-C1", "VW-C2", "VW-C3", "VW-C4");
                 ViewsCompany.Exec(connection,
                     "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-C1' WHERE \"Code\" = 'VW-C3'",
                     "UPDATE \"TORDENIA_OSEL\" SET \"ParentCode\" = 'VW-C3' WHERE \"Code\" = 'VW-C4'",

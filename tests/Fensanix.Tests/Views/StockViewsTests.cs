@@ -62,8 +62,10 @@ namespace Fensanix.Tests.Views
         {
             using (var connection = m_company.Open())
             {
-                ViewsCompany.AddLocations(connection, "VWW1", "MOVLOC", "VW-MOVE");
-                ViewsCompany.AddLocations(connection, "VWW1", "VWPICK", "VW-PICK");
+                ViewsCompany.AddLocations(connection, "VWW1", "VW-MOVE", "VW-PICK");
+                // the first a movable location (the update tool's element type of them)
+                ViewsCompany.Exec(connection, "UPDATE \"TORDENIA_OSEL\" SET \"TypeCode\" = '" +
+                    new TordeniaOseTypeProvider(connection).GetCodeForBOType(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseMovableLocation)).Code + "' WHERE \"Code\" = 'VW-MOVE'");
                 new TordeniaStartUpProviderBase(connection).CacheDisallowedLocationsForPicking();
                 var closed = PickListController.GetDisallowedLocations(connection);
                 Assert.Contains("VW-MOVE", closed);
@@ -77,7 +79,7 @@ namespace Fensanix.Tests.Views
             using (var connection = m_company.Open())
             {
                 string item = ViewsCompany.AddItem(connection, "VWF");
-                ViewsCompany.AddLocations(connection, "VWW2", "VWSTOR", "VW-F1", "VW-F2");
+                ViewsCompany.AddLocations(connection, "VWW2", "VW-F1", "VW-F2");
                 ViewsCompany.Exec(connection,
                     "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9101, '" + item + "', 'VW-F1', 10, 'RELEASED', 'pc')",
                     "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9102, '" + item + "', 'VW-F2', 5, 'RELEASED', 'pc')",
@@ -102,7 +104,7 @@ namespace Fensanix.Tests.Views
             using (var connection = m_company.Open())
             {
                 string item = ViewsCompany.AddItem(connection, "VWR");
-                ViewsCompany.AddLocations(connection, "VWW3", "VWREPL", "VW-R1", "VW-R2");
+                ViewsCompany.AddLocations(connection, "VWW3", "VW-R1", "VW-R2");
                 ViewsCompany.Exec(connection,
                     "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (9301, 'VW-R1', '" + item + "', 5, 20, 4)",
                     "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (9302, 'VW-R2', '" + item + "', 5, 20, 4)",
@@ -182,7 +184,7 @@ namespace Fensanix.Tests.Views
                     Assert.Equal(0, order.Add());
                     orders.Add(int.Parse(connection.Company.GetNewObjectKey()));
                 }
-                ViewsCompany.AddLocations(connection, "VWW7", "VWALLO", "VW-A1");
+                ViewsCompany.AddLocations(connection, "VWW7", "VW-A1");
                 ViewsCompany.Exec(connection,
                     "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (9131, '" + item + "', 'VW-A1', 10, 'RELEASED', 'pc')",
                     // 4 allocated to the second order's line, 1 locked for no order.

@@ -25,7 +25,8 @@ namespace Fensanix.Tests.Views
         {
         }
 
-        public const string Company = "VWTEST";
+        /// <summary>VWTEST, or FENSANIX_VIEWS_DB where another run has it.</summary>
+        public static readonly string Company = Environment.GetEnvironmentVariable("FENSANIX_VIEWS_DB") ?? "VWTEST";
 
         public readonly string ConnectionString = "Server=" + (Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1:5432") +
             ";CompanyDB=" + Company + ";DbUserName=" + Company + ";DbPassword=FIXED_" + (Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix") +
@@ -117,16 +118,17 @@ namespace Fensanix.Tests.Views
 
         /// <summary>
         /// A warehouse element and its product warehouse on the company's warehouse 01, then its storage
-        /// locations of the given type.
+        /// locations, of the element types the update tool makes (one per business object type).
         /// </summary>
-        public static void AddLocations(TordeniaDbConnection connection, string warehouse, string type, params string[] locations)
+        public static void AddLocations(TordeniaDbConnection connection, string warehouse, params string[] locations)
         {
-            Exec(connection, Insert("TORDENIA_OSET", "'" + type + "', '" + type + "', 'L'", "\"BusinessObjectType\""),
-                Insert("TORDENIA_OSEL", "'" + warehouse + "', '" + warehouse + "', '" + type + "'", "\"TypeCode\""),
+            var types = new TordeniaOseTypeProvider(connection);
+            string warehouseType = types.GetCodeForBOType(typeof(TordeniaOseWarehouse)).Code, binType = types.GetCodeForBOType(typeof(TordeniaOseBin)).Code;
+            Exec(connection, Insert("TORDENIA_OSEL", "'" + warehouse + "', '" + warehouse + "', '" + warehouseType + "'", "\"TypeCode\""),
                 Insert("TORDENIA_OSWH", "'" + warehouse + "', '" + warehouse + "', '01'", "\"SboWhsCode\""));
             for (int i = 0; i < locations.Length; i++)
             {
-                Exec(connection, Insert("TORDENIA_OSEL", "'" + locations[i] + "', '" + locations[i] + "', '" + type + "', '" + warehouse + "', '" + warehouse + "'", "\"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\""),
+                Exec(connection, Insert("TORDENIA_OSEL", "'" + locations[i] + "', '" + locations[i] + "', '" + binType + "', '" + warehouse + "', '" + warehouse + "'", "\"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\""),
                     Insert("TORDENIA_OSSL", "'" + locations[i] + "', '" + locations[i] + "', " + (i + 1), "\"Sequence\""));
             }
         }
