@@ -256,8 +256,14 @@ namespace Fensanix.Foundation.Data.Sbo
 
         public TordeniaDbConnectionDirect GetOpenDirectConnection(bool useSecondarySboConnection = false)
         {
-            // The cast holds because a Direct request either returns a direct connection or
-            // throws, unless add-on starting mode lets it fall back to Sbo, when the cast fails.
+            // Without a direct connection string a Direct request fails, or in add-on starting
+            // mode falls back to the add-on's DI API connection, which is no direct connection and
+            // would first be enlisted in the caller's transaction (on a thread of its own, beside
+            // the add-on's): it fails here, as outside starting mode.
+            if (GetSboConnectionStringForDirectConnection(null) == null)
+            {
+                throw new FensanixException(FensanixErrors.DirectConnectionDoesnotWork(s_log));
+            }
             var conn = (TordeniaDbConnectionDirect)GetOpenDbConnection(TordeniaDbConnectionType.Direct);
 
             if (useSecondarySboConnection)

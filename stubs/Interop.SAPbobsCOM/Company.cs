@@ -173,7 +173,10 @@ namespace SAPbobsCOM
             m_transactionSnapshot = CopyTables();
             if (m_db != null)
             {
-                m_dbTransaction = m_db.BeginTransaction();
+                lock (m_dbLock)
+                {
+                    m_dbTransaction = m_db.BeginTransaction();
+                }
             }
         }
 
@@ -186,15 +189,18 @@ namespace SAPbobsCOM
             }
             if (m_dbTransaction != null)
             {
-                if (endType == BoWfTransOpt.wf_RollBack)
+                lock (m_dbLock)
                 {
-                    m_dbTransaction.Rollback();
+                    if (endType == BoWfTransOpt.wf_RollBack)
+                    {
+                        m_dbTransaction.Rollback();
+                    }
+                    else
+                    {
+                        m_dbTransaction.Commit();
+                    }
+                    m_dbTransaction = null;
                 }
-                else
-                {
-                    m_dbTransaction.Commit();
-                }
-                m_dbTransaction = null;
             }
             if (endType == BoWfTransOpt.wf_RollBack)
             {

@@ -22,6 +22,11 @@ namespace SAPbobsCOM
         internal static readonly DateTime EmptyDate = new DateTime(1899, 12, 30);
 
         private NpgsqlConnection m_db;
+        /// <summary>
+        /// One call at a time on the company's connection, as the host's DI API serves a company object's
+        /// calls from several threads one after another.
+        /// </summary>
+        private readonly object m_dbLock = new object();
         private NpgsqlTransaction m_dbTransaction;
         private int m_savepoint;
 
@@ -215,6 +220,14 @@ namespace SAPbobsCOM
         /// of its own when several statements must stand or fall together, else as it comes.
         /// </summary>
         internal T InDatabase<T>(Func<NpgsqlConnection, T> work, bool atomic)
+        {
+            lock (m_dbLock)
+            {
+                return InDatabaseLocked(work, atomic);
+            }
+        }
+
+        private T InDatabaseLocked<T>(Func<NpgsqlConnection, T> work, bool atomic)
         {
             if (m_db == null)
             {
