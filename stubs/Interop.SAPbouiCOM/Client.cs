@@ -122,7 +122,7 @@ namespace SAPbouiCOM
         private static Delegate[] Handlers(Delegate handlers) => handlers?.GetInvocationList() ?? new Delegate[0];
 
         /// <summary>An item event of a form as the client fills it in, sent to the handlers.</summary>
-        internal bool RaiseItemEvent(Form form, BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1, bool itemChanged = false, bool actionSuccess = true)
+        internal bool RaiseItemEvent(Form form, BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1, bool itemChanged = false, bool actionSuccess = true, int charPressed = 0)
         {
             var pVal = new ItemEvent
             {
@@ -136,7 +136,8 @@ namespace SAPbouiCOM
                 EventType = type,
                 BeforeAction = before,
                 ActionSuccess = !before && actionSuccess,
-                ItemChanged = itemChanged
+                ItemChanged = itemChanged,
+                CharPressed = charPressed
             };
             return RaiseItemEvent(form.UniqueID, pVal);
         }

@@ -631,7 +631,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         /// <summary>
         /// The add-on's user query category and the user queries its forms look up by name: the move and
-        /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations").
+        /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations") and the route
+        /// template form's on its code ("TORDENIA_ROUTE_TEMPLATES").
         /// </summary>
         private void AddUserQueries()
         {
@@ -658,6 +659,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
 
                 AddUpdateUserQuery(TordeniaUserQueryName.ACTIVE_LOCATIONS, categoryCode, SboCommands.GetQuerySelectLocation(true));
+                AddUpdateUserQuery(TordeniaUserQueryName.ROUTE_TEMPLATES, categoryCode, SboCommands.GetQuerySelectRouteTemplates());
                 scope.Complete();
             }
         }

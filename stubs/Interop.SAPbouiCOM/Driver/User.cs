@@ -146,6 +146,43 @@ namespace SAPbouiCOM.Driver
             return true;
         }
 
+        /// <summary>
+        /// Types text into an edit text key by key: got focus, for each key the key down event before
+        /// (a cancel drops the key) and after it, with the key in the edit text; then validate and lost
+        /// focus as TypeValue.
+        /// </summary>
+        public bool TypeKeys(string formUid, string itemUid, string text)
+        {
+            var form = Application.Forms.Item(formUid);
+            var item = Usable(form, itemUid);
+            var editText = (EditText)item.Specific;
+            ActivateForm(formUid);
+            Application.RaiseItemEvent(form, BoEventTypes.et_GOT_FOCUS, false, itemUid);
+            string before = editText.Value;
+            foreach (char key in text)
+            {
+                if (!Application.RaiseItemEvent(form, BoEventTypes.et_KEY_DOWN, true, itemUid, charPressed: key))
+                    continue;
+                editText.Value += key;
+                if (item.AffectsFormMode && form.Mode == BoFormMode.fm_OK_MODE)
+                    form.Mode = BoFormMode.fm_UPDATE_MODE;
+                Application.RaiseItemEvent(form, BoEventTypes.et_KEY_DOWN, false, itemUid, charPressed: key);
+            }
+            if (!Application.ItemAction(form, BoEventTypes.et_VALIDATE, itemUid, null, itemChanged: editText.Value != before))
+                return false;
+            Application.RaiseItemEvent(form, BoEventTypes.et_LOST_FOCUS, false, itemUid);
+            return true;
+        }
+
+        /// <summary>Clicks a cell of a matrix column (row from 1; 0 is the column title): click before and after.</summary>
+        public bool ClickCell(string formUid, string matrixUid, string columnUid, int row)
+        {
+            var form = Application.Forms.Item(formUid);
+            Usable(form, matrixUid);
+            ActivateForm(formUid);
+            return Application.ItemAction(form, BoEventTypes.et_CLICK, matrixUid, null, columnUid, row);
+        }
+
         /// <summary>Types a value into a cell of a matrix column (row from 1), validated as TypeValue.</summary>
         public bool TypeCell(string formUid, string matrixUid, string columnUid, int row, string value)
         {
