@@ -213,7 +213,7 @@ namespace SAPbouiCOM
         }
 
         /// <summary>
-        /// Opens a form of the client, built from SystemFormXml: form load before (the form can be
+        /// Opens a form of the client, built from SystemFormXml, on an empty record: form load before (the form can be
         /// reached through Forms already; a cancel closes it again) and after.
         /// </summary>
         public Form OpenSystemForm(string formType)
@@ -222,6 +222,10 @@ namespace SAPbouiCOM
             string xml;
             if (SystemFormXml.TryGetValue(formType, out xml))
                 FormXml.Apply(Forms, form, xml);
+            // The form opens on the record being entered: one empty record in each of its tables.
+            foreach (DBDataSource table in form.DataSources.DBDataSources)
+                if (table.Size == 0)
+                    table.InsertRecord(0);
             Forms.Open(form);
             if (!RaiseItemEvent(form, BoEventTypes.et_FORM_LOAD, true))
             {

@@ -36,7 +36,10 @@ namespace SAPbouiCOM
         public DataTables DataTables { get; }
     }
 
-    /// <summary>Keyed collection of named objects; Item throws on an unknown key.</summary>
+    /// <summary>
+    /// Keyed collection of named objects; Item throws on an unknown key. Calls from several threads
+    /// take turns, as the client's objects serve one call at a time.
+    /// </summary>
     public abstract class NamedCollection<T> : IEnumerable where T : class
     {
         private readonly List<T> m_items = new List<T>();
@@ -48,13 +51,24 @@ namespace SAPbouiCOM
         protected T AddItem(T item)
         {
             string key = KeyOf(item);
-            if (Find(key) != null)
-                throw new ArgumentException("'" + key + "' already exists.", nameof(item));
-            m_items.Add(item);
+            lock (m_items)
+            {
+                if (Find(key) != null)
+                    throw new ArgumentException("'" + key + "' already exists.", nameof(item));
+                m_items.Add(item);
+            }
             return item;
         }
 
-        internal T Find(string key) => m_items.FirstOrDefault(i => KeyOf(i) == key);
+        /// <summary>Whether a key matches an entry of another case when none matches exactly.</summary>
+        protected virtual bool IgnoresCase => false;
+
+        internal T Find(string key)
+        {
+            lock (m_items)
+                return m_items.FirstOrDefault(i => KeyOf(i) == key) ??
+                    (IgnoresCase ? m_items.FirstOrDefault(i => string.Equals(KeyOf(i), key, StringComparison.OrdinalIgnoreCase)) : null);
+        }
 
         protected T Get(object index)
         {
@@ -66,14 +80,25 @@ namespace SAPbouiCOM
                 return item;
             }
             int i = Convert.ToInt32(index);
-            if (i < 0 || i >= m_items.Count)
-                throw new ArgumentOutOfRangeException(nameof(index), index, "No entry at this index.");
-            return m_items[i];
+            lock (m_items)
+            {
+                if (i < 0 || i >= m_items.Count)
+                    throw new ArgumentOutOfRangeException(nameof(index), index, "No entry at this index.");
+                return m_items[i];
+            }
         }
 
-        protected void RemoveItem(object index) => m_items.Remove(Get(index));
+        protected void RemoveItem(object index)
+        {
+            lock (m_items)
+                m_items.Remove(Get(index));
+        }
 
-        public IEnumerator GetEnumerator() => m_items.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator()
+        {
+            lock (m_items)
+                return m_items.ToList().GetEnumerator();
+        }
     }
 
     public interface IUserDataSource
@@ -299,6 +324,10 @@ namespace SAPbouiCOM
         }
 
         protected override string KeyOf(DataColumn item) => item.Name;
+
+        // A query's unquoted alias comes back in the server's case (HANA: upper case, here: lower case);
+        // the column is found by the name the query wrote.
+        protected override bool IgnoresCase => true;
 
         public DataColumn Add(string UID, BoFieldsType ColFieldType, int MaxLength = 0)
         {

@@ -2454,3 +2454,7 @@ ALTER TABLE "OITM" ALTER COLUMN "UgpEntry" SET DEFAULT -1;
 -- The sales employees, with the host's "no sales employee" (-1) from the start.
 CREATE TABLE IF NOT EXISTS "OSLP" ("SlpCode" INTEGER PRIMARY KEY, "SlpName" VARCHAR(155));
 INSERT INTO "OSLP" ("SlpCode", "SlpName") VALUES (-1, '-No Sales Employee-') ON CONFLICT DO NOTHING;
+-- The currencies (OCRN), with the company's local currency (setup.sh: EUR) from the start; the business
+-- partner master data's default currency lists them.
+CREATE TABLE IF NOT EXISTS "OCRN" ("CurrCode" VARCHAR(3) PRIMARY KEY, "CurrName" VARCHAR(20));
+INSERT INTO "OCRN" ("CurrCode", "CurrName") VALUES ('EUR', 'Euro') ON CONFLICT DO NOTHING;

@@ -40,6 +40,15 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void Initialize_TordeniaSubTab_Sales(SboXmlFormItemAction itemActionAdd)
         {
+            // The sales field rows the form's combo boxes are read from (Initialize_SetComboBoxValidValues).
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0054", "TORDENIA_0055", "OITM", "U_TORDENIA_QSSR", GetLeftValueTab(0),
+                GetNextTopValueSalesTab(0), "Quality status after sales return", "Logex.AddOn.ItemMasterDataForm.LblQualityStatusAfterSalesReturn", 102);
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0177", "TORDENIA_0178", "OITM", "U_TORDENIA_LSPT", GetLeftValueTab(0),
+                GetNextTopValueSalesTab(0), "Lowest sellable packaging type", "Logex.AddOn.ItemMasterDataForm.LblLowestSellablePackagingType", 102);
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0207", "TORDENIA_0208", "OITM", "U_TORDENIA_PITY", GetLeftValueTab(0),
+                GetNextTopValueSalesTab(0), "Pick type", "Logex.AddOn.ItemMasterDataForm.LblPickType", 102);
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0209", "TORDENIA_0210", "OITM", "U_TORDENIA_PTY2", GetLeftValueTab(0),
+                GetNextTopValueSalesTab(0), "Pick type 2", "Logex.AddOn.ItemMasterDataForm.LblPickType2", 102);
             m_maxTopSales = Math.Max(GetNextTopValueSalesTab(0), GetNextTopValueSalesTab(1)) + 15;
 
             var matrixShelfLife = AddSubTabMatrix(itemActionAdd, "TORDENIA_00003", 102, m_maxTopSales,
@@ -74,6 +83,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void Initialize_TordeniaSubTab_Purchase(SboXmlFormItemAction itemActionAdd)
         {
+            // The reception field rows the form's combo boxes are read from (Initialize_SetComboBoxValidValues).
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0052", "TORDENIA_0053", "OITM", "U_TORDENIA_QSCR", GetLeftValueTab(0),
+                GetNextTopValuePurchaseTab(0), "Quarantined quality status reception", "Logex.AddOn.ItemMasterDataForm.LblQuarantinedQualityStatusReception", 103);
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_0143", "TORDENIA_0144", "OITM", "U_TORDENIA_RQSR", GetLeftValueTab(0),
+                GetNextTopValuePurchaseTab(0), "Released quality status reception", "Logex.AddOn.ItemMasterDataForm.LblReleasedQualityStatusReception", 103);
+            AddStaticTextAndEditField(itemActionAdd, SboControlType.ComboBox, "TORDENIA_301", "TORDENIA_0302", "OITM", "U_TORDENIA_RQBD", GetLeftValueTab(0),
+                GetNextTopValuePurchaseTab(0), "Remaining quantity by default", "Logex.AddOn.ItemMasterDataForm.LblRemainingQuantityByDefault", 103);
             m_maxTopPurchase = Math.Max(GetNextTopValuePurchaseTab(0), GetNextTopValuePurchaseTab(1)) + 15;
 
             var matrixQualityStatus = AddSubTabMatrix(itemActionAdd, "TORDENIA_Q_003", 103, m_maxTopPurchase,
