@@ -174,13 +174,13 @@ namespace SAPbouiCOM.Driver
             return true;
         }
 
-        /// <summary>Clicks a cell of a matrix column (row from 1; 0 is the column title): click before and after.</summary>
-        public bool ClickCell(string formUid, string matrixUid, string columnUid, int row)
+        /// <summary>Clicks (or double-clicks) a cell of a matrix column (row from 1; 0 is the column title): click before and after.</summary>
+        public bool ClickCell(string formUid, string matrixUid, string columnUid, int row, bool doubleClick = false)
         {
             var form = Application.Forms.Item(formUid);
             Usable(form, matrixUid);
             ActivateForm(formUid);
-            return Application.ItemAction(form, BoEventTypes.et_CLICK, matrixUid, null, columnUid, row);
+            return Application.ItemAction(form, doubleClick ? BoEventTypes.et_DOUBLE_CLICK : BoEventTypes.et_CLICK, matrixUid, null, columnUid, row);
         }
 
         /// <summary>Types a value into a cell of a matrix column (row from 1), validated as TypeValue.</summary>

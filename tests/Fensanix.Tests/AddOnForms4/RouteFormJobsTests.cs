@@ -91,6 +91,22 @@ namespace Fensanix.Tests.AddOnForms4
             Assert.True(m_user.SelectValue(detail.UniqueID, "TORDENIA_0018", "D" + code), Status);
             Assert.True(m_user.PressButton(detail.UniqueID, "1"), Status);
             Assert.Equal("Morning tour", Scalar("SELECT \"Description\" FROM \"TORDENIA_RTHE\" WHERE \"DocEntry\" = " + route));
+
+            // The customer's open order (4 pieces) added to the route by choosing the customer: its proposal
+            // becomes the stop's; a double click on the stop shows its lines in the customer details.
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                m_stock.Order(connection);
+            }
+            Assert.True(m_user.ChooseFromList(detail.UniqueID, "TORDENIA_0014", row => (string)row["CardCode"] == code), Status);
+            Assert.Equal(4d, Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"TORDENIA_PLPH\" h INNER JOIN \"TORDENIA_PLPL\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"RouteLineDocEntry\" = " + route)));
+            Assert.True(m_user.ClickCell(detail.UniqueID, "TORDENIA_0006", "TORDENIA_0007", 1, doubleClick: true), Status);
+            var details = m_user.Application.Forms.ActiveForm;
+            Assert.Equal("TORDENIA_0005", details.TypeEx);
+            var lines = (SAPbouiCOM.Matrix)details.Items.Item("TORDENIA_0013").Specific;
+            Assert.Equal(1, lines.RowCount);
+            Assert.Equal(code, ((SAPbouiCOM.EditText)lines.GetCellSpecific("TORDENIA_0015", 1)).Value);
         }
     }
 }
