@@ -2458,3 +2458,7 @@ INSERT INTO "OSLP" ("SlpCode", "SlpName") VALUES (-1, '-No Sales Employee-') ON 
 -- partner master data's default currency lists them.
 CREATE TABLE IF NOT EXISTS "OCRN" ("CurrCode" VARCHAR(3) PRIMARY KEY, "CurrName" VARCHAR(20));
 INSERT INTO "OCRN" ("CurrCode", "CurrName") VALUES ('EUR', 'Euro') ON CONFLICT DO NOTHING;
+-- A warehouse's address (the route map's start of each route).
+ALTER TABLE "OWHS" ADD COLUMN IF NOT EXISTS "Street" VARCHAR(100), ADD COLUMN IF NOT EXISTS "StreetNo" VARCHAR(100),
+    ADD COLUMN IF NOT EXISTS "ZipCode" VARCHAR(20), ADD COLUMN IF NOT EXISTS "City" VARCHAR(100),
+    ADD COLUMN IF NOT EXISTS "State" VARCHAR(3), ADD COLUMN IF NOT EXISTS "Country" VARCHAR(3);

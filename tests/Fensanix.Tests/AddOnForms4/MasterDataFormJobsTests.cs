@@ -91,7 +91,7 @@ namespace Fensanix.Tests.AddOnForms4
         }
 
         [Fact]
-        public void ItemFormKeepsACustomersMinimumStockOfTheItem()
+        public void ItemFormKeepsACustomersMinimumStockOfTheItemAndNamesATwiceGivenOne()
         {
             var stock = new NotificationPickingTests();
             using (SboConnection connection = ToolJob.OpenCompany(s_company))
@@ -101,7 +101,7 @@ namespace Fensanix.Tests.AddOnForms4
             string code = stock.m_code;
             m_user.ObjectTables["2"] = "OCRD";
             m_user.ObjectTables["64"] = "OWHS";
-            var item = Open(typeof(TordeniaItemMasterDataForm), "<datasource tablename=\"OITM\"/><datasource tablename=\"OPLN\"/>",
+            Func<SAPbouiCOM.Form> open = () => Open(typeof(TordeniaItemMasterDataForm), "<datasource tablename=\"OITM\"/><datasource tablename=\"OPLN\"/>",
                 "<item uid=\"5\" type=\"16\" left=\"100\" top=\"10\" width=\"100\" height=\"14\"><specific><databind databound=\"1\" table=\"OITM\" alias=\"ItemCode\"/></specific></item>" +
                 "<item uid=\"18\" type=\"16\" left=\"100\" top=\"40\" width=\"100\" height=\"14\"/><item uid=\"107\" type=\"16\" left=\"100\" top=\"55\" width=\"100\" height=\"14\"/>" +
                 "<item uid=\"251\" type=\"16\" left=\"100\" top=\"70\" width=\"100\" height=\"14\"/><item uid=\"84\" type=\"8\" left=\"10\" top=\"70\" width=\"80\" height=\"14\"/>" +
@@ -110,6 +110,7 @@ namespace Fensanix.Tests.AddOnForms4
                 "<item uid=\"28\" type=\"127\" left=\"10\" top=\"150\" width=\"600\" height=\"150\"><specific><columns><action type=\"add\">" +
                 "<column uid=\"0\"/><column uid=\"U_TORDENIA_FREE\"/><column uid=\"U_TORDENIA_UOM2QTY_WH\"/><column uid=\"U_TORDENIA_UOM2QTY_CF\"/>" +
                 "<column uid=\"U_TORDENIA_UOM2QTY_OR\"/><column uid=\"U_TORDENIA_UOM2QTY_AV\"/></action></columns></specific></item>");
+            var item = open();
             Show(item, "OITM", "ItemCode", code, "4");
             string uid = item.UniqueID, matrix = "TORDENIA_00287";
 
@@ -121,6 +122,18 @@ namespace Fensanix.Tests.AddOnForms4
             Assert.True(m_user.PressButton(uid, "1"), Status);
 
             Assert.Equal(7d, Convert.ToDouble(Scalar("SELECT \"Quantity\" FROM \"TORDENIA_ICMS\" WHERE \"ItemCode\" = '" + code + "' AND \"CardCode\" = '" + code + "'")));
+
+            // The same customer and warehouse a second time: the form names them and the update is not made.
+            item = open();
+            Show(item, "OITM", "ItemCode", code, "4");
+            uid = item.UniqueID;
+            Assert.True(m_user.PressButton(uid, "TORDENIA_TAB100"), Status);
+            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["CardCode"] == code, "TORDENIA_00289", 2), Status);
+            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["WhsCode"] == code, "TORDENIA_00291", 2), Status);
+            Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_00292", 2, "3"), Status);
+            Assert.True(m_user.PressButton(uid, "1"), Status);
+            Assert.Contains("ShelfLifeBusinessPartnerAlreadyAdded", m_user.Application.StatusBar.LastMessageBoxText);
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_ICMS\" WHERE \"ItemCode\" = '" + code + "'")));
         }
     }
 }
