@@ -32,6 +32,10 @@ namespace Fensanix.Tests.AddOnForms4
                 m_stock.Setup(connection);
             }
             m_addOn = Fensanix.Tests.AddOnForms.AddOnFormJobsTests.StartAddOn(m_user);
+            // The user's warehouses as a new add-on session reads them (the GUI keeps them once read),
+            // with the warehouse made above.
+            typeof(Fensanix.Sbo.Logex.Gui.LogexGuiData).GetField("m_visibleSboWarehouses", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(Fensanix.Sbo.Logex.Gui.LogexGuiData.GI, null);
             m_user.ObjectTables["2"] = "OCRD";
         }
 
