@@ -54,7 +54,7 @@ namespace Fensanix.Tests.AddOnForms4
         private string Status => string.Join(" / ", m_user.Application.StatusBar.Texts);
 
         [Fact]
-        public void ARouteTemplateWithACustomersStopIsSavedAndARouteIsPlannedFromIt()
+        public void ARouteTemplateIsSavedAndTheRoutePlannedFromItTakesTheCustomersOrderToAPickList()
         {
             string code = m_stock.m_code;
             var template = TordeniaFormFactory.Me.CreateTordeniaRouteTemplateForm(null);
@@ -111,6 +111,11 @@ namespace Fensanix.Tests.AddOnForms4
             var lines = (SAPbouiCOM.Matrix)details.Items.Item("TORDENIA_0013").Specific;
             Assert.Equal(1, lines.RowCount);
             Assert.Equal(code, ((SAPbouiCOM.EditText)lines.GetCellSpecific("TORDENIA_0015", 1)).Value);
+
+            // Generate pick list makes the pick list of the route's proposal.
+            Assert.True(m_user.PressButton(detail.UniqueID, "TORDENIA_0012"), Status);
+            Assert.Equal(4d, Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"TORDENIA_PLHE\" h INNER JOIN \"TORDENIA_PLLI\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "INNER JOIN \"TORDENIA_PLPH\" p ON p.\"DocEntry\" = h.\"PickListProposalEntry\" WHERE p.\"RouteLineDocEntry\" = " + route)));
         }
     }
 }
