@@ -122,7 +122,7 @@ namespace SAPbouiCOM
         private static Delegate[] Handlers(Delegate handlers) => handlers?.GetInvocationList() ?? new Delegate[0];
 
         /// <summary>An item event of a form as the client fills it in, sent to the handlers.</summary>
-        internal bool RaiseItemEvent(Form form, BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1, bool itemChanged = false, bool actionSuccess = true)
+        internal bool RaiseItemEvent(Form form, BoEventTypes type, bool before, string itemUid = "", string colUid = "", int row = -1, bool itemChanged = false, bool actionSuccess = true, int charPressed = 0)
         {
             var pVal = new ItemEvent
             {
@@ -136,7 +136,8 @@ namespace SAPbouiCOM
                 EventType = type,
                 BeforeAction = before,
                 ActionSuccess = !before && actionSuccess,
-                ItemChanged = itemChanged
+                ItemChanged = itemChanged,
+                CharPressed = charPressed
             };
             return RaiseItemEvent(form.UniqueID, pVal);
         }
@@ -212,7 +213,7 @@ namespace SAPbouiCOM
         }
 
         /// <summary>
-        /// Opens a form of the client, built from SystemFormXml: form load before (the form can be
+        /// Opens a form of the client, built from SystemFormXml, on an empty record: form load before (the form can be
         /// reached through Forms already; a cancel closes it again) and after.
         /// </summary>
         public Form OpenSystemForm(string formType)
@@ -221,6 +222,10 @@ namespace SAPbouiCOM
             string xml;
             if (SystemFormXml.TryGetValue(formType, out xml))
                 FormXml.Apply(Forms, form, xml);
+            // The form opens on the record being entered: one empty record in each of its tables.
+            foreach (DBDataSource table in form.DataSources.DBDataSources)
+                if (table.Size == 0)
+                    table.InsertRecord(0);
             Forms.Open(form);
             if (!RaiseItemEvent(form, BoEventTypes.et_FORM_LOAD, true))
             {

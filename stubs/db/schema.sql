@@ -2491,3 +2491,11 @@ BEGIN
     END LOOP;
 END
 $do$;
+-- The currencies (OCRN), with the company's local currency (setup.sh: EUR) from the start; the business
+-- partner master data's default currency lists them.
+CREATE TABLE IF NOT EXISTS "OCRN" ("CurrCode" VARCHAR(3) PRIMARY KEY, "CurrName" VARCHAR(20));
+INSERT INTO "OCRN" ("CurrCode", "CurrName") VALUES ('EUR', 'Euro') ON CONFLICT DO NOTHING;
+-- A warehouse's address (the route map's start of each route).
+ALTER TABLE "OWHS" ADD COLUMN IF NOT EXISTS "Street" VARCHAR(100), ADD COLUMN IF NOT EXISTS "StreetNo" VARCHAR(100),
+    ADD COLUMN IF NOT EXISTS "ZipCode" VARCHAR(20), ADD COLUMN IF NOT EXISTS "City" VARCHAR(100),
+    ADD COLUMN IF NOT EXISTS "State" VARCHAR(3), ADD COLUMN IF NOT EXISTS "Country" VARCHAR(3);

@@ -631,8 +631,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         /// <summary>
         /// The add-on's user query category and the user queries its forms look up by name: the move and
-        /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations") and the
-        /// audit trail search's on its user (TORDENIA_USER).
+        /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations"), the
+        /// audit trail search's on its user (TORDENIA_USER) and the route template form's on its code
+        /// ("TORDENIA_ROUTE_TEMPLATES").
         /// </summary>
         private void AddUserQueries()
         {
@@ -660,6 +661,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 AddUpdateUserQuery(TordeniaUserQueryName.ACTIVE_LOCATIONS, categoryCode, SboCommands.GetQuerySelectLocation(true));
                 AddUpdateUserQuery(TordeniaUserQueryName.USERS, categoryCode, SboCommands.GetQuerySelectUsers());
+                AddUpdateUserQuery(TordeniaUserQueryName.ROUTE_TEMPLATES, categoryCode, SboCommands.GetQuerySelectRouteTemplates());
                 scope.Complete();
             }
         }
