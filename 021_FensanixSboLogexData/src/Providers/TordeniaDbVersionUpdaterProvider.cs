@@ -413,6 +413,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.NAME, Functions.Definitions.GetFirstPurchaseDeliveryNoteDocEntryHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.NAME, Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenPickListsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenPickListsHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }

@@ -72,5 +72,22 @@ namespace Fensanix.Tests.Views
                 }
             }
         }
+
+        [Fact]
+        public void APickListIsLockedWhileItsHeaderOrALockRowNamesAUser()
+        {
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"LockedBy\") VALUES (9511, 1, CURRENT_DATE, 'O', 1)",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9512, 1, CURRENT_DATE, 'O')",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\") VALUES (9513, 1, CURRENT_DATE, 'O')",
+                    "INSERT INTO \"TORDENIA_PLLO\" (\"InternalKey\", \"Canceled\", \"UserSign\", \"CreateDateTime\", \"Version\", \"PickListDocEntry\") VALUES (9512, 'N', 1, CURRENT_TIMESTAMP, 1, 9512)",
+                    "INSERT INTO \"TORDENIA_PLLO\" (\"InternalKey\", \"Canceled\", \"UserSign\", \"CreateDateTime\", \"Version\", \"PickListDocEntry\") VALUES (9513, 'Y', 1, CURRENT_TIMESTAMP, 1, 9513)");
+
+                var provider = new TordeniaPickListProvider(connection);
+                Assert.Equal(new[] { true, true, false }, new[] { provider.IsPickListLocked(9511), provider.IsPickListLocked(9512), provider.IsPickListLocked(9513) });
+            }
+        }
     }
 }
