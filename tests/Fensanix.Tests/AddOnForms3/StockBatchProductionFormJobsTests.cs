@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
-using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Tests.AddOnForms;
@@ -26,32 +25,19 @@ namespace Fensanix.Tests.AddOnForms3
         private readonly AddOnFormJobsTests.LocalizedAddOn m_addOn;
         private readonly StockTests m_stock = new StockTests();
         private readonly string m_item;
-        private readonly StartUpValues m_client;
-        private readonly string[] m_separators;
 
         public StockBatchProductionFormJobsTests()
         {
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
             {
                 m_stock.Stocked(connection, out m_item);
-                // The forms read the separators of the client's start-up values, the first company's the
-                // process cached (in the add-on, its only one); here they are this company's, loaded as
-                // the plug-in's start loads them, and given back at the end.
-                new Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProvider(connection).PerformStartupTasks();
-                var own = StartUpValues.GetStartUpValues(connection);
-                m_client = StartUpValues.GetStartUpValuesForClient();
-                m_separators = new[] { m_client.DecimalsSeparator, m_client.ThousandsSeparator };
-                m_client.DecimalsSeparator = own.DecimalsSeparator;
-                m_client.ThousandsSeparator = own.ThousandsSeparator;
             }
             m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
         }
 
         public void Dispose()
         {
-            m_addOn.Dispose();
-            m_client.DecimalsSeparator = m_separators[0];
-            m_client.ThousandsSeparator = m_separators[1];
+            AddOnFormJobsTests.StopAddOn(m_addOn);
         }
 
         private object Scalar(string sql)
