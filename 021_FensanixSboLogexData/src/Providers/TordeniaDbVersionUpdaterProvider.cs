@@ -414,6 +414,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.NAME, Functions.Definitions.GetOpenSalesOrdersWithStockStatusInTmpHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenTordeniaSalesShippingDocsHanaProcedure.TMP_TABLE, dbConn);
                 CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenPickListsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenPickListsHanaProcedure.TMP_TABLE, dbConn);
+                CreateUpdateInTmpProcedure(Functions.Definitions.GetGroupedInfoOpenPickListProposalsHanaProcedure.NAME, Functions.Definitions.GetGroupedInfoOpenPickListProposalsHanaProcedure.TMP_TABLE, dbConn);
             }
         }
     }

@@ -122,6 +122,18 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void OpenDocumentsReportListsTheOpenProposal()
+        {
+            int proposal = Proposal();
+            string uid = TordeniaFormFactory.Me.CreateTordeniaOpenDocumentsReportForm().UniqueID;
+
+            // Document type: proposals (its grouped info is called first on HANA).
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0004", "2"), StatusBar);
+            var rows = m_user.Application.Forms.Item(uid).DataSources.DataTables.Item("TORDENIA_03_3");
+            Assert.True(Enumerable.Range(0, rows.Rows.Count).Any(i => Convert.ToInt32(rows.GetValue("DocEntry", i)) == proposal), StatusBar);
+        }
+
+        [Fact]
         public void GeneratedProposalsMakeAPickListOfTheSelectedProposal()
         {
             int proposal = Proposal();
