@@ -89,10 +89,13 @@ namespace Fensanix.Tests.AddOnForms
         /// closes the form on the form's own thread), then ends that thread's message loop, which runs on
         /// after the form: Mono's Application.ExitThread would post the quit to the test host's first
         /// WinForms thread (see AddOnJobs.AddOnThread), so the quit goes to a window made on the form's thread.
+        /// With a user action given, that action runs on the form's thread instead of the close box.
         /// </summary>
-        internal static void CloseEmbedded(User user, SboAddOn addOn, string formUid)
+        internal static void CloseEmbedded(User user, SboAddOn addOn, string formUid, Action<Form> userAction = null)
         {
-            var form = WaitFor(() => typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm).GetField("m_dotNetForm", Members).GetValue(addOn.GetSboFormByUID(formUid)) is Form f && f.IsHandleCreated ? f : null);
+            var container = typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm);
+            // shown and loaded: the container marks it created before its message loop starts
+            var form = WaitFor(() => (bool)container.GetField("m_isDotNetFormCreated", Members).GetValue(addOn.GetSboFormByUID(formUid)) ? (Form)container.GetField("m_dotNetForm", Members).GetValue(addOn.GetSboFormByUID(formUid)) : null);
             System.Threading.Thread thread = null;
             Control anchor = null;
             IntPtr handle = (IntPtr)form.Invoke(new Func<IntPtr>(() =>
@@ -103,7 +106,11 @@ namespace Fensanix.Tests.AddOnForms
             }));
             try
             {
-                Assert.True(user.CloseForm(formUid));
+                // the user's part on the form's own thread (it may close the form), else the close box
+                if (userAction != null)
+                    form.Invoke(userAction, form);
+                else
+                    Assert.True(user.CloseForm(formUid));
             }
             finally
             {

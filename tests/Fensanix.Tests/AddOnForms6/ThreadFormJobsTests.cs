@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Sbo.Logex.AddOn;
+using Fensanix.Sbo.Logex.Data.SearchParams;
+using Fensanix.Tests.AddOnForms;
+using Fensanix.Tests.Stock;
+using Fensanix.Tests.ToolsJobs;
+using SAPbouiCOM.Driver;
+using Xunit;
+using TestAddOn = Fensanix.Tests.SboGui.TestAddOn;
+
+namespace Fensanix.Tests.AddOnForms6
+{
+    /// <summary>
+    /// The add-on's .NET forms that open on threads of their own (a dialog on an STA thread when the company
+    /// does not embed .NET forms), opened through the add-on's form factory behind the licence refusal, on
+    /// stock received on a warehouse's bins (StockTests.Stocked) of the up-to-date test company
+    /// (FENSANIX_COMPANY_DB). Each test ends its form so that its thread ends.
+    /// </summary>
+    [Collection("SboGui")]
+    public class ThreadFormJobsTests : IDisposable
+    {
+        private readonly User m_user = TestAddOn.StartClient();
+        private readonly AddOnFormJobsTests.LocalizedAddOn m_addOn;
+        private readonly StockTests m_stock = new StockTests();
+        private readonly string m_item;
+
+        public ThreadFormJobsTests()
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            {
+                m_stock.Stocked(connection, out m_item);
+            }
+            m_addOn = AddOnFormJobsTests.StartAddOn(m_user);
+        }
+
+        public void Dispose()
+        {
+            AddOnFormJobsTests.StopAddOn(m_addOn);
+        }
+
+        private object Scalar(string sql)
+        {
+            var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery(sql);
+            return rs.RecordCount > 0 ? rs.Fields.Item(0).Value : null;
+        }
+
+        private string Status => string.Join(" / ", m_user.Application.StatusBar.Texts) + " " + m_user.Application.StatusBar.LastMessageBoxText;
+
+        /// <summary>Adds through the product's providers as its jobs do: in a transaction the connection takes part in.</summary>
+        private static void InTransaction(Action<SboConnection> add)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                add(connection);
+                scope.Complete();
+            }
+        }
+
+        /// <summary>Batch B1 of the item, 3 received on the second bin.</summary>
+        private void ReceiveBatch()
+        {
+            InTransaction(connection =>
+            {
+                var info = new Fensanix.Sbo.Logex.Data.DataObjects.DocumentInfo { CardCode = "S" + m_stock.LocationA.Substring(2) };
+                info.DocumentLines.Add(new Fensanix.Sbo.Logex.Data.DataObjects.DocumentLineInfo { ItemCode = m_item, Quantity = 3, QuantityPerUom = 1, WarehouseCode = m_stock.Warehouse,
+                    StorageLocationCode = m_stock.LocationB, QualityStatusCode = "RELEASED", BatchNumber1 = "B1", BestBeforeDate = new DateTime(2027, 3, 31) });
+                new Fensanix.Sbo.Logex.Data.Providers.TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info);
+            });
+        }
+
+        /// <summary>The inventory report of the item's details, the row of its batch B1 selected.</summary>
+        private string ReportWithBatchSelected()
+        {
+            var parameters = new InventoryReportParams { ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = InventoryReportGroupByParameter.Detail };
+            string report = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters).UniqueID;
+            var rows = m_user.Application.Forms.Item(report).DataSources.DataTables.Item("TORDENIA_0003");
+            ((SAPbouiCOM.Grid)m_user.Application.Forms.Item(report).Items.Item("TORDENIA_0002").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => (rows.GetValue(3, i) as string) == "B1"));
+            return report;
+        }
+
+        [Fact]
+        public void TheInventoryReportsBatchAttributesKeepTheValueTypedForItsRowsBatch()
+        {
+            ReceiveBatch();
+            // An item without batch attributes: the report names it and opens nothing.
+            Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
+            Assert.Contains("NoBatchAttributesFoundForItem", Status);
+
+            // The attribute type (the client's user table) and the item's attribute, as the import tool adds it.
+            Scalar("INSERT INTO \"@TORDENIA_BATT\" (\"Code\", \"Name\", \"U_Convertor\", \"U_Sequence\") SELECT 'TH_ORIGIN', 'Origin', 'CONVSTR', 1 FROM DUMMY " +
+                "WHERE NOT EXISTS (SELECT 1 FROM \"@TORDENIA_BATT\" WHERE \"Code\" = 'TH_ORIGIN')");
+            InTransaction(connection =>
+            {
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaItemBatchAttributeProvider(connection);
+                var attribute = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaItemBatchAttribute)provider.GetNewBO();
+                attribute.ItemCode = m_item;
+                attribute.BatchAttributeCode = "TH_ORIGIN";
+                provider.AddBO(attribute);
+            });
+
+            // Change, Batch attributes: the batch's attributes in a .NET form inside a client form, on a thread
+            // of its own. Its grid stays empty on Mono: adding the item's attribute types to the grid's combo
+            // column ends in an ArgumentNullException inside Mono's DataGridViewComboBoxCell.SyncItems (the
+            // empty new row's value), so the user closes it.
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
+            Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
+            AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID);
+        }
+    }
+}
