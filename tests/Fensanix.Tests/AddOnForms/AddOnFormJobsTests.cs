@@ -89,7 +89,7 @@ namespace Fensanix.Tests.AddOnForms
         /// closes the form on the form's own thread), then ends that thread's message loop, which runs on
         /// after the form: Mono's Application.ExitThread would post the quit to the test host's first
         /// WinForms thread (see AddOnJobs.AddOnThread), so the quit goes to a window made on the form's thread.
-        /// With a user action given, that action runs on the form's thread instead of the close box.
+        /// A user action given runs on the form's thread before the close box.
         /// </summary>
         internal static void CloseEmbedded(User user, SboAddOn addOn, string formUid, Action<Form> userAction = null)
         {
@@ -106,11 +106,9 @@ namespace Fensanix.Tests.AddOnForms
             }));
             try
             {
-                // the user's part on the form's own thread (it may close the form), else the close box
                 if (userAction != null)
                     form.Invoke(userAction, form);
-                else
-                    Assert.True(user.CloseForm(formUid));
+                Assert.True(user.CloseForm(formUid));
             }
             finally
             {

@@ -114,5 +114,40 @@ namespace Fensanix.Tests.AddOnForms6
             Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
             AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID);
         }
+
+        [Fact]
+        public void TrackingAndTracingFindsTheDeliveredBatchOfTheItem()
+        {
+            ReceiveBatch();
+            // 2 of batch B1 delivered to a customer
+            InTransaction(connection =>
+            {
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaSalesDeliveryNoteProvider(connection);
+                var delivery = new Fensanix.Sbo.Logex.Data.DataObjects.DocumentInfo { CardCode = "C" + m_stock.LocationA.Substring(2) };
+                delivery.DocumentLines.Add(new Fensanix.Sbo.Logex.Data.DataObjects.DocumentLineInfo { ItemCode = m_item, Quantity = 2, QuantityPerUom = 1, WarehouseCode = m_stock.Warehouse,
+                    StorageLocationCode = m_stock.LocationB, QualityStatusCode = "RELEASED", BatchNumber1 = "B1", BestBeforeDate = new DateTime(2027, 3, 31) });
+                using (var note = provider.GetNewBO())
+                {
+                    Fensanix.Sbo.Logex.Data.Utilities.DocumentInfoHelper.ConvertDocumentInfoToNewBO(delivery, note, provider);
+                    provider.AddBO(note);
+                }
+            });
+
+            // The search's OK: the traceability of the item's batch B1, forwards, in a .NET form inside a client form.
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            TordeniaFormFactory.Me.CreateTordeniaTraceabilityForm(new TraceabilityReportParams { ItemCode = m_item, BatchNumber = "B1", IsBackwards = false,
+                ItemGroups = Fensanix.Sbo.Logex.Gui.LogexGuiData.GI.VisibleItemGroups.Keys, SboWarehouses = Fensanix.Sbo.Logex.Gui.LogexGuiData.GI.VisibleSboWarehouses.Keys });
+            Assert.Equal("TORDENIA_0075", m_user.Application.Forms.ActiveForm.TypeEx);
+            string[] batches = null;
+            AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
+            {
+                // the tree's root: the item, with the batch found under it
+                var tree = (TreeView)form.Controls.Find("m_treeView", true).Single();
+                var item = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
+                Assert.StartsWith(m_item + " - ", item.Text);
+                batches = item.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+            });
+            Assert.StartsWith("B1 (", Assert.Single(batches));
+        }
     }
 }
