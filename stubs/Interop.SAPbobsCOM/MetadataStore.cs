@@ -166,7 +166,8 @@ namespace SAPbobsCOM
                 Values["FieldID"] = fieldId;
                 // The host keeps the marketing documents' user fields alike: one added to a document's header
                 // (or lines) table stands on every sales, purchase and draft document's, and on the inventory
-                // transfer request's (the product's pick-list proposals read the order's fields there).
+                // transfer request's (the product's pick-list proposals read the order's fields there), the goods
+                // receipt's and issue's (traceability reads a return reason's text on goods receipt lines).
                 foreach (var group in s_marketingDocuments.Where(g => g.Contains(TableName)))
                 {
                     foreach (var table in group.Where(t => t != TableName && Company.Scalar(db, "SELECT 1 FROM \"CUFD\" WHERE \"TableID\" = @p0 AND \"AliasID\" = @p1", t, AliasId) == null))
@@ -185,8 +186,8 @@ namespace SAPbobsCOM
 
         private static readonly string[][] s_marketingDocuments =
         {
-            new[] { "OQUT", "ORDR", "ODLN", "ORDN", "OINV", "ORIN", "OPOR", "OPDN", "ORPD", "OPCH", "ORPC", "ODRF", "OWTQ" },
-            new[] { "QUT1", "RDR1", "DLN1", "RDN1", "INV1", "RIN1", "POR1", "PDN1", "RPD1", "PCH1", "RPC1", "DRF1", "WTQ1" },
+            new[] { "OQUT", "ORDR", "ODLN", "ORDN", "OINV", "ORIN", "OPOR", "OPDN", "ORPD", "OPCH", "ORPC", "ODRF", "OWTQ", "OIGN", "OIGE" },
+            new[] { "QUT1", "RDR1", "DLN1", "RDN1", "INV1", "RIN1", "POR1", "PDN1", "RPD1", "PCH1", "RPC1", "DRF1", "WTQ1", "IGN1", "IGE1" },
         };
 
         /// <summary>Adds the field's column and its rows in CUFD and UFD1 to a table; its field number there.</summary>

@@ -2,7 +2,7 @@
 -- is added (transaction A), each line's storage-location segments (the '|'-separated U_TORDENIA_LOCO,
 -- U_TORDENIA_QUAN, U_TORDENIA_LUID, U_TORDENIA_SSCC, U_TORDENIA_QYSC, U_TORDENIA_BATC/BAT2/BBDT,
 -- U_TORDENIA_PQY2 the providers write before the DI API adds the document) become inventory detail rows
--- (TORDENIA_INVD: TransType, DocEntry, DocLineNum; quantity in the inventory unit, positive in, negative out)
+-- (TORDENIA_INVD: TransType, DocEntry, DocLineNum, the document's creator; quantity in the inventory unit, positive in, negative out)
 -- and change the inventory totals (TORDENIA_INVT, one row per item, location, LUID, batch and quality status;
 -- a row reaching 0 is removed). Goods receipt PO (20), goods receipt (59) and sales return (16) put stock on
 -- U_TORDENIA_LOCO; delivery (15), goods issue (60) and goods return (21) take it from there; an inventory
@@ -86,6 +86,7 @@ BEGIN
 	DECLARE inv_qs NVARCHAR(8);
 	DECLARE inv_sscc NVARCHAR(18);
 	DECLARE create_time INTEGER;
+	DECLARE created_by INTEGER;
 	DECLARE line_itri INTEGER;
 	DECLARE moving INTEGER;
 
@@ -105,16 +106,16 @@ BEGIN
 		END IF;
 		create_time := TO_INTEGER(TO_VARCHAR(CURRENT_TIMESTAMP, 'HH24MI'));
 
-		SELECT MAX(H."DocNum"), MAX(H."DocDate"), MAX(H."CardCode"), MAX(H."CardName") INTO doc_num, doc_date, card_code, card_name
+		SELECT MAX(H."DocNum"), MAX(H."DocDate"), MAX(H."CardCode"), MAX(H."CardName"), MAX(H."UserSign") INTO doc_num, doc_date, card_code, card_name, created_by
 		FROM (
-			SELECT N'15' AS "ObjType", "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "ODLN"
-			UNION ALL SELECT N'16', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "ORDN"
-			UNION ALL SELECT N'20', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OPDN"
-			UNION ALL SELECT N'21', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "ORPD"
-			UNION ALL SELECT N'59', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OIGN"
-			UNION ALL SELECT N'60', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OIGE"
-			UNION ALL SELECT N'67', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName" FROM "OWTR"
-			UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "DocEntry", "CreateDate", NULL, NULL FROM "TORDENIA_MVHE"
+			SELECT N'15' AS "ObjType", "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "ODLN"
+			UNION ALL SELECT N'16', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "ORDN"
+			UNION ALL SELECT N'20', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "OPDN"
+			UNION ALL SELECT N'21', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "ORPD"
+			UNION ALL SELECT N'59', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "OIGN"
+			UNION ALL SELECT N'60', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "OIGE"
+			UNION ALL SELECT N'67', "DocEntry", "DocNum", "DocDate", "CardCode", "CardName", "UserSign" FROM "OWTR"
+			UNION ALL SELECT N'TORDENIA_MVHE', "DocEntry", "DocEntry", "CreateDate", NULL, NULL, "CreatedBy" FROM "TORDENIA_MVHE"
 		) H
 		WHERE H."ObjType" = :object_type AND H."DocEntry" = :doc_entry;
 
@@ -257,10 +258,10 @@ BEGIN
 									qty_take := :inv_qty;
 								END IF;
 								INSERT INTO "TORDENIA_INVD" ("InternalKey", "TransType", "DocEntry", "DocNum", "DocDate", "DocLineNum", "BaseType",
-									"BaseEntry", "BaseLine", "CardCode", "CardName", "ItemCode", "ItemName", "Quantity", "StorLocCode", "LogUnitIdentKey",
+									"BaseEntry", "BaseLine", "CardCode", "CardName", "ItemCode", "ItemName", "Quantity", "StorLocCode", "LogUnitIdentKey", "CreatedBy",
 									"CreateDate", "CreateTime", "SSCC", "QualityStatusCode", "Uom", "QuantityPerUom", "QuantityUom2", "ItemTransactionalInfoKey")
 								VALUES ("TORDENIA_INVD_S".NEXTVAL, :object_type, :doc_entry, :doc_num, :doc_date, :line_num, :base_type,
-									:base_entry, :base_line, :card_code, :card_name, :item_code, :item_name, -:qty_take, :from_loc, :inv_luid,
+									:base_entry, :base_line, :card_code, :card_name, :item_code, :item_name, -:qty_take, :from_loc, :inv_luid, :created_by,
 									CURRENT_DATE, :create_time, :inv_sscc, :inv_qs, :uom, 1, -:qty_uom2, :inv_itri);
 								IF :inv_qty = :qty_take THEN
 									DELETE FROM "TORDENIA_INVT" WHERE "InternalKey" = :inv_key;
@@ -289,10 +290,10 @@ BEGIN
 								SELECT MAX("SSCC") INTO sscc FROM "TORDENIA_LUID" WHERE "InternalKey" = :p_luid;
 							END IF;
 							INSERT INTO "TORDENIA_INVD" ("InternalKey", "TransType", "DocEntry", "DocNum", "DocDate", "DocLineNum", "BaseType",
-								"BaseEntry", "BaseLine", "CardCode", "CardName", "ItemCode", "ItemName", "Quantity", "StorLocCode", "LogUnitIdentKey",
+								"BaseEntry", "BaseLine", "CardCode", "CardName", "ItemCode", "ItemName", "Quantity", "StorLocCode", "LogUnitIdentKey", "CreatedBy",
 								"CreateDate", "CreateTime", "SSCC", "QualityStatusCode", "Uom", "QuantityPerUom", "QuantityUom2", "ItemTransactionalInfoKey")
 							VALUES ("TORDENIA_INVD_S".NEXTVAL, :object_type, :doc_entry, :doc_num, :doc_date, :line_num, :base_type,
-								:base_entry, :base_line, :card_code, :card_name, :item_code, :item_name, :qty_take, :s_loco, :p_luid,
+								:base_entry, :base_line, :card_code, :card_name, :item_code, :item_name, :qty_take, :s_loco, :p_luid, :created_by,
 								CURRENT_DATE, :create_time, :sscc, :p_qs, :uom, 1, :qty_uom2, :p_itri);
 							SELECT MIN("InternalKey") INTO inv_key FROM "TORDENIA_INVT"
 							WHERE "ItemCode" = :item_code AND "StorLocCode" = :s_loco AND "SerialNum" IS NULL

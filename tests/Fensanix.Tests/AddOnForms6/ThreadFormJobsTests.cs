@@ -115,8 +115,13 @@ namespace Fensanix.Tests.AddOnForms6
             AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID);
         }
 
+        /// <summary>Each row of a grid of the traceability's documents: type, partner and quantity.</summary>
+        private static string[] Rows(Form form, string grid) =>
+            ((System.Data.DataTable)((DataGridView)form.Controls.Find(grid, true).Single()).DataSource).Rows.Cast<System.Data.DataRow>()
+                .Select(r => r["TransType"] + " " + r["CardCode"] + " " + Convert.ToDouble(r["Quantity"])).ToArray();
+
         [Fact]
-        public void TrackingAndTracingFindsTheDeliveredBatchOfTheItem()
+        public void TrackingAndTracingShowsTheReceiptAndDeliveryOfTheItemsBatch()
         {
             ReceiveBatch();
             // 2 of batch B1 delivered to a customer
@@ -133,12 +138,14 @@ namespace Fensanix.Tests.AddOnForms6
                 }
             });
 
-            // The search's OK: the traceability of the item's batch B1, forwards, in a .NET form inside a client form.
+            // The search's OK: the traceability of the item's batch B1, forwards, in a .NET form inside a client form
+            // (its thread of its own).
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
             TordeniaFormFactory.Me.CreateTordeniaTraceabilityForm(new TraceabilityReportParams { ItemCode = m_item, BatchNumber = "B1", IsBackwards = false,
                 ItemGroups = Fensanix.Sbo.Logex.Gui.LogexGuiData.GI.VisibleItemGroups.Keys, SboWarehouses = Fensanix.Sbo.Logex.Gui.LogexGuiData.GI.VisibleSboWarehouses.Keys });
             Assert.Equal("TORDENIA_0075", m_user.Application.Forms.ActiveForm.TypeEx);
             string[] batches = null;
+            string[] purchase = null, sales = null;
             AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
             {
                 // the tree's root: the item, with the batch found under it
@@ -146,8 +153,15 @@ namespace Fensanix.Tests.AddOnForms6
                 var item = tree.Nodes[0].Nodes.Cast<TreeNode>().Single();
                 Assert.StartsWith(m_item + " - ", item.Text);
                 batches = item.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                // The user selects the batch: its documents of purchase and sales.
+                tree.SelectedNode = item.Nodes[0];
+                purchase = Rows(form, "m_dgvPurchase");
+                sales = Rows(form, "m_dgvSales");
             });
             Assert.StartsWith("B1 (", Assert.Single(batches));
+            // the goods receipt PO from the supplier (20) and the delivery to the customer (15)
+            Assert.Equal("20 S" + m_stock.LocationA.Substring(2) + " 3", Assert.Single(purchase));
+            Assert.Equal("15 C" + m_stock.LocationA.Substring(2) + " -2", Assert.Single(sales));
         }
     }
 }
