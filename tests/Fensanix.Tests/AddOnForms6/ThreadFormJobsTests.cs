@@ -86,22 +86,20 @@ namespace Fensanix.Tests.AddOnForms6
         }
 
         [Fact]
-        public void TheInventoryReportsBatchAttributesKeepTheValueTypedForItsRowsBatch()
+        public void TheInventoryReportsBatchAttributesOpenOnlyForABatchOfAnItemWithAttributes()
         {
             ReceiveBatch();
             // An item without batch attributes: the report names it and opens nothing.
             Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
             Assert.Contains("NoBatchAttributesFoundForItem", Status);
 
-            // The attribute type (the client's user table) and the item's attribute, as the import tool adds it.
-            Scalar("INSERT INTO \"@TORDENIA_BATT\" (\"Code\", \"Name\", \"U_Convertor\", \"U_Sequence\") SELECT 'TH_ORIGIN', 'Origin', 'CONVSTR', 1 FROM DUMMY " +
-                "WHERE NOT EXISTS (SELECT 1 FROM \"@TORDENIA_BATT\" WHERE \"Code\" = 'TH_ORIGIN')");
+            // The item's attribute of a type the update tool adds, as the import tool adds it.
             InTransaction(connection =>
             {
                 var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaItemBatchAttributeProvider(connection);
                 var attribute = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaItemBatchAttribute)provider.GetNewBO();
                 attribute.ItemCode = m_item;
-                attribute.BatchAttributeCode = "TH_ORIGIN";
+                attribute.BatchAttributeCode = "COUNTRY_OF_ORIGIN";
                 provider.AddBO(attribute);
             });
 
@@ -162,6 +160,56 @@ namespace Fensanix.Tests.AddOnForms6
             // the goods receipt PO from the supplier (20) and the delivery to the customer (15)
             Assert.Equal("20 S" + m_stock.LocationA.Substring(2) + " 3", Assert.Single(purchase));
             Assert.Equal("15 C" + m_stock.LocationA.Substring(2) + " -2", Assert.Single(sales));
+        }
+
+        [Fact]
+        public void TheProductionOverviewListsTheStartedOrderOfAProductionLine()
+        {
+            // A production line in the warehouse (which the product manages) and a started production order of the item on it.
+            string line = "PL" + m_stock.Warehouse.Substring(2);
+            InTransaction(connection =>
+            {
+                var lines = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseProductionLineProvider(connection);
+                using (var element = lines.GetNewBO())
+                {
+                    element.Code = line;
+                    element.Name = "Line " + line;
+                    element.ParentCode = m_stock.Warehouse;
+                    element.IsActive = true;
+                    element.InputLocationCode = m_stock.LocationA;
+                    element.OutputLocationCode = m_stock.LocationB;
+                    lines.AddBO(element);
+                }
+            });
+            Scalar("UPDATE \"OWHS\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"WhsCode\" = '" + m_stock.Warehouse + "'");
+            var company = m_user.Application.Company.DataCompany;
+            var component = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            component.ItemCode = "P" + m_item;
+            component.ItemName = "Part of " + m_item;
+            Assert.Equal(0, component.Add());
+            var order = (SAPbobsCOM.ProductionOrders)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductionOrders);
+            order.ItemNo = m_item;
+            order.DueDate = DateTime.Today;
+            order.ProductionOrderStatus = SAPbobsCOM.BoProductionOrderStatusEnum.boposReleased;
+            order.UserFields.Fields.Item("U_TORDENIA_PLCD").Value = line;
+            order.UserFields.Fields.Item("U_TORDENIA_PRST").Value = "S";
+            order.Lines.ItemNo = component.ItemCode;
+            order.Lines.PlannedQuantity = 4;
+            order.Lines.Warehouse = m_stock.Warehouse;
+            Assert.Equal(0, order.Add());
+
+            // Its menu: the overview in a .NET form inside a client form, on a thread of its own.
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            TordeniaFormFactory.Me.CreateTordeniaProductionOverviewForm();
+            System.Data.DataRow row = null;
+            AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
+            {
+                // the line's row of the grid (whose bound cells Mono's DataGridView leaves empty on screen)
+                var grid = (DataGridView)form.Controls.Find("m_grdProdLineOverview", true).Single();
+                row = grid.Rows.Cast<DataGridViewRow>().Select(r => ((System.Data.DataRowView)r.DataBoundItem).Row).Single(r => (string)r["ProdLineCode"] == line);
+            });
+            Assert.Equal(m_item, row["ItemCode"]);
+            Assert.Equal(company.GetNewObjectKey(), Convert.ToString(row["ProdOrderDocEntry"]));
         }
     }
 }
