@@ -249,7 +249,27 @@ static size_t m_national(const char *s, size_t i)
     return (i == 0 || !wordc(s[i - 1])) && (s[i] == 'N' || s[i] == 'n') && s[i + 1] == '\'' ? i + 1 : 0;
 }
 
+/* A string NULL (CAST(NULL AS NVARCHAR(n))), which HANA converts to the type of a UNION's other
+ * branches (a date); PostgreSQL converts only an untyped NULL. */
+static size_t m_string_null(const char *s, size_t i)
+{
+    size_t e = word(s, i, "CAST"), n;
+    if (!e || s[e = ws(s, e)] != '(' || !(e = words(s, ws(s, e + 1), "NULL AS")) || !sp(s[e]))
+        return 0;
+    e = ws(s, e);
+    if (!(n = word(s, e, "NVARCHAR")) && !(n = word(s, e, "VARCHAR")))
+        return 0;
+    if (s[e = ws(s, n)] == '(') {
+        for (e = ws(s, e + 1); isdigit((unsigned char)s[e]); e++) {}
+        if (s[e = ws(s, e)] != ')')
+            return 0;
+        e = ws(s, e + 1);
+    }
+    return s[e] == ')' ? e + 1 : 0;
+}
+
 static const struct { matcher match; const char *with; } s_words[] = {
+    { m_string_null, "NULL" },
     { m_column_table, "TABLE" },
     { m_row_table, "TABLE" },
     { m_nvarchar, "VARCHAR" },

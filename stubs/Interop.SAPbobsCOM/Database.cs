@@ -485,6 +485,8 @@ namespace SAPbobsCOM
 
         // HANA's CHAR(n) function (the character of code n) where an expression stands, not the CHAR(n) type
         private static readonly Regex s_charFunction = new Regex(@"(?<=[(,=+|]\s*)N?CHAR\s*\(\s*(\d+)\s*\)", RegexOptions.IgnoreCase);
+        // A string NULL, which HANA converts to the type of a UNION's other branches (a date); PostgreSQL converts only an untyped NULL
+        private static readonly Regex s_stringNull = new Regex(@"\bCAST\s*\(\s*NULL\s+AS\s+N?VARCHAR\s*(?:\(\s*\d+\s*\))?\s*\)", RegexOptions.IgnoreCase);
         private static readonly KeyValuePair<Regex, string>[] s_words =
         {
             Word(@"\bCOLUMN\s+TABLE\b", "TABLE"),
@@ -553,6 +555,7 @@ namespace SAPbobsCOM
             sql = s_globalTemporary.Replace(sql, "$1UNLOGGED $2$3");
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             sql = Replace(sql, s_charFunction, m => "CHR(" + m.Groups[1].Value + ")");
+            sql = Replace(sql, s_stringNull, m => "NULL");
             foreach (var word in s_words)
             {
                 sql = Replace(sql, word.Key, m => word.Value);

@@ -2499,3 +2499,7 @@ INSERT INTO "OCRN" ("CurrCode", "CurrName") VALUES ('EUR', 'Euro') ON CONFLICT D
 ALTER TABLE "OWHS" ADD COLUMN IF NOT EXISTS "Street" VARCHAR(100), ADD COLUMN IF NOT EXISTS "StreetNo" VARCHAR(100),
     ADD COLUMN IF NOT EXISTS "ZipCode" VARCHAR(20), ADD COLUMN IF NOT EXISTS "City" VARCHAR(100),
     ADD COLUMN IF NOT EXISTS "State" VARCHAR(3), ADD COLUMN IF NOT EXISTS "Country" VARCHAR(3);
+-- A production order is standard unless given another type, its components issued manually (the items'
+-- default issue method).
+ALTER TABLE "OWOR" ALTER COLUMN "Type" SET DEFAULT 'S';
+ALTER TABLE "WOR1" ALTER COLUMN "IssueType" SET DEFAULT 'M';

@@ -22,6 +22,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
     public TordeniaCommunicationForm(SboAddOn parent, SboForm parentForm) : base(parent, parentForm)
     { }
 
+    public TordeniaCommunicationForm(SboAddOn parent, string formUID, SboForm parentForm) : base(parent, formUID, parentForm)
+    { }
+
     #endregion
 
     #region Methods

@@ -241,6 +241,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     SboBOColumnConverterType = typeof(SboBooleanConvertor)
                 };
                 sboUserfieldMDProvider.AddUpdateUserfield("OCTG", columnDefinitionAttribute);
+                // The production order line a transfer request line asks components for (read and written by the production proposals).
+                sboUserfieldMDProvider.AddUpdateUserfield(SboStockTransferRequestLineTable.NAME, new SboColumnDefinitionAttribute(TordeniaStockTransferRequestLineTable.Columns.ProductionOrderDocEntry.NAME,
+                    TordeniaStockTransferRequestLineTable.Columns.ProductionOrderDocEntry.DESCR, TordeniaStockTransferRequestLineTable.Columns.ProductionOrderDocEntry.TYPE));
+                sboUserfieldMDProvider.AddUpdateUserfield(SboStockTransferRequestLineTable.NAME, new SboColumnDefinitionAttribute(TordeniaStockTransferRequestLineTable.Columns.ProductionOrderLineNum.NAME,
+                    TordeniaStockTransferRequestLineTable.Columns.ProductionOrderLineNum.DESCR, TordeniaStockTransferRequestLineTable.Columns.ProductionOrderLineNum.TYPE));
             }
 
             DbTool dbTool = Connection.DbTool;

@@ -1004,6 +1004,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 			this.AddOn.RegisterSboForm(typeof(TordeniaItemMasterDataForm), "AddOnUser"); // Item Master Data Form
 			this.AddOn.RegisterSboForm(typeof(TordeniaResourceMasterDataForm), "AddOnUser"); // Resource Form
 			this.AddOn.RegisterSboForm(typeof(TordeniaManualInterfacingForm), "AddOnUser", "Mod_EDI"); // Manual Interfacing
+			this.AddOn.RegisterSboForm(typeof(TordeniaCommunicationForm), "AddOnUser"); // Communication (another add-on's pick list proposal for a production order)
 			this.AddOn.RegisterSboForm(typeof(TordeniaMoveForm), "AddOnUser"); // Move
 			this.AddOn.RegisterSboForm(typeof(TordeniaOseSboForm), "AddOnUser"); // OSE
 			this.AddOn.RegisterSboForm(typeof(TordeniaMoveOrderForm), "AddOnUser"); // Move Order
