@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.SboGui.Utilities;
@@ -53,12 +54,12 @@ namespace Fensanix.Tests.AddOnForms3
             m_user.PressButton(form.UniqueID, "BTN_PLPB");
         }
 
-        [Fact]
-        public void AProductionOrdersComponentOnAnotherWarehouseIsAskedForByATransferRequest()
+        /// <summary>
+        /// StockTests.Stocked (the item on the warehouse's bins), a line of the warehouse picking to its second bin
+        /// and a released order of the warehouse for 4 of the item, issued from the warehouse given; its entry.
+        /// </summary>
+        private string ProductionOrder(StockTests stock, string componentWarehouse, out string item, out string line)
         {
-            // StockTests.Stocked: the item on the warehouse's bins; a line of the warehouse picking to its second bin.
-            var stock = new StockTests();
-            string item, line;
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             {
@@ -76,12 +77,14 @@ namespace Fensanix.Tests.AddOnForms3
                 }
                 scope.Complete();
             }
-            // A released order of the warehouse whose component is issued from another ERP warehouse.
             var company = m_user.Application.Company.DataCompany;
-            var other = (SAPbobsCOM.Warehouses)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
-            other.WarehouseCode = "SX" + stock.Warehouse.Substring(2);
-            other.WarehouseName = other.WarehouseCode;
-            Assert.Equal(0, other.Add());
+            if (componentWarehouse != stock.Warehouse)
+            {
+                var other = (SAPbobsCOM.Warehouses)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+                other.WarehouseCode = componentWarehouse;
+                other.WarehouseName = componentWarehouse;
+                Assert.Equal(0, other.Add());
+            }
             var product = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
             product.ItemCode = "F" + item;
             product.ItemName = "Made of " + item;
@@ -92,17 +95,64 @@ namespace Fensanix.Tests.AddOnForms3
             order.ProductionOrderStatus = SAPbobsCOM.BoProductionOrderStatusEnum.boposReleased;
             order.Lines.ItemNo = item;
             order.Lines.PlannedQuantity = 4;
-            order.Lines.Warehouse = other.WarehouseCode;
+            order.Lines.Warehouse = componentWarehouse;
             Assert.Equal(0, order.Add());
             string entry = company.GetNewObjectKey();
             Scalar("UPDATE \"OWOR\" SET \"Warehouse\" = '" + stock.Warehouse + "' WHERE \"DocEntry\" = " + entry);
+            return entry;
+        }
+
+        [Fact]
+        public void AProductionOrdersComponentOnAnotherWarehouseIsAskedForByATransferRequest()
+        {
+            var stock = new StockTests();
+            string item, line, other = "SX" + stock.Warehouse.Substring(2);
+            string entry = ProductionOrder(stock, other, out item, out line);
 
             Communicate(entry + "=||=" + stock.Warehouse + "=||=" + line);
 
             // (The proposals that follow need the process's entry assembly, which the test runner lacks.)
             Assert.True(4.0 == Convert.ToDouble(Scalar("SELECT SUM(\"Quantity\") FROM \"WTQ1\" WHERE \"U_TORDENIA_PRDE\" = " + entry +
-                " AND \"ItemCode\" = '" + item + "' AND \"FromWhsCod\" = '" + other.WarehouseCode + "' AND \"WhsCode\" = '" + stock.Warehouse + "'") ?? 0d), Status);
+                " AND \"ItemCode\" = '" + item + "' AND \"FromWhsCod\" = '" + other + "' AND \"WhsCode\" = '" + stock.Warehouse + "'") ?? 0d), Status);
         }
+
+        /// <summary>
+        /// The form's proposal call, in a process of its own (through the robot's csscript task): the proposal
+        /// generator asks for the process's entry assembly, which the test runner's process has not.
+        /// </summary>
+        [Fact]
+        public void TheFormsCallProposesTheComponentToTheLinesPickToBin()
+        {
+            var stock = new StockTests();
+            string item, line, entry = ProductionOrder(stock, stock.Warehouse, out item, out line);
+            using (var job = new ToolJob())
+            {
+                Directory.CreateDirectory(job.Folder);
+                string script = Path.Combine(job.Folder, "propose.cs");
+                File.WriteAllText(script, ProposeScript);
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, ToolJob.Company, null,
+                    "-t:csscript", "-a1:" + script, "-a2:" + entry + "|" + stock.Warehouse + "|" + line);
+                Assert.True(output.Contains("PROPOSED 1"), output);
+            }
+
+            Assert.Equal(stock.LocationB + " 4", Scalar("SELECT MAX(H.\"DestStorLocCode\") || ' ' || TO_VARCHAR(CAST(SUM(L.\"Quantity\") AS INTEGER)) FROM \"TORDENIA_PLPH\" H " +
+                "JOIN \"TORDENIA_PLPL\" L ON L.\"DocEntry\" = H.\"DocEntry\" WHERE L.\"BaseType\" = '202' AND L.\"BaseEntry\" = " + entry + " AND L.\"ItemCode\" = '" + item + "'"));
+        }
+
+        private const string ProposeScript =
+            "using System.Collections.ObjectModel;\n" +
+            "using Fensanix.Foundation.Data.Sbo;\n" +
+            "using Fensanix.Foundation.Data.Sbo.DataObjects;\n" +
+            "using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;\n" +
+            "using Fensanix.Sbo.Logex.Data.Providers;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        string[] a = args[0].Split('|');\n" +
+            "        TordeniaDbConnectionMgr.GI.SetConnectionSource(CONNECTION_STRING);\n" +
+            "        var proposals = TordeniaPickListProposalProvider.CreatPicklistProposalForProductionOrders(a[1], a[2],\n" +
+            "            new Collection<DocumentRef> { new DocumentRef(SboObjectType.ProductionOrders, int.Parse(a[0])) });\n" +
+            "        System.Console.WriteLine(\"PROPOSED \" + proposals.Count);\n" +
+            "    }\n}\n";
 
         [Fact]
         public void AnEmptyWarehouseOrProductionLineIsRefused()
