@@ -1,6 +1,7 @@
 // Stand-in for CrystalDecisions.CrystalReports.Engine.ReportDocument of the Crystal Reports runtime
 // (no registry serves it): a report file with its data source, parameters, tables and print options.
-// It keeps all that is set on it; it has no engine to lay a report out, so printing and exporting
+// It keeps all that is set on it; its parameters are those the report file refers to as {?Name}, as
+// Crystal's formulas name them. It has no engine to lay a report out, so printing and exporting
 // throw an EngineException, which the printers report as a failed print.
 using System;
 using System.Collections.Generic;
@@ -62,13 +63,18 @@ namespace CrystalDecisions.CrystalReports.Engine
         }
 
         /// <summary>
-        /// Opens the report file; a missing file fails as in the engine, with a LoadSaveReportException.
+        /// Opens the report file and defines the parameters it refers to; a missing file fails as in
+        /// the engine, with a LoadSaveReportException.
         /// </summary>
         public void Load(string filename)
         {
             if (string.IsNullOrEmpty(filename) || !File.Exists(filename))
                 throw new LoadSaveReportException("Load report failed: the file '" + filename + "' does not exist.");
             FileName = Path.GetFullPath(filename);
+            m_parameterFields.Clear();
+            foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(filename), @"\{\?([^{}?]+)\}"))
+                if (m_parameterFields.Find(match.Groups[1].Value, null) == null)
+                    m_parameterFields.Add(new ParameterField { Name = match.Groups[1].Value });
         }
 
         public void SetDataSource(object dataSource)

@@ -117,6 +117,165 @@ namespace Fensanix.Tests.AddOnForms5
             Assert.True(Enumerable.Range(0, rows.Rows.Count).Any(i => (string)rows.GetValue("CardCode", i) == customer), Texts + " rows " + rows.Rows.Count);
         }
 
+        private string ReportFolder => Path.Combine(Path.GetTempPath(), "reports-" + m_item);
+
+        /// <summary>
+        /// A report of the type whose file (in the test's reports' folder) refers to the given parameters, added
+        /// through the product's providers with its type and an A4 page size.
+        /// </summary>
+        private int AddReport(string type, params string[] parameters)
+        {
+            Directory.CreateDirectory(ReportFolder);
+            File.WriteAllText(Path.Combine(ReportFolder, type + m_item + ".rpt"), string.Concat(parameters.Select(p => "{?" + p + "}\n")));
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var pageSizes = new TordeniaPageSizeProvider(connection);
+                if (pageSizes.GetBO("A4") == null)
+                {
+                    var pageSize = pageSizes.GetNewBO();
+                    pageSize.Code = pageSize.Name = "A4";
+                    pageSizes.AddBO(pageSize);
+                }
+                var types = new TordeniaReportTypeProvider(connection);
+                if (types.GetBO(type) == null)
+                {
+                    var reportType = types.GetNewBO();
+                    reportType.Code = reportType.Name = type;
+                    types.AddBO(reportType);
+                }
+                var reports = new TordeniaReportProvider(connection);
+                var report = reports.GetNewBO();
+                report.Name = type + " " + m_item;
+                report.Path = type + m_item + ".rpt";
+                report.PageSizeCode = "A4";
+                report.ReportTypeCode = type;
+                reports.AddBO(report);
+                scope.Complete();
+                return report.InternalKey;
+            }
+        }
+
+        /// <summary>
+        /// Stores on the company element its database login, as the credentials form does (the report printers
+        /// log on with it), and the reports' folder; gives back what was stored before.
+        /// </summary>
+        private static string[] StoreCompanySettings(params string[] settings)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var companies = new TordeniaOseCompanyProvider(connection);
+                var company = companies.GetFirstBO();
+                string[] before = { company.DbUserName, company.DbPassword, company.ReportPath };
+                company.DbUserName = settings[0];
+                company.DbPassword = settings[1];
+                company.ReportPath = settings[2];
+                companies.UpdateBO(company, false, false);
+                scope.Complete();
+                return before;
+            }
+        }
+
+        /// <summary>
+        /// Runs a report job with the company's login and the reports' folder stored; what the report forms and
+        /// printers keep for the process (connection string, reports' folder) is dropped before and after.
+        /// </summary>
+        private void WithReportSettings(Action job)
+        {
+            string[] before = StoreCompanySettings(ToolJob.Company, Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix", ReportFolder + "/");
+            var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            Action drop = () =>
+            {
+                typeof(Fensanix.Sbo.Logex.AddOn.Helpers.AddOnHelper).GetField("s_connectionString", statics).SetValue(null, null);
+                typeof(Fensanix.Sbo.Logex.Data.Devices.CrystalReportPrinter).GetField("s_reportPath", statics).SetValue(null, null);
+            };
+            drop();
+            try
+            {
+                job();
+            }
+            finally
+            {
+                StoreCompanySettings(before);
+                drop();
+                Directory.Delete(ReportFolder, true);
+            }
+        }
+
+        /// <summary>The parameters and values the add-on's report preview lists, once it shows; the preview is closed.</summary>
+        private string[] PreviewedParameters()
+        {
+            var forms = (System.Collections.IDictionary)typeof(Fensanix.Foundation.SboGui.SboAddOn).GetProperty("OpenDotNetForms",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(m_addOn);
+            Fensanix.Sbo.Logex.AddOn.Forms.CrystalReportsPreview preview = null;
+            for (int i = 0; i < 300 && preview == null; i++, System.Threading.Thread.Sleep(100))
+                preview = forms.Values.OfType<Fensanix.Sbo.Logex.AddOn.Forms.CrystalReportsPreview>().FirstOrDefault(f => f.IsHandleCreated);
+            Assert.True(preview != null, Texts);
+            return (string[])preview.Invoke(new Func<string[]>(() =>
+            {
+                var list = preview.Controls.OfType<System.Windows.Forms.ListView>().Single();
+                string[] rows = list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(r => r.Text + "=" + r.SubItems[1].Text).ToArray();
+                preview.Close();
+                return rows;
+            }));
+        }
+
+        [Fact]
+        public void KpiSelectionPreviewsTheChosenReportWithItsPeriod()
+        {
+            int report = AddReport("KPI_PIT", "P_FROMDATE", "P_TODATE");
+            string uid = TordeniaFormFactory.Me.CreateTordeniaKPIReportSelectionCriteriaForm().UniqueID;
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0002", "KPI_PIT"), Texts);
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0005", report.ToString()), Texts);
+            DateTime from = DateTime.Today.AddDays(-7);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0010", from.ToString("yyyyMMdd")), Texts);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0012", DateTime.Today.ToString("yyyyMMdd")), Texts);
+
+            WithReportSettings(() =>
+            {
+                Assert.True(m_user.PressButton(uid, "TORDENIA_0004"), Texts);
+                Assert.Equal(new[] { "P_FROMDATE=" + from, "P_TODATE=" + DateTime.Today.Add(new TimeSpan(0, 23, 59, 59, 499)) }, PreviewedParameters());
+            });
+        }
+
+        [Fact]
+        public void SelectReportPreviewsTheInventoryRowsItemLabelAndItsPrintEndsOnTheReportsRefusal()
+        {
+            int report = AddReport("ITM-LBL", "P_ITEMCODE", "P_QUANTITY");
+            var parameters = new Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportParams
+            {
+                ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportGroupByParameter.Detail
+            };
+            string inventory = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters).UniqueID;
+            var client = m_user.Application.Forms.Item(inventory);
+            var rows = client.DataSources.DataTables.Item("TORDENIA_0003");
+
+            // Print labels, Item label: without a row selected the report asks for one.
+            Assert.True(m_user.SelectValue(inventory, "TORDENIA_0015", "2"));
+            Assert.Equal(inventory, m_user.Application.Forms.ActiveForm.UniqueID);
+            Assert.Contains("NoRowSelectedCannotPrint", Texts);
+
+            ((SAPbouiCOM.Grid)client.Items.Item("TORDENIA_0002").Specific).Rows.SelectedRows.Add(
+                Enumerable.Range(0, rows.Rows.Count).Single(i => (string)rows.GetValue(10, i) == m_stock.LocationA));
+            Assert.True(m_user.SelectValue(inventory, "TORDENIA_0015", "2"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.NotEqual(inventory, uid);
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0002", report.ToString()), Texts);
+
+            WithReportSettings(() =>
+            {
+                Assert.True(m_user.PressButton(uid, "TORDENIA_0004"), Texts);
+                Assert.Equal(new[] { "P_ITEMCODE=" + m_item, "P_QUANTITY=12" }, PreviewedParameters());
+                Assert.True(m_user.PressButton(uid, "TORDENIA_0003"), Texts);
+                for (int i = 0; i < 300 && !Texts.Contains("no report engine"); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Contains("no report engine is installed", Texts);
+            });
+        }
+
         private object Scalar(string sql)
         {
             var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
