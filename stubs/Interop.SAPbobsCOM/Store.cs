@@ -259,7 +259,7 @@ namespace SAPbobsCOM
         /// What the host fills in on a new sales or purchase document (those with an address table, the
         /// lines' table name and 2): the base document's partner where it names none, the partner's name, payment terms and default ship-to and bill-to
         /// addresses where the document names none, the lines' prices, units (one per unit; an item without
-        /// unit-of-measure group in its manual unit), totals, ship-to and
+        /// unit-of-measure group in its manual unit), totals, ship-to (with its address text) and
         /// shipping type (-1: the document's), the document total (the lines with
         /// their tax, less the document's discount) and the address row with both addresses.
         /// </summary>
@@ -290,6 +290,7 @@ namespace SAPbobsCOM
                 "\"Address\" = COALESCE(d.\"Address\", " + address("B") + ") WHERE d.\"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + lines + " l SET \"Price\" = COALESCE(l.\"Price\", l.\"PriceBefDi\" * (1 - COALESCE(l.\"DiscPrcnt\", 0) / 100), 0), " +
                 "\"PriceBefDi\" = COALESCE(l.\"PriceBefDi\", l.\"Price\", 0), \"ShipToCode\" = COALESCE(l.\"ShipToCode\", d.\"ShipToCode\"), " +
+                "\"ShipToDesc\" = COALESCE(l.\"ShipToDesc\", CASE WHEN COALESCE(l.\"ShipToCode\", d.\"ShipToCode\") = d.\"ShipToCode\" THEN d.\"Address2\" END), " +
                 "\"NumPerMsr\" = COALESCE(l.\"NumPerMsr\", 1), \"TrnsCode\" = COALESCE(l.\"TrnsCode\", -1), \"UomEntry\" = COALESCE(l.\"UomEntry\", CASE WHEN COALESCE(i.\"UgpEntry\", -1) = -1 THEN -1 END) " +
                 "FROM " + header + " d, \"OITM\" i WHERE d.\"DocEntry\" = l.\"DocEntry\" AND i.\"ItemCode\" = l.\"ItemCode\" AND l.\"DocEntry\" = @p0", entry);
             Company.Execute(db, "UPDATE " + lines + " SET \"LineTotal\" = COALESCE(\"LineTotal\", \"Quantity\" * \"Price\") WHERE \"DocEntry\" = @p0", entry);
