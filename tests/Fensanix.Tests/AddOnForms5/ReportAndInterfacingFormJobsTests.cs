@@ -185,6 +185,7 @@ namespace Fensanix.Tests.AddOnForms5
         /// </summary>
         private void WithReportSettings(Action job)
         {
+            Assert.True(Fensanix.Foundation.Utilities.PrinterHelper.GetInstalledPrinters().Count > 0, "The report forms offer the machine's printers: install one (under Mono a CUPS queue)");
             string[] before = StoreCompanySettings(ToolJob.Company, Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix", ReportFolder + "/");
             var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
             Action drop = () =>
