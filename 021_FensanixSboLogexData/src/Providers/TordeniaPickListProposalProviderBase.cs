@@ -62,12 +62,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             base.CheckBOLine(errors, line);
 
-            // A null BaseType is allowed. Otherwise only sales orders and invoices, warehouse transfer
-            // requests and production orders are accepted.
+            // A null BaseType is allowed. Otherwise only the listed sales types, goods receipt, warehouse
+            // transfer requests and production orders are accepted.
             if (line.BaseType != null && !SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType) &&
                 !SboHelper.IsSameObjectType(SboObjectType.SalesInvoice, line.BaseType) &&
+                !SboHelper.IsSameObjectType("23", line.BaseType) &&
+		        !SboHelper.IsSameObjectType(SboObjectType.oInventoryGenEntry, line.BaseType) &&
                 !SboHelper.IsSameObjectType(SboObjectType.StockTransferRequest, line.BaseType) &&
-		        !SboHelper.IsSameObjectType(SboObjectType.ProductionOrders, line.BaseType))
+                !SboHelper.IsSameObjectType(SboObjectType.ProductionOrders, line.BaseType))
             {
                 errors.Add(FensanixErrors.NotSupportedBaseTypeForPickListProposalLine(s_log, line.DocEntry, line.LineNum, line.BaseType));
             }
