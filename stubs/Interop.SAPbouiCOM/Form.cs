@@ -357,9 +357,16 @@ namespace SAPbouiCOM
 
         internal Form Form { get; }
 
-        public int Count => m_items.Count;
+        // The add-on reads a form's items from other threads too; the host serves those calls one at a time.
+        public int Count { get { lock (m_items) return m_items.Count; } }
 
         public Item Add(string UniqueID, BoFormItemTypes Type)
+        {
+            lock (m_items)
+                return AddItem(UniqueID, Type);
+        }
+
+        private Item AddItem(string UniqueID, BoFormItemTypes Type)
         {
             if (string.IsNullOrEmpty(UniqueID))
                 throw new ArgumentException("An item needs a unique id.", nameof(UniqueID));
@@ -372,6 +379,12 @@ namespace SAPbouiCOM
 
         /// <summary>The item of the given unique id (string) or index (number); throws if there is none.</summary>
         public Item Item(object Index)
+        {
+            lock (m_items)
+                return ItemAt(Index);
+        }
+
+        private Item ItemAt(object Index)
         {
             if (Index is string uid)
             {
@@ -386,11 +399,11 @@ namespace SAPbouiCOM
             return m_items[index];
         }
 
-        internal Item Find(string uid) => m_items.FirstOrDefault(i => i.UniqueID == uid);
+        internal Item Find(string uid) { lock (m_items) return m_items.FirstOrDefault(i => i.UniqueID == uid); }
 
-        internal void Remove(Item item) => m_items.Remove(item);
+        internal void Remove(Item item) { lock (m_items) m_items.Remove(item); }
 
-        public IEnumerator GetEnumerator() => m_items.ToList().GetEnumerator();
+        public IEnumerator GetEnumerator() { lock (m_items) return m_items.ToList().GetEnumerator(); }
     }
 
     public class Item
