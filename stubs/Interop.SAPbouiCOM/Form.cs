@@ -346,10 +346,8 @@ namespace SAPbouiCOM
         }
     }
 
-    public class Items : IEnumerable
+    public class Items : NamedCollection<Item>
     {
-        private readonly List<Item> m_items = new List<Item>();
-
         internal Items(Form form)
         {
             Form = form;
@@ -357,53 +355,17 @@ namespace SAPbouiCOM
 
         internal Form Form { get; }
 
-        // The add-on reads a form's items from other threads too; the host serves those calls one at a time.
-        public int Count { get { lock (m_items) return m_items.Count; } }
+        protected override string KeyOf(Item item) => item.UniqueID;
 
         public Item Add(string UniqueID, BoFormItemTypes Type)
         {
-            lock (m_items)
-                return AddItem(UniqueID, Type);
-        }
-
-        private Item AddItem(string UniqueID, BoFormItemTypes Type)
-        {
             if (string.IsNullOrEmpty(UniqueID))
                 throw new ArgumentException("An item needs a unique id.", nameof(UniqueID));
-            if (m_items.Any(i => i.UniqueID == UniqueID))
-                throw new ArgumentException("Item '" + UniqueID + "' already exists on form '" + Form.UniqueID + "'.", nameof(UniqueID));
-            var item = new Item(Form, UniqueID, Type);
-            m_items.Add(item);
-            return item;
+            return AddItem(new Item(Form, UniqueID, Type));
         }
 
         /// <summary>The item of the given unique id (string) or index (number); throws if there is none.</summary>
-        public Item Item(object Index)
-        {
-            lock (m_items)
-                return ItemAt(Index);
-        }
-
-        private Item ItemAt(object Index)
-        {
-            if (Index is string uid)
-            {
-                var item = m_items.FirstOrDefault(i => i.UniqueID == uid);
-                if (item == null)
-                    throw new ArgumentException("Item '" + uid + "' does not exist on form '" + Form.UniqueID + "'.", nameof(Index));
-                return item;
-            }
-            int index = Convert.ToInt32(Index);
-            if (index < 0 || index >= m_items.Count)
-                throw new ArgumentOutOfRangeException(nameof(Index), Index, "No item at this index.");
-            return m_items[index];
-        }
-
-        internal Item Find(string uid) { lock (m_items) return m_items.FirstOrDefault(i => i.UniqueID == uid); }
-
-        internal void Remove(Item item) { lock (m_items) m_items.Remove(item); }
-
-        public IEnumerator GetEnumerator() { lock (m_items) return m_items.ToList().GetEnumerator(); }
+        public Item Item(object Index) => Get(Index);
     }
 
     public class Item
