@@ -138,6 +138,12 @@ namespace AddUpdateScript
                     // Added to the production order table, OWOR.
                     sboUserfieldMDProvider.AddUpdateUserfield("OWOR", sboFieldDefinitionModTime);
 
+                    // The transmission fields the attachments uploader selects purchase orders and partners on.
+                    sboUserfieldMDProvider.AddUpdateUserfield(TordeniaPurchaseOrderGarritixTable.NAME, new SboColumnDefinitionAttribute(TordeniaPurchaseOrderGarritixTable.Columns.TransmissionDate.NAME, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionDate.DESCR, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionDate.TYPE));
+                    sboUserfieldMDProvider.AddUpdateUserfield(TordeniaPurchaseOrderGarritixTable.NAME, new SboColumnDefinitionAttribute(TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.NAME, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.DESCR, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.TYPE, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.SIZE, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.SUB_TYPE) { DefaultValue = TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStatus.DEFAULT_VALUE });
+                    sboUserfieldMDProvider.AddUpdateUserfield(TordeniaPurchaseOrderGarritixTable.NAME, new SboColumnDefinitionAttribute(TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.NAME, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.DESCR, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.TYPE, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.SIZE, TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.SUB_TYPE) { DefaultValue = TordeniaPurchaseOrderGarritixTable.Columns.TransmissionStop.DEFAULT_VALUE });
+                    sboUserfieldMDProvider.AddUpdateUserfield(TordeniaBusinessPartnerGarritixTable.NAME, new SboColumnDefinitionAttribute(TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.NAME, TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.DESCR, TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.TYPE, TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.SIZE, TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.SUB_TYPE) { DefaultValue = TordeniaBusinessPartnerGarritixTable.Columns.IsIntegratedPartner.DEFAULT_VALUE });
+
                     transactionScope.Complete();
                 }
             }

@@ -31,7 +31,7 @@ namespace Fensanix.Tests.Customers
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        static void RunProgram(string assemblyName, string typeName)
+        internal static void RunProgram(string assemblyName, string typeName)
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
             program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);

@@ -1,8 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
-using Fensanix.Foundation.Data.Sbo.Attributes;
-using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
-using Fensanix.Foundation.Data.Sbo.Providers;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Fensanix.Sbo.Logex.Garritix.AttachmentsUploader;
 using Xunit;
 
@@ -10,25 +11,26 @@ namespace Fensanix.Tests.ToolsJobs
 {
     /// <summary>
     /// The Garritix attachments uploader from its start: the confirmed purchase orders of ECC partners get
-    /// their transmission status, T when every attachment reached the FTP folder (none to send counts),
-    /// E when the FTP server cannot be reached.
+    /// their transmission status, T when every attachment reached the order's FTP folder, E when one could
+    /// not be sent.
     /// </summary>
     public class AttachmentsUploaderJobTests
     {
         [Fact]
-        public void Run_MarksOrdersTransmittedOrFailed()
+        public void Run_SendsTheAttachmentsOfConfirmedOrdersToTheFtpServer()
         {
+            // The Garritix fields the uploader selects on, as Garritix's set-up program adds them.
+            Customers.CustomerProgramsTests.RunProgram("AddUpdateScript.Garritix", "AddUpdateScript.Program");
+
             string partner = "ECC" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int withAttachment, withoutAttachment;
+            string files = Path.Combine(Path.GetTempPath(), partner);
+            string ftpRoot = Path.Combine(files, "ftp");
+            Directory.CreateDirectory(ftpRoot);
+            File.WriteAllText(Path.Combine(files, "offer.pdf"), "offer");
+            File.WriteAllText(Path.Combine(files, "drawing.txt"), "drawing");
+            int offer, drawing, missing;
             using (var connection = ToolJob.OpenCompany())
             {
-                // The Garritix fields the uploader selects on (no setup program of the tree adds them).
-                var fields = new SboUserFieldMDProvider(connection);
-                fields.AddUpdateUserfield("OPOR", new SboColumnDefinitionAttribute("U_TXDate", "Transmission date", SboFieldType.Date));
-                fields.AddUpdateUserfield("OPOR", new SboColumnDefinitionAttribute("U_GT_TXStatus", "Transmission status", SboFieldType.Alpha, 1));
-                fields.AddUpdateUserfield("OPOR", new SboColumnDefinitionAttribute("U_TXStop", "Transmission stop", SboFieldType.Alpha, 1));
-                fields.AddUpdateUserfield("OCRD", new SboColumnDefinitionAttribute("U_IntegPar", "Integrated partner", SboFieldType.Alpha, 50));
-
                 var bp = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
                 bp.CardCode = partner;
                 bp.CardName = partner;
@@ -39,26 +41,41 @@ namespace Fensanix.Tests.ToolsJobs
                 item.ItemCode = partner;
                 item.ItemName = partner;
                 Assert.Equal(0, item.Add());
-                withAttachment = AddOrder(connection, partner);
-                withoutAttachment = AddOrder(connection, partner);
-
-                // An attachment the user gave the first order (its file need not exist: the folder is made first).
-                int atcEntry = Convert.ToInt32(ToolJob.Query(connection, "SELECT IFNULL(MAX(\"AbsEntry\"), 0) + 1 AS \"E\" FROM \"OATC\"").Fields.Item("E").Value);
-                ToolJob.Query(connection, "INSERT INTO \"OATC\" (\"AbsEntry\") VALUES (" + atcEntry + ")");
-                ToolJob.Query(connection, "INSERT INTO \"ATC1\" (\"AbsEntry\", \"Line\", \"trgtPath\", \"FileName\", \"FileExt\") VALUES (" + atcEntry + ", 1, '" + Path.GetTempPath() + "', 'offer', 'pdf')");
-                ToolJob.Query(connection, "UPDATE \"OPOR\" SET \"AtcEntry\" = " + atcEntry + " WHERE \"DocEntry\" = " + withAttachment);
+                // the attachments the user gave each order; the third one's file is gone from its folder
+                offer = AddOrder(connection, partner, files, "offer", "pdf");
+                drawing = AddOrder(connection, partner, files, "drawing", "txt");
+                missing = AddOrder(connection, partner, files, "quote", "pdf");
             }
 
-            using (var job = new ToolJob())
+            // An FTP server on this machine (Debian's python3-pyftpdlib) with the sign-in of the uploader's config.
+            int port;
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (Process ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                "-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -d \"" + ftpRoot + "\" -u garritix -P garritix") { UseShellExecute = false }))
             {
-                // No FTP server listens on port 1.
-                job.Run(typeof(FTPUploader).Assembly, config => config.Replace("ftp://127.0.0.1:2121/", "ftp://127.0.0.1:1/"));
+                try
+                {
+                    for (int i = 0; i < 50 && !Listening(port); i++)
+                        Thread.Sleep(100);
+                    using (var job = new ToolJob())
+                        job.Run(typeof(FTPUploader).Assembly, config => config.Replace("ftp://127.0.0.1:2121/", "ftp://127.0.0.1:" + port + "/"));
+                }
+                finally
+                {
+                    ftp.Kill();
+                }
             }
 
             using (var connection = ToolJob.OpenCompany())
             {
-                Assert.Equal("E", Status(connection, withAttachment));
-                Assert.Equal("T", Status(connection, withoutAttachment));
+                Assert.Equal("T", Status(connection, offer));
+                Assert.Equal("offer", File.ReadAllText(Path.Combine(ftpRoot, DocNum(connection, offer), "offer.pdf")));
+                Assert.Equal("T", Status(connection, drawing));
+                Assert.Equal("drawing", File.ReadAllText(Path.Combine(ftpRoot, DocNum(connection, drawing), "drawing.txt")));
+                Assert.Equal("E", Status(connection, missing));
             }
         }
 
@@ -74,7 +91,7 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
-        private static int AddOrder(Fensanix.Foundation.Data.Sbo.SboConnection connection, string partner)
+        private static int AddOrder(Fensanix.Foundation.Data.Sbo.SboConnection connection, string partner, string folder, string file, string extension)
         {
             var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
             order.CardCode = partner;
@@ -83,7 +100,30 @@ namespace Fensanix.Tests.ToolsJobs
             order.Lines.Quantity = 1;
             order.Lines.WarehouseCode = "01";
             Assert.Equal(0, order.Add());
-            return int.Parse(connection.Company.GetNewObjectKey());
+            int docEntry = int.Parse(connection.Company.GetNewObjectKey());
+            int atcEntry = Convert.ToInt32(ToolJob.Query(connection, "SELECT IFNULL(MAX(\"AbsEntry\"), 0) + 1 AS \"E\" FROM \"OATC\"").Fields.Item("E").Value);
+            ToolJob.Query(connection, "INSERT INTO \"OATC\" (\"AbsEntry\") VALUES (" + atcEntry + ")");
+            ToolJob.Query(connection, "INSERT INTO \"ATC1\" (\"AbsEntry\", \"Line\", \"trgtPath\", \"FileName\", \"FileExt\") VALUES (" + atcEntry + ", 1, '" + folder + "', '" + file + "', '" + extension + "')");
+            ToolJob.Query(connection, "UPDATE \"OPOR\" SET \"AtcEntry\" = " + atcEntry + " WHERE \"DocEntry\" = " + docEntry);
+            return docEntry;
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", port))
+                    return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        private static string DocNum(Fensanix.Foundation.Data.Sbo.SboConnection connection, int docEntry)
+        {
+            return Convert.ToString(ToolJob.Query(connection, "SELECT \"DocNum\" FROM \"OPOR\" WHERE \"DocEntry\" = " + docEntry).Fields.Item("DocNum").Value);
         }
 
         private static string Status(Fensanix.Foundation.Data.Sbo.SboConnection connection, int docEntry)
