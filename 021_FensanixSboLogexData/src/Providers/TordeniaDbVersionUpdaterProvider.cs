@@ -402,6 +402,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // made in the same HANA-only block.
                 CreateTempTablesForHANA(dbConn);
                 CreateUpdateFunction("TORDENIA_FN_XOR", temporaryTablesAssembly, dbConn);
+                // The wave workload's pick status and users locking a wave (its list is SQL Server's, on the company served as SQL Server).
+                CreateUpdateFunction(Functions.Definitions.GetWaveWorkLoadStatusFunction.NAME, temporaryTablesAssembly, dbConn);
+                CreateUpdateFunction(Functions.Definitions.GetAllUsersLockingWaveFunction.NAME, temporaryTablesAssembly, dbConn);
 
                 // The procedures that fill a temporary table for the statement after their CALL, each
                 // after its table.

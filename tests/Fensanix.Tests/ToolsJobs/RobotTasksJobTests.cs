@@ -176,7 +176,7 @@ namespace Fensanix.Tests.ToolsJobs
         }
 
         /// <summary>The robot's proposal, pick-list and wave steps (its parameters PLR-CP, PLR-CPL and PLR-CW), as the parameter screen stores them.</summary>
-        private static void SwitchOn(SboConnection connection, bool on)
+        internal static void SwitchOn(SboConnection connection, bool on)
         {
             ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"PropertyCode\" = 'PLRBT' AND \"GeneralParameterCode\" IN ('PLR-CP', 'PLR-CPL', 'PLR-CW')");
             if (on)
