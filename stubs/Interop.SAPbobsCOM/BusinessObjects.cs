@@ -152,7 +152,7 @@ namespace SAPbobsCOM
 
     internal partial class Document_LinesObject : DiLines, Document_Lines
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public int DocEntry => Get<int>();
         public int VisualOrder { get => Get<int>(); set => Set(value); }
         public string ItemCode { get => Get<string>(); set => Set(value); }
@@ -188,7 +188,7 @@ namespace SAPbobsCOM
         public BatchNumbers BatchNumbers => Child<BatchNumbersObject>();
         public SerialNumbers SerialNumbers => Child<SerialNumbersObject>();
         public Document_LinesAdditionalExpenses Expenses => Child<Document_LinesAdditionalExpensesObject>();
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IDocument_SpecialLines
@@ -207,7 +207,7 @@ namespace SAPbobsCOM
 
     internal partial class Document_SpecialLinesObject : DiLines, Document_SpecialLines
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public int AfterLineNumber { get => Get<int>(); set => Set(value); }
         public string LineText { get => Get<string>(); set => Set(value); }
         public BoDocSpecialLineType LineType { get => Get<BoDocSpecialLineType>(); set => Set(value); }
@@ -232,13 +232,13 @@ namespace SAPbobsCOM
 
     internal partial class DocumentsAdditionalExpensesObject : DiLines, DocumentsAdditionalExpenses
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public int ExpenseCode { get => Get<int>(); set => Set(value); }
         public double LineTotal { get => Get<double>(); set => Set(value); }
         public int BaseDocEntry { get => Get<int>(); set => Set(value); }
         public int BaseDocLine { get => Get<int>(); set => Set(value); }
         public int BaseDocType { get => Get<int>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IDocument_LinesAdditionalExpenses
@@ -256,9 +256,9 @@ namespace SAPbobsCOM
 
     internal partial class Document_LinesAdditionalExpensesObject : DiLines, Document_LinesAdditionalExpenses
     {
-        public int LineNumber => Get<int>();
+        public int LineNumber => Number();
         public int BaseGroup { get => Get<int>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IDocumentPackages
@@ -278,7 +278,7 @@ namespace SAPbobsCOM
     {
         public int Number { get => Get<int>(); set => Set(value); }
         public DocumentPackageItems Items => Child<DocumentPackageItemsObject>();
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IDocumentPackageItems
@@ -472,7 +472,7 @@ namespace SAPbobsCOM
 
     internal partial class StockTransfer_LinesObject : DiLines, StockTransfer_Lines
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public string ItemCode { get => Get<string>(); set => Set(value); }
         public string ItemDescription { get => Get<string>(); set => Set(value); }
         public double Quantity { get => Get<double>(); set => Set(value); }
@@ -489,7 +489,7 @@ namespace SAPbobsCOM
         public int BaseLine { get => Get<int>(); set => Set(value); }
         public BatchNumbers BatchNumbers => Child<BatchNumbersObject>();
         public SerialNumbers SerialNumbers => Child<SerialNumbersObject>();
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IItems
@@ -709,7 +709,7 @@ namespace SAPbobsCOM
 
     internal partial class ProductionOrders_LinesObject : DiLines, ProductionOrders_Lines
     {
-        public int LineNumber => Get<int>();
+        public int LineNumber => Number();
         public int DocumentAbsoluteEntry => Get<int>();
         public string ItemNo { get => Get<string>(); set => Set(value); }
         public ProductionItemType ItemType { get => Get<ProductionItemType>(); set => Set(value); }
@@ -718,7 +718,7 @@ namespace SAPbobsCOM
         public double IssuedQuantity { get => Get<double>(); set => Set(value); }
         public string Warehouse { get => Get<string>(); set => Set(value); }
         public BoIssueMethod ProductionOrderIssueType { get => Get<BoIssueMethod>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IBusinessPartners
@@ -789,7 +789,7 @@ namespace SAPbobsCOM
 
     internal partial class BPAddressesObject : DiLines, BPAddresses
     {
-        public int RowNum => Get<int>();
+        public int RowNum => Number();
         public string BPCode { get => Get<string>(); set => Set(value); }
         public string AddressName { get => Get<string>(); set => Set(value); }
         public string AddressName2 { get => Get<string>(); set => Set(value); }
@@ -938,7 +938,7 @@ namespace SAPbobsCOM
 
     internal partial class Payments_InvoicesObject : DiLines, Payments_Invoices
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public int DocEntry { get => Get<int>(); set => Set(value); }
         public int DocLine { get => Get<int>(); set => Set(value); }
         public BoRcptInvTypes InvoiceType { get => Get<BoRcptInvTypes>(); set => Set(value); }
@@ -962,7 +962,7 @@ namespace SAPbobsCOM
 
     internal partial class Payments_ChecksObject : DiLines, Payments_Checks
     {
-        public int LineNum => Get<int>();
+        public int LineNum => Number();
         public int CheckNumber { get => Get<int>(); set => Set(value); }
         public string BankCode { get => Get<string>(); set => Set(value); }
         public string CountryCode { get => Get<string>(); set => Set(value); }
@@ -1030,7 +1030,7 @@ namespace SAPbobsCOM
         public string InventoryUOM { get => Get<string>(); set => Set(value); }
         public BoIssueMethod IssueMethod { get => Get<BoIssueMethod>(); set => Set(value); }
         public string Comment { get => Get<string>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface ISpecialPrices
@@ -1091,7 +1091,7 @@ namespace SAPbobsCOM
 
     internal partial class SpecialPricesDataAreasObject : DiLines, SpecialPricesDataAreas
     {
-        public int RowNumber => Get<int>();
+        public int RowNumber => Number();
         public string BPCode { get => Get<string>(); set => Set(value); }
         public string ItemNo { get => Get<string>(); set => Set(value); }
         public DateTime DateFrom { get => Get<DateTime>(); set => Set(value); }
@@ -1102,7 +1102,7 @@ namespace SAPbobsCOM
         public double Discount { get => Get<double>(); set => Set(value); }
         public BoYesNoEnum AutoUpdate { get => Get<BoYesNoEnum>(); set => Set(value); }
         public SpecialPricesQuantityAreas SpecialPricesQuantityAreas => Child<SpecialPricesQuantityAreasObject>();
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface ISpecialPricesQuantityAreas
@@ -1126,7 +1126,7 @@ namespace SAPbobsCOM
 
     internal partial class SpecialPricesQuantityAreasObject : DiLines, SpecialPricesQuantityAreas
     {
-        public int RowNumber => Get<int>();
+        public int RowNumber => Number();
         public int SPDARowNumber => Get<int>();
         public string BPCode { get => Get<string>(); set => Set(value); }
         public string ItemNo { get => Get<string>(); set => Set(value); }
@@ -1134,7 +1134,7 @@ namespace SAPbobsCOM
         public double SpecialPrice { get => Get<double>(); set => Set(value); }
         public string PriceCurrency { get => Get<string>(); set => Set(value); }
         public double Discountin { get => Get<double>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IPriceLists
@@ -1314,7 +1314,7 @@ namespace SAPbobsCOM
     {
         public string FormType { get => Get<string>(); set => Set(value); }
         public int DisplayOrder { get => Get<int>(); set => Set(value); }
-        public UserFields UserFields => Child<UserFieldsObject>();
+        public UserFields UserFields => LineUserFields;
     }
 
     public interface IQueryCategories

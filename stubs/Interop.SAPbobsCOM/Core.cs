@@ -2,6 +2,7 @@
 // the company's stored objects). Business objects of a connected company with a table go to the
 // company database instead (Store.cs).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -116,10 +117,24 @@ namespace SAPbobsCOM
     {
         private List<Dictionary<string, object>> m_lines = new List<Dictionary<string, object>> { new Dictionary<string, object>() };
         private int m_current;
+        private LineUserFieldsObject m_userFields;
 
         internal override Dictionary<string, object> Values => m_lines[m_current];
 
         internal int CurrentIndex => m_current;
+
+        /// <summary>The user fields, one object for the collection whose fields are always the current line's.</summary>
+        protected UserFields LineUserFields => m_userFields ?? (m_userFields = new LineUserFieldsObject(this));
+
+        /// <summary>The current line's own user fields, kept with its values.</summary>
+        internal UserFields CurrentUserFields => Child<UserFieldsObject>("UserFields");
+
+        /// <summary>The line's number as stored; a line not yet added answers its position, as the host's do.</summary>
+        protected int Number([CallerMemberName] string name = null)
+        {
+            object value;
+            return Values.TryGetValue(name, out value) ? (int)Coerce(value, typeof(int)) : m_current;
+        }
 
         public int Count => m_lines.Count;
 
@@ -153,6 +168,65 @@ namespace SAPbobsCOM
             var lines = (DiLines)other;
             m_lines = lines.m_lines.ConvertAll(CopyValues);
             m_current = lines.m_current;
+            m_userFields = null;
+        }
+    }
+
+    /// <summary>
+    /// The user fields of a lines collection, as the host's one cursor: its fields, and a field taken from
+    /// them and kept, read and write the current line's (kept per line in its UserFieldsObject).
+    /// </summary>
+    internal class LineUserFieldsObject : UserFields, Fields
+    {
+        private readonly DiLines m_lines;
+
+        internal LineUserFieldsObject(DiLines lines)
+        {
+            m_lines = lines;
+        }
+
+        public Fields Fields => this;
+
+        public int Count => m_lines.CurrentUserFields.Fields.Count;
+
+        public Field Item(object Index)
+        {
+            return new LineField(m_lines, m_lines.CurrentUserFields.Fields.Item(Index).Name);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            foreach (Field field in m_lines.CurrentUserFields.Fields)
+            {
+                yield return new LineField(m_lines, field.Name);
+            }
+        }
+
+        /// <summary>A user field by name, of whichever line is current.</summary>
+        private class LineField : Field
+        {
+            private readonly DiLines m_lines;
+
+            internal LineField(DiLines lines, string name)
+            {
+                m_lines = lines;
+                Name = name;
+            }
+
+            private Field Current => m_lines.CurrentUserFields.Fields.Item(Name);
+
+            public string Name { get; }
+            public string Description => Current.Description;
+            public BoFieldTypes Type => Current.Type;
+            public BoFldSubTypes SubType => Current.SubType;
+            public int Size => Current.Size;
+            public string ValidValue => Current.ValidValue;
+
+            public object Value
+            {
+                get { return Current.Value; }
+                set { Current.Value = value; }
+            }
         }
     }
 

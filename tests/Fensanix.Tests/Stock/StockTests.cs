@@ -53,11 +53,8 @@ namespace Fensanix.Tests.Stock
             sboWarehouse.WarehouseCode = code;
             sboWarehouse.WarehouseName = "Stock " + code;
             Assert.Equal(0, sboWarehouse.Add());
-            var sboItem = (SAPbobsCOM.IItems)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
-            sboItem.ItemCode = item;
-            sboItem.ItemName = "Stock " + item;
-            Assert.Equal(0, sboItem.Add());
-            ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'",
+            AddItem(connection, item);
+            ViewsCompany.Exec(connection,
                 "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\") " +
                 "SELECT '" + qualityStatus + "', 'Status', 1, CURRENT_DATE, 0, 1 FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_QYST\" WHERE \"Code\" = '" + qualityStatus + "')");
             InTransaction(connection, () =>
@@ -99,6 +96,16 @@ namespace Fensanix.Tests.Stock
                 }
             });
             return code;
+        }
+
+        /// <summary>An item counted in pieces without a unit-of-measure group (the ERP's manual group, -1).</summary>
+        private static void AddItem(SboConnection connection, string item)
+        {
+            var sboItem = (SAPbobsCOM.IItems)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            sboItem.ItemCode = item;
+            sboItem.ItemName = "Stock " + item;
+            Assert.Equal(0, sboItem.Add());
+            ViewsCompany.Exec(connection, "UPDATE \"OITM\" SET \"UgpEntry\" = -1, \"InvntryUom\" = 'pc' WHERE \"ItemCode\" = '" + item + "'");
         }
 
         private static void AddType(TordeniaDbConnection connection, string code, Type boType)
@@ -207,6 +214,29 @@ namespace Fensanix.Tests.Stock
             info.DocumentLines.Add(Line(item, 12, "SA" + m_suffix));
             InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
             Assert.Equal(12.0, Stock(connection, item, "SA" + m_suffix));
+        }
+
+        /// <summary>
+        /// Each line of a document the provider writes gets its own stock fields, on the ERP's one lines cursor,
+        /// so each line's stock goes to its own item and location.
+        /// </summary>
+        [Fact]
+        public void AGoodsReceiptPoOfSeveralLinesPutsEachLinesStockOnItsItemAndLocation()
+        {
+            using (var connection = Open())
+            {
+                string first, second = "STK" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+                Setup(connection, out first);
+                AddItem(connection, second);
+                var info = new DocumentInfo { CardCode = "S" + m_suffix };
+                info.DocumentLines.Add(Line(first, 3, LocationA));
+                info.DocumentLines.Add(Line(first, 40, LocationB));
+                info.DocumentLines.Add(Line(second, 12, LocationA));
+                InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(info));
+                Assert.Equal(3.0, Stock(connection, first, LocationA));
+                Assert.Equal(40.0, Stock(connection, first, LocationB));
+                Assert.Equal(12.0, Stock(connection, second, LocationA));
+            }
         }
 
         [Fact]
