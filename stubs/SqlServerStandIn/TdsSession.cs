@@ -52,7 +52,9 @@ namespace SqlServerStandIn
         NpgsqlConnection m_connection;
         NpgsqlTransaction m_transaction;
         long m_transactionId;
-        volatile NpgsqlCommand m_running;
+        // The command running for the client, which an attention cancels (the attention may come before it runs).
+        readonly object m_cancelLock = new object();
+        NpgsqlCommand m_running;
         volatile bool m_attention;
 
         public TdsSession(TcpClient client, int id)
@@ -112,8 +114,11 @@ namespace SqlServerStandIn
                 {
                     if (m.Type == Attention)
                     {
-                        m_attention = true;
-                        m_running?.Cancel();
+                        lock (m_cancelLock)
+                        {
+                            m_attention = true;
+                            m_running?.Cancel();
+                        }
                     }
                     m_inbox.Add(m);
                 }
@@ -495,7 +500,14 @@ namespace SqlServerStandIn
                     {
                         command.Parameters.Add(p.Value is DBNull ? new NpgsqlParameter(p.Name, p.Type) { Value = DBNull.Value } : new NpgsqlParameter(p.Name, p.Value));
                     }
-                    m_running = command;
+                    lock (m_cancelLock)
+                    {
+                        if (m_attention)
+                        {
+                            return true;
+                        }
+                        m_running = command;
+                    }
                     using (NpgsqlDataReader reader = command.ExecuteReader())
                     {
                         int done = 0;
@@ -558,7 +570,10 @@ namespace SqlServerStandIn
             }
             finally
             {
-                m_running = null;
+                lock (m_cancelLock)
+                {
+                    m_running = null;
+                }
             }
         }
 
@@ -602,10 +617,10 @@ namespace SqlServerStandIn
         static Col Describe(NpgsqlDataReader reader, int i, List<object[]> rows)
         {
             string name = reader.GetName(i), type = reader.GetDataTypeName(i);
-            Match facets = Regex.Match(type, @"\((\d+)(?:,(\d+))?\)");
+            Match facets = Regex.Match(type, @"\((\d+)(?:,\s*(\d+))?\)");
             int size = facets.Success ? int.Parse(facets.Groups[1].Value, CultureInfo.InvariantCulture) : -1;
             var col = new Col { Name = name == "?column?" ? "" : name, Type = Col.NVarChar, Size = size > 0 && size <= 4000 ? 2 * size : Col.Max };
-            switch (type.EndsWith("[]", StringComparison.Ordinal) ? "" : Regex.Replace(type, @"\(\d+(,\d+)?\)", ""))
+            switch (type.EndsWith("[]", StringComparison.Ordinal) ? "" : Regex.Replace(type, @"\(\d+(,\s*\d+)?\)", ""))
             {
                 case "smallint": col.Type = Col.IntN; col.Size = 2; break;
                 case "integer": col.Type = Col.IntN; col.Size = 4; break;
@@ -614,7 +629,7 @@ namespace SqlServerStandIn
                 case "boolean": col.Type = Col.BitN; col.Size = 1; break;
                 case "real": col.Type = Col.FltN; col.Size = 4; break;
                 case "double precision": col.Type = Col.FltN; col.Size = 8; break;
-                case "timestamp without time zone":
+                case "timestamp":
                 case "timestamp with time zone":
                 case "date": col.Type = Col.DateTimeN; col.Size = 8; break;
                 case "uuid": col.Type = Col.Guid; col.Size = 16; break;
@@ -814,7 +829,7 @@ namespace SqlServerStandIn
                 case 0x3C: return (((long)BitConverter.ToInt32(d, v) << 32) | BitConverter.ToUInt32(d, v + 4)) / 10000m;
                 case 0x7A: return BitConverter.ToInt32(d, v) / 10000m;
                 case 0x24: var guid = new byte[16]; Array.Copy(d, v, guid, 0, 16); return new Guid(guid);
-                case 0x3D: return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(d, v)).AddTicks((long)Math.Round(BitConverter.ToUInt32(d, v + 4) * 100000 / 3.0));
+                case 0x3D: return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(d, v)).AddTicks((long)Math.Round(BitConverter.ToUInt32(d, v + 4) * 100000L / 3.0));
                 default: return new DateTime(1900, 1, 1).AddDays(UShort(d, v)).AddMinutes(UShort(d, v + 2));
             }
         }
