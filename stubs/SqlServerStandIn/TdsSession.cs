@@ -227,14 +227,7 @@ namespace SqlServerStandIn
                 {
                     throw new PostgresException("Integrated security is not served: give a login and password.", "FATAL", "FATAL", "28000");
                 }
-                try
-                {
-                    m_connection = Open(m_loginDatabase);
-                }
-                catch (PostgresException e) when (e.SqlState == "3D000" && database.Length == 0)
-                {
-                    m_connection = Open("postgres");
-                }
+                m_connection = Open(m_loginDatabase);
             }
             catch (Exception e) when (e is NpgsqlException || e is TimeoutException)
             {
@@ -301,6 +294,12 @@ namespace SqlServerStandIn
             try
             {
                 connection.Open();
+            }
+            catch (PostgresException e) when (e.SqlState == "3D000" && string.Equals(database, "master", StringComparison.OrdinalIgnoreCase))
+            {
+                // no master database (the SQL Server catalogue's) on this server yet: PostgreSQL's own
+                connection.Dispose();
+                return Open("postgres");
             }
             catch
             {
