@@ -97,6 +97,10 @@ namespace SqlServerStandIn
             catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
             {
             }
+            catch (Exception e)
+            {
+                Log("connection closed on a request not served: {0}", e.Message);
+            }
             finally
             {
                 m_transaction?.Dispose();
