@@ -18,6 +18,10 @@ namespace Fensanix.Foundation.WinGui
 	/// </summary>
 	public class Keyboard : UserControl
 	{
+		private const int WM_KEYDOWN = 0x0100;
+		private const int WM_KEYUP = 0x0101;
+		private const int WM_CHAR = 0x0102;
+
 		// member variables...
 		private KeyboardStates m_state;
 		private IDictionary<KeyboardStates, IDictionary<int, KeyBehavior>> m_keyMappings = new TordeniaDictionary<KeyboardStates, IDictionary<int, KeyBehavior>>();
@@ -122,20 +126,27 @@ namespace Fensanix.Foundation.WinGui
 			SetState(newState);
 		}
 
-		private static void ProcessCharacter(char character)
+		private void ProcessCharacter(char character)
 		{
 			// With the Unicode flag and wVk 0, the character is sent as-is whatever input layout
 			// is active.
 			SendKeyboardInput(new KEYBDINPUT() { wVk = 0, wScan = character, dwFlags = (uint)KEYEVENTF.UNICODE });
 		}
 
-		private static void ProcessVirtualKeyCode(int keyCode)
+		private void ProcessVirtualKeyCode(int keyCode)
 		{
 			SendKeyboardInput(new KEYBDINPUT() { wVk = (ushort)keyCode, wScan = 0, dwFlags = 0 });
 		}
 
-		private static void SendKeyboardInput(KEYBDINPUT keybdInput)
+		private void SendKeyboardInput(KEYBDINPUT keybdInput)
 		{
+			// user32's SendInput stands only on Windows; elsewhere (Mono) the key goes to the focused
+			// control as the messages Windows makes of it.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+			{
+				SendKeyMessages(keybdInput);
+				return;
+			}
 			// The INPUT layout differs by process bitness, and the size passed must match the
 			// array element type.
 			if (RuntimeHelperDesktop.IsX64())
@@ -150,6 +161,53 @@ namespace Fensanix.Foundation.WinGui
 
 				NativeMethods.SendInput(1, new INPUT[] { input }, Marshal.SizeOf(typeof(INPUT)));
 			}
+		}
+
+		/// <summary>
+		/// A character goes as WM_CHAR. A virtual key goes as key down, then, unless the control took it
+		/// as a dialog key, its character where it has one (Back, Tab, Enter and Escape are their own
+		/// control characters), then key up.
+		/// </summary>
+		private void SendKeyMessages(KEYBDINPUT keybdInput)
+		{
+			Control control = FindForm();
+			while (control is ContainerControl && ((ContainerControl)control).ActiveControl != null)
+			{
+				control = ((ContainerControl)control).ActiveControl;
+			}
+
+			if (control == null)
+			{
+				return;
+			}
+
+			if (keybdInput.wVk == 0)
+			{
+				SendKeyMessage(control, WM_CHAR, keybdInput.wScan);
+				return;
+			}
+
+			if (SendKeyMessage(control, WM_KEYDOWN, keybdInput.wVk) && keybdInput.wVk < 32)
+			{
+				SendKeyMessage(control, WM_CHAR, keybdInput.wVk);
+			}
+			SendKeyMessage(control, WM_KEYUP, keybdInput.wVk);
+		}
+
+		/// <summary>
+		/// Hands the message to the control as the message loop does; false when the control took it
+		/// before its window procedure (a dialog key).
+		/// </summary>
+		private static bool SendKeyMessage(Control control, int msg, int wParam)
+		{
+			Message message = Message.Create(control.Handle, msg, (IntPtr)wParam, IntPtr.Zero);
+			if (control.PreProcessControlMessage(ref message) == PreProcessControlState.MessageProcessed)
+			{
+				return false;
+			}
+
+			control.WindowTarget.OnMessage(ref message);
+			return true;
 		}
 
 		private static void SendKeyboardInputx64(KEYBDINPUT keybdInput)

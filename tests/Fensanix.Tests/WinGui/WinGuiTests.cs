@@ -141,16 +141,25 @@ namespace Fensanix.Tests.WinGui
         }
 
         [Fact]
-        public void NumericKeyboardLabelsItsKeysAndTextBoxForwardsToTheInnerBox()
+        public void NumericKeyboardLabelsItsKeysTypesIntoTheFocusedBoxAndTextBoxForwardsToTheInnerBox()
         {
             var keyboard = new TouchScreen.NumericKeyboard();
-            using (Host(keyboard, 240, 300))
+            using (Form form = Host(keyboard, 240, 300))
             {
-                keyboard.GetType().GetMethod("OnLoad", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(keyboard, new object[] { EventArgs.Empty });
                 var keys = keyboard.Controls[0].Controls.OfType<global::Fensanix.Foundation.WinGui.KeyboardButton>().ToList();
                 Assert.Equal(new[] { "7", "8", "9", "4", "5", "6", "1", "2", "3", "0", ".", "<-" }, keys.OrderBy(k => k.KeyCode).Select(k => k.Text));
                 Assert.All(keys, k => Assert.True(k.Width > 50 && k.Height > 50));
+
+                // the keys type into the form's focused box as the user presses them (a character, then Back)
+                var field = new System.Windows.Forms.TextBox();
+                form.Controls.Add(field);
+                form.ActiveControl = field;
+                foreach (string key in new[] { "1", "2", "<-", "3", "." })
+                {
+                    typeof(System.Windows.Forms.Button).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(keys.First(k => k.Text == key), new object[] { EventArgs.Empty });
+                }
+                Assert.Equal("13.", field.Text);
             }
 
             var box = new TouchScreen.TextBoxWithHint();
