@@ -570,6 +570,12 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
                 s_log.Error( "Error when log on to SBO.", tordeniaException );
 				return tordeniaException.Error;
 			}
+			catch (TargetInvocationException invocationException) when (invocationException.InnerException is FensanixException)
+			{
+				// Mono's Control.Invoke hands the delegate's exception back wrapped; Windows' hands it back as thrown.
+				s_log.Error( "Error when log on to SBO.", invocationException.InnerException );
+				return ((FensanixException)invocationException.InnerException).Error;
+			}
 		}
 
 		private static void StartMemoryCleaner()

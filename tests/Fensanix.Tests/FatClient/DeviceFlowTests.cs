@@ -65,7 +65,7 @@ namespace Fensanix.Tests.FatClient
                 var shown = run.Run(FlowSource(), false);
                 Assert.Equal(new[]
                 {
-                    "LogonScreen", "DecisionScreen: Does a carrier check in? Yes", "IdentifyLocationScreen: A-99",
+                    "LogonScreen", "LogonScreen", "DecisionScreen: Does a carrier check in? Yes", "IdentifyLocationScreen: A-99",
                     "ShowMessageScreen: This location is not a dock.", "IdentifyLocationScreen: DOCK-1", "ShowMessageScreen: Checked in at DOCK-1",
                     "DecisionScreen: Does a carrier check in?", "finished"
                 }, shown);
@@ -85,7 +85,7 @@ namespace Fensanix.Tests.FatClient
                 var shown = run.Run(FlowSource(), true);
                 Assert.Equal(new[]
                 {
-                    "LogonScreen", "DecisionScreen: Does a carrier check in?", "ScanStringValueScreen: A-99",
+                    "LogonScreen", "LogonScreen", "DecisionScreen: Does a carrier check in?", "ScanStringValueScreen: A-99",
                     "ErrorWindow: This location is not a dock.", "ScanStringValueScreen: DOCK-1",
                     "DecisionScreen: Checked in at DOCK-1: Does a carrier check in?", "finished"
                 }, shown);
@@ -228,9 +228,18 @@ namespace Fensanix.Tests.FatClient
                     throw new TimeoutException(string.Join(" | ", progress) + " | " + Find<TextBox>(container, "m_txtError")?.Text);
                 }
                 shown.Add("LogonScreen");
-                Find<TextBox>(screen, "m_txtUserName").Text = Environment.GetEnvironmentVariable("FENSANIX_SBO_USER") ?? "manager";
-                Find<TextBox>(screen, "m_txtPassword").Text = Environment.GetEnvironmentVariable("FENSANIX_SBO_PASSWORD") ?? "manager";
-                Call(screen, "Forward");
+                // a wrong password first: the flow's log-on gets 41082 and asks again
+                foreach (string password in new[] { "wrong", Environment.GetEnvironmentVariable("FENSANIX_SBO_PASSWORD") ?? "manager" })
+                {
+                    if (password != "wrong")
+                    {
+                        Next(container, "LogonScreen", ref screen);
+                        shown.Add("LogonScreen");
+                    }
+                    Find<TextBox>(screen, "m_txtUserName").Text = Environment.GetEnvironmentVariable("FENSANIX_SBO_USER") ?? "manager";
+                    Find<TextBox>(screen, "m_txtPassword").Text = password;
+                    Call(screen, "Forward");
+                }
 
                 if (touch)
                 {
