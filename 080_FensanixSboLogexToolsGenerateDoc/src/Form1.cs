@@ -451,8 +451,12 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
 
             doc.WriteTo(wr);
             wr.Close();
-            // Process.Start with a file name opens it in the program associated with .html.
-            System.Diagnostics.Process.Start(Definitions.OUTPUT_HTML_FILE);
+            // Process.Start with a file name opens it in the program associated with .html. Mono's
+            // shell execute never reaches the desktop's opener, so elsewhere it is started by name.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                System.Diagnostics.Process.Start(Definitions.OUTPUT_HTML_FILE);
+            else
+                System.Diagnostics.Process.Start("xdg-open", "\"" + Definitions.OUTPUT_HTML_FILE + "\"");
             // The template export below runs only under a debugger, and only after the HTML has
             // been written. That is why the type and length changes it makes to the shared
             // definitions do not reach the page.
