@@ -190,6 +190,16 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 string typesQuery = SboCommands.GetQueryGetAllBatchAttributeTypes(m_itemCode, dbConn.DbTool);
                 using (ISboRecordset typesRecordset = SboRecordsetHelper.RunQuery(s_log, typesQuery, dbConn))
                 {
+                    // Mono's grid differs from Windows' here: entering the new row has already made it
+                    // a row of its own (an empty attribute), and its combo column hands each new item to
+                    // the open combo editor, whose empty selection it cannot look up (ArgumentNullException
+                    // in SyncItems). There the grid is emptied and edits wait until the rows are loaded.
+                    if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    {
+                        m_dgBatchAttributes.EditMode = DataGridViewEditMode.EditProgrammatically;
+                        m_dgBatchAttributes.CurrentCell = null;
+                        m_dgBatchAttributes.Rows.Clear();
+                    }
                     // The empty first item lets an attribute cell be cleared back to no selection.
                     m_colBatchAttribute.Items.Add(new ComboBoxItemBatchAttribute("", new BatchAttributeInfo()));
                     while (!typesRecordset.EoF)
@@ -235,6 +245,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     }
                 }
                 AddDataToGrid(dbConn);
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    m_dgBatchAttributes.EditMode = DataGridViewEditMode.EditOnEnter;
+                }
             }
             ((ISupportInitialize)m_dgBatchAttributes).EndInit();
             ResumeLayout();

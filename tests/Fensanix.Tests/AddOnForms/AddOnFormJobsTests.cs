@@ -89,7 +89,8 @@ namespace Fensanix.Tests.AddOnForms
         /// closes the form on the form's own thread), then ends that thread's message loop, which runs on
         /// after the form: Mono's Application.ExitThread would post the quit to the test host's first
         /// WinForms thread (see AddOnJobs.AddOnThread), so the quit goes to a window made on the form's thread.
-        /// A user action given runs on the form's thread before the close box.
+        /// A user action given runs on the form's thread before the close box, which is left out when the
+        /// action closed the form.
         /// </summary>
         internal static void CloseEmbedded(User user, SboAddOn addOn, string formUid, Action<Form> userAction = null)
         {
@@ -108,7 +109,9 @@ namespace Fensanix.Tests.AddOnForms
             {
                 if (userAction != null)
                     form.Invoke(userAction, form);
-                Assert.True(user.CloseForm(formUid));
+                // unless the user's action closed it (its OK)
+                if (form.IsHandleCreated && !form.IsDisposed)
+                    Assert.True(user.CloseForm(formUid));
             }
             finally
             {

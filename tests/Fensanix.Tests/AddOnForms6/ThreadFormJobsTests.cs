@@ -86,13 +86,42 @@ namespace Fensanix.Tests.AddOnForms6
         }
 
         [Fact]
-        public void TheInventoryReportsBatchAttributesNameAnItemWithoutAttributes()
+        public void TheInventoryReportsBatchAttributesChangeTheAttributeOfABatchOfAnItemWithAttributes()
         {
             ReceiveBatch();
-            // An item without batch attributes: the report names it and opens nothing. (For an item with
-            // attributes the form's load ends inside Mono's DataGridViewComboBoxCell.SyncItems; see README.)
+            // An item without batch attributes: the report names it and opens nothing.
             Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
             Assert.Contains("NoBatchAttributesFoundForItem", Status);
+
+            // The item's attribute of a type the update tool adds, as the import tool adds it.
+            InTransaction(connection =>
+            {
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaItemBatchAttributeProvider(connection);
+                var attribute = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaItemBatchAttribute)provider.GetNewBO();
+                attribute.ItemCode = m_item;
+                attribute.BatchAttributeCode = "COUNTRY_OF_ORIGIN";
+                provider.AddBO(attribute);
+            });
+
+            // Change, Batch attributes: the batch's attributes in a .NET form inside a client form, on a thread
+            // of its own; the user types the value into the attribute's row and presses OK.
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
+            Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
+            string[] attributes = null;
+            AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
+            {
+                var grid = (DataGridView)form.Controls.Find("m_dgBatchAttributes", true).Single();
+                attributes = grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["m_colBatchAttribute"].Value)).ToArray();
+                // the value's own box over the cell, which writes the cell when the user leaves it
+                var value = (Control)grid.Rows[0].Cells["m_colBatchAttributeValueFrom"].Tag;
+                value.Text = "NL";
+                typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(value, new object[] { EventArgs.Empty });
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.Controls.Find("m_btnOk", true).Single(), new object[] { EventArgs.Empty });
+            });
+            Assert.Equal(new[] { "COUNTRY_OF_ORIGIN" }, attributes);
+            Assert.Equal("NL", Scalar("SELECT \"AttributeValue\" FROM \"TORDENIA_ITBA\" JOIN \"TORDENIA_ITRI\" ON \"TORDENIA_ITRI\".\"InternalKey\" = \"ItriKey\" " +
+                "WHERE \"BatchAttributeCode\" = 'COUNTRY_OF_ORIGIN' AND \"ItemCode\" = '" + m_item + "' AND \"BatchNumber\" = 'B1'"));
         }
 
         /// <summary>Each row of a grid of the traceability's documents: type, partner and quantity.</summary>
@@ -183,15 +212,15 @@ namespace Fensanix.Tests.AddOnForms6
             // Its menu: the overview in a .NET form inside a client form, on a thread of its own.
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
             TordeniaFormFactory.Me.CreateTordeniaProductionOverviewForm();
-            System.Data.DataRow row = null;
+            string[] shown = null;
             AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
             {
-                // the line's row of the grid (whose bound cells Mono's DataGridView leaves empty on screen)
+                // the line's row as the grid shows it (its cells, which Detail reads too)
                 var grid = (DataGridView)form.Controls.Find("m_grdProdLineOverview", true).Single();
-                row = grid.Rows.Cast<DataGridViewRow>().Select(r => ((System.Data.DataRowView)r.DataBoundItem).Row).Single(r => (string)r["ProdLineCode"] == line);
+                shown = grid.Rows.Cast<DataGridViewRow>().Select(r => new[] { "ProdLineCode", "ItemCode", "ProdOrderDocEntry" }.Select(c => Convert.ToString(r.Cells["m_grdProdLineOverview_" + c].Value)).ToArray())
+                    .Single(cells => cells[0] == line);
             });
-            Assert.Equal(m_item, row["ItemCode"]);
-            Assert.Equal(company.GetNewObjectKey(), Convert.ToString(row["ProdOrderDocEntry"]));
+            Assert.Equal(new[] { line, m_item, company.GetNewObjectKey() }, shown);
         }
     }
 }

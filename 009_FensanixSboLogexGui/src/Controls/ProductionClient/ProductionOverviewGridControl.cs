@@ -171,6 +171,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         m_grdProdLineOverview_QtyPlanned.DataPropertyName = qtyPlannedStrColumn.ColumnName;
 
                         m_tordeniaProductionLineOverviewBindingSource.DataSource = dataTable;
+                        BindAgainOnMono(m_grdProdLineOverview);
                     }
 
                     // This runs after binding, so the grid rows exist. A row whose order number is
@@ -222,6 +223,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                         m_grdLinedUpItems_Qty.DataPropertyName = qtyStrColumn.ColumnName;
 
                         m_tordeniaTankOverviewBindingSource.DataSource = dataTable;
+                        BindAgainOnMono(m_grdLinedUpItems);
                     }
                 }
             }
@@ -230,6 +232,20 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                 s_log.Error("", ex);
                 Fensanix.Foundation.WinGui.Sbo.MessageBox.Show(FormHelper.Localizer, ex.Message, "Logex.AddOn.ErrorPopup.Title", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        /// <summary>
+        /// Windows' grid maps its bound columns again when the binding source's list changes from the
+        /// designer's type to the query's table; Mono's keeps the designer type's properties (its cells
+        /// show empty), so there the grid is bound again, which maps the columns by name.
+        /// </summary>
+        private static void BindAgainOnMono(DataGridView grid)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                return;
+            object dataSource = grid.DataSource;
+            grid.DataSource = null;
+            grid.DataSource = dataSource;
         }
 
         private void m_btnClose_Click(object sender, EventArgs e)
