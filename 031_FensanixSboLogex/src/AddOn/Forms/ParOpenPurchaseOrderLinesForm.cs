@@ -46,13 +46,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         private FormEditText m_supplierFromEDT;
         private class SupplierFromEDT : FormEditText
         {
-            public SupplierFromEDT(SboForm form) : base(form, "EDT_SUPF", "DS_SUPF", null, "CFL_SUPF") { }
+            public SupplierFromEDT(SboForm form) : base(form, "EDT_SUPF", "DS_SUPF", "CFL_SUPF") { }
         }
 
         private FormEditText m_supplierToEDT;
         private class SupplierToEDT : FormEditText
         {
-            public SupplierToEDT(SboForm form) : base(form, "EDT_SUPT", "DS_SUPT", null, "CFL_SUPT") { }
+            public SupplierToEDT(SboForm form) : base(form, "EDT_SUPT", "DS_SUPT", "CFL_SUPT") { }
         }
 
         private FormEditText m_dueDateFromEDT;
@@ -267,7 +267,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
-                        dbConnection.Open();
                         IList<TordeniaSelectReportForm.ReportParams> reportParams = new Collection<TordeniaSelectReportForm.ReportParams>();
                         var asnProv = new TordeniaAdvanceShippingNoticeProvider(dbConnection);
                         // One group id is drawn per confirmation and stamped on every notice
@@ -413,7 +412,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    dbConnection.Open();
                     // Get data from Database
                     string query = Galdebex.SboCommands.GetQueryOpenPurchaseOrderLines(dbConnection.DbTool, UserDataSources[m_dueDateFromEDT.UserDataSourceId].Value, UserDataSources[m_dueDateToEDT.UserDataSourceId].Value, UserDataSources[m_supplierFromEDT.UserDataSourceId].Value, UserDataSources[m_supplierToEDT.UserDataSourceId].Value, UserDataSources[m_purchaseOrderNo.UserDataSourceId].Value, Parent.SboConnection.DbCultureInfo);
                     using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
@@ -563,7 +561,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    dbConnection.Open();
                     // Get data from Database
                     string query = Galdebex.SboCommands.GetQueryGetItemCodeOnCodeBar(dbConnection.DbTool, m_itemBarCode.SboEditText.Value, Parent.SboConnection.DbCultureInfo);
                     using (ISboRecordset recordSet = SboRecordsetHelper.RunQuery(s_log, query, dbConnection))
