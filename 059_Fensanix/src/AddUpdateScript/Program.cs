@@ -80,6 +80,7 @@ namespace AddUpdateScript
             {
                 using (var conn = new TordeniaDbConnectionHana(CONNECTION_STRING))
                 {
+                    conn.Open();
                     Console.WriteLine("Connection is open to database");
 
                     Console.WriteLine("Creating Tables");
