@@ -6,6 +6,7 @@
 // The connection string comes first, as the client starts an add-on with it (the add-on reads it as the
 // process's first argument).
 // Items, from the command line and then one a line on standard input until its end: a menu id to press,
+// <form>/<item>=<value> (types a value into a form's edit text), <form>/<item> (presses a form's button),
 // answer:<n> (the button the next message box gets; without one, its default button), menus (lists the
 // menus added since the client started). At the end the client's shut-down event ends the program.
 using System;
@@ -23,7 +24,7 @@ namespace ClientStandIn
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("Usage: ClientStandIn.exe \"<UI API connection string>\" <add-on or loader exe> [<menu id>|answer:<n>|menus …]");
+                Console.WriteLine("Usage: ClientStandIn.exe \"<UI API connection string>\" <add-on or loader exe> [<menu id>|<form>/<item>[=<value>]|answer:<n>|menus …]");
                 return 1;
             }
             // The program runs with its own folder and .exe.config, and as the entry assembly of its domain.
@@ -123,7 +124,14 @@ namespace ClientStandIn
             {
                 try
                 {
-                    m_user.ClickMenu(item);
+                    string[] target = item.Split(new[] { '/' }, 2);
+                    int value = item.IndexOf('=');
+                    if (target.Length == 1)
+                        m_user.ClickMenu(item);
+                    else if (value < 0)
+                        m_user.PressButton(target[0], target[1]);
+                    else
+                        m_user.TypeValue(target[0], target[1].Substring(0, value - target[0].Length - 1), item.Substring(value + 1));
                 }
                 catch (Exception ex)
                 {
