@@ -7,8 +7,8 @@
 // process's first argument).
 // Items, from the command line and then one a line on standard input until its end: a menu id to press,
 // <form>/<item>=<value> (types a value into a form's edit text), <form>/<item> (presses a form's button),
-// answer:<n> (the button the next message box gets; without one, its default button), menus (lists the
-// menus added since the client started). At the end the client's shut-down event ends the program.
+// answer:<n> (the button the next message box gets; without one, its default button; given first, for the
+// boxes of the program's start), menus (lists the menus added since the client started). At the end the client's shut-down event ends the program.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,7 +71,7 @@ namespace ClientStandIn
             m_user.Application.MessageBoxHandler = (text, defaultButton, captions) =>
             {
                 int button = answer(text, defaultButton, captions);
-                Print("message box: " + text + " [" + string.Join(" | ", captions.Where(c => c != "")).Replace("&", "") + "] pressed " + captions[button - 1].Replace("&", ""));
+                Print("message box: " + text + " [" + string.Join(" | ", captions.Where(c => c != "")).Replace("&", "") + "] pressed " + (button >= 1 && button <= captions.Length && captions[button - 1] != "" ? captions[button - 1].Replace("&", "") : button.ToString()));
                 return button;
             };
             var loop = Thread.CurrentThread;
@@ -98,6 +98,10 @@ namespace ClientStandIn
 
         private void Play(IEnumerable<string> items)
         {
+            // Answers given before any other item are there for the message boxes of the program's start.
+            foreach (string item in items.TakeWhile(i => i.StartsWith("answer:")))
+                Do(item);
+            items = items.SkipWhile(i => i.StartsWith("answer:"));
             m_ready.WaitOne();
             Report();
             foreach (string item in items)
