@@ -3,7 +3,6 @@ using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.SboGui.Utilities;
 using Fensanix.Sbo.Logex.AddOn.Forms;
-using Fensanix.Tests.Notification;
 using Fensanix.Tests.ToolsJobs;
 using SAPbouiCOM.Driver;
 using Xunit;
@@ -37,16 +36,26 @@ namespace Fensanix.Tests.AddOnForms7
         [Fact]
         public void FilterListsTheSuppliersOpenLinesAndOkAsksForTheStorageLocationAndTheQualityStatus()
         {
-            // a warehouse with a bin, the supplier and the item; the supplier's order of two lines into the warehouse
-            var stock = new NotificationPickingTests();
+            // a warehouse, the supplier and the item (no storage structure: the form checks only that a location is given);
+            // the supplier's order of two lines into the warehouse
+            string code = "G" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant(), supplier = "S" + code;
+            var company = m_user.Application.Company.DataCompany;
+            var warehouse = (SAPbobsCOM.Warehouses)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+            warehouse.WarehouseCode = code;
+            warehouse.WarehouseName = "Open lines " + code;
+            Assert.Equal(0, warehouse.Add());
+            var partner = (SAPbobsCOM.BusinessPartners)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = supplier;
+            partner.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
+            Assert.Equal(0, partner.Add());
+            var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = code;
+            Assert.Equal(0, item.Add());
             using (SboConnection connection = ToolJob.OpenCompany(s_company))
             {
-                stock.Setup(connection);
                 CustomerJobs.CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.Galdebex.SboCommands).Assembly,
                     "Fensanix.Sbo.Logex.Galdebex.Scripts.Views.", "PAR_OPEN_PURCHASE_ORDER_LINES");
             }
-            string supplier = "S" + stock.m_code;
-            var company = m_user.Application.Company.DataCompany;
             var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseOrders);
             order.CardCode = supplier;
             order.DocDueDate = DateTime.Today;
@@ -54,9 +63,9 @@ namespace Fensanix.Tests.AddOnForms7
             {
                 if (quantity != 5.0)
                     order.Lines.Add();
-                order.Lines.ItemCode = stock.m_code;
+                order.Lines.ItemCode = code;
                 order.Lines.Quantity = quantity;
-                order.Lines.WarehouseCode = stock.m_code;
+                order.Lines.WarehouseCode = code;
             }
             Assert.Equal(0, order.Add());
 
@@ -71,13 +80,13 @@ namespace Fensanix.Tests.AddOnForms7
             var lines = (SAPbouiCOM.Matrix)client.Items.Item("MTX_OPOL").Specific;
             Assert.Equal(new[] { "5", "3" }, Enumerable.Range(1, lines.RowCount).Select(r => ((SAPbouiCOM.EditText)lines.GetCellSpecific("OpenQty", r)).Value));
             // the lines' one warehouse comes into the header, whose storage location then stands for every line
-            Assert.Equal(stock.m_code, ((SAPbouiCOM.EditText)client.Items.Item("EDT_WH").Specific).Value);
+            Assert.Equal(code, ((SAPbouiCOM.EditText)client.Items.Item("EDT_WH").Specific).Value);
             lines.SelectRow(1, true, true);
             lines.SelectRow(2, true, true);
 
             Assert.False(m_user.PressButton(uid, "1"));
             Assert.Equal("No Storage Location selected", m_user.Application.StatusBar.LastText);
-            Assert.True(m_user.TypeValue(uid, "EDT_SL", "B" + stock.m_code));
+            Assert.True(m_user.TypeValue(uid, "EDT_SL", "B" + code));
             Assert.False(m_user.PressButton(uid, "1"));
             Assert.Equal("No Quality Status selected", m_user.Application.StatusBar.LastText);
         }
