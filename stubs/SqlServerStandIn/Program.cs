@@ -14,6 +14,9 @@
 //                    batch inside a transaction runs under a save point, so that a failed statement leaves the
 //                    transaction usable, as on SQL Server
 //   attention        cancels the running command
+//   redirect         FENSANIX_MSSQL_REDIRECT (database names, or * for any this server lacks) serves the databases
+//                    the customer programs name as this machine's company FENSANIX_COMPANY_DB, as FENSANIX_DI_REDIRECT
+//                    does for the DI API
 // Errors are SQL Server numbers where the product checks them (SqlStateNumber), else 50000, with PostgreSQL's text.
 // Usage: SqlServerStandIn.exe [--port 1433]   (FENSANIX_MSSQL_PORT; PostgreSQL at FENSANIX_COMPANY_SERVER,
 // default 127.0.0.1:5432). It listens on 127.0.0.1 only, runs until killed and logs one line per login and error.

@@ -21,6 +21,9 @@ namespace SqlServerStandIn
     {
         public static readonly string PostgresServer = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1:5432";
         static readonly string s_admin = Environment.GetEnvironmentVariable("FENSANIX_DB_ADMIN") ?? "SYSTEM";
+        static readonly string s_redirect = Environment.GetEnvironmentVariable("FENSANIX_MSSQL_REDIRECT");
+        static readonly string s_company = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST";
+        static readonly string s_companyPassword = Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix";
         // The statement of the command that the reader's current result set comes from (not public in Npgsql 4.1).
         static readonly PropertyInfo s_statementIndex = typeof(NpgsqlDataReader).GetProperty("StatementIndex", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly Regex s_use = new Regex(@"^\s*USE\s+(?:\[([^\]]+)\]|""([^""]+)""|([\w$#@]+))\s*;?", RegexOptions.IgnoreCase);
@@ -281,29 +284,68 @@ namespace SqlServerStandIn
             return true;
         }
 
+        /// <summary>
+        /// FENSANIX_MSSQL_REDIRECT (database names, comma-separated, or * for any database this server lacks) serves a
+        /// database the customer programs name as this machine's company (FENSANIX_COMPANY_DB, default SBOTEST) as its
+        /// role with FENSANIX_DB_PASSWORD (default fensanix), as FENSANIX_DI_REDIRECT does for the DI API.
+        /// </summary>
+        static bool Redirects(string database)
+        {
+            if (string.IsNullOrEmpty(s_redirect) || string.Equals(database, "master", StringComparison.OrdinalIgnoreCase) || string.Equals(database, s_company, StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            string[] names = Array.ConvertAll(s_redirect.Split(','), n => n.Trim());
+            if (Array.Exists(names, n => string.Equals(n, database, StringComparison.OrdinalIgnoreCase)))
+            {
+                return true;
+            }
+            if (Array.IndexOf(names, "*") < 0)
+            {
+                return false;
+            }
+            using (var connection = Connect(s_company, s_company, s_companyPassword, "SqlServerStandIn"))
+            using (var command = new NpgsqlCommand("SELECT 1 FROM pg_database WHERE datname = @name", connection))
+            {
+                command.Parameters.AddWithValue("name", database);
+                return command.ExecuteScalar() == null;
+            }
+        }
+
         NpgsqlConnection Open(string database)
+        {
+            if (Redirects(database))
+            {
+                return Connect(s_company, s_company, s_companyPassword, m_app);
+            }
+            try
+            {
+                return Connect(database, m_role, m_password, m_app);
+            }
+            catch (PostgresException e) when (e.SqlState == "3D000" && string.Equals(database, "master", StringComparison.OrdinalIgnoreCase))
+            {
+                // no master database (the SQL Server catalogue's) on this server yet: PostgreSQL's own
+                return Connect("postgres", m_role, m_password, m_app);
+            }
+        }
+
+        static NpgsqlConnection Connect(string database, string role, string password, string app)
         {
             string[] server = PostgresServer.Split(':');
             var builder = new NpgsqlConnectionStringBuilder
             {
                 Host = server[0],
                 Port = server.Length > 1 ? int.Parse(server[1], CultureInfo.InvariantCulture) : 5432,
-                Username = m_role,
-                Password = m_password,
+                Username = role,
+                Password = password,
                 Database = database,
-                ApplicationName = m_app,
+                ApplicationName = app,
                 Enlist = false,
             };
             var connection = new NpgsqlConnection(builder.ConnectionString);
             try
             {
                 connection.Open();
-            }
-            catch (PostgresException e) when (e.SqlState == "3D000" && string.Equals(database, "master", StringComparison.OrdinalIgnoreCase))
-            {
-                // no master database (the SQL Server catalogue's) on this server yet: PostgreSQL's own
-                connection.Dispose();
-                return Open("postgres");
             }
             catch
             {
