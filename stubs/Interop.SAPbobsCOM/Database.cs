@@ -1,7 +1,8 @@
 // Stand-in for the ERP host's DI API: the company database behind Company. The company runs in HANA
-// mode; Connect opens one PostgreSQL connection (Npgsql) to the server and database its settings name
-// and signs the user in against the company's user table; queries go to that connection after the
-// small rewrite below (the rest of HANA's forms are functions and views of the company database, see
+// mode, or in SQL Server mode when its server type is one of SQL Server's; Connect opens one PostgreSQL
+// connection (Npgsql) to the server and database its settings name and signs the user in against the
+// company's user table; queries go to that connection after the small rewrite below (SQL Server's forms:
+// MsSql.cs; the rest of HANA's forms are functions and views of the company database, see
 // stubs/db/schema.sql). Without a connection the company keeps its objects in memory.
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,7 @@ namespace SAPbobsCOM
         private readonly object m_dbLock = new object();
         private NpgsqlTransaction m_dbTransaction;
         private int m_savepoint;
+        private bool m_sqlServer;
 
         /// <summary>True while the company is connected to its database.</summary>
         internal bool HasDatabase => m_db != null;
@@ -117,13 +119,15 @@ namespace SAPbobsCOM
         /// FENSANIX_COMPANY_DB (default SBOTEST), with the company's database role and FENSANIX_DB_PASSWORD
         /// (default fensanix) and the user FENSANIX_SBO_USER / FENSANIX_SBO_PASSWORD (default manager /
         /// manager), as stubs/db/setup.sh made them. The server, company and logins the program set stay as
-        /// it set them; the server type becomes HANA's, that company's type.
+        /// it set them; the server type becomes HANA's, that company's type, unless the program's is SQL
+        /// Server's, which it keeps (the company is then served as SQL Server). A SQL Server's name may carry
+        /// its instance and port (host\instance,port).
         /// </summary>
         private bool Redirect(out string server, out string companyDb, out string dbUser, out string dbPassword, out string user, out string password)
         {
             server = Server; companyDb = CompanyDB; dbUser = DbUserName; dbPassword = DbPassword; user = UserName; password = Password;
             var names = Environment.GetEnvironmentVariable("FENSANIX_DI_REDIRECT");
-            var host = (Server ?? string.Empty).Substring((Server ?? string.Empty).IndexOf('@') + 1).Split(':')[0].Trim();
+            var host = (Server ?? string.Empty).Substring((Server ?? string.Empty).IndexOf('@') + 1).Split(':', ',', '\\')[0].Trim();
             if (string.IsNullOrEmpty(names) || Array.FindIndex(names.Split(','), n => n.Trim() == "*" || string.Equals(n.Trim(), host, StringComparison.OrdinalIgnoreCase)) < 0)
             {
                 return false;
@@ -140,17 +144,25 @@ namespace SAPbobsCOM
         {
             var singleSignOn = ApplyLoginContext();
             string server, companyDb, dbUser, dbPassword, user, password;
-            if (Redirect(out server, out companyDb, out dbUser, out dbPassword, out user, out password))
+            var redirected = Redirect(out server, out companyDb, out dbUser, out dbPassword, out user, out password);
+            m_sqlServer = IsSqlServer(DbServerType);
+            if (DbServerType == 0 || redirected && !m_sqlServer)
             {
                 DbServerType = BoDataServerTypes.dst_HANADB;
             }
-            if (DbServerType == 0)
+            if (DbServerType != BoDataServerTypes.dst_HANADB && !m_sqlServer)
             {
-                DbServerType = BoDataServerTypes.dst_HANADB;
+                return SetError(-119, "The company database is a HANA or SQL Server database: set DbServerType to dst_HANADB or one of dst_MSSQL….");
             }
-            if (DbServerType != BoDataServerTypes.dst_HANADB)
+            if (m_sqlServer && !redirected)
             {
-                return SetError(-119, "The company database is a HANA database: set DbServerType to dst_HANADB.");
+                // Server names the SQL Server (host[\instance][,port]); its databases are this machine's
+                // PostgreSQL company databases, its admin login sa is their admin role.
+                server = Environment.GetEnvironmentVariable("FENSANIX_COMPANY_SERVER") ?? "127.0.0.1:5432";
+                if (string.Equals(dbUser, "sa", StringComparison.OrdinalIgnoreCase))
+                {
+                    dbUser = Environment.GetEnvironmentVariable("FENSANIX_DB_ADMIN") ?? "SYSTEM";
+                }
             }
             var connection = new NpgsqlConnection();
             try
@@ -272,14 +284,20 @@ namespace SAPbobsCOM
             return command;
         }
 
-        /// <summary>Runs a statement of the code for a recordset and loads what it returns.</summary>
+        /// <summary>True for SQL Server's server types (dst_MSSQL … dst_MSSQL2022).</summary>
+        internal static bool IsSqlServer(BoDataServerTypes type)
+        {
+            return type.ToString().StartsWith("dst_MSSQL", StringComparison.Ordinal);
+        }
+
+        /// <summary>Runs a statement of the code (HANA's or SQL Server's form) for a recordset and loads what it returns.</summary>
         private void RunDatabaseQuery(string statement, RecordsetObject recordset)
         {
-            var sql = HanaSql.Rewrite(statement);
             try
             {
                 InDatabase(connection =>
                 {
+                    var sql = m_sqlServer ? MsSql.Rewrite(statement, null, MsSqlCatalog.Of(connection)) : HanaSql.Rewrite(statement);
                     using (var command = new NpgsqlCommand(sql, connection))
                     {
                         try

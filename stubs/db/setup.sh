@@ -1,6 +1,6 @@
 #!/bin/bash
 # Creates (or brings up to date) a company database for the DI API stand-in on this machine's
-# PostgreSQL, and builds and registers the HANA ODBC driver stand-in (stubs/HDBODBC) under the HANA
+# PostgreSQL (served as HANA or, with SQL Server's catalogue of mssql.sql, as SQL Server), and builds and registers the HANA ODBC driver stand-in (stubs/HDBODBC) under the HANA
 # driver names the direct connection asks for (HDBODBC, HDBODBC32). Safe to run again.
 #
 #   stubs/db/setup.sh [COMPANY]
@@ -76,9 +76,15 @@ ALTER ROLE "$DB_ADMIN" IN DATABASE "$COMPANY" SET role = '$COMPANY';
 SQL
 fi
 
-# The ERP's tables and the compatibility objects, loaded as the company's role.
+# The ERP's tables and the compatibility objects, loaded as the company's role, and SQL Server's catalogue
+# (mssql.sql), which also stands in the database master that the SQL Server endpoint opens for a login that
+# names no database.
 PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$COMPANY" -d "$COMPANY" \
-    -f "$HERE/schema.sql"
+    -f "$HERE/schema.sql" -f "$HERE/mssql.sql"
+if ! su postgres -c "psql -p $PORT -tAc \"SELECT 1 FROM pg_database WHERE datname = 'master'\" postgres" | grep -q 1; then
+    psql_admin "-d postgres -c 'CREATE DATABASE master'"
+fi
+psql_admin "-d master" < "$HERE/mssql.sql"
 
 # The company's settings, first user and main warehouse, when they are not there yet.
 PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$COMPANY" -d "$COMPANY" \

@@ -1,0 +1,158 @@
+-- ---------------------------------------------------------------------------------------------------
+-- SQL Server's catalogue and the functions of SQL Server that PostgreSQL lacks, for a database served as SQL
+-- Server (the DI API stand-in's SQL Server mode and the SQL Server endpoint, whose rules, MsSql.cs, point
+-- SQL Server's names at these): schema "INFORMATION_SCHEMA" (SQL Server's, in upper case: PostgreSQL's own
+-- information_schema stays) and schema mssql (sys.x, the old sysobjects views, OBJECT_ID …). The database's
+-- own schema (the company's, current_schema()) is SQL Server's dbo. setup.sh loads this into every company
+-- database and into master. Safe to run again.
+-- ---------------------------------------------------------------------------------------------------
+
+SET client_min_messages = warning;
+CREATE SCHEMA IF NOT EXISTS mssql;
+CREATE SCHEMA IF NOT EXISTS "INFORMATION_SCHEMA";
+
+-- A column's type by SQL Server's name: PostgreSQL's character types hold Unicode text, as nvarchar/nchar do.
+CREATE OR REPLACE FUNCTION mssql.type_name(typ OID) RETURNS VARCHAR LANGUAGE sql STABLE AS $$
+    SELECT CAST(CASE t.typname
+        WHEN 'varchar' THEN 'nvarchar' WHEN 'text' THEN 'nvarchar' WHEN 'bpchar' THEN 'nchar' WHEN 'int4' THEN 'int'
+        WHEN 'int2' THEN 'smallint' WHEN 'int8' THEN 'bigint' WHEN 'numeric' THEN 'numeric' WHEN 'float8' THEN 'float'
+        WHEN 'float4' THEN 'real' WHEN 'timestamp' THEN 'datetime' WHEN 'timestamptz' THEN 'datetimeoffset'
+        WHEN 'bytea' THEN 'varbinary' WHEN 'bool' THEN 'bit' WHEN 'uuid' THEN 'uniqueidentifier'
+        ELSE t.typname END AS VARCHAR)
+    FROM pg_type t WHERE t.oid = (SELECT COALESCE(NULLIF(typbasetype, 0), oid) FROM pg_type WHERE oid = typ)
+$$;
+
+-- A column's length in characters as SQL Server gives it (-1: max), or NULL for a type without one.
+CREATE OR REPLACE FUNCTION mssql.type_length(typ OID, typmod INTEGER) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    SELECT CASE WHEN t.typname IN ('varchar', 'bpchar') THEN CASE WHEN typmod > 4 THEN typmod - 4 ELSE -1 END
+                WHEN t.typname IN ('text', 'bytea') THEN -1 END
+    FROM pg_type t WHERE t.oid = (SELECT COALESCE(NULLIF(typbasetype, 0), oid) FROM pg_type WHERE oid = typ)
+$$;
+
+-- SQL Server's object ids are the objects' OIDs.
+CREATE OR REPLACE VIEW mssql.objects AS
+    SELECT CAST(c.relname AS VARCHAR(128)) AS name, CAST(CAST(c.oid AS BIGINT) AS INTEGER) AS object_id, 1 AS schema_id,
+           0 AS parent_object_id,
+           CAST(CASE c.relkind WHEN 'r' THEN 'U ' WHEN 'p' THEN 'U ' WHEN 'v' THEN 'V ' WHEN 'm' THEN 'V ' ELSE 'SO' END AS CHAR(2)) AS type,
+           CAST(CASE c.relkind WHEN 'r' THEN 'USER_TABLE' WHEN 'p' THEN 'USER_TABLE' WHEN 'v' THEN 'VIEW' WHEN 'm' THEN 'VIEW'
+                ELSE 'SEQUENCE_OBJECT' END AS VARCHAR(60)) AS type_desc,
+           CAST(NULL AS TIMESTAMP) AS create_date, CAST(NULL AS TIMESTAMP) AS modify_date, 0 AS is_ms_shipped
+    FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm', 'S')
+    UNION ALL
+    SELECT CAST(p.proname AS VARCHAR(128)), CAST(CAST(p.oid AS BIGINT) AS INTEGER), 1, 0,
+           CAST(CASE p.prokind WHEN 'p' THEN 'P ' ELSE 'FN' END AS CHAR(2)),
+           CAST(CASE p.prokind WHEN 'p' THEN 'SQL_STORED_PROCEDURE' ELSE 'SQL_SCALAR_FUNCTION' END AS VARCHAR(60)),
+           NULL, NULL, 0
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+    WHERE n.nspname = current_schema()
+    UNION ALL
+    SELECT CAST(k.conname AS VARCHAR(128)), CAST(CAST(k.oid AS BIGINT) AS INTEGER), 1, CAST(CAST(k.conrelid AS BIGINT) AS INTEGER),
+           CAST(CASE k.contype WHEN 'p' THEN 'PK' WHEN 'u' THEN 'UQ' WHEN 'f' THEN 'F ' ELSE 'C ' END AS CHAR(2)),
+           CAST(CASE k.contype WHEN 'p' THEN 'PRIMARY_KEY_CONSTRAINT' WHEN 'u' THEN 'UNIQUE_CONSTRAINT'
+                WHEN 'f' THEN 'FOREIGN_KEY_CONSTRAINT' ELSE 'CHECK_CONSTRAINT' END AS VARCHAR(60)),
+           NULL, NULL, 0
+    FROM pg_constraint k JOIN pg_namespace n ON n.oid = k.connamespace
+    WHERE n.nspname = current_schema() AND k.contype IN ('p', 'u', 'f', 'c');
+
+-- The objects with the system's own (none here).
+CREATE OR REPLACE VIEW mssql.all_objects AS SELECT * FROM mssql.objects;
+
+-- The old catalogue view of the same objects.
+CREATE OR REPLACE VIEW mssql.sysobjects AS
+    SELECT name, object_id AS id, CAST(type AS CHAR(2)) AS xtype, 1 AS uid, parent_object_id AS parent_obj,
+           create_date AS crdate, CAST(type AS CHAR(2)) AS type
+    FROM mssql.objects;
+
+-- The server's databases: PostgreSQL's.
+CREATE OR REPLACE VIEW mssql.databases AS
+    SELECT CAST(datname AS VARCHAR(128)) AS name, CAST(CAST(oid AS BIGINT) AS INTEGER) AS database_id,
+           CAST(NULL AS TIMESTAMP) AS create_date, 0 AS state, CAST('ONLINE' AS VARCHAR(60)) AS state_desc
+    FROM pg_database WHERE NOT datistemplate;
+
+-- SQL Server's OBJECT_ID('[db].[dbo].[name]' [, type]): the object of the database's own schema, its name as
+-- written or, as SQL Server compares names, without regard to case; #name is a temporary table.
+CREATE OR REPLACE FUNCTION mssql.object_id(name VARCHAR, type VARCHAR DEFAULT NULL) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    WITH parts AS (SELECT regexp_replace(regexp_replace(name, '^.*[.]', ''), '^[\["](.*)[\]"]$', '\1') AS object),
+    found AS (
+        SELECT o.object_id, o.name = p.object AS exact FROM mssql.objects o, parts p
+        WHERE lower(o.name) = lower(p.object) AND (type IS NULL OR trim(o.type) = upper(trim(type)))
+        UNION ALL
+        SELECT CAST(CAST(c.oid AS BIGINT) AS INTEGER), TRUE FROM pg_class c, parts p
+        WHERE p.object LIKE '#%' AND c.oid = to_regclass('pg_temp.' || quote_ident(lower(p.object))))
+    SELECT object_id FROM found ORDER BY exact DESC LIMIT 1
+$$;
+
+-- SQL Server's OBJECTPROPERTY(id, property) for the properties of a table, view or routine; NULL for others.
+CREATE OR REPLACE FUNCTION mssql.objectproperty(id INTEGER, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    SELECT CASE lower(property)
+        WHEN 'isusertable' THEN CASE WHEN trim(o.type) = 'U' THEN 1 ELSE 0 END
+        WHEN 'istable' THEN CASE WHEN trim(o.type) = 'U' THEN 1 ELSE 0 END
+        WHEN 'isview' THEN CASE WHEN trim(o.type) = 'V' THEN 1 ELSE 0 END
+        WHEN 'isprocedure' THEN CASE WHEN trim(o.type) = 'P' THEN 1 ELSE 0 END
+        WHEN 'isscalarfunction' THEN CASE WHEN trim(o.type) = 'FN' THEN 1 ELSE 0 END
+        WHEN 'ismsshipped' THEN 0 END
+    FROM mssql.objects o WHERE o.object_id = id
+$$;
+
+-- Functions of SQL Server that PostgreSQL has under other names or not at all.
+CREATE OR REPLACE FUNCTION mssql.getdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS 'SELECT LOCALTIMESTAMP';
+CREATE OR REPLACE FUNCTION mssql.getutcdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS $$ SELECT CAST(now() AT TIME ZONE 'UTC' AS TIMESTAMP) $$;
+CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
+CREATE OR REPLACE FUNCTION mssql.db_name() RETURNS VARCHAR LANGUAGE sql STABLE AS 'SELECT CAST(current_database() AS VARCHAR)';
+CREATE OR REPLACE FUNCTION mssql.schema_name() RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$ SELECT CAST('dbo' AS VARCHAR) $$;
+CREATE OR REPLACE FUNCTION mssql.db_id(name VARCHAR DEFAULT NULL) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    SELECT database_id FROM mssql.databases WHERE name = COALESCE($1, current_database())
+$$;
+
+-- The catalogue views of INFORMATION_SCHEMA, their columns in SQL Server's upper case; the database's own
+-- schema is dbo.
+CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."TABLES" AS
+    SELECT CAST(current_database() AS VARCHAR(128)) AS "TABLE_CATALOG", CAST('dbo' AS VARCHAR(128)) AS "TABLE_SCHEMA",
+           CAST(c.relname AS VARCHAR(128)) AS "TABLE_NAME",
+           CAST(CASE WHEN c.relkind IN ('v', 'm') THEN 'VIEW' ELSE 'BASE TABLE' END AS VARCHAR(10)) AS "TABLE_TYPE"
+    FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm');
+
+CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."COLUMNS" AS
+    SELECT CAST(current_database() AS VARCHAR(128)) AS "TABLE_CATALOG", CAST('dbo' AS VARCHAR(128)) AS "TABLE_SCHEMA",
+           CAST(c.relname AS VARCHAR(128)) AS "TABLE_NAME", CAST(a.attname AS VARCHAR(128)) AS "COLUMN_NAME",
+           CAST(a.attnum AS INTEGER) AS "ORDINAL_POSITION",
+           CAST('(' || pg_get_expr(d.adbin, d.adrelid) || ')' AS VARCHAR(4000)) AS "COLUMN_DEFAULT",
+           CAST(CASE WHEN a.attnotnull THEN 'NO' ELSE 'YES' END AS VARCHAR(3)) AS "IS_NULLABLE",
+           mssql.type_name(a.atttypid) AS "DATA_TYPE",
+           mssql.type_length(a.atttypid, a.atttypmod) AS "CHARACTER_MAXIMUM_LENGTH",
+           CASE WHEN mssql.type_length(a.atttypid, a.atttypmod) > 0 AND mssql.type_name(a.atttypid) LIKE 'n%'
+                THEN 2 * mssql.type_length(a.atttypid, a.atttypmod) ELSE mssql.type_length(a.atttypid, a.atttypmod) END
+               AS "CHARACTER_OCTET_LENGTH",
+           CAST(CASE mssql.type_name(a.atttypid) WHEN 'int' THEN 10 WHEN 'smallint' THEN 5 WHEN 'bigint' THEN 19
+                WHEN 'float' THEN 53 WHEN 'real' THEN 24
+                WHEN 'numeric' THEN CASE WHEN a.atttypmod > 4 THEN (a.atttypmod - 4) >> 16 END END AS SMALLINT) AS "NUMERIC_PRECISION",
+           CAST(CASE WHEN mssql.type_name(a.atttypid) IN ('int', 'smallint', 'bigint') THEN 0
+                WHEN mssql.type_name(a.atttypid) = 'numeric' AND a.atttypmod > 4 THEN (a.atttypmod - 4) & 65535 END AS INTEGER) AS "NUMERIC_SCALE",
+           CAST(CASE WHEN mssql.type_name(a.atttypid) = 'datetime' THEN 3 END AS SMALLINT) AS "DATETIME_PRECISION"
+    FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+    JOIN pg_attribute a ON a.attrelid = c.oid AND a.attnum > 0 AND NOT a.attisdropped
+    LEFT JOIN pg_attrdef d ON d.adrelid = c.oid AND d.adnum = a.attnum
+    WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm');
+
+CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."VIEWS" AS
+    SELECT CAST(current_database() AS VARCHAR(128)) AS "TABLE_CATALOG", CAST('dbo' AS VARCHAR(128)) AS "TABLE_SCHEMA",
+           CAST(c.relname AS VARCHAR(128)) AS "TABLE_NAME", CAST(pg_get_viewdef(c.oid) AS VARCHAR(4000)) AS "VIEW_DEFINITION",
+           CAST('NONE' AS VARCHAR(7)) AS "CHECK_OPTION", CAST('NO' AS VARCHAR(2)) AS "IS_UPDATABLE"
+    FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE n.nspname = current_schema() AND c.relkind IN ('v', 'm');
+
+CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."ROUTINES" AS
+    SELECT CAST(current_database() AS VARCHAR(128)) AS "SPECIFIC_CATALOG", CAST('dbo' AS VARCHAR(128)) AS "SPECIFIC_SCHEMA",
+           CAST(p.proname AS VARCHAR(128)) AS "SPECIFIC_NAME", CAST(current_database() AS VARCHAR(128)) AS "ROUTINE_CATALOG",
+           CAST('dbo' AS VARCHAR(128)) AS "ROUTINE_SCHEMA", CAST(p.proname AS VARCHAR(128)) AS "ROUTINE_NAME",
+           CAST(CASE p.prokind WHEN 'p' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS VARCHAR(20)) AS "ROUTINE_TYPE",
+           CASE p.prokind WHEN 'p' THEN NULL ELSE mssql.type_name(p.prorettype) END AS "DATA_TYPE",
+           CAST(p.prosrc AS VARCHAR(4000)) AS "ROUTINE_DEFINITION",
+           CAST(NULL AS TIMESTAMP) AS "CREATED", CAST(NULL AS TIMESTAMP) AS "LAST_ALTERED"
+    FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+    WHERE n.nspname = current_schema();
+
+GRANT USAGE ON SCHEMA mssql, "INFORMATION_SCHEMA" TO PUBLIC;
+GRANT SELECT ON ALL TABLES IN SCHEMA mssql, "INFORMATION_SCHEMA" TO PUBLIC;
