@@ -730,6 +730,8 @@ namespace SAPbobsCOM
             /// <summary>The column aliases of the statement being rewritten.</summary>
             private readonly Dictionary<string, string> m_columnAliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             private readonly List<string> m_results = new List<string>();
+            /// <summary>The result sets given so far on the way through the block (branches of an IF share theirs).</summary>
+            private int m_slot;
             private readonly StringBuilder m_declarations = new StringBuilder();
             private readonly StringBuilder m_after = new StringBuilder();
             private bool m_rowCount;
@@ -835,20 +837,25 @@ namespace SAPbobsCOM
 
             #region DO block
 
-            private void Block(Node node, StringBuilder body, bool loop)
+            private void Block(Node node, StringBuilder body, bool loop, bool branch = false)
             {
                 if (node.Condition != null)
                 {
                     var condition = Statement(node.Condition).Trim();
                     body.Append(node.Word == "IF" ? "IF " : "WHILE ").Append(condition).Append(node.Word == "IF" ? " THEN\n" : " LOOP\n");
+                    int slot = m_slot;
                     foreach (var inner in node.Body)
                     {
-                        Block(inner, body, loop || node.Word == "WHILE");
+                        Block(inner, body, loop || node.Word == "WHILE", true);
                     }
                     if (node.Else != null)
                     {
+                        // the branches' result sets stand in the same places: one of them runs
+                        int then = m_slot;
+                        m_slot = slot;
                         body.Append("ELSE\n");
-                        Block(node.Else, body, loop);
+                        Block(node.Else, body, loop, true);
+                        m_slot = Math.Max(then, m_slot);
                     }
                     body.Append(node.Word == "IF" ? "END IF;\n" : "END LOOP;\n");
                     return;
@@ -857,7 +864,7 @@ namespace SAPbobsCOM
                 {
                     foreach (var inner in node.Body)
                     {
-                        Block(inner, body, loop);
+                        Block(inner, body, loop, branch);
                     }
                     return;
                 }
@@ -876,10 +883,10 @@ namespace SAPbobsCOM
                         // else a session option (NOCOUNT, ANSI_NULLS …): PostgreSQL keeps none of them
                         return;
                     case "PRINT":
-                        body.Append("RAISE NOTICE '%', ").Append(Statement(tokens.GetRange(Index(tokens, 1), tokens.Count - Index(tokens, 1))).Trim()).Append(";\n");
+                        body.Append("RAISE NOTICE '%', ").Append(Statement(tokens.GetRange(Nth(tokens, 1), tokens.Count - Nth(tokens, 1))).Trim()).Append(";\n");
                         return;
                     case "RAISERROR":
-                        body.Append("RAISE EXCEPTION '%', ").Append(Statement(Arguments(tokens, Index(tokens, 1))[0]).Trim()).Append(";\n");
+                        body.Append("RAISE EXCEPTION '%', ").Append(Statement(Arguments(tokens, Nth(tokens, 1))[0]).Trim()).Append(";\n");
                         return;
                     case "RETURN":
                         body.Append("RETURN;\n");
@@ -918,8 +925,12 @@ namespace SAPbobsCOM
                         RowCount(body);
                         return;
                     }
-                    var result = "\"#mssql_result_" + (m_results.Count + 1).ToString(CultureInfo.InvariantCulture) + "\"";
-                    m_results.Add(result);
+                    var result = "\"#mssql_result_" + (++m_slot).ToString(CultureInfo.InvariantCulture) + "\"";
+                    bool first = m_slot > m_results.Count;
+                    if (first)
+                    {
+                        m_results.Add(result);
+                    }
                     var select = Statement(tokens).Trim();
                     if (loop)
                     {
@@ -930,8 +941,11 @@ namespace SAPbobsCOM
                     {
                         body.Append("CREATE TEMP TABLE ").Append(result).Append(" AS ").Append(select).Append(";\n");
                     }
-                    // a result set of a branch not taken: none of its rows
-                    m_after.Append("IF to_regclass('pg_temp.").Append(result).Append("') IS NULL THEN CREATE TEMP TABLE ").Append(result).Append(" AS ").Append(select).Append(" WITH NO DATA; END IF;\n");
+                    if (first && branch)
+                    {
+                        // a result set of a branch not taken: none of its rows
+                        m_after.Append("IF to_regclass('pg_temp.").Append(result).Append("') IS NULL THEN CREATE TEMP TABLE ").Append(result).Append(" AS ").Append(select).Append(" WITH NO DATA; END IF;\n");
+                    }
                     return;
                 }
                 var statement = Statement(tokens).Trim();
@@ -954,7 +968,7 @@ namespace SAPbobsCOM
             /// <summary>DECLARE @v type [= value], …; DECLARE @t TABLE (…); DECLARE c CURSOR … FOR select.</summary>
             private void Declare(List<Token> tokens, StringBuilder body)
             {
-                int at = Index(tokens, 1);
+                int at = Nth(tokens, 1);
                 if (at < 0)
                 {
                     return;
@@ -1003,7 +1017,7 @@ namespace SAPbobsCOM
             /// <summary>SET @v = value (or +=, -= …).</summary>
             private void Assign(List<Token> tokens, StringBuilder body)
             {
-                int v = Index(tokens, 1);
+                int v = Nth(tokens, 1);
                 int op = Index(tokens, v + 1);
                 var variable = "\"" + tokens[v].Text.ToLowerInvariant() + "\"";
                 var value = Statement(tokens.GetRange(op + 1, tokens.Count - op - 1)).Trim();
@@ -1020,13 +1034,13 @@ namespace SAPbobsCOM
             /// <summary>SELECT @a = x, @b = y FROM … as SELECT x, y INTO "@a", "@b" FROM …; null when it assigns nothing.</summary>
             private string Assignments(List<Token> tokens)
             {
-                int first = Index(tokens, 1);
+                int first = Nth(tokens, 1);
                 if (first < 0 || tokens[first].Kind != Kind.Variable || Significant(tokens, 2) == null || !Significant(tokens, 2).IsSymbol("="))
                 {
                     return null;
                 }
                 var variables = new List<string>();
-                var rest = new List<Token> { tokens[0], new Token(Kind.Space, " ") };
+                var rest = tokens.GetRange(0, first);
                 int depth = 0;
                 int from = tokens.Count;
                 for (int i = first; i < tokens.Count; i++)
@@ -1044,13 +1058,13 @@ namespace SAPbobsCOM
                         if (equals >= 0 && tokens[equals].IsSymbol("="))
                         {
                             variables.Add("\"" + token.Text.ToLowerInvariant() + "\"");
-                            i = equals;
+                            i = Index(tokens, equals + 1) - 1;
                             continue;
                         }
                     }
                     rest.Add(token);
                 }
-                var select = Statement(rest).TrimEnd();
+                var select = Statement(rest).Trim();
                 var tail = Statement(tokens.GetRange(from, tokens.Count - from)).Trim();
                 return select + " INTO " + string.Join(", ", variables) + (tail.Length > 0 ? " " + tail : string.Empty);
             }
@@ -1060,7 +1074,7 @@ namespace SAPbobsCOM
             /// <summary>EXEC('…' [+ '…']) as the rewritten batch it holds; EXEC procedure args as a CALL.</summary>
             private string Execute(List<Token> tokens, bool inBlock)
             {
-                int open = Index(tokens, 1);
+                int open = Nth(tokens, 1);
                 if (open >= 0 && tokens[open].IsSymbol("("))
                 {
                     var inner = new StringBuilder();
@@ -1132,6 +1146,7 @@ namespace SAPbobsCOM
                 {
                     return string.Empty;
                 }
+                Variables(tokens);
                 Types(tokens, definitions);
                 Ddl(tokens);
                 Top(tokens);
@@ -1146,6 +1161,36 @@ namespace SAPbobsCOM
                     text.Append(token.Text);
                 }
                 return text.ToString();
+            }
+
+            /// <summary>A DO block's variables (@v, @@ROWCOUNT, @@FETCH_STATUS) as its PL/pgSQL variables "@v" (T-SQL's names ignore case).</summary>
+            private void Variables(List<Token> tokens)
+            {
+                foreach (var token in tokens)
+                {
+                    if (token.Kind != Kind.Variable)
+                    {
+                        continue;
+                    }
+                    bool isText;
+                    if (m_variables.TryGetValue(token.Text, out isText))
+                    {
+                        token.IsText = isText;
+                    }
+                    else if (token.Text.Equals("@@ROWCOUNT", StringComparison.OrdinalIgnoreCase))
+                    {
+                        m_rowCount = true;
+                    }
+                    else if (token.Text.Equals("@@FETCH_STATUS", StringComparison.OrdinalIgnoreCase))
+                    {
+                        m_fetchStatus = true;
+                    }
+                    else
+                    {
+                        continue;
+                    }
+                    token.Text = Quote(token.Text.ToLowerInvariant());
+                }
             }
 
             /// <summary>SQL Server's type names where a type stands: CAST(x AS t), CONVERT(t, x[, style]), column definitions.</summary>
@@ -1228,13 +1273,24 @@ namespace SAPbobsCOM
                     }
                     else if ((token.IsWord("ADD") || token.IsWord("COLUMN")) && IsAlterTable(tokens))
                     {
-                        int name = Index(tokens, i + 1);
-                        if (name < 0 || tokens[name].IsWord("CONSTRAINT") || tokens[name].IsWord("COLUMN") || tokens[name].IsWord("PRIMARY") || tokens[name].IsWord("FOREIGN") || tokens[name].IsWord("UNIQUE") || tokens[name].IsWord("CHECK"))
+                        // ALTER TABLE t ADD a type, b type … / ALTER COLUMN c type
+                        int depth = 0;
+                        for (int j = i; j < tokens.Count; j++)
                         {
-                            continue;
+                            depth += tokens[j].IsSymbol("(") ? 1 : tokens[j].IsSymbol(")") ? -1 : 0;
+                            if (j > i && !(depth == 0 && tokens[j].IsSymbol(",") && token.IsWord("ADD")))
+                            {
+                                continue;
+                            }
+                            int name = Index(tokens, j + 1);
+                            if (name < 0 || tokens[name].Kind == Kind.Word && s_keywords.Contains(tokens[name].Text))
+                            {
+                                continue;
+                            }
+                            Define(tokens[name]);
+                            ColumnType(tokens, name + 1);
                         }
-                        Define(tokens[name]);
-                        ColumnType(tokens, name + 1);
+                        break;
                     }
                 }
             }
@@ -1247,6 +1303,10 @@ namespace SAPbobsCOM
                 {
                     return;
                 }
+                if (start == from)
+                {
+                    tokens.Insert(start++, new Token(Kind.Space, " "));
+                }
                 int end = start + 1;
                 int next = Index(tokens, end);
                 if (next >= 0 && tokens[next].IsSymbol("("))
@@ -1255,6 +1315,12 @@ namespace SAPbobsCOM
                 }
                 bool isText;
                 var type = Type(tokens.GetRange(start, end - start), out isText);
+                var name = tokens[start].Value.ToLowerInvariant();
+                if (name == "varchar" || name == "char" || name == "text")
+                {
+                    // SQL Server's non-national text: its columns keep the collation that the catalogue reads as such
+                    type += " COLLATE mssql.\"varchar\"";
+                }
                 tokens.RemoveRange(start, end - start);
                 tokens.Insert(start, new Token(Kind.Raw, type));
             }
@@ -1416,8 +1482,10 @@ namespace SAPbobsCOM
                         Remove(tokens, i, end);
                         i--;
                     }
-                    else if (token.IsWord("WITH") && Significant(tokens, i + 1, true)?.IsSymbol("(") == true && Significant(tokens, i + 3, true)?.IsSymbol("=") == true)
+                    else if (token.IsWord("WITH") && Significant(tokens, i + 1, true)?.IsSymbol("(") == true
+                             && Significant(tokens, Index(tokens, Index(tokens, Index(tokens, i + 1) + 1) + 1), true)?.IsSymbol("=") == true)
                     {
+                        // an index's options (PAD_INDEX = OFF …)
                         Remove(tokens, i, Closing(tokens, Index(tokens, i + 1)));
                         i--;
                     }
@@ -1433,19 +1501,19 @@ namespace SAPbobsCOM
                 }
                 // ALTER TABLE t ADD a type, b type: each column its own ADD
                 int add = tokens.FindIndex(t => t.IsWord("ADD"));
-                if (add >= 0 && !Significant(tokens, Index(tokens, add + 1), true).IsWord("CONSTRAINT"))
+                if (add >= 0 && Significant(tokens, add + 1, true)?.IsWord("CONSTRAINT") == false)
                 {
                     int depth = 0;
                     for (int i = add + 1; i < tokens.Count; i++)
                     {
                         depth += tokens[i].IsSymbol("(") ? 1 : tokens[i].IsSymbol(")") ? -1 : 0;
-                        if (depth == 0 && tokens[i].IsSymbol(",") && !Significant(tokens, i + 1, true).IsWord("ADD"))
+                        if (depth == 0 && tokens[i].IsSymbol(",") && Significant(tokens, i + 1, true)?.IsWord("ADD") == false)
                         {
                             tokens.Insert(i + 1, new Token(Kind.Raw, " ADD"));
                         }
                     }
                 }
-                // ALTER COLUMN c type [NOT] NULL
+                // ALTER COLUMN c type [NOT] NULL: its type, then whether it takes NULL
                 int alter = tokens.FindIndex(2, t => t.IsWord("ALTER"));
                 if (alter >= 0 && Significant(tokens, alter + 1, true)?.IsWord("COLUMN") == true)
                 {
@@ -1457,11 +1525,8 @@ namespace SAPbobsCOM
                     {
                         int not = tokens.FindLastIndex(notNull - 1, t => t.Kind != Kind.Space);
                         bool isNot = not > type && tokens[not].IsWord("NOT");
-                        int from = isNot ? not : notNull;
-                        Remove(tokens, from, notNull);
-                        tokens.Insert(from, new Token(Kind.Raw, ", ALTER COLUMN "));
-                        tokens.Insert(from + 1, tokens[column]);
-                        tokens.Insert(from + 2, new Token(Kind.Raw, isNot ? " SET NOT NULL" : " DROP NOT NULL"));
+                        int from = Remove(tokens, isNot ? not : notNull, notNull);
+                        tokens.InsertRange(from, new[] { new Token(Kind.Raw, ", ALTER COLUMN "), tokens[column], new Token(Kind.Raw, isNot ? " SET NOT NULL" : " DROP NOT NULL") });
                     }
                 }
             }
@@ -2136,6 +2201,19 @@ namespace SAPbobsCOM
             return -1;
         }
 
+        /// <summary>The index of the n-th significant token, or -1.</summary>
+        private static int Nth(List<Token> tokens, int n)
+        {
+            for (int i = 0; i < tokens.Count; i++)
+            {
+                if (tokens[i].Kind != Kind.Space && tokens[i].Kind != Kind.Comment && tokens[i].Text.Length > 0 && n-- == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
         /// <summary>The n-th significant token (n = -1: the last), or, with fromIndex, the next one at or after index n.</summary>
         private static Token Significant(List<Token> tokens, int n, bool fromIndex = false)
         {
@@ -2204,14 +2282,15 @@ namespace SAPbobsCOM
             return parts;
         }
 
-        /// <summary>Removes the tokens from one index to another (both included) with the spaces before them.</summary>
-        private static void Remove(List<Token> tokens, int from, int to)
+        /// <summary>Removes the tokens from one index to another (both included) with the spaces before them; gives where they stood.</summary>
+        private static int Remove(List<Token> tokens, int from, int to)
         {
             while (from > 0 && tokens[from - 1].Kind == Kind.Space)
             {
                 from--;
             }
             tokens.RemoveRange(from, to - from + 1);
+            return from;
         }
 
         #endregion

@@ -11,14 +11,27 @@ SET client_min_messages = warning;
 CREATE SCHEMA IF NOT EXISTS mssql;
 CREATE SCHEMA IF NOT EXISTS "INFORMATION_SCHEMA";
 
--- A column's type by SQL Server's name: PostgreSQL's character types hold Unicode text, as nvarchar/nchar do.
-CREATE OR REPLACE FUNCTION mssql.type_name(typ OID) RETURNS VARCHAR LANGUAGE sql STABLE AS $$
-    SELECT CAST(CASE t.typname
+-- SQL Server's varchar, char and varchar(max) (as CREATE TABLE and ALTER TABLE declare them in SQL Server's
+-- form) are PostgreSQL's character types with this collation, which sorts as the database's own does.
+DO $do$
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM pg_collation WHERE collname = 'varchar' AND collnamespace = 'mssql'::regnamespace) THEN
+        EXECUTE format('CREATE COLLATION mssql."varchar" (locale = %L)', (SELECT datcollate FROM pg_database WHERE datname = current_database()));
+    END IF;
+END
+$do$;
+
+-- A column's type by SQL Server's name: PostgreSQL's character types hold Unicode text, as nvarchar/nchar do,
+-- unless their collation says varchar/char.
+CREATE OR REPLACE FUNCTION mssql.type_name(typ OID, coll OID) RETURNS VARCHAR LANGUAGE sql STABLE AS $$
+    SELECT CAST(CASE WHEN t.typname IN ('varchar', 'text', 'bpchar') AND coll = to_regcollation('mssql."varchar"')
+                     THEN CASE t.typname WHEN 'bpchar' THEN 'char' ELSE 'varchar' END
+                     ELSE CASE t.typname
         WHEN 'varchar' THEN 'nvarchar' WHEN 'text' THEN 'nvarchar' WHEN 'bpchar' THEN 'nchar' WHEN 'int4' THEN 'int'
         WHEN 'int2' THEN 'smallint' WHEN 'int8' THEN 'bigint' WHEN 'numeric' THEN 'numeric' WHEN 'float8' THEN 'float'
         WHEN 'float4' THEN 'real' WHEN 'timestamp' THEN 'datetime' WHEN 'timestamptz' THEN 'datetimeoffset'
         WHEN 'bytea' THEN 'varbinary' WHEN 'bool' THEN 'bit' WHEN 'uuid' THEN 'uniqueidentifier'
-        ELSE t.typname END AS VARCHAR)
+        ELSE t.typname END END AS VARCHAR)
     FROM pg_type t WHERE t.oid = (SELECT COALESCE(NULLIF(typbasetype, 0), oid) FROM pg_type WHERE oid = typ)
 $$;
 
@@ -98,6 +111,33 @@ $$;
 -- Functions of SQL Server that PostgreSQL has under other names or not at all.
 CREATE OR REPLACE FUNCTION mssql.getdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS 'SELECT LOCALTIMESTAMP';
 CREATE OR REPLACE FUNCTION mssql.getutcdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS $$ SELECT CAST(now() AT TIME ZONE 'UTC' AS TIMESTAMP) $$;
+-- DATEADD, DATEDIFF and DATEPART with the date part as text (the rules quote it): day, month, year, hour …
+CREATE OR REPLACE FUNCTION mssql.date_unit(part VARCHAR) RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE lower(part) WHEN 'yy' THEN 'year' WHEN 'yyyy' THEN 'year' WHEN 'qq' THEN 'quarter' WHEN 'q' THEN 'quarter'
+        WHEN 'mm' THEN 'month' WHEN 'm' THEN 'month' WHEN 'dd' THEN 'day' WHEN 'd' THEN 'day' WHEN 'dy' THEN 'doy'
+        WHEN 'dayofyear' THEN 'doy' WHEN 'y' THEN 'doy' WHEN 'wk' THEN 'week' WHEN 'ww' THEN 'week' WHEN 'dw' THEN 'dow'
+        WHEN 'weekday' THEN 'dow' WHEN 'hh' THEN 'hour' WHEN 'mi' THEN 'minute' WHEN 'n' THEN 'minute' WHEN 'ss' THEN 'second'
+        WHEN 's' THEN 'second' WHEN 'ms' THEN 'millisecond' ELSE lower(part) END
+$$;
+CREATE OR REPLACE FUNCTION mssql.dateadd(part VARCHAR, amount NUMERIC, day TIMESTAMP) RETURNS TIMESTAMP LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE mssql.date_unit(part) WHEN 'quarter' THEN day + amount * INTERVAL '3 month' WHEN 'doy' THEN day + amount * INTERVAL '1 day'
+        WHEN 'dow' THEN day + amount * INTERVAL '1 day' ELSE day + amount * CAST('1 ' || mssql.date_unit(part) AS INTERVAL) END
+$$;
+CREATE OR REPLACE FUNCTION mssql.datediff(part VARCHAR, first TIMESTAMP, last TIMESTAMP) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
+    SELECT CAST(CASE mssql.date_unit(part)
+        WHEN 'year' THEN extract(year FROM last) - extract(year FROM first)
+        WHEN 'quarter' THEN (extract(year FROM last) - extract(year FROM first)) * 4 + extract(quarter FROM last) - extract(quarter FROM first)
+        WHEN 'month' THEN (extract(year FROM last) - extract(year FROM first)) * 12 + extract(month FROM last) - extract(month FROM first)
+        WHEN 'week' THEN (CAST(last AS DATE) - extract(dow FROM last)::int - (CAST(first AS DATE) - extract(dow FROM first)::int)) / 7
+        WHEN 'hour' THEN floor(extract(epoch FROM date_trunc('hour', last) - date_trunc('hour', first)) / 3600)
+        WHEN 'minute' THEN floor(extract(epoch FROM date_trunc('minute', last) - date_trunc('minute', first)) / 60)
+        WHEN 'second' THEN floor(extract(epoch FROM date_trunc('second', last) - date_trunc('second', first)))
+        WHEN 'millisecond' THEN floor(extract(epoch FROM last - first) * 1000)
+        ELSE CAST(last AS DATE) - CAST(first AS DATE) END AS INTEGER)
+$$;
+CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
+    SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
+$$;
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
 CREATE OR REPLACE FUNCTION mssql.db_name() RETURNS VARCHAR LANGUAGE sql STABLE AS 'SELECT CAST(current_database() AS VARCHAR)';
 CREATE OR REPLACE FUNCTION mssql.schema_name() RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$ SELECT CAST('dbo' AS VARCHAR) $$;
@@ -120,17 +160,17 @@ CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."COLUMNS" AS
            CAST(a.attnum AS INTEGER) AS "ORDINAL_POSITION",
            CAST('(' || pg_get_expr(d.adbin, d.adrelid) || ')' AS VARCHAR(4000)) AS "COLUMN_DEFAULT",
            CAST(CASE WHEN a.attnotnull THEN 'NO' ELSE 'YES' END AS VARCHAR(3)) AS "IS_NULLABLE",
-           mssql.type_name(a.atttypid) AS "DATA_TYPE",
+           mssql.type_name(a.atttypid, a.attcollation) AS "DATA_TYPE",
            mssql.type_length(a.atttypid, a.atttypmod) AS "CHARACTER_MAXIMUM_LENGTH",
-           CASE WHEN mssql.type_length(a.atttypid, a.atttypmod) > 0 AND mssql.type_name(a.atttypid) LIKE 'n%'
+           CASE WHEN mssql.type_length(a.atttypid, a.atttypmod) > 0 AND mssql.type_name(a.atttypid, a.attcollation) LIKE 'n%'
                 THEN 2 * mssql.type_length(a.atttypid, a.atttypmod) ELSE mssql.type_length(a.atttypid, a.atttypmod) END
                AS "CHARACTER_OCTET_LENGTH",
-           CAST(CASE mssql.type_name(a.atttypid) WHEN 'int' THEN 10 WHEN 'smallint' THEN 5 WHEN 'bigint' THEN 19
+           CAST(CASE mssql.type_name(a.atttypid, a.attcollation) WHEN 'int' THEN 10 WHEN 'smallint' THEN 5 WHEN 'bigint' THEN 19
                 WHEN 'float' THEN 53 WHEN 'real' THEN 24
                 WHEN 'numeric' THEN CASE WHEN a.atttypmod > 4 THEN (a.atttypmod - 4) >> 16 END END AS SMALLINT) AS "NUMERIC_PRECISION",
-           CAST(CASE WHEN mssql.type_name(a.atttypid) IN ('int', 'smallint', 'bigint') THEN 0
-                WHEN mssql.type_name(a.atttypid) = 'numeric' AND a.atttypmod > 4 THEN (a.atttypmod - 4) & 65535 END AS INTEGER) AS "NUMERIC_SCALE",
-           CAST(CASE WHEN mssql.type_name(a.atttypid) = 'datetime' THEN 3 END AS SMALLINT) AS "DATETIME_PRECISION"
+           CAST(CASE WHEN mssql.type_name(a.atttypid, a.attcollation) IN ('int', 'smallint', 'bigint') THEN 0
+                WHEN mssql.type_name(a.atttypid, a.attcollation) = 'numeric' AND a.atttypmod > 4 THEN (a.atttypmod - 4) & 65535 END AS INTEGER) AS "NUMERIC_SCALE",
+           CAST(CASE WHEN mssql.type_name(a.atttypid, a.attcollation) = 'datetime' THEN 3 END AS SMALLINT) AS "DATETIME_PRECISION"
     FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
     JOIN pg_attribute a ON a.attrelid = c.oid AND a.attnum > 0 AND NOT a.attisdropped
     LEFT JOIN pg_attrdef d ON d.adrelid = c.oid AND d.adnum = a.attnum
@@ -148,7 +188,7 @@ CREATE OR REPLACE VIEW "INFORMATION_SCHEMA"."ROUTINES" AS
            CAST(p.proname AS VARCHAR(128)) AS "SPECIFIC_NAME", CAST(current_database() AS VARCHAR(128)) AS "ROUTINE_CATALOG",
            CAST('dbo' AS VARCHAR(128)) AS "ROUTINE_SCHEMA", CAST(p.proname AS VARCHAR(128)) AS "ROUTINE_NAME",
            CAST(CASE p.prokind WHEN 'p' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS VARCHAR(20)) AS "ROUTINE_TYPE",
-           CASE p.prokind WHEN 'p' THEN NULL ELSE mssql.type_name(p.prorettype) END AS "DATA_TYPE",
+           CASE p.prokind WHEN 'p' THEN NULL ELSE mssql.type_name(p.prorettype, 0) END AS "DATA_TYPE",
            CAST(p.prosrc AS VARCHAR(4000)) AS "ROUTINE_DEFINITION",
            CAST(NULL AS TIMESTAMP) AS "CREATED", CAST(NULL AS TIMESTAMP) AS "LAST_ALTERED"
     FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace

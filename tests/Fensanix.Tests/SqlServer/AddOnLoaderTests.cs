@@ -1,0 +1,264 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Fensanix.Foundation.Sbo.AddOnLoader;
+using Fensanix.Foundation.Utilities;
+using SAPbouiCOM.Driver;
+using Xunit;
+using WinForms = System.Windows.Forms;
+
+namespace Fensanix.Tests.SqlServer
+{
+    /// <summary>
+    /// The add-on loader from its start (its Program, with the UI API connection string) with a client whose company
+    /// is served as SQL Server: the up-to-date test company (FENSANIX_COMPANY_DB), the DI API stand-in in SQL Server
+    /// mode and the SQL Server endpoint (SqlServerStandIn, started by CI; FENSANIX_MSSQL_PORT, default 1433) for the
+    /// download. The loader runs as its own program (its folder is its entry assembly's) in an application domain of
+    /// its own, where the client runs and the user plays it.
+    /// </summary>
+    [Collection("SboGui")]
+    public class AddOnLoaderTests
+    {
+        private static string Setting(string name, string fallback)
+        {
+            var value = Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+
+        /// <summary>The UI API connection string of the test company served as SQL Server, signed in as sa.</summary>
+        private static string ConnectionString => "Server=127.0.0.1," + Setting("FENSANIX_MSSQL_PORT", "1433") + ";Database=" + Setting("FENSANIX_COMPANY_DB", "SBOTEST")
+            + ";DbServerType=dst_MSSQL2016;UserName=manager;CompanyName=Test;DbUserName=sa;DbPassword=" + Setting("FENSANIX_DB_PASSWORD", "fensanix");
+
+        /// <summary>The client and its user in the loader's application domain, and the loader's program on a thread there.</summary>
+        public sealed class LoaderProgram : MarshalByRefObject
+        {
+            private User m_user;
+            private Thread m_thread;
+            private IntPtr m_anchor;
+            private Exception m_error;
+
+            public void Start(string connectionString, string exe)
+            {
+                m_user = User.StartClient(connectionString);
+                ConfigMgr.GI.DontCheckSAPUIConnection = true;
+                var started = new ManualResetEvent(false);
+                m_thread = new Thread(() =>
+                {
+                    m_anchor = new WinForms.Control().Handle;
+                    started.Set();
+                    try
+                    {
+                        AppDomain.CurrentDomain.ExecuteAssembly(exe, new[] { connectionString });
+                    }
+                    catch (Exception e)
+                    {
+                        m_error = e;
+                    }
+                }) { IsBackground = true };
+                m_thread.SetApartmentState(ApartmentState.STA);
+                m_thread.Start();
+                started.WaitOne();
+            }
+
+            public string Error => m_error?.ToString();
+
+            public bool Running => m_thread.IsAlive;
+
+            public string Boxes => string.Join(" | ", m_user.Application.MessageBoxTexts);
+
+            public bool MenuExists(string menu) => m_user.Application.Menus.Exists(menu);
+
+            /// <summary>Clicks a menu; gives the status bar's last text and the types of the forms open then.</summary>
+            public string[] ClickMenu(string menu)
+            {
+                m_user.ClickMenu(menu);
+                var forms = m_user.Application.Forms;
+                return new[] { m_user.Application.StatusBar.LastText }.Concat(Enumerable.Range(0, forms.Count).Select(i => forms.Item(i).TypeEx)).ToArray();
+            }
+
+            /// <summary>The loader's window of a type, once open: its labels' texts.</summary>
+            private static WinForms.Form Window(string type)
+            {
+                return WinForms.Application.OpenForms.Cast<WinForms.Form>().FirstOrDefault(f => f.GetType().Name == type && f.Visible);
+            }
+
+            private static T[] All<T>(WinForms.Control parent) where T : WinForms.Control
+            {
+                return parent.Controls.OfType<T>().Concat(parent.Controls.Cast<WinForms.Control>().SelectMany(All<T>)).ToArray();
+            }
+
+            /// <summary>The texts of the labels of the loader's window of a type, or null while none is open.</summary>
+            public string[] Labels(string type)
+            {
+                var window = Window(type);
+                return window == null ? null : (string[])window.Invoke(new Func<string[]>(() => All<WinForms.Label>(window).Select(l => l.Text).ToArray()));
+            }
+
+            /// <summary>Types the texts into the window's text boxes (in their order) and presses its button of that text.</summary>
+            public void Enter(string type, string button, params string[] texts)
+            {
+                var window = Window(type);
+                window.Invoke(new Action(() =>
+                {
+                    var boxes = All<WinForms.TextBox>(window);
+                    for (int i = 0; i < texts.Length; i++)
+                    {
+                        boxes[i].Text = texts[i];
+                    }
+                    All<WinForms.Button>(window).First(b => b.Text == button).PerformClick();
+                }));
+            }
+
+            /// <summary>Waits until the designer's own window (TordeniaOseForm) is up, then closes its client form; true when it closed.</summary>
+            public bool CloseDesigner()
+            {
+                if (!Wait(() => WinForms.Application.OpenForms.Cast<WinForms.Form>().Any(f => f.GetType().Name == "TordeniaOseForm" && f.Visible), 120))
+                {
+                    return false;
+                }
+                var forms = m_user.Application.Forms;
+                var designer = Enumerable.Range(0, forms.Count).Select(i => forms.Item(i)).First(f => f.TypeEx == "TORDENIA_0053");
+                return m_user.CloseForm(designer.UniqueID) && Wait(() => !WinForms.Application.OpenForms.Cast<WinForms.Form>().Any(f => f.GetType().Name == "TordeniaOseForm"), 60);
+            }
+
+            /// <summary>Types the login into the loader's credentials window and presses OK; gives the message it showed.</summary>
+            public string AnswerCredentials(string userName, string password)
+            {
+                var window = (DbCredentialsForm)Window("DbCredentialsForm");
+                return (string)window.Invoke(new Func<string>(() =>
+                {
+                    var message = All<WinForms.Label>(window).First(l => l.Text.Contains("user name and password")).Text;
+                    window.UserName = userName;
+                    window.Password = password;
+                    All<WinForms.Button>(window).First(b => b.Text == "OK").PerformClick();
+                    return message;
+                }));
+            }
+
+            /// <summary>The user shuts the client down, which ends the add-on and the loader (true when it ended).</summary>
+            public bool ShutDown()
+            {
+                m_user.ShutDown();
+                if (!m_thread.Join(2000))
+                {
+                    // Mono posts Application.Exit's quit to the process's first WinForms thread (AddOnJobs.AddOnThread):
+                    // the loop is ended as Exit ends it on the host's framework.
+                    var winForms = typeof(WinForms.Control).Assembly;
+                    var msg = winForms.GetType("System.Windows.Forms.Msg");
+                    winForms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                        new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null).Invoke(null, new[] { m_anchor, Enum.ToObject(msg, 0x12), IntPtr.Zero, IntPtr.Zero });
+                }
+                return m_thread.Join(TimeSpan.FromSeconds(30));
+            }
+        }
+
+        internal static bool Wait(Func<bool> condition, int seconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(seconds))
+            {
+                Thread.Sleep(200);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// The loader's table check reads SQL Server's catalogue: on the company the update tool made (in HANA mode),
+        /// TORDENIA_FILES' AppVersion and FileName read as nvarchar, which the loader does not take for its varchar
+        /// ones, and its manager window says so; Save credentials there stores the database login. Made SQL Server's
+        /// varchar (ALTER TABLE … ALTER COLUMN in SQL Server's form), the check passes at the loader's next start; the
+        /// login stored with an empty user name is refused (18456) and the loader asks for it, then downloads the uploaded
+        /// add-on (AppId 1) over SqlClient into &lt;loader dir&gt;/&lt;company&gt;+N and starts it from there
+        /// (ExecuteAddOn2): its menus appear, a licensed form's menu shows the licence service's refusal (52999) and
+        /// the storage-element designer (TORDENIA_0001) opens.
+        /// </summary>
+        [Fact]
+        public void TheLoaderChecksItsTablesStoresTheLoginDownloadsTheAddOnAndStartsIt()
+        {
+            var here = AppDomain.CurrentDomain.BaseDirectory;
+            var exe = Path.Combine(here, "Fensanix.Foundation.Sbo.AddOnLoader.exe");
+            var company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            foreach (var old in Directory.GetDirectories(here, company + "+*"))
+            {
+                Directory.Delete(old, true);
+            }
+            var rs = (SAPbobsCOM.Recordset)User.StartClient(ConnectionString).Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            Func<string> addOnRow = () =>
+            {
+                rs.DoQuery("SELECT TOP 1 DbUserName + '|' + DbPassword FROM [TORDENIA_ADDON]");
+                return (string)rs.Fields.Item(0).Value;
+            };
+            string saved = addOnRow();
+            // the two columns as the update tool made them (a run before may have left them varchar)
+            Action asMade = () =>
+            {
+                using (var connection = MsSqlTests.OpenCompany())
+                using (var command = new Npgsql.NpgsqlCommand("ALTER TABLE \"TORDENIA_FILES\" ALTER COLUMN \"AppVersion\" TYPE varchar(20) COLLATE \"default\", ALTER COLUMN \"FileName\" TYPE varchar(240) COLLATE \"default\"", connection))
+                {
+                    command.ExecuteNonQuery();
+                }
+            };
+            asMade();
+            try
+            {
+                // First start: the table check finds the files' text columns not usable; the manager opens.
+                Run(exe, program =>
+                {
+                    Assert.True(Wait(() => program.Labels("AddOnManagerForm") != null, 60), "No manager window: " + program.Error + program.Boxes);
+                    var labels = program.Labels("AddOnManagerForm");
+                    Assert.Contains("The database needs an update.", labels);
+                    // the administrator makes them SQL Server's varchar; the loader checks again at its next start
+                    rs.DoQuery("ALTER TABLE [TORDENIA_FILES] ALTER COLUMN [AppVersion] [varchar](20) NOT NULL");
+                    rs.DoQuery("ALTER TABLE [TORDENIA_FILES] ALTER COLUMN [FileName] [varchar](240) NOT NULL");
+                    program.Enter("AddOnManagerForm", "Save credentials", string.Empty, "wrong");
+                    Assert.Equal(AddOnLoader.ConvertToColumnValue(string.Empty) + "|" + AddOnLoader.ConvertToColumnValue("wrong"), addOnRow());
+                });
+
+                // Second start: the check passes; the download's login (empty) is refused and asked for.
+                Run(exe, program =>
+                {
+                    Assert.True(Wait(() => program.Labels("DbCredentialsForm") != null || program.MenuExists("TORDENIA_ROOT") || !program.Running, 120), "No login asked: " + program.Error + program.Boxes);
+                    // the loader asks only when SqlClient's error is 18456
+                    Assert.Contains("Login failed for user ''", program.AnswerCredentials(company, Setting("FENSANIX_DB_PASSWORD", "fensanix")));
+                    Assert.True(Wait(() => program.MenuExists("TORDENIA_ROOT") || !program.Running, 180), "The add-on did not start: " + program.Error + program.Boxes);
+                    var dirs = Directory.GetDirectories(here, company + "+*");
+                    Assert.Single(dirs);
+                    Assert.True(File.Exists(Path.Combine(dirs[0], "Fensanix.Sbo.Logex.AddOn.exe")));
+
+                    var licensed = program.ClickMenu("TORDENIA_0041");
+                    Assert.StartsWith("Error 52999: No 'AddOnUser' license available for 'manager'!", licensed[0]);
+                    Assert.DoesNotContain("TORDENIA_0053", licensed);
+                    Assert.Contains("TORDENIA_0053", program.ClickMenu("TORDENIA_0001"));
+                    Assert.True(program.CloseDesigner(), "The designer did not come up and close: " + program.Boxes);
+                });
+            }
+            finally
+            {
+                rs.DoQuery("UPDATE [TORDENIA_ADDON] SET DbUserName = '" + saved.Split('|')[0] + "', DbPassword = '" + saved.Split('|')[1] + "'");
+                asMade();
+            }
+        }
+
+        /// <summary>Starts the loader's program in a domain of its own, runs the user's steps, then shuts the client down.</summary>
+        private static void Run(string exe, Action<LoaderProgram> steps)
+        {
+            var domain = AppDomain.CreateDomain("AddOnLoader", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(exe), ConfigurationFile = exe + ".config" });
+            var program = (LoaderProgram)domain.CreateInstanceAndUnwrap(typeof(LoaderProgram).Assembly.FullName, typeof(LoaderProgram).FullName);
+            try
+            {
+                program.Start(ConnectionString, exe);
+                steps(program);
+                Assert.True(program.ShutDown(), "The loader did not end: " + program.Boxes);
+                Assert.Null(program.Error);
+            }
+            finally
+            {
+                program.ShutDown();
+                AppDomain.Unload(domain);
+            }
+        }
+    }
+}
