@@ -907,10 +907,17 @@ namespace SAPbobsCOM
                         body.Append(node.Word).Append(' ').Append(Significant(tokens, 1).Text.ToLowerInvariant()).Append(";\n");
                         return;
                     case "FETCH":
-                        body.Append(Statement(tokens).Trim()).Append(";\n");
+                    {
+                        // FETCH [NEXT] FROM cursor INTO @a, …: the cursor as its declaration names it (in lower case)
+                        int from = tokens.FindIndex(t => t.IsWord("FROM"));
+                        int into = tokens.FindIndex(t => t.IsWord("INTO"));
+                        var cursor = Significant(tokens, from + 1, true);
+                        body.Append("FETCH ").Append(Statement(tokens.GetRange(Nth(tokens, 1), from - Nth(tokens, 1))).Trim()).Append(" FROM ").Append(cursor.Text.ToLowerInvariant())
+                            .Append(' ').Append(Statement(tokens.GetRange(into, tokens.Count - into)).Trim()).Append(";\n");
                         m_fetchStatus = true;
                         body.Append("\"@@fetch_status\" := CASE WHEN FOUND THEN 0 ELSE -1 END;\n");
                         return;
+                    }
                     case "EXEC":
                     case "EXECUTE":
                         body.Append(Execute(tokens, true)).Append(";\n");
@@ -983,9 +990,11 @@ namespace SAPbobsCOM
                 }
                 if (name.Kind == Kind.Variable && afterName >= 0 && tokens[afterName].IsWord("TABLE"))
                 {
+                    // a table variable: a temporary table of that name, which its statements name as "@t"
                     var table = "\"" + name.Text.ToLowerInvariant() + "\"";
+                    m_variables[name.Text] = false;
                     body.Append("DROP TABLE IF EXISTS pg_temp.").Append(table).Append(";\n");
-                    body.Append("CREATE TEMP TABLE ").Append(table).Append(Statement(tokens.GetRange(afterName + 1, tokens.Count - afterName - 1), true).TrimEnd()).Append(";\n");
+                    body.Append("CREATE TEMP ").Append(Statement(tokens.GetRange(afterName, tokens.Count - afterName), true).Trim().Substring(5).Insert(0, "TABLE " + table)).Append(";\n");
                     return;
                 }
                 foreach (var part in Arguments(tokens, at - 1))
@@ -1193,13 +1202,25 @@ namespace SAPbobsCOM
                 }
             }
 
-            /// <summary>SQL Server's type names where a type stands: CAST(x AS t), CONVERT(t, x[, style]), column definitions.</summary>
+            /// <summary>
+            /// SQL Server's type names where a type stands: CAST(x AS t), CONVERT(t, x[, style]), column definitions;
+            /// DATEADD/DATEDIFF/DATEPART's date part as text.
+            /// </summary>
             private void Types(List<Token> tokens, bool definitions)
             {
                 for (int i = 0; i < tokens.Count; i++)
                 {
                     var token = tokens[i];
-                    if (token.IsWord("CAST") && Significant(tokens, i + 1, true)?.IsSymbol("(") == true)
+                    if ((token.IsWord("DATEADD") || token.IsWord("DATEDIFF") || token.IsWord("DATEPART") || token.IsWord("DATENAME")) && Significant(tokens, i + 1, true)?.IsSymbol("(") == true)
+                    {
+                        // the date part (day, mm …) as text, before names are looked for
+                        int part = Index(tokens, Index(tokens, i + 1) + 1);
+                        if (part >= 0 && tokens[part].Kind == Kind.Word)
+                        {
+                            tokens[part] = new Token(Kind.String, "'" + tokens[part].Text.ToLowerInvariant() + "'") { IsText = true };
+                        }
+                    }
+                    else if (token.IsWord("CAST") && Significant(tokens, i + 1, true)?.IsSymbol("(") == true)
                     {
                         int open = Index(tokens, i + 1);
                         int close = Closing(tokens, open);
@@ -2015,7 +2036,7 @@ namespace SAPbobsCOM
             #region Functions and operators
 
             /// <summary>
-            /// Functions: ISNULL as COALESCE; DATEADD/DATEDIFF/DATEPART's date part as text; SQL Server's functions
+            /// Functions: ISNULL as COALESCE; SQL Server's functions
             /// that schema mssql holds (OBJECT_ID, LEN, GETDATE …) and the database's own ones by their real names.
             /// </summary>
             private void Functions(List<Token> tokens)
@@ -2049,14 +2070,6 @@ namespace SAPbobsCOM
                         var arguments = Arguments(tokens, openAt);
                         name.IsText = arguments.Count > 0 && IsText(arguments[0]);
                         continue;
-                    }
-                    if ((upper == "DATEADD" || upper == "DATEDIFF" || upper == "DATEPART" || upper == "DATENAME") && chain.Parts.Count == 1)
-                    {
-                        int part = Index(tokens, Index(tokens, chain.End) + 1);
-                        if (part >= 0 && tokens[part].Kind == Kind.Word)
-                        {
-                            tokens[part].Text = "'" + tokens[part].Text.ToLowerInvariant() + "'";
-                        }
                     }
                     var routine = m_catalog.Function("mssql", name.Value);
                     if (routine == null || schema != null)
