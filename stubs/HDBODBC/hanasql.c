@@ -268,6 +268,48 @@ static size_t m_string_null(const char *s, size_t i)
     return s[e] == ')' ? e + 1 : 0;
 }
 
+/* A table's definition, whose non-national VARCHAR and CHAR columns keep the collation mssql."varchar"
+ * (stubs/db/mssql.sql): it sorts as the database's own, and by it SQL Server's catalogue tells them from
+ * NVARCHAR and NCHAR, which PostgreSQL keeps as the same types. */
+static char *rewrite_char_columns(char *sql)
+{
+    char *mask;
+    text t = {0};
+    size_t copied = 0, i, e;
+    if (!(e = starts(sql, "CREATE")) && !(e = starts(sql, "ALTER")))
+        return sql;
+    e = ws(sql, e);
+    if (sql[e] == '/' && sql[e + 1] == '*') {
+        char *end = strstr(sql + e + 2, "*/");
+        if (!end)
+            return sql;
+        e = ws(sql, end - sql + 2);
+    }
+    if (!(i = words(sql, e, "TABLE")) && !(i = words(sql, e, "COLUMN TABLE")) && !(i = words(sql, e, "ROW TABLE")))
+        return sql;
+    mask = code_mask(sql);
+    puts_(&t, "");
+    for (i = 0; sql[i]; i++) {
+        if (!mask[i] || (!(e = word(sql, i, "VARCHAR")) && !(e = word(sql, i, "CHAR"))))
+            continue;
+        if (sql[ws(sql, e)] == '(') {
+            size_t d = ws(sql, ws(sql, e) + 1), n = d;
+            while (isdigit((unsigned char)sql[n])) n++;
+            if (n == d || sql[n = ws(sql, n)] != ')')
+                continue;
+            e = n + 1;
+        }
+        put(&t, sql + copied, e - copied);
+        puts_(&t, " COLLATE mssql.\"varchar\"");
+        copied = e;
+        i = e - 1;
+    }
+    puts_(&t, sql + copied);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 static const struct { matcher match; const char *with; } s_words[] = {
     { m_string_null, "NULL" },
     { m_column_table, "TABLE" },
@@ -1159,6 +1201,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_global_temporary(sql);
     sql = rewrite_store_or_recompile(sql);
     sql = rewrite_sequences(sql);
+    sql = rewrite_char_columns(sql);
     for (w = 0; w < sizeof s_words / sizeof s_words[0]; w++)
         sql = replace_words(sql, s_words[w].match, s_words[w].with);
     sql = rewrite_hints(sql);

@@ -501,6 +501,12 @@ namespace SAPbobsCOM
         private static readonly Regex s_globalTemporary = new Regex(@"^((?:\s*--[^\n]*\n)*\s*CREATE\s+)GLOBAL\s+TEMPORARY\s+(?:(?:COLUMN|ROW)\s+)?(TABLE\b.*?)(?:\s+ON\s+COMMIT\s+PRESERVE\s+ROWS)?(\s*;?\s*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex s_callNumber = new Regex(@"(?<=\bCALL\s+(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$.]*)\s*\((?:[^;]*?[(,])?\s*)(-?\d+(?:\.\d+)?)(?=\s*[,)])", RegexOptions.IgnoreCase);
 
+        // A table's definition, whose non-national VARCHAR and CHAR columns keep the collation mssql."varchar" (stubs/db/mssql.sql):
+        // it sorts as the database's own, and by it SQL Server's catalogue tells them from NVARCHAR and NCHAR, which PostgreSQL
+        // keeps as the same types
+        private static readonly Regex s_tableDefinition = new Regex(@"^\s*(?:CREATE\s+(?:/\*.*?\*/\s*)?(?:(?:COLUMN|ROW)\s+)?|ALTER\s+(?:/\*.*?\*/\s*)?)TABLE\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_charColumn = new Regex(@"((?<![A-Za-z0-9_$])(?:VAR)?CHAR(?:\s*\(\s*\d+\s*\))?)(?![A-Za-z0-9_$(])", RegexOptions.IgnoreCase);
+
         // HANA's CHAR(n) function (the character of code n) where an expression stands, not the CHAR(n) type
         private static readonly Regex s_charFunction = new Regex(@"(?<=[(,=+|]\s*)N?CHAR\s*\(\s*(\d+)\s*\)", RegexOptions.IgnoreCase);
         // A string NULL, which HANA converts to the type of a UNION's other branches (a date); PostgreSQL converts only an untyped NULL
@@ -571,6 +577,10 @@ namespace SAPbobsCOM
             sql = RewriteStoreOrRecompile(sql);
             sql = RewriteRenameIndex(sql);
             sql = s_globalTemporary.Replace(sql, "$1UNLOGGED $2$3");
+            if (s_tableDefinition.IsMatch(sql))
+            {
+                sql = Replace(sql, s_charColumn, m => m.Value + " COLLATE mssql.\"varchar\"");
+            }
             sql = Replace(sql, s_sequence, m => (m.Groups[2].Value.ToUpperInvariant() == "NEXTVAL" ? "nextval('" : "currval('") + m.Groups[1].Value.Replace("'", "''") + "')");
             sql = Replace(sql, s_charFunction, m => "CHR(" + m.Groups[1].Value + ")");
             sql = Replace(sql, s_stringNull, m => "NULL");

@@ -161,15 +161,15 @@ namespace Fensanix.Tests.SqlServer
         }
 
         /// <summary>
-        /// The loader's table check reads SQL Server's catalogue: on the company the update tool made (in HANA mode),
-        /// TORDENIA_FILES' AppVersion and FileName read as nvarchar, which the loader does not take for its varchar
-        /// ones, and its manager window says so; Save credentials there stores the database login. Made SQL Server's
-        /// varchar (ALTER TABLE … ALTER COLUMN in SQL Server's form), the check passes at the loader's next start; the
-        /// login stored with an empty user name is refused (18456) and the loader asks for it, then downloads the uploaded
-        /// add-on (AppId 1) over SqlClient into &lt;loader dir&gt;/&lt;company&gt;+N and starts it from there
-        /// (ExecuteAddOn2): its menus appear and a licensed form's menu shows the licence service's refusal (52999). (The
-        /// storage-element designer, TORDENIA_0001, is left out here: shown on its own, its tree's first expansion at
-        /// times waits on in Mono's X11 layer, and the client's shut-down then waits on it.)
+        /// The loader's table check reads SQL Server's catalogue, which gives the update tool's VARCHAR columns of
+        /// TORDENIA_FILES (AppVersion, FileName) as varchar: on the company the update tool made and uploaded to, the
+        /// check passes and the loader downloads the uploaded add-on (AppId 1) over SqlClient, with the login the update
+        /// tool stored, into &lt;loader dir&gt;/&lt;company&gt;+N and starts it from there (ExecuteAddOn2); its manager
+        /// window (its menu) stores another login. The login stored with an empty user name is refused (18456) at the next
+        /// download and the loader asks for it; the add-on then starts, its menus appear and a licensed form's menu shows
+        /// the licence service's refusal (52999). (The storage-element designer, TORDENIA_0001, is left out here: shown on
+        /// its own, its tree's first expansion at times waits on in Mono's X11 layer, and the client's shut-down then
+        /// waits on it.)
         /// </summary>
         [Fact]
         public void TheLoaderChecksItsTablesStoresTheLoginDownloadsTheAddOnAndStartsIt()
@@ -177,10 +177,14 @@ namespace Fensanix.Tests.SqlServer
             var here = AppDomain.CurrentDomain.BaseDirectory;
             var exe = Path.Combine(here, "Fensanix.Foundation.Sbo.AddOnLoader.exe");
             var company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
-            foreach (var old in Directory.GetDirectories(here, company + "+*"))
+            Action removeDownloads = () =>
             {
-                Directory.Delete(old, true);
-            }
+                foreach (var old in Directory.GetDirectories(here, company + "+*"))
+                {
+                    Directory.Delete(old, true);
+                }
+            };
+            removeDownloads();
             var rs = (SAPbobsCOM.Recordset)User.StartClient(ConnectionString).Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
             Func<string> addOnRow = () =>
             {
@@ -188,33 +192,23 @@ namespace Fensanix.Tests.SqlServer
                 return (string)rs.Fields.Item(0).Value;
             };
             string saved = addOnRow();
-            // the two columns as the update tool made them (a run before may have left them varchar)
-            Action asMade = () =>
-            {
-                using (var connection = MsSqlTests.OpenCompany())
-                using (var command = new Npgsql.NpgsqlCommand("ALTER TABLE \"TORDENIA_FILES\" ALTER COLUMN \"AppVersion\" TYPE varchar(20) COLLATE \"default\", ALTER COLUMN \"FileName\" TYPE varchar(240) COLLATE \"default\"", connection))
-                {
-                    command.ExecuteNonQuery();
-                }
-            };
-            asMade();
             try
             {
-                // First start: the table check finds the files' text columns not usable; the manager opens.
+                // First start: the check passes and the add-on comes with the stored login; the manager stores another.
                 Run(exe, program =>
                 {
+                    Assert.True(Wait(() => program.MenuExists("TORDENIA_ROOT") || !program.Running, 180), "The add-on did not start: " + program.Error + program.Boxes);
+                    Assert.Single(Directory.GetDirectories(here, company + "+*"));
+                    program.ClickMenu("TORDENIA_F001");
                     Assert.True(Wait(() => program.Labels("AddOnManagerForm") != null, 60), "No manager window: " + program.Error + program.Boxes);
-                    var labels = program.Labels("AddOnManagerForm");
-                    Assert.Contains("The database needs an update.", labels);
-                    // the administrator makes them SQL Server's varchar; the loader checks again at its next start
-                    rs.DoQuery("ALTER TABLE [TORDENIA_FILES] ALTER COLUMN [AppVersion] [varchar](20) NOT NULL");
-                    rs.DoQuery("ALTER TABLE [TORDENIA_FILES] ALTER COLUMN [FileName] [varchar](240) NOT NULL");
+                    Assert.DoesNotContain("The database needs an update.", program.Labels("AddOnManagerForm"));
                     program.Enter("AddOnManagerForm", "Save credentials", string.Empty, "wrong");
                     Assert.Equal(AddOnLoader.ConvertToColumnValue(string.Empty) + "|" + AddOnLoader.ConvertToColumnValue("wrong"), addOnRow());
                     program.Close("AddOnManagerForm");
                 });
+                removeDownloads();
 
-                // Second start: the check passes; the download's login (empty) is refused and asked for.
+                // Second start: the download's login (empty) is refused and asked for.
                 Run(exe, program =>
                 {
                     Assert.True(Wait(() => program.Labels("DbCredentialsForm") != null || program.MenuExists("TORDENIA_ROOT") || !program.Running, 120), "No login asked: " + program.Error + program.Boxes);
@@ -233,7 +227,6 @@ namespace Fensanix.Tests.SqlServer
             finally
             {
                 rs.DoQuery("UPDATE [TORDENIA_ADDON] SET DbUserName = '" + saved.Split('|')[0] + "', DbPassword = '" + saved.Split('|')[1] + "'");
-                asMade();
             }
         }
 
