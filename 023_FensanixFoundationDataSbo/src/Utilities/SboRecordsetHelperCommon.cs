@@ -272,19 +272,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 		/// </summary>
 		private static void RunQuery_AddParameters(TordeniaDbConnection dbConn, List<KeyValuePair<string, object>> parameterValues, DbCommand cmd)
 		{
-			if (dbConn.DbTool.DbServerType == DbServerType.MSSQL)
+			// Each parameter takes its key as name: SQL Server binds the query's @P0, @P1 … by name.
+			foreach (KeyValuePair<string, object> item in parameterValues)
 			{
-				foreach (KeyValuePair<string, object> item in parameterValues)
-				{
-					DbTool.AddInputParameter(cmd, null, item.Value);
-				}
-			}
-			else
-			{
-				foreach (KeyValuePair<string, object> item in parameterValues)
-				{
-					DbTool.AddInputParameter(cmd, item.Key, item.Value);
-				}
+				DbTool.AddInputParameter(cmd, item.Key, item.Value);
 			}
 		}
 

@@ -227,21 +227,11 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 
         private static void RunQuery_AddParameters(TordeniaDbConnection dbConn, List<KeyValuePair<string, object>> parameterValues, DbCommand cmd)
         {
-            // On SQL Server the parameters are added without names, so they bind by position and
-            // the list order must follow the query. Other server types bind by the key as name.
-            if (dbConn.DbTool.DbServerType == DbServerType.MSSQL)
+            // Each parameter takes its key as name: SQL Server binds the query's @P0, @P1 … by name, and the
+            // other server types bind by position in the list's order.
+            foreach (KeyValuePair<string, object> pair in parameterValues)
             {
-                foreach (KeyValuePair<string, object> pair in parameterValues)
-                {
-                    DbTool.AddInputParameter(cmd, null, pair.Value);
-                }
-            }
-            else
-            {
-                foreach (KeyValuePair<string, object> pair in parameterValues)
-                {
-                    DbTool.AddInputParameter(cmd, pair.Key, pair.Value);
-                }
+                DbTool.AddInputParameter(cmd, pair.Key, pair.Value);
             }
         }
 
