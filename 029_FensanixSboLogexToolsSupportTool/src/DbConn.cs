@@ -17,6 +17,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
         private static string s_userName;
         private static string s_password;
         private static string s_errorMessage;
+        private static string[] s_loggedOn;
 
         public static string ServerName { get; private set; }
 
@@ -36,7 +37,8 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
         }
 
         /// <summary>
-        /// Tries to connect to the server; on failure the reason is kept for GetErrorMessage.
+        /// Tries to connect to the server; on failure the reason is kept for GetErrorMessage and the
+        /// server logged on to before (none at the start) is kept, since the one set refused the logon.
         /// </summary>
         public static bool IsServerConnected()
         {
@@ -44,12 +46,16 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool
             {
                 using (Open(null))
                 {
+                    s_loggedOn = new[] { ServerName, s_userName, s_password };
                     return true;
                 }
             }
             catch (Exception ex)
             {
                 s_errorMessage = ex.Message;
+                ServerName = s_loggedOn?[0];
+                s_userName = s_loggedOn?[1];
+                s_password = s_loggedOn?[2];
                 return false;
             }
         }

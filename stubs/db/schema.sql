@@ -2331,6 +2331,14 @@ CREATE TABLE IF NOT EXISTS "CINF" ("InstallNo" VARCHAR(32), "Version" INTEGER, "
 INSERT INTO "CINF" ("InstallNo", "Version", "LawsSet", "SPNEnabled", "PrsWkCntEb")
 SELECT '0', 1000000, 'DE', 'Y', 'N' WHERE NOT EXISTS (SELECT 1 FROM "CINF");
 
+-- The add-ons registered in the company (SARI), with the columns the support tool reads and sets: its name, its
+-- code and whether the client starts it by itself.
+CREATE TABLE IF NOT EXISTS "SARI" ("AddOnName" VARCHAR(100) NOT NULL, "Code" INTEGER PRIMARY KEY,
+    "AutoStart" VARCHAR(1) DEFAULT 'Y');
+-- The company's password policy and its switch for the licence information, which the support tool sets.
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "PwdPolicy" VARCHAR(1);
+ALTER TABLE "OADM" ADD COLUMN IF NOT EXISTS "LicInfo" VARCHAR(1) DEFAULT 'Y';
+
 -- The documents' tax and discount amounts (header: VatSum, DiscSum; line: VatPrcnt, LineVat) and a line's
 -- base document number (BaseRef, BaseDocNum), which the interface exports write.
 DO $do$

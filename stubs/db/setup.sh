@@ -86,6 +86,23 @@ if ! su postgres -c "psql -p $PORT -tAc \"SELECT 1 FROM pg_database WHERE datnam
 fi
 psql_admin "-d master" < "$HERE/mssql.sql"
 
+# The support tool's databases of the server beside the companies, owned by the login FENSANIX_DB_ADMIN, with SQL
+# Server's catalogue: the product's registration database TORDENIA_REG_DB, whose table REG_DBS lists each company
+# set up here with its extra database, the ERP's common database SBO-COMMON and the product's extra database
+# TORDENIA_EXTRA (the tool lists their tables and edits REG_DBS).
+for DB in TORDENIA_REG_DB SBO-COMMON TORDENIA_EXTRA; do
+    if ! su postgres -c "psql -p $PORT -tAc \"SELECT 1 FROM pg_database WHERE datname = '$DB'\" postgres" | grep -q 1; then
+        psql_admin "-d postgres -c 'CREATE DATABASE \"$DB\" OWNER \"$DB_ADMIN\"'"
+    fi
+    PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$DB_ADMIN" -d "$DB" -f "$HERE/mssql.sql"
+done
+PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$DB_ADMIN" -d TORDENIA_REG_DB \
+    -v company="$COMPANY" <<'SQL'
+CREATE TABLE IF NOT EXISTS "REG_DBS" ("DbName" VARCHAR(128) PRIMARY KEY, "ExtraDb" VARCHAR(128));
+INSERT INTO "REG_DBS" ("DbName", "ExtraDb") SELECT :'company', 'TORDENIA_EXTRA'
+WHERE NOT EXISTS (SELECT 1 FROM "REG_DBS" WHERE "DbName" = :'company');
+SQL
+
 # The company's settings, first user and main warehouse, when they are not there yet.
 PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$COMPANY" -d "$COMPANY" \
     -v company="$COMPANY" -v user="$SBO_USER" -v password="$SBO_PASSWORD" <<'SQL'

@@ -527,13 +527,24 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
         private void cmiGvChangeWmsSettings_Click(object sender, EventArgs e)
         {
             SboDbNodeType node = SelectedSboNode();
+            string db = node.ConnectedDbName;
+            // The form shows the database's values: the 'Logex' version row, the highest workflow
+            // version and the company element's login (stored encrypted) and licence server.
+            DataTable osco = DbConn.GetTableData(db, "TORDENIA_OSCO", null, null);
+            var decryptor = new TordeniaStringEncryptionConvertor();
             var form = new WMSSettingForm
             {
                 Parameters = new WMSSettingParameters
                 {
-                    DatabaseName = node.ConnectedDbName,
-                    OscoCount = DbConn.GetCountOfRecords(node.ConnectedDbName, "TORDENIA_OSCO", null),
-                    DbveCount = DbConn.GetCountOfRecords(node.ConnectedDbName, "TORDENIA_DBVE", null)
+                    DatabaseName = db,
+                    DbVersion = DbConn.GetFieldValue(db, "TORDENIA_DBVE", "DbVersion", "Code", "Logex", OrderBy.No) as int? ?? 0,
+                    BranchVersion = DbConn.GetFieldValue(db, "TORDENIA_DBVE", "BranchVersion", "Code", "Logex", OrderBy.No) as int? ?? 0,
+                    WfVersion = DbConn.GetFieldValue(db, "TORDENIA_WOFL", "Version", "Canceled", "N", OrderBy.Desc) as int? ?? 0,
+                    DbUserName = osco.Rows.Count == 1 && osco.Rows[0]["DbUserName"] is string user ? decryptor.PasswordDecrypt(user) : null,
+                    DbPassword = osco.Rows.Count == 1 && osco.Rows[0]["DbPassword"] is string password ? decryptor.PasswordDecrypt(password) : null,
+                    SboLicServer = osco.Rows.Count == 1 ? osco.Rows[0]["SboLicenseServerAddress"] as string : null,
+                    OscoCount = osco.Rows.Count,
+                    DbveCount = DbConn.GetCountOfRecords(db, "TORDENIA_DBVE", "\"Code\" = 'Logex'")
                 }
             };
             form.ShowDialog();
