@@ -19,6 +19,7 @@ namespace Fensanix.Tests.SupportTool
     /// (the user's Nodes.xml): the installed components and the watched folders, and the grid a
     /// selected node fills. The per-user folder is pointed at a temporary one.
     /// </summary>
+    [Collection("SupportTool")]
     public class SupportToolTreeTests : IDisposable
     {
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "SupportToolTreeTests_" + Guid.NewGuid().ToString("N"));
@@ -33,6 +34,8 @@ namespace Fensanix.Tests.SupportTool
             nodes.ComponentGroups.Add(new CGroup { GroupName = "Tools", PathNames = { new CPathName { PathName = typeof(MainFormProvider).Assembly.Location } } });
             nodes.WatchedDirGroups.Add(new CGroup { GroupName = "Logs", PathNames = { new CPathName { PathName = Path.Combine(m_dir, "watched") } } });
             new XMLStorage<XmlNodes>(true).Save(nodes);
+            // no server logged on to, as after the logon's Cancel at the start
+            DbConn.Set(null, null, null, null);
             MainFormProvider.Me.InitializeForBuildTree();
         }
 
