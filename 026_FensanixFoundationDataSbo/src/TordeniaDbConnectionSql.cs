@@ -43,8 +43,18 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             ConnectionStringObject = sboConnectionStringObject;
             m_connectDiApi = connectDiApi;
-            m_sqlConn = new SqlConnection(SqlConnectionHelper.GetConnectionStringForSqlServer(sboConnectionStringObject.CompanyDB, sboConnectionStringObject));
+            m_sqlConn = new SqlConnection(SqlConnectionHelper.GetConnectionStringForSqlServer(sboConnectionStringObject.CompanyDB, sboConnectionStringObject) + (s_onMono ? ";Enlist=false" : string.Empty));
         }
+
+        /// <summary>
+        /// Mono's SqlClient fails in its own enlistment: closing the connection after the scope's Complete throws
+        /// ("The current TransactionScope is already complete"), and the scope's end throws ObjectDisposedException
+        /// (SqlDelegatedTransaction) after the commit or rollback. There the connection joins the ambient transaction
+        /// by hand, with a local transaction and a durable enlistment, as the HANA connection does; its local
+        /// transaction's reference keeps it open until the transaction ends, as the pool keeps it on Windows.
+        /// </summary>
+        private static readonly bool s_onMono = Type.GetType("Mono.Runtime") != null;
+        private static readonly Guid s_guid = Guid.NewGuid();
 
         public override TordeniaDbConnectionType ConnectionType => TordeniaDbConnectionType.Direct;
         public override string Database => m_sqlConn.Database;
@@ -98,6 +108,11 @@ namespace Fensanix.Foundation.Data.Sbo
         public override void Open()
         {
             m_sqlConn.Open();
+            var ambient = s_onMono ? Transaction.Current : null;
+            if (ambient != null)
+            {
+                DoEnlistTransaction(ambient);
+            }
 
             if (m_connectDiApi && SecondaryConnection == null)
             {
@@ -116,12 +131,86 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             DbCommand cmd = m_sqlConn.CreateCommand();
             cmd.CommandTimeout = GetCommandTimeOut();
+            if (LocalTransaction != null)
+            {
+                cmd.Transaction = (SqlTransaction)LocalTransaction;
+            }
             return cmd;
         }
 
         protected override void DoEnlistTransaction(Transaction transaction)
         {
-            m_sqlConn.EnlistTransaction(transaction);
+            if (!s_onMono)
+            {
+                m_sqlConn.EnlistTransaction(transaction);
+            }
+            else if (transaction != null && LocalTransaction == null)
+            {
+                LocalTransaction = m_sqlConn.BeginTransaction();
+                transaction.EnlistDurable(s_guid, new LocalTransactionNotification(this), EnlistmentOptions.None);
+            }
+        }
+
+        /// <summary>Commits or rolls back the local transaction (Mono) when the ambient transaction ends, then clears it.</summary>
+        private sealed class LocalTransactionNotification : ISinglePhaseNotification
+        {
+            private readonly TordeniaDbConnectionSql m_dbConn;
+
+            public LocalTransactionNotification(TordeniaDbConnectionSql dbConn)
+            {
+                m_dbConn = dbConn;
+            }
+
+            public void Prepare(PreparingEnlistment preparingEnlistment)
+            {
+                preparingEnlistment.Prepared();
+            }
+
+            public void Commit(Enlistment enlistment)
+            {
+                End(true);
+                enlistment.Done();
+            }
+
+            public void Rollback(Enlistment enlistment)
+            {
+                End(false);
+                enlistment.Done();
+            }
+
+            public void InDoubt(Enlistment enlistment)
+            {
+                throw new TransactionInDoubtException();
+            }
+
+            public void SinglePhaseCommit(SinglePhaseEnlistment singlePhaseEnlistment)
+            {
+                try
+                {
+                    End(true);
+                    singlePhaseEnlistment.Committed();
+                }
+                catch (Exception ex)
+                {
+                    singlePhaseEnlistment.Aborted(ex);
+                }
+            }
+
+            private void End(bool commit)
+            {
+                var transaction = m_dbConn.LocalTransaction;
+                try
+                {
+                    if (commit)
+                        transaction.Commit();
+                    else
+                        transaction.Rollback();
+                }
+                finally
+                {
+                    m_dbConn.LocalTransaction = null;
+                }
+            }
         }
     }
 }
