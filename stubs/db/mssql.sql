@@ -138,6 +138,10 @@ $$;
 CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
     SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
 $$;
+-- HASHBYTES('MD5', text) as the digest's bytes (the update of a versioned row compares CONVERT(VARCHAR(32), …, 2)).
+CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm VARCHAR, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE upper(algorithm) WHEN 'MD5' THEN decode(md5(value), 'hex') END
+$$;
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
 CREATE OR REPLACE FUNCTION mssql.db_name() RETURNS VARCHAR LANGUAGE sql STABLE AS 'SELECT CAST(current_database() AS VARCHAR)';
 CREATE OR REPLACE FUNCTION mssql.schema_name() RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$ SELECT CAST('dbo' AS VARCHAR) $$;
