@@ -3,4 +3,4 @@
 SELECT H."DocEntry"
 FROM "TORDENIA_PLHE" H
 WHERE H."DocStatus" = 'O' AND H."PickListType" = 'KARDEX' AND H."PickListStatus" = 'R'
-	AND EXISTS (SELECT 1 FROM "TORDENIA_PLLI" L WHERE L."DocEntry" = H."DocEntry" AND IFNULL(L."SentToWAS", 'N') <> 'Y')
+	AND EXISTS (SELECT 1 FROM "TORDENIA_PLLI" L WHERE L."DocEntry" = H."DocEntry" AND COALESCE(L."SentToWAS", 'N') <> 'Y')

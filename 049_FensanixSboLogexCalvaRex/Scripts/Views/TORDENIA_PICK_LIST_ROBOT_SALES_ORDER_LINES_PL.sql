@@ -2,7 +2,7 @@
 -- product's items in a product warehouse (TORDENIA_OSWH on the line's warehouse) that no open pick list proposal or
 -- open pick list holds yet (TORDENIA_PLPL/PLPH, TORDENIA_PLLI/PLHE on the line), grouped into one proposal per
 -- warehouse, customer and ship-to address.
-SELECT W."Code" || '|' || O."CardCode" || '|' || IFNULL(O."ShipToCode", '') AS "Grouping", O."DocEntry", R."LineNum",
+SELECT CONCAT(CONCAT(CONCAT(CONCAT(W."Code", '|'), O."CardCode"), '|'), COALESCE(O."ShipToCode", '')) AS "Grouping", O."DocEntry", R."LineNum",
 	W."Code" AS "TordeniaWhsCode", R."ShipDate"
 FROM "ORDR" O
 INNER JOIN "RDR1" R ON R."DocEntry" = O."DocEntry"

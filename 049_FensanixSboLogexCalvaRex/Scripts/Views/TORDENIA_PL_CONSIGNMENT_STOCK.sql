@@ -10,17 +10,17 @@ FROM (
 			INNER JOIN "TORDENIA_OSEL" E0 ON E0."Code" = I0."StorLocCode"
 			WHERE I0."ItemCode" = R."ItemCode" AND E0."TordeniaWhsCode" <> R."TordeniaWhsCode" AND I0."Quantity" > 0) AS "SourceTordeniaWhsCode"
 	FROM (
-		SELECT S0."ItemCode", E."TordeniaWhsCode", IFNULL(S0."MinNumberOfItems", 0)
-			- (SELECT IFNULL(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
+		SELECT S0."ItemCode", E."TordeniaWhsCode", COALESCE(S0."MinNumberOfItems", 0)
+			- (SELECT COALESCE(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
 				WHERE I0."StorLocCode" = S0."ParentCode" AND I0."ItemCode" = S0."ItemCode")
-			- (SELECT IFNULL(SUM(M1."OpenQty"), 0) FROM "TORDENIA_MOHE" M0
+			- (SELECT COALESCE(SUM(M1."OpenQty"), 0) FROM "TORDENIA_MOHE" M0
 				INNER JOIN "TORDENIA_MOLI" M1 ON M1."DocEntry" = M0."DocEntry"
 				WHERE M0."MoveOrderType" = 'R' AND M0."DocStatus" = 'O' AND M1."LineStatus" = 'O'
 				AND M1."DestStorLocCode" = S0."ParentCode" AND M1."ItemCode" = S0."ItemCode") AS "Quantity"
 		FROM "TORDENIA_SLIT" S0
 		INNER JOIN "TORDENIA_OSSL" L0 ON L0."Code" = S0."ParentCode" AND L0."LocationType" = 'RACK_PICK'
 		INNER JOIN "TORDENIA_OSEL" E ON E."Code" = S0."ParentCode"
-		WHERE IFNULL(S0."Canceled", 'N') = 'N'
+		WHERE COALESCE(S0."Canceled", 'N') = 'N'
 	) R
 	INNER JOIN "TORDENIA_OSWH" W ON W."Code" = R."TordeniaWhsCode"
 	WHERE R."Quantity" > 0

@@ -5,8 +5,8 @@
 SELECT R."ItemCode", R."Quantity", R."TordeniaWhsCode", R."SboWhsCode", R."DockCode"
 FROM (
 	SELECT C."ItemCode", W."Code" AS "TordeniaWhsCode", C."wareHouse" AS "SboWhsCode", P."PickToLocationCode" AS "DockCode",
-		SUM(C."PlannedQty" - IFNULL(C."IssuedQty", 0))
-			- (SELECT IFNULL(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
+		SUM(C."PlannedQty" - COALESCE(C."IssuedQty", 0))
+			- (SELECT COALESCE(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
 				WHERE I0."StorLocCode" = P."PickToLocationCode" AND I0."ItemCode" = C."ItemCode") AS "Quantity"
 	FROM "OWOR" O
 	INNER JOIN "WOR1" C ON C."DocEntry" = O."DocEntry"

@@ -7,11 +7,11 @@ WHERE M0."MoveOrderType" = 'R' AND M0."DocStatus" = 'O'
 	AND EXISTS (SELECT 1 FROM "TORDENIA_MOLI" M1 WHERE M1."DocEntry" = M0."DocEntry" AND M1."LineStatus" = 'O')
 	AND NOT EXISTS (SELECT 1 FROM "TORDENIA_MOLI" M1 WHERE M1."DocEntry" = M0."DocEntry" AND M1."OpenQty" < M1."Quantity")
 	AND NOT EXISTS (SELECT 1 FROM "TORDENIA_MOLI" M1
-		INNER JOIN "TORDENIA_SLIT" S0 ON S0."ParentCode" = M1."DestStorLocCode" AND S0."ItemCode" = M1."ItemCode" AND IFNULL(S0."Canceled", 'N') = 'N'
+		INNER JOIN "TORDENIA_SLIT" S0 ON S0."ParentCode" = M1."DestStorLocCode" AND S0."ItemCode" = M1."ItemCode" AND COALESCE(S0."Canceled", 'N') = 'N'
 		INNER JOIN "TORDENIA_OSSL" L0 ON L0."Code" = S0."ParentCode" AND L0."LocationType" IN ('RACK_PICK', 'DYNAMIC')
 		WHERE M1."DocEntry" = M0."DocEntry"
-		AND (SELECT IFNULL(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
-			WHERE I0."StorLocCode" = M1."DestStorLocCode" AND I0."ItemCode" = M1."ItemCode") < IFNULL(S0."MinNumberOfItems", 0))
+		AND (SELECT COALESCE(SUM(I0."Quantity"), 0) FROM "TORDENIA_INVT" I0
+			WHERE I0."StorLocCode" = M1."DestStorLocCode" AND I0."ItemCode" = M1."ItemCode") < COALESCE(S0."MinNumberOfItems", 0))
 	AND EXISTS (SELECT 1 FROM "TORDENIA_MOLI" M1
 		INNER JOIN "TORDENIA_OSSL" L0 ON L0."Code" = M1."DestStorLocCode" AND L0."LocationType" IN ('RACK_PICK', 'DYNAMIC')
 		WHERE M1."DocEntry" = M0."DocEntry")
