@@ -68,6 +68,27 @@ CREATE OR REPLACE VIEW mssql.objects AS
     FROM pg_constraint k JOIN pg_namespace n ON n.oid = k.connamespace
     WHERE n.nspname = current_schema() AND k.contype IN ('p', 'u', 'f', 'c');
 
+-- The columns of the tables and views, and the indexes with their columns (an index's id is its OID; PostgreSQL's
+-- indexes are NONCLUSTERED, the included columns after the key's), as the data layer's index check reads them.
+CREATE OR REPLACE VIEW mssql.columns AS
+    SELECT CAST(CAST(a.attrelid AS BIGINT) AS INTEGER) AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, CAST(a.attnum AS INTEGER) AS column_id
+    FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm') AND a.attnum > 0 AND NOT a.attisdropped;
+CREATE OR REPLACE VIEW mssql.indexes AS
+    SELECT CAST(CAST(x.indrelid AS BIGINT) AS INTEGER) AS object_id, CAST(CAST(x.indexrelid AS BIGINT) AS INTEGER) AS index_id,
+           CAST(i.relname AS VARCHAR(128)) AS name, CAST(CASE WHEN x.indisclustered THEN 'CLUSTERED' ELSE 'NONCLUSTERED' END AS VARCHAR(60)) AS type_desc,
+           CAST(x.indisprimary AS INTEGER) AS is_primary_key, CAST(x.indisunique AS INTEGER) AS is_unique,
+           CAST(EXISTS (SELECT 1 FROM pg_constraint k WHERE k.conindid = x.indexrelid AND k.contype = 'u') AS INTEGER) AS is_unique_constraint
+    FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace
+    WHERE n.nspname = current_schema();
+CREATE OR REPLACE VIEW mssql.index_columns AS
+    SELECT CAST(CAST(x.indrelid AS BIGINT) AS INTEGER) AS object_id, CAST(CAST(x.indexrelid AS BIGINT) AS INTEGER) AS index_id,
+           CAST(k.attnum AS INTEGER) AS column_id, CAST(CASE WHEN k.ord <= x.indnkeyatts THEN k.ord ELSE 0 END AS INTEGER) AS key_ordinal,
+           CAST(k.ord > x.indnkeyatts AS INTEGER) AS is_included_column
+    FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace,
+         unnest(x.indkey) WITH ORDINALITY AS k(attnum, ord)
+    WHERE n.nspname = current_schema();
+
 -- The objects with the system's own (none here).
 CREATE OR REPLACE VIEW mssql.all_objects AS SELECT * FROM mssql.objects;
 
@@ -137,6 +158,10 @@ CREATE OR REPLACE FUNCTION mssql.datediff(part VARCHAR, first TIMESTAMP, last TI
 $$;
 CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
     SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
+$$;
+-- INDEXPROPERTY(object, index, property): PostgreSQL keeps no statistics as indexes (IsAutoStatistics 0).
+CREATE OR REPLACE FUNCTION mssql.indexproperty(id INTEGER, name VARCHAR, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    SELECT CASE lower(property) WHEN 'isautostatistics' THEN 0 WHEN 'isstatistics' THEN 0 END
 $$;
 -- HASHBYTES('MD5', text) as the digest's bytes (the update of a versioned row compares CONVERT(VARCHAR(32), …, 2)).
 CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm VARCHAR, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
