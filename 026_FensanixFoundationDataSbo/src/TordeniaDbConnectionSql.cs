@@ -18,6 +18,7 @@ namespace Fensanix.Foundation.Data.Sbo
     /// </summary>
     public class TordeniaDbConnectionSql : TordeniaDbConnectionDirect
     {
+        private static readonly Guid s_guid = Guid.NewGuid();
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
         /// Process-wide cache of user code to internal key, shared across connections.
@@ -26,6 +27,13 @@ namespace Fensanix.Foundation.Data.Sbo
         private readonly SqlConnection m_sqlConn;
         private readonly bool m_connectDiApi;
         private int? m_internalKeySboUser;
+        /// <summary>
+        /// On Mono a scope over the SQL client's own enlistment ends in an exception (its transactions refuse a
+        /// completed scope's connection being closed, and dispose the client's copy of the transaction by rolling it
+        /// back): there the connection takes part as the HANA connection does, with a local transaction enlisted in
+        /// the ambient one.
+        /// </summary>
+        private static readonly bool s_localTransactions = Type.GetType("Mono.Runtime") != null;
 
         public TordeniaDbConnectionSql(string sboConnectionString) : this(sboConnectionString, false)
         {
@@ -43,18 +51,10 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             ConnectionStringObject = sboConnectionStringObject;
             m_connectDiApi = connectDiApi;
-            m_sqlConn = new SqlConnection(SqlConnectionHelper.GetConnectionStringForSqlServer(sboConnectionStringObject.CompanyDB, sboConnectionStringObject) + (s_onMono ? ";Enlist=false" : string.Empty));
+            m_sqlConn = new SqlConnection(SqlConnectionHelper.GetConnectionStringForSqlServer(sboConnectionStringObject.CompanyDB, sboConnectionStringObject));
+            if (s_localTransactions)
+                m_sqlConn.ConnectionString = new SqlConnectionStringBuilder(m_sqlConn.ConnectionString) { Enlist = false }.ConnectionString;
         }
-
-        /// <summary>
-        /// Mono's SqlClient fails in its own enlistment: closing the connection after the scope's Complete throws
-        /// ("The current TransactionScope is already complete"), and the scope's end throws ObjectDisposedException
-        /// (SqlDelegatedTransaction) after the commit or rollback. There the connection joins the ambient transaction
-        /// by hand, with a local transaction and a durable enlistment, as the HANA connection does; its local
-        /// transaction's reference keeps it open until the transaction ends, as the pool keeps it on Windows.
-        /// </summary>
-        private static readonly bool s_onMono = Type.GetType("Mono.Runtime") != null;
-        private static readonly Guid s_guid = Guid.NewGuid();
 
         public override TordeniaDbConnectionType ConnectionType => TordeniaDbConnectionType.Direct;
         public override string Database => m_sqlConn.Database;
@@ -108,11 +108,8 @@ namespace Fensanix.Foundation.Data.Sbo
         public override void Open()
         {
             m_sqlConn.Open();
-            var ambient = s_onMono ? Transaction.Current : null;
-            if (ambient != null)
-            {
-                DoEnlistTransaction(ambient);
-            }
+            if (s_localTransactions && Transaction.Current != null)
+                DoEnlistTransaction(Transaction.Current);
 
             if (m_connectDiApi && SecondaryConnection == null)
             {
@@ -131,85 +128,18 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             DbCommand cmd = m_sqlConn.CreateCommand();
             cmd.CommandTimeout = GetCommandTimeOut();
-            if (LocalTransaction != null)
-            {
-                cmd.Transaction = (SqlTransaction)LocalTransaction;
-            }
+            cmd.Transaction = LocalTransaction;
             return cmd;
         }
 
         protected override void DoEnlistTransaction(Transaction transaction)
         {
-            if (!s_onMono)
-            {
+            if (!s_localTransactions)
                 m_sqlConn.EnlistTransaction(transaction);
-            }
             else if (transaction != null && LocalTransaction == null)
             {
                 LocalTransaction = m_sqlConn.BeginTransaction();
-                transaction.EnlistDurable(s_guid, new LocalTransactionNotification(this), EnlistmentOptions.None);
-            }
-        }
-
-        /// <summary>Commits or rolls back the local transaction (Mono) when the ambient transaction ends, then clears it.</summary>
-        private sealed class LocalTransactionNotification : ISinglePhaseNotification
-        {
-            private readonly TordeniaDbConnectionSql m_dbConn;
-
-            public LocalTransactionNotification(TordeniaDbConnectionSql dbConn)
-            {
-                m_dbConn = dbConn;
-            }
-
-            public void Prepare(PreparingEnlistment preparingEnlistment)
-            {
-                preparingEnlistment.Prepared();
-            }
-
-            public void Commit(Enlistment enlistment)
-            {
-                End(true);
-                enlistment.Done();
-            }
-
-            public void Rollback(Enlistment enlistment)
-            {
-                End(false);
-                enlistment.Done();
-            }
-
-            public void InDoubt(Enlistment enlistment)
-            {
-                throw new TransactionInDoubtException();
-            }
-
-            public void SinglePhaseCommit(SinglePhaseEnlistment singlePhaseEnlistment)
-            {
-                try
-                {
-                    End(true);
-                    singlePhaseEnlistment.Committed();
-                }
-                catch (Exception ex)
-                {
-                    singlePhaseEnlistment.Aborted(ex);
-                }
-            }
-
-            private void End(bool commit)
-            {
-                var transaction = m_dbConn.LocalTransaction;
-                try
-                {
-                    if (commit)
-                        transaction.Commit();
-                    else
-                        transaction.Rollback();
-                }
-                finally
-                {
-                    m_dbConn.LocalTransaction = null;
-                }
+                transaction.EnlistDurable(s_guid, new TordeniaDbConnectionHana.SinglePhaseNotification(this), EnlistmentOptions.None);
             }
         }
     }
