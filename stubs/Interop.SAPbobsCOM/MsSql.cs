@@ -1110,6 +1110,8 @@ namespace SAPbobsCOM
                 {
                     foreach (var argument in Arguments(tokens, chain.End - 1))
                     {
+                        // @v OUTPUT: the variable, which PL/pgSQL's CALL assigns from the procedure's OUT parameter
+                        argument.RemoveAll(t => t.IsWord("OUTPUT") || t.IsWord("OUT"));
                         var text = Statement(argument).Trim();
                         int at = Index(argument, 0);
                         if (at >= 0 && argument[at].Kind == Kind.Variable && Significant(argument, 1)?.IsSymbol("=") == true)
@@ -1184,6 +1186,12 @@ namespace SAPbobsCOM
                     else if (token.Text.Equals("@@FETCH_STATUS", StringComparison.OrdinalIgnoreCase))
                     {
                         m_fetchStatus = true;
+                    }
+                    else if (token.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase))
+                    {
+                        // the key the session's last insert took (its sequence's default, stubs/db/mssql.sql)
+                        token.Text = "lastval()";
+                        continue;
                     }
                     else
                     {

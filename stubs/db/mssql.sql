@@ -89,6 +89,30 @@ CREATE OR REPLACE VIEW mssql.index_columns AS
          unnest(x.indkey) WITH ORDINALITY AS k(attnum, ord)
     WHERE n.nspname = current_schema();
 
+-- A product table's key InternalKey is SQL Server's IDENTITY: the update tool makes the company as HANA's, each such
+-- table with its sequence <table>_S, which HANA's inserts name; served as SQL Server, an insert leaves the key out and
+-- reads it back with @@IDENTITY. The key takes its sequence's next value as its default (setup.sh sets it for the
+-- tables there are, and an event trigger for those the update tool makes).
+CREATE OR REPLACE FUNCTION mssql.identity_defaults() RETURNS VOID LANGUAGE plpgsql AS $$
+DECLARE
+    r RECORD;
+BEGIN
+    FOR r IN SELECT n.nspname, c.relname, q.relname AS sequence
+        FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
+        JOIN pg_attribute a ON a.attrelid = c.oid AND a.attname = 'InternalKey' AND NOT a.atthasdef AND a.attidentity = ''
+        JOIN pg_class q ON q.relnamespace = c.relnamespace AND q.relname = c.relname || '_S' AND q.relkind = 'S'
+        WHERE c.relkind = 'r' AND n.nspname = current_schema()
+    LOOP
+        EXECUTE format('ALTER TABLE %I.%I ALTER COLUMN "InternalKey" SET DEFAULT nextval(%L)', r.nspname, r.relname, format('%I.%I', r.nspname, r.sequence));
+    END LOOP;
+END
+$$;
+CREATE OR REPLACE FUNCTION mssql.identity_defaults_trigger() RETURNS event_trigger LANGUAGE plpgsql AS $$
+BEGIN
+    PERFORM mssql.identity_defaults();
+END
+$$;
+
 -- The objects with the system's own (none here).
 CREATE OR REPLACE VIEW mssql.all_objects AS SELECT * FROM mssql.objects;
 
