@@ -20,7 +20,7 @@ namespace Fensanix.Tests.Customers
     {
         static readonly int s_key = new Random().Next(1000000, int.MaxValue / 2);
 
-        static void Exec(SboConnection connection, params string[] statements)
+        internal static void Exec(SboConnection connection, params string[] statements)
         {
             foreach (string statement in statements)
                 IxneTorTests.RunQuery(connection, statement);
@@ -31,10 +31,10 @@ namespace Fensanix.Tests.Customers
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        internal static void RunProgram(string assemblyName, string typeName)
+        internal static void RunProgram(string assemblyName, string typeName, string connectionString = null)
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
-            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);
+            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, connectionString ?? ToolJob.ConnectionString);
             // a program that fails waits for Enter on its console: here the answer is there at once
             Console.SetIn(new System.IO.StringReader(Environment.NewLine));
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
@@ -80,29 +80,6 @@ namespace Fensanix.Tests.Customers
                 string record = Array.Find(file.Split(new[] { "\r\n" }, StringSplitOptions.None), r => r.Contains(card));
                 Assert.StartsWith("84020" + s_key.ToString().Substring(0, 8) + "PF" + card.PadRight(40) + "Dock 3".PadRight(40) + "Hafenstrasse 12".PadRight(40) + "20457 " + "Hamburg".PadRight(25) + "DE" + "  2" + "  1" + "   13", record);
                 Assert.EndsWith("PO-9", record);
-            }
-        }
-
-        [Fact]
-        public void Part047ClosePickLists_ClosesThePickListOfAClosedSalesOrderAndLeavesAnOpenOnesPickList()
-        {
-            using (var connection = IxneTorTests.OpenCompany())
-            {
-                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.Galdebex.SboCommands).Assembly, "Fensanix.Sbo.Logex.Galdebex.Scripts.Views.",
-                    "TORDENIA_P8_PICK_LISTS_TO_CLOSE", "TORDENIA_P8_WHS_TRANSFER_REQUESTS_TO_CLOSE");
-                int closedOrder = s_key + 10, openOrder = s_key + 11;
-                string item = Views.ViewsCompany.AddItem(connection, "P8");
-                foreach (var order in new[] { Tuple.Create(closedOrder, "C"), Tuple.Create(openOrder, "O") })
-                    Exec(connection,
-                        "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + order.Item1 + ", " + order.Item1 + ", '17', '" + order.Item2 + "', 'C20000')",
-                        "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order.Item1 + ", 1, CURRENT_DATE, 'O', 'N', 'C20000')",
-                        "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\") " +
-                        "VALUES (" + order.Item1 + ", " + order.Item1 + ", 0, 1, '17', " + order.Item1 + ", 0, 'O', '" + item + "', 2, 2, 0, 'pc', 1)");
-
-                RunProgram("AddUpdateData.Part047", "AddUpdateData.Program");
-
-                Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
-                Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
             }
         }
 

@@ -1,0 +1,148 @@
+using System;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Transactions;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Tests.SqlServer;
+using Xunit;
+
+namespace Fensanix.Tests.Customers
+{
+    /// <summary>
+    /// Customer set-up and data programs written for SQL Server (issue 37 item 3, group A) on the test company served
+    /// as SQL Server: each program's connection string names the company with a SQL Server type (the DI API stand-in's
+    /// SQL Server mode) and the SQL Server endpoint this class starts on a port of its own (its direct connection).
+    /// Data is laid and read through the company's HANA-mode connection, on the same database.
+    /// </summary>
+    public class CustomerSetUpsOnSqlServerTests : IClassFixture<SqlServerEndpointTests.Endpoint>
+    {
+        static readonly int s_key = new Random().Next(1000000, int.MaxValue / 2);
+        readonly int m_port;
+
+        public CustomerSetUpsOnSqlServerTests(SqlServerEndpointTests.Endpoint endpoint)
+        {
+            m_port = endpoint.Port;
+        }
+
+        static string Setting(string name, string fallback)
+        {
+            string value = Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+
+        /// <summary>The program's own connection string (its SQL Server type kept) pointed at the endpoint and the test company, signed in as sa.</summary>
+        string ConnectionStringOf(string assemblyName, string typeName)
+        {
+            var own = (string)Assembly.Load(assemblyName).GetType(typeName, true).GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + m_port), Tuple.Create("CompanyDB", Setting("FENSANIX_COMPANY_DB", "SBOTEST")),
+                Tuple.Create("DbPassword", "FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("Password", "FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager")) })
+                own = Regex.Replace(own, "(^|;)" + setting.Item1 + "=[^;]*", "$1" + setting.Item1 + "=" + setting.Item2);
+            return own;
+        }
+
+        static string Value(SboConnection connection, string sql)
+        {
+            return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
+        }
+
+        void Run(string assemblyName, string typeName)
+        {
+            CustomerProgramsTests.RunProgram(assemblyName, typeName, ConnectionStringOf(assemblyName, typeName));
+        }
+
+        [Fact]
+        public void GaldebexSetUpAndPart047_RegisterTheRobotAndMakeTheViewsThenCloseThePickListOfAClosedSalesOrder()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                Run("AddUpdateScript.Galdebex", "AddUpdateScript.Program");
+                // run again, it updates its extension (the version's digest compared)
+                IxneTorTests.RunQuery(connection, "UPDATE \"TORDENIA_EXTE\" SET \"Name\" = 'renamed' WHERE \"Code\" = 'PAR_PLRB'");
+                Run("AddUpdateScript.Galdebex", "AddUpdateScript.Program");
+                Assert.Equal("Galdebex Pick List robot", Value(connection, "SELECT \"Name\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'PAR_PLRB'"));
+                Assert.Equal("PAR_PRML", Value(connection, "SELECT \"GeneralParameterCode\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'PAR_PLRB.PAR_PRML'"));
+
+                int closedOrder = s_key, openOrder = s_key + 1, request = s_key + 2;
+                string whs = "P" + request % 10000000;
+                string item = Views.ViewsCompany.AddItem(connection, "P8");
+                foreach (var order in new[] { Tuple.Create(closedOrder, "C"), Tuple.Create(openOrder, "O") })
+                    CustomerProgramsTests.Exec(connection,
+                        "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + order.Item1 + ", " + order.Item1 + ", '17', '" + order.Item2 + "', 'C20000')",
+                        "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order.Item1 + ", 1, CURRENT_DATE, 'O', 'N', 'C20000')",
+                        "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\") " +
+                        "VALUES (" + order.Item1 + ", " + order.Item1 + ", 0, 1, '17', " + order.Item1 + ", 0, 'O', '" + item + "', 2, 2, 0, 'pc', 1)");
+                // an open transfer request line from warehouse 01 to a product warehouse: the robot's view lists it
+                CustomerProgramsTests.Exec(connection,
+                    "INSERT INTO \"OWTQ\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + request + ", " + request + ", '1250000001', 'O', 'C20000')",
+                    "INSERT INTO \"WTQ1\" (\"DocEntry\", \"LineNum\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"LineStatus\", \"FromWhsCod\", \"WhsCode\") VALUES (" + request + ", 0, '" + item + "', 1, 1, 'O', '" + whs + "', '01')",
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
+                Assert.Equal("01", Value(connection, "SELECT \"ToWhsSAP\" FROM \"TORDENIA_PAR_OPEN_WHS_TRANSFER_LINES\" WHERE \"DocEntry\" = " + request));
+
+                Run("AddUpdateData.Part047", "AddUpdateData.Program");
+
+                Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
+                Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
+            }
+        }
+
+        [Fact]
+        public void SetUpsThatRunToTheirEnd_AddTheirFieldExtensionAndUserTable()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // what an earlier run left, changed, so that each run is seen to write it
+                IxneTorTests.RunQuery(connection, "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'");
+                IxneTorTests.RunQuery(connection, "UPDATE \"CUFD\" SET \"Descr\" = 'renamed' WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'");
+                IxneTorTests.RunQuery(connection, "UPDATE \"OUTB\" SET \"Descr\" = 'renamed' WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'");
+
+                Run("AddUFDs.Part042", "AddUFDs.Program");
+                Run("AddUpdateScript.EvbeTec", "AddUpdateScript.Program");
+                Run("AddUpdateScript.IxneTor", "AddUpdateScript.Program");
+
+                Assert.Equal("Rembours (COD)", Value(connection, "SELECT \"Descr\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
+                Assert.Equal("N", Value(connection, "SELECT \"Dflt\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
+                Assert.Equal("PLRBT", Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'"));
+                Assert.Equal("Link picklist line heatcode", Value(connection, "SELECT \"Descr\" FROM \"OUTB\" WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'"));
+                Assert.Equal("TORDENIA_EVBERA_PLLC", Value(connection, "SELECT \"TableName\" FROM \"OUDO\" WHERE \"Code\" = 'TORDENIA_EVBERA_PLLC'"));
+            }
+        }
+
+        [Fact]
+        public void CalvaRexAndSvViewSteps_MakeTheirViewsOverTheDirectConnection()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                int order = s_key + 10;
+                string item = Views.ViewsCompany.AddItem(connection, "CR");
+                string whs = "C" + order % 10000000;
+                CustomerProgramsTests.Exec(connection,
+                    "UPDATE \"OITM\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"ItemCode\" = '" + item + "'",
+                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS')",
+                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')",
+                    "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')",
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"ShipToCode\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'DEPOT')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + order + ", 0, '17', '" + item + "', 2, 2, '" + whs + "', 'O')");
+                // the steps in a transaction of their own, rolled back: the views stay as the other tests made them
+                using (new TransactionScope())
+                using (var direct = new TordeniaDbConnectionSql(ConnectionStringOf("AddUpdateScript.CalvaRex", "AddUpdateScript.Program")))
+                {
+                    direct.Open();
+                    Assembly.Load("AddUpdateScript.CalvaRex").GetType("AddUpdateScript.Program", true)
+                        .GetMethod("CreateUpdateViews", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { direct });
+                    Assembly.Load("AddUpdateData.SV").GetType("AddUpdateData.Program", true)
+                        .GetMethod("CreateUpdateViews", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { direct });
+
+                    var command = direct.CreateCommand();
+                    command.CommandText = "SELECT Grouping FROM TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL WHERE DocEntry = " + order;
+                    Assert.Equal(whs + "|C20000|DEPOT", command.ExecuteScalar());
+                    command.CommandText = "SELECT COUNT(*) FROM TORDENIA_PICKING_SELECT_WAVE_PL WHERE InternalKey = -1";
+                    Assert.Equal(0, Convert.ToInt32(command.ExecuteScalar()));
+                    command.CommandText = "SELECT COUNT(*) FROM SVE_TORDENIA_PICKLIST_EXPORT WHERE DocEntry = -1";
+                    Assert.Equal(0, Convert.ToInt32(command.ExecuteScalar()));
+                }
+            }
+        }
+    }
+}
