@@ -94,7 +94,7 @@ namespace SAPbobsCOM
                 "FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace " +
                 "LEFT JOIN pg_attribute a ON a.attrelid = c.oid AND a.attnum > 0 AND NOT a.attisdropped " +
                 "LEFT JOIN pg_type t ON t.oid = a.atttypid " +
-                "WHERE c.relkind IN ('r', 'v', 'm', 'p', 'f') AND n.nspname IN (current_schema(), 'mssql', 'INFORMATION_SCHEMA') " +
+                "WHERE c.relkind IN ('r', 'v', 'm', 'p', 'f', 'S') AND n.nspname IN (current_schema(), 'mssql', 'INFORMATION_SCHEMA') " +
                 "ORDER BY n.nspname, c.relname, a.attnum", connection))
             using (var reader = command.ExecuteReader())
             {
@@ -1154,6 +1154,7 @@ namespace SAPbobsCOM
                 Top(tokens);
                 Hints(tokens);
                 SelectInto(tokens);
+                Identity(tokens);
                 Names(tokens);
                 Functions(tokens);
                 Concatenation(tokens, 0, tokens.Count);
@@ -1189,7 +1190,7 @@ namespace SAPbobsCOM
                     }
                     else if (token.Text.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase))
                     {
-                        // the key the session's last insert took (its sequence's default, stubs/db/mssql.sql)
+                        // the key the session's last insert took (its sequence's, see Identity)
                         token.Text = "lastval()";
                         continue;
                     }
@@ -1658,6 +1659,47 @@ namespace SAPbobsCOM
                 internal readonly List<Token> Parts = new List<Token>();
                 internal readonly List<int> Indexes = new List<int>();
                 internal int End;
+            }
+
+            /// <summary>
+            /// INSERT INTO t (…) VALUES (…) without t's key InternalKey, where the company keeps the key's sequence t_S:
+            /// a product table the update tool made as HANA's, whose inserts name the sequence, and whose key SQL
+            /// Server's IDENTITY gives; the key takes the sequence's next value (which @@IDENTITY then reads).
+            /// </summary>
+            private void Identity(List<Token> tokens)
+            {
+                int at = Index(tokens, 0);
+                if (at < 0 || !tokens[at].IsWord("INSERT"))
+                {
+                    return;
+                }
+                at = Index(tokens, at + 1);
+                if (at >= 0 && tokens[at].IsWord("INTO"))
+                {
+                    at = Index(tokens, at + 1);
+                }
+                if (at < 0 || !tokens[at].IsName)
+                {
+                    return;
+                }
+                var chain = Chain(tokens, at);
+                var table = m_catalog.Table(null, chain.Parts[chain.Parts.Count - 1].Value);
+                var sequence = table == null ? null : m_catalog.Table(null, table.Name + "_S");
+                int open = Index(tokens, chain.End);
+                if (sequence == null || !table.Columns.ContainsKey("InternalKey") || open < 0 || !tokens[open].IsSymbol("("))
+                {
+                    return;
+                }
+                int close = Closing(tokens, open);
+                int values = Index(tokens, close + 1);
+                int row = values < 0 ? -1 : Index(tokens, values + 1);
+                if (tokens.GetRange(open, close - open).Exists(t => t.IsName && string.Equals(t.Value, "InternalKey", StringComparison.OrdinalIgnoreCase))
+                    || values < 0 || !tokens[values].IsWord("VALUES") || row < 0 || !tokens[row].IsSymbol("("))
+                {
+                    return;
+                }
+                tokens.Insert(row + 1, new Token(Kind.Raw, "nextval('" + Quote(sequence.Name).Replace("'", "''") + "'), "));
+                tokens.Insert(open + 1, new Token(Kind.Raw, Quote("InternalKey") + ", "));
             }
 
             private static NameChain Chain(List<Token> tokens, int at)

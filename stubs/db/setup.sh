@@ -85,16 +85,6 @@ if ! su postgres -c "psql -p $PORT -tAc \"SELECT 1 FROM pg_database WHERE datnam
     psql_admin "-d postgres -c 'CREATE DATABASE master'"
 fi
 psql_admin "-d master" < "$HERE/mssql.sql"
-# Served as SQL Server, a product table's key takes its sequence's next value (mssql.identity_defaults): now, and
-# after each table or sequence the update tool makes.
-psql_admin "-d $COMPANY" <<SQL
-SET client_min_messages = warning;
-SET search_path = "$COMPANY";
-SELECT mssql.identity_defaults();
-DROP EVENT TRIGGER IF EXISTS mssql_identity_defaults;
-CREATE EVENT TRIGGER mssql_identity_defaults ON ddl_command_end WHEN TAG IN ('CREATE TABLE', 'CREATE SEQUENCE')
-    EXECUTE FUNCTION mssql.identity_defaults_trigger();
-SQL
 
 # The company's settings, first user and main warehouse, when they are not there yet.
 PGPASSWORD="$DB_PASSWORD" psql -v ON_ERROR_STOP=1 -q -h 127.0.0.1 -p "$PORT" -U "$COMPANY" -d "$COMPANY" \
