@@ -68,50 +68,27 @@ CREATE OR REPLACE VIEW mssql.objects AS
     FROM pg_constraint k JOIN pg_namespace n ON n.oid = k.connamespace
     WHERE n.nspname = current_schema() AND k.contype IN ('p', 'u', 'f', 'c');
 
--- The columns of the tables and views, and the indexes with their columns (an index's id is its OID; PostgreSQL's
--- indexes are NONCLUSTERED, the included columns after the key's), as the data layer's index check reads them.
+-- The columns of the tables and views, and the indexes with their columns, as the data layer's index check reads
+-- them (an index's id is its OID; PostgreSQL's indexes are NONCLUSTERED, the included columns after the key's). Ids
+-- stay PostgreSQL's oid and attnum, which compare with integers, so that a lookup by OBJECT_ID reads one table's rows.
 CREATE OR REPLACE VIEW mssql.columns AS
-    SELECT CAST(CAST(a.attrelid AS BIGINT) AS INTEGER) AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, CAST(a.attnum AS INTEGER) AS column_id
+    SELECT a.attrelid AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, a.attnum AS column_id
     FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace n ON n.oid = c.relnamespace
     WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm') AND a.attnum > 0 AND NOT a.attisdropped;
 CREATE OR REPLACE VIEW mssql.indexes AS
-    SELECT CAST(CAST(x.indrelid AS BIGINT) AS INTEGER) AS object_id, CAST(CAST(x.indexrelid AS BIGINT) AS INTEGER) AS index_id,
+    SELECT x.indrelid AS object_id, x.indexrelid AS index_id,
            CAST(i.relname AS VARCHAR(128)) AS name, CAST(CASE WHEN x.indisclustered THEN 'CLUSTERED' ELSE 'NONCLUSTERED' END AS VARCHAR(60)) AS type_desc,
            CAST(x.indisprimary AS INTEGER) AS is_primary_key, CAST(x.indisunique AS INTEGER) AS is_unique,
            CAST(EXISTS (SELECT 1 FROM pg_constraint k WHERE k.conindid = x.indexrelid AND k.contype = 'u') AS INTEGER) AS is_unique_constraint
     FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace
     WHERE n.nspname = current_schema();
 CREATE OR REPLACE VIEW mssql.index_columns AS
-    SELECT CAST(CAST(x.indrelid AS BIGINT) AS INTEGER) AS object_id, CAST(CAST(x.indexrelid AS BIGINT) AS INTEGER) AS index_id,
-           CAST(k.attnum AS INTEGER) AS column_id, CAST(CASE WHEN k.ord <= x.indnkeyatts THEN k.ord ELSE 0 END AS INTEGER) AS key_ordinal,
+    SELECT x.indrelid AS object_id, x.indexrelid AS index_id, k.attnum AS column_id,
+           CAST(CASE WHEN k.ord <= x.indnkeyatts THEN k.ord ELSE 0 END AS INTEGER) AS key_ordinal,
            CAST(k.ord > x.indnkeyatts AS INTEGER) AS is_included_column
     FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace,
          unnest(x.indkey) WITH ORDINALITY AS k(attnum, ord)
     WHERE n.nspname = current_schema();
-
--- A product table's key InternalKey is SQL Server's IDENTITY: the update tool makes the company as HANA's, each such
--- table with its sequence <table>_S, which HANA's inserts name; served as SQL Server, an insert leaves the key out and
--- reads it back with @@IDENTITY. The key takes its sequence's next value as its default (setup.sh sets it for the
--- tables there are, and an event trigger for those the update tool makes).
-CREATE OR REPLACE FUNCTION mssql.identity_defaults() RETURNS VOID LANGUAGE plpgsql AS $$
-DECLARE
-    r RECORD;
-BEGIN
-    FOR r IN SELECT n.nspname, c.relname, q.relname AS sequence
-        FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
-        JOIN pg_attribute a ON a.attrelid = c.oid AND a.attname = 'InternalKey' AND NOT a.atthasdef AND a.attidentity = ''
-        JOIN pg_class q ON q.relnamespace = c.relnamespace AND q.relname = c.relname || '_S' AND q.relkind = 'S'
-        WHERE c.relkind = 'r' AND n.nspname = current_schema()
-    LOOP
-        EXECUTE format('ALTER TABLE %I.%I ALTER COLUMN "InternalKey" SET DEFAULT nextval(%L)', r.nspname, r.relname, format('%I.%I', r.nspname, r.sequence));
-    END LOOP;
-END
-$$;
-CREATE OR REPLACE FUNCTION mssql.identity_defaults_trigger() RETURNS event_trigger LANGUAGE plpgsql AS $$
-BEGIN
-    PERFORM mssql.identity_defaults();
-END
-$$;
 
 -- The objects with the system's own (none here).
 CREATE OR REPLACE VIEW mssql.all_objects AS SELECT * FROM mssql.objects;
@@ -188,7 +165,7 @@ CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS I
     SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
 $$;
 -- INDEXPROPERTY(object, index, property): PostgreSQL keeps no statistics as indexes (IsAutoStatistics 0).
-CREATE OR REPLACE FUNCTION mssql.indexproperty(id INTEGER, name VARCHAR, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+CREATE OR REPLACE FUNCTION mssql.indexproperty(id OID, name VARCHAR, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
     SELECT CASE lower(property) WHEN 'isautostatistics' THEN 0 WHEN 'isstatistics' THEN 0 END
 $$;
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
