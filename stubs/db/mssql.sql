@@ -68,6 +68,28 @@ CREATE OR REPLACE VIEW mssql.objects AS
     FROM pg_constraint k JOIN pg_namespace n ON n.oid = k.connamespace
     WHERE n.nspname = current_schema() AND k.contype IN ('p', 'u', 'f', 'c');
 
+-- The columns of the tables and views, and the indexes with their columns, as the data layer's index check reads
+-- them (an index's id is its OID; PostgreSQL's indexes are NONCLUSTERED, the included columns after the key's). Ids
+-- stay PostgreSQL's oid and attnum, which compare with integers, so that a lookup by OBJECT_ID reads one table's rows.
+CREATE OR REPLACE VIEW mssql.columns AS
+    SELECT a.attrelid AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, a.attnum AS column_id
+    FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+    WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm') AND a.attnum > 0 AND NOT a.attisdropped;
+CREATE OR REPLACE VIEW mssql.indexes AS
+    SELECT x.indrelid AS object_id, x.indexrelid AS index_id,
+           CAST(i.relname AS VARCHAR(128)) AS name, CAST(CASE WHEN x.indisclustered THEN 'CLUSTERED' ELSE 'NONCLUSTERED' END AS VARCHAR(60)) AS type_desc,
+           CAST(x.indisprimary AS INTEGER) AS is_primary_key, CAST(x.indisunique AS INTEGER) AS is_unique,
+           CAST(EXISTS (SELECT 1 FROM pg_constraint k WHERE k.conindid = x.indexrelid AND k.contype = 'u') AS INTEGER) AS is_unique_constraint
+    FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace
+    WHERE n.nspname = current_schema();
+CREATE OR REPLACE VIEW mssql.index_columns AS
+    SELECT x.indrelid AS object_id, x.indexrelid AS index_id, k.attnum AS column_id,
+           CAST(CASE WHEN k.ord <= x.indnkeyatts THEN k.ord ELSE 0 END AS INTEGER) AS key_ordinal,
+           CAST(k.ord > x.indnkeyatts AS INTEGER) AS is_included_column
+    FROM pg_index x JOIN pg_class i ON i.oid = x.indexrelid JOIN pg_namespace n ON n.oid = i.relnamespace,
+         unnest(x.indkey) WITH ORDINALITY AS k(attnum, ord)
+    WHERE n.nspname = current_schema();
+
 -- The objects with the system's own (none here).
 CREATE OR REPLACE VIEW mssql.all_objects AS SELECT * FROM mssql.objects;
 
@@ -111,6 +133,10 @@ $$;
 -- Functions of SQL Server that PostgreSQL has under other names or not at all.
 CREATE OR REPLACE FUNCTION mssql.getdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS 'SELECT LOCALTIMESTAMP';
 CREATE OR REPLACE FUNCTION mssql.getutcdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS $$ SELECT CAST(now() AT TIME ZONE 'UTC' AS TIMESTAMP) $$;
+-- HASHBYTES('MD5', text): the hash of the text's bytes (the data layer's check that a row is unchanged since it was read)
+CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm VARCHAR, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE upper(algorithm) WHEN 'MD5' THEN decode(md5(convert_to(value, 'UTF8')), 'hex') END
+$$;
 -- DATEADD, DATEDIFF and DATEPART with the date part as text (the rules quote it): day, month, year, hour …
 CREATE OR REPLACE FUNCTION mssql.date_unit(part VARCHAR) RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$
     SELECT CASE lower(part) WHEN 'yy' THEN 'year' WHEN 'yyyy' THEN 'year' WHEN 'qq' THEN 'quarter' WHEN 'q' THEN 'quarter'
@@ -137,6 +163,10 @@ CREATE OR REPLACE FUNCTION mssql.datediff(part VARCHAR, first TIMESTAMP, last TI
 $$;
 CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
     SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
+$$;
+-- INDEXPROPERTY(object, index, property): PostgreSQL keeps no statistics as indexes (IsAutoStatistics 0).
+CREATE OR REPLACE FUNCTION mssql.indexproperty(id OID, name VARCHAR, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
+    SELECT CASE lower(property) WHEN 'isautostatistics' THEN 0 WHEN 'isstatistics' THEN 0 END
 $$;
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
 CREATE OR REPLACE FUNCTION mssql.db_name() RETURNS VARCHAR LANGUAGE sql STABLE AS 'SELECT CAST(current_database() AS VARCHAR)';
