@@ -406,7 +406,8 @@ namespace SAPbobsCOM
                 else if (c == '[' || c == '"')
                 {
                     var value = Quoted(sql, ref i, c, c == '[' ? ']' : '"');
-                    tokens.Add(new Token(Kind.Quoted, sql.Substring(start, i - start), value));
+                    // a quoted #name is the temporary table #name
+                    tokens.Add(value.StartsWith("#", StringComparison.Ordinal) ? new Token(Kind.Temp, value) : new Token(Kind.Quoted, sql.Substring(start, i - start), value));
                 }
                 else if (c == '@' || c == '#')
                 {
@@ -440,6 +441,9 @@ namespace SAPbobsCOM
                         {
                             i++;
                         }
+                        // T-SQL's 1E-9 is a float, PostgreSQL's a numeric
+                        tokens.Add(new Token(Kind.Raw, "CAST(" + sql.Substring(start, i - start) + " AS double precision)"));
+                        continue;
                     }
                     tokens.Add(new Token(Kind.Number, sql.Substring(start, i - start)));
                 }
@@ -667,6 +671,8 @@ namespace SAPbobsCOM
                     }
                     depth += next.IsSymbol("(") ? 1 : next.IsSymbol(")") ? -1 : 0;
                     cases += next.IsWord("CASE") ? 1 : next.IsWord("END") && cases > 0 ? -1 : 0;
+                    // INSERT … VALUES (…): a SELECT after it starts the next statement
+                    selected |= word == "INSERT" && depth == 0 && next.IsWord("VALUES");
                     Take(node.Tokens);
                     previous = next;
                 }
@@ -1799,6 +1805,13 @@ namespace SAPbobsCOM
                 for (int i = 0; i < tokens.Count; i++)
                 {
                     var token = tokens[i];
+                    if (token.Kind == Kind.String && i > 0 && Significant(tokens.GetRange(0, i), -1)?.IsWord("AS") == true)
+                    {
+                        // a column alias written as a literal (AS 'name')
+                        token.Text = Quote(token.Value);
+                        m_columnAliases[token.Value] = token.Text;
+                        continue;
+                    }
                     if (done.Contains(i) || !token.IsName || token.Kind == Kind.Word && s_keywords.Contains(token.Text))
                     {
                         continue;
