@@ -38,8 +38,11 @@ namespace Fensanix.Tests.AddOnForms
             m_addOn = StartAddOn(m_user);
         }
 
-        /// <summary>The add-on on the user's client, its form factory set up as the add-on's start does.</summary>
-        internal static LocalizedAddOn StartAddOn(User user)
+        /// <summary>
+        /// The add-on on the user's client, its form factory set up as the add-on's start does; its direct connection
+        /// on the test company's string, or on the one given.
+        /// </summary>
+        internal static LocalizedAddOn StartAddOn(User user, string connectionSource = null)
         {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
@@ -49,7 +52,7 @@ namespace Fensanix.Tests.AddOnForms
             rs.DoQuery("UPDATE \"OLNG\" SET \"U_TORDENIA_CULT\" = 'en-US' WHERE \"Code\" = 3");
             var addOn = new LocalizedAddOn(user.Application);
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
-            TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(connectionSource ?? Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(
                 Environment.GetEnvironmentVariable("FENSANIX_COMPANY_DB") ?? "SBOTEST"));
             TordeniaFormFactory.InitializeSingleton(addOn);
             ClearStartUpValues();

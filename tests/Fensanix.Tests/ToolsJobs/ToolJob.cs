@@ -110,7 +110,7 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
-        /// <summary>What the update tool's Start runs with its default choices (upgrade, user fields) on a company not at the updater's version.</summary>
+        /// <summary>What the update tool's Start runs with its default choices (upgrade, user fields, localizations) on a company not at the updater's version.</summary>
         private const string UpdaterScript =
             "using System;\n" +
             "using Fensanix.Foundation.Data.Sbo;\n" +
@@ -127,6 +127,9 @@ namespace Fensanix.Tests.ToolsJobs
             "            TordeniaDbVersion version; int current, branch;\n" +
             "            bool done = TordeniaDbVersionUpdaterProvider.HasLatestVersion(out version, out current, out branch, connection) ||\n" +
             "                new TordeniaDbVersionUpdaterProvider(connection, new TordeniaDbVersionUpdaterProvider.TordeniaDbVersionUpdaterParameters { UpgradeDatabase = true, CreateUDFs = true }).UpdateToLatestVersion();\n" +
+            "            // and its localizations, as the tool's next step\n" +
+            "            using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDirectConnection(false))\n" +
+            "                TordeniaDbVersionUpdaterProvider.AddUpdateLocalizations(direct, null);\n" +
             "            Console.WriteLine(\"UPDATED \" + done);\n" +
             "        }\n    }\n}\n";
 

@@ -23,53 +23,9 @@ namespace Fensanix.Tests.ToolsJobs
                 string company = ToolJob.UpToDateCompany;
                 string code = "WVF" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
                 string picker = "picker" + code.Substring(3).ToLowerInvariant();
+                int wave = MakeWave(job, company, code, picker);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
-                {
-                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
-                    partner.CardCode = code;
-                    partner.CardName = "Wave customer";
-                    partner.Addresses.AddressName = "SHIP1";
-                    partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
-                    Assert.Equal(0, partner.Add());
-                    InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
-                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
-                    item.ItemCode = code;
-                    item.ItemName = "Wave item";
-                    Assert.Equal(0, item.Add());
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", code, code + "B");
-                    for (int i = 0; i < 2; i++)
-                    {
-                        var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
-                        order.CardCode = code;
-                        order.DocDueDate = DateTime.Today;
-                        order.ShipToCode = "SHIP1";
-                        order.Lines.ItemCode = code;
-                        order.Lines.Quantity = 2 + i;
-                        order.Lines.WarehouseCode = code;
-                        Assert.Equal(0, order.Add());
-                    }
-                    // the second picker, a user of the company as its administrator adds one
-                    ToolJob.Run(connection, "INSERT INTO \"OUSR\" (\"INTERNAL_K\", \"USERID\", \"USER_CODE\", \"U_NAME\", \"SUPERUSER\", \"Language\") " +
-                        "SELECT MAX(\"INTERNAL_K\") + 1, MAX(\"INTERNAL_K\") + 1, @1, @1, 'N', 3 FROM \"OUSR\"", picker);
-                    RobotTasksJobTests.SwitchOn(connection, true);
-                }
-                try
-                {
-                    job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:picklist", "-a1:" + code);
-                }
-                finally
-                {
-                    using (SboConnection connection = ToolJob.OpenCompany(company))
-                        RobotTasksJobTests.SwitchOn(connection, false);
-                }
-
-                int wave;
-                using (SboConnection connection = ToolJob.OpenCompany(company))
-                {
-                    wave = Convert.ToInt32(ToolJob.Query(connection, "SELECT MAX(\"WaveKey\") FROM \"TORDENIA_PLHE\" WHERE \"DestStorLocCode\" = '" + code + "D'").Fields.Item(0).Value);
                     Assert.Equal("N|", StatusAndLockers(connection, wave));
-                }
 
                 string script = Path.Combine(job.Folder, "locks.cs");
                 File.WriteAllText(script, LockScript);
@@ -79,6 +35,63 @@ namespace Fensanix.Tests.ToolsJobs
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                     Assert.Equal("I|manager, " + picker, StatusAndLockers(connection, wave));
             }
+        }
+
+        /// <summary>
+        /// A customer, a structure warehouse with stock of an item and two orders of it (2 and 3 pieces at a price of
+        /// 2), which the pick-list robot's steps make into pick lists and group into one wave; with a picker, a second
+        /// user of the company (unless null); the order lines due on shipDate when given. Gives the wave.
+        /// </summary>
+        internal static int MakeWave(ToolJob job, string company, string code, string picker, DateTime? shipDate = null)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                partner.CardCode = code;
+                partner.CardName = "Wave customer";
+                partner.Addresses.AddressName = "SHIP1";
+                partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                Assert.Equal(0, partner.Add());
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                item.ItemCode = code;
+                item.ItemName = "Wave item";
+                Assert.Equal(0, item.Add());
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                    "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", code, code + "B");
+                for (int i = 0; i < 2; i++)
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = code;
+                    order.DocDueDate = DateTime.Today;
+                    order.ShipToCode = "SHIP1";
+                    order.Lines.ItemCode = code;
+                    order.Lines.Quantity = 2 + i;
+                    order.Lines.WarehouseCode = code;
+                    order.Lines.Price = 2;
+                    Assert.Equal(0, order.Add());
+                }
+                // the lines' delivery date, as the order form's line takes it (the DI API stand-in leaves it empty)
+                if (shipDate != null)
+                    ToolJob.Run(connection, "UPDATE \"RDR1\" SET \"ShipDate\" = @1 WHERE \"ItemCode\" = @2", shipDate.Value, code);
+                // the second picker, a user of the company as its administrator adds one
+                if (picker != null)
+                    ToolJob.Run(connection, "INSERT INTO \"OUSR\" (\"INTERNAL_K\", \"USERID\", \"USER_CODE\", \"U_NAME\", \"SUPERUSER\", \"Language\") " +
+                        "SELECT MAX(\"INTERNAL_K\") + 1, MAX(\"INTERNAL_K\") + 1, @1, @1, 'N', 3 FROM \"OUSR\"", picker);
+                RobotTasksJobTests.SwitchOn(connection, true);
+            }
+            try
+            {
+                job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:picklist", "-a1:" + code);
+            }
+            finally
+            {
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                    RobotTasksJobTests.SwitchOn(connection, false);
+            }
+
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+                return Convert.ToInt32(ToolJob.Query(connection, "SELECT MAX(\"WaveKey\") FROM \"TORDENIA_PLHE\" WHERE \"DestStorLocCode\" = '" + code + "D'").Fields.Item(0).Value);
         }
 
         private static string StatusAndLockers(SboConnection connection, int wave)
@@ -91,7 +104,7 @@ namespace Fensanix.Tests.ToolsJobs
         /// The locks as the pickers' sessions take them through the providers: the manager locks the wave, the second
         /// picker (signed in as such) an item on the wave's bin; then a pick-list line of the wave is picked in part.
         /// </summary>
-        private const string LockScript =
+        internal const string LockScript =
             "using System;\n" +
             "using Fensanix.Foundation.Data.Sbo;\n" +
             "using Fensanix.Foundation.Data.Sbo.Utilities;\n" +
