@@ -416,7 +416,9 @@ namespace SAPbobsCOM
                     {
                         i++;
                     }
-                    tokens.Add(new Token(c == '@' ? Kind.Variable : Kind.Temp, sql.Substring(start, i - start)));
+                    var name = sql.Substring(start, i - start);
+                    // @@IDENTITY: the key the session's last insert took from an identity column
+                    tokens.Add(name.Equals("@@IDENTITY", StringComparison.OrdinalIgnoreCase) ? new Token(Kind.Raw, "lastval()") : new Token(c == '@' ? Kind.Variable : Kind.Temp, name));
                 }
                 else if (char.IsDigit(c) || c == '.' && char.IsDigit(At(sql, i + 1)))
                 {

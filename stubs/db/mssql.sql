@@ -139,6 +139,10 @@ CREATE OR REPLACE FUNCTION mssql.datepart(part VARCHAR, day TIMESTAMP) RETURNS I
     SELECT CAST(CASE mssql.date_unit(part) WHEN 'dow' THEN extract(dow FROM day) + 1 ELSE date_part(mssql.date_unit(part), day) END AS INTEGER)
 $$;
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
+-- HASHBYTES('MD5', value): the value's MD5 hash as bytes
+CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm TEXT, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE WHEN upper(algorithm) = 'MD5' THEN decode(md5(value), 'hex') END
+$$;
 -- CHARINDEX(find, search [, start]): the position of find in search from start on, 0 when it is not there
 CREATE OR REPLACE FUNCTION mssql.charindex(find TEXT, search TEXT, start INTEGER DEFAULT 1) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$
     SELECT CASE strpos(substr(search, greatest(start, 1)), find) WHEN 0 THEN 0 ELSE strpos(substr(search, greatest(start, 1)), find) + greatest(start, 1) - 1 END
