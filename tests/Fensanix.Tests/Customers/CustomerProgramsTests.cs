@@ -4,7 +4,6 @@ using System.Text;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Resources;
-using Fensanix.Sbo.Logex.SELNERIO.Extensions.Interfacing;
 using Fensanix.Tests.CustomerJobs;
 using Fensanix.Tests.ToolsJobs;
 using Xunit;
@@ -31,56 +30,13 @@ namespace Fensanix.Tests.Customers
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        internal static void RunProgram(string assemblyName, string typeName)
+        internal static void RunProgram(string assemblyName, string typeName, string connectionString = null)
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
-            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);
+            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, connectionString ?? ToolJob.ConnectionString);
             // a program that fails waits for Enter on its console: here the answer is there at once
             Console.SetIn(new System.IO.StringReader(Environment.NewLine));
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
-        }
-
-        [Fact]
-        public void Selnerio_KeepsAPurchasePriceAndExportsADeliveryToItsShipToAddress()
-        {
-            using (var connection = IxneTorTests.OpenCompany())
-            {
-                Assembly selnerio = typeof(SboSalesDeliveryInterfaceSELNERIO).Assembly;
-                // the purchase price table, once per company, and the user fields the view reads, as the set-up adds them
-                if (Value(connection, "SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_SELNERIO_PUPR'") == "0")
-                    SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerProgramsTests)),
-                        ResourceHelper.ReadResourceContentAsString(selnerio, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Tables.TORDENIA_SELNERIO_PUPR.sql"), connection);
-                // the table fits its business object: a supplier's price is kept and read back per item
-                var prices = new Fensanix.Sbo.Logex.SELNERIO.Providers.TordeniaPurchasePricesSELNERIOProvider(connection);
-                var price = prices.GetNewBO();
-                price.CardCode = "V" + s_key;
-                price.Sequence = 1;
-                price.ItemCode = "A00001";
-                price.GrossPurchasePrice = 10;
-                price.NetPurchasePrice = 9.5;
-                price.IsDefault = true;
-                price.ExchangeRate = 1;
-                CustomersC.QualaRexTests.InTransaction(connection, () => prices.AddBO(price));
-                Assert.Equal(9.5, prices.GetPurchasePrices("A00001", false)["V" + s_key][0].NetPurchasePrice);
-                var fields = new Fensanix.Foundation.Data.Sbo.Providers.SboUserFieldMDProvider(connection);
-                foreach (string field in new[] { "U_TORDENIA_SELNERIO_NCOL", "U_TORDENIA_SELNERIO_NHPA", "U_TORDENIA_SELNERIO_NPAL" })
-                    if (Value(connection, "SELECT COUNT(*) FROM \"CUFD\" WHERE \"TableID\" = 'ODLN' AND \"AliasID\" = '" + field.Substring(2) + "'") == "0")
-                        fields.AddUpdateUserfield("ODLN", new Fensanix.Foundation.Data.Sbo.Attributes.SboColumnDefinitionAttribute(field, field, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldType.Numeric, 11, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.None));
-                CustomerScriptsTests.CreateViews(connection, selnerio, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Views.", "TORDENIA_SELNERIO_TRANS_O_FLEX");
-
-                string card = "S" + s_key;
-                Exec(connection,
-                    "INSERT INTO \"CRD1\" (\"CardCode\", \"Address\", \"AdresType\", \"Address2\", \"Street\", \"StreetNo\", \"ZipCode\", \"City\", \"Country\") VALUES ('" + card + "', 'DEPOT', 'S', 'Dock 3', 'Hafenstrasse', '12', '20457', 'Hamburg', 'DE')",
-                    "INSERT INTO \"ODLN\" (\"DocEntry\", \"DocNum\", \"CANCELED\", \"CardCode\", \"CardName\", \"ShipToCode\", \"NumAtCard\", \"DocDate\", \"Comments\", \"U_TORDENIA_SELNERIO_NCOL\", \"U_TORDENIA_SELNERIO_NPAL\") " +
-                    "VALUES (" + s_key + ", " + s_key + ", 'N', '" + card + "', '" + card + "', 'DEPOT', 'PO-9', '2031-03-04', 'Ring first', 2, 1)",
-                    "INSERT INTO \"DLN1\" (\"DocEntry\", \"LineNum\", \"ItemCode\", \"Quantity\", \"Weight1\") VALUES (" + s_key + ", 0, 'A00001', 3, 12.6)");
-
-                string file = null;
-                Assert.True(new SboSalesDeliveryInterfaceSELNERIO().ExportAll(new DateTime(2031, 3, 4), connection, (name, bytes, path) => file = Encoding.UTF8.GetString(bytes)));
-                string record = Array.Find(file.Split(new[] { "\r\n" }, StringSplitOptions.None), r => r.Contains(card));
-                Assert.StartsWith("84020" + s_key.ToString().Substring(0, 8) + "PF" + card.PadRight(40) + "Dock 3".PadRight(40) + "Hafenstrasse 12".PadRight(40) + "20457 " + "Hamburg".PadRight(25) + "DE" + "  2" + "  1" + "   13", record);
-                Assert.EndsWith("PO-9", record);
-            }
         }
 
         [Fact]

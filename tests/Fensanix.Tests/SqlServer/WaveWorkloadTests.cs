@@ -20,12 +20,6 @@ namespace Fensanix.Tests.SqlServer
     [Collection("SboGui")]
     public class WaveWorkloadTests
     {
-        private static string Setting(string name, string fallback)
-        {
-            var value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         [Fact]
         public void ListsTwoWavesWithTheirPickStatusAndLockersAndItsTotalsAddUp()
         {
@@ -48,11 +42,8 @@ namespace Fensanix.Tests.SqlServer
                 ToolJob.Run(connection, "UPDATE \"OITM\" SET \"SVolume\" = 2, \"SVolUnit\" = 4, \"SWeight1\" = 3, \"SWght1Unit\" = 3 WHERE \"ItemCode\" LIKE @1", code + "%");
             }
 
-            string server = "127.0.0.1," + Setting("FENSANIX_MSSQL_PORT", "1433");
-            string password = Setting("FENSANIX_DB_PASSWORD", "fensanix");
-            var user = User.StartClient("Server=" + server + ";Database=" + company + ";DbServerType=dst_MSSQL2016;UserName=manager;CompanyName=Test;DbUserName=" + company + ";DbPassword=" + password);
-            var addOn = AddOnFormJobsTests.StartAddOn(user, "Server=" + server + ";CompanyDB=" + company + ";DbUserName=" + company + ";DbPassword=FIXED_" + password +
-                ";UseTrusted=false;UserName=manager;Password=FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager") + ";ServerType=MSSQL2016");
+            var user = User.StartClient(SqlServerCompany.UiConnectionString(company));
+            var addOn = AddOnFormJobsTests.StartAddOn(user, SqlServerCompany.ConnectionString(company));
             try
             {
                 // it opens with the open waves due after today
