@@ -17,8 +17,9 @@ namespace Fensanix.Tests.CustomersSelnerio
 {
     /// <summary>
     /// SELNERIO's plug-in on a test add-on over the UI API stand-in and the company database of
-    /// stubs/db/setup.sh: the generate price agreements menu, the purchase order's supplier price popup
-    /// and the purchase prices tab of the item master.
+    /// stubs/db/setup.sh served as SQL Server (SqlServerCompany), as SELNERIO's programs are SQL Server's:
+    /// the generate price agreements menu, the purchase order's supplier price popup and the purchase
+    /// prices tab of the item master. The rows the tests start from are written straight into the database.
     /// </summary>
     [Collection("SboGui")]
     public class SelnerioPlugInTests : IDisposable
@@ -54,16 +55,14 @@ namespace Fensanix.Tests.CustomersSelnerio
         {
             foreach (string statement in SelnerioTables.Split(';'))
                 Exec(statement);
-            // the purchase price table as the set-up's table script makes it, once per company
-            if (Convert.ToInt32(Query("SELECT COUNT(*) FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_SELNERIO_PUPR'")) == 0)
-                using (var company = Customers.IxneTorTests.OpenCompany())
-                    Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunSqlScript(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(SelnerioPlugInTests)),
-                        Fensanix.Foundation.Resources.ResourceHelper.ReadResourceContentAsString(typeof(Fensanix.Sbo.Logex.SELNERIO.SboCommands).Assembly, "Fensanix.Sbo.Logex.SELNERIO.Scripts.Tables.TORDENIA_SELNERIO_PUPR.sql"), company);
+            // the purchase price table as the set-up's table script makes it on the company served as SQL Server
+            using (var company = SqlServer.SqlServerCompany.Open(SqlServer.SqlServerCompany.Company))
+                SelnerioProgramsTests.RunScript(company, "Tables.TORDENIA_SELNERIO_PUPR");
             using (var company = Customers.IxneTorTests.OpenCompany())
                 company.DbTool.CreateUpdateTableNotInTransaction(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables.TordeniaConfigTable));
         }
 
-        private readonly User m_user = TestAddOn.StartClient();
+        private readonly User m_user = User.StartClient(SqlServer.SqlServerCompany.UiConnectionString(SqlServer.SqlServerCompany.Company));
         private readonly TestAddOn m_addOn;
         private readonly TordeniaSELNERIOAddOnPlugin m_plugin;
 
@@ -77,8 +76,7 @@ namespace Fensanix.Tests.CustomersSelnerio
             System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             // The direct connection the plug-in opens is the company's, as the Logex add-on's
             // database credentials give it.
-            using (var company = Customers.IxneTorTests.OpenCompany())
-                TordeniaDbConnectionMgr.GI.SetConnectionSource(company.ConnectionStringObject);
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(SqlServer.SqlServerCompany.ConnectionString(SqlServer.SqlServerCompany.Company));
             m_plugin = new TordeniaSELNERIOAddOnPlugin(m_addOn);
             m_addOn.AddPlugin(m_plugin);
             m_plugin.InitializePlugin();
@@ -99,9 +97,6 @@ namespace Fensanix.Tests.CustomersSelnerio
             using (var company = Customers.IxneTorTests.OpenCompany())
                 Customers.IxneTorTests.RunQuery(company, sql);
         }
-
-        /// <summary>The next purchase price key, as the product's provider takes it.</summary>
-        private const string Key = "\"TORDENIA_SELNERIO_PUPR_S\".NEXTVAL";
 
         private static string NewCode(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
@@ -234,10 +229,10 @@ namespace Fensanix.Tests.CustomersSelnerio
             Exec("INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\", \"CardType\", \"Currency\") VALUES ('" + card + "', 'Supplier', 'S', '" + currency + "'), ('" + otherCard + "', 'Other', 'S', 'EUR')");
             Exec("INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\", \"CardCode\", \"U_TORDENIA_SELNERIO_PRIC\") VALUES ('" + item + "', 'Bolts', '" + card + "', '" + priceSetting + "')");
             Exec("INSERT INTO \"OSCN\" VALUES ('" + item + "', '" + card + "', '1', 'REF-1'), ('" + item + "', '" + otherCard + "', '1', 'REF-2')");
-            Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"InternalKey\", \"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
+            Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
                  "\"QtyDiscQuantity\", \"QtyDiscDiscount\", \"QtyDiscCost\", \"Transport\", \"ExtraCosts\", \"LandedCost\", \"IsDefault\", \"ExchangeRate\", \"Version\") VALUES " +
-                 "(" + Key + ", CURRENT_TIMESTAMP, '" + card + "', 1, '" + item + "', '2020-01-01', '2099-12-31', 20, 18, 10, 10, 0, 2, 1, 18.54, 'Y', 1, 1), " +
-                 "(" + Key + ", CURRENT_TIMESTAMP, '" + otherCard + "', 1, '" + item + "', '2020-01-01', '2021-12-31', 30, 30, 5, 0, 0, 0, 0, 30, 'N', 1, 1)");
+                 "(CURRENT_TIMESTAMP, '" + card + "', 1, '" + item + "', '2020-01-01', '2099-12-31', 20, 18, 10, 10, 0, 2, 1, 18.54, 'Y', 1, 1), " +
+                 "(CURRENT_TIMESTAMP, '" + otherCard + "', 1, '" + item + "', '2020-01-01', '2021-12-31', 30, 30, 5, 0, 0, 0, 0, 30, 'N', 1, 1)");
 
             m_user.Application.SystemFormXml["142"] = PurchaseOrderXml;
             var order = m_user.Application.OpenSystemForm("142");
@@ -392,11 +387,11 @@ namespace Fensanix.Tests.CustomersSelnerio
             Exec("INSERT INTO \"OITM\" (\"ItemCode\", \"ItemName\", \"CardCode\") VALUES ('" + item + "', 'Bolts', '" + card + "')");
             Exec("INSERT INTO \"OSCN\" VALUES ('" + item + "', '" + card + "', '1', 'REF-1'), ('" + item + "', '" + otherCard + "', '1', 'REF-2')");
             for (int sequence = 1; sequence <= 5; sequence++)
-                Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"InternalKey\", \"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
+                Exec("INSERT INTO \"TORDENIA_SELNERIO_PUPR\" (\"CreateDateTime\", \"CardCode\", \"Sequence\", \"ItemCode\", \"ValidFrom\", \"ValidTo\", \"GrossPurchasePrice\", \"NetPurchasePrice\", " +
                      "\"QtyDiscQuantity\", \"QtyDiscDiscount\", \"QtyDiscCost\", \"Transport\", \"ExtraCosts\", \"LandedCost\", \"IsDefault\", \"ExchangeRate\", \"Version\") VALUES " +
-                     "(" + Key + ", CURRENT_TIMESTAMP, '" + card + "', " + sequence + ", '" + item + "', '2020-01-01', '2099-12-31', " + (sequence * 100) + ", 0, " + (sequence * 10) + ", 10, 5, 10, 2, " + (sequence * 111) + ", '" +
+                     "(CURRENT_TIMESTAMP, '" + card + "', " + sequence + ", '" + item + "', '2020-01-01', '2099-12-31', " + (sequence * 100) + ", 0, " + (sequence * 10) + ", 10, 5, 10, 2, " + (sequence * 111) + ", '" +
                      (sequence == 1 ? "Y" : "N") + "', 1, 1), " +
-                     "(" + Key + ", CURRENT_TIMESTAMP, '" + otherCard + "', " + sequence + ", '" + item + "', NULL, NULL, 7, 7, 0, 0, 0, 0, 0, 7, 'N', 1, 1)");
+                     "(CURRENT_TIMESTAMP, '" + otherCard + "', " + sequence + ", '" + item + "', NULL, NULL, 7, 7, 0, 0, 0, 0, 0, 7, 'N', 1, 1)");
 
             m_user.Application.SystemFormXml["150"] = ItemMasterXml;
             var form = m_user.Application.OpenSystemForm("150");
@@ -455,7 +450,7 @@ namespace Fensanix.Tests.CustomersSelnerio
                 {
                     Exec("INSERT INTO \"OPLN\" (\"ListNum\", \"ListName\") VALUES (" + (901 + i) + ", '" + codes[i] + "') ON CONFLICT DO NOTHING");
                     Exec("INSERT INTO \"TORDENIA_CNFG\" (\"Code\", \"Name\", \"UserSign\", \"CreateDateTime\", \"Version\", \"ConvertorCode\", \"ConfigValue\") " +
-                         "VALUES ('" + codes[i] + "', '" + codes[i] + "', 1, CURRENT_TIMESTAMP, 1, 'CONVINT', '" + (901 + i) + "') ON CONFLICT DO NOTHING");
+                         "VALUES ('" + codes[i] + "', '" + codes[i] + "', 1, CURRENT_TIMESTAMP, 1, 'CONVINT', '" + (901 + i) + "') ON CONFLICT (\"Code\") DO UPDATE SET \"ConfigValue\" = EXCLUDED.\"ConfigValue\"");
                 }
                 string item, card;
                 var form = ItemMasterWithPrices(out item, out card);

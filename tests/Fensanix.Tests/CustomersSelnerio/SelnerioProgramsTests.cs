@@ -110,21 +110,21 @@ namespace Fensanix.Tests.CustomersSelnerio
             {
                 // what the data program keeps (its table and its three price lists' configuration values) …
                 RunScript(connection, "Tables.TORDENIA_SELNERIO_PUPR");
+                IxneTorTests.RunQuery(connection, "DELETE FROM TORDENIA_CNFG WHERE Code IN (N'SELNERIO_GPPL', N'SELNERIO_NPPL', N'SELNERIO_LPPL')");
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
                     connection.EnlistTransaction(Transaction.Current);
                     var configs = new TordeniaConfigProvider(connection);
                     string[] codes = { "SELNERIO_GPPL", "SELNERIO_NPPL", "SELNERIO_LPPL" };
                     for (int i = 0; i < codes.Length; i++)
-                        if (configs.GetBO(codes[i]) == null)
-                        {
-                            var config = configs.GetNewBO();
-                            config.Code = config.Name = codes[i];
-                            config.ConvertorCode = "CONVINT";
-                            config.IsSystemConfig = true;
-                            config.ConfigValue = (i + 1).ToString();
-                            configs.AddBO(config);
-                        }
+                    {
+                        var config = configs.GetNewBO();
+                        config.Code = config.Name = codes[i];
+                        config.ConvertorCode = "CONVINT";
+                        config.IsSystemConfig = true;
+                        config.ConfigValue = (i + 1).ToString();
+                        configs.AddBO(config);
+                    }
                     scope.Complete();
                 }
                 // … and the user's: two items bought from a supplier in a currency that has today's rate, one from a
@@ -187,6 +187,7 @@ namespace Fensanix.Tests.CustomersSelnerio
                 }
                 Assert.Equal(1, price("C", 3));
                 Assert.Equal("1", Value(connection, "SELECT ExchangeRate FROM TORDENIA_SELNERIO_PUPR WHERE ItemCode = N'" + code + "IC'"));
+                IxneTorTests.RunQuery(connection, "DELETE FROM TORDENIA_CNFG WHERE Code IN (N'SELNERIO_GPPL', N'SELNERIO_NPPL', N'SELNERIO_LPPL')");
             }
         }
     }
