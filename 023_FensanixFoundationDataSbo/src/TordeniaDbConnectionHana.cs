@@ -21,13 +21,13 @@ namespace Fensanix.Foundation.Data.Sbo
 
         /// <summary>
         ///     This class provides the transaction support in the context of Local Transaction. It contains all the methods
-        ///     that provides commit and rollback mechanism.
+        ///     that provides commit and rollback mechanism (also for the SQL Server connection on Mono).
         /// </summary>
-        private class SinglePhaseNotification : ISinglePhaseNotification
+        internal class SinglePhaseNotification : ISinglePhaseNotification
         {
-            private readonly TordeniaDbConnectionHana m_dbConn;
+            private readonly TordeniaDbConnection m_dbConn;
 
-            public SinglePhaseNotification(TordeniaDbConnectionHana dbConn)
+            public SinglePhaseNotification(TordeniaDbConnection dbConn)
             {
                 m_dbConn = dbConn;
             }
@@ -42,7 +42,7 @@ namespace Fensanix.Foundation.Data.Sbo
             {
                 //This method is called during Commit phase and commits the local transaction.
                 m_dbConn.LocalTransaction.Commit();
-                m_dbConn.ResetLocalTransaction();
+                m_dbConn.LocalTransaction = null;
                 enlistment.Done();
             }
 
@@ -65,7 +65,7 @@ namespace Fensanix.Foundation.Data.Sbo
             {
                 //This method is called during Rollback phase and rolls back the local transaction.
                 m_dbConn.LocalTransaction.Rollback();
-                m_dbConn.ResetLocalTransaction();
+                m_dbConn.LocalTransaction = null;
                 enlistment.Done();
             }
 
@@ -81,12 +81,12 @@ namespace Fensanix.Foundation.Data.Sbo
                     // * This method is called when the transaction consists of a single durable enlistment.
                     // * It commits the local transaction.
                     m_dbConn.LocalTransaction.Commit();
-                    m_dbConn.ResetLocalTransaction();
+                    m_dbConn.LocalTransaction = null;
                     singlePhaseEnlistment.Committed();
                 }
                 catch (Exception ex)
                 {
-                    m_dbConn.ResetLocalTransaction();
+                    m_dbConn.LocalTransaction = null;
                     singlePhaseEnlistment.Aborted(ex);
                 }
             }

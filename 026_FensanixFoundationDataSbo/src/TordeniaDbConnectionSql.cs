@@ -18,6 +18,7 @@ namespace Fensanix.Foundation.Data.Sbo
     /// </summary>
     public class TordeniaDbConnectionSql : TordeniaDbConnectionDirect
     {
+        private static readonly Guid s_guid = Guid.NewGuid();
         private static readonly ILog s_log = LogProvider.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
         /// Process-wide cache of user code to internal key, shared across connections.
@@ -26,6 +27,13 @@ namespace Fensanix.Foundation.Data.Sbo
         private readonly SqlConnection m_sqlConn;
         private readonly bool m_connectDiApi;
         private int? m_internalKeySboUser;
+        /// <summary>
+        /// On Mono a scope over the SQL client's own enlistment ends in an exception (its transactions refuse a
+        /// completed scope's connection being closed, and dispose the client's copy of the transaction by rolling it
+        /// back): there the connection takes part as the HANA connection does, with a local transaction enlisted in
+        /// the ambient one.
+        /// </summary>
+        private static readonly bool s_localTransactions = Type.GetType("Mono.Runtime") != null;
 
         public TordeniaDbConnectionSql(string sboConnectionString) : this(sboConnectionString, false)
         {
@@ -44,6 +52,8 @@ namespace Fensanix.Foundation.Data.Sbo
             ConnectionStringObject = sboConnectionStringObject;
             m_connectDiApi = connectDiApi;
             m_sqlConn = new SqlConnection(SqlConnectionHelper.GetConnectionStringForSqlServer(sboConnectionStringObject.CompanyDB, sboConnectionStringObject));
+            if (s_localTransactions)
+                m_sqlConn.ConnectionString = new SqlConnectionStringBuilder(m_sqlConn.ConnectionString) { Enlist = false }.ConnectionString;
         }
 
         public override TordeniaDbConnectionType ConnectionType => TordeniaDbConnectionType.Direct;
@@ -98,6 +108,8 @@ namespace Fensanix.Foundation.Data.Sbo
         public override void Open()
         {
             m_sqlConn.Open();
+            if (s_localTransactions && Transaction.Current != null)
+                DoEnlistTransaction(Transaction.Current);
 
             if (m_connectDiApi && SecondaryConnection == null)
             {
@@ -116,12 +128,19 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             DbCommand cmd = m_sqlConn.CreateCommand();
             cmd.CommandTimeout = GetCommandTimeOut();
+            cmd.Transaction = LocalTransaction;
             return cmd;
         }
 
         protected override void DoEnlistTransaction(Transaction transaction)
         {
-            m_sqlConn.EnlistTransaction(transaction);
+            if (!s_localTransactions)
+                m_sqlConn.EnlistTransaction(transaction);
+            else if (transaction != null && LocalTransaction == null)
+            {
+                LocalTransaction = m_sqlConn.BeginTransaction();
+                transaction.EnlistDurable(s_guid, new TordeniaDbConnectionHana.SinglePhaseNotification(this), EnlistmentOptions.None);
+            }
         }
     }
 }
