@@ -111,6 +111,10 @@ $$;
 -- Functions of SQL Server that PostgreSQL has under other names or not at all.
 CREATE OR REPLACE FUNCTION mssql.getdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS 'SELECT LOCALTIMESTAMP';
 CREATE OR REPLACE FUNCTION mssql.getutcdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS $$ SELECT CAST(now() AT TIME ZONE 'UTC' AS TIMESTAMP) $$;
+-- HASHBYTES('MD5', text): the hash of the text's bytes (the data layer's check that a row is unchanged since it was read)
+CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm VARCHAR, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE upper(algorithm) WHEN 'MD5' THEN decode(md5(convert_to(value, 'UTF8')), 'hex') END
+$$;
 -- DATEADD, DATEDIFF and DATEPART with the date part as text (the rules quote it): day, month, year, hour …
 CREATE OR REPLACE FUNCTION mssql.date_unit(part VARCHAR) RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$
     SELECT CASE lower(part) WHEN 'yy' THEN 'year' WHEN 'yyyy' THEN 'year' WHEN 'qq' THEN 'quarter' WHEN 'q' THEN 'quarter'
