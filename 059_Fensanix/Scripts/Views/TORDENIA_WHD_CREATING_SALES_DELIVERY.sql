@@ -2,6 +2,8 @@
 -- (TORDENIA_PLHE status P) that are based on open sales order lines (TORDENIA_PLLI type 17, RDR1) and not delivered
 -- yet (the order line has delivered less than was picked, and no delivery line is linked to them in TORDENIA_DLPL), one row per pick list line with the stock it took
 -- (location, logistic unit, quality status, batch key).
+-- Made by MelroLor's set-up as written, over its HANA connection (its scripts are preprocessed for HANA).
+CREATE OR REPLACE VIEW "TORDENIA_WHD_CREATING_SALES_DELIVERY" AS
 SELECT L."DocEntry" AS "PickListDocEntry", L."LineNum" AS "PickListLineNum", L."BaseEntry", L."BaseLine", L."ItemCode",
 	L."QtyPicked", L."QtyPickedUom2", L."Uom", L."QuantityPerUom", L."StorLocCode", L."LogUnitIdentKey",
 	L."QualityStatusCode", L."ItemTransactionalInfoKey"

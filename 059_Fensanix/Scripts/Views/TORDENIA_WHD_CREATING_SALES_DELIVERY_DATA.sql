@@ -5,6 +5,8 @@
 -- the pick list line's unit less what the order line has delivered already (so that a second run delivers nothing again) and the stock it took as the product's line fields (location, best-before date as
 -- yyyyMMdd, batch numbers of TORDENIA_ITRI, quality status, logistic unit and its SSCC), and for catch-weight items
 -- (OITM) the picked weight in their second unit.
+-- Made by MelroLor's set-up as written, over its HANA connection (its scripts are preprocessed for HANA).
+CREATE OR REPLACE VIEW "TORDENIA_WHD_CREATING_SALES_DELIVERY_DATA" AS
 SELECT O."DocEntry", O."DocDueDate", O."NumAtCard", O."CardCode", O."CardName", O."ShipToCode", O."PayToCode",
 	17 AS "BaseType", P."BaseEntry", P."BaseLine", P."ItemCode", R."Dscription", R."WhsCode",
 	P."StorLocCode" AS "U_TORDENIA_LOCO", TO_VARCHAR(B."BestBeforeDate", 'YYYYMMDD') AS "U_TORDENIA_BBDT",
