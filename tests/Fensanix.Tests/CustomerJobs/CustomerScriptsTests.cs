@@ -135,32 +135,31 @@ namespace Fensanix.Tests.CustomerJobs
             }
         }
         [Fact]
-        public void MelroLorPickListRobot_ProposalStepFillsItsTableThroughTheProcedure()
+        public void MelroLorPickListRobot_ProposalStepReadsTheOrdersWhoseStockIsThere()
         {
             using (var connection = RunQuery.OpenCompany())
             {
-                Assembly melroLor = typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly;
-                string prefix = "Fensanix.Sbo.Logex.MelroLor.Scripts.";
                 var log = Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(CustomerScriptsTests));
-                // the table once per company, the procedure (SQLScript, over the direct connection) and the view
-                if (Column(connection, "SELECT \"TABLE_NAME\" FROM \"SYS\".\"TABLES\" WHERE \"SCHEMA_NAME\" = CURRENT_SCHEMA AND \"TABLE_NAME\" = 'TORDENIA_WHD_OPEN_SO_TMP'", "TABLE_NAME").Length == 0)
-                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "Tables.TORDENIA_WHD_OPEN_SO_TMP.sql"), connection);
+                // the view as MelroLor's set-up makes it: its script over the HANA connection
                 using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
                 {
                     direct.Open();
-                    // MelroLor's procedure takes the product's name: it replaces the product's one here, which is put back at the end
-                    SboRecordsetHelper.RunSqlScript(log, "DROP PROCEDURE \"TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp\"", direct);
-                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(melroLor, prefix + "StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
+                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly,
+                        "Fensanix.Sbo.Logex.MelroLor.Scripts.Views.TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS.sql"), direct);
                 }
-                CreateViews(connection, melroLor, prefix + "Views.", "TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS");
                 string whs = "W" + new Random().Next(1000000, 9999999);
-                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
-                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
-                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
-                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
-                int docEntry = new Random().Next(1000000, int.MaxValue);
-                RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15')");
-                RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", 0, '17', 'A00001', 2, 2, '" + whs + "', 'O')");
+                string item = Views.ViewsCompany.AddItem(connection, "WHD");
+                Views.ViewsCompany.AddLocations(connection, whs, whs + "L");
+                RunQuery.RunQuery(connection, "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
+                RunQuery.RunQuery(connection, "UPDATE \"OITM\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"ItemCode\" = '" + item + "'");
+                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + new Random().Next(1000000, int.MaxValue) + ", '" + item + "', '" + whs + "L', 3, 'RELEASED', 'pc')");
+                // two orders of the item: 2 of the 3 in stock, and 5
+                int docEntry = new Random().Next(1000000, int.MaxValue - 1);
+                foreach (var order in new[] { Tuple.Create(docEntry, 2), Tuple.Create(docEntry + 1, 5) })
+                {
+                    RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\") VALUES (" + order.Item1 + ", " + order.Item1 + ", '17', 'O', 'C20000', '2026-12-15')");
+                    RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"OpenInvQty\", \"WhsCode\", \"LineStatus\") VALUES (" + order.Item1 + ", 0, '17', '" + item + "', " + order.Item2 + ", " + order.Item2 + ", " + order.Item2 + ", '" + whs + "', 'O')");
+                }
 
                 // the status-change step's view, here with nothing to change
                 RunQuery.RunQuery(connection, "CREATE OR REPLACE VIEW mlr_prsc_none AS SELECT CAST('' AS VARCHAR(50)) AS \"Code\", CAST('' AS VARCHAR(50)) AS \"Column\", CAST('' AS VARCHAR(50)) AS \"Value\", CAST('' AS VARCHAR(50)) AS \"Table\", 1 AS \"Sort\" WHERE 1 = 0");
@@ -170,17 +169,14 @@ namespace Fensanix.Tests.CustomerJobs
                     parameters.Add("WHD_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("WHD_PLRB." + p.Item1, p.Item1, p.Item2));
                 var robot = (Fensanix.Sbo.Logex.Data.Generators.PickListRobot.IPickListRobot)Activator.CreateInstance(typeof(Fensanix.Sbo.Logex.MelroLor.Generators.PickListRobot.PickListRobot));
                 robot.Connection = connection;
-                robot.PerformPickListRobot(null, null, parameters);
+                var events = new log4net.Appender.MemoryAppender();
+                log4net.Config.BasicConfigurator.Configure(events);
+                robot.PerformPickListRobot(whs, null, parameters);
 
-                // the order's line, out of stock, is in the procedure's table and not among the lines to propose
-                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_WHD_OPEN_SO_TMP\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
-                Assert.Empty(Column(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE \"DocEntry\" = " + docEntry, "DocEntry"));
-                using (var direct = new Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana(connection.ConnectionStringObject))
-                {
-                    direct.Open();
-                    SboRecordsetHelper.RunSqlScript(log, "DROP PROCEDURE \"TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp\"", direct);
-                    SboRecordsetHelper.RunSqlScript(log, ResourceHelper.ReadResourceContentAsString(typeof(Fensanix.Sbo.Logex.Data.SboCommands).Assembly, "Fensanix.Sbo.Logex.Data.Scripts.StoredProcedures.TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp.sql"), direct);
-                }
+                // the product's procedure, which the robot calls first, left the order in stock for the proposal step (of the
+                // warehouse it was given), not the other
+                Assert.Equal(new[] { docEntry.ToString() }, Column(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE \"TordeniaWhsCode\" = '" + whs + "'", "DocEntry"));
+                Assert.Contains(events.GetEvents(), e => e.RenderedMessage == "Number of proposals to create: 1");
             }
         }
     }

@@ -31,10 +31,10 @@ namespace Fensanix.Tests.Customers
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
-        internal static void RunProgram(string assemblyName, string typeName)
+        internal static void RunProgram(string assemblyName, string typeName, string connectionString = null)
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
-            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ToolJob.ConnectionString);
+            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, connectionString ?? ToolJob.ConnectionString);
             // a program that fails waits for Enter on its console: here the answer is there at once
             Console.SetIn(new System.IO.StringReader(Environment.NewLine));
             program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
@@ -103,44 +103,6 @@ namespace Fensanix.Tests.Customers
 
                 Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
                 Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
-            }
-        }
-
-        [Fact]
-        public void MelroLorCreatingSalesDeliveries_DeliversThePickedLineOfASalesOrder()
-        {
-            using (var connection = IxneTorTests.OpenCompany())
-            {
-                CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.MelroLor.SboCommands).Assembly, "Fensanix.Sbo.Logex.MelroLor.Scripts.Views.",
-                    "TORDENIA_WHD_CREATING_SALES_DELIVERY", "TORDENIA_WHD_CREATING_SALES_DELIVERY_DATA", "TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE");
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
-                int order = s_key + 20;
-                string item = Views.ViewsCompany.AddItem(connection, "WHD");
-                string whs = "M" + order % 10000000, location = whs + "L";
-                Views.ViewsCompany.AddLocations(connection, whs, location);
-                // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
-                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
-                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
-                Exec(connection,
-                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
-                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '" + whs + "', 'O', 1)",
-                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
-                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\", \"StorLocCode\", \"QualityStatusCode\") " +
-                    "VALUES (" + order + ", " + order + ", 0, 1, '17', " + order + ", 0, 'O', '" + item + "', 5, 0, 3, 'pc', 1, '" + location + "', 'RELEASED')",
-                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + order + ", '" + item + "', '" + location + "', 3, 'RELEASED', 'pc')");
-
-                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
-                // a second run finds the picked quantity delivered
-                RunProgram("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
-
-                var rs = IxneTorTests.RunQuery(connection, "SELECT H.\"CardCode\", H.\"NumAtCard\", L.\"Quantity\", L.\"PriceBefDi\" FROM \"DLN1\" L INNER JOIN \"ODLN\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE L.\"BaseType\" = 17 AND L.\"BaseEntry\" = " + order);
-                Assert.False(rs.EoF);
-                Assert.Equal("C20000", Convert.ToString(rs.Fields.Item(0).Value));
-                Assert.Equal("PO-W", Convert.ToString(rs.Fields.Item(1).Value));
-                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(2).Value));
-                Assert.Equal(8.0, Convert.ToDouble(rs.Fields.Item(3).Value));
-                rs.MoveNext();
-                Assert.True(rs.EoF);
             }
         }
 

@@ -1,0 +1,179 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Transactions;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Tests.SqlServer;
+using Xunit;
+
+namespace Fensanix.Tests.Customers
+{
+    /// <summary>
+    /// The customer set-up and data programs written for SQL Server (issue 37 item 3, CUSTOMERS.md's group B) on the test
+    /// company served as SQL Server: each runs as the product's updater runs a script program, its CONNECTION_STRING set to
+    /// its own string with the server pointed at an endpoint of the SQL Server stand-in that this class starts and the
+    /// company and logins at the test company (FENSANIX_COMPANY_DB): its DI API part runs through the DI stand-in's SQL
+    /// Server mode, its direct connection through the endpoint (MelroLor's HANA connection through the HANA ODBC stand-in,
+    /// on the same company).
+    /// </summary>
+    public class SqlServerSetUpsTests : IClassFixture<SqlServerEndpointTests.Endpoint>
+    {
+        static readonly int s_key = new Random().Next(1000000, int.MaxValue / 2);
+        readonly SqlServerEndpointTests.Endpoint m_endpoint;
+
+        public SqlServerSetUpsTests(SqlServerEndpointTests.Endpoint endpoint)
+        {
+            m_endpoint = endpoint;
+        }
+
+        static string Setting(string name, string fallback)
+        {
+            string value = Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
+        }
+
+        /// <summary>The program's own connection string with its server, company and logins those of the test company served as SQL Server.</summary>
+        internal static string ConnectionStringOf(string assemblyName, string typeName, int port)
+        {
+            var own = (string)Assembly.Load(assemblyName).GetType(typeName, true).GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            string company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + port), Tuple.Create("CompanyDB", company), Tuple.Create("DbUserName", company),
+                Tuple.Create("DbPassword", "FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("UserName", Setting("FENSANIX_SBO_USER", "manager")),
+                Tuple.Create("Password", "FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager")) })
+                own = Regex.Replace(own, "(^|;)" + setting.Item1 + "=[^;]*", "$1" + setting.Item1 + "=" + setting.Item2);
+            return own;
+        }
+
+        void Run(string assemblyName, string typeName = "AddUpdateScript.Program")
+        {
+            CustomerProgramsTests.RunProgram(assemblyName, typeName, ConnectionStringOf(assemblyName, typeName, m_endpoint.Port));
+        }
+
+        static string Value(SboConnection connection, string sql)
+        {
+            return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
+        }
+
+        static void Exec(SboConnection connection, params string[] statements)
+        {
+            foreach (string statement in statements)
+                IxneTorTests.RunQuery(connection, statement);
+        }
+
+        static string[] Fields(SboConnection connection, string table, params string[] aliases)
+        {
+            var rs = IxneTorTests.RunQuery(connection, "SELECT DISTINCT \"AliasID\" FROM \"CUFD\" WHERE \"TableID\" = '" + table + "' AND \"AliasID\" IN ('" + string.Join("', '", aliases) + "')");
+            var found = new System.Collections.Generic.List<string>();
+            for (; !rs.EoF; rs.MoveNext())
+                found.Add(Convert.ToString(rs.Fields.Item(0).Value));
+            return found.OrderBy(a => a, StringComparer.Ordinal).ToArray();
+        }
+
+        [Fact]
+        public void DirectConnection_TakesPartInTheScopeItIsOpenedIn()
+        {
+            // the SQL Server connection the set-ups open in a transaction scope: completed, its work stays; not, it is undone
+            string connectionString = ConnectionStringOf("AddUpdateScript.Solmeto", "AddUpdateScript.Program", m_endpoint.Port);
+            foreach (bool complete in new[] { true, false })
+            {
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var connection = new TordeniaDbConnectionSql(connectionString))
+                {
+                    connection.Open();
+                    var command = connection.CreateCommand();
+                    command.CommandText = "INSERT INTO [dbo].[OCRD] ([CardCode], [CardName], [CardType]) VALUES ('S" + s_key + (complete ? "K" : "U") + "', 'Scope', 'C')";
+                    Assert.Equal(1, command.ExecuteNonQuery());
+                    if (complete)
+                        scope.Complete();
+                }
+            }
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "K'"));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "U'"));
+            }
+        }
+
+        [Fact]
+        public void FieldTableAndObjectSetUps_AddTheirFieldsTablesObjectsAndExtensions()
+        {
+            Run("AddUpdateScript.QualaRex");
+            Run("AddUpdateScript.Part019");
+            Run("AddUpdateScript.Syrivo");
+            Run("AddUpdateScript.Solmeto");
+            // Velsario's string is a constant: its placeholder server is pointed at the test company as a user does it
+            string redirect = Environment.GetEnvironmentVariable("FENSANIX_DI_REDIRECT");
+            Environment.SetEnvironmentVariable("FENSANIX_DI_REDIRECT", "localhost");
+            try
+            {
+                Console.SetIn(new System.IO.StringReader(Environment.NewLine));
+                Assembly.Load("Fensanix.Sbo.Logex.Velsario.Setup").GetType("Fensanix.Sbo.Logex.Velsario.Program", true)
+                    .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FENSANIX_DI_REDIRECT", redirect);
+            }
+
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // QualaRex: the item's field and the revision numbers table (over the direct connection)
+                Assert.Equal(new[] { "TORDENIA_RS_ASK_DIVERSION" }, Fields(connection, "OITM", "TORDENIA_RS_ASK_DIVERSION"));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_RENU_RS\""));
+                // Part019: partner and item fields
+                Assert.Equal(new[] { "CustNum", "PrefCom" }, Fields(connection, "OCRD", "CustNum", "PrefCom"));
+                Assert.Equal(new[] { "BLFact1", "OrgArtOk", "Prijs5" }, Fields(connection, "OITM", "BLFact1", "OrgArtOk", "Prijs5"));
+                // Syrivo: the colli type table with its object, the delivery's fields
+                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = '" + Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables.SyrivoColliTypeTable.NAME.TrimStart('@') + "'"));
+                Assert.Equal(new[] { "TORDENIA_KOR_REP", "TORDENIA_K_SDDN" }, Fields(connection, "ODLN", "TORDENIA_KOR_REP", "TORDENIA_K_SDDN"));
+                // Solmeto: the purchase order's label count
+                Assert.Single(Fields(connection, "OPOR", Fensanix.Sbo.Logex.Solmeto.BusinessObjects.Definitions.Tables.SboPurchaseOrderSOLMETOTable.Columns.NumberOfEnteredLabels.NAME.Substring(2)));
+                // Velsario: the order's field, the document series table with its object, its two extensions
+                Assert.Equal(new[] { "TORDENIA_SF_APWA" }, Fields(connection, "ORDR", "TORDENIA_SF_APWA"));
+                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = 'TORDENIA_SF_DOSE'"));
+                Assert.Equal("2", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('DSCTRLSF', 'PLRB_SF')"));
+            }
+        }
+
+        [Fact]
+        public void MelroLor_SetUpMakesItsViewsAndItsDeliveryProgramDeliversThePickedLineOfASalesOrder()
+        {
+            Run("AddUpdateScript.MelroLor");
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // its robot extension with the views its parameters name, made by its set-up over its HANA connection
+                Assert.Equal("TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS", Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'WHD_PLRB.PLR-CPVN'"));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE 1 = 0"));
+                int order = s_key + 20;
+                string item = Views.ViewsCompany.AddItem(connection, "WHD");
+                string whs = "M" + order % 10000000, location = whs + "L";
+                Views.ViewsCompany.AddLocations(connection, whs, location);
+                // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
+                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
+                Exec(connection,
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '" + whs + "', 'O', 1)",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
+                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\", \"StorLocCode\", \"QualityStatusCode\") " +
+                    "VALUES (" + order + ", " + order + ", 0, 1, '17', " + order + ", 0, 'O', '" + item + "', 5, 0, 3, 'pc', 1, '" + location + "', 'RELEASED')",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + order + ", '" + item + "', '" + location + "', 3, 'RELEASED', 'pc')");
+
+                Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+                // a second run finds the picked quantity delivered
+                Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+
+                var rs = IxneTorTests.RunQuery(connection, "SELECT H.\"CardCode\", H.\"NumAtCard\", L.\"Quantity\", L.\"PriceBefDi\" FROM \"DLN1\" L INNER JOIN \"ODLN\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE L.\"BaseType\" = 17 AND L.\"BaseEntry\" = " + order);
+                Assert.False(rs.EoF);
+                Assert.Equal("C20000", Convert.ToString(rs.Fields.Item(0).Value));
+                Assert.Equal("PO-W", Convert.ToString(rs.Fields.Item(1).Value));
+                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(2).Value));
+                Assert.Equal(8.0, Convert.ToDouble(rs.Fields.Item(3).Value));
+                rs.MoveNext();
+                Assert.True(rs.EoF);
+            }
+        }
+    }
+}
