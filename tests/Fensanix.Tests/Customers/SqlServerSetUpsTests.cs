@@ -175,5 +175,63 @@ namespace Fensanix.Tests.Customers
                 Assert.True(rs.EoF);
             }
         }
+
+        [Fact]
+        public void TalvaDex_AddsItsInterfacesFieldsAndRoutePlanningViews()
+        {
+            Run("AddUpdateScript.TalvaDex");
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                Assert.Equal("3", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('VH_SOI', 'VH_SDI', 'VH_SII')"));
+                Assert.Equal(new[] { "TORDENIA_VH_EDI" }, Fields(connection, "OCRD", "TORDENIA_VH_EDI"));
+                Assert.Equal(new[] { "TORDENIA_VH_INIT" }, Fields(connection, "ORDR", "TORDENIA_VH_INIT"));
+                // an open pick list to a bin of a warehouse of its own: for route planning until a route carries it
+                int pickList = s_key + 40;
+                string whs = "V" + pickList % 10000000;
+                Views.ViewsCompany.AddLocations(connection, whs, whs + "D");
+                Exec(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"ObjType\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\", \"CardName\", \"DestStorLocCode\") " +
+                    "VALUES (" + pickList + ", 1, 'TORDENIA_PLHE', CURRENT_DATE, 'O', 'N', 'C20000', 'Customer One', '" + whs + "D')");
+                string open = "SELECT COUNT(*) FROM \"TORDENIA_VH_ROUTE_PLANNING_OPEN_PICK_LIST_PROPOSALS\" WHERE \"DocEntry\" = " + pickList + " AND \"TordeniaWhsCode\" = '" + whs + "'";
+                Assert.Equal("1", Value(connection, open));
+                Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + pickList + ", 1, CURRENT_DATE, 'O', '" + whs + "D', 'O', 'N')",
+                    "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + pickList + ", " + pickList + ", 0, 'TORDENIA_PLHE', " + pickList + ", 1, 1)");
+                Assert.Equal("0", Value(connection, open));
+                Assert.Equal("C20000", Value(connection, "SELECT \"CardCode\" FROM \"TORDENIA_VH_ROUTE_PLANNING_DETAILS\" WHERE \"RouteDocEntry\" = " + pickList));
+            }
+        }
+
+        /// <summary>What a program that ends on an error of its own reports: its unhandled exception, else the errors it logged.</summary>
+        string Stop(string assemblyName, string typeName = "AddUpdateScript.Program")
+        {
+            var log = new log4net.Appender.MemoryAppender();
+            log4net.Config.BasicConfigurator.Configure(log);
+            try
+            {
+                Run(assemblyName, typeName);
+            }
+            catch (TargetInvocationException e)
+            {
+                return e.InnerException.Message;
+            }
+            return string.Join("\n", log.GetEvents().Where(e => e.Level >= log4net.Core.Level.Error).Select(e => e.ExceptionObject?.Message ?? e.RenderedMessage));
+        }
+
+        [Fact]
+        public void SetUpsStoppingOnTheirOwnDefinitions_StopThereAndAddNothingOfTheStep()
+        {
+            // SelvoRix's box type table name has 21 characters, the host's limit 20
+            Assert.Contains("'TORDENIA_CYTATOR_BXTY'", Stop("AddUpdateScript.SelvoRix"));
+            // Minera's extension codes have more than the product's 8 characters
+            Assert.Contains("MINERA_OSO", Stop("AddUserFieldsAndUserQueries.Minera", "AddUserFieldsAndUserQueries.Program"));
+            // RennoVio registers an object on its live loading table, which it defines as a table of no object
+            Assert.Contains("wrong table type 'NoObject'", Stop("AddUpdateScript.RennoVio"));
+            // Gardavia's delivery program reads a view that no program of the tree makes
+            Assert.Contains("TORDENIA_PACKED_PICKLISTS_FOR_CREATING_SALES_DELIVERY_GARDAVIA", Stop("TordeniaCreatingSalesDeliveriesGardavia.Part042", "TordeniaCreatingSalesDeliveriesGardavia.Program"));
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"OUTB\" WHERE \"TableName\" IN ('TORDENIA_CYTATOR_BXT', 'TORDENIA_CYTATOR_BXTY', 'TORDENIA_KF_LLTY')"));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%'"));
+            }
+        }
     }
 }
