@@ -1,8 +1,9 @@
 -- TNT export (article file): the articles: one row per line of the sales delivery, all in its one package; the columns TordeniaGeneralProvider.ExportFile reads, the rest empty.
+-- SQL Server's form: the view's query as SelvoRix's set-up hands it to the connection's CreateUpdateView on its SQL Server company.
 SELECT
     T1."ItemCode" AS "Article Code",
     T1."LineNum" + 1 AS "Article Seq",
-    TO_VARCHAR(T1."LineNum" + 1) AS "Article Seq 1",
+    CONVERT(NVARCHAR(50), T1."LineNum" + 1) AS "Article Seq 1",
     T0."CardCode" AS "Customer Id",
     '' AS "CerticateOfOriginNumberTX",
     '' AS "CertificateOfOriginCodeTX",
@@ -10,7 +11,7 @@ SELECT
     '' AS "CountryOfOrigin",
     T0."CardCode" AS "Account number",
     T0."DocEntry" AS "Delivery ID",
-    IFNULL(T1."Dscription", '') AS "Description",
+    ISNULL(T1."Dscription", '') AS "Description",
     T0."DocEntry" AS "DocEntry",
     '' AS "ExportDeclarationCityTX",
     '' AS "ExportDeclarationCodeTX",
@@ -19,18 +20,18 @@ SELECT
     '' AS "Export License Nr",
     '' AS "Free Format 1",
     '' AS "Hazard code",
-    IFNULL(T1."Dscription", '') AS "Invoice Description 1",
+    ISNULL(T1."Dscription", '') AS "Invoice Description 1",
     '' AS "Invoice Description 2",
     '' AS "Invoice Description 3",
-    TO_VARCHAR(T1."Price") AS "Invs Value Nr",
+    CONVERT(NVARCHAR(50), T1."Price") AS "Invs Value Nr",
     '' AS "NAFTA",
-    IFNULL(T0."NumAtCard", '') AS "Customer Reference",
-    TO_DOUBLE(T1."LineTotal") AS "Order Line Item Gross",
+    ISNULL(T0."NumAtCard", '') AS "Customer Reference",
+    CONVERT(FLOAT, T1."LineTotal") AS "Order Line Item Gross",
     '' AS "PackageGroupTX",
     1 AS "Package Seq",
-    TO_VARCHAR(1) AS "Package Seq 1",
-    TO_DOUBLE(T1."Quantity") AS "Quantity Nr",
+    CONVERT(NVARCHAR(50), 1) AS "Package Seq 1",
+    CONVERT(FLOAT, T1."Quantity") AS "Quantity Nr",
     '' AS "UNNumberTX",
-    TO_DOUBLE(IFNULL(T1."Weight1", 0)) AS "Weight Nr"
+    CONVERT(FLOAT, ISNULL(T1."Weight1", 0)) AS "Weight Nr"
 FROM "ODLN" T0
 INNER JOIN "DLN1" T1 ON T1."DocEntry" = T0."DocEntry"

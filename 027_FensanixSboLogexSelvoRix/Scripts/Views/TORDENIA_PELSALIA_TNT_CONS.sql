@@ -1,23 +1,24 @@
 -- TNT export (cons file): the consignment, one row per sales delivery; the columns TordeniaGeneralProvider.ExportFile reads, the rest empty.
+-- SQL Server's form: the view's query as SelvoRix's set-up hands it to the connection's CreateUpdateView on its SQL Server company.
 SELECT
-    IFNULL(T0."PickRmrk", '') AS "Comments Line 1",
+    ISNULL(T0."PickRmrk", '') AS "Comments Line 1",
     '' AS "Comments Line 2",
     '' AS "Comments Line 3",
     '' AS "Comments Line 4",
     '' AS "Comments Line 5",
-    TO_VARCHAR(T0."DocTotal") AS "Consigment Value",
-    IFNULL(T0."TrackNo", '') AS "Consignment Number",
-    IFNULL(T0."DocCur", '') AS "Currency Code",
+    CONVERT(NVARCHAR(50), T0."DocTotal") AS "Consigment Value",
+    ISNULL(T0."TrackNo", '') AS "Consignment Number",
+    ISNULL(T0."DocCur", '') AS "Currency Code",
     T0."CardCode" AS "Account number",
     T0."DocEntry" AS "Delivery ID",
-    TO_VARCHAR(T0."DocDueDate", 'YYYYMMDD') AS "Delivery date time",
+    CONVERT(NVARCHAR(8), T0."DocDueDate", 112) AS "Delivery date time",
     T0."DocEntry" AS "DocEntry",
     '' AS "GroupID",
     '' AS "Hazardous Indicator",
     '' AS "Insurance Currency",
     '' AS "Insurance Value",
     1 AS "Number Of Parcels",
-    IFNULL(T0."Comments", '') AS "Order special instructions",
+    ISNULL(T0."Comments", '') AS "Order special instructions",
     '' AS "Payment Indicator",
     '' AS "Service Level Code",
     '' AS "Service trigger",
@@ -27,5 +28,5 @@ SELECT
     '' AS "Sub Service Option 4",
     '' AS "Total Volume",
     '' AS "Unilab Printer Name",
-    (SELECT TO_VARCHAR(IFNULL(SUM(L."Weight1"), 0)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Weight"
+    (SELECT CONVERT(NVARCHAR(50), ISNULL(SUM(L."Weight1"), 0)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Weight"
 FROM "ODLN" T0

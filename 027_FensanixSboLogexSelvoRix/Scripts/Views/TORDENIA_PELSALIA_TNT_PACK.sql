@@ -1,4 +1,5 @@
 -- TNT export (pack file): the packages: one package per sales delivery; the columns TordeniaGeneralProvider.ExportFile reads, the rest empty.
+-- SQL Server's form: the view's query as SelvoRix's set-up hands it to the connection's CreateUpdateView on its SQL Server company.
 SELECT
     T0."CardCode" AS "Account number",
     T0."DocEntry" AS "Delivery ID",
@@ -14,11 +15,11 @@ SELECT
     '' AS "Package Code",
     1 AS "Package Seq",
     1 AS "Quantity Nr",
-    IFNULL(T0."NumAtCard", '') AS "Reference",
+    ISNULL(T0."NumAtCard", '') AS "Reference",
     '' AS "Scan Ref ID",
-    (SELECT TO_VARCHAR(COUNT(*)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Total Article Count",
+    (SELECT CONVERT(NVARCHAR(50), COUNT(*)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Total Article Count",
     '' AS "Type Description",
     '' AS "Volume",
-    (SELECT TO_VARCHAR(IFNULL(SUM(L."Weight1"), 0)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Weight",
+    (SELECT CONVERT(NVARCHAR(50), ISNULL(SUM(L."Weight1"), 0)) FROM "DLN1" L WHERE L."DocEntry" = T0."DocEntry") AS "Weight",
     '' AS "Width"
 FROM "ODLN" T0

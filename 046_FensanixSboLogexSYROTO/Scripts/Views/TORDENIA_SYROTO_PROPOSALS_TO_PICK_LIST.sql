@@ -1,5 +1,6 @@
 -- Open pick list proposals (not yet made into a pick list, which closes them), one row per proposal and
 -- product warehouse of the sales order lines they propose.
+-- SQL Server's form: the view's query as SYROTO's set-up hands it to the connection's CreateUpdateView on its SQL Server company.
 SELECT DISTINCT
     T0."DocEntry",
     T0."CardCode",

@@ -39,39 +39,6 @@ namespace Fensanix.Tests.CustomerJobs
         }
 
         [Fact]
-        public void SelvoRixTnt_WritesTheFourCarrierFilesOfADelivery()
-        {
-            using (var connection = RunQuery.OpenCompany())
-            {
-                CreateViews(connection, typeof(PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
-                    "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
-                int docEntry = AddDelivery(connection);
-                var provider = new TordeniaGeneralProvider(connection);
-
-                Func<TordeniaGeneralProvider.ExportType, string> export = type =>
-                {
-                    byte[] bytes;
-                    string name;
-                    Assert.True(provider.ExportFile(docEntry, type, out bytes, out name, connection));
-                    Assert.Equal(provider.GetFileName(type), name);
-                    return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
-                };
-
-                string address = export(TordeniaGeneralProvider.ExportType.Address);
-                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), address);
-                Assert.Contains("Customer One", address);
-                Assert.Contains("1 Main Street", address);
-                string cons = export(TordeniaGeneralProvider.ExportType.Cons);
-                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24) + "20261215", cons);
-                string pack = export(TordeniaGeneralProvider.ExportType.Pack);
-                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), pack);
-                string article = export(TordeniaGeneralProvider.ExportType.Article);
-                Assert.Contains("Article one", article);
-                Assert.Single(article.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries), l => l.Trim().Length > 0);
-            }
-        }
-
-        [Fact]
         public void MiviRexUpsTracking_KeepsTheTrackingNumberOfADelivery()
         {
             using (var connection = RunQuery.OpenCompany())
@@ -101,39 +68,6 @@ namespace Fensanix.Tests.CustomerJobs
             return values.ToArray();
         }
 
-        [Fact]
-        public void SyrotoPickListRobot_ReadsOpenSalesOrdersOnceWithTheirWarehouse()
-        {
-            using (var connection = RunQuery.OpenCompany())
-            {
-                CreateViews(connection, typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).Assembly, "Fensanix.Sbo.Logex.SYROTO.Scripts.Views.",
-                    "TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS", "TORDENIA_SYROTO_PROPOSALS_TO_PICK_LIST");
-                // the order field SYROTO's set-up adds (a second run finds it there)
-                var field = (SAPbobsCOM.UserFieldsMD)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
-                field.TableName = "ORDR";
-                field.Name = "TORDENIA_SYROTO_BCPL";
-                field.Description = "Backorder pick list";
-                field.Type = SAPbobsCOM.BoFieldTypes.db_Alpha;
-                field.EditSize = 1;
-                field.Add();
-                string whs = "W" + new Random().Next(1000000, 9999999);
-                // a product warehouse of the organisation structure: element (type WHS), then warehouse
-                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
-                    RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
-                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
-                RunQuery.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
-                int docEntry = new Random().Next(1000000, int.MaxValue);
-                RunQuery.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\", \"U_TORDENIA_SYROTO_BCPL\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15', 'N')");
-                foreach (int line in new[] { 0, 1 })
-                    RunQuery.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", " + line + ", '17', 'A00001', 2, 2, '" + whs + "', 'O')");
-
-                var query = (string)typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).GetMethod("GetOpenSalesOrderWithStockStatus", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { connection.DbTool });
-                string[] entries = Column(connection, query, "DocEntry");
-                Assert.Single(entries, docEntry.ToString());
-                Assert.Equal(new[] { whs }, Column(connection, "SELECT \"TordeniaWhsCode\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "TordeniaWhsCode"));
-                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
-            }
-        }
         [Fact]
         public void MelroLorPickListRobot_ProposalStepReadsTheOrdersWhoseStockIsThere()
         {

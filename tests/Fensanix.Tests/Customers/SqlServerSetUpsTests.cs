@@ -50,6 +50,16 @@ namespace Fensanix.Tests.Customers
             CustomerProgramsTests.RunProgram(assemblyName, typeName, ConnectionStringOf(assemblyName, typeName, m_endpoint.Port));
         }
 
+        /// <summary>The test company through the DI API as a company of SQL Server's server type (the DI stand-in's SQL Server mode).</summary>
+        internal static SboConnection OpenCompanyAsSqlServer()
+        {
+            string company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            var connection = new SboConnection("Server=127.0.0.1;CompanyDB=" + company + ";DbUserName=" + company + ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") +
+                ";UserName=" + Setting("FENSANIX_SBO_USER", "manager") + ";Password=FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager") + ";ServerType=MSSQL2016");
+            connection.Open();
+            return connection;
+        }
+
         static string Value(SboConnection connection, string sql)
         {
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
@@ -59,6 +69,14 @@ namespace Fensanix.Tests.Customers
         {
             foreach (string statement in statements)
                 IxneTorTests.RunQuery(connection, statement);
+        }
+
+        static string[] Column(SboConnection connection, string sql, string column)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            for (var rs = IxneTorTests.RunQuery(connection, sql); !rs.EoF; rs.MoveNext())
+                values.Add(Convert.ToString(rs.Fields.Item(column).Value));
+            return values.ToArray();
         }
 
         static string[] Fields(SboConnection connection, string table, params string[] aliases)
@@ -231,6 +249,76 @@ namespace Fensanix.Tests.Customers
             {
                 Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"OUTB\" WHERE \"TableName\" IN ('TORDENIA_CYTATOR_BXT', 'TORDENIA_CYTATOR_BXTY', 'TORDENIA_KF_LLTY')"));
                 Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%'"));
+            }
+        }
+
+        [Fact]
+        public void SelvoRixTnt_WritesTheFourCarrierFilesOfADelivery()
+        {
+            // its views as its set-up makes them (which stops before them, at its box type table)
+            using (var connection = OpenCompanyAsSqlServer())
+            {
+                CustomerJobs.CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.SelvoRix.BusinessObjects.PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
+                    "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
+                int docEntry = CustomerJobs.CustomerScriptsTests.AddDelivery(connection);
+                var provider = new Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider(connection);
+
+                Func<Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider.ExportType, string> export = type =>
+                {
+                    byte[] bytes;
+                    string name;
+                    Assert.True(provider.ExportFile(docEntry, type, out bytes, out name, connection));
+                    Assert.Equal(provider.GetFileName(type), name);
+                    return System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
+                };
+
+                string address = export(Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider.ExportType.Address);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), address);
+                Assert.Contains("Customer One", address);
+                Assert.Contains("1 Main Street", address);
+                string cons = export(Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider.ExportType.Cons);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24) + "20261215", cons);
+                string pack = export(Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider.ExportType.Pack);
+                Assert.StartsWith("C20000".PadRight(12) + docEntry.ToString().PadRight(24), pack);
+                string article = export(Fensanix.Sbo.Logex.SelvoRix.Providers.TordeniaGeneralProvider.ExportType.Article);
+                Assert.Contains("Article one", article);
+                Assert.Single(article.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries), l => l.Trim().Length > 0);
+            }
+        }
+
+        [Fact]
+        public void SyrotoPickListRobot_ReadsOpenSalesOrdersOnceWithTheirWarehouse()
+        {
+            using (var sqlServer = OpenCompanyAsSqlServer())
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // its views as its set-up makes them (which stops before them)
+                CustomerJobs.CustomerScriptsTests.CreateViews(sqlServer, typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).Assembly, "Fensanix.Sbo.Logex.SYROTO.Scripts.Views.",
+                    "TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS", "TORDENIA_SYROTO_PROPOSALS_TO_PICK_LIST");
+                // the order field SYROTO's set-up adds (a second run finds it there)
+                var field = (SAPbobsCOM.UserFieldsMD)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+                field.TableName = "ORDR";
+                field.Name = "TORDENIA_SYROTO_BCPL";
+                field.Description = "Backorder pick list";
+                field.Type = SAPbobsCOM.BoFieldTypes.db_Alpha;
+                field.EditSize = 1;
+                field.Add();
+                string whs = "W" + new Random().Next(1000000, 9999999);
+                // a product warehouse of the organisation structure: element (type WHS), then warehouse
+                if (Column(connection, "SELECT \"Code\" FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'", "Code").Length == 0)
+                    IxneTorTests.RunQuery(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
+                IxneTorTests.RunQuery(connection, "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')");
+                IxneTorTests.RunQuery(connection, "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
+                int docEntry = new Random().Next(1000000, int.MaxValue);
+                IxneTorTests.RunQuery(connection, "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"DocDueDate\", \"U_TORDENIA_SYROTO_BCPL\") VALUES (" + docEntry + ", " + docEntry + ", '17', 'O', 'C20000', '2026-12-15', 'N')");
+                foreach (int line in new[] { 0, 1 })
+                    IxneTorTests.RunQuery(connection, "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + docEntry + ", " + line + ", '17', 'A00001', 2, 2, '" + whs + "', 'O')");
+
+                var query = (string)typeof(Fensanix.Sbo.Logex.SYROTO.SboCommands).GetMethod("GetOpenSalesOrderWithStockStatus", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { sqlServer.DbTool });
+                string[] entries = Column(sqlServer, query, "DocEntry");
+                Assert.Single(entries, docEntry.ToString());
+                Assert.Equal(new[] { whs }, Column(connection, "SELECT \"TordeniaWhsCode\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "TordeniaWhsCode"));
+                Assert.Equal(new[] { "N" }, Column(connection, "SELECT \"StockStatus\" FROM \"TORDENIA_SYROTO_OPEN_SALES_ORDERS_WITH_STOCK_STATUS\" WHERE \"DocEntry\" = " + docEntry, "StockStatus"));
             }
         }
     }

@@ -21,7 +21,7 @@ namespace Fensanix.Tests.CustomersC
     /// <summary>
     /// SelvoRix's carrier (TNT) export of a delivery and its notification action, on the company database
     /// that stubs/db/setup.sh makes. The four views the export reads (TORDENIA_PELSALIA_TNT_ADDRESS, _CONS,
-    /// _PACK, _ARTICLE) come from SQL scripts SelvoRix's assembly embeds (CustomerJobs/CustomerScriptsTests).
+    /// _PACK, _ARTICLE) come from SQL scripts SelvoRix's assembly embeds, in SQL Server's form (Customers/SqlServerSetUpsTests).
     /// </summary>
     public class SelvoRixTests
     {
