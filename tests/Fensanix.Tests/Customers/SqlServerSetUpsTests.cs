@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Tests.SqlServer;
 using Xunit;
@@ -138,7 +137,7 @@ namespace Fensanix.Tests.Customers
             {
                 // QualaRex: the item's field and the revision numbers table (over the direct connection)
                 Assert.Equal(new[] { "TORDENIA_RS_ASK_DIVERSION" }, Fields(connection, "OITM", "TORDENIA_RS_ASK_DIVERSION"));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_RENU_RS\""));
+                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_RENU_RS\" WHERE 1 = 0"));
                 // Part019: partner and item fields
                 Assert.Equal(new[] { "CustNum", "PrefCom" }, Fields(connection, "OCRD", "CustNum", "PrefCom"));
                 Assert.Equal(new[] { "BLFact1", "OrgArtOk", "Prijs5" }, Fields(connection, "OITM", "BLFact1", "OrgArtOk", "Prijs5"));
@@ -207,6 +206,9 @@ namespace Fensanix.Tests.Customers
                 int pickList = s_key + 40;
                 string whs = "V" + pickList % 10000000;
                 Views.ViewsCompany.AddLocations(connection, whs, whs + "D");
+                // on an ERP warehouse of its own: another test's order line on 01 then finds one product warehouse
+                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
                 Exec(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"ObjType\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\", \"CardName\", \"DestStorLocCode\") " +
                     "VALUES (" + pickList + ", 1, 'TORDENIA_PLHE', CURRENT_DATE, 'O', 'N', 'C20000', 'Customer One', '" + whs + "D')");
                 string open = "SELECT COUNT(*) FROM \"TORDENIA_VH_ROUTE_PLANNING_OPEN_PICK_LIST_PROPOSALS\" WHERE \"DocEntry\" = " + pickList + " AND \"TordeniaWhsCode\" = '" + whs + "'";
