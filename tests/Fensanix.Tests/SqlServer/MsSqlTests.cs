@@ -134,7 +134,7 @@ namespace Fensanix.Tests.SqlServer
                     }
                 }
             }
-            Assert.Empty(wrong);
+            Assert.True(wrong.Count == 0, string.Join("\n----\n", wrong));
             Assert.True(Pairs().Count >= 10);
         }
     }
