@@ -290,12 +290,11 @@ IF NOT @WaveKey IS NULL  INSERT INTO #OrderGroupedPickListTypeInfo VALUES ( @Wav
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "BaseType"),
                 SqlCommandHelper.FormatAndEscapeColumnValue("TORDENIA_PLPH", cultureInfo));
 
-            // Proposal header and pick list header share one DocEntry, so a pick list with no
-            // proposal of the same number is dropped.
+            // The proposal header of that proposal line.
             query.AppendFormat("\r\n INNER JOIN {0} ON {1} = {2}",
                 SqlCommandHelper.EscapeTableName("TORDENIA_PLPH"),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPH", "DocEntry"),
-                SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "DocEntry"));
+                SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"));
 
             // This is an inner join, so a wave appears only if the script above gave it a row,
             // that is, if it has at least one TORDENIA_PLHE.
