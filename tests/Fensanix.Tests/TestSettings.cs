@@ -16,7 +16,7 @@ namespace Fensanix.Tests
     /// Takes off the root logger, after each test, the log4net MemoryAppenders a test put there to read what
     /// was logged: left on, each kept every later event of the run with its stack, and the test host grew to
     /// gigabytes that every GC.Collect of the data layer then walked. Also drops a closed shared connection
-    /// from the connection manager.
+    /// from the connection manager, and the user keys the direct connections did not find.
     /// </summary>
     [AttributeUsage(AttributeTargets.Assembly)]
     internal sealed class DetachMemoryAppendersAttribute : BeforeAfterTestAttribute
@@ -37,6 +37,25 @@ namespace Fensanix.Tests
         public override void Before(MethodInfo methodUnderTest)
         {
             DropClosedSharedConnection();
+            DropUserKeysNotFound();
+        }
+
+        /// <summary>
+        /// The direct connections keep each user's key for the process, also a key not found: looked up while no user
+        /// was signed in (a customer program run here that signs in nowhere, or an add-on's start-up task that ran on
+        /// after its test ended the client, which empties the signed-in user), it would fail every later test's add
+        /// with "Could not retrieve key for user". One process per user on the host; many here.
+        /// </summary>
+        private static void DropUserKeysNotFound()
+        {
+            foreach (var connection in new[] { typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionHana), typeof(Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionSql) })
+            {
+                var keys = (System.Collections.IDictionary)connection.GetField("s_listOfUsers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                foreach (object user in keys.Keys.Cast<object>().Where(user => keys[user] == null).ToList())
+                {
+                    keys.Remove(user);
+                }
+            }
         }
 
         private static void DropClosedSharedConnection()
