@@ -25,7 +25,7 @@ namespace Fensanix.Tests.Customers
                 IxneTorTests.RunQuery(connection, statement);
         }
 
-        static string Value(SboConnection connection, string sql)
+        internal static string Value(SboConnection connection, string sql)
         {
             return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }

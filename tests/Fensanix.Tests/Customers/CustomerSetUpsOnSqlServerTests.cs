@@ -24,25 +24,14 @@ namespace Fensanix.Tests.Customers
             m_port = endpoint.Port;
         }
 
-        static string Setting(string name, string fallback)
-        {
-            string value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         /// <summary>The program's own connection string (its SQL Server type kept) pointed at the endpoint and the test company, signed in as sa.</summary>
         string ConnectionStringOf(string assemblyName, string typeName)
         {
             var own = (string)Assembly.Load(assemblyName).GetType(typeName, true).GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + m_port), Tuple.Create("CompanyDB", Setting("FENSANIX_COMPANY_DB", "SBOTEST")),
-                Tuple.Create("DbPassword", "FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("Password", "FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager")) })
+            foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + m_port), Tuple.Create("CompanyDB", SqlServer.SqlServerCompany.Company),
+                Tuple.Create("DbPassword", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("Password", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_PASSWORD", "manager")) })
                 own = Regex.Replace(own, "(^|;)" + setting.Item1 + "=[^;]*", "$1" + setting.Item1 + "=" + setting.Item2);
             return own;
-        }
-
-        static string Value(SboConnection connection, string sql)
-        {
-            return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
         }
 
         void Run(string assemblyName, string typeName)
@@ -59,8 +48,8 @@ namespace Fensanix.Tests.Customers
                 // run again, it updates its extension (the version's digest compared)
                 IxneTorTests.RunQuery(connection, "UPDATE \"TORDENIA_EXTE\" SET \"Name\" = 'renamed' WHERE \"Code\" = 'PAR_PLRB'");
                 Run("AddUpdateScript.Galdebex", "AddUpdateScript.Program");
-                Assert.Equal("Galdebex Pick List robot", Value(connection, "SELECT \"Name\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'PAR_PLRB'"));
-                Assert.Equal("PAR_PRML", Value(connection, "SELECT \"GeneralParameterCode\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'PAR_PLRB.PAR_PRML'"));
+                Assert.Equal("Galdebex Pick List robot", CustomerProgramsTests.Value(connection, "SELECT \"Name\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'PAR_PLRB'"));
+                Assert.Equal("PAR_PRML", CustomerProgramsTests.Value(connection, "SELECT \"GeneralParameterCode\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'PAR_PLRB.PAR_PRML'"));
 
                 int closedOrder = s_key, openOrder = s_key + 1, request = s_key + 2;
                 string whs = "P" + request % 10000000;
@@ -78,12 +67,12 @@ namespace Fensanix.Tests.Customers
                     "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS')",
                     "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')",
                     "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')");
-                Assert.Equal("01", Value(connection, "SELECT \"ToWhsSAP\" FROM \"TORDENIA_PAR_OPEN_WHS_TRANSFER_LINES\" WHERE \"DocEntry\" = " + request));
+                Assert.Equal("01", CustomerProgramsTests.Value(connection, "SELECT \"ToWhsSAP\" FROM \"TORDENIA_PAR_OPEN_WHS_TRANSFER_LINES\" WHERE \"DocEntry\" = " + request));
 
                 Run("AddUpdateData.Part047", "AddUpdateData.Program");
 
-                Assert.Equal("C", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
-                Assert.Equal("O", Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
+                Assert.Equal("C", CustomerProgramsTests.Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
+                Assert.Equal("O", CustomerProgramsTests.Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
             }
         }
 
@@ -101,11 +90,11 @@ namespace Fensanix.Tests.Customers
                 Run("AddUpdateScript.EvbeTec", "AddUpdateScript.Program");
                 Run("AddUpdateScript.IxneTor", "AddUpdateScript.Program");
 
-                Assert.Equal("Rembours (COD)", Value(connection, "SELECT \"Descr\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
-                Assert.Equal("N", Value(connection, "SELECT \"Dflt\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
-                Assert.Equal("PLRBT", Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'"));
-                Assert.Equal("Link picklist line heatcode", Value(connection, "SELECT \"Descr\" FROM \"OUTB\" WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'"));
-                Assert.Equal("TORDENIA_EVBERA_PLLC", Value(connection, "SELECT \"TableName\" FROM \"OUDO\" WHERE \"Code\" = 'TORDENIA_EVBERA_PLLC'"));
+                Assert.Equal("Rembours (COD)", CustomerProgramsTests.Value(connection, "SELECT \"Descr\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
+                Assert.Equal("N", CustomerProgramsTests.Value(connection, "SELECT \"Dflt\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
+                Assert.Equal("PLRBT", CustomerProgramsTests.Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'"));
+                Assert.Equal("Link picklist line heatcode", CustomerProgramsTests.Value(connection, "SELECT \"Descr\" FROM \"OUTB\" WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'"));
+                Assert.Equal("TORDENIA_EVBERA_PLLC", CustomerProgramsTests.Value(connection, "SELECT \"TableName\" FROM \"OUDO\" WHERE \"Code\" = 'TORDENIA_EVBERA_PLLC'"));
             }
         }
 

@@ -26,20 +26,14 @@ namespace Fensanix.Tests.Customers
             m_endpoint = endpoint;
         }
 
-        static string Setting(string name, string fallback)
-        {
-            string value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         /// <summary>The program's own connection string with its server, company and logins those of the test company served as SQL Server.</summary>
         internal static string ConnectionStringOf(string assemblyName, string typeName, int port)
         {
             var own = (string)Assembly.Load(assemblyName).GetType(typeName, true).GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            string company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            string company = SqlServer.SqlServerCompany.Company;
             foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + port), Tuple.Create("CompanyDB", company), Tuple.Create("DbUserName", company),
-                Tuple.Create("DbPassword", "FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("UserName", Setting("FENSANIX_SBO_USER", "manager")),
-                Tuple.Create("Password", "FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager")) })
+                Tuple.Create("DbPassword", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("UserName", SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_USER", "manager")),
+                Tuple.Create("Password", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_PASSWORD", "manager")) })
                 own = Regex.Replace(own, "(^|;)" + setting.Item1 + "=[^;]*", "$1" + setting.Item1 + "=" + setting.Item2);
             return own;
         }
@@ -47,27 +41,6 @@ namespace Fensanix.Tests.Customers
         void Run(string assemblyName, string typeName = "AddUpdateScript.Program")
         {
             CustomerProgramsTests.RunProgram(assemblyName, typeName, ConnectionStringOf(assemblyName, typeName, m_endpoint.Port));
-        }
-
-        /// <summary>The test company through the DI API as a company of SQL Server's server type (the DI stand-in's SQL Server mode).</summary>
-        internal static SboConnection OpenCompanyAsSqlServer()
-        {
-            string company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
-            var connection = new SboConnection("Server=127.0.0.1;CompanyDB=" + company + ";DbUserName=" + company + ";DbPassword=FIXED_" + Setting("FENSANIX_DB_PASSWORD", "fensanix") +
-                ";UserName=" + Setting("FENSANIX_SBO_USER", "manager") + ";Password=FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager") + ";ServerType=MSSQL2016");
-            connection.Open();
-            return connection;
-        }
-
-        static string Value(SboConnection connection, string sql)
-        {
-            return Convert.ToString(IxneTorTests.RunQuery(connection, sql).Fields.Item(0).Value);
-        }
-
-        static void Exec(SboConnection connection, params string[] statements)
-        {
-            foreach (string statement in statements)
-                IxneTorTests.RunQuery(connection, statement);
         }
 
         static string[] Column(SboConnection connection, string sql, string column)
@@ -107,8 +80,8 @@ namespace Fensanix.Tests.Customers
             }
             using (var connection = IxneTorTests.OpenCompany())
             {
-                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "K'"));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "U'"));
+                Assert.Equal("1", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "K'"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OCRD\" WHERE \"CardCode\" = 'S" + s_key + "U'"));
             }
         }
 
@@ -137,19 +110,19 @@ namespace Fensanix.Tests.Customers
             {
                 // QualaRex: the item's field and the revision numbers table (over the direct connection)
                 Assert.Equal(new[] { "TORDENIA_RS_ASK_DIVERSION" }, Fields(connection, "OITM", "TORDENIA_RS_ASK_DIVERSION"));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_RENU_RS\" WHERE 1 = 0"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_RENU_RS\" WHERE 1 = 0"));
                 // Part019: partner and item fields
                 Assert.Equal(new[] { "CustNum", "PrefCom" }, Fields(connection, "OCRD", "CustNum", "PrefCom"));
                 Assert.Equal(new[] { "BLFact1", "OrgArtOk", "Prijs5" }, Fields(connection, "OITM", "BLFact1", "OrgArtOk", "Prijs5"));
                 // Syrivo: the colli type table with its object, the delivery's fields
-                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = '" + Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables.SyrivoColliTypeTable.NAME.TrimStart('@') + "'"));
+                Assert.Equal("1", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = '" + Fensanix.Sbo.Logex.Syrivo.BusinessObjects.Definitions.Tables.SyrivoColliTypeTable.NAME.TrimStart('@') + "'"));
                 Assert.Equal(new[] { "TORDENIA_KOR_REP", "TORDENIA_K_SDDN" }, Fields(connection, "ODLN", "TORDENIA_KOR_REP", "TORDENIA_K_SDDN"));
                 // Solmeto: the purchase order's label count
                 Assert.Single(Fields(connection, "OPOR", Fensanix.Sbo.Logex.Solmeto.BusinessObjects.Definitions.Tables.SboPurchaseOrderSOLMETOTable.Columns.NumberOfEnteredLabels.NAME.Substring(2)));
                 // Velsario: the order's field, the document series table with its object, its two extensions
                 Assert.Equal(new[] { "TORDENIA_SF_APWA" }, Fields(connection, "ORDR", "TORDENIA_SF_APWA"));
-                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = 'TORDENIA_SF_DOSE'"));
-                Assert.Equal("2", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('DSCTRLSF', 'PLRB_SF')"));
+                Assert.Equal("1", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OUDO\" WHERE \"TableName\" = 'TORDENIA_SF_DOSE'"));
+                Assert.Equal("2", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('DSCTRLSF', 'PLRB_SF')"));
             }
         }
 
@@ -160,17 +133,17 @@ namespace Fensanix.Tests.Customers
             using (var connection = IxneTorTests.OpenCompany())
             {
                 // its robot extension with the views its parameters name, made by its set-up over its HANA connection
-                Assert.Equal("TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS", Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'WHD_PLRB.PLR-CPVN'"));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE 1 = 0"));
+                Assert.Equal("TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS", CustomerProgramsTests.Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'WHD_PLRB.PLR-CPVN'"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE 1 = 0"));
                 int order = s_key + 20;
                 string item = Views.ViewsCompany.AddItem(connection, "WHD");
                 string whs = "M" + order % 10000000, location = whs + "L";
                 Views.ViewsCompany.AddLocations(connection, whs, location);
                 // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
-                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                CustomerProgramsTests.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
                     "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
-                Exec(connection,
+                CustomerProgramsTests.Exec(connection,
                     "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
                     "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '" + whs + "', 'O', 1)",
                     "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
@@ -199,7 +172,7 @@ namespace Fensanix.Tests.Customers
             Run("AddUpdateScript.TalvaDex");
             using (var connection = IxneTorTests.OpenCompany())
             {
-                Assert.Equal("3", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('VH_SOI', 'VH_SDI', 'VH_SII')"));
+                Assert.Equal("3", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('VH_SOI', 'VH_SDI', 'VH_SII')"));
                 Assert.Equal(new[] { "TORDENIA_VH_EDI" }, Fields(connection, "OCRD", "TORDENIA_VH_EDI"));
                 Assert.Equal(new[] { "TORDENIA_VH_INIT" }, Fields(connection, "ORDR", "TORDENIA_VH_INIT"));
                 // an open pick list to a bin of a warehouse of its own: for route planning until a route carries it
@@ -207,16 +180,16 @@ namespace Fensanix.Tests.Customers
                 string whs = "V" + pickList % 10000000;
                 Views.ViewsCompany.AddLocations(connection, whs, whs + "D");
                 // on an ERP warehouse of its own: another test's order line on 01 then finds one product warehouse
-                Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                CustomerProgramsTests.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
                     "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
-                Exec(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"ObjType\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\", \"CardName\", \"DestStorLocCode\") " +
+                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"ObjType\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\", \"CardName\", \"DestStorLocCode\") " +
                     "VALUES (" + pickList + ", 1, 'TORDENIA_PLHE', CURRENT_DATE, 'O', 'N', 'C20000', 'Customer One', '" + whs + "D')");
                 string open = "SELECT COUNT(*) FROM \"TORDENIA_VH_ROUTE_PLANNING_OPEN_PICK_LIST_PROPOSALS\" WHERE \"DocEntry\" = " + pickList + " AND \"TordeniaWhsCode\" = '" + whs + "'";
-                Assert.Equal("1", Value(connection, open));
-                Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + pickList + ", 1, CURRENT_DATE, 'O', '" + whs + "D', 'O', 'N')",
+                Assert.Equal("1", CustomerProgramsTests.Value(connection, open));
+                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + pickList + ", 1, CURRENT_DATE, 'O', '" + whs + "D', 'O', 'N')",
                     "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + pickList + ", " + pickList + ", 0, 'TORDENIA_PLHE', " + pickList + ", 1, 1)");
-                Assert.Equal("0", Value(connection, open));
-                Assert.Equal("C20000", Value(connection, "SELECT \"CardCode\" FROM \"TORDENIA_VH_ROUTE_PLANNING_DETAILS\" WHERE \"RouteDocEntry\" = " + pickList));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, open));
+                Assert.Equal("C20000", CustomerProgramsTests.Value(connection, "SELECT \"CardCode\" FROM \"TORDENIA_VH_ROUTE_PLANNING_DETAILS\" WHERE \"RouteDocEntry\" = " + pickList));
             }
         }
 
@@ -249,8 +222,8 @@ namespace Fensanix.Tests.Customers
             Assert.Contains("TORDENIA_PACKED_PICKLISTS_FOR_CREATING_SALES_DELIVERY_GARDAVIA", Stop("TordeniaCreatingSalesDeliveriesGardavia.Part042", "TordeniaCreatingSalesDeliveriesGardavia.Program"));
             using (var connection = IxneTorTests.OpenCompany())
             {
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"OUTB\" WHERE \"TableName\" IN ('TORDENIA_CYTATOR_BXT', 'TORDENIA_CYTATOR_BXTY', 'TORDENIA_KF_LLTY')"));
-                Assert.Equal("0", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%'"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OUTB\" WHERE \"TableName\" IN ('TORDENIA_CYTATOR_BXT', 'TORDENIA_CYTATOR_BXTY', 'TORDENIA_KF_LLTY')"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%'"));
             }
         }
 
@@ -258,7 +231,7 @@ namespace Fensanix.Tests.Customers
         public void SelvoRixTnt_WritesTheFourCarrierFilesOfADelivery()
         {
             // its views as its set-up makes them (which stops before them, at its box type table)
-            using (var connection = OpenCompanyAsSqlServer())
+            using (var connection = SqlServer.SqlServerCompany.Open(SqlServer.SqlServerCompany.Company))
             {
                 CustomerJobs.CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.SelvoRix.BusinessObjects.PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
                     "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
@@ -291,7 +264,7 @@ namespace Fensanix.Tests.Customers
         [Fact]
         public void SyrotoPickListRobot_ReadsOpenSalesOrdersOnceWithTheirWarehouse()
         {
-            using (var sqlServer = OpenCompanyAsSqlServer())
+            using (var sqlServer = SqlServer.SqlServerCompany.Open(SqlServer.SqlServerCompany.Company))
             using (var connection = IxneTorTests.OpenCompany())
             {
                 // its views as its set-up makes them (which stops before them)

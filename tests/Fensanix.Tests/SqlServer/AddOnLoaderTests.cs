@@ -22,15 +22,9 @@ namespace Fensanix.Tests.SqlServer
     [Collection("SboGui")]
     public class AddOnLoaderTests
     {
-        private static string Setting(string name, string fallback)
-        {
-            var value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         /// <summary>The UI API connection string of the test company served as SQL Server, signed in as sa.</summary>
-        private static string ConnectionString => "Server=127.0.0.1," + Setting("FENSANIX_MSSQL_PORT", "1433") + ";Database=" + Setting("FENSANIX_COMPANY_DB", "SBOTEST")
-            + ";DbServerType=dst_MSSQL2016;UserName=manager;CompanyName=Test;DbUserName=sa;DbPassword=" + Setting("FENSANIX_DB_PASSWORD", "fensanix");
+        private static string ConnectionString => "Server=127.0.0.1," + SqlServerCompany.Setting("FENSANIX_MSSQL_PORT", "1433") + ";Database=" + SqlServerCompany.Setting("FENSANIX_COMPANY_DB", "SBOTEST")
+            + ";DbServerType=dst_MSSQL2016;UserName=manager;CompanyName=Test;DbUserName=sa;DbPassword=" + SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix");
 
         /// <summary>The client and its user, and the loader's program on a thread of its own.</summary>
         public sealed class LoaderProgram
@@ -176,7 +170,7 @@ namespace Fensanix.Tests.SqlServer
         {
             var here = AppDomain.CurrentDomain.BaseDirectory;
             var exe = Path.Combine(here, "Fensanix.Foundation.Sbo.AddOnLoader.exe");
-            var company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            var company = SqlServerCompany.Setting("FENSANIX_COMPANY_DB", "SBOTEST");
             Action removeDownloads = () =>
             {
                 foreach (var old in Directory.GetDirectories(here, company + "+*"))
@@ -213,7 +207,7 @@ namespace Fensanix.Tests.SqlServer
                 {
                     Assert.True(Wait(() => program.Labels("DbCredentialsForm") != null || program.MenuExists("TORDENIA_ROOT") || !program.Running, 120), "No login asked: " + program.Error + program.Boxes);
                     // the loader asks only when SqlClient's error is 18456
-                    Assert.Contains("Login failed for user ''", program.AnswerCredentials(company, Setting("FENSANIX_DB_PASSWORD", "fensanix")));
+                    Assert.Contains("Login failed for user ''", program.AnswerCredentials(company, SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix")));
                     Assert.True(Wait(() => program.MenuExists("TORDENIA_ROOT") || !program.Running, 180), "The add-on did not start: " + program.Error + program.Boxes);
                     var dirs = Directory.GetDirectories(here, company + "+*");
                     Assert.Single(dirs);

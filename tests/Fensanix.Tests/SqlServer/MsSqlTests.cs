@@ -16,24 +16,18 @@ namespace Fensanix.Tests.SqlServer
     /// </summary>
     public class MsSqlTests
     {
-        private static string Setting(string name, string fallback)
-        {
-            var value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         /// <summary>The test company's database as its own role, as the DI API stand-in opens it.</summary>
         internal static NpgsqlConnection OpenCompany()
         {
-            var server = Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432").Split(':');
-            var company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+            var server = SqlServerCompany.Setting("FENSANIX_COMPANY_SERVER", "127.0.0.1:5432").Split(':');
+            var company = SqlServerCompany.Setting("FENSANIX_COMPANY_DB", "SBOTEST");
             var connection = new NpgsqlConnection(new NpgsqlConnectionStringBuilder
             {
                 Host = server[0],
                 Port = server.Length > 1 ? int.Parse(server[1]) : 5432,
                 Database = company,
                 Username = company,
-                Password = Setting("FENSANIX_DB_PASSWORD", "fensanix"),
+                Password = SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix"),
                 Pooling = false,
             }.ConnectionString);
             connection.Open();

@@ -10,7 +10,7 @@ namespace Fensanix.Tests.SqlServer
     /// </summary>
     internal static class SqlServerCompany
     {
-        private static string Setting(string name, string fallback)
+        internal static string Setting(string name, string fallback)
         {
             var value = Environment.GetEnvironmentVariable(name);
             return string.IsNullOrEmpty(value) ? fallback : value;

@@ -54,20 +54,14 @@ namespace Fensanix.Tests.SqlServer
             m_endpoint = endpoint;
         }
 
-        static string Setting(string name, string fallback)
-        {
-            string value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
-        }
-
         SqlConnection Open(string password = null)
         {
             var builder = new SqlConnectionStringBuilder
             {
                 DataSource = "127.0.0.1," + m_endpoint.Port,
-                InitialCatalog = Setting("FENSANIX_COMPANY_DB", "SBOTEST"),
+                InitialCatalog = SqlServerCompany.Setting("FENSANIX_COMPANY_DB", "SBOTEST"),
                 UserID = "sa",
-                Password = password ?? Setting("FENSANIX_DB_PASSWORD", "fensanix"),
+                Password = password ?? SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix"),
                 ApplicationName = "Fensanix.Tests",
             };
             var connection = new SqlConnection(builder.ConnectionString);

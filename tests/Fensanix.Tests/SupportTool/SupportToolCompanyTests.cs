@@ -28,8 +28,8 @@ namespace Fensanix.Tests.SupportTool
         private readonly string m_dir = Path.Combine(Path.GetTempPath(), "SupportToolCompanyTests_" + Guid.NewGuid().ToString("N"));
         private readonly string m_oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly string m_server;
-        private readonly string m_company = Setting("FENSANIX_COMPANY_DB", "SBOTEST");
-        private readonly string m_password = Setting("FENSANIX_DB_PASSWORD", "fensanix");
+        private readonly string m_company = SqlServer.SqlServerCompany.Setting("FENSANIX_COMPANY_DB", "SBOTEST");
+        private readonly string m_password = SqlServer.SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix");
 
         public SupportToolCompanyTests(SqlServerEndpointTests.Endpoint endpoint)
         {
@@ -46,12 +46,6 @@ namespace Fensanix.Tests.SupportTool
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_oldConfigHome);
             if (Directory.Exists(m_dir))
                 Directory.Delete(m_dir, true);
-        }
-
-        private static string Setting(string name, string fallback)
-        {
-            string value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(value) ? fallback : value;
         }
 
         private static T Field<T>(object owner, string name)
