@@ -5,7 +5,8 @@
 
 SET client_min_messages = warning;
 
--- Company settings (one row) and users. "PASSWORD" is the stand-in's own column: md5 of the password.
+-- Company settings (one row) and users. "PASSWORD" holds the md5 of the password that the DI log-on compares, in a
+-- column as wide as the host's (the support tool's Reset Manager Password writes the product's encryption there).
 CREATE TABLE IF NOT EXISTS "OADM" (
     "CompnyName" VARCHAR(100),
     "MainCurncy" VARCHAR(3),
@@ -32,7 +33,7 @@ CREATE TABLE IF NOT EXISTS "OUSR" (
     "USERID" INTEGER,
     "USER_CODE" VARCHAR(25) NOT NULL UNIQUE,
     "U_NAME" VARCHAR(155),
-    "PASSWORD" VARCHAR(32),
+    "PASSWORD" VARCHAR(254),
     "SUPERUSER" VARCHAR(1) DEFAULT 'N',
     "GROUPS" INTEGER,
     "DfltsGroup" VARCHAR(8),

@@ -363,21 +363,40 @@ namespace Fensanix.Tests.SupportTool
         }
 
         [Fact]
-        public void CompanyResets_SetThePasswordPolicyAndTheLicenceInformationOfTheCompany()
+        public void CompanyResets_SetThePasswordPolicyTheLicenceInformationAndTheManagersPassword_AnEmptyPasswordChangesNothing()
         {
-            using (MainForm form = Window())
+            object password = DbConn.GetFieldValue(m_company, "OUSR", "PASSWORD", "USER_CODE", "manager", OrderBy.No);
+            Func<string, Action<Form>> enter = value => dialog =>
             {
-                Select(form, CompanyNode(Field<TreeView>(form, "tvData")));
-                using (var user = new User(Yes))
+                Field<ComboBox>(dialog, "m_cbValue").Text = value;
+                dialog.DialogResult = DialogResult.OK;
+            };
+            try
+            {
+                using (MainForm form = Window())
                 {
-                    Call(form, "cmiGvSetLowPwdPolicy_Click", null, EventArgs.Empty);
-                    Call(form, "cmiGvSwitchOffLicenseInfo_Click", null, EventArgs.Empty);
-                    Assert.Equal(new[] { "Set the low password policy (" + m_company + ")?", "1 row(s) updated", "Switch off the licence information (" + m_company + ")?", "1 row(s) updated" }, user.Said);
+                    Select(form, CompanyNode(Field<TreeView>(form, "tvData")));
+                    using (var user = new User(Yes, enter(" "), enter("Reset2026")))
+                    {
+                        Call(form, "cmiGvSetLowPwdPolicy_Click", null, EventArgs.Empty);
+                        Call(form, "cmiGvSwitchOffLicenseInfo_Click", null, EventArgs.Empty);
+                        Call(form, "cmiGvResetManPwd_Click", null, EventArgs.Empty);
+                        Assert.Equal(password, DbConn.GetFieldValue(m_company, "OUSR", "PASSWORD", "USER_CODE", "manager", OrderBy.No));
+                        Call(form, "cmiGvResetManPwd_Click", null, EventArgs.Empty);
+                        Assert.Equal(new[] { "Set the low password policy (" + m_company + ")?", "1 row(s) updated", "Switch off the licence information (" + m_company + ")?", "1 row(s) updated",
+                            "Reset the password of the manager user (" + m_company + ")?", "1 row(s) updated" }, user.Said);
+                    }
                 }
+                DataRow company = DbConn.GetTableData(m_company, "OADM", new List<DbTableField> { new DbTableField { FieldName = "PwdPolicy" }, new DbTableField { FieldName = "LicInfo" } }, null).Rows[0];
+                Assert.Equal("L", company["PwdPolicy"]);
+                Assert.Equal("N", company["LicInfo"]);
+                Assert.Equal(new Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors.TordeniaStringEncryptionConvertor().PasswordEncrypt("Reset2026"),
+                    DbConn.GetFieldValue(m_company, "OUSR", "PASSWORD", "USER_CODE", "manager", OrderBy.No));
             }
-            DataRow company = DbConn.GetTableData(m_company, "OADM", new List<DbTableField> { new DbTableField { FieldName = "PwdPolicy" }, new DbTableField { FieldName = "LicInfo" } }, null).Rows[0];
-            Assert.Equal("L", company["PwdPolicy"]);
-            Assert.Equal("N", company["LicInfo"]);
+            finally
+            {
+                DbConn.UpdateTable(m_company, "OUSR", new Dictionary<string, object> { { "PASSWORD", password } }, "USER_CODE", "manager");
+            }
         }
     }
 }
