@@ -290,14 +290,5 @@ namespace Fensanix.Foundation.Data.Sbo
             LocalTransaction = m_odbcConn.BeginTransaction();
             transaction.EnlistDurable(s_guid, new SinglePhaseNotification(this), EnlistmentOptions.None);
         }
-
-        #region Manage Transactions
-
-        private void ResetLocalTransaction()
-        {
-            LocalTransaction = null;
-        }
-
-        #endregion
     }
 }

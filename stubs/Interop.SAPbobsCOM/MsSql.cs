@@ -416,8 +416,7 @@ namespace SAPbobsCOM
                     {
                         i++;
                     }
-                    var name = sql.Substring(start, i - start);
-                    tokens.Add(new Token(c == '@' ? Kind.Variable : Kind.Temp, name));
+                    tokens.Add(new Token(c == '@' ? Kind.Variable : Kind.Temp, sql.Substring(start, i - start)));
                 }
                 else if (char.IsDigit(c) || c == '.' && char.IsDigit(At(sql, i + 1)))
                 {
