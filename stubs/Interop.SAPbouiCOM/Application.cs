@@ -202,6 +202,9 @@ namespace SAPbouiCOM
     {
         private SAPbobsCOM.Company m_dataCompany;
 
+        /// <summary>Whether the data API company is the session's own (connected by the client), not one attached.</summary>
+        private bool m_ownDataCompany;
+
         public string Name { get; set; }
 
         public string DatabaseName { get; set; }
@@ -292,6 +295,7 @@ namespace SAPbouiCOM
                     if (company.Connect() != 0)
                         throw new InvalidOperationException("The client cannot reach the company database: " + company.GetLastErrorDescription());
                     m_dataCompany = company;
+                    m_ownDataCompany = true;
                 }
                 return m_dataCompany;
             }
@@ -301,6 +305,16 @@ namespace SAPbouiCOM
         public void Attach(SAPbobsCOM.Company dataCompany)
         {
             m_dataCompany = dataCompany;
+            m_ownDataCompany = false;
+        }
+
+        /// <summary>Ends the session: the data API company the client connected for it gives its connection back.</summary>
+        internal void Logoff()
+        {
+            if (m_ownDataCompany)
+                m_dataCompany.Disconnect();
+            m_dataCompany = null;
+            m_ownDataCompany = false;
         }
 
         /// <summary>Runs a statement on the company database and returns its result as a table.</summary>

@@ -22,12 +22,13 @@ namespace SAPbouiCOM
 
         /// <summary>
         /// Starts the client of this process from a connection string (see SboGuiApi.Connect); a client
-        /// running already is replaced.
+        /// running already is replaced, its session ended.
         /// </summary>
         internal static Application Start(string connectionString)
         {
             var application = new Application { ConnectionString = connectionString ?? "" };
             application.Company.Logon(connectionString);
+            s_running?.Company.Logoff();
             s_running = application;
             return application;
         }

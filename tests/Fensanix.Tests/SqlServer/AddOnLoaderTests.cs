@@ -179,9 +179,12 @@ namespace Fensanix.Tests.SqlServer
                 }
             };
             removeDownloads();
-            var rs = (SAPbobsCOM.Recordset)User.StartClient(ConnectionString).Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            // the loader's starts below replace this client, whose session (and company connection) ends: each query asks again
+            var client = User.StartClient(ConnectionString).Application.Company;
+            Func<SAPbobsCOM.Recordset> recordset = () => (SAPbobsCOM.Recordset)client.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
             Func<string> addOnRow = () =>
             {
+                var rs = recordset();
                 rs.DoQuery("SELECT TOP 1 DbUserName + '|' + DbPassword FROM [TORDENIA_ADDON]");
                 return (string)rs.Fields.Item(0).Value;
             };
@@ -220,7 +223,7 @@ namespace Fensanix.Tests.SqlServer
             }
             finally
             {
-                rs.DoQuery("UPDATE [TORDENIA_ADDON] SET DbUserName = '" + saved.Split('|')[0] + "', DbPassword = '" + saved.Split('|')[1] + "'");
+                recordset().DoQuery("UPDATE [TORDENIA_ADDON] SET DbUserName = '" + saved.Split('|')[0] + "', DbPassword = '" + saved.Split('|')[1] + "'");
             }
         }
 
