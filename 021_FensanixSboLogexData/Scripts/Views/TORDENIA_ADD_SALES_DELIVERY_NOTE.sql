@@ -1,12 +1,13 @@
 -- The picked stock to deliver: each link of a pick list line to what was picked for it (TORDENIA_DLPL,
 -- DLPLKey, with its quantities) and to the move that took it (MoveDocEntry, MoveLineNum: where it lies now,
 -- StorLocCode and its ERP warehouse SboWhsCode, on which logistic unit, LogUnitIdentKey, and master unit,
--- MasterLUID, with its batch, ItriKey, and quality status), with the pick list line's sales order or invoice
--- line (SalesDocType, SalesDocEntry, SalesDocLineNum, its VisOrder and UnitPrice), the pick list's customer
--- and the warehouse it moves the stock to (MoveToWarehouse, its location and ERP warehouse), the delivery,
--- sales shipping and stock transfer lines the link is already on (null while open) and, for a component of
--- a sales item (a sales bill of materials), the sales item's line (SalesItem*, its TreeType S) and the
--- component's quantity (ComponentQuantity).
+-- MasterLUID, with its batch, ItriKey, and quality status), with the sales order or invoice line the pick list
+-- line stands for (SalesDocType, SalesDocEntry, SalesDocLineNum: the base of the proposal line, TORDENIA_PLPL, that
+-- a pick list line made from a proposal names, else the pick list line's own; its VisOrder and UnitPrice), the
+-- pick list's customer and the warehouse it moves the stock to (MoveToWarehouse, its location and ERP
+-- warehouse), the delivery, sales shipping and stock transfer lines the link is already on (null while open)
+-- and, for a component of a sales item (a sales bill of materials), the sales item's line (SalesItem*, its
+-- TreeType S) and the component's quantity (ComponentQuantity).
 SELECT K."InternalKey" AS "DLPLKey", K."PickListLineDocEntry", K."PickListLineLineNum",
 	K."MoveLineDocEntry" AS "MoveDocEntry", K."MoveLineLineNum" AS "MoveLineNum",
 	K."SalesDeliveryNoteLineDocEntry", K."SalesDeliveryNoteLineLineNum",
@@ -21,7 +22,8 @@ SELECT K."InternalKey" AS "DLPLKey", K."PickListLineDocEntry", K."PickListLineLi
 	COALESCE(M."DestQualityStatusCode", P."QualityStatusCode") AS "QualityStatusCode",
 	COALESCE(M."ItemTransactionalInfoKey", P."ItemTransactionalInfoKey") AS "ItriKey",
 	B."BatchNumber" AS "BatchNumber1", B."InternalBatchNumber" AS "BatchNumber2", B."BestBeforeDate",
-	P."BaseType" AS "SalesDocType", P."BaseEntry" AS "SalesDocEntry", P."BaseLine" AS "SalesDocLineNum",
+	COALESCE(Q."BaseType", P."BaseType") AS "SalesDocType", COALESCE(Q."BaseEntry", P."BaseEntry") AS "SalesDocEntry",
+	COALESCE(Q."BaseLine", P."BaseLine") AS "SalesDocLineNum",
 	D."VisOrder" AS "SalesDocLineVisOrder", D."Price" AS "UnitPrice", H."CardCode",
 	H."MoveToWarehouse", H."MoveToLocationCode", MW."SboWhsCode" AS "MoveToSboWarehouse",
 	S."ItemCode" AS "SalesItemItemCode", S."Dscription" AS "SalesItemItemDescription", S."LineNum" AS "SalesItemLineNum",
@@ -31,6 +33,7 @@ FROM "TORDENIA_DLPL" K
 INNER JOIN "TORDENIA_PLLI" P ON P."DocEntry" = K."PickListLineDocEntry" AND P."LineNum" = K."PickListLineLineNum"
 INNER JOIN "TORDENIA_PLHE" H ON H."DocEntry" = P."DocEntry"
 INNER JOIN "OITM" I ON I."ItemCode" = P."ItemCode"
+LEFT JOIN "TORDENIA_PLPL" Q ON P."BaseType" = 'TORDENIA_PLPH' AND Q."DocEntry" = P."BaseEntry" AND Q."LineNum" = P."BaseLine"
 LEFT JOIN "TORDENIA_MVLI" M ON M."DocEntry" = K."MoveLineDocEntry" AND M."LineNum" = K."MoveLineLineNum"
 LEFT JOIN "TORDENIA_OSEL" E ON E."Code" = COALESCE(M."DestStorLocCode", P."StorLocCode")
 LEFT JOIN "TORDENIA_OSWH" W ON W."Code" = E."TordeniaWhsCode"
@@ -40,7 +43,8 @@ LEFT JOIN (
 	SELECT "ObjType", "DocEntry", "LineNum", "VisOrder", "Price", "TreeType", "Quantity" FROM "RDR1"
 	UNION ALL
 	SELECT "ObjType", "DocEntry", "LineNum", "VisOrder", "Price", "TreeType", "Quantity" FROM "INV1"
-) D ON D."ObjType" = P."BaseType" AND D."DocEntry" = P."BaseEntry" AND D."LineNum" = P."BaseLine"
+) D ON D."ObjType" = COALESCE(Q."BaseType", P."BaseType") AND D."DocEntry" = COALESCE(Q."BaseEntry", P."BaseEntry")
+	AND D."LineNum" = COALESCE(Q."BaseLine", P."BaseLine")
 LEFT JOIN (
 	SELECT "ObjType", "DocEntry", "LineNum", "VisOrder", "TreeType", "Quantity", "ItemCode", "Dscription", "WhsCode" FROM "RDR1"
 	UNION ALL

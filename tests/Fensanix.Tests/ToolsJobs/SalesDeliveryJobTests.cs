@@ -1,64 +1,115 @@
 using System;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.DataObjects;
+using Fensanix.Foundation.Data.Sbo.Providers;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Tools.Robot;
 using Fensanix.Sbo.Logex.Tools.SalesDeliveryTool;
+using Fensanix.Tests.AddOnForms2;
 using Xunit;
 
 namespace Fensanix.Tests.ToolsJobs
 {
     /// <summary>
-    /// The sales-delivery tool from its start: an open sales shipping of the product (picked stock of a sales
-    /// order line on a storage location) becomes the ERP delivery of that line.
+    /// The sales-delivery tool from its start: an order of two lines, proposed and made a pick list by the robot,
+    /// picked onto the warehouse's loading dock and shipped by the product's sales shipping, becomes the ERP
+    /// delivery of its lines, each from the unit picked for it.
     /// </summary>
     [Collection("UpToDateCompanyInterfaces")]
     public class SalesDeliveryJobTests
     {
         [Fact]
-        public void OpenSalesShipping_BecomesTheDeliveryOfItsOrderLine()
+        public void PickedAndShippedOrder_BecomesTheDeliveryOfItsLines()
         {
             using (var job = new ToolJob())
             {
                 string company = ToolJob.UpToDateCompany;
-                string code = "SDT" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
-                int order, shipping;
+                string code = "SDT" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                int order, pickList, shipping;
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
                     var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
                     partner.CardCode = code;
                     partner.CardName = "Delivered customer";
                     Assert.Equal(0, partner.Add());
-                    // A storage location of a product warehouse, and the shipping of the order line's picked stock from it,
-                    // as the pick list's closing leaves it, with the picked stock there on its logistic unit.
-                    string erp = RobotTasksJobTests.AddWarehouse(connection, code, code + "L");
-                    var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
-                    item.ItemCode = code;
-                    item.ItemName = "Delivered item";
-                    Assert.Equal(0, item.Add());
-                    // The picked 5 in stock on the location first, which the delivery takes.
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 5, 'RELEASED', '' FROM DUMMY", code, code + "L");
+                    // A warehouse with a pick bin (code B) and a loading dock (code D), two items in stock on the bin
+                    // and the order of both.
+                    InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
                     var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
                     document.CardCode = code;
                     document.DocDueDate = DateTime.Today;
-                    document.Lines.ItemCode = code;
-                    document.Lines.Quantity = 5;
-                    document.Lines.Price = 2;
-                    document.Lines.WarehouseCode = erp;
+                    foreach (string item in new[] { code + "1", code + "2" })
+                    {
+                        var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                        master.ItemCode = item;
+                        Assert.Equal(0, master.Add());
+                        ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                            "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", item, code + "B");
+                        if (item != code + "1")
+                            document.Lines.Add();
+                        document.Lines.ItemCode = item;
+                        document.Lines.Quantity = item == code + "1" ? 4 : 3;
+                        document.Lines.Price = 2;
+                        document.Lines.WarehouseCode = code;
+                    }
                     Assert.Equal(0, document.Add());
                     order = int.Parse(connection.Company.GetNewObjectKey());
+                    ReserveInvoiceFormJobsTests.SsccRange(connection.Company);
+                    RobotTasksJobTests.SwitchOn(connection, true);
+                }
+                try
+                {
+                    Assert.Contains("Generated", job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:picklist", "-a1:" + code));
+                }
+                finally
+                {
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                        RobotTasksJobTests.SwitchOn(connection, false);
+                }
 
-                    AddCompanyElement(connection, company);
-                    shipping = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_SSHH_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
-                    int luid = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_LUID_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_LUID\" (\"InternalKey\", \"CreateDate\", \"CreateTime\", \"Version\", \"SSCC\") VALUES (@1, CURRENT_DATE, 0, 1, @2)", luid, code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHH\" (\"DocEntry\", \"CreateDateTime\", \"Version\", \"CardCode\") VALUES (@1, CURRENT_TIMESTAMP, 1, @2)", shipping, code);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_SSHL\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"ItemCode\", \"Dscription\", " +
-                        "\"StorLocCode\", \"LogUnitIdentKey\", \"QualityStatusCode\", \"Quantity\", \"OpenQty\", \"Uom\", \"QuantityPerUom\", \"Price\") " +
-                        "SELECT \"TORDENIA_SSHL_S\".NEXTVAL, @1, 0, 1, '17', @2, 0, @3, 'Delivered item', @4, @5, 'RELEASED', 5, 5, '', 1, 2 FROM DUMMY", shipping, order, code, code + "L", luid);
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"LogUnitIdentKey\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
-                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, @3, 5, 'RELEASED', '' FROM DUMMY", code, code + "L", luid);
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    // Each line of the order's pick list picked onto the dock, on a unit of its own, as the handheld picks.
+                    SboHelper.SboUsername = connection.SboUserName;
+                    pickList = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"DocEntry\" FROM \"TORDENIA_PLHE\" WHERE \"DestStorLocCode\" = '" + code + "D'").Fields.Item(0).Value);
+                    using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                    using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                    {
+                        var pickLists = new TordeniaPickListProvider(direct);
+                        Assert.True(pickLists.MakePicklistReadyFromDocEntry(pickList));
+                        foreach (int line in new[] { 0, 1 })
+                        {
+                            var item = new PickingItemInfo { PickListDocEntry = pickList, PickListLineID = line, ItemCode = code + (line + 1), Quantity = 4 - line,
+                                QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" };
+                            pickLists.PickItem(item, pickList, null, code + "D", null, false, false, null, false, null, false);
+                        }
+                        scope.Complete();
+                    }
+                    // The pick list's shipping, with the product's sales shipping switched on (SDG-UPSH).
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
+                        "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, 'SDNCSOGE.SDG-UPSH', 'SALDELGE', 'True', 'SDG-UPSH', 'DEFAULT', 1 FROM DUMMY");
+                    try
+                    {
+                        TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                        using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                        {
+                            connection.EnlistTransaction(Transaction.Current);
+                            DocumentRef shipped = Assert.Single(new TordeniaSalesDeliveryNoteProvider(connection).ShipAllItemsForPickList(pickList, null));
+                            Assert.Equal("TORDENIA_SSHH", shipped.DocType);
+                            shipping = shipped.DocEntry;
+                            scope.Complete();
+                        }
+                    }
+                    finally
+                    {
+                        ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"ParameterCode\" = 'SDNCSOGE.SDG-UPSH'");
+                        TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                    }
                 }
 
                 // -p sets the delivery controller's properties by name, in their own type; -d (or its default) gives the days.
@@ -68,12 +119,19 @@ namespace Fensanix.Tests.ToolsJobs
                 Assert.Contains("Executing AddSboSalesDeliveryFromTordeniaSalesShipping(" + shipping + ")", output);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
-                    var rs = ToolJob.Query(connection, "SELECT L.\"Quantity\", L.\"BaseEntry\", L.\"BaseLine\" FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" WHERE H.\"CardCode\" = '" + code + "'");
-                    Assert.Equal(1, rs.RecordCount);
-                    Assert.Equal(5.0, Convert.ToDouble(rs.Fields.Item("Quantity").Value));
-                    Assert.Equal(order, Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
+                    // Each line from the unit its pick list line was picked onto, which the delivery took off the dock.
+                    var rs = ToolJob.Query(connection, "SELECT L.\"ItemCode\", L.\"Quantity\", L.\"BaseEntry\", L.\"BaseLine\" FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" " +
+                        "INNER JOIN \"TORDENIA_LPLM\" K ON K.\"PickListDocEntry\" = " + pickList + " AND K.\"PickListLineNum\" = L.\"BaseLine\" " +
+                        "INNER JOIN \"TORDENIA_MVLI\" M ON M.\"DocEntry\" = K.\"MoveDocEntry\" AND M.\"LineNum\" = K.\"MoveLineNum\" AND M.\"DestLogUnitIdentKey\" = CAST(L.\"U_TORDENIA_LUID\" AS INTEGER) " +
+                        "WHERE H.\"CardCode\" = '" + code + "' ORDER BY L.\"LineNum\"");
+                    Assert.Equal(2, rs.RecordCount);
+                    Assert.Equal(new object[] { code + "1", 4.0, order, 0 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value) });
+                    rs.MoveNext();
+                    Assert.Equal(new object[] { code + "2", 3.0, order, 1 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value) });
+                    Assert.Equal(0, Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_INVT\" WHERE \"StorLocCode\" = '" + code + "D'").Fields.Item(0).Value));
                     Assert.Equal("C", Convert.ToString(ToolJob.Query(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_SSHH\" WHERE \"DocEntry\" = " + shipping).Fields.Item(0).Value));
                 }
+                Assert.DoesNotContain("AddSboSalesDeliveryFromTordeniaSalesShipping(" + shipping + ")", job.Run(typeof(SalesDeliveryToolCommandLineSettings).Assembly, company, null));
             }
         }
             /// <summary>The company's element of the organisation structure, which deliveries read their settings from, where it is missing.</summary>
