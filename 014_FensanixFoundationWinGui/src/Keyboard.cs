@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -39,6 +40,25 @@ namespace Fensanix.Foundation.WinGui
 		{
 			// Wires the buttons present at load, at any depth. Buttons added later are not wired.
 			HookupChildControls(this);
+
+			// Windows' table puts a key whose cell a wider key before it in its row already covers into the
+			// next free cell of that row, where the designer shows it; Mono's lays such a key out nowhere and
+			// leaves it at its designer location, under other keys. There each key is given that cell.
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+			{
+				foreach (TableLayoutPanel table in Controls.OfType<TableLayoutPanel>())
+				{
+					foreach (IGrouping<int, Control> row in table.Controls.Cast<Control>().GroupBy(key => table.GetRow(key)))
+					{
+						int nextColumn = 0;
+						foreach (Control key in row.OrderBy(key => table.GetColumn(key)).ToList())
+						{
+							table.SetColumn(key, Math.Max(table.GetColumn(key), nextColumn));
+							nextColumn = table.GetColumn(key) + table.GetColumnSpan(key);
+						}
+					}
+				}
+			}
 
 			// KeyMappings must be filled before load, or every button starts blank.
 			SetState(KeyboardStates.None);
@@ -179,6 +199,14 @@ namespace Fensanix.Foundation.WinGui
 			if (control == null)
 			{
 				return;
+			}
+
+			// On Windows a touch on the keyboard activates its window, which gives that control the focus again;
+			// under X without a window manager the window is not activated (e.g. after a box of its own closed),
+			// and the control, which takes the keys, would not report the focus its screens ask for.
+			if (!control.Focused)
+			{
+				control.Focus();
 			}
 
 			if (keybdInput.wVk == 0)
