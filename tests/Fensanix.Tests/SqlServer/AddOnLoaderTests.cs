@@ -113,7 +113,10 @@ namespace Fensanix.Tests.SqlServer
                 }));
             }
 
-            /// <summary>Types the login into the loader's credentials window and presses OK; gives the message it showed.</summary>
+            /// <summary>
+            /// Types the login into the loader's credentials window and presses OK where the window shows it; gives the
+            /// message it showed, or where OK was when the window did not show it.
+            /// </summary>
             public string AnswerCredentials(string userName, string password)
             {
                 var window = (DbCredentialsForm)Window("DbCredentialsForm");
@@ -122,7 +125,13 @@ namespace Fensanix.Tests.SqlServer
                     var message = All<WinForms.Label>(window).First(l => l.Text.Contains("user name and password")).Text;
                     window.UserName = userName;
                     window.Password = password;
-                    All<WinForms.Button>(window).First(b => b.Text == "OK").PerformClick();
+                    var ok = All<WinForms.Button>(window).First(b => b.Text == "OK");
+                    var middle = window.PointToClient(ok.PointToScreen(new System.Drawing.Point(ok.Width / 2, ok.Height / 2)));
+                    if (!window.ClientRectangle.Contains(middle) || window.GetChildAtPoint(middle) != ok.Parent)
+                    {
+                        return "OK is not shown: its middle " + middle + " in a window of " + window.ClientSize;
+                    }
+                    ok.PerformClick();
                     return message;
                 }));
             }

@@ -62,8 +62,11 @@ namespace Fensanix.Foundation.Sbo.AddOnLoader
             // set client size to fit its content
             if (this.Visible)
             {
+                // Mono's table gives its percent-sized row of docked buttons no preferred size (0), and the
+                // buttons were left outside the form; there the table's own height stands for it.
+                int buttonsHeight = System.Environment.OSVersion.Platform == System.PlatformID.Win32NT ? this.layButtons.PreferredSize.Height : this.layButtons.Height;
                 this.ClientSize = new Size(System.Math.Max(this.layData.PreferredSize.Width + 40, 300),
-                                           this.layData.PreferredSize.Height +  this.layButtons.PreferredSize.Height);
+                                           this.layData.PreferredSize.Height +  buttonsHeight);
             }
         }
 
