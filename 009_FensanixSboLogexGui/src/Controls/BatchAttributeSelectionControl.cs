@@ -845,7 +845,16 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             if (control.Tag is DataGridViewCell)
             {
                 DataGridViewCell currentCell = (DataGridViewCell)control.Tag;
+                // Windows' grid starts no edit here, since the overlay, not the grid, has the focus. Mono's starts one,
+                // whose editing control takes the focus from the overlay and, when the edit ends, writes its own text
+                // over the value the overlay wrote; there the current cell moves without an edit.
+                DataGridViewEditMode editMode = m_dgBatchAttributes.EditMode;
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    m_dgBatchAttributes.EditMode = DataGridViewEditMode.EditProgrammatically;
+                }
                 m_dgBatchAttributes.CurrentCell = currentCell;
+                m_dgBatchAttributes.EditMode = editMode;
             }
         }
 

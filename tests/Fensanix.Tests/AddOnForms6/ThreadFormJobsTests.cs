@@ -85,43 +85,82 @@ namespace Fensanix.Tests.AddOnForms6
             return report;
         }
 
+        /// <summary>Hands a message to a control's window through its thread's queue, as the window system hands it the user's input.</summary>
+        private static void Post(Control control, int message, int wParam, int lParam)
+        {
+            var winForms = typeof(Control).Assembly;
+            var msg = winForms.GetType("System.Windows.Forms.Msg");
+            winForms.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null).Invoke(null, new object[] { control.Handle, Enum.ToObject(msg, message), (IntPtr)wParam, (IntPtr)lParam });
+            Application.DoEvents();
+        }
+
+        /// <summary>The user clicks the middle of a control: the window shown there takes the left button's down and up.</summary>
+        private static void Click(Form form, Control control)
+        {
+            var screen = control.PointToScreen(new System.Drawing.Point(control.Width / 2, control.Height / 2));
+            Control target = form;
+            for (Control child; (child = target.GetChildAtPoint(target.PointToClient(screen))) != null; target = child) { }
+            var point = target.PointToClient(screen);
+            Post(target, 0x201 /* WM_LBUTTONDOWN */, 1, point.X | (point.Y << 16));
+            Post(target, 0x202 /* WM_LBUTTONUP */, 0, point.X | (point.Y << 16));
+        }
+
+        /// <summary>The control that has the focus, which the user's keys reach.</summary>
+        private static Control Focused(Control root) => root.Focused ? root : root.Controls.Cast<Control>().Select(Focused).FirstOrDefault(c => c != null);
+
         [Fact]
-        public void TheInventoryReportsBatchAttributesChangeTheAttributeOfABatchOfAnItemWithAttributes()
+        public void TheInventoryReportsBatchAttributesChangeTheAttributesOfABatchOfAnItemWithAttributes()
         {
             ReceiveBatch();
             // An item without batch attributes: the report names it and opens nothing.
             Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
             Assert.Contains("NoBatchAttributesFoundForItem", Status);
 
-            // The item's attribute of a type the update tool adds, as the import tool adds it.
+            // The item's attributes (required) of the types the update tool adds, a text and a date, as the import tool adds them.
             InTransaction(connection =>
             {
                 var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaItemBatchAttributeProvider(connection);
-                var attribute = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaItemBatchAttribute)provider.GetNewBO();
-                attribute.ItemCode = m_item;
-                attribute.BatchAttributeCode = "COUNTRY_OF_ORIGIN";
-                provider.AddBO(attribute);
+                foreach (string code in new[] { "COUNTRY_OF_ORIGIN", "MANUFACTURING_DATE" })
+                {
+                    var attribute = (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaItemBatchAttribute)provider.GetNewBO();
+                    attribute.ItemCode = m_item;
+                    attribute.BatchAttributeCode = code;
+                    provider.AddBO(attribute);
+                }
             });
 
-            // Change, Batch attributes: the batch's attributes in a .NET form inside a client form, on a thread
-            // of its own; the user types the value into the attribute's row and presses OK.
+            // Change, Batch attributes: the batch's attributes in a .NET form inside a client form, on a thread of its own.
+            // The user clicks the text's box and types, clicks the date's picker and steps its date on, and clicks OK.
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
             Assert.True(m_user.SelectValue(ReportWithBatchSelected(), "TORDENIA_0020", "4"), Status);
             Assert.Equal("TORDENIA_DNC1", m_user.Application.Forms.ActiveForm.TypeEx);
             string[] attributes = null;
+            DateTime picked = DateTime.MinValue;
             AddOnFormJobsTests.CloseEmbedded(m_user, m_addOn, m_user.Application.Forms.ActiveForm.UniqueID, form =>
             {
                 var grid = (DataGridView)form.Controls.Find("m_dgBatchAttributes", true).Single();
                 attributes = grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells["m_colBatchAttribute"].Value)).ToArray();
-                // the value's own box over the cell, which writes the cell when the user leaves it
-                var value = (Control)grid.Rows[0].Cells["m_colBatchAttributeValueFrom"].Tag;
-                value.Text = "NL";
-                typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(value, new object[] { EventArgs.Empty });
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form.Controls.Find("m_btnOk", true).Single(), new object[] { EventArgs.Empty });
+                // each value's own box over its cell
+                Click(form, (Control)grid.Rows[0].Cells["m_colBatchAttributeValueFrom"].Tag);
+                foreach (char character in "NL")
+                {
+                    Post(Focused(form), 0x102 /* WM_CHAR */, character, 0);
+                }
+                var date = (DateTimePicker)grid.Rows[1].Cells["m_colBatchAttributeValueFrom"].Tag;
+                Click(form, date);
+                Post(Focused(form), 0x100 /* WM_KEYDOWN */, (int)Keys.Up, 0);
+                Post(Focused(form), 0x101 /* WM_KEYUP */, (int)Keys.Up, 0);
+                picked = date.Value.Date;
+                Click(form, form.Controls.Find("m_btnOk", true).Single());
             });
-            Assert.Equal(new[] { "COUNTRY_OF_ORIGIN" }, attributes);
-            Assert.Equal("NL", Scalar("SELECT \"AttributeValue\" FROM \"TORDENIA_ITBA\" JOIN \"TORDENIA_ITRI\" ON \"TORDENIA_ITRI\".\"InternalKey\" = \"ItriKey\" " +
-                "WHERE \"BatchAttributeCode\" = 'COUNTRY_OF_ORIGIN' AND \"ItemCode\" = '" + m_item + "' AND \"BatchNumber\" = 'B1'"));
+            Assert.Equal(new[] { "COUNTRY_OF_ORIGIN", "MANUFACTURING_DATE" }, attributes);
+            Func<string, object> value = code => Scalar("SELECT \"AttributeValue\" FROM \"TORDENIA_ITBA\" JOIN \"TORDENIA_ITRI\" ON \"TORDENIA_ITRI\".\"InternalKey\" = \"ItriKey\" " +
+                "WHERE \"BatchAttributeCode\" = '" + code + "' AND \"ItemCode\" = '" + m_item + "' AND \"BatchNumber\" = 'B1'");
+            // the picker took the user's step, and the date picked is saved; so is the text typed
+            Assert.NotEqual(DateTime.Today, picked);
+            Assert.Equal(new Fensanix.Foundation.Data.Sbo.Providers.TordeniaConvertorProvider().GetConvertor("CONVDTTM").ConvertObjectToString(picked), value("MANUFACTURING_DATE"));
+            Assert.Equal("NL", value("COUNTRY_OF_ORIGIN"));
         }
 
         /// <summary>Each row of a grid of the traceability's documents: type, partner and quantity.</summary>
