@@ -86,7 +86,7 @@ namespace Fensanix.Tests.AddOnForms6
         }
 
         /// <summary>Hands a message to a control's window through its thread's queue, as the window system hands it the user's input.</summary>
-        private static void Post(Control control, int message, int wParam, int lParam)
+        internal static void Post(Control control, int message, int wParam, int lParam)
         {
             var winForms = typeof(Control).Assembly;
             var msg = winForms.GetType("System.Windows.Forms.Msg");
@@ -96,7 +96,7 @@ namespace Fensanix.Tests.AddOnForms6
         }
 
         /// <summary>The user clicks the middle of a control: the window shown there takes the left button's down and up.</summary>
-        private static void Click(Form form, Control control)
+        internal static void Click(Form form, Control control)
         {
             var screen = control.PointToScreen(new System.Drawing.Point(control.Width / 2, control.Height / 2));
             Control target = form;
@@ -107,7 +107,7 @@ namespace Fensanix.Tests.AddOnForms6
         }
 
         /// <summary>The control that has the focus, which the user's keys reach.</summary>
-        private static Control Focused(Control root) => root.Focused ? root : root.Controls.Cast<Control>().Select(Focused).FirstOrDefault(c => c != null);
+        internal static Control Focused(Control root) => root.Focused ? root : root.Controls.Cast<Control>().Select(Focused).FirstOrDefault(c => c != null);
 
         [Fact]
         public void TheInventoryReportsBatchAttributesChangeTheAttributesOfABatchOfAnItemWithAttributes()

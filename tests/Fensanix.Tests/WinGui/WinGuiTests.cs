@@ -171,6 +171,49 @@ namespace Fensanix.Tests.WinGui
             Assert.Same(TouchScreen.Styles.Me.TextBoxWithHint.Font, box.Font);
         }
 
+        /// <summary>What the touch log-on screen sends.</summary>
+        private class LogOnReply : Fensanix.Foundation.SlimScreen.Interfaces.ILogonScreenReply
+        {
+            public string Sent;
+            public void CredentialsEntered(string userName, string password) => Sent = userName + "/" + password;
+            public void Canceled() => Sent = "canceled";
+            public void BackRequested() => Sent = "back";
+        }
+
+        [Fact]
+        public void TheTouchLogOnSendsWhatIsTypedOnTheClientsKeyboard()
+        {
+            // The client's window as its container joins them: the touch log-on screen above the keyboard (the pocket set's,
+            // which the container holds), the window handing the keys it previews to the screen.
+            var reply = new LogOnReply();
+            var screen = new Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.LogonScreen { ReplyChannel = reply, Dock = DockStyle.Fill };
+            var keyboard = new PocketSize.AlphaNumericKeyboard { Dock = DockStyle.Bottom, Height = 250 };
+            using (var form = new Form { Width = 1024, Height = 768, KeyPreview = true })
+            {
+                form.Controls.Add(screen);
+                form.Controls.Add(keyboard);
+                form.KeyPress += (sender, e) => screen.InterceptKeyPress(e);
+                form.Show();
+                Application.DoEvents();
+                // a box of the client (its licence refusal comes every 20 s) was shown and closed
+                using (var box = new Form())
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (sender, e) => box.Close();
+                    timer.Start();
+                    box.ShowDialog(form);
+                }
+
+                // the user touches each key where it is drawn
+                var keys = keyboard.Controls[0].Controls.OfType<global::Fensanix.Foundation.WinGui.KeyboardButton>().ToList();
+                foreach (string key in "manager".Select(c => c.ToString()).Concat(new[] { "Tab" }).Concat("secret".Select(c => c.ToString())).Concat(new[] { "ENTR" }))
+                {
+                    AddOnForms6.ThreadFormJobsTests.Click(form, keys.First(k => k.Text == key));
+                }
+                Assert.Equal("manager/secret", reply.Sent);
+            }
+        }
+
         [Fact]
         public void DataTableViewLaysOutOneLabelPerCell()
         {
