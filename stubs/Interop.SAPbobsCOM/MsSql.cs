@@ -273,9 +273,11 @@ namespace SAPbobsCOM
         /// <summary>
         /// One T-SQL batch, as a client sends it, as PostgreSQL text for one command (several statements where
         /// the batch has several; their result sets in the batch's order). The parameters of an RPC call
-        /// (sp_executesql: name with its @, value, DBNull for NULL) stand where the batch names them.
+        /// (sp_executesql: name with its @, value, DBNull for NULL) stand where the batch names them. Its output
+        /// parameters (name and T-SQL type) are the batch's variables, set to the values sent, and their values at its
+        /// end are its last result set.
         /// </summary>
-        internal static string Rewrite(string batch, IDictionary<string, object> parameters, MsSqlCatalog catalog)
+        internal static string Rewrite(string batch, IDictionary<string, object> parameters, MsSqlCatalog catalog, IDictionary<string, string> outputs = null)
         {
             if (string.IsNullOrWhiteSpace(batch))
             {
@@ -288,13 +290,35 @@ namespace SAPbobsCOM
                 for (int i = 0; i < tokens.Count; i++)
                 {
                     object value;
-                    if (tokens[i].Kind == Kind.Variable && values.TryGetValue(tokens[i].Text, out value))
+                    if (tokens[i].Kind == Kind.Variable && values.TryGetValue(tokens[i].Text, out value) && (outputs == null || !outputs.ContainsKey(tokens[i].Text))
+                        && !IsArgumentName(tokens, i))
                     {
                         tokens[i] = Literal(value);
                     }
                 }
             }
+            if (outputs != null && outputs.Count > 0)
+            {
+                var declarations = new List<Token>();
+                foreach (var output in outputs)
+                {
+                    object value;
+                    declarations.AddRange(Lex("DECLARE " + output.Key + " " + output.Value + ";\r\nSET " + output.Key + " = "));
+                    declarations.Add(Literal(parameters != null && parameters.TryGetValue(output.Key, out value) ? value : null));
+                    declarations.AddRange(Lex(";\r\n"));
+                }
+                tokens.InsertRange(0, declarations);
+                tokens.AddRange(Lex(";\r\nSELECT " + string.Join(", ", outputs.Keys)));
+            }
             return new Batch(catalog ?? MsSqlCatalog.Empty).Rewrite(tokens);
+        }
+
+        /// <summary>@p of EXEC procedure [args, ] @p = value: the procedure's parameter that the argument names.</summary>
+        private static bool IsArgumentName(List<Token> tokens, int at)
+        {
+            var previous = Significant(tokens.GetRange(0, at), -1);
+            return Significant(tokens, at + 1, true)?.IsSymbol("=") == true && previous != null
+                && (previous.IsSymbol(",") || previous.Kind == Kind.Quoted || previous.Kind == Kind.Word && !s_keywords.Contains(previous.Text));
         }
 
         /// <summary>A parameter's value as a literal.</summary>
@@ -1127,12 +1151,12 @@ namespace SAPbobsCOM
                     {
                         // @v OUTPUT: the variable, which PL/pgSQL's CALL assigns from the procedure's OUT parameter
                         argument.RemoveAll(t => t.IsWord("OUTPUT") || t.IsWord("OUT"));
-                        var text = Statement(argument).Trim();
                         int at = Index(argument, 0);
-                        if (at >= 0 && argument[at].Kind == Kind.Variable && Significant(argument, 1)?.IsSymbol("=") == true)
+                        int eq = at >= 0 && argument[at].Kind == Kind.Variable && Significant(argument, 1)?.IsSymbol("=") == true ? argument.FindIndex(at, t => t.IsSymbol("=")) : -1;
+                        var text = Statement(argument.GetRange(eq + 1, argument.Count - eq - 1)).Trim();
+                        if (eq >= 0)
                         {
-                            int eq = argument.FindIndex(at, t => t.IsSymbol("="));
-                            text = "\"" + argument[at].Text.Substring(1) + "\" => " + Statement(argument.GetRange(eq + 1, argument.Count - eq - 1)).Trim();
+                            text = "\"" + argument[at].Text.Substring(1) + "\" => " + text;
                         }
                         if (text.Length > 0)
                         {

@@ -9,7 +9,8 @@
 //   SQL batch, RPC   each batch (an RPC's: sp_executesql's statement with its typed parameters, a named
 //                    procedure as EXEC name @p = @p, …) goes through the T-SQL rules (MsSql.Rewrite, shared with
 //                    the DI API stand-in) and runs as one PostgreSQL command; its result sets come back with SQL
-//                    Server's types, one row count per statement; a leading USE <db> switches the database
+//                    Server's types, one row count per statement; a leading USE <db> switches the database; an
+//                    RPC's output parameters come back with the values the batch or procedure set
 //   transactions     the transaction manager's begin, commit, rollback and save point are PostgreSQL's; each
 //                    batch inside a transaction runs under a save point, so that a failed statement leaves the
 //                    transaction usable, as on SQL Server

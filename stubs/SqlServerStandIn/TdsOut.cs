@@ -142,7 +142,7 @@ namespace SqlServerStandIn
             Int(value);
         }
 
-        /// <summary>An output parameter, with its type and value as the client sent them.</summary>
+        /// <summary>An output parameter, with its type and value as the client sent them (a batch that failed).</summary>
         public void ReturnValue(int ordinal, string name, byte[] typeAndValue)
         {
             Byte(0xAC);
@@ -154,6 +154,19 @@ namespace SqlServerStandIn
             Bytes(typeAndValue);
         }
 
+        /// <summary>An output parameter with the value the batch or procedure set, in the type of a result column.</summary>
+        public void ReturnValue(int ordinal, string name, Col type, object value)
+        {
+            Byte(0xAC);
+            UShort(ordinal);
+            BVarChar(name);
+            Byte(0x01);
+            Int(0);
+            UShort(0x0001);
+            TypeInfo(type);
+            Value(type, value);
+        }
+
         public void ColMetadata(IList<Col> cols)
         {
             Byte(0x81);
@@ -162,26 +175,31 @@ namespace SqlServerStandIn
             {
                 Int(0);
                 UShort(0x0001);
-                Byte(c.Type);
-                switch (c.Type)
-                {
-                    case Col.DecimalN:
-                        Byte(c.Size);
-                        Byte(c.Precision);
-                        Byte(c.Scale);
-                        break;
-                    case Col.NVarChar:
-                        UShort(c.Size);
-                        Bytes(Collation);
-                        break;
-                    case Col.VarBinary:
-                        UShort(c.Size);
-                        break;
-                    default:
-                        Byte(c.Size);
-                        break;
-                }
+                TypeInfo(c);
                 BVarChar(c.Name.Length > 128 ? c.Name.Substring(0, 128) : c.Name);
+            }
+        }
+
+        void TypeInfo(Col c)
+        {
+            Byte(c.Type);
+            switch (c.Type)
+            {
+                case Col.DecimalN:
+                    Byte(c.Size);
+                    Byte(c.Precision);
+                    Byte(c.Scale);
+                    break;
+                case Col.NVarChar:
+                    UShort(c.Size);
+                    Bytes(Collation);
+                    break;
+                case Col.VarBinary:
+                    UShort(c.Size);
+                    break;
+                default:
+                    Byte(c.Size);
+                    break;
             }
         }
 

@@ -36,7 +36,10 @@ namespace SqlServerStandIn
             public byte[] Data;
         }
 
-        /// <summary>An RPC parameter: its value for the rules and PostgreSQL, and its type and value as sent.</summary>
+        /// <summary>
+        /// An RPC parameter: its value for the rules and PostgreSQL, and its type and value as sent; an output parameter's
+        /// value and type after the call.
+        /// </summary>
         sealed class Parameter
         {
             public string Name;
@@ -44,6 +47,8 @@ namespace SqlServerStandIn
             public object Value;
             public NpgsqlDbType Type;
             public byte[] Sent;
+            public Col Column;
+            public object Returned;
         }
 
         readonly TcpClient m_client;
@@ -432,7 +437,11 @@ namespace SqlServerStandIn
                 reply.ReturnStatus(ok ? 0 : -6);
                 for (int i = 0; i < parameters.Count; i++)
                 {
-                    if (parameters[i].Output)
+                    if (parameters[i].Output && parameters[i].Column != null)
+                    {
+                        reply.ReturnValue(i, parameters[i].Name, parameters[i].Column, parameters[i].Returned);
+                    }
+                    else if (parameters[i].Output)
                     {
                         reply.ReturnValue(i, parameters[i].Name, parameters[i].Sent);
                     }
@@ -533,7 +542,12 @@ namespace SqlServerStandIn
                 {
                     values[p.Name] = p.Value;
                 }
-                string sql = MsSql.Rewrite(text, values, MsSqlCatalog.Of(m_connection));
+                // the output parameters as the batch's variables of their type (text as varchar, the type of the procedures'
+                // parameters, which PL/pgSQL's CALL assigns only to a variable of their own type); their values at its end
+                // come as its last result set
+                var outputs = parameters.Where(p => p.Output).ToDictionary(p => p.Name,
+                    p => p.Type == NpgsqlDbType.Double ? "float" : p.Type == NpgsqlDbType.Text ? "nvarchar" : p.Type.ToString().ToLowerInvariant(), StringComparer.OrdinalIgnoreCase);
+                string sql = MsSql.Rewrite(text, values, MsSqlCatalog.Of(m_connection), outputs);
                 if (m_transaction != null)
                 {
                     m_transaction.Save(BatchSavepoint);
@@ -572,6 +586,19 @@ namespace SqlServerStandIn
                                     row[i] = reader.IsDBNull(i) ? null : reader.GetValue(i);
                                 }
                                 rows.Add(row);
+                            }
+                            if (outputs.Count > 0 && statement == reader.Statements.Count - 1)
+                            {
+                                int column = 0;
+                                foreach (string name in outputs.Keys)
+                                {
+                                    Parameter output = parameters.First(p => p.Output && string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+                                    output.Column = Describe(reader, column, rows);
+                                    output.Returned = rows.Count > 0 ? rows[0][column] : null;
+                                    column++;
+                                }
+                                done = statement + 1;
+                                continue;
                             }
                             Col[] cols = Enumerable.Range(0, reader.FieldCount).Select(i => Describe(reader, i, rows)).ToArray();
                             reply.ColMetadata(cols);

@@ -168,6 +168,16 @@ $$;
 CREATE OR REPLACE FUNCTION mssql.indexproperty(id OID, name VARCHAR, property VARCHAR) RETURNS INTEGER LANGUAGE sql STABLE AS $$
     SELECT CASE lower(property) WHEN 'isautostatistics' THEN 0 WHEN 'isstatistics' THEN 0 END
 $$;
+-- MIDALIN(x), the mean of a group's values (NULL left out): of integers an integer cut towards 0, as SQL Server gives it
+CREATE OR REPLACE FUNCTION mssql.midalin_add(state NUMERIC[], value ANYELEMENT) RETURNS NUMERIC[] LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE WHEN value IS NULL THEN state ELSE ARRAY[state[1] + CAST(value AS NUMERIC), state[2] + 1] END
+$$;
+CREATE OR REPLACE FUNCTION mssql.midalin_mean(state NUMERIC[]) RETURNS NUMERIC LANGUAGE sql IMMUTABLE AS 'SELECT state[1] / NULLIF(state[2], 0)';
+CREATE OR REPLACE FUNCTION mssql.midalin_whole(state NUMERIC[]) RETURNS BIGINT LANGUAGE sql IMMUTABLE AS 'SELECT CAST(trunc(state[1] / NULLIF(state[2], 0)) AS BIGINT)';
+CREATE OR REPLACE AGGREGATE mssql.midalin(INTEGER) (SFUNC = mssql.midalin_add, STYPE = NUMERIC[], FINALFUNC = mssql.midalin_whole, INITCOND = '{0,0}');
+CREATE OR REPLACE AGGREGATE mssql.midalin(BIGINT) (SFUNC = mssql.midalin_add, STYPE = NUMERIC[], FINALFUNC = mssql.midalin_whole, INITCOND = '{0,0}');
+CREATE OR REPLACE AGGREGATE mssql.midalin(NUMERIC) (SFUNC = mssql.midalin_add, STYPE = NUMERIC[], FINALFUNC = mssql.midalin_mean, INITCOND = '{0,0}');
+CREATE OR REPLACE AGGREGATE mssql.midalin(DOUBLE PRECISION) (SFUNC = mssql.midalin_add, STYPE = NUMERIC[], FINALFUNC = mssql.midalin_mean, INITCOND = '{0,0}');
 CREATE OR REPLACE FUNCTION mssql.len(value TEXT) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS 'SELECT length(rtrim(value))';
 -- CHARINDEX(find, search [, start]): the position of find in search from start on, 0 when it is not there
 CREATE OR REPLACE FUNCTION mssql.charindex(find TEXT, search TEXT, start INTEGER DEFAULT 1) RETURNS INTEGER LANGUAGE sql IMMUTABLE AS $$

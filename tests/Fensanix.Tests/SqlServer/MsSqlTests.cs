@@ -34,11 +34,11 @@ namespace Fensanix.Tests.SqlServer
             return connection;
         }
 
-        internal static string Rewrite(string batch, IDictionary<string, object> parameters, NpgsqlConnection connection)
+        internal static string Rewrite(string batch, IDictionary<string, object> parameters, NpgsqlConnection connection, IDictionary<string, string> outputs = null)
         {
             var assembly = typeof(SAPbobsCOM.Company).Assembly;
             var catalog = assembly.GetType("SAPbobsCOM.MsSqlCatalog").GetMethod("Of", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { connection });
-            return (string)assembly.GetType("SAPbobsCOM.MsSql").GetMethod("Rewrite", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { batch, parameters, catalog });
+            return (string)assembly.GetType("SAPbobsCOM.MsSql").GetMethod("Rewrite", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] { batch, parameters, catalog, outputs });
         }
 
         private static string Normalized(string sql)
@@ -51,6 +51,7 @@ namespace Fensanix.Tests.SqlServer
             public string Batch;
             public string Postgres;
             public readonly Dictionary<string, object> Parameters = new Dictionary<string, object>();
+            public readonly Dictionary<string, string> Outputs = new Dictionary<string, string>();
         }
 
         /// <summary>The pairs of mssql-sql-pairs.txt beside this file.</summary>
@@ -70,6 +71,12 @@ namespace Fensanix.Tests.SqlServer
                 if (current == batch && batch.Length == 0 && line.StartsWith("@", StringComparison.Ordinal) && line.Contains(": "))
                 {
                     pair.Parameters[line.Substring(0, line.IndexOf(": ", StringComparison.Ordinal))] = line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2);
+                }
+                else if (current == batch && batch.Length == 0 && line.StartsWith("@", StringComparison.Ordinal) && line.EndsWith(" OUTPUT", StringComparison.Ordinal))
+                {
+                    string[] words = line.Split(' ');
+                    pair.Parameters[words[0]] = DBNull.Value;
+                    pair.Outputs[words[0]] = string.Join(" ", words, 1, words.Length - 2);
                 }
                 else if (line == "=>")
                 {
@@ -102,7 +109,7 @@ namespace Fensanix.Tests.SqlServer
                 foreach (var pair in Pairs())
                 {
                     // The product sends its batches with \r\n line ends.
-                    var result = Normalized(Rewrite(pair.Batch.Replace("\n", "\r\n"), pair.Parameters.Count > 0 ? pair.Parameters : null, connection));
+                    var result = Normalized(Rewrite(pair.Batch.Replace("\n", "\r\n"), pair.Parameters.Count > 0 ? pair.Parameters : null, connection, pair.Outputs));
                     if (result != pair.Postgres)
                     {
                         wrong.Add(pair.Batch + "\n gives " + result + "\n not " + pair.Postgres);

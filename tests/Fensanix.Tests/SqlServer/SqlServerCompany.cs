@@ -27,9 +27,9 @@ namespace Fensanix.Tests.SqlServer
         internal static string UiConnectionString(string company) =>
             "Server=" + Server + ";Database=" + company + ";DbServerType=dst_MSSQL2016;UserName=manager;CompanyName=Test;DbUserName=" + company + ";DbPassword=" + Password;
 
-        /// <summary>The data layer's connection string (its direct connection through SqlClient).</summary>
-        internal static string ConnectionString(string company) =>
-            "Server=" + Server + ";CompanyDB=" + company + ";DbUserName=" + company + ";DbPassword=FIXED_" + Password + ";UseTrusted=false;UserName=" +
+        /// <summary>The data layer's connection string (its direct connection through SqlClient; port: another endpoint's).</summary>
+        internal static string ConnectionString(string company, int? port = null) =>
+            "Server=" + (port != null ? "127.0.0.1," + port : Server) + ";CompanyDB=" + company + ";DbUserName=" + company + ";DbPassword=FIXED_" + Password + ";UseTrusted=false;UserName=" +
             Setting("FENSANIX_SBO_USER", "manager") + ";Password=FIXED_" + Setting("FENSANIX_SBO_PASSWORD", "manager") + ";ServerType=MSSQL2016";
 
         /// <summary>The company opened through the data layer, as the programs open theirs.</summary>

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Tests.LogexServices;
 using Fensanix.Tests.Scale;
 using Xunit;
@@ -124,6 +125,22 @@ namespace Fensanix.Tests.SqlServer
 
                 Assert.Equal(2, Command(connection, "DELETE FROM \"TORDENIA_FILES\" WHERE \"AppVersion\" = @appVersion", "@appVersion", m_version).ExecuteNonQuery());
                 Assert.Equal(0, CountFiles(connection));
+            }
+        }
+
+        [Fact]
+        public void TransactionNotification_OverTheDirectConnection_GivesTheProceduresOutputParameters()
+        {
+            // the data layer's call (EXEC … @error OUTPUT, @error_message OUTPUT) of the product's procedure, which refuses
+            // its own test object and accepts a sales order (its queue row is rolled back with the scope)
+            using (TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = new TordeniaDbConnectionSql(SqlServerCompany.ConnectionString(SqlServerCompany.Company, m_endpoint.Port)))
+            {
+                connection.Open();
+                DataRow refused = connection.DbTool.ExecuteTordeniaSP(true, "TORDENIA_TEST", "T", 1, "InternalKey", "0").Tables[0].Rows[0];
+                DataRow accepted = connection.DbTool.ExecuteTordeniaSP(true, "17", "A", 1, "DocEntry", "1").Tables[0].Rows[0];
+                Assert.Equal("666666 TORDENIA_SP_TransactionNotification is installed", refused[0] + " " + refused[1]);
+                Assert.Equal("0 Ok", accepted[0] + " " + accepted[1]);
             }
         }
 
