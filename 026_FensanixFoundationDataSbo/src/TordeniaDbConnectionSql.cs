@@ -113,7 +113,8 @@ namespace Fensanix.Foundation.Data.Sbo
 
             if (m_connectDiApi && SecondaryConnection == null)
             {
-                SboConnection diApiConnection = new SboConnection(ConnectionString);
+                // with its passwords, which ConnectionString hides
+                SboConnection diApiConnection = new SboConnection(ConnectionStringObject.ToString(true, true));
                 diApiConnection.Open();
                 SetSecondaryConnection(diApiConnection);
             }

@@ -119,9 +119,10 @@ namespace SAPbobsCOM
         /// FENSANIX_COMPANY_DB (default SBOTEST), with the company's database role and FENSANIX_DB_PASSWORD
         /// (default fensanix) and the user FENSANIX_SBO_USER / FENSANIX_SBO_PASSWORD (default manager /
         /// manager), as stubs/db/setup.sh made them. The server, company and logins the program set stay as
-        /// it set them; the server type becomes HANA's, that company's type, unless the program's is SQL
-        /// Server's, which it keeps (the company is then served as SQL Server). A SQL Server's name may carry
-        /// its instance and port (host\instance,port).
+        /// it set them, but UserName, which names the user signed in once connected, as on the host; the
+        /// server type becomes HANA's, that company's type, unless the program's is SQL Server's, which it
+        /// keeps (the company is then served as SQL Server). A SQL Server's name may carry its instance and
+        /// port (host\instance,port).
         /// </summary>
         private bool Redirect(out string server, out string companyDb, out string dbUser, out string dbPassword, out string user, out string password)
         {
@@ -190,6 +191,7 @@ namespace SAPbobsCOM
                         return SetError(-107, "Invalid user name or password for the company '" + CompanyDB + "'.");
                     }
                     UserSignature = Convert.ToInt32(key, CultureInfo.InvariantCulture);
+                    UserName = user;
                 }
                 using (var command = new NpgsqlCommand("SELECT \"CompnyName\", \"Version\" FROM \"OADM\"", connection))
                 using (var reader = command.ExecuteReader())

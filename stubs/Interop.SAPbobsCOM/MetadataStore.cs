@@ -249,7 +249,12 @@ namespace SAPbobsCOM
                 {
                     throw new DiException(-2028, "No matching records found.");
                 }
-                Company.Execute(db, "ALTER TABLE " + Quoted(TableName) + " ALTER COLUMN " + Quoted(ColumnName) + " TYPE " + ColumnType());
+                // PostgreSQL refuses to retype a column a view reads, also to the type it has: retyped only when that changes
+                var was = new UserFieldsMDObject { Type = (BoFieldTypes)Math.Max(0, Array.IndexOf(s_typeIds, (string)old[0]["TypeID"])), EditSize = old[0]["EditSize"] as int? ?? 0 };
+                if (was.ColumnType() != ColumnType())
+                {
+                    Company.Execute(db, "ALTER TABLE " + Quoted(TableName) + " ALTER COLUMN " + Quoted(ColumnName) + " TYPE " + ColumnType());
+                }
                 Write(db, FieldID);
                 Company.ForgetColumns(TableName);
                 return 0;

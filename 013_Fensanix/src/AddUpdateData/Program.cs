@@ -62,6 +62,8 @@ namespace AddUpdateData
                 using (SboConnection conn = new SboConnection(CONNECTION_STRING))
                 {
                     conn.Open();
+                    // the signed-in user, which the direct connection below looks up for its writes
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = conn.SboUserName;
                     Console.WriteLine("Connection is open to database");
                 }
 

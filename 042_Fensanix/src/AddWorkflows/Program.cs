@@ -22,6 +22,8 @@ namespace AddWorkflows {
 			using (var tScope = TordeniaDbConnection.GetNewTransactionScope()) {
 				using (var sqlConn = new TordeniaDbConnectionSql(CONNECTION_STRING)) {
 					sqlConn.Open();
+					// the user its connection string names, which the direct connection looks up for its adds
+					Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = sqlConn.ConnectionStringObject.UserName;
 					Console.WriteLine("Connection is open to database");
 
                     AddUpdateWorkflowScript("MAIN_FLOW", "MainWarehouseFlowScriptMiviRex", $@"{SCRIPT_ROOT}\WorkflowScript_MainWarehouseFlowScript\WorkflowScript_MainWarehouseFlowScriptMiviRex.cs", sqlConn);

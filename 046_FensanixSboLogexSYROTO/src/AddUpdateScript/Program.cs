@@ -41,6 +41,8 @@ namespace AddUpdateScript
                 using (TordeniaDbConnectionSql connection = new TordeniaDbConnectionSql(CONNECTION_STRING, true))
                 {
                     connection.Open();
+                    // the user its DI API connection signed in with, which the direct connection looks up for its adds
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = ((SboConnection)connection.SecondaryConnection).SboUserName;
                     Console.WriteLine("Connection is open to database");
 
                     // Extensions

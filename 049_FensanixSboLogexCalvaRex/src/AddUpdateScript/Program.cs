@@ -79,6 +79,8 @@ namespace AddUpdateScript
                 using (var conn = new SboConnection(CONNECTION_STRING))
                 {
                     conn.Open();
+                    // the signed-in user, which the direct connection of the second stage looks up for its writes
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = conn.SboUserName;
                     Console.WriteLine("Connection is open to database");
 
                     Console.WriteLine("Creating UDFs");

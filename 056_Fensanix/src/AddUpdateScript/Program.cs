@@ -31,6 +31,8 @@ namespace AddUpdateScript
                 using (var sqlConn = new TordeniaDbConnectionSql(CONNECTION_STRING, true/*connectDIAPI*/))
                 {
                     sqlConn.Open();
+                    // the user its DI API connection signed in with, which the direct connection looks up for its adds
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = ((SboConnection)sqlConn.SecondaryConnection).SboUserName;
 
                     Console.WriteLine("Connection is open to database");
 

@@ -42,6 +42,8 @@ namespace AddUpdateScript {
             using( TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope() ) {
                 using( TordeniaDbConnectionSql conn = new TordeniaDbConnectionSql( CONNECTION_STRING ) ) {
                     conn.Open();
+                    // the user its connection string names, which the direct connection looks up for its adds
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = conn.ConnectionStringObject.UserName;
 
                     Console.WriteLine( "Connection is open to database" );
 

@@ -85,6 +85,8 @@ namespace AddUpdateScript
                 using (SboConnection conn = new SboConnection(CONNECTION_STRING))
                 {
                     conn.Open();
+                    // the signed-in user, which the direct connection of the extensions looks up for its writes
+                    Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = conn.SboUserName;
                     DbTool dbTool = conn.DbTool;
 
                     TordeniaDbVersionUpdaterProvider tordeniaDbVersionUpdateProvider = new TordeniaDbVersionUpdaterProvider(conn);

@@ -33,10 +33,44 @@ namespace Fensanix.Tests.Customers
         internal static void RunProgram(string assemblyName, string typeName, string connectionString = null)
         {
             Type program = Assembly.Load(assemblyName).GetType(typeName, true);
-            program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, connectionString ?? ToolJob.ConnectionString);
+            FieldInfo field = program.GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic);
+            object own = field.GetValue(null);
+            field.SetValue(null, connectionString ?? ToolJob.ConnectionString);
             // a program that fails waits for Enter on its console: here the answer is there at once
             Console.SetIn(new System.IO.StringReader(Environment.NewLine));
-            program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            try
+            {
+                program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            }
+            finally
+            {
+                // its own string again, which the next test's run reads (its server type, its users)
+                field.SetValue(null, own);
+            }
+        }
+
+        /// <summary>
+        /// Runs a program as in a process of its own: no user signed in (the user names another test's sign-in left in
+        /// SboHelper) and no user key kept by the SQL Server direct connection, so that the program is seen to hand its
+        /// own user on. The user names are put back after.
+        /// </summary>
+        internal static void AsNewProcess(Action run)
+        {
+            var withoutSingleSignOn = typeof(SboHelper).GetField("m_sboUsernameWithoutSingleSignOn", BindingFlags.Static | BindingFlags.NonPublic);
+            string user = SboHelper.SboUsername;
+            object userWithoutSingleSignOn = withoutSingleSignOn.GetValue(null);
+            SboHelper.SboUsername = null;
+            withoutSingleSignOn.SetValue(null, null);
+            ((System.Collections.IDictionary)typeof(TordeniaDbConnectionSql).GetField("s_listOfUsers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            try
+            {
+                run();
+            }
+            finally
+            {
+                SboHelper.SboUsername = user;
+                withoutSingleSignOn.SetValue(null, userWithoutSingleSignOn);
+            }
         }
 
         [Fact]

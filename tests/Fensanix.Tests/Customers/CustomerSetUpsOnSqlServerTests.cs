@@ -24,12 +24,13 @@ namespace Fensanix.Tests.Customers
             m_port = endpoint.Port;
         }
 
-        /// <summary>The program's own connection string (its SQL Server type kept) pointed at the endpoint and the test company, signed in as sa.</summary>
+        /// <summary>The program's own connection string (its SQL Server type kept) pointed at the endpoint and the test company, signed in as the company's role and user.</summary>
         string ConnectionStringOf(string assemblyName, string typeName)
         {
             var own = (string)Assembly.Load(assemblyName).GetType(typeName, true).GetField("CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             foreach (var setting in new[] { Tuple.Create("Server", "127.0.0.1," + m_port), Tuple.Create("CompanyDB", SqlServer.SqlServerCompany.Company),
-                Tuple.Create("DbPassword", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("Password", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_PASSWORD", "manager")) })
+                Tuple.Create("DbUserName", SqlServer.SqlServerCompany.Company), Tuple.Create("DbPassword", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_DB_PASSWORD", "fensanix")), Tuple.Create("UserName", SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_USER", "manager")),
+                Tuple.Create("Password", "FIXED_" + SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_PASSWORD", "manager")) })
                 own = Regex.Replace(own, "(^|;)" + setting.Item1 + "=[^;]*", "$1" + setting.Item1 + "=" + setting.Item2);
             return own;
         }
@@ -77,25 +78,87 @@ namespace Fensanix.Tests.Customers
         }
 
         [Fact]
-        public void SetUpsThatRunToTheirEnd_AddTheirFieldExtensionAndUserTable()
+        public void SetUpsThatRunToTheirEnd_AddTheirFieldsExtensionsUserTableAndView()
         {
             using (var connection = IxneTorTests.OpenCompany())
             {
                 // what an earlier run left, changed, so that each run is seen to write it
-                IxneTorTests.RunQuery(connection, "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'");
+                IxneTorTests.RunQuery(connection, "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('CFL_PLRB', 'TEOXBCC', 'SV_WAC')");
+                IxneTorTests.RunQuery(connection, "DELETE FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'TEOBBDGR.BBDR-CU'");
+                IxneTorTests.RunQuery(connection, "DROP VIEW IF EXISTS \"SVE_TORDENIA_PICKLIST_EXPORT\"");
                 IxneTorTests.RunQuery(connection, "UPDATE \"CUFD\" SET \"Descr\" = 'renamed' WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'");
                 IxneTorTests.RunQuery(connection, "UPDATE \"OUTB\" SET \"Descr\" = 'renamed' WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'");
 
                 Run("AddUFDs.Part042", "AddUFDs.Program");
                 Run("AddUpdateScript.EvbeTec", "AddUpdateScript.Program");
                 Run("AddUpdateScript.IxneTor", "AddUpdateScript.Program");
+                // Dralefen and SV hand on the user they signed in with, which their direct connection's adds look up
+                CustomerProgramsTests.AsNewProcess(() => Run("AddUpdateScript.Dralefen", "AddUpdateScript.Program"));
+                CustomerProgramsTests.AsNewProcess(() => Run("AddUpdateData.SV", "AddUpdateData.Program"));
 
                 Assert.Equal("Rembours (COD)", CustomerProgramsTests.Value(connection, "SELECT \"Descr\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
                 Assert.Equal("N", CustomerProgramsTests.Value(connection, "SELECT \"Dflt\" FROM \"CUFD\" WHERE \"TableID\" = 'OCTG' AND \"AliasID\" = 'TORDENIA_LL_COD'"));
                 Assert.Equal("PLRBT", CustomerProgramsTests.Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'CFL_PLRB'"));
                 Assert.Equal("Link picklist line heatcode", CustomerProgramsTests.Value(connection, "SELECT \"Descr\" FROM \"OUTB\" WHERE \"TableName\" = 'TORDENIA_EVBERA_PLLC'"));
                 Assert.Equal("TORDENIA_EVBERA_PLLC", CustomerProgramsTests.Value(connection, "SELECT \"TableName\" FROM \"OUDO\" WHERE \"Code\" = 'TORDENIA_EVBERA_PLLC'"));
+                // Dralefen: its barcode controller and best before date generators, the reception generator's parameter
+                Assert.Equal("IBC", CustomerProgramsTests.Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'TEOXBCC'"));
+                Assert.Equal("True", CustomerProgramsTests.Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'TEOBBDGR.BBDR-CU' AND \"ExtensionCode\" = 'TEOBBDGR'"));
+                // SV: its warehouse automation controller and the pick-list export view
+                Assert.Equal("WACONTR", CustomerProgramsTests.Value(connection, "SELECT \"ExtensionTypeCode\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'SV_WAC'"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"SVE_TORDENIA_PICKLIST_EXPORT\" WHERE \"DocEntry\" = -1"));
             }
+        }
+
+        [Fact]
+        public void AddWorkflowsStep_AddsAndCompilesTheWorkflowScriptOfTheFileAnInstallationSupplies()
+        {
+            // its connection string is a constant (localhost: the SQL Server on 1433, README), so its step is joined here as
+            // its Main joins it, in a scope that is not completed
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WorkflowScript_" + Guid.NewGuid().ToString("N") + ".cs");
+            System.IO.File.WriteAllText(file, FatClient.DeviceFlowTests.FlowSource());
+            try
+            {
+                CustomerProgramsTests.AsNewProcess(() =>
+                {
+                    using (new TransactionScope())
+                    using (var direct = new TordeniaDbConnectionSql(ConnectionStringOf("AddWorkflows.Part042", "AddWorkflows.Program")))
+                    {
+                        direct.Open();
+                        Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = direct.ConnectionStringObject.UserName;
+                        Assembly.Load("AddWorkflows.Part042").GetType("AddWorkflows.Program", true).GetMethod("AddUpdateWorkflowScript", BindingFlags.Static | BindingFlags.NonPublic)
+                            .Invoke(null, new object[] { "SUB_FLOW", "ReceptionScriptMiviRex", file, direct });
+
+                        var command = direct.CreateCommand();
+                        command.CommandText = "SELECT W.Type FROM TORDENIA_WOFL W INNER JOIN TORDENIA_WFSC S ON S.InternalKey = W.InternalKey WHERE W.Name = 'ReceptionScriptMiviRex' AND S.BinaryCode IS NOT NULL";
+                        Assert.Equal("SUB_FLOW", command.ExecuteScalar());
+                    }
+                });
+            }
+            finally
+            {
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void CalvaRexSetUp_HandsItsUserOnAndRegistersItsGeneratorsBeforeItsTableFields()
+        {
+            var output = new System.IO.StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                CustomerProgramsTests.AsNewProcess(() => Run("AddUpdateScript.CalvaRex", "AddUpdateScript.Program"));
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            // its second stage's direct connection takes the user its first stage signed in with: the generators'
+            // extensions and parameters are added, and the stage goes on to the fields of the product's tables (whose SQL
+            // Server column check the stand-in does not take: the stage is rolled back, README)
+            Assert.Contains("Add custom fields for TORDENIA_* tables", output.ToString());
         }
 
         [Fact]

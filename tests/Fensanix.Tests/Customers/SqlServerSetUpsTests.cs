@@ -193,6 +193,47 @@ namespace Fensanix.Tests.Customers
             }
         }
 
+        [Fact]
+        public void LanroNix_RegistersItsRobotAndInterfaceAndMakesItsViewsOfOrderLines()
+        {
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // the partner and order fields its views read, which its own last step adds (without them it stops at its
+                // views); a second run finds them there
+                foreach (var added in new[] { Tuple.Create("OCRD", "EVBERA_ShipFrequency", 20), Tuple.Create("OCRD", "EVBERA_Complete", 3), Tuple.Create("OCRD", "EVBERA_AsPossible", 3),
+                    Tuple.Create("OCRD", "EVBERA_NotReqd", 3), Tuple.Create("OCRD", "EVBERA_BO_Min", 5), Tuple.Create("ORDR", "completion", 30) })
+                {
+                    var field = (SAPbobsCOM.UserFieldsMD)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oUserFields);
+                    field.TableName = added.Item1;
+                    field.Name = added.Item2;
+                    field.Description = added.Item2;
+                    field.Type = added.Item1 == "ORDR" ? SAPbobsCOM.BoFieldTypes.db_Alpha : SAPbobsCOM.BoFieldTypes.db_Numeric;
+                    field.EditSize = added.Item3;
+                    field.Add();
+                }
+                CustomerProgramsTests.Exec(connection, "DELETE FROM \"TORDENIA_EXPA\" WHERE \"ExtensionCode\" = 'TT_PLRB'", "DELETE FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('TRTBCC', 'TT_PLRB', 'TT_ASN')", "DROP VIEW IF EXISTS \"TORDENIA_TT_CREATE_PICK_LISTS\"");
+                // a partner whose backorders under 2 are not shipped, and its order's line of 5 of which 4 are delivered
+                int order = s_key + 50;
+                string partner = "L" + order % 10000000, item = Views.ViewsCompany.AddItem(connection, "TT");
+                CustomerProgramsTests.Exec(connection, "UPDATE \"OITM\" SET \"U_TORDENIA_IMBP\" = 'Y' WHERE \"ItemCode\" = '" + item + "'",
+                    "INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\", \"CardType\", \"U_EVBERA_BO_Min\") VALUES ('" + partner + "', 'Backorder customer', 'C', 2)",
+                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\") VALUES (" + order + ", " + order + ", '17', 'O', '" + partner + "', 'Backorder customer')",
+                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"WhsCode\", \"LineStatus\") VALUES (" + order + ", 0, '17', '" + item + "', 5, 1, '01', 'O')");
+
+                CustomerProgramsTests.AsNewProcess(() => Run("AddUpdateScript.LanroNix"));
+
+                Assert.Equal("3", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('TRTBCC', 'TT_PLRB', 'TT_ASN')"));
+                Assert.Equal("TORDENIA_TT_CREATE_PICK_LISTS", CustomerProgramsTests.Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'PR-CPL' AND \"ExtensionCode\" = 'TT_PLRB'"));
+                // the line's open quantity for a proposal, and the line among those to close
+                Assert.Equal(1.0, Convert.ToDouble(IxneTorTests.RunQuery(connection, "SELECT \"OpenQuantity\" FROM \"TORDENIA_TT_OPEN_SALES_ORDER_LINES\" WHERE \"DocEntry\" = " + order).Fields.Item(0).Value));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT \"LineNum\" FROM \"TORDENIA_TT_SALES_ORDER_LINES_TO_CLOSE\" WHERE \"DocEntry\" = " + order));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_TT_MOVE_PARTIAL_QUANTITY\" WHERE 1 = 0"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_TT_CREATE_PICK_LISTS\" WHERE \"DocEntry\" = -1"));
+                // its last step: the fields as it defines them
+                Assert.Equal("Shipping frequency", CustomerProgramsTests.Value(connection, "SELECT \"Descr\" FROM \"CUFD\" WHERE \"TableID\" = 'OCRD' AND \"AliasID\" = 'EVBERA_ShipFrequency'"));
+            }
+        }
+
         /// <summary>What a program that ends on an error of its own reports: its unhandled exception, else the errors it logged.</summary>
         string Stop(string assemblyName, string typeName = "AddUpdateScript.Program")
         {
@@ -220,10 +261,20 @@ namespace Fensanix.Tests.Customers
             Assert.Contains("wrong table type 'NoObject'", Stop("AddUpdateScript.RennoVio"));
             // Gardavia's delivery program reads a view that no program of the tree makes
             Assert.Contains("TORDENIA_PACKED_PICKLISTS_FOR_CREATING_SALES_DELIVERY_GARDAVIA", Stop("TordeniaCreatingSalesDeliveriesGardavia.Part042", "TordeniaCreatingSalesDeliveriesGardavia.Program"));
+            // SYROTO and Garritix hand on the user they signed in with; their first extension's code has more than 8 characters
+            // (Garritix's glossary tables that another test's run left are taken away: the SQL Server table tool's column
+            // check on a table that is there is not taken, README)
+            using (var connection = IxneTorTests.OpenCompany())
+                CustomerProgramsTests.Exec(connection, "DROP TABLE IF EXISTS \"TORDENIA_W_GLOS\"", "DROP TABLE IF EXISTS \"TORDENIA_W_GLIT\"", "DROP TABLE IF EXISTS \"TORDENIA_W_GLBP\"");
+            string syroto = null, garritix = null;
+            CustomerProgramsTests.AsNewProcess(() => syroto = Stop("AddUpdateScript.SYROTO"));
+            CustomerProgramsTests.AsNewProcess(() => garritix = Stop("AddUpdateScript.Garritix"));
+            Assert.Contains("'SYROTO_ASI'", syroto);
+            Assert.Contains("'GARRITIX_BCC'", garritix);
             using (var connection = IxneTorTests.OpenCompany())
             {
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"OUTB\" WHERE \"TableName\" IN ('TORDENIA_CYTATOR_BXT', 'TORDENIA_CYTATOR_BXTY', 'TORDENIA_KF_LLTY')"));
-                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%'"));
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" LIKE 'MINERA%' OR \"Code\" LIKE 'SYROTO%' OR \"Code\" LIKE 'GARRITIX%'"));
             }
         }
 
