@@ -32,6 +32,8 @@ namespace SAPbobsCOM
         {
             internal string Name;
             internal bool IsText;
+            /// <summary>Its type as PostgreSQL writes it (format_type), with SQL Server's varchar collation where it has it.</summary>
+            internal string Type;
         }
 
         internal sealed class Routine
@@ -90,7 +92,8 @@ namespace SAPbobsCOM
         private void Read(NpgsqlConnection connection)
         {
             using (var command = new NpgsqlCommand(
-                "SELECT n.nspname, c.relname, a.attname, t.typcategory = 'S', n.nspname = current_schema() " +
+                "SELECT n.nspname, c.relname, a.attname, t.typcategory = 'S', n.nspname = current_schema(), " +
+                "format_type(a.atttypid, a.atttypmod) || CASE WHEN a.attcollation = to_regcollation('mssql.\"varchar\"') THEN ' COLLATE mssql.\"varchar\"' ELSE '' END " +
                 "FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace " +
                 "LEFT JOIN pg_attribute a ON a.attrelid = c.oid AND a.attnum > 0 AND NOT a.attisdropped " +
                 "LEFT JOIN pg_type t ON t.oid = a.atttypid " +
@@ -110,7 +113,7 @@ namespace SAPbobsCOM
                     }
                     if (!reader.IsDBNull(2))
                     {
-                        var column = new Column { Name = reader.GetString(2), IsText = !reader.IsDBNull(3) && reader.GetBoolean(3) };
+                        var column = new Column { Name = reader.GetString(2), IsText = !reader.IsDBNull(3) && reader.GetBoolean(3), Type = reader.GetString(5) };
                         Add(relation.Columns, column.Name, column);
                     }
                 }
@@ -190,7 +193,9 @@ namespace SAPbobsCOM
     /// followed by SELECT @@ROWCOUNT; and procedural batches (DECLARE, SET, SELECT @v = …, IF … [ELSE …],
     /// WHILE, BEGIN … END, cursors with @@FETCH_STATUS, @@ROWCOUNT, table variables, PRINT, RETURN, BREAK,
     /// EXEC of a procedure) as one PL/pgSQL DO block whose result sets are kept in temporary tables and selected
-    /// after it. Text in literals, quoted names and comments stays.
+    /// after it; in such a batch, EXEC ( @v ) and INSERT INTO @t EXEC ( @v ) of the batch @v was set to as a literal (a DO
+    /// block of its own, whose result set goes into @t), ADD CONSTRAINT … DEFAULT … FOR; CREATE PROCEDURE as PL/pgSQL's.
+    /// Text in literals, quoted names and comments stays.
     /// </summary>
     internal static class MsSql
     {
@@ -763,26 +768,49 @@ namespace SAPbobsCOM
             /// <summary>The result sets given so far on the way through the block (branches of an IF share theirs).</summary>
             private int m_slot;
             private readonly StringBuilder m_declarations = new StringBuilder();
+            /// <summary>The table variables: made where the block begins, as T-SQL's exist for the whole batch.</summary>
+            private readonly StringBuilder m_tables = new StringBuilder();
             private readonly StringBuilder m_after = new StringBuilder();
             private bool m_rowCount;
             private bool m_fetchStatus;
+            /// <summary>0 for a client's batch; 1 for a batch that one EXEC of it runs, and so on (its own DO block's quote and result sets).</summary>
+            private readonly int m_level;
+            /// <summary>The variables whose statement EXEC ( @v ) runs.</summary>
+            private readonly HashSet<string> m_executed = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-            internal Batch(MsSqlCatalog catalog)
+            internal Batch(MsSqlCatalog catalog, int level = 0)
             {
                 m_catalog = catalog;
+                m_level = level;
+            }
+
+            /// <summary>The temporary table of the batch's result set n.</summary>
+            private static string Result(int level, int n)
+            {
+                return "\"#mssql_result_" + (level > 0 ? level.ToString(CultureInfo.InvariantCulture) + "_" : string.Empty) + n.ToString(CultureInfo.InvariantCulture) + "\"";
             }
 
             internal string Rewrite(List<Token> tokens)
             {
                 // T-SQL takes "a", [a] and a for one name: where the batch quotes a name, it is quoted everywhere
-                foreach (var token in tokens)
+                for (int i = 0; i < tokens.Count; i++)
                 {
-                    if (token.Kind == Kind.Quoted)
+                    if (tokens[i].Kind == Kind.Quoted)
                     {
-                        Define(token);
+                        Define(tokens[i]);
+                    }
+                    int open = Index(tokens, i + 1);
+                    if ((tokens[i].IsWord("EXEC") || tokens[i].IsWord("EXECUTE")) && open >= 0 && tokens[open].IsSymbol("(")
+                        && Significant(tokens, open + 1, true)?.Kind == Kind.Variable && Significant(tokens, Index(tokens, open + 1) + 1, true)?.IsSymbol(")") == true)
+                    {
+                        m_executed.Add(Significant(tokens, open + 1, true).Text);
                     }
                 }
                 var nodes = new Parser(tokens).Statements(false);
+                if (nodes.Count == 1 && nodes[0].Word == "CREATE" && (Significant(nodes[0].Tokens, 1)?.IsWord("PROCEDURE") == true || Significant(nodes[0].Tokens, 1)?.IsWord("PROC") == true))
+                {
+                    return Procedure(nodes[0].Tokens);
+                }
                 if (!Procedural(nodes))
                 {
                     var text = new List<string>();
@@ -803,6 +831,21 @@ namespace SAPbobsCOM
                     }
                     return string.Join(";\n", text);
                 }
+                var text2 = new StringBuilder("DO " + DollarQuote + "\n").Append(Code(nodes)).Append(DollarQuote);
+                // a batch that EXEC runs keeps its result sets for its caller (INSERT … EXEC)
+                for (int i = 0; m_level == 0 && i < m_results.Count; i++)
+                {
+                    text2.Append(";\nSELECT * FROM pg_temp.").Append(m_results[i]);
+                }
+                return text2.ToString();
+            }
+
+            /// <summary>The quote of the batch's DO block (a batch that EXEC runs within it has its own).</summary>
+            private string DollarQuote => m_level > 0 ? "$mssql" + m_level.ToString(CultureInfo.InvariantCulture) + "$" : "$mssql$";
+
+            /// <summary>The statements as a PL/pgSQL block: DECLARE … BEGIN … END.</summary>
+            private string Code(List<Node> nodes)
+            {
                 var body = new StringBuilder();
                 foreach (var node in nodes)
                 {
@@ -817,22 +860,45 @@ namespace SAPbobsCOM
                 {
                     declarations.Append("\"@@fetch_status\" integer := -1;\n");
                 }
-                var text2 = new StringBuilder("DO $mssql$\n");
+                var text = new StringBuilder();
                 if (declarations.Length > 0)
                 {
-                    text2.Append("DECLARE\n").Append(declarations);
+                    text.Append("DECLARE\n").Append(declarations);
                 }
-                text2.Append("BEGIN\n");
+                text.Append("BEGIN\n");
                 foreach (var result in m_results)
                 {
-                    text2.Append("DROP TABLE IF EXISTS pg_temp.").Append(result).Append(";\n");
+                    text.Append("DROP TABLE IF EXISTS pg_temp.").Append(result).Append(";\n");
                 }
-                text2.Append(body).Append(m_after).Append("END\n$mssql$");
-                foreach (var result in m_results)
+                return text.Append(m_tables).Append(body).Append(m_after).Append("END\n").ToString();
+            }
+
+            /// <summary>
+            /// CREATE PROC[EDURE] name @p type [OUTPUT], … AS statements: a PL/pgSQL procedure, its OUTPUT parameters INOUT
+            /// (CALL assigns them to the caller's variables), its statements a block whose variables its parameters are.
+            /// </summary>
+            private string Procedure(List<Token> tokens)
+            {
+                var chain = Chain(tokens, Nth(tokens, 2));
+                int asAt = tokens.FindIndex(chain.End, t => t.IsWord("AS"));
+                var inner = new Batch(m_catalog, m_level + 1);
+                var parameters = new List<string>();
+                foreach (var part in Arguments(tokens.GetRange(chain.End, asAt - chain.End), -1))
                 {
-                    text2.Append(";\nSELECT * FROM pg_temp.").Append(result);
+                    int v = Index(part, 0);
+                    if (v < 0)
+                    {
+                        continue;
+                    }
+                    int output = part.FindIndex(t => t.IsWord("OUTPUT") || t.IsWord("OUT"));
+                    bool isText;
+                    var type = Type(part.GetRange(v + 1, (output < 0 ? part.Count : output) - v - 1), out isText);
+                    inner.m_variables[part[v].Text] = isText;
+                    parameters.Add((output < 0 ? string.Empty : "INOUT ") + Quote(part[v].Text.ToLowerInvariant()) + " " + type);
                 }
-                return text2.ToString();
+                var code = inner.Code(new Parser(tokens.GetRange(asAt + 1, tokens.Count - asAt - 1)).Statements(false));
+                return "CREATE PROCEDURE " + Quote(chain.Parts[chain.Parts.Count - 1].Value) + "(" + string.Join(", ", parameters) + ") LANGUAGE plpgsql AS "
+                    + inner.DollarQuote + "\n" + code + inner.DollarQuote;
             }
 
             private static bool IsRowCount(Node node)
@@ -952,6 +1018,21 @@ namespace SAPbobsCOM
                     case "EXECUTE":
                         body.Append(Execute(tokens, true)).Append(";\n");
                         return;
+                    case "INSERT":
+                    {
+                        // INSERT INTO @t EXEC (…): the batch EXEC runs keeps its result set, which goes into @t
+                        int exec = tokens.FindIndex(t => t.IsWord("EXEC") || t.IsWord("EXECUTE"));
+                        if (exec < 0)
+                        {
+                            break;
+                        }
+                        var result = "pg_temp." + Result(m_level + 1, 1);
+                        body.Append(Execute(tokens.GetRange(exec, tokens.Count - exec), true)).Append(";\n");
+                        body.Append(Statement(tokens.GetRange(0, exec)).Trim()).Append(" SELECT * FROM ").Append(result).Append(";\n");
+                        RowCount(body);
+                        body.Append("DROP TABLE ").Append(result).Append(";\n");
+                        return;
+                    }
                 }
                 if (node.Word == "SELECT" && !tokens.Exists(t => t.IsWord("INTO")))
                 {
@@ -962,7 +1043,7 @@ namespace SAPbobsCOM
                         RowCount(body);
                         return;
                     }
-                    var result = "\"#mssql_result_" + (++m_slot).ToString(CultureInfo.InvariantCulture) + "\"";
+                    var result = Result(m_level, ++m_slot);
                     bool first = m_slot > m_results.Count;
                     if (first)
                     {
@@ -1023,8 +1104,8 @@ namespace SAPbobsCOM
                     // a table variable: a temporary table of that name, which its statements name as "@t"
                     var table = "\"" + name.Text.ToLowerInvariant() + "\"";
                     m_variables[name.Text] = false;
-                    body.Append("DROP TABLE IF EXISTS pg_temp.").Append(table).Append(";\n");
-                    body.Append("CREATE TEMP ").Append(Statement(tokens.GetRange(afterName, tokens.Count - afterName), true).Trim().Substring(5).Insert(0, "TABLE " + table)).Append(";\n");
+                    m_tables.Append("DROP TABLE IF EXISTS pg_temp.").Append(table).Append(";\n");
+                    m_tables.Append("CREATE TEMP ").Append(Statement(tokens.GetRange(afterName, tokens.Count - afterName), true).Trim().Substring(5).Insert(0, "TABLE " + table)).Append(";\n");
                     return;
                 }
                 foreach (var part in Arguments(tokens, at - 1))
@@ -1059,7 +1140,11 @@ namespace SAPbobsCOM
                 int v = Nth(tokens, 1);
                 int op = Index(tokens, v + 1);
                 var variable = "\"" + tokens[v].Text.ToLowerInvariant() + "\"";
-                var value = Statement(tokens.GetRange(op + 1, tokens.Count - op - 1)).Trim();
+                var literal = Significant(tokens, op + 1, true);
+                // the batch that EXEC ( @v ) runs, set as a literal: PostgreSQL's text for it (REPLACE over it then works on that)
+                var value = m_executed.Contains(tokens[v].Text) && literal?.Kind == Kind.String && Index(tokens, tokens.IndexOf(literal) + 1) < 0
+                    ? "'" + new Batch(m_catalog, m_level + 1).Rewrite(Lex(literal.Value)).Replace("'", "''") + "'"
+                    : Statement(tokens.GetRange(op + 1, tokens.Count - op - 1)).Trim();
                 var symbol = tokens[op].Text;
                 if (symbol.Length == 2)
                 {
@@ -1080,8 +1165,11 @@ namespace SAPbobsCOM
                 }
                 var variables = new List<string>();
                 var rest = tokens.GetRange(0, first);
+                // SQL Server assigns left to right: a variable assigned before in the list stands for its expression
+                var expressions = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
                 int depth = 0;
                 int from = tokens.Count;
+                int start = rest.Count;
                 for (int i = first; i < tokens.Count; i++)
                 {
                     var token = tokens[i];
@@ -1096,16 +1184,34 @@ namespace SAPbobsCOM
                         int equals = Index(tokens, i + 1);
                         if (equals >= 0 && tokens[equals].IsSymbol("="))
                         {
+                            if (variables.Count > 0)
+                            {
+                                expressions[variables[variables.Count - 1]] = rest.GetRange(start, rest.FindLastIndex(t => t.IsSymbol(",")) - start);
+                            }
                             variables.Add("\"" + token.Text.ToLowerInvariant() + "\"");
                             i = Index(tokens, equals + 1) - 1;
+                            start = rest.Count;
                             continue;
                         }
                     }
+                    List<Token> expression;
+                    if (token.Kind == Kind.Variable && expressions.TryGetValue("\"" + token.Text.ToLowerInvariant() + "\"", out expression))
+                    {
+                        rest.Add(new Token(Kind.Symbol, "("));
+                        rest.AddRange(expression.ConvertAll(t => new Token(t.Kind, t.Text, t.Value) { IsText = t.IsText }));
+                        rest.Add(new Token(Kind.Symbol, ")"));
+                        continue;
+                    }
                     rest.Add(token);
                 }
-                var select = Statement(rest).Trim();
-                var tail = Statement(tokens.GetRange(from, tokens.Count - from)).Trim();
-                return select + " INTO " + string.Join(", ", variables) + (tail.Length > 0 ? " " + tail : string.Empty);
+                // one statement, so that the list's names are those of its FROM's tables
+                while (rest.Count > 0 && rest[rest.Count - 1].Kind == Kind.Space)
+                {
+                    rest.RemoveAt(rest.Count - 1);
+                }
+                rest.Add(new Token(Kind.Raw, " INTO " + string.Join(", ", variables) + (from < tokens.Count ? " " : string.Empty)));
+                rest.AddRange(tokens.GetRange(from, tokens.Count - from));
+                return Statement(rest).Trim();
             }
 
             #endregion
@@ -1133,11 +1239,11 @@ namespace SAPbobsCOM
                     }
                     if (literal)
                     {
-                        var text = new Batch(m_catalog).Rewrite(Lex(inner.ToString()));
+                        var text = new Batch(m_catalog, inBlock ? m_level + 1 : m_level).Rewrite(Lex(inner.ToString()));
                         return inBlock ? "EXECUTE '" + text.Replace("'", "''") + "'" : text;
                     }
-                    // a statement the batch builds: run as PostgreSQL gets it
-                    return "EXECUTE " + Statement(tokens.GetRange(open, close - open + 1)).Trim();
+                    // a statement the batch builds at run time: as mssql.statement gives it (a batch set as a literal is PostgreSQL's already)
+                    return "EXECUTE mssql.statement" + Statement(tokens.GetRange(open, close - open + 1)).Trim();
                 }
                 // EXEC [@r =] procedure args
                 int name = open;
@@ -1573,14 +1679,41 @@ namespace SAPbobsCOM
                         }
                     }
                 }
+                // ADD CONSTRAINT name DEFAULT value FOR c: the column's default (PostgreSQL names none)
+                int defaultAt = add >= 0 && Significant(tokens, add + 1, true)?.IsWord("CONSTRAINT") == true ? tokens.FindIndex(add, t => t.IsWord("DEFAULT")) : -1;
+                int forAt = defaultAt >= 0 ? tokens.FindLastIndex(t => t.IsWord("FOR")) : -1;
+                if (forAt > defaultAt)
+                {
+                    var value = tokens.GetRange(defaultAt + 1, forAt - defaultAt - 1);
+                    var target = tokens[Index(tokens, forAt + 1)];
+                    tokens.RemoveRange(add, tokens.Count - add);
+                    tokens.Add(new Token(Kind.Raw, "ALTER COLUMN "));
+                    tokens.Add(target);
+                    tokens.Add(new Token(Kind.Raw, " SET DEFAULT"));
+                    tokens.AddRange(value);
+                }
                 // ALTER COLUMN c type [NOT] NULL: its type, then whether it takes NULL
                 int alter = tokens.FindIndex(2, t => t.IsWord("ALTER"));
                 if (alter >= 0 && Significant(tokens, alter + 1, true)?.IsWord("COLUMN") == true)
                 {
                     int column = Index(tokens, Index(tokens, alter + 1) + 1);
                     int type = Index(tokens, column + 1);
-                    tokens.Insert(type, new Token(Kind.Raw, "TYPE "));
                     int notNull = tokens.FindIndex(type, t => t.IsWord("NULL"));
+                    // PostgreSQL refuses to retype a column a view reads, also to the type it has: with its type as it is, only whether it takes NULL
+                    var name = Chain(tokens, Nth(tokens, 2)).Parts;
+                    var table = m_catalog.Table(null, name[name.Count - 1].Value);
+                    List<MsSqlCatalog.Column> columns;
+                    if (notNull >= 0 && table != null && table.Columns.TryGetValue(tokens[column].Value, out columns)
+                        && Canonical(MsSqlCatalog.Pick(columns, c => c.Name, tokens[column].Value).Type) == Canonical(tokens[type].Text))
+                    {
+                        int not = tokens.FindLastIndex(notNull - 1, t => t.Kind != Kind.Space);
+                        int end = not > type && tokens[not].IsWord("NOT") ? not : notNull;
+                        tokens.RemoveRange(type, end - type);
+                        tokens.Insert(type, new Token(Kind.Raw, end == notNull ? "DROP NOT " : "SET "));
+                        return;
+                    }
+                    tokens.Insert(type, new Token(Kind.Raw, "TYPE "));
+                    notNull = tokens.FindIndex(type, t => t.IsWord("NULL"));
                     if (notNull >= 0)
                     {
                         int not = tokens.FindLastIndex(notNull - 1, t => t.Kind != Kind.Space);
@@ -1589,6 +1722,13 @@ namespace SAPbobsCOM
                         tokens.InsertRange(from, new[] { new Token(Kind.Raw, ", ALTER COLUMN "), tokens[column], new Token(Kind.Raw, isNot ? " SET NOT NULL" : " DROP NOT NULL") });
                     }
                 }
+            }
+
+            /// <summary>A PostgreSQL type as format_type writes it or as the rules do (varchar(n), char(n), timestamp), in one form.</summary>
+            private static string Canonical(string type)
+            {
+                return type.ToLowerInvariant().Replace("character varying", "varchar").Replace("character", "char")
+                    .Replace("timestamp without time zone", "timestamp").Replace("timestamp with time zone", "timestamptz").Replace(" ", string.Empty);
             }
 
             /// <summary>SELECT [DISTINCT] TOP n | TOP (n) [PERCENT] … as … LIMIT n at the end of that SELECT's level.</summary>
@@ -1855,7 +1995,7 @@ namespace SAPbobsCOM
                     var token = tokens[i];
                     if (!(token.IsWord("FROM") || token.IsWord("JOIN") || token.IsWord("INTO") || token.IsWord("UPDATE") || token.IsWord("TABLE")
                           || token.IsWord("REFERENCES") || token.IsWord("EXISTS") && false || token.IsSymbol(",") && InFrom(tokens, i)
-                          || token.IsWord("DELETE") || token.IsWord("INSERT") || token.IsWord("VIEW") || token.IsWord("TRUNCATE")))
+                          || token.IsWord("DELETE") || token.IsWord("INSERT") || token.IsWord("VIEW") || token.IsWord("TRUNCATE") || token.IsWord("PROCEDURE")))
                     {
                         continue;
                     }

@@ -68,13 +68,45 @@ CREATE OR REPLACE VIEW mssql.objects AS
     FROM pg_constraint k JOIN pg_namespace n ON n.oid = k.connamespace
     WHERE n.nspname = current_schema() AND k.contype IN ('p', 'u', 'f', 'c');
 
--- The columns of the tables and views, and the indexes with their columns, as the data layer's index check reads
+-- The tables, and the types a column's can be (SQL Server's ids), as the data layer's column check reads them.
+CREATE OR REPLACE VIEW mssql.tables AS
+    SELECT name, object_id, schema_id, type, type_desc, create_date, modify_date, is_ms_shipped FROM mssql.objects WHERE type = 'U ';
+CREATE OR REPLACE VIEW mssql.types AS
+    SELECT CAST(name AS VARCHAR(128)) AS name, id AS system_type_id, id AS user_type_id
+    FROM (VALUES ('bigint', 127), ('bit', 104), ('char', 175), ('date', 40), ('datetime', 61), ('datetimeoffset', 43), ('float', 62),
+                 ('int', 56), ('nchar', 239), ('numeric', 108), ('nvarchar', 231), ('real', 59), ('smallint', 52), ('time', 41),
+                 ('uniqueidentifier', 36), ('varbinary', 165), ('varchar', 167)) AS t(name, id);
+
+-- The columns of the tables and views (with their type, their length in bytes as SQL Server counts it, -1 for max,
+-- and whether they take NULL: the column check), and the indexes with their columns, as the data layer's index check reads
 -- them (an index's id is its OID; PostgreSQL's indexes are NONCLUSTERED, the included columns after the key's). Ids
 -- stay PostgreSQL's oid and attnum, which compare with integers, so that a lookup by OBJECT_ID reads one table's rows.
 CREATE OR REPLACE VIEW mssql.columns AS
-    SELECT a.attrelid AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, a.attnum AS column_id
+    SELECT a.attrelid AS object_id, CAST(a.attname AS VARCHAR(128)) AS name, a.attnum AS column_id,
+           y.system_type_id, y.user_type_id,
+           CAST(CASE WHEN l.length = -1 THEN -1 WHEN y.name IN ('nvarchar', 'nchar') THEN l.length * 2 ELSE COALESCE(l.length, a.attlen) END AS SMALLINT) AS max_length,
+           CAST(CASE WHEN y.name = 'numeric' AND a.atttypmod > 4 THEN (a.atttypmod - 4) >> 16 ELSE 0 END AS SMALLINT) AS precision,
+           CAST(CASE WHEN y.name = 'numeric' AND a.atttypmod > 4 THEN (a.atttypmod - 4) & 65535 ELSE 0 END AS SMALLINT) AS scale,
+           CAST(NOT a.attnotnull AS INTEGER) AS is_nullable
     FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+    LEFT JOIN mssql.types y ON y.name = mssql.type_name(a.atttypid, a.attcollation)
+    CROSS JOIN LATERAL (SELECT mssql.type_length(a.atttypid, a.atttypmod) AS length) l
     WHERE n.nspname = current_schema() AND c.relkind IN ('r', 'p', 'v', 'm') AND a.attnum > 0 AND NOT a.attisdropped;
+
+-- The columns' defaults as default constraints: named as the data layer's table tool names its own (DF_table:column;
+-- PostgreSQL names none), their definition as SQL Server keeps it (in parentheses, a number in two, a text on a
+-- national text column as N'…'); ids as those of mssql.columns.
+CREATE OR REPLACE VIEW mssql.default_constraints AS
+    SELECT CAST('DF_' || c.relname || ':' || a.attname AS VARCHAR(128)) AS name, d.oid AS object_id,
+           c.oid AS parent_object_id, a.attnum AS parent_column_id,
+           CAST('D ' AS CHAR(2)) AS type, CAST('(' || CASE
+               WHEN e.value ~ '^''?-?[0-9.]+''?$' AND t.typcategory = 'N' THEN '(' || btrim(e.value, '''') || ')'
+               WHEN e.value LIKE '''%' AND mssql.type_name(a.atttypid, a.attcollation) IN ('nvarchar', 'nchar') THEN 'N' || e.value
+               ELSE e.value END || ')' AS VARCHAR) AS definition
+    FROM pg_attrdef d JOIN pg_class c ON c.oid = d.adrelid JOIN pg_namespace n ON n.oid = c.relnamespace
+    JOIN pg_attribute a ON a.attrelid = d.adrelid AND a.attnum = d.adnum JOIN pg_type t ON t.oid = a.atttypid
+    CROSS JOIN LATERAL (SELECT regexp_replace(pg_get_expr(d.adbin, d.adrelid), '::[a-z ]+(\([0-9, ]+\))?$', '') AS value) e
+    WHERE n.nspname = current_schema() AND NOT a.attisdropped;
 CREATE OR REPLACE VIEW mssql.indexes AS
     SELECT x.indrelid AS object_id, x.indexrelid AS index_id,
            CAST(i.relname AS VARCHAR(128)) AS name, CAST(CASE WHEN x.indisclustered THEN 'CLUSTERED' ELSE 'NONCLUSTERED' END AS VARCHAR(60)) AS type_desc,
@@ -128,6 +160,23 @@ CREATE OR REPLACE FUNCTION mssql.objectproperty(id INTEGER, property VARCHAR) RE
         WHEN 'isscalarfunction' THEN CASE WHEN trim(o.type) = 'FN' THEN 1 ELSE 0 END
         WHEN 'ismsshipped' THEN 0 END
     FROM mssql.objects o WHERE o.object_id = id
+$$;
+
+-- COL_NAME(object id, column id) and QUOTENAME(name).
+CREATE OR REPLACE FUNCTION mssql.col_name(id OID, column_id INTEGER) RETURNS VARCHAR LANGUAGE sql STABLE AS $$
+    SELECT CAST(attname AS VARCHAR) FROM pg_attribute WHERE attrelid = id AND attnum = column_id AND NOT attisdropped
+$$;
+CREATE OR REPLACE FUNCTION mssql.quotename(name VARCHAR) RETURNS VARCHAR LANGUAGE sql IMMUTABLE AS $$
+    SELECT CAST('[' || replace(name, ']', ']]') || ']' AS VARCHAR)
+$$;
+
+-- EXEC ( @v ) of a statement that a batch builds at run time, as PostgreSQL runs it: ALTER TABLE t DROP CONSTRAINT [name]
+-- of a column's default (the column check of the data layer's table tool drops it so, by its name in
+-- sys.default_constraints) drops the column's default; any other statement stays as it is.
+CREATE OR REPLACE FUNCTION mssql.statement(sql TEXT) RETURNS TEXT LANGUAGE sql STABLE AS $$
+    SELECT COALESCE((SELECT format('ALTER TABLE %s ALTER COLUMN %I DROP DEFAULT', m[1], mssql.col_name(d.parent_object_id, d.parent_column_id))
+                     FROM regexp_match(sql, '^\s*ALTER\s+TABLE\s+(.+?)\s+DROP\s+CONSTRAINT\s+\[(.*)\]\s*$', 'i') AS m
+                     JOIN mssql.default_constraints d ON d.name = replace(m[2], ']]', ']') AND d.parent_object_id = mssql.object_id(m[1])), sql)
 $$;
 
 -- Functions of SQL Server that PostgreSQL has under other names or not at all.

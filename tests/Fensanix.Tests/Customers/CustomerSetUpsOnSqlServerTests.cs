@@ -142,7 +142,7 @@ namespace Fensanix.Tests.Customers
         }
 
         [Fact]
-        public void CalvaRexSetUp_HandsItsUserOnAndRegistersItsGeneratorsBeforeItsTableFields()
+        public void CalvaRexSetUp_RunsToItsEndWithItsPickListFieldsAndItsTransactionNotification()
         {
             var output = new System.IO.StringWriter();
             var console = Console.Out;
@@ -155,10 +155,19 @@ namespace Fensanix.Tests.Customers
             {
                 Console.SetOut(console);
             }
-            // its second stage's direct connection takes the user its first stage signed in with: the generators'
-            // extensions and parameters are added, and the stage goes on to the fields of the product's tables (whose SQL
-            // Server column check the stand-in does not take: the stage is rolled back, README)
-            Assert.Contains("Add custom fields for TORDENIA_* tables", output.ToString());
+            // its second stage's direct connection takes the user its first stage signed in with: the generators' extensions
+            // and parameters, the fields of the product's pick list tables (the SQL Server table tool's column check of each
+            // of their columns, run again on every run) and its transaction notification, which answers the host's call
+            Assert.Contains("Done ...", output.ToString());
+            using (var direct = new TordeniaDbConnectionSql(ConnectionStringOf("AddUpdateScript.CalvaRex", "AddUpdateScript.Program")))
+            {
+                direct.Open();
+                var command = direct.CreateCommand();
+                command.CommandText = "SELECT definition FROM sys.default_constraints WHERE name = N'DF_TORDENIA_PLHE:U_PL_BigBoxes'";
+                Assert.Equal("((0))", command.ExecuteScalar());
+                command.CommandText = "DECLARE @error int, @error_message nvarchar(200) EXEC TORDENIA_SP_CalvaRex_TransactionNotification N'17', N'A', 1, N'DocEntry', N'1', @error OUTPUT, @error_message OUTPUT SELECT @error_message";
+                Assert.Equal("Ok", command.ExecuteScalar());
+            }
         }
 
         [Fact]

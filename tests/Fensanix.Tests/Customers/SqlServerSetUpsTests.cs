@@ -89,6 +89,8 @@ namespace Fensanix.Tests.Customers
         public void FieldTableAndObjectSetUps_AddTheirFieldsTablesObjectsAndExtensions()
         {
             Run("AddUpdateScript.QualaRex");
+            // run again, the SQL Server table tool's column check of its table, which is there now, passes
+            Assert.Equal(string.Empty, Stop("AddUpdateScript.QualaRex"));
             Run("AddUpdateScript.Part019");
             Run("AddUpdateScript.Syrivo");
             Run("AddUpdateScript.Solmeto");
@@ -262,12 +264,11 @@ namespace Fensanix.Tests.Customers
             // Gardavia's delivery program reads a view that no program of the tree makes
             Assert.Contains("TORDENIA_PACKED_PICKLISTS_FOR_CREATING_SALES_DELIVERY_GARDAVIA", Stop("TordeniaCreatingSalesDeliveriesGardavia.Part042", "TordeniaCreatingSalesDeliveriesGardavia.Program"));
             // SYROTO and Garritix hand on the user they signed in with; their first extension's code has more than 8 characters
-            // (Garritix's glossary tables that another test's run left are taken away: the SQL Server table tool's column
-            // check on a table that is there is not taken, README)
-            using (var connection = IxneTorTests.OpenCompany())
-                CustomerProgramsTests.Exec(connection, "DROP TABLE IF EXISTS \"TORDENIA_W_GLOS\"", "DROP TABLE IF EXISTS \"TORDENIA_W_GLIT\"", "DROP TABLE IF EXISTS \"TORDENIA_W_GLBP\"");
+            // (Garritix run again stops there too: the SQL Server table tool's column check of its glossary tables, which are
+            // there then, passes)
             string syroto = null, garritix = null;
             CustomerProgramsTests.AsNewProcess(() => syroto = Stop("AddUpdateScript.SYROTO"));
+            CustomerProgramsTests.AsNewProcess(() => Stop("AddUpdateScript.Garritix"));
             CustomerProgramsTests.AsNewProcess(() => garritix = Stop("AddUpdateScript.Garritix"));
             Assert.Contains("'SYROTO_ASI'", syroto);
             Assert.Contains("'GARRITIX_BCC'", garritix);
