@@ -267,8 +267,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 		}
 
 		/// <summary>
-		/// SQL Server parameters are added unnamed and depend on list order. Other servers get the
-		/// named key.
+		/// Every server gets each parameter under its key as name.
 		/// </summary>
 		private static void RunQuery_AddParameters(TordeniaDbConnection dbConn, List<KeyValuePair<string, object>> parameterValues, DbCommand cmd)
 		{
