@@ -1,15 +1,25 @@
--- The sales deliveries the delivery program creates: the picked lines (QtyPicked) of the open pick lists picked in full
--- (TORDENIA_PLHE status P) that are based on open sales order lines (TORDENIA_PLLI type 17, RDR1) and not delivered
--- yet (the order line has delivered less than was picked, and no delivery line is linked to them in TORDENIA_DLPL), one row per pick list line with the stock it took
--- (location, logistic unit, quality status, batch key).
+-- The sales deliveries the delivery program creates: the picked lines (QtyPicked) of the open pick lists whose picking
+-- is done (TORDENIA_PLHE status P, T, K or E, as the pick list provider's IsPickListPicked counts them: picked, partly
+-- or wholly packed, partly delivered) that stand for open sales order lines (RDR1: the base of the proposal line,
+-- TORDENIA_PLPL, that a pick list line made from a proposal names, else the pick list line's own, type 17) and are not
+-- delivered yet (the order line has delivered less than was picked, and no delivery line is linked to them in
+-- TORDENIA_DLPL), one row per unit the picking put the stock on (the moves of TORDENIA_LPLM to TORDENIA_MVLI: their
+-- quantity in the pick list line's unit, destination location, logistic unit, quality status and batch key; the pick
+-- list line's own where no move is linked).
 -- Made by MelroLor's set-up as written, over its HANA connection (its scripts are preprocessed for HANA).
 CREATE OR REPLACE VIEW "TORDENIA_WHD_CREATING_SALES_DELIVERY" AS
-SELECT L."DocEntry" AS "PickListDocEntry", L."LineNum" AS "PickListLineNum", L."BaseEntry", L."BaseLine", L."ItemCode",
-	L."QtyPicked", L."QtyPickedUom2", L."Uom", L."QuantityPerUom", L."StorLocCode", L."LogUnitIdentKey",
-	L."QualityStatusCode", L."ItemTransactionalInfoKey"
+SELECT L."DocEntry" AS "PickListDocEntry", L."LineNum" AS "PickListLineNum", R."DocEntry" AS "BaseEntry", R."LineNum" AS "BaseLine", L."ItemCode",
+	CAST(COALESCE(K."Quantity" / L."QuantityPerUom", L."QtyPicked") AS DECIMAL(19, 6)) AS "QtyPicked",
+	CASE WHEN K."InternalKey" IS NULL THEN L."QtyPickedUom2" ELSE K."QuantityUom2" END AS "QtyPickedUom2", L."Uom", L."QuantityPerUom",
+	COALESCE(M."DestStorLocCode", L."StorLocCode") AS "StorLocCode", COALESCE(M."DestLogUnitIdentKey", L."LogUnitIdentKey") AS "LogUnitIdentKey",
+	COALESCE(M."DestQualityStatusCode", L."QualityStatusCode") AS "QualityStatusCode",
+	COALESCE(M."ItemTransactionalInfoKey", L."ItemTransactionalInfoKey") AS "ItemTransactionalInfoKey"
 FROM "TORDENIA_PLHE" H
 INNER JOIN "TORDENIA_PLLI" L ON L."DocEntry" = H."DocEntry"
-INNER JOIN "RDR1" R ON R."DocEntry" = L."BaseEntry" AND R."LineNum" = L."BaseLine"
-WHERE H."DocStatus" = 'O' AND H."PickListStatus" = 'P' AND L."BaseType" = '17' AND L."QtyPicked" > 0
+LEFT JOIN "TORDENIA_PLPL" Q ON L."BaseType" = 'TORDENIA_PLPH' AND Q."DocEntry" = L."BaseEntry" AND Q."LineNum" = L."BaseLine"
+INNER JOIN "RDR1" R ON R."DocEntry" = COALESCE(Q."BaseEntry", L."BaseEntry") AND R."LineNum" = COALESCE(Q."BaseLine", L."BaseLine")
+LEFT JOIN "TORDENIA_LPLM" K ON K."PickListDocEntry" = L."DocEntry" AND K."PickListLineNum" = L."LineNum"
+LEFT JOIN "TORDENIA_MVLI" M ON M."DocEntry" = K."MoveDocEntry" AND M."LineNum" = K."MoveLineNum"
+WHERE H."DocStatus" = 'O' AND H."PickListStatus" IN ('P', 'T', 'K', 'E') AND COALESCE(Q."BaseType", L."BaseType") = '17' AND L."QtyPicked" > 0
 	AND R."LineStatus" = 'O' AND L."QtyPicked" > R."Quantity" - R."OpenQty"
-	AND NOT EXISTS (SELECT 1 FROM "TORDENIA_DLPL" K WHERE K."PickListLineDocEntry" = L."DocEntry" AND K."PickListLineLineNum" = L."LineNum")
+	AND NOT EXISTS (SELECT 1 FROM "TORDENIA_DLPL" D WHERE D."PickListLineDocEntry" = L."DocEntry" AND D."PickListLineLineNum" = L."LineNum")

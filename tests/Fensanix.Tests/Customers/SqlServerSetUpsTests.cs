@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Tests.SqlServer;
+using Fensanix.Tests.ToolsJobs;
 using Xunit;
 
 namespace Fensanix.Tests.Customers
@@ -128,8 +129,112 @@ namespace Fensanix.Tests.Customers
             }
         }
 
+        /// <summary>
+        /// Two orders of a customer with prices (the first of two items, the second of the second), the items in stock on the bin
+        /// of a warehouse (code) with a loading dock (code D) and a cart (code M), made pick lists by the pick list robot named
+        /// (PLRBT; its proposal and pick list steps switched on) and picked through the provider as the handheld picks: the first
+        /// order's onto the dock, the second's onto the cart. Gives the orders and their pick lists.
+        /// </summary>
+        static Tuple<int[], int[]> PickedOrders(string code, string robot)
+        {
+            string company = SqlServer.SqlServerCompany.Company;
+            var orders = new int[2];
+            var pickLists = new int[2];
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                partner.CardCode = code;
+                partner.CardName = "Picked customer";
+                Assert.Equal(0, partner.Add());
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                foreach (string item in new[] { code + "1", code + "2" })
+                {
+                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    master.ItemCode = item;
+                    master.ItemName = "Picked item";
+                    Assert.Equal(0, master.Add());
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", item, code + "B");
+                }
+                foreach (var lines in new[] { new[] { Tuple.Create(code + "1", 4.0, 3.0), Tuple.Create(code + "2", 3.0, 5.0) }, new[] { Tuple.Create(code + "2", 2.0, 7.0) } })
+                {
+                    var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    document.CardCode = code;
+                    document.DocDueDate = DateTime.Today;
+                    document.NumAtCard = "PO-" + code;
+                    foreach (var line in lines)
+                    {
+                        if (line != lines[0])
+                            document.Lines.Add();
+                        document.Lines.ItemCode = line.Item1;
+                        document.Lines.Quantity = line.Item2;
+                        document.Lines.Price = line.Item3;
+                        document.Lines.WarehouseCode = code;
+                    }
+                    Assert.Equal(0, document.Add());
+                    orders[lines.Length == 2 ? 0 : 1] = int.Parse(connection.Company.GetNewObjectKey());
+                }
+                AddOnForms2.ReserveInvoiceFormJobsTests.SsccRange(connection.Company);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = 'PLRBT'", robot);
+                ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"ParameterCode\" IN (@1, @2)", robot + ".PLR-CP", robot + ".PLR-CPL");
+                foreach (string parameter in new[] { "PLR-CP", "PLR-CPL" })
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
+                        "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, @1, 'PLRBT', 'True', @2, 'DEFAULT', 1 FROM DUMMY", robot + "." + parameter, parameter);
+            }
+            using (var job = new ToolJob())
+            {
+                try
+                {
+                    Assert.Contains("Generated 2 proposals", job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, company, null, "-t:picklist", "-a1:" + code));
+                }
+                finally
+                {
+                    // the company's own robot again, nothing switched on
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                    {
+                        ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"ParameterCode\" IN (@1, @2)", robot + ".PLR-CP", robot + ".PLR-CPL");
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'PLRBTCTR' WHERE \"Code\" = 'PLRBT'");
+                    }
+                }
+            }
+
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = connection.SboUserName;
+                for (int i = 0; i < orders.Length; i++)
+                    pickLists[i] = Convert.ToInt32(CustomerProgramsTests.Value(connection, "SELECT DISTINCT L.\"DocEntry\" FROM \"TORDENIA_PLLI\" L INNER JOIN \"TORDENIA_PLPL\" Q " +
+                        "ON Q.\"DocEntry\" = L.\"BaseEntry\" AND Q.\"LineNum\" = L.\"BaseLine\" WHERE L.\"BaseType\" = 'TORDENIA_PLPH' AND Q.\"BaseEntry\" = " + orders[i]));
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                {
+                    var carts = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseMovableLocationProvider(direct);
+                    using (var element = carts.GetNewBO())
+                    {
+                        element.Code = element.Name = code + "M";
+                        element.ParentCode = code;
+                        element.IsActive = true;
+                        carts.AddBO(element);
+                    }
+                    var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct);
+                    foreach (var pick in new[] { Tuple.Create(0, 0, 4.0, "D"), Tuple.Create(0, 1, 3.0, "D"), Tuple.Create(1, 0, 2.0, "M") })
+                    {
+                        if (pick.Item2 == 0)
+                            Assert.True(provider.MakePicklistReadyFromDocEntry(pickLists[pick.Item1]));
+                        var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = pickLists[pick.Item1], PickListLineID = pick.Item2,
+                            ItemCode = code + (pick.Item1 + pick.Item2 + 1), Quantity = pick.Item3, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" };
+                        provider.PickItem(item, pickLists[pick.Item1], null, code + pick.Item4, null, false, false, null, false, null, false);
+                    }
+                    scope.Complete();
+                }
+                // packed on the dock, picked on the cart
+                Assert.Equal(new[] { "K", "P" }, pickLists.Select(p => CustomerProgramsTests.Value(connection, "SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + p)).ToArray());
+            }
+            return Tuple.Create(orders, pickLists);
+        }
+
         [Fact]
-        public void MelroLor_SetUpMakesItsViewsAndItsDeliveryProgramDeliversThePickedLineOfASalesOrder()
+        public void MelroLor_SetUpMakesItsViewsAndItsDeliveryProgramDeliversEachPickedOrderOnce()
         {
             Run("AddUpdateScript.MelroLor");
             using (var connection = IxneTorTests.OpenCompany())
@@ -138,33 +243,31 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal("TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS", CustomerProgramsTests.Value(connection, "SELECT \"DefaultValue\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'WHD_PLRB.PLR-CPVN'"));
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE 1 = 0"));
-                int order = s_key + 20;
-                string item = Views.ViewsCompany.AddItem(connection, "WHD");
-                string whs = "M" + order % 10000000, location = whs + "L";
-                Views.ViewsCompany.AddLocations(connection, whs, location);
-                // on a warehouse of its own: an order line of another test on 01 then finds one product warehouse
-                CustomerProgramsTests.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
-                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
-                CustomerProgramsTests.Exec(connection,
-                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"NumAtCard\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', 'C20000', 'Customer One', 'PO-W', '2031-03-05')",
-                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\") VALUES (" + order + ", 0, '17', '" + item + "', 'Picked item', 5, 5, 8, '" + whs + "', 'O', 1)",
-                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order + ", 1, CURRENT_DATE, 'O', 'P', 'C20000')",
-                    "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\", \"StorLocCode\", \"QualityStatusCode\") " +
-                    "VALUES (" + order + ", " + order + ", 0, 1, '17', " + order + ", 0, 'O', '" + item + "', 5, 0, 3, 'pc', 1, '" + location + "', 'RELEASED')",
-                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + order + ", '" + item + "', '" + location + "', 3, 'RELEASED', 'pc')");
+            }
+            // the pick lists of its own robot
+            string code = "WHD" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+            var picked = PickedOrders(code, "WHD_PLRB");
 
-                Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
-                // a second run finds the picked quantity delivered
-                Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+            Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+            // a second run finds the picked quantities delivered
+            Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
 
-                var rs = IxneTorTests.RunQuery(connection, "SELECT H.\"CardCode\", H.\"NumAtCard\", L.\"Quantity\", L.\"PriceBefDi\" FROM \"DLN1\" L INNER JOIN \"ODLN\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE L.\"BaseType\" = 17 AND L.\"BaseEntry\" = " + order);
-                Assert.False(rs.EoF);
-                Assert.Equal("C20000", Convert.ToString(rs.Fields.Item(0).Value));
-                Assert.Equal("PO-W", Convert.ToString(rs.Fields.Item(1).Value));
-                Assert.Equal(3.0, Convert.ToDouble(rs.Fields.Item(2).Value));
-                Assert.Equal(8.0, Convert.ToDouble(rs.Fields.Item(3).Value));
-                rs.MoveNext();
-                Assert.True(rs.EoF);
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                // one delivery per order, each line at its order line's price from the unit its pick list line was picked onto
+                var rs = IxneTorTests.RunQuery(connection, "SELECT L.\"BaseEntry\", L.\"BaseLine\", L.\"ItemCode\", L.\"Quantity\", L.\"PriceBefDi\", H.\"NumAtCard\", L.\"U_TORDENIA_LOCO\", " +
+                    "(SELECT COUNT(*) FROM \"TORDENIA_LPLM\" K INNER JOIN \"TORDENIA_MVLI\" M ON M.\"DocEntry\" = K.\"MoveDocEntry\" AND M.\"LineNum\" = K.\"MoveLineNum\" " +
+                    "WHERE K.\"PickListDocEntry\" IN (" + string.Join(", ", picked.Item2) + ") AND M.\"ItemCode\" = L.\"ItemCode\" AND M.\"DestLogUnitIdentKey\" = CAST(L.\"U_TORDENIA_LUID\" AS INTEGER)) " +
+                    "FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" WHERE H.\"CardCode\" = '" + code + "' ORDER BY L.\"BaseEntry\", L.\"BaseLine\"");
+                var delivered = new System.Collections.Generic.List<string>();
+                for (; !rs.EoF; rs.MoveNext())
+                    delivered.Add(string.Join(" ", Enumerable.Range(0, 8).Select(i => Convert.ToString(rs.Fields.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture))));
+                int[] orders = picked.Item1;
+                Assert.Equal(new[] { orders[0] + " 0 " + code + "1 4 3 PO-" + code + " " + code + "D 1", orders[0] + " 1 " + code + "2 3 5 PO-" + code + " " + code + "D 1",
+                    orders[1] + " 0 " + code + "2 2 7 PO-" + code + " " + code + "M 1" }, delivered);
+                Assert.Equal("2", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"ODLN\" WHERE \"CardCode\" = '" + code + "'"));
+                // the delivered stock taken off the dock and the cart
+                Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_INVT\" WHERE \"StorLocCode\" IN ('" + code + "D', '" + code + "M')"));
             }
         }
 
@@ -192,6 +295,19 @@ namespace Fensanix.Tests.Customers
                     "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + pickList + ", " + pickList + ", 0, 'TORDENIA_PLHE', " + pickList + ", 1, 1)");
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, open));
                 Assert.Equal("C20000", CustomerProgramsTests.Value(connection, "SELECT \"CardCode\" FROM \"TORDENIA_VH_ROUTE_PLANNING_DETAILS\" WHERE \"RouteDocEntry\" = " + pickList));
+            }
+            // a route of two picked pick lists, the first's two lines picked onto units of their own, the second's one:
+            // its units counted as the product's route details count them
+            string code = "VHD" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+            int[] picked = PickedOrders(code, "PLRBTCTR").Item2;
+            using (var connection = IxneTorTests.OpenCompany())
+            {
+                int route = s_key + 41;
+                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + route + ", 1, CURRENT_DATE, 'O', '" + code + "D', 'O', 'N')");
+                for (int i = 0; i < picked.Length; i++)
+                    CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + (route + i) + ", " + route + ", " + i + ", 'TORDENIA_PLHE', " + picked[i] + ", " + (i + 1) + ", 1)");
+                foreach (string view in new[] { "TORDENIA_VH_ROUTE_PLANNING_DETAILS", "TORDENIA_ROUTE_PLANNING_DETAILS" })
+                    Assert.Equal(new[] { "2", "1" }, Column(connection, "SELECT \"NrOfLogUnits\" FROM \"" + view + "\" WHERE \"RouteDocEntry\" = " + route + " ORDER BY \"RouteLineNum\"", "NrOfLogUnits"));
             }
         }
 
