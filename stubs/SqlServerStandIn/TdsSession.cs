@@ -248,7 +248,8 @@ namespace SqlServerStandIn
                 {
                     reply.Message(4060, 1, 11, "Cannot open database \"" + m_loginDatabase + "\" requested by the login. The login failed.");
                 }
-                if (state == "3D000" || state == "28P01" || state == "28000")
+                // an empty password is refused by Npgsql itself where the server asks for one (no SqlState, no inner exception)
+                if (state == "3D000" || state == "28P01" || state == "28000" || (m_password.Length == 0 && e.GetType() == typeof(NpgsqlException) && e.InnerException == null))
                 {
                     reply.Message(18456, 1, 14, "Login failed for user '" + user + "'.");
                 }

@@ -168,7 +168,7 @@ namespace Fensanix.Tests.SqlServer
         /// TORDENIA_FILES (AppVersion, FileName) as varchar: on the company the update tool made and uploaded to, the
         /// check passes and the loader downloads the uploaded add-on (AppId 1) over SqlClient, with the login the update
         /// tool stored, into &lt;loader dir&gt;/&lt;company&gt;+N and starts it from there (ExecuteAddOn2); its manager
-        /// window (its menu) stores another login. The login stored with an empty user name is refused (18456) at the next
+        /// window (its menu) stores another login. The login stored with both fields empty is refused (18456) at the next
         /// download and the loader asks for it; the add-on then starts, its menus appear and a licensed form's menu shows
         /// the licence service's refusal (52999). (The storage-element designer, TORDENIA_0001, is left out here: shown on
         /// its own, its tree's first expansion at times waits on in Mono's X11 layer, and the client's shut-down then
@@ -208,13 +208,13 @@ namespace Fensanix.Tests.SqlServer
                     program.ClickMenu("TORDENIA_F001");
                     Assert.True(Wait(() => program.Labels("AddOnManagerForm") != null, 60), "No manager window: " + program.Error + program.Boxes);
                     Assert.DoesNotContain("The database needs an update.", program.Labels("AddOnManagerForm"));
-                    program.Enter("AddOnManagerForm", "Save credentials", string.Empty, "wrong");
-                    Assert.Equal(AddOnLoader.ConvertToColumnValue(string.Empty) + "|" + AddOnLoader.ConvertToColumnValue("wrong"), addOnRow());
+                    program.Enter("AddOnManagerForm", "Save credentials", string.Empty, string.Empty);
+                    Assert.Equal(AddOnLoader.ConvertToColumnValue(string.Empty) + "|" + AddOnLoader.ConvertToColumnValue(string.Empty), addOnRow());
                     program.Close("AddOnManagerForm");
                 });
                 removeDownloads();
 
-                // Second start: the download's login (empty) is refused and asked for.
+                // Second start: the download's login (both fields empty) is refused and asked for.
                 Run(exe, program =>
                 {
                     Assert.True(Wait(() => program.Labels("DbCredentialsForm") != null || program.MenuExists("TORDENIA_ROOT") || !program.Running, 120), "No login asked: " + program.Error + program.Boxes);
