@@ -178,6 +178,7 @@ namespace SAPbobsCOM
                 Default(row, "CodeBars", barCode);
                 Default(row, "ObjType", ObjectCode);
                 Default(row, "LineStatus", closed ? "C" : "O");
+                Default(row, "ShipDate", Values.ContainsKey("DocDueDate") ? Values["DocDueDate"] : null);
                 object quantity;
                 row.TryGetValue("Quantity", out quantity);
                 Default(row, "OpenQty", quantity ?? 0);
@@ -258,7 +259,7 @@ namespace SAPbobsCOM
         /// <summary>
         /// What the host fills in on a new sales or purchase document (those with an address table, the
         /// lines' table name and 2): the base document's partner where it names none, the partner's name, payment terms and default ship-to and bill-to
-        /// addresses where the document names none, the lines' prices, units (one per unit; an item without
+        /// addresses where the document names none, the lines' prices (a based line without one: its base line's), units (one per unit; an item without
         /// unit-of-measure group in its manual unit), totals, ship-to (with its address text) and
         /// shipping type (-1: the document's), the document total (the lines with
         /// their tax, less the document's discount) and the address row with both addresses.
@@ -278,6 +279,9 @@ namespace SAPbobsCOM
             {
                 Company.Execute(db, "UPDATE " + header + " SET \"CardCode\" = (SELECT b.\"CardCode\" FROM \"" + baseTable.Header + "\" b WHERE b.\"DocEntry\" = @p1) " +
                     "WHERE \"DocEntry\" = @p0 AND COALESCE(\"CardCode\", '') = ''", entry, (int)Number(based[0], "BaseEntry"));
+                // A line based on a line of that document with no price of its own takes the base line's price.
+                Company.Execute(db, "UPDATE " + lines + " l SET \"Price\" = b.\"Price\" FROM \"" + baseTable.Lines + "\" b WHERE l.\"DocEntry\" = @p0 AND l.\"BaseType\" = @p1 " +
+                    "AND b.\"DocEntry\" = l.\"BaseEntry\" AND b.\"LineNum\" = l.\"BaseLine\" AND l.\"Price\" IS NULL AND l.\"PriceBefDi\" IS NULL", entry, (int)Number(based[0], "BaseType"));
             }
             Func<string, string> address = kind => "(SELECT CONCAT_WS(CHR(13), NULLIF(TRIM(CONCAT_WS(' ', a.\"Street\", a.\"StreetNo\")), ''), " +
                 "NULLIF(TRIM(CONCAT_WS(' ', a.\"ZipCode\", a.\"City\")), ''), a.\"Country\") FROM \"CRD1\" a WHERE a.\"CardCode\" = d.\"CardCode\" " +

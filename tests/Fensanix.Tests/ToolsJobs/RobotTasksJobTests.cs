@@ -16,12 +16,13 @@ namespace Fensanix.Tests.ToolsJobs
         public void OrdersWithStock_BecomeProposalsAndPickListsInOneWave()
         {
             // Two orders of an item with stock on a bin of a warehouse with a loading dock (set up through the
-            // structure's providers); the robot's three steps switched on, for that warehouse (-a1).
+            // structure's providers), their lines given no ship date; the robot's three steps switched on, for that warehouse (-a1).
             using (var job = new ToolJob())
             {
                 string company = ToolJob.UpToDateCompany;
                 string code = "PLR" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
                 var orders = new int[2];
+                DateTime due = DateTime.Today.AddDays(2);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
                     var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
@@ -42,7 +43,7 @@ namespace Fensanix.Tests.ToolsJobs
                     {
                         var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
                         order.CardCode = code;
-                        order.DocDueDate = DateTime.Today;
+                        order.DocDueDate = due;
                         order.ShipToCode = "SHIP1";
                         order.Lines.ItemCode = code;
                         order.Lines.Quantity = 2 + i;
@@ -69,8 +70,10 @@ namespace Fensanix.Tests.ToolsJobs
                 Assert.Contains("Generated 2 proposals", output);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
-                    var rs = ToolJob.Query(connection, "SELECT H.\"WaveKey\", P.\"BaseEntry\", P.\"Quantity\" FROM \"TORDENIA_PLHE\" H INNER JOIN \"TORDENIA_PLPL\" P ON P.\"DocEntry\" = H.\"PickListProposalEntry\" " +
-                        "WHERE H.\"DestStorLocCode\" = '" + code + "D' ORDER BY P.\"BaseEntry\"");
+                    // The proposals, pick lists and wave are due on the orders' due date, which their lines took.
+                    var rs = ToolJob.Query(connection, "SELECT H.\"WaveKey\", P.\"BaseEntry\", P.\"Quantity\", R.\"DueDate\" AS \"ProposalDue\", H.\"DueDate\", W.\"DueDate\" AS \"WaveDue\" " +
+                        "FROM \"TORDENIA_PLHE\" H INNER JOIN \"TORDENIA_PLPL\" P ON P.\"DocEntry\" = H.\"PickListProposalEntry\" INNER JOIN \"TORDENIA_PLPH\" R ON R.\"DocEntry\" = P.\"DocEntry\" " +
+                        "INNER JOIN \"TORDENIA_WAVE\" W ON W.\"InternalKey\" = H.\"WaveKey\" WHERE H.\"DestStorLocCode\" = '" + code + "D' ORDER BY P.\"BaseEntry\"");
                     Assert.Equal(2, rs.RecordCount);
                     Assert.Equal(orders[0], Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
                     Assert.Equal(2.0, Convert.ToDouble(rs.Fields.Item("Quantity").Value));
@@ -78,6 +81,9 @@ namespace Fensanix.Tests.ToolsJobs
                     rs.MoveNext();
                     Assert.Equal(orders[1], Convert.ToInt32(rs.Fields.Item("BaseEntry").Value));
                     Assert.Equal(Convert.ToInt32(wave), Convert.ToInt32(rs.Fields.Item("WaveKey").Value));
+                    for (rs.MoveFirst(); !rs.EoF; rs.MoveNext())
+                        Assert.Equal(new[] { due, due, due }, new[] { Convert.ToDateTime(rs.Fields.Item("ProposalDue").Value).Date, Convert.ToDateTime(rs.Fields.Item("DueDate").Value).Date,
+                            Convert.ToDateTime(rs.Fields.Item("WaveDue").Value).Date });
                 }
             }
         }

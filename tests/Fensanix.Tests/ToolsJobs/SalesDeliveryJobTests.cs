@@ -17,7 +17,7 @@ namespace Fensanix.Tests.ToolsJobs
     /// <summary>
     /// The sales-delivery tool from its start: an order of two lines, proposed and made a pick list by the robot,
     /// picked onto the warehouse's loading dock and shipped by the product's sales shipping, becomes the ERP
-    /// delivery of its lines, each from the unit picked for it.
+    /// delivery of its lines, each from the unit picked for it, at its order line's price.
     /// </summary>
     [Collection("UpToDateCompanyInterfaces")]
     public class SalesDeliveryJobTests
@@ -54,7 +54,7 @@ namespace Fensanix.Tests.ToolsJobs
                             document.Lines.Add();
                         document.Lines.ItemCode = item;
                         document.Lines.Quantity = item == code + "1" ? 4 : 3;
-                        document.Lines.Price = 2;
+                        document.Lines.Price = item == code + "1" ? 5.5 : 7.25;
                         document.Lines.WarehouseCode = code;
                     }
                     Assert.Equal(0, document.Add());
@@ -119,15 +119,18 @@ namespace Fensanix.Tests.ToolsJobs
                 Assert.Contains("Executing AddSboSalesDeliveryFromTordeniaSalesShipping(" + shipping + ")", output);
                 using (SboConnection connection = ToolJob.OpenCompany(company))
                 {
-                    // Each line from the unit its pick list line was picked onto, which the delivery took off the dock.
-                    var rs = ToolJob.Query(connection, "SELECT L.\"ItemCode\", L.\"Quantity\", L.\"BaseEntry\", L.\"BaseLine\" FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" " +
+                    // Each line from the unit its pick list line was picked onto, which the delivery took off the dock, at its
+                    // order line's price (the delivery gives none of its own).
+                    var rs = ToolJob.Query(connection, "SELECT L.\"ItemCode\", L.\"Quantity\", L.\"BaseEntry\", L.\"BaseLine\", L.\"Price\", L.\"LineTotal\", H.\"DocTotal\" FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" " +
                         "INNER JOIN \"TORDENIA_LPLM\" K ON K.\"PickListDocEntry\" = " + pickList + " AND K.\"PickListLineNum\" = L.\"BaseLine\" " +
                         "INNER JOIN \"TORDENIA_MVLI\" M ON M.\"DocEntry\" = K.\"MoveDocEntry\" AND M.\"LineNum\" = K.\"MoveLineNum\" AND M.\"DestLogUnitIdentKey\" = CAST(L.\"U_TORDENIA_LUID\" AS INTEGER) " +
                         "WHERE H.\"CardCode\" = '" + code + "' ORDER BY L.\"LineNum\"");
                     Assert.Equal(2, rs.RecordCount);
-                    Assert.Equal(new object[] { code + "1", 4.0, order, 0 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value) });
+                    Assert.Equal(new object[] { code + "1", 4.0, order, 0, 5.5, 22.0, 43.75 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value),
+                        Convert.ToDouble(rs.Fields.Item(4).Value), Convert.ToDouble(rs.Fields.Item(5).Value), Convert.ToDouble(rs.Fields.Item(6).Value) });
                     rs.MoveNext();
-                    Assert.Equal(new object[] { code + "2", 3.0, order, 1 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value) });
+                    Assert.Equal(new object[] { code + "2", 3.0, order, 1, 7.25, 21.75 }, new object[] { rs.Fields.Item(0).Value, Convert.ToDouble(rs.Fields.Item(1).Value), Convert.ToInt32(rs.Fields.Item(2).Value), Convert.ToInt32(rs.Fields.Item(3).Value),
+                        Convert.ToDouble(rs.Fields.Item(4).Value), Convert.ToDouble(rs.Fields.Item(5).Value) });
                     Assert.Equal(0, Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_INVT\" WHERE \"StorLocCode\" = '" + code + "D'").Fields.Item(0).Value));
                     Assert.Equal("C", Convert.ToString(ToolJob.Query(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_SSHH\" WHERE \"DocEntry\" = " + shipping).Fields.Item(0).Value));
                 }

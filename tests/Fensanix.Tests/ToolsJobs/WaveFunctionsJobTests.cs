@@ -71,7 +71,7 @@ namespace Fensanix.Tests.ToolsJobs
                     order.Lines.Price = 2;
                     Assert.Equal(0, order.Add());
                 }
-                // the lines' delivery date, as the order form's line takes it (the DI API stand-in leaves it empty)
+                // the lines' delivery date, as the order form's line takes it (the DI API stand-in gives them the order's due date)
                 if (shipDate != null)
                     ToolJob.Run(connection, "UPDATE \"RDR1\" SET \"ShipDate\" = @1 WHERE \"ItemCode\" = @2", shipDate.Value, code);
                 // the second picker, a user of the company as its administrator adds one
