@@ -26,6 +26,9 @@ namespace Fensanix.Tests.AddOnJobs
         {
             // The client check timers would end the process when no client window is found.
             ConfigMgr.GI.DontCheckSAPUIConnection = true;
+            // A company element that other tests on this company added has the company's database login stored, as
+            // the credentials form stores it; without it the add-on's direct connection logs on with none.
+            string[] login = StoreLogin(new[] { Fensanix.Tests.ToolsJobs.ToolJob.Company, Environment.GetEnvironmentVariable("FENSANIX_DB_PASSWORD") ?? "fensanix" });
             Exception failure = null;
             var done = new System.Threading.ManualResetEvent(false);
             System.Threading.Thread loop = null;
@@ -46,11 +49,32 @@ namespace Fensanix.Tests.AddOnJobs
             });
             bool stepsRan = done.WaitOne(120000);
             bool ended = addOn.Quit(TimeSpan.FromSeconds(30));
+            StoreLogin(login);
             Assert.True(stepsRan, "The user's steps did not run: " + addOn.Error + " " + string.Join(" | ", m_user.Application.StatusBar.Texts.Concat(m_user.Application.MessageBoxTexts)));
             Assert.True(ended, "The add-on did not end its message loop");
             Assert.Null(addOn.Error);
             if (failure != null)
                 throw new Exception("The user's steps failed", failure);
+        }
+
+        /// <summary>Stores a database login on the company element, if the company has one; gives back what was stored.</summary>
+        private static string[] StoreLogin(string[] login)
+        {
+            using (var connection = Fensanix.Tests.ToolsJobs.ToolJob.OpenCompany(Fensanix.Tests.ToolsJobs.ToolJob.Company))
+            using (var scope = Fensanix.Foundation.Data.Sbo.TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var companies = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseCompanyProvider(connection);
+                var company = companies.GetFirstBO();
+                if (company == null || login == null)
+                    return null;
+                string[] before = { company.DbUserName, company.DbPassword };
+                company.DbUserName = login[0];
+                company.DbPassword = login[1];
+                companies.UpdateBO(company, false, false);
+                scope.Complete();
+                return before;
+            }
         }
 
         private int FormCount => m_user.Application.Forms.Count;
