@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using Npgsql;
 
@@ -290,7 +291,7 @@ namespace SAPbobsCOM
 
     public partial class Company
     {
-        /// <summary>The columns of the company's tables (name to data type), read once per table.</summary>
+        /// <summary>The columns of the company's tables (name to data type), read once per table and again for a user field they lack.</summary>
         private readonly Dictionary<string, Dictionary<string, string>> m_columns = new Dictionary<string, Dictionary<string, string>>();
 
         internal void ForgetColumns(string table)
@@ -298,9 +299,14 @@ namespace SAPbobsCOM
             m_columns.Remove(table);
         }
 
-        internal Dictionary<string, string> Columns(NpgsqlConnection connection, string table)
+        internal Dictionary<string, string> Columns(NpgsqlConnection connection, string table, IEnumerable<string> names = null)
         {
             Dictionary<string, string> columns;
+            // a user field another connection added since they were read: they are read again
+            if (names != null && m_columns.TryGetValue(table, out columns) && names.Any(n => n.StartsWith("U_", StringComparison.Ordinal) && !columns.ContainsKey(n)))
+            {
+                m_columns.Remove(table);
+            }
             if (!m_columns.TryGetValue(table, out columns))
             {
                 columns = new Dictionary<string, string>();
@@ -360,7 +366,7 @@ namespace SAPbobsCOM
         /// <summary>Inserts a row: the values of the columns the table has.</summary>
         internal void Insert(NpgsqlConnection connection, string table, Dictionary<string, object> row)
         {
-            var columns = Columns(connection, table);
+            var columns = Columns(connection, table, row.Keys);
             var names = new List<string>();
             var values = new List<object>();
             foreach (var pair in row)
@@ -383,7 +389,7 @@ namespace SAPbobsCOM
         /// <summary>Updates the row with the key columns' values to the other values of the row.</summary>
         internal int Update(NpgsqlConnection connection, string table, Dictionary<string, object> row, params string[] key)
         {
-            var columns = Columns(connection, table);
+            var columns = Columns(connection, table, row.Keys);
             var sets = new List<string>();
             var wheres = new List<string>();
             var values = new List<object>();
