@@ -280,36 +280,155 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal("3", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_EXTE\" WHERE \"Code\" IN ('VH_SOI', 'VH_SDI', 'VH_SII')"));
                 Assert.Equal(new[] { "TORDENIA_VH_EDI" }, Fields(connection, "OCRD", "TORDENIA_VH_EDI"));
                 Assert.Equal(new[] { "TORDENIA_VH_INIT" }, Fields(connection, "ORDR", "TORDENIA_VH_INIT"));
-                // an open pick list to a bin of a warehouse of its own: for route planning until a route carries it
-                int pickList = s_key + 40;
-                string whs = "V" + pickList % 10000000;
-                Views.ViewsCompany.AddLocations(connection, whs, whs + "D");
-                // on an ERP warehouse of its own: another test's order line on 01 then finds one product warehouse
-                CustomerProgramsTests.Exec(connection, "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
-                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'");
-                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"ObjType\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\", \"CardName\", \"DestStorLocCode\") " +
-                    "VALUES (" + pickList + ", 1, 'TORDENIA_PLHE', CURRENT_DATE, 'O', 'N', 'C20000', 'Customer One', '" + whs + "D')");
-                string open = "SELECT COUNT(*) FROM \"TORDENIA_VH_ROUTE_PLANNING_OPEN_PICK_LIST_PROPOSALS\" WHERE \"DocEntry\" = " + pickList + " AND \"TordeniaWhsCode\" = '" + whs + "'";
-                Assert.Equal("1", CustomerProgramsTests.Value(connection, open));
-                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + pickList + ", 1, CURRENT_DATE, 'O', '" + whs + "D', 'O', 'N')",
-                    "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + pickList + ", " + pickList + ", 0, 'TORDENIA_PLHE', " + pickList + ", 1, 1)");
-                Assert.Equal("0", CustomerProgramsTests.Value(connection, open));
-                Assert.Equal("C20000", CustomerProgramsTests.Value(connection, "SELECT \"CardCode\" FROM \"TORDENIA_VH_ROUTE_PLANNING_DETAILS\" WHERE \"RouteDocEntry\" = " + pickList));
             }
-            // a route of two picked pick lists, the first's two lines picked onto units of their own, the second's one:
-            // its units counted as the product's route details count them
-            string code = "VHD" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
-            int[] picked = PickedOrders(code, "PLRBTCTR").Item2;
+            // a route made from a template of two customers' stops, its pick lists made from its proposals and picked, the
+            // first's two lines onto units of their own, the second's one: each line with the pick list made from the
+            // proposal that names the line, its customer, ship-to and units
+            string code = "VHR" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+            var routed = RoutedPickLists(code);
             using (var connection = IxneTorTests.OpenCompany())
             {
-                int route = s_key + 41;
-                CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"RouteDate\", \"DocStatus\", \"LoadingDock\", \"RouteStatus\", \"IsPOD\") VALUES (" + route + ", 1, CURRENT_DATE, 'O', '" + code + "D', 'O', 'N')");
-                for (int i = 0; i < picked.Length; i++)
-                    CustomerProgramsTests.Exec(connection, "INSERT INTO \"TORDENIA_RTLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"BaseType\", \"BaseEntry\", \"Sequence\", \"Version\") VALUES (" + (route + i) + ", " + route + ", " + i + ", 'TORDENIA_PLHE', " + picked[i] + ", " + (i + 1) + ", 1)");
                 foreach (string view in new[] { "TORDENIA_VH_ROUTE_PLANNING_DETAILS", "TORDENIA_ROUTE_PLANNING_DETAILS" })
-                    Assert.Equal(new[] { "2", "1" }, Column(connection, "SELECT \"NrOfLogUnits\" FROM \"" + view + "\" WHERE \"RouteDocEntry\" = " + route + " ORDER BY \"RouteLineNum\"", "NrOfLogUnits"));
+                {
+                    var rs = IxneTorTests.RunQuery(connection, "SELECT \"Sequence\", \"DocType\", \"DocEntry\", \"CardCode\", \"City\", \"NrOfLogUnits\" FROM \"" + view + "\" WHERE \"RouteDocEntry\" = " + routed.Item1 + " ORDER BY \"RouteLineNum\"");
+                    var lines = new System.Collections.Generic.List<string>();
+                    for (; !rs.EoF; rs.MoveNext())
+                        lines.Add(string.Join(" ", Enumerable.Range(0, 6).Select(i => Convert.ToString(rs.Fields.Item(i).Value))));
+                    Assert.Equal(new[] { "1 TORDENIA_PLHE " + routed.Item2[0] + " " + code + "A Gent 2", "2 TORDENIA_PLHE " + routed.Item2[1] + " " + code + "B Gent 1" }, lines);
+                }
+                // for route planning: none of the route's pick lists and proposals, until the route editor removes one
+                string open = "SELECT \"DocType\" || ' ' || \"CardCode\" AS \"Doc\" FROM \"TORDENIA_VH_ROUTE_PLANNING_OPEN_PICK_LIST_PROPOSALS\" WHERE \"TordeniaWhsCode\" = '" + code + "' ORDER BY 1";
+                Assert.Empty(Column(connection, open, "Doc"));
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                {
+                    new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct).UpdateRouteLine(routed.Item2[1], null, null);
+                    scope.Complete();
+                }
+                Assert.Equal(new[] { "TORDENIA_PLHE " + code + "B", "TORDENIA_PLPH " + code + "B" }, Column(connection, open, "Doc"));
             }
         }
+
+        /// <summary>
+        /// Two customers (code A, B; ship-to Gent) with orders (A of two items, B of the second) on a warehouse (code) with a
+        /// loading dock (D) and a cart (M), the items received on its bin; a route template with the customers' stops, today's
+        /// route made from it by the route generator, its pick lists by the route's pick list generator, picked through the
+        /// provider: A's onto the dock, B's onto the cart. Gives the route and its pick lists.
+        /// </summary>
+        static Tuple<int, int[]> RoutedPickLists(string code)
+        {
+            string company = SqlServer.SqlServerCompany.Company;
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                Fensanix.Foundation.Data.Sbo.Utilities.SboHelper.SboUsername = connection.SboUserName;
+                foreach (string card in new[] { code + "A", code + "B", code + "S" })
+                {
+                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    partner.CardCode = card;
+                    partner.CardType = card == code + "S" ? SAPbobsCOM.BoCardTypes.cSupplier : SAPbobsCOM.BoCardTypes.cCustomer;
+                    partner.Addresses.AddressName = partner.ShipToDefault = "SHIP";
+                    partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                    partner.Addresses.City = "Gent";
+                    Assert.Equal(0, partner.Add());
+                }
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                var receipt = new Fensanix.Sbo.Logex.Data.DataObjects.DocumentInfo { CardCode = code + "S" };
+                foreach (string item in new[] { code + "1", code + "2" })
+                {
+                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    master.ItemCode = item;
+                    Assert.Equal(0, master.Add());
+                    receipt.DocumentLines.Add(new Fensanix.Sbo.Logex.Data.DataObjects.DocumentLineInfo { ItemCode = item, Quantity = 10, QuantityPerUom = 1, WarehouseCode = code, StorageLocationCode = code + "B", QualityStatusCode = "RELEASED" });
+                }
+                foreach (var lines in new[] { new[] { Tuple.Create(code + "A", code + "1", 4.0), Tuple.Create(code + "A", code + "2", 3.0) }, new[] { Tuple.Create(code + "B", code + "2", 2.0) } })
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = lines[0].Item1;
+                    order.DocDueDate = DateTime.Today;
+                    foreach (var line in lines)
+                    {
+                        if (line != lines[0])
+                            order.Lines.Add();
+                        order.Lines.ItemCode = line.Item2;
+                        order.Lines.Quantity = line.Item3;
+                        order.Lines.WarehouseCode = code;
+                    }
+                    Assert.Equal(0, order.Add());
+                }
+                AddOnForms2.ReserveInvoiceFormJobsTests.SsccRange(connection.Company);
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                {
+                    connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                    new Fensanix.Sbo.Logex.Data.Providers.TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(receipt);
+                    var carts = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseMovableLocationProvider(connection);
+                    using (var cart = carts.GetNewBO())
+                    {
+                        cart.Code = cart.Name = code + "M";
+                        cart.ParentCode = code;
+                        cart.IsActive = true;
+                        carts.AddBO(cart);
+                    }
+                    var templates = new Fensanix.Sbo.Logex.Data.Providers.TordeniaRouteTemplateProvider(connection);
+                    var template = templates.GetNewBO();
+                    template.Code = template.Name = code;
+                    template.StandardLoadingDock = code + "D";
+                    foreach (string card in new[] { code + "A", code + "B" })
+                    {
+                        var stop = templates.GetNewStop(template);
+                        stop.CardCode = card;
+                        stop.ShipToCode = "SHIP";
+                        stop.Sequence = template.Stops.Count + 1;
+                        template.Stops.Add(stop);
+                    }
+                    templates.AddBO(template);
+                    scope.Complete();
+                }
+            }
+            // the route in a process of its own (the robot's csscript task), as the route planning runs in the add-on's: the
+            // proposal generator asks for the process's entry assembly, which the test runner's process has not
+            int route;
+            using (var job = new ToolJob())
+            {
+                System.IO.Directory.CreateDirectory(job.Folder);
+                string script = System.IO.Path.Combine(job.Folder, "route.cs");
+                System.IO.File.WriteAllText(script, RouteScript);
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, company, null, "-t:csscript", "-a1:" + script, "-a2:" + code);
+                Match made = Regex.Match(output, "ROUTE ([0-9]+)");
+                Assert.True(made.Success, output);
+                route = int.Parse(made.Groups[1].Value);
+            }
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                int[] pickLists = new Fensanix.Sbo.Logex.Data.Generators.PickListGenerators.RouteToPickListGenerator(direct).GeneratePickList(route).ToArray();
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct);
+                foreach (int pickList in pickLists)
+                {
+                    Assert.True(provider.MakePicklistReadyFromDocEntry(pickList));
+                    using (var header = provider.GetBO(pickList))
+                        foreach (var line in header.Lines)
+                            provider.PickItem(new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = pickList, PickListLineID = line.LineNum.Value, ItemCode = line.ItemCode,
+                                Quantity = line.Quantity, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" },
+                                pickList, null, code + (header.CardCode == code + "A" ? "D" : "M"), null, false, false, null, false, null, false);
+                }
+                scope.Complete();
+                return Tuple.Create(route, pickLists);
+            }
+        }
+
+        /// <summary>Makes today's route of the template and warehouse named (args[0]) by the route generator and prints it.</summary>
+        private const string RouteScript =
+            "using System;\n" +
+            "using Fensanix.Foundation.Data.Sbo;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        TordeniaDbConnectionMgr.GI.SetConnectionSource(CONNECTION_STRING);\n" +
+            "        using (var scope = TordeniaDbConnection.GetNewTransactionScope())\n" +
+            "        using (var db = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))\n        {\n" +
+            "            int route = new Fensanix.Sbo.Logex.Data.Generators.RouteGenerators.DateTemplateRouteGenerator(db).MakeRouteForDateTemplateAndWarehouse(DateTime.Today, args[0], args[0]);\n" +
+            "            scope.Complete();\n" +
+            "            Console.WriteLine(\"ROUTE \" + route);\n        }\n    }\n}\n";
 
         [Fact]
         public void LanroNix_RegistersItsRobotAndInterfaceAndMakesItsViewsOfOrderLines()
