@@ -3,10 +3,11 @@
 -- made again by the set-up on every database), grouped by the sales order (DocEntry) into one delivery, with the order's
 -- header (ORDR), the order line it delivers (BaseType 17, RDR1: the base of the proposal line, TORDENIA_PLPL, that a
 -- pick list line made from a proposal names, else the pick list line's own; description, warehouse, price), the
--- quantity the picking's move put on the unit (TORDENIA_LPLM, in the pick list line's unit; the line's picked quantity
--- where no move is linked) less what the order line has delivered already (so that a second run delivers nothing again)
--- and the stock as the product's line fields, where the move put it (TORDENIA_MVLI: location, best-before date as
--- yyyyMMdd, batch numbers of TORDENIA_ITRI, quality status, logistic unit and its SSCC), and for catch-weight items
+-- quantity the picking's move put on the unit (TORDENIA_LPLM, in the pick list line's unit) while the unit still holds
+-- the item's stock there (TORDENIA_INVT, as TORDENIA_SHIPPING_LUID lists a unit; without a unit, the location), so that a
+-- second run delivers nothing again (where no move is linked: the line's picked quantity less what the order line has
+-- delivered already), and the stock as the product's line fields, where the move put it (TORDENIA_MVLI: location,
+-- best-before date as yyyyMMdd, batch numbers of TORDENIA_ITRI, quality status, logistic unit and its SSCC), and for catch-weight items
 -- (OITM) the picked weight in their second unit.
 -- Made by MelroLor's set-up as written, over its HANA connection (its scripts are preprocessed for HANA).
 CREATE OR REPLACE VIEW "TORDENIA_WHD_CREATING_SALES_DELIVERY_DATA" AS
@@ -16,7 +17,7 @@ SELECT O."DocEntry", O."DocDueDate", O."NumAtCard", O."CardCode", O."CardName", 
 	B."BatchNumber" AS "U_TORDENIA_BATC", B."InternalBatchNumber" AS "U_TORDENIA_BAT2",
 	COALESCE(M."DestQualityStatusCode", P."QualityStatusCode") AS "U_TORDENIA_QYSC",
 	COALESCE(M."DestLogUnitIdentKey", P."LogUnitIdentKey") AS "U_TORDENIA_LUID", U."SSCC" AS "U_TORDENIA_SSCC",
-	P."Uom" AS "UomCode", COALESCE(K."Quantity" / P."QuantityPerUom", P."QtyPicked") - (R."Quantity" - R."OpenQty") AS "Quantity",
+	P."Uom" AS "UomCode", COALESCE(K."Quantity" / P."QuantityPerUom", P."QtyPicked" - (R."Quantity" - R."OpenQty")) AS "Quantity",
 	P."QuantityPerUom" AS "NumPerMsr", R."Price",
 	I."U_TORDENIA_ICAW", CASE WHEN K."InternalKey" IS NULL THEN P."QtyPickedUom2" ELSE K."QuantityUom2" END AS "WeightToDeliver", I."U_TORDENIA_UOM2"
 FROM "TORDENIA_PLHE" H
@@ -30,5 +31,6 @@ LEFT JOIN "TORDENIA_MVLI" M ON M."DocEntry" = K."MoveDocEntry" AND M."LineNum" =
 LEFT JOIN "TORDENIA_ITRI" B ON B."InternalKey" = COALESCE(M."ItemTransactionalInfoKey", P."ItemTransactionalInfoKey")
 LEFT JOIN "TORDENIA_LUID" U ON U."InternalKey" = COALESCE(M."DestLogUnitIdentKey", P."LogUnitIdentKey")
 WHERE H."DocStatus" = 'O' AND H."PickListStatus" IN ('P', 'T', 'K', 'E') AND COALESCE(Q."BaseType", P."BaseType") = '17' AND P."QtyPicked" > 0
-	AND R."LineStatus" = 'O' AND P."QtyPicked" > R."Quantity" - R."OpenQty"
+	AND R."LineStatus" = 'O' AND (K."InternalKey" IS NULL AND P."QtyPicked" > R."Quantity" - R."OpenQty" OR EXISTS (SELECT 1 FROM "TORDENIA_INVT" V
+		WHERE V."ItemCode" = P."ItemCode" AND V."StorLocCode" = M."DestStorLocCode" AND (V."LogUnitIdentKey" = M."DestLogUnitIdentKey" OR M."DestLogUnitIdentKey" IS NULL)))
 	AND NOT EXISTS (SELECT 1 FROM "TORDENIA_DLPL" D WHERE D."PickListLineDocEntry" = P."DocEntry" AND D."PickListLineLineNum" = P."LineNum")

@@ -133,9 +133,9 @@ namespace Fensanix.Tests.Customers
         /// Two orders of a customer with prices (the first of two items, the second of the second), the items in stock on the bin
         /// of a warehouse (code) with a loading dock (code D) and a cart (code M), made pick lists by the pick list robot named
         /// (PLRBT; its proposal and pick list steps switched on) and picked through the provider as the handheld picks: the first
-        /// order's onto the dock, the second's onto the cart. Gives the orders and their pick lists.
+        /// order's onto the dock (of its first line's 4 only firstPick), the second's onto the cart. Gives the orders and their pick lists.
         /// </summary>
-        static Tuple<int[], int[]> PickedOrders(string code, string robot)
+        static Tuple<int[], int[]> PickedOrders(string code, string robot, double firstPick = 4.0)
         {
             string company = SqlServer.SqlServerCompany.Company;
             var orders = new int[2];
@@ -217,7 +217,7 @@ namespace Fensanix.Tests.Customers
                         carts.AddBO(element);
                     }
                     var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct);
-                    foreach (var pick in new[] { Tuple.Create(0, 0, 4.0, "D"), Tuple.Create(0, 1, 3.0, "D"), Tuple.Create(1, 0, 2.0, "M") })
+                    foreach (var pick in new[] { Tuple.Create(0, 0, firstPick, "D"), Tuple.Create(0, 1, 3.0, "D"), Tuple.Create(1, 0, 2.0, "M") })
                     {
                         if (pick.Item2 == 0)
                             Assert.True(provider.MakePicklistReadyFromDocEntry(pickLists[pick.Item1]));
@@ -227,8 +227,8 @@ namespace Fensanix.Tests.Customers
                     }
                     scope.Complete();
                 }
-                // packed on the dock, picked on the cart
-                Assert.Equal(new[] { "K", "P" }, pickLists.Select(p => CustomerProgramsTests.Value(connection, "SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + p)).ToArray());
+                // packed (partly) on the dock, picked on the cart
+                Assert.Equal(new[] { firstPick < 4 ? "T" : "K", "P" }, pickLists.Select(p => CustomerProgramsTests.Value(connection, "SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + p)).ToArray());
             }
             return Tuple.Create(orders, pickLists);
         }
@@ -244,28 +244,43 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICKING_REQUIREMENTS_STATUS_CHANGE\""));
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_WHD_PICK_LIST_ROBOT_CREATE_PROPOSALS\" WHERE 1 = 0"));
             }
-            // the pick lists of its own robot
+            // the pick lists of its own robot, of the first order's first line 1 of 4 picked
             string code = "WHD" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
-            var picked = PickedOrders(code, "WHD_PLRB");
+            var picked = PickedOrders(code, "WHD_PLRB", 1);
 
             Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
-            // a second run finds the picked quantities delivered
+            // the other 3 picked onto the cart: the provider split the line, its new line takes them
+            using (SboConnection connection = ToolJob.OpenCompany(SqlServer.SqlServerCompany.Company))
+            {
+                int line = Convert.ToInt32(CustomerProgramsTests.Value(connection, "SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"QtyPicked\" = 0 AND \"DocEntry\" = " + picked.Item2[0]));
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                {
+                    new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct).PickItem(new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = picked.Item2[0],
+                        PickListLineID = line, ItemCode = code + "1", Quantity = 3, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" },
+                        picked.Item2[0], null, code + "M", null, false, false, null, false, null, false);
+                    scope.Complete();
+                }
+            }
+            Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
+            // a third run finds every picked unit delivered
             Run("TordeniaCreatingSalesDeliveriesWHD.Part059", "TordeniaCreatingSalesDeliveriesWHD.Program");
 
             using (var connection = IxneTorTests.OpenCompany())
             {
-                // one delivery per order, each line at its order line's price from the unit its pick list line was picked onto
+                // one delivery per order and run, each line at its order line's price from the unit its pick list line was picked onto
                 var rs = IxneTorTests.RunQuery(connection, "SELECT L.\"BaseEntry\", L.\"BaseLine\", L.\"ItemCode\", L.\"Quantity\", L.\"PriceBefDi\", H.\"NumAtCard\", L.\"U_TORDENIA_LOCO\", " +
                     "(SELECT COUNT(*) FROM \"TORDENIA_LPLM\" K INNER JOIN \"TORDENIA_MVLI\" M ON M.\"DocEntry\" = K.\"MoveDocEntry\" AND M.\"LineNum\" = K.\"MoveLineNum\" " +
                     "WHERE K.\"PickListDocEntry\" IN (" + string.Join(", ", picked.Item2) + ") AND M.\"ItemCode\" = L.\"ItemCode\" AND M.\"DestLogUnitIdentKey\" = CAST(L.\"U_TORDENIA_LUID\" AS INTEGER)) " +
-                    "FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" WHERE H.\"CardCode\" = '" + code + "' ORDER BY L.\"BaseEntry\", L.\"BaseLine\"");
+                    "FROM \"ODLN\" H INNER JOIN \"DLN1\" L ON L.\"DocEntry\" = H.\"DocEntry\" WHERE H.\"CardCode\" = '" + code + "' ORDER BY L.\"BaseEntry\", L.\"BaseLine\", H.\"DocEntry\"");
                 var delivered = new System.Collections.Generic.List<string>();
                 for (; !rs.EoF; rs.MoveNext())
                     delivered.Add(string.Join(" ", Enumerable.Range(0, 8).Select(i => Convert.ToString(rs.Fields.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture))));
                 int[] orders = picked.Item1;
-                Assert.Equal(new[] { orders[0] + " 0 " + code + "1 4 3 PO-" + code + " " + code + "D 1", orders[0] + " 1 " + code + "2 3 5 PO-" + code + " " + code + "D 1",
-                    orders[1] + " 0 " + code + "2 2 7 PO-" + code + " " + code + "M 1" }, delivered);
-                Assert.Equal("2", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"ODLN\" WHERE \"CardCode\" = '" + code + "'"));
+                // the first line's 1 from the dock, then its 3 from the cart in a delivery of their own
+                Assert.Equal(new[] { orders[0] + " 0 " + code + "1 1 3 PO-" + code + " " + code + "D 1", orders[0] + " 0 " + code + "1 3 3 PO-" + code + " " + code + "M 1",
+                    orders[0] + " 1 " + code + "2 3 5 PO-" + code + " " + code + "D 1", orders[1] + " 0 " + code + "2 2 7 PO-" + code + " " + code + "M 1" }, delivered);
+                Assert.Equal("3", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"ODLN\" WHERE \"CardCode\" = '" + code + "'"));
                 // the delivered stock taken off the dock and the cart
                 Assert.Equal("0", CustomerProgramsTests.Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_INVT\" WHERE \"StorLocCode\" IN ('" + code + "D', '" + code + "M')"));
             }
