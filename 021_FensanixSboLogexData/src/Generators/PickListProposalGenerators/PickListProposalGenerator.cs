@@ -167,9 +167,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 }
                 else
                 {
-                    // leftOvers starts as a full copy of the requested documents and ends up
-                    // holding those that came back empty from the locking query. The copy keeps
-                    // the caller's collection unchanged.
+                    // leftOvers starts as a full copy of the requested documents and loses each
+                    // order that cannot be delivered partially and has open lines outside the
+                    // selection. The copy keeps the caller's collection unchanged.
                     var leftOvers = RuntimeHelper.DeepCopy(salesOrderDocEntries);
 
                     dbQueryBuilder = SboCommands.GetQueryGetSelectedSalesDocLinesForSalesDocEntries(
@@ -178,12 +178,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         baseDocumentOrderBy,
                         sboWarehouse,
                         updateLock: true,
-                        getMissingLinesForNonPartialDelivery: false,
+                        getMissingLinesForNonPartialDelivery: true,
                         getMissingLinesForSalesBoms: false,
                         dbTool: Connection.DbTool);
 
-                    // This query runs with lockRecords set and only collects which documents it
-                    // returned, each listed once.
+                    // This query returns the unselected open lines of orders with PartSupply N
+                    // and only collects which documents it returned, each listed once.
                     using (TordeniaSalesOrderLinesWithNotLockedQuantityView rs = commandProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(dbQueryBuilder))
                     {
                         while (!rs.EoF)
@@ -214,7 +214,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         salesOrderDocLines,
                         baseDocumentOrderBy,
                         sboWarehouse,
-                        updateLock: false,
+                        updateLock: true,
                         getMissingLinesForNonPartialDelivery: false,
                         getMissingLinesForSalesBoms: false,
                         dbTool: Connection.DbTool);
@@ -253,7 +253,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     salesOrderDocLines,
                                     baseDocumentOrderBy,
                                     sboWarehouse,
-                                    updateLock: false,
+                                    updateLock: true,
                                     getMissingLinesForNonPartialDelivery: false,
                                     getMissingLinesForSalesBoms: true,
                                     dbTool: Connection.DbTool);
@@ -282,7 +282,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     remainingLines,
                                     baseDocumentOrderBy,
                                     sboWarehouse,
-                                    updateLock: false,
+                                    updateLock: true,
                                     getMissingLinesForNonPartialDelivery: false,
                                     getMissingLinesForSalesBoms: false,
                                     dbTool: Connection.DbTool);
