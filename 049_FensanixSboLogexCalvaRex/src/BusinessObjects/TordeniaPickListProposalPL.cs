@@ -311,20 +311,5 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects
             this.ShipToAddress = other.ShipToAddress;
             this.ShipToCode = other.ShipToCode;
         }
-
-        /// <summary>
-        /// True when a line of the proposal is based on the given document.
-        /// </summary>
-        public bool HasDocRef(string docType, int docEntry)
-        {
-            foreach (TordeniaPickListProposalLinePL line in this.Lines)
-            {
-                if (line.BaseType == docType && line.BaseEntry == docEntry)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
     }
 }

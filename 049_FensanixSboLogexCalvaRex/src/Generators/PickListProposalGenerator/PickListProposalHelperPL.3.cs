@@ -271,8 +271,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             {
                 var tordeniaFifoType = TordeniaParameterValueProvider.GetParameterValue(data.Parameters, "PST-ORDB", "FEFO_PickLocation");
 
-                _query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetLockedStockForOrderCustomer(itemCode, plProposal.CardCode, tordeniaWarehouseCode, objType, docEntry, lineNum, isPickLocations, tordeniaFifoType, Connection.DbTool);
-                using (var rs_getLockInventory = SboRecordsetHelper.RunQuery(s_log, _query, Connection))
+                var lockedStockQuery = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetLockedStockForOrderCustomer(itemCode, plProposal.CardCode, tordeniaWarehouseCode, objType, docEntry, lineNum, isPickLocations, tordeniaFifoType, Connection.DbTool);
+                using (var rs_getLockInventory = SboRecordsetHelper.RunQuery(s_log, lockedStockQuery, Connection))
                 {
                     while (!rs_getLockInventory.EoF)
                     {
@@ -605,8 +605,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                     }
                     else
                     {
-                        _query = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(objType, docEntry, lineNum, Connection.DbTool);
-                        using (var rs_getBatch = SboRecordsetHelper.RunQuery(s_log, _query, Connection))
+                        var batchQuery = Fensanix.Sbo.Logex.Data.SboCommands.GetQueryGetBatchnumberForPicklistProposalNoMultipleBatchNumbers(objType, docEntry, lineNum, Connection.DbTool);
+                        using (var rs_getBatch = SboRecordsetHelper.RunQuery(s_log, batchQuery, Connection))
                         {
                             if (!rs_getBatch.EoF)
                             {

@@ -564,7 +564,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 PickListProposalHelperPL.UsedFreeStock usedFreeStock = new PickListProposalHelperPL.UsedFreeStock(usedFreeStockOriginal);
                 foreach (DocumentLineRef docLineRef in docLineRefs)
                 {
-                    foreach (PickListProposalData proposalDataItem in proposalDataList.Where(p => p.Proposal.HasDocRef(docLineRef.DocType, docLineRef.DocEntry)))
+                    foreach (PickListProposalData proposalDataItem in proposalDataList.Where(p => p.SalesDocLines.Any(l => l.ObjectType == docLineRef.DocType && l.DocEntry == docLineRef.DocEntry)))
                     {
                         foreach (TordeniaSalesDocLinesWithNotLockedQuantityDataView.DataRow finalLoopData in proposalDataItem.SalesDocLines.Where(line => line.ObjectType == docLineRef.DocType && line.DocEntry == docLineRef.DocEntry && line.LineNum == docLineRef.LineNum))
                         {
