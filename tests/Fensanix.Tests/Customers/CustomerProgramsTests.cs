@@ -6,6 +6,9 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Resources;
 using Fensanix.Tests.CustomerJobs;
 using Fensanix.Tests.ToolsJobs;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.DataObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
 using Xunit;
 
 namespace Fensanix.Tests.Customers
@@ -77,50 +80,136 @@ namespace Fensanix.Tests.Customers
         public void CalvaRexPickListRobot_HandsAnOpenSalesOrderLineToTheProposalGenerator()
         {
             using (var connection = ToolJob.OpenCompany())
+            using (var job = new ToolJob())
             {
                 string[] views = { "TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL", "TORDENIA_PICK_LIST_ROBOT_VOLUMETRIC_ANALYSIS_PL", "TORDENIA_PICK_LIST_ROBOT_PROPOSAL_SPLIT_UP_PL",
                     "TORDENIA_PICK_LIST_ROBOT_PROPOSALS_TO_PICKLIST_PL", "TORDENIA_PICK_LIST_ROBOT_EXPORT_KARDEX_PL", "TORDENIA_PL_RACK_PICK_TO_PRODUCTION", "TORDENIA_PL_CONSIGNMENT_STOCK" };
                 CustomerScriptsTests.CreateViews(connection, typeof(Fensanix.Sbo.Logex.CalvaRex.SboCommands).Assembly, "Fensanix.Sbo.Logex.CalvaRex.Scripts.Views.", views);
-                // the user fields the set-up adds (its other steps are written for SQL Server)
-                Assembly.Load("AddUpdateScript.CalvaRex").GetType("AddUpdateScript.Program", true)
-                    .GetMethod("CreatingUDFs", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { connection });
-                int order = s_key + 30;
-                string item = Views.ViewsCompany.AddItem(connection, "PLR");
-                string whs = "R" + order % 10000000;
-                // a product warehouse of the organisation structure on an ERP warehouse of its own
-                if (Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'WHS'") == "0")
-                    Exec(connection, "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") VALUES ('WHS', 'Warehouse', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSWH')");
-                Exec(connection,
-                    "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"IsWarehouse\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, 'WHS', 'Y')",
-                    "INSERT INTO \"TORDENIA_OSWH\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"SboWhsCode\") VALUES ('" + whs + "', '" + whs + "', 1, CURRENT_DATE, 0, 1, '" + whs + "')",
-                    "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'",
-                    // its loading dock, the pick lists' destination
-                    "INSERT INTO \"TORDENIA_OSET\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"BusinessObjectType\") SELECT 'DOCK', 'Dock', 1, CURRENT_DATE, 0, 1, 'TORDENIA_OSDO' FROM DUMMY WHERE NOT EXISTS (SELECT 1 FROM \"TORDENIA_OSET\" WHERE \"Code\" = 'DOCK')",
-                    "INSERT INTO \"TORDENIA_OSEL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"TypeCode\", \"ParentCode\", \"TordeniaWhsCode\", \"IsStorageLocation\", \"IsDestinationForPicking\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 'DOCK', '" + whs + "', '" + whs + "', 'Y', 'Y')",
-                    "INSERT INTO \"TORDENIA_OSSL\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Sequence\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 0)",
-                    "INSERT INTO \"TORDENIA_OSDO\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Canceled\", \"IsLoadingDock\") VALUES ('" + whs + "D', 'Dock', 1, CURRENT_DATE, 0, 1, 'N', 'Y')",
-                    "INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\", \"CardType\") VALUES ('" + whs + "', 'Robot customer', 'C')",
-                    "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\", \"CardName\", \"DocDueDate\") VALUES (" + order + ", " + order + ", '17', 'O', '" + whs + "', 'Robot customer', '2001-03-06')",
-                    "INSERT INTO \"RDR1\" (\"DocEntry\", \"LineNum\", \"ObjType\", \"ItemCode\", \"Dscription\", \"Quantity\", \"OpenQty\", \"Price\", \"WhsCode\", \"LineStatus\", \"NumPerMsr\", \"ShipDate\") VALUES (" + order + ", 0, '17', '" + item + "', 'Robot item', 4, 4, 2, '" + whs + "', 'O', 1, '2001-03-06')");
-                Assert.Equal("1", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL\" WHERE \"DocEntry\" = " + order));
+                // the set-up's user fields, then its robot and proposal generator with their parameters over its SQL Server connection
+                Type setUp = Assembly.Load("AddUpdateScript.CalvaRex").GetType("AddUpdateScript.Program", true);
+                setUp.GetMethod("CreatingUDFs", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { connection });
+                SboHelper.SboUsername = connection.SboUserName;
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var direct = new TordeniaDbConnectionSql(SqlServer.SqlServerCompany.ConnectionString(ToolJob.Company)))
+                {
+                    direct.Open();
+                    foreach (string step in new[] { "CreateUpdateExtensionsForPickListRobot", "AddPickListProposalGenerator" })
+                        setUp.GetMethod(step, BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { direct });
+                    scope.Complete();
+                }
+                // a product warehouse with a pick bin (B) and a loading dock (D), two items received onto the bin
+                string code = "R" + (s_key + 30) % 10000000;
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                foreach (var partner in new[] { Tuple.Create(code, SAPbobsCOM.BoCardTypes.cCustomer), Tuple.Create(code + "S", SAPbobsCOM.BoCardTypes.cSupplier) })
+                {
+                    var master = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    master.CardCode = partner.Item1;
+                    master.CardType = partner.Item2;
+                    Assert.Equal(0, master.Add());
+                }
+                var receipt = new DocumentInfo { CardCode = code + "S" };
+                foreach (string item in new[] { code + "1", code + "2" })
+                {
+                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    master.ItemCode = item;
+                    Assert.Equal(0, master.Add());
+                    receipt.DocumentLines.Add(new DocumentLineInfo { ItemCode = item, Quantity = 20, QuantityPerUom = 1, WarehouseCode = code, StorageLocationCode = code + "B", QualityStatusCode = "RELEASED" });
+                }
+                InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(receipt));
+                // orders due first (the robot takes the warehouse of the view's first line), each line of item 1, 2, …
+                var orders = new System.Collections.Generic.List<int>();
+                void Order(SAPbobsCOM.BoYesNoEnum partly, params double[] quantities)
+                {
+                    var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    document.CardCode = code;
+                    document.DocDueDate = new DateTime(2001, 3, 6);
+                    document.PartialSupply = partly;
+                    for (int i = 0; i < quantities.Length; i++)
+                    {
+                        if (i > 0)
+                            document.Lines.Add();
+                        document.Lines.ItemCode = code + (i + 1);
+                        document.Lines.Quantity = quantities[i];
+                        document.Lines.WarehouseCode = code;
+                    }
+                    Assert.Equal(0, document.Add());
+                    orders.Add(int.Parse(connection.Company.GetNewObjectKey()));
+                }
+                Order(SAPbobsCOM.BoYesNoEnum.tYES, 4, 3);
+                Order(SAPbobsCOM.BoYesNoEnum.tYES, 2);
+                // one that can't be delivered partially, 3 of whose second line are on an open proposal: the view leaves that line out
+                Order(SAPbobsCOM.BoYesNoEnum.tNO, 1, 5);
+                var proposals = new TordeniaPickListProposalProvider(connection);
+                string partial = null;
+                using (TordeniaPickListProposal proposal = proposals.GetNewBO())
+                {
+                    proposal.CardCode = code;
+                    proposal.DestinationStorageLocation = code + "D";
+                    proposal.PickListType = "S";
+                    var line = proposals.GetNewAddedLine(proposal);
+                    line.BaseType = "17";
+                    line.BaseEntry = orders[2];
+                    line.BaseLine = 1;
+                    line.ItemCode = code + "2";
+                    line.Quantity = 3;
+                    line.QuantityPerUom = 1;
+                    line.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
+                    InTransaction(connection, () => partial = proposals.AddBO(proposal));
+                }
+                Assert.Equal("4", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL\" WHERE \"DocEntry\" IN (" + string.Join(", ", orders) + ")"));
 
-                // joined as the robot tool joins the robot its extension names, with the views its set-up names
-                var parameters = new Fensanix.Foundation.Collections.TordeniaDictionary<string, Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue>();
-                foreach (var p in new[] { Tuple.Create("PL_VWSOL", views[0]), Tuple.Create("PL_VWSOB", "ShipDate"), Tuple.Create("PL_VWVAN", views[1]), Tuple.Create("PL_CPSU", views[2]), Tuple.Create("PL_VWPLP", views[3]), Tuple.Create("PL_VWEXK", views[4]) })
-                    parameters.Add("PL_PLRB." + p.Item1, new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("PL_PLRB." + p.Item1, p.Item1, p.Item2));
-                var robot = (Fensanix.Sbo.Logex.Data.Generators.PickListRobot.IPickListRobot)Activator.CreateInstance(typeof(Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot.PickListRobotPL));
-                robot.Connection = connection;
-                var log = new log4net.Appender.MemoryAppender();
-                log4net.Config.BasicConfigurator.Configure(log);
-                robot.PerformPickListRobot(null, null, parameters);
-
-                // the order's line is grouped on its own and handed to the proposal generator (whose robot ordering reads
-                // the entry assembly, which the test host has not: Robot.exe is tried in the README)
-                Assert.Contains(log.GetEvents(), e => e.RenderedMessage == "Create proposals for SOs: " + order);
-                Assert.DoesNotContain(log.GetEvents(), e => e.RenderedMessage.StartsWith("Stop creating proposals with error", StringComparison.Ordinal));
+                // the robot as its README starts it (PLRBT on PL_PLRB): with the product's proposal generator, then, for a fourth
+                // order, with CalvaRex's own (PLPGEN on PLPGE_PL, with a stock order that needs no location: README)
+                string Robot(string generator)
+                {
+                    try
+                    {
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", "PL_PLRB", "PLRBT");
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", generator, "PLPGEN");
+                        return job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, null, "-t:picklist");
+                    }
+                    finally
+                    {
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", "PLRBTCTR", "PLRBT");
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", "DEPLPGEN", "PLPGEN");
+                    }
+                }
+                // the open proposals' lines of the orders (but the one made above), each with its item and quantity
+                string Proposed()
+                {
+                    var rs = ToolJob.Query(connection, "SELECT L.\"BaseEntry\", L.\"BaseLine\", L.\"ItemCode\", L.\"Quantity\" FROM \"TORDENIA_PLPL\" L INNER JOIN \"TORDENIA_PLPH\" H " +
+                        "ON H.\"DocEntry\" = L.\"DocEntry\" WHERE H.\"DocStatus\" = 'O' AND H.\"DocEntry\" <> " + partial + " AND L.\"BaseEntry\" IN (" + string.Join(", ", orders) + ") ORDER BY 1, 2");
+                    var made = new StringBuilder();
+                    for (; !rs.EoF; rs.MoveNext())
+                        made.Append(rs.Fields.Item(0).Value).Append('/').Append(rs.Fields.Item(1).Value).Append(' ').Append(rs.Fields.Item(2).Value).Append(' ').Append(Convert.ToDouble(rs.Fields.Item(3).Value)).Append("; ");
+                    return made.ToString();
+                }
+                Robot("DEPLPGEN");
+                // the first two orders' lines on proposals of the product's generator, none of the third order's lines
+                string proposed = orders[0] + "/0 " + code + "1 4; " + orders[0] + "/1 " + code + "2 3; " + orders[1] + "/0 " + code + "1 2; ";
+                Assert.Equal(proposed, Proposed());
+                // the third order's line stays out of the next run
+                var third = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                Assert.True(third.GetByKey(orders[2]));
+                Assert.Equal(0, third.Close());
+                Order(SAPbobsCOM.BoYesNoEnum.tYES, 6);
+                ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"ParameterCode\" = 'PLPGE_PL.PST-ORDB'");
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
+                    "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, 'PLPGE_PL.PST-ORDB', 'PLPGEN', 'FEFO_ITRI_PickLocation', 'PST-ORDB', 'DEFAULT', 1 FROM DUMMY");
+                Assert.Contains("Created proposals: ", Robot("PLPGE_PL"));
+                Assert.Equal(proposed + orders[3] + "/0 " + code + "1 6; ", Proposed());
                 foreach (string view in views)
                     IxneTorTests.RunQuery(connection, "SELECT COUNT(*) FROM \"" + view + "\"");
+            }
+        }
+
+        static void InTransaction(TordeniaDbConnection connection, Action add)
+        {
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                add();
+                scope.Complete();
             }
         }
     }
