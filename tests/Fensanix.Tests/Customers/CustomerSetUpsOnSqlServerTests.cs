@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Tests.SqlServer;
+using Fensanix.Tests.ToolsJobs;
 using Xunit;
 
 namespace Fensanix.Tests.Customers
@@ -52,15 +53,43 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal("Galdebex Pick List robot", CustomerProgramsTests.Value(connection, "SELECT \"Name\" FROM \"TORDENIA_EXTE\" WHERE \"Code\" = 'PAR_PLRB'"));
                 Assert.Equal("PAR_PRML", CustomerProgramsTests.Value(connection, "SELECT \"GeneralParameterCode\" FROM \"TORDENIA_EXPA\" WHERE \"Code\" = 'PAR_PLRB.PAR_PRML'"));
 
-                int closedOrder = s_key, openOrder = s_key + 1, request = s_key + 2;
+                int request = s_key + 2;
                 string whs = "P" + request % 10000000;
+                // two orders of an item with stock, made into pick lists by the product's robot, then one closed through the DI API
+                string code = "GDX" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                var orders = new int[2];
+                var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                partner.CardCode = code;
+                partner.CardName = "Picking customer";
+                Assert.Equal(0, partner.Add());
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
                 string item = Views.ViewsCompany.AddItem(connection, "P8");
-                foreach (var order in new[] { Tuple.Create(closedOrder, "C"), Tuple.Create(openOrder, "O") })
-                    CustomerProgramsTests.Exec(connection,
-                        "INSERT INTO \"ORDR\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + order.Item1 + ", " + order.Item1 + ", '17', '" + order.Item2 + "', 'C20000')",
-                        "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"CardCode\") VALUES (" + order.Item1 + ", 1, CURRENT_DATE, 'O', 'N', 'C20000')",
-                        "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"BaseType\", \"BaseEntry\", \"BaseLine\", \"LineStatus\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QtyPicked\", \"Uom\", \"QuantityPerUom\") " +
-                        "VALUES (" + order.Item1 + ", " + order.Item1 + ", 0, 1, '17', " + order.Item1 + ", 0, 'O', '" + item + "', 2, 2, 0, 'pc', 1)");
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                    "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", item, code + "B");
+                for (int i = 0; i < orders.Length; i++)
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = code;
+                    order.DocDueDate = DateTime.Today;
+                    order.Lines.ItemCode = item;
+                    order.Lines.Quantity = 2 + i;
+                    order.Lines.WarehouseCode = code;
+                    Assert.Equal(0, order.Add());
+                    orders[i] = int.Parse(connection.Company.GetNewObjectKey());
+                }
+                RobotTasksJobTests.SwitchOn(connection, true);
+                try
+                {
+                    using (var job = new ToolJob())
+                        Assert.Contains("Generated 2 proposals", job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, SqlServer.SqlServerCompany.Company, null, "-t:picklist", "-a1:" + code));
+                }
+                finally
+                {
+                    RobotTasksJobTests.SwitchOn(connection, false);
+                }
+                var closing = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                Assert.True(closing.GetByKey(orders[0]));
+                Assert.Equal(0, closing.Close());
                 // an open transfer request line from warehouse 01 to a product warehouse: the robot's view lists it
                 CustomerProgramsTests.Exec(connection,
                     "INSERT INTO \"OWTQ\" (\"DocEntry\", \"DocNum\", \"ObjType\", \"DocStatus\", \"CardCode\") VALUES (" + request + ", " + request + ", '1250000001', 'O', 'C20000')",
@@ -72,8 +101,10 @@ namespace Fensanix.Tests.Customers
 
                 Run("AddUpdateData.Part047", "AddUpdateData.Program");
 
-                Assert.Equal("C", CustomerProgramsTests.Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + closedOrder));
-                Assert.Equal("O", CustomerProgramsTests.Value(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + openOrder));
+                // the pick list of the closed order closed, that of the open one left open
+                foreach (var order in new[] { Tuple.Create(orders[0], "C"), Tuple.Create(orders[1], "O") })
+                    Assert.Equal(order.Item2, CustomerProgramsTests.Value(connection, "SELECT H.\"DocStatus\" FROM \"TORDENIA_PLHE\" H INNER JOIN \"TORDENIA_PLPL\" P " +
+                        "ON P.\"DocEntry\" = H.\"PickListProposalEntry\" WHERE P.\"BaseEntry\" = " + order.Item1));
             }
         }
 
