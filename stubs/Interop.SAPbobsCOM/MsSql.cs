@@ -189,7 +189,7 @@ namespace SAPbobsCOM
     /// catalogue views); N'…'; TOP n; table hints (WITH (NOLOCK) …); EXECUTE('…')/EXEC(N'…'); ISNULL; CONVERT and
     /// CAST with SQL Server's type names; DATEADD/DATEDIFF/DATEPART's date part; functions SQL Server has and
     /// PostgreSQL lacks (schema mssql); + between texts; CREATE TABLE's and ALTER TABLE's SQL Server forms
-    /// (types, IDENTITY, CLUSTERED, ON [PRIMARY], ADD a, b, ALTER COLUMN); temporary tables (#t); a statement
+    /// (types, IDENTITY, CLUSTERED, ON [PRIMARY], ADD a, b, ALTER COLUMN); UPDATE t SET t.c; temporary tables (#t); a statement
     /// followed by SELECT @@ROWCOUNT; and procedural batches (DECLARE, SET, SELECT @v = …, IF … [ELSE …],
     /// WHILE, BEGIN … END, cursors with @@FETCH_STATUS, @@ROWCOUNT, table variables, PRINT, RETURN, BREAK,
     /// EXEC of a procedure) as one PL/pgSQL DO block whose result sets are kept in temporary tables and selected
@@ -1300,6 +1300,7 @@ namespace SAPbobsCOM
                 Hints(tokens);
                 SelectInto(tokens);
                 Identity(tokens);
+                SetTargets(tokens);
                 Names(tokens);
                 Functions(tokens);
                 Concatenation(tokens, 0, tokens.Count);
@@ -2107,6 +2108,34 @@ namespace SAPbobsCOM
                         continue;
                     }
                     Column(token, inScope(i), relations);
+                }
+            }
+
+            /// <summary>UPDATE t SET t.c = … becomes UPDATE t SET c = …: PostgreSQL takes no table name on a SET target.</summary>
+            private static void SetTargets(List<Token> tokens)
+            {
+                int update = Index(tokens, 0);
+                int target = update < 0 || !tokens[update].IsWord("UPDATE") ? -1 : Index(tokens, update + 1);
+                if (target < 0 || !tokens[target].IsName)
+                {
+                    return;
+                }
+                int depth = 0;
+                bool set = false;
+                for (int i = target + 1; i < tokens.Count && !(depth == 0 && (tokens[i].IsWord("FROM") || tokens[i].IsWord("WHERE"))); i++)
+                {
+                    depth += tokens[i].IsSymbol("(") ? 1 : tokens[i].IsSymbol(")") ? -1 : 0;
+                    if (depth != 0 || !(tokens[i].IsWord("SET") || set && tokens[i].IsSymbol(",")))
+                    {
+                        continue;
+                    }
+                    set = true;
+                    int name = Index(tokens, i + 1);
+                    int dot = name < 0 ? -1 : Index(tokens, name + 1);
+                    if (dot >= 0 && tokens[dot].IsSymbol(".") && tokens[name].IsName && string.Equals(tokens[name].Value, tokens[target].Value, StringComparison.OrdinalIgnoreCase))
+                    {
+                        tokens.RemoveRange(name, dot - name + 1);
+                    }
                 }
             }
 
