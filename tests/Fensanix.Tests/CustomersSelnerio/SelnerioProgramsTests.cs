@@ -23,7 +23,7 @@ namespace Fensanix.Tests.CustomersSelnerio
     /// </summary>
     public class SelnerioProgramsTests
     {
-        private static readonly int s_key = new Random().Next(1000000, int.MaxValue / 2);
+        private static readonly int s_key = new Random().Next(10000000, int.MaxValue / 2);
 
         private static readonly Assembly s_selnerio = typeof(SboSalesDeliveryInterfaceSELNERIO).Assembly;
 
