@@ -115,7 +115,7 @@ namespace Fensanix.Tests.Customers
                     Assert.Equal(0, master.Add());
                     receipt.DocumentLines.Add(new DocumentLineInfo { ItemCode = item, Quantity = 20, QuantityPerUom = 1, WarehouseCode = code, StorageLocationCode = code + "B", QualityStatusCode = "RELEASED" });
                 }
-                InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(receipt));
+                Stock.StockTests.InTransaction(connection, () => new TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(receipt));
                 // orders due first (the robot takes the warehouse of the view's first line), each line of item 1, 2, …
                 var orders = new System.Collections.Generic.List<int>();
                 void Order(SAPbobsCOM.BoYesNoEnum partly, params double[] quantities)
@@ -154,7 +154,7 @@ namespace Fensanix.Tests.Customers
                     line.Quantity = 3;
                     line.QuantityPerUom = 1;
                     line.InventoryLockingLevel = TordeniaInventoryLockingLevel.ItemNoLocking;
-                    InTransaction(connection, () => partial = proposals.AddBO(proposal));
+                    Stock.StockTests.InTransaction(connection, () => partial = proposals.AddBO(proposal));
                 }
                 Assert.Equal("4", Value(connection, "SELECT COUNT(*) FROM \"TORDENIA_PICK_LIST_ROBOT_SALES_ORDER_LINES_PL\" WHERE \"DocEntry\" IN (" + string.Join(", ", orders) + ")"));
 
@@ -200,16 +200,6 @@ namespace Fensanix.Tests.Customers
                 Assert.Equal(proposed + orders[3] + "/0 " + code + "1 6; ", Proposed());
                 foreach (string view in views)
                     IxneTorTests.RunQuery(connection, "SELECT COUNT(*) FROM \"" + view + "\"");
-            }
-        }
-
-        static void InTransaction(TordeniaDbConnection connection, Action add)
-        {
-            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
-            {
-                connection.EnlistTransaction(System.Transactions.Transaction.Current);
-                add();
-                scope.Complete();
             }
         }
     }

@@ -208,14 +208,7 @@ namespace Fensanix.Tests.Customers
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                 using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    var carts = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseMovableLocationProvider(direct);
-                    using (var element = carts.GetNewBO())
-                    {
-                        element.Code = element.Name = code + "M";
-                        element.ParentCode = code;
-                        element.IsActive = true;
-                        carts.AddBO(element);
-                    }
+                    AddCart(direct, code);
                     var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct);
                     foreach (var pick in new[] { Tuple.Create(0, 0, firstPick, "D"), Tuple.Create(0, 1, 3.0, "D"), Tuple.Create(1, 0, 2.0, "M") })
                     {
@@ -376,14 +369,7 @@ namespace Fensanix.Tests.Customers
                 {
                     connection.EnlistTransaction(System.Transactions.Transaction.Current);
                     new Fensanix.Sbo.Logex.Data.Providers.TordeniaPurchaseDeliveryNoteProvider(connection).AddBO(receipt);
-                    var carts = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseMovableLocationProvider(connection);
-                    using (var cart = carts.GetNewBO())
-                    {
-                        cart.Code = cart.Name = code + "M";
-                        cart.ParentCode = code;
-                        cart.IsActive = true;
-                        carts.AddBO(cart);
-                    }
+                    AddCart(connection, code);
                     var templates = new Fensanix.Sbo.Logex.Data.Providers.TordeniaRouteTemplateProvider(connection);
                     var template = templates.GetNewBO();
                     template.Code = template.Name = code;
@@ -429,6 +415,19 @@ namespace Fensanix.Tests.Customers
                 }
                 scope.Complete();
                 return Tuple.Create(route, pickLists);
+            }
+        }
+
+        /// <summary>A cart (code M) of the warehouse (code), a movable location picking may put stock on.</summary>
+        static void AddCart(TordeniaDbConnection connection, string code)
+        {
+            var carts = new Fensanix.Sbo.Logex.Data.Providers.TordeniaOseMovableLocationProvider(connection);
+            using (var cart = carts.GetNewBO())
+            {
+                cart.Code = cart.Name = code + "M";
+                cart.ParentCode = code;
+                cart.IsActive = true;
+                carts.AddBO(cart);
             }
         }
 

@@ -149,7 +149,7 @@ namespace Fensanix.Tests.Stock
         }
 
         /// <summary>Adds a document as the product's jobs do: in a transaction the connection takes part in.</summary>
-        private static void InTransaction(TordeniaDbConnection connection, Action add)
+        internal static void InTransaction(TordeniaDbConnection connection, Action add)
         {
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
