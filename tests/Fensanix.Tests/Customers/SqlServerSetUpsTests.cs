@@ -214,9 +214,7 @@ namespace Fensanix.Tests.Customers
                     {
                         if (pick.Item2 == 0)
                             Assert.True(provider.MakePicklistReadyFromDocEntry(pickLists[pick.Item1]));
-                        var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = pickLists[pick.Item1], PickListLineID = pick.Item2,
-                            ItemCode = code + (pick.Item1 + pick.Item2 + 1), Quantity = pick.Item3, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" };
-                        provider.PickItem(item, pickLists[pick.Item1], null, code + pick.Item4, null, false, false, null, false, null, false);
+                        PickFromBin(provider, code, pickLists[pick.Item1], pick.Item2, code + (pick.Item1 + pick.Item2 + 1), pick.Item3, code + pick.Item4);
                     }
                     scope.Complete();
                 }
@@ -249,9 +247,7 @@ namespace Fensanix.Tests.Customers
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                 using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct).PickItem(new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = picked.Item2[0],
-                        PickListLineID = line, ItemCode = code + "1", Quantity = 3, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" },
-                        picked.Item2[0], null, code + "M", null, false, false, null, false, null, false);
+                    PickFromBin(new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct), code, picked.Item2[0], line, code + "1", 3, code + "M");
                     scope.Complete();
                 }
             }
@@ -409,9 +405,7 @@ namespace Fensanix.Tests.Customers
                     Assert.True(provider.MakePicklistReadyFromDocEntry(pickList));
                     using (var header = provider.GetBO(pickList))
                         foreach (var line in header.Lines)
-                            provider.PickItem(new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = pickList, PickListLineID = line.LineNum.Value, ItemCode = line.ItemCode,
-                                Quantity = line.Quantity, QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" },
-                                pickList, null, code + (header.CardCode == code + "A" ? "D" : "M"), null, false, false, null, false, null, false);
+                            PickFromBin(provider, code, pickList, line.LineNum.Value, line.ItemCode, line.Quantity, code + (header.CardCode == code + "A" ? "D" : "M"));
                 }
                 scope.Complete();
                 return Tuple.Create(route, pickLists);
@@ -429,6 +423,13 @@ namespace Fensanix.Tests.Customers
                 cart.IsActive = true;
                 carts.AddBO(cart);
             }
+        }
+
+        /// <summary>Picks a pick list line's item from the warehouse's bin (code B) onto a destination, as the handheld picks.</summary>
+        static void PickFromBin(Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider provider, string code, int pickList, int line, string item, double quantity, string destination)
+        {
+            provider.PickItem(new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo { PickListDocEntry = pickList, PickListLineID = line, ItemCode = item, Quantity = quantity,
+                QuantityPerUom = 1, LocationCode = code + "B", QualityStatusCode = "RELEASED" }, pickList, null, destination, null, false, false, null, false, null, false);
         }
 
         /// <summary>Makes today's route of the template and warehouse named (args[0]) by the route generator and prints it.</summary>
