@@ -148,10 +148,10 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Business.Configuration
         public string MakeInstallDirectory(string targetDirectory)
         {
             // For example, target "C:\P", InstallMapFull "\Server TEST" and name "Tools" give
-            // "\Server TEST\Tools", because Path.Combine drops "C:\P" when the next part starts
-            // with "\".
+            // "C:\P\Server TEST\Tools", because leading separators of the map are trimmed so
+            // Path.Combine keeps the target directory.
             return Path.Combine(targetDirectory, 
-                                this.InstallMapFull,
+                                this.InstallMapFull.TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar),
                                 StringHelper.MakeValidFileName(string.IsNullOrEmpty(this.InstallName) ? this.FullName : this.InstallName));
         }
         #endregion Methods
