@@ -43,6 +43,13 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
             {
                 batchFileContents = File.ReadAllText(batchFilePath);
             }
+            // The quoted executable path may contain spaces; keep it as a single token.
+            if (batchFileContents.StartsWith("\""))
+            {
+                int pathEnd = batchFileContents.IndexOf('"', 1);
+                if (pathEnd != -1)
+                    batchFileContents = "\"\"" + batchFileContents.Substring(pathEnd + 1);
+            }
             string[] arguments = batchFileContents.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
             TordeniaDictionary<string, string> readArguments = new TordeniaDictionary<string, string>();
