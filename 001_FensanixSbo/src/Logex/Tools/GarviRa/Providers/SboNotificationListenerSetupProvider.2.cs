@@ -81,8 +81,9 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     var sourceFile = Path.Combine(workInfo.CustomLogexFiles.RootPath, filePath);
 
-                    // Unlike the fat client provider, target subfolders are not created, so a
-                    // custom file in a folder the component lacks makes the copy throw.
+                    // As in the fat client provider, target subfolders are created when the
+                    // component lacks them.
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Configuration.InstallDirectory, filePath)));
                     File.Copy(sourceFile, Path.Combine(Configuration.InstallDirectory, filePath), true);
                 }
             }
