@@ -139,7 +139,18 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 return;
             }
             var sc = new ServiceController(Defs.ServiceName);
-            if (sc.Status == ServiceControllerStatus.Running)
+            ServiceControllerStatus status;
+            try
+            {
+                status = sc.Status;
+            }
+            catch (InvalidOperationException)
+            {
+                // The service is not installed, so there is nothing to uninstall.
+                result.State = SetupTaskState.AlreadyRemoved;
+                return;
+            }
+            if (status == ServiceControllerStatus.Running)
                 try
                 {
                     sc.Stop();
