@@ -165,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     try
                     {
-                        Directory.Delete(directories[ii], true);
+                        Directory.Delete(directories[ii], false);
                     }
                     catch (Exception exception)
                     {
