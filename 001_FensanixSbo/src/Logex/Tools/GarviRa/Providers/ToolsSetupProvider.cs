@@ -174,8 +174,13 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     foreach (string relativePath in workInfo.CustomLocalizations.RelativeFilePaths)
                     {
-                        // Localizations keep their relative path but have no subfolders
-                        // pre-created, unlike the CS scripts.
+                        // Localizations keep their relative path; their subfolders are created
+                        // per file rather than in advance, unlike the CS scripts.
+                        string directory = Path.GetDirectoryName(Path.Combine(customLocalizationsDirectory, relativePath));
+                        if (!Directory.Exists(directory))
+                        {
+                            Directory.CreateDirectory(directory);
+                        }
                         File.Copy(Path.Combine(workInfo.CustomLocalizations.RootPath, relativePath), Path.Combine(customLocalizationsDirectory, relativePath), true);
                     }
                 }
