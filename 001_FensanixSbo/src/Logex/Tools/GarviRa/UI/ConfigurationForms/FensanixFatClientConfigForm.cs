@@ -16,6 +16,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
         private BatchFileManager<FatClientBatchFile> _batchFileManager;
         private FatClientBatchFile _currentFatClientBatchFile;
         private FensanixComponentConfiguration _fensanixFatClientComponent;
+        private bool _batchFileSaved;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button btnCreateSaveBatchFile;
@@ -72,6 +73,10 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
         private void BtnCreateSaveBatchFile_Click(object sender, EventArgs e)
         {
             SaveBatchFile();
+            if (!_batchFileSaved)
+            {
+                return;
+            }
             MessageBox.Show("The batch file has been saved.");
             // Starting a fresh default batch also clears the path, so the next save asks for a new
             // file.
@@ -139,10 +144,16 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
             {
                 if (System.IO.File.Exists(openDialog.FileName))
                 {
+                    List<Exception> exceptions = new List<Exception>();
+                    FatClientBatchFile batchFile = _batchFileManager.ReadBatchFile(openDialog.FileName, ref exceptions);
+                    if (exceptions.Count > 0 || batchFile == null)
+                    {
+                        MessageBox.Show("The batch file could not be read.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     // Keeping the path here makes the next save write back to this same file.
                     lblOpenBatchFile.Text = openDialog.FileName;
-                    List<Exception> exceptions = new List<Exception>();
-                    _currentFatClientBatchFile = _batchFileManager.ReadBatchFile(openDialog.FileName, ref exceptions);
+                    _currentFatClientBatchFile = batchFile;
                     // The field now holds the batch just read, so the controls must be rebound to
                     // it.
                     ReinitializeDataBindings();
@@ -172,6 +183,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
         {
             // An opened batch reuses its own path, so saving overwrites that file without asking;
             // only a batch with no path shows the save dialog.
+            _batchFileSaved = false;
             string targetFileName = lblOpenBatchFile.Text;
             if (string.IsNullOrEmpty(targetFileName))
             {
@@ -183,12 +195,21 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
                 {
                     targetFileName = saveDiaolg.FileName;
                 }
+                else
+                {
+                    return;
+                }
             }
 
             List<Exception> exceptions = new List<Exception>();
             // The batch file is given the client's full path, the install directory joined with
             // the base assembly, e.g. "C:\App" and "Client.exe" give "C:\App\Client.exe".
             _batchFileManager.WriteBatchFile(targetFileName, _currentFatClientBatchFile, System.IO.Path.Combine(_fensanixFatClientComponent.InstallDirectory, _fensanixFatClientComponent.InstalledComponent.BaseAssembly), ref exceptions);
+            _batchFileSaved = exceptions.Count == 0;
+            if (!_batchFileSaved)
+            {
+                MessageBox.Show("The batch file could not be saved.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
 
         /// <summary>
