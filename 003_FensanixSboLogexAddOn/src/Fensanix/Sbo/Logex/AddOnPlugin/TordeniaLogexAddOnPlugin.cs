@@ -256,7 +256,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 	    				DateTime now = DateTime.Now;
 	    				s_feedbackScheduledTime = (configuration.ScheduledTimeToSendData ?? now).TimeOfDay;
                         if (DateTime.UtcNow - (configuration.LastTimeDataWasSent ?? DateTime.MinValue.ToUniversalTime()) >= new TimeSpan(1,0,0,0) ||
-                            (!notifyFensanix && configuration.LastTimeDataWasSent != null && configuration.LastTimeDataWasSent.Value.ToLocalTime().TimeOfDay < s_feedbackScheduledTime))
+                            (!notifyFensanix && configuration.ScheduledTimeToSendData != null && configuration.LastTimeDataWasSent != null && configuration.LastTimeDataWasSent.Value.ToLocalTime().TimeOfDay < s_feedbackScheduledTime))
 	    				{
 	    					var initializationProvider = new TordeniaStartUpProvider(dbConn);
 	    					initializationProvider.SaveGeneralFeedbackDataIntoMemory(null);
