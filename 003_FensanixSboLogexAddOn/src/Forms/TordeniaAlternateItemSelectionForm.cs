@@ -317,9 +317,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
                 else
                 {
-                    // A value above the row's available quantity is rejected without a status
-                    // message.
-                    if (Convert.ToDouble(m_matrixLines.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_QUANTITY, e.Row).Value, FormatProviderDb) < adjustQty)
+                    // A negative value, or one above the row's available quantity, is rejected
+                    // without a status message.
+                    if (adjustQty < 0 || Convert.ToDouble(m_matrixLines.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_QUANTITY, e.Row).Value, FormatProviderDb) < adjustQty)
                     {
                         e.Cancel = true;
                         return;
