@@ -218,12 +218,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     try
                     {
                         // Clicking the document row makes the batch matrix show the batches for
-                        // that row; a missing row is only logged.
+                        // that row; a missing row is logged and stops the run.
                         m_rowsFromDocumentMatrix.GetCell(Definitions.COLUMN_ROW_ID, keyValuePair.Key ).InternalSboCellObject.Click(BoCellClickType.ct_Regular, 0);
                     }
                     catch (Exception ex)
                     {
                         s_log.DebugFormat("Exception: {0}", ex.ToString());
+                        throw;
                     }
 
                     // Scans bottom-up; a batch not found by row 1 raises an error. Row 1 itself is
