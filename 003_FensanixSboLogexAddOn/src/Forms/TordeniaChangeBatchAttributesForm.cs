@@ -279,7 +279,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 						{
 							try
 							{
-								convertor = m_gridBatchAttributes.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_CONVERTOR_ID, e.Row).Value;
+								convertor = m_gridBatchAttributes.GetCell<SboMatrixComboBoxCell>(Definitions.COLUMN_CONVERTOR_ID, e.Row).Selected.Value;
 								object dbObjValue = convProvider.GetConvertor(convertor).ConvertStringToObject(value);
 								// The result is discarded: the value must convert to an object and
 								// back to a string, which is the same round trip the save does, so
