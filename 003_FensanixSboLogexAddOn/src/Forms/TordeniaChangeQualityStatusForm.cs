@@ -297,6 +297,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     //Have to empty reason, because Quality status moves doesn't require reasons
                     m_cmbReasons.Enabled = false;
+                    m_txtReasonFreeText.Enabled = false;
                     // A disabled combo is also reset to blank, so the Change click sends no reason
                     // code.
                     m_cmbReasons.SetSelection(0);
@@ -376,9 +377,20 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             var reasonInfo = new ReasonInfo();
             double? qty = null;
             double? qtyUom2 = null;
+
+            if (m_cmbQualityStatus.Selected == null)
+            {
+                ActiveControl = m_cmbQualityStatus;
+                return;
+            }
             
             if (m_txtQuantity.Enabled)
             {
+                if (string.IsNullOrEmpty(m_txtQuantity.Value))
+                {
+                    Parent.SetStatusBarMessageLocalized("Logex.AddOn.Errors.NotNumeric", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
+                    return;
+                }
                 qty = double.Parse(m_txtQuantity.Value, m_fmtProvGui);
             }
 
