@@ -157,8 +157,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (rows.Length > 0)
                 {
                     int _rowIndex = m_dataTable.Rows.IndexOf(rows[0]);
-                    // The matching row is added without clearing, so earlier selections may
-                    // remain; SaveResult always takes the first selected row.
+                    // Earlier selections are cleared so the matching row is the only one selected;
+                    // SaveResult always takes the first selected row.
+                    selectedRows.Clear();
                     selectedRows.Add(_rowIndex);
                 }
                 else
