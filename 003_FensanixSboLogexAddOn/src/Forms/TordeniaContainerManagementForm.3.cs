@@ -86,9 +86,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             e.Cancel = true;
                             Parent.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaContainerManagementForm.Messages.OpenQuantityExceedsQuantity", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error);
                         }
-                        // The DataTable row is updated even when the edit was cancelled above, so
-                        // the stored open quantity can hold the rejected value.
-                        m_currentContainerLines.Select(filter)[0]["TotalOpenQuantity"] = totalOpenQuantity;
+                        // The DataTable row is updated only when the edit was not cancelled above,
+                        // so the stored open quantity does not hold a rejected value.
+                        if (!e.Cancel)
+                            m_currentContainerLines.Select(filter)[0]["TotalOpenQuantity"] = totalOpenQuantity;
                         return;
                     }
                     
