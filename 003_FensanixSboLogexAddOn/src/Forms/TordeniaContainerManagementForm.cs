@@ -316,7 +316,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // The container type combo is locked while any lines are loaded, and unlocked
             // otherwise.
-            if (m_currentContainerLines.Rows.Count > 0)
+            if (m_currentContainerLines != null && m_currentContainerLines.Rows.Count > 0)
             {
                 m_typeComboBox.Enabled = false;
             }
