@@ -1256,7 +1256,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             bool errorShown;
             string sboWarehouse;
-            // PerformMove has no grouping check, unlike MakeMoveOrder.
+            // Like MakeMoveOrder, a move can only be performed in the detail grouping.
+            if (this.ReportParameters == null
+                || this.ReportParameters.GroupBy != InventoryReportGroupByParameter.Detail)
+            {
+                return;
+            }
+
             Collection<int> keysForMoveOrder = this.GetSelectedKeysForMoveOrder(out sboWarehouse, out errorShown);
             if (keysForMoveOrder == null)
             {
