@@ -413,7 +413,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (double.TryParse(priceByWeightStr, NumberStyles.Number, cultureInfo, out double priceByWeight))
                 {
                     int realSelectedRow = m_informArrayMatrix.GetRealSelectedRow(this);
-                    string instockQuantityStr = m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_INSTOCK_COLUMN_ID, realSelectedRow).Value;
+                    string instockQuantityStr = m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_INSTOCK_COLUMN_ID, row).Value;
                     // If the in-stock text cannot be read as a whole number, nothing is
                     // calculated.
                     int? instockQuantity = SboFormHelper.ConvertStringValueFromGridToIntGUI(instockQuantityStr);
