@@ -180,9 +180,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (new SboForm.Freezer(this))
             {
                 var rowsCount = m_inventoryMatrix.RowCount;
-                // Row 1 is skipped and the loop stops before RowCount, so only rows 1 to
-                // RowCount-1 are updated.
-                for (int i = 1; i < rowsCount; i++)
+                // Matrix rows are 1-based, so rows 1 to RowCount are updated.
+                for (int i = 1; i <= rowsCount; i++)
                 {
                     var baseSboCode = m_inventoryMatrix.GetCell<SboMatrixEditTextCell>("1", i).Value;
                     double availableQuantity;
