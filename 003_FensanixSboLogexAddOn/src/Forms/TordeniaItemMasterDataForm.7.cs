@@ -205,8 +205,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             try
             {
                 using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
+                using (var sboConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
                 {
-                    var minimumCustomerStockLevelProvider = new TordeniaMinimumCustomerStockLevelProvider(TordeniaDbConnectionMgr.GI.GetOpenSboConnection());
+                    var minimumCustomerStockLevelProvider = new TordeniaMinimumCustomerStockLevelProvider(sboConn);
                     foreach (var i in m_deletedMinimumStocks)
                     {
                         using (var minimumStock = minimumCustomerStockLevelProvider.GetBO(i))
