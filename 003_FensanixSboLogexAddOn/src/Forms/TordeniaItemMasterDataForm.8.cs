@@ -68,10 +68,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                     }
 
-                    // The scope is completed even when validation fails or a save throws, so
-                    // whatever was written before the failure is committed. Cancelling the event
-                    // only stops the item document from being saved.
-                    scope.Complete();
+                    // The scope is completed only when the event is not cancelled, so whatever
+                    // was written before a failure is rolled back together with the item save.
+                    if (!e.Cancel)
+                    {
+                        scope.Complete();
+                    }
                 }
             }
             else
