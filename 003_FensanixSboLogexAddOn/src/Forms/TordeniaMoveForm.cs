@@ -693,8 +693,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				using(new Freezer(this))
 				using(TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
-				using(TordeniaMove move = new TordeniaMoveProvider(dbConn).GetNewBO())
 				{
+					TordeniaMove move = new TordeniaMoveProvider(dbConn).GetNewBO();
 					EnableMatrixColumns();
 
 					m_itemsMatrixSourceQualityStatusColumn.ValidValues.Clear();
@@ -726,9 +726,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.OnAllMenuEvents(e);
 
-		    if (e.MenuUID == "1293")
+		    if (e.MenuUID == "1293" && !e.BeforeAction)
 		    {
-		        m_itemsDataTable.Rows[m_itemsMatrix.ActiveRow].Remove();
+		        m_itemsDataTable.Rows[m_itemsMatrix.ActiveRow - 1].Remove();
 		        RefreshFormData();
 		    }
         }
@@ -956,7 +956,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 						try
 						{
-							SaveFormData();
+							if (!SaveFormData())
+							{
+								e.Cancel = true;
+							}
 						}
 						catch(Exception ex)
 						{
