@@ -1113,7 +1113,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.OnAllMenuEvents(e);
 
-            if (e.MenuUID == "1293")
+            if (e.MenuUID == "1293" && e.BeforeAction &&
+                this.InternalSboApplicationObject.Forms.ActiveForm.UniqueID == this.UniqueID)
             {
                 // GetFirstSelectedMatrixRow returns -1 when no row is selected, and then nothing
                 // is removed. The grid is still reloaded.
