@@ -1163,8 +1163,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
           // POINumber must be processed before FolioFrom and FolioTo for each row, because only
           // this branch creates the FolioNumbering entry that they fill in.
           m_originalFolioNumbers[internalKey] = new FolioNumbering();
-          // The POI number is recorded as the baseline only when the value is an int. Any other
-          // type records null.
+          // The POI number is recorded as the baseline in its string form. An empty value records
+          // an empty string.
           if (columnValue is int)
           {
             columnValue = Convert.ToInt32(columnValue);
@@ -1172,7 +1172,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
           }
           else
           {
-            m_originalFolioNumbers[internalKey].POINumber = null;
+            m_originalFolioNumbers[internalKey].POINumber = Convert.ToString(columnValue, CultureInfo.InvariantCulture);
           }
         }
         else if (columnID == "FolioFrom")
@@ -1185,7 +1185,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
           }
           else
           {
-            m_originalFolioNumbers[internalKey].FolioNumberFrom = null;
+            m_originalFolioNumbers[internalKey].FolioNumberFrom = (columnValue == null || columnValue == DBNull.Value) ? 0 : Convert.ToInt32(columnValue);
           }
         }
 
@@ -1199,7 +1199,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
           }
           else
           {
-            m_originalFolioNumbers[internalKey].FolioNumberTo = null;
+            m_originalFolioNumbers[internalKey].FolioNumberTo = (columnValue == null || columnValue == DBNull.Value) ? 0 : Convert.ToInt32(columnValue);
           }
         }
       }
