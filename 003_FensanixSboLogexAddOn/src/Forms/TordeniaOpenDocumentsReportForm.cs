@@ -1430,9 +1430,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
-                    // Column 0 of the current data table is taken as the document's DocEntry. The
-                    // row is the one stored in OnRightClick.
-                    int docEntryToClose = Convert.ToInt32(m_resultsDataTableCurrent.GetValue(0, m_rightClickRowNumber));
+                    // The DocEntry column of the current data table gives the document. The grid
+                    // row stored in OnRightClick is mapped to its data table row first.
+                    var row = m_resultsGridCurrent.GetDataTableRowIndex(m_rightClickRowNumber);
+                    int docEntryToClose = Convert.ToInt32(m_resultsDataTableCurrent.GetValue("DocEntry", (int) row));
                     OpenDocumentsScreenController.OpenDocumentsScreenDocumentType documentType = (OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)Convert.ToInt32(this.m_documentTypeComboBox.Selected.Value);
                     using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {
