@@ -330,7 +330,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
             if (!e.BeforeAction) {
                 // The quantity is read back from the description: the text after "#" up to the
                 // first space.
-                var qty = Convert.ToDouble(m_cmbSelectReservation.Selected.Description.Substring(1).Split(' ')[0].Replace(',', '.'));
+                var qty = Convert.ToDouble(m_cmbSelectReservation.Selected.Description.Substring(1).Split(' ')[0].Replace(',', '.'), CultureInfo.InvariantCulture);
                 m_lblMaxQuantity.Caption = LocalizerHelper.GetMessage(Parent.ScreenLocalizer, "Logex.AddOn.PerformMoveForm.LblMaxQuantity", qty, m_iteminfo.InventoryUom);
                 m_selectMaxQty = qty;
                 m_txtQuantity.Value = qty.ToString(m_fmtProvGui);
