@@ -611,6 +611,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (LogexGuiData.GI.VisibleSboWarehouses.Count > 0)
                 {
                     conditions = chooseFromList.GetConditions();
+                    conditions.Item(conditions.Count - 1).Relationship = BoConditionRelationship.cr_AND;
                     
                     bool firstLoop = true;
                     for (int counter = 0; counter < LogexGuiData.GI.VisibleSboWarehouses.Count; counter++) {
