@@ -506,7 +506,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private void m_stopsMatrix_DoubleClick(object sender, SboMatrixEventArgs e)
 		{
-			if (!e.BeforeAction)
+			if (!e.BeforeAction && e.Row > 0)
 			{
 				var sequenceCell = m_stopsMatrix.GetCell(m_stopsMatrixSequenceColumn.UniqueID, e.Row) as SboMatrixEditTextCell;
 				var row = Stops.Select(string.Format("{0} = {1}", "Sequence", sequenceCell.Value), string.Format("{0} ASC", "Sequence"))[0];
