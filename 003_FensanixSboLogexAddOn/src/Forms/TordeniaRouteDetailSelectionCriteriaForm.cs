@@ -186,9 +186,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		private void m_warehouseComboBox_Select(object sender, SboComboBoxEventArgs e)
 		{
-			// Checked before the selection takes effect, so a warehouse without an active loading
-			// dock can never become the selected value; the empty entry is let through.
-			if (e.BeforeAction && !String.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
+			// Checked after the selection takes effect, so a warehouse without an active loading
+			// dock is reset to the empty entry; the empty entry is let through.
+			if (!e.BeforeAction && !String.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
 			{
 				using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
 				{
@@ -196,8 +196,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					{
 						if (loadingDocksViewObj.RecordCount == 0)
 						{
-							// Cancelling here keeps the previous selection in the combo box.
-							e.Cancel = true;
+							// Resetting here puts the combo box back on the empty entry.
+							m_warehouseComboBox.SetSelection(0);
 							Parent.SetStatusBarMessageLocalized("Sbo.AddOn.TordeniaRoutePlanningSelectionCriteriaForm.NoLoadingDockFound",
 								"No loading dock found.", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error);
 						}
