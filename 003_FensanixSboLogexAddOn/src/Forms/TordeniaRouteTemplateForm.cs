@@ -532,7 +532,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // Y means canceled and N means not canceled; an empty selection leaves the flag as it
             // was.
-            if (this.m_cmbCanceled.Selected.Value != string.Empty)
+            if (this.CurrentRouteTemplate != null && this.m_cmbCanceled.Selected.Value != string.Empty)
             {
                 this.CurrentRouteTemplate.Canceled = (m_cmbCanceled.Selected.Value == "Y");
             }
@@ -824,7 +824,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             AddRouteTemplateIfNeeded();
             // Get first selected row.
             int selectedRow = this.m_stopsMatrix.GetFirstSelectedMatrixRow();
-            // Throws when no row is selected, because GetFirstSelectedMatrixRow then returns -1.
+            // GetFirstSelectedMatrixRow returns -1 when no row is selected.
+            if (selectedRow == -1)
+            {
+                this.Parent.ShowMessageBoxLocalized("Logex.AddOn.RouteTemplateForm.Messages.SelectRow", MessageBoxButtons.OK);
+                return;
+            }
+
             int sequence = (int)this.m_stopsDataTable.GetValue(Definitions.DATA_TABLE_COLUMN_1_ID, selectedRow);
 
             DataRow rowToDelete = this.CurrentStops.Select(
