@@ -738,7 +738,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 xmlDataTable.Rows.Add(xmlDataTableRow);
 
                 uomFrom = info.Name;
-                packQty *= info.Quantity;
+                packQty = info.Quantity;
             }
 
             string xmlDataTableString = SboXmlApplication.WriteUTF16Xml(xmlDataTable);
@@ -1513,7 +1513,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     packDataTable.Rows.Add(xmlDataTableRow);
 
                     uomFrom = info.Name;
-                    packQty *= info.Quantity;
+                    packQty = info.Quantity;
                 }
 
                 m_dtPackTypeInfo.InternalSboDataTableObject.LoadSerializedXML(SAPbouiCOM.BoDataTableXmlSelect.dxs_DataOnly, SboXmlApplication.WriteUTF16Xml(packDataTable));
