@@ -693,9 +693,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     SboDBDataSource dsOrdr = DBDataSources.Get("ORDR");
 
                     string cardCode = dsOrdr.GetValue("CardCode", 0).Trim();
-                    // Convert.ToInt32 throws on an empty shipping type, so this assumes the order
-                    // always carries a TrnspCode.
-                    int trnspCode = Convert.ToInt32(dsOrdr.GetValue("TrnspCode", 0));
+                    // An order with no shipping type leaves trnspCode at 0.
+                    int trnspCode;
+                    Int32.TryParse(dsOrdr.GetValue("TrnspCode", 0), out trnspCode);
 
                     double docPrice = 0;
                     // Any other price reference than "DocumentTotal" uses the total net of VAT
