@@ -374,7 +374,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             // HAVING. For example, a line with OpenQty 10 and TordeniaCOLI rows of 4 and 6 sums to 10
             // and is excluded. With only the row of 4 it is kept, and with no rows it is kept
             // through the NULL test.
-            builder.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}", SqlCommandHelper.EscapeTableColumnName(OPOR.TableName, OPOR.Columns.DocEntry), SqlCommandHelper.EscapeTableColumnName(TordeniaCOLI.TableName, TordeniaCOLI.Columns.BaseEntry), SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.ItemCode), SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.OpenQty));
+            builder.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}, {4}", SqlCommandHelper.EscapeTableColumnName(OPOR.TableName, OPOR.Columns.DocEntry), SqlCommandHelper.EscapeTableColumnName(TordeniaCOLI.TableName, TordeniaCOLI.Columns.BaseEntry), SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.ItemCode), SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.OpenQty), SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.LineNum));
             // The closing parenthesis ends the IN subquery that was opened above.
             builder.AppendFormat("\r\n HAVING {0} != SUM({1}) OR {2} IS NULL)", SqlCommandHelper.EscapeTableColumnName(POR1.TableName, POR1.Columns.OpenQty), SqlCommandHelper.EscapeTableColumnName(TordeniaCOLI.TableName, TordeniaCOLI.Columns.OpenQuantity), SqlCommandHelper.EscapeTableColumnName(TordeniaCOLI.TableName, TordeniaCOLI.Columns.BaseEntry));
             // Every selected column except the ROW_NUMBER expression must appear here. A column
