@@ -86,16 +86,17 @@ namespace Fensanix.Sbo.Logex.AddOn
                 SqlCommandHelper.EscapeTableColumnName("RDR1", "LineStatus"),
                 SqlCommandHelper.FormatAndEscapeColumnValue("O", dbTool.CultureInfo));
 
-            query.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}",
+            query.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}, {4}",
                 SqlCommandHelper.EscapeTableColumnName("ORDR", "DocEntry"),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseEntry"),
                 SqlCommandHelper.EscapeTableColumnName("RDR1", "ItemCode"),
-                SqlCommandHelper.EscapeTableColumnName("RDR1", "OpenQty"));
+                SqlCommandHelper.EscapeTableColumnName("RDR1", "OpenQty"),
+                SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum"));
 
             // An order stays in the list if some open line's item has no TORDENIA_COLI rows at all
             // (BaseEntry is NULL) or its summed TORDENIA_COLI OpenQuantity differs from the line's
-            // OpenQty. Grouping by ItemCode and OpenQty means two open lines of the same item and
-            // quantity fall into one group.
+            // OpenQty. Grouping by LineNum keeps two open lines of the same item and quantity in
+            // separate groups.
             query.AppendFormat("\r\n HAVING {0} != SUM({1}) OR {2} IS NULL)",
                 SqlCommandHelper.EscapeTableColumnName("RDR1", "OpenQty"),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "OpenQuantity"),
