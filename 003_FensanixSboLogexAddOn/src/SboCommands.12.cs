@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                 // count as one total. For example, rows of 3 and 2 give 5 for comparison with
                 // OpenQty.
                 statement.AppendFormat("\r\n LEFT OUTER JOIN {0} AS {1} ON {2} = {3} AND {4} = {5} AND {6} = {7}",
-                    string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2}, {4} ) \r\n", 
+                    string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2} ) \r\n", 
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "DocEntry"),
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "LineNum"),
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "ObjType"),
@@ -318,7 +318,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                          SqlCommandHelper.EscapeTableColumnName("INV1", "ObjType"));
 
                 statement.AppendFormat("\r\n LEFT OUTER JOIN {0} AS {1} ON {2} = {3} AND {4} = {5} AND {6} = {7}",
-                    string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2}, {4} ) \r\n",
+                    string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2} ) \r\n",
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "DocEntry"),
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "LineNum"),
                         SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "ObjType"),
