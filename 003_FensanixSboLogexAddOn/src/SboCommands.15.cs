@@ -242,7 +242,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 				cmd.AppendFormat("\r\n LEFT OUTER JOIN {0} AS {1} ON {2} = {3} AND {4} = {5} AND {6} = {7}",
 					new object[]
 					{
-						string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2}, {4} ) \r\n",
+						string.Format(" \r\n( SELECT {0},{1}, {2}, SUM({3}) AS {4} FROM {5} GROUP BY {0}, {1}, {2} ) \r\n",
 							SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "DocEntry"),
 							SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "LineNum"),
 							SqlCommandHelper.EscapeTableColumnName("TORDENIA_DOLL", "ObjType"),
