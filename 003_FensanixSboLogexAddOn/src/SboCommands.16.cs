@@ -3,6 +3,7 @@ namespace Fensanix.Sbo.Logex.AddOn
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Globalization;
+    using System.Linq;
     using System.Text;
     using Fensanix.Foundation.Data.DbClient;
     using Fensanix.Foundation.Data.SqlClient;
@@ -195,7 +196,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             sb.Append(" ) ");
 
             // A null or empty luids adds no exclusion.
-            if (luids != null && luids.Count > 0)
+            if (luids != null && luids.Count > 0 && luids.Any(l => l.HasValue))
             {
                 sb.AppendFormat("\r\n AND  {0}.{1}  NOT IN ( ", SqlCommandHelper.EscapeTableName("TORDENIA_LMLU"), SqlCommandHelper.EscapeColumnName("LUID"));
                 var comma = "";
