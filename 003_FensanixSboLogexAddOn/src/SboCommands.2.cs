@@ -108,9 +108,9 @@ namespace Fensanix.Sbo.Logex.AddOn
 			// AvailableQty is (warehouse stock + proposal quantity × QuantityPerUom − locked
 			// stock) / QuantityPerUom, with each missing part taken as 0 and a missing factor as
 			// 1. For example, stock 100, proposal 2 at 6 and 40 locked give (100 + 12 − 40) / 6 =
-			// 12. A QuantityPerUom of 0 is not replaced here, only NULL is.
+			// 12. A QuantityPerUom of 0 is taken as 1, just like NULL.
 			builder.AppendFormat(
-				", ((" + builder.IFNULL + "( {0}, 0 ) + ( " + builder.IFNULL + "( {1}, 0) * " + builder.IFNULL + " ( {3} , 1 ) ) ) - " + builder.IFNULL + "( {2}, 0) ) / " + builder.IFNULL + "( {3} , 1) ",
+				", ((" + builder.IFNULL + "( {0}, 0 ) + ( " + builder.IFNULL + "( {1}, 0) * " + builder.IFNULL + " ( NULLIF( {3}, 0 ) , 1 ) ) ) - " + builder.IFNULL + "( {2}, 0) ) / " + builder.IFNULL + "( NULLIF( {3}, 0 ) , 1) ",
 				SqlCommandHelper.EscapeTableColumnName("T_INV", "Quantity"),
 				SqlCommandHelper.EscapeTableColumnName("T_DOC", "QuantityOnPickListProposalLine"),
 				SqlCommandHelper.EscapeTableColumnName("T_LOCK", "Quantity"),
