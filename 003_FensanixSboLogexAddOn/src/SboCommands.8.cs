@@ -198,12 +198,15 @@ namespace Fensanix.Sbo.Logex.AddOn
             query.Append("\r\n    FROM ");
             query.Append(SqlCommandHelper.EscapeTableName(TordeniaTableNames.INLD));
 
-            // INLD is filtered on its TordeniaWhsCode column, while AINL above is filtered on
-            // SboWhsCode. Both are compared with the same SBO warehouse codes.
+            // INLD holds only the add-on warehouse code, so it is matched with the SBO warehouse
+            // codes through TORDENIA_OSWH, which AINL above needs not.
             if (sboWarehouses != null && sboWarehouses.Count > 0)
             {
-                query.AppendFormat("\r\n WHERE {0} IN ( {1} )",
+                query.AppendFormat("\r\n WHERE {0} IN ( SELECT {1} FROM {2} WHERE {3} IN ( {4} ) )",
                                    SqlCommandHelper.EscapeTableColumnName(TordeniaTableNames.INLD, TordeniaColumnNames.TordeniaWhsCode),
+                                   SqlCommandHelper.EscapeTableColumnName(TordeniaOSWH.TableName, TordeniaOSWH.Columns.Code),
+                                   SqlCommandHelper.EscapeTableName(TordeniaOSWH.TableName),
+                                   SqlCommandHelper.EscapeTableColumnName(TordeniaOSWH.TableName, TordeniaOSWH.Columns.SboWhsCode),
                                    SqlCommandHelper.FormatAndEscapeColumnValue(sboWarehouses, cultureInfo));
             }
             query.Append("\r\n    GROUP BY ");
