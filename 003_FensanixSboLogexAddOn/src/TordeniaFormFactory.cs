@@ -201,12 +201,18 @@ namespace Fensanix.Sbo.Logex.AddOn
         }
 
         /// <summary>
-        /// Here archiveUse is accepted but never passed on to the form.
+        /// Archive use is only set when supplied; otherwise the form's default applies.
         /// </summary>
         public TordeniaPickListForm CreateTordeniaPickListForm(SboForm parentForm, ArchiveUse? archiveUse, int docEntry)
         {
             TordeniaPickListForm form = new TordeniaPickListForm(m_parent, SboApplicationHelper.GetUniqueID(), parentForm);
             form.PickListEntry = docEntry;
+
+            if (archiveUse.HasValue)
+            {
+                form.ArchiveUse = archiveUse.Value;
+            }
+
             m_parent.AddUserForm(form);
             return form;
         }

@@ -36,6 +36,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         public int PickListEntry { get; set; }
 
+        public ArchiveUse ArchiveUse { get; set; } = ArchivingInfo.GI.Use;
+
         public override void Initialize()
         {
             base.Initialize();
@@ -61,7 +63,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
                 {
-                    m_tblLines.ExecuteQuery(SboCommands.GetAllPickListLines(PickListEntry, connection.DbTool, ArchivingInfo.GI));
+                    m_tblLines.ExecuteQuery(SboCommands.GetAllPickListLines(PickListEntry, connection.DbTool, ArchivingInfo.GI.Derive(ArchiveUse)));
                 }
                 m_grdLines.DataTable(m_tblLines);
             }
