@@ -221,13 +221,14 @@ namespace Fensanix.Foundation.Workflows.Wwf
 
 			// A fresh WWF instance is created on every Start because the bound arguments can only
 			// be supplied at creation.
+			m_runtimeManager.Unregister(m_wwfInstance.InstanceId);
 			m_wwfInstance = m_runtimeManager.CreateWorkflow(this, m_wwfType, args);
 			// The event is reset before Start so a completion from an earlier run cannot release a
 			// new wait.
 			m_workflowStopEvent.Reset();
 
-			m_wwfInstance.Start();
 			m_workflowStatus = WorkflowStatus.Running;
+			m_wwfInstance.Start();
 		}
 
 		public override void StartAndWait()
@@ -286,7 +287,13 @@ namespace Fensanix.Foundation.Workflows.Wwf
 				new System.Threading.ThreadStart(
 					() =>
 					{
-						m_wwfInstance.Terminate("WorkflowInstanceWwf.Stop() called");
+						try
+						{
+							m_wwfInstance.Terminate("WorkflowInstanceWwf.Stop() called");
+						}
+						catch
+						{
+						}
 					}
 				));
 			terminateThread.Start();
