@@ -87,8 +87,10 @@ namespace Fensanix.Foundation.Data.DatabaseModeling
                         // will cause KeyNotFoundException if column does not exist in inherited table - that's what we expect
                         ColumnDefXml inheritedColumnDef = inheritedColumnDefs[tableDef.ColumnRedefs[i].Name];
 
-                        // Only length, identity and a non-empty description are carried over from
-                        // a redefinition; its other attributes are ignored.
+                        // Only length, identity, nullable and a non-empty description are carried
+                        // over from a redefinition; its other attributes are ignored.
+                        if (tableDef.ColumnRedefs[i].NullableSpecified)
+                            inheritedColumnDef.Nullable = tableDef.ColumnRedefs[i].Nullable;
                         if (tableDef.ColumnRedefs[i].LengthSpecified)
                             inheritedColumnDef.Length = tableDef.ColumnRedefs[i].Length;
                         if (tableDef.ColumnRedefs[i].IdentitySpecified)
