@@ -368,9 +368,9 @@ namespace Fensanix.Foundation.Data.HanaClient
             }
             bool exists = (existingName != null);
 
-            // The cascade rules cannot be altered in place. The constraint is dropped here and,
-            // unless this is a delete request, created again below.
-            if(existingName != null && existingFlags != flags)
+            // The cascade rules cannot be altered in place. The constraint is dropped here and
+            // created again below. A delete request is handled further down.
+            if(existingName != null && existingFlags != flags && flags != ForeignKeyFlags.DeleteKey)
             {
                 qb.Clear();
                 qb.Append( "ALTER /*{schema:EXTRA}*/ TABLE ", qb.AsIdentifier( fromTable ), " DROP CONSTRAINT ", qb.AsIdentifier( existingName ) );
@@ -433,6 +433,7 @@ namespace Fensanix.Foundation.Data.HanaClient
                             return Result.NotCreated;
                         }
                     }
+                    throw;
                 }
                 // This reports ExistsAndUpdated when the key was dropped and recreated, and
                 // Created when it was new.
@@ -528,7 +529,7 @@ namespace Fensanix.Foundation.Data.HanaClient
                         if(constraint.IndexOf( "UNIQUE", StringComparison.InvariantCulture ) >= 0)
                             existingFlags |= IndexFlags.Unique;
                         if(constraint.IndexOf( "PRIMARY KEY", StringComparison.InvariantCulture ) >= 0)
-                            existingFlags |= IndexFlags.PrimaryKey;
+                            existingFlags |= IndexFlags.PrimaryKey | IndexFlags.Unique;
 
                         // The search stops at an index with the same kind or on a delete request.
                         // Otherwise it keeps scanning, and the last matching index is the one
@@ -761,8 +762,8 @@ namespace Fensanix.Foundation.Data.HanaClient
                     // <table>_S, which is reset to MAX+1, or to 1 when the table is empty.
                     if(colDef.Identity)
                     {
-                        AddUpdateSequence( tableDef.Name + "_S", "SELECT IFNULL( MAX( " + qb.AsIdentifier( colDef.Name ) + " ) + 1, 1 ) FROM " + qb.AsIdentifier( tableDef.Name ), null );
-                        result = Result.ExistsAndUpdated;
+                        if(AddUpdateSequence( tableDef.Name + "_S", "SELECT IFNULL( MAX( " + qb.AsIdentifier( colDef.Name ) + " ) + 1, 1 ) FROM " + qb.AsIdentifier( tableDef.Name ), null ) != Result.Exists && result != Result.Created)
+                            result = Result.ExistsAndUpdated;
                         break;
                     }
                 }
