@@ -310,7 +310,7 @@ namespace Fensanix.Foundation.WinGui.Sbo
                 if (m.Msg == WM_NCHITTEST)
                 {
                     // Get the point coordinates for the hit test
-                    Point ClientPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                    Point ClientPoint = new Point((short)(m.LParam.ToInt64() & 0xFFFF), (short)((m.LParam.ToInt64() >> 16) & 0xFFFF));
                     ClientPoint = this.PointToClient(ClientPoint);
 
                     // Corners are tested before plain edges, so each 5x5 corner square resizes
@@ -427,7 +427,7 @@ namespace Fensanix.Foundation.WinGui.Sbo
         public virtual void SetHeaderVisible(bool visible)
         {
             this.m_panelhead.Visible = visible;
-            this.m_panelhead.Height = 0;
+            this.m_panelhead.Height = visible ? 19 : 0;
         }
 
         /// <summary>
