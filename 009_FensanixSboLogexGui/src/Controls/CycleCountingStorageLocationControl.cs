@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             // Only user edits reach here with the flag clear, so each one is copied to the object
             // and reported.
-            if (!m_locked)
+            if (!m_locked && m_oseBaseLocationObject != null)
             {
                 m_oseBaseLocationObject.AllowCountDuringCycleCount = m_chbAllowDuringCycleCount.Checked;
                 SendControlChanged();
@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
         private void m_chbAllowDuringOtherOperation_CheckStateChanged(object sender, EventArgs e)
         {
-            if (!m_locked)
+            if (!m_locked && m_oseBaseLocationObject != null)
             {
                 m_oseBaseLocationObject.AllowCountDuringOtherOperation = m_chbAllowDuringOtherOperation.Checked;
                 SendControlChanged();
@@ -115,7 +115,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
         private void m_chbNeedsToBeCounted_CheckStateChanged(object sender, EventArgs e)
         {
-            if (!m_locked)
+            if (!m_locked && m_oseBaseLocationObject != null)
             {
                 m_oseBaseLocationObject.NeedsToBeCounted = m_chbNeedsToBeCounted.Checked;
                 SendControlChanged();
@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             // TextChanged fires on every keystroke, so the object and listeners are updated per
             // character.
-            if (!m_locked)
+            if (!m_locked && m_oseBaseLocationObject != null)
             {
                 m_oseBaseLocationObject.CountAfterNumberOfDays = Convert.ToInt32(m_numCountAfterNumberOfDays.GetValue(), System.Globalization.CultureInfo.InvariantCulture);
                 SendControlChanged();
@@ -135,7 +135,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
         private void m_numCountAfterNumberOfOperations_TextChanged(object sender, EventArgs e)
         {
-            if (!m_locked)
+            if (!m_locked && m_oseBaseLocationObject != null)
             {
                 m_oseBaseLocationObject.CountAfterNumberOfOperations = Convert.ToInt32(m_numCountAfterNumberOfOperations.GetValue(), System.Globalization.CultureInfo.InvariantCulture);
                 SendControlChanged();
@@ -148,6 +148,11 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         /// </summary>
         private void m_btnUnlock_Click(object sender, EventArgs e)
         {
+            if (m_oseBaseLocationObject == null)
+            {
+                return;
+            }
+
             m_oseBaseLocationObject.LockedBy = null;
             m_txtLockedBy.Text = "";
 
