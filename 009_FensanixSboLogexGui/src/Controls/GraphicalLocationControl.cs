@@ -62,6 +62,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             // The first image whose Range contains the point wins, so list order decides between
             // overlapping ranges. IsActive is not checked, so inactive locations are clickable
             // too.
+            if (m_listOfLocationImages == null)
+            {
+                return;
+            }
             foreach (LocationImage locImg in m_listOfLocationImages)
             {
                 if (locImg.Range.Contains(e.Location))
@@ -79,6 +83,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             // Tests the same ranges as the click handler, so the hand cursor appears exactly where
             // a click would register.
+            if (m_listOfLocationImages == null)
+            {
+                return;
+            }
             foreach (LocationImage locImg in m_listOfLocationImages)
             {
                 //check whether cursor point is on the active location
@@ -125,7 +133,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             if (m_background != null && m_background.Image != null)
             {
                 //draw background image
-                g.DrawImage(m_background.Image, m_background.Location.X, m_background.Location.Y, e.ClipRectangle.Width, e.ClipRectangle.Height);
+                g.DrawImage(m_background.Image, m_background.Location.X, m_background.Location.Y, Width, Height);
             }
 
             foreach (TransparentPictureBox pbox in m_listOfPictureBoxes)
@@ -133,12 +141,13 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 if (pbox.Visible && pbox.Image != null)
                 {
                     //draw visible picturebox image
-                    g.DrawImage(pbox.Image, pbox.Location.X, pbox.Location.Y, e.ClipRectangle.Width, e.ClipRectangle.Height);
+                    g.DrawImage(pbox.Image, pbox.Location.X, pbox.Location.Y, Width, Height);
                 }
             }
 
             e.Graphics.DrawImageUnscaled(bm, 0, 0);
             g.Dispose();
+            bm.Dispose();
         }
 
         private void GraphicalLocationControl_SizeChanged(object sender, EventArgs e)
@@ -177,6 +186,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             return provider.GetCurrentState(width, height);
         }
 
+        private Image LoadThumbnail(string imagePath)
+        {
+            using (Bitmap source = new Bitmap(imagePath))
+            {
+                return source.GetThumbnailImage(Width, Height, null, IntPtr.Zero);
+            }
+        }
+
         #endregion
 
         #region Component Designer generated code
@@ -190,6 +207,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         {
             m_listOfLocationImages = GetListOfImages(Width, Height, connection);
             m_activeList.Clear();
+            foreach (TransparentPictureBox pbox in m_listOfPictureBoxes)
+            {
+                pbox.Image?.Dispose();
+            }
             m_listOfPictureBoxes.Clear();
 
             int locCounter = 0;
@@ -199,9 +220,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 if (locationImage.IsBackGround)
                 {
                     //initialize pictureboxes
+                    m_background?.Image?.Dispose();
                     m_background = new TransparentPictureBox
                     {
-                        Image = new Bitmap(locationImage.ImagePath).GetThumbnailImage(Width, Height, null, IntPtr.Zero),
+                        Image = LoadThumbnail(locationImage.ImagePath),
                         Location = new System.Drawing.Point(0, 0),
                         Name = "pictureBox" + locCounter.ToString().PadLeft(5,'0'),
                         Size = new System.Drawing.Size(Width, Height),
@@ -215,7 +237,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     //initialize pictureboxes
                     TransparentPictureBox pictureBox = new TransparentPictureBox
                     {
-                        Image = new Bitmap(locationImage.ImagePath).GetThumbnailImage(Width, Height, null, IntPtr.Zero),
+                        Image = LoadThumbnail(locationImage.ImagePath),
                         Location = new System.Drawing.Point(0, 0),
                         Name = "pictureBox" + locCounter.ToString().PadLeft(5, '0'),
                         Size = new System.Drawing.Size(Width, Height),
