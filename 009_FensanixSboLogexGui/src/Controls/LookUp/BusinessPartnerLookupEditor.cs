@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
 
         protected override void SetWhereClause()
         {
-            // Each set condition is joined with " AND ". If none is set the clause stays empty and
+            // Each set condition is joined with " OR ". If none is set the clause stays empty and
             // only ExtendedWhereClause applies.
             m_whereClause = "";
             string where = "";
@@ -54,7 +54,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                 bldr.Append(SqlCommandHelper.EscapeColumnName("CardType"));
                 bldr.Append(" = ");
                 bldr.Append(SqlCommandHelper.FormatAndEscapeColumnValue("C", CultureInfo.InvariantCulture));
-                where = " AND ";
+                where = " OR ";
             }
             if (IsSupplier != null)
             {
@@ -64,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                 bldr.Append(SqlCommandHelper.FormatAndEscapeColumnValue("S", CultureInfo.InvariantCulture));
                 where = " AND ";
             }
-            m_whereClause = bldr.ToString();
+            m_whereClause = bldr.Length > 0 ? "(" + bldr.ToString() + ")" : "";
         }
     }
 }
