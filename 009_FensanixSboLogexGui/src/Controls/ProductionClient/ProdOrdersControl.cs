@@ -342,7 +342,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.ProductionClient
                 // prodManagerType stays null when no row of the line table matches the selection.
                 foreach (DataRow row in (m_cmbProductionLine.DataSource as DataTable).Rows)
                 {
-                    if (row["Code"] == m_cmbProductionLine.SelectedValue)
+                    if (Convert.ToString(row["Code"]) == prodLineCode)
                     {
                         prodManagerType = Convert.ToString(row["ProductionManagerType"]);
                         break;
