@@ -224,7 +224,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     TordeniaProperty selectedProperty = GetCurrentProperty();
                     if (selectedProperty != null)
                     {
-                        String extensionCode = selectedProperty.ExtensionCode;
+                        TordeniaProperty changedProperty = GetChangedProperty(selectedProperty.Code);
+                        String extensionCode = changedProperty != null ? changedProperty.ExtensionCode : selectedProperty.ExtensionCode;
                         String extensionType = selectedProperty.ExtensionTypeCode;
 
                         // A blank first entry with a null code lets the property have no
