@@ -209,7 +209,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     var parameterExtension = currentControl.Tag as TordeniaExtensionParameter;
                     var parameterValue = currentControl.Tag as TordeniaParameterValue;
 
-                    string parameterCode = parameterExtension?.Code ?? parameterValue?.GeneralParameterCode;
+                    string parameterCode = parameterExtension?.GeneralParameterCode ?? parameterValue?.GeneralParameterCode;
                         
                     // The per-parameter Validate runs only for controls the user changed. It
                     // receives the convertor's string form of the control's value.
@@ -230,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     TordeniaParameterValue paramValue = currentControl.Tag as TordeniaParameterValue;
                     string currentValue = GetValueAsStringFromControl(connection, currentControl);
                     string label = param?.Name ?? paramValue?.ParameterName;
-                    string parameterCode = param?.Code ?? paramValue?.GeneralParameterCode;
+                    string parameterCode = param?.GeneralParameterCode ?? paramValue?.GeneralParameterCode;
                     System.Collections.Generic.List<ExtensionParameterDependency> dependencies = CycleCountController.Me.ExtensionParameters.FirstOrDefault(x => x.GeneralParameterCode == parameterCode)?.Dependencies;
                     if (dependencies != null)
                     {
