@@ -68,6 +68,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             {
                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetItemStorageLocationTypes(), dbConnection))
                 {
+                    m_cmbItemLocationType.Items.Clear();
                     m_cmbItemLocationType.Items.Add(new ComboBoxItemCodeName("", ""));
                     while (!recordset.EoF)
                     {
@@ -80,6 +81,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
 
                 using (ISboRecordset recordsetPutAwayZones = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetPutAwayZones(), dbConnection))
                 {
+                    m_cmbAssignedPutAwayZone.Items.Clear();
                     while (!recordsetPutAwayZones.EoF)
                     {
                         string name = recordsetPutAwayZones.GetTypedValue<string>("Name");
@@ -180,7 +182,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private void m_btnUpdate_Click(object sender, EventArgs e)
         {
             TordeniaLinkLocationPutAwayZone putAwayZone = GetSelectedAssignedPutAwayZone();
-            if (putAwayZone == null)
+            if (putAwayZone == null || m_cmbAssignedPutAwayZone.SelectedItem == null)
                 return;
 
             putAwayZone.PutAwayZone = ((ComboBoxItemCodeName)m_cmbAssignedPutAwayZone.SelectedItem).Code;
