@@ -381,6 +381,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                             }
 
+                            // The neighbour now holds this row's former sequence.
+                            previousSequence = sequence;
                             doUpdate = true;
                         }
                         else
@@ -437,6 +439,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                             }
 
+                            // The neighbour now holds this row's former sequence.
+                            previousSequence = sequence;
                             doUpdate = true;
                         }
                         else
