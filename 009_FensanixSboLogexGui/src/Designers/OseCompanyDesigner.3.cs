@@ -107,6 +107,11 @@ namespace Fensanix.Sbo.Logex.Gui.Designers
 
         private void m_btnOKSSCC_Click(object sender, EventArgs e)
         {
+            if (this.m_sscc == null)
+            {
+                return;
+            }
+
             using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
                 using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
