@@ -341,7 +341,7 @@ namespace Fensanix.Sbo.Logex.Gui
                             oseView.MoveFirst();
                             while (!oseView.EoF)
                             {
-                                var lDeleteLeaves = oseView.NumberOfLeaves < 0;
+                                var lDeleteLeaves = oseView.NumberOfLeaves > 0;
                                 DeleteOse(oseView.Code,
                                     TypeResolver.GetType(oseView.BusinessObjectType, false),
                                     lDeleteLeaves, connection);
