@@ -42,9 +42,9 @@ namespace Fensanix.Sbo.Logex.Gui
 			SqlCommandHelper.AddTableColumnNameWithAs(qb, "TORDENIA_INVT", "Quantity", "Qty");
 			qb.Append(",");
 
-			// This column carries the same Quantity value as Qty. UomDecimals is always NULL in
+			// This column carries the second-unit quantity. UomDecimals is always NULL in
 			// this query.
-			SqlCommandHelper.AddTableColumnNameWithAs(qb, "TORDENIA_INVT", "Quantity", "QtyUom2");
+			SqlCommandHelper.AddTableColumnNameWithAs(qb, "TORDENIA_INVT", "QuantityUom2", "QtyUom2");
 			qb.AppendFormat(", NULL AS {0}", SqlCommandHelper.EscapeColumnName("UomDecimals"));
 			qb.Append(",");
 
