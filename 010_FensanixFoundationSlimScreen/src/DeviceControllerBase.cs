@@ -324,9 +324,9 @@ namespace Fensanix.Foundation.SlimScreen
          {
              Validate.IsNotNull(initializationParameters, "initializationParameters");
 
-             // Unlike ShowScreen, this list is not extended with inherited interfaces, so only
-             // properties declared directly on the last screen's interface are matched.
-             List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties());
+             // As in ShowScreen, this list is extended with inherited interfaces, so properties
+             // declared on base interfaces of the last screen's interface are matched too.
+             List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties().Concat(m_lastScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
 
              var screenInit = m_lastScreen as IScreenInitialize;
              if (screenInit != null)
@@ -459,7 +459,7 @@ namespace Fensanix.Foundation.SlimScreen
          public Object GetScreenValue(string propertyName)
          {
              // A null result can mean no screen has been shown yet, no property of that name is
-             // declared directly on the last interface, the getter threw, or the property really
+             // declared on the last interface or its bases, the getter threw, or the property really
              // holds null.
              if (m_lastScreen == null)
              {
@@ -469,7 +469,7 @@ namespace Fensanix.Foundation.SlimScreen
              Object value = null;
              try
              {
-                 List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties());
+                 List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties().Concat(m_lastScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
 
                  foreach (PropertyInfo screenPropertyInfo in screenPropertyInfoList)
                  {
@@ -509,7 +509,7 @@ namespace Fensanix.Foundation.SlimScreen
              Object value = null;
              try
              {
-                 // Unlike GetScreenValue, this includes properties inherited from base interfaces.
+                 // Like GetScreenValue, this includes properties inherited from base interfaces.
                  List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(screenInterface.GetProperties());
 
                  foreach (Type i in screenInterface.GetInterfaces())
@@ -656,9 +656,8 @@ namespace Fensanix.Foundation.SlimScreen
             Validate.IsNotNull(initializationParameters, "initializationParameters");
 
             // Precondition: ShowHeaderInfoScreen must have succeeded once, otherwise
-            // m_lastHeaderInfoScreenInterface is null. Only directly declared properties are
-            // matched.
-            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastHeaderInfoScreenInterface.GetProperties());
+            // m_lastHeaderInfoScreenInterface is null. Inherited properties are matched as well.
+            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastHeaderInfoScreenInterface.GetProperties().Concat(m_lastHeaderInfoScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
 
             var screenInit = m_lastHeaderInfoScreen as IScreenInitialize;
             if (screenInit != null)
@@ -891,7 +890,7 @@ namespace Fensanix.Foundation.SlimScreen
             // Precondition: ShowSubInfoScreen must have succeeded once, otherwise
             // m_lastSubInfoScreenInterface is null. No catch, so failures reach the caller
             // directly.
-            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastSubInfoScreenInterface.GetProperties());
+            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastSubInfoScreenInterface.GetProperties().Concat(m_lastSubInfoScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
 
             var screenInit = m_lastSubInfoScreen as IScreenInitialize;
             if (screenInit != null)
