@@ -750,7 +750,7 @@ namespace Fensanix.Foundation.GS1.Barcodes
                                 {
                                     try
                                     {
-                                        dataToFill.ExpirationDateTime = newDateTimeValue;
+                                        dataToFill.SetItem(GS1ApplicationIdentifier.ProductionDateTime, newDateTimeValue);
                                     }
                                     catch (FensanixException ex)
                                     {
@@ -1638,9 +1638,10 @@ namespace Fensanix.Foundation.GS1.Barcodes
                     return FensanixErrors.InvalidApplicationIdentifierValue(s_log, ai);
             }
 
-            // Only the amount AIs get a maximum length here, 15 digits. Every other AI returns an
-            // error below, with stringValue left null.
+            // The amount AIs get a maximum length of 15 digits. The other AIs hold a fixed 6-digit
+            // value, padded with leading zeros below.
             int length;
+            bool fixedLength = false;
             if ((ai >= GS1ApplicationIdentifier.AmountPayableVariableMeasureSingleMonetaryUnit0 &&
                  ai <= GS1ApplicationIdentifier.AmountPayableVariableMeasureSingleMonetaryUnit5) ||
                 (ai >= GS1ApplicationIdentifier.AmountPayableVariableMeasureISOCurrency0 &&
@@ -1650,7 +1651,8 @@ namespace Fensanix.Foundation.GS1.Barcodes
             }
             else
             {
-                return FensanixErrors.InvalidApplicationIdentifierValue(s_log, ai);
+                length = 6;
+                fixedLength = true;
             }
 
             // The pattern always has exactly "decimals" zeros after the point. With 2 decimals,
@@ -1662,6 +1664,8 @@ namespace Fensanix.Foundation.GS1.Barcodes
             // by the AI, not by the text.
             stringValue = stringValue.Replace(GS1Helper.DecimalSeparator, "")
                 .Replace(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, "");
+            if (fixedLength)
+                stringValue = stringValue.PadLeft(length, '0');
 
             // This is the length without the separator. Example: 15 digits pass, and 16 digits are
             // an error.
