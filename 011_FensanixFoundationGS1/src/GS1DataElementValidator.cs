@@ -208,9 +208,9 @@ namespace Fensanix.Foundation.GS1
         /// </summary>
         public static bool MatchesRegex(string input, string regexString)
         {
-            // Multiline lets ^ and $ anchor at every line, so a match on any one line of the input
-            // is enough; Match throws on a null input.
-            var options = RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace;
+            // Without Multiline, ^ and $ anchor at the start and end of the whole input; Match
+            // throws on a null input.
+            var options = RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace;
 
             var regEx = new Regex(regexString, options);
             return regEx.Match(input).Success;
