@@ -535,7 +535,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
       foreach (var quantityProvider in m_listOfQuantityProviders) {
         var pti = quantityProvider.Tag as PackagingTypeInfo;
         if (pti != null) {
-          if ((pti.QuantityPerPack == 1) && (!pti.HideDuringEnteringQuantity)) {
+          if ((skipQuantityPerPack > 0) && (pti.QuantityPerPack == 1) && (!pti.HideDuringEnteringQuantity)) {
             quantityProvider.IncrementCurrentQuantity(skipQuantityPerPack);
             return true;
           }
