@@ -374,9 +374,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
                 if (m_txtStringValue.Focused)
                 {
                     // GS1DataEntered runs first, so the text is parsed before the bulk check. In
-                    // bulk mode the send happens even when parsing returns false, because an empty
-                    // Enter in bulk mode is how the collected list is finished.
-                    if (GS1DataEntered(ref m_barcodeContainerStringValue, m_txtStringValue) || m_useBulk)
+                    // bulk mode the send happens when parsing returns false without an error,
+                    // because an empty Enter in bulk mode is how the collected list is finished.
+                    if (GS1DataEntered(ref m_barcodeContainerStringValue, m_txtStringValue) ||
+                        (m_useBulk && m_barcodeContainerStringValue != null))
                     {
                         if (m_useBulk)
                         {
@@ -466,6 +467,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             catch (Exception ex)
             {
                 s_log.Warn("GS1DataEntered -- GS1 Barcode component threw an error:", ex);
+                barcodeContainer = null;
                 NotifyInvalidInput(ex.Message.ToString());
                 txtBarCode.Focus();
                 txtBarCode.SelectAll();
