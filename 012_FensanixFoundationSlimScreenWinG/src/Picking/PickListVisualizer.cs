@@ -189,7 +189,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking
                 // still leave ", , ". A "\n" is kept as is.
                 m_lblPickListDescription.Text =
                     m_customerName + " - " +
-                    m_customerDeliveryAddress.Replace("\r", ", ").Replace(", , ", ", ");
+                    (m_customerDeliveryAddress ?? string.Empty).Replace("\r", ", ").Replace(", , ", ", ");
             }
             else
             {
