@@ -361,7 +361,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
         private void m_txtQuantity_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var decSep = Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+            var decSep = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
             bool firstTimeDecimalSeparator = ((sender as System.Windows.Forms.TextBox).Text.IndexOf(decSep) < 0);
             // Accepts digits, backspace, and one decimal separator, the latter only when the
             // quantity has decimals. Everything else, including a minus sign, is swallowed by
@@ -372,11 +372,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                 {
                     if (firstTimeDecimalSeparator)
                     {
-                        // '.' and ',' are both replaced with the UI culture's separator, so the
+                        // '.' and ',' are both replaced with the current culture's separator, so the
                         // box only ever holds that one character. firstTimeDecimalSeparator
                         // searches only for that character, so an unconverted '.' in a comma
                         // culture would let a second separator through.
-                        e.KeyChar = Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+                        e.KeyChar = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
                     }
                 }
             }
@@ -554,7 +554,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                     // 4 gives rest 6. With catch weight the used weight is used × weight per
                     // piece. With weight per piece 2.5 and line weight 25, that gives used weight
                     // 10 and rest weight 15.
-                    used = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUsed.Text) ? "0" : m_txtQuantityUsed.Text), this.m_numbersOfDigitsAfterDecimal);
+                    used = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUsed.Text) || m_txtQuantityUsed.Text == Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator ? "0" : m_txtQuantityUsed.Text), this.m_numbersOfDigitsAfterDecimal);
                     m_txtQuantityRest.Text = Convert.ToString(quantity - used);
                     if (m_isCatchWeight)
                     {
@@ -565,7 +565,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                 }
                 else
                 {
-                    used = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUsed.Text) ? "0" : m_txtQuantityUsed.Text), this.m_numbersOfDigitsAfterDecimal);
+                    used = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUsed.Text) || m_txtQuantityUsed.Text == Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator ? "0" : m_txtQuantityUsed.Text), this.m_numbersOfDigitsAfterDecimal);
                     var rest = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityRest.Text) ? "0" : m_txtQuantityRest.Text), this.m_numbersOfDigitsAfterDecimal);
                     // With waste, waste takes the remainder: quantity 10, used 4, rest 5 gives
                     // waste 1. If the waste just computed is positive, the waste weight takes the
