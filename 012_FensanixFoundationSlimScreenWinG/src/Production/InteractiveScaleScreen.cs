@@ -487,6 +487,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         {
             // Booked weights use the UoM decimals, not the scale decimals used for display.
             double netWeight = m_weighingScaleBar.BarPos.RoundSAPDecimal(m_nrOfDecimals);
+            // Without a target there are no tolerance limits to check.
+            if (m_weighingScaleBar.BarTargets.Count == 0)
+            {
+                this.ExecuteWeighing(netWeight, true);
+                return;
+            }
             // Partial is refused once the weight reaches the lower tolerance. The difference is
             // rounded to the UoM decimals so float noise cannot decide, e.g. 9.8 against a lower
             // limit of 9.8 gives 0.
@@ -504,6 +510,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         private void m_btnComplete_Click(object sender, EventArgs e)
         {
             double netWeight = m_weighingScaleBar.BarPos.RoundSAPDecimal(m_nrOfDecimals);
+            if (m_weighingScaleBar.BarTargets.Count == 0)
+            {
+                this.ExecuteWeighing(netWeight, false);
+                return;
+            }
             double tolDiff = (netWeight - m_weighingScaleBar.BarTargets[0].LowerTolerance).RoundSAPDecimal(m_nrOfDecimals);
 
             // Below the lower limit a complete weighing needs confirmation, and above the upper
