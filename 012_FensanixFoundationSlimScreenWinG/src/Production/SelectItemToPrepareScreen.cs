@@ -230,8 +230,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         private void m_btn1_Click(object sender, EventArgs e)
         {
             PrepareToSendReply();
-            // The button's Tag is what reaches the workflow as the clicked key.
-            m_replyChannel.ButtonClicked(Convert.ToString(m_btn1.Tag));
+            // The stored button key is what reaches the workflow as the clicked key.
+            m_replyChannel.ButtonClicked(m_buttonKey);
         }
 
         private void m_txtItem_TextChanged(object sender, EventArgs e)
