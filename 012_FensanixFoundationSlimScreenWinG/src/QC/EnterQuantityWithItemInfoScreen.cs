@@ -343,9 +343,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
             if (scanResult.QuantityToSet.HasValue)
             {
                 // A set value replaces the current quantity and is applied after the increment
-                // checks, so neither limit check above runs on it; -1 is passed in place of the
-                // screen's maximum.
-                this.m_qpQuantity.SetCurrentQuantity(scanResult.QuantityToSet.Value, this.m_numberOfDigitsAfterDecimal, -1);
+                // checks. It may exceed the maximum, but the control keeps its maximum for later
+                // increments.
+                this.m_qpQuantity.SetCurrentQuantity(scanResult.QuantityToSet.Value, this.m_numberOfDigitsAfterDecimal);
             }
 
             // A scan can submit the screen directly, but Forward still runs the zero and minimum
