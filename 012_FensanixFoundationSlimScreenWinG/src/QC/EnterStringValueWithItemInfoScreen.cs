@@ -272,9 +272,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
                 return;
             }
             
-            // The length is measured before AIM identifiers are stripped, so their characters
-            // count toward the minimum. A minimum of zero or less accepts any non-empty value.
-            if (m_txtValue.Text.Length >= m_minimumNumberOfCharacters)
+            // The length is measured after AIM identifiers are stripped, so their characters
+            // do not count toward the minimum. A minimum of zero or less accepts any non-empty value.
+            if (BarcodeHelper.StripAimIds(m_txtValue.Text).Length >= m_minimumNumberOfCharacters)
             {
                 this.PrepareToSendReply();
                 this.m_replyChannel.StringEntered(BarcodeHelper.StripAimIds(m_txtValue.Text));
