@@ -122,7 +122,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
 
             ToolBarButtons buttons = m_enabledToolBarButtons;
 
-            if (buttons == ToolBarButtons.All)
+            if (buttons == 0)
             {
                 buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.TimeRegistration;
             }
