@@ -9,7 +9,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
     public partial class ReasonVisualizer : VisualizerBase
     {
         /// <summary>
-        /// Both code and name are stored, but only the name is shown. Setting either one still
+        /// Both code and name are stored and shown together. Setting either one
         /// refreshes the label.
         /// </summary>
         private string m_reasonCode;
@@ -72,9 +72,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
         /// </summary>
         protected override void LoadLabelText()
         {
-            // Only the name is displayed, so a reason that has a code but no name shows an empty
-            // label.
-            this.m_lblReasonDescription.Text = this.m_reasonName;
+            // The code and the name are displayed as "code - name", so a reason that has only a
+            // code still shows that code.
+            this.m_lblReasonDescription.Text = string.IsNullOrEmpty(this.m_reasonName) ? this.m_reasonCode : this.m_reasonCode + " - " + this.m_reasonName;
         }
     }
 }
