@@ -85,7 +85,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 			}
 			else
 			{
-				m_tlpMain.RowStyles[1].Height = 0;
+				m_tlpMain.RowStyles[2].Height = 0;
 				m_btn1.Visible = false;
 			}
 
