@@ -161,7 +161,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 			{
 				Forward();
 			}
-			else if (e.KeyCode == Keys.Up && m_listOfButtons[Math.Min(m_buttonCounter, m_listOfButtons.Length) - 1].Focused && BackButton.Enabled)
+			else if (e.KeyCode == Keys.Up && m_buttonCounter > 0 && m_listOfButtons[Math.Min(m_buttonCounter, m_listOfButtons.Length) - 1].Focused && BackButton.Enabled)
 			{
 				Back();
 			}
@@ -187,7 +187,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 			}
 			else 
 			{
-				base.InterceptKeyDown(e);
+				base.InterceptKeyUp(e);
 			}
 		}
 
