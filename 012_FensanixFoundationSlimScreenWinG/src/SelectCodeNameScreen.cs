@@ -114,6 +114,13 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         void m_btn1_Click(object sender, EventArgs e)
         {
+            if (m_useButtonWithParameters && m_dgCodeName.DataGridView.SelectedRows.Count == 0)
+            {
+                NotifyInvalidInput(GetMessage("MSG_ERROR_NO_ITEM_SELECTED"), false);
+                m_txtCodeName.Focus();
+                m_txtCodeName.SelectAll();
+                return;
+            }
             PrepareToSendReply();
             if (m_useButtonWithParameters)
             {
