@@ -149,7 +149,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
     {
       // The guard has the same reason as in InterceptKeyDown: in select-only mode the text box
       // holds the filter, not the value.
-      if (!m_onlySelectStringValue)
+      if (!m_onlySelectStringValue && m_dgStringValue.DataGridView.SelectedRows.Count > 0)
       {
         m_txtStringValue.Text = m_dgStringValue.DataGridView.SelectedRows[0].Cells[KnownDataSets.StringValueDataSet.Columns.STRING_VALUE.Name].Value.ToString();
         m_txtStringValue.Focus();
