@@ -115,6 +115,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
         /// <param name="e">The TextChanged event arguments. Not used.</param>
         private void m_txtRoute_TextChanged(object sender, EventArgs e)
         {
+            if (this.m_dsRoute.Tables.Count == 0)
+            {
+                return;
+            }
+
             //clone the current dataset, so we might not need to reload it, if the filtering changes
             DataSet ds = this.m_dsRoute.Clone();
 
