@@ -409,7 +409,7 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 
 		private void m_btnTare_Click(object sender, EventArgs e)
 		{
-			if (m_scaleClient != null)
+			if (m_scaleClient.Client != null)
 			{
 				IDataBlock db = m_scaleClient.Client.DataParser.GetNewDataBlock("dev");
 				db.SetAttribute("name", m_scaleClient.ScaleDeviceName);
@@ -489,7 +489,7 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 			if (noOfElements <= 6) columnCount = 1;
 			int rowCount = (int)Math.Ceiling(((float)noOfElements / (float)columnCount)) + 1;
 			if (noOfPages > 1) rowCount++;
-			m_tlpButtons.Controls.Clear();
+			ClearItemButtons();
 			// tb is re-added on every rebuild, and this method runs from its own TextChanged.
 			// Detaching first keeps exactly one handler attached.
 			tb.TextChanged -= tb_TextChanged;
@@ -577,6 +577,18 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 						TableRowIndex++;
 					}
 				}
+			}
+		}
+
+		private void ClearItemButtons()
+		{
+			var old = m_tlpButtons.Controls.Cast<Control>().Where(c => c != tb).ToList();
+			m_tlpButtons.Controls.Clear();
+			foreach (Control c in old)
+			{
+				Font f = c.Font;
+				c.Dispose();
+				f.Dispose();
 			}
 		}
 
