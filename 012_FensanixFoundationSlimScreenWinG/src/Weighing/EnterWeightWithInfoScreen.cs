@@ -214,7 +214,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
             // When the field is not focused, its text carries the unit, e.g. "12.5 kg". The first
             // space-separated token, "12.5", is compared with m_weight, and an unchanged display
             // goes through without reparsing.
-            bool isEqual = double.TryParse(m_txtScaleWeight.Text.Split(' ')[0], out outWeight) && outWeight == m_weight;
+            bool isEqual = (double.TryParse(m_txtScaleWeight.Text.Split(' ')[0], out outWeight) && outWeight == m_weight)
+                           || m_txtScaleWeight.Text == FormattingHelper.FormatQuantity(m_weight, ScaleUomDecimals, ScaleUom, "---")
+                           || m_txtScaleWeight.Text == FormattingHelper.FormatQuantity(m_weight, ScaleUomDecimals, null, 0);
 
 
             if(isEqual)
@@ -431,7 +433,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 
         private void m_btnTare_Click(object sender, EventArgs e)
         {
-            if (m_scaleClient != null)
+            if (m_scaleClient != null && m_scaleClient.Client != null)
             {
                 var tareCommand = m_scaleClient.Client.DataParser.GetNewDataBlock("dev");
 
