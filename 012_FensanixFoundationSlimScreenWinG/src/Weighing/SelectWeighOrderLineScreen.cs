@@ -140,6 +140,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 
             // Clone copies the schema only, so matching rows are copied in by value. The grid gets
             // the copy, which keeps the full data set intact for the next keystroke.
+            if (m_dsWeighOrderLine.Tables.Count == 0)
+                return;
+
             DataSet dsClone = m_dsWeighOrderLine.Clone();
             foreach (DataRow row in m_dsWeighOrderLine.Tables[0].Select(sQuery))
                 dsClone.Tables[0].Rows.Add(row.ItemArray);
