@@ -106,6 +106,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 
             // Clone copies only the schema, so matching rows are copied in. The full data set
             // stays untouched for the next keystroke.
+            if (m_dsWeighOrder.Tables.Count == 0)
+                return;
+
             DataSet dsClone = m_dsWeighOrder.Clone();
             foreach (DataRow row in m_dsWeighOrder.Tables[0].Select(sQuery))
                 dsClone.Tables[0].Rows.Add(row.ItemArray);
