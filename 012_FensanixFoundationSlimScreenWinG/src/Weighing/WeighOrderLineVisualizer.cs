@@ -148,8 +148,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
             string toDoText = Localizer.GUILocalizer.ResourceStore.GetValue<string>("LBL_TEXT_TO_DO");
             m_lblWeighOrderNumber.Text = weighOrderText + " " + m_weighOrderNumber + "/" + m_weighOrderLineNumber.ToString();
             m_lblProdOrderNumber.Text = productionText + " " + m_prodOrderNumber;
-            m_lblLineItemDescription.Text = m_prodItemDescription;
-            m_lblProdItemDescription.Text = m_lineItemDescription;
+            m_lblLineItemDescription.Text = m_lineItemDescription;
+            m_lblProdItemDescription.Text = m_prodItemDescription;
             // Reads "<to-do text> <remaining>/<total> <uom>"; both numbers go through the same
             // FormatQuantity call, and an unset Uom adds nothing after the space.
             m_lblQuantities.Text = toDoText + " "
