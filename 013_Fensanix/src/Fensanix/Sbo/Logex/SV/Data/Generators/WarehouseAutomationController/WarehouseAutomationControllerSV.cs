@@ -107,7 +107,16 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
             for (int i = 0; i < filePaths.Count; i++)
             {
                 string filePath = filePaths[i];
-                var newFilesIfSplitted = SplitFileByLineTypes(filePath);
+                List<string> newFilesIfSplitted;
+                try
+                {
+                    newFilesIfSplitted = SplitFileByLineTypes(filePath);
+                }
+                catch (Exception ex)
+                {
+                    s_log.Error(ex);
+                    newFilesIfSplitted = new List<string>();
+                }
 
                 if (newFilesIfSplitted.Count > 0)
                 {
@@ -368,7 +377,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     double pickingQuantity = double.Parse(lineSplit[7]);
                     if (pickingQuantity == 0)
                     {
-                        break;
+                        continue;
                     }
 
                     int plLineNum = int.Parse(lineSplit[13]);
@@ -414,7 +423,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
 
                     if (luidQtyList.Count == 0)
                     {
-                        break;
+                        throw new Exception($"There is not enough stock for {itemCode} on {locationCode}");
                     }
 
                     // Free stock rows are consumed in the order returned. For example, if 10 is
@@ -739,6 +748,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                             {
                                 DbQueryBuilder query = SboCommands.GetWACodeForInputLocation(row.DestinationStorageLocationCode, conn.DbTool);
                                 lastFound = row.DestinationStorageLocationCode;
+                                lastWA = "";
                                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, conn))
                                 {
                                     if (!rs.EoF)
@@ -1094,10 +1104,10 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
 
                                 moveItemInfo.Uom = detailView.Uom;
                                 moveItemInfo.QuantityPerUom = 1;
-                                // The whole missing quantity is taken from the first free stock
-                                // row, which has the largest quantity because of the descending
-                                // order. The difference then becomes 0.
-                                var itemQuantity = Math.Abs(itemInfo.Quantity);
+                                // The missing quantity is taken from the free stock rows in turn,
+                                // largest first because of the descending order, each row giving
+                                // at most what it holds.
+                                var itemQuantity = Math.Min(Math.Abs(itemInfo.Quantity), detailView.Quantity);
 
                                 s_log.Debug($"Move creation - From: {moveItemInfo.SourceLocationCode} - To: {moveItemInfo.DestinationLocationCode} - Item: {moveItemInfo.ItemCode} - Qty: {itemQuantity} (FreeStock: {detailView.Quantity})");
 
