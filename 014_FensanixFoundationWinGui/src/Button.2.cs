@@ -379,12 +379,12 @@ namespace Fensanix.Foundation.WinGui
                                 // Keeps the last size that was measured as fitting, since the loop
                                 // ends after trying a size that does not.
                                 lastFontSize = this.Font.Size;
-                                // Name, style and unit are kept; only the size changes.
-                                this.Font = new Font(this.Font.Name, Math.Min(this.Font.Size + 1, m_originalFontSize), this.Font.Style, this.Font.Unit);
                                 if (this.Font.Size >= m_originalFontSize)
                                 {
                                     break;
                                 }
+                                // Name, style and unit are kept; only the size changes.
+                                this.Font = new Font(this.Font.Name, Math.Min(this.Font.Size + 1, m_originalFontSize), this.Font.Style, this.Font.Unit);
                             }
                             // Steps back to the last fitting size. E.g. target 12, current 9, and
                             // 10 fits but 11 does not: the loop ends at 11 and this resets to 10.
@@ -404,7 +404,12 @@ namespace Fensanix.Foundation.WinGui
                         {
                             m_blockStoringOriginalFont = true;
                             // Never goes below MinimumFontSize.
-                            this.Font = new Font(this.Font.Name, Math.Max(this.Font.Size - 1, MinimumFontSize), this.Font.Style, this.Font.Unit);
+                            float nextFontSize = Math.Max(this.Font.Size - 1, MinimumFontSize);
+                            if (nextFontSize <= 0)
+                            {
+                                break;
+                            }
+                            this.Font = new Font(this.Font.Name, nextFontSize, this.Font.Style, this.Font.Unit);
                             if (this.Font.Size <= MinimumFontSize)
                             {
                                 break;
