@@ -826,7 +826,10 @@ namespace Fensanix.Foundation.WinGui
                         while (outerHeight < calculatedSize.Height || outerWidth < calculatedSize.Width)
                         {
                             m_blockStoringOriginalFont = true;
-                            Font = new Font(Font.Name, Math.Max(Font.Size - 1, MinimumFontSize), Font.Style,
+                            float nextSize = Math.Max(Font.Size - 1, MinimumFontSize);
+                            if (nextSize <= 0)
+                                break;
+                            Font = new Font(Font.Name, nextSize, Font.Style,
                                 Font.Unit);
                             if (Font.Size <= MinimumFontSize)
                                 break;
