@@ -321,7 +321,7 @@ namespace Fensanix.Foundation.WinGui
             DataGridView dataGridView = this.DataGridViewInternal;
             if (dataGridView == null)
             {
-                return false;
+                return base.ProcessCmdKey(ref msg, keyData);
             }
             // Only single-select grids with at least one row get this handling. Otherwise every
             // command key is left to normal processing.
@@ -362,7 +362,7 @@ namespace Fensanix.Foundation.WinGui
                     }
                 }
             }
-            return isHandled;
+            return isHandled || base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void AddCommandRows()
@@ -461,7 +461,7 @@ namespace Fensanix.Foundation.WinGui
             }
             DataGridView dataGridView = (DataGridView)sender;
             Rectangle bounds = e.RowBounds;
-            DataGridViewRow row = dataGridView.Rows.SharedRow(e.RowIndex);
+            DataGridViewRow row = dataGridView.Rows[e.RowIndex];
             Control tag = row.Tag as Control;
             ISupportInitialize isi;
             // A disposed control is replaced, e.g. after a new DataSource disposes the old row
