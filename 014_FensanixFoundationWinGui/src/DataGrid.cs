@@ -576,7 +576,7 @@ namespace Fensanix.Foundation.WinGui
             var dataGridView = (DataGridView) sender;
 
             Rectangle rect = e.RowBounds;
-            DataGridViewRow gridRow = dataGridView.Rows.SharedRow(e.RowIndex);
+            DataGridViewRow gridRow = dataGridView.Rows[e.RowIndex];
 
             var gridRowTag = gridRow.Tag as Control;
             if (gridRow.Tag == null || gridRowTag != null && gridRowTag.IsDisposed)
