@@ -64,7 +64,9 @@ namespace Fensanix.Foundation.WinGui.ExternalIntegration
 
             // WParam carries one Unicode code point; characters accumulate until the launch
             // keyword closes a message.
-            _pendingLastMessage += Char.ConvertFromUtf32(m.WParam.ToInt32());
+            long codePoint = m.WParam.ToInt64();
+            if (codePoint < 0 || codePoint > 0x10FFFF) return;
+            _pendingLastMessage += codePoint <= 0xFFFF ? ((char)codePoint).ToString() : Char.ConvertFromUtf32((int)codePoint);
 
             if (!_pendingLastMessage.EndsWith(KeywordLaunch)) return;
 
