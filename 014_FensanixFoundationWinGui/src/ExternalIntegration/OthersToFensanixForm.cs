@@ -44,9 +44,11 @@ namespace Fensanix.Foundation.WinGui.ExternalIntegration
 			base.WndProc(ref m);
 			if (m.Msg != MsgId) return;
 
-			// Each message carries one character code in wParam, and ConvertFromUtf32 throws on
-			// values that are not valid code points.
-			_pendingLastMessage += char.ConvertFromUtf32(m.WParam.ToInt32());
+			// Each message carries one character code in wParam; single UTF-16 units (surrogate halves
+			// included) are appended as they are, and ConvertFromUtf32 throws on other values that are
+			// not valid code points.
+			int code = m.WParam.ToInt32();
+			_pendingLastMessage += (code >= 0 && code <= 0xFFFF) ? ((char)code).ToString() : char.ConvertFromUtf32(code);
 
 			// The buffer keeps growing until it ends with TORDENIA_RUN; the keyword is cut off before
 			// the event fires, so "abcTORDENIA_RUN" yields "abc".
