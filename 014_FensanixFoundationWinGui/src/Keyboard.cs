@@ -156,6 +156,8 @@ namespace Fensanix.Foundation.WinGui
 		private void ProcessVirtualKeyCode(int keyCode)
 		{
 			SendKeyboardInput(new KEYBDINPUT() { wVk = (ushort)keyCode, wScan = 0, dwFlags = 0 });
+			// The key-up input releases the key again.
+			SendKeyboardInput(new KEYBDINPUT() { wVk = (ushort)keyCode, wScan = 0, dwFlags = (uint)KEYEVENTF.KEYUP });
 		}
 
 		private void SendKeyboardInput(KEYBDINPUT keybdInput)
@@ -190,6 +192,12 @@ namespace Fensanix.Foundation.WinGui
 		/// </summary>
 		private void SendKeyMessages(KEYBDINPUT keybdInput)
 		{
+			// A virtual key's key up goes out below with its key down.
+			if ((keybdInput.dwFlags & (uint)KEYEVENTF.KEYUP) != 0)
+			{
+				return;
+			}
+
 			Control control = FindForm();
 			while (control is ContainerControl && ((ContainerControl)control).ActiveControl != null)
 			{
