@@ -16,6 +16,7 @@ namespace Fensanix.Foundation.WinGui
         private string m_localizationKey;
         private System.Windows.Forms.TextBox m_textBox;
         private PictureBox m_pictureBox;
+        private bool m_showNotification;
 
         public TextBox()
         {
@@ -64,14 +65,14 @@ namespace Fensanix.Foundation.WinGui
         }
 
         /// <summary>
-        /// Reading returns the icon's Visible state. Setting it reapplies the layout at once.
+        /// Reading returns the last value set. Setting it reapplies the layout at once.
         /// </summary>
         public bool ShowNotification
         {
-            get { return m_pictureBox.Visible; }
+            get { return m_showNotification; }
             set
             {
-                m_pictureBox.Visible = value;
+                m_showNotification = value;
                 AdjustLayout();
             }
         }
