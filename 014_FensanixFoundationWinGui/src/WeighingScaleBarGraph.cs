@@ -151,7 +151,7 @@ namespace Fensanix.Foundation.WinGui
 
             for (int i = 0; i < this.m_barTargets.Count; i++)
             {
-                if (this.m_barMax != 0.0 && this.m_barMin != 0.0)
+                if (this.m_barMax != this.m_barMin)
                 {
                     int tolLeft = (int)((double)width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
                     int tolRight = (int)((double)width * (this.m_barTargets[i].UpperTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
@@ -200,7 +200,7 @@ namespace Fensanix.Foundation.WinGui
             // draw target labels, bounds and setpoints
             for (int i = 0; i < this.m_barTargets.Count; i++)
             {
-                if (this.m_barMax != 0.0 && this.m_barMin != 0.0)
+                if (this.m_barMax != this.m_barMin)
                 {
                     int tolLeft = (int)((double)width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
                     int setpoint = (int)((double)width * (this.m_barTargets[i].SetPoint - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
