@@ -57,6 +57,7 @@ namespace Fensanix.Foundation.Convertors
                                 rijndael.BlockSize = 256;
 
                                 byte[] result = new byte[256];
+                                int read = 0, n;
 
                                 using (var instream = new MemoryStream(Convert.FromBase64String(stringRepresentation)))
                                 {
@@ -64,11 +65,11 @@ namespace Fensanix.Foundation.Convertors
                                         {
                                                 using (var cs = new CryptoStream(instream, decryptor, CryptoStreamMode.Read))
                                                 {
-                                                        cs.Read(result, 0, 256);
+                                                        while (read < 256 && (n = cs.Read(result, read, 256 - read)) > 0) read += n;
                                                 }
                                         }
                                 }
-                                return Encoding.UTF8.GetString(result);
+                                return Encoding.UTF8.GetString(result, 0, read);
                         }
                         catch(Exception ex)
                         {
