@@ -137,6 +137,12 @@ namespace Fensanix.Foundation.ImportExport.Files
                 columns.Add(columnDef);
             }
 
+            ColumnDef missingColumn = Columns.FirstOrDefault(def => def.Mandatory && !columns.Contains(def));
+            if (missingColumn != null)
+            {
+                throw new Exception("Mandatory column: '" + missingColumn.Name + "' is missing.");
+            }
+
             Columns = columns;
         }
 
