@@ -131,13 +131,31 @@ namespace Fensanix.Foundation.Messages
         private static string GetTypeNameAsString( Type type )
         //-========================================================================
         {
-            // Any generic type is written as its first type argument plus "?", so Nullable<int>
-            // becomes "System.Int32?". Other generic types come out wrong in the same way.
+            // Nullable<T> is written as "T?"; other generic types are written with their type
+            // arguments, and nested types use '.' instead of '+'.
             if ( type.IsGenericType )
             {
-                return type.GetGenericArguments()[0].FullName + "?";
+                Type[] args = type.GetGenericArguments();
+                if ( type.GetGenericTypeDefinition() == typeof( Nullable<> ) )
+                {
+                    return GetTypeNameAsString( args[0] ) + "?";
+                }
+                string name = type.GetGenericTypeDefinition().FullName.Replace( '+', '.' );
+                int tick;
+                while ( ( tick = name.IndexOf( '`' ) ) >= 0 )
+                {
+                    int end = tick + 1;
+                    while ( end < name.Length && char.IsDigit( name[end] ) ) end++;
+                    name = name.Remove( tick, end - tick );
+                }
+                string[] argNames = new string[args.Length];
+                for ( int i = 0; i < args.Length; i++ )
+                {
+                    argNames[i] = GetTypeNameAsString( args[i] );
+                }
+                return name + "<" + string.Join( ", ", argNames ) + ">";
             }
-            return type.FullName;
+            return type.FullName.Replace( '+', '.' );
         }
 
         //-========================================================================
