@@ -137,14 +137,22 @@ METHODS_AREA_TOKEN
         }
 
         /// <summary>
-        /// A generic type is written as its first type argument followed by '?', so
-        /// Nullable&lt;int&gt; becomes "System.Int32?". Every other type uses its full name.
+        /// A nullable type is written as its type argument followed by '?', so
+        /// Nullable&lt;int&gt; becomes "System.Int32?". Other generic types are written in C# syntax
+        /// with their type arguments. Every other type uses its full name.
         /// </summary>
         static string GetTypeNameAsString( Type type )
         {
             if ( type.IsGenericType )
             {
-                return type.GetGenericArguments()[0].FullName + "?";
+                if ( type.GetGenericTypeDefinition() == typeof( Nullable<> ) )
+                {
+                    return type.GetGenericArguments()[0].FullName + "?";
+                }
+                string name = type.GetGenericTypeDefinition().FullName;
+                name = name.Substring( 0, name.IndexOf( '`' ) );
+                string[] args = Array.ConvertAll<Type, string>( type.GetGenericArguments(), GetTypeNameAsString );
+                return name + "<" + string.Join( ", ", args ) + ">";
             }
             else
             {
