@@ -71,6 +71,8 @@ namespace Fensanix.Foundation.Reflection
             catch (Exception ex)
             {
                 s_log.Debug(".ctor -- Caught exception: ", ex);
+                Dispose();
+                throw;
             }
         }
         #endregion
