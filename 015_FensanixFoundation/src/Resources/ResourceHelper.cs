@@ -47,7 +47,10 @@ namespace Fensanix.Foundation.Resources
 					ResourceHelper.s_log.WarnFormat("The resource with name name '{0}' from assembly '{1}' could not be found", resourceName, assembly);
 					throw new FensanixException(FensanixErrors.ObjectIsNull(ResourceHelper.s_log, "StreamResource"));
 				}
-				result = Image.FromStream(manifestResourceStream);
+				MemoryStream memoryStream = new MemoryStream();
+				manifestResourceStream.CopyTo(memoryStream);
+				memoryStream.Position = 0;
+				result = Image.FromStream(memoryStream);
 			}
 			return result;
 		}
