@@ -145,27 +145,42 @@ namespace Fensanix.Sbo.Logex.Tools.HanaMigrationTool
             {
                 s_log.Error("Exception when running Hana migration tools ", exc);
                 // Only the message reaches the window; the full exception is in the log.
-                this.ConsoleWriteLine(string.Format("Error: {0}", ExceptionHelper.Format(ExceptionHelper.Content.Message, exc, CultureInfo.InvariantCulture)));
+                // The window may already be closed; then there is no output to write to.
+                try
+                {
+                    this.ConsoleWriteLine(string.Format("Error: {0}", ExceptionHelper.Format(ExceptionHelper.Content.Message, exc, CultureInfo.InvariantCulture)));
+                }
+                catch (InvalidOperationException)
+                {
+                }
                 success = false;
             }
             finally
             {
-                if (success)
+                // The window may already be closed; then there is no output to write to and
+                // there are no controls to re-enable.
+                try
                 {
-                    this.ConsoleWriteLine("Hana migration process finished. You can close this window.");
-                    this.SetStatusBarText_ThreadSafe("Hana migration process completed successfully!");
-                }
-                else
-                {
-                    SetStatusBarText_ThreadSafe("Hana migration process failed.");
-                }
+                    if (success)
+                    {
+                        this.ConsoleWriteLine("Hana migration process finished. You can close this window.");
+                        this.SetStatusBarText_ThreadSafe("Hana migration process completed successfully!");
+                    }
+                    else
+                    {
+                        SetStatusBarText_ThreadSafe("Hana migration process failed.");
+                    }
 
-                // BeginInvoke is used so the worker does not wait for the UI thread before
-                // exiting.
-                this.BeginInvoke(new MethodInvoker(() =>
+                    // BeginInvoke is used so the worker does not wait for the UI thread before
+                    // exiting.
+                    this.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        this.SetControlsEnabled(true);
+                    }));
+                }
+                catch (InvalidOperationException)
                 {
-                    this.SetControlsEnabled(true);
-                }));
+                }
             }
         }
 
