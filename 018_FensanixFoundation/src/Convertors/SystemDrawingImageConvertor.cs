@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 
 namespace Fensanix.Foundation.Convertors;
@@ -20,7 +21,8 @@ public class SystemDrawingImageConvertor : IConvertor
         Validate.IsOfType(obj, "Image", typeof(Image));
         Image image = (Image)obj;
         MemoryStream memoryStream = new MemoryStream();
-        image.Save(memoryStream, image.RawFormat);
+        ImageFormat format = image.RawFormat.Guid == ImageFormat.MemoryBmp.Guid ? ImageFormat.Png : image.RawFormat;
+        image.Save(memoryStream, format);
         return Convert.ToBase64String(memoryStream.ToArray());
     }
 }
