@@ -32,17 +32,22 @@ public class SystemPasswordConvertor : IConvertor
             RijndaelManaged rijndaelManaged = new RijndaelManaged();
             rijndaelManaged.BlockSize = 256;
             byte[] array = new byte[256];
+            int num = 0;
+            int read;
             using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(stringRepresentation)))
             {
                 using (ICryptoTransform transform = rijndaelManaged.CreateDecryptor(Defs.Key, Defs.IV))
                 {
                     using (CryptoStream cryptoStream = new CryptoStream(stream, transform, CryptoStreamMode.Read))
                     {
-                        cryptoStream.Read(array, 0, 256);
+                        while (num < 256 && (read = cryptoStream.Read(array, num, 256 - num)) > 0)
+                        {
+                            num += read;
+                        }
                     }
                 }
             }
-            return Encoding.UTF8.GetString(array);
+            return Encoding.UTF8.GetString(array, 0, num);
         }
         catch (Exception ex)
         {
