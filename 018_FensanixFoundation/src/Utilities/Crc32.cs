@@ -43,11 +43,11 @@ namespace Fensanix.Foundation.Utilities
                         // Reflected form of the standard CRC-32 polynomial, which is why the bits
                         // are shifted right.
                         uint poly = 0xedb88320;
-                        m_table = new uint[256];
+                        uint[] table = new uint[256];
                         uint temp = 0;
                         // Each entry is the CRC of one byte value after eight shift-and-xor
                         // rounds, so Process can handle a whole byte per step.
-                        for (uint i = 0; i < m_table.Length; ++i)
+                        for (uint i = 0; i < table.Length; ++i)
                         {
                             temp = i;
                             for (int j = 8; j > 0; --j)
@@ -61,8 +61,9 @@ namespace Fensanix.Foundation.Utilities
                                     temp >>= 1;
                                 }
                             }
-                            m_table[i] = temp;
+                            table[i] = temp;
                         }
+                        m_table = table;
                     }
                 }
             }
