@@ -121,6 +121,11 @@ namespace Fensanix.Sbo.Logex.SolnoNex
 			query.Append(SqlCommandHelper.EscapeTableName("RDR1"));
 			query.AppendFormat(" ON {0} = COALESCE({1}, {2})", SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "U_TORDENIA_BAEN"), SqlCommandHelper.EscapeTableColumnName("POR1", "BaseEntry"));
 			query.AppendFormat(" AND {0} = COALESCE({1}, {2})", SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum"), SqlCommandHelper.EscapeTableColumnName("POR1", "U_TORDENIA_BALI"), SqlCommandHelper.EscapeTableColumnName("POR1", "BaseLine"));
+			query.AppendFormat(" AND (({0} = -1 AND {1} = {2}) OR {0} = {3})",
+								SqlCommandHelper.EscapeTableColumnName("POR1", "BaseType"),
+								SqlCommandHelper.EscapeTableColumnName("POR1", "U_TORDENIA_BATY"),
+								SqlCommandHelper.FormatAndEscapeColumnValue(17.ToString(), CultureInfo.InvariantCulture),
+								17);
 			query.Append(" AND ");
 			query.Append(SqlCommandHelper.EscapeTableColumnName("RDR1", "LineStatus"));
 			query.Append(" = ");
