@@ -102,9 +102,9 @@ namespace Fensanix.Sbo.Logex.Data.Algorithms.ConsummationAlgorithms
                if (percentageOfTotalQuantity >= 1 || availableQuantity <= totalMinimalExtractableQuantity || availableQuantity <= smallestDigitChange)
                {
                   quantityToConsume = availableQuantity;
-                  // Records how far this row exceeds one step, widening the completeness tolerance
-                  // below.
-                  decimalDifference = quantityToConsume - smallestDigitChange;
+                  // Taking the row whole leaves no rounding difference to widen the completeness
+                  // tolerance below.
+                  decimalDifference = 0;
                }
                else
                {
