@@ -8,10 +8,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 		public object ConvertColumnToBOProperty(object columnValue)
 		{
 			Fensanix.Foundation.Validate.IsNotNull(columnValue, "columnValue");
-			// The column value must be a boxed int. The conversion to TordeniaPriority depends on
-			// a cast defined on that type.
+			// The column value must be a boxed int: the priority's Sequence, as written below.
 			Fensanix.Foundation.Validate.IsOfType(columnValue.GetType(), "columnValue", typeof(int));
-			return (TordeniaPriority)columnValue;
+			return new TordeniaPriority { Sequence = (int)columnValue };
 		}
 
 		public object ConvertBOPropertyToColumn(object propertyValue)
