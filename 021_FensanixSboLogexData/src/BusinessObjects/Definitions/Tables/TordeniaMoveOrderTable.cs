@@ -32,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
          <columnDef name=""ObjType"" type=""NVARCHAR"" length=""20"" nullable=""true"" propertyName=""ObjType"" descr=""The type of this document. For Fensanix documents this is the table name where the header is stored. For SAP documents this is the object type (BoObjectTypes)"" />
          <columnDef name=""Priority"" type=""INTEGER"" default=""200"" propertyName=""Priority"" descr=""The priority of the move order. 100 - High, 200 - Normal, 300 - Low""/>
          <columnDef name=""DocStatus"" type=""CHAR"" length=""1"" default=""O"" propertyName=""DocStatus"" descr=""The document status. O - Open, C - Closed""/>
-         <columnDef name=""MoveOrderType"" type=""CHAR"" length=""1"" default=""N"" propertyName=""MoveOrderType"" descr=""The move order type. M - Normal move order, A - Put away order, R - Replenishment order""/>
+         <columnDef name=""MoveOrderType"" type=""CHAR"" length=""1"" default=""M"" propertyName=""MoveOrderType"" descr=""The move order type. M - Normal move order, A - Put away order, R - Replenishment order""/>
          <columnDef name=""MoveOrderStatus"" type=""CHAR"" length=""1"" default=""N"" propertyName=""MoveOrderStatus"" descr=""The status of the move order. N - Nothing is moved of this move order, C - Move order is closed, P - Move order is partially moved""/>
          <columnDef name=""DueDate"" type=""TIMESTAMP"" nullable=""true"" propertyName=""DueDate"" descr=""The due date of the move order""/>
          <columnDef name=""LockedBy"" type=""INTEGER"" nullable=""true"" propertyName=""LockedBy"" descr=""The user who locked the move order. Reference to OUSR.INTERNAL_K""/>
@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.Tables
                 /// <summary>
                 /// Same value as the XML default.
                 /// </summary>
-                public const string DEFAULT_VALUE = "N";
+                public const string DEFAULT_VALUE = "M";
             }
             public class MoveOrderStatus
             {
