@@ -5,6 +5,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Externalntegration.Messages
     /// <summary>
     /// Status holds the outcome. ErrorMessage holds the text shown when the call fails.
     /// </summary>
+    [DataContract]
     public class ExternalIntegrationReply : ExternalMessageBase
     {
         [DataMember]
