@@ -169,7 +169,10 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             {
                 if (disposing)
                 {
-                    m_ose.Dispose();
+                    if (m_ose != null)
+                    {
+                        m_ose.Dispose();
+                    }
                     m_ose = null;
                 }
             }
