@@ -17,8 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         private string m_canBeLinedUpLocationCode;
         /// <summary>
-        /// IngredientMustBeProduced is not read or written in ReadXml or WriteXml, so it is lost in
-        /// an XML round trip.
+        /// IngredientMustBeProduced is read in ReadXml and written in WriteXml after the location code.
         /// </summary>
         private bool m_ingredientMustBeProduced;
 
@@ -27,6 +26,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         public const string OBJECT_NAME = "TordeniaOseCanBeLinedUpLocations";
         private const string CANBELINEDUPLOCATIONCODE_NAME = "CanBeLinedUpLocationCode";
+        private const string INGREDIENTMUSTBEPRODUCED_NAME = "IngredientMustBeProduced";
 
         public TordeniaOseCanBeLinedUpLocation()
         {
@@ -83,6 +83,11 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
                     // right node.
                     base.ReadUntilNextElement(reader);
                 }
+                if (reader.NodeType == System.Xml.XmlNodeType.Element && reader.LocalName == INGREDIENTMUSTBEPRODUCED_NAME)
+                {
+                    this.m_ingredientMustBeProduced = reader.ReadElementContentAsBoolean();
+                    base.ReadUntilNextElement(reader);
+                }
             }
         }
 
@@ -96,6 +101,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             base.WriteXml(writer);
             // Written after the base fields, matching the order ReadXml expects.
             writer.WriteElementString(CANBELINEDUPLOCATIONCODE_NAME, this.m_canBeLinedUpLocationCode);
+            writer.WriteElementString(INGREDIENTMUSTBEPRODUCED_NAME, System.Xml.XmlConvert.ToString(this.m_ingredientMustBeProduced));
         }
     }
 }
