@@ -104,18 +104,17 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             // unchanged.
             if (reader.MoveToContent() == XmlNodeType.Element && reader.LocalName == OBJECT_NAME)
             {
+                int depth = reader.Depth;
                 base.ReadXml(reader);
-                // Loops until the end of the whole reader, not the end of this element, so this
-                // object is meant to be the last content in the stream.
-                while (!reader.EOF)
+                // Loops until the end of this element, so the objects after it in the stream are
+                // left for the caller.
+                while (!reader.EOF && reader.Depth > depth)
                 {
                     // Each branch below advances the reader through ReadUntilNextElement; a node
-                    // that is not an element is never advanced here, so the loop relies on the
-                    // reader already sitting on elements.
+                    // that is not an element is read past.
                     if (reader.NodeType == XmlNodeType.Element)
                     {
-                        // An element with a name not listed here is never consumed, so an unknown
-                        // tag stops the loop from moving on.
+                        // An element with a name not listed here is skipped.
                         switch (reader.LocalName)
                         {
                             case "InputLocationCode":
@@ -145,7 +144,14 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
                                 Type = (TordeniaOseProductionLineType)new TordeniaOseProductionLineTypeConvertor().ConvertColumnToBOProperty(typeValue);
                                 ReadUntilNextElement(reader);
                                 break;
+                            default:
+                                reader.Skip();
+                                break;
                         }
+                    }
+                    else
+                    {
+                        reader.Read();
                     }
                 }
             }
