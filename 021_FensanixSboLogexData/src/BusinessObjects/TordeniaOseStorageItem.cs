@@ -6,6 +6,7 @@ using Fensanix.Sbo.Logex.Shared;
 using System.Xml.Schema;
 using System.Xml;
 using System.ComponentModel;
+using System.Globalization;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo;
 
@@ -158,19 +159,19 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
                 if (reader.NodeType == XmlNodeType.Element && reader.LocalName == MINNUMBEROFITEMS_NAME)
                 {
-                    m_minNumberOfItems = Convert.ToDouble(reader.ReadElementContentAsString());
+                    m_minNumberOfItems = Convert.ToDouble(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture);
                     base.ReadUntilNextElement(reader);
                 }
 
                 if (reader.NodeType == XmlNodeType.Element && reader.LocalName == MAXNUMBEROFITEMS_NAME)
                 {
-                    m_maxNumberOfItems = Convert.ToDouble(reader.ReadElementContentAsString());
+                    m_maxNumberOfItems = Convert.ToDouble(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture);
                     base.ReadUntilNextElement(reader);
                 }
 
                 if (reader.NodeType == XmlNodeType.Element && reader.LocalName == NUMBEROFITEMSTOREPLENISH_NAME)
                 {
-                    m_numberOfItemsToReplenish = Convert.ToDouble(reader.ReadElementContentAsString());
+                    m_numberOfItemsToReplenish = Convert.ToDouble(reader.ReadElementContentAsString(), CultureInfo.InvariantCulture);
                     base.ReadUntilNextElement(reader);
                 }
             }
@@ -182,9 +183,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         {
             base.WriteXml(writer);
             writer.WriteElementString(ITEMCODE_NAME, m_itemCode);
-            writer.WriteElementString(MINNUMBEROFITEMS_NAME, m_minNumberOfItems.ToString());
-            writer.WriteElementString(MAXNUMBEROFITEMS_NAME, m_maxNumberOfItems.ToString());
-            writer.WriteElementString(NUMBEROFITEMSTOREPLENISH_NAME, m_numberOfItemsToReplenish.ToString());
+            writer.WriteElementString(MINNUMBEROFITEMS_NAME, m_minNumberOfItems.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString(MAXNUMBEROFITEMS_NAME, m_maxNumberOfItems.ToString(CultureInfo.InvariantCulture));
+            writer.WriteElementString(NUMBEROFITEMSTOREPLENISH_NAME, m_numberOfItemsToReplenish.ToString(CultureInfo.InvariantCulture));
         }
     }
 }
