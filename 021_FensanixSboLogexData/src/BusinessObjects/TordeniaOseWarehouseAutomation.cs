@@ -156,6 +156,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
                             TordeniaOseStorageItem item = null;
                             XmlSerializer ser = new XmlSerializer(typeof(TordeniaOseStorageItem));
                             item = (TordeniaOseStorageItem)ser.Deserialize(reader);
+                            reader.MoveToContent();
                             // Items are merged by ItemCode: an existing item keeps its identity
                             // and only its three quantity limits are overwritten, so importing
                             // onto a loaded object does not create duplicates.
