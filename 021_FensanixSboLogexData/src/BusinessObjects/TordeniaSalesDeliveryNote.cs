@@ -75,9 +75,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition("U_TORDENIA_PSSD", "The TORDENIA sales shipping number", SboFieldType.Numeric, CanBeNull = true)]
         public int? TordeniaSalesShippingDocEntry
         {
-            // The unboxing cast to int throws if the field is null or holds another numeric type,
-            // so this getter relies on the field always holding an int.
-            get { return SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PSSD"]); }
+            // An unset field does not hold an int, so the getter returns null instead of letting
+            // the unboxing cast throw.
+            get { return (this["U_TORDENIA_PSSD"] is int ? SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PSSD"]) : (int?)null); }
             // Null is written as null rather than 0, so "no shipping document" stays apart from a
             // document entry of 0.
             set { if (value.HasValue) { this["U_TORDENIA_PSSD"] = value.Value; } else { this["U_TORDENIA_PSSD"] = null; } }
