@@ -68,7 +68,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
             {
                 // The PIN is read as a string even though the column is declared numeric, so
                 // leading zeros survive only if the field returns text.
-                return SboHelper.GetValueCanBeNull((string)base["U_TORDENIA_USPN"]);
+                object pin = base["U_TORDENIA_USPN"];
+                return SboHelper.GetValueCanBeNull(pin == null ? null : Convert.ToString(pin, System.Globalization.CultureInfo.InvariantCulture));
             }
             set
             {
