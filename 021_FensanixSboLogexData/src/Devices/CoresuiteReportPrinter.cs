@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Globalization;
 using System.Xml;
+using System.IO;
 using System.Reflection;
 
 using Fensanix.Foundation.Diagnostics;
@@ -180,10 +181,15 @@ namespace Fensanix.Sbo.Logex.Data.Devices
                     // Save the XML file
                     for (int i = 0; i < m_numberOfCopies; i++)
                     {
-                        // Files written within the same millisecond get the same name, and a later
-                        // one overwrites an earlier one. The writer is not disposed if Save
+                        // A name that already exists is generated again, so files written within the
+                        // same millisecond do not overwrite each other. The writer is not disposed if Save
                         // throws.
-                        XmlTextWriter printXml = new XmlTextWriter(s_coresuiteReportPath + (s_coresuiteReportPath.EndsWith(@"\") ? "" : @"\") + "PRINT_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".XML", Encoding.UTF8);
+                        string fileName;
+                        do
+                        {
+                            fileName = s_coresuiteReportPath + (s_coresuiteReportPath.EndsWith(@"\") ? "" : @"\") + "PRINT_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".XML";
+                        } while (File.Exists(fileName));
+                        XmlTextWriter printXml = new XmlTextWriter(fileName, Encoding.UTF8);
                         xmlDocument.Save(printXml);
                         printXml.Flush();
                         printXml.Close();
