@@ -57,6 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
         public bool SendMail(string docType, int docEntry, TordeniaDictionary<string, TordeniaParameterValue> parameters, bool slaveProcessing, ref string fileName, TordeniaDbConnection conn) {
             // XML serializer for data structure ReportMailerData
             XmlSerializer xmlSer = new XmlSerializer(typeof(ReportMailerData));
+            string reportFile = null;
 
             try {
                 ReportMailerData mailData;
@@ -124,6 +125,12 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                         var obj = xmlSer.Deserialize(strReader);
                         mailData = (ReportMailerData)obj;
                     }
+                    TordeniaParameterValue fromValue;
+                    if (parameters.TryGetValue("P:MailFrom", out fromValue)) {
+                        mailData.MailFrom = fromValue.ParameterValue;
+                    } else {
+                        mailData.MailFrom = parameters["DEFEMSDR"].ParameterValue;
+                    }
                 }
 
 
@@ -150,6 +157,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                 // The random hex suffix keeps file names apart across calls, as in TORDENIA_RM_22_15_<8
                 // hex digits>.pdf.
                 var fi = Path.Combine(Path.GetTempPath(), String.Format("TORDENIA_RM_{0}_{1}_{2:X8}.pdf", docType, docEntry, s_rnd.Next()));
+                reportFile = fi;
                 var printer = new TordeniaOsePrinterProvider(conn).GetNewBO();
                 printer.WindowsPrinterName = "pdf://" + fi;
                 var testdevice = new ReportPrinterDevice(conn);
@@ -187,8 +195,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                 }
             }
             finally {
-                // Delete temporary files
-                foreach (var fi in Directory.GetFiles(Path.GetTempPath(), "TORDENIA_RM_*.pdf")) {
+                // Delete this call's temporary file
+                foreach (var fi in reportFile == null ? new string[0] : new[] { reportFile }) {
                     try {
                         File.Delete(fi);
                     } catch {
