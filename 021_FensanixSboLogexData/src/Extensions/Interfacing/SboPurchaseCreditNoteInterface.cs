@@ -546,9 +546,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 uom.AppendChild(xmlDocument.CreateTextNode(line.Uom));
                 XmlElement quantity = xmlDocument.CreateElement("Quantity");
                 documentLine.AppendChild(quantity);
-                // Quantity is formatted with the database culture rather than the invariant
-                // culture, so its decimal separator depends on that culture.
-                quantity.AppendChild(xmlDocument.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, so its decimal separator is
+                // always a dot.
+                quantity.AppendChild(xmlDocument.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
                 XmlElement unitPrice = xmlDocument.CreateElement("UnitPrice");
                 documentLine.AppendChild(unitPrice);
                 unitPrice.AppendChild(xmlDocument.CreateTextNode(Convert.ToString(line.UnitPrice, CultureInfo.InvariantCulture)));
