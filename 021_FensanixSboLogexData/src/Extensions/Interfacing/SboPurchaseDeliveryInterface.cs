@@ -568,10 +568,10 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 //Quantity
                 element4 = doc.CreateElement("Quantity");
                 lineNode.AppendChild(element4);
-                // This quantity is written in the database culture, while the other line amounts
-                // use the invariant culture. The import side parses with XmlConvert, which expects
+                // This quantity, like the other line amounts, is written in the invariant culture.
+                // The import side parses with XmlConvert, which expects
                 // a dot separator.
-                element4.AppendChild(doc.CreateTextNode(Convert.ToString(dataRow.Quantity, conn.DbCultureInfo)));
+                element4.AppendChild(doc.CreateTextNode(Convert.ToString(dataRow.Quantity, CultureInfo.InvariantCulture)));
 
                 //UnitPrice 
                 element4 = doc.CreateElement("UnitPrice");
@@ -621,8 +621,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                     //quantity
                     element4 = doc.CreateElement("Quantity");
                     tordeniaNode.AppendChild(element4);
-                    // This quantity is formatted with the current thread culture.
-                    element4.AppendChild(doc.CreateTextNode(Convert.ToString(row.Quantity)));
+                    // This quantity is formatted with the invariant culture.
+                    element4.AppendChild(doc.CreateTextNode(Convert.ToString(row.Quantity, CultureInfo.InvariantCulture)));
 
                     //qualityStatusCode
                     element4 = doc.CreateElement("QualityStatusCode");
