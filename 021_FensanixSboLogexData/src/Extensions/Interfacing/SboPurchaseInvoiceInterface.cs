@@ -574,10 +574,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                 detailsLineNode = doc.CreateElement("Quantity");
                 lineNode.AppendChild(detailsLineNode);
-                // Quantity is formatted with the connection's DbCultureInfo, so its decimal
-                // separator follows that culture. Every other number in this document uses the
-                // invariant culture, so the two may differ.
-                detailsLineNode.AppendChild(doc.CreateTextNode((Convert.ToString(line.Quantity, conn.DbCultureInfo))));
+                // Quantity is formatted with the invariant culture, like every other number in
+                // this document, so its decimal separator is always a dot.
+                detailsLineNode.AppendChild(doc.CreateTextNode((Convert.ToString(line.Quantity, CultureInfo.InvariantCulture))));
 
                 detailsLineNode = doc.CreateElement("UnitPrice");
                 lineNode.AppendChild(detailsLineNode);
