@@ -380,10 +380,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 lineChild.AppendChild(doc.CreateTextNode(line.Uom));
                 lineChild = doc.CreateElement("Quantity");
                 docLine.AppendChild(lineChild);
-                // Quantity is formatted with the database connection's culture instead of the
-                // invariant culture used for the other numbers. The separator written here
-                // therefore follows that culture.
-                lineChild.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, like the other numbers. The
+                // separator written here is therefore always a dot.
+                lineChild.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
 
                 lineChild = doc.CreateElement("UnitPrice");
                 docLine.AppendChild(lineChild);
