@@ -546,10 +546,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                 el = doc.CreateElement("Quantity");
                 e.AppendChild(el);
-                // Quantity is formatted with the connection's culture, while every other number
-                // here uses the invariant culture. Its decimal separator therefore follows that
-                // culture.
-                el.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, like every other number
+                // here. Its decimal separator is therefore always a dot.
+                el.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
 
                 el = doc.CreateElement("UnitPrice");
                 e.AppendChild(el);
