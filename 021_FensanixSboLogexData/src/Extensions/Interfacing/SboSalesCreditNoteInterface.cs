@@ -526,10 +526,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                 externalIdElement = doc.CreateElement("Quantity");
                 lineElement.AppendChild(externalIdElement);
-                // Quantity is formatted with the connection's DbCultureInfo rather than
-                // InvariantCulture. The decimal separator in the file therefore follows that
-                // culture.
-                externalIdElement.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with InvariantCulture, like the other amounts, so the
+                // decimal separator in the file is always '.'.
+                externalIdElement.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
 
                 externalIdElement = doc.CreateElement("UnitPrice");
                 lineElement.AppendChild(externalIdElement);
