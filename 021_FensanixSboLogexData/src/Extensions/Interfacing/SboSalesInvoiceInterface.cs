@@ -444,9 +444,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
 
                 lineElement = xmldoc.CreateElement(SboInterfacingConstantsCommon.XmlTags.Quantity);
                 lineNode.AppendChild(lineElement);
-                // Quantity is formatted with the connection's culture rather than the invariant
-                // one used for the other amounts.
-                lineElement.AppendChild(xmldoc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, like the other amounts.
+                lineElement.AppendChild(xmldoc.CreateTextNode(Convert.ToString(line.Quantity, System.Globalization.CultureInfo.InvariantCulture)));
 
                 lineElement = xmldoc.CreateElement(SboInterfacingConstantsCommon.XmlTags.UnitPrice);
                 lineNode.AppendChild(lineElement);
