@@ -414,7 +414,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                 xDocLinesLine = xmlDoc.CreateElement("Quantity");
                 element.AppendChild(xDocLinesLine);
-                xDocLinesLine.AppendChild(xmlDoc.CreateTextNode(Convert.ToString(lin.Quantity, conn.DbCultureInfo)));
+                xDocLinesLine.AppendChild(xmlDoc.CreateTextNode(Convert.ToString(lin.Quantity, CultureInfo.InvariantCulture)));
 
                 xDocLinesLine = xmlDoc.CreateElement("UnitPrice");
                 element.AppendChild(xDocLinesLine);
