@@ -511,10 +511,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                 e = xmldoc.CreateElement("Quantity");
                 lineNode.AppendChild(e);
-                // Quantity is formatted with the database culture rather than the invariant one,
-                // so its decimal separator follows that culture, while the other amounts always
-                // use a dot.
-                e.AppendChild(xmldoc.CreateTextNode(Convert.ToString(l.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, so like the other amounts it
+                // always uses a dot.
+                e.AppendChild(xmldoc.CreateTextNode(Convert.ToString(l.Quantity, CultureInfo.InvariantCulture)));
 
                 e = xmldoc.CreateElement("UnitPrice");
                 lineNode.AppendChild(e);
