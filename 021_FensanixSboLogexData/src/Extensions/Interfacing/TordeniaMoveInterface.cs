@@ -203,7 +203,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                }
 
                //quantity
-               var quantity = Convert.ToDouble(data[colNameToColNbr["Quantity"]]);
+               var quantity = Convert.ToDouble(data[colNameToColNbr["Quantity"]], CultureInfo.InvariantCulture);
 
                //it is possible that user decided to link serialNumbers to move instead of on the document level
                string serialNumber = null;
@@ -292,7 +292,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                double? quantityUom2 = null;
                if (colNameToColNbr.ContainsKey("QuantityUom2"))
                {
-                  quantityUom2 = Convertor.ConvertToDoubleNullable(data[colNameToColNbr["QuantityUom2"]]);
+                  quantityUom2 = Convertor.ConvertToDoubleNullable(data[colNameToColNbr["QuantityUom2"]], CultureInfo.InvariantCulture);
                }
                if (itemInfo.IsCatchWeightItem)
                {
