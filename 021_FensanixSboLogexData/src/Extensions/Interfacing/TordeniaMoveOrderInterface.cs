@@ -194,6 +194,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                 foreach (var combinationOfMoveOrderWhsCodesPiped in moveOrdersBySrcAndDestTordeniaWHCode.Keys) {
 
                     int baseDocumentEntry = Convert.ToInt32(provider.AddBO(moveOrdersBySrcAndDestTordeniaWHCode[combinationOfMoveOrderWhsCodesPiped]));
+                    retVal.Add(baseDocumentEntry);
 
                     string scrTordeniaWhsCode = combinationOfMoveOrderWhsCodesPiped.Split(new char[] { '|' })[0];
 
