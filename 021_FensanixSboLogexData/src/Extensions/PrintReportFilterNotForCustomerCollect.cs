@@ -53,11 +53,16 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             if (string.IsNullOrEmpty(isCustomerCollect)) return false;
             using (ISboRecordset result = SboRecordsetHelper.RunQuery(s_log, isCustomerCollect, Connection, null))
             {
-                // Only the first row is read, although the query is SELECT DISTINCT and can return
-                // several rows when linked lines carry different shipping methods; which row comes
-                // first is not fixed by the query, so the outcome can vary between runs. No row at
-                // all means no print.
-                return !result.EoF ? result.GetTypedValue<string>("U_TORDENIA_CUCO") == "N" : false;
+                // Every row is read, because the query is SELECT DISTINCT and can return several
+                // rows when linked lines carry different shipping methods; the report is printed
+                // only when all rows are 'N'. No row at all means no print.
+                bool print = !result.EoF;
+                while (print && !result.EoF)
+                {
+                    print = result.GetTypedValue<string>("U_TORDENIA_CUCO") == "N";
+                    result.MoveNext();
+                }
+                return print;
             }
         }
 
