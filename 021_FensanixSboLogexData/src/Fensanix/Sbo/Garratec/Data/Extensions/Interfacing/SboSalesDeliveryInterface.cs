@@ -494,9 +494,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 itemNode.AppendChild(outputXmlDoc.CreateTextNode(line.Uom));
                 itemNode = outputXmlDoc.CreateElement("Quantity");
                 documentLineElement.AppendChild(itemNode);
-                // Quantity is formatted with the connection's database culture, while the other
-                // amounts use the invariant culture.
-                itemNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, like the other amounts.
+                itemNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
                 itemNode = outputXmlDoc.CreateElement("UnitPrice");
                 documentLineElement.AppendChild(itemNode);
                 itemNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(line.UnitPrice, CultureInfo.InvariantCulture)));
@@ -526,8 +525,8 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                     tordeniaDocumentLineListElement.AppendChild(tordeniaDocumentLineElement);
                     var tordeniaDetailNode = outputXmlDoc.CreateElement("Quantity");
                     tordeniaDocumentLineElement.AppendChild(tordeniaDetailNode);
-                    // Without a format provider, this uses the current thread culture.
-                    tordeniaDetailNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(tordeniaLine.Quantity)));
+                    // Formatted with the invariant culture, as import expects.
+                    tordeniaDetailNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(tordeniaLine.Quantity, CultureInfo.InvariantCulture)));
                     tordeniaDetailNode = outputXmlDoc.CreateElement("QualityStatusCode");
                     tordeniaDocumentLineElement.AppendChild(tordeniaDetailNode);
                     tordeniaDetailNode.AppendChild(outputXmlDoc.CreateTextNode(tordeniaLine.QualityStatusCode));
