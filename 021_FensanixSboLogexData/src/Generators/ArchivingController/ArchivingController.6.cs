@@ -104,6 +104,16 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 					: Math.Max(supportColumnDef.Length ?? 0, currentColumnDef.Length ?? 0);
 			}
 
+			if ((supportColumnDef.NumericPrecision != null) || (currentColumnDef.NumericPrecision != null))
+			{
+				bestFitColumnDef.NumericPrecision = Math.Max(supportColumnDef.NumericPrecision ?? 0, currentColumnDef.NumericPrecision ?? 0);
+			}
+
+			if ((supportColumnDef.NumericScale != null) || (currentColumnDef.NumericScale != null))
+			{
+				bestFitColumnDef.NumericScale = Math.Max(supportColumnDef.NumericScale ?? 0, currentColumnDef.NumericScale ?? 0);
+			}
+
 			return bestFitColumnDef;
 		}
 
@@ -447,9 +457,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 			{
 				var objKeysSection = String.Join(",", plheKeysToMoveList.Skip(i).Take(IN_CLAUSE_LENGTH).ToArray());
 
-				// The command text is set without a qb.Clear() first, so the builder must be empty
-				// on entry and after the final step of each slice; otherwise the old SQL would be
+				// The builder is cleared first, so no old SQL from an earlier step or slice is
 				// appended to.
+				qb.Clear();
 				dbCmd.CommandText = qb.Append(
 					"INSERT INTO ", this.m_archiveSchemaSql, qb.AsIdentifier("TORDENIA_AR_PIOP"), " ( ", piopColumns, " )",
 					"\r\n SELECT ", piopColumns,
