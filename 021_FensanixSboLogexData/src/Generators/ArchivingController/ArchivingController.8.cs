@@ -408,11 +408,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 							SET @dbname = " + queryBuilder2.AsString(action2.Database) + @";
 
 							DECLARE @spid INT;
+							DECLARE @sql NVARCHAR(50);
 							SELECT @spid = MIN(spid) FROM master.dbo.sysprocesses
 							WHERE dbid = db_id(@dbname) AND spid <> @@SPID;
 							WHILE @spid IS NOT NULL
 							BEGIN
-							EXECUTE ('KILL ' + @spid);
+							SET @sql = 'KILL ' + CAST(@spid AS NVARCHAR(10));
+							EXECUTE (@sql);
 							SELECT @spid = min(spid) FROM master.dbo.sysprocesses
 							WHERE dbid = db_id(@dbname) AND spid <> @@SPID AND spid > @spid;
 							END";
@@ -423,11 +425,16 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
 						dbCommand2.CommandText = "ALTER DATABASE " + queryBuilder2.AsIdentifier(action2.Database) + " SET SINGLE_USER WITH ROLLBACK AFTER 30";
 						dbCommand2.ExecuteNonQuery();
 
-						dbCommand2.CommandText = "ALTER DATABASE " + queryBuilder2.AsIdentifier(action2.Database) + " COLLATE " + companyDbCollation;
-						dbCommand2.ExecuteNonQuery();
-
-						dbCommand2.CommandText = "ALTER DATABASE " + queryBuilder2.AsIdentifier(action2.Database) + " SET MULTI_USER";
-						dbCommand2.ExecuteNonQuery();
+						try
+						{
+							dbCommand2.CommandText = "ALTER DATABASE " + queryBuilder2.AsIdentifier(action2.Database) + " COLLATE " + companyDbCollation;
+							dbCommand2.ExecuteNonQuery();
+						}
+						finally
+						{
+							dbCommand2.CommandText = "ALTER DATABASE " + queryBuilder2.AsIdentifier(action2.Database) + " SET MULTI_USER";
+							dbCommand2.ExecuteNonQuery();
+						}
 					},
 					Database = archiveDatabase,
 					DbTool = dbTool
