@@ -27,9 +27,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BatchNumberGenerators {
 
         #region Public Methods
         public string GenerateBatchNumberForProduction(TordeniaDictionary<string, TordeniaParameterValue> parameters, int productionOrderDocEntry, out bool isUserAllowedToChange) {
-            // Reads "BGP-CBU", while GetGeneratorParameters reads "BGP-CBUG", so the two can
-            // report different values.
-            isUserAllowedToChange = TordeniaParameterValueProvider.GetParameterValue<bool>(parameters, "BGP-CBU", true);
+            // Reads "BGP-CBUG", the same key GetGeneratorParameters reads, so the two
+            // report the same value.
+            isUserAllowedToChange = TordeniaParameterValueProvider.GetParameterValue<bool>(parameters, "BGP-CBUG", true);
 
             DateTime now = DateTime.Now;
 
