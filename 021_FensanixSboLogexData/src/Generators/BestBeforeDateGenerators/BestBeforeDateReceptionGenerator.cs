@@ -81,7 +81,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BestBeforeDateGenerators
 
         #region CalculateBestBeforeDateFormula
         /// <summary>
-        /// Cache key is the item code alone, or item code plus "*" plus the base date as yyyyMMdd,
+        /// Cache key is the item code plus "#" plus today's date as yyyyMMdd when there is no base
+        /// date, or item code plus "*" plus the base date as yyyyMMdd,
         /// for example "A100*20240131", so the same item with another base date is worked out
         /// again.
         /// </summary>
@@ -91,7 +92,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BestBeforeDateGenerators
             if (baseDate != null)
                 key = itemCode + "*" + ((DateTime)baseDate).ToString("yyyyMMdd");
             else
-                key = itemCode;
+                key = itemCode + "#" + DateTime.Now.Date.ToString("yyyyMMdd");
 
             // isUserAllowedToChange is read from the parameters before the cache lookup, so a
             // cached date still comes with the current setting; its default is true.
@@ -102,13 +103,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BestBeforeDateGenerators
             if (baseDate != null)
                 returnValue = (DateTime)baseDate; // if we have been provided with a base date, use that.
 
+            // The reset check runs before the lookup, so an entry older than a day is not returned.
+            this.CheckResetCachedBestBeforeDate(); //refresh the cache if needed
+
             //see if the list contains the valuse and if yes, return it from there instead of calculating it
             if (m_cachedExpiryDefinition.ContainsKey(key))
             {
-                // The reset check runs only on a cache hit and after ContainsKey has already
-                // returned true, so an entry older than a day can still be returned once before
-                // the cache is cleared.
-                this.CheckResetCachedBestBeforeDate(); //refresh the cache if needed
                 return m_cachedExpiryDefinition[key];
             }
 
