@@ -244,10 +244,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.LocationController
                     {
                         if (!rs.EoF)
                         {
-                            // The check reads the first request line but compares against
-                            // singleItemToMove; a line without a transactional info key cannot use
-                            // an empty fixed location.
-                            if (request.ListOfItemsToMove[0].ItemTransactionalInfoKey.HasValue)
+                            // The check reads and compares singleItemToMove; a line without a
+                            // transactional info key cannot use an empty fixed location.
+                            if (singleItemToMove.ItemTransactionalInfoKey.HasValue)
                             {
                                 canSuggestEmptyFixedLocation = rs.GetTypedValue<int>("InternalKey") == singleItemToMove.ItemTransactionalInfoKey.Value;
                             }
