@@ -282,20 +282,25 @@ namespace Fensanix.Sbo.Logex.Data.Generators.MinimumCustomerStockLevelController
 
 			//Finds out if the locked quantities satisfies min cust stock levels for the item
 			double lockedQuantitiesByCustomerAndItem = existingLockingDetails.Sum(x => x.Quantity);
+			if (lockedQuantitiesByCustomerAndItem >= quantity)
+			{
+				return true;
+			}
 
 			//not enough quantity is reserved so far -> reservation step by step if there is free quantity 
 			if( existingLockingDetails.Count > 0 && lockedQuantitiesByCustomerAndItem < quantity)
 			{
+				// The customer's shortfall is computed by subtracting all shippable locks first.
+				quantity -= existingLockingDetails.Where(x => itemStockInfoOnWarehouse.ItemFreeStockByQualityStatus.ContainsKey(x.QualityStatusCode)).Sum(x => x.Quantity);
+
 				// Adjust already reserved items
 				foreach (TordeniaInventoryLockingDetail property in existingLockingDetails)
 				{
 					// Only adjust existing lockings whose quality status is shippable
 					if (itemStockInfoOnWarehouse.ItemFreeStockByQualityStatus.ContainsKey(property.QualityStatusCode))
 					{
-						// The customer's shortfall is computed by subtracting each shippable lock.
-						// Example: target 10, locks 4 and 3 give 6 remaining after the first lock,
-						// which is then topped up from that status's free stock.
-						quantity -= property.Quantity;
+						// Example: target 10, locks 4 and 3 leave 3 remaining, which tops up
+						// the first lock from that status's free stock.
 
 
 						// The top-up is capped at the free stock of that lock's quality status.
