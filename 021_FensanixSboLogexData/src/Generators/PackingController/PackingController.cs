@@ -1007,7 +1007,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
             // put it to pick info
             if (pickInfo.Quantity < availableQuantity / pickInfo.QuantityPerUom && inventoryQuantityNotScannedFromBarcode > 0)
             {
-                double quantityAdd = Math.Min(availableQuantity, inventoryQuantityNotScannedFromBarcode);
+                double quantityAdd = Math.Min(availableQuantity - (pickInfo.Quantity * pickInfo.QuantityPerUom), inventoryQuantityNotScannedFromBarcode);
                 pickInfo.Quantity += quantityAdd / pickInfo.QuantityPerUom;
                 inventoryQuantityNotScannedFromBarcode = inventoryQuantityNotScannedFromBarcode - quantityAdd;
             }
