@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                             // in either unit.
                             if (!SboQuantity.IsZeroOrLess(itemQuantity, item.UomDecimals) || !SboQuantity.IsZeroOrLess(newLineOpenQuantity, 6))
                             {
-                                if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*")
+                                if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*" || string.IsNullOrEmpty(parameters.CustomStockOrderBy))
                                 {
                                     // Set-aside pallets that were too large are used smallest
                                     // first, with ties broken by logistic unit key, so the least
@@ -338,8 +338,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                         double quantityToAdd = Math.Min(newLineOpenQuantity, FormattingHelper.RoundSAPDecimal(order.Quantity / newLine.QuantityPerUom, decimals));
                                         double qtyUom2ToAdd = Math.Min(itemQuantity, TordeniaItemAllConnectionsProvider.RoundQuantity(item, order.Quantity));
                                         TordeniaPickListLine readyLine = first
-                                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.QuantityUom2)
-                                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.QuantityUom2);
+                                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null)
+                                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null);
 
                                         if (readyLine != null)
                                         {
