@@ -140,14 +140,18 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
             // add full pallets
             foreach (var item in listFullPallet)
             {
-                // A full pallet whose sequence has no bucket is dropped from the result entirely,
-                // not appended elsewhere; only sequences already present in the dictionary
-                // survive.
+                // A full pallet whose sequence has no bucket is added to the result directly,
+                // ahead of the sequence buckets.
                 if (listOfItemsSortedBySequence.ContainsKey(item.Sequence))
                 {
                     // This mutates the caller's dictionary, so calling the method twice with the
                     // same dictionary adds the full pallets twice.
                     listOfItemsSortedBySequence[item.Sequence].Add(item);
+                }
+                else
+                {
+                    item.TotalQuantityToPick = totalQuantityToPick;
+                    returnList.Add(item);
                 }
             }
             
