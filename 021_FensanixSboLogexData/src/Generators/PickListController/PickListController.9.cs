@@ -121,6 +121,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 parameterss.ExcludeLostAndFound = true;
                 parameterss.ExcludeDisallowedLocations = true;
 
+                if (itemInfo == null)
+                {
+                    itemInfo = new TordeniaItemAllConnectionsProvider(Connection).GetCachedItemInfo(invItemInfo.ItemCode);
+                }
+
                 // Quantity already picked on this pick list that is still physically in stock,
                 // keyed two ways: by location, logistic unit and item transactional info, and by
                 // item transactional info alone. Both are deducted below so the same stock is not
@@ -146,8 +151,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                         double quantity = rs.GetTypedValue<double>("Quantity");
                         // The quantity is converted to the inventory unit only when the recordset
                         // UoM matches a packaging type of the item; otherwise the raw quantity is
-                        // kept. This reads itemInfo, so a null itemInfo fails here when the query
-                        // returns rows, even though the loop below lazily loads it.
+                        // kept. This reads itemInfo, which is loaded above when not passed in.
                         foreach (var packingType in itemInfo.ListOfPackagingTypes)
                         {
                             if (packingType.PackagingTypeCode == uomCode)
