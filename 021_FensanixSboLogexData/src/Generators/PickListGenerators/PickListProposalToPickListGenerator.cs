@@ -241,6 +241,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListGenerators
                     // part of SN has been entered, add rest of lign as NO-SN
                     double quantity = newLine.Quantity * pickListProposalLine.QuantityPerUom - Convert.ToDouble(newLine.ListOfSerialNumbers.Count);
                     newLine.Quantity = newLine.Quantity - quantity / pickListProposalLine.QuantityPerUom;
+                    newLine.QuantityUom2 = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces((newLine.Quantity * newLine.QuantityPerUom), item);
                     TordeniaPickListLine extraLine = pickListProv.GetNewAddedLine(pickList);
                     extraLine.BaseEntry = pickListProposalLine.DocEntry;
                     extraLine.BaseLine = pickListProposalLine.LineNum;
