@@ -246,9 +246,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                   {
                     foreach (KeyValuePair<DocumentLineRef, int> selectedDocumentLine in selectedDocumentLines)
                     {
-                      // Lines are matched on the tree root line number alone, not on the document.
-                      // A root number that is shared across documents also matches.
-                      if (docLinesWithSameBaseStockTreeRootLno.TreeRootLineNum == selectedDocumentLine.Value)
+                      // Lines are matched on the tree root line number within the same document.
+                      if (docLinesWithSameBaseStockTreeRootLno.TreeRootLineNum == selectedDocumentLine.Value
+                          && docLinesWithSameBaseStockTreeRootLno.DocEntry == selectedDocumentLine.Key.DocEntry && docLinesWithSameBaseStockTreeRootLno.ObjectType == selectedDocumentLine.Key.DocType)
                       {
                         if (documentLinesToRemove.Contains(selectedDocumentLine.Key))
                         {
