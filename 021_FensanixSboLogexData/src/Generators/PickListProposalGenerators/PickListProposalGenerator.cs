@@ -234,8 +234,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                 if (rs.TreeType == "I")
                                 {
                                     // Each pair is the component line and its tree root line
-                                    // number. The match below compares only the root line number,
-                                    // not the document.
+                                    // number. The match below compares the root line number
+                                    // within the same document.
                                     KeyValuePair<DocumentLineRef, int> kv = new KeyValuePair<DocumentLineRef, int>(new DocumentLineRef(rs.ObjectType, rs.DocEntry, rs.LineNum), rs.TreeRootLineNum);
                                     if (!brokenUpItems.Contains(kv))
                                     {
@@ -264,7 +264,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                     {
                                         foreach (KeyValuePair<DocumentLineRef, int> kv in brokenUpItems)
                                         {
-                                            if (rs2.TreeRootLineNum == kv.Value && remainingLines.Contains(kv.Key))
+                                            if (rs2.TreeRootLineNum == kv.Value && rs2.DocEntry == kv.Key.DocEntry && rs2.ObjectType == kv.Key.DocType && remainingLines.Contains(kv.Key))
                                             {
                                                 remainingLines.Remove(kv.Key);
                                             }
