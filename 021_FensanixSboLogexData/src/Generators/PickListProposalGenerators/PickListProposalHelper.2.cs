@@ -339,20 +339,23 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
         /// <summary>
         /// Only values whose convertor code is "CONVDTTM" are changed; every other value is
-        /// returned as given. Parsing tries three formats in order: the invariant culture's general
-        /// parse, then the compact "yyyyMMdd" form, then the date format from SboFormattingHelper.
-        /// The first success wins, so an input that two formats could read takes the first reading.
+        /// returned as given. A value starting with a four-digit year is read by the invariant
+        /// culture's general parse or as the compact "yyyyMMdd" form; any other value by the date
+        /// format from SboFormattingHelper first, then by the invariant parse, so a day-first company
+        /// date is not read month-first. The first success wins.
         /// </summary>
         private static string ReFormatDateTimeIfNecessary(string value, string convertorCode)
         {
             if (convertorCode == "CONVDTTM")
             {
                 DateTime dateTime;
-                if (!DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime)
+                bool yearFirst = value != null && value.Length > 4 && value.Substring(0, 4).All(Char.IsDigit);
+                if (!(yearFirst && DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
                    && !DateTime.TryParseExact(value, "yyyyMMdd",
                         CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime)
                     && !DateTime.TryParseExact(value, SboFormattingHelper.GetDateFormat(),
-                    CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
+                    CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime)
+                   && !DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
                 {
                     // A value none of the formats can read is passed through unchanged rather than
                     // raising an error.
