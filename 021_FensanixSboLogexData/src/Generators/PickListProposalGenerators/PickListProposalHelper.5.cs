@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 
 						// if this sales BOM has not been on any proposal then skip it
 						// for sales item BOMs with several parts of which each is on a separate proposal, we always ignore that sales item
-						if (listOfPickListProposalData.Select(s => s.ListOfPartialSupplyOnHeaderByDocumentRef.Where(w => ReferenceEquals(w.Key, salesBomDocRef) && w.Value)).Any() == false)
+						if (listOfPickListProposalData.Any(s => s.ListOfPartialSupplyOnHeaderByDocumentRef.Any(w => Equals(w.Key, salesBomDocRef) && w.Value)) == false)
 							continue;
 
 						List<int> quantitiesInMillionthOfOne = new List<int>(salesBomQuantitiesByComponent.Value.Count);
@@ -223,10 +223,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 													if (salesBomQtyOnPage >= itemReservedQuantityOnLine)
 													{
 														quantityMoved = 0.0;
-														// The remaining set quantity is reduced by the line
-														// quantity in its own unit, while the comparison
-														// above uses the base-unit reserved quantity.
-														salesBomQtyOnPage = FormattingHelper.RoundSAPDecimal(salesBomQtyOnPage - proposalLine.Quantity, 6);
+														// The remaining set quantity is reduced by the
+														// base-unit reserved quantity of the line, as used
+														// in the comparison above.
+														salesBomQtyOnPage = FormattingHelper.RoundSAPDecimal(salesBomQtyOnPage - itemReservedQuantityOnLine, 6);
 													}
 													else
 													{
