@@ -114,6 +114,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                        plpLine: line,
                                        plpProv: plpProv);
                                 }
+                                else if (fillRatio >= lineQuantity)
+                                {
+                                    // The whole remainder fits but is below the UoM decimals, so
+                                    // it is moved over as it is.
+                                    AddNewLineForFillRatio(newProposal, line.Quantity, line, plpProv);
+                                }
                                 else
                                 {
                                     // Setting the free pallets to zero closes the current
@@ -145,9 +151,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                         newProposalList.Add(CreateNewProposal(
                            currentProposal: newProposal,
                            plpProv: plpProv));
-
-                        newProposal = null;
                     }
+                    newProposal = null;
                 }
                 else
                 {
