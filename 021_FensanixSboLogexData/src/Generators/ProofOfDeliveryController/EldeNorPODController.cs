@@ -207,7 +207,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 
 			// Everything below runs in one transaction and is committed only at scope.Complete.
 			// Any exception that escapes rolls back the whole import. Errors inside
-			// ReadPictureLine and ReadItemLine are logged and swallowed, so they do not roll back.
+			// ReadPictureLine are logged and swallowed, so they do not roll back. Errors inside
+			// ReadItemLine are logged and rethrown, so they roll back the whole import.
 			using (var scope = TordeniaDbConnection.GetNewTransactionScope())
 			{
 				while (++line < source.Length)
@@ -817,8 +818,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 						{
 							// In full-quantity mode "1" is sent as a flag for the whole open
 							// quantity. Otherwise the summed open quantity is sent, formatted with
-							// the current culture.
-							itemQuantity = allowOnlyFullQuantity ? "1" : rsItem.GetTypedValue<double>("OpenQty").ToString();
+							// the invariant culture.
+							itemQuantity = allowOnlyFullQuantity ? "1" : rsItem.GetTypedValue<double>("OpenQty").ToString(CultureInfo.InvariantCulture);
 
 							// The empty field stands where the batch would be, so Item lines keep
 							// the same column count as Batch lines.
@@ -837,7 +838,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 					{
 						while (!rsBatch.EoF)
 						{
-							batchQuantity = allowOnlyFullQuantity ? "1" : rsBatch.GetTypedValue<double>("OpenQty").ToString();
+							batchQuantity = allowOnlyFullQuantity ? "1" : rsBatch.GetTypedValue<double>("OpenQty").ToString(CultureInfo.InvariantCulture);
 
 							tx.WriteLine("{0},{1},{2},{3},{4},{5},{6}", "I", "D", podJobSequence, rsBatch.GetTypedValue<string>("ItemCode"), rsBatch.GetTypedValue<string>("Dscription"), rsBatch.GetTypedValue<string>("BatchNumber"), batchQuantity);
 
@@ -886,16 +887,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 		{
 			bool result = true;
 
-			// A POD without lines counts as all closed, so the route is closed without querying
-			// the other stops.
-			if (bo.Lines.Count > 0)
-			{
-				string query = BuildQuery.GetRouteStops(bo.RouteDocEntry, TordeniaDocumentStatus.Open);
+			// The other stops of the route are always queried, also for a POD without lines.
+			string query = BuildQuery.GetRouteStops(bo.RouteDocEntry, TordeniaDocumentStatus.Open);
 
-				using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, conn))
-				{
-					if (rs.RecordCount > 0) { result = false; }
-				}
+			using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, conn))
+			{
+				if (rs.RecordCount > 0) { result = false; }
 			}
 
 			return result;
@@ -1036,8 +1033,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 			{
 				if (line[1] == "D")
 				{
-					// The quantity is read from field 7 using the current culture.
-					double importQ = Convert.ToDouble(line[7]);
+					// The quantity is read from field 7 using the invariant culture.
+					double importQ = Convert.ToDouble(line[7], CultureInfo.InvariantCulture);
 					// Without a batch, every line of the item is matched. The lines are taken in
 					// LineNum order so the quantity is spread over them in a fixed order.
 					foreach (TordeniaPODLine poLine in string.IsNullOrEmpty(line[5]) ?
@@ -1103,6 +1100,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ProofOfDeliveryController
 			catch (Exception ex)
 			{
 				s_log.Error(string.Format("Error when reading item line of proof of delivery with entry {0}", tordeniaPOD.DocEntry), ex);
+				throw;
 			}
 		}
 
