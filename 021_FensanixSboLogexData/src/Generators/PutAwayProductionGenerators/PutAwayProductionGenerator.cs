@@ -250,10 +250,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PutAwayProductionGenerators
                                 line2.Quantity = 1;
                                 line2.SourceStorageLocationCode = records.GetTypedValue<string>("StorLocCode");
 
-                                line.Uom = records.GetTypedValue<string>("Uom");
-                                line.QuantityPerUom = records.GetTypedValue<double>("QuantityPerUom");
-                                line.QuantityUom2 = records.GetTypedValue<double?>("QuantityUom2");
-                                line.Uom2 = records.GetTypedValue<string>("Uom2");
+                                line2.Uom = itemInfo.InventoryUom;
+                                line2.QuantityPerUom = 1;
                             }
 
                             // The destination unit is set again on all lines, including existing
