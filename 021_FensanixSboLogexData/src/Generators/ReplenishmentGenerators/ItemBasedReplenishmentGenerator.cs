@@ -220,9 +220,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators
 
                                     foreach (string location in existingLocationStocks)
                                     {
-                                        // remainingQty is not reduced inside this loop, so every
-                                        // location is offered the full remaining amount, limited
-                                        // by its own open quantity.
+                                        // remainingQty is reduced inside this loop, so each
+                                        // location is offered what is still left, limited by its
+                                        // own open quantity.
                                         double qtyToReplenish = Math.Min(remainingQty, itemWarehouseLocationQtyPairs[itemCode][warehouse][location]);
                                         if (qtyToReplenish <= 0)
                                         {
@@ -238,6 +238,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators
                                         // for the same item and warehouse cannot order for it
                                         // again.
                                         itemWarehouseLocationQtyPairs[itemCode][warehouse][location] -= qtyToReplenish;
+                                        remainingQty -= qtyToReplenish;
                                     }
                                 }
                                 else
@@ -513,7 +514,17 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators
                     {
                         if (recordset.GetTypedValue<string>("MoveOrderStatus").Equals(TordeniaMoveOrderStatus.NothingMoved.ToString()))
                         {
-                            docEntry = recordset.GetTypedValue<int?>("DocEntry");
+                            int? candidateEntry = recordset.GetTypedValue<int?>("DocEntry");
+                            if (candidateEntry.HasValue)
+                            {
+                                using (TordeniaMoveOrder candidateOrder = moProvider.GetBO(candidateEntry.Value))
+                                {
+                                    if (candidateOrder.ToTordeniaWhsCode == tordeniaWhsCode)
+                                    {
+                                        docEntry = candidateEntry;
+                                    }
+                                }
+                            }
                         }
                         recordset.MoveNext();
                     }
