@@ -150,11 +150,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.RouteGenerators
                         tordeniaRoute.TemplateCode = templateCode;
                         tordeniaRoute.Description = tordeniaRouteTemplate.Name;
                         
-                        TordeniaOseProvider tordeniaOseProvider = new TordeniaOseProvider(Connection);
                         // The template's standard dock may belong to another warehouse; then the
                         // first active dock of the requested warehouse is used, or no dock when
                         // the warehouse has none.
-                        if (tordeniaOseProvider.GetTordeniaWarehouseInfo(loadingDock).TordeniaWarehouseCode != tordeniaWarehouseCode)
+                        if (string.IsNullOrEmpty(loadingDock) || GetTordeniaWarehouseCode(loadingDock) != tordeniaWarehouseCode)
                         {
                             using (var dockView = new TordeniaOseDockProvider(Connection).GetAllActiveLoadingDocksOfWarehouse(tordeniaWarehouseCode))
                             {
