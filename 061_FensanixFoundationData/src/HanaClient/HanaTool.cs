@@ -313,8 +313,9 @@ namespace Fensanix.Foundation.Data.HanaClient
 
             bool exists = foundConstraint != null;
             // The update and delete rules of an existing constraint cannot be changed in place, so
-            // a constraint whose cascade flags differ is dropped and then added again below.
-            if (foundConstraint != null && fFlags != flags)
+            // a constraint whose cascade flags differ is dropped and then added again below. A
+            // remove request is handled further down.
+            if (foundConstraint != null && fFlags != flags && flags != (ForeignKeyFlags) (-1))
             {
                 qb.Clear();
                 qb.Append(@"ALTER /*{schema:EXTRA}*/ TABLE ", qb.AsIdentifier(fromTable), " DROP CONSTRAINT ", qb.AsIdentifier(foundConstraint));
@@ -362,7 +363,7 @@ namespace Fensanix.Foundation.Data.HanaClient
                 {
                     // Only two server errors are turned into NotCreated: an unsupported feature
                     // and a missing unique or primary key on the target columns. Any other error
-                    // is swallowed as well and still reports Created or ExistsAndUpdated.
+                    // is thrown on.
                     if (e.ErrorCode == -2000)
                     {
                         if (e.Message.Contains(";7 ") || e.Message.Contains("feature not supported"))
@@ -379,6 +380,7 @@ namespace Fensanix.Foundation.Data.HanaClient
                             return Result.NotCreated;
                         }
                     }
+                    throw;
                 }
                 // exists records whether a constraint was there before the drop above, so
                 // re-adding it counts as an update and not as a create.
@@ -462,7 +464,7 @@ namespace Fensanix.Foundation.Data.HanaClient
                         if (constraint.IndexOf("UNIQUE", StringComparison.InvariantCulture) >= 0)
                             foundFlags |= IndexFlags.Unique;
                         if (constraint.IndexOf("PRIMARY KEY", StringComparison.InvariantCulture) >= 0)
-                            foundFlags |= IndexFlags.PrimaryKey;
+                            foundFlags |= IndexFlags.PrimaryKey | IndexFlags.Unique;
                         // Stop at the first index whose uniqueness and primary-key flags already
                         // match; otherwise the loop keeps going, and the last matching index with
                         // other flags is the one that gets dropped below.
@@ -667,12 +669,11 @@ namespace Fensanix.Foundation.Data.HanaClient
                 {
                     // An identity column gets a sequence named <table>_S that resets to
                     // MAX(column)+1, or to 1 on an empty table. Only the first identity column is
-                    // used, and the result is always marked updated even when the sequence was
-                    // already there.
+                    // used, and a changed sequence never downgrades a Created result.
                     if (colDef.Identity)
                     {
-                        AddUpdateSequence(tdx.Name + "_S", "SELECT IFNULL( MAX( " + qb.AsIdentifier(colDef.Name) + " ) + 1, 1 ) FROM " + qb.AsIdentifier(tdx.Name), null);
-                        result = Result.ExistsAndUpdated;
+                        if (AddUpdateSequence(tdx.Name + "_S", "SELECT IFNULL( MAX( " + qb.AsIdentifier(colDef.Name) + " ) + 1, 1 ) FROM " + qb.AsIdentifier(tdx.Name), null) != Result.Exists && result != Result.Created)
+                            result = Result.ExistsAndUpdated;
                         break;
                     }
                 }
