@@ -37,6 +37,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 
             SELECT @type = c_t.name, @maxLength = c.max_length, @precision = c.precision, @scale = c.scale, @isNullable = c.is_nullable
                 , @typeDef = c_t.name + CASE
+                    WHEN @type IN ( 'varchar', 'nvarchar' ) AND @maxLength = -1 THEN '(MAX)'
                     WHEN @type IN ( 'char', 'varchar' ) THEN '(' + CAST( @maxLength AS SYSNAME ) + ')'
                     WHEN @type IN ( 'nchar', 'nvarchar' ) THEN '(' + CAST( @maxLength / 2 AS SYSNAME ) + ')'
                     ELSE '' END
