@@ -89,8 +89,8 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
 			{
 				foreach (var file in workInfo.CustomLogexFiles.RelativeFilePaths)
 				{
-					// Precondition: the target folder for each relative path must already exist,
-					// because File.Copy does not create directories.
+					// File.Copy does not create directories, so the target folder is created first.
+					Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(this.Configuration.InstallDirectory, file)));
 					File.Copy(Path.Combine(workInfo.CustomLogexFiles.RootPath, file), Path.Combine(this.Configuration.InstallDirectory, file), true);
 				}
 			}
