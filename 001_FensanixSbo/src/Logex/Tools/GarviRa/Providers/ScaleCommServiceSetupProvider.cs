@@ -64,6 +64,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     // Overwrites existing files, so custom files replace any same-named file
                     // copied from the component source.
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.Combine(Configuration.InstallDirectory, relativeFilePath)));
                     System.IO.File.Copy(
                         System.IO.Path.Combine(workInfo.CustomLogexFiles.RootPath, relativeFilePath),
                         System.IO.Path.Combine(Configuration.InstallDirectory, relativeFilePath), true);
