@@ -148,8 +148,11 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     foreach (string relativePath in workInfo.CustomAddOnPlugin.RelativeFilePaths)
                     {
-                        // No folders are created here, so AddOn files in subfolders depend on
-                        // those folders already being there.
+                        string directory = Path.GetDirectoryName(Path.Combine(addOnDirectory, relativePath));
+                        if (!Directory.Exists(directory))
+                        {
+                            Directory.CreateDirectory(directory);
+                        }
                         File.Copy(Path.Combine(workInfo.CustomAddOnPlugin.RootPath, relativePath), Path.Combine(addOnDirectory, relativePath), true);
                     }
                 }
