@@ -62,6 +62,23 @@ namespace Fensanix.Tests.Customers
         }
 
         [Fact]
+        public void TableTool_LeavesAnUnchangedMaxLengthColumnAsItIs()
+        {
+            string connectionString = ConnectionStringOf("AddUpdateScript.Solmeto", "AddUpdateScript.Program", m_endpoint.Port);
+            using (TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = new TordeniaDbConnectionSql(connectionString))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE [dbo].[TEST_MAXCOL] ([Id] int NOT NULL, [Note] nvarchar(max) NULL)";
+                command.ExecuteNonQuery();
+
+                Assert.Equal(Fensanix.Foundation.Data.DbClient.DbTool.Result.Exists, connection.DbTool.AddUpdateColumn("TEST_MAXCOL", "Note",
+                    new Fensanix.Foundation.Data.DbClient.DbTypeDef(System.Data.DbType.String, -1), Fensanix.Foundation.Data.DbClient.ColumnFlags.Nullable, null));
+            }
+        }
+
+        [Fact]
         public void DirectConnection_TakesPartInTheScopeItIsOpenedIn()
         {
             // the SQL Server connection the set-ups open in a transaction scope: completed, its work stays; not, it is undone

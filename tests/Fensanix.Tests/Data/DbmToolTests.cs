@@ -19,6 +19,12 @@ namespace Fensanix.Tests.Data
             public static Type InheritedType = typeof(BaseTable);
         }
 
+        public class NullableRedefTable
+        {
+            public const string TableDefXml = "<TableDefXml name=\"N\"><inherits>B</inherits><columnRedef name=\"Code\" nullable=\"true\" /></TableDefXml>";
+            public static Type InheritedType = typeof(BaseTable);
+        }
+
         public class BadRedefTable
         {
             public static string TableDefXml { get { return "<TableDefXml name=\"X\"><inherits>B</inherits><columnRedef name=\"Nope\" length=\"5\" /></TableDefXml>"; } }
@@ -39,6 +45,14 @@ namespace Fensanix.Tests.Data
             Assert.Null(def.ColumnRedefs);
             Assert.True(def.Indices[0].Unique && def.Indices[0].UniqueSpecified);
             Assert.Equal(TableDefLayout.FlattenInheritance, def.Layout);
+        }
+
+        [Fact]
+        public void FlatteningAppliesARedefinedNullability()
+        {
+            TableDefXml def = DbmTool.GetTableDef(typeof(NullableRedefTable), TableDefLayout.FlattenInheritance);
+            Assert.True(def.ColumnDefs[1].Nullable);
+            Assert.Equal(10, def.ColumnDefs[1].Length);
         }
 
         [Fact]

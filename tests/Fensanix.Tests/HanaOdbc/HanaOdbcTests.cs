@@ -189,6 +189,38 @@ namespace Fensanix.Tests.HanaOdbc
             }
         }
 
+        public class KeyedTable
+        {
+            public const string TableDefXml = "<TableDefXml name=\"TEST_KEYED\"><columnDef name=\"Id\" type=\"INTEGER\" primaryKey=\"true\" identity=\"true\" /><columnDef name=\"Code\" type=\"NVARCHAR\" length=\"10\" nullable=\"true\" /></TableDefXml>";
+        }
+
+        public class ReferringTable
+        {
+            public const string TableDefXml = "<TableDefXml name=\"TEST_REFERRING\"><columnDef name=\"Id\" type=\"INTEGER\" primaryKey=\"true\" /><columnDef name=\"KeyId\" type=\"INTEGER\" nullable=\"true\" /><foreignKey referencedTable=\"TEST_KEYED\" flags=\"Default\"><column from=\"KeyId\" to=\"Id\" /></foreignKey></TableDefXml>";
+        }
+
+        [Fact]
+        public void TheTableToolReportsWhatItDidToKeysAndIdentityTables()
+        {
+            using (new TransactionScope())
+            using (var connection = new TordeniaDbConnectionHana(Company()))
+            {
+                connection.Open();
+                var tool = connection.DbTool;
+
+                // A new table with an identity column is created, its sequence with it.
+                Assert.Equal(DbTool.Result.Created, tool.CreateUpdateTableNotInTransaction(typeof(KeyedTable)));
+                tool.CreateUpdateTableNotInTransaction(typeof(ReferringTable));
+                // The primary key is given its name once, then left as it is.
+                tool.AddUpdateIndex("TEST_KEYED", IndexFlags.PrimaryKey, new[] { "Id" }, null);
+                Assert.Equal(DbTool.Result.Exists, tool.AddUpdateIndex("TEST_KEYED", IndexFlags.PrimaryKey, new[] { "Id" }, null));
+                // A delete request drops the foreign key.
+                Assert.Equal(DbTool.Result.Deleted, tool.AddUpdateForeignKey(ForeignKeyFlags.DeleteKey, "TEST_REFERRING", new[] { "KeyId" }, "TEST_KEYED", new[] { "Id" }));
+                Assert.Equal(0, Convert.ToInt32(connection.CreateCommand(
+                    "SELECT COUNT(*) FROM REFERENTIAL_CONSTRAINTS WHERE SCHEMA_NAME = CURRENT_SCHEMA AND TABLE_NAME = 'TEST_REFERRING'").ExecuteScalar()));
+            }
+        }
+
         [Fact]
         public void TheUpdatersTypeColumnChangeAndTheTransactionNotificationRunOverTheDirectConnection()
         {

@@ -92,6 +92,22 @@ namespace Fensanix.Tests.Tools
             Assert.Equal(100, read.InitialClientSizeHeight);
         }
 
+        [Fact]
+        public void BatchFile_WithSpacesInTheExecutablePath_ReadsBackWithoutErrors()
+        {
+            var manager = new BatchFileManager<FatClientBatchFile>();
+            FatClientBatchFile batch = manager.CreateDefaultBatchFile();
+            batch.DeviceType = "Scanner";
+            string path = Path.Combine(m_dir, "client.bat");
+            var errors = new List<Exception>();
+
+            manager.WriteBatchFile(path, batch, @"C:\Program Files\Fensanix\FatClient.exe", ref errors);
+            FatClientBatchFile read = manager.ReadBatchFile(path, ref errors);
+
+            Assert.Empty(errors);
+            Assert.Equal("Scanner", read.DeviceType);
+        }
+
         #endregion
 
         #region Install configuration file
@@ -322,6 +338,21 @@ namespace Fensanix.Tests.Tools
 
             Assert.Equal(new[] { "TordeniaLicenseData.xml", "app.exe.config" }, Directory.GetFiles(target).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
             Assert.Empty(Directory.GetDirectories(target));
+        }
+
+        [Fact]
+        public void RemoveFiles_KeepsConfigsAndNamedFilesInSubfolders()
+        {
+            string target = Path.Combine(m_dir, "target");
+            WriteFile(@"target/sub/app.exe.config", "<configuration />");
+            WriteFile(@"target/sub/deep/TordeniaLicenseData.xml", "licence");
+            WriteFile(@"target/other/a.dll", "a");
+
+            new ToolsSetupProvider().RemoveFiles(target, "TordeniaLicenseData.xml");
+
+            Assert.True(File.Exists(Path.Combine(target, "sub", "app.exe.config")));
+            Assert.True(File.Exists(Path.Combine(target, "sub", "deep", "TordeniaLicenseData.xml")));
+            Assert.False(Directory.Exists(Path.Combine(target, "other")));
         }
 
         #endregion

@@ -248,6 +248,20 @@ namespace Fensanix.Tests.WinGui
             }
         }
 
+        [Fact]
+        public void SboFormShowsItsHeaderAgain()
+        {
+            using (var form = new WinSbo.Form())
+            {
+                form.CreateControl();
+                var header = form.Controls.Cast<Control>().SelectMany(Descendants).OfType<System.Windows.Forms.Panel>()
+                    .Single(p => p.Controls.OfType<System.Windows.Forms.Label>().Any(l => l.ImageList != null));
+                form.SetHeaderVisible(false);
+                form.SetHeaderVisible(true);
+                Assert.True(header.Height > 0);
+            }
+        }
+
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
         {
             yield return c;
