@@ -192,10 +192,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         public static bool MatchesRegex(string input, string regexString)
         {
-            RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Multiline
+            RegexOptions options = RegexOptions.IgnoreCase
                      | RegexOptions.IgnorePatternWhitespace;
 
-            // A new Regex is built on every call, with case-insensitive, multiline and
+            // A new Regex is built on every call, with case-insensitive and
             // pattern-whitespace options.
             Regex regEx = new Regex(regexString, options);
 
