@@ -301,6 +301,10 @@ namespace Fensanix.Foundation.SlimScreen
 
 			// Set the initialization properties of the screen.
 			List<PropertyInfo> properties = new List<PropertyInfo>( m_lastScreenInterface.GetProperties() );
+			foreach( Type interfaceType in m_lastScreenInterface.GetInterfaces() )
+			{
+				properties.AddRange( interfaceType.GetProperties() );
+			}
 
 			// An update only re-runs the init bracket on the screen that is already shown. The
 			// container is not asked to show it again, and reply properties are left as they are.
@@ -465,9 +469,12 @@ namespace Fensanix.Foundation.SlimScreen
 			Object value = null;
 			try
 			{
-				// Only properties declared directly on the last interface are searched.
-				// GetPersistentScreenValue also searches the extended interfaces.
+				// As GetPersistentScreenValue, this also searches the extended interfaces.
 				List<PropertyInfo> properties = new List<PropertyInfo>( m_lastScreenInterface.GetProperties() );
+				foreach( Type interfaceType in m_lastScreenInterface.GetInterfaces() )
+				{
+					properties.AddRange( interfaceType.GetProperties() );
+				}
 				foreach( PropertyInfo property in properties )
 				{
 					if( property.Name == propertyName )
@@ -652,6 +659,10 @@ namespace Fensanix.Foundation.SlimScreen
 
 			// Set the initialization properties of the screen.
 			List<PropertyInfo> properties = new List<PropertyInfo>( m_lastHeaderInfoScreenInterface.GetProperties() );
+			foreach( Type interfaceType in m_lastHeaderInfoScreenInterface.GetInterfaces() )
+			{
+				properties.AddRange( interfaceType.GetProperties() );
+			}
 
 			IScreenInitialize screenInitialize = m_lastHeaderInfoScreen as IScreenInitialize;
 			if( screenInitialize != null )
@@ -910,6 +921,10 @@ namespace Fensanix.Foundation.SlimScreen
 
             // Set the initialization properties of the screen.
             List<PropertyInfo> properties = new List<PropertyInfo>(m_lastSubInfoScreenInterface.GetProperties());
+            foreach (Type interfaceType in m_lastSubInfoScreenInterface.GetInterfaces())
+            {
+                properties.AddRange(interfaceType.GetProperties());
+            }
 
             IScreenInitialize screenInitialize = m_lastSubInfoScreen as IScreenInitialize;
             if (screenInitialize != null)
