@@ -39,6 +39,32 @@ namespace Fensanix.Tests.FoundationCore
         }
 
         [Fact]
+        public void ParseElementString_KeepsProductionDateTimeApartFromExpiration()
+        {
+            GS1Data data = new GS1Data();
+
+            Assert.Null(GS1_128.ParseElementString("10LOT42" + GS1Helper.GS + "8008" + "2501011230", data));
+            Assert.Equal(new DateTime(2025, 1, 1, 12, 30, 0), data.ProductionDateTime);
+            Assert.Null(data.ExpirationDateTime);
+        }
+
+        [Fact]
+        public void BuildDigitString_WritesAWeightAsSixDigitsWithImpliedDecimals()
+        {
+            GS1Data data = new GS1Data();
+            data.NetWeightKilo2 = 12.5;
+
+            Assert.Equal("(3102)001250", GS1_128.BuildDigitString(data));
+        }
+
+        [Fact]
+        public void CheckLotNumber_RejectsASecondLineOverTheLength()
+        {
+            Assert.Null(GS1DataElementValidator.CheckLotNumber("LOT42"));
+            Assert.NotNull(GS1DataElementValidator.CheckLotNumber("LOT42\n" + new string('A', 25)));
+        }
+
+        [Fact]
         public void ParseElementString_WithoutAnyApplicationIdentifier_ThrowsInvalidBarcode()
         {
             FensanixException ex = Assert.Throws<FensanixException>(() => GS1_128.ParseElementString("ABC", new GS1Data()));

@@ -107,6 +107,18 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void UpdateScreenSetsAPropertyOfAnExtendedInterface()
+        {
+            var container = new RecordingContainer();
+            var controller = new TestController(container);
+            controller.ShowScreen(typeof(ITestScreen), null, false, Params(new Parameter("CallingWorkflow", "WF1")), "WF1", "S1");
+
+            controller.UpdateScreen(Params(new Parameter("CallingWorkflow", "WF2")));
+
+            Assert.Equal("WF2", ((TestScreen)container.Shown.Single()).Workflow);
+        }
+
+        [Fact]
         public void PersistentScreenIsUpdatedInPlaceUntilCleared()
         {
             var container = new RecordingContainer();
