@@ -723,9 +723,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                     PackagingTypeInfo packaging = (PackagingTypeInfo)quantityProvider.Tag;
 
                     // The first visible base-unit level (QuantityPerPack 1) takes the recorded
-                    // size. When nothing matched, innerQuantity is still 0, so this adds zero and
-                    // returns true.
-                    if (packaging.QuantityPerPack == 1 && !packaging.HideDuringEnteringQuantity)
+                    // size. When nothing matched, innerQuantity is still 0 and the item barcode
+                    // check below runs.
+                    if (innerQuantity > 0 && packaging.QuantityPerPack == 1 && !packaging.HideDuringEnteringQuantity)
                     {
                         quantityProvider.IncrementCurrentQuantity(innerQuantity);
                         return true;
@@ -733,8 +733,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                 }
             }
 
-            // This is reached only when no visible level has QuantityPerPack 1. The list must then
-            // hold at least one provider, or the indexer throws.
+            // This is reached when no hidden level matched or no visible level has QuantityPerPack
+            // 1. The list must then hold at least one provider, or the indexer throws.
             if (barcode == m_itemBarcode)
             {
                 m_listOfQuantityProviders[0].IncrementCurrentQuantity(1);
