@@ -307,10 +307,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             {
                 if (m_txtStringValue.Focused) // string value
                 {
-                    // In bulk mode Enter goes on even when parsing fails or the box is empty. An
-                    // empty Enter is how the collected list is sent; see
+                    // In bulk mode Enter goes on when the box is empty, but not after a parse
+                    // error. An empty Enter is how the collected list is sent; see
                     // SendSerialNumberBulkEntered.
-                    if (GS1DataEntered(ref m_barcodeContainerStringValue, m_txtStringValue) || m_useBulk == true)
+                    if (GS1DataEntered(ref m_barcodeContainerStringValue, m_txtStringValue) || (m_useBulk == true && m_barcodeContainerStringValue != null))
                     {
                         if (m_useBulk)
                             SendSerialNumberBulkEntered();
@@ -504,6 +504,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             catch (Exception ex)
             {
                 s_log.Warn($"GS1DataEntered -- GS1 Barcode component threw an error:", ex);
+                barcodeContainer = null;
                 NotifyInvalidInput(ex.Message.ToString(), false);
                 txtBarCode.Focus();
                 txtBarCode.SelectAll();
