@@ -337,9 +337,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
         }
         else
         {
-          // The minimum length is checked against the raw text, including any AIM identifier, but
-          // the value sent is the stripped text. A minimum of 0 or less always passes.
-          if (m_txtValue.Text.Length >= m_minimumNumberOfCharacters)
+          // The minimum length is checked against the stripped text, the value that is sent. A
+          // minimum of 0 or less always passes.
+          if (BarcodeHelper.StripAimIds(m_txtValue.Text).Length >= m_minimumNumberOfCharacters)
           {
             PrepareToSendReply();
             m_replyChannel.StringEntered(BarcodeHelper.StripAimIds(m_txtValue.Text));
