@@ -256,6 +256,13 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_btn1_Click(object sender, EventArgs e)
         {
+            if (m_useButtonWithParameters && m_dgCodeName.DataGridView.SelectedRows.Count == 0)
+            {
+                NotifyInvalidInput(GetMessage("MSG_ERROR_NO_ITEM_SELECTED"), false);
+                m_txtCodeName.Focus();
+                m_txtCodeName.SelectAll();
+                return;
+            }
             // The reply is prepared before either button reply is sent.
             PrepareToSendReply();
 
