@@ -154,7 +154,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         {
             // In select-only mode the selection itself is the answer and the text box stays a
             // filter, so nothing is copied.
-            if (!m_onlySelectStringValue)
+            if (!m_onlySelectStringValue && m_dgStringValue.DataGridView.SelectedRows.Count > 0)
             {   
 
                 m_txtStringValue.Text = m_dgStringValue.DataGridView.SelectedRows[0].Cells[KnownDataSets.StringValueDataSet.Columns.STRING_VALUE.Name].Value.ToString();
