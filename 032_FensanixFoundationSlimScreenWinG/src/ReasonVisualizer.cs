@@ -13,8 +13,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
     public class ReasonVisualizer : VisualizerBase
     {
         /// <summary>
-        /// Only the name reaches the label. Setting ReasonCode still rebuilds the label, but from
-        /// the name alone.
+        /// Both code and name reach the label. Setting either one rebuilds the label.
         /// </summary>
         private string m_reasonCode;
         private string m_reasonName;
@@ -71,12 +70,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         }
     
         /// <summary>
-        /// Load the label text with the name of the reason.
+        /// Load the label text with the code and the name of the reason.
         /// </summary>
         protected override void LoadLabelText()
         {
             // The designer sample text stays shown until either property is first set.
-            m_lblReasonDescription.Text = m_reasonName;
+            m_lblReasonDescription.Text = string.IsNullOrEmpty(m_reasonName) ? m_reasonCode : m_reasonCode + " - " + m_reasonName;
         }
 
         /// <summary> 
