@@ -388,7 +388,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
         private void m_txtWeight_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var decSep = Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+            var decSep = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
             bool firstTimeDecimalSeparator = ((sender as System.Windows.Forms.TextBox).Text.IndexOf(decSep) < 0);
             // Same rule as m_txtQuantity_KeyPress, but the decimals allowed follow the second
             // unit's digit count.
@@ -400,7 +400,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                 {
                     if (firstTimeDecimalSeparator)
                     {
-                        e.KeyChar = Thread.CurrentThread.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+                        e.KeyChar = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
                     }
                 }
             }
@@ -608,7 +608,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             try
             {
                 var quantity = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(m_dgItemsToConsume.DataGridView.SelectedRows[0].Cells[KnownDataSets.ConsumeItemsForProductionDataSet.Columns.QUANTITY.Name].Value), this.m_numbersOfDigitsAfterDecimal);
-                var rest = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityRest.Text) ? "0" : m_txtQuantityRest.Text), this.m_numbersOfDigitsAfterDecimal);
+                var rest = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityRest.Text) || m_txtQuantityRest.Text == Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator ? "0" : m_txtQuantityRest.Text), this.m_numbersOfDigitsAfterDecimal);
                 var quantityUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(m_dgItemsToConsume.DataGridView.SelectedRows[0].Cells[KnownDataSets.ConsumeItemsForProductionDataSet.Columns.QUANTITY_UOM2.Name].Value), this.m_numbersOfDigitsAfterDecimalUom2);
 
                 if (!m_useWaste)
@@ -671,7 +671,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             try
             {
                 var quantityUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(m_dgItemsToConsume.DataGridView.SelectedRows[0].Cells[KnownDataSets.ConsumeItemsForProductionDataSet.Columns.QUANTITY_UOM2.Name].Value), this.m_numbersOfDigitsAfterDecimalUom2);
-                var restUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUom2Rest.Text) ? "0" : m_txtQuantityUom2Rest.Text), this.m_numbersOfDigitsAfterDecimalUom2);
+                var restUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUom2Rest.Text) || m_txtQuantityUom2Rest.Text == Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator ? "0" : m_txtQuantityUom2Rest.Text), this.m_numbersOfDigitsAfterDecimalUom2);
                
                 // Without waste, used weight = line weight - rest weight: 25 and 15 give 10.
                 if (!m_useWaste)
@@ -713,7 +713,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             try
             {
                 var quantityUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(m_dgItemsToConsume.DataGridView.SelectedRows[0].Cells[KnownDataSets.ConsumeItemsForProductionDataSet.Columns.QUANTITY_UOM2.Name].Value), this.m_numbersOfDigitsAfterDecimalUom2);
-                var usedUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUom2Used.Text) ? "0" : m_txtQuantityUom2Used.Text), this.m_numbersOfDigitsAfterDecimalUom2);
+                var usedUom2 = FormattingHelper.RoundSAPDecimal(Convert.ToDouble(String.IsNullOrEmpty(m_txtQuantityUom2Used.Text) || m_txtQuantityUom2Used.Text == Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator ? "0" : m_txtQuantityUom2Used.Text), this.m_numbersOfDigitsAfterDecimalUom2);
 
                 if (!m_useWaste)
                 {
