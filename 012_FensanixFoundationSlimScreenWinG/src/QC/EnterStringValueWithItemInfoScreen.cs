@@ -153,9 +153,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
 
             ToolBarButtons buttons = m_enabledToolBarButtons;
 
-            // Only the exact All value gets the extra button; any other mask is used unchanged.
+            // Only an unset (None) value gets the fallback button; any other mask is used unchanged.
             // Back is added when going back is allowed, otherwise Time.
-            if (buttons == ToolBarButtons.All)
+            if (buttons == ToolBarButtons.None)
             {
                 buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.TimeRegistration;
             }
