@@ -572,7 +572,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
         private void m_btnTare_Click(object sender, EventArgs e)
         {
-            if (m_scaleClient != null)
+            if (m_scaleClient != null && m_scaleClient.Client != null)
             {
                 IDataBlock dataReqInf = m_scaleClient.Client.DataParser.GetNewDataBlock("dev");
                 dataReqInf.SetAttribute("name", m_scaleClient.ScaleDeviceName);
