@@ -355,7 +355,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
 
         private void m_btnTare_Click(object sender, EventArgs e)
         {
-            if (m_scaleClient != null)
+            if (m_scaleClient != null && m_scaleClient.Client != null)
             {
                 // Tare and zero are sent as "dev" data blocks naming the device; the new weight
                 // arrives afterwards through OnWeightReceived.
