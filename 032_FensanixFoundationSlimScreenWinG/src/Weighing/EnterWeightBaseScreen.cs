@@ -493,7 +493,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Weighing
 		/// </summary>
 		private void m_btnTare_Click(object sender, EventArgs e)
 		{
-			if (m_scaleClient != null)
+			if (m_scaleClient != null && m_scaleClient.Client != null)
 			{
 				// The command is addressed to the device by name through a "dev" data block.
 				IDataBlock dataBlock = m_scaleClient.Client.DataParser.GetNewDataBlock("dev");
