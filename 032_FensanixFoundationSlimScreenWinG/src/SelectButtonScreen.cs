@@ -196,7 +196,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                 Forward();
             }
             else
-                if (e.KeyCode == Keys.Up && m_listOfButtons[Math.Min(m_buttonCounter, m_listOfButtons.Length) - 1].Focused && this.BackButton.Enabled)
+                if (e.KeyCode == Keys.Up && m_buttonCounter > 0 && m_listOfButtons[Math.Min(m_buttonCounter, m_listOfButtons.Length) - 1].Focused && this.BackButton.Enabled)
                 {
                     Back();
                 }
