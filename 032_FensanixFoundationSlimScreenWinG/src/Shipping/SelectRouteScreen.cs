@@ -125,6 +125,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
         /// <param name="e">Arguments of the event.</param>
         private void m_txtRoute_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsRoute.Tables.Count == 0)
+            {
+                return;
+            }
+
             // Make a new dataset
             DataSet ds = m_dsRoute.Clone();
 
