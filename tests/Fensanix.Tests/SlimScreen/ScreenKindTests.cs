@@ -52,5 +52,18 @@ namespace Fensanix.Tests.SlimScreen
                 Assert.EndsWith("No", controller.Messages.Single().Name);
             }
         }
+
+        [Fact]
+        public void UpArrowOnAButtonScreenWithoutButtonsIsIgnored()
+        {
+            Type screenType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.SelectButtonScreen");
+            using (var screen = (Control)Activator.CreateInstance(screenType))
+            {
+                var e = new KeyEventArgs(Keys.Up);
+                screenType.GetMethod("InterceptKeyUp").Invoke(screen, new object[] { e });
+
+                Assert.False(e.Handled);
+            }
+        }
     }
 }

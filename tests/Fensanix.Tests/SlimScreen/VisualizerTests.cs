@@ -39,5 +39,37 @@ namespace Fensanix.Tests.SlimScreen
                 Assert.Equal(1, pressed);
             }
         }
+
+        private static void Set(object owner, string property, object value)
+        {
+            owner.GetType().GetProperty(property).SetValue(owner, value);
+        }
+
+        [Fact]
+        public void PickListRowWithoutDeliveryAddressShowsTheCustomer()
+        {
+            Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking.PickListVisualizer");
+            using (var row = (Control)Activator.CreateInstance(visualizerType))
+            {
+                Set(row, "CustomerName", "Acme");
+
+                Assert.Equal("Acme - ", Field(row, "m_lblPickListDescription").Text);
+            }
+        }
+
+        [Fact]
+        public void WeighOrderLineShowsEachDescriptionInItsOwnLabel()
+        {
+            Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing.WeighOrderLineVisualizer");
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), new TestController(null)))
+            using (var row = (Control)Activator.CreateInstance(visualizerType))
+            {
+                Set(row, "LineItemDescription", "Flour");
+                Set(row, "ProdItemDescription", "Bread");
+
+                Assert.Equal("Flour", Field(row, "m_lblLineItemDescription").Text);
+                Assert.Equal("Bread", Field(row, "m_lblProdItemDescription").Text);
+            }
+        }
     }
 }
