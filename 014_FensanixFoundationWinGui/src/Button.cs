@@ -801,9 +801,9 @@ namespace Fensanix.Foundation.WinGui
                                 // original. It is cleared in finally even if measuring throws.
                                 m_blockStoringOriginalFont = true;
                                 newSize = Font.Size;
+                                if (Font.Size >= m_originalFontSize) break;
                                 Font = new Font(Font.Name, Math.Min(Font.Size + 1, m_originalFontSize), Font.Style,
                                     Font.Unit);
-                                if (Font.Size >= m_originalFontSize) break;
                                 calculatedSize =
                                     TextRenderer.MeasureText(Text, Font, new Size(outerWidth, outerHeight),
                                         TextFormatFlags.WordBreak);
