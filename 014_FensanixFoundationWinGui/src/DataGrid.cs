@@ -437,7 +437,7 @@ namespace Fensanix.Foundation.WinGui
             DataGridView dataGrid = this.DataGridViewInternal;
             if (dataGrid == null)
             {
-                return false;
+                return base.ProcessCmdKey(ref msg, keyData);
             }
 
             if (!dataGrid.MultiSelect && dataGrid.Rows.Count > 0)
@@ -477,7 +477,7 @@ namespace Fensanix.Foundation.WinGui
                 }
             }
 
-            return cancel;
+            return cancel || base.ProcessCmdKey(ref msg, keyData);
         }
 
         /// <summary>
