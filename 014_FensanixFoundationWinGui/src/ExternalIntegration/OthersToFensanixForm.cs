@@ -45,10 +45,10 @@ namespace Fensanix.Foundation.WinGui.ExternalIntegration
 			if (m.Msg != MsgId) return;
 
 			// Each message carries one character code in wParam; single UTF-16 units (surrogate halves
-			// included) are appended as they are, and ConvertFromUtf32 throws on other values that are
-			// not valid code points.
-			int code = m.WParam.ToInt32();
-			_pendingLastMessage += (code >= 0 && code <= 0xFFFF) ? ((char)code).ToString() : char.ConvertFromUtf32(code);
+			// included) are appended as they are, and values that are no code point are skipped.
+			long code = m.WParam.ToInt64();
+			if (code < 0 || code > 0x10FFFF) return;
+			_pendingLastMessage += code <= 0xFFFF ? ((char)code).ToString() : char.ConvertFromUtf32((int)code);
 
 			// The buffer keeps growing until it ends with TORDENIA_RUN; the keyword is cut off before
 			// the event fires, so "abcTORDENIA_RUN" yields "abc".
