@@ -51,9 +51,8 @@ namespace Fensanix.Foundation.Reflection
 				try
 				{
 					s_log.Debug("CreateForDirectory -- About to create new instance");
-					// The constructor catches its own exceptions. An inspector whose setup failed
-					// is still cached here, and its m_probe is null, so later calls fail the
-					// m_probe validation.
+					// An inspector whose setup failed throws from the constructor and is not
+					// cached.
 					AssemblyPoolInspector newInspector = new AssemblyPoolInspector(directory);
 					s_instances.Add(directory, newInspector);
 					s_log.Debug("CreateForDirectory -- Instance created, returning instance");
@@ -150,6 +149,8 @@ namespace Fensanix.Foundation.Reflection
 			catch (Exception e)
 			{
 				s_log.Debug(".ctor -- Caught exception: ", e);
+				Dispose();
+				throw;
 			}
 		}
 
