@@ -65,6 +65,14 @@ namespace Fensanix.Tests.FoundationCore
         }
 
         [Fact]
+        public void PasswordConvertor_GivesThePasswordAloneThroughTheConvertorInterface()
+        {
+            SystemPasswordConvertor convertor = new SystemPasswordConvertor();
+
+            Assert.Equal("s3cret", (string)convertor.ConvertStringToObject(convertor.Encrypt("s3cret")));
+        }
+
+        [Fact]
         public void TordeniaDictionary_NamesTheKeyWhenItIsMissingOrAddedTwice()
         {
             TordeniaDictionary<string, int> dictionary = new TordeniaDictionary<string, int>(StringComparer.OrdinalIgnoreCase);

@@ -191,5 +191,19 @@ namespace Fensanix.Tests.FoundationCore
             Assert.Contains(errors, e => e.Contains("Missing required argument 'Width'"));
             Assert.False(Parser.ParseArguments(new[] { "-w:abc" }, new Settings(), errors.Add));
         }
+
+        [Fact]
+        public void MessageSinkProxyFactory_ImplementsAnInterfaceWithAListParameter()
+        {
+            Type proxyType = Fensanix.Foundation.Messages.MessageSinkProxyFactory.Create(typeof(IItemListReply));
+
+            Assert.True(typeof(IItemListReply).IsAssignableFrom(proxyType));
+        }
+    }
+
+    /// <summary>A screen's reply with a list of item codes.</summary>
+    public interface IItemListReply
+    {
+        void ItemsSelected(System.Collections.Generic.List<string> itemCodes, int? quantity);
     }
 }

@@ -105,6 +105,20 @@ namespace Fensanix.Tests.WinGui
         }
 
         [Fact]
+        public void AButtonsShrunkenFontGrowsBackToItsOwnSize()
+        {
+            var button = new global::Fensanix.Foundation.WinGui.Button { AllowResizeOfFont = true, MinimumFontSize = 6, Font = new Font(FontFamily.GenericSansSerif, 12), Size = new Size(300, 100) };
+            button.Text = "Weigh";
+            Assert.Equal(12, button.Font.Size);
+
+            // too small for the text: the font shrinks; large again: the font is back at 12
+            button.Size = new Size(40, 20);
+            Assert.True(button.Font.Size < 12);
+            button.Size = new Size(300, 100);
+            Assert.Equal(12, button.Font.Size);
+        }
+
+        [Fact]
         public void StyledLabelsTakeFontAndColourOfTheirStyle()
         {
             var label = new PocketSize.TransparentStyledLabel { Text = "Item" };
@@ -137,6 +151,35 @@ namespace Fensanix.Tests.WinGui
                     touchGrid.SelectRow(3);
                     Assert.Equal(new[] { 3 }, grid.DataGridView.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
                 }
+            }
+        }
+
+        /// <summary>A window with a shortcut key of its own.</summary>
+        private class ShortcutForm : Form
+        {
+            public Keys Received;
+            protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
+            {
+                Received = keyData;
+                return true;
+            }
+        }
+
+        [Fact]
+        public void AKeyTheGridLeavesReachesItsWindowsShortcuts()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Item");
+            for (int i = 0; i < 3; i++) table.Rows.Add("Item " + i);
+
+            var grid = new TouchScreen.DataGrid { Dock = DockStyle.Fill };
+            using (var form = new ShortcutForm())
+            {
+                form.Controls.Add(grid);
+                form.Show();
+                grid.DataSource = table;
+                Assert.True(grid.ProcessKey(Keys.F5));
+                Assert.Equal(Keys.F5, form.Received);
             }
         }
 
