@@ -563,7 +563,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 
                 element = doc.CreateElement("Quantity");
                 itemNode.AppendChild(element);
-                element.AppendChild(doc.CreateTextNode(Convert.ToString(item.Quantity, conn.DbCultureInfo)));
+                element.AppendChild(doc.CreateTextNode(Convert.ToString(item.Quantity, System.Globalization.CultureInfo.InvariantCulture)));
 
                 element = doc.CreateElement("UnitPrice");
                 itemNode.AppendChild(element);
