@@ -697,9 +697,8 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 				
 				docLineChildNode = xmlDoc.CreateElement("Quantity"); 
 				docLineNode.AppendChild(docLineChildNode);
-				// Quantity is written with the database culture, so its decimal separator follows
-				// that culture, unlike the invariant amounts below.
-				docLineChildNode.AppendChild(xmlDoc.CreateTextNode(Convert.ToString(docLine.Quantity, conn.DbCultureInfo)));
+				// Quantity is written with the invariant culture, like the amounts below.
+				docLineChildNode.AppendChild(xmlDoc.CreateTextNode(Convert.ToString(docLine.Quantity, System.Globalization.CultureInfo.InvariantCulture)));
 				
 				docLineChildNode = xmlDoc.CreateElement("UnitPrice"); 
 				docLineNode.AppendChild(docLineChildNode);
