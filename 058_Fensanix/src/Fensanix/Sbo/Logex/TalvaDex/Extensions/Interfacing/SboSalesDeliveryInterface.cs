@@ -601,10 +601,8 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
                 lineNode.AppendChild(doc.CreateTextNode(line.Uom));
                 lineNode = doc.CreateElement("Quantity");
                 documentLine.AppendChild(lineNode);
-                // The quantity uses the database culture, unlike the amounts on this line, which
-                // use invariant culture. With a comma-decimal culture the text becomes, for
-                // example, "2,5".
-                lineNode.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // The quantity uses the invariant culture, like the amounts on this line.
+                lineNode.AppendChild(doc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
                 lineNode = doc.CreateElement("UnitPrice");
                 documentLine.AppendChild(lineNode);
                 lineNode.AppendChild(doc.CreateTextNode(Convert.ToString(line.UnitPrice, CultureInfo.InvariantCulture)));
@@ -638,7 +636,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
                     tordeniaDocumentLine.AppendChild(tordeniaLineNode);
 
                     //we need a positive quantity even if it was a delivery return
-                    tordeniaLineNode.AppendChild(doc.CreateTextNode(Convert.ToString(Math.Abs(tordeniaLine.Quantity))));
+                    tordeniaLineNode.AppendChild(doc.CreateTextNode(Convert.ToString(Math.Abs(tordeniaLine.Quantity), CultureInfo.InvariantCulture)));
                     tordeniaLineNode = doc.CreateElement("QualityStatusCode");
                     tordeniaDocumentLine.AppendChild(tordeniaLineNode);
                     tordeniaLineNode.AppendChild(doc.CreateTextNode(tordeniaLine.QualityStatusCode));
