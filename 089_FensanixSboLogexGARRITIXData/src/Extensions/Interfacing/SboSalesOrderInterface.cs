@@ -639,9 +639,8 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
 
                 lineNode = xDoc.CreateElement("Quantity");
                 documentLine.AppendChild(lineNode);
-                // Quantity is formatted with the database culture, unlike the other numbers, so
-                // its decimal separator can differ from the other numeric fields.
-                lineNode.AppendChild(xDoc.CreateTextNode(Convert.ToString(line.Quantity, conn.DbCultureInfo)));
+                // Quantity is formatted with the invariant culture, like the other numbers.
+                lineNode.AppendChild(xDoc.CreateTextNode(Convert.ToString(line.Quantity, CultureInfo.InvariantCulture)));
 
                 lineNode = xDoc.CreateElement("UnitPrice");
                 documentLine.AppendChild(lineNode);
