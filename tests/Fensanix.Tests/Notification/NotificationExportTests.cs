@@ -85,5 +85,22 @@ namespace Fensanix.Tests.Notification
             }
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void FractionalQuantityIsExportedAsTheImportReadsIt()
+        {
+            // a company whose database culture writes a decimal comma
+            var connection = new SboConnection { ConnectionStringObject = new SboConnectionString { DbCultureInfo = new System.Globalization.CultureInfo("nl-NL") } };
+            var order = new Fensanix.Sbo.Logex.Data.DataObjects.Interfacing.SboSalesOrderData { DocNum = 1, DocDueDate = DateTime.Today };
+            order.Lines.Add(new Fensanix.Sbo.Logex.Data.DataObjects.Interfacing.SboSalesOrderLineData { ItemCode = "I1", Quantity = 2.5 });
+            byte[] bytes;
+            string name;
+            Assert.True(new Fensanix.Sbo.Logex.Data.Extensions.Interfacing.SboSalesOrderInterface().Export(order, out bytes, out name, connection));
+
+            var xml = new System.Xml.XmlDocument();
+            xml.Load(new MemoryStream(bytes));
+            // the import reads the quantity with XmlConvert
+            Assert.Equal(2.5, System.Xml.XmlConvert.ToDouble(xml.SelectSingleNode("//DocumentLine/Quantity").InnerText));
+        }
     }
 }

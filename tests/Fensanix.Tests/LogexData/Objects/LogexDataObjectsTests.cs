@@ -69,6 +69,32 @@ namespace Fensanix.Tests.LogexData.Objects
         }
 
         [Fact]
+        public void OseProductionLineIsReadToItsEndAndLeavesTheNextObjectToTheImport()
+        {
+            // An OSE objects file as the import tool reads it: a production line with a field the
+            // reader does not know, followed by a zone.
+            string xml = string.Join("\r\n", "<Root>", "  <TordeniaOseProductionLine>", "    <Code>IT-PL1</Code>", "    <Name>Line 1</Name>",
+                "    <ParentCode>IT_WH</ParentCode>", "    <Remarks>new field</Remarks>", "    <InputLocationCode>IT-IN</InputLocationCode>", "    <Type>Beas</Type>",
+                "  </TordeniaOseProductionLine>", "  <TordeniaOseZone>", "    <Code>IT-Z1</Code>", "  </TordeniaOseZone>", "</Root>");
+            var reader = new System.Xml.XmlTextReader(new System.IO.StringReader(xml));
+            reader.ReadStartElement("Root");
+            reader.MoveToContent();
+            var read = System.Threading.Tasks.Task.Run(() => (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseProductionLine)
+                new System.Xml.Serialization.XmlSerializer(typeof(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseProductionLine)).Deserialize(reader));
+
+            Assert.True(read.Wait(TimeSpan.FromSeconds(10)), "reading the production line does not end");
+            Assert.Equal("IT-IN", read.Result.InputLocationCode);
+            Assert.Equal(Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseProductionLineType.Beas, read.Result.Type);
+            reader.MoveToContent();
+            while (reader.NodeType == System.Xml.XmlNodeType.EndElement)
+            {
+                reader.Read();
+                reader.MoveToContent();
+            }
+            Assert.Equal("TordeniaOseZone", reader.LocalName);
+        }
+
+        [Fact]
         public void MoveInOneTimeConvertorMapsTheCodesBothWays()
         {
             var convertor = TordeniaMoveInOneTimeConvertor.Me;
