@@ -32,9 +32,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		[SboColumnDefinition("U_TORDENIA_PPRD", "Parent Production Order", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ParentProductionOrder
 		{
-			// The direct cast to int throws if the stored value is not a boxed int, for example
-			// null. SboHelper.GetValueCanBeNull then decides which int values read back as null.
-			get { return SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PPRD"]); }
+			// A value that is not a boxed int, for example null, reads back as null.
+			// SboHelper.GetValueCanBeNull then decides which int values read back as null.
+			get { return this["U_TORDENIA_PPRD"] is int ? SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PPRD"]) : (int?)null; }
 			set
 			{
 				// A null value is written as null to the column, not as 0.
@@ -46,9 +46,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		[SboColumnDefinition("U_TORDENIA_PPRN", "Parent Production Order DocNum", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ParentProductionOrderDocNum
 		{
-			// Same read pattern as ParentProductionOrder: a direct int cast, then
+			// Same read pattern as ParentProductionOrder: null unless a boxed int, then
 			// GetValueCanBeNull.
-			get { return SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PPRN"]); }
+			get { return this["U_TORDENIA_PPRN"] is int ? SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PPRN"]) : (int?)null; }
 			set
 			{
 				if (value.HasValue) this["U_TORDENIA_PPRN"] = value.Value;
@@ -59,9 +59,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 		[SboColumnDefinition("U_TORDENIA_PSLK", "Production Order Step list key", SboFieldType.Numeric, CanBeNull = true)]
 		public int? ProductionOrderStepListKey
 		{
-			// Same direct int cast as ParentProductionOrder. Unlike NrOfProdBatches, this does not
+			// Same read as ParentProductionOrder. Unlike NrOfProdBatches, this does not
 			// go through Convert.ToInt32.
-			get { return SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PSLK"]); }
+			get { return this["U_TORDENIA_PSLK"] is int ? SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_PSLK"]) : (int?)null; }
 			set
 			{
 				if (value.HasValue) this["U_TORDENIA_PSLK"] = value.Value;
