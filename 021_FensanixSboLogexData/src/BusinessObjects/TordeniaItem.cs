@@ -95,10 +95,10 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         [SboColumnDefinition("U_TORDENIA_ILRP", "Label report key", SboFieldType.Numeric)]
         public int? ItemLabelReportKey
         {
-            // The raw value is unboxed directly, so it must already be a boxed int. Unlike the
+            // A value that is not a boxed int, such as a cleared field, reads as null. Unlike the
             // Convert-based getters, there is no conversion from other numeric or string types
             // here.
-            get { return SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_ILRP"]); }
+            get { return this["U_TORDENIA_ILRP"] is int ? SboHelper.GetValueCanBeNull((int)this["U_TORDENIA_ILRP"]) : (int?)null; }
             // Null clears the field; otherwise the int value is written as is.
             set { this["U_TORDENIA_ILRP"] = value.HasValue ? value.Value : (int?)null; }
         }
