@@ -374,8 +374,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                         double quantityToAdd = Math.Min(newLineOpenQuantity, FormattingHelper.RoundSAPDecimal(order.Quantity / newLine.QuantityPerUom, decimals));
                                         double qtyUom2ToAdd = Math.Min(itemQuantity, TordeniaItemAllConnectionsProvider.RoundQuantity(item, order.Quantity));
                                         TordeniaPickListLine readyLine = first
-                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.QuantityUom2)
-                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.QuantityUom2);
+                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null)
+                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null);
 
                                         if (readyLine != null)
                                         {
