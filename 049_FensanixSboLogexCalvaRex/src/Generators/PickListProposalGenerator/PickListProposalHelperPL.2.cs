@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -318,13 +319,15 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
             if (convertorCode == "CONVDTTM")
             {
                 DateTime tmpDate;
-                // The formats are tried in this order and the first that parses wins. The
-                // invariant-culture parse comes first, so a string that also fits the business one
-                // date format is read the invariant way, as month before day, and the later
-                // formats are never reached.
-                if (DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate)
+                // The formats are tried in this order and the first that parses wins. A value
+                // starting with a four-digit year is read the invariant way or as yyyyMMdd; any
+                // other value by the company date format first, so it is not read the invariant
+                // way, as month before day.
+                bool yearFirst = value != null && value.Length > 4 && value.Substring(0, 4).All(Char.IsDigit);
+                if ((yearFirst && DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate))
                     || DateTime.TryParseExact(value, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate)
-                    || DateTime.TryParseExact(value, SboFormattingHelper.GetDateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate))
+                    || DateTime.TryParseExact(value, SboFormattingHelper.GetDateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate)
+                    || DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out tmpDate))
                 {
                     // Invariant ToString gives month/day/year followed by hours:minutes:seconds.
                     // The result is the same whichever of the three input formats matched, and a
