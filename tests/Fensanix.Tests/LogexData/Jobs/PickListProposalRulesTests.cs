@@ -59,5 +59,13 @@ namespace Fensanix.Tests.LogexData.Jobs
             Assert.Equal("01/31/2024 00:00:00", Private("ReFormatDateTimeIfNecessary", "2024-01-31", "CONVDTTM"));
             Assert.Equal("20240131", Private("ReFormatDateTimeIfNecessary", "20240131", "CONVSTR"));
         }
+
+        [Fact]
+        public void ABatchAttributeDateInTheCompanysDayFirstFormatIsNotReadMonthFirst()
+        {
+            // The test company's date format is dd.MM.yyyy (stubs/db/setup.sh).
+            Fensanix.Foundation.Data.Sbo.TordeniaDbConnectionMgr.GI.SetConnectionSource(Fensanix.Tests.ToolsJobs.ToolJob.ConnectionStringOf(Fensanix.Tests.ToolsJobs.ToolJob.Company));
+            Assert.Equal("03/05/2024 00:00:00", Private("ReFormatDateTimeIfNecessary", "05.03.2024", "CONVDTTM"));
+        }
     }
 }
