@@ -80,6 +80,18 @@ namespace Fensanix.Tests.AddOn
         }
 
         [Fact]
+        public void TypingOnUntilAnotherRowMatchesChoosesThatRow()
+        {
+            var form = Open();
+
+            Search(form, m_prefix + "-1");
+            Search(form, m_prefix + "-2");
+            Assert.True(m_user.PressButton(form.UniqueID, "1"));
+
+            Assert.Equal(new object[] { m_prefix + "-200" }, m_chosen);
+        }
+
+        [Fact]
         public void ChooseWithoutASelectedRowKeepsTheFormOpenAndHandsNothingBack()
         {
             var form = Open();
