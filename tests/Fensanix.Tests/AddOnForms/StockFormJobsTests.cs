@@ -66,6 +66,26 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(9.0, Stock(m_stock.LocationB));
         }
 
+        [Fact]
+        public void TheMoveFormStaysOpenWhenTheMoveSavedAtItsClosingFails()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaMoveForm();
+            string uid = form.UniqueID, matrix = "TORDENIA_0011";
+
+            m_user.ActivateForm(uid);
+            m_user.ClickMenu("1282");
+            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["ItemCode"] == m_item, "TORDENIA_0013", 1));
+            // more than the 12 on the bin
+            Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_0015", 1, "40"));
+            Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_0019", 1, m_stock.LocationA));
+            Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_0022", 1, m_stock.LocationB));
+
+            // Closing, Yes to saving: the save fails and the form keeps what was entered.
+            m_user.MessageBoxAnswers.Enqueue(1);
+            Assert.False(m_user.CloseForm(uid));
+            Assert.Equal(12.0, Stock(m_stock.LocationA));
+        }
+
         private object Scalar(string sql)
         {
             var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
