@@ -227,6 +227,39 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void ChangeQualityStatusAsksNoFreeTextForAStatusChosenAfterAReasonThatNeededIt()
+        {
+            // From RELEASED to a status that asks for a reason and to one that does not; a reason needing free text.
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant(), asks = "QA" + suffix, plain = "QB" + suffix, reason = "QR" + suffix;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            {
+                const string stamp = "\"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\"", values = "1, CURRENT_DATE, 0, 1";
+                Fensanix.Tests.Views.ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + asks + "', 'Asks', " + values + ")",
+                    "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + plain + "', 'Plain', " + values + ")",
+                    "INSERT INTO \"TORDENIA_QSTT\" (\"InternalKey\", \"ParentCode\", \"Canceled\", \"GoToQualityStatusCode\", \"AskForReason\") " +
+                        "SELECT IFNULL(MAX(\"InternalKey\"), 0) + 1, 'RELEASED', 'N', '" + asks + "', 'Y' FROM \"TORDENIA_QSTT\"",
+                    "INSERT INTO \"TORDENIA_QSTT\" (\"InternalKey\", \"ParentCode\", \"Canceled\", \"GoToQualityStatusCode\", \"AskForReason\") " +
+                        "SELECT IFNULL(MAX(\"InternalKey\"), 0) + 1, 'RELEASED', 'N', '" + plain + "', 'N' FROM \"TORDENIA_QSTT\"",
+                    "INSERT INTO \"TORDENIA_REAS\" (\"Code\", \"Name\", \"Canceled\", " + stamp + ", \"UseForQualityStatusChange\", \"RequiresFreeText\", \"UseForQuality\") " +
+                        "VALUES ('" + reason + "', 'Reason', 'N', " + values + ", 'Y', 'Y', 'N')");
+            }
+            string report = ReportWithRowSelected(m_stock.LocationA);
+
+            // Change, Quality status on the row: the user picks the status asking for a reason, the reason, then the other status.
+            Assert.True(m_user.SelectValue(report, "TORDENIA_0020", "2"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.NotEqual(report, uid);
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0002", asks));
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0005", reason));
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0002", plain));
+            m_user.PressButton(uid, "TORDENIA_0003");
+
+            Assert.True(12.0 == Convert.ToDouble(Scalar("SELECT IFNULL(SUM(\"Quantity\"), 0) FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + m_item + "' AND \"QualityStatusCode\" = '" + plain + "'")),
+                string.Join(" / ", m_user.Application.StatusBar.Texts));
+        }
+
+        [Fact]
         public void StockAllocationShowsPerCustomerTheOpenOrderQuantityAndTheStock()
         {
             string customer = Order(6);
