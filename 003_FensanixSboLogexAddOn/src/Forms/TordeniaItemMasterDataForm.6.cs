@@ -427,7 +427,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
 
         private void LoadMinimumStockData() {
             try {
-                string query = (new TordeniaMinimumCustomerStockLevelProvider(TordeniaDbConnectionMgr.GI.GetOpenSboConnection())).GetQueryGetMinimumStockLevelForItem(m_itemCodeEditText.Value);
+                string query;
+                using (var sboConn = TordeniaDbConnectionMgr.GI.GetOpenSboConnection()) {
+                    query = (new TordeniaMinimumCustomerStockLevelProvider(sboConn)).GetQueryGetMinimumStockLevelForItem(m_itemCodeEditText.Value);
+                }
                 this.m_minimumStockDataTable.ExecuteQuery(query);
                 m_minimumStockDataTable.Rows.Add();
                 RefreshMinimumStockData();
