@@ -998,7 +998,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             // Removes the selected row from each data table that has a selection; both are removed
             // when both matrices have one. The matching link objects leave m_items or
             // m_businessPartners at the next synchronization and are deleted on save.
-            if (e.MenuUID == "1293")
+            if (e.MenuUID == "1293" && e.BeforeAction)
             {
                 if (m_itemsMatrix.GetFirstSelectedMatrixRow() != -1)
                 {
