@@ -556,7 +556,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             base.OnAllMenuEvents(e);
 
             //Delete
-            if (e.MenuUID == "1293" && m_serialNumbersMatrix.GetFirstSelectedMatrixRow() != -1)
+            if (e.MenuUID == "1293" && e.BeforeAction && m_serialNumbersMatrix.GetFirstSelectedMatrixRow() != -1)
             {
                 m_serialNumbersDataTable.Rows[m_serialNumbersMatrix.GetFirstSelectedMatrixRow()].Remove();
                 // The matrix is reloaded after the removal so its rows stay aligned with the data
