@@ -226,11 +226,13 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(10.0, Stock(m_stock.LocationB));
         }
 
-        [Fact]
-        public void ChangeQualityStatusAsksNoFreeTextForAStatusChosenAfterAReasonThatNeededIt()
+        /// <summary>From RELEASED to a status that asks for a reason and to one that does not; a reason needing free text.</summary>
+        private static void QualityStatuses(out string asks, out string plain, out string reason)
         {
-            // From RELEASED to a status that asks for a reason and to one that does not; a reason needing free text.
-            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant(), asks = "QA" + suffix, plain = "QB" + suffix, reason = "QR" + suffix;
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+            asks = "QA" + suffix;
+            plain = "QB" + suffix;
+            reason = "QR" + suffix;
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
             {
                 const string stamp = "\"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\"", values = "1, CURRENT_DATE, 0, 1";
@@ -238,12 +240,19 @@ namespace Fensanix.Tests.AddOnForms
                     "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + asks + "', 'Asks', " + values + ")",
                     "INSERT INTO \"TORDENIA_QYST\" (\"Code\", \"Name\", " + stamp + ") VALUES ('" + plain + "', 'Plain', " + values + ")",
                     "INSERT INTO \"TORDENIA_QSTT\" (\"InternalKey\", \"ParentCode\", \"Canceled\", \"GoToQualityStatusCode\", \"AskForReason\") " +
-                        "SELECT IFNULL(MAX(\"InternalKey\"), 0) + 1, 'RELEASED', 'N', '" + asks + "', 'Y' FROM \"TORDENIA_QSTT\"",
+                        "SELECT \"TORDENIA_QSTT_S\".NEXTVAL, 'RELEASED', 'N', '" + asks + "', 'Y' FROM DUMMY",
                     "INSERT INTO \"TORDENIA_QSTT\" (\"InternalKey\", \"ParentCode\", \"Canceled\", \"GoToQualityStatusCode\", \"AskForReason\") " +
-                        "SELECT IFNULL(MAX(\"InternalKey\"), 0) + 1, 'RELEASED', 'N', '" + plain + "', 'N' FROM \"TORDENIA_QSTT\"",
+                        "SELECT \"TORDENIA_QSTT_S\".NEXTVAL, 'RELEASED', 'N', '" + plain + "', 'N' FROM DUMMY",
                     "INSERT INTO \"TORDENIA_REAS\" (\"Code\", \"Name\", \"Canceled\", " + stamp + ", \"UseForQualityStatusChange\", \"RequiresFreeText\", \"UseForQuality\") " +
                         "VALUES ('" + reason + "', 'Reason', 'N', " + values + ", 'Y', 'Y', 'N')");
             }
+        }
+
+        [Fact]
+        public void ChangeQualityStatusAsksNoFreeTextForAStatusChosenAfterAReasonThatNeededIt()
+        {
+            string asks, plain, reason;
+            QualityStatuses(out asks, out plain, out reason);
             string report = ReportWithRowSelected(m_stock.LocationA);
 
             // Change, Quality status on the row: the user picks the status asking for a reason, the reason, then the other status.
@@ -257,6 +266,24 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.True(12.0 == Convert.ToDouble(Scalar("SELECT IFNULL(SUM(\"Quantity\"), 0) FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + m_item + "' AND \"QualityStatusCode\" = '" + plain + "'")),
                 string.Join(" / ", m_user.Application.StatusBar.Texts));
+        }
+
+        [Fact]
+        public void ChangeQualityStatusWithTheQuantityClearedSaysItIsNoNumberAndChangesNothing()
+        {
+            string asks, plain, reason;
+            QualityStatuses(out asks, out plain, out reason);
+            string report = ReportWithRowSelected(m_stock.LocationA);
+
+            Assert.True(m_user.SelectValue(report, "TORDENIA_0020", "2"));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            Assert.True(m_user.SelectValue(uid, "TORDENIA_0002", plain));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_T_01", ""));
+            m_user.PressButton(uid, "TORDENIA_0003");
+
+            Assert.Contains("Logex.AddOn.Errors.NotNumeric", string.Join(" / ", m_user.Application.StatusBar.Texts));
+            Assert.Equal(12.0, Stock(m_stock.LocationA));
+            Assert.True(0.0 == Convert.ToDouble(Scalar("SELECT IFNULL(SUM(\"Quantity\"), 0) FROM \"TORDENIA_INVT\" WHERE \"ItemCode\" = '" + m_item + "' AND \"QualityStatusCode\" = '" + plain + "'")));
         }
 
         [Fact]
