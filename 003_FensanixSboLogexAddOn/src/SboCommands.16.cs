@@ -70,10 +70,9 @@ namespace Fensanix.Sbo.Logex.AddOn
             queryBuilder.AppendFormat("\r\n LEFT JOIN {0} ON {1} = {2} AND {3} = {4}", SqlCommandHelper.EscapeTableName("TORDENIA_COLI"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "DocEntry"),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseLine"), SqlCommandHelper.EscapeTableColumnName("POR1", "LineNum"));
             queryBuilder.AppendFormat("\r\n WHERE {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("POR1", "LineStatus"), SqlCommandHelper.FormatAndEscapeColumnValue("O", dbTool.CultureInfo));
-            // The grouping is by item and open quantity, not by line number. Two open lines of one
-            // order with the same ItemCode and OpenQty fall into one group, and their TORDENIA_COLI
-            // quantities are summed together.
-            queryBuilder.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "ItemCode"), SqlCommandHelper.EscapeTableColumnName("POR1", "OpenQty"));
+            // The grouping includes the line number, so two open lines of one order with the same
+            // ItemCode and OpenQty stay in separate groups.
+            queryBuilder.AppendFormat("\r\n GROUP BY {0}, {1}, {2}, {3}, {4}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "ItemCode"), SqlCommandHelper.EscapeTableColumnName("POR1", "OpenQty"), SqlCommandHelper.EscapeTableColumnName("POR1", "LineNum"));
             // When there is no TORDENIA_COLI match, SUM is NULL and the != comparison is not true. The
             // IS NULL test is what keeps lines with nothing linked yet.
             queryBuilder.AppendFormat("\r\n HAVING {0} != SUM({1}) OR {2} IS NULL)", SqlCommandHelper.EscapeTableColumnName("POR1", "OpenQty"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "OpenQuantity"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseEntry"));
