@@ -107,10 +107,10 @@ namespace Fensanix.Sbo.Logex.AddOn
             qb.AppendFormat(", {0} AS {1}", SqlCommandHelper.EscapeTableColumnName("T_DOC", "OpenQty"), SqlCommandHelper.EscapeColumnName("OrderedQty"));
             // AvailableQty adds warehouse stock to the proposal line quantity converted by
             // QuantityPerUom, subtracts the locked stock, and divides back by QuantityPerUom. A
-            // NULL stock or lock counts as 0, and a NULL QuantityPerUom counts as 1. For example,
+            // NULL stock or lock counts as 0, and a NULL or 0 QuantityPerUom counts as 1. For example,
             // stock 100, line quantity 5, QuantityPerUom 10 and locked 120 give (100 + 50 - 120) /
             // 10 = 3.
-            qb.AppendFormat(", ((IFNULL( {0}, 0 ) + (IFNULL( {1}, 0) * IFNULL( {3} , 1) )) - IFNULL( {2}, 0) ) / IFNULL( {3} , 1) ",
+            qb.AppendFormat(", ((IFNULL( {0}, 0 ) + (IFNULL( {1}, 0) * IFNULL( NULLIF( {3}, 0 ) , 1) )) - IFNULL( {2}, 0) ) / IFNULL( NULLIF( {3}, 0 ) , 1) ",
                             SqlCommandHelper.EscapeTableColumnName("T_INV", "Quantity"),
                             SqlCommandHelper.EscapeTableColumnName("T_DOC", "QuantityOnPickListProposalLine"),
                             SqlCommandHelper.EscapeTableColumnName("T_LOCK", "Quantity"),
