@@ -238,13 +238,13 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         }
 
         /// <summary>
-        /// Before a warehouse selection is accepted, it must have at least one active loading dock.
-        /// If it has none, the selection is cleared and cancelled, so OK can never receive a
+        /// After a warehouse is selected, it must have at least one active loading dock.
+        /// If it has none, the selection is cleared, so OK can never receive a
         /// dock-less warehouse. The empty entry skips this check.
         /// </summary>
         private void m_warehouseComboBox_Select(object sender, SboComboBoxEventArgs e)
         {
-            if (e.BeforeAction && !string.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
+            if (!e.BeforeAction && !string.IsNullOrEmpty(m_warehouseComboBox.Selected.Value))
             {
                 using (TordeniaDbConnection dbConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo, null, null))
                 {
@@ -254,7 +254,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         if (ls.RecordCount == 0 )
                         {
                             m_warehouseComboBox.ClearSelection();
-                            e.Cancel = true;
                             Parent.SetStatusBarMessageLocalized("Sbo.AddOn.TordeniaPickListProposalSelectionCriteriaForm.NoLoadingDockFound", "No loading dock found.", SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
                         }
                     }
