@@ -54,6 +54,23 @@ namespace Fensanix.Tests.AddOnForms4
         private string Status => string.Join(" / ", m_user.Application.StatusBar.Texts);
 
         [Fact]
+        public void RoutePlanningPutsAWarehouseWithoutALoadingDockBackOnTheEmptyEntry()
+        {
+            string code = "RND" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                RobotTasksJobTests.AddWarehouse(connection, code, code + "L");
+            }
+            var criteria = new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaRouteDetailSelectionCriteriaForm(m_addOn, SboApplicationHelper.GetUniqueID(), null);
+            m_addOn.AddUserForm(criteria);
+
+            Assert.True(m_user.SelectValue(criteria.UniqueID, "TORDENIA_0007", code), Status);
+
+            Assert.Equal("", ((SAPbouiCOM.ComboBox)m_user.Application.Forms.Item(criteria.UniqueID).Items.Item("TORDENIA_0007").Specific).Value);
+            Assert.Contains("No loading dock found.", Status);
+        }
+
+        [Fact]
         public void ARouteTemplateIsSavedAndTheRoutePlannedFromItTakesTheCustomersOrderToAPickList()
         {
             string code = m_stock.m_code;
