@@ -122,6 +122,21 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void ProposalFormListsTheLinesOfAProposalWithAZeroQuantityPerUom()
+        {
+            int proposal = Proposal();
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PLPL\" SET \"QuantityPerUom\" = 0 WHERE \"DocEntry\" = @1", proposal);
+            }
+
+            var form = TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(null, null, proposal);
+
+            var lines = ClientForm(form).DataSources.DataTables.Item("DT_LINES");
+            Assert.True(lines.Rows.Count == 1, StatusBar);
+        }
+
+        [Fact]
         public void OpenDocumentsReportListsTheOpenProposal()
         {
             int proposal = Proposal();

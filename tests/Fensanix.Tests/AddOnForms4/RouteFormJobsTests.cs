@@ -71,6 +71,21 @@ namespace Fensanix.Tests.AddOnForms4
         }
 
         [Fact]
+        public void DeletingARouteTemplatesClientWithNoRowSelectedAsksForARow()
+        {
+            string uid = TordeniaFormFactory.Me.CreateTordeniaRouteTemplateForm(null).UniqueID;
+            m_user.ActivateForm(uid);
+            m_user.ClickMenu("1282");
+            string code = "RTD" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+            Assert.True(m_user.TypeKeys(uid, "TORDENIA_0004", code), Status);
+            Assert.True(m_user.TypeKeys(uid, "TORDENIA_0006", "Route " + code), Status);
+
+            Assert.True(m_user.PressButton(uid, "TORDENIA_0019"), Status);
+
+            Assert.True(m_user.Application.StatusBar.LastMessageBoxText != null, Status);
+        }
+
+        [Fact]
         public void ARouteTemplateIsSavedAndTheRoutePlannedFromItTakesTheCustomersOrderToAPickList()
         {
             string code = m_stock.m_code;
