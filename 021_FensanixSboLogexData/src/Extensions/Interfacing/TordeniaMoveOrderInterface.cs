@@ -305,9 +305,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                 dstStorageLocationCode = values[indexOfColumns["DestStorLocCode"]];
             }
 
-            // Quantity is parsed with the current culture, so the decimal separator depends on the
-            // machine settings.
-            quantity = Convert.ToDouble(values[indexOfColumns["Quantity"]]);
+            quantity = Convert.ToDouble(values[indexOfColumns["Quantity"]], System.Globalization.CultureInfo.InvariantCulture);
 
 
             serialNumber = null;
