@@ -86,6 +86,24 @@ namespace Fensanix.Tests.AddOnForms
             Assert.Equal(12.0, Stock(m_stock.LocationA));
         }
 
+        [Fact]
+        public void RemoveRowOnTheMoveFormRemovesTheLineUnderTheCursor()
+        {
+            var form = TordeniaFormFactory.Me.CreateTordeniaMoveForm();
+            string uid = form.UniqueID, matrix = "TORDENIA_0011";
+
+            m_user.ActivateForm(uid);
+            m_user.ClickMenu("1282");
+            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["ItemCode"] == m_item, "TORDENIA_0013", 1));
+            var lines = (SAPbouiCOM.Matrix)m_user.Application.Forms.Item(uid).Items.Item(matrix).Specific;
+
+            // the cursor in the line's row
+            lines.SetCellFocus(1, 1);
+            m_user.ClickMenu("1293");
+            for (int row = 1; row <= lines.RowCount; row++)
+                Assert.NotEqual(m_item, ((SAPbouiCOM.EditText)lines.GetCellSpecific("TORDENIA_0013", row)).Value);
+        }
+
         private object Scalar(string sql)
         {
             var rs = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
