@@ -16,7 +16,6 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
         private BatchFileManager<FatClientBatchFile> _batchFileManager;
         private FatClientBatchFile _currentFatClientBatchFile;
         private FensanixComponentConfiguration _fensanixFatClientComponent;
-        private bool _batchFileSaved;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button btnCreateSaveBatchFile;
@@ -72,8 +71,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
         
         private void BtnCreateSaveBatchFile_Click(object sender, EventArgs e)
         {
-            SaveBatchFile();
-            if (!_batchFileSaved)
+            if (!SaveBatchFile())
             {
                 return;
             }
@@ -179,11 +177,10 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
             ClearDataBindings();
             InitializeDataBindings();
         }
-        private void SaveBatchFile()
+        private bool SaveBatchFile()
         {
             // An opened batch reuses its own path, so saving overwrites that file without asking;
             // only a batch with no path shows the save dialog.
-            _batchFileSaved = false;
             string targetFileName = lblOpenBatchFile.Text;
             if (string.IsNullOrEmpty(targetFileName))
             {
@@ -197,7 +194,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
                 }
                 else
                 {
-                    return;
+                    return false;
                 }
             }
 
@@ -205,11 +202,12 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationForms
             // The batch file is given the client's full path, the install directory joined with
             // the base assembly, e.g. "C:\App" and "Client.exe" give "C:\App\Client.exe".
             _batchFileManager.WriteBatchFile(targetFileName, _currentFatClientBatchFile, System.IO.Path.Combine(_fensanixFatClientComponent.InstallDirectory, _fensanixFatClientComponent.InstalledComponent.BaseAssembly), ref exceptions);
-            _batchFileSaved = exceptions.Count == 0;
-            if (!_batchFileSaved)
+            if (exceptions.Count > 0)
             {
                 MessageBox.Show("The batch file could not be saved.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
             }
+            return true;
         }
 
         /// <summary>
