@@ -148,11 +148,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 {
                     foreach (string relativePath in workInfo.CustomAddOnPlugin.RelativeFilePaths)
                     {
-                        string directory = Path.GetDirectoryName(Path.Combine(addOnDirectory, relativePath));
-                        if (!Directory.Exists(directory))
-                        {
-                            Directory.CreateDirectory(directory);
-                        }
+                        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(addOnDirectory, relativePath)));
                         File.Copy(Path.Combine(workInfo.CustomAddOnPlugin.RootPath, relativePath), Path.Combine(addOnDirectory, relativePath), true);
                     }
                 }
@@ -179,11 +175,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                     {
                         // Localizations keep their relative path; their subfolders are created
                         // per file rather than in advance, unlike the CS scripts.
-                        string directory = Path.GetDirectoryName(Path.Combine(customLocalizationsDirectory, relativePath));
-                        if (!Directory.Exists(directory))
-                        {
-                            Directory.CreateDirectory(directory);
-                        }
+                        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(customLocalizationsDirectory, relativePath)));
                         File.Copy(Path.Combine(workInfo.CustomLocalizations.RootPath, relativePath), Path.Combine(customLocalizationsDirectory, relativePath), true);
                     }
                 }
