@@ -254,7 +254,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                             // The dock comes from the combo box if it has a
                                             // non-blank value, and otherwise from the warehouse's
                                             // first loading dock.
-                                            if (string.IsNullOrEmpty(loadingDock) || loadingDock.Trim().Length == 0)
+                                            if (string.IsNullOrWhiteSpace(loadingDock))
                                                 loadingDock = new TordeniaOseDockProvider(logexConnection).GetFirstLoadingDockOfWarehouse(warehouse);
 
                                             TordeniaPickListProposalProviderBase provider = new TordeniaPickListProposalProviderBase(logexConnection);
@@ -315,7 +315,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                     {
                                         loadingDock = m_cmbDock.Selected.Value;
                                     }
-                                    if (string.IsNullOrEmpty(loadingDock) || loadingDock.Trim().Length == 0)
+                                    if (string.IsNullOrWhiteSpace(loadingDock))
                                         loadingDock = new TordeniaOseDockProvider(logexConnection).GetFirstLoadingDockOfWarehouse(warehouse);
 
                                     TordeniaPickListProposalProviderBase provider = new TordeniaPickListProposalProviderBase(logexConnection);
