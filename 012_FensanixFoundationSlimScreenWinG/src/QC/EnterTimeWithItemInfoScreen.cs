@@ -122,7 +122,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
 
             ToolBarButtons buttons = m_enabledToolBarButtons;
 
-            if (buttons == 0)
+            if (buttons == ToolBarButtons.None)
             {
                 buttons |= this.m_allowToGoBack ? ToolBarButtons.Back : ToolBarButtons.TimeRegistration;
             }
