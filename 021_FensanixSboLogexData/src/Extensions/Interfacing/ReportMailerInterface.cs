@@ -196,9 +196,9 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
             }
             finally {
                 // Delete this call's temporary file
-                foreach (var fi in reportFile == null ? new string[0] : new[] { reportFile }) {
+                if (reportFile != null) {
                     try {
-                        File.Delete(fi);
+                        File.Delete(reportFile);
                     } catch {
                     }
                 }
