@@ -314,6 +314,14 @@ namespace Fensanix.Foundation.SlimScreen
                 }
             }
         }
+
+        /// <summary>
+        /// The properties of a screen interface and of every interface it extends.
+        /// </summary>
+        private static List<PropertyInfo> GetPropertiesWithBaseInterfaces(Type screenInterface)
+        {
+            return new List<PropertyInfo>(screenInterface.GetProperties().Concat(screenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
+        }
          /// <summary>
          /// Precondition: ShowScreen must have succeeded at least once. m_lastScreenInterface is
          /// null until then, and this method then fails on the first dereference. There is no catch
@@ -326,7 +334,7 @@ namespace Fensanix.Foundation.SlimScreen
 
              // As in ShowScreen, this list is extended with inherited interfaces, so properties
              // declared on base interfaces of the last screen's interface are matched too.
-             List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties().Concat(m_lastScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
+             List<PropertyInfo> screenPropertyInfoList = GetPropertiesWithBaseInterfaces(m_lastScreenInterface);
 
              var screenInit = m_lastScreen as IScreenInitialize;
              if (screenInit != null)
@@ -469,7 +477,7 @@ namespace Fensanix.Foundation.SlimScreen
              Object value = null;
              try
              {
-                 List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastScreenInterface.GetProperties().Concat(m_lastScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
+                 List<PropertyInfo> screenPropertyInfoList = GetPropertiesWithBaseInterfaces(m_lastScreenInterface);
 
                  foreach (PropertyInfo screenPropertyInfo in screenPropertyInfoList)
                  {
@@ -657,7 +665,7 @@ namespace Fensanix.Foundation.SlimScreen
 
             // Precondition: ShowHeaderInfoScreen must have succeeded once, otherwise
             // m_lastHeaderInfoScreenInterface is null. Inherited properties are matched as well.
-            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastHeaderInfoScreenInterface.GetProperties().Concat(m_lastHeaderInfoScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
+            List<PropertyInfo> screenPropertyInfoList = GetPropertiesWithBaseInterfaces(m_lastHeaderInfoScreenInterface);
 
             var screenInit = m_lastHeaderInfoScreen as IScreenInitialize;
             if (screenInit != null)
@@ -890,7 +898,7 @@ namespace Fensanix.Foundation.SlimScreen
             // Precondition: ShowSubInfoScreen must have succeeded once, otherwise
             // m_lastSubInfoScreenInterface is null. No catch, so failures reach the caller
             // directly.
-            List<PropertyInfo> screenPropertyInfoList = new List<PropertyInfo>(m_lastSubInfoScreenInterface.GetProperties().Concat(m_lastSubInfoScreenInterface.GetInterfaces().SelectMany(i => i.GetProperties())));
+            List<PropertyInfo> screenPropertyInfoList = GetPropertiesWithBaseInterfaces(m_lastSubInfoScreenInterface);
 
             var screenInit = m_lastSubInfoScreen as IScreenInitialize;
             if (screenInit != null)
