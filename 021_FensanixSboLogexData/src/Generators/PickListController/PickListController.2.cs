@@ -337,9 +337,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                     {
                                         double quantityToAdd = Math.Min(newLineOpenQuantity, FormattingHelper.RoundSAPDecimal(order.Quantity / newLine.QuantityPerUom, decimals));
                                         double qtyUom2ToAdd = Math.Min(itemQuantity, TordeniaItemAllConnectionsProvider.RoundQuantity(item, order.Quantity));
+                                        // A partial pick of the pallet books no second-unit quantity of the whole pallet.
+                                        double? palletQuantityUom2 = order.Quantity <= itemQuantity ? order.QuantityUom2 : null;
                                         TordeniaPickListLine readyLine = first
-                                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null)
-                                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null);
+                                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, palletQuantityUom2)
+                                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, palletQuantityUom2);
 
                                         if (readyLine != null)
                                         {
@@ -373,9 +375,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                                     {
                                         double quantityToAdd = Math.Min(newLineOpenQuantity, FormattingHelper.RoundSAPDecimal(order.Quantity / newLine.QuantityPerUom, decimals));
                                         double qtyUom2ToAdd = Math.Min(itemQuantity, TordeniaItemAllConnectionsProvider.RoundQuantity(item, order.Quantity));
+                                        // A partial pick of the pallet books no second-unit quantity of the whole pallet.
+                                        double? palletQuantityUom2 = order.Quantity <= itemQuantity ? order.QuantityUom2 : null;
                                         TordeniaPickListLine readyLine = first
-                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null)
-                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, order.Quantity <= itemQuantity ? order.QuantityUom2 : null);
+                                            ? provider.AddPickListLineReadyBasedOnExisting(pickList, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, palletQuantityUom2)
+                                            : provider.UpdateExistingPickListLineReady(pickList, line, newLine, order.LogisticUnitIdentKey, order.StorageLocationCode, quantityToAdd, order.Sequence, item, palletQuantityUom2);
 
                                         if (readyLine != null)
                                         {
