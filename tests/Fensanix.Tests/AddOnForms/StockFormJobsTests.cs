@@ -69,12 +69,7 @@ namespace Fensanix.Tests.AddOnForms
         [Fact]
         public void TheMoveFormStaysOpenWhenTheMoveSavedAtItsClosingFails()
         {
-            var form = TordeniaFormFactory.Me.CreateTordeniaMoveForm();
-            string uid = form.UniqueID, matrix = "TORDENIA_0011";
-
-            m_user.ActivateForm(uid);
-            m_user.ClickMenu("1282");
-            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["ItemCode"] == m_item, "TORDENIA_0013", 1));
+            string uid = NewMoveWithTheItem(), matrix = "TORDENIA_0011";
             // more than the 12 on the bin
             Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_0015", 1, "40"));
             Assert.True(m_user.TypeCell(uid, matrix, "TORDENIA_0019", 1, m_stock.LocationA));
@@ -89,12 +84,7 @@ namespace Fensanix.Tests.AddOnForms
         [Fact]
         public void RemoveRowOnTheMoveFormRemovesTheLineUnderTheCursor()
         {
-            var form = TordeniaFormFactory.Me.CreateTordeniaMoveForm();
-            string uid = form.UniqueID, matrix = "TORDENIA_0011";
-
-            m_user.ActivateForm(uid);
-            m_user.ClickMenu("1282");
-            Assert.True(m_user.ChooseFromList(uid, matrix, row => (string)row["ItemCode"] == m_item, "TORDENIA_0013", 1));
+            string uid = NewMoveWithTheItem(), matrix = "TORDENIA_0011";
             var lines = (SAPbouiCOM.Matrix)m_user.Application.Forms.Item(uid).Items.Item(matrix).Specific;
 
             // the cursor in the line's row
@@ -102,6 +92,16 @@ namespace Fensanix.Tests.AddOnForms
             m_user.ClickMenu("1293");
             for (int row = 1; row <= lines.RowCount; row++)
                 Assert.NotEqual(m_item, ((SAPbouiCOM.EditText)lines.GetCellSpecific("TORDENIA_0013", row)).Value);
+        }
+
+        /// <summary>The move form in Add mode with the item chosen on its first line; gives the form's id.</summary>
+        private string NewMoveWithTheItem()
+        {
+            string uid = TordeniaFormFactory.Me.CreateTordeniaMoveForm().UniqueID;
+            m_user.ActivateForm(uid);
+            m_user.ClickMenu("1282");
+            Assert.True(m_user.ChooseFromList(uid, "TORDENIA_0011", row => (string)row["ItemCode"] == m_item, "TORDENIA_0013", 1));
+            return uid;
         }
 
         private object Scalar(string sql)
