@@ -227,13 +227,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             // Add header data to the new SAP sales delivery
             AddDeliveryHeadInfo(deliveryHeaderData, salesDeliveryNote);
 
-
-            // only copy text lines when the extension parameter has that value on true or 1
-            if (copyTextLines)
-            {
-              delNoteProv.AddTextLinesToDocument(salesDeliveryNote);
-            }
-
             // Replaced by an empty dictionary after the first item, so later calls always get a
             // non-null header dictionary.
             if (deliveryHeaderData == null)
@@ -258,6 +251,16 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
             salesDeliveryNoteLine.BaseType = ((int)addItem.BaseType == -1) ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
             salesDeliveryNoteLine.BaseEntry = addItem.DocEntry.Value;
+
+            if (salesDeliveryNoteLine.BaseType == SboLinkDocumentType.SalesOrder && !listOfSourceSalesOrders.Contains(addItem.DocEntry.Value))
+            {
+              listOfSourceSalesOrders.Add(addItem.DocEntry.Value);
+            }
+
+            if (salesDeliveryNoteLine.BaseType == SboLinkDocumentType.SalesInvoice && !listOfSourceSalesInvoices.Contains(addItem.DocEntry.Value))
+            {
+              listOfSourceSalesInvoices.Add(addItem.DocEntry.Value);
+            }
             string base_key = string.Format("{0}/{1}/{2}", salesDeliveryNoteLine.BaseEntry, salesDeliveryNoteLine.BaseLine,
                                             ((int)salesDeliveryNoteLine.BaseType).ToString());
             KeyValuePair<TordeniaSalesDeliveryNoteLine, double> arr;
@@ -280,20 +283,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             // Correct sales item quantity
             SetCorrectSalesItemQuantity(salesDeliveryNoteLinesDict, itemInfosCache);
 
-            #region Additional expenses
-
-            // A new expense generator instance is created for every item. It is run on the shared
-            // group note each time, so a note with several items has expenses generated more than
-            // once.
-            if (expenseType != null)
-            {
-              var generator = (IAdditionalExpensesGenerator)Activator.CreateInstance(expenseType);
-              generator.Connection = this.Connection;
-              generator.GenerateAdditionalExpenses(salesDeliveryNote);
-            }
-
-            #endregion
-
             #endregion
           }
 
@@ -306,12 +295,23 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
               int newDocEntry;
               DocumentRef docRef;
 
+              #region Additional expenses
+
+              if (expenseType != null)
+              {
+                var generator = (IAdditionalExpensesGenerator)Activator.CreateInstance(expenseType);
+                generator.Connection = this.Connection;
+                generator.GenerateAdditionalExpenses(del);
+              }
+
+              #endregion
+
               FillHeadAndTextLinesAndPackagesAndAddDeliveryNote(salesDeliveryDocRefs, deliveryHeaderData, copyTextLines, del, delNoteProv, itemInfosCache, fillPackingInfo, listOfQuantityPerUom,
                                                                 out newDocEntry, out docRef);
             }
 
-            // Return dates are written only for the collected source order and invoice lists. In
-            // this method those lists are never filled, so nothing is updated here.
+            // Return dates are written for the source orders and invoices collected from the
+            // shipped items.
             AddReturnDateToSourceDocuments(returnDate, salesOrderProv, salesInvProv, listOfSourceSalesOrders, listOfSourceSalesInvoices);
             #endregion
           }
@@ -566,6 +566,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                 // filter value has changed. Otherwise a new empty note simply replaces it.
                 if (salesDeliveryNote != null && salesDeliveryNote.Lines.Count > 0
                     && ((!groupOn1Delivery && addedSalesDoc != null)
+                        || (addedSalesDoc != null && addedSalesDoc.DocType != recordset.SalesDocTypeLogCar)
                         || (currentCardCode != null && currentCardCode != recordset.CardCode)
                         || currentWarehouse != groupFilterValue))
                 {
