@@ -243,7 +243,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 {
                                      // Group the delivery of all the pick lists in one sales shipping, regardless of the different sales order references
                                     // In case these are different, then the last sales order reference will be added on the header level of the sales shipping
-                                    if ((!groupOn1Delivery && docRefItemSalesType != null) || (customerBPCode != null && customerBPCode != dbRec.CardCode))
+                                    if ((docRefItemSalesType != null && (!groupOn1Delivery || docRefItemSalesType.DocType != dbRec.SalesDocTypeLogCar)) || (customerBPCode != null && customerBPCode != dbRec.CardCode))
                                     {
                                         // Before we can add the sales shipping, we need to check the next extra line we need to add. 
                                         // Look in the dictionary for next keys which can be added.
