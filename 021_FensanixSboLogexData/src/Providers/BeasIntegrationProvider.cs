@@ -153,9 +153,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         this.FillRequestResultIfNeeded(res, resultMessage, rs, proposalInfo);
                     }
 
-                    // Runs with beasDocEntry + 1, not beasDocEntry, inside the same transaction as
-                    // the proposal read.
-                    query = SboCommands.GetQueryDeleteOldRubbishLocks(beasDocEntry + 1, this.Connection.DbTool);
+                    // Runs with beasDocEntry inside the same transaction as the proposal read.
+                    query = SboCommands.GetQueryDeleteOldRubbishLocks(beasDocEntry, this.Connection.DbTool);
                     SboRecordsetHelperCommon.RunQueryNoReturn(s_log, query, this.Connection);
                     ts.Complete();
                 }
