@@ -83,12 +83,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers.CycleCountLog
                     var locationsNotHavingExistingLogs = locations.Where(x => !locationsHavingExistingLogs.Contains(x)).ToList();
                     if (locationsNotHavingExistingLogs.Count > 0)
                     {
+                        var sharedJobName = GetJobName(Connection.ConnectionStringObject.UserName, jobName);
                         foreach (var locationNotHavingExistingLogs in locationsNotHavingExistingLogs)
                         {
                             var newLog = m_tordeniaCycleCountLogProvider.GetNewBO();
                             SetLogStatus(newLog, TordeniaCycleCountLogStatusCodes.New);
                             newLog.Location = locationNotHavingExistingLogs;
-                            newLog.JobName = GetJobName(Connection.ConnectionStringObject.UserName, jobName);
+                            newLog.JobName = sharedJobName;
                             newLog.WithTask = withTask;
                             m_tordeniaCycleCountLogProvider.AddBO(newLog);
                         }
@@ -480,8 +481,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers.CycleCountLog
 
                                 //if the difference in this line is the same as or less than the processed difference then set it to Processed
                                 //if there is any left (not null diffInUom2) and that is not processed yet keep it on processed!
-                                if (logLine.Difference == cycleCountInventoryItemInfo.Difference + GetSumOfPipedQuantities(logLine.ProcessedDifferences) &&
-                                    (!logLine.DifferenceInUom2.HasValue || logLine.DifferenceInUom2 == (cycleCountInventoryItemInfo.DifferenceUom2 + GetSumOfPipedQuantities(logLine.ProcessedDifferencesInUom2)))
+                                if (logLine.Difference == GetSumOfPipedQuantities(logLine.ProcessedDifferences) &&
+                                    (!logLine.DifferenceInUom2.HasValue || logLine.DifferenceInUom2 == GetSumOfPipedQuantities(logLine.ProcessedDifferencesInUom2))
                                     || cycleCountInventoryItemInfo.CycleCountRegistrationKey != null)
                                 {
                                     logLine.Status = TordeniaCycleCountLogLineStatusCodes.Closed;
