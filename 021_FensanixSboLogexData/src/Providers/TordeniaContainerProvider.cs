@@ -600,7 +600,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         // The closed status is read right after this call, so the
                                         // line just closed does not stop the container from
                                         // closing.
-                                        base.CloseLine(line);
+                                        CloseLine(line);
                                     }
                                     if (line.LineStatus == TordeniaDocumentLineStatus.Open)
                                     {
