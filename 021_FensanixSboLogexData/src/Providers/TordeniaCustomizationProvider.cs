@@ -205,6 +205,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 kvp => kvp.Value.Name));
 
             List<Customization> customizations = StartUpValues.GetStartUpValues(conn).Customizations;
+            List<Action> pendingResets = new List<Action>();
             for (int custIndex = 0; custIndex < customizations.Count; custIndex++)
             {
                 Customization cust = customizations[custIndex];
@@ -213,9 +214,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     case CustomizationState.Inserted:
                         {
-                            // State is reset before the database write, so if a later step throws,
-                            // this customization is no longer marked as added in memory.
-                            cust.ResetState();
+                            // State is reset only after all customizations are written, so if a later
+                            // step throws, this customization stays marked as added in memory.
+                            pendingResets.Add(() => cust.ResetState());
                             TordeniaCustomization bo = prov.GetNewBO();
                             bo.WorkflowID = cust.WorkflowId;
                             bo.ScreenID = cust.ScreenId;
@@ -223,7 +224,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             foreach (CustomizationItem custItem in cust.CustomizationItems)
                             {
-                                custItem.ResetState();
+                                pendingResets.Add(() => custItem.ResetState());
                                 TordeniaCustomizationLine line = prov.GetNewAddedTordeniaCustomizationLine(bo);
                                 line.UserGroupId = custItem.UserGroupId;
                                 line.UserId = custItem.UserId;
@@ -248,7 +249,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         break;
                     case CustomizationState.Updated:
                         {
-                            cust.ResetState();
+                            pendingResets.Add(() => cust.ResetState());
                             // A modified customization must already exist in the database;
                             // otherwise the whole save fails with an exception.
                             TordeniaCustomization originalBO = prov.GetBO(cust.WorkflowId, cust.ScreenId, cust.ControlId);
@@ -263,7 +264,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     case CustomizationState.Inserted:
                                         {
-                                            custItem.ResetState();
+                                            pendingResets.Add(() => custItem.ResetState());
                                             // Lines that have a query event type but no query name
                                             // are skipped, so no line is added that would
                                             // reference no query.
@@ -290,7 +291,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                         break;
                                     case CustomizationState.Updated:
                                         {
-                                            custItem.ResetState();
+                                            pendingResets.Add(() => custItem.ResetState());
                                             int index;
                                             // A line is matched on user group, user and query
                                             // event type together. The first match is updated and
@@ -385,6 +386,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         break;
                 }
             }
+            pendingResets.ForEach(r => r());
         }
 
         /// <summary>
