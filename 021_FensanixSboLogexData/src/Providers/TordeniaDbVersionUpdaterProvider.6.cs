@@ -369,9 +369,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // renaming a ContainerLines column changes this stored string.
             var customHeaderChoices = string.Join(";", new Data.ImportExport.Files.ContainerLines().Columns.Select(c => c.Name));
             this.AddUpdateExtensionParameter("CMCONTR.COCSVCHP", "CSV purchase custom header", "CMCONTR", TordeniaParameterType.CONVVV, customHeaderChoices, "COCSVCHP", "General");
-            this.AddUpdateParameterValidValue("CMCONTR.COCSVCHP", customHeaderChoices, "Default Header");
+            this.AddUpdateParameterValidValue("COCSVCHP", customHeaderChoices, "Default Header");
             this.AddUpdateExtensionParameter("CMCONTR.COCSVCHS", "CSV sales custom header", "CMCONTR", TordeniaParameterType.CONVVV, customHeaderChoices, "COCSVCHS", "General");
-            this.AddUpdateParameterValidValue("CMCONTR.COCSVCHS", customHeaderChoices, "Default Header");
+            this.AddUpdateParameterValidValue("COCSVCHS", customHeaderChoices, "Default Header");
         }
 
         /// <summary>
