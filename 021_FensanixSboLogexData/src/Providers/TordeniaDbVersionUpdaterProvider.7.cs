@@ -181,7 +181,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		{
 			// The extension type code IPPMCTRL is the key that the extension and property below
 			// refer to.
-			AddUpdateExtensionType("IPPMCTRL", "IPicklistProposalManagerController - Controller type for the picklist proposal manager screen", typeof(IPickListProposalGenerator));
+			AddUpdateExtensionType("IPPMCTRL", "IPicklistProposalManagerController - Controller type for the picklist proposal manager screen", typeof(IPicklistProposalManagerController));
 			AddUpdateExtension("DEPPMCTR", "Controller for the picklist proposal manager screen", typeof(PicklistProposalManagerController), "IPPMCTRL");
 
 			// The property binds the picklist proposal manager screen to DEPPMCTR.
@@ -316,7 +316,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			// Type, extension and property are registered in that order so each reference resolves
 			// to a code that already exists.
 			AddUpdateExtensionType("ICCTRL", "IChecksController - Interface used to control the checks", typeof(IChecksController));
-			AddUpdateExtension("CCTRL", "ChecksController - Controls the checks", typeof(IChecksController), "ICCTRL");
+			AddUpdateExtension("CCTRL", "ChecksController - Controls the checks", typeof(ChecksController), "ICCTRL");
 			// The property code CCTRL is the same text as the extension code, but the two are
 			// separate kinds of entries.
 			AddUpdateProperty("CCTRL", "Checks controller", "ICCTRL", "CCTRL");
