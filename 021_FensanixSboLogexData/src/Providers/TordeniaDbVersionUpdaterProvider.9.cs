@@ -376,15 +376,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // column "InternalKey" and value "0"; it counts as installed only when the first
                 // cell of the first row is the int 666666, so a procedure that exists but returns
                 // anything else, a non-int, or no rows fails the check.
-                var ds = conn.DbTool.ExecuteStoredProc( conn is TordeniaDbConnectionDirect, conn.DbTool.SBO_SP_TransactionNotification, "TORDENIA_TEST", "T", "1", "InternalKey", "0" );
                 try
                 {
+                    var ds = conn.DbTool.ExecuteStoredProc( conn is TordeniaDbConnectionDirect, conn.DbTool.SBO_SP_TransactionNotification, "TORDENIA_TEST", "T", "1", "InternalKey", "0" );
                     return (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0][0] is int && (int)ds.Tables[0].Rows[0][0] == 666666);
                 }
                 catch
                 {
-                    // Any failure while reading the result set is reported as "not installed"
-                    // rather than propagated.
+                    // Any failure while calling the procedure or reading the result set is
+                    // reported as "not installed" rather than propagated.
+                    s_log.ErrorFormat( "The SBO_SP_TransactionNotification stored procedure could not be called!" );
                     return false;
                 }
             }
