@@ -161,7 +161,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             AddUpdateProperty("IPMXMO", "Interface for TORDENIA move order im-/export", "IPMXMO", "DEMOINT");
 
             AddUpdateInterfaceType("TORDENIA_MVHE", "Move");
-            AddUpdateExtensionType("IPMXMV", "ITordeniaMoveInterface - TORDENIA Move im-/exporter", typeof(ITordeniaMoveOrderInterface));
+            AddUpdateExtensionType("IPMXMV", "ITordeniaMoveInterface - TORDENIA Move im-/exporter", typeof(ITordeniaMoveInterface));
             AddUpdateExtension("DEMVINT", "ITordeniaMoveInterface - Default", typeof(TordeniaMoveInterface), "IPMXMV");
             AddUpdateProperty("IPMXMV", "Interface for TORDENIA move im-/export", "IPMXMV", "DEMVINT");
 
