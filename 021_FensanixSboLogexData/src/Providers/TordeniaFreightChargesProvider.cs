@@ -52,7 +52,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         TordeniaProperty property = new TordeniaPropertyProvider(Connection).GetBO(@"FCCTRL");
 
-                        using (TordeniaExtension extension = new TordeniaExtensionProvider(Connection).GetBO(property.ExtensionCode))
+                        using (TordeniaExtension extension = property == null ? null : new TordeniaExtensionProvider(Connection).GetBO(property.ExtensionCode))
                         {
                             // When no extension is configured the type stays null, so the lookup
                             // is retried on the next call and this method returns null.
