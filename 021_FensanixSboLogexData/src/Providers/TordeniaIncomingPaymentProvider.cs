@@ -280,6 +280,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						});
 					#endregion KPIHK-1019 - Multiple entries in the interface monitor when processing a file with errors
 
+					bool imported = false;
 					try
 					{
 						int? returnVal = null;
@@ -300,6 +301,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						// Stays null when the import threw before assigning, so no document number
 						// is looked up later.
 						intfMon.LinkedDocEntry = returnVal;
+						imported = true;
 
 						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 
@@ -310,8 +312,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						string destFile = Path.Combine(archivePath, fi.Name);
 
 						// The file is moved only after the import has committed. A missing file
-						// throws and sends the entry down the error path even though the payment
-						// was created.
+						// throws and goes down the error path, where the entry stays Processed
+						// because the payment was created.
 						if (File.Exists(fi.FullName))
 						{
 							File.Move(fi.FullName, destFile);
@@ -339,7 +341,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						s_log.Error(_msg, ex);
 						try
 						{
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine iml = intfMonProv.GetNewAddedLine(intfMon, true);
 							iml.CreateDateTime = DateTime.Now;
 							iml.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -363,7 +365,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						catch (Exception ex2)
 						{
 							s_log.Error("", ex2);
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine iml = intfMonProv.GetNewAddedLine(intfMon, true);
 							iml.CreateDateTime = DateTime.Now;
 							iml.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
