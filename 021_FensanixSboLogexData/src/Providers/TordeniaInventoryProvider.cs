@@ -150,7 +150,21 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // The full result is the set and the first result is the subset. The
                     // validation leaves the subset rewound, so freeStock is returned from its
                     // first row.
-                    FreeStockSubsetValidation(SboRecordsetHelper.RunQuery<T>(s_log, combinedFreeStockQuery, Connection), freeStock);
+                    using (T fullFreeStock = SboRecordsetHelper.RunQuery<T>(s_log, combinedFreeStockQuery, Connection))
+                    {
+                        try
+                        {
+                            FreeStockSubsetValidation(fullFreeStock, freeStock);
+                        }
+                        catch
+                        {
+                            if (freeStock != null)
+                            {
+                                freeStock.Dispose();
+                            }
+                            throw;
+                        }
+                    }
                 }
             }
             
@@ -1156,7 +1170,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
 
                         if ((view.ItemCode != itemCode && !(view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1)) ||
-                            (view.ItemCode != itemCode && isCarrier))
+                            (view.ItemCode != itemCode && isCarrier && !(view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1)))
                         {
                             return false;
                         }
