@@ -416,7 +416,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // and are queried again on every call.
             foreach (string itemCode in itemCodes)
             {
-                if (s_cachedItemInfos.ContainsKey(itemCode))
+                if (s_cachedItemInfos.ContainsKey(itemCode) && !retVal.ContainsKey(itemCode))
                 {
                     retVal.Add(itemCode, s_cachedItemInfos[itemCode]);
                 }
@@ -738,9 +738,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public string GetQualityStatusCodeProduction(string itemCode, int docEntry, out TordeniaItemInfo itemInfo)
         {
             string qualityStatusCodeProduction = null;
-            // Called for its side effects: it fills itemInfo and throws when the item does not
-            // exist.
-            GetQualityStatusCodeProduction(itemCode, out itemInfo);
+            // Fills itemInfo, throws when the item does not exist, and gives the item or company
+            // status used when the document has none.
+            string itemQualityStatusCodeProduction = GetQualityStatusCodeProduction(itemCode, out itemInfo);
 
             string query = SboCommands.GetStatusCodeProduction(docEntry, Connection.DbCultureInfo, Connection.DbTool);
             using (var rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
@@ -759,8 +759,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 return qualityStatusCodeProduction;
             }
 
-            s_log.DebugFormat("Returning quality status for production '{0}' for item with code '{1}'.", itemInfo.QualityStatusCodeProduction, itemCode);
-            return itemInfo.QualityStatusCodeProduction;
+            s_log.DebugFormat("Returning quality status for production '{0}' for item with code '{1}'.", itemQualityStatusCodeProduction, itemCode);
+            return itemQualityStatusCodeProduction;
         }
 
         /// <summary>
