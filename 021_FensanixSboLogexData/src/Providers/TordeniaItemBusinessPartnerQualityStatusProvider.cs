@@ -24,6 +24,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       /// saved changes do not show until the process restarts.
       /// </summary>
       private static TordeniaDictionary<string, string> s_listOfQualityStatusByItemBusinessPartner = null;
+      private static readonly object s_cacheLock = new object();
 
       public TordeniaItemBusinessPartnerQualityStatusProvider()
       {
@@ -39,22 +40,25 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          // The key puts the card code first, for example card "C1" and item "I9" give "C1|I9"; a
          // null part becomes empty.
          string key = string.Format("{0}|{1}", cardCode, itemCode);
-         if (s_listOfQualityStatusByItemBusinessPartner == null)
+         lock (s_cacheLock)
          {
-            s_listOfQualityStatusByItemBusinessPartner = new TordeniaDictionary<string, string>();
-         }
-
-         if(!s_listOfQualityStatusByItemBusinessPartner.ContainsKey(key))
-         {
-            string query = SboCommands.GetQualityStatusForItemAndBusinessPartner(itemCode, cardCode, this.Connection.DbTool);
-            using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
+            if (s_listOfQualityStatusByItemBusinessPartner == null)
             {
-               // A miss is cached as null too, so a pair with no status is queried only once.
-               s_listOfQualityStatusByItemBusinessPartner.Add(key, (!rs.EoF) ? rs.GetTypedValue<string>("QualityStatusCode") : null);
+               s_listOfQualityStatusByItemBusinessPartner = new TordeniaDictionary<string, string>();
             }
-         }
 
-         return s_listOfQualityStatusByItemBusinessPartner[key];
+            if(!s_listOfQualityStatusByItemBusinessPartner.ContainsKey(key))
+            {
+               string query = SboCommands.GetQualityStatusForItemAndBusinessPartner(itemCode, cardCode, this.Connection.DbTool);
+               using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))
+               {
+                  // A miss is cached as null too, so a pair with no status is queried only once.
+                  s_listOfQualityStatusByItemBusinessPartner.Add(key, (!rs.EoF) ? rs.GetTypedValue<string>("QualityStatusCode") : null);
+               }
+            }
+
+            return s_listOfQualityStatusByItemBusinessPartner[key];
+         }
       }
 
       protected override void CheckBO(Collection<FensanixError> errors, TordeniaItemBusinessPartnerQualityStatus bo, bool baseDocumentIsClosing)
