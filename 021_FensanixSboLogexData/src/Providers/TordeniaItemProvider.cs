@@ -355,7 +355,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             bool doExportDocument = true;
             var listOfFileNames = new Collection<KeyValuePair<string, string>>();
-            Exception exc = null;
             try
             {
                 dbConn.InvokeMethodInTransactionWithRetries(new DelegateWithTordeniaDbConnection<object>((connInDelegate, parameters) =>
@@ -436,19 +435,19 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                     catch (Exception e)
                     {
-                        // Exceptions inside the transaction are kept in exc instead of being
-                        // rethrown; the error line is added after the transaction returns.
+                        // Exceptions inside the transaction are logged and rethrown so that the
+                        // transaction rolls back; the error line is added by the outer catch.
                         s_log.Error("", e);
 
-                        exc = e;
+                        throw;
                     }
                     return null;
                 }));
             }
             catch (Exception e)
             {
-                // Exceptions from the transaction call itself end up here; the temporary files
-                // written so far are removed.
+                // Exceptions from the export and the transaction call end up here; the temporary
+                // files written so far are removed.
                 s_log.Error("", e);
                 // Update monitor status
                 intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
@@ -467,19 +466,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         File.Delete(item.Value);
                     }
                 }
-            }
-
-            // Records the error that was caught inside the transaction.
-            if (exc != null)
-            {
-                // Update monitor status
-                intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
-
-                // Add error line
-                TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
-                line.CreateDateTime = DateTime.Now;
-                line.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
-                line.Message = exc.Message;
             }
 
             // The monitor is saved or deleted in a separate transaction, so its final state is
