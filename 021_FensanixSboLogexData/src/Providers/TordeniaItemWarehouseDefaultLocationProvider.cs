@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          // location, checked against the warehouse of the container lookup.
          if (zone == null || zone.TordeniaWarehouseCode != bo.TordeniaWhsCode)
          {
-            if (location == null || containerZone.TordeniaWarehouseCode != bo.TordeniaWhsCode)
+            if (location == null || containerZone == null || containerZone.TordeniaWarehouseCode != bo.TordeniaWhsCode)
             {
                // Both errors are added because the code matched neither a zone nor a location in
                // this warehouse.
