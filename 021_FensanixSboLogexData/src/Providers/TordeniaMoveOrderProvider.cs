@@ -866,7 +866,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							}
 							else
 							{
-								if (destLuId != line.DestinationLogisticUnitIdentKey && destLuId != -1 && line.DestinationLogisticUnitIdentKey == null)
+								if (destLuId != (line.DestinationLogisticUnitIdentKey ?? -1))
 								{
 									errors.Add(FensanixErrors.AllDestinationLUIDsShouldBeTheSame(s_log, bo.DocEntry));
 								}
