@@ -305,10 +305,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (errors.Count == 0 && !this.m_isRecursiveMode)
             {
                 this.m_isRecursiveMode = true;
-                // Propagation to the children runs during validation, before the record itself has
-                // been saved.
-                this.AddUpdateAttributesRecursively(bo, new List<string>());
-                this.m_isRecursiveMode = false;
+                try
+                {
+                    // Propagation to the children runs during validation, before the record itself has
+                    // been saved.
+                    this.AddUpdateAttributesRecursively(bo, new List<string>());
+                }
+                finally
+                {
+                    this.m_isRecursiveMode = false;
+                }
             }
 
             return errors;
@@ -421,22 +427,27 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (errors.Count == 0 && !this.m_isRecursiveMode)
             {
                 this.m_isRecursiveMode = true;
-
-                // In case the attribute code is the same as parent OSE attribute code, we cannot delete it.
-                TordeniaOseAttributes parentOseAttribute = this.GetParentBO(bo.OseCode, bo.AttributeCode);
-                // An attribute that the parent zone also has is inherited and cannot be deleted on
-                // its own; it disappears only when the parent's attribute is deleted.
-                if (parentOseAttribute != null)
+                try
                 {
-                    errors.Add(FensanixErrors.OseAttributeCannotBeDeletedBecauseOfParent(s_log, bo.OseCode, parentOseAttribute.OseCode, bo.AttributeCode));
+                    // In case the attribute code is the same as parent OSE attribute code, we cannot delete it.
+                    TordeniaOseAttributes parentOseAttribute = this.GetParentBO(bo.OseCode, bo.AttributeCode);
+                    // An attribute that the parent zone also has is inherited and cannot be deleted on
+                    // its own; it disappears only when the parent's attribute is deleted.
+                    if (parentOseAttribute != null)
+                    {
+                        errors.Add(FensanixErrors.OseAttributeCannotBeDeletedBecauseOfParent(s_log, bo.OseCode, parentOseAttribute.OseCode, bo.AttributeCode));
+                    }
+                    else
+                    {
+                        // Deletion is passed down only when the parent zone does not hold the
+                        // attribute.
+                        this.DeleteAttributesRecursively(bo, new List<string>());
+                    }
                 }
-                else
+                finally
                 {
-                    // Deletion is passed down only when the parent zone does not hold the
-                    // attribute.
-                    this.DeleteAttributesRecursively(bo, new List<string>());
+                    this.m_isRecursiveMode = false;
                 }
-                this.m_isRecursiveMode = false;
             }
 
             return errors;
