@@ -216,9 +216,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     listOfAddedLocations.Add(line.CanBeLinedUpLocationCode);
                     using (var location = cblProvider.GetBO(line.CanBeLinedUpLocationCode))
                     {
-                        // Assumes every listed code resolves to a location. A null result here
-                        // raises a NullReferenceException rather than a validation error.
-                        if (!location.CanBeLinedUp)
+                        // A code that resolves to no location is reported as a location that
+                        // cannot be lined up.
+                        if (location == null || !location.CanBeLinedUp)
                         {
                             errors.Add(FensanixErrors.CanBeLinedUpLocationCannotBeLinedUp(s_log, line.CanBeLinedUpLocationCode));
                         }
