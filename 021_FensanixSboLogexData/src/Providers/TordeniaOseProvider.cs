@@ -215,12 +215,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             this.SetTordeniaWarehouseCodeForChild(ose, parentOse.TordeniaWarehouseCode);
                         }
 
-                        // The zone codes are refreshed only when the item's zone code differs from
-                        // the one captured before the move.
-                        if (previousZoneCode != ose.TordeniaZoneCode)
+                        // The zone codes are refreshed only when the zone code captured before the
+                        // move differs from the new parent's zone code.
+                        if (previousZoneCode != parentOse.TordeniaZoneCode)
                         {
                             /* if we are in an inner ose then changing its place doesn't mean that we moved into another zone, so we set it to the same zone as we were before moving */
-                            this.SetTordeniaZoneCodeForChild(ose, ose.Code == ose.TordeniaZoneCode ? null : ose.TordeniaZoneCode);
+                            this.SetTordeniaZoneCodeForChild(ose, ose.Code == ose.TordeniaZoneCode ? null : parentOse.TordeniaZoneCode);
 
                             /* call the function that shall recursively set the TORDENIA zone code for both the OSE and its children */
                             var oseAttributesProvider = new TordeniaOseAttributesProvider(this.Connection);
