@@ -80,6 +80,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             destination.MaxWeight = source.MaxWeight;
             destination.MinWeight = source.MinWeight;
             destination.ScaleDefinition = source.ScaleDefinition;
+            destination.UomEntry = source.UomEntry;
         }
 
         /// <summary>
