@@ -97,14 +97,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             b.Append(" WHERE ");
             SqlCommandHelper.AddTableColumnName(b, "TORDENIA_PAVA", "PropertyCode");
             // Quotes are doubled so a code containing an apostrophe still gives a valid literal;
-            // "%" or "_" in the code still act as LIKE wildcards.
-            b.AppendFormat(" LIKE '{0}->%'", EscapeSqlLiteral(bo.Code));
+            // "%" or "_" in the code are escaped so they match literally.
+            b.AppendFormat(" LIKE '{0}->%' ESCAPE '!'", EscapeSqlLiteral(EscapeLikePattern(bo.Code)));
             cpi.RunQuery(b.ToString());
             b = new StringBuilder();
             b.AppendFormat("DELETE FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_PROP"));
             b.Append(" WHERE ");
             SqlCommandHelper.AddTableColumnName(b, "TORDENIA_PROP", "Code");
-            b.AppendFormat(" LIKE '{0}->%'", EscapeSqlLiteral(bo.Code));
+            b.AppendFormat(" LIKE '{0}->%' ESCAPE '!'", EscapeSqlLiteral(EscapeLikePattern(bo.Code)));
             cpi.RunQuery(b.ToString());
             base.DeleteBO(bo);
         }
@@ -112,6 +112,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private static string EscapeSqlLiteral(string value)
         {
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        private static string EscapeLikePattern(string value)
+        {
+            return value == null ? null : value.Replace("!", "!!").Replace("%", "!%").Replace("_", "!_");
         }
 
         /// <summary>
