@@ -282,7 +282,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // A fresh provider is built on the same connection. Its constructor also refreshes the
             // quality status cache when that cache is stale.
             var prov = new TordeniaOseStorageLocationProvider(Connection);
-            return CanItemsBeStoredOnStorageLocation(prov.GetOseStorageLocationByCode(storageLocationCode), itemCodesQuantityItriKeysBatchNums);
+            using (var storageLocation = prov.GetOseStorageLocationByCode(storageLocationCode))
+            {
+                return CanItemsBeStoredOnStorageLocation(storageLocation, itemCodesQuantityItriKeysBatchNums);
+            }
         }
 
         /// <summary>
@@ -522,8 +525,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 // Algorithm instances are shared through the caches, so the connection is
                 // reassigned on every call before use.
-                consumptionAlgorithm.Connection = Connection;
-                return consumptionAlgorithm.GetItemsToConsume(storLocCode, sboWhsCode, itemCode, batchNumbers, bestBeforeDate, luid, qualityStatusCodes, lockedByDocRefOrFree, quantity, useStockFromNonTordeniaWarehouse, out isFullQuantity);
+                lock (consumptionAlgorithm)
+                {
+                    consumptionAlgorithm.Connection = Connection;
+                    return consumptionAlgorithm.GetItemsToConsume(storLocCode, sboWhsCode, itemCode, batchNumbers, bestBeforeDate, luid, qualityStatusCodes, lockedByDocRefOrFree, quantity, useStockFromNonTordeniaWarehouse, out isFullQuantity);
+                }
             }
             else
             {
