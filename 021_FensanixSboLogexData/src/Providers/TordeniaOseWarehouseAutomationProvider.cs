@@ -227,16 +227,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 throw new FensanixException(FensanixErrors.InputOutputLocationNotSet(s_log, bo.Code, "TORDENIA_OSWA"));
             }
 
-            // Plain string equality is used here. Two unset codes compare equal, so this check
-            // also applies when both input codes are empty.
-            if (bo.InputWithBoxLocationCode == bo.InputLocationCode)
+            // Plain string equality is used here. The check applies only when the input location
+            // is set, so two unset codes are allowed.
+            if (!String.IsNullOrEmpty(bo.InputLocationCode) && bo.InputWithBoxLocationCode == bo.InputLocationCode)
             {
                 throw new FensanixException(FensanixErrors.InputLocationsAreTheSame(s_log, bo.Code, "TORDENIA_OSWA"));
             }
 
-            // The output location must differ from both input locations.
-            if (bo.OutputLocationCode == bo.InputLocationCode || 
-                bo.OutputLocationCode == bo.InputWithBoxLocationCode)
+            // A set output location must differ from both input locations.
+            if (!String.IsNullOrEmpty(bo.OutputLocationCode) &&
+                (bo.OutputLocationCode == bo.InputLocationCode || 
+                bo.OutputLocationCode == bo.InputWithBoxLocationCode))
             {
                 throw new FensanixException(FensanixErrors.OutputAndInputLocationsAreTheSame(s_log, bo.Code, "TORDENIA_OSWA"));
             }
@@ -309,6 +310,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 item.ItemCode = sourceItem.ItemCode;
                 item.MaximumNumberOfItems = sourceItem.MaximumNumberOfItems;
                 item.MinimumNumberOfItems = sourceItem.MinimumNumberOfItems;
+                item.NumberOfItemsToReplenish = sourceItem.NumberOfItemsToReplenish;
                 destination.Items.Add(item);
             }
 
@@ -662,12 +664,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             //report the error
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
                             AddNewLineForInterfaceMonitor(intfMon, intfMonProv, TordeniaInterfaceMonitorProcessType.Error, exc.Message);
-                            exc = null;
                         }
 
                         intfMonProv.UpdateBO(intfMon, false, false);
                     }
 
+                    exc = null;
                     return listOfIntfMons;
                 }
 
