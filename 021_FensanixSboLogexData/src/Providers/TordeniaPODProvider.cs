@@ -217,6 +217,10 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                         // a failure handled by the catch below.
                         if (File.Exists(fi.FullName))
                         {
+                            if (File.Exists(processedFileName))
+                            {
+                                File.Delete(processedFileName);
+                            }
                             File.Move(fi.FullName, processedFileName);
                         }
                         else
