@@ -130,7 +130,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 								// quantity times quantity per unit of measure links move. Example:
 								// 2 boxes of 6 move up to 12 links. Extra links stay on the
 								// existing line.
-								var remainingQuantity = existingLine.QuantityPerUom * quantity;
+								var remainingQuantity = quantityPerUom * quantity;
 								var iterator = serialLines.GetEnumerator();
 								while (iterator.MoveNext())
 								{
