@@ -25,6 +25,7 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
         // later lambdas expect it to be non-null.
         TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(this.Connection);
         TordeniaInterfaceMonitor intfMon = null;
+        bool createNewEntry = !intfLogDocEntry.HasValue;
 
         // First transaction: create a new monitor entry, or load an existing one and count a
         // retry. The retry count is only held in memory here; it is saved by the UpdateBO call in
@@ -32,15 +33,15 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
         this.Connection.InvokeMethodInTransactionWithRetries<bool>(
             new DelegateWithTordeniaDbConnection<bool>((TordeniaDbConnection conn, object[] parameters) =>
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "TORDENIA_PLHE";
                     intfMonProv.AddBO(intfMon);
-                    // Storing the new DocEntry means a retry of this delegate loads the entry
-                    // instead of adding a second one.
+                    // The new DocEntry is stored; a retry of this delegate still adds the entry
+                    // again, since a rolled-back add leaves no entry to load.
                     intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
