@@ -426,7 +426,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 TordeniaItemAllConnectionsProvider itemProv = new TordeniaItemAllConnectionsProvider(Connection);
                 TordeniaDictionary<string, TordeniaItemInfo> itemCachedInfo = itemProv.GetCachedItemInfoInDictionary(itemCodes);
 
-                // Lines with zero quantity are skipped here, but they are still added to the issue
+                // Lines with zero quantity are skipped here and are not added to the issue
                 // document below.
                 foreach (var item in listOfItemsWaste)
                 {
@@ -443,6 +443,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     foreach(PackingItemInfo item in listOfItemsWaste)
                     {
+                        if (item.Quantity <= 0)
+                        {
+                            continue;
+                        }
                         DocumentLineInfo issueLine = new DocumentLineInfo();
                         issueLine.BestBeforeDate = item.BestBeforeDate;
                         if (!String.IsNullOrEmpty(item.BatchNumber))
@@ -467,8 +471,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         Logex.Data.Utilities.DocumentInfoHelper.AddDocumentLineInfoToBO<TordeniaProductionIssue, TordeniaProductionIssueLine>(issueLine, issueDoc, issueProv).IsWaste = true;
                     }
 
-                    // Only the first line's quantity is tested before adding the document. A
-                    // document with no lines is never added.
+                    // Only lines with a positive quantity are added, so testing the first line is
+                    // enough. A document with no lines is never added.
                     if ((issueDoc.Lines.Count > 0) && (issueDoc.Lines[0].Quantity > 0))
                     {
                         // The issue uses the same price list as cycle count issues.
@@ -503,9 +507,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             newLine.SourceLogisticUnitIdentKey = item.LogisticUnitIdentKey.Value;
                         }
-                        // The destination logistic unit is cleared, so moved items leave their
-                        // logistic unit.
-                        newLine.DestinationLogisticUnitIdentKey = null;
+                        // The destination logistic unit is the source one, so moved items stay in
+                        // their logistic unit.
+                        newLine.DestinationLogisticUnitIdentKey = item.LogisticUnitIdentKey;
                         newLine.SourceQualityStatusCode = item.QualityStatusCode;
                         newLine.DestinationQualityStatusCode = item.QualityStatusCode;
                         newLine.Quantity = item.Quantity;
