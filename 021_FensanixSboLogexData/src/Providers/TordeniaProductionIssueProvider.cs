@@ -236,7 +236,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-					intfMon.InterfaceTypeCode = "59";
+					intfMon.InterfaceTypeCode = "60";
 					intfMon.LinkedDocEntry = docEntry;
 					intfMonProv.AddBO(intfMon);
 					intfLogDocEntry = intfMon.DocEntry;
