@@ -324,7 +324,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 documentLineInfo.QuantityPerUom = 1;
                                 documentLineInfo.StorageLocationCode = consumeItem.LocationCode;
                                 documentLineInfo.QuantityUom2 = consumeItem.QuantityUom2Waste;
-                                documentLineInfo.Uom2 = item.Uom2;
+                                documentLineInfo.Uom2 = (item is null) ? "" : item.Uom2;
 
                                 // The warehouse info is looked up only when the used quantity did
                                 // not already resolve it, so waste and used quantities of one item
