@@ -305,9 +305,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 wasteIssue.TordeniaBaseType = "202";
                                 if (consume.IsResource || (itemInfo != null && itemInfo.UseForTimeRegistration) || productionOrderBO.Type != SboProductionOrderType.Standard)
                                 {
-                                    // Unlike the used line, waste always looks the order line up
-                                    // by item code and ignores consume.LineNum.
-                                    wasteIssue.TordeniaBaseLine = GetLineNumFromItemCode(productionOrderBO, consume.ItemCode);
+                                    // As for the used line, a LineNum supplied by the caller wins;
+                                    // otherwise the order line is looked up by item code.
+                                    wasteIssue.TordeniaBaseLine = consume.LineNum ?? GetLineNumFromItemCode(productionOrderBO, consume.ItemCode);
                                 }
                             }
                         }
