@@ -483,10 +483,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                 var dependingItem = itemProvider.GetCachedItemInfo(lineItemCode);
                                                 // This is a recursive call with no
                                                 // quantityToProduce. If the depending order has a
-                                                // step list, it returns null and .Value throws.
+                                                // step list, it returns null; null and the -1
+                                                // "unlimited" value do not limit the quantity.
                                                 var maxQtyForDependingProd = GetMaximumQuantityToProduce(ingrPrdOrdNum.Value, null, areLogisticCarrierStoredOnOneLocation, logisticCarrierLocationCode, dependingItem);
-                                                accumulatedQty = Math.Min(accumulatedQty.Value, maxQtyForDependingProd.Value);
-                                                ingredientQty = Math.Min(ingredientQty, maxQtyForDependingProd.Value);
+                                                if (maxQtyForDependingProd.HasValue && maxQtyForDependingProd.Value != -1)
+                                                {
+                                                    accumulatedQty = Math.Min(accumulatedQty.Value, maxQtyForDependingProd.Value);
+                                                    ingredientQty = Math.Min(ingredientQty, maxQtyForDependingProd.Value);
+                                                }
                                             }
                                         }
                                         else
