@@ -446,8 +446,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // ingredient. The ingredient's item info is passed, so the
                                     // child's result is rounded to the ingredient's decimals.
                                     double? childOrderMaximumQuantity = GetMaximumQuantityToProduce(orderDocEntry.Value, null, areLogisticCarrierStoredOnOneLocation, logisticCarrierLocationCode, tordeniaItemInfo1);
-                                    maximumMultiplesInOnePart = Math.Min(maximumMultiplesInOnePart.Value, childOrderMaximumQuantity.Value);
-                                    maximumQuantityAhead = Math.Min(maximumQuantityAhead, childOrderMaximumQuantity.Value);
+                                    maximumMultiplesInOnePart = Math.Min(maximumMultiplesInOnePart.Value, childOrderMaximumQuantity ?? MaxValue);
+                                    maximumQuantityAhead = Math.Min(maximumQuantityAhead, childOrderMaximumQuantity ?? MaxValue);
                                   }
                                 }
                               }
