@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         TordeniaProperty property = new TordeniaPropertyProvider(this.Connection).GetBO("PPRDCTRL");
                  
-                        using (TordeniaExtension ext = new TordeniaExtensionProvider(this.Connection).GetBO(property.ExtensionCode))
+                        using (TordeniaExtension ext = property == null ? null : new TordeniaExtensionProvider(this.Connection).GetBO(property.ExtensionCode))
                         {
                             if (ext != null)
                             {
