@@ -470,19 +470,23 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     List<int> createdInventoryTransfers = ProduceExtended(productionOrderDocEntry, itemsToProduce, outputLocationCode, null, logisticCarrierCode, luid, setLUID, null, null, null, batchInfo, listOfTransactionalBatchAttributeInfos, lineNumByProduct, ref alreadyConsumedWithinTransaction, ref alreadyProducedWithinTransaction, out createdReceipts);
 
                     // One returned item is built per created identifier. Each returned item
-                    // carries the full quantityToProduce, not its split share.
+                    // carries its split share of the produced quantity; when all shares went onto
+                    // one given identifier, that item carries the full quantity.
                     if (createdInventoryTransfers != null && createdInventoryTransfers.Count > 0)
                     {
+                        int unitIndex = 0;
                         foreach (int newLuid in createdInventoryTransfers)
                         {
+                            InventoryItemInfo splitUnit = itemsToProduce != null && itemsToProduce.Count == createdInventoryTransfers.Count ? itemsToProduce[unitIndex] : null;
+                            unitIndex++;
                             var newItemInfo = new InventoryItemInfo
                             {
                                 ItemCode = itemCodeToProduce,
                                 LocationCode = outputLocationCode,
                                 LogisticUnitIdentKey = newLuid,
                                 QualityStatusCode = allConnectionsItemProvider.GetQualityStatusCodeProduction(itemCodeToProduce, out itemToProduceInfo),
-                                Quantity = quantityToProduce,
-                                QuantityUom2 = quantityUom2ToProduce,
+                                Quantity = splitUnit?.Quantity ?? quantityToProduce,
+                                QuantityUom2 = splitUnit != null ? splitUnit.QuantityUom2 : quantityUom2ToProduce,
                             };
 
                             if (itemToProduceInfo.HasBatchnumber || itemToProduceInfo.HasBestBeforeDate || itemToProduceInfo.HasSecondBatchNumber)
