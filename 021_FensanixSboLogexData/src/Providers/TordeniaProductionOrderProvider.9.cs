@@ -589,7 +589,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 }
                             }
 
-                            DocumentRef documentReference = new DocumentRef(((int)SboLinkDocumentType.ProductionOrder).ToString(), addedPr.DocEntry);
+                            DocumentRef documentReference = new DocumentRef(((int)SboLinkDocumentType.ProductionReceipt).ToString(), addedPr.DocEntry);
                             serialNumberProvider.SerialNumbersAdded(listOfSerialNumbers, documentReference);
 
                         }
