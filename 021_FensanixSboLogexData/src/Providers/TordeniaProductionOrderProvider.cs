@@ -571,7 +571,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
                         DocumentRef incomeDoc = new DocumentRef((
-    (int)SboDocumentObject.ProductionOrder).ToString(), docRef.DocEntry);
+    (int)SboDocumentObject.InventoryGoodsReceipt).ToString(), docRef.DocEntry);
                         serialNumberProvider.SerialNumbersAdded(serialKeyCollection, incomeDoc);
                     }
 
