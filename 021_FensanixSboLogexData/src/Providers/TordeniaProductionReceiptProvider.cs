@@ -405,7 +405,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             var conn = (SboConnection)connInDelegate;
 
                             // The returned value is stored as the linked document entry. It is
-                            // then used to look up the document number in OIGE.
+                            // then used to look up the document number in OIGN.
                             int? logDocEntry = intf.ImportProductionReceipt(fi.FullName, conn);
                             intfMon.LinkedDocEntry = logDocEntry;
 
@@ -473,7 +473,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         if (intfMon.LinkedDocEntry.HasValue)
                         {
-                            var query = SboCommands.GetDocNumFromSboDocument("OIGE", intfMon.LinkedDocEntry.Value, connInDelegate.DbCultureInfo);
+                            var query = SboCommands.GetDocNumFromSboDocument("OIGN", intfMon.LinkedDocEntry.Value, connInDelegate.DbCultureInfo);
 
                             using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, connInDelegate))
                             {
