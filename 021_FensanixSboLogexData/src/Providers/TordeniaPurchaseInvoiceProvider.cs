@@ -747,7 +747,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("PDN1"));
 				stringBuilder.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("PDN1"));
-				stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PDN1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+				stringBuilder.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPDN"));
+				stringBuilder.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPDN", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("PDN1", "DocEntry"));
+				stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPDN", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
 				stringBuilder.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PDN1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
 				return stringBuilder.ToString();
 			}
@@ -762,7 +764,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("POR1"));
 				stringBuilder.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("POR1"));
-				stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("POR1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+				stringBuilder.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPOR"));
+				stringBuilder.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "DocEntry"));
+				stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
 				stringBuilder.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("POR1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
 				return stringBuilder.ToString();
 			}
