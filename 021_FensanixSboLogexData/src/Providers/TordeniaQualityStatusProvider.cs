@@ -27,16 +27,16 @@ public class TordeniaQualityStatusProvider : TordeniaUserTableMasterDataProvider
 
     /// <summary>
     /// The lists below are static and are shared by all instances and connections. They are filled
-    /// on first use and kept for the life of the process. Only s_listOfAllQualityStatuses is
-    /// cleared by ResetCache; the other lists keep their first contents even after statuses are
-    /// added, changed or deleted.
+    /// on first use and kept for the life of the process. Only s_listOfAllQualityStatuses and
+    /// s_allQualityStatuses are cleared by ResetCache; the other lists keep their first contents
+    /// even after statuses are added, changed or deleted.
     /// </summary>
     private static List<CodeNameInfo> s_listOfAllQualityStatuses;
     private static ReadOnlyCollection<string> s_qualityStatusesShipping;
     private static ReadOnlyCollection<string> s_qualityStatusesShippingUnderQuarantine;
     /// <summary>
-    /// Filled once by GetAllQualityStatusesAsCollection and never reset, so a status added later
-    /// will not appear here.
+    /// Filled by GetAllQualityStatusesAsCollection and cleared by ResetCache, so it is reloaded
+    /// after a status is added, changed or deleted.
     /// </summary>
     private static Collection<string> s_allQualityStatuses;
     private static List<string> s_qualityStatusesThatCanBePickedForProduction;
@@ -82,12 +82,13 @@ public class TordeniaQualityStatusProvider : TordeniaUserTableMasterDataProvider
     }
 
     /// <summary>
-    /// Clears only the code/name list, so the next GetAllQualityStatusesCached call reloads it from
-    /// the database.
+    /// Clears the code/name list and the code collection, so the next GetAllQualityStatusesCached
+    /// or GetAllQualityStatusesAsCollection call reloads them from the database.
     /// </summary>
     private static void ResetCache()
     {
         s_listOfAllQualityStatuses = null;
+        s_allQualityStatuses = null;
     }
 
     /// <summary>
