@@ -98,7 +98,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                 }
             }
-            return (ISboSalesCreditNoteInterface)Activator.CreateInstance(s_sboSalesCreditNoteInterface);
+            return s_sboSalesCreditNoteInterface != null ? (ISboSalesCreditNoteInterface)Activator.CreateInstance(s_sboSalesCreditNoteInterface) : null;
         }
 
         #endregion private methods
@@ -440,6 +440,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // One credit-note line is added per detail line of the return. The quantity
                     // comes from the detail line, not from the interface line.
+                    var initialLogUnitIdentKey = lineInfo.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData percheaseDocLine in line.Lines)
                     {
                         //this qunatity is different that line qunatity, because UI provides qty per PUn, not per Uom
@@ -447,12 +448,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         lineInfo.QualityStatusCode = percheaseDocLine.QualityStatusCode;
 
                         // The logistic unit is looked up by SSCC. When no row is found, the key is
-                        // not assigned by this step.
+                        // reset to its initial value.
                         string logUnitIdKeyQuery = SboCommands.GetLuidbySSCC(percheaseDocLine.SSCC, base.Connection.DbCultureInfo);
                         ISboRecordset logUnitIdKeyRS = SboRecordsetHelper.RunQuery(s_log, logUnitIdKeyQuery, this.Connection, null);
                         if (!logUnitIdKeyRS.EoF)
                         {
                             lineInfo.LogisticUnitIdentKey = logUnitIdKeyRS.GetTypedValue<int>("LogUnitIdentKey");
+                        }
+                        else
+                        {
+                            lineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         }
                         lineInfo.StorageLocationCode = percheaseDocLine.StorageLocationCode;
                         lineInfo.BatchNumber1 = percheaseDocLine.BatchNumber;
@@ -801,7 +806,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             /// <summary>
             /// Returns the pallet-management rows for the given DocEntry and line. The WHERE clause
-            /// filters on TORDENIA_INVD columns, so only DLN1 lines that have matching TORDENIA_INVD rows are
+            /// filters on TORDENIA_INVD columns, so only INV1 lines that have matching TORDENIA_INVD rows are
             /// returned.
             /// </summary>
             internal static string GetTordeniaLinesByInvoice(int docEntry, int lineNr, CultureInfo cultInfo)
@@ -811,11 +816,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "BatchNumber"));
                 sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalBatchNumber"));
                 sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "BestBeforeDate"));
-                sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("DLN1"));
+                sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("INV1"));
                 sb.AppendFormat("\r\n LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INVD"));
-                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "TransType"), SqlCommandHelper.EscapeTableColumnName("DLN1", "ObjType"));
-                sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("DLN1", "DocEntry"));
-                sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocLineNum"), SqlCommandHelper.EscapeTableColumnName("DLN1", "LineNum"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "TransType"), SqlCommandHelper.EscapeTableColumnName("INV1", "ObjType"));
+                sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"));
+                sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocLineNum"), SqlCommandHelper.EscapeTableColumnName("INV1", "LineNum"));
                 sb.AppendFormat("\r\n LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_ITRI"));
                 sb.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalKey"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "ItemTransactionalInfoKey"));
                 sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, cultInfo));
