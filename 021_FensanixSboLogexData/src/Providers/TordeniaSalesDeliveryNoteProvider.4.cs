@@ -190,8 +190,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                             foreach (TordeniaMoveLine moveLine in move.Lines)
                                             {
                                                 // Only the one move line named by the link is
-                                                // copied. The new move starts and ends at the
-                                                // destination of that earlier move and carries the
+                                                // copied. The new move starts at the destination
+                                                // of that earlier move, ends at its source and carries the
                                                 // remaining picked quantity. The break stops after
                                                 // the first match.
                                                 if (moveLine.LineNum == recordSetLink.GetTypedValue<int>("MoveLineNum"))
@@ -201,7 +201,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                         TordeniaMoveLine newLine = moveProvider.GetNewAddedLine(newMove);
                                                         newLine.DestinationLogisticUnitIdentKey = pickListLine.LogisticUnitIdentKey;
                                                         newLine.DestinationQualityStatusCode = moveLine.DestinationQualityStatusCode;
-                                                        newLine.DestinationStorageLocationCode = moveLine.DestinationStorageLocationCode;
+                                                        newLine.DestinationStorageLocationCode = moveLine.SourceStorageLocationCode;
                                                         newLine.ItemCode = moveLine.ItemCode;
                                                         newLine.ItemDescription = moveLine.ItemDescription;
                                                         newLine.ItemTransactionalInfoKey = moveLine.ItemTransactionalInfoKey;
