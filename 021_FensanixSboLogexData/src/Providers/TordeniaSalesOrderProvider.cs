@@ -663,6 +663,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     rowUserFieldNames.Add(name);
                                 }
                             }
+                            int? previousLineNr = null;
                             while (!recSoRow.EoF)
                             {
                                 SboSalesOrderLineData row = new SboSalesOrderLineData()
@@ -688,29 +689,36 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // By design, you define the discount percentage based on a price for item.
                                 // To calculate the discount amount, which the system takes from the document line, you should apply the following formula: unit price * quantity * discount percent/100
                                 // Unit price: UnitPrice : if the price of the item is zero then you will have to get the price of the item from OITM table
-                                row.UnitPrice = FormattingHelper.RoundSAPDecimal((double)row.UnitPrice * 100 / (100 - (double)row.DiscPct), 6);
+                                if ((double)row.DiscPct < 100)
+                                {
+                                    row.UnitPrice = FormattingHelper.RoundSAPDecimal((double)row.UnitPrice * 100 / (100 - (double)row.DiscPct), 6);
+                                }
                                 row.WarehouseCode = recSoRow.GetTypedValue<string>("WhsCode");
                                 // Discount per unit is the rebuilt price minus the stored price,
                                 // rounded to 6 decimals. With the example above this is 100 - 90 =
                                 // 10.
                                 row.DataExport.Discount = FormattingHelper.RoundSAPDecimal(((double)row.UnitPrice - (double)row.DataExport.UnitPriceDiscounted), 6);
                                 #endregion
-                                // TotalExcl sums the undiscounted price times quantity, so it is a
-                                // gross amount before discount. Two lines of 100 x 3 and 50 x 2
-                                // give 400.
-                                salesOrder.DataExport.TotalExcl = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalExcl + ((double)row.UnitPrice * row.Quantity), 6);
-                                // TotalDiscount sums the per-unit discount times quantity. With
-                                // discounts of 10 x 3 and 5 x 2 this gives 40, so TotalExcl -
-                                // TotalDiscount equals the net amount.
-                                salesOrder.DataExport.TotalDiscount = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalDiscount + ((double)row.DataExport.Discount * row.Quantity), 6);
-                                // TotalVAT adds the VAT amount of each line as it is stored, with
-                                // no recalculation from VatPct.
-                                salesOrder.DataExport.TotalVAT = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalVAT + (double)row.DataExport.LineVAT, 6);
-                                // TotalIncl adds LineTotal plus LineVat for each line. It does not
-                                // use TotalExcl or TotalDiscount, so rounding can make it differ
-                                // slightly from TotalExcl - TotalDiscount + TotalVAT.
-                                salesOrder.DataExport.TotalIncl = FormattingHelper.RoundSAPDecimal(
-                                    salesOrder.DataExport.TotalIncl + (double)row.DataExport.LineTotal + (double)row.DataExport.LineVAT, 6);
+                                if (row.LineNr != previousLineNr)
+                                {
+                                    // TotalExcl sums the undiscounted price times quantity, so it is a
+                                    // gross amount before discount. Two lines of 100 x 3 and 50 x 2
+                                    // give 400.
+                                    salesOrder.DataExport.TotalExcl = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalExcl + ((double)row.UnitPrice * row.Quantity), 6);
+                                    // TotalDiscount sums the per-unit discount times quantity. With
+                                    // discounts of 10 x 3 and 5 x 2 this gives 40, so TotalExcl -
+                                    // TotalDiscount equals the net amount.
+                                    salesOrder.DataExport.TotalDiscount = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalDiscount + ((double)row.DataExport.Discount * row.Quantity), 6);
+                                    // TotalVAT adds the VAT amount of each line as it is stored, with
+                                    // no recalculation from VatPct.
+                                    salesOrder.DataExport.TotalVAT = FormattingHelper.RoundSAPDecimal(salesOrder.DataExport.TotalVAT + (double)row.DataExport.LineVAT, 6);
+                                    // TotalIncl adds LineTotal plus LineVat for each line. It does not
+                                    // use TotalExcl or TotalDiscount, so rounding can make it differ
+                                    // slightly from TotalExcl - TotalDiscount + TotalVAT.
+                                    salesOrder.DataExport.TotalIncl = FormattingHelper.RoundSAPDecimal(
+                                        salesOrder.DataExport.TotalIncl + (double)row.DataExport.LineTotal + (double)row.DataExport.LineVAT, 6);
+                                }
+                                previousLineNr = row.LineNr;
                                 foreach (string name in rowUserFieldNames)
                                 {
                                     row.UserFields.Add(name, recSoRow[name]);
