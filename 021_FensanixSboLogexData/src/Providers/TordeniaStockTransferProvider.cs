@@ -510,7 +510,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     lines[i].StockTransferLineNum = linksTemp[i].StockTransferLineNum;
                                     lines[i].InternalKey = linksTemp[i].DLPLKey;
                                 }
-                                plallp.UpdateSalesDeliveryLinkUsingDLPLKey(lines);
+                                plallp.UpdatestockTransferLinkUsingDLPLKey(lines);
 
                                 // Runs the transaction notification for the new transfer before
                                 // the next customer's transfer is started.
