@@ -145,9 +145,18 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         if (docEntry == null)
                         {
-                            // All new lines go into one request for the call, and
-                            // newProposalForEachOrder is not read. Quantity is the quantity not
-                            // yet locked.
+                            // New lines go into one request for the call, or into one request per
+                            // order when newProposalForEachOrder is set. Quantity is the quantity
+                            // not yet locked.
+                            if (newProposalForEachOrder && data.StockTransfer_Lines.Count > 0 &&
+                                data.StockTransfer_Lines[data.StockTransfer_Lines.Count - 1].U_TORDENIA_PRDE != productionOrderLines.DocEntry)
+                            {
+                                result.Add(Convert.ToInt32(AddBOXml(data.Head, data.StockTransfer_Lines, ((int)BoObjectTypes.oStockTransfer).ToString(), docGenerator.Serialize)));
+                                docGenerator = new TordeniaXmlStockTransferRequest();
+                                data = docGenerator.BO;
+                                data.Head.FromWarehouse = whsCode;
+                                data.Head.ToWarehouse = whsCode;
+                            }
                             var newRow = data.GetNewAddedStockTransferLine();
                             newRow.ItemCode = productionOrderLines.ItemCode;
                             newRow.WarehouseCode = whsCode;
