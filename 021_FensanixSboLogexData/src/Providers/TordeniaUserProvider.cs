@@ -33,6 +33,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private 
         static
         SortedList<int, string> m_visibleItemGroups;
+        private static Tuple<string, TordeniaDbConnection, SortedList<int, string>> s_visibleItemGroupsCache;
         #endregion
         /// <summary>
         /// Initializes a new instance of the <see cref="TordeniaUserProvider"/> class.
@@ -110,16 +111,18 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 dbConn = this.Connection;
             }
 
-            // The list is loaded once and shared by every instance, so later calls return the
-            // groups of the first user asked for, whatever userName or dbConn they pass.
-            if (m_visibleItemGroups == null)
+            // The list is shared by every instance and is reloaded whenever userName or dbConn
+            // differs from the call that filled it.
+            var cache = s_visibleItemGroupsCache;
+            if (cache == null || cache.Item1 != userName || cache.Item2 != dbConn)
             {
-                // The lock and the second null check keep two threads from both running the query;
+                // The lock and the second check keep two threads from both running the query;
                 // the list is assigned only after it is fully built, so no caller sees a partly
                 // filled one.
                 lock (s_log)
                 {
-                    if (m_visibleItemGroups == null)
+                    cache = s_visibleItemGroupsCache;
+                    if (cache == null || cache.Item1 != userName || cache.Item2 != dbConn)
                     {
                         SortedList<int, string> tmpVisibleItemGroups = new SortedList<int, string>();
                         using (var reader = dbConn.CreateCommand(SboCommands.GetUserItemGroups(userName)).ExecuteReader())
@@ -132,13 +135,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
                         m_visibleItemGroups = tmpVisibleItemGroups;
+                        cache = Tuple.Create(userName, dbConn, tmpVisibleItemGroups);
+                        s_visibleItemGroupsCache = cache;
                     }
                 }
             }
-            return m_visibleItemGroups;
+            return cache.Item3;
         }
 
         private TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes> m_tordeniaGroupAuthorizations;
+        private Tuple<string, int?, TordeniaDbConnection, TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes>> m_tordeniaGroupAuthorizationsCache;
 
         /// <summary>
         /// Gets all group authorizations of the user.
@@ -154,13 +160,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 dbConn = this.Connection;
             }
 
-            // This cache is per instance, unlike the item groups, but it is still filled only on
-            // the first call, so later userName and userSign values are not used.
-            if (m_tordeniaGroupAuthorizations == null)
+            // This cache is per instance, unlike the item groups, and is reloaded whenever
+            // userName, userSign or dbConn differs from the call that filled it.
+            var cache = m_tordeniaGroupAuthorizationsCache;
+            if (cache == null || cache.Item1 != userName || cache.Item2 != userSign || cache.Item3 != dbConn)
             {
                 lock (s_log)
                 {
-                    if (m_tordeniaGroupAuthorizations == null)
+                    cache = m_tordeniaGroupAuthorizationsCache;
+                    if (cache == null || cache.Item1 != userName || cache.Item2 != userSign || cache.Item3 != dbConn)
                     {
                         var tmpTordeniaGroupAuthorizations = new TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes>();
                         DbCommand command = dbConn.CreateCommand(SboCommands.GetAllTordeniaGroupAuthorizationsOfUser(userName, userSign, dbConn.DbCultureInfo));
@@ -175,10 +183,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
                         m_tordeniaGroupAuthorizations = tmpTordeniaGroupAuthorizations;
+                        cache = Tuple.Create(userName, userSign, dbConn, tmpTordeniaGroupAuthorizations);
+                        m_tordeniaGroupAuthorizationsCache = cache;
                     }
                 }
             }
-            return m_tordeniaGroupAuthorizations;
+            return cache.Item4;
         }
 
         public List<string> GetAllAssignedUsersOfDevice(string deviceID, TordeniaDbConnection dbConn)
