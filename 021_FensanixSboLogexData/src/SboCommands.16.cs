@@ -41,9 +41,12 @@ namespace Fensanix.Sbo.Logex.Data
 
             qryBuilder.Append("\r\n FROM ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName(salesDocLinesTable));
-            // The lines table is locked on every branch, including UNION branches. doUpdateLock
+            // The lines table is locked whenever updateLock is set, including UNION branches. doUpdateLock
             // only controls the trailing global lock.
-            qryBuilder.Append(qryBuilder.TableUpdateLock);
+            if (updateLock)
+            {
+                qryBuilder.Append(qryBuilder.TableUpdateLock);
+            }
             qryBuilder.Append(" \r\n INNER JOIN ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName(salesDocTable));
             qryBuilder.Append(" ON ");
