@@ -376,16 +376,16 @@ OR
                     if (!String.IsNullOrEmpty(column))
                     {
                         String columnTemp = column;
-                        // The "AS" search is a plain substring match, so a column whose text
-                        // contains those letters anywhere (for example inside a name such as
-                        // "BASE") is also cut there. Whatever follows the first match, leading
-                        // space included, becomes the sort expression.
-                        if (columnTemp.ToUpper().Contains("AS"))
+                        // The " AS " search needs a space on both sides, so a column whose text
+                        // merely contains those letters (for example inside a name such as
+                        // "BASE") is kept whole. Whatever follows the first match becomes the
+                        // sort expression.
+                        if (columnTemp.ToUpper().Contains(" AS "))
                         {
-                            // Keeps only the text after the first "AS". For "T0.Foo AS Bar" the
-                            // start index is 7 + 2 = 9 and the length is 13 - 7 - 2 = 4, giving "
-                            // Bar", so the ORDER BY uses the alias.
-                            columnTemp = columnTemp.Substring(columnTemp.ToUpper().IndexOf("AS", StringComparison.Ordinal) + 2, columnTemp.Length - columnTemp.ToUpper().IndexOf("AS", StringComparison.Ordinal) - 2);
+                            // Keeps only the text after the first " AS ". For "T0.Foo AS Bar" the
+                            // start index is 6 + 4 = 10 and the length is 13 - 6 - 4 = 3, giving
+                            // "Bar", so the ORDER BY uses the alias.
+                            columnTemp = columnTemp.Substring(columnTemp.ToUpper().IndexOf(" AS ", StringComparison.Ordinal) + 4, columnTemp.Length - columnTemp.ToUpper().IndexOf(" AS ", StringComparison.Ordinal) - 4);
                         }
                         cmd.Append(columnTemp);
                         cmd.Append(" , ");
@@ -417,9 +417,9 @@ OR
                     if (!String.IsNullOrEmpty(column))
                     {
                         String columnTemp = column;
-                        if (columnTemp.ToUpper().Contains("AS"))
+                        if (columnTemp.ToUpper().Contains(" AS "))
                         {
-                            columnTemp = columnTemp.Substring(columnTemp.ToUpper().IndexOf("AS", StringComparison.Ordinal) + 2, columnTemp.Length - columnTemp.ToUpper().IndexOf("AS", StringComparison.Ordinal) - 2);
+                            columnTemp = columnTemp.Substring(columnTemp.ToUpper().IndexOf(" AS ", StringComparison.Ordinal) + 4, columnTemp.Length - columnTemp.ToUpper().IndexOf(" AS ", StringComparison.Ordinal) - 4);
                         }
                         cmd.Append(" , ");
                         cmd.Append(columnTemp);
