@@ -205,8 +205,11 @@ namespace Fensanix.Sbo.Logex.Data
 			}
 
 			// Closes the last IN list, its group and the outer AND bracket. With no document
-			// references nothing was opened, so this still appends closing brackets.
-			builder.Append(" ) )\r\n)");
+			// references nothing was opened, so nothing is closed.
+			if (sortedDocRefs.Count > 0)
+			{
+				builder.Append(" ) )\r\n)");
+			}
 			return builder.ToString();
 		}
 
