@@ -56,6 +56,12 @@ namespace Fensanix.Sbo.Logex.Data
             query.Append(" = ");
             query.Append(SqlCommandHelper.FormatAndEscapeColumnValue(salesDeliveryNoteDocEntry, dbCultureInfo));
             query.Append(" AND ");
+            query.Append(SqlCommandHelper.EscapeColumnName("RDN1"));
+            query.Append(".");
+            query.Append(SqlCommandHelper.EscapeColumnName("BaseType"));
+            query.Append(" = ");
+            query.Append(SqlCommandHelper.FormatAndEscapeColumnValue(15, dbCultureInfo));
+            query.Append(" AND ");
             query.Append(SqlCommandHelper.EscapeColumnName("TORDENIA_INVD"));
             query.Append(".");
             query.Append(SqlCommandHelper.EscapeColumnName("TransType"));
