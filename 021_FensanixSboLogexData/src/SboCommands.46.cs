@@ -372,8 +372,8 @@ namespace Fensanix.Sbo.Logex.Data
             sqlCommand.Append(", ");
             SqlCommandHelper.AddTableColumnName(sqlCommand, "TORDENIA_MVLI", "DestLogUnitIdentKey");
             sqlCommand.Append(", ");
-            // Version is filled with the quantity value here, not with a fixed starting value.
-            sqlCommand.Append(SqlCommandHelper.FormatAndEscapeColumnValue(quantity, cultureDatabase));
+            // Version is filled with a fixed starting value of 1 for the new line.
+            sqlCommand.Append(SqlCommandHelper.FormatAndEscapeColumnValue(1, cultureDatabase));
             sqlCommand.Append(", ");
             SqlCommandHelper.AddTableColumnName(sqlCommand, "TORDENIA_MVLI", "IsLogisticCarrier");
             sqlCommand.Append(", ");
