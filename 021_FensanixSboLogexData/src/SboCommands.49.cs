@@ -499,10 +499,12 @@ namespace Fensanix.Sbo.Logex.Data
                         From.EscTableName("TORDENIA_CCRE").
                         Where.EscTableColumnName("TORDENIA_CCRE", "InternalKey").In.Append(" ( ").AppendConstantValues(listOfRegistrationsToRemove).Append(" )) ").
                         And.EscTableColumnName("TORDENIA_CCRE", "LineStatus").Eq.AppendConstantValues('C').Append(" ) ").CRLF.
-                    Or.Append(" ( ").EscTableColumnName("TORDENIA_CCRE", "ParentCountKey").In.Append(" ( ").Select.EscTableColumnName("TORDENIA_CCRE", "ParentCountKey").
+                    Or.Append(" ( ").EscTableColumnName("TORDENIA_CCRE", "ParentCountKey").In.Append(" ( ").Select.EscTableColumnName("TORDENIA_CCRE", "InternalKey").
                         From.EscTableName("TORDENIA_CCRE").
-                        Where.EscTableColumnName("TORDENIA_CCRE", "InternalKey").In.Append(" ( ").AppendConstantValues(listOfRegistrationsToRemove).Append(" )) ").
-                        And.EscTableColumnName("TORDENIA_CCRE", "LineStatus").Eq.AppendConstantValues('C').Append(" ) ");
+                        Where.EscTableColumnName("TORDENIA_CCRE", "LineStatus").Eq.AppendConstantValues('C').
+                        And.EscTableColumnName("TORDENIA_CCRE", "InternalKey").In.Append(" ( ").Select.EscTableColumnName("TORDENIA_CCRE", "ParentCountKey").
+                        From.EscTableName("TORDENIA_CCRE").
+                        Where.EscTableColumnName("TORDENIA_CCRE", "InternalKey").In.Append(" ( ").AppendConstantValues(listOfRegistrationsToRemove).Append(" ))) ) ");
             return command.ToString();
         }
 
