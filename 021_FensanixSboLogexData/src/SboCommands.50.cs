@@ -241,8 +241,8 @@ namespace Fensanix.Sbo.Logex.Data
 
             // Each optional location-type block above adds one "IS NOT NULL" test on its LEFT
             // JOIN, and this line ORs them, so a location qualifies when it matches at least one
-            // chosen type. If no type is chosen the list is empty and the text becomes "AND (  )".
-            sbQuery.Append("\r\n AND ( " + string.Join(" OR ", joinConditions.ToArray()) + " )");
+            // chosen type. If no type is chosen the list is empty and no location qualifies.
+            sbQuery.Append("\r\n AND ( " + (joinConditions.Count > 0 ? string.Join(" OR ", joinConditions.ToArray()) : "1 = 0") + " )");
 
             //Location IN list
             if (listOfLocationsToBeCounted != null && listOfLocationsToBeCounted.Count > 0)
