@@ -31,8 +31,8 @@ namespace Fensanix.Sbo.Logex.Data
       qb.Flags(QBF.NewLine);
       // There is no literal fallback here, so the code and name are null when neither the order
       // nor the invoice side resolved a shipping type.
-      qb.AppendFormat(", IFNULL( {0}, {1}) AS {2} ", (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), (object) SqlCommandHelper.EscapeColumnName("TrnspCode"));
-      qb.AppendFormat(", IFNULL( {0}, {1}) AS {2} ", (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), (object) SqlCommandHelper.EscapeColumnName("TrnspName"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), (object) SqlCommandHelper.EscapeColumnName("TrnspCode"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), (object) SqlCommandHelper.EscapeColumnName("TrnspName"));
       qb.Append(", ");
       SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_RTHE", "IsPOD");
       // This flag is set after the select list and the route column are written. Moving it earlier
