@@ -63,19 +63,19 @@ namespace Fensanix.Sbo.Logex.Data
             // Container share of the base line volume: the line volume times the cubed unit size
             // in mm, scaled by 1E-9 (mm³ to m³), then multiplied by TORDENIA_COLI.Quantity /
             // RDR1-or-POR1.Quantity. Example: Volume 2 in a unit with SizeInMM 100 on a line of 10
-            // units, 4 in the container: 2*100*100*100*1E-9 = 0.002, times 4/10 = 0.0008. There is
-            // no zero check on the base quantity here, unlike the open-value columns below.
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} * {1} * {1} * 1E-9) * SUM( {3} )/SUM( {4} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("TotalVolume"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            // units, 4 in the container: 2*100*100*100*1E-9 = 0.002, times 4/10 = 0.0008. A base
+            // quantity summing to zero gives 0, as in the open-value columns below.
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {4} ) = 0 THEN 0 ELSE SUM( {0} * {1} * {1} * {1} * 1E-9) * SUM( {3} )/SUM( {4} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("TotalVolume"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
             // Same proportion as TotalVolume but kept in cubic millimetres, without the 1E-9
             // scale.
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} * {1} * {1} ) * SUM( {3} )/SUM( {4} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("TotalVolumeInMM"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {4} ) = 0 THEN 0 ELSE SUM( {0} * {1} * {1} * {1} ) * SUM( {3} )/SUM( {4} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("TotalVolumeInMM"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
             // Weight share in the unit given by the 1E-6 scale of WightInMG; example: Weight1 5
             // with WightInMG 1000 gives 0.005, times 4/10 = 0.002.
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} * 1E-6) * SUM( {3} )/SUM( {4} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), SqlCommandHelper.EscapeTableColumnName("OWGT", "WightInMG"), SqlCommandHelper.EscapeColumnName("TotalWeight"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} ) * SUM( {3} )/SUM( {4} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), SqlCommandHelper.EscapeTableColumnName("OWGT", "WightInMG"), SqlCommandHelper.EscapeColumnName("TotalWeightInMG"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {4} ) = 0 THEN 0 ELSE SUM( {0} * {1} * 1E-6) * SUM( {3} )/SUM( {4} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), SqlCommandHelper.EscapeTableColumnName("OWGT", "WightInMG"), SqlCommandHelper.EscapeColumnName("TotalWeight"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {4} ) = 0 THEN 0 ELSE SUM( {0} * {1} ) * SUM( {3} )/SUM( {4} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), SqlCommandHelper.EscapeTableColumnName("OWGT", "WightInMG"), SqlCommandHelper.EscapeColumnName("TotalWeightInMG"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
             // Line total shared by the container quantity over the base line quantity; 100 on a
             // 10-unit line with 4 in the container gives 40.
-            dbQueryBuilder.AppendFormat(", SUM( {0} ) * SUM( {2} )/SUM( {3} ) AS {1}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "LineTotal"), SqlCommandHelper.EscapeColumnName("TotalPrice"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {3} ) = 0 THEN 0 ELSE SUM( {0} ) * SUM( {2} )/SUM( {3} ) END AS {1}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "LineTotal"), SqlCommandHelper.EscapeColumnName("TotalPrice"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "Quantity"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
             // Open values use TORDENIA_COLI.OpenQuantity instead of Quantity. The CASE returns 0 when
             // the base line quantity sums to zero, so such a line gives 0 rather than a division
             // error.
@@ -100,10 +100,10 @@ namespace Fensanix.Sbo.Logex.Data
             // Per-unit values divide by the base line quantity only and ignore the container
             // quantity; VolumePerUnit and WeightPerUnit stay unscaled (mm³ and the WightInMG
             // unit).
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} * {1} * {1} )/SUM( {3} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("VolumePerUnit"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
-            dbQueryBuilder.AppendFormat(", SUM( {0} * {1} ) / SUM( {3} ) AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), 
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {3} ) = 0 THEN 0 ELSE SUM( {0} * {1} * {1} * {1} )/SUM( {3} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Volume"), SqlCommandHelper.EscapeTableColumnName("OLGT", "SizeInMM"), SqlCommandHelper.EscapeColumnName("VolumePerUnit"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {3} ) = 0 THEN 0 ELSE SUM( {0} * {1} ) / SUM( {3} ) END AS {2}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "Weight1"), 
                 SqlCommandHelper.EscapeTableColumnName("OWGT", "WightInMG"), SqlCommandHelper.EscapeColumnName("WeightPerUnit"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
-            dbQueryBuilder.AppendFormat(", SUM( {0} ) / SUM( {2} ) AS {1}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "LineTotal"), 
+            dbQueryBuilder.AppendFormat(", CASE WHEN SUM( {2} ) = 0 THEN 0 ELSE SUM( {0} ) / SUM( {2} ) END AS {1}", SqlCommandHelper.EscapeTableColumnName(tableDetail, "LineTotal"), 
                 SqlCommandHelper.EscapeColumnName("PricePerUnit"), SqlCommandHelper.EscapeTableColumnName(tableDetail, "Quantity"));
 
             // Every join is LEFT, so a container line whose base document is missing still comes
