@@ -153,7 +153,7 @@ namespace Fensanix.Sbo.Logex.Data
                                       SqlCommandHelper.EscapeColumnName("OpenPrice"));
 
             // OpenWeightInMG
-            commandBuilder.AppendFormat(",\r\n SUM( ((" + commandBuilder.IFNULL + "({0}, {1}) / (" + commandBuilder.IFNULL + "({2},{3}) )) * {4} ) * " + commandBuilder.IFNULL + "({5}, {6}) * 1E-6) AS {7}",
+            commandBuilder.AppendFormat(",\r\n SUM( ((" + commandBuilder.IFNULL + "({0}, {1}) / (" + commandBuilder.IFNULL + "({2},{3}) )) * {4} ) * " + commandBuilder.IFNULL + "({5}, {6})) AS {7}",
                                     SqlCommandHelper.EscapeTableColumnName(DbTables.INV1, DbColumns.Weight1),
                                     SqlCommandHelper.EscapeTableColumnName(DbTables.RDR1, DbColumns.Weight1),
                                     SqlCommandHelper.EscapeTableColumnName(DbTables.INV1, DbColumns.Quantity),
