@@ -107,7 +107,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbTool dbTool)
         {
             var query = dbTool.GetQueryBuilder(false);
-            query.Append("SELECT ");
+            query.Append("SELECT DISTINCT ");
             SqlCommandHelper.AddTableColumnName(query, "TORDENIA_PLHE", "DocEntry");
             query.Append(" FROM ");
             query.Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLHE"));
@@ -118,7 +118,7 @@ namespace Fensanix.Sbo.Logex.Data
                 // their move links and the destination log units are joined in as one nested
                 // block. Only open lines with pick line status 'K' take part, so
                 // TORDENIA_LUID.ReadyForShipping can be tested in the WHERE clause below.
-                query.AppendFormat("\r\n INNER JOIN (  {0}", SqlCommandHelper.EscapeTableName("TORDENIA_PLLI"));
+                query.AppendFormat("\r\n LEFT JOIN (  {0}", SqlCommandHelper.EscapeTableName("TORDENIA_PLLI"));
                 query.AppendFormat("\r\n    INNER JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_LPLM"));
                 query.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_LPLM", "PickListDocEntry"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "DocEntry"));
                 query.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_LPLM", "PickListLineNum"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLLI", "LineNum"));
@@ -150,8 +150,8 @@ namespace Fensanix.Sbo.Logex.Data
             if (allowLoadingLogUnitsOnNotFullPackedPicklists)
             {
                 // Pick lists with status 'I' or 'T' also qualify, but only through a log unit
-                // marked ready for shipping. Because of the join, such a pick list can appear once
-                // per matching line.
+                // marked ready for shipping. Because of the join, such a pick list can match once
+                // per line; DISTINCT returns it only once.
                 query.AppendFormat(" OR ( {0} IN ( {1}, {2} )", // OR ( A.pickStatus IN ('I', 'T' )
                                    SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "PickListStatus"),
                                    SqlCommandHelper.FormatAndEscapeColumnValue('I', CultureInfo.InvariantCulture),
