@@ -103,6 +103,10 @@ namespace Fensanix.Sbo.Logex.Data
                 SqlCommandHelper.AddTableColumnName(strbQuery, "TORDENIA_INVT", "LogUnitIdentKey");
                 strbQuery.AppendFormat(" IN ( {0} ) ", SqlCommandHelper.FormatAndEscapeColumnValue(luids, cultureInfo));
             }
+            else
+            {
+                strbQuery.Append(" 1 = 0 ");
+            }
 
             return strbQuery.ToString();
         }
