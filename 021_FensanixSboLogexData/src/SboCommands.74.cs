@@ -156,8 +156,6 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddTableColumnName(query, "OCRD", "U_TORDENIA_LBPA");
             query.Append(", ");
             SqlCommandHelper.AddTableColumnName(query, "PDN1", "ItemCode");
-            query.Append(", ");
-            SqlCommandHelper.AddTableColumnName(query, "PDN1", "Quantity");
             return query.ToString();
         }
 
@@ -377,8 +375,6 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddTableColumnName(query, "C2", "U_TORDENIA_LBPA");
             query.Append(", ");
             SqlCommandHelper.AddTableColumnName(query, "DLN1", "ItemCode");
-            query.Append(", ");
-            SqlCommandHelper.AddTableColumnName(query, "DLN1", "Quantity");
             return query.ToString();
         }
 
