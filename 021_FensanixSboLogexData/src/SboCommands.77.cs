@@ -106,7 +106,7 @@ namespace Fensanix.Sbo.Logex.Data
             }
              // check if there is a half finished query. If there is, add it.
 
-            if (tableCount <= maximumNumberOfItriKeys)
+            if (tableCount > 0)
             {
                 string query = queryBuilder.ToString();
                 result.Add(query);
