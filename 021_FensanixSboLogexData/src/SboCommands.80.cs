@@ -195,7 +195,7 @@ namespace Fensanix.Sbo.Logex.Data
                         firstCondition = false;
                     }
                 }
-                qryBuilder.Append(")");
+                qryBuilder.Append(firstCondition ? "1 = 0)" : ")");
             }
 
             // With this flag set, only orders with PartSupply = 'N' are searched for missing
@@ -329,6 +329,10 @@ namespace Fensanix.Sbo.Logex.Data
                 versionQueryBuilder.Append("))");
             }
 
+            if (!salesOrderFilter && !salesInvoiceFilter)
+            {
+                versionQueryBuilder.Append("1 = 0");
+            }
             // The lock is taken on the selected TORDENIA_DOLL rows so that the locked quantities cannot
             // change while the caller holds them.
             versionQueryBuilder.Append(versionQueryBuilder.GlobalUpdateLock(new[] { versionQueryBuilder.AsIdentifier("TORDENIA_DOLL", "DocEntry") }));
