@@ -181,6 +181,7 @@ namespace Fensanix.Sbo.Logex.Data
                         firstLine = false;
                     }
                 }
+                if (firstLine) qryBuilder.Append("1 = 0");
                 qryBuilder.Append(")");
             }
             if (getMissingLinesForNonPartialDelivery) //filter OINV.PartSupply = N
