@@ -310,7 +310,7 @@ namespace Fensanix.Sbo.Logex.Data
                 SqlCommandHelper.FormatAndEscapeColumnValue(numberOfLUIDsToMove, dbTool.CultureInfo),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_OSSL", "BlockMoveWhenNotEmpty"),
                 SqlCommandHelper.FormatAndEscapeColumnValue("N", dbTool.CultureInfo),
-                SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "LogUnitIdentKey"));
+                SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVT", "InternalKey"));
 
             // orderBy is appended as raw SQL text. Without it, results are sorted by location
             // name.
