@@ -194,7 +194,7 @@ namespace Fensanix.Sbo.Logex.Data {
             var query = dbTool.GetQueryBuilder();
 
             if (isMsSql) {
-                query.Append("CALL ", query.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"), "()");
+                query.Append("EXEC ", query.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"));
                 query.Append("\r\nGO\r\n");
             }
 
@@ -211,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Data {
             if (!String.IsNullOrEmpty(warehouse)) {
                 query.Append("\r\n WHERE ");
 
-                query.AddTableColumnName(viewNameFinal, "TordeniaWhsCode");
+                query.EscColumnName("TordeniaWhsCode");
 
                 query.Append(" = ");
 
