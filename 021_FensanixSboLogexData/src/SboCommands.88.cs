@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data
                 .CRLF.Append(GetAllocatedBatchJoinSelectPart(BATCH, null, null, null, dbTool.CultureInfo))
                     .AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocatEnt"), SqlCommandHelper.EscapeTableColumnName(WTQ1, "DocEntry"))
                     .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateLn"), SqlCommandHelper.EscapeTableColumnName(WTQ1, "LineNum"))
-                    .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateTp"), "17")
+                    .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateTp"), SqlCommandHelper.EscapeTableColumnName(WTQ1, "ObjType"))
                 .Where.Append("(").Append(string.Join(
                                                " OR ",
                                                listOfDocLines.Select(
