@@ -381,7 +381,9 @@ namespace Fensanix.Sbo.Logex.Data
                 .EscColumnName("EntryKey")
                 .CRLF
                 .Comma
-                .Append("COUNT ( * )")
+                .Append("COUNT (")
+                .EscTableColumnName("TORDENIA_OSEL", "TypeCode")
+                .Append(")")
                 .As
                 .EscColumnName("Value")
                 .CRLF
