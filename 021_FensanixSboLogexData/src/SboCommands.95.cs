@@ -205,7 +205,7 @@ namespace Fensanix.Sbo.Logex.Data
                 .Comma.EscTableColumnName(RecordsetHelper.OSRN, "DistNumber").Comma.Append("'-' )").As.EscColumnName("DistNumber").CRLF
                 .From.CRLF
                 .EscTableName(viewName).WithNoLock.CRLF
-                .LeftJoin.CRLF.EscColumnName(RecordsetHelper.BEAS_RESERVATION_LINE).WithNoLock.CRLF
+                .LeftJoin.CRLF.EscTableName(RecordsetHelper.BEAS_RESERVATION_LINE).WithNoLock.CRLF
                 .On.EscTableColumnName(viewName, "ExternalKey").Eq.EscTableColumnName(RecordsetHelper.BEAS_RESERVATION_LINE, "InternalKey")
                 .CRLF.LeftJoin.CRLF.EscTableName(RecordsetHelper.OSRN).WithNoLock.CRLF
                 .On.EscTableColumnName(RecordsetHelper.OSRN, "ItemCode").Eq.EscTableColumnName(viewName, "ItemCode")
@@ -549,7 +549,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder queryBuilder = dbtool.GetQueryBuilder(false).DeleteFrom.EscTableName(RecordsetHelper.TORDENIA_INLD)
                 .Where.EscColumnName("BaseType").Eq.AppendConstantValues("2147483000").And.EscColumnName("BaseEntry").Lt.AppendConstantValues(beasDocEntry);
 
-            return queryBuilder;
+            return queryBuilder.ToString();
         }
 
         /// <summary>
