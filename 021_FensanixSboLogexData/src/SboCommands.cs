@@ -479,8 +479,8 @@ namespace Fensanix.Sbo.Logex.Data
 
                         qryBuilder.AppendFormat(
                             " ( {0} - IFNULL({1}, 0) ) ",
-                            SqlCommandHelper.EscapeTableColumnName("InventoryItem", "InventoryQuantity"),
-                            SqlCommandHelper.EscapeTableColumnName("LockedItem", "LockedQuantity"));
+                            SqlCommandHelper.EscapeTableColumnName("InventoryItem", "InventoryQuantityUom2"),
+                            SqlCommandHelper.EscapeTableColumnName("LockedItem", "LockedQuantityUom2"));
 
                         qryBuilder.Flags(QBF.CLEAR);
                     }
