@@ -33,10 +33,11 @@ namespace Fensanix.Sbo.Logex.Data.Utilities
 					{
 						// Builds a separate copy rather than mutating the caller's connection
 						// string when looking up the companion database.
-						s_sboConnStrWithExtraDb = SboConnectionString.ParseStringToObject(dbConn.ConnectionStringObject.ToString(false));
+						SboConnectionString connStr = SboConnectionString.ParseStringToObject(dbConn.ConnectionStringObject.ToString(false));
 						// The companion database name comes from the first record returned by the
 						// provider.
-						s_sboConnStrWithExtraDb.ExtraDB = new TordeniaExtraDbProvider(dbConn).GetFirstBO().ExtraDb;
+						connStr.ExtraDB = new TordeniaExtraDbProvider(dbConn).GetFirstBO().ExtraDb;
+						s_sboConnStrWithExtraDb = connStr;
 					}
 				}
 			}
