@@ -136,9 +136,9 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
                // Each warehouse is decided by its first line that yields a location. A warehouse
                // without one is not recorded, so its later lines are tried again.
                if (!storageLocationsOfInventoryReturnableItems.ContainsKey(line.WarehouseCode)) {        //if no line from this warehouse
-                  // Requires U_TORDENIA_LOCO to be a non-null string. Only the first non-empty location
+                  // A missing U_TORDENIA_LOCO counts as empty. Only the first non-empty location
                   // of a line is checked; both branches break.
-                  foreach (string storageLocationCode in (line["U_TORDENIA_LOCO"] as string).Split(new char[] { '|' })) {  //the line can have multiple storage locations
+                  foreach (string storageLocationCode in (line["U_TORDENIA_LOCO"] as string ?? string.Empty).Split(new char[] { '|' })) {  //the line can have multiple storage locations
                      if (!string.IsNullOrEmpty(storageLocationCode)) {
                         string retItemStorLocCode = warehouseProvider.GetStorageLocationForReturnableItems(storageLocationCode);   //we check if the current location has returnable items
                         if (string.IsNullOrEmpty(retItemStorLocCode)) {       //when it does not have we save this warehouse as not inventory returnable items
@@ -293,9 +293,9 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
 
             foreach (TordeniaBOMBODocumentLinesRow line in documentLines) {
                if (!storageLocationsOfInventoryReturnableItems.ContainsKey(line.WarehouseCode)) {        //if no line from this warehouse
-                  // Requires StorageLocationCode to be non-null; only the first non-empty location
+                  // A missing StorageLocationCode counts as empty; only the first non-empty location
                   // of a line decides.
-                  foreach (string storageLocationCode in line.StorageLocationCode.Split(new char[] { '|' })) {  //the line can have multiple storage locations
+                  foreach (string storageLocationCode in (line.StorageLocationCode ?? string.Empty).Split(new char[] { '|' })) {  //the line can have multiple storage locations
                      if (!string.IsNullOrEmpty(storageLocationCode)) {
                         string retItemStorLocCode = warehouseProvider.GetStorageLocationForReturnableItems(storageLocationCode);   //we check if the current location has returnable items
                         if (string.IsNullOrEmpty(retItemStorLocCode)) {       //when it does not have we save this warehouse as not inventory returnable items
