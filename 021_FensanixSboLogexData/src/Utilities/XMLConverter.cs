@@ -90,6 +90,11 @@ namespace Fensanix.Sbo.Logex.Data.Utilities
 				// its column count match the rows written below.
 				outputFile.WriteLine(m_line1);
 
+				foreach (var key in new List<string>(m_languages.Keys))
+				{
+					m_languages[key] = "";
+				}
+
 				foreach (XmlNode localizationkeyNode in root.ChildNodes)
 				{
 					m_startStringLine2 = "";
