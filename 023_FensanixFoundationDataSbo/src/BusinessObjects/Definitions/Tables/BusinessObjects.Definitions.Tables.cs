@@ -407,11 +407,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
         public class Columns : TordeniaUserTableMasterDataV1Table.Columns
         {
             /// <summary>
-            /// 'new' hides the inherited Code class. The class declares no constants of its own, so
-            /// NAME, DESCR and LENGTH resolve to the base TordeniaUserTableMasterDataV1 values.
+            /// 'new' hides the inherited Code class. NAME and DESCR resolve to the base
+            /// TordeniaUserTableMasterDataV1 values; LENGTH matches the columnRedef in TableDefXml.
             /// </summary>
             public new class Code : TordeniaUserTableMasterDataV1Table.Columns.Code
             {
+                public new const int LENGTH = 60;
             }
 
             public class ExtensionTypeCode
