@@ -8,7 +8,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 		///<summary>
 		///Table name
 		///</summary>        
-        public const string NAME = "RPD12";
+        public const string NAME = "RDN12";
 
         /// <summary>
         /// This holds only constants and has no state.
