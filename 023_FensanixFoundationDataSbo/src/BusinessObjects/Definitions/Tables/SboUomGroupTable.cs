@@ -21,7 +21,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 		public class Columns
 		{
 			/// <summary>
-			/// UpgCode, UpgEntry and UpgName use the "Upg" prefix, whereas the line table uses
+			/// UpgEntry uses the "Upg" prefix, whereas the line table uses
 			/// UgpEntry. The constants must be kept exactly as written.
 			/// </summary>
 			public Columns() { }
@@ -45,7 +45,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
                 ///<summary>
 				///Column name
 				///</summary>
-				public const string NAME = "UpgCode";
+				public const string NAME = "UgpCode";
 			}
 
 			///<summary>
@@ -67,7 +67,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
                 ///<summary>
 				///Column name
 				///</summary>
-				public const string NAME = "UpgName";
+				public const string NAME = "UgpName";
 			}
 		}
 	}
