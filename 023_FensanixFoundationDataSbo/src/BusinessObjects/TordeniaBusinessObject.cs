@@ -74,6 +74,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                     for (int i = 0; i < this.m_versionProperties.Length; i++)
                     {
                         this.m_versionProperties[i].PropertyInfo.SetValue(this.m_bo, this.m_versionNrs[i], null);
+                        (this.m_bo as ITordeniaVersionedObject).VersionHashed = null;
                     }
                 }
 
