@@ -210,19 +210,28 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 		public virtual void ReadXml(XmlReader reader)
 		{
 			// Steps past the wrapper start element before looking for child elements.
+			bool isEmptyWrapper = reader.IsEmptyElement;
 			reader.Read();
-			ReadUntilNextElement(reader);
+			if (isEmptyWrapper)
+			{
+				return;
+			}
+			ReadUntilElementOrEnd(reader);
 			if(reader.NodeType == XmlNodeType.Element && reader.LocalName == CODE_NAME)
 			{
 				// Consumes the element and leaves the reader on the node after it, so the skip
 				// below is needed to reach Name.
 				this.m_code = reader.ReadElementContentAsString();
-				ReadUntilNextElement(reader);
+				ReadUntilElementOrEnd(reader);
 			}
 			if(reader.NodeType == XmlNodeType.Element && reader.LocalName == NAME_NAME)
 			{
 				this.m_name = reader.ReadElementContentAsString();
-				ReadUntilNextElement(reader);
+				ReadUntilElementOrEnd(reader);
+			}
+			if (reader.NodeType == XmlNodeType.EndElement)
+			{
+				reader.ReadEndElement();
 			}
 		}
 		
@@ -247,6 +256,14 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
 			// Checks EOF so a document with no further element ends the loop instead of reading
 			// forever.
 			while (!reader.EOF && reader.NodeType != XmlNodeType.Element)
+			{
+				reader.Read();
+			}
+		}
+		
+		private static void ReadUntilElementOrEnd(XmlReader reader)
+		{
+			while (!reader.EOF && reader.NodeType != XmlNodeType.Element && reader.NodeType != XmlNodeType.EndElement)
 			{
 				reader.Read();
 			}
