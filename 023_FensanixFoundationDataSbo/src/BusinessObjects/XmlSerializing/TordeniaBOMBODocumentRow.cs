@@ -4188,6 +4188,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
         }
 
+        [XmlIgnore]
         public string TrailerNumber
         {
             get { return this.U_TORDENIA_TRNR; }
