@@ -62,7 +62,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
                 {
                     RemoveInvalidXmlCharactersInProperties(propertyValue);
                 }
-                else if (propertyInfo.PropertyType == typeof(String) && propertyValue != null)
+                else if (propertyInfo.PropertyType == typeof(String) && propertyValue != null && propertyInfo.CanWrite)
                 {
                     propertyInfo.SetValue(obj, RemoveInvalidXmlCharactersInString(propertyValue.ToString()));
                 }
@@ -84,12 +84,17 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (String.IsNullOrEmpty(textIn))
                 return String.Empty;
 
-            foreach (char c in textIn)
-                if (c == '\t' || c == '\n' || c == '\r' ||
+            for (int i = 0; i < textIn.Length; i++)
+            {
+                char c = textIn[i];
+                if (Char.IsHighSurrogate(c) && i + 1 < textIn.Length && Char.IsLowSurrogate(textIn[i + 1]))
+                    sb.Append(c).Append(textIn[++i]);
+                else if (c == '\t' || c == '\n' || c == '\r' ||
                     (c >= '\x20' && c <= '\xD7FF') ||
                     (c >= '\xE000' && c <= '\xFFFD') ||
                     (c >= 0x10000 && c <= 0x10FFFF))
                     sb.Append(c);
+            }
             return sb.ToString();
         }
         
