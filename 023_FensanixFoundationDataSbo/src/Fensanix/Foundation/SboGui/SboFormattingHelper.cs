@@ -40,10 +40,9 @@ namespace Fensanix.Foundation.SboGui
         public static string PriceToString(double value, string currency)
         {
             Initialize();
-            // The "N"-style digit count only applies to numeric format strings; with no format
-            // string the NumberFormatInfo supplies just the separators, so the decimal count set
-            // in GetNFI does not limit the output here.
-            string result = value.ToString(GetNFI(SboFieldSubType.Price));
+            // The "N" format string applies the decimal count set in GetNFI together with its
+            // separators.
+            string result = value.ToString("N", GetNFI(SboFieldSubType.Price));
             if (s_currencyOnRight)
             {
                 result += " " + currency;
