@@ -69,14 +69,13 @@ namespace Fensanix.Foundation.Data.Sbo
         public const int CompanyAlreadySetOnSboConnection = 41054;
         public const int FensanixBusinessObjectHasNoIdentityColumnAsPrimaryKey = 41055;
         /// <summary>
-        /// Shares 41056 with the next constant, so the two errors cannot be told apart by their
-        /// code alone.
+        /// Raised when more than one primary key is found; this code names only that error.
         /// </summary>
         public const int MoreThenOnePrimaryKeyFound = 41056;
         /// <summary>
-        /// Same value as MoreThenOnePrimaryKeyFound; matching on 41056 catches both.
+        /// Has its own code, distinct from MoreThenOnePrimaryKeyFound.
         /// </summary>
-        public const int BatchNumbersCanNotBeEditAfterSave = 41056;
+        public const int BatchNumbersCanNotBeEditAfterSave = 41117;
         public const int TordeniaDocumentHasNoLines = 41057;
         public const int NoPrimaryKeyFound = 41058;
         public const int NoParentLinkFound = 41059;
@@ -137,7 +136,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public const int CannotUpdateMoveOrderFromWarehouseAutomationLocation = 41114;
         public const int UomNotFound = 41115;
         /// <summary>
-        /// Highest code in use; a new error code should take a number not already used here, not
+        /// A new error code should take a number not already used here, not
         /// just the next one after this.
         /// </summary>
         public const int DirectConnectionDoesnotWork = 41116;
