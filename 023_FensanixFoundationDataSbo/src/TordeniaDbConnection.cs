@@ -377,9 +377,12 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             if (m_databaseUserName == null || m_hostName == null)
             {
-                // The query uses SQL Server functions and runs once per connection; after that the
+                // The query depends on the server type and runs once per connection; after that the
                 // cached values are returned.
-                using (var record = SboRecordsetHelperCommon.RunQuery(s_log, "SELECT system_user, HOST_NAME()", this, null))
+                string query = m_connectionStringObj.ServerType == SboServerType.HANA
+                    ? "SELECT CURRENT_USER, CLIENT_HOST FROM M_CONNECTIONS WHERE CONNECTION_ID = CURRENT_CONNECTION"
+                    : "SELECT system_user, HOST_NAME()";
+                using (var record = SboRecordsetHelperCommon.RunQuery(s_log, query, this, null))
                 {
                     if (record.RecordCount > 0)
                     {
