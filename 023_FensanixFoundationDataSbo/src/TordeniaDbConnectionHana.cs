@@ -57,8 +57,8 @@ namespace Fensanix.Foundation.Data.Sbo
 
             public void Prepare(PreparingEnlistment preparingEnlistment)
             {
-                //mark the enlistment as done
-                preparingEnlistment.Done();
+                //vote prepared so the enlistment takes part in the commit or rollback phase
+                preparingEnlistment.Prepared();
             }
 
             public void Rollback(Enlistment enlistment)
@@ -137,9 +137,8 @@ namespace Fensanix.Foundation.Data.Sbo
             set
             {
                 base.ConnectionString = value;
-                // This builds a SQL Server style connection string, unlike the constructor, which
-                // builds a HANA one.
-                m_odbcConn.ConnectionString = SqlConnectionHelper.GetConnectionStringForSqlServer(ConnectionStringObject.CompanyDB, ConnectionStringObject, true);
+                // This builds a HANA connection string, as the constructor does.
+                m_odbcConn.ConnectionString = GetConnectionStringForHana(ConnectionStringObject.CompanyDB, ConnectionStringObject);
             }
         }
         public override TordeniaDbConnectionType ConnectionType => TordeniaDbConnectionType.Direct;
