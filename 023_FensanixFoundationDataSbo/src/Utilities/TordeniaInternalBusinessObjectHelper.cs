@@ -189,10 +189,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                         else
                         {
                             // The identity is fetched in the same batch as the INSERT so
-                            // ExecuteScalar returns the new key; @@IDENTITY reports the last
-                            // identity generated in the session, including one raised by a trigger
-                            // on the target table.
-                            q_OtsAr.Append("; SELECT @@IDENTITY AS NEWID;");	// append last inserted ID
+                            // ExecuteScalar returns the new key; SCOPE_IDENTITY() reports the last
+                            // identity generated in the current scope, ignoring any raised by a
+                            // trigger on the target table.
+                            q_OtsAr.Append("; SELECT SCOPE_IDENTITY() AS NEWID;");	// append last inserted ID
                             identity = SystemInt32Convertor.ObjectToIntOrNull(connection.CreateCommand(q_OtsAr.ToString()).ExecuteScalar());
                         }
                     }
