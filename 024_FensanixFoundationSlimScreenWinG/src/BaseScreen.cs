@@ -247,7 +247,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
 				{
 					m_buttonsToClick = new List<Button>();
 					m_buttonsToClick = GetButtonsFromIds(DefaultButtonIdsToClick);
-					if (m_buttonsToClick.Count > 0)
+					if (m_buttonsToClick.Count > 0 && DefaultButtonClickTimeout > 0)
 					{
 						m_clickTimer = new Timer();
 						m_clickTimer.Tick += ClickTimer_Tick;
