@@ -59,9 +59,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui {
         description.Append(" - ");
       }
       description.Append(batchNumber2);
-      // A separator before the date is added only when both batch numbers are present; with only
-      // batchNumber and a date they run together, as "B1 - 01/02/2024" needs batchNumber2.
-      if (description.Length != 0 && !string.IsNullOrEmpty(batchNumber) && !string.IsNullOrEmpty(batchNumber2) && bestBeforeDate != null) {
+      // A separator before the date is added whenever batchNumber2 is present; with only
+      // batchNumber the separator after it already precedes the date, as in "B1 - 01/02/2024".
+      if (description.Length != 0 && !string.IsNullOrEmpty(batchNumber2) && bestBeforeDate != null) {
         description.Append(" - ");
       }
       // A null date adds nothing, since BuildDate returns an empty string.
