@@ -689,7 +689,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.Providers
             TordeniaDictionary<string, string> scannedValues = BarcodeContainer.LastBarcodeContainer?.GetBarcodeValues();
             if (scannedValues != null)
             {
-                result = new TordeniaDictionary<string, string>(result.Union(scannedValues).ToDictionary(e => e.Key, e => e.Value));
+                result = new TordeniaDictionary<string, string>(result.Where(e => !scannedValues.ContainsKey(e.Key)).Concat(scannedValues).ToDictionary(e => e.Key, e => e.Value));
             }
 
 
