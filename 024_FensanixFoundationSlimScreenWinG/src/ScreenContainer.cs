@@ -293,10 +293,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
 
             SboHelper.UiControl = this;
             
-            // A plain foreground thread rather than the form's worker: it keeps the process alive
-            // while it retries the connection, and the RunWorkerCompleted and ProgressChanged
+            // A plain background thread rather than the form's worker: it does not keep the process
+            // alive while it retries the connection, and the RunWorkerCompleted and ProgressChanged
             // handlers below are not driven by it.
             Thread backgroundThread = new Thread(m_backgroundWorker_DoWork);
+            backgroundThread.IsBackground = true;
             backgroundThread.Start();
             // base.OnLoad runs after the thread is started, so Load subscribers may already race
             // with PreloadAssemblies and BeginSession.
@@ -412,9 +413,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
             {
                 Thread.CurrentThread.CurrentCulture = screenCultureInfo;
                 Thread.CurrentThread.CurrentUICulture = screenCultureInfo;
-                // Depends on a localizer existing; without a resource store m_localizer is null
+                // Only set when a localizer exists; without a resource store m_localizer is null
                 // here.
-                m_localizer.ResourceStore.DefaultCulture = screenCultureInfo;
+                if (m_localizer != null)
+                    m_localizer.ResourceStore.DefaultCulture = screenCultureInfo;
                 s_log.DebugFormat("InstantiateScreen -- The cultureInfo '{0}' is set on the current thread and on the resource store of the localizer.", screenCultureInfo);
             }
             else
@@ -660,8 +662,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                     return;
                 }
                 // Restores the culture chosen in InstantiateScreen, because the UI thread's
-                // culture may have been changed since; this also needs a localizer.
-                Thread.CurrentThread.CurrentUICulture = m_localizer.ResourceStore.DefaultCulture;
+                // culture may have been changed since; this is skipped without a localizer.
+                if (m_localizer != null)
+                    Thread.CurrentThread.CurrentUICulture = m_localizer.ResourceStore.DefaultCulture;
 
                 List<Button> listOfDefaultButtonsToBeClicked = new List<Button>();
 
