@@ -97,7 +97,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                     }
                     else if (((string.IsNullOrEmpty(itemBarcode) && ((barcodesAndUomQuantities == null) || (barcodesAndUomQuantities.Count == 0)))
                            || string.IsNullOrEmpty(barcodeProductID)
-                           || barcodesAndUomQuantities.ContainsKey(barcodeProductID)
+                           || (barcodesAndUomQuantities != null && barcodesAndUomQuantities.ContainsKey(barcodeProductID))
                            || (itemBarcode == barcodeProductID)))
                     {
 
@@ -170,7 +170,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                         // The product ID is re-read because SetGTIN has just changed the
                         // container.
                         barcodeProductID = BarcodeHelper.GetProductIdentification(barcodeContainer); // get eanUpc set in GTIN
-                        if (barcodesAndUomQuantities.ContainsKey(barcodeProductID) || itemBarcode == barcodeProductID)
+                        if ((barcodesAndUomQuantities != null && barcodesAndUomQuantities.ContainsKey(barcodeProductID)) || itemBarcode == barcodeProductID)
                         {
                             // The variable-measure quantity is used only when the scan is the item
                             // barcode itself. A pack barcode takes its dictionary quantity
@@ -180,7 +180,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                                 sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, (BarcodeContainer)barcodeContainer, 1).Value;
 
                             }
-                            else if (barcodesAndUomQuantities.ContainsKey(barcodeProductID))
+                            else if (barcodesAndUomQuantities != null && barcodesAndUomQuantities.ContainsKey(barcodeProductID))
                             {
                                 sqResult.QuantityToIncrement = barcodesAndUomQuantities[barcodeProductID];
                             }
@@ -282,6 +282,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                     {
                         try
                         {
+                            if (string.IsNullOrEmpty(barcodeProductID))
+                                barcodeProductID = gs1DataValue;
                             if (barcodesAndUomQuantities.ContainsKey(barcodeProductID))
                             {
                                 if (string.IsNullOrEmpty(batchnumber)
@@ -294,7 +296,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                                        || (gs1Data.BestBeforeDate.Value.ToString("yyyyMMdd") == bestBeforeDate.Value.ToString("yyyyMMdd")))
                                     {
                                         double gtinQtyExists;
-                                        if (barcodesAndUomQuantities.TryGetValue(barcodeProductID, out gtinQtyExists))
+                                        if (!string.IsNullOrEmpty(itemBarcode) && barcodesAndUomQuantities.TryGetValue(itemBarcode, out gtinQtyExists))
                                         {
                                             sqResult.QuantityToIncrement = (barcodesAndUomQuantities[barcodeProductID] * (gs1Data.Count ?? 1)) / gtinQtyExists;
                                         }
