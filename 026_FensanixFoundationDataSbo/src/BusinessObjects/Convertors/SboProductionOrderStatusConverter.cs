@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Convertors
         public object ConvertBOPropertyToColumn(object propertyValue)
         {
             Validate.IsNotNull(propertyValue, "propertyValue");
-            Validate.IsOfType(propertyValue.GetType(), "propertyValue", typeof(TordeniaDocumentStatus));
+            Validate.IsOfType(propertyValue.GetType(), "propertyValue", typeof(SboProductionOrderStatus));
 
             string returnValue = "P";
             switch ((SboProductionOrderStatus)propertyValue)
