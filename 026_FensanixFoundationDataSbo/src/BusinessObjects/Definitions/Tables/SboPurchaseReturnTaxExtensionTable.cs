@@ -9,7 +9,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 		/// Table name for queries. Columns adds nothing, so every column name comes from
 		/// SboTaxExtensionColumns.
 		/// </summary>
-		public const string NAME = "RDN12";
+		public const string NAME = "RPD12";
 
 		/// <summary>
 		/// Constructor.
