@@ -237,9 +237,9 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
 			get
 			{
 				BusinessObjectInfo businessObjectInfo;
-				// The first lookup takes no lock; the lock and second lookup make sure only one
-				// thread builds and adds the info for a given type.
-				if (!m_businessObjectInfos.TryGetValue(type, out businessObjectInfo))
+				// Every lookup runs under the lock, so only one thread builds and adds the info
+				// for a given type and no read overlaps an add.
+				lock (m_businessObjectInfos)
 				{
 					lock (m_businessObjectInfos)
 					{
