@@ -57,6 +57,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 			// disposed.
 			for (int num = m_docLines.Count - 1; num >= 0; num--)
 			{
+				m_docLines.SetCurrentLine(num);
 				m_docLines.Delete();
 			}
 
