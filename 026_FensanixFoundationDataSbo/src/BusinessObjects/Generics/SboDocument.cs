@@ -360,7 +360,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
         /// Gets or sets the GroupNum.
         /// </summary>
         /// <value>The GroupNum.</value>
-        public int GroupNum { get { return Convert.ToInt32(this["GroupNum"]); } set { this["GroupNum"] = value; } }
+        public int GroupNum { get { return m_documents.PaymentGroupCode; } set { m_documents.PaymentGroupCode = value; } }
 
         /// <summary>
         /// Gets or sets the LanguageCode.
