@@ -83,10 +83,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
         /// </summary>
         protected override void ClearItems()
         {
-            // Calls Delete once per existing COM line, from the last index down to zero, without
-            // calling SetCurrentLine between calls.
+            // Calls Delete once per existing COM line, from the last index down to zero, after
+            // calling SetCurrentLine for that index.
             for (int i = m_docLines.Count - 1; i >= 0; i--)
             {
+                m_docLines.SetCurrentLine(i);
                 m_docLines.Delete();
             }
             // Clears the wrapper list and disposes each item, matching the COM lines that were
