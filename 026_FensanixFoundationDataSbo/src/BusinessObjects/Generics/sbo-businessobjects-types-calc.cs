@@ -44,10 +44,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 
 		protected override void ClearItems()
 		{
-			// Delete is called once per line without setting a line first, so it acts on the
-			// current line each time until Count DI lines have been removed.
+			// Each line is selected before Delete is called, from the last line down to the
+			// first, until Count DI lines have been removed.
 			for (int i = m_docSpecialLines.Count - 1; i >= 0; --i)
 			{
+				m_docSpecialLines.SetCurrentLine(i);
 				m_docSpecialLines.Delete();
 			}
 
