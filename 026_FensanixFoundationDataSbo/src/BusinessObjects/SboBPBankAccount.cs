@@ -58,8 +58,15 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
          {
             return;
          }
-         // The internal key is passed to SetCurrentLine as the line to select.
-         m_bpBankAccount.SetCurrentLine(m_internalKey);
+         // SetCurrentLine takes a position, so the lines are searched for the one with this key.
+         for (int i = 0; i < m_bpBankAccount.Count; i++)
+         {
+            m_bpBankAccount.SetCurrentLine(i);
+            if (m_bpBankAccount.InternalKey == m_internalKey)
+            {
+               return;
+            }
+         }
       }
 
       /// <summary>
@@ -143,9 +150,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
          {
             if (m_bpBankAccount != null)
             {
-               // This releases the collection taken from the business partner, and other wrappers
-               // over the same collection see it released too.
-               Marshal.ReleaseComObject(m_bpBankAccount);
+               // The collection belongs to the business partner and is shared with other wrappers,
+               // so only this reference is dropped here.
                m_bpBankAccount = null;
             }
          }
