@@ -45,9 +45,13 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 			if (m_contactEmployee.InternalCode == m_internalCode) {
 				return;
 			}
-			// This passes the stored InternalCode as the line index, so it only lands on the right
-			// row where the code equals the row position.
-			m_contactEmployee.SetCurrentLine(m_internalCode);
+			// InternalCode is not a row position, so walk the rows until the matching code is found.
+			for (int line = 0; line < m_contactEmployee.Count; line++) {
+				m_contactEmployee.SetCurrentLine(line);
+				if (m_contactEmployee.InternalCode == m_internalCode) {
+					return;
+				}
+			}
 		}
 		
 		/// <summary>
