@@ -218,7 +218,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
                 SboObject.TransferReference = value;
             }
         }
-        [SboColumnDefinition("DocDate")]
+        [SboColumnDefinition("TrsfrSum")]
         public double TransferSum
         {
             get
