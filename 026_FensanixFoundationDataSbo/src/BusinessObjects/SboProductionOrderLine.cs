@@ -183,10 +183,10 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
       {
          Validate.IsNotNull(lines, "SboProductionOrderLine");
          m_productionOrderLine = lines;
-         // Add appends a line and moves the cursor to it, so LineNumber right after it belongs to
-         // the new line.
+         // Add appends a line and moves the cursor to it, so the new line sits at the last
+         // position of the collection.
          m_productionOrderLine.Add();
-         m_lineNumber = m_productionOrderLine.LineNumber;
+         m_lineNumber = m_productionOrderLine.Count - 1;
       }
 
       /// <summary>
