@@ -279,17 +279,19 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         }
 
         /// <summary>
-        /// Reads and writes user-defined fields by name. No repositioning happens here, so these go
-        /// to whichever row is current at the time.
+        /// Reads and writes user-defined fields by name. The cursor is moved to this wrapper's row
+        /// first, as for the other properties.
         /// </summary>
         public object this[string name]
         {
             get
             {
+                SetLineNumber();
                 return m_specialPricesDataAreas.UserFields.Fields.Item(name).Value;
             }
             set
             {
+                SetLineNumber();
                 m_specialPricesDataAreas.UserFields.Fields.Item(name).Value = value;
             }
         }
