@@ -184,10 +184,12 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         {
             get
             {
+                this.SetLineNumber();
                 return m_specialPricesQuantityAreas.UserFields.Fields.Item(name).Value;
             }
             set
             {
+                this.SetLineNumber();
                 m_specialPricesQuantityAreas.UserFields.Fields.Item(name).Value = value;
             }
         }
