@@ -293,7 +293,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// <summary>
         /// The TordeniaBatchNumbers cannot be edited after save
         /// </summary>
-        public const int BatchNumbersCanNotBeEditAfterSave = 41056;
+        public const int BatchNumbersCanNotBeEditAfterSave = 41117;
 
         /// <summary>
         /// The Fensanix document has no lines.

@@ -518,9 +518,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError BatchNumbersCanNotBeEditAfterSave(ILog log)
         {
-            // Carries 41056, the same number as MoreThenOnePrimaryKeyFound. The two are told apart
-            // only by their text.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41056, "Batch numbers can not be edit after a save to database.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41117, "Batch numbers can not be edit after a save to database.");
         }
 
         /// <summary>
