@@ -291,9 +291,8 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         public virtual T GetFirstBO()
         {
             string key = GetFirstBOKey(false);
-            // An empty table gives "" rather than null, so GetBO is still called, with an empty
-            // key.
-            return key == null ? null : GetBO(key);
+            // An empty table gives "" rather than null, so an empty key also yields null.
+            return string.IsNullOrEmpty(key) ? null : GetBO(key);
         }
 
         /// <summary>
