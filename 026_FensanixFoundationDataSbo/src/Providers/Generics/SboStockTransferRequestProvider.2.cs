@@ -488,17 +488,21 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 			{
 				ISboRecordset rs = tordeniaCommandProvider.RunQuery(SboCommands.GetQueryGetBatchNumbersStockTransferRequestLine(bo, docLine));
 				// Lines without batch numbers in the database are skipped; when a line has rows,
-				// only the current row of the recordset is turned into a batch.
+				// each row of the recordset is turned into a batch.
 				if (rs.RecordCount == 0)
 				{
 					continue;
 				}
 
-				SboBatchNumberView batch = TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetRowToBO<SboBatchNumberView>(rs);
-				// Batches loaded from the database are marked read-only.
-				batch.CanEditData = false;
+				while (!(rs.EoF))
+				{
+					SboBatchNumberView batch = TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetRowToBO<SboBatchNumberView>(rs);
+					// Batches loaded from the database are marked read-only.
+					batch.CanEditData = false;
 
-				docLine.BatchNumbers.Add(batch);
+					docLine.BatchNumbers.Add(batch);
+					rs.MoveNext();
+				}
 			}
 		}
 
