@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // The new data interface is not released here, only the service. The interface
                 // stays with whatever the conversion builds from it.
                 SAPbobsCOM.UnitOfMeasurementGroup newUomGroup = (SAPbobsCOM.UnitOfMeasurementGroup)uomGroupSBOService.GetDataInterface(SAPbobsCOM.UnitOfMeasurementGroupsServiceDataInterfaces.uomgsUnitOfMeasurementGroup);
-                return ConvertSboObjectToBO(newUomGroup);
+                return ConvertSboObjectToBO(newUomGroup, true);
             }
             catch (FensanixException)
             {
@@ -93,7 +93,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                     // block must not release it. Only the key parameters and the service are
                     // released.
                     releaseSBOobject = false;
-                    return ConvertSboObjectToBO(SBOobject);
+                    return ConvertSboObjectToBO(SBOobject, false);
                 }
                 else
                 {
