@@ -36,17 +36,19 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             return tordeniaHandlingUnitProvider.RunQuery<TordeniaExtensionView>(SboCommands.GetQueryGetAllExtensionsOfTypeLocalized(culture, extensionType, Connection.DbCultureInfo));
         }
 	    /// <summary>
-	    /// Shared across all instances and codes: the first resolved type is returned for every
-	    /// later code.
+	    /// Shared across all instances: the type resolved for the most recently requested code.
 	    /// </summary>
 	    private static Type s_type = null;
+	    private static string s_typeCode = null;
 
         public Type GetTypeForExpense(string additionalExpensesGeneratorCode)
 	    {
 	        // A type that cannot be resolved leaves the cache null, so the lookup and error log
 	        // repeat on each call.
-	        if (s_type == null)
+	        if (s_type == null || s_typeCode != additionalExpensesGeneratorCode)
 	        {
+	            s_type = null;
+	            s_typeCode = additionalExpensesGeneratorCode;
 	            using (var tordeniaExtension = GetBO(additionalExpensesGeneratorCode))
 	            {
 	                if (tordeniaExtension != null)
