@@ -265,12 +265,12 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         }
 
         /// <summary>
-        /// The update column list is used for all operations here, so line adds and deletes log the
-        /// update-configured columns.
+        /// The column list configured for the given operation is used, so adds, deletes and updates
+        /// each log their own configured columns.
         /// </summary>
         private void AddHistoryForChangedBOProperties(TordeniaOperationType opType, BusinessObjectInfo boInfo, SystemObjectConvertor conv, string primaryKeyAsString, SboBusinessObject oldBo, SboBusinessObject newBo)
         {
-            foreach (var boPropertyInfo in boInfo.PropertiesToLogWhenUpdate)
+            foreach (var boPropertyInfo in opType == TordeniaOperationType.Add ? boInfo.PropertiesToLogWhenAdd : opType == TordeniaOperationType.Delete ? boInfo.PropertiesToLogWhenDelete : boInfo.PropertiesToLogWhenUpdate)
             {
                 string oldValueAsString = oldBo == null ? null : conv.ConvertObjectToString(boPropertyInfo.PropertyInfo.GetValue(oldBo, null));
                 string newValueAsString = newBo == null ? null : conv.ConvertObjectToString(boPropertyInfo.PropertyInfo.GetValue(newBo, null));
