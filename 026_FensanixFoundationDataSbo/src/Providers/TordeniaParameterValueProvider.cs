@@ -73,14 +73,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         /// <exception cref="FensanixException">There is a BO with the same key in the collection already.</exception>
         public TordeniaDictionary<string, TordeniaParameterValue> GetParameterValuesAsDictionary(string propertyCode, bool fillParameterValueObject, bool generalParameterCodeAsKey, bool fromCache = true, bool useDefaultValueIfNeeded = true)
         {
-            // The cache is keyed by property code only, so the key choice and fill flag of the
-            // first call that loads a property decide what every later cached call gets; pass
-            // fromCache false to rebuild it with other options.
+            // The cache is keyed by property code and the options that shape the result, so each
+            // combination is loaded and cached on its own; pass fromCache false to rebuild it.
             TordeniaDictionary<string, TordeniaParameterValue> propertyParameterOrderByParameterCode;
+            string cacheKey = propertyCode + "|" + fillParameterValueObject + "|" + generalParameterCodeAsKey + "|" + useDefaultValueIfNeeded;
 
             // With fromCache false the database is always read and the fresh dictionary replaces
             // whatever was cached for this property.
-            if (!fromCache || !s_propertyParameterValuesByParameterCode.TryGetValue(propertyCode, out propertyParameterOrderByParameterCode))
+            if (!fromCache || !s_propertyParameterValuesByParameterCode.TryGetValue(cacheKey, out propertyParameterOrderByParameterCode))
             {
                 // Values are read for the current static ParameterSet, so the cache is valid only
                 // while that set stays unchanged.
@@ -96,7 +96,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
                 // The cache is a static shared by all instances and connections, and nothing here
                 // locks it.
-                s_propertyParameterValuesByParameterCode[propertyCode] = propertyParameterOrderByParameterCode;
+                s_propertyParameterValuesByParameterCode[cacheKey] = propertyParameterOrderByParameterCode;
             }
 
             // The returned dictionary is the cached instance itself, so a caller that changes it
