@@ -291,8 +291,12 @@ namespace Fensanix.Foundation.Data.Sbo
         ~SboConnection()
         {
             // The finalizer uses the same path as Close, so an unclosed direct connection still
-            // releases its COM object once it is collected.
-            CleanupCompany();
+            // releases its COM object once it is collected. A pooled wrapper leaves the shared
+            // Company to its pool.
+            if (m_sboConnectionPooling == null)
+            {
+                CleanupCompany();
+            }
         }
 
         /// <summary>
