@@ -401,7 +401,11 @@ namespace Fensanix.Foundation.Data.Sbo
         ~SboConnection()
         {
             // Runs on the finalizer thread and releases the COM Company if Close never did.
-            CleanupCompany();
+            // A Company of a pooled session belongs to the pool and is left alone.
+            if (m_sboConnectionPooling == null)
+            {
+                CleanupCompany();
+            }
         }
 
         /// <summary>
