@@ -151,7 +151,7 @@ namespace Fensanix.Foundation.Data.Sbo
 
                             DisposeConnection(sboConnection);
                             sboConnection = null;
-                            sboConnection = GetLocalConnection();
+                            return GetLocalConnection();
                         }
                     }
                     else
