@@ -458,9 +458,9 @@ namespace Fensanix.Foundation.Data.Sbo
             // Null or empty input is rejected before any splitting happens.
             Validate.IsNotNullOrEmpty(connectionString, "ConvertTo.ConnectionString");
             SboConnectionString result = new SboConnectionString();
-            // Splitting on ';' with no quote handling means a value that itself contains ';'
-            // breaks the parse; a trailing ';' gives an empty piece that fails the check below.
-            string[] sboConnStringParameters = connectionString.Split(';');
+            // Splitting on ';' skips separators inside a quoted value; a trailing ';' gives an
+            // empty piece that fails the check below.
+            string[] sboConnStringParameters = SplitParameters(connectionString);
             foreach (string param in sboConnStringParameters)
             {
                 string[] keyValue = param.Split('=');
@@ -560,6 +560,64 @@ namespace Fensanix.Foundation.Data.Sbo
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Splits a connection string on ';' characters that are not inside a quoted value.
+        /// </summary>
+        /// <param name="connectionString">The connection string.</param>
+        /// <returns>The key/value pieces.</returns>
+        private static string[] SplitParameters(string connectionString)
+        {
+            var parts = new System.Collections.Generic.List<string>();
+            int start = 0;
+            char quote = '\0';
+            bool inValue = false;
+            bool atValueStart = false;
+            for (int i = 0; i < connectionString.Length; i++)
+            {
+                char c = connectionString[i];
+                if (quote != '\0')
+                {
+                    if (c == quote)
+                    {
+                        if (i + 1 < connectionString.Length && connectionString[i + 1] == quote)
+                        {
+                            i++;
+                        }
+                        else
+                        {
+                            quote = '\0';
+                        }
+                    }
+                }
+                else if (c == ';')
+                {
+                    parts.Add(connectionString.Substring(start, i - start));
+                    start = i + 1;
+                    inValue = false;
+                    atValueStart = false;
+                }
+                else if (!inValue)
+                {
+                    if (c == '=')
+                    {
+                        inValue = true;
+                        atValueStart = true;
+                    }
+                }
+                else if (atValueStart && !char.IsWhiteSpace(c))
+                {
+                    atValueStart = false;
+                    if (c == '"' || c == '\'')
+                    {
+                        quote = c;
+                    }
+                }
+            }
+
+            parts.Add(connectionString.Substring(start));
+            return parts.ToArray();
         }
 
         /// <summary>
