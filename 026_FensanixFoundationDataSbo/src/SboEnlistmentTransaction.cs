@@ -33,7 +33,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>        
         private void Commit()
         {
-            // Runs during Prepare or SinglePhaseCommit; the connection is released in the finally
+            // Runs during the commit phase or SinglePhaseCommit; the connection is released in the finally
             // block even if the commit throws.
             s_log.Debug("Commiting the transaction.");
 
@@ -118,7 +118,15 @@ namespace Fensanix.Foundation.Data.Sbo
         /// <param name="enlistment">The enlistment.</param>
         public void Commit(Enlistment enlistment)
         {
-            // Nothing left to do: the real commit has already run in Prepare.
+            // The real commit runs here, once every participant has prepared.
+            try
+            {
+                Commit();
+            }
+            catch (System.Exception ex)
+            {
+                s_log.Error("Error committing ", ex);
+            }
             enlistment.Done(); // Do the housekeeping if needed.
         }
 
@@ -139,16 +147,15 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             try
             {
-                // Work is committed during the prepare phase; a later failure in another
-                // participant cannot undo it here.
-                Commit();
+                // Work is committed in the commit phase, so a later failure in another
+                // participant can still roll it back.
                 preparingEnlistment.Prepared(); // Flag that we are ready.
             }
             catch (System.Exception ex)
             {              
                 s_log.Error("Error preparing ", ex);
                 
-                // A commit failure is reported to the coordinator by forcing the whole transaction
+                // A failure here is reported to the coordinator by forcing the whole transaction
                 // to roll back instead of throwing.
                 preparingEnlistment.ForceRollback(ex);
             }
