@@ -296,10 +296,18 @@ namespace Fensanix.Foundation.Data.Sbo
         protected override void SetParameter(string parameterName, DbParameter value)
         {
             SboParameter dp = CheckValue(value);
-            // Renames the given object before adding it; an existing parameter with this name is
-            // not replaced, and Add then throws.
+            // Renames the given object, then replaces an existing parameter with this name or
+            // adds it when none exists.
+            int index = IndexOf(parameterName);
             dp.ParameterName = parameterName;
-            Add(dp);
+            if (index < 0)
+            {
+                Add(dp);
+            }
+            else
+            {
+                SetParameter(index, dp);
+            }
         }
 
         /// <summary>
@@ -310,9 +318,9 @@ namespace Fensanix.Foundation.Data.Sbo
         protected override void SetParameter(int index, DbParameter value)
         {
             SboParameter dp = CheckValue(value);
-            // Inserts rather than replaces, so the old parameter at that index moves one position
-            // later.
-            Insert(index, dp);
+            // Replaces the parameter at that index and rebuilds the name index.
+            m_parameters[index] = dp;
+            UpdateIndexParameters();
         }
 
         /// <summary>
