@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
 using System.Text;
@@ -57,9 +58,9 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             Validate.IsNotNull(command, "SboCommand.CommandText");
 
-            // Every '@' begins a parameter name, including an '@' inside a string literal in the
-            // query text.
-            var commands = command.Split('@');
+            // Every '@' outside a single-quoted string literal in the query text begins a
+            // parameter name.
+            var commands = SplitOutsideLiterals(command);
 
             // The two lists run in parallel: at each index either a text part is set, or the part
             // is null and the parameter name is set.
@@ -68,9 +69,17 @@ namespace Fensanix.Foundation.Data.Sbo
 
             for (int i = 1; i < commands.Length; ++i)
             {
-                // A name ends at the first space only; "@p," or "@p)" makes the comma or bracket
-                // part of the name.
-                var subCommand = commands[i].Split(new[] { ' ' }, 2);
+                // A name ends at the first character that is not a letter, digit or underscore;
+                // a space right after the name is consumed, any other character is kept.
+                var nameEnd = 0;
+                while (nameEnd < commands[i].Length && (char.IsLetterOrDigit(commands[i][nameEnd]) || commands[i][nameEnd] == '_'))
+                {
+                    ++nameEnd;
+                }
+                var rest = commands[i].Substring(nameEnd);
+                var subCommand = rest.Length == 0
+                    ? new[] { commands[i] }
+                    : new[] { commands[i].Substring(0, nameEnd), rest[0] == ' ' ? rest.Substring(1) : rest };
 
                 m_parameterNames.Add(subCommand[0]);
                 m_commandParts.Add(null);
@@ -81,6 +90,30 @@ namespace Fensanix.Foundation.Data.Sbo
                     m_commandParts.Add(subCommand[1]);
                 }
             }
+        }
+
+        /// <summary>
+        /// Splits the command at each '@' that is not inside a single-quoted string literal.
+        /// </summary>
+        private static string[] SplitOutsideLiterals(string command)
+        {
+            var parts = new List<string>();
+            var inLiteral = false;
+            var start = 0;
+            for (int i = 0; i < command.Length; ++i)
+            {
+                if (command[i] == '\'')
+                {
+                    inLiteral = !inLiteral;
+                }
+                else if (command[i] == '@' && !inLiteral)
+                {
+                    parts.Add(command.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            parts.Add(command.Substring(start));
+            return parts.ToArray();
         }
 
         /// <summary>
