@@ -53,9 +53,9 @@ namespace Fensanix.Foundation.Data.Sbo
             set
             {
                 base.ConnectionString = value;
-                // The ODBC string is rebuilt from ConnectionStringObject with the SQL Server
-                // helper, not with GetConnectionStringForHana as the constructor does.
-                m_odbcConn.ConnectionString = SqlConnectionHelper.GetConnectionStringForSqlServer(ConnectionStringObject.CompanyDB, ConnectionStringObject, true);
+                // The ODBC string is rebuilt from ConnectionStringObject with
+                // GetConnectionStringForHana, as the constructor does.
+                m_odbcConn.ConnectionString = GetConnectionStringForHana(ConnectionStringObject.CompanyDB, ConnectionStringObject);
             }
         }
 
