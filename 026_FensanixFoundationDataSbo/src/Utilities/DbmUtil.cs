@@ -352,7 +352,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 					SELECT rc.constraint_name as ""constraint_name"", rc.table_name as ""src_table_name"", rc.column_name as ""src_column_name"", 
 						referenced_table_name as ""dst_table_name"", referenced_column_name as ""dst_column_name""
 						FROM referential_constraints rc
-						INNER JOIN sys.constraints c ON c.constraint_name = rc.referenced_constraint_name
+						INNER JOIN sys.constraints c ON c.constraint_name = rc.referenced_constraint_name AND c.schema_name = rc.referenced_schema_name AND c.table_name = rc.referenced_table_name AND c.column_name = rc.referenced_column_name
 						WHERE rc.schema_name = " + qb.AsString(schema) + @"
 						ORDER BY rc.table_name, rc.constraint_name, c.position";
 
@@ -385,7 +385,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 						   AND d_kcu.constraint_schema = rc.unique_constraint_schema
 						   AND d_kcu.constraint_name = rc.unique_constraint_name
 						   AND d_kcu.ordinal_position = s_kcu.ordinal_position
-					ORDER BY s_kcu.table_name, s_kcu.ordinal_position";
+					ORDER BY s_kcu.table_name, rc.constraint_name, s_kcu.ordinal_position";
 			}
 
 			var constraintTable = new DataTable();
