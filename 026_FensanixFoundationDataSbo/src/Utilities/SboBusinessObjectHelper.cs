@@ -111,10 +111,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 else
                 {
                     header = fileLines[nLine].Split(new []{"\",\"", "','", "\";\"", "';'"}, StringSplitOptions.None);
-                    // Split always returns at least one element, so this branch always runs.
-                    // Parsing therefore always splits on bare ',' and ';', and quoted fields
-                    // containing those characters break apart.
-                    if (header.Length >= 1)
+                    // A single element means no quoted separator was found, so the line is
+                    // split on bare ',' and ';' instead.
+                    if (header.Length <= 1)
                     {
                         isQuoted = false;
                         header = fileLines[nLine].Split(new char[] { ',', ';' });
