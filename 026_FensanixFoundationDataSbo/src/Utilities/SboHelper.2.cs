@@ -249,11 +249,10 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             {
                 boBObj = GetSBOBusinessObject<SBObob>(connection, BoObjectTypes.oBridge);
                 boRecordSet = boBObj.Format_StringToDate(date);
-                // The DI API conversion runs and its result is unused. The return value comes only
-                // from parsing date as yyyyMMdd, so other formats throw FormatException.
+                // The return value is the date converted by the DI API.
                 DateTime tempDate = (DateTime)boRecordSet.Fields.Item(0).Value;
 
-                return DateTime.ParseExact(date, "yyyyMMdd", null);
+                return tempDate;
             }
             finally
             {
