@@ -643,7 +643,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             DataTable dt = ds.Tables.Add("BusinessObject");
             foreach (PropertyInfo boProperty in boProperties)
             {
-                dt.Columns.Add(boProperty.Name, boProperty.PropertyType).AllowDBNull = true;
+                dt.Columns.Add(boProperty.Name, Nullable.GetUnderlyingType(boProperty.PropertyType) ?? boProperty.PropertyType).AllowDBNull = true;
                 log.DebugFormat("Column with name '{0}' added to the dataSet. By default DBNull values are not allowed for this column.", boProperty.Name);
             }
 
