@@ -89,11 +89,11 @@ namespace Fensanix.Sbo.Logex.SelvoRix.Providers
         // ExportFile always returns true in this code, so the delete branch below is not reached
         // from it.
         if (ExportFile(docEntry, exportType, out fileBytes, out fileName, conn)) {
-          //if there is already a file name (filled by previous runs), then use it.
+          //if there is already the same file name (filled by previous runs), then use it.
           if (string.IsNullOrEmpty(tordeniaIntfLogDoc.FileName)) {
             tordeniaIntfLogDoc.FileName = fileName;
           }
-          else {
+          else if (string.Equals(tordeniaIntfLogDoc.FileName, fileName, StringComparison.OrdinalIgnoreCase)) {
             fileName = tordeniaIntfLogDoc.FileName;
           }          
           // CreateDirectory does nothing when the folder already exists, so it is safe to call on
@@ -102,7 +102,7 @@ namespace Fensanix.Sbo.Logex.SelvoRix.Providers
           var fullFileName = Path.Combine(outPath, fileName);
           // An existing file is never overwritten, so a retry after a successful write leaves the
           // earlier file as it is.
-          if (!File.Exists(fullFileName)) {
+          if (fileBytes != null && !File.Exists(fullFileName)) {
             // Writing to a ".tmp" name and then moving it means a reader of the folder never sees
             // a half-written file.
             File.WriteAllBytes(fullFileName + ".tmp", fileBytes);

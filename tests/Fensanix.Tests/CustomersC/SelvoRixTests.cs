@@ -90,11 +90,15 @@ namespace Fensanix.Tests.CustomersC
             using (var connection = Customers.IxneTorTests.OpenCompany())
             {
                 SetUpMonitor(connection);
+                // the views as SelvoRix's set-up makes them (Customers/SqlServerSetUpsTests)
+                using (var sqlServer = SqlServer.SqlServerCompany.Open(SqlServer.SqlServerCompany.Company))
+                    CustomerJobs.CustomerScriptsTests.CreateViews(sqlServer, typeof(Fensanix.Sbo.Logex.SelvoRix.BusinessObjects.PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.",
+                        "TORDENIA_PELSALIA_TNT_ADDRESS", "TORDENIA_PELSALIA_TNT_ARTICLE", "TORDENIA_PELSALIA_TNT_CONS", "TORDENIA_PELSALIA_TNT_PACK");
                 int docEntry = new Random().Next(1000000, int.MaxValue);
 
                 QualaRexTests.InTransaction(connection, () => new TordeniaGeneralProvider(connection).Export(docEntry, null));
 
-                // one entry per carrier file; each run stops at the missing output folder setting and views
+                // one entry per carrier file; the views have no rows for the document, so each run writes no file
                 int[] entries = MonitorEntries(connection, docEntry);
                 Assert.Equal(4, entries.Length);
                 var monitor = new TordeniaInterfaceMonitorProvider(connection);
@@ -104,9 +108,8 @@ namespace Fensanix.Tests.CustomersC
                     {
                         Assert.Equal("0", run.InterfaceTypeCode);
                         Assert.Equal(TordeniaInterfaceMonitorDirection.Export, run.Direction);
-                        Assert.Equal(TordeniaInterfaceMonitorStatus.Error, run.InterfaceStatus);
-                        Assert.Equal(TordeniaInterfaceMonitorProcessType.Error, Assert.Single(run.Lines).ProcessType);
-                        Assert.NotEmpty(run.Lines[0].Message);
+                        Assert.Equal(TordeniaInterfaceMonitorStatus.Processed, run.InterfaceStatus);
+                        Assert.Equal(TordeniaInterfaceMonitorProcessType.Processed, Assert.Single(run.Lines).ProcessType);
                     }
                 }
 
