@@ -181,7 +181,8 @@ namespace CustomProjects
             ProcessDefaultBuild(cpInfo, File.ReadAllLines(defaultBuild));
             // Must run after ProcessDefaultBuild: the WMS branch found there is the reference that
             // project and solution files are compared against.
-            ProcessSolutionAndProjectFiles(cpInfo, Path.Combine(path, "src"), 0);
+            if (Directory.Exists(Path.Combine(path, "src")))
+                ProcessSolutionAndProjectFiles(cpInfo, Path.Combine(path, "src"), 0);
         }
         private static void ProcessSolutionAndProjectFiles(CustomProjectInfo cpInfo, string path, int deep)
         {
@@ -385,7 +386,7 @@ namespace CustomProjects
 
         /// <summary>
         /// Returns the folder after "branches", e.g. "...\branches\V18_2_0000\src" gives
-        /// "V18_2_0000"; throws if no such segment exists.
+        /// "V18_2_0000"; returns an empty string if no such segment exists.
         /// </summary>
         private static string GetBranch(string path)
         {
@@ -394,8 +395,10 @@ namespace CustomProjects
                 return path;
             }
             int offset = path.IndexOf("branches", StringComparison.OrdinalIgnoreCase);
+            if (offset < 0)
+                return string.Empty;
             var arr = path.Substring(offset).Split(new char[] { '\\' });
-            return arr[1];
+            return arr.Length > 1 ? arr[1] : string.Empty;
         }
         /// <summary>
         /// Returns the token after a "value" token, e.g. value="9.3" gives "9.3"; a "value" token
@@ -415,7 +418,7 @@ namespace CustomProjects
 
         }
         /// <summary>
-        /// Replaces underscores with dots and drops the last four characters, then a trailing ".1":
+        /// Replaces underscores with dots and drops the last five characters, then a trailing ".1":
         /// "V18_2_1_0000" gives "V18.2".
         /// </summary>
         private static string GetBranchVersion(string oVer)
@@ -425,7 +428,7 @@ namespace CustomProjects
                 return oVer;
             }
             var branch = oVer.Replace('_', '.');                // strip _0000
-            branch = branch.Substring(0, branch.Length - 4);
+            branch = branch.Substring(0, branch.Length - 5);
             if (branch.EndsWith(".1"))                          // strip . 1
                 return branch.Substring(0, branch.Length - 2);
             return branch;
@@ -564,7 +567,7 @@ namespace CustomProjects
                         bool error = false;
                         // Length of at least 7 keeps trunk and short names out; the ordinal string
                         // comparison means e.g. "V2021.01" is later than "V2020.08".
-                        if (cp.DefaultSboVersion[0] == '9' && cp.WmsVer.Length >= 7 && cp.WmsVer.ToUpper().CompareTo("V2020.08") > 0)
+                        if (cp.DefaultSboVersion[0] == '9' && cp.WmsVer != null && cp.WmsVer.Length >= 7 && cp.WmsVer.ToUpper().CompareTo("V2020.08") > 0)
                         {
                             error = true;
                         }
