@@ -24,6 +24,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 
         private void m_btnOk_Click(object sender, EventArgs e)
         {
+            if (m_cmbLevels.SelectedItem == null)
+            {
+                return;
+            }
             string levelStr = m_cmbLevels.SelectedItem.ToString();
             if (m_levels[levelStr] != LogLevels.OFF)
             {
@@ -34,8 +38,16 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                 {
                     foreach (XmlNode filterNode in filterNodes)
                     {
-                        filterNode.SelectSingleNode("levelMin").Attributes["value"].Value = levelStr;
-                        filterNode.SelectSingleNode("levelMax").Attributes["value"].Value = LogLevels.FATAL.ToString();
+                        XmlNode minNode = filterNode.SelectSingleNode("levelMin");
+                        XmlNode maxNode = filterNode.SelectSingleNode("levelMax");
+                        if (minNode != null)
+                        {
+                            minNode.Attributes["value"].Value = levelStr;
+                        }
+                        if (maxNode != null)
+                        {
+                            maxNode.Attributes["value"].Value = LogLevels.FATAL.ToString();
+                        }
                     }
                 }
             }
