@@ -553,6 +553,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                     string[] version = GetSboVersion().Split('.');
                     parts[1] = " Version=" + version[0] + ".0.0.0";
                     lines[i] = string.Join(",", parts);
+                    if (!origLine.Equals(lines[i]))
+                    {
+                        anyChanges = true;
+                    }
                 }
 
                 //Relink file pathnames to PNG
@@ -582,8 +586,8 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                 AddWarningOrErrorLog("Fensanix.Sbo.Logex.Shared project reference is missing from file: " + filePathName);
             }
 
-            // The file is rewritten only when an assembly name or PNG path changed. Interop
-            // version edits alone do not set anyChanges.
+            // The file is rewritten only when an assembly name, interop version or PNG path
+            // changed.
             if (anyChanges)
             {
                 File.WriteAllLines(filePathName, lines);
