@@ -309,6 +309,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
             // Administrators run an existing .exe component directly. The return stops the query
             // branch from also firing.
             if (MainFormProvider.IsUserAdministrator && 
+                e.Node.Tag != null &&
                 ((BaseNodeType)e.Node.Tag).GetType() == typeof(InstalledComponentNodeType) && 
                 Path.GetExtension(e.Node.ToolTipText).ToLower() == ".exe" &&
                 File.Exists(e.Node.ToolTipText))
@@ -317,7 +318,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                 return;
             }
             
-            if (((BaseNodeType)e.Node.Tag).GetType() == typeof(SboQueryNodeType) || ((BaseNodeType)e.Node.Tag).GetType() == typeof(SboCustomQueryNodeType))
+            if (e.Node.Tag != null && (((BaseNodeType)e.Node.Tag).GetType() == typeof(SboQueryNodeType) || ((BaseNodeType)e.Node.Tag).GetType() == typeof(SboCustomQueryNodeType)))
             {
                 // The edit handler reads m_rClickNode, so it is set here to reuse the right-click
                 // action for a double-click.
@@ -346,7 +347,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                     BaseNodeType nodeData = null;
                     // Starting at the selected node, F1 looks at most two levels up for an
                     // SboDbNodeType. Deeper nodes fall through to the auto-selection below.
-                    if (tvData.SelectedNode.Tag.GetType() == typeof(SboDbNodeType))
+                    if (tvData.SelectedNode.Tag != null && tvData.SelectedNode.Tag.GetType() == typeof(SboDbNodeType))
                     {
                         nodeData = (BaseNodeType)tvData.SelectedNode.Tag;
                     }
@@ -354,13 +355,14 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                     {
                         if (tvData.SelectedNode.Parent != null)
                         {
-                            if (tvData.SelectedNode.Parent.Tag.GetType() == typeof(SboDbNodeType))
+                            if (tvData.SelectedNode.Parent.Tag != null && tvData.SelectedNode.Parent.Tag.GetType() == typeof(SboDbNodeType))
                             {
                                 nodeData = (BaseNodeType)tvData.SelectedNode.Parent.Tag;
                             }
                             else
                             {
                                 if((tvData.SelectedNode.Parent.Parent != null) &&
+                                    (tvData.SelectedNode.Parent.Parent.Tag != null) &&
                                     (tvData.SelectedNode.Parent.Parent.Tag.GetType() == typeof(SboDbNodeType))
                                    )
                                 {
