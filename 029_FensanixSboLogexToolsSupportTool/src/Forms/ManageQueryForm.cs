@@ -214,7 +214,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
             {
                 this.txtFile.Text = this.Query.FileName;
                 this.txtSqlCommand.Text = "-- Missing SQL file --";
-                this.chbSqlFile.Checked = false;
+                this.chbSqlFile.Checked = true;
             }
 
             if (this.txtSqlCommand.Text.IndexOf(Environment.NewLine) < 0 && this.txtSqlCommand.Text.IndexOf("\n") >= 0)
@@ -555,10 +555,12 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                         {
                             switch (token.tokentype)
                             {
+                                case ETokenType.ttsinglequotedstring:
+                                    sb.Append(token.astext + " ");
+                                    break;
                                 case ETokenType.ttidentifier:
                                 case ETokenType.ttidentifierchain:
                                 case ETokenType.ttdoublequotedstring:
-                                case ETokenType.ttsinglequotedstring:
                                     string obj = token.toUnQuotedString();
                                     switch (token.DbObjType)
                                     {
@@ -700,10 +702,12 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                                 {
                                     switch (token.tokentype)
                                     {
+                                        case ETokenType.ttsinglequotedstring:
+                                            line.Append(token.astext + " ");
+                                            break;
                                         case ETokenType.ttidentifier:
                                         case ETokenType.ttidentifierchain:
                                         case ETokenType.ttdoublequotedstring:
-                                        case ETokenType.ttsinglequotedstring:
                                             string obj = token.toUnQuotedString();
                                             string objLower = obj.ToLower();
                                             if (!(objLower.StartsWith("current_") || (token.nextSolidToken() != null && token.nextSolidToken().toUnQuotedString() == "(")))
