@@ -290,6 +290,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
         {
             // SetLast runs before the result is built. Both read m_selectedTableName and the alias
             // box, and both need to happen before Close.
+            if (m_cbxTableSet.SelectedIndex >= 0)
+            {
+                m_selectedTableName = m_cbxTableSet.SelectedItem.ToString();
+            }
             SetLast();
             GetResult = TableAndAlias();
             DialogResult = DialogResult.OK;
