@@ -148,7 +148,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 			{
 				this.m_cmbVisualStudioScan.SelectedIndex = VisualStudioStarterForm.s_scanSelectedVS;
 			}
-			this.m_cmbVisualStudioWms.DataSource = VisualStudioStarterForm.s_VsList;
+			this.m_cmbVisualStudioWms.DataSource = new List<string>(VisualStudioStarterForm.s_VsList);
 			if (VisualStudioStarterForm.s_wmsSelectedVS < this.m_cmbVisualStudioWms.Items.Count)
 			{
 				this.m_cmbVisualStudioWms.SelectedIndex = VisualStudioStarterForm.s_wmsSelectedVS;
@@ -255,7 +255,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 			// the start button state for the tab shown.
 			this.tabDev_SelectedIndexChanged(null, null);
 			this.m_startMode = false;
-			this.SetStartButtonEnableOnAnyChecked();
+			this.tabDev_SelectedIndexChanged(null, null);
 			if (this.m_cmbVisualStudioScan.SelectedItem != null)
 			{
 				this.m_gbVs2008.Text = (this.m_chbNoVs2008.Checked ? this.m_cmbVisualStudioScan.SelectedItem.ToString() : "Visual Studio 2008");
@@ -482,7 +482,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 						if (File.Exists(text))
 						{
 							num = 2000;
-							Process.Start(fileName, text);
+							Process.Start(fileName, "\"" + text + "\"");
 						}
 					}
 				}
@@ -498,10 +498,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 						// selected Visual Studio instead, e.g. "BXMobileLMSClient.sln" becomes
 						// "BXMobileLMSClient_4.sln".
 						string text2 = Path.Combine(this.m_tbRoot.Text, this.m_chbNoVs2008.Checked ? (keyValuePair2.Value.Substring(0, keyValuePair2.Value.Length - 4) + "_4" + ".sln") : keyValuePair2.Value);
-						if (File.Exists(text2))
+						if (File.Exists(text2) && (this.m_chbNoVs2008.Checked || VisualStudioStarterForm.s_vs2008 != null))
 						{
 							num = 2000;
-							Process.Start(this.m_chbNoVs2008.Checked ? fileName : VisualStudioStarterForm.s_vs2008, text2);
+							Process.Start(this.m_chbNoVs2008.Checked ? fileName : VisualStudioStarterForm.s_vs2008, "\"" + text2 + "\"");
 						}
 					}
 				}
@@ -776,7 +776,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 					path = Path.Combine(this.m_wmsDevRoot, "Projects", this.ProjectDir(this.m_cmbCustomProject.SelectedItem.ToString()), "src\\Logex");
 				}
 			}
-			foreach (string text in Directory.GetFiles(path, "*.sln"))
+			foreach (string text in (Directory.Exists(path) ? Directory.GetFiles(path, "*.sln") : new string[0]))
 			{
 				string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(text);
 				if (!fileNameWithoutExtension.Contains("Installer") && !fileNameWithoutExtension.Contains("ThinClient"))
