@@ -84,9 +84,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
             foreach (XmlStructures.WmsVersion ver in MainFormProvider.Versions.Versions)
             {
                 int index = ver.Name.IndexOf('.');
-                if (index >= 4)
+                if (index >= 1)
                 {
-                    string name = "   ".Substring(0, 4 - index) + ver.Name;
+                    string name = "   ".Substring(0, Math.Max(0, 4 - index)) + ver.Name;
                     // The numbers go between single quotes on purpose:
                     // cbxDbVersions_SelectedIndexChanged splits the item on quote characters to
                     // get them back.
