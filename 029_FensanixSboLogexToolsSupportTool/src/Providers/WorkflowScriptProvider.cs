@@ -245,7 +245,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Providers
 					sb.Append( workflow.Name + "\tModified - update time: " + workflow.UpdateTime + Environment.NewLine );
 					countMod++;
 				}
-				else if (workflow.Version != actVers && workflow.VerInf[actVers] != workflow.Md5)
+				else if (workflow.Version != actVers && (!workflow.VerInf.ContainsKey( actVers ) || workflow.VerInf[actVers] != workflow.Md5))
 				{
 					sb.Append( workflow.Name + "\tdifferent version: " + workflow.Version + " - update time: " + workflow.UpdateTime + Environment.NewLine );
 					countDif++;
