@@ -43,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.TreeNodeTypes
       var path = Path.GetDirectoryName(DefPath);
       // Stops the step back once it would leave the watched root; the length check allows for one
       // trailing separator.
-      if (path.Length + 1 >= PathName.Length)
+      if (path != null && path.Length + 1 >= PathName.Length)
       {
         DefPath = path;
         return true;
