@@ -311,7 +311,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 					base.InterceptKeyUp(e);
 				}
 			}
-			base.InterceptKeyUp(e);
 		}
 
 		private void m_txtBarCode_Click(object sender, EventArgs e)
