@@ -243,7 +243,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             this.m_tlpBeasLockedItem.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 95F));
             this.m_tlpBeasLockedItem.Controls.Add(this.m_lblBeasLockedItemType, 0, 0);
             this.m_tlpBeasLockedItem.Controls.Add(this.m_lblCustomerName, 0, 2);
-            this.m_tlpBeasLockedItem.Controls.Add(this.m_lblQuantity, 0, 2);
+            this.m_tlpBeasLockedItem.Controls.Add(this.m_lblQuantity, 0, 3);
             this.m_tlpBeasLockedItem.Controls.Add(this.m_lblCustomerCode, 0, 1);
             this.m_tlpBeasLockedItem.Location = new System.Drawing.Point(0, 0);
             this.m_tlpBeasLockedItem.Margin = new System.Windows.Forms.Padding(0);
