@@ -243,7 +243,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
     private void UpdateItemText()
     {
-      m_lblItem.Text = m_lblItem.Text = m_itemDescription;
+      m_lblItem.Text = Fensanix.Foundation.Utilities.FormattingHelper.BuildItemDescription(m_itemCode, m_itemDescription, m_itemBarcode);
     }
 
     /// <summary>
