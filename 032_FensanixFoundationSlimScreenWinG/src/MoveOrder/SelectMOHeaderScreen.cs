@@ -64,7 +64,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 		{
 			base.OnLoad(e);
 
-			// A set assigned after load is shown only once the filter text changes.
+			// A set assigned after load is shown through the current filter by the MODS setter.
 			if (m_dsMO.Tables.Count > 0)
 			{
 				m_dgMO.DataSource = m_dsMO.Tables[0];
@@ -156,6 +156,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 			{
 				KnownDataSets.MoveOrderHeaderDataSet.ValidateMatchesDataSet(value);
 				m_dsMO = value;
+				if (Created && m_dsMO.Tables.Count > 0)
+				{
+					m_txtMO_TextChanged(m_txtMO, EventArgs.Empty);
+				}
 			}
 		}
 
