@@ -258,10 +258,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
             this.m_lblSSCC.Text = m_sscc;
 
             // if isfullpallet then show pallet icon
-            if (this.m_isFullPallet == "Y")
-            {
-                m_pbPallet.Visible = true;
-            }
+            m_pbPallet.Visible = this.m_isFullPallet == "Y";
             if(String.IsNullOrEmpty(this.m_batchNumber2) && String.IsNullOrEmpty(this.m_batchNumber))
             {
                 m_lblBatch.Visible = false;
