@@ -734,6 +734,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
             this.Controls.SetChildIndex(this.m_lblMaxQty, 0);
             this.Controls.SetChildIndex(this.m_lblMaxQty_LBL, 0);
             this.ResumeLayout(false);
+            this.ResumeLayout(false);
             this.PerformLayout();
         }
 
