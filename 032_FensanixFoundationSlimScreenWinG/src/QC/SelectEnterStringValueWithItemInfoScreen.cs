@@ -167,7 +167,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
                 }
             }
 
-            base.OnKeyPress(e);
+            base.InterceptKeyPress(e);
         }
 
         protected override void Forward()
@@ -212,7 +212,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
         private void m_dgStringValue_MouseDown(object sender, MouseEventArgs e)
         {
             // In select-only mode the selected row itself is the answer, so nothing is copied.
-            if(!m_onlySelectStringValue)
+            if(!m_onlySelectStringValue && m_dgStringValue.DataGridView.SelectedRows.Count > 0)
             {
                 m_txtStringValue.Text = m_dgStringValue.DataGridView.SelectedRows[0].Cells[ CodeNameDataSet.Columns.CODE.Name ].Value.ToString();
                 m_txtStringValue.Focus();
