@@ -181,6 +181,8 @@ $$;
 
 -- Functions of SQL Server that PostgreSQL has under other names or not at all.
 CREATE OR REPLACE FUNCTION mssql.getdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS 'SELECT LOCALTIMESTAMP';
+-- SCOPE_IDENTITY(): the key the session's last insert took (its sequence's, as @@IDENTITY reads it; the company has no triggers)
+CREATE OR REPLACE FUNCTION mssql.scope_identity() RETURNS BIGINT LANGUAGE sql VOLATILE AS 'SELECT lastval()';
 CREATE OR REPLACE FUNCTION mssql.getutcdate() RETURNS TIMESTAMP LANGUAGE sql STABLE AS $$ SELECT CAST(now() AT TIME ZONE 'UTC' AS TIMESTAMP) $$;
 -- HASHBYTES('MD5', text): the hash of the text's bytes (the data layer's check that a row is unchanged since it was read)
 CREATE OR REPLACE FUNCTION mssql.hashbytes(algorithm VARCHAR, value TEXT) RETURNS BYTEA LANGUAGE sql IMMUTABLE AS $$
