@@ -199,11 +199,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // Later values for the same key overwrite earlier ones.
                         AddDeliveryHeadInfo(deliveryHeaderData, delNote);
 
-                        if (copyHeaderTexts)
-                        {
-                            delNoteProv.AddTextLinesToDocument(delNote);
-                        }
-
                         if (deliveryHeaderData == null)
                         {
                             deliveryHeaderData = new TordeniaDictionary<string, object>();
@@ -219,6 +214,16 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // matches.
                         newLine.BaseType = ((int)addItem.BaseType) == -1 ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
                         newLine.BaseEntry = addItem.DocEntry.Value;
+
+                        if (newLine.BaseType == SboLinkDocumentType.SalesOrder && !listOfSourceSalesOrders.Contains(addItem.DocEntry.Value))
+                        {
+                            listOfSourceSalesOrders.Add(addItem.DocEntry.Value);
+                        }
+
+                        if (newLine.BaseType == SboLinkDocumentType.SalesInvoice && !listOfSourceSalesInvoices.Contains(addItem.DocEntry.Value))
+                        {
+                            listOfSourceSalesInvoices.Add(addItem.DocEntry.Value);
+                        }
 
                         DocumentLineRef currentLineRef = new DocumentLineRef(((int)addItem.BaseType == -1 ? "17" : ((int)addItem.BaseType).ToString()), addItem.DocEntry.Value, addItem.LineNr.HasValue ? addItem.LineNr.Value : -1);
                         
@@ -245,15 +250,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // The dictionary is created per item, so the correction applies only to
                         // the line just added.
                         SetCorrectSalesItemQuantity(currentSalesItemComponentToAdd, itemInfosCache);
-
-                        if(expenseType != null)
-                        {
-                            IAdditionalExpensesGenerator additionalExpensesGenerator = (IAdditionalExpensesGenerator)Activator.CreateInstance(expenseType);
-                            additionalExpensesGenerator.Connection = base.Connection;
-                            // Additional expenses are regenerated on the whole delivery after each
-                            // line, not once per delivery.
-                            additionalExpensesGenerator.GenerateAdditionalExpenses(delNote);
-                        }
                     }
 
                     // Lines have been added, filling other fields & add deliveries...
@@ -264,6 +260,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         {
                             int newDocEntry;
                             DocumentRef docRef;
+
+                            if(expenseType != null)
+                            {
+                                IAdditionalExpensesGenerator additionalExpensesGenerator = (IAdditionalExpensesGenerator)Activator.CreateInstance(expenseType);
+                                additionalExpensesGenerator.Connection = base.Connection;
+                                additionalExpensesGenerator.GenerateAdditionalExpenses(delNoteBO);
+                            }
 
                             FillHeadAndTextLinesAndPackagesAndAddDeliveryNote(listOfSalesDeliveryNotes, deliveryHeaderData, copyHeaderTexts, delNoteBO, delNoteProv, itemInfosCache, fillPackingInfo, itemLineSalesItemQuantities, out newDocEntry, out docRef);
                         }
