@@ -219,6 +219,48 @@ namespace Fensanix.Tests.Ose
             }
         }
 
+        [Fact]
+        public void MoveOrder_RefusesLinesToDifferentDestinationLogisticUnits()
+        {
+            string company = Build();
+            string item = Code("I");
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var sboItem = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                sboItem.ItemCode = item;
+                sboItem.ItemName = "Moved item";
+                Assert.Equal(0, sboItem.Add());
+            }
+
+            // Two lines to the same bin, the first onto no logistic unit, the second onto a new one.
+            Save(company, connection =>
+            {
+                var orders = new TordeniaMoveOrderProvider(connection);
+                int luid = new TordeniaLogisticUnitIDProvider(connection).GenerateNewLogisticUnit();
+                using (TordeniaMoveOrder order = orders.GetNewBO())
+                {
+                    order.DueDate = DateTime.Today;
+                    order.MoveOrderType = TordeniaMoveOrderType.Move;
+                    order.FromTordeniaWhsCode = Code("WA");
+                    order.ToTordeniaWhsCode = Code("WA");
+                    foreach (int? destinationLuid in new int?[] { null, luid })
+                    {
+                        TordeniaMoveOrderLine line = orders.GetNewAddedLine(order);
+                        line.ItemCode = item;
+                        line.Quantity = 2;
+                        line.QuantityPerUom = 1;
+                        line.QualityStatusCode = "RELEASED";
+                        line.SourceStorageLocationCode = Code("B1");
+                        line.DestinationStorageLocationCode = Code("B2");
+                        line.DestinationLogisticUnitIdentKey = destinationLuid;
+                    }
+
+                    var errors = orders.IsNewBOValid(order).Select(e => e.ErrorCode).ToList();
+                    Assert.Equal(new[] { Fensanix.Sbo.Logex.Data.FensanixErrorCodes.AllDestinationLUIDsShouldBeTheSame }, errors);
+                }
+            });
+        }
+
         /// <summary>
         /// What Copy OSE rests on: an object loaded from a stored row and added as a new one (as the copy
         /// adds the source's elements to the destination) is then updated against the row it was added as.
