@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Transactions;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -137,6 +139,60 @@ namespace Fensanix.Tests.ToolsJobs
                 Assert.DoesNotContain("AddSboSalesDeliveryFromTordeniaSalesShipping(" + shipping + ")", job.Run(typeof(SalesDeliveryToolCommandLineSettings).Assembly, company, null));
             }
         }
+        /// <summary>
+        /// Bulk shipping through the company's delivery generator (no program of the tree starts it): an order of two
+        /// lines shipped from the bin with a return date becomes one delivery, and the order takes the return date.
+        /// </summary>
+        [Fact]
+        public void BulkShippedOrder_TakesTheReturnDate()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string code = "SDB" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+            DateTime returnDate = DateTime.Today.AddDays(14);
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                partner.CardCode = code;
+                partner.CardName = "Bulk customer";
+                Assert.Equal(0, partner.Add());
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, false);
+                var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                document.CardCode = code;
+                document.DocDueDate = DateTime.Today;
+                foreach (string item in new[] { code + "1", code + "2" })
+                {
+                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    master.ItemCode = item;
+                    Assert.Equal(0, master.Add());
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                        "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", item, code + "B");
+                    if (item != code + "1")
+                        document.Lines.Add();
+                    document.Lines.ItemCode = item;
+                    document.Lines.Quantity = item == code + "1" ? 4 : 3;
+                    document.Lines.Price = 2;
+                    document.Lines.WarehouseCode = code;
+                }
+                Assert.Equal(0, document.Add());
+                int order = int.Parse(connection.Company.GetNewObjectKey());
+
+                SboHelper.SboUsername = connection.SboUserName;
+                var itemInfos = new TordeniaItemAllConnectionsProvider(connection).GetCachedItemInfoInDictionary(new[] { code + "1", code + "2" });
+                var items = new List<BulkShipItemInfo>();
+                foreach (int line in new[] { 0, 1 })
+                {
+                    items.Add(new BulkShipItemInfo { CardCode = code, DocEntry = order, LineNr = line, BaseType = SboLinkDocumentType.SalesOrder,
+                        ItemInfo = itemInfos[code + (line + 1)], SboWarehouseCode = code, SiloTankCode = code + "B", Quantity = 4 - line,
+                        QuantityPerUom = 1, QualityStatusCode = "RELEASED", BatchInfo = new BatchInfo() });
+                }
+                DocumentRef delivery = Assert.Single(new TordeniaSalesDeliveryNoteProvider(connection).AddSalesDeliveryNoteForBulkShipping(null, items, null, null, returnDate));
+
+                Assert.Equal(2, Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"DLN1\" WHERE \"DocEntry\" = " + delivery.DocEntry + " AND \"BaseEntry\" = " + order).Fields.Item(0).Value));
+                Assert.Equal(returnDate, Convert.ToDateTime(ToolJob.Query(connection, "SELECT \"U_TORDENIA_REDA\" FROM \"ORDR\" WHERE \"DocEntry\" = " + order).Fields.Item(0).Value));
+            }
+        }
+
             /// <summary>The company's element of the organisation structure, which deliveries read their settings from, where it is missing.</summary>
         internal static void AddCompanyElement(SboConnection connection, string company)
         {
