@@ -682,6 +682,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         return true;
                     });
+                    bool imported = false;
                     try
                     {
                         // Import final, can only write changes directly to DB (forcing one associated connection for now)
@@ -697,6 +698,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 linkedDocEntry = sboSalesReturnInterface.ImportSalesReturn(fi.FullName, sboConn);
                                 return true;
                             });
+                        imported = true;
 
                         intfMon.LinkedDocEntry = linkedDocEntry;
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -705,8 +707,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // After a successful import the file is moved to the archive folder. If it
-                        // is no longer at its source path, the import is treated as failed and the
-                        // catch below records it.
+                        // is no longer at its source path, the catch below records it; the entry
+                        // stays Processed because the return was created.
                         string destFile = Path.Combine(archivePath, fi.Name);
 
                         if (File.Exists(fi.FullName))
@@ -725,7 +727,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // reprocessing run can find it there by name.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLine.CreateDateTime = DateTime.Now;
                             intfLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -745,7 +747,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error(string.Empty, ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLine =
                                 intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLine.CreateDateTime = DateTime.Now;
