@@ -942,6 +942,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     });
 
                     // Process message \\
+                    bool imported = false;
                     try {
                         int? linkedDocEntry = null;
 
@@ -955,6 +956,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 
                             return true;
                         });
+                        imported = true;
 
                         // The monitor fields are only changed in memory here and are saved at line
                         // 854.
@@ -968,7 +970,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 
                         if (File.Exists(currentFile.FullName)) {
                             // Moving the file into the archive marks it as done. If the file is
-                            // missing, the import is recorded as an error.
+                            // missing, an error line is added; the entry stays Processed because
+                            // the delivery was created.
                             File.Move(currentFile.FullName, archiveFile);
                         } else {
                             throw new FensanixException(FensanixErrors.FileNotFound(s_log, currentFile.FullName));
@@ -976,7 +979,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     } catch (Exception ex) {
                         s_log.Error(String.Empty, ex);
                         try {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -992,7 +995,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                             }
                         } catch (Exception exc) {
                             s_log.Error(String.Empty, exc);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
