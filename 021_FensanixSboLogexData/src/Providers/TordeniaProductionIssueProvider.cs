@@ -393,6 +393,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							}
 							return true;
 						} );
+						bool imported = false;
 						try {
 							int? linkedDocEntry = null;
 							// The import runs in its own transaction; when it fails, no goods
@@ -403,6 +404,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 								linkedDocEntry = intf.ImportProductionIssue( fi.FullName, connection, null );
 								return true;
 							} );
+							imported = true;
 							intfMon.LinkedDocEntry = linkedDocEntry;
 
 							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -411,8 +413,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 							string archiveFullFileName = Path.Combine( archivePath, fi.Name );
 							// The file is moved to the archive only after the import has
-							// committed; a missing file at this point counts as a failure and
-							// sends the entry to the error branch.
+							// committed; a missing file at this point sends the entry to the
+							// error branch, where it stays Processed because the issue exists.
 							if ( File.Exists( fi.FullName ) ) {
 								File.Move( fi.FullName, archiveFullFileName );
 							} else {
@@ -422,9 +424,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							s_log.Error( "", ex );
 							// Moving the file to the error path can itself fail, for example when
 							// a file with that name already exists there; the nested handler still
-							// records the monitor as broken, and the file stays where it was.
+							// records the error, and the file stays where it was.
 							try {
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+								intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 								TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine( intfMon, true );
 								intfMonLine.CreateDateTime = DateTime.Now;
 								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -439,7 +441,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 							} catch ( Exception ex1 ) {
 								s_log.Error( "", ex1 );
 
-								intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+								intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 								TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine( intfMon, true );
 								intfMonLine.CreateDateTime = DateTime.Now;
 								intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
