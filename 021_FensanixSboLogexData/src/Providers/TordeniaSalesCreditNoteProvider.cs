@@ -162,6 +162,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                         return true;
                     });
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = null;
@@ -176,6 +177,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             linkedDocEntry = intf.ImportSalesCreditNote(fi.FullName, conn2);
                             return true;
                         });
+                        imported = true;
 
                         // The monitor is only marked processed after the import transaction has
                         // returned without throwing.
@@ -187,9 +189,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         // move file to archive directory
                         string archivedFilePath = Path.Combine(archivePath, fi.Name);
-                        // If the file is missing, this throws into the catch below. The record is
-                        // then switched to Error even though the credit note may already have been
-                        // added.
+                        // If the file is missing, this throws into the catch below. The record
+                        // stays Processed because the credit note was added.
                         if (File.Exists(fi.FullName))
                         {
                             File.Move(fi.FullName, archivedFilePath);
@@ -208,7 +209,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         try
                         {
                             // Set interface status to error and move file to Error dir
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonErrLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonErrLine.CreateDateTime = DateTime.Now;
                             intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -227,7 +228,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception exIn)
                         {
                             s_log.Error(String.Empty, exIn);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonErrLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfMonErrLine.CreateDateTime = DateTime.Now;
                             intfMonErrLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
