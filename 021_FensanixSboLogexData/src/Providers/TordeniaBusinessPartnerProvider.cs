@@ -534,6 +534,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             return true;
                         });
                     //import the document, this is implemented in the current interface
+                    bool imported = false;
                     try
                     {
                         // The import runs in its own transaction. A failure rolls back only that
@@ -547,6 +548,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             return true;
                         });
+                        imported = true;
 
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
@@ -556,8 +558,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         //move processed files away.
                         string fileCheck = Path.Combine(archivePath, fi.Name);
                         // The file is archived only after a successful import. If it has gone
-                        // missing, the throw sends the run down the error path, so the status
-                        // becomes NOK even though the import committed.
+                        // missing, the throw sends the run down the error path, where the status
+                        // stays Processed because the import committed.
                         if (File.Exists(fi.FullName))
                             File.Move(fi.FullName, fileCheck);
                         else
@@ -571,7 +573,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // next file.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -588,7 +590,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error("", ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
