@@ -235,6 +235,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return true;
                     });
 
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = default(int?);
@@ -250,6 +251,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             return true;
                         });
+                        imported = true;
 
                         intfMon.LinkedDocEntry = linkedDocEntry;
 
@@ -259,7 +261,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         line.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 
                         // The file moves to the archive only after the import succeeded. A missing
-                        // file raises, and the catch below records that as an error.
+                        // file raises, and the catch below adds an error line; the entry stays
+                        // Processed because the credit note was created.
                         string destFile = Path.Combine(archivePath, fi.Name);
                         if (File.Exists(fi.FullName)) { File.Move(fi.FullName, destFile); }
                         else { throw new FensanixException(FensanixErrors.FileNotFound(s_log, fi.FullName)); }
@@ -273,7 +276,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // the run never stays InProgress.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine lineError = intfMonProv.GetNewAddedLine(intfMon, true);
                             lineError.CreateDateTime = DateTime.Now;
                             lineError.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -286,7 +289,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error(string.Empty, ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine lineError = intfMonProv.GetNewAddedLine(intfMon, true);
                             lineError.CreateDateTime = DateTime.Now;
                             lineError.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
