@@ -168,6 +168,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						}
 						return true;
 					}, new object[0]);
+					bool imported = false;
 					try
 					{
 						int? linkedDocEntry = null;
@@ -181,6 +182,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							linkedDocEntry = new int?(sboPurchaseInvoiceInterface.ImportPurchaseInvoice(fi.FullName, sboConnection));
 							return true;
 						}, new object[0]);
+						imported = true;
 						intfMon.LinkedDocEntry = linkedDocEntry;
 						intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
 						TordeniaInterfaceMonitorLine newAddedLine = intfMonProv.GetNewAddedLine(intfMon, true);
@@ -188,7 +190,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						newAddedLine.ProcessType = TordeniaInterfaceMonitorProcessType.Processed;
 						// The file is archived only after the import transaction has finished. If
 						// the file has vanished, the exception sends the entry down the failure
-						// path, so it is marked Failed even though a document was already created.
+						// path, where it stays Processed because the document was created.
 						string destFileName = Path.Combine(archivePath, fi.Name);
 						if (File.Exists(fi.FullName))
 						{
@@ -208,7 +210,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						// never stays in status New.
 						try
 						{
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine newAddedLine2 = intfMonProv.GetNewAddedLine(intfMon, true);
 							newAddedLine2.CreateDateTime = DateTime.Now;
 							newAddedLine2.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -226,7 +228,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						catch (Exception ex2)
 						{
 							s_log.Error(string.Empty, ex2);
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							TordeniaInterfaceMonitorLine newAddedLine3 = intfMonProv.GetNewAddedLine(intfMon, true);
 							newAddedLine3.CreateDateTime = DateTime.Now;
 							newAddedLine3.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
