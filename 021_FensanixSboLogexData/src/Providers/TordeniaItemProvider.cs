@@ -566,6 +566,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }));
 
                     // Import item master data
+                    bool imported = false;
                     try
                     {
                         // The import runs in its own transaction, separate from the monitor
@@ -579,6 +580,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intf.ImportItemMasterData(fileInfo.FullName, sboConnection);
                             return true;
                         }));
+                        imported = true;
 
                         // Update monitor status
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -609,7 +611,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         try
                         {
                             // Update monitor status
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 
                             // Add error line
                             TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
@@ -632,7 +634,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             s_log.Error("", exEx);
                             // Update monitor status
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 
                             // Add error line
                             TordeniaInterfaceMonitorLine line = intfMonProv.GetNewAddedLine(intfMon, true);
