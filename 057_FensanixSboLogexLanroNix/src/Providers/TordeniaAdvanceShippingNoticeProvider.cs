@@ -146,6 +146,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                         return true;
                     });
 
+                    bool imported = false;
                     try
                     {
                         List<DocumentRef> linkedDocEntries = null;
@@ -157,6 +158,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                             linkedDocEntries = intf.ImportAdvanceShippingNotice(fi.FullName, connInDelegate);
                             return true;
                         });
+                        imported = true;
 
                         // A link is recorded only when the import produced exactly one document.
                         // With zero documents, or with several, the monitor entry keeps no link.
@@ -176,9 +178,8 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
 
                         string fileArchivePath = Path.Combine(archivePath, fi.Name);
                         // The file is moved to the archive only after a successful import. If it
-                        // is no longer in place, the throw sends the run into the error branch.
-                        // That branch marks the entry as failed even though the import itself
-                        // succeeded.
+                        // is no longer in place, the throw sends the run into the error branch,
+                        // where the entry stays Processed because the import itself succeeded.
                         if (File.Exists(fi.FullName))
                             File.Move(fi.FullName, fileArchivePath);
                         else throw new FensanixException(Fensanix.Foundation.FensanixErrors.FileNotFound(s_log, fi.FullName));
@@ -190,11 +191,10 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
 
                         // Recording the failure can fail in turn, for example when the file cannot
                         // be moved to the error folder. The nested handler still adds an error
-                        // line, so the monitor entry never stays in a non-error status after a
-                        // failure.
+                        // line.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 
                             TordeniaInterfaceMonitorLine tordeniaInterfaceLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             tordeniaInterfaceLog.CreateDateTime = DateTime.Now;
@@ -211,7 +211,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error(string.Empty, ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 
                             TordeniaInterfaceMonitorLine tordeniaInterfaceLogError = intfMonProv.GetNewAddedLine(intfMon, true);
                             tordeniaInterfaceLogError.CreateDateTime = DateTime.Now;
