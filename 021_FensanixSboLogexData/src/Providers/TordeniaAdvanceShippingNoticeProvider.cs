@@ -199,6 +199,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return true;
           });
 
+          bool imported = false;
           try
           {
             List<DocumentRef> linkedDocEntries = null;
@@ -214,6 +215,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                   return true;
                 }
               );
+            imported = true;
 
             // A document link is recorded only when the import produced exactly one document. With
             // none or several, the monitor keeps no link.
@@ -245,7 +247,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // message.
             try
             {
-              intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+              intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
               TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
               intfMonLine.CreateDateTime = DateTime.Now;
               intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -261,7 +263,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             catch (Exception iex)
             {
               s_log.Error("", iex);
-              intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+              intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
               var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
               intfMonLine.CreateDateTime = DateTime.Now;
               intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
