@@ -220,6 +220,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return true;
                     });
 
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = null;
@@ -234,6 +235,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             linkedDocEntry = isSalesOrderInterface.ImportSalesOrder(fileInfo.FullName, sboConn);
                             return true;
                         });
+                        imported = true;
                         intfMon.LinkedDocEntry = linkedDocEntry;
 
 
@@ -260,7 +262,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // monitor instead.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -277,7 +279,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex)
                         {
                             s_log.Error("", ex);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var intfMonLine = intfMonProv.GetNewAddedLine(intfMon);
                             intfMonLine.CreateDateTime = DateTime.Now;
                             intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
