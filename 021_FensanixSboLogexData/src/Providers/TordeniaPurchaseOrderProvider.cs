@@ -585,6 +585,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             return true;
                         });
 
+                    bool imported = false;
                     try
                     {
                         int? targetDocEntry = null;
@@ -607,6 +608,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 targetDocEntry = intf.ImportPurchaseOrder(fileInfo.FullName, sboConn);
                                 return true;
                             });
+                        imported = true;
 
                         // Set only after a successful booking. On failure LinkedDocEntry keeps its
                         // earlier value, which is null for a new record.
@@ -622,8 +624,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                         string newPath = Path.Combine(archievePath, fileInfo.Name);
                         // If the source file is gone after the booking, the exception sends the
-                        // flow into the error handling below, marking the run Errored even though
-                        // the order was created.
+                        // flow into the error handling below, where the run stays Processed
+                        // because the order was created.
                         if (File.Exists(fileInfo.FullName))
                         {
                             File.Move(fileInfo.FullName, newPath);
@@ -645,7 +647,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // remaining files.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -665,7 +667,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             s_log.Error("", ex1);
 
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine monLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             monLine.CreateDateTime = DateTime.Now;
                             monLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
