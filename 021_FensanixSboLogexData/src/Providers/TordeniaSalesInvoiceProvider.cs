@@ -1077,6 +1077,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return true;
                     });
 
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = null;
@@ -1091,6 +1092,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             return true;
                         });
+                        imported = true;
                         // The monitor is only changed in memory here and is saved by the last
                         // transaction.
                         intfMon.LinkedDocEntry = linkedDocEntry;
@@ -1119,7 +1121,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // monitor instead.
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var line = intfMonProv.GetNewAddedLine(intfMon);
                             line.CreateDateTime = System.DateTime.Now;
                             line.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -1138,7 +1140,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception ex2)
                         {
                             s_log.Error("", ex2);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             var line = intfMonProv.GetNewAddedLine(intfMon);
                             line.CreateDateTime = System.DateTime.Now;
                             line.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
