@@ -515,6 +515,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         return true;
                     });
 
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = null;
@@ -528,6 +529,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             linkedDocEntry = intf.ImportPurchaseReturn(fi.FullName, conndel);
                             return true;
                         });
+                        imported = true;
 
                         // update Monitor
                         intfMon.LinkedDocEntry = linkedDocEntry;
@@ -542,11 +544,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         string newFile = Path.Combine(processedPath, fi.Name);
 
                         // Moving the file out of the source folder stops it from being picked up
-                        // again; a missing file counts as failure.
+                        // again; a missing file is recorded as an error line.
                         if (File.Exists(fi.FullName))
                         {
                             // File.Move throws if a file with this name is already in the target
-                            // folder, and that is then handled as a failed import.
+                            // folder; the entry then stays Processed because the return exists.
                             File.Move(fi.FullName, newFile);
                         }
                         else
@@ -563,7 +565,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         try
                         {
                             // set error in the log
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLog;
                             intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLog.CreateDateTime = DateTime.Now;
@@ -588,7 +590,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             s_log.Error(string.Empty, ex2);
 
                             // set error in the log
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine intfLog;
                             intfLog = intfMonProv.GetNewAddedLine(intfMon, true);
                             intfLog.CreateDateTime = DateTime.Now;
