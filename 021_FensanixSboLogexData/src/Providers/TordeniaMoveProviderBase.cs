@@ -500,6 +500,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 return true;
             });
 
+            bool imported = false;
             try
             {
                 int? linkedDocEntry = null;
@@ -508,6 +509,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     linkedDocEntry = import(fi.FullName, connInDelegate);
                     return true;
                 });
+                imported = true;
 
                 if (linkedDocEntry != null)
                 {
@@ -534,7 +536,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 s_log.Error(string.Empty, ex);
                 try
                 {
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                    intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
                     intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -552,7 +554,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 catch (Exception ex2)
                 {
                     s_log.Error(string.Empty, ex2);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                    intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
                     intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
