@@ -1143,6 +1143,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						return true;
 					});
 
+					bool imported = false;
 					try
 					{
 						Collection<int> linkedDocEntries = null;
@@ -1153,6 +1154,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 							linkedDocEntries = intf.ImportMoveOrder(fi.FullName, connInDelegate);
 							return true;
 						});
+						imported = true;
 
 						if (linkedDocEntries != null)
 						{
@@ -1172,8 +1174,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 						string destFileName = Path.Combine(archivedPath, fi.Name);
 
-						// A missing input file is treated as a failed import and goes through the
-						// error path.
+						// A missing input file goes through the error path, where the entry stays
+						// Processed because the move order was imported.
 						if(File.Exists(fi.FullName))
 						{
 							File.Move(fi.FullName, destFileName);
@@ -1188,7 +1190,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						s_log.Error(string.Empty, ex);
 						try
 						{
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
 							intfMonLine.CreateDateTime = DateTime.Now;
 							intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -1207,7 +1209,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						catch (Exception ex2)
 						{
 							s_log.Error(string.Empty, ex2);
-							intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+							intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
 							var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
 							intfMonLine.CreateDateTime = DateTime.Now;
 							intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
