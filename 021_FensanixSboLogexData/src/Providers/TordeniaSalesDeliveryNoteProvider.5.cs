@@ -81,6 +81,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                         return true;
                     });
+                    bool imported = false;
                     try
                     {
                         int? linkedDocEntry = null;
@@ -91,6 +92,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             linkedDocEntry = intf.ImportSalesDelivery(fi.FullName, connection);
                             return true;
                         });
+                        imported = true;
                         intfMon.LinkedDocEntry = linkedDocEntry;
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                         TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
@@ -107,7 +109,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         s_log.Error("", exep);
                         try
                         {
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             newLine.CreateDateTime = DateTime.Now;
                             newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -121,7 +123,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         catch (Exception exp)
                         {
                             s_log.Error("", exp);
-                            intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                            intfMon.InterfaceStatus = imported ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                             TordeniaInterfaceMonitorLine newLine = intfMonProv.GetNewAddedLine(intfMon, true);
                             newLine.CreateDateTime = DateTime.Now;
                             newLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
