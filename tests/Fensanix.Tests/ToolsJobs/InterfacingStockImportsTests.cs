@@ -38,6 +38,29 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        /// <summary>
+        /// A purchase delivery file whose name the archive already holds: the delivery is booked, the file cannot be
+        /// archived, and the entry stays processed, so a retry of the failed files (-rf) books it no second time.
+        /// </summary>
+        [Fact]
+        public void PurchaseDelivery_ThatCannotBeArchived_IsNotBookedAgain()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISA" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                Directory.CreateDirectory(Path.Combine(input, "Archive"));
+                File.WriteAllText(Path.Combine(input, "Archive", "OPDN_" + code + ".xml"), "an earlier file of the same name");
+
+                Import(job, input, "OPDN", code, "purchasedelivery", "ISBOPDLN", "DEPDINT", 20, "<CardCode>V" + code + "</CardCode>", "<BaseType>-1</BaseType>", 4);
+                job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-d:import", "-t:purchasedelivery", "-rf");
+
+                Assert.Equal(4, StockOn(code));
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                    Assert.Equal(1, Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"OPDN\" WHERE \"CardCode\" = 'V" + code + "'").Fields.Item(0).Value));
+            }
+        }
+
         [Fact]
         public void SalesInvoice_OfAnOrderLineFromItsBin()
         {
