@@ -635,7 +635,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
                     // if this level were 1.
                     if (tag.Quantity > 0)
                     {
-                        multiplier *= tag.Quantity;
+                        multiplier = tag.Quantity;
                     }
                     resultList.PackagingTypeInfoList.Add(String.IsNullOrEmpty(tag.PackagingTypeCode) ? tag.PackagingTypeName : tag.PackagingTypeCode, tag);
                 }
@@ -774,9 +774,18 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void SetFocus()
         {
-            QuantityProvider quantityControlToFocus = new QuantityProvider();
+            QuantityProvider quantityControlToFocus = null;
+            foreach (QuantityProvider quantityProvider in m_listOfQuantityProviders)
+            {
+                PackagingTypeInfo pack = quantityProvider.Tag as PackagingTypeInfo;
+                if (m_isForEnteringDefaultPackagingQuantity || pack == null || !pack.HideDuringEnteringQuantity)
+                {
+                    quantityControlToFocus = quantityProvider;
+                    break;
+                }
+            }
 
-            if (m_setFocusToQuantityControl || ((String.IsNullOrEmpty(m_itemBarcode)) && (String.IsNullOrEmpty(m_batchnumber)) && (m_bestBeforeDate == null)))
+            if (quantityControlToFocus != null && (m_setFocusToQuantityControl || ((String.IsNullOrEmpty(m_itemBarcode)) && (String.IsNullOrEmpty(m_batchnumber)) && (m_bestBeforeDate == null))))
             {
                 quantityControlToFocus.Focus();
             }
