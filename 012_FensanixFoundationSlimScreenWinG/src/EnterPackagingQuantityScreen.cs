@@ -575,8 +575,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen {
     }
 
     private void SetFocus() {
-      var quantityProvider = new QuantityProvider();
-      if (m_setFocusToQuantityControl || (string.IsNullOrEmpty(m_itemBarcode) && string.IsNullOrEmpty(m_batchnumber) && (m_bestBeforeDate == null))) {
+      var quantityProvider = m_listOfQuantityProviders.Count > 0 ? m_listOfQuantityProviders[0] : null;
+      if (quantityProvider != null && (m_setFocusToQuantityControl || (string.IsNullOrEmpty(m_itemBarcode) && string.IsNullOrEmpty(m_batchnumber) && (m_bestBeforeDate == null)))) {
         quantityProvider.Focus();
       }
     }
