@@ -315,7 +315,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 					base.InterceptKeyUp(e);
 				}
 			}
-			base.InterceptKeyUp(e);
 		}
 
 		private void m_txtBarCode_Click(object sender, EventArgs e)
