@@ -111,5 +111,27 @@ namespace Fensanix.Tests.Tools
             Assert.Equal("Default.build not exist", projects[1].Note);
             Assert.Equal(string.Empty, projects[2].OldBuildScript);
         }
+
+        [Fact]
+        public void CustomProjects_WithoutASourceFolder_AreReadWithTheirWmsBranchVersion()
+        {
+            WriteFile("CustB/branch/Default.build", string.Join("\n",
+                "<project>",
+                "  <property name=\"WMS.Branch\" value=\"..\\..\\PNG\\branches\\V18_2_1_0000\\src\" />",
+                "</project>"));
+            WriteFile("CustC/trunk/Default.build", string.Join("\n",
+                "<project>",
+                "  <!-- built against the branches of PNG -->",
+                "  <property name=\"WMS.Branch\" value=\"..\\..\\PNG\\branches\\V2020_08_0000\\src\" />",
+                "</project>"));
+
+            var projects = CustomProjectInfo.CollectCustomProjectData(m_dir).OrderBy(p => p.Name).ToList();
+
+            Assert.Equal(new[] { "CustB/branch", "CustC/trunk" }, projects.Select(p => p.Name + "/" + p.Branch_or_Trunk));
+            Assert.Equal("V18_2_1_0000", projects[0].WmsVerPath);
+            Assert.Equal("V18.2", projects[0].WmsVer);
+            Assert.Equal(182, projects[0].IVer);
+            Assert.Equal("V2020.08", projects[1].WmsVer);
+        }
     }
 }
