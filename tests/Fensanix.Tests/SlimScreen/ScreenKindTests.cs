@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Fensanix.Foundation.Messages;
+using Fensanix.Foundation.SlimScreen.Interfaces;
+using Fensanix.Foundation.SlimScreen.Interfaces.Definitions.DataObjects;
 using Xunit;
 
 namespace Fensanix.Tests.SlimScreen
@@ -50,6 +53,33 @@ namespace Fensanix.Tests.SlimScreen
                 Click(FindByName(screen, "m_btnNo"));
 
                 Assert.EndsWith("No", controller.Messages.Single().Name);
+            }
+        }
+
+        [Fact]
+        public void DefaultPackSizesOfThreeLevelsAreSentInBaseUnits()
+        {
+            var controller = new TestController(null);
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), controller))
+            {
+                controller.LoadScreenAssembly("Fensanix.Foundation.SlimScreen.WinGui.PocketSize");
+                var levels = new Collection<PackagingTypeInfo>
+                {
+                    new PackagingTypeInfo { PackagingTypeCode = "BOX", PackagingTypeName = "Box", Quantity = 12, ShowOnScreen = true },
+                    new PackagingTypeInfo { PackagingTypeCode = "PAL", PackagingTypeName = "Pallet", Quantity = 144, ShowOnScreen = true },
+                    new PackagingTypeInfo { PackagingTypeCode = "TRK", PackagingTypeName = "Truck", Quantity = 2880, ShowOnScreen = true }
+                };
+                controller.ShowScreen(typeof(IEnterPackagingQuantityScreen), null, false, new List<Parameter>
+                {
+                    new Parameter("IsForEnteringDefaultPackagingQuantity", true),
+                    new Parameter("ListOfPackagingTypeInfos", levels)
+                }.AsReadOnly(), "WF", "S1");
+
+                // shown as 12 pieces a box, 12 boxes a pallet and 20 pallets a truck, and sent unchanged
+                Click(FindByName(FindByName(container, "EnterPackagingQuantityScreen"), "m_btnForward"));
+
+                var sent = (PackagingTypeInfos)controller.Messages.Single().Parameters.Single().Value;
+                Assert.Equal(new[] { 12.0, 144.0, 2880.0 }, new[] { "BOX", "PAL", "TRK" }.Select(code => sent.PackagingTypeInfoList[code].Quantity));
             }
         }
 

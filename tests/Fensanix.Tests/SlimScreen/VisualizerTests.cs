@@ -46,6 +46,20 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void ItemRowShowsTheItemCodeBeforeItsDescription()
+        {
+            Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.PocketSize", "Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ItemInfoVisualizer");
+            using (var row = (Control)Activator.CreateInstance(visualizerType))
+            {
+                Set(row, "ItemCode", "A100");
+                Set(row, "ItemDescription", "Flour");
+                typeof(UserControl).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(row, new object[] { EventArgs.Empty });
+
+                Assert.Equal("A100 - Flour", Field(row, "m_lblItem").Text);
+            }
+        }
+
+        [Fact]
         public void PickListRowWithoutDeliveryAddressShowsTheCustomer()
         {
             Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking.PickListVisualizer");
