@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
 using CustomProjects;
+using Fensanix.Sbo.Logex.Tools.SupportTool.Forms;
 using Fensanix.Sbo.Logex.Tools.SupportTool.Providers;
 using Fensanix.Sbo.Logex.Tools.SupportTool.XmlStructures;
 using Xunit;
@@ -58,6 +62,39 @@ namespace Fensanix.Tests.Tools
                 File.Delete(storage.FilePath);
             }
             Assert.Null(storage.Load());
+        }
+
+        [Fact]
+        public void ChangeLogLevel_SetsTheRootAndTheLevelRangeFilters_AndKeepsAnAppendersOtherFilters()
+        {
+            WriteFile("Tool.exe.config", string.Join("\n",
+                "<configuration><log4net>",
+                "  <appender name=\"File\" type=\"log4net.Appender.RollingFileAppender\">",
+                "    <filter type=\"log4net.Filter.LevelRangeFilter\"><levelMin value=\"WARN\" /><levelMax value=\"FATAL\" /></filter>",
+                "  </appender>",
+                "  <appender name=\"Orders\" type=\"log4net.Appender.FileAppender\">",
+                "    <filter type=\"log4net.Filter.StringMatchFilter\"><stringToMatch value=\"Order\" /></filter>",
+                "    <filter type=\"log4net.Filter.DenyAllFilter\" />",
+                "  </appender>",
+                "  <root><level value=\"WARN\" /></root>",
+                "</log4net></configuration>"));
+            string config = Path.Combine(m_dir, "Tool.exe.config");
+
+            using (var form = new ChangeLogLevelForm(config, false))
+            {
+                MethodInfo shown = typeof(ChangeLogLevelForm).GetMethod("ChangeLogLevelForm_Shown", BindingFlags.NonPublic | BindingFlags.Instance);
+                shown.Invoke(form, new object[] { form, EventArgs.Empty });
+                ((ComboBox)typeof(ChangeLogLevelForm).GetField("m_cmbLevels", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).SelectedItem = "DEBUG";
+                typeof(ChangeLogLevelForm).GetMethod("m_btnOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            var saved = new XmlDocument();
+            saved.Load(config);
+            Assert.Equal("DEBUG", saved.SelectSingleNode("/configuration/log4net/root/level/@value").Value);
+            Assert.Equal("DEBUG", saved.SelectSingleNode("//appender[@name='File']/filter/levelMin/@value").Value);
+            Assert.Equal("FATAL", saved.SelectSingleNode("//appender[@name='File']/filter/levelMax/@value").Value);
+            Assert.Equal("Order", saved.SelectSingleNode("//appender[@name='Orders']/filter/stringToMatch/@value").Value);
         }
 
         [Fact]
