@@ -98,6 +98,21 @@ namespace Fensanix.Tests.Tools
         }
 
         [Fact]
+        public void QueryRefactoring_KeepsAStringLiteralOfTheWhereClauseALiteral()
+        {
+            using (var form = new ManageQueryForm { Query = new Query(), IsNewQuery = true })
+            {
+                var sql = (RichTextBox)typeof(ManageQueryForm).GetField("txtSqlCommand", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                sql.Text = "select ItemCode, ItemName from OITM where ItemType = 'I'";
+
+                typeof(ManageQueryForm).GetMethod("btnRefactorSqlCmd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+
+                Assert.Contains("ItemType\" = 'I'", sql.Text);
+                Assert.DoesNotContain("\"I\"", sql.Text);
+            }
+        }
+
+        [Fact]
         public void WorkflowScript_ReadsCalledFlowsParametersAndScreensButSkipsComments()
         {
             string source = string.Join("\r\n",
