@@ -265,13 +265,11 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 		{
 			get
 			{
-				// GroupNum goes through the user-field indexer, not a native property.
-				// Convert.ToInt32 turns a null value into 0.
-				return Convert.ToInt32(this["GroupNum"]);
+				return m_documents.PaymentGroupCode;
 			}
 			set
 			{
-				this["GroupNum"] = value;
+				m_documents.PaymentGroupCode = value;
 			}
 		}
 
