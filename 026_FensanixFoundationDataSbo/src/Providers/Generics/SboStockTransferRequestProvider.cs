@@ -496,13 +496,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                         SboCommands.GetQueryGetBatchNumbersStockTransferRequestLine(bo, line));
 
                 // Lines without a matching row get no batch entry.
-                if (rs.RecordCount != 0)
+                while (!rs.EoF)
                 {
                     SboBatchNumberView sboBatchNumberView =
                         TordeniaInternalBusinessObjectHelper.ConvertSboRecordsetRowToBO<SboBatchNumberView>(rs);
                     // Batches read from the database are shown as read-only.
                     sboBatchNumberView.CanEditData = false;
                     line.BatchNumbers.Add(sboBatchNumberView);
+                    rs.MoveNext();
                 }
             }
         }
