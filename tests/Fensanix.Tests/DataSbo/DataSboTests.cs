@@ -182,5 +182,44 @@ namespace Fensanix.Tests.DataSbo
             Assert.Equal(new DateTime(2022, 3, 4, 9, 30, 0), time.GetDateTimeWithSboTime(930));
             Assert.Equal(new DateTime(2022, 3, 4), time.ConvertDateToSboDate());
         }
+
+        [Fact]
+        public void UomGroupIsAddedAndReadBackThroughItsProvider()
+        {
+            using (var connection = ToolsJobs.ToolJob.OpenCompany())
+            {
+                var provider = new Fensanix.Foundation.Data.Sbo.Providers.SboUomGroupProvider(connection);
+                string code = "UG" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+                string key = null;
+                Stock.StockTests.InTransaction(connection, () =>
+                {
+                    using (SboUomGroup group = provider.GetNewBO())
+                    {
+                        group.Code = code;
+                        group.Name = "Group " + code;
+                        key = provider.AddBO(group);
+                    }
+                });
+                using (SboUomGroup group = provider.GetBO(key))
+                {
+                    Assert.Equal(code, group.Code);
+                    Assert.Equal("Group " + code, group.Name);
+                }
+            }
+        }
+
+        [Fact]
+        public void ParameterValuesOfAPropertyComeFilledAfterAnUnfilledRead()
+        {
+            using (var connection = ToolsJobs.ToolJob.OpenCompany())
+            {
+                var provider = new Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider(connection);
+                Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                Assert.Null(provider.GetParameterValuesAsDictionary("PLPGEN", false)["PPGG-ER"].ParameterValueObject);
+
+                var filled = provider.GetParameterValuesAsDictionary("PLPGEN", true, true);
+                Assert.False(Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.GetParameterValue<bool>(filled, "PPGG-ER"));
+            }
+        }
     }
 }
