@@ -92,13 +92,10 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects {
 		///Disposes the contact employee wrapper instance.
 		/// </summary>
 		protected override void Dispose(bool disposing) {
-			// The try/finally makes sure base disposal runs even when releasing the COM object
-			// throws.
 			try {
 				if ((m_contactEmployee != null)) {
-					Marshal.ReleaseComObject(m_contactEmployee);
-					// Clearing the field makes a second Dispose skip the release instead of
-					// releasing an already freed object.
+					// The collection belongs to the business partner and is shared with other wrappers,
+					// so only this reference is dropped here.
 					m_contactEmployee = null;
 				}
 			}
