@@ -300,8 +300,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         #region IDisposable Members
 
         /// <summary>
-        /// Releases the COM reference to the address collection. The partner object shares that
-        /// collection, so use of the partner's Addresses after this goes through its own reference.
+        /// Drops this wrapper's reference to the address collection. The collection belongs to the
+        /// business partner and is shared with other wrappers, so it is not released here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -309,7 +309,6 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_bpAddress != null)
                 {
-                    Marshal.ReleaseComObject(m_bpAddress);
                     m_bpAddress = null;
                 }
             }
