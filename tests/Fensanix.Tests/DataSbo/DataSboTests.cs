@@ -221,5 +221,65 @@ namespace Fensanix.Tests.DataSbo
                 Assert.False(Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.GetParameterValue<bool>(filled, "PPGG-ER"));
             }
         }
+
+        /// <summary>
+        /// A reason's table logs its name when a reason is added and its sequence number only when one is
+        /// updated (the history configuration, as its form saves it); adding two reasons records their names.
+        /// </summary>
+        [Fact]
+        public void AddedObjectLogsTheColumnsConfiguredForAdding()
+        {
+            using (var connection = ToolsJobs.ToolJob.OpenCompany())
+            {
+                var configs = new Fensanix.Foundation.Data.Sbo.Providers.TordeniaHistoryConfigProvider(connection);
+                if (configs.GetHistoryConfigForTableName("TORDENIA_REAS") == null)
+                {
+                    Stock.StockTests.InTransaction(connection, () =>
+                    {
+                        using (TordeniaHistoryConfig config = configs.GetNewBO())
+                        {
+                            config.TableName = "TORDENIA_REAS";
+                            TordeniaHistoryConfigLine name = configs.GetNewAddedHistoryConfigLine(config);
+                            name.ColumnName = "Name";
+                            name.LogWhenAdd = true;
+                            TordeniaHistoryConfigLine sequence = configs.GetNewAddedHistoryConfigLine(config);
+                            sequence.ColumnName = "SequenceNumber";
+                            sequence.LogWhenUpdate = true;
+                            configs.AddBO(config);
+                        }
+                    });
+                }
+
+                var reasons = new Fensanix.Sbo.Logex.Data.Providers.TordeniaReasonProvider(connection);
+                string suffix = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+                foreach (string code in new[] { "RA" + suffix, "RB" + suffix })
+                {
+                    Stock.StockTests.InTransaction(connection, () =>
+                    {
+                        using (var reason = reasons.GetNewBO())
+                        {
+                            reason.Code = code;
+                            reason.Name = "Reason " + code;
+                            reason.SequenceNumber = 7;
+                            reasons.AddBO(reason);
+                        }
+                    });
+                    using (var rs = SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(DataSboTests)),
+                        "SELECT \"ColumnName\", \"NewValue\" FROM \"TORDENIA_HIST\" WHERE \"TableName\" = @1 AND \"PrimaryKey\" = @2",
+                        connection, new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>>
+                        {
+                            new System.Collections.Generic.KeyValuePair<string, object>("@1", "TORDENIA_REAS"),
+                            new System.Collections.Generic.KeyValuePair<string, object>("@2", code),
+                        }))
+                    {
+                        Assert.False(rs.EoF);
+                        Assert.Equal("Name", rs.GetTypedValue<string>("ColumnName"));
+                        Assert.Equal("Reason " + code, rs.GetTypedValue<string>("NewValue"));
+                        rs.MoveNext();
+                        Assert.True(rs.EoF);
+                    }
+                }
+            }
+        }
     }
 }
