@@ -163,7 +163,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 rs = sboBob.Format_StringToDate(date);
                 SAPbobsCOM.Field field = rs.Fields.Item(0);
                 DateTime dateValue = (DateTime)field.Value;
-                return DateTime.ParseExact(date, "yyyyMMdd", null);
+                return dateValue;
             }
             finally
             {
