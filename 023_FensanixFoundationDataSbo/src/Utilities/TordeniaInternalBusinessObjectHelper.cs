@@ -644,7 +644,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             foreach (PropertyInfo property_bo in properties_bo)
             {
                 // By default allow NULL values. Entity object should allow to change this.
-                table.Columns.Add(property_bo.Name, property_bo.PropertyType).AllowDBNull = true;
+                table.Columns.Add(property_bo.Name, Nullable.GetUnderlyingType(property_bo.PropertyType) ?? property_bo.PropertyType).AllowDBNull = true;
                 log.DebugFormat("Column with name '{0}' added to the dataSet. By default DBNull values are not allowed for this column.", property_bo.Name);
             }
 
