@@ -251,11 +251,21 @@ namespace Fensanix.Foundation.Data.Sbo
             if (this.Parameters.Count > 0)
             {
                 // parameter substitution
+                bool inLiteral = false;
                 for (int i = 0; i < m_commandText.Length;)
                 {
-                    // With parameters present, every '@' is a marker, including one inside a
-                    // string literal.
-                    int index = m_commandText.IndexOf(START_SYMBOL_PARAMETER, i);
+                    // With parameters present, every '@' outside a single-quoted string literal
+                    // is a marker.
+                    int index = i;
+                    for (; index < m_commandText.Length && (inLiteral || m_commandText[index] != START_SYMBOL_PARAMETER); ++index)
+                    {
+                        if (m_commandText[index] == '\'')
+                            inLiteral = !inLiteral;
+                    }
+
+                    if (index == m_commandText.Length)
+                        index = -1;
+
                     if (index < 0)
                     {
                         sb.Append(m_commandText, i, m_commandText.Length - i);
