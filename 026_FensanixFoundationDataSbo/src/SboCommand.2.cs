@@ -262,9 +262,23 @@ namespace Fensanix.Foundation.Data.Sbo
             // as a parameter marker.
             if (Parameters.Count > 0)
             {
+                bool inLiteral = false;
                 for (int lastStart = 0; lastStart < m_commandText.Length;)
                 {
-                    int idx = m_commandText.IndexOf(START_SYMBOL_PARAMETER, lastStart);
+                    // An @ inside a single-quoted string literal is text, not a marker.
+                    int idx = lastStart;
+                    for (; idx < m_commandText.Length && (inLiteral || m_commandText[idx] != START_SYMBOL_PARAMETER); idx++)
+                    {
+                        if (m_commandText[idx] == '\'')
+                        {
+                            inLiteral = !inLiteral;
+                        }
+                    }
+
+                    if (idx == m_commandText.Length)
+                    {
+                        idx = -1;
+                    }
 
                     if (idx < 0)
                     {
