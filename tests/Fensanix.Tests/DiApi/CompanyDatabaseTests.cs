@@ -105,6 +105,70 @@ namespace Fensanix.Tests.DiApi
         }
 
         [Fact]
+        public void QueryWithAnAtSignInAStringLiteralTakesItsParameter()
+        {
+            using (var connection = Open())
+            {
+                var user = Setting("FENSANIX_SBO_USER", "manager");
+                using (var command = connection.CreateCommand())
+                {
+                    // the users with the address they write to; the '@' of the address is text, not a parameter
+                    command.CommandText = "SELECT \"USER_CODE\", 'help@example.com' AS \"Mail\" FROM \"OUSR\" WHERE \"USER_CODE\" = @user";
+                    var parameter = command.CreateParameter();
+                    parameter.ParameterName = "@user";
+                    parameter.Value = user;
+                    command.Parameters.Add(parameter);
+                    using (var reader = command.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(user, reader["USER_CODE"]);
+                        Assert.Equal("help@example.com", reader["Mail"]);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the company through the pool in a transaction, on a thread of its own, and leaves the connection
+        /// unclosed; the transaction's end gives its session back to the pool. Returns that session's company.
+        /// </summary>
+        private static SAPbobsCOM.Company OpenPooledInATransactionAndLeave(string connectionString)
+        {
+            SAPbobsCOM.Company session = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                using (var scope = new TransactionScope())
+                {
+                    var connection = new SboConnection(connectionString);
+                    connection.Open();
+                    session = connection.Company;
+                    scope.Complete();
+                }
+            });
+            thread.Start();
+            thread.Join();
+            return session;
+        }
+
+        [Fact]
+        public void PooledSessionStaysConnectedWhenAnUnclosedConnectionIsCollected()
+        {
+            string connectionString = Fensanix.Tests.ToolsJobs.ToolJob.ConnectionString;
+            var user = Setting("FENSANIX_SBO_USER", "manager");
+            SAPbobsCOM.Company session = OpenPooledInATransactionAndLeave(connectionString);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            // the pool's session serves the next connection
+            Assert.True(session.Connected);
+            using (var connection = new SboConnection(connectionString))
+            {
+                connection.Open();
+                Assert.Equal(user, Scalar(connection, "SELECT \"USER_CODE\" FROM \"OUSR\" WHERE \"USER_CODE\" = '" + user + "'"));
+            }
+        }
+
+        [Fact]
         public void WrongPasswordOrMissingDatabaseIsRefused()
         {
             var company = NewCompany("not the password");
