@@ -16,5 +16,18 @@ namespace Fensanix.Tests.DataSbo
             Assert.Equal(SboServerType.HANA, again.ServerType);
             Assert.Equal("TORDENIA_SBODEMO", again.ExtraDB);
         }
+
+        [Fact]
+        public void PlainPasswordsWithASemicolonRoundTrip()
+        {
+            var cs = SboConnectionString.ParseStringToObject("Server=NDB@hana:30015;ServerType=hana;CompanyDB=SBODEMO;DbUserName=SYSTEM;UserName=manager", false);
+            cs.DbPassword = "db;secret";
+            cs.Password = "sign;in";
+            var again = SboConnectionString.ParseStringToObject(cs.ToString(true, false), false);
+            Assert.Equal("db;secret", again.DbPassword);
+            Assert.Equal("sign;in", again.Password);
+            Assert.Equal("SBODEMO", again.CompanyDB);
+            Assert.Equal("manager", again.UserName);
+        }
     }
 }
