@@ -169,6 +169,32 @@ namespace Fensanix.Tests.DiApi
         }
 
         [Fact]
+        public void PooledSessionThatLostItsConnectionIsReplacedInATransaction()
+        {
+            // a pool of its own: one session, given back to the pool at the close
+            string connectionString = Fensanix.Tests.ToolsJobs.ToolJob.ConnectionString + ";AddonIdentifier=" + NewCode("T");
+            var user = Setting("FENSANIX_SBO_USER", "manager");
+            SAPbobsCOM.Company session;
+            using (var connection = new SboConnection(connectionString))
+            {
+                connection.Open();
+                session = connection.Company;
+            }
+
+            // the session loses its connection while it waits in the pool
+            session.Disconnect();
+            using (var scope = new TransactionScope())
+            {
+                using (var connection = new SboConnection(connectionString))
+                {
+                    connection.Open();
+                    Assert.Equal(user, Scalar(connection, "SELECT \"USER_CODE\" FROM \"OUSR\" WHERE \"USER_CODE\" = '" + user + "'"));
+                }
+                scope.Complete();
+            }
+        }
+
+        [Fact]
         public void WrongPasswordOrMissingDatabaseIsRefused()
         {
             var company = NewCompany("not the password");
