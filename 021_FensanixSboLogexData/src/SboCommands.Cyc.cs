@@ -210,7 +210,7 @@ namespace Fensanix.Sbo.Logex.Data
                 }
             }
 
-            sbQuery.Append("\r\n AND ( " + string.Join(" OR ", joinConditions.ToArray()) + " )");
+            sbQuery.Append("\r\n AND ( " + (joinConditions.Count > 0 ? string.Join(" OR ", joinConditions.ToArray()) : "1 = 0") + " )");
 
             if (!String.IsNullOrEmpty(info.ItemCodeFrom) || info.ItemGroup != null)
             {
