@@ -290,7 +290,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             if (isMSDB)
             {
-                sb.Append("CALL ", sb.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"), "()");
+                sb.Append("EXEC ", sb.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"));
                 // The batch separator must sit alone on its own line, so CRLF goes on both sides.
                 sb.Append("\r\nGO\r\n"); //go should be in separate line
             }
@@ -452,7 +452,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder sb = dbTool.GetQueryBuilder(false);
             if (isMSDB)
             {
-                sb.Append("CALL ", sb.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"), "()");
+                sb.Append("EXEC ", sb.AsIdentifier("TORDENIA_SP_GetOpenSalesOrdersWithStockStatusInTmp"));
                 sb.Append("\r\nGO\r\n"); //go should be in separate line
             }
             string opnSalOrdStkSttusAlias = isMSDB ? sb.AsIdentifierWithAlias("TMP_GOSOWSS_1", "TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_STATUS") : sb.AsIdentifier("TORDENIA_OPEN_SALES_ORDERS_WITH_STOCK_STATUS");
