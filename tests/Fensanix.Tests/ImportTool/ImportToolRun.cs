@@ -133,6 +133,23 @@ namespace Fensanix.Tests.ImportTool
             return Field<ToolStripStatusLabel>("m_statusLabel").Text;
         }
 
+        /// <summary>Converts the language file (XML) into the CSV file, as Convert does with XML to CSV chosen.</summary>
+        public string ConvertXmlToCsv(string xmlPath, string csvPath)
+        {
+            Dialogs.Clear();
+            Field<ComboBox>("m_ComboBoxConvert").SelectedIndex = 1;
+            Field<Control>("m_txtXML").Text = xmlPath;
+            Field<Control>("m_txtCSV").Text = csvPath;
+            var none = new Queue<string>();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) => AnswerDialogs(none);
+                timer.Start();
+                typeof(ImportForm).GetMethod("m_btnConvert_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_form, new object[] { m_form, EventArgs.Empty });
+            }
+            return Field<ToolStripStatusLabel>("m_statusLabel").Text;
+        }
+
         private void AnswerDialogs(Queue<string> answers)
         {
             foreach (Form open in Application.OpenForms.Cast<Form>().ToList())

@@ -1,3 +1,4 @@
+using System.IO;
 using Fensanix.Sbo.Logex.Tools.ImportTool;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Fensanix.Tests.ImportTool
     /// The import tool's OSE settings file: each property is linked to the extension it names;
     /// a property the company lacks is made (a missing controller), one whose extension the
     /// company lacks (an obsolete or custom generator) is skipped, and both are counted in the
-    /// status line after "Import finished".
+    /// status line after "Import finished". A language file converted to CSV gives each property one row.
     /// </summary>
     [Collection("ImportTool")]
     public class OseSettingsImportTests
@@ -37,6 +38,29 @@ namespace Fensanix.Tests.ImportTool
             Assert.Equal("Import finished - Missing controllers 1, Missing extensions 1", status);
             Assert.Equal(new[] { "ITPICK|ITPICK|ITGNEW|ITGEN", "ITPUT|Put-away|ITGNEW|ITGEN" },
                 Company.Rows("SELECT \"Code\", \"Name\", \"ExtensionCode\", \"ExtensionTypeCode\" FROM \"TORDENIA_PROP\" WHERE \"Code\" IN " + Properties + " ORDER BY \"Code\""));
+        }
+
+        [Fact]
+        public void LanguageFileToCsv_APropertyWithoutALanguageLeavesItsColumnEmpty()
+        {
+            // The first property has a text in language 3 only, the second in languages 3 and 8.
+            string xml = ImportToolRun.File_("<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<TordeniaLocalizationKeys>", "  <TordeniaLocalizationKey>",
+                "    <Canceled>False</Canceled>", "    <LocalizationKey>IT.Key</LocalizationKey>", "    <ApplicationTypeCode>SBOGUIAP</ApplicationTypeCode>",
+                "    <LocalizationProperties>",
+                "      <TordeniaLocalizationProperty><Canceled>False</Canceled><LocalizationProperty>Title</LocalizationProperty><ExtensionCode>CONVSTR</ExtensionCode>",
+                "        <LocalizationValues><TordeniaLocalizationValue><Canceled>False</Canceled><LocalizationValue>Weight</LocalizationValue><LanguageCode>3</LanguageCode></TordeniaLocalizationValue></LocalizationValues>",
+                "      </TordeniaLocalizationProperty>",
+                "      <TordeniaLocalizationProperty><Canceled>False</Canceled><LocalizationProperty>Text</LocalizationProperty><ExtensionCode>CONVSTR</ExtensionCode>",
+                "        <LocalizationValues><TordeniaLocalizationValue><Canceled>False</Canceled><LocalizationValue>Volume</LocalizationValue><LanguageCode>3</LanguageCode></TordeniaLocalizationValue>",
+                "          <TordeniaLocalizationValue><Canceled>False</Canceled><LocalizationValue>Volumen</LocalizationValue><LanguageCode>8</LanguageCode></TordeniaLocalizationValue></LocalizationValues>",
+                "      </TordeniaLocalizationProperty>",
+                "    </LocalizationProperties>", "  </TordeniaLocalizationKey>", "</TordeniaLocalizationKeys>");
+            string csv = Path.ChangeExtension(xml, ".out.csv");
+
+            ImportToolRun.Window.ConvertXmlToCsv(xml, csv);
+
+            Assert.Equal(new[] { "LocalizationKey;ApplicationTypeCode;LocalizationProperty;ExtensionCode;3;8",
+                "IT.Key;SBOGUIAP;Title;CONVSTR;Weight;", "IT.Key;SBOGUIAP;Text;CONVSTR;Volume;Volumen" }, File.ReadAllLines(csv));
         }
     }
 }
