@@ -1639,7 +1639,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
         /// Finds open, unrouted proposals of a warehouse that do not yet have a pick list and are
         /// based on any of the given documents. The references are sorted so that each DocType
         /// forms a single "BaseType = x AND BaseEntry IN (...)" group, joined by OR. An empty
-        /// docRefs collection leaves ") )" unbalanced, so at least one reference is required.
+        /// docRefs collection adds no group.
         /// </summary>
         internal static string GetQueryGetPickListProposalsForDocRef(
             Collection<DocumentRef> docRefs, string tordeniaWarehouseCode,
@@ -1707,7 +1707,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex
                 stb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(docRef.DocEntry, dbCultureInfo));
                 docEntryInSeparator = ", ";
             }
-            stb.Append(" ) )\r\n)");
+            if (docRefList.Count > 0)
+            {
+                stb.Append(" ) )\r\n)");
+            }
 
             return stb.ToString();
         }
