@@ -26,7 +26,7 @@ namespace Fensanix.Sbo.Logex.Data
             GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, "13", "BATCH");
             qryBuilder.Append("\r\n FROM ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName("INV1"));  // INV1
-            qryBuilder.Append(qryBuilder.TableUpdateLock);
+            if (updateLock) qryBuilder.Append(qryBuilder.TableUpdateLock);
             qryBuilder.Append(" \r\n INNER JOIN ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName("OINV"));  // OINV
             qryBuilder.Append(" ON ");
