@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data
             }
             GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, "17", "BATCH");
             qryBuilder
-                .Append($"\r\n FROM {SqlCommandHelper.EscapeTableName("RDR1")}{qryBuilder.TableUpdateLock}")
+                .Append($"\r\n FROM {SqlCommandHelper.EscapeTableName("RDR1")}{(updateLock ? qryBuilder.TableUpdateLock : "")}")
                 .Append($"\r\n INNER JOIN {SqlCommandHelper.EscapeTableName("ORDR")} ON ");
             SqlCommandHelper.AddTableColumnName(qryBuilder, "RDR1", "DocEntry");
             qryBuilder.Append(" = ");
