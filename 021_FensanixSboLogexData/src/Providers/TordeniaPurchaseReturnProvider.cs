@@ -1181,7 +1181,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private static class BuildQuery
         {
             /// <summary>
-            /// Header with addresses (RDN12) and contact person (OCPR) joined by LEFT JOIN, so
+            /// Header with addresses (RPD12) and contact person (OCPR) joined by LEFT JOIN, so
             /// missing ones give nulls rather than no row. The card is an INNER JOIN, so the card
             /// must exist.
             /// </summary>
@@ -1190,18 +1190,18 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 StringBuilder html = new StringBuilder();
 
                 html.AppendFormat(@"SELECT {0}.*", SqlCommandHelper.EscapeTableName("ORPD"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "StreetB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "StreetS"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "StreetNoB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "StreetNoS"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "CityB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "CityS"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "ZipCodeB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "ZipCodeS"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "CountryB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "CountryS"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "GlbLocNumB"));
-                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RDN12", "GlbLocNumS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "StreetB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "StreetS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "StreetNoB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "StreetNoS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "CityB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "CityS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "ZipCodeB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "ZipCodeS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "CountryB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "CountryS"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "GlbLocNumB"));
+                html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("RPD12", "GlbLocNumS"));
                 html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("OCRD", "GlblLocNum"));
                 html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("OCPR", "CntctCode"));
                 html.AppendFormat(@", {0}", SqlCommandHelper.EscapeTableColumnName("OCPR", "Name"));
@@ -1212,9 +1212,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 html.AppendFormat(@"
  ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OCRD", "CardCode"), SqlCommandHelper.EscapeTableColumnName("ORPD", "CardCode"));
                 html.AppendFormat(@"
- LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("RDN12"));
+ LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("RPD12"));
                 html.AppendFormat(@"
- ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RDN12", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("ORPD", "DocEntry"));
+ ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RPD12", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("ORPD", "DocEntry"));
 
                 html.AppendFormat(@"
  LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("OCPR"));
