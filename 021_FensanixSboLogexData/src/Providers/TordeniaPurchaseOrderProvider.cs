@@ -371,6 +371,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             // The lines query joins batches per line, so one order line with
                             // several batches shows up here as several rows, each added as its own
                             // line with the same LineNr.
+                            int? previousLineNr = null;
                             while (!recordset.EoF)
                             {
                                 SboPurchaseOrderLineData purchaseOrderLineData = new SboPurchaseOrderLineData
@@ -392,31 +393,37 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 };
                                 // Recovers the undiscounted list price from the stored net price:
                                 // price 90 with discount 10 gives 90 * 100 / 90 = 100. A discount
-                                // of exactly 100 percent divides by zero and yields infinity or
-                                // NaN, which then flows into every total below.
-                                purchaseOrderLineData.UnitPrice = FormattingHelper.RoundSAPDecimal(purchaseOrderLineData.UnitPrice.Value * 100 / (100 - purchaseOrderLineData.DiscPct.Value), 6);
+                                // of 100 percent keeps the stored price.
+                                if (purchaseOrderLineData.DiscPct.Value < 100)
+                                {
+                                    purchaseOrderLineData.UnitPrice = FormattingHelper.RoundSAPDecimal(purchaseOrderLineData.UnitPrice.Value * 100 / (100 - purchaseOrderLineData.DiscPct.Value), 6);
+                                }
                                 purchaseOrderLineData.WarehouseCode = recordset.GetTypedValue<string>("WhsCode");
                                 // Per-unit discount is list price minus net price, e.g. 100 - 90 =
                                 // 10. UnitPriceDiscounted was filled from the same Price column
                                 // before UnitPrice was rewritten above, so it still holds the net
                                 // value.
                                 purchaseOrderLineData.DataExport.Discount = FormattingHelper.RoundSAPDecimal(purchaseOrderLineData.UnitPrice.Value - purchaseOrderLineData.DataExport.UnitPriceDiscounted, 6);
-                                // Totals are rounded to six decimals after each line is added, not
-                                // once at the end, so the running sum carries each line's
-                                // rounding. TotalExcl uses the recovered list price, so it is the
-                                // total before discount.
-                                purchaseOrderData.DataExport.TotalExcl = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalExcl + purchaseOrderLineData.UnitPrice.Value * purchaseOrderLineData.Quantity,
-                                                                                                          6);
-                                purchaseOrderData.DataExport.TotalDiscount = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalDiscount + purchaseOrderLineData.DataExport.Discount * purchaseOrderLineData.Quantity,
+                                if (purchaseOrderLineData.LineNr != previousLineNr)
+                                {
+                                    // Totals are rounded to six decimals after each line is added, not
+                                    // once at the end, so the running sum carries each line's
+                                    // rounding. TotalExcl uses the recovered list price, so it is the
+                                    // total before discount.
+                                    purchaseOrderData.DataExport.TotalExcl = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalExcl + purchaseOrderLineData.UnitPrice.Value * purchaseOrderLineData.Quantity,
                                                                                                               6);
-                                purchaseOrderData.DataExport.TotalVAT = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalVAT + purchaseOrderLineData.DataExport.LineVAT,
-                                                                                                         6);
-                                // TotalIncl adds each line's LineTotal and LineVat from the
-                                // database, so it follows the stored net figures and not the list
-                                // price rebuilt above.
-                                purchaseOrderData.DataExport.TotalIncl = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalIncl +
-                                                                                                          purchaseOrderLineData.DataExport.LineTotal + purchaseOrderLineData.DataExport.LineVAT,
-                                                                                                          6);
+                                    purchaseOrderData.DataExport.TotalDiscount = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalDiscount + purchaseOrderLineData.DataExport.Discount * purchaseOrderLineData.Quantity,
+                                                                                                                  6);
+                                    purchaseOrderData.DataExport.TotalVAT = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalVAT + purchaseOrderLineData.DataExport.LineVAT,
+                                                                                                             6);
+                                    // TotalIncl adds each line's LineTotal and LineVat from the
+                                    // database, so it follows the stored net figures and not the list
+                                    // price rebuilt above.
+                                    purchaseOrderData.DataExport.TotalIncl = FormattingHelper.RoundSAPDecimal(purchaseOrderData.DataExport.TotalIncl +
+                                                                                                              purchaseOrderLineData.DataExport.LineTotal + purchaseOrderLineData.DataExport.LineVAT,
+                                                                                                              6);
+                                }
+                                previousLineNr = purchaseOrderLineData.LineNr;
 
                                 // Copy user fields
                                 foreach (var userFieldName in userFieldNames)
