@@ -1730,7 +1730,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             /// <summary>
-            /// Returns the delivery line filtered on DLN1.DocEntry and LineNum. The caller reads
+            /// Returns the delivery line filtered on ODLN.DocNum and LineNum. The caller reads
             /// NumPerMsr from it.
             /// </summary>
             internal static string GetSalesDeliveryQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
@@ -1738,13 +1738,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName(TordeniaPropertiesConstants.DLN1Name));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName(TordeniaPropertiesConstants.DLN1Name));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.DLN1Name, TordeniaPropertiesConstants.DocEntry), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName(TordeniaPropertiesConstants.ODLNName));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.ODLNName, TordeniaPropertiesConstants.DocEntry), SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.DLN1Name, TordeniaPropertiesConstants.DocEntry));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.ODLNName, TordeniaPropertiesConstants.DocNum), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.DLN1Name, TordeniaPropertiesConstants.LineNum), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
 
             /// <summary>
-            /// Returns the sales order line filtered on RDR1.DocEntry and LineNum. The caller reads
+            /// Returns the sales order line filtered on ORDR.DocNum and LineNum. The caller reads
             /// NumPerMsr from it.
             /// </summary>
             internal static string GetSalesOrderQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
@@ -1752,7 +1754,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 var sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName(TordeniaPropertiesConstants.RDR1Name));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName(TordeniaPropertiesConstants.RDR1Name));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.RDR1Name, TordeniaPropertiesConstants.DocEntry), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("ORDR"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORDR", TordeniaPropertiesConstants.DocEntry), SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.RDR1Name, TordeniaPropertiesConstants.DocEntry));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORDR", TordeniaPropertiesConstants.DocNum), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(TordeniaPropertiesConstants.RDR1Name, TordeniaPropertiesConstants.LineNum), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
