@@ -107,29 +107,32 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			}
 
 			/// <summary>
-			/// The docNum value is compared with INV1 DocEntry, so the caller has to pass the
-			/// invoice's DocEntry, not its document number.
+			/// The docNum value is compared with OINV DocNum, the invoice's document number.
 			/// </summary>
 			public static string GetSalesInvoiceQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
 			{
 				StringBuilder queryBuilder = new StringBuilder();
 				queryBuilder.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("INV1"));
 				queryBuilder.AppendFormat("{0}FROM {1}", Environment.NewLine, SqlCommandHelper.EscapeTableName("INV1"));
-				queryBuilder.AppendFormat("{0}WHERE {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+				queryBuilder.AppendFormat("{0} INNER JOIN {1}", Environment.NewLine, SqlCommandHelper.EscapeTableName("OINV"));
+				queryBuilder.AppendFormat("{0} ON {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("OINV", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"));
+				queryBuilder.AppendFormat("{0}WHERE {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("OINV", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
 				queryBuilder.AppendFormat("{0}AND {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("INV1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
 				return queryBuilder.ToString();
 			}
 
 			/// <summary>
 			/// Same shape as the invoice query but reads the sales order lines in RDR1; the docNum
-			/// value is again matched on DocEntry.
+			/// value is again matched on the header's DocNum.
 			/// </summary>
 			public static string GetSalesOrderQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
 			{
 				StringBuilder queryBuilder = new StringBuilder();
 				queryBuilder.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("RDR1"));
 				queryBuilder.AppendFormat("{0}FROM {1}", Environment.NewLine, SqlCommandHelper.EscapeTableName("RDR1"));
-				queryBuilder.AppendFormat("{0}WHERE {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+				queryBuilder.AppendFormat("{0} INNER JOIN {1}", Environment.NewLine, SqlCommandHelper.EscapeTableName("ORDR"));
+				queryBuilder.AppendFormat("{0} ON {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("ORDR", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"));
+				queryBuilder.AppendFormat("{0}WHERE {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("ORDR", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
 				queryBuilder.AppendFormat("{0}AND {1} = {2}", Environment.NewLine, SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
 				return queryBuilder.ToString();
 			}
