@@ -1227,7 +1227,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             /// <summary>
-            /// Looks up the base delivery line; the docNum argument is compared with PDN1.DocEntry.
+            /// Looks up the base delivery line; the docNum argument is compared with OPDN.DocNum.
             /// </summary>
             public static string GetPurchaseDeliveryQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {
@@ -1237,7 +1237,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 html.AppendFormat(@"
 FROM {0}", SqlCommandHelper.EscapeTableName("PDN1"));
                 html.AppendFormat(@"
-WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PDN1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+ INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPDN"));
+                html.AppendFormat(@"
+ ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPDN", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("PDN1", "DocEntry"));
+                html.AppendFormat(@"
+WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPDN", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 html.AppendFormat(@"
 AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PDN1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
 
