@@ -1442,8 +1442,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             /// <summary>
-            /// Reads the delivery line matching the given DocEntry and LineNum. The parameter named
-            /// docNum is compared against DocEntry.
+            /// Reads the delivery line matching the given DocNum and LineNum. The parameter named
+            /// docNum is compared against the delivery's DocNum.
             /// </summary>
             public static string GetSalesDeliveryQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {
@@ -1451,7 +1451,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 stringBuilder.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("DLN1"));
                 stringBuilder.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("DLN1"));
-                stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("DLN1", "DocEntry"),
+                stringBuilder.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("ODLN"));
+                stringBuilder.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ODLN", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("DLN1", "DocEntry"));
+                stringBuilder.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ODLN", "DocNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 stringBuilder.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("DLN1", "LineNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
