@@ -1217,7 +1217,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("PCH1"));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("PCH1"));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PCH1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPCH"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPCH", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("PCH1", "DocEntry"));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPCH", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PCH1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
@@ -1226,7 +1228,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("POR1"));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("POR1"));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("POR1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPOR"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("POR1", "DocEntry"));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("POR1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
