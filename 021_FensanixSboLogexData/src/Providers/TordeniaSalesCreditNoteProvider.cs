@@ -830,7 +830,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             /// <summary>
-            /// Reads the invoice line whose DocEntry and LineNum equal the given values. The caller
+            /// Reads the invoice line whose DocNum and LineNum equal the given values. The caller
             /// takes NumPerMsr from it.
             /// </summary>
             internal static string GetSalesInvoiceQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
@@ -838,13 +838,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("INV1"));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("INV1"));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OINV"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OINV", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OINV", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("INV1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
 
             /// <summary>
-            /// Reads the return line whose DocEntry and LineNum equal the given values. The caller
+            /// Reads the return line whose DocNum and LineNum equal the given values. The caller
             /// takes NumPerMsr from it.
             /// </summary>
             internal static string GetSalesReturnQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
@@ -853,7 +855,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("RDN1"));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("RDN1"));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RDN1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("ORDN"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORDN", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("RDN1", "DocEntry"));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORDN", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RDN1", "LineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
