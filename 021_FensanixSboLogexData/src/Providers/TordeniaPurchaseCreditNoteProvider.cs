@@ -157,7 +157,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 System.Text.StringBuilder qry = new System.Text.StringBuilder();
                 qry.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("PCH1"));
                 qry.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("PCH1"));
-                qry.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PCH1", "DocEntry"),
+                qry.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OPCH"));
+                qry.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPCH", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("PCH1", "DocEntry"));
+                qry.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OPCH", "DocNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 qry.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PCH1", "LineNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
@@ -170,7 +172,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 System.Text.StringBuilder qry = new System.Text.StringBuilder();
                 qry.AppendFormat("SELECT {0}.*", SqlCommandHelper.EscapeTableName("RPD1"));
                 qry.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("RPD1"));
-                qry.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RPD1", "DocEntry"),
+                qry.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("ORPD"));
+                qry.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORPD", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("RPD1", "DocEntry"));
+                qry.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("ORPD", "DocNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(docNum, cultInfo));
                 qry.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("RPD1", "LineNum"),
                     SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
