@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			}
 			// When no type was resolved this call throws, because CreateInstance does not accept a
 			// null type; in Export that exception is caught and logged as permanently broken.
-			return (ISboGoodsIssueInterface)Activator.CreateInstance(s_sboGoodsIssueInterface);
+			return s_sboGoodsIssueInterface != null ? (ISboGoodsIssueInterface)Activator.CreateInstance(s_sboGoodsIssueInterface) : null;
 		}
 
 		/// <summary>
