@@ -167,7 +167,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            return (ISboGoodsReceiptInterface)Activator.CreateInstance(s_sboGoodsReceiptInterface);
+            return s_sboGoodsReceiptInterface != null ? (ISboGoodsReceiptInterface)Activator.CreateInstance(s_sboGoodsReceiptInterface) : null;
         }
 
         /// <summary>
