@@ -373,7 +373,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // A new extension instance is created for every call, so no state is shared between
             // runs.
-            return (ISboPurchaseCreditNoteInterface)Activator.CreateInstance(s_sboPurchaseCreditNoteInterface);
+            return s_sboPurchaseCreditNoteInterface != null ? (ISboPurchaseCreditNoteInterface)Activator.CreateInstance(s_sboPurchaseCreditNoteInterface) : null;
         }
 
         public int ImportPurchaseCreditNoteData(SboPurchaseCreditNoteData purchaseCreditNoteData)
