@@ -659,7 +659,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 }
             }
 
-            return (ISboPurchaseDeliveryInterface)Activator.CreateInstance(s_sboPurchaseDeliveryInterface);
+            return s_sboPurchaseDeliveryInterface != null ? (ISboPurchaseDeliveryInterface)Activator.CreateInstance(s_sboPurchaseDeliveryInterface) : null;
         }
 
         /// <summary>
