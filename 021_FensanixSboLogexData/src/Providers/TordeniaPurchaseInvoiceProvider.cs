@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				}
 			}
 			// A new exporter instance is created on every call; only the Type is shared.
-			return (ISboPurchaseInvoiceInterface)Activator.CreateInstance(s_sboPurchaseInvoiceInterface);
+			return s_sboPurchaseInvoiceInterface != null ? (ISboPurchaseInvoiceInterface)Activator.CreateInstance(s_sboPurchaseInvoiceInterface) : null;
 		}
 		
 		/// <summary>
