@@ -436,7 +436,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // If the type could not be resolved, the cache is still null and CreateInstance
             // throws; the error is only logged above.
-            return (ISboPurchaseReturnInterface)Activator.CreateInstance(s_sboPurchaseReturnInterface);
+            return s_sboPurchaseReturnInterface != null ? (ISboPurchaseReturnInterface)Activator.CreateInstance(s_sboPurchaseReturnInterface) : null;
         }
 
         /// <summary>
@@ -1046,7 +1046,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            return (ISboPurchaseReturn2Interface)Activator.CreateInstance(s_sboPurchaseReturn2Interface);
+            return s_sboPurchaseReturn2Interface != null ? (ISboPurchaseReturn2Interface)Activator.CreateInstance(s_sboPurchaseReturn2Interface) : null;
         }
 
         /// <summary>
