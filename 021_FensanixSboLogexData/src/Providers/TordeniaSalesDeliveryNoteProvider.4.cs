@@ -393,7 +393,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // If the type could not be resolved, it is still null here. This path has no null
             // guard like the one in the generator method.
-            return (ISboSalesDeliveryInterface)Activator.CreateInstance(s_sboSalesDeliveryInterface);
+            return s_sboSalesDeliveryInterface != null ? (ISboSalesDeliveryInterface)Activator.CreateInstance(s_sboSalesDeliveryInterface) : null;
         }
 
         public TordeniaDictionary<string, TordeniaParameterValue> GetParametersSalesDelivery2Interface(TordeniaDbConnection conn)
@@ -434,7 +434,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            return (ISboSalesDelivery2Interface)Activator.CreateInstance(s_sboSalesDelivery2Interface);
+            return s_sboSalesDelivery2Interface != null ? (ISboSalesDelivery2Interface)Activator.CreateInstance(s_sboSalesDelivery2Interface) : null;
         }
 
         #endregion
