@@ -1019,7 +1019,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
 
-            return (ISboSalesInvoiceInterface)Activator.CreateInstance(s_sboSalesInvoiceInterface);
+            return s_sboSalesInvoiceInterface != null ? (ISboSalesInvoiceInterface)Activator.CreateInstance(s_sboSalesInvoiceInterface) : null;
         }
         /// <summary>
         /// Imports every file in the input folder, or with intfLogDocEntry re-imports the file of
