@@ -601,7 +601,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                 }
             }
-            return (ISboSalesReturnInterface)Activator.CreateInstance(s_sboSalesReturnInterface);
+            return s_sboSalesReturnInterface != null ? (ISboSalesReturnInterface)Activator.CreateInstance(s_sboSalesReturnInterface) : null;
         }
 
         /// <summary>
@@ -1238,7 +1238,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                 }
             }
-            return (ISboSalesReturn2Interface)Activator.CreateInstance(s_sboSalesReturn2Interface);
+            return s_sboSalesReturn2Interface != null ? (ISboSalesReturn2Interface)Activator.CreateInstance(s_sboSalesReturn2Interface) : null;
         }
 
         /// <summary>
