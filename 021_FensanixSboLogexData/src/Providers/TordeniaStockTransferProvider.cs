@@ -880,7 +880,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                 }
             }
-            return (ISboWarehouseTransferInterface)Activator.CreateInstance(s_sboWhsTransferInterface);
+            return s_sboWhsTransferInterface != null ? (ISboWarehouseTransferInterface)Activator.CreateInstance(s_sboWhsTransferInterface) : null;
         }
 
 
