@@ -434,13 +434,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // Each sub-line, for example a batch or a pallet, becomes its own credit-note
                     // line. The shared DocumentLineInfo is overwritten per sub-line with its
                     // quantity, quality and location.
+                    var initialLogUnitIdentKey = docLineInfo.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData lineInfo in line.Lines)
                     {
                         docLineInfo.Quantity = lineInfo.Quantity;
                         docLineInfo.QualityStatusCode = lineInfo.QualityStatusCode;
 
+                        docLineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         // The SSCC is mapped to a logistic unit key. When no row is found, the key
-                        // is not set in this iteration.
+                        // keeps the value it had before the sub-lines.
                         string cmdLuId = SboCommands.GetLuidbySSCC(lineInfo.SSCC, base.Connection.DbCultureInfo);
 
                         ISboRecordset rsLuId = SboRecordsetHelper.RunQuery(s_log, cmdLuId, base.Connection, null);
@@ -499,11 +501,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                     else { docLineInfo.QuantityPerUom = 1.0; }
 
+                    var initialLogUnitIdentKey = docLineInfo.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData lineInfo in line.Lines)
                     {
                         docLineInfo.Quantity = lineInfo.Quantity;
                         docLineInfo.QualityStatusCode = lineInfo.QualityStatusCode;
 
+                        docLineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         string cmdLuId = SboCommands.GetLuidbySSCC(lineInfo.SSCC, base.Connection.DbCultureInfo);
 
                         ISboRecordset rsLuId = SboRecordsetHelper.RunQuery(s_log, cmdLuId, base.Connection, null);
