@@ -1102,6 +1102,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                 // Each inventory detail adds its own document line from the shared lineInfo. A
                 // line with no details adds no document line.
                 if (purchaseDeliveryLineData.Lines.Count > 0) {
+                    var initialLogUnitIdentKey = lineInfo.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData tordeniaLine in purchaseDeliveryLineData.Lines) {
                         lineInfo.Quantity = tordeniaLine.Quantity;
                         lineInfo.BatchNumber1 = tordeniaLine.BatchNumber;
@@ -1118,6 +1119,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                         lineInfo.QualityStatusCode = tordeniaLine.QualityStatusCode;
 
                         // Retrieve LUID by SSCC
+                        lineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         if (tordeniaLine.SSCC != null) {
                             // The LUID is set only when the SSCC matches an existing logistic
                             // unit.
