@@ -376,14 +376,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					// For an order base, one invoice line is added per detail line of the file.
 					// Each line carries its own quantity, quality status, location and batches,
 					// which overwrite the header-line quantity.
+					var initialLogUnitIdentKey = docLineInfo.LogisticUnitIdentKey;
 					foreach (TordeniaDocumentLineData tordeniaDocumentLineData in sboPurchaseInvoiceLineData.Lines)
 					{
 						docLineInfo.Quantity = tordeniaDocumentLineData.Quantity;
 						docLineInfo.QualityStatusCode = tordeniaDocumentLineData.QualityStatusCode;
+						docLineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
 						string luidbySSCC = SboCommands.GetLuidbySSCC(tordeniaDocumentLineData.SSCC, base.Connection.DbCultureInfo);
 						ISboRecordset sboRecordset4 = SboRecordsetHelper.RunQuery(s_log, luidbySSCC, base.Connection, null);
 						// The logistic unit key is set only when the SSCC is found. Otherwise the
-						// key from the previous detail line stays in place, because docLineInfo is
+						// key keeps the value it had before the detail lines, although docLineInfo is
 						// reused.
 						if (!sboRecordset4.EoF)
 						{
