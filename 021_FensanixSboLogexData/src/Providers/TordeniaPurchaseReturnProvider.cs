@@ -707,6 +707,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // One document line is added per sub-line; the shared line info is overwritten
                     // each time, and the quantity comes from the sub-line.
+                    var initialLogUnitIdentKey = newSalesReturnLine.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData lineData in line.Lines)
                     {
                         newSalesReturnLine.BatchNumber1 = lineData.BatchNumber;
@@ -726,8 +727,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         newSalesReturnLine.SSCC = lineData.SSCC;
                         newSalesReturnLine.Quantity = lineData.Quantity;
 
-                        // If the SSCC is not found, LogisticUnitIdentKey keeps its value from the
-                        // previous sub-line.
+                        newSalesReturnLine.LogisticUnitIdentKey = initialLogUnitIdentKey;
+                        // If the SSCC is not found, LogisticUnitIdentKey keeps the value it had
+                        // before the sub-lines.
                         if (lineData.SSCC != null)
                         {
                             string q = SboCommands.GetLuidbySSCC(lineData.SSCC, this.Connection.DbCultureInfo);
