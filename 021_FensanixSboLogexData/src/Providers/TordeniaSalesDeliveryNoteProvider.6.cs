@@ -147,6 +147,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // added per sub-line, not per imported line.
                 if (line.Lines.Count > 0)
                 {
+                    var initialLogUnitIdentKey = documentLineInfo.LogisticUnitIdentKey;
                     foreach (var item in line.Lines)
                     {
                         // documentLineInfo is reused across sub-lines. Quantity, batch numbers,
@@ -167,8 +168,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                         documentLineInfo.StorageLocationCode = item.StorageLocationCode;
                         documentLineInfo.QualityStatusCode = item.QualityStatusCode;
+                        documentLineInfo.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         // The logistic unit key is only set when the SSCC is found in the
-                        // database; an unknown SSCC leaves it unchanged.
+                        // database; an unknown SSCC leaves the value it had before the sub-lines.
                         if (item.SSCC != null)
                         {
                             var sqlSSCCString = SboCommands.GetLuidbySSCC(item.SSCC, Connection.DbCultureInfo);
