@@ -1348,11 +1348,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // The same invoiceLine object is reused for every detail line. Fields that are
                     // not set again keep the value of the previous detail line.
+                    var initialLogUnitIdentKey = invoiceLine.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData tordeniaDocumentLineData in salesInvoiceLineData.Lines)
                     {
                         invoiceLine.Quantity = tordeniaDocumentLineData.Quantity;
                         invoiceLine.QualityStatusCode = tordeniaDocumentLineData.QualityStatusCode;
 
+                        invoiceLine.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         var logUnitTypeQuery = SboCommands.GetLuidbySSCC(tordeniaDocumentLineData.SSCC, Connection.DbCultureInfo);
                         var logUnitTypeQueryRecordset = SboRecordsetHelper.RunQuery(s_log, logUnitTypeQuery, Connection, null);
 
