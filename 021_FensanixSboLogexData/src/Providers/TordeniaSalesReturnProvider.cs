@@ -916,6 +916,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // The same docLine object is reused for each sub-line. Fields set here are
                     // overwritten per sub-line, while the values set above are shared by all of
                     // them.
+                    var initialLogUnitIdentKey = docLine.LogisticUnitIdentKey;
                     foreach (TordeniaDocumentLineData batch in line.Lines)
                     {
                         docLine.BatchNumber1 = batch.BatchNumber;
@@ -936,8 +937,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         docLine.SSCC = batch.SSCC;
                         docLine.Quantity = batch.Quantity;
 
+                        docLine.LogisticUnitIdentKey = initialLogUnitIdentKey;
                         // The logistic unit key is looked up by SSCC. If no logistic unit has that
-                        // SSCC, the key is left unchanged.
+                        // SSCC, the key keeps the value it had before the sub-lines.
                         if (batch.SSCC != null)
                         {
                             //SBO does not provide the correct value for Lug_Id, so we need to find the correct value
