@@ -86,6 +86,118 @@ namespace Fensanix.Tests.Notification
             Directory.Delete(folder, true);
         }
 
+        // A customer and an item made through the DI API, as a user adds them.
+        private static string Partner(SAPbobsCOM.Company sbo, string city)
+        {
+            string code = "NX" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var partner = (SAPbobsCOM.BusinessPartners)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = code;
+            partner.CardName = "Export customer";
+            if (city != null)
+            {
+                partner.Addresses.AddressName = "SHIP";
+                partner.Addresses.AddressType = SAPbobsCOM.BoAddressType.bo_ShipTo;
+                partner.Addresses.City = city;
+                partner.ShipToDefault = "SHIP";
+            }
+            Assert.Equal(0, partner.Add());
+            var item = (SAPbobsCOM.Items)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = code;
+            item.ItemName = "Export item";
+            Assert.Equal(0, item.Add());
+            return code;
+        }
+
+        private static void Listen(string company, string objectType, string action)
+        {
+            try
+            {
+                QueueListenerTests.Listener(ToolJob.ConnectionStringOf(company),
+                    new NotificationAction { SenderType = "SboToTordenia", ObjectType = objectType, TransactionType = "A", Logic = Actions + "Interfacing." + action + ", Fensanix.Sbo.Logex.SboNotification" }).Execute();
+            }
+            finally
+            {
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(QueueListenerTests.ConnectionString);
+            }
+        }
+
+        [Fact]
+        public void SalesOrderWithAFullyDiscountedLine_IsExportedWithNumericTotals()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string folder = Path.Combine(Path.GetTempPath(), "fensanix-notification-" + Guid.NewGuid().ToString("N"));
+            string docEntry;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESOINT' WHERE \"Code\" = 'ISBOSRDR'");
+
+                SAPbobsCOM.Company sbo = connection.Company;
+                string code = Partner(sbo, null);
+                var order = (SAPbobsCOM.Documents)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                order.CardCode = code;
+                order.DocDueDate = DateTime.Today;
+                order.Lines.ItemCode = code;
+                order.Lines.Quantity = 4;
+                order.Lines.UnitPrice = 2.5;
+                order.Lines.WarehouseCode = "01";
+                order.Lines.Add();
+                // the second line is given away: a discount of 100 percent
+                order.Lines.ItemCode = code;
+                order.Lines.Quantity = 2;
+                order.Lines.UnitPrice = 10;
+                order.Lines.DiscountPercent = 100;
+                order.Lines.WarehouseCode = "01";
+                Assert.Equal(0, order.Add());
+                docEntry = sbo.GetNewObjectKey();
+            }
+            Listen(company, "17", "SboSalesOrderExportAction");
+
+            var xml = new System.Xml.XmlDocument();
+            xml.Load(Directory.GetFiles(folder, "ORDR_" + docEntry + "_*.XML").Single());
+            Func<string, double> total = name => System.Xml.XmlConvert.ToDouble(xml.SelectSingleNode("//" + name).InnerText);
+            // the gross total less the discount is what the customer pays: 4 x 2.5
+            Assert.Equal(10, total("TotalNetto") - total("TotalDiscount"), 6);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void SalesReturn_IsExportedWithTheCustomersShipToAddress()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string folder = Path.Combine(Path.GetTempPath(), "fensanix-notification-" + Guid.NewGuid().ToString("N"));
+            string docNum;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESRINT' WHERE \"Code\" = 'ISBOSR'");
+
+                SAPbobsCOM.Company sbo = connection.Company;
+                string code = Partner(sbo, "Antwerp");
+                var salesReturn = (SAPbobsCOM.Documents)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oReturns);
+                salesReturn.CardCode = code;
+                salesReturn.DocDueDate = DateTime.Today;
+                salesReturn.Lines.ItemCode = code;
+                salesReturn.Lines.Quantity = 3;
+                salesReturn.Lines.UnitPrice = 2;
+                salesReturn.Lines.WarehouseCode = "01";
+                salesReturn.Lines.Add();
+                salesReturn.Lines.ItemCode = code;
+                salesReturn.Lines.Quantity = 1;
+                salesReturn.Lines.UnitPrice = 5;
+                salesReturn.Lines.WarehouseCode = "01";
+                Assert.Equal(0, salesReturn.Add());
+                Assert.True(salesReturn.GetByKey(int.Parse(sbo.GetNewObjectKey())));
+                docNum = salesReturn.DocNum.ToString();
+            }
+            Listen(company, "16", "SboSalesReturnExportAction");
+
+            var xml = new System.Xml.XmlDocument();
+            xml.Load(Directory.GetFiles(folder, "ORDN_" + docNum + "_*.XML").Single());
+            Assert.Equal("Antwerp", xml.SelectSingleNode("//ShipTo/City").InnerText);
+            Directory.Delete(folder, true);
+        }
+
         [Fact]
         public void FractionalQuantityIsExportedAsTheImportReadsIt()
         {
