@@ -806,7 +806,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             }
 
             /// <summary>
-            /// Returns the pallet-management rows for the given DocEntry and line. The WHERE clause
+            /// Returns the pallet-management rows for the given invoice DocNum and line. The WHERE clause
             /// filters on TORDENIA_INVD columns, so only INV1 lines that have matching TORDENIA_INVD rows are
             /// returned.
             /// </summary>
@@ -818,13 +818,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalBatchNumber"));
                 sb.AppendFormat(", {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "BestBeforeDate"));
                 sb.AppendFormat("\r\nFROM {0}", SqlCommandHelper.EscapeTableName("INV1"));
+                sb.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("OINV"));
+                sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OINV", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"));
                 sb.AppendFormat("\r\n LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_INVD"));
                 sb.AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "TransType"), SqlCommandHelper.EscapeTableColumnName("INV1", "ObjType"));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocEntry"), SqlCommandHelper.EscapeTableColumnName("INV1", "DocEntry"));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocLineNum"), SqlCommandHelper.EscapeTableColumnName("INV1", "LineNum"));
                 sb.AppendFormat("\r\n LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_ITRI"));
                 sb.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalKey"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "ItemTransactionalInfoKey"));
-                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, cultInfo));
+                sb.AppendFormat("\r\nWHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OINV", "DocNum"), SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, cultInfo));
                 sb.AppendFormat("\r\nAND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_INVD", "DocLineNum"), SqlCommandHelper.FormatAndEscapeColumnValue(lineNr, cultInfo));
                 return sb.ToString();
             }
