@@ -9,7 +9,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 		/// A const value is compiled into every caller, so changing it means rebuilding the
 		/// assemblies that use it.
 		/// </summary>
-		public const string NAME = "RPD12";
+		public const string NAME = "RDN12";
 
 		/// <summary>
 		/// Constructor.
