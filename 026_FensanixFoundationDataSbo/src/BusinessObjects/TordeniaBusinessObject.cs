@@ -101,6 +101,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
           {
             // On abort every version number returns to the value it had before the increment.
             m_versionProperties[i].PropertyInfo.SetValue(m_bo, m_versionNrs[i], null);
+            (m_bo as ITordeniaVersionedObject).VersionHashed = null;
           }
         }
         // Clears the link so the next change in a later transaction increments again.
