@@ -38,10 +38,9 @@ namespace Fensanix.Foundation.SboGui
         {
             Initialize();
 
-            // NumberFormatInfo is built with only digits and separators; the default "G" format of
-            // ToString does not apply NumberDecimalDigits, so the number of decimals shown is not
-            // fixed to PriceDec by this call.
-            string str = value.ToString(SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Price));
+            // The "N" format applies the NumberDecimalDigits (PriceDec) of the NumberFormatInfo
+            // together with its separators.
+            string str = value.ToString("N", SboFormattingHelper.GetNFI(Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Price));
             if (s_currencyOnRight)
             {
                 str =  str + " " + currency;
