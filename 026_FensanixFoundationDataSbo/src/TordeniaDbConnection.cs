@@ -670,8 +670,11 @@ namespace Fensanix.Foundation.Data.Sbo
 			// of them is still null.
 			if (m_databaseUserName == null || m_hostName == null)
 			{
-				// Get user name from the database
-				using (ISboRecordset dataTable = SboRecordsetHelper.RunQuery(s_log, "SELECT system_user, HOST_NAME()", this))
+				// Get user name from the database, with the query of the server type
+				string query = m_connectionStringObj.ServerType == SboServerType.HANA
+					? "SELECT CURRENT_USER, CLIENT_HOST FROM M_CONNECTIONS WHERE CONNECTION_ID = CURRENT_CONNECTION"
+					: "SELECT system_user, HOST_NAME()";
+				using (ISboRecordset dataTable = SboRecordsetHelper.RunQuery(s_log, query, this))
 				{
 					if (dataTable.RecordCount > 0)
 					{
