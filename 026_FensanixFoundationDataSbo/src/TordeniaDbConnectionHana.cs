@@ -303,9 +303,8 @@ namespace Fensanix.Foundation.Data.Sbo
 
             public void Prepare(PreparingEnlistment preparingEnlistment)
             {
-                // Votes yes without preparing, because the ODBC transaction cannot be prepared in
-                // two phases.
-                preparingEnlistment.Done();
+                // Votes prepared, so the enlistment takes part in the commit or rollback phase.
+                preparingEnlistment.Prepared();
             }
 
             public void Rollback(Enlistment enlistment)
