@@ -287,5 +287,55 @@ namespace Fensanix.Tests.Ose
                 Assert.True(types.GetBO(Code("U")).NeedsReason);
             });
         }
+
+        /// <summary>
+        /// A Save whose transaction is rolled back (the object updated twice in it, as an editor's Save may
+        /// do) leaves the object at the version it was loaded with, so the next Save of it goes through.
+        /// </summary>
+        [Fact]
+        public void AnObjectWhoseUpdateWasRolledBack_IsSavedAgain()
+        {
+            Save(ToolJob.UpToDateCompany, connection =>
+            {
+                var types = new TordeniaZoneTypeProvider(connection);
+                TordeniaZoneType type = types.GetNewBO();
+                type.Code = Code("R");
+                type.Name = "Zone type";
+                types.AddBO(type);
+            });
+
+            TordeniaZoneType loaded;
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(ToolJob.UpToDateCompany));
+            SboHelper.SboUsername = "manager";
+            try
+            {
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
+                {
+                    loaded = new TordeniaZoneTypeProvider(connection).GetBO(Code("R"));
+                }
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
+                {
+                    var types = new TordeniaZoneTypeProvider(connection);
+                    loaded.NeedsReason = true;
+                    types.UpdateBO(loaded);
+                    loaded.Name = "Zone type with reason";
+                    types.UpdateBO(loaded);
+                    // not completed: the Save is rolled back
+                }
+            }
+            finally
+            {
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionString);
+            }
+
+            Save(ToolJob.UpToDateCompany, connection =>
+            {
+                var types = new TordeniaZoneTypeProvider(connection);
+                loaded.Name = "Zone type 2";
+                types.UpdateBO(loaded);
+                Assert.Equal("Zone type 2", types.GetBO(Code("R")).Name);
+            });
+        }
     }
 }
