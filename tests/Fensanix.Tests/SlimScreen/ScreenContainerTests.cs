@@ -61,6 +61,24 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void ScreenIsShownUntranslatedInAContainerWithoutResourceStore()
+        {
+            var controller = new TestController(null);
+            using (Form container = ScreenAssemblies.CreateContainer(null, controller))
+            {
+                controller.LoadScreenAssembly(typeof(LabelScreen).Assembly.FullName);
+
+                controller.ShowScreen(typeof(ILabelScreen), CultureInfo.GetCultureInfo("de-DE"), false,
+                    new List<Parameter> { new Parameter("Information", "Palette 2") }.AsReadOnly());
+
+                var screen = ScreenAssemblies.Find<LabelScreen>(container);
+                Assert.NotNull(screen);
+                Assert.Equal("?", screen.Title.Text);
+                Assert.Equal("Palette 2", screen.InformationLabel.Text);
+            }
+        }
+
+        [Fact]
         public void UnknownScreenIsReportedInPlaceOfTheScreen()
         {
             var controller = new TestController(null);
