@@ -72,6 +72,22 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void ItemToCountWithOnlyTheSecondBatchSeparatesItFromTheBestBeforeDate()
+        {
+            Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.PocketSize", "Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting.ItemsToCountVisualizer");
+            using (var row = (Control)Activator.CreateInstance(visualizerType))
+            {
+                var bestBefore = new DateTime(2027, 3, 31);
+                Set(row, "ItemCode", "I1");
+                Set(row, "BatchNumber2", "B2");
+                Set(row, "BestBeforeDate", (DateTime?)bestBefore);
+                ((System.ComponentModel.ISupportInitialize)row).EndInit();
+
+                Assert.Equal("B2 - " + bestBefore.ToShortDateString(), Field(row, "m_lblBatchDescription").Text);
+            }
+        }
+
+        [Fact]
         public void WeighOrderLineShowsEachDescriptionInItsOwnLabel()
         {
             Type visualizerType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing.WeighOrderLineVisualizer");
