@@ -47,6 +47,22 @@ namespace Fensanix.Tests.DataSbo
         }
 
         [Fact]
+        public void DocumentRowWritesTheTrailerNumberOnceAndKeepsCharactersBeyondTheBasicPlane()
+        {
+            var order = new TestXmlOrder();
+            var head = order.GetNewAddedDocument();
+            head.CardCode = "C1";
+            head.TrailerNumber = "TR-7";
+            head.Comments = "Pallets \U0001F4E6 2";
+
+            XElement row = XDocument.Parse(order.Serialize()).Root.Element("BO").Element("Documents").Elements("row").Single();
+
+            Assert.Equal("TR-7", row.Element("U_TORDENIA_TRNR").Value);
+            Assert.Null(row.Element("TrailerNumber"));
+            Assert.Equal("Pallets \U0001F4E6 2", row.Element("Comments").Value);
+        }
+
+        [Fact]
         public void StockTransferEnvelopeHasOneHeadAndNumberedLines()
         {
             var transfer = new TestXmlTransfer();
