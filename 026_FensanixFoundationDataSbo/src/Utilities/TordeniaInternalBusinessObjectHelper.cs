@@ -194,9 +194,9 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                         }
                         else
                         {
-                            // The identity is read in the same batch as the INSERT, so the value
-                            // belongs to this statement's session.
-                            qb.Append(new object[] { "; SELECT @@IDENTITY AS NEWID;" });
+                            // The identity is read in the same batch as the INSERT; SCOPE_IDENTITY()
+                            // gives this statement's, not one raised by a trigger on the table.
+                            qb.Append(new object[] { "; SELECT SCOPE_IDENTITY() AS NEWID;" });
                             foundAutoIncrement = SystemInt32Convertor.ObjectToIntOrNull(connection.CreateCommand(qb.ToString()).ExecuteScalar());
                         }
                     }
