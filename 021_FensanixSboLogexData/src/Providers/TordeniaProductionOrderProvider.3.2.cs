@@ -347,7 +347,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 documentLineInfo.TordeniaBaseType = Convert.ToInt32(SboLinkDocumentType.ProductionOrder).ToString(CultureInfo.InvariantCulture);
                                 if (consumeItem.IsResource || (item != null && item.UseForTimeRegistration) || tordeniaOrder.Type != SboProductionOrderType.Special)
                                 {
-                                    documentLineInfo.TordeniaBaseLine = this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode);
+                                    documentLineInfo.TordeniaBaseLine = consumeItem.LineNum ?? this.GetLineNumFromItemCode(tordeniaOrder, consumeItem.ItemCode);
                                 }
                             }
                         }
