@@ -446,6 +446,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // ingredient. The ingredient's item info is passed, so the
                                     // child's result is rounded to the ingredient's decimals.
                                     double? childOrderMaximumQuantity = GetMaximumQuantityToProduce(orderDocEntry.Value, null, areLogisticCarrierStoredOnOneLocation, logisticCarrierLocationCode, tordeniaItemInfo1);
+                                    if (childOrderMaximumQuantity == -1)
+                                      childOrderMaximumQuantity = null;
                                     maximumMultiplesInOnePart = Math.Min(maximumMultiplesInOnePart.Value, childOrderMaximumQuantity ?? MaxValue);
                                     maximumQuantityAhead = Math.Min(maximumQuantityAhead, childOrderMaximumQuantity ?? MaxValue);
                                   }
