@@ -410,14 +410,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					// One result entry is built per logistic unit of the receipt. A null or empty
 					// receipt list gives an empty result.
 					if (receipts != null && receipts.Count > 0) {
+						var unitIndex = 0;
 						foreach (var logicalUnitIdentKey in receipts) {
+							var splitUnit = logicalUnitIdentQtyPairs != null && logicalUnitIdentQtyPairs.Count == receipts.Count ? logicalUnitIdentQtyPairs[unitIndex] : null;
+							unitIndex++;
 							var inventoryItemInfo = new InventoryItemInfo() {
 								ItemCode = itemCodeToProduce,
 								LocationCode = outputLocationCode,
 								LogisticUnitIdentKey = logicalUnitIdentKey,
 								QualityStatusCode = tordeniaItemAllConnectionsProvider.GetQualityStatusCodeProduction(itemCodeToProduce, ref itemInfoForArticleToProduce),
-								Quantity = quantityToProduce,
-								QuantityUom2 = quantityUom2ToProduce
+								Quantity = splitUnit?.Quantity ?? quantityToProduce,
+								QuantityUom2 = splitUnit != null ? splitUnit.QuantityUom2 : quantityUom2ToProduce
 							};
 
 							// Batch fields and the transactional info key are set only for items
