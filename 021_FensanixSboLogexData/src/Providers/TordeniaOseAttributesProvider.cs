@@ -333,14 +333,20 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (errors.Count == 0 && !this.m_isRecursiveMode)
             {
                 this.m_isRecursiveMode = true;
-                TordeniaOseAttributes oldBo = this.GetBO(bo.OseCode, bo.AttributeCode);
-                // Children are updated only when the value actually changed; if no stored record
-                // exists yet, nothing is passed down.
-                if (oldBo != null && bo.AttributeValue != oldBo.AttributeValue)
+                try
                 {
-                    this.AddUpdateAttributesRecursively(bo, new List<string>());
+                    TordeniaOseAttributes oldBo = this.GetBO(bo.OseCode, bo.AttributeCode);
+                    // Children are updated only when the value actually changed; if no stored record
+                    // exists yet, nothing is passed down.
+                    if (oldBo != null && bo.AttributeValue != oldBo.AttributeValue)
+                    {
+                        this.AddUpdateAttributesRecursively(bo, new List<string>());
+                    }
                 }
-                this.m_isRecursiveMode = false;
+                finally
+                {
+                    this.m_isRecursiveMode = false;
+                }
             }
 
             return errors;
@@ -584,9 +590,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // The guard is set so that this delete does not again check for a
                                 // parent attribute and propagate on its own.
                                 this.m_isRecursiveMode = true;
-                                this.DeleteAttributesRecursively(ownBO, new List<string>());
-                                this.DeleteBO(ownBO);
-                                this.m_isRecursiveMode = false;
+                                try
+                                {
+                                    this.DeleteAttributesRecursively(ownBO, new List<string>());
+                                    this.DeleteBO(ownBO);
+                                }
+                                finally
+                                {
+                                    this.m_isRecursiveMode = false;
+                                }
                             }
                             else
                             {
