@@ -165,12 +165,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 			foreach (TordeniaOseStorageItem binItem in source.Items)
 			{
-				// Only the code and min/max limits are copied; the replenish quantity is not set
-				// on the new lines.
+				// The code, the min/max limits and the replenish quantity are copied.
 				TordeniaOseStorageItem item = GetNewBinItem(destination);
 				item.ItemCode = binItem.ItemCode;
 				item.MaximumNumberOfItems = binItem.MaximumNumberOfItems;
 				item.MinimumNumberOfItems = binItem.MinimumNumberOfItems;
+				item.NumberOfItemsToReplenish = binItem.NumberOfItemsToReplenish;
 				destination.Items.Add(item);
 			}
 		}
