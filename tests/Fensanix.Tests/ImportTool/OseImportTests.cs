@@ -34,6 +34,7 @@ namespace Fensanix.Tests.ImportTool
                 "DELETE FROM \"TORDENIA_LLPZ\" WHERE \"ParentCode\" LIKE 'IT-%'",
                 // The cache of locations not picked from, which holds the moveable locations (type MOVLOC).
                 "DELETE FROM \"TORDENIA_CDLP\" WHERE \"Code\" LIKE 'IT-%'",
+                "DELETE FROM \"TORDENIA_SLIT\" WHERE \"ParentCode\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSBI\" WHERE \"Code\" LIKE 'IT-%'",
                 "DELETE FROM \"TORDENIA_OSDO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSML\"",
                 "UPDATE \"TORDENIA_OSEL\" SET \"TordeniaZoneCode\" = NULL WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSZO\" WHERE \"Code\" LIKE 'IT-%'", "DELETE FROM \"TORDENIA_OSSL\" WHERE \"Code\" LIKE 'IT-%'",
@@ -136,6 +137,41 @@ namespace Fensanix.Tests.ImportTool
             }
 
             Assert.Equal(new[] { "IT-B1|" + Bo + "TordeniaOseBin, Fensanix.Sbo.Logex.Data|0|True" }, rows);
+        }
+
+        /// <summary>A bin with one item line as the product writes it into an OSE objects file.</summary>
+        private static string BinXml(string code, string itemCode, int minimum, int maximum, int replenish)
+        {
+            return "  <TordeniaOseBin><Code>" + code + "</Code><Name>Bin " + code + "</Name><ParentCode>IT_WH</ParentCode><Active>True</Active>" +
+                "<IsPickLocation>False</IsPickLocation><Sequence>0</Sequence><IsFixedItem>False</IsFixedItem><CanBeReplenished>False</CanBeReplenished>" +
+                "<BinItems><TordeniaOseStorageItem><ItemCode>" + itemCode + "</ItemCode><MinimumNumberOfItems>" + minimum + "</MinimumNumberOfItems>" +
+                "<MaximumNumberOfItems>" + maximum + "</MaximumNumberOfItems><NumberOfItemsToReplenish>" + replenish + "</NumberOfItemsToReplenish>" +
+                "</TordeniaOseStorageItem></BinItems></TordeniaOseBin>";
+        }
+
+        [Fact]
+        public void Bins_FromOseObjectsXml_KeepTheReplenishQuantityOfTheirItems()
+        {
+            SeedWarehouse();
+            SeedStorageLocation("IT-B2", "Bin 2", "BIN", "TORDENIA_OSBI");
+            string itemCode = "ITR" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant();
+            using (var company = Company.Open())
+            {
+                var item = (SAPbobsCOM.Items)company.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                item.ItemCode = itemCode;
+                item.ItemName = "Replenished item";
+                Assert.Equal(0, item.Add());
+            }
+            ImportToolRun window = ImportToolRun.Window;
+
+            // A new bin and one already stored, each with an item line that has a replenish quantity.
+            string status = window.Import(ImportForm.ImportTypes.OseObjects, ImportToolRun.File_("<?xml version=\"1.0\" encoding=\"utf-8\"?>",
+                "<Root>", BinXml("IT-B1", itemCode, 2, 10, 3), BinXml("IT-B2", itemCode, 1, 8, 4), "</Root>"));
+
+            Assert.Equal("Import finished", status);
+            Assert.Equal(new[] { "IT-B1|" + itemCode + "|2|10|3", "IT-B2|" + itemCode + "|1|8|4" },
+                Company.Rows("SELECT \"ParentCode\", \"ItemCode\", CAST(\"MinNumberOfItems\" AS INTEGER), CAST(\"MaxNumberOfItems\" AS INTEGER), CAST(\"NumberOfItemsToReplenish\" AS INTEGER) " +
+                    "FROM \"TORDENIA_SLIT\" WHERE \"ParentCode\" LIKE 'IT-B%' ORDER BY 1"));
         }
 
         [Fact]

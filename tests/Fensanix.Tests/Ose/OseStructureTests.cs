@@ -172,6 +172,85 @@ namespace Fensanix.Tests.Ose
         }
 
         [Fact]
+        public void BinsMovedByDragAndDrop_TakeTheZoneOfTheirNewParent()
+        {
+            string company = Build();
+            Save(company, connection =>
+            {
+                var zones = new TordeniaOseZoneProvider(connection);
+                using (TordeniaOseZone zone = zones.GetNewBO())
+                {
+                    zone.Code = Code("Z2");
+                    zone.Name = "Second zone";
+                    zone.ParentCode = Code("WA");
+                    zones.AddBO(zone);
+                }
+            });
+
+            // The structure editor's drag and drop (OsMain): a bin of the zone into the second zone, the other
+            // one out of the zone, right under its warehouse.
+            Save(company, connection => new TordeniaOseProvider(connection).MoveOseItem(Code("B1"), Code("Z2")));
+            Save(company, connection => new TordeniaOseProvider(connection).MoveOseItem(Code("B2"), Code("WA")));
+
+            Save(company, connection =>
+            {
+                var bins = new TordeniaOseBinProvider(connection);
+                using (TordeniaOseBin intoZone = bins.GetBO(Code("B1")))
+                using (TordeniaOseBin outOfZone = bins.GetBO(Code("B2")))
+                {
+                    Assert.Equal(Code("Z2"), intoZone.ParentCode);
+                    Assert.Equal(Code("Z2"), intoZone.TordeniaZoneCode);
+                    Assert.Equal(Code("WA"), outOfZone.ParentCode);
+                    Assert.Null(outOfZone.TordeniaZoneCode);
+                }
+            });
+        }
+
+        private static void AddWarehouseAutomation(TordeniaDbConnection connection, string code, string parent, bool active)
+        {
+            var automations = new TordeniaOseWarehouseAutomationProvider(connection);
+            using (TordeniaOseWarehouseAutomation automation = automations.GetNewBO())
+            {
+                automation.Code = code;
+                automation.Name = "Automation " + code;
+                automation.ParentCode = parent;
+                automation.IsActive = active;
+                automations.AddBO(automation);
+            }
+        }
+
+        [Fact]
+        public void InactiveWarehouseAutomations_AreSavedBeforeTheirLocationsAreSet()
+        {
+            string company = Build();
+            Save(company, connection => AddType(connection, "WA", typeof(TordeniaOseWarehouseAutomation)));
+
+            // Two new ones, inactive as a new one starts, without input, input-with-box or output location.
+            Save(company, connection =>
+            {
+                AddWarehouseAutomation(connection, Code("A1"), Code("Z"), false);
+                AddWarehouseAutomation(connection, Code("A2"), Code("WB"), false);
+            });
+            // An active one still needs its locations.
+            var refused = Assert.Throws<FensanixException>(() => Save(company, connection => AddWarehouseAutomation(connection, Code("A3"), Code("Z"), true)));
+            Assert.Contains("cannot be active because the input/output location(s) are not set", refused.ToString());
+
+            Save(company, connection =>
+            {
+                var automations = new TordeniaOseWarehouseAutomationProvider(connection);
+                foreach (string code in new[] { Code("A1"), Code("A2") })
+                {
+                    using (TordeniaOseWarehouseAutomation automation = automations.GetBO(code))
+                    {
+                        Assert.NotNull(automation);
+                        Assert.False(automation.IsActive);
+                    }
+                }
+                Assert.Null(automations.GetBO(Code("A3")));
+            });
+        }
+
+        [Fact]
         public void MoveOrder_TakesLocationsOfItsWarehouseOnly()
         {
             string company = Build();
