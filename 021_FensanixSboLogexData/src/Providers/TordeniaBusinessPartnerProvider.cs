@@ -278,10 +278,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // First transaction: create a new outgoing monitor record keyed by the card code, or
             // on a retry run reload the existing one and count the retry. It is committed on its
             // own so the record exists even if the export later fails.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 (c, parameters) =>
                 {
-                    if (!intfLogDocEntry.HasValue)
+                    if (createNewEntry)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -290,9 +291,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.Key = cardCode;
                         intfMonProv.AddBO(intfMon);
 
-                        // The new DocEntry is written back to the captured parameter. Retries of
-                        // this transaction then reload the same record instead of adding a second
-                        // one.
+                        // The new DocEntry is written back to the captured parameter; a retry of
+                        // this transaction still adds the record again, since a rolled-back add
+                        // leaves no record to load.
                         intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
@@ -385,10 +386,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 (c, parameters) =>
                 {
-                    if (!intfLogDocEntry.HasValue)
+                    if (createNewEntry)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
