@@ -1555,10 +1555,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // First transaction: create the interface monitor record (type TORDENIA_INVT), or load the
             // existing one and count a retry. It is committed before the export, so a failed
             // export still leaves a record.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             this.Connection.InvokeMethodInTransactionWithRetries((c, e) =>
             {
 
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -1666,10 +1667,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Same three steps as ExportStock, for one move document. The monitor type is TORDENIA_MVHE
             // and it records the move's DocEntry.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             this.Connection.InvokeMethodInTransactionWithRetries((c, e) =>
             {
 
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
