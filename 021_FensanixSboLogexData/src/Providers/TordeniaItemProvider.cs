@@ -328,9 +328,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The monitor is added or loaded in its own transaction before the export starts, so
             // it exists even if the export fails.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             dbConn.InvokeMethodInTransactionWithRetries(new DelegateWithTordeniaDbConnection<object>((connection, parameters) =>
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -339,8 +340,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     intfMonProv.AddBO(intfMon);
 
-                    // The new DocEntry is stored so that a retry of this transaction loads the
-                    // monitor instead of adding a second one.
+                    // The new DocEntry is stored; a retry of this transaction still adds the
+                    // monitor again, since a rolled-back add leaves no monitor to load.
                     intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
