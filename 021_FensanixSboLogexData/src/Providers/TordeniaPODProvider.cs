@@ -288,9 +288,10 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
             TordeniaInterfaceMonitor intfMon = null;
             
+            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] p)
             {
-                if (intfLogDocEntry == null)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
