@@ -231,8 +231,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			TordeniaInterfaceMonitor intfMon = null;
 			// A new monitor record is committed in its own transaction before the export runs, so
 			// the log entry survives even when the export step fails and rolls back.
+			bool createNewEntry = intfLogDocEntry == null;
 			conn.InvokeMethodInTransactionWithRetries((c, e) => {
-				if (intfLogDocEntry == null) {
+				if (createNewEntry) {
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
