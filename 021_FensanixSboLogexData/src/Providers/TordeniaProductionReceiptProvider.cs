@@ -220,11 +220,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
 
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries((TordeniaDbConnection c, object[] parameters) =>
             {
                 // With no log entry given, this is a first run and a new monitor record is added.
                 // Otherwise it is a retry, and only the retry count changes.
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
