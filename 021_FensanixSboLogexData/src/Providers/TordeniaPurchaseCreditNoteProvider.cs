@@ -569,9 +569,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The log is created and committed first. Its DocEntry is written back to
             // intfLogDocEntry, so a retry of this method updates the same record.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] e)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
