@@ -672,10 +672,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
             TordeniaInterfaceMonitor intfMon = null;
 
             // Create the interface log monitor document, if not set contains the entry of the monitor document
+            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries<bool>((c, e) => {
                 // A first run creates the monitor. A rerun loads the existing one and counts the
                 // retry.
-                if (intfLogDocEntry == null) {
+                if (createNewEntry) {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
