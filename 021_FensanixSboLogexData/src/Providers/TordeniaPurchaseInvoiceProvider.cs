@@ -428,9 +428,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			// The monitor entry is created in its own transaction before the export. Its DocEntry
 			// is stored back into intfLogDocEntry. A retry instead reloads the existing entry and
 			// counts the attempt.
+			bool createNewEntry = !intfLogDocEntry.HasValue;
 			conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] e)
 			{
-				if (!intfLogDocEntry.HasValue)
+				if (createNewEntry)
 				{
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
