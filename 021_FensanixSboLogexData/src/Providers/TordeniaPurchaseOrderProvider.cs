@@ -142,10 +142,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // The monitor record is created or loaded in its own transaction first, so it exists
             // even if the export transaction below rolls back. Passing an existing entry counts as
             // a retry and increments NumberOfRetries.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             Connection.InvokeMethodInTransactionWithRetries<object>(
                 delegate (TordeniaDbConnection c, object[] e)
                 {
-                    if (!intfLogDocEntry.HasValue)
+                    if (createNewEntry)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -283,9 +284,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
 
             // First commit the current interface in proccessing
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] e)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
