@@ -775,9 +775,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             //
             // Add initial Log
             //
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] p)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -1063,9 +1064,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             //
             // Add initial Log
             //
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] p)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
