@@ -501,9 +501,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The monitor is created or loaded in its own transaction, so the export step can
             // record status on it. For a new monitor, intfLogDocEntry is set to its DocEntry.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries((TordeniaDbConnection c, object[] e) =>
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     // create and save interfacing monitor document
                     intfMon = intfMonProv.GetNewBO();
