@@ -212,11 +212,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
 
             // set initial values on Interfac. Monitor log
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection connInDelegate, object[] parameters)
             {
                 // Without a log entry a new one is created in process; with one, the existing
                 // entry is reused and its retry count raised.
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
