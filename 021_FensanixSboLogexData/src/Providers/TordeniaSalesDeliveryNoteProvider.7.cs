@@ -34,9 +34,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // This first transaction creates the monitor record, or counts one more retry on an
             // existing one. The record is committed before the export runs, so it exists even if
             // the export later fails.
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection c, object[] e)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -369,9 +370,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
             Exception exc = null;
 
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             Connection.InvokeMethodInTransactionWithRetries<object>(delegate (TordeniaDbConnection c, object[] e)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
