@@ -584,9 +584,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
+            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries<bool>((c, e) =>
             {
-                if (intfLogDocEntry == null)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
 
