@@ -982,10 +982,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 delegate(TordeniaDbConnection c, object[] e)
                 {
-                    if (!intfLogDocEntry.HasValue)
+                    if (createNewEntry)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -1252,10 +1253,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 delegate(TordeniaDbConnection c, object[] e)
                 {
-                    if (!intfLogDocEntry.HasValue)
+                    if (createNewEntry)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
