@@ -894,9 +894,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
 
+            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate(TordeniaDbConnection c, object[] parameters)
             {
-                if (!intfLogDocEntry.HasValue)
+                if (createNewEntry)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
