@@ -128,10 +128,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
          TordeniaInterfaceMonitor intfMon = null;
 
+         bool createNewEntry = intfLogDocEntry == null;
          conn.InvokeMethodInTransactionWithRetries(
             (TordeniaDbConnection c, object[] parameters) =>
                {
-                  if (intfLogDocEntry == null)
+                  if (createNewEntry)
                   {
                      intfMon = intfMonProv.GetNewBO();
                      intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
