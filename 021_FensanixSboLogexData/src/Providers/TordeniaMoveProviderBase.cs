@@ -524,6 +524,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 if (File.Exists(fi.FullName))
                 {
+                    if (File.Exists(Path.Combine(archivedPath, fi.Name)))
+                    {
+                        File.Delete(Path.Combine(archivedPath, fi.Name));
+                    }
                     File.Move(fi.FullName, Path.Combine(archivedPath, fi.Name));
                 }
                 else
