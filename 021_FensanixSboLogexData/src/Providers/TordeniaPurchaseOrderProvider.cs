@@ -637,13 +637,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // because the order was created.
                         if (File.Exists(fileInfo.FullName))
                         {
+                            if (File.Exists(newPath))
+                            {
+                                File.Delete(newPath);
+                            }
                             File.Move(fileInfo.FullName, newPath);
                         }
                         else
                         {
-                            // Moving into the archive or error folder throws if a file with the
-                            // same name is already there. For the archive this turns a successful
-                            // import into an error entry.
+                            // Moving into the error folder throws if a file with the same name is
+                            // already there.
                             throw new Fensanix.Foundation.FensanixException(FensanixErrors.FileNotFound(s_log, fileInfo.FullName));
                         }
                     }
