@@ -547,8 +547,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // again; a missing file is recorded as an error line.
                         if (File.Exists(fi.FullName))
                         {
-                            // File.Move throws if a file with this name is already in the target
-                            // folder; the entry then stays Processed because the return exists.
+                            // A file of the same name already in the target folder is replaced.
+                            if (File.Exists(newFile))
+                            {
+                                File.Delete(newFile);
+                            }
                             File.Move(fi.FullName, newFile);
                         }
                         else
