@@ -250,6 +250,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (File.Exists(fileInfo.FullName))
                         {
                             // Move file to processed path
+                            if (File.Exists(sboFileNameProcessed))
+                            {
+                                File.Delete(sboFileNameProcessed);
+                            }
                             File.Move(fileInfo.FullName, sboFileNameProcessed);
                         }
                         else { throw new FensanixException(FensanixErrors.FileNotFound(s_log, fileInfo.FullName)); }
