@@ -278,11 +278,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // First transaction: create a new outgoing monitor record keyed by the card code, or
             // on a retry run reload the existing one and count the retry. It is committed on its
             // own so the record exists even if the export later fails.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 (c, parameters) =>
                 {
-                    if (createNewEntry)
+                    if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -290,11 +289,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.InterfaceTypeCode = "2";
                         intfMon.Key = cardCode;
                         intfMonProv.AddBO(intfMon);
-
-                        // The new DocEntry is written back to the captured parameter; a retry of
-                        // this transaction still adds the record again, since a rolled-back add
-                        // leaves no record to load.
-                        intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
                     {
@@ -386,11 +380,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 (c, parameters) =>
                 {
-                    if (createNewEntry)
+                    if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -399,8 +392,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // No Key is set because no single card code applies.
                         intfMon.InterfaceTypeCode = "2_ALL";
                         intfMonProv.AddBO(intfMon);
-
-                        intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
                     {

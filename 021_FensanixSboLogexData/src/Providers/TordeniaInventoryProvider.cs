@@ -1555,18 +1555,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // First transaction: create the interface monitor record (type TORDENIA_INVT), or load the
             // existing one and count a retry. It is committed before the export, so a failed
             // export still leaves a record.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             this.Connection.InvokeMethodInTransactionWithRetries((c, e) =>
             {
 
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "TORDENIA_INVT";
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {
@@ -1667,11 +1665,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Same three steps as ExportStock, for one move document. The monitor type is TORDENIA_MVHE
             // and it records the move's DocEntry.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             this.Connection.InvokeMethodInTransactionWithRetries((c, e) =>
             {
 
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -1680,8 +1677,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     //We save the move DocEntry.
                     intfMon.LinkedDocEntry = moveDocEntry;
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
-
                 }
                 else
                 {

@@ -328,10 +328,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The monitor is added or loaded in its own transaction before the export starts, so
             // it exists even if the export fails.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             dbConn.InvokeMethodInTransactionWithRetries(new DelegateWithTordeniaDbConnection<object>((connection, parameters) =>
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -339,10 +338,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "4_ALL";
 
                     intfMonProv.AddBO(intfMon);
-
-                    // The new DocEntry is stored; a retry of this transaction still adds the
-                    // monitor again, since a rolled-back add leaves no monitor to load.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

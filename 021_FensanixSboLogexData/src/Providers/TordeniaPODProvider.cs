@@ -288,10 +288,9 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
 
             TordeniaInterfaceMonitor intfMon = null;
             
-            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] p)
             {
-                if (createNewEntry)
+                if (intfLogDocEntry == null)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -299,9 +298,6 @@ using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
                     intfMon.InterfaceTypeCode = "POD_RTHE";
                     intfMon.LinkedDocEntry = routeKey;
                     intfMonProv.AddBO(intfMon);
-
-                    // Keeps the new entry's key so later steps refer to the saved record.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

@@ -25,7 +25,6 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
         // later lambdas expect it to be non-null.
         TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(this.Connection);
         TordeniaInterfaceMonitor intfMon = null;
-        bool createNewEntry = !intfLogDocEntry.HasValue;
 
         // First transaction: create a new monitor entry, or load an existing one and count a
         // retry. The retry count is only held in memory here; it is saved by the UpdateBO call in
@@ -33,16 +32,13 @@ public partial class TordeniaPickListProvider : TordeniaDocumentProvider<Tordeni
         this.Connection.InvokeMethodInTransactionWithRetries<bool>(
             new DelegateWithTordeniaDbConnection<bool>((TordeniaDbConnection conn, object[] parameters) =>
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                     intfMon.InterfaceTypeCode = "TORDENIA_PLHE";
                     intfMonProv.AddBO(intfMon);
-                    // The new DocEntry is stored; a retry of this delegate still adds the entry
-                    // again, since a rolled-back add leaves no entry to load.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

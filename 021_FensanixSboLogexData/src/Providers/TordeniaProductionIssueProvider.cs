@@ -231,16 +231,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			TordeniaInterfaceMonitor intfMon = null;
 			// A new monitor record is committed in its own transaction before the export runs, so
 			// the log entry survives even when the export step fails and rolls back.
-			bool createNewEntry = intfLogDocEntry == null;
 			conn.InvokeMethodInTransactionWithRetries((c, e) => {
-				if (createNewEntry) {
+				if (intfLogDocEntry == null) {
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
 					intfMon.InterfaceTypeCode = "60";
 					intfMon.LinkedDocEntry = docEntry;
 					intfMonProv.AddBO(intfMon);
-					intfLogDocEntry = intfMon.DocEntry;
 				} else {
 					intfMon = intfMonProv.GetBO((int)intfLogDocEntry);
 					intfMon.NumberOfRetries++;

@@ -220,12 +220,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
 
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries((TordeniaDbConnection c, object[] parameters) =>
             {
                 // With no log entry given, this is a first run and a new monitor record is added.
                 // Otherwise it is a retry, and only the retry count changes.
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -233,8 +232,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "59";
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
-
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

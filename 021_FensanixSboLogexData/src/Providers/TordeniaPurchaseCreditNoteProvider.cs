@@ -567,12 +567,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
 
-            // The log is created and committed first. Its DocEntry is written back to
-            // intfLogDocEntry, so a retry of this method updates the same record.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
+            // The log is created and committed first; a rerun with intfLogDocEntry updates that
+            // record.
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] e)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -580,8 +579,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "14";
                     intfMon.LinkedDocEntry = purchaseCreditNoteDocEntry;
                     intfMonProv.AddBO(intfMon);
-
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

@@ -672,11 +672,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
             TordeniaInterfaceMonitor intfMon = null;
 
             // Create the interface log monitor document, if not set contains the entry of the monitor document
-            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries<bool>((c, e) => {
                 // A first run creates the monitor. A rerun loads the existing one and counts the
                 // retry.
-                if (createNewEntry) {
+                if (intfLogDocEntry == null) {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
@@ -684,7 +683,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     intfMon.LinkedDocEntry = purchaseDeliveryDocEntry;
 
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 } else {
                     intfMon = intfMonProv.GetBO((int)intfLogDocEntry);
                     intfMon.NumberOfRetries++;

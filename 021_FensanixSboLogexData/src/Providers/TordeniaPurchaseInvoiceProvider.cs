@@ -425,13 +425,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		{
 			TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
 			TordeniaInterfaceMonitor intfMon = null;
-			// The monitor entry is created in its own transaction before the export. Its DocEntry
-			// is stored back into intfLogDocEntry. A retry instead reloads the existing entry and
-			// counts the attempt.
-			bool createNewEntry = !intfLogDocEntry.HasValue;
+			// The monitor entry is created in its own transaction before the export. A rerun with
+			// intfLogDocEntry instead reloads the existing entry and counts the attempt.
 			conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] e)
 			{
-				if (createNewEntry)
+				if (!intfLogDocEntry.HasValue)
 				{
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -439,7 +437,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					intfMon.InterfaceTypeCode = 18.ToString();
 					intfMon.LinkedDocEntry = new int?(purchaseInvoiceDocEntry);
 					intfMonProv.AddBO(intfMon);
-					intfLogDocEntry = intfMon.DocEntry;
 				}
 				else
 				{

@@ -142,18 +142,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // The monitor record is created or loaded in its own transaction first, so it exists
             // even if the export transaction below rolls back. Passing an existing entry counts as
             // a retry and increments NumberOfRetries.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             Connection.InvokeMethodInTransactionWithRetries<object>(
                 delegate (TordeniaDbConnection c, object[] e)
                 {
-                    if (createNewEntry)
+                    if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                         intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
                         intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString();
                         intfMonProv.AddBO(intfMon);
-                        intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
                     {
@@ -284,10 +282,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
 
             // First commit the current interface in proccessing
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate(TordeniaDbConnection c, object[] e)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -297,7 +294,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.LinkedDocEntry = purchaseOrderDocEntry;
 
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

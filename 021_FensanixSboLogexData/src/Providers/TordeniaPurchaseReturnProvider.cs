@@ -778,10 +778,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             //
             // Add initial Log
             //
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] p)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -789,9 +788,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString();
                     intfMon.LinkedDocEntry = purchaseReturnDocEntry;
                     intfMonProv.AddBO(intfMon);
-
-                    // Only the local copy is updated; the caller's value does not change.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {
@@ -1067,10 +1063,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             //
             // Add initial Log
             //
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate (TordeniaDbConnection c, object[] p)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -1078,8 +1073,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oPurchaseReturns).ToString();
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
-
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

@@ -500,11 +500,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
 
             // The monitor is created or loaded in its own transaction, so the export step can
-            // record status on it. For a new monitor, intfLogDocEntry is set to its DocEntry.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
+            // record status on it.
             conn.InvokeMethodInTransactionWithRetries((TordeniaDbConnection c, object[] e) =>
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     // create and save interfacing monitor document
                     intfMon = intfMonProv.GetNewBO();
@@ -513,7 +512,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "14";
                     intfMon.LinkedDocEntry = salesCreditNoteDocEntry;
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

@@ -212,12 +212,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
 
             // set initial values on Interfac. Monitor log
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection connInDelegate, object[] parameters)
             {
                 // Without a log entry a new one is created in process; with one, the existing
                 // entry is reused and its retry count raised.
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -225,7 +224,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = ((int)SAPbobsCOM.BoObjectTypes.oDeliveryNotes).ToString();
                     intfMon.LinkedDocEntry = salesDeliveryDocEntry;
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

@@ -34,10 +34,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // This first transaction creates the monitor record, or counts one more retry on an
             // existing one. The record is committed before the export runs, so it exists even if
             // the export later fails.
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection c, object[] e)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -47,8 +46,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = 15.ToString();
                     intfMon.LinkedDocEntry = salesDeliveryDocEntry;
                     intfMonProv.AddBO(intfMon);
-
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {
@@ -370,10 +367,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitor intfMon = null;
             Exception exc = null;
 
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             Connection.InvokeMethodInTransactionWithRetries<object>(delegate (TordeniaDbConnection c, object[] e)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -382,8 +378,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // it.
                     intfMon.InterfaceTypeCode = "15_AllDt";
                     intfMonProv.AddBO(intfMon);
-
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

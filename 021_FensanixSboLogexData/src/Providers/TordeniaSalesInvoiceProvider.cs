@@ -1404,10 +1404,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries(delegate (TordeniaDbConnection c, object[] e)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -1415,9 +1414,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = ((int)SboLinkDocumentType.SalesInvoice).ToString();
                     intfMon.LinkedDocEntry = salesInvoiceDocEntry;
                     intfMonProv.AddBO(intfMon);
-                    // The new entry's DocEntry is kept, so later steps refer to the same monitor
-                    // record.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

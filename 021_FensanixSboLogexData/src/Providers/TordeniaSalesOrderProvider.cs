@@ -588,10 +588,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
-            bool createNewEntry = intfLogDocEntry == null;
             conn.InvokeMethodInTransactionWithRetries<bool>((c, e) =>
             {
-                if (createNewEntry)
+                if (intfLogDocEntry == null)
                 {
                     intfMon = intfMonProv.GetNewBO();
 
@@ -600,9 +599,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "17";
                     intfMon.LinkedDocEntry = salesOrderDocEntry;                    
                     intfMonProv.AddBO(intfMon);
-
-                    // The new entry is kept so that later steps refer to the same monitor record.
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

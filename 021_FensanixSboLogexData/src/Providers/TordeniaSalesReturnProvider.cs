@@ -982,11 +982,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 delegate(TordeniaDbConnection c, object[] e)
                 {
-                    if (createNewEntry)
+                    if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -996,9 +995,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.LinkedDocEntry = salesReturnDocEntry;
 
                         intfMonProv.AddBO(intfMon);
-                        // Keeps the key of the new entry, so the rest of the run refers to the
-                        // same monitor record.
-                        intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
                     {
@@ -1253,11 +1249,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(
                 delegate(TordeniaDbConnection c, object[] e)
                 {
-                    if (createNewEntry)
+                    if (!intfLogDocEntry.HasValue)
                     {
                         intfMon = intfMonProv.GetNewBO();
                         intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -1267,7 +1262,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         intfMon.LinkedDocEntry = docEntry;
 
                         intfMonProv.AddBO(intfMon);
-                        intfLogDocEntry = intfMon.DocEntry;
                     }
                     else
                     {

@@ -894,10 +894,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
             TordeniaInterfaceMonitor intfMon = null;
 
-            bool createNewEntry = !intfLogDocEntry.HasValue;
             conn.InvokeMethodInTransactionWithRetries<bool>(delegate(TordeniaDbConnection c, object[] parameters)
             {
-                if (createNewEntry)
+                if (!intfLogDocEntry.HasValue)
                 {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
@@ -905,7 +904,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon.InterfaceTypeCode = "67";
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
-                    intfLogDocEntry = intfMon.DocEntry;
                 }
                 else
                 {

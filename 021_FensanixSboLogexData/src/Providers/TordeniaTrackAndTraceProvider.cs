@@ -128,11 +128,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
          TordeniaInterfaceMonitorProvider intfMonProv = new TordeniaInterfaceMonitorProvider(conn);
          TordeniaInterfaceMonitor intfMon = null;
 
-         bool createNewEntry = intfLogDocEntry == null;
          conn.InvokeMethodInTransactionWithRetries(
             (TordeniaDbConnection c, object[] parameters) =>
                {
-                  if (createNewEntry)
+                  if (intfLogDocEntry == null)
                   {
                      intfMon = intfMonProv.GetNewBO();
                      intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
@@ -140,7 +139,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                      intfMon.InterfaceTypeCode = "TT_DECS";
                      intfMon.LinkedDocEntry = goodsissueDocEntry;
                      intfMonProv.AddBO(intfMon);
-                     intfLogDocEntry = intfMon.DocEntry;
                   }
                   else
                   {
