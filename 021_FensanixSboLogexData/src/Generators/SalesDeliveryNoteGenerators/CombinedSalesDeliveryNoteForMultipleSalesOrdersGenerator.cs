@@ -270,9 +270,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                             FillHeadAndTextLinesAndPackagesAndAddDeliveryNote(listOfSalesDeliveryNotes, deliveryHeaderData, copyHeaderTexts, delNoteBO, delNoteProv, itemInfosCache, fillPackingInfo, itemLineSalesItemQuantities, out newDocEntry, out docRef);
                         }
-
-                        AddReturnDateToSourceDocuments(returnDate, listOfSourceSalesOrders, listOfSourceSalesInvoices);
                     }
+
+                    AddReturnDateToSourceDocuments(returnDate, listOfSourceSalesOrders, listOfSourceSalesInvoices);
                     
                     ts.Complete();
                 }

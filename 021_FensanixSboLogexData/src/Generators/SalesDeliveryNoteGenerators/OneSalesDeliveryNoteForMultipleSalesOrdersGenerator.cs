@@ -309,12 +309,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
               FillHeadAndTextLinesAndPackagesAndAddDeliveryNote(salesDeliveryDocRefs, deliveryHeaderData, copyTextLines, del, delNoteProv, itemInfosCache, fillPackingInfo, listOfQuantityPerUom,
                                                                 out newDocEntry, out docRef);
             }
-
-            // Return dates are written for the source orders and invoices collected from the
-            // shipped items.
-            AddReturnDateToSourceDocuments(returnDate, salesOrderProv, salesInvProv, listOfSourceSalesOrders, listOfSourceSalesInvoices);
             #endregion
           }
+
+          // Return dates are written once, for the source orders and invoices collected from the
+          // shipped items.
+          AddReturnDateToSourceDocuments(returnDate, salesOrderProv, salesInvProv, listOfSourceSalesOrders, listOfSourceSalesInvoices);
 
           // All delivery notes from this call are committed together. Any failure rolls back every
           // note added so far.
