@@ -1156,7 +1156,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             string itemCode = null;
             using (TordeniaInventoryView view = GetProductsOnMasterSSCC(masterLuid))
             {
-                bool isCarrier = false;
                 if (!view.EoF)
                 {
                     while (!view.EoF)
@@ -1169,15 +1168,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             }
                         }
 
-                        if ((view.ItemCode != itemCode && !(view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1)) ||
-                            (view.ItemCode != itemCode && isCarrier && !(view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1)))
+                        if (view.ItemCode != itemCode && !(view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1))
                         {
                             return false;
-                        }
-
-                        if (view.ItemCode == view.LogisticCarrierCode && view.Quantity == 1)
-                        {
-                            isCarrier = true;
                         }
                         view.MoveNext();
                     }
