@@ -524,11 +524,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 if (File.Exists(fi.FullName))
                 {
-                    if (File.Exists(Path.Combine(archivedPath, fi.Name)))
+                    string archivedFileName = Path.Combine(archivedPath, fi.Name);
+                    if (File.Exists(archivedFileName))
                     {
-                        File.Delete(Path.Combine(archivedPath, fi.Name));
+                        File.Delete(archivedFileName);
                     }
-                    File.Move(fi.FullName, Path.Combine(archivedPath, fi.Name));
+                    File.Move(fi.FullName, archivedFileName);
                 }
                 else
                 {
