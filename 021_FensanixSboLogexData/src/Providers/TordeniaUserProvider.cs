@@ -30,9 +30,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         #region Private fields
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
-        private 
-        static
-        SortedList<int, string> m_visibleItemGroups;
         private static Tuple<string, TordeniaDbConnection, SortedList<int, string>> s_visibleItemGroupsCache;
         #endregion
         /// <summary>
@@ -134,7 +131,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 tmpVisibleItemGroups.Add(Convert.ToInt32(reader["ItmsGrpCod"]), Convert.ToString(reader["ItmsGrpNam"]));
                             }
                         }
-                        m_visibleItemGroups = tmpVisibleItemGroups;
                         cache = Tuple.Create(userName, dbConn, tmpVisibleItemGroups);
                         s_visibleItemGroupsCache = cache;
                     }
@@ -143,7 +139,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             return cache.Item3;
         }
 
-        private TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes> m_tordeniaGroupAuthorizations;
         private Tuple<string, int?, TordeniaDbConnection, TordeniaDictionary<string, TordeniaUserGroupAuthorizationCodes>> m_tordeniaGroupAuthorizationsCache;
 
         /// <summary>
@@ -182,7 +177,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 tmpTordeniaGroupAuthorizations.Add(Convert.ToString(reader["Code"]), (TordeniaUserGroupAuthorizationCodes)tordeniaUserGroupAuthorizationValueConvertor.ConvertColumnToBOProperty(reader["U_Value"]));
                             }
                         }
-                        m_tordeniaGroupAuthorizations = tmpTordeniaGroupAuthorizations;
                         cache = Tuple.Create(userName, userSign, dbConn, tmpTordeniaGroupAuthorizations);
                         m_tordeniaGroupAuthorizationsCache = cache;
                     }
