@@ -182,64 +182,61 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			UpdateInventoryLocking(line);
 
 			TordeniaLinkPickListLastMoveProvider lastMoveProvider = new TordeniaLinkPickListLastMoveProvider(Connection);
-			using (var lastMoveBOs = lastMoveProvider.GetBOByPickList(line.DocEntry.GetValueOrDefault(), line.LineNum))
+			// Each pass reads the line's last-move links again and takes the last row (MoveLast), so
+			// they are reduced newest first; the loop ends through a break once quantityToReduce
+			// reaches zero or no rows remain.
+			while (true)
 			{
-				// Each pass re-reads the last row of the cursor (MoveLast), so the last-move links
-				// are reduced newest first; the loop ends through a break once quantityToReduce
-				// reaches zero or no rows remain.
-				while (!lastMoveBOs.EoF)
+				using (var lastMoveBOs = lastMoveProvider.GetBOByPickList(line.DocEntry.GetValueOrDefault(), line.LineNum))
 				{
-					using (var currentMoveBOs = lastMoveProvider.GetBOByPickList(line.DocEntry.GetValueOrDefault(), line.LineNum))
+					if (lastMoveBOs.EoF)
 					{
-						if (currentMoveBOs.EoF)
+						break;
+					}
+
+					lastMoveBOs.MoveLast();
+					using (var lastMove = lastMoveProvider.GetBO(lastMoveBOs.GetTypedValue<int>("InternalKey")))
+					{
+						// A row is reduced by at most its own quantity. Example: 5 to reduce over
+						// rows of 3 and 4 takes 3 from the newer row (deleting it) and 2 from the
+						// older row, which keeps 2.
+						double quantityToReduceForThisRow = Math.Min(quantityToReduce, lastMove.Quantity);
+						lastMove.Quantity -= quantityToReduceForThisRow;
+						quantityToReduce -= quantityToReduceForThisRow;
+
+						if (lastMove.Quantity > 0)
 						{
-							break;
+							if (quantityUom2ToReduce != null)
+							{
+								// While quantity is still left for older rows, the uom2 taken from
+								// this row is derived from its pieces; once nothing is left, the
+								// whole remaining uom2 is taken from this row.
+								if (quantityToReduce > 0)
+								{
+									double? quantityUom2ReducedFromCurrentRow = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(quantityToReduceForThisRow, itemInfo);
+
+									lastMove.QuantityUom2 = lastMove.QuantityUom2 - quantityUom2ReducedFromCurrentRow;
+									quantityUom2ToReduce = quantityUom2ToReduce - quantityUom2ReducedFromCurrentRow;
+								}
+								else
+								{
+									lastMove.QuantityUom2 = lastMove.QuantityUom2 - quantityUom2ToReduce;
+								}
+							}
+
+							lastMoveProvider.UpdateBO(lastMove);
+						}
+						else
+						{
+							// A row that reaches zero is deleted, and its full uom2 still counts
+							// against the uom2 left to reduce.
+							quantityUom2ToReduce = quantityUom2ToReduce - lastMove.QuantityUom2;
+							lastMoveProvider.DeleteBO(lastMove);
 						}
 
-						currentMoveBOs.MoveLast();
-						using (var lastMove = lastMoveProvider.GetBO(currentMoveBOs.GetTypedValue<int>("InternalKey")))
+						if (quantityToReduce <= 0)
 						{
-							// A row is reduced by at most its own quantity. Example: 5 to reduce over
-							// rows of 3 and 4 takes 3 from the newer row (deleting it) and 2 from the
-							// older row, which keeps 2.
-							double quantityToReduceForThisRow = Math.Min(quantityToReduce, lastMove.Quantity);
-							lastMove.Quantity -= quantityToReduceForThisRow;
-							quantityToReduce -= quantityToReduceForThisRow;
-
-							if (lastMove.Quantity > 0)
-							{
-								if (quantityUom2ToReduce != null)
-								{
-									// While quantity is still left for older rows, the uom2 taken from
-									// this row is derived from its pieces; once nothing is left, the
-									// whole remaining uom2 is taken from this row.
-									if (quantityToReduce > 0)
-									{
-										double? quantityUom2ReducedFromCurrentRow = TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(quantityToReduceForThisRow, itemInfo);
-
-										lastMove.QuantityUom2 = lastMove.QuantityUom2 - quantityUom2ReducedFromCurrentRow;
-										quantityUom2ToReduce = quantityUom2ToReduce - quantityUom2ReducedFromCurrentRow;
-									}
-									else
-									{
-										lastMove.QuantityUom2 = lastMove.QuantityUom2 - quantityUom2ToReduce;
-									}
-								}
-
-								lastMoveProvider.UpdateBO(lastMove);
-							}
-							else
-							{
-								// A row that reaches zero is deleted, and its full uom2 still counts
-								// against the uom2 left to reduce.
-								quantityUom2ToReduce = quantityUom2ToReduce - lastMove.QuantityUom2;
-								lastMoveProvider.DeleteBO(lastMove);
-							}
-
-							if (quantityToReduce <= 0)
-							{
-								break;
-							}
+							break;
 						}
 					}
 				}
