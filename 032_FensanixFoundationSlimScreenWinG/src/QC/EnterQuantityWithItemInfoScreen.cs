@@ -576,7 +576,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
             this.m_lblMinQuantity_LBL = new TransparentStyledLabel();
             this.m_lblMinQuantity = new TransparentStyledLabel();
             this.SuspendLayout();
-            this.SuspendLayout();
             // 
             // m_qpQuantity
             // 
@@ -733,7 +732,6 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
             this.Controls.SetChildIndex(this.m_itemInfoVisualizer, 0);
             this.Controls.SetChildIndex(this.m_lblMaxQty, 0);
             this.Controls.SetChildIndex(this.m_lblMaxQty_LBL, 0);
-            this.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
