@@ -251,10 +251,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 					}
 				}
 			}
+			this.m_startMode = false;
 			// Called by hand because the initial tab selection raises no change event. It fixes
 			// the start button state for the tab shown.
-			this.tabDev_SelectedIndexChanged(null, null);
-			this.m_startMode = false;
 			this.tabDev_SelectedIndexChanged(null, null);
 			if (this.m_cmbVisualStudioScan.SelectedItem != null)
 			{
