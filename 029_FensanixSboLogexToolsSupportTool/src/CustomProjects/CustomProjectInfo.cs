@@ -181,8 +181,9 @@ namespace CustomProjects
             ProcessDefaultBuild(cpInfo, File.ReadAllLines(defaultBuild));
             // Must run after ProcessDefaultBuild: the WMS branch found there is the reference that
             // project and solution files are compared against.
-            if (Directory.Exists(Path.Combine(path, "src")))
-                ProcessSolutionAndProjectFiles(cpInfo, Path.Combine(path, "src"), 0);
+            string srcPath = Path.Combine(path, "src");
+            if (Directory.Exists(srcPath))
+                ProcessSolutionAndProjectFiles(cpInfo, srcPath, 0);
         }
         private static void ProcessSolutionAndProjectFiles(CustomProjectInfo cpInfo, string path, int deep)
         {
