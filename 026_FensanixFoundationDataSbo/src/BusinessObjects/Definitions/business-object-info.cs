@@ -241,12 +241,9 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions
 				// for a given type and no read overlaps an add.
 				lock (m_businessObjectInfos)
 				{
-					lock (m_businessObjectInfos)
+					if (!m_businessObjectInfos.TryGetValue(type, out businessObjectInfo))
 					{
-						if (!m_businessObjectInfos.TryGetValue(type, out businessObjectInfo))
-						{
-							businessObjectInfo = AddBusinessObjectInfo(type);
-						}
+						businessObjectInfo = AddBusinessObjectInfo(type);
 					}
 				}
 				// A type without any of the attributes still gets an info, with null names and
