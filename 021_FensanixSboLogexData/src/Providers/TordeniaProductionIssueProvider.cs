@@ -215,8 +215,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					}
 				}
 			}
-			// When no type was resolved this call throws, because CreateInstance does not accept a
-			// null type; in Export that exception is caught and logged as permanently broken.
+			// When no type was resolved there is no interface, and null is returned.
 			return s_sboGoodsIssueInterface != null ? (ISboGoodsIssueInterface)Activator.CreateInstance(s_sboGoodsIssueInterface) : null;
 		}
 

@@ -434,8 +434,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            // If the type could not be resolved, the cache is still null and CreateInstance
-            // throws; the error is only logged above.
+            // If the type could not be resolved, the cache is still null and null is returned;
+            // the error is logged above.
             return s_sboPurchaseReturnInterface != null ? (ISboPurchaseReturnInterface)Activator.CreateInstance(s_sboPurchaseReturnInterface) : null;
         }
 

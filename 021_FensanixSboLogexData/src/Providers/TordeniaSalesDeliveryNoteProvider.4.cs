@@ -391,8 +391,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
             }
 
-            // If the type could not be resolved, it is still null here. This path has no null
-            // guard like the one in the generator method.
+            // If the type could not be resolved, it is still null here and null is returned, as in
+            // the generator method.
             return s_sboSalesDeliveryInterface != null ? (ISboSalesDeliveryInterface)Activator.CreateInstance(s_sboSalesDeliveryInterface) : null;
         }
 
