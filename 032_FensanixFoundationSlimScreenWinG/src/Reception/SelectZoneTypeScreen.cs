@@ -180,8 +180,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 
         // Only the exact value "Y" enables Enter Reason; any other flag value disables it. The
         // first row decides the initial state.
-        var needsReason = this.m_dgZoneTypes.DataGridView.Rows[0].Cells[ZoneTypeDataSet.Columns.NEEDS_REASON.Name].Value.ToString();
-        this.m_btnEnterReason.Enabled = needsReason == "Y" ? true : false;
+        if (this.m_dgZoneTypes.DataGridView.Rows.Count > 0)
+        {
+          var needsReason = this.m_dgZoneTypes.DataGridView.Rows[0].Cells[ZoneTypeDataSet.Columns.NEEDS_REASON.Name].Value.ToString();
+          this.m_btnEnterReason.Enabled = needsReason == "Y" ? true : false;
+        }
       }
 
       // This runs after the flag check so that a missing button key overrides it: without a key
@@ -350,6 +353,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
     ///<param name="e">The event arguments.</param>
     private void m_txtZoneTypes_TextChanged(object sender, EventArgs e)
     {
+      if (this.m_dsZoneTypes.Tables.Count == 0)
+      {
+        return;
+      }
       // The leading and trailing "*" make each LIKE a contains-match: typing "AB" filters with
       // "*AB*", which matches a code such as "XABY". AIM identifiers are stripped first so a wedge
       // scan filters the same way as typed text.
