@@ -103,6 +103,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Retour
 
         private void m_SalesDeliveryNoteCode_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsSalesDeliveryNotes.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema, so matches go into a fresh table while
             // m_dsSalesDeliveryNotes keeps the full list and each keystroke filters from all notes
             // again.
