@@ -275,7 +275,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
             string escapedSscc = gs1.Sscc.Replace("'", "''");
             // Matching on either column lets a master SSCC label match the rows of its child
             // pallets.
-            DataRow[] rows = m_dsSSCC.Tables[0].Select(KnownDataSets.SSCCDataSetForShipping.Columns.SSCC.Name + " = '" + escapedSscc + "' OR " + 
+            DataRow[] rows = m_dsSSCC.Tables.Count == 0 ? new DataRow[0] : m_dsSSCC.Tables[0].Select(KnownDataSets.SSCCDataSetForShipping.Columns.SSCC.Name + " = '" + escapedSscc + "' OR " + 
                                                              KnownDataSets.SSCCDataSetForShipping.Columns.MASTER_SSCC.Name + " = '" + escapedSscc + "'");
             if (rows != null && rows.Length >= 1)
             {
