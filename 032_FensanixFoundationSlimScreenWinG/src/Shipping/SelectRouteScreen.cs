@@ -25,8 +25,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
     {
         private ISelectRouteScreenReply m_replyChannel;
         /// <summary>
-        /// Starts with no tables. The grid is bound to it only in OnLoad and only once RouteDS has
-        /// supplied a table.
+        /// Starts with no tables. The grid is bound to it in OnLoad and in RouteDS, and only once
+        /// RouteDS has supplied a table.
         /// </summary>
         private DataSet m_dsRoute = new DataSet();
         private static readonly ILog s_log = LogProvider.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
@@ -66,8 +66,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
         {
             base.OnLoad(e);
 
-            // Setting RouteDS after load does not rebind the grid. The new set only shows once the
-            // filter text changes.
+            // Setting RouteDS after load rebinds the grid to the new set's first table.
             if (m_dsRoute.Tables.Count > 0)
             {
                 m_dgRoute.DataSource = m_dsRoute.Tables[0];
@@ -241,6 +240,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
                 // The set is checked before it replaces the current one.
                 KnownDataSets.RouteDataSet.ValidateMatchesDataSet(value);
                 m_dsRoute = value;
+
+                if (m_dsRoute.Tables.Count > 0)
+                {
+                    m_dgRoute.DataSource = m_dsRoute.Tables[0];
+                }
             }
         }
 
