@@ -169,12 +169,14 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.ShowRoom
         /// </summary>
         private void CalculatePrice()
         {
-            // Sums price times quantity over all rows of the first table. For example, rows of
-            // 10.5 × 2 and 3 × 4 give 33. Only the currency of the last row is shown, so rows in
-            // mixed currencies are added as if they shared it.
+            // Sums price times quantity over the rows of the first table that are not deleted. For
+            // example, rows of 10.5 × 2 and 3 × 4 give 33. Only the currency of the last row is
+            // shown, so rows in mixed currencies are added as if they shared it.
             double price = 0;
             foreach (System.Data.DataRow row in m_dsOrderedItems.Tables[0].Rows)
             {
+                if (row.RowState == DataRowState.Deleted)
+                    continue;
                 m_currency = row[KnownDataSets.SalesOrderLineDataSet.Columns.CURRENCY.Name] as String;
                 price += System.Convert.ToDouble(row[KnownDataSets.SalesOrderLineDataSet.Columns.PRICE.Name]) * System.Convert.ToDouble(row[KnownDataSets.SalesOrderLineDataSet.Columns.QUANTITY.Name]);
             }
