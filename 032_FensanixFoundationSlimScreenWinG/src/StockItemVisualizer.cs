@@ -266,11 +266,19 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             {
                 m_tlpStockItem.RowStyles[1].Height = 0;
             }
+            else
+            {
+                m_tlpStockItem.RowStyles[1].Height = 18;
+            }
             if (string.IsNullOrEmpty(m_sscc))
             {
-                // Nothing shown here sets either row back to 18, so a collapsed row stays
-                // collapsed on later calls.
+                // A row with data is set back to 18, so a collapsed row shows again on
+                // later calls.
                 m_tlpStockItem.RowStyles[2].Height = 0;
+            }
+            else
+            {
+                m_tlpStockItem.RowStyles[2].Height = 18;
             }
         }
 
