@@ -100,9 +100,13 @@ namespace Fensanix.Sbo.Logex.EvbeTec.Generators.PickListRobot {
                     if (objType == "17")
                     {
 						int docEntry = recSet.GetTypedValue<int>("DocEntry");
-						// A NULL warehouse Code would fail as a dictionary key, so every order
-						// line needs a matching TORDENIA_OSWH row.
+						// Order lines without a matching TORDENIA_OSWH row have a NULL warehouse
+						// Code and are skipped.
 						string locCode = recSet.GetTypedValue<string>("Code");
+						if (locCode == null) {
+							recSet.MoveNext();
+							continue;
+						}
 
 						Collection<DocumentRef> orderRefs;
 						if (!orderRefsByLocks.TryGetValue(locCode, out orderRefs)) {
