@@ -683,25 +683,18 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListRobot
                                         listOfUsedStock[key] += moLine.Quantity - tempQty;
                                     }
 
+                                    // A full single-item pallet moves as a whole, so it keeps
+                                    // its own LUID at the destination; otherwise the destination
+                                    // LUID is cleared.
+                                    moLine.DestinationLogisticUnitIdentKey = null;
                                     if (inventories.LUID != null)
                                     {
                                         if (inventoryProvider.IsFullMonoPallet(inventories.LUID.Value, moLine.ItemCode, moLine.Quantity))
                                         {
                                             moLine.DestinationLogisticUnitIdentKey = inventories.LUID;
-                                            // A full single-item pallet moves as a whole, so it
-                                            // keeps its own LUID at the destination. Otherwise the
-                                            // destination LUID is cleared below.
-                                            break;
                                         }
                                     }
-
-                                    moLine.DestinationLogisticUnitIdentKey = null;
                                 }
-
-                                // Only one inventory row is used per call; after the first row
-                                // with free quantity the loop ends even if orderQuantity is still
-                                // above zero.
-                                break;
                             }
 
                             if (orderQuantity <= 0)
