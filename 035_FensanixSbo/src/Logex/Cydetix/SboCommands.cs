@@ -37,12 +37,12 @@ namespace Fensanix.Sbo.Logex.Cydetix
 			queryBuilder.Append("SELECT * ");
 			queryBuilder.Append("\r\nFROM ");
 			queryBuilder.Append(SqlCommandHelper.EscapeTableName("TORDENIA_EMPTY_DYNAMIC_PICK_LOCATION_FF"));
-			// The filter names TORDENIA_OSEL, so the view must expose that table name for this WHERE
+			// The filter names the view itself, so the view must expose TordeniaWhsCode for this WHERE
 			// clause to resolve.
 			if (!string.IsNullOrEmpty(warehouseCode))
 			{
 				queryBuilder.Append("\r\nWHERE ");
-				queryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_OSEL", "TordeniaWhsCode"));
+				queryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("TORDENIA_EMPTY_DYNAMIC_PICK_LOCATION_FF", "TordeniaWhsCode"));
 				queryBuilder.Append(" = ");
 				queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(warehouseCode, dbTool.CultureInfo));
 			}
