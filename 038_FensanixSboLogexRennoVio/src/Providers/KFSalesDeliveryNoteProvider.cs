@@ -64,10 +64,10 @@ namespace Fensanix.Sbo.Logex.RennoVio.Providers
                                 docRefList.Add(new DocumentRef(SboObjectType.SalesDelivery, Convert.ToInt32(tordeniaSalesNoteDeliveryProvider.AddBO(currentObject, new TordeniaDictionary<string,TordeniaItemInfo>()))));
                             }
                             currentObject = tordeniaSalesNoteDeliveryProvider.GetNewBO();
-                            // Customer code and name are read from the first row of the table, not
-                            // the current row, so every note gets the first row's customer.
-                            currentObject.CardCode = lockedItems.Tables[0].Rows[0]["CardCode"] as string;
-                            currentObject.CardName = lockedItems.Tables[0].Rows[0]["CardName"] as string;
+                            // Customer code and name are read from the current row, so each note
+                            // gets its own order's customer.
+                            currentObject.CardCode = row["CardCode"] as string;
+                            currentObject.CardName = row["CardName"] as string;
 
                             baseEntry = documentEntry;
                             // Reset so the lyophilization line map of one note is not carried into
