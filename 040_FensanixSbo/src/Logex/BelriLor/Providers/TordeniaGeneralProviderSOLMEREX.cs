@@ -31,9 +31,9 @@ namespace Fensanix.Sbo.Logex.BelriLor.Providers
             // until the process restarts.
             if (s_listOfPickListTypesForExport == null)
             {
-                // The empty collection is stored before the query runs. If the query throws, later
-                // calls return this partial or empty set and never retry.
-                s_listOfPickListTypesForExport = new Collection<string>();
+                // The collection is stored only after all rows are read. If the query throws, the
+                // next call runs it again.
+                var listOfPickListTypes = new Collection<string>();
 
                 string sqlQuery = SboCommands.GetPickListTypesForExportZone(Connection.DbCultureInfo);
                 using (var rs = SboRecordsetHelper.RunQuery(s_log, sqlQuery, Connection, null))
@@ -43,13 +43,14 @@ namespace Fensanix.Sbo.Logex.BelriLor.Providers
                         string pickListType = rs.GetTypedValue<string>("Code");
                         // Duplicate codes from the query are added only once. With rows A, B, A
                         // the cached set is A, B.
-                        if (!s_listOfPickListTypesForExport.Contains(pickListType))
+                        if (!listOfPickListTypes.Contains(pickListType))
                         {
-                            s_listOfPickListTypesForExport.Add(pickListType);
+                            listOfPickListTypes.Add(pickListType);
                         }
                         rs.MoveNext();
                     }
                 }
+                s_listOfPickListTypesForExport = listOfPickListTypes;
             }
             return s_listOfPickListTypesForExport;
         }
@@ -60,7 +61,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Providers
             // caller's connection and then cached with no refresh.
             if (s_listOfPickListTypesForSpecialOperations == null)
             {
-                s_listOfPickListTypesForSpecialOperations = new Collection<string>();
+                var listOfPickListTypes = new Collection<string>();
 
                 string sqlQuery = SboCommands.GetPickListTypesForSpecialOperationsZone(Connection.DbCultureInfo);
                 using (var rs = SboRecordsetHelper.RunQuery(s_log, sqlQuery, Connection, null))
@@ -70,13 +71,14 @@ namespace Fensanix.Sbo.Logex.BelriLor.Providers
                         string pickListType = rs.GetTypedValue<string>("Code");
                         // Duplicate codes from the query are skipped, so each pick list type
                         // appears once.
-                        if (!s_listOfPickListTypesForSpecialOperations.Contains(pickListType))
+                        if (!listOfPickListTypes.Contains(pickListType))
                         {
-                            s_listOfPickListTypesForSpecialOperations.Add(pickListType);
+                            listOfPickListTypes.Add(pickListType);
                         }
                         rs.MoveNext();
                     }
                 }
+                s_listOfPickListTypesForSpecialOperations = listOfPickListTypes;
             }
             return s_listOfPickListTypesForSpecialOperations;
         }
