@@ -39,7 +39,7 @@ namespace TordeniaCreatingSalesDeliveriesGardavia
             try
             {
                 Console.WriteLine(s_log.ToString());
-                Console.WriteLine(Program.CONNECTION_STRING);
+                Console.WriteLine("Connecting to the company database");
                 Program.CreateSalesDeliveries();
             }
             catch (Exception ex)
