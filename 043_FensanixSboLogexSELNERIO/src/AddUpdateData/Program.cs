@@ -218,8 +218,8 @@ namespace AddUpdateData
         /// <param name="conn">The conn.</param>
         private static void AddUpdateTordeniaConfig(string code, string name, string convertorCode, bool isSystemConfig, string configValue, TordeniaDbConnection conn)
         {
-            // Existing config is updated in place by setting properties; unlike AddUpdateExtension
-            // no UpdateBO is called on this path.
+            // Existing config is updated by setting properties and saved with UpdateBO, as in
+            // AddUpdateExtension.
             var configProvider = new TordeniaConfigProvider(conn);
             TordeniaConfig config = null;
             try
@@ -241,6 +241,10 @@ namespace AddUpdateData
                 if (create)
                 {
                     configProvider.AddBO(config);
+                }
+                else
+                {
+                    configProvider.UpdateBO(config);
                 }
             }
             finally
