@@ -121,7 +121,8 @@ namespace Fensanix.Sbo.Logex.SELNERIO.Providers
 
                                 // Picks the date period to overwrite: one matching the requested
                                 // period, one matching the update period, or an empty line with no
-                                // price and no discount. The first match in list order wins.
+                                // price and no discount. A matching period wins over an empty line;
+                                // otherwise the first match in list order wins.
                                 dataArea = null;
                                 foreach (SboSpecialPricesDataAreas tdataArea in prices.SpecialPricesDataAreas)
                                 {
@@ -137,10 +138,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.Providers
                                         dataArea = tdataArea;
                                         break;
                                     }
-                                    if (tdataArea.SpecialPrice == 0.0 && tdataArea.Discount == 0.0)
+                                    if (dataArea == null && tdataArea.SpecialPrice == 0.0 && tdataArea.Discount == 0.0)
                                     {
                                         dataArea = tdataArea;
-                                        break;
                                     }
                                 }
                                 // No reusable period found, so a new period line is appended.
