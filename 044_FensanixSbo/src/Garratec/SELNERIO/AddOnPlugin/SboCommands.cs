@@ -263,10 +263,6 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin
 			SqlCommandHelper.AddTableColumnName(sb, "TORDENIA_SELNERIO_PUPR", "GrossPurchasePrice");
 			sb.Append(" > '0' ");
 
-			sb.Append(" AND ");
-			SqlCommandHelper.AddTableColumnName(sb, "OSCN", "Substitute");
-			sb.Append(" = '1' ");
-
 			// Order: default agreements first, then per supplier ascending by discount quantity,
 			// so the quantity tiers of one supplier stay together.
 			sb.AppendFormat(" ORDER BY ", "");
