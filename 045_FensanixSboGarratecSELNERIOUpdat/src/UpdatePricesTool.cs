@@ -160,7 +160,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.UpdatePricesWithExchangeRate
                                         }
                                     }
                                 }
-                                // After the hundredth line the cursor jumps to the last record so
+                                // After the hundredth line the cursor moves past the last record so
                                 // EoF ends the loop; the remaining lines wait for a later run.
                                 if (linesFoundCount < 100)
                                 {
@@ -170,6 +170,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.UpdatePricesWithExchangeRate
                                 {
                                     Console.WriteLine("Max of 100 lines reached");
                                     result.MoveLast();
+                                    result.MoveNext();
                                 }
                             }
                         }
