@@ -182,6 +182,7 @@ namespace Fensanix.Sbo.Logex.SYROTO.Generators.PickListRobot
 
             foreach (int entryNum in allEntryNumbers)
             {
+                result = new Collection<int>();
                 try
                 {
                     using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
@@ -196,8 +197,8 @@ namespace Fensanix.Sbo.Logex.SYROTO.Generators.PickListRobot
                     s_log.Error(string.Format("Error when creating pick list for proposal with entry {0}", entryNum), e);
                 }
 
-                // result is declared outside the loop and is not reset, so after a failed wave the
-                // previous wave's pick list entry is added again.
+                // result is reset for every proposal, so after a failed wave it is empty and
+                // nothing is added for that proposal.
                 if (result.Count > 0)
                 {
                     totalResult.Add(result[0]);
