@@ -588,7 +588,7 @@ namespace Fensanix.Sbo.Logex.Minera {
         /// <summary>
         /// The column order and aliases here must line up with the order SELECT for the UNION to
         /// work. The invoice list adds a constant MinimumQuantityUom2Required in place of
-        /// U_TORDENIA_MQU2, but it has no ShipToCountryCode or ShelfLifeOverride columns.
+        /// U_TORDENIA_MQU2, and reports ShipToCountryCode and ShelfLifeOverride as null.
         /// </summary>
         private static void GetSelectPartForTordeniaSalesInvoiceLinesWithNotLockedQuantityViewMINERA(Fensanix.Foundation.Data.DbClient.DbQueryBuilder strBuilder, string batchesTableName, string deliveredBatchTableName) {
             strBuilder.Append(("SELECT " + ""));
@@ -747,6 +747,8 @@ namespace Fensanix.Sbo.Logex.Minera {
             strBuilder.Append(", ");
             // The invoice list always reports 'N' here.
             Foundation.Data.SqlClient.SqlCommandHelper.AddStringValueColumnWithName(strBuilder, "MinimumQuantityUom2Required", "N");
+            strBuilder.AppendFormat(", NULL AS {0}", Foundation.Data.SqlClient.SqlCommandHelper.EscapeColumnName("ShipToCountryCode"));
+            strBuilder.AppendFormat(", NULL AS {0}", Foundation.Data.SqlClient.SqlCommandHelper.EscapeColumnName("ShelfLifeOverride"));
         }
         
         /// <summary>
@@ -946,6 +948,27 @@ namespace Fensanix.Sbo.Logex.Minera {
             Foundation.Data.SqlClient.SqlCommandHelper.AddTableColumnName(strBuilder, "ORDR", "CardCode");
             strBuilder.Append(" = ");
             Foundation.Data.SqlClient.SqlCommandHelper.AddTableColumnName(strBuilder, "OCRD", "CardCode");
+            // RDR12 and CRD1 are joined as in the "all lines" order query, because the shared
+            // order SELECT reads the ship-to country from them.
+            strBuilder.Append((" " + "\r\n" +
+                    " INNER JOIN " + Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableName("RDR12")));
+            strBuilder.Append(" ON ");
+            Foundation.Data.SqlClient.SqlCommandHelper.AddTableColumnName(strBuilder, "RDR1", "DocEntry");
+            strBuilder.Append(" = ");
+            Foundation.Data.SqlClient.SqlCommandHelper.AddTableColumnName(strBuilder, "RDR12", "DocEntry");
+            strBuilder.Append((" LEFT JOIN " + Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableName("CRD1")));
+            strBuilder.Append(" ON ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("CRD1", "CardCode"));
+            strBuilder.Append(" = ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("ORDR", "CardCode"));
+            strBuilder.Append(" AND ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("CRD1", "Address"));
+            strBuilder.Append(" = ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("RDR1", "ShipToCode"));
+            strBuilder.Append(" AND ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("CRD1", "AdresType"));
+            strBuilder.Append(" = ");
+            strBuilder.Append(Foundation.Data.SqlClient.SqlCommandHelper.FormatAndEscapeColumnValue("S", dbTool.CultureInfo));
             strBuilder.Append(Fensanix.Sbo.Logex.Data.SboCommands.GetAllocatedBatchJoinSelectPart(sboBatchTableAlias, null, null, "RDR1", dbTool.CultureInfo));
             strBuilder.AppendFormat("\r\n ON {0} = {1}", Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName(sboBatchTableAlias, "AllocatEnt"),
                        Foundation.Data.SqlClient.SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"));
