@@ -231,8 +231,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.BusinessObjects
             {
                 return m_shippingID;
             }
-            // Copies the value into the existing property object rather than replacing it. If the
-            // field was never assigned, this call has no object to act on.
+            // Copies the value into the existing property rather than replacing it. The property
+            // is a struct, so the field always holds a value for this call to act on.
             set
             {
                 m_shippingID.Set( value );
