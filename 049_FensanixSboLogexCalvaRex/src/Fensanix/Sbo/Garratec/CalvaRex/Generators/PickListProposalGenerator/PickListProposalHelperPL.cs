@@ -92,10 +92,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 
                     //Quantity on LocationTypes (Item and Quantity on StorageLocation) collected by Location Type
                     TordeniaDictionary<string, QtyOnLocationType> qtyOnLocationTypes = new TordeniaDictionary<string, QtyOnLocationType>();
+                    HashSet<string> itemsWithCollectedStock = new HashSet<string>();
                     foreach (TordeniaPickListProposalLinePL line in pickListProposalData.Proposal.Lines)
                     {
 
-                        if (isProposalRandom)
+                        if (isProposalRandom && itemsWithCollectedStock.Add(line.ItemCode))
                         {
                             //Get locations with detailes
                             TordeniaOseStorageLocationProviderPL.GetLocationList(Connection);
@@ -230,7 +231,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 {
                     var docRef = new Foundation.Data.Sbo.DataObjects.DocumentRef(keyValuePair.Key.DocType, keyValuePair.Key.DocEntry);
                     // The BOM is reworked only for documents that allow partial supply on header.
-                    if (listOfPickListProposalData.Select(s => s.ListOfPartialSupplyOnHeaderByDocumentRef.Where(w => w.Key == docRef && w.Value)).Any())
+                    if (listOfPickListProposalData.Any(s => s.ListOfPartialSupplyOnHeaderByDocumentRef.Any(w => Equals(w.Key, docRef) && w.Value)))
                     {
                         List<int> greatestCommonDivisors = new List<int>(keyValuePair.Value.Count);
                         for (int i = 0; i < keyValuePair.Value.Count; i++)
