@@ -105,8 +105,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 }
             }
 
-            // The lock query is built and run only when both lists have at least one entry.
-            if (salesPickListIdsSelection.Count > 0 && salesOrderIdsSelection.Count > 0)
+            // The lock query is built and run when either list has at least one entry.
+            if (salesPickListIdsSelection.Count > 0 || salesOrderIdsSelection.Count > 0)
             {
                 DbQueryBuilder dbQueryBuilder = Connection.DbTool.GetQueryBuilder(false);
                 dbQueryBuilder = Fensanix.Sbo.Logex.Data.SboCommands.CreateForUpdateOfLockForTordeniaDocumentLineLockTable(salesPickListIdsSelection,
