@@ -1100,7 +1100,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                                     // staying null.
                                                     plLine_.QuantityUom2 = plLine_.QuantityUom2 ?? 0;
                                                 }
-                                                plLine_.QuantityUom2 = plLine_.QuantityUom2 + TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(plLine_.Quantity * plLine_.QuantityPerUom, itemInfo);
+                                                plLine_.QuantityUom2 = plLine_.QuantityUom2 + TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(qty, itemInfo);
                                                 plLine_.Uom2 = itemInfo.Uom2;
                                                 // ForceBatch is set only when the parameter is on
                                                 // and the row has an ITRI.
@@ -1159,7 +1159,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                 {
                                     foreach (var bufferedProposalLine in bufferedProposalLines)
                                     {
-                                        var remainingQtyBuffered = bufferedProposalLine.Value.Quantity - usedFreeStock.Get(bufferedProposalLine.Key);
+                                        var remainingQtyBuffered = bufferedProposalLine.Value.Quantity * bufferedProposalLine.Value.QuantityPerUom - usedFreeStock.Get(bufferedProposalLine.Key);
                                         var qtyToUse = Math.Min(quantityToReserveLeft, remainingQtyBuffered);
                                         if (qtyToUse > 0)
                                         {
