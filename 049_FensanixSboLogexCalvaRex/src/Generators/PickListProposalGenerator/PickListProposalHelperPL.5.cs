@@ -104,6 +104,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                                 {
                                     AddNewLineForFillRatio(currentProposal, quantityToUse, plpLine, plpProvider);
                                 }
+                                else if (fillRatio >= totalQuantityOnProposal)
+                                {
+                                    // The whole remainder fits but is below the UoM decimals, so
+                                    // it is moved over as it is.
+                                    AddNewLineForFillRatio(currentProposal, plpLine.Quantity, plpLine, plpProvider);
+                                }
                                 else
                                 {
                                     //the number of pallets is too small, we cannot generate even a partial quantity
@@ -124,8 +130,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                     if (currentProposal != null && currentProposal.Lines.Count > 0)
                     {
                         newProposals.Add(CreateNewProposal(currentProposal, plpProvider));
-                        currentProposal = null;
                     }
+                    currentProposal = null;
                 }
                 else
                 {
