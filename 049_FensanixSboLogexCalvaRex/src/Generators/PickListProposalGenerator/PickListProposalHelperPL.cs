@@ -105,9 +105,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
 			proposalLine.QualityStatusCode = rs.GetTypedValue<string>("QualityStatusCode");
 			proposalLine.Uom = uom;
 			proposalLine.QuantityPerUom = quantityPerUom;
-			// The new line takes its logistic unit from the recordset, whereas the match above
-			// compares against the luid argument.
-			proposalLine.LogisticUnitIdentKey = rs.GetTypedValue<int?>("LogUnitIdentKey");
+			// The new line takes its logistic unit from the luid argument, as the match above
+			// compares against it.
+			proposalLine.LogisticUnitIdentKey = luid;
 			// Catch weight lines start with a zero second quantity in the item's second unit,
 			// ready for later accumulation.
 			if (itemInfo.IsCatchWeightItem)
