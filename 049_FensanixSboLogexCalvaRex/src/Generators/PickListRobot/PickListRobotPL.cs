@@ -564,6 +564,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
                                     AddSplitUpProposal(currentProposal, listOfUpdatedPilu, plp, areAllPickingLogisticUnitsForEnvelopes, plpProv, piluProv);
 
                                     listOfUpdatedPilu = new List<TordeniaPickingLogisticUnit>();
+                                    numberOfCurrentPilusInCurrentProposal = 0;
 
                                     areAllPickingLogisticUnitsForEnvelopes = true;
                                     // A new proposal is opened right away even when no units
