@@ -757,7 +757,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                     // quantity is still open.
                     if (!SboQuantity.IsZeroOrLess(quantityStillToPickInventory, itemInfo.UomDecimals) || !SboQuantity.IsZeroOrLess(quantityStillToPick, 6))
                     {
-                        if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*")
+                        if (parameters.CustomStockOrderBy == "*BIGGEST PALLET FIRST*" || string.IsNullOrEmpty(parameters.CustomStockOrderBy))
                         {
                             // The smallest held-back pallets are used first, with the logistic
                             // unit key as a tie-break, so that the least stock is split. A null
