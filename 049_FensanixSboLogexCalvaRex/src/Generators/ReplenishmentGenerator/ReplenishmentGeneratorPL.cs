@@ -241,8 +241,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 									// ReplenishQuantity. Example: min 50, on hand 12, on move
 									// orders 8 gives a shortfall of 30; with ReplenishQuantity 20
 									// this becomes 40. If ReplenishQuantity is zero or negative
-									// while the shortfall is positive, this loop never ends.
-									while (replQuantity < quantity)
+									// the shortfall is not rounded and nothing is moved.
+									while (replenish.ReplenishQuantity > 0 && replQuantity < quantity)
 									{
 										replQuantity = replQuantity + replenish.ReplenishQuantity;
 									}
@@ -256,9 +256,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 									{
 										if (m_listOfLocationsPerLocationType[sourceLocationType].Contains(availableFreeStock.StorageLocation))
 										{
-											TordeniaMoveOrderLine newMoveOrderLine = AddNewMoveOrderLineGeneral(moveOrder, moveOrderProvider, itemConnections[itemCode], availableFreeStock, destinationStorLoc, ref repingQuantity);
+											Double lineQuantity = Math.Min(repingQuantity, Convert.ToDouble(storageQuantity));
+											TordeniaMoveOrderLine newMoveOrderLine = AddNewMoveOrderLineGeneral(moveOrder, moveOrderProvider, itemConnections[itemCode], availableFreeStock, destinationStorLoc, ref lineQuantity);
 											if (newMoveOrderLine != null)
 											{
+												repingQuantity = repingQuantity - newMoveOrderLine.Quantity;
 												// storageQuantity tracks what is left at the current
 												// source location after open move orders and the
 												// lines created so far. Once it reaches zero, the
@@ -725,6 +727,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			result.Quantity = System.Convert.ToDouble(quantityToMove);
 			quantity = quantity - quantityToMove;
 			storageItem.ReplenishQuantity -= quantityToMove;
+			moveOrderLines.Add(new PLMoveOrderLine()
+			{
+				ItemCode = itemInfo.ItemCode,
+				SourceLocation = freeStock.StorageLocation,
+				Quantity = System.Convert.ToDouble(quantityToMove)
+			});
 			// Quantities are entered in inventory units, so one unit per UoM.
 			result.QuantityPerUom = 1;
 			result.SourceLogisticUnitIdentKey = freeStock.LogUnitIdentKey;
@@ -754,6 +762,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 			result.QualityStatusCode = freeStock.QualityStatusCode;
 			result.Quantity = System.Convert.ToDouble(quantityToMove);
 			quantity = quantity - quantityToMove;
+			moveOrderLines.Add(new PLMoveOrderLine()
+			{
+				ItemCode = itemInfo.ItemCode,
+				SourceLocation = freeStock.StorageLocation,
+				Quantity = System.Convert.ToDouble(quantityToMove)
+			});
 			result.QuantityPerUom = 1;
 			result.SourceLogisticUnitIdentKey = freeStock.LogUnitIdentKey;
 			result.SourceStorageLocationCode = freeStock.StorageLocation;
