@@ -42,9 +42,9 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers {
       // Only the first call runs the query; later calls, even with another connection, keep the
       // existing entries. The null check and fill are not locked.
       if (s_storageLocations == null) {
-        // The cache is assigned before filling, so if the query fails the partly filled dictionary
-        // stays and is never reloaded.
-        s_storageLocations = new TordeniaDictionary<string, StorageLocationWithType>();
+        // The cache is assigned only after filling, so if the query fails it stays null and a later
+        // call loads it again.
+        var locations = new TordeniaDictionary<string, StorageLocationWithType>();
         string query = SboCommands.GetQueryGetStorageLocations(conn.DbTool);
         using (var rst = SboRecordsetHelper.RunQuery(s_log, query, conn)) {
           while (!rst.EoF) {
@@ -59,11 +59,12 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers {
 
             // A duplicate location code from the query would make Add fail partway through the
             // load.
-            s_storageLocations.Add(sl.Code, sl);
+            locations.Add(sl.Code, sl);
 
             rst.MoveNext();
           }
         }
+        s_storageLocations = locations;
       }
     }
 
