@@ -1905,7 +1905,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex
 
                 // If the list holds no order lines, no line filter is added, and every open order
                 // line is returned.
-                string where = "\r\n AND ( ";
+                string where = "\r\n AND ( ( ";
                 foreach (TordeniaPickListProposalLinePL item in list)
                 {
                     if (item.BaseType == "17")
@@ -1923,6 +1923,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex
                         where = "\r\n OR ( ";
                     }
                 }
+                if (where == "\r\n OR ( ")
+                    qryBuilder.Append(" ) ");
                 qryBuilder.Append("\r\n GROUP BY ");
                 SqlCommandHelper.AddTableColumnName(qryBuilder, "RDR1", "ObjType");
                 qryBuilder.Append(", ");
