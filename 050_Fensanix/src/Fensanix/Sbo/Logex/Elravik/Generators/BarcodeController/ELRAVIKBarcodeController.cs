@@ -153,13 +153,12 @@ namespace Fensanix.Sbo.Logex.Elravik.Generators.BarcodeController
 
                     if (s_quantityCalculation.ContainsKey(barcodeContainer.ItemCode))
                     {
-                        // The factor is rounded to an int before multiplying, so a factor of 2.5
-                        // becomes 2 (banker's rounding): "ITEM;LOT;4" gives 8, not 10. A factor
-                        // below 0.5 gives 0.
+                        // The factor multiplies the quantity and the product is rounded to an int,
+                        // so a factor of 2.5 with "ITEM;LOT;4" gives 10.
                         s_quantityCalculation.TryGetValue(barcodeContainer.ItemCode, out calcQty);
-                        // The product is an int and is not checked for overflow. A non-numeric or
+                        // A product outside the int range makes Convert.ToInt32 throw. A non-numeric or
                         // empty quantity part makes Convert.ToInt32 throw FormatException.
-                        barcodeContainer.GS1DataObject.Count = (int)(Convert.ToInt32(calcQty) * Convert.ToInt32(parsedString[Definitions.BARCODE_QUANTITY_INDEX]));
+                        barcodeContainer.GS1DataObject.Count = Convert.ToInt32(calcQty * Convert.ToInt32(parsedString[Definitions.BARCODE_QUANTITY_INDEX]));
                     }
                     else
                     {
