@@ -24,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Ixvatix.BusinessObjects.Definitions.Tables
             "<TableDefXml name=\"TORDENIA_Q_DESC\" objectName=\"TordeniaDeliveryStockCreationIxvatix\" descr=\"Delivery stock creation\">" +
                 "<inherits>TordeniaDataInternalKeyColumnsV2</inherits>" +
                 "<columnDef name=\"SalesOrderDocEntry\" type=\"INTEGER\" propertyName=\"SalesOrderDocEntry\" descr=\"Reference to RDR1.DocEntry\" /> " +
-                "<columnDef name=\"SalesOrderLineNum\" type=\"INTEGER\" nullable=\"false\" propertyName=\"SalesOrderDocEntry\" descr=\"Reference to RDR1.LineNum\" />" +
+                "<columnDef name=\"SalesOrderLineNum\" type=\"INTEGER\" nullable=\"false\" propertyName=\"SalesOrderLineNum\" descr=\"Reference to RDR1.LineNum\" />" +
                 "<columnDef name=\"PickListDocEntry\" type=\"INTEGER\" propertyName=\"PickListDocEntry\" descr=\"Reference to TORDENIA_PLHE.DocEntry\" />" +
                 "<columnDef name=\"Quantity\" type=\"DECIMAL\" precision=\"19\" scale=\"6\" propertyName=\"Quantity\" descr=\"Quantity\" />" +
                 "<columnDef name=\"OpenQuantity\" type=\"DECIMAL\" precision=\"19\" scale=\"6\" propertyName=\"OpenQuantity\" descr=\"Open quantity\" />" +
