@@ -131,7 +131,7 @@ namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
                                     s_log.InfoFormat("Picklist Robot - Closing sales order line - DocEntry: '{0}' || LineNum: '{1}'", so.DocEntry, sHeaderAndLines.Key);
                                     bool isAnyLineClosed = false;
                                     // Starts true. It becomes false when a non-selected line that
-                                    // is not already closed is met while comparing against the
+                                    // is not already closed is met after comparing against the
                                     // selected line numbers.
                                     bool isEverySoLineClosed = true;
                                     for (int i = 0; i < so.Lines.Count; i++)
@@ -148,10 +148,10 @@ namespace Fensanix.Sbo.Logex.LanroNix.Generators.PickListRobot
                                                 isAnyLineClosed = true;
                                                 break;
                                             }
-                                            else if (line.SboObject.LineStatus != BoStatus.bost_Close)
-                                            {
-                                                isEverySoLineClosed = false;
-                                            }
+                                        }
+                                        if (line.SboObject.LineStatus != BoStatus.bost_Close)
+                                        {
+                                            isEverySoLineClosed = false;
                                         }
                                     }
                                     // If every line ends up closed, the whole document is closed
