@@ -39,12 +39,13 @@ namespace Fensanix.Sbo.Logex.LanroNix
                 SqlCommandHelper.EscapeTableColumnName("OPOR", "DocEntry"));
             command.AppendFormat("WHERE {0} IN (", SqlCommandHelper.EscapeTableColumnName("OPOR", "DocNum"));
 
+            int poIndex = 0;
             foreach (string poNumber in poNumbers)
             {
                 command.Append(SqlCommandHelper.FormatAndEscapeColumnValue(poNumber, cultureInfo));
                 // A separator is written after every value except the one at the last index, so
                 // the list reads "a, b, c".
-                if (poNumbers.IndexOf(poNumber) != poNumbers.Count - 1)
+                if (poIndex++ != poNumbers.Count - 1)
                 {
                     command.Append(", ");
                 }
@@ -53,10 +54,11 @@ namespace Fensanix.Sbo.Logex.LanroNix
             command.Append(" )");
             command.AppendFormat(" AND {0} IN (", SqlCommandHelper.EscapeTableColumnName("POR1", "ItemCode"));
 
+            int itemIndex = 0;
             foreach (string itemCode in itemCodes)
             {
                 command.Append(SqlCommandHelper.FormatAndEscapeColumnValue(itemCode, cultureInfo));
-                if (itemCodes.IndexOf(itemCode) != itemCodes.Count - 1)
+                if (itemIndex++ != itemCodes.Count - 1)
                 {
                     command.Append(", ");
                 }
@@ -197,6 +199,17 @@ namespace Fensanix.Sbo.Logex.LanroNix
             result.AppendFormat("\r\n WHERE {0} = {1} AND {2} = {3}",
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_WAVE", "DocStatus"), SqlCommandHelper.FormatAndEscapeColumnValue('O', CultureInfo.CurrentCulture),
                 SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "PickListStatus"), SqlCommandHelper.FormatAndEscapeColumnValue('N', CultureInfo.CurrentCulture));
+            if (!string.IsNullOrEmpty(cardCode))
+            {
+                result.AppendFormat("\r\n AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "CardCode"),
+                    SqlCommandHelper.FormatAndEscapeColumnValue(cardCode, CultureInfo.CurrentCulture));
+            }
+
+            if (!string.IsNullOrEmpty(shipToAddress))
+            {
+                result.AppendFormat("\r\n AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "ShipToAddress"),
+                    SqlCommandHelper.FormatAndEscapeColumnValue(shipToAddress, CultureInfo.CurrentCulture));
+            }
 
             return result.ToString();
         }
