@@ -145,6 +145,10 @@ namespace Fensanix.Sbo.Logex.TalvaDex
             queryBuilder.Append(" = ");
             queryBuilder.AddTableColumnName("ODLN", "ShipToCode");
             queryBuilder.Append(" AND ");
+            queryBuilder.AddTableColumnName(crd1ShipToTable, "CardCode");
+            queryBuilder.Append(" = ");
+            queryBuilder.AddTableColumnName("ODLN", "CardCode");
+            queryBuilder.Append(" AND ");
             queryBuilder.AddTableColumnName(crd1ShipToTable, "AdresType");
             queryBuilder.Append(" = ");
             // 'S' selects the ship-to address type.
@@ -159,7 +163,11 @@ namespace Fensanix.Sbo.Logex.TalvaDex
             queryBuilder.Append(" ON ");
             queryBuilder.AddTableColumnName(crd1BillToTable, "Address");
             queryBuilder.Append(" = ");
-            queryBuilder.AddTableColumnName("ODLN", "ShipToCode");
+            queryBuilder.AddTableColumnName("ODLN", "PayToCode");
+            queryBuilder.Append(" AND ");
+            queryBuilder.AddTableColumnName(crd1BillToTable, "CardCode");
+            queryBuilder.Append(" = ");
+            queryBuilder.AddTableColumnName("ODLN", "CardCode");
             queryBuilder.Append(" AND ");
             queryBuilder.AddTableColumnName(crd1BillToTable, "AdresType");
             queryBuilder.Append(" = ");
@@ -249,6 +257,10 @@ namespace Fensanix.Sbo.Logex.TalvaDex
             queryBuilder.Append(" = ");
             queryBuilder.AddTableColumnName("OINV", "ShipToCode");
             queryBuilder.Append(" AND ");
+            queryBuilder.AddTableColumnName(crd1ShipToTable, "CardCode");
+            queryBuilder.Append(" = ");
+            queryBuilder.AddTableColumnName("OINV", "CardCode");
+            queryBuilder.Append(" AND ");
             queryBuilder.AddTableColumnName(crd1ShipToTable, "AdresType");
             queryBuilder.Append(" = ");
             queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("S", dbCultureInfo));
@@ -262,7 +274,11 @@ namespace Fensanix.Sbo.Logex.TalvaDex
             queryBuilder.Append(" ON ");
             queryBuilder.AddTableColumnName(crd1BillToTable, "Address");
             queryBuilder.Append(" = ");
-            queryBuilder.AddTableColumnName("OINV", "ShipToCode");
+            queryBuilder.AddTableColumnName("OINV", "PayToCode");
+            queryBuilder.Append(" AND ");
+            queryBuilder.AddTableColumnName(crd1BillToTable, "CardCode");
+            queryBuilder.Append(" = ");
+            queryBuilder.AddTableColumnName("OINV", "CardCode");
             queryBuilder.Append(" AND ");
             queryBuilder.AddTableColumnName(crd1BillToTable, "AdresType");
             queryBuilder.Append(" = ");
