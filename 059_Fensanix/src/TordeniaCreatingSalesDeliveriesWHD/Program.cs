@@ -155,7 +155,7 @@ namespace TordeniaCreatingSalesDeliveriesWHD
                                 documentInfo.BaseEntry = Convertor.ConvertToInt32Nullable(itemLine["BaseEntry"]);
                                 documentInfo.BaseLine = Convertor.ConvertToInt32Nullable(itemLine["BaseLine"]);
                             }
-                            documentInfo.LineNum = Convert.ToInt32(itemLine["BaseLine"]);
+                            documentInfo.LineNum = SystemInt32Convertor.ObjectToInt(itemLine["BaseLine"], -1, -1);
 
                             documentInfo.ItemCode = Convert.ToString(itemLine["ItemCode"]);
                             documentInfo.ItemDescription = Convert.ToString(itemLine["Dscription"]);
