@@ -94,7 +94,8 @@ namespace Fensanix.Foundation.Data.DataSetClient
 
         /// <summary>
         /// Renders a value as a SQL literal. Null gives NULL, strings and dates are quoted, and
-        /// numbers are written unquoted in cultureDatabase's format.
+        /// numbers are written unquoted, integers in cultureDatabase's format and others in the
+        /// invariant format.
         /// </summary>
         public static string FormatColumnValue(object columnValue, CultureInfo cultureDatabase)
         {
@@ -129,11 +130,11 @@ namespace Fensanix.Foundation.Data.DataSetClient
                 case Definitions.TYPE_SYSTEM_INT16:
                     return ((short)columnValue).ToString("D", cultureDatabase);
                 case Definitions.TYPE_SYSTEM_SINGLE:
-                    return ((float)columnValue).ToString("G", cultureDatabase);
+                    return ((float)columnValue).ToString("G", CultureInfo.InvariantCulture);
                 case Definitions.TYPE_SYSTEM_DOUBLE:
-                    return ((double)columnValue).ToString("G", cultureDatabase);
+                    return ((double)columnValue).ToString("G", CultureInfo.InvariantCulture);
                 case Definitions.TYPE_SYSTEM_DECIMAL:
-                    return ((decimal)columnValue).ToString("G", cultureDatabase);
+                    return ((decimal)columnValue).ToString("G", CultureInfo.InvariantCulture);
                 default:
                     // Other types are converted to a string with the culture and formatted again,
                     // so they come out quoted; true, for example, gives 'True'.
