@@ -753,7 +753,7 @@ namespace Fensanix.Foundation.Data.DbClient
                             if (typeof(char) == ((EnumTypeAttribute)attrs[0]).Type)
                                 return AsString(char.ConvertFromUtf32((int)val));
                             else if (typeof(string) == ((EnumTypeAttribute)attrs[0]).Type)
-                                return AsString((string)val);
+                                return AsString(val.ToString());
                         }
                         // The cast to int unboxes and therefore succeeds only for enums whose
                         // underlying type is int. Any other underlying type throws
