@@ -370,7 +370,7 @@ namespace Fensanix.Foundation.Data.DbClient
 				do
 				{
 					ds.Tables.Add().Load(dr);
-				} while (!dr.IsClosed && dr.NextResult());
+				} while (!dr.IsClosed);
 			}
 
 			return ds;
@@ -399,7 +399,7 @@ namespace Fensanix.Foundation.Data.DbClient
 				do
 				{
 					ds.Tables.Add().Load(dr);
-				} while (!dr.IsClosed && dr.NextResult());
+				} while (!dr.IsClosed);
 			}
 
 			return ds;
@@ -495,7 +495,7 @@ SELECT @error, @error_message ";
 				do
 				{
 					ds.Tables.Add().Load(dr);
-				} while (!dr.IsClosed && dr.NextResult());
+				} while (!dr.IsClosed);
 			}
 
 			return ds;
