@@ -176,12 +176,12 @@ namespace Fensanix.Foundation.Data.HanaClient
 		/// </summary>
 		public override DbQueryBuilder Paging( int offset, int limit )
 		{
-			// Both values zero or negative add no clause. Otherwise negatives are clamped to zero,
-			// so offset 20 with no limit gives "LIMIT 0 OFFSET 20".
+			// Both values zero or negative add no clause. Otherwise a negative offset is clamped to zero,
+			// and no limit (zero or negative) becomes the largest Int32 so all rows after the offset are returned.
 			if ( offset > 0 || limit > 0 )
 			{
 				if ( offset < 0 ) offset = 0;
-				if ( limit < 0 ) limit = 0;
+				if ( limit <= 0 ) limit = Int32.MaxValue;
 				return this.Append( String.Format( " LIMIT {0} OFFSET {1} ", limit, offset ) );
 			}
 			return this;

@@ -39,7 +39,7 @@ namespace Fensanix.Tests.Data
             Assert.Equal(" OFFSET 10 ROWS FETCH NEXT 5 ROWS ONLY ", (string)SqlTool().GetQueryBuilder().Paging(10, 5));
             Assert.Equal(" OFFSET 20 ROWS ", (string)SqlTool().GetQueryBuilder().Paging(20, 0));
             Assert.Equal(" LIMIT 5 OFFSET 10 ", (string)HanaTool().GetQueryBuilder().Paging(10, 5));
-            Assert.Equal(" LIMIT 0 OFFSET 20 ", (string)HanaTool().GetQueryBuilder().Paging(20, -1));
+            Assert.Equal(" LIMIT 2147483647 OFFSET 20 ", (string)HanaTool().GetQueryBuilder().Paging(20, -1));
             Assert.Equal("", (string)SqlTool().GetQueryBuilder().Paging(0, 0));
             Assert.Equal("", (string)HanaTool().GetQueryBuilder().Paging(-1, 0));
         }
