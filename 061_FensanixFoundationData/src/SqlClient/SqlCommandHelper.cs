@@ -104,8 +104,8 @@ namespace Fensanix.Foundation.Data.SqlClient
 
         /// <summary>
         /// Expects values that are already escaped; the only quoting added here is for char. Null
-        /// becomes the bare NULL keyword, and numbers use cultureDatabase, so the culture's number
-        /// format ends up in the SQL text.
+        /// becomes the bare NULL keyword, and integers use cultureDatabase while fractional numbers
+        /// use invariant culture, so the decimal point is always '.'.
         /// </summary>
         public static string FormatColumnValue(object columnValue, CultureInfo cultureDatabase)
         {
@@ -137,19 +137,19 @@ namespace Fensanix.Foundation.Data.SqlClient
                 case Definitions.TYPE_SYSTEM_SINGLE:
                     {
                         var typedColumnvalue = (float)columnValue;
-                        return typedColumnvalue.ToString("G", cultureDatabase);
+                        return typedColumnvalue.ToString("G", CultureInfo.InvariantCulture);
                     }
                 case Definitions.TYPE_SYSTEM_DOUBLE:
                     {
                         var typedColumnvalue = (double)columnValue;
 
-                        return typedColumnvalue.ToString("G", cultureDatabase);
+                        return typedColumnvalue.ToString("G", CultureInfo.InvariantCulture);
                     }
                 case Definitions.TYPE_SYSTEM_DECIMAL:
                     {
                         var typedColumnvalue = (decimal)columnValue;
 
-                        return typedColumnvalue.ToString("G", cultureDatabase);
+                        return typedColumnvalue.ToString("G", CultureInfo.InvariantCulture);
                     }
                 case Definitions.TYPE_CHAR:
                 case Definitions.TYPE_SYSTEM_CHAR:

@@ -29,7 +29,7 @@ namespace Fensanix.Tests.Data
             Assert.Equal("''''", SqlCommandHelper.FormatAndEscapeColumnValue('\'', Inv));
             Assert.Equal("1, N'a'", SqlCommandHelper.FormatAndEscapeColumnValue(new List<object> { 1, "a" }, Inv));
             Assert.Equal("'2020-01-02T03:04:05'", SqlCommandHelper.FormatAndEscapeColumnValue(new DateTime(2020, 1, 2, 3, 4, 5), Inv));
-            Assert.Equal("1,5", SqlCommandHelper.FormatAndEscapeColumnValue(1.5, CultureInfo.GetCultureInfo("de-DE")));
+            Assert.Equal("1.5", SqlCommandHelper.FormatAndEscapeColumnValue(1.5, CultureInfo.GetCultureInfo("de-DE")));
             Assert.Equal("N'True'", SqlCommandHelper.FormatAndEscapeColumnValue(true, Inv));
             Assert.Equal("N'a%'''", SqlCommandHelper.FormatAndEscapeColumnValue("a*'", true, Inv));
 
