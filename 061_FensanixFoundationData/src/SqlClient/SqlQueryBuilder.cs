@@ -96,6 +96,10 @@ namespace Fensanix.Foundation.Data.SqlClient
         /// </summary>
         public override string DateTimeAtOffset(double offsetInDays, params object[] expr)
         {
+            // DATEADD truncates a fractional number, so the fraction of a day is added in milliseconds.
+            if (offsetInDays != Math.Truncate(offsetInDays))
+                return "DATEADD( millisecond, " + AsType((int)Math.Round((offsetInDays - Math.Truncate(offsetInDays)) * 86400000.0), DbType.Int32) + ", " + DateTimeAtOffset(Math.Truncate(offsetInDays), expr) + " )";
+
             if (expr == null || expr.Length < 1)
             {
                 // Do not provide an expression - just use GetDate()

@@ -111,7 +111,7 @@ namespace Fensanix.Tests.Data
             Assert.Throws<ArgumentException>(() => sql.AsTypeDef(new DbTypeDef(DbType.Guid, 0)));
             Assert.Throws<ArgumentException>(() => hana.AsTypeDef(new DbTypeDef(DbType.Guid, 0)));
 
-            Assert.Equal("DATEADD( day, 0.5, GETDATE() )", sql.DateTimeAtOffset(0.5));
+            Assert.Equal("DATEADD( millisecond, 43200000, DATEADD( day, 0, GETDATE() ) )", sql.DateTimeAtOffset(0.5));
             Assert.Equal("DATEADD( day, 1, \"D\" )", sql.DateTimeAtOffset(1, "\"D\""));
             Assert.Equal("ADD_SECONDS( CURRENT_TIMESTAMP, 129600 )", hana.DateTimeAtOffset(1.5));
         }
