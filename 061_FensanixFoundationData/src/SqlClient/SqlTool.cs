@@ -134,8 +134,7 @@ namespace Fensanix.Foundation.Data.SqlClient
 
 			DbQueryBuilder sqlBuilder = GetQueryBuilder();
 			// The new database takes the collation of the reference database. When that database
-			// does not exist, @refCollation is NULL, the concatenated statement becomes NULL and
-			// nothing is created, yet Created is still selected.
+			// does not exist, @refCollation is NULL and the server default collation is used.
 			sqlBuilder.Append( @"
             DECLARE @collation SYSNAME
             SELECT @collation = CAST( DATABASEPROPERTYEX( ", sqlBuilder.AsString( dbSchema.DatabaseName ), 
@@ -149,7 +148,7 @@ namespace Fensanix.Foundation.Data.SqlClient
                 DECLARE @sql NVARCHAR(4000)
                 SET @sql = 'CREATE DATABASE ' + QUOTENAME( ", 
                       sqlBuilder.AsString( dbSchema.DatabaseName ),
-                      @" ) + ' COLLATE ' + @refCollation
+                      @" ) + ISNULL( ' COLLATE ' + @refCollation, '' )
                 EXEC ( @sql )
                 SELECT ", (int)DbTool.Result.Created, @"
             END
