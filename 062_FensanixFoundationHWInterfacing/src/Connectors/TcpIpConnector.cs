@@ -67,7 +67,10 @@ namespace Fensanix.Foundation.HWInterfacing.Connectors
             // Connected reflects the last socket operation, so a dropped peer may still look
             // connected until a read or write fails.
             if ((active == true) && (m_tcpClient.Connected == false))
+            {
+                Close();
                 Open();
+            }
             else
                 if ((active == false) && (m_tcpClient.Connected == true))
                     Close();
