@@ -7,8 +7,7 @@ namespace Fensanix.Foundation.HWInterfacing.Data
 	public class XmlDataBlock : IDataBlock
 	{
 	    /// <summary>
-	    /// When no node is given, the document's first child node is used. That can be the XML
-	    /// declaration rather than the root element.
+	    /// When no node is given, the document's first element child node (the root element) is used.
 	    /// </summary>
 	    public XmlDataBlock(XmlDocument xmlDoc, XmlNode xmlNode)
         {
@@ -19,7 +18,7 @@ namespace Fensanix.Foundation.HWInterfacing.Data
             {
                 foreach (XmlNode node in XmlDoc.ChildNodes)
                 {
-                    if (node != null)
+                    if (node != null && node.NodeType == XmlNodeType.Element)
                     {
                         XmlNode = node;
                         break;
