@@ -149,7 +149,10 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
             {
                 // This always sends the first scale's weigh command, whichever scale the poll loop
                 // is on.
-                Connector.Write(m_weighCommands[0], 0, m_weighCommands[0].Length);
+                lock (Connector)
+                {
+                    Connector.Write(m_weighCommands[0], 0, m_weighCommands[0].Length);
+                }
                 m_activeRequest.Timeout = System.Environment.TickCount + Defs.AmrTimeout;
             }
 
