@@ -72,7 +72,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     {
       // A command needs level 1000 when Enabled and 500 otherwise. This is the target each mode
       // aims for.
-      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
+      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500) || m_mtActiveX==null)
       {
         result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 
     protected override void ProcessCommandZero(Client client, IDataBlock data, IDataBlock result)
     { 
-      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
+      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500) || m_mtActiveX==null)
       {
         result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
@@ -135,7 +135,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
 
     protected override void ProcessCommandTare(Client client, IDataBlock data, IDataBlock result)
     {
-      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500))
+      if (m_runLevel.ActiveRunLevel<((Mode==ProviderMode.Enabled)?1000:500) || m_mtActiveX==null)
       {
         result.SetAttribute("error", FensanixErrorCodes.ProviderNotReady.ToString());
         return;
@@ -183,10 +183,15 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
           IDataBlock dataBlock= new XmlDataBlock("dev");
           dataBlock.SetAttribute("name", Name);
           dataBlock.SetAttribute("cmd", "event:cur-weight");
-          // If selection fails, this run sends nothing.
+          // If selection fails, this run sends the error; with no client receiving it, the
+          // repeat stops.
           if (!string.IsNullOrEmpty(subUnit) && !SelectSubUnit(subUnit, dataBlock))
           {
-            return true;
+            if (Environment.SendToClients(dataBlock)<1)
+            {
+              m_activeRequest.Job= null;
+            }
+            break;
           }
           short scaleStatus;
           bool stable;
