@@ -43,7 +43,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
       // Wakes every 100 ms until the stop event is set.
       while(!m_workThreadStopEvent.WaitOne(100, false))
       {
-        if (nextProcessingTime!=DateTime.MinValue)
+        if (nextProcessingTime<=DateTime.Now)
         {
           if (m_activeRunLevel<m_wantedRunLevel)
           {
@@ -62,12 +62,25 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                 m_activeRunLevel= 501;
                 goto case 501;
               case 501:
-                Connector.Open();
+                // A connector that cannot be opened is tried again a second later.
+                try
+                {
+                  Connector.Open();
+                }
+                catch (Exception ex)
+                {
+                  s_log.Error(Name, ex);
+                  nextProcessingTime= DateTime.Now.AddSeconds(1);
+                  continue;
+                }
                 m_activeRunLevel= 1000;
                 // Callbacks are told only after the connector has opened.
-                foreach (ICallback callback in m_callbacks)
+                lock (m_callbacks)
                 {
-                  callback.MDC_Connected(this);
+                  foreach (ICallback callback in m_callbacks)
+                  {
+                    callback.MDC_Connected(this);
+                  }
                 }
                 break;
             }
@@ -88,9 +101,12 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                 SetOnline(false);
                 Connector.Close();
                 m_activeRunLevel= 501;
-                foreach (ICallback callback in m_callbacks)
+                lock (m_callbacks)
                 {
-                  callback.MDC_Disconnected(this);
+                  foreach (ICallback callback in m_callbacks)
+                  {
+                    callback.MDC_Disconnected(this);
+                  }
                 }
                 goto case 501;
             }
@@ -102,9 +118,12 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
               // Reads at most 80 bytes. Callbacks get count, so they should use only that many
               // bytes of the shared buffer.
               int count= Connector.Read(buffer, 0, Defs.RxBufSize);
-              foreach (ICallback callback in m_callbacks)
+              lock (m_callbacks)
               {
-                callback.MDC_DataRxd(this, buffer, count);
+                foreach (ICallback callback in m_callbacks)
+                {
+                  callback.MDC_DataRxd(this, buffer, count);
+                }
               }
             }
           }
@@ -120,6 +139,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     private int m_activeRunLevel; // See the code above.
     private int m_wantedRunLevel;
     private List<ICallback> m_callbacks;
+    private static readonly ILog s_log= LogProvider.GetLogger(typeof(MettlerToledoControllerProvider));
 
     private static class Defs
     {
