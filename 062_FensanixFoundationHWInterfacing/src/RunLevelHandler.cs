@@ -88,7 +88,8 @@ namespace Fensanix.Foundation.HWInterfacing
 			int timeout = 30000;
 			if (ActiveRunLevel < WantedRunLevel)
 			{
-				if (m_activeRunLevelConfigIndex < m_runLevelConfigs.Count - 1)
+				if (m_activeRunLevelConfigIndex < m_runLevelConfigs.Count - 1
+					&& m_runLevelConfigs[m_activeRunLevelConfigIndex + 1].Level <= WantedRunLevel)
 				{
 					try
 					{
