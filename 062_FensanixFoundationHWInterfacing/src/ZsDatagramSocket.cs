@@ -102,7 +102,7 @@ namespace Fensanix.Foundation.HWInterfacing
 							if (m_rxBuf[i] == Defs.MSG_TERMINATOR)
 							{
 								s_log.DebugFormat("Rxd from {0} : {1}", m_socket.RemoteEndPoint, Encoding.UTF8.GetString(m_rxBuf, 0, i));
-								if (OnDataReceived != null)
+								if (OnDataReceived != null && !m_rxDiscarding)
 								{
 									// The callback sees only the message bytes, without the
 									// terminator. It must copy them, because the buffer is
@@ -118,6 +118,7 @@ namespace Fensanix.Foundation.HWInterfacing
 								// rescans it from the beginning.
 								Array.Copy(m_rxBuf, i + 1, m_rxBuf, 0, remLen);
 								end = remLen;
+								m_rxDiscarding = false;
 
 								i = -1;
 							}
@@ -129,6 +130,7 @@ namespace Fensanix.Foundation.HWInterfacing
 						{
 							s_log.Warn("RxBuf is full but no msg separator detected, dumping RxBuf.");
 							m_rxBufBytes = 0;
+							m_rxDiscarding = true;
 						}
 					}
 				}
@@ -198,6 +200,7 @@ namespace Fensanix.Foundation.HWInterfacing
 
 		private byte[] m_rxBuf;
 		private int m_rxBufBytes;
+		private bool m_rxDiscarding;
 
 		private List<ArraySegment<byte>> m_txBuffers;
 		private int m_txBufBytes;
