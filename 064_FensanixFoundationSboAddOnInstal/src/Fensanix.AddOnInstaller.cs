@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.Sbo.AddOnInstaller
                 var stream = new MemoryStream();
                 var serializer = new XmlSerializer(typeof(AddOnInstallData));
                 serializer.Serialize(stream, this, dictSerializerNamespaces);
-                return Encoding.ASCII.GetString(stream.ToArray());
+                return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
 
@@ -320,9 +320,12 @@ namespace Fensanix.Foundation.Sbo.AddOnInstaller
                                 }
                             }
 
-                            byte[] buf = new byte[entry.Size];
-                            zipInputStream.Read(buf, 0, (int)entry.Size);
-                            dstFile.Write(buf, 0, (int)entry.Size);
+                            byte[] buf = new byte[4096];
+                            int count;
+                            while ((count = zipInputStream.Read(buf, 0, buf.Length)) > 0)
+                            {
+                                dstFile.Write(buf, 0, count);
+                            }
                             dstFile.Close();
 
                             // Set file modification time
