@@ -278,7 +278,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ButtonComboBox
 
                 lock (m_previousValidValue)
                 {
-                    for (int i = ValidValues.Count - 1; i >= 1; i--)
+                    for (int i = 0; i < ValidValues.Count; i++)
                     {
                         m_previousValidValue.Add(new string[2] { ValidValues[i].Value, ValidValues[i].Description });
                     }
