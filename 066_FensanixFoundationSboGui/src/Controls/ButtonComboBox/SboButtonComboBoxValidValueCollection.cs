@@ -118,8 +118,15 @@ namespace Fensanix.Foundation.SboGui.Controls.ButtonComboBox
 
             if (item != null)
             {
-                // The lookup is keyed by the item's Description, while Remove matches by Value.
-                sboValidValue = InternalSboValidValuesObject.Item(item.Description);
+                // The lookup is keyed by the item's Value, as Remove matches by Value.
+                try
+                {
+                    sboValidValue = InternalSboValidValuesObject.Item(item.Value);
+                }
+                catch (Exception)
+                {
+                    sboValidValue = null;
+                }
             }
 
             return sboValidValue != null;
