@@ -306,10 +306,10 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
 
                 lock (m_previousValidValue)
                 {
-                    // Entries are copied from the last one down to index 1, so the entry at index
-                    // 0 is never stored. Each entry is kept as a two-element array holding its
-                    // value and then its description.
-                    for (int i = ValidValues.Count - 1; i >= 1; i--)
+                    // Entries are copied from the first one to the last one, in list order. Each
+                    // entry is kept as a two-element array holding its value and then its
+                    // description.
+                    for (int i = 0; i < ValidValues.Count; i++)
                     {
                         // we can not store lists or arrays, so parse it down
                         m_previousValidValue.Add(new string[] { m_validValues[i].Value, m_validValues[i].Description });
