@@ -39,8 +39,8 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
         {
             get
             {
-                // The SAP grid is resolved lazily; the selection and RowCount members below use
-                // the field directly, so they throw until this property has been read once.
+                // The SAP grid is resolved lazily; the selection and RowCount members below read
+                // it through this property.
                 return m_grid ?? (m_grid = this.GetSpecificSboItemObject<global::SAPbouiCOM.Grid>());
             }
         }
@@ -48,7 +48,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
         public int? GetFirstSelectedRow()
         {
             // Null means no row is selected.
-            SAPbouiCOM.SelectedRows selectedRows = m_grid.Rows.SelectedRows;
+            SAPbouiCOM.SelectedRows selectedRows = InternalSboGridObject.Rows.SelectedRows;
             if ((selectedRows).Count > 0)
             {
                 // Takes the first row in the order the user selected them, not the lowest row
@@ -63,7 +63,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
 
         public int[] GetSelectedRows()
         {
-            SAPbouiCOM.SelectedRows selectedRows = m_grid.Rows.SelectedRows;
+            SAPbouiCOM.SelectedRows selectedRows = InternalSboGridObject.Rows.SelectedRows;
             int[] selectedRowsNumbers = new int[selectedRows.Count];
 
             for (int i = 0; i < selectedRowsNumbers.Length; i++)
@@ -76,12 +76,12 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
 
         public void SelectRow(int rowNumber)
         {
-            (m_grid.Rows.SelectedRows).Add(rowNumber);
+            (InternalSboGridObject.Rows.SelectedRows).Add(rowNumber);
         }
 
         public void SelectRows(int fromRowNumber, int numberOfRows)
         {
-            (m_grid.Rows.SelectedRows).AddRange(fromRowNumber, numberOfRows);
+            (InternalSboGridObject.Rows.SelectedRows).AddRange(fromRowNumber, numberOfRows);
         }
 
         public void SelectAllRows()
@@ -89,25 +89,25 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
             // With no rows, AddRange is not called at all.
             if (this.RowCount > 0)
             {
-                (m_grid.Rows.SelectedRows).AddRange(0, this.RowCount);
+                (InternalSboGridObject.Rows.SelectedRows).AddRange(0, this.RowCount);
             }
         }
 
         public void DeselectRow(int rowNumber)
         {
-            (m_grid.Rows.SelectedRows).Remove(rowNumber);
+            (InternalSboGridObject.Rows.SelectedRows).Remove(rowNumber);
         }
 
         public void DeselectAllRows()
         {
-            (m_grid.Rows.SelectedRows).Clear();
+            (InternalSboGridObject.Rows.SelectedRows).Clear();
         }
 
         public int RowCount
         {
             get
             {
-                return (m_grid.Rows).Count;
+                return (InternalSboGridObject.Rows).Count;
             }
         }
 
