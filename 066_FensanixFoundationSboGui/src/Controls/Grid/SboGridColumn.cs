@@ -68,7 +68,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
             Color sboColor = new Color();
             // Red and blue are swapped and alpha is dropped, so ToArgb yields a BGR integer; e.g.
             // pure red (255,0,0) gives 0x000000FF.
-            sboColor = System.Drawing.Color.FromArgb(color.B, color.G, color.R);
+            sboColor = System.Drawing.Color.FromArgb(0, color.B, color.G, color.R);
             InternalSboColumnObject.ForeColor = sboColor.ToArgb();
         }
 
