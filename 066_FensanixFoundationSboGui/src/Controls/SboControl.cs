@@ -338,7 +338,7 @@ namespace Fensanix.Foundation.SboGui.Controls
                 // The inverse of the getter swap: blue goes into the red channel before conversion
                 // to the stored integer.
                 Color clr = Color.FromArgb(value.B, value.G, value.R);
-                InternalSboItemObject.BackColor = clr.ToArgb();
+                InternalSboItemObject.BackColor = clr.ToArgb() & 0xFFFFFF;
             }
         }
         /// <summary>
@@ -354,7 +354,7 @@ namespace Fensanix.Foundation.SboGui.Controls
             set
             {
                 Color clr = Color.FromArgb(value.B, value.G, value.R);
-                InternalSboItemObject.ForeColor = clr.ToArgb();
+                InternalSboItemObject.ForeColor = clr.ToArgb() & 0xFFFFFF;
             }
         }
         /// <summary>
