@@ -107,6 +107,7 @@ namespace Fensanix.Foundation.SboGui.Data
          DataRow[] foundRows = DataSource.Select(expression, sortOrder);
 
          // All target rows are added at once before any values are written.
+         int startRow = InternalSboDataTableObject.Rows.Count;
          InternalSboDataTableObject.Rows.Add(foundRows.Length);
 
          foreach (KeyValuePair<string, string> binding in m_bindings)
@@ -128,9 +129,8 @@ namespace Fensanix.Foundation.SboGui.Data
                         value = Convert.ToDouble(value);
                      }
 
-                     // Writes to index i, which matches the new rows only when the table was
-                     // cleared first; in append mode it overwrites the first rows.
-                     InternalSboDataTableObject.SetValue(col, i, value);
+                     // Writes to the new row at offset i after the rows that existed before the load.
+                     InternalSboDataTableObject.SetValue(col, startRow + i, value);
                   }
                }
             }
