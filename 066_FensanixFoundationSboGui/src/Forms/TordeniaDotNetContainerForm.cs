@@ -147,6 +147,7 @@ namespace Fensanix.Foundation.SboGui.Forms {
 				// Set before the message loop so resize handling starts only once the form is
 				// fully built.
 				m_isDotNetFormCreated = true;
+				ApplicationContext.MainForm = m_dotNetForm;
 				Application.Run(ApplicationContext);
 			} catch(Exception ex) {
 				s_log.Error(ex);
