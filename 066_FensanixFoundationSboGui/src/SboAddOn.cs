@@ -1066,7 +1066,7 @@ namespace Fensanix.Foundation.SboGui
             {
                 foreach (SboForm currentForm in sboFormsForID)
                 {
-                    e.Cancel = currentForm.GenerateFormDataEvents(e);
+                    e.Cancel |= currentForm.GenerateFormDataEvents(e);
                 }
             }
 
@@ -1803,9 +1803,9 @@ namespace Fensanix.Foundation.SboGui
 
         private void CloseAllOpenDotNetForms()
         {
-            foreach (var pair in this.OpenDotNetForms)
+            foreach (var openForm in this.OpenDotNetForms.Values.ToList())
             {
-                pair.Value.Close();
+                openForm.BeginInvoke(new MethodInvoker(openForm.Close));
             }
         }
 
