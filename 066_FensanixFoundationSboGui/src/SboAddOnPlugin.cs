@@ -76,10 +76,9 @@ namespace Fensanix.Foundation.SboGui {
 		}
 
 		/// <summary>
-		/// This method is not virtual, so subclasses cannot override it and form data events reach
-		/// no plugin code through it.
+		/// Subclasses override this method to handle form data events.
 		/// </summary>
-		public void OnFormDataEvent(FormDataEventArgs e) {
+		public virtual void OnFormDataEvent(FormDataEventArgs e) {
 		}
 
         public abstract void SaveFeedbackDataToDatabase();
