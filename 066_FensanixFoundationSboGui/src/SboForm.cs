@@ -1281,16 +1281,16 @@ namespace Fensanix.Foundation.SboGui
 					Thread.Sleep(100);
 				} while ((DateTime.Now - startTime).TotalMilliseconds < timeoutMillis);
 
-				// This becomes false as soon as any single pair is not clicked, so the throw below
-				// fires unless every pair was handled.
+				// This becomes false as soon as any single pair is not clicked, so the error below
+				// is logged unless every pair was handled.
 				atLeastOneHandled = atLeastOneHandled && handled;
 			}
 
 			if (!atLeastOneHandled)
 			{
-				// This is thrown on the background thread started by HandleAutoMessageBox, not on
-				// the caller's thread.
-				throw new FensanixException("Couldn't handle message box(es).");
+				// This runs on the background thread started by HandleAutoMessageBox, not on the
+				// caller's thread, so the failure is logged there.
+				s_log.Error("Couldn't handle message box(es).", new FensanixException("Couldn't handle message box(es)."));
 			}
 		}
 
