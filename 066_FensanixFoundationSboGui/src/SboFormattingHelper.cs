@@ -69,7 +69,7 @@ namespace Fensanix.Foundation.SboGui
 
         public static string DateTimeToString(DateTime value)
         {
-            return value.ToString(SboFormattingHelper.GetDateFormat());
+            return value.ToString(SboFormattingHelper.GetDateFormat(), CultureInfo.InvariantCulture);
         }
 
         /// <summary>
