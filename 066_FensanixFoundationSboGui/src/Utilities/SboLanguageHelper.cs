@@ -39,7 +39,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
                     format = "en-US";
                     break;
                 case SAPbouiCOM.BoLanguages.ln_English_Gb://English(GB)
-                    format = "en-US";
+                    format = "en-GB";
                     break;
                 case SAPbouiCOM.BoLanguages.ln_English_Sg://English(Singapore)
                     format = "en-GB";
