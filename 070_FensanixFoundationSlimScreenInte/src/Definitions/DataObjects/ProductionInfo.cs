@@ -99,9 +99,8 @@ namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions.DataObjects
         double? m_stillToProducteCurrentProdBatch;
         public double? StillToProduceCurrentProdBatch
         {
-            // Negative remainders read back as 0. Reading this while the stored value is null
-            // throws, because the cast to double needs a value.
-            get { return (Math.Max(0, (double)m_stillToProducteCurrentProdBatch)); }
+            // Negative remainders read back as 0. A null stored value reads back as null.
+            get { return m_stillToProducteCurrentProdBatch == null ? (double?)null : Math.Max(0, m_stillToProducteCurrentProdBatch.Value); }
             set { m_stillToProducteCurrentProdBatch = value; }
         }
 
