@@ -38,9 +38,8 @@ namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions.KnownDataSets
                 // "SSCCPacking".
                 SSCC = new ColumnDefinition("SSCC", typeof(string));
                 MASTER_SSCC = new ColumnDefinition("MasterSSCC", typeof(string));
-                // The master LUID column is expected as "MASTER_LUID", while the shipping table
-                // expects "MasterLUID".
-                MASTER_LUID = new ColumnDefinition("MASTER_LUID", ColumnTypes.INT_COLUMN_TYPES);
+                // The master LUID column is expected as "MasterLUID", as in the shipping table.
+                MASTER_LUID = new ColumnDefinition("MasterLUID", ColumnTypes.INT_COLUMN_TYPES);
                 CARD_CODE = new ColumnDefinition("CardCode", typeof(string));
                 CARD_NAME = new ColumnDefinition("CardName", typeof(string));
                 SHIP_TO_ADDRESS = new ColumnDefinition("ShipToAddress", typeof(string));
