@@ -63,7 +63,7 @@ namespace Fensanix.Foundation.WinGui.PocketSize
 				for (int columnIndex = 0; columnIndex < columns; columnIndex++)
 				{
 					StyledLabel l = new StyledLabel();
-					l.Text = rowItems[columnIndex] as string;
+					l.Text = Convert.ToString(rowItems[columnIndex]);
 					l.AutoSize = true;
 					if (columns == 1)
 					{
