@@ -91,9 +91,10 @@ namespace Fensanix.Foundation.Wwf.Sbo.Activities
 
             WorkflowInstanceWwf currentFlow = sboService.GetCurrentWorkflowInstanceWwf();
             WorkflowInstanceBase subFlow = currentFlow.Create(flowName);
-            // Throws NullReferenceException if no handler is attached to BindParameters, so a
-            // handler must be wired in the designer or in code.
-            BindParameters(subFlow);
+            // BindParameters is raised only when a handler is attached to it.
+            BindParametersDelegate bindParameters = BindParameters;
+            if (bindParameters != null)
+                bindParameters(subFlow);
 
             // The second argument is passed as true; the activity closes only once this call
             // returns.
