@@ -432,6 +432,10 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
 
 		public T InvokeMethodWithDbConnectionWithoutTransaction<T>( bool useSboConnection, bool useUserNameOfConnectionString, string username, string password, DelegateWithTordeniaDbConnection<T> methodDelegate, params object[] parameters )
 		{
+			if( SboHelper.UiControl == null )
+			{
+				return InvokeMethodWithDbConnectionOnThreadWithoutTransaction( useSboConnection, useUserNameOfConnectionString, username, password, methodDelegate, parameters );
+			}
 			T returnValue = default(T);
 			try
 			{
@@ -527,9 +531,10 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
 
             try
             {
-                (SboHelper.UiControl as Control).Invoke((MethodInvoker)delegate
+                MethodInvoker logOnWork = delegate
                 {
-                    // The open runs on the UI control's thread inside a transaction. The static
+                    // The open runs inside a transaction, on the UI control's thread when one is
+                    // registered and on the calling thread otherwise. The static
                     // SboHelperBase fields are set only after Open succeeds.
                     using (TransactionScope trx = TordeniaDbConnection.GetNewTransactionScope())
                     {
@@ -546,7 +551,15 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
                         // The scope is complete, no errors have been thrown
                         trx.Complete();
                     }
-                });
+                };
+                if (SboHelper.UiControl == null)
+                {
+                    logOnWork();
+                }
+                else
+                {
+                    (SboHelper.UiControl as Control).Invoke(logOnWork);
+                }
 
 				SboUserInfo sboUser = new SboUserInfo() { Username = username, Password = password };
 				// Runs after a successful open. Add on an existing session id, such as a second
