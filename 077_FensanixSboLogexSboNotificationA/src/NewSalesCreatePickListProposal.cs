@@ -286,10 +286,10 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
 																		else //regenerate the picklist
 																		{
 																			// Without grouping, proposals are dropped only when
-																			// delivery is incomplete, partial supply is not
-																			// allowed and some proposal had nothing to pick at
-																			// all.
-																			if ((!fullDelivPossible) && (!partSupplyRequired) && (!mustMakeADeliv))
+																			// delivery is incomplete and either partial supply
+																			// is not allowed or some proposal had nothing to
+																			// pick at all.
+																			if ((!fullDelivPossible) && ((!partSupplyRequired) || (!mustMakeADeliv)))
 																			{
 																				s_log.InfoFormat("SalesOrder {0}: delete partial proposals", salesOrderDocEntry);
 
