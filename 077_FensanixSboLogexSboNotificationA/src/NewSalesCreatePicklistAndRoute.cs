@@ -237,7 +237,7 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
                                 // closed, so none stay open.
                                 for (int i = 0; i < listOfPickListProposalTordeniaIDs.Count; i++)
                                 {
-                                    pklProposalProvider.CloseDocument(listOfPickListProposals[i]);
+                                    pklProposalProvider.CloseDocument(listOfPickListProposals[i] ?? pklProposalProvider.GetBO(listOfPickListProposalTordeniaIDs[i]));
                                 }
                             }
                         }
