@@ -161,16 +161,16 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
         }
 
         /// <summary>
-        /// The first entry containing the CompanyDB text is used, and only entries under
-        /// connectionStrings are searched. The search is a substring match, so a name that another
-        /// name starts with can match the wrong entry.
+        /// The first entry whose CompanyDB value equals the given value is used, and only entries
+        /// under connectionStrings are searched. The comparison is exact, so a name that another
+        /// name starts with does not match the other entry.
         /// </summary>
         private static string GetConnectionStringNameByCompanyDB(XDocument configFile, string companyDBValue)
         {
             // Find the <add> element within the <connectionStrings> that has the specified CompanyDB value
             XElement connectionStringElement = configFile
                 .Descendants("connectionStrings").Descendants("add")
-                .FirstOrDefault(e => e.Attribute("connectionString")?.Value.Contains("CompanyDB=" + companyDBValue) == true);
+                .FirstOrDefault(e => e.Attribute("connectionString") != null && GetCompanyDBValue(e.Attribute("connectionString").Value) == companyDBValue);
 
             // Return the value of the "name" attribute if the <add> element is found
             return connectionStringElement?.Attribute("name")?.Value;
