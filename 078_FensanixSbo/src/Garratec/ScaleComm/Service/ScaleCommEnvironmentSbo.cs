@@ -211,12 +211,13 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service {
                         
                         if (!string.IsNullOrEmpty(itemCode)) {
                             cmd.CommandText = BuildQuery.InsertRegisteredWeight(objType, docEntry, lineNum, itemCode, sender.Name, data, conn.DbCultureInfo);
-                            // A failed insert is only logged. The scope still completes and
-                            // LastRegId still advances, so that weighing is not retried.
+                            // A failed insert is logged and the scope is left uncompleted.
+                            // LastRegId keeps its value, so that weighing is retried on the next read.
                             try {
                                 cmd.ExecuteNonQuery();
                             } catch (Exception ex) {
                                 s_log.Error("", ex);
+                                return;
                             }
                         }
 
@@ -227,7 +228,7 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service {
                 s_log.DebugFormat("Rx'd LRW from {0}: {1}", sender.Name, data);
             }
 
-            // Updated for every reading, including the first one and those not inserted.
+            // Updated for every reading, including the first one and those without an item code.
             scale.LastRegId = data.MemID;
         }
 
