@@ -74,6 +74,7 @@ namespace Fensanix.Sbo.Logex.ScaleComm.Service
         myServiceStatus.currentState = (int)State.SERVICE_STOPPED;
         SetServiceStatus(this.ServiceHandle, ref myServiceStatus);
         s_log.Info("Failed.");
+        throw new InvalidOperationException("Failed to create ScaleCommEnvironment.");
       }
     }
 
