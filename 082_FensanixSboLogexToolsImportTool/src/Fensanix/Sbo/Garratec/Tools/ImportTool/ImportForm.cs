@@ -500,11 +500,10 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                     }
 
                     TordeniaDictionary<string, System.Collections.ObjectModel.Collection<TordeniaItemBatchAttribute>> dict = new TordeniaDictionary<string, System.Collections.ObjectModel.Collection<TordeniaItemBatchAttribute>>();
-                    // Unlike the packaging type import, this keep list is shared by all items. An
-                    // attribute code listed for any item protects that code on every item in the
-                    // file. For example, if item A lists LOT, then LOT on item B is not deleted
-                    // even when B's rows omit it.
-                    List<String> itemBatchAtttributesNotToDelete = new List<String>();
+                    // As in the packaging type import, this keep list is kept per item. An
+                    // attribute code listed for one item does not protect the same code on
+                    // another item.
+                    List<KeyValuePair<String, String>> itemBatchAtttributesNotToDelete = new List<KeyValuePair<String, String>>();
 
                     using (TransactionScope transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                     {
@@ -543,7 +542,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     {
 
                                         SetValues(bo, header, values);
-                                        itemBatchAtttributesNotToDelete.Add(bo.BatchAttributeCode);
+                                        itemBatchAtttributesNotToDelete.Add(new KeyValuePair<String, String>(values[0], bo.BatchAttributeCode));
                                         itemBatchAttributeProvider.AddBO(bo);
                                     }
                                     else if (!String.IsNullOrEmpty(values.Where(v => v != values[0]).FirstOrDefault()))
@@ -565,7 +564,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 
                                         // The attribute is kept from deletion whether or not it
                                         // was updated.
-                                        itemBatchAtttributesNotToDelete.Add(itemBatchAttr.BatchAttributeCode);
+                                        itemBatchAtttributesNotToDelete.Add(new KeyValuePair<String, String>(values[0], itemBatchAttr.BatchAttributeCode));
                                     }
                                 }
                             }
@@ -575,7 +574,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                             {
 
                                 // if we can't remove it then a transaction will rollback, its not a big deal 
-                                foreach (TordeniaItemBatchAttribute itemBatchAttr in dict[itemCode].Where(b => !itemBatchAtttributesNotToDelete.Contains(b.BatchAttributeCode)).ToList())
+                                foreach (TordeniaItemBatchAttribute itemBatchAttr in dict[itemCode].Where(b => !itemBatchAtttributesNotToDelete.Contains(new KeyValuePair<String, String>(itemCode, b.BatchAttributeCode))).ToList())
                                 {
 
                                     itemBatchAttributeProvider.DeleteBO(itemBatchAttr);
