@@ -647,8 +647,9 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 										addOseElements(productionLine.Code, connSourceOseProvider, connTargetOseProvider);
 									}
 
-									foreach (var productionLine in s_productionLinesToAddWithParentProductionLine)
+									for (int i = 0; i < s_productionLinesToAddWithParentProductionLine.Count; i++)
 									{
+										var productionLine = s_productionLinesToAddWithParentProductionLine[i];
 										new TordeniaOseProductionLineProvider(targetConnection).AddBO(productionLine);
 										addOseElements(productionLine.Code, connSourceOseProvider, connTargetOseProvider);
 									}
