@@ -58,9 +58,9 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                 query.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_TCWH"));
                 cmdDest.CommandText = query;
 
-                // The MAX of the existing keys seeds the counter, which then grows by one per
+                // One above the MAX of the existing keys seeds the counter, which then grows by one per
                 // inserted row. An empty table gives null, so the counter starts at 1 instead.
-                nextInternalKeyValue = Convertor.ConvertToInt32Nullable(cmdDest.ExecuteScalar());
+                nextInternalKeyValue = Convertor.ConvertToInt32Nullable(cmdDest.ExecuteScalar()) + 1;
 
                 if (!nextInternalKeyValue.HasValue)
                 {
