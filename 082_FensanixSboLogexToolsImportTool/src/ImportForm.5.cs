@@ -380,6 +380,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                     MessageBox.Show(this, ex.ToString(), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     SetStatusLabel(StatusType.Error, null);
                 }
+                throw new InvalidOperationException("Route lines import failed.", ex);
             }
             
         }
@@ -427,19 +428,21 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                     }
                     if (parentCodeColumnIndex < 0)
                         throw new Exception("ParentCode column not found !");
+                    var putAwayZoneColumnIndex = -1;
                     for (int n = 0; n < values.Length; n++)
                     {
                         if (String.Compare(values[n], "PutAwayZone") == 0)
-                            parentCodeColumnIndex = n;
+                            putAwayZoneColumnIndex = n;
                     }
-                    if (parentCodeColumnIndex < 0)
+                    if (putAwayZoneColumnIndex < 0)
                         throw new Exception("PutAwayZone column not found !");
+                    var sequenceColumnIndex = -1;
                     for (int n = 0; n < values.Length; n++)
                     {
                         if (String.Compare(values[n], "Sequence") == 0)
-                            parentCodeColumnIndex = n;
+                            sequenceColumnIndex = n;
                     }
-                    if (parentCodeColumnIndex < 0)
+                    if (sequenceColumnIndex < 0)
                         throw new Exception("Sequence column not found !");
                     // Column checks finish before the transaction starts, so a bad header never
                     // opens one.
