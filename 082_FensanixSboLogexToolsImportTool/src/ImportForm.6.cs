@@ -83,6 +83,10 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 					{
 						break;
 					}
+					else if (nTypeEnd != XmlNodeType.Element)
+					{
+						xtr.Read();
+					}
 				}
 
 				// close the reader
@@ -512,9 +516,16 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 			finally
 			{
 				TordeniaStartUpProviderBase.BlockUpdateOfDisallowedLocations = false;
-				using (TordeniaDbConnection dbConnectionDestination = this.GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+				try
 				{
-					new TordeniaStartUpProvider(dbConnectionDestination).CacheDisallowedLocationsForPicking();
+					using (TordeniaDbConnection dbConnectionDestination = this.GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+					{
+						new TordeniaStartUpProvider(dbConnectionDestination).CacheDisallowedLocationsForPicking();
+					}
+				}
+				catch (Exception ex)
+				{
+					s_log.Error(String.Empty, ex);
 				}
 			}
 			if (errors)
