@@ -435,12 +435,12 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 								MessageBox.Show(ex.ToString());
 								this.SetStatusLabel(StatusType.Error, null);
 								reader.Close();
+								return;
 							}
 						}
 
-						// This runs even when the inner catch has handled a read or save error, so
-						// the scope still completes and keys imported before the failure stay
-						// committed.
+						// This runs only when every key was read and saved, so the scope
+						// completes and all imported keys are committed together.
 						transaction.Complete();
 					}
 				}
