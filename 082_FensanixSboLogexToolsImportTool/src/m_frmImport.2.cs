@@ -224,14 +224,17 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             // The destination keeps a single SSCC record, so an existing one is deleted before the
             // source record is added.
             TordeniaSSCC obsolete = ssccDest.GetFirstBO();
+            TordeniaSSCC source = sscc.GetFirstBO();
 
-            if (obsolete != null)
+            if (obsolete != null && source != null)
             {
                 ssccDest.DeleteBO(obsolete);
             }
 
-            obsolete = sscc.GetFirstBO();
-            ssccDest.AddBO(obsolete);
+            if (source != null)
+            {
+                ssccDest.AddBO(source);
+            }
         }
 
         private void AddWorkflows(TordeniaDbConnection dbSourceConn, TordeniaDbConnection dbDestConn)
