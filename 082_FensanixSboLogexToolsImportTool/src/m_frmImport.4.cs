@@ -219,9 +219,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool {
           }
 
           var itemBatchAttributesCache = new TordeniaDictionary<string, Collection<TordeniaItemBatchAttribute>>();
-          // A single flat list for all items, so a batch attribute code kept for one item also
-          // protects the same code on every other item in the file.
-          var itemBatchAtttributesNotToDelete = new List<string>();
+          // Kept batch attribute codes are recorded per item code (the cache key).
+          var itemBatchAtttributesNotToDelete = new TordeniaDictionary<string, List<string>>();
           using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope()) {
             using (TordeniaDbConnection conn = GetOpenTordeniaDbConnection()) {
               TordeniaItemBatchAttributeProvider provider = new TordeniaItemBatchAttributeProvider(conn);
@@ -247,7 +246,10 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool {
                 // non-empty. For example, "A1,,X" is treated as blank because cell 1 is "".
                 if (itemBatchAttribute == null && !String.IsNullOrEmpty(values.Where(v => v != values[0]).FirstOrDefault())) {
                   SetValues(itemBatchAttributeObject, propertyNames, values);
-                  itemBatchAtttributesNotToDelete.Add(itemBatchAttributeObject.BatchAttributeCode);
+                  if (!itemBatchAtttributesNotToDelete.ContainsKey(values[0])) {
+                    itemBatchAtttributesNotToDelete.Add(values[0], new List<string>());
+                  }
+                  itemBatchAtttributesNotToDelete[values[0]].Add(itemBatchAttributeObject.BatchAttributeCode);
                   provider.AddBO(itemBatchAttributeObject);
                 }
                 else if (!String.IsNullOrEmpty(values.Where(v => v != values[0]).FirstOrDefault())) {
@@ -260,13 +262,16 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool {
 
                   // Recorded even when nothing changed, so unchanged rows survive the deletion
                   // pass.
-                  itemBatchAtttributesNotToDelete.Add(itemBatchAttribute.BatchAttributeCode);
+                  if (!itemBatchAtttributesNotToDelete.ContainsKey(values[0])) {
+                    itemBatchAtttributesNotToDelete.Add(values[0], new List<string>());
+                  }
+                  itemBatchAtttributesNotToDelete[values[0]].Add(itemBatchAttribute.BatchAttributeCode);
                 }
               }
 
               // remove the unnecessary batch attributes
               foreach (var itemCode in itemBatchAttributesCache.Keys) {
-                var itemBatchAttributesToDelete = itemBatchAttributesCache[itemCode].Where(ba => !itemBatchAtttributesNotToDelete.Contains(ba.BatchAttributeCode)).ToList();
+                var itemBatchAttributesToDelete = itemBatchAttributesCache[itemCode].Where(ba => !itemBatchAtttributesNotToDelete.ContainsKey(itemCode) || !itemBatchAtttributesNotToDelete[itemCode].Contains(ba.BatchAttributeCode)).ToList();
                 foreach (var pt in itemBatchAttributesToDelete) {
                     provider.DeleteBO(pt);
                 }
