@@ -120,8 +120,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                 ReadAndAddRouteTemplateLines(dicTordeniaRouteTemplate);
                             }
                             // This runs only when no exception has reached this level. Errors
-                            // inside ReadAndAddRouteTemplateLines are caught there and not
-                            // rethrown, so header changes still commit in that case.
+                            // inside ReadAndAddRouteTemplateLines are reported there and
+                            // rethrown, so header changes roll back in that case.
                             scope.Complete();
                         }
 
@@ -220,7 +220,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             }
             catch (Exception exception)
             {
-                // Exceptions are reported here and not rethrown, so the caller goes on to complete
+                // Exceptions are reported here and rethrown, so the caller does not complete
                 // its transaction.
                 if (exception.Message == "The given key was not present in the dictionary.")
                 {
@@ -234,6 +234,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                     MessageBox.Show(this, exception.ToString(), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     m_statusLabel.Text = "Error";
                 }
+                throw new InvalidOperationException("Route lines import failed.", exception);
             }
         }
 
@@ -493,7 +494,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
         {
             if (CheckFileExist(m_txtPath.Text))
             {
-                switch (m_cmbImportType.SelectedItem.ToString())
+                switch (Convert.ToString(m_cmbImportType.SelectedItem))
                 {
                     case "Localization":
                         this.btnDeserializeLOKY_Click(sender, e);
@@ -590,6 +591,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                         if (reader.LocalName == "Root")
                             break; // we're finished
                     }
+                    if (nType != XmlNodeType.Element)
+                        reader.Read();
                 }
                 reader.Close();
                 m_statusLabel.Text = @"Import finished!";
