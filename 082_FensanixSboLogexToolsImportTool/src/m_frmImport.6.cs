@@ -108,7 +108,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 								this.NextContent(reader);
 								i++;
 							}
-							if (tordeniaThreePLInvoicingConfig == null)
+							bool isNewConfig = tordeniaThreePLInvoicingConfig == null;
+							if (isNewConfig)
 							{
 								tordeniaThreePLInvoicingConfig = new TordeniaThreePLInvoicingConfig();
 								tordeniaThreePLInvoicingConfig.Code = localName;
@@ -124,7 +125,14 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 								tordeniaThreePLInvoicingConfig.ItemCode = array2[7];
 							}
 							tordeniaThreePLInvoicingConfig.IsActive = (array2[8].Equals("Y") ? true : false);
-							tordeniaThreePLInvoicingProvider.UpdateBO(tordeniaThreePLInvoicingConfig, false, false);
+							if (isNewConfig)
+							{
+								tordeniaThreePLInvoicingProvider.AddBO(tordeniaThreePLInvoicingConfig);
+							}
+							else
+							{
+								tordeniaThreePLInvoicingProvider.UpdateBO(tordeniaThreePLInvoicingConfig, false, false);
+							}
 							// This steps past the config's end tag to the next config or tab
 							// element.
 							reader.Read();
