@@ -526,8 +526,9 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     // This only works if a parent line is itself parentless or
                                     // appears earlier in this list, because the list keeps source
                                     // order.
-                                    foreach (TordeniaOseProductionLine tordeniaOseProductionLine in s_productionLinesToAddWithParentProductionLine)
+                                    for (int i = 0; i < s_productionLinesToAddWithParentProductionLine.Count; i++)
                                     {
+                                        TordeniaOseProductionLine tordeniaOseProductionLine = s_productionLinesToAddWithParentProductionLine[i];
                                         var provider = new TordeniaOseProductionLineProvider(destTordeniaDbConnection);
                                         provider.AddBO(tordeniaOseProductionLine);
                                         addOseElements(tordeniaOseProductionLine.Code, sourceOseProvider, destOseProvider);
@@ -602,7 +603,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             int? internalKey = null;
             string insertQuery;
 
-            // On SQL Server, InternalKey is written explicitly, starting from the current maximum,
+            // On SQL Server, InternalKey is written explicitly, starting after the current maximum,
             // or from 1 on an empty table. On other servers the column is left out and the
             // database assigns it.
             if (dbDestConn.DbTool.DbServerType == DbServerType.SqlServer)
@@ -610,7 +611,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                 queryBuilder.AppendFormat(" SELECT MAX({0}) ", SqlCommandHelper.EscapeColumnName("InternalKey"));
                 queryBuilder.AppendFormat(" FROM {0}", SqlCommandHelper.EscapeTableName("TORDENIA_TCWH"));
                 outDbCommand.CommandText = queryBuilder;
-                internalKey = Convertor.ConvertToInt32Nullable(outDbCommand.ExecuteScalar());
+                internalKey = Convertor.ConvertToInt32Nullable(outDbCommand.ExecuteScalar()) + 1;
                 if (internalKey == null)
                 {
                     internalKey = 1;
