@@ -162,7 +162,13 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
         }
 
         void m_btnUpload_Click(object sender, EventArgs e) {
-            OnBtnUploadClicked();
+            m_btnUpload.Enabled = false;
+            try {
+                OnBtnUploadClicked();
+            }
+            finally {
+                m_btnUpload.Enabled = true;
+            }
         }
 
         #endregion
