@@ -235,7 +235,8 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         public GarritixGlossaryAdministration(SboAddOn parent, SboForm parentForm)
             : base(parent, parentForm)
         {
-
+            m_deletedItems = new Dictionary<int, TordeniaGarritixGlossaryItems>();
+            m_deletedBusinessPartners = new Dictionary<int, TordeniaGarritixGlossaryBusinessPartners>();
         }
 
         /// <summary>
@@ -587,6 +588,12 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
                 m_businessPartnerChanged = true;
                 this.RefreshFormData();
+
+                // Only Ok changes to Update; Add mode stays Add.
+                if (this.FormMode == SboFormMode.Ok)
+                {
+                    this.FormMode = SboFormMode.Update;
+                }
             }
         }
 
@@ -1350,9 +1357,14 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                 if (this.FormMode == SboFormMode.Find)
                 {
                     // After FindGlossary the mode is Ok or View, or still Find when nothing
-                    // matched. In each case AddUpdate below saves nothing and returns true.
+                    // matched. Find is kept; a found record goes on to AddUpdate below, which
+                    // saves nothing and returns true, and then to Ok mode.
                     e.Cancel = true;
                     this.FindGlossary();
+                    if (this.FormMode == SboFormMode.Find)
+                    {
+                        return;
+                    }
                 }
 
                 if (AddUpdate() == false)
