@@ -78,8 +78,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         }
 
         /// <summary>
-        /// Collects logistic unit ids for the report form; it is never cleared, so each print adds
-        /// the same ids again after the first batch.
+        /// Collects logistic unit ids for the report form; each print starts a new list.
         /// </summary>
         List<int> printSSCC=new List<int>();
 
@@ -161,6 +160,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
         {
             if (OldAndNewSSCCs.Rows.Count > 0)
             {
+                printSSCC = new List<int>();
                 for (int i = 0; i < oldAndNewSSCCs.Rows.Count; i++)
                 {
                     printSSCC.Add(Convert.ToInt32(oldAndNewSSCCs.Rows[i]["Luid"]));
@@ -177,7 +177,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
             TordeniaSelectReportForm reportForm = new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaSelectReportForm(this.Parent, null);
             reportForm.ReportType = SelectReportType.MasterLUReports;
 
-            // Passes the list itself, not a copy, so later additions show up in it too.
+            // Passes the list itself, not a copy; each print builds a fresh list.
             reportForm.Keys = printSSCC;
             this.Parent.AddUserForm(reportForm);
         }
