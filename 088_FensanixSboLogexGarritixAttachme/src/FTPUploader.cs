@@ -262,7 +262,9 @@ namespace Fensanix.Sbo.Logex.Garritix.AttachmentsUploader
                 FtpWebRequest requestDirCheck = (FtpWebRequest)WebRequest.Create(ftpDirectory);
                 requestDirCheck.Credentials = new NetworkCredential(m_ftpUser, m_ftpPassword);
                 requestDirCheck.Method = WebRequestMethods.Ftp.ListDirectory;
-                FtpWebResponse response = (FtpWebResponse)requestDirCheck.GetResponse();
+                using (FtpWebResponse response = (FtpWebResponse)requestDirCheck.GetResponse())
+                {
+                }
             }
             catch
             {
