@@ -11,11 +11,10 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects.Definitions.Tables
         /// <summary>
         /// Provides SAP table OITM column names, descriptions, types, sizes and subtypes
         /// </summary>
-        public new class Columns : TordeniaBusinessPartnerTable.Columns
+        public new class Columns : TordeniaItemTable.Columns
         {
             /// <summary>
-            /// Nested under the business partner column set although the outer class maps items, so
-            /// partner columns appear here too.
+            /// Nested under the item column set, so the standard item columns appear here too.
             /// </summary>
             public static class MaxPalletQty
             {
