@@ -125,10 +125,10 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Generators.PicklistController
             // item groups are equal: either both are motors or both are not
             else if (itemGroupCode1 == ITEMGROUP_MOTORS && itemGroupCode2 == ITEMGROUP_MOTORS)
             {
-                // Returning 1 when weight1 is less than or equal to weight2 puts the heavier motor
+                // Returning 1 when weight1 is less than weight2 (0 when equal) puts the heavier motor
                 // first, e.g. 40 and 25 gives -1, so the 40 comes first. A motor with no weight
                 // row counts as Double.MaxValue and so comes before every weighed motor.
-                return weight1 <= weight2 ? 1 : -1;
+                return weight2.CompareTo(weight1);
             }
             // if the location code contain number (number at the end of location) it will sort on name e.g. A05 would come before A11 instead of A11 before A05.
             // ensure filled locations value is always on top.
