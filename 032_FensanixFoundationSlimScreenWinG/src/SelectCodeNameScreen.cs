@@ -203,6 +203,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_txtCodeName_TextChanged(object sender, EventArgs e)
         {
+            // With no table there is nothing to filter.
+            if (m_dsCodeName.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies the schema without the rows, so the filtered table has the same columns
             // as the source.
             DataSet filteredDs = m_dsCodeName.Clone();
