@@ -93,6 +93,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         void m_txtCodeName_TextChanged(object sender, EventArgs e)
         {
+            // With no table there is nothing to filter.
+            if (m_dsCodeName.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema. Each change refilters the full list into a fresh
             // table, so deleting characters widens the result again and the source table keeps all
             // its rows.
