@@ -228,9 +228,9 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
 			// Select filter expression.
 			string filterSscc = Convert.ToString(gs1DataOnBarcode.Sscc).Replace("'", "''");
 
-			// A scan matches a row by its own SSCC or by its master SSCC. Requires SSCCDS to hold
-			// at least one table.
-			DataRow[] rows = this.m_dsSSCC.Tables[0].Select(
+			// A scan matches a row by its own SSCC or by its master SSCC. Without a table in SSCCDS
+			// nothing matches.
+			DataRow[] rows = this.m_dsSSCC.Tables.Count == 0 ? new DataRow[0] : this.m_dsSSCC.Tables[0].Select(
 				SSCCDataSetForShipping.Columns.SSCC.Name + " = '" + filterSscc + "' OR " +
 				SSCCDataSetForShipping.Columns.MASTER_SSCC.Name + " = '" + filterSscc + "'");
 
