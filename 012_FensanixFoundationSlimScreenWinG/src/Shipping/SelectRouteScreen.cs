@@ -223,6 +223,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
             {
                 KnownDataSets.RouteDataSet.ValidateMatchesDataSet(value);
                 m_dsRoute = value;
+
+                if (m_dsRoute.Tables.Count > 0)
+                {
+                    m_dgRoute.DataSource = m_dsRoute.Tables[0];
+                }
             }
         }
 
