@@ -84,6 +84,37 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void DeletingALoadedOrderLineLeavesTheOtherLinesTotal()
+        {
+            var controller = new TestController(null);
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), controller))
+            {
+                controller.LoadScreenAssembly("Fensanix.Foundation.SlimScreen.WinGui.PocketSize");
+                var lines = new System.Data.DataTable();
+                foreach (string column in new[] { "InternalKey", "Price", "ItemCode", "ItemDescription", "Quantity", "Currency", "Uom" })
+                {
+                    lines.Columns.Add(column, column == "InternalKey" ? typeof(int) : column == "Price" || column == "Quantity" ? typeof(decimal) : typeof(string));
+                }
+                lines.Rows.Add(1, 10.5m, "A1", "Flour", 2m, "EUR", "kg");
+                lines.Rows.Add(2, 3m, "A2", "Salt", 4m, "EUR", "kg");
+                var orderedItems = new System.Data.DataSet();
+                orderedItems.Tables.Add(lines);
+                orderedItems.AcceptChanges();
+                controller.ShowScreen(typeof(Fensanix.Foundation.SlimScreen.Interfaces.ShowRoom.IShowAllOrderedItemsScreen), null, false,
+                    new List<Parameter> { new Parameter("OrderedItemsDS", orderedItems) }.AsReadOnly(), "WF", "S1");
+                Control screen = FindByName(container, "ShowAllOrderedItemsScreen");
+                string bothLines = FindByName(screen, "m_lblTotal").Text;
+                Assert.Contains("33", bothLines);
+
+                // the first line, selected, is deleted: 3 x 4 is left
+                Click(FindByName(screen, "m_btnDelete"));
+
+                Assert.Equal(System.Data.DataRowState.Deleted, lines.Rows[0].RowState);
+                Assert.Equal(bothLines.Replace("33", "12"), FindByName(screen, "m_lblTotal").Text);
+            }
+        }
+
+        [Fact]
         public void UpArrowOnAButtonScreenWithoutButtonsIsIgnored()
         {
             Type screenType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.SelectButtonScreen");
