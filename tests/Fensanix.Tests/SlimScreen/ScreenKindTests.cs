@@ -115,6 +115,27 @@ namespace Fensanix.Tests.SlimScreen
         }
 
         [Fact]
+        public void ZoneTypeScreenWithoutZoneTypesLoadsToItsEnd()
+        {
+            var controller = new TestController(null);
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), controller))
+            {
+                controller.LoadScreenAssembly("Fensanix.Foundation.SlimScreen.WinGui.PocketSize");
+                var zoneTypes = new System.Data.DataSet();
+                zoneTypes.Tables.Add();
+                foreach (string column in new[] { "ZoneTypeName", "ZoneTypeCode", "ReasonCode", "ReasonName", "NeedsReason" })
+                {
+                    zoneTypes.Tables[0].Columns.Add(column, typeof(string));
+                }
+                controller.ShowScreen(typeof(Fensanix.Foundation.SlimScreen.Interfaces.Reception.ISelectZoneTypeScreen), null, false,
+                    new List<Parameter> { new Parameter("ZoneTypeDS", zoneTypes) }.AsReadOnly(), "WF", "S1");
+
+                // the load runs to its end: without a button key Enter Reason is off
+                Assert.False(FindByName(FindByName(container, "SelectZoneTypeScreen"), "m_btnEnterReason").Enabled);
+            }
+        }
+
+        [Fact]
         public void UpArrowOnAButtonScreenWithoutButtonsIsIgnored()
         {
             Type screenType = ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen", "Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.SelectButtonScreen");
