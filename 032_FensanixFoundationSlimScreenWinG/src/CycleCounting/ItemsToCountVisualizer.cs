@@ -206,16 +206,24 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.CycleCounting
             m_pbPallet.Visible = !string.IsNullOrEmpty(m_sscc) && string.IsNullOrEmpty(m_masterSSCC);
             m_pbMasterPallet.Visible = !string.IsNullOrEmpty(m_masterSSCC);
 
-            // Rows 1 and 2 start at 18 px and are only ever set to 0 here. A tile that once
-            // collapsed them keeps them collapsed on later calls.
+            // Rows 1 and 2 start at 18 px. A row without data is set to 0 and a row with data back
+            // to 18, so a collapsed row shows again on later calls.
             if (String.IsNullOrEmpty(m_masterSSCC))
             {
                 m_tlpMain.RowStyles[1].Height = 0;
+            }
+            else
+            {
+                m_tlpMain.RowStyles[1].Height = 18;
             }
 
             if (String.IsNullOrEmpty(m_sscc))
             {
                 m_tlpMain.RowStyles[2].Height = 0; ;
+            }
+            else
+            {
+                m_tlpMain.RowStyles[2].Height = 18;
             }
         }
 
