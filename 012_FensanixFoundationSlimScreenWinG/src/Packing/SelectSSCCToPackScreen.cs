@@ -137,6 +137,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing
         /// </summary>
         private void m_txtSscc_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsSSCC.Tables.Count == 0)
+            {
+                return;
+            }
             string sscc = null;
             if (m_barcodeController != null)
             {
