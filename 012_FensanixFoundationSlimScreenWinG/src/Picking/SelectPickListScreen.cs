@@ -203,6 +203,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking
         
         private void m_txtPickList_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsPickList.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies the schema without rows. The matching rows are added back below.
             DataSet searchDataSet = m_dsPickList.Clone();
 
