@@ -84,9 +84,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void m_txtProductionOrder_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsProductionOrderLine.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies the schema but no rows. The filtered rows go into this copy so the full
-            // list stays intact for the next keystroke. The line list must hold at least one table
-            // here.
+            // list stays intact for the next keystroke.
             DataSet dsTemp = m_dsProductionOrderLine.Clone();
 
             // AIM identifiers are stripped so a scanned code matches as if it were typed. The text
