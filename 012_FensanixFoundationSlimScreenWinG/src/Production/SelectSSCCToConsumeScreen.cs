@@ -252,7 +252,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
             // Single quotes are doubled so that the scanned value stays a literal in the
             // DataTable.Select filter. A null SSCC is matched as an empty string.
-            if (m_dsSSCC.Tables[0].Select(string.Format("{0} = '{1}'",
+            if (m_dsSSCC.Tables.Count > 0 && m_dsSSCC.Tables[0].Select(string.Format("{0} = '{1}'",
                 KnownDataSets.SSCCForProductionDataSet.Columns.SSCC.Name, (sscc ?? string.Empty).Replace("'", "''"))).Length > 0)
             {
                 // When forward validation fails, nothing is sent and the screen stays open.
