@@ -154,6 +154,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.QC
 
         private void m_txtCodeName_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsCodeName.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema, so each keystroke builds a fresh filtered table and
             // the source set stays whole for the next filter.
             DataSet dsResult = m_dsCodeName.Clone();
