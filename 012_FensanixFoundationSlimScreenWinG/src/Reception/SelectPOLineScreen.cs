@@ -102,6 +102,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Reception
 
 		private void m_txtProduct_TextChanged(object sender, EventArgs e)
 		{
+			if(m_dsProduct.Tables.Count == 0)
+			{
+				return;
+			}
 			// Aim identifiers are stripped from scanned input and the text is wrapped in
 			// wildcards, so "A12" matches "*A12*" in any of the seven columns.
 			string filter = DataSetCommandHelper.FormatAndEscapeColumnValue(
