@@ -429,6 +429,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_txtBatchNumber_TextChanged( object sender, EventArgs e )
         {
+            if ( m_dsBatchNumber.Tables.Count == 0 )
+            {
+                return;
+            }
             string quickSearchBatchNumber = m_txtBatchNumber.Text;
 
             #region Barcode scanning
