@@ -157,6 +157,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_txtCustomerAddress_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsCustomerAddress.Tables.Count == 0)
+            {
+                return;
+            }
             var filterValue = m_txtCustomerAddress.Text;
             // The typed text goes through StripAimIds, is wrapped in "*" and is formatted and
             // escaped by DataSetCommandHelper. So "main" matches any code, name or address
