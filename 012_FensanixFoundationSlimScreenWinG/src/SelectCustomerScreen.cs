@@ -57,6 +57,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_CustomerCode_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsCustomers.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies the schema without rows, so each keystroke filters from the full,
             // unchanged customer list into a fresh table.
             DataSet temp = m_dsCustomers.Clone();
