@@ -159,6 +159,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
     private void m_txtStringValue_TextChanged(object sender, EventArgs e)
     {
+      if (m_dsStringValue.Tables.Count == 0)
+      {
+        return;
+      }
       if (m_onlySelectStringValue)
       {
         // Clone copies the schema but no rows. Matching rows go in through ItemArray because a
