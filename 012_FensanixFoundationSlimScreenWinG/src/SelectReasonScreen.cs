@@ -102,6 +102,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_txtReason_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsReason.Tables.Count == 0)
+            {
+                return;
+            }
             string filterValue = m_txtReason.Text;
             // Wrapping the text in "*" makes LIKE match anywhere in the value. For example, typing
             // "DMG" becomes "*DMG*". AIM identifiers are stripped so a scanned code filters like
