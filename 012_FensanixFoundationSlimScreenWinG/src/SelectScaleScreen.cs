@@ -117,6 +117,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_txtScale_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsScale.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema. Rows are re-added from ItemArray because a DataRow can
             // belong to only one table.
             DataSet dsFiltered = m_dsScale.Clone();
