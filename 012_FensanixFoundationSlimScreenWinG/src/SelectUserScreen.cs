@@ -113,6 +113,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
         private void m_txtUsers_TextChanged(object sender, EventArgs e)
         {
+            if (this.m_dsUser.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies the schema without rows. The grid is rebound to this copy, which leaves
             // m_dsUser unchanged.
             DataSet dsClone = this.m_dsUser.Clone();
