@@ -172,7 +172,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
             // Apostrophes are doubled so the scanned code stays one literal in the Select filter
             // expression.
-            DataRow[] rows = m_dsSSCC.Tables[0].Select(KnownDataSets.SSCCDataSet.Columns.SSCC.Name + " = '" + enteredSscc.Sscc.Replace("'", "''") + "'");
+            DataRow[] rows = m_dsSSCC.Tables.Count == 0 ? new DataRow[0] : m_dsSSCC.Tables[0].Select(KnownDataSets.SSCCDataSet.Columns.SSCC.Name + " = '" + enteredSscc.Sscc.Replace("'", "''") + "'");
             // Select gives an empty array when nothing matches, so only listed SSCCs get past this
             // point.
             if (rows == null || rows.Length < 1)
