@@ -75,6 +75,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.MoveOrder
 
 		private void m_txtMO_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsMO.Tables.Count == 0)
+			{
+				return;
+			}
 			// Clone copies the schema without rows, so m_dsMO keeps every order and each keystroke
 			// filters from the full list.
 			DataSet filteredDs = m_dsMO.Clone();
