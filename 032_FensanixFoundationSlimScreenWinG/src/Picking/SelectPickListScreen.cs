@@ -245,6 +245,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
         /// <param name="e">Click event parameter</param>
         private void m_txtPickList_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsPickList.Tables.Count == 0)
+            {
+                return;
+            }
             //Search words from the beginning and, not only start of the string.
             string stripedBarcode = DataSetCommandHelper.FormatAndEscapeColumnValue("*" + BarcodeHelper.StripAimIds(m_txtPickList.Text) + "*", CultureInfo.InvariantCulture);
             // Builds a LIKE filter over the row text. For input "123" each column is matched
