@@ -89,8 +89,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 
 			base.OnLoad(e);
 
-			// If no data set was supplied, the grid stays unbound. The text and Enter handlers
-			// read Tables[0] and the grid's DataTable, so they need one.
+			// If no data set was supplied, the grid stays unbound and the text handler filters
+			// nothing. The Enter handler reads the grid's DataTable, so it needs one.
 			if (m_dsProductionOrder.Tables.Count > 0)
 				m_dgProductionOrder.DataSource = m_dsProductionOrder.Tables[0];
 
@@ -116,6 +116,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 
 		private void m_txtProductionOrder_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsProductionOrder.Tables.Count == 0)
+			{
+				return;
+			}
 			// AIM identifiers are stripped so a scanner's prefix does not count as filter text.
 			// Text that is empty after stripping shows the whole table again.
 			if (string.IsNullOrEmpty(BarcodeHelper.StripAimIds(m_txtProductionOrder.Text)))
