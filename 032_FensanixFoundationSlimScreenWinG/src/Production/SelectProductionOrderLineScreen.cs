@@ -66,6 +66,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 				/// <param name="e"></param>
 		void m_txtProductionOrder_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsProductionOrderLine.Tables.Count == 0)
+			{
+				return;
+			}
 			// Clone copies only the schema. Matching rows are added by value through ItemArray
 			// because a DataRow cannot belong to two tables, and the full data set stays intact
 			// for the next keystroke.
