@@ -93,6 +93,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Production
 
         private void m_txtProductionOrder_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsProductionOrder.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema. Each keystroke rebuilds the result from the full set,
             // so deleting characters widens the list again.
             DataSet newds = m_dsProductionOrder.Clone();
