@@ -109,6 +109,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
 
         private void m_txtCodeName_TextChanged( object sender, EventArgs e )
         {
+            if (m_dsCodeName.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema, so the rows that match are copied into an empty table
             // of the same shape.
             DataSet filteredDS = m_dsCodeName.Clone();
@@ -118,8 +122,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.QC
             string strFilter = KnownDataSets.CodeNameDataSet.Columns.CODE.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtCodeName.Text)) + "*'" + " OR " +
                 KnownDataSets.CodeNameDataSet.Columns.NAME.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtCodeName.Text)) + "*'";
             DataRow[] foundRows;
-            // Assumes the code and name data set holds at least one table; with no table this call
-            // throws.
+            // The check at the top has returned if the code and name data set holds no table.
             foundRows = m_dsCodeName.Tables[0].Select(strFilter);
 
             foreach (DataRow iRow in foundRows)
