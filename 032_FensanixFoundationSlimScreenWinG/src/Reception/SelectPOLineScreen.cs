@@ -99,6 +99,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 
 		private void m_txtProduct_TextChanged ( object sender, EventArgs e )
 		{
+			if ( m_dsProduct.Tables.Count == 0 )
+			{
+				return;
+			}
 			// The text is wrapped in wildcards for a contains match on any of the columns below,
 			// and AIM identifiers are removed first so a scanned barcode matches the stored value.
 			// Escaping keeps quotes in the input from breaking the Select expression.
