@@ -88,6 +88,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 		/// </summary>
 		private void m_SupplierCode_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsSuppliers.Tables.Count == 0)
+			{
+				return;
+			}
 			// Clone copies only the table layout, so the matching rows are added afresh on every
 			// text change.
 			DataSet dataSet = m_dsSuppliers.Clone();
