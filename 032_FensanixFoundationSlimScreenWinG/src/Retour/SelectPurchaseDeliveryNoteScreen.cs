@@ -106,6 +106,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Retour
     /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
     private void m_PurchaseDeliveryNoteCode_TextChanged(object sender, EventArgs e)
     {
+        if (m_dsPurchaseDeliveryNotes.Tables.Count == 0)
+        {
+            return;
+        }
         // Clone copies only the schema. The filtered rows go into this new table so the full set
         // stays intact for the next keystroke.
         var tempData = m_dsPurchaseDeliveryNotes.Clone();
@@ -127,8 +131,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Retour
                 searchText);
         }
 
-        // This needs a table at index 0, which the data set given through PurchaseDeliveryNoteDS
-        // supplies.
+        // The check at the top has returned if there is no table at index 0.
         var rows = m_dsPurchaseDeliveryNotes.Tables[0].Select(filter);
 
         foreach (var dataRow in rows)
