@@ -270,6 +270,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_txtBatch_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsBatchNumber.Tables.Count == 0)
+            {
+                return;
+            }
             string batchNumber = m_txtBatchNumber.Text;
 
             if (m_barcodeController != null)
@@ -320,7 +324,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             // rebound to it on every change of text.
             DataSet filterResult = m_dsBatchNumber.Clone();
 
-            // Assumes BatchNumberDS has been set, because Tables[0] must exist here. The text,
+            // Tables[0] exists here, as the check at the top returns without it. The text,
             // wrapped in '*' on both sides, matches anywhere in any of the four columns. For
             // example, "A12" finds "XA123". The best-before date is converted to a string so that
             // typed date text can match.
