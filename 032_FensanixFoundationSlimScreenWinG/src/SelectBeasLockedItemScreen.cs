@@ -118,6 +118,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_BeasLockedItemCode_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsBeasLockedItems.Tables.Count == 0)
+            {
+                return;
+            }
             // Clone copies only the schema. Matching rows are added as new rows from their values,
             // so the grid shows copies and m_dsBeasLockedItems stays unfiltered for the next
             // keystroke.
@@ -136,7 +140,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             // BASE_ENTRY is converted to a string so a partial document number also matches.
             filter += string.Format(" OR CONVERT({0},'System.String') like '*{1}*'", KnownDataSets.BeasLockedItemDataSet.Columns.BASE_ENTRY.Name, EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtSearchFor.Text)));
 
-            // This expects the data set to hold at least one table.
+            // The check at the top has returned if the data set holds no table.
             DataRow[] filteredRows = m_dsBeasLockedItems.Tables[0].Select(filter);
             foreach (DataRow row in filteredRows)
             {
