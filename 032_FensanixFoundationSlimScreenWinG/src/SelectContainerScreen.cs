@@ -115,6 +115,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		private void m_txtContainer_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsContainer.Tables.Count == 0)
+			{
+				return;
+			}
 			// Clone copies the schema without rows, so every change filters the full list again
 			// rather than the previous result.
 			DataSet ds = m_dsContainer.Clone();
