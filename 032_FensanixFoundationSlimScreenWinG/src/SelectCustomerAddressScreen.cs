@@ -137,6 +137,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 		private void m_txtCustomerAddress_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsCustomerAddress.Tables.Count == 0)
+			{
+				return;
+			}
 			// Clone copies the schema without rows, so every change filters the full list again
 			// rather than the previous result.
 			DataSet ds = m_dsCustomerAddress.Clone();
