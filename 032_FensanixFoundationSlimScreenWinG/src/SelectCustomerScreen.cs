@@ -93,6 +93,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		/// </summary>
 		private void m_CustomerCode_TextChanged(object sender, System.EventArgs e)
 		{
+			if (m_dsCustomers.Tables.Count == 0)
+			{
+				return;
+			}
 			string formattedCode = DataSetCommandHelper.FormatAndEscapeColumnValue(
 				"*" + BarcodeHelper.StripAimIds(m_txtCustomerCode.Text) + "*", CultureInfo.InvariantCulture);
 
