@@ -167,6 +167,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_txtStringValue_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsStringValue.Tables.Count == 0)
+            {
+                return;
+            }
             // Typing filters the list by substring: for text ab the filter is the string-value
             // column like '*ab*'. Matching rows go into a clone with the same schema, so
             // m_dsStringValue keeps the full list for the next change.
