@@ -172,6 +172,10 @@ public class SelectLocationScreen : BaseScreen, ISelectLocationScreen
 
     private void m_txtLocation_TextChanged(object sender, EventArgs e)
     {
+        if (m_dsLocation.Tables.Count == 0)
+        {
+            return;
+        }
         // Clone copies only the schema, so the filtered rows are copied by value into a separate
         // table and the full list in m_dsLocation stays unchanged.
         DataSet resultDs = m_dsLocation.Clone();
