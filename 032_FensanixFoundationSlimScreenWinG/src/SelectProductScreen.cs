@@ -143,6 +143,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
 	    private void m_txtProduct_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsProduct.Tables.Count == 0)
+			{
+				return;
+			}
 			// The typed text is wrapped in wildcards so it matches anywhere in a column, e.g. "ab"
 			// becomes "*ab*", and then escaped for the filter expression. AIM identifiers are
 			// stripped first so a scanned barcode matches the stored GTIN.
@@ -151,7 +155,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 			// the full set rather than narrowing the previous result.
 			var filteredProducts = m_dsProduct.Clone();
 		    
-            // Requires ProductDS to hold at least one table, otherwise Tables[0] throws.
+            // The check at the top has returned if ProductDS holds no table.
             var filteredRows = m_dsProduct.Tables[0].Select(KnownDataSets.ProductDataSet.Columns.PRODUCT_CODE.Name + " like " + searchValue
                 + " OR " + KnownDataSets.ProductDataSet.Columns.PRODUCT_DESCRIPTION.Name + " like " + searchValue
                 + " OR " + KnownDataSets.ProductDataSet.Columns.GTIN.Name + " like " + searchValue);
