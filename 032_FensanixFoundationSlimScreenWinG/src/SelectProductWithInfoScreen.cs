@@ -68,8 +68,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
             base.OnLoad(e);
 
-			// If ProductDS was never set, the grid stays unbound. Filtering and GTIN lookup still
-			// read Tables[0], so a table must be supplied.
+			// If ProductDS was never set, the grid stays unbound, and filtering and GTIN lookup find
+			// nothing.
 			if (m_dsProduct.Tables.Count > 0)
 			{
 				m_dgProduct.DataSource = m_dsProduct.Tables[0];
@@ -146,7 +146,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 			        gs1Data.GTIN = gs1Data.GTINLU;
 			    }
 
-				DataRow[] rows = m_dsProduct.Tables[0].Select(KnownDataSets.ProductDataSet.Columns.GTIN.Name + " = " + BarcodeHelper.StripAimIds(gs1Data.GTIN));
+				DataRow[] rows = m_dsProduct.Tables.Count == 0 ? new DataRow[0] : m_dsProduct.Tables[0].Select(KnownDataSets.ProductDataSet.Columns.GTIN.Name + " = " + BarcodeHelper.StripAimIds(gs1Data.GTIN));
 
 				if (rows == null || rows.Length == 0)
 				{
@@ -169,6 +169,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
             
 		private void m_txtProduct_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsProduct.Tables.Count == 0)
+			{
+				return;
+			}
 			// Filtering is skipped while raw GS1 input is in the box.
 			if (!BarcodeHelper.HasGS1FncCharacter(m_txtBarCode.Text))
 			{
