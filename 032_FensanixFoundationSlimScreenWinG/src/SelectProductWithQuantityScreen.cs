@@ -115,11 +115,15 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// <param name="e">The <see cref="T:System.EventArgs"></see> instance containing the event data.</param>
         private void m_txtProduct_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsProduct.Tables.Count == 0)
+            {
+                return;
+            }
             DataSet temp = m_dsProduct.Clone();
 
             // Filters on code, description and GTIN with the typed text stripped of AIM
-            // identifiers, so a scanned barcode with its symbology prefix still matches. Needs
-            // ProductDS to hold at least one table. Clone copies only the schema, so the grid
+            // identifiers, so a scanned barcode with its symbology prefix still matches.
+            // Clone copies only the schema, so the grid
             // shows a copy of the matching rows; after filtering, a row sent by RowSelected
             // belongs to that copy, not to ProductDS.
             foreach (DataRow dr in m_dsProduct.Tables[0].Select(KnownDataSets.ProductDataSet.Columns.PRODUCT_CODE.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProduct.Text)) + "*' OR " + KnownDataSets.ProductDataSet.Columns.PRODUCT_DESCRIPTION.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProduct.Text)) + "*' OR " + KnownDataSets.ProductDataSet.Columns.GTIN.Name + " like '*" + EscapeLikeValue(BarcodeHelper.StripAimIds(m_txtProduct.Text)) + "*'"))
