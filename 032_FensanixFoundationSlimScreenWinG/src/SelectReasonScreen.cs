@@ -318,6 +318,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		/// </summary>
 		private void m_txtReason_TextChanged(object sender, EventArgs e)
 		{
+			if (m_dsReason.Tables.Count == 0)
+			{
+				return;
+			}
 			string barcode = m_txtReason.Text;
 
 			// The text is passed through the escaping helper before it is placed in the Select
