@@ -267,6 +267,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		/// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
 		private void m_txtSscc_TextChanged(object sender, EventArgs e)
 		{
+			if (this.m_dsSSCC.Tables.Count == 0)
+			{
+				return;
+			}
 			string sscc = null;
 
 			if (m_barcodeController != null)
@@ -318,8 +322,8 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 			// filters from it again.
 			var filteredDataSet = this.m_dsSSCC.Clone();
 
-			// This needs m_dsSSCC to hold at least one table with the SSCC schema, since Tables[0]
-			// is read directly.
+			// Tables[0] is read directly. The check at the top has returned if m_dsSSCC holds no
+			// table.
 			var rows = this.m_dsSSCC.Tables[0].Select(KnownDataSets.SSCCDataSet.Columns.SSCC.Name + " like " + sscc + " OR " + KnownDataSets.SSCCDataSet.Columns.STORAGE_LOCATION_CODE.Name + " like " + sscc + " OR " + KnownDataSets.SSCCDataSet.Columns.TORDENIA_WAREHOUSE_CODE.Name + " like " + sscc + " OR " + KnownDataSets.SSCCDataSet.Columns.TORDENIA_WAREHOUSE_NAME.Name + " like " + sscc);
 			foreach (DataRow row in rows)
 			{
