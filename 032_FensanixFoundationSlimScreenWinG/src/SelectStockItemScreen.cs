@@ -244,6 +244,10 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         private void m_txtFilter_TextChanged(object sender, EventArgs e)
         {
+            if (m_dsStockItem.Tables.Count == 0)
+            {
+                return;
+            }
             string batch = null;
 
             // Scanned GS1 data takes priority. If there is no controller, nothing parses, or
