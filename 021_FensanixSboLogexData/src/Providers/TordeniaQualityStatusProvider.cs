@@ -412,15 +412,16 @@ public class TordeniaQualityStatusProvider : TordeniaUserTableMasterDataProvider
     {
         if (s_allQualityStatuses == null)
         {
-            s_allQualityStatuses = new Collection<string>();
+            var allQualityStatuses = new Collection<string>();
             using (TordeniaGetAllQualityStatusesView view = this.GetAllQualityStatusesView())
             {
                 while (!view.EoF)
                 {
-                    s_allQualityStatuses.Add(view.Code);
+                    allQualityStatuses.Add(view.Code);
                     view.MoveNext();
                 }
             }
+            s_allQualityStatuses = allQualityStatuses;
         }
 
         return s_allQualityStatuses;
