@@ -1055,8 +1055,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // second list is never left null once the first exists.
             if (s_listOfAllInputLocationsForWA == null)
             {
-                s_listOfAllInputLocationsForWA = new Collection<string>();
-                s_listOfAllInputAndWALocationsForWA = new Collection<string>(); 
+                var listOfAllInputLocationsForWA = new Collection<string>();
+                var listOfAllInputAndWALocationsForWA = new Collection<string>(); 
                                 
                 var query = SboCommands.GetAllLocationsForWA(null, Connection.DbCultureInfo);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
@@ -1065,33 +1065,35 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // Contains on a Collection is a linear search. Duplicates are skipped
                         // because several WAs may share a location code.
-                        if (!s_listOfAllInputLocationsForWA.Contains(rs.GetTypedValue<String>("InputLocationCode")))
+                        if (!listOfAllInputLocationsForWA.Contains(rs.GetTypedValue<String>("InputLocationCode")))
                         {
-                            s_listOfAllInputLocationsForWA.Add(rs.GetTypedValue<String>("InputLocationCode"));   
+                            listOfAllInputLocationsForWA.Add(rs.GetTypedValue<String>("InputLocationCode"));   
                         }
-                        if (!s_listOfAllInputLocationsForWA.Contains(rs.GetTypedValue<String>("InputWithBoxLocationCode")))
+                        if (!listOfAllInputLocationsForWA.Contains(rs.GetTypedValue<String>("InputWithBoxLocationCode")))
                         {
-                            s_listOfAllInputLocationsForWA.Add(rs.GetTypedValue<String>("InputWithBoxLocationCode"));   
+                            listOfAllInputLocationsForWA.Add(rs.GetTypedValue<String>("InputWithBoxLocationCode"));   
                         }
 
                         // This list also holds the WA codes themselves, besides both kinds of
                         // input location.
-                        if (!s_listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("Code")))
+                        if (!listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("Code")))
                         {
-                            s_listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("Code"));   
+                            listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("Code"));   
                         }
-                        if (!s_listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("InputLocationCode")))
+                        if (!listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("InputLocationCode")))
                         {
-                            s_listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("InputLocationCode"));   
+                            listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("InputLocationCode"));   
                         }
-                        if (!s_listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("InputWithBoxLocationCode")))
+                        if (!listOfAllInputAndWALocationsForWA.Contains(rs.GetTypedValue<String>("InputWithBoxLocationCode")))
                         {
-                            s_listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("InputWithBoxLocationCode"));   
+                            listOfAllInputAndWALocationsForWA.Add(rs.GetTypedValue<String>("InputWithBoxLocationCode"));   
                         }
 
                         rs.MoveNext();
                     }
                 }
+                s_listOfAllInputAndWALocationsForWA = listOfAllInputAndWALocationsForWA;
+                s_listOfAllInputLocationsForWA = listOfAllInputLocationsForWA;
             }
             
             if (!alsoGetWALocation)
@@ -1113,21 +1115,22 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // This cache is filled once and kept for the life of the process.
             if (s_listOfAllWALocations == null)
             {
-                s_listOfAllWALocations = new Collection<string>();
+                var listOfAllWALocations = new Collection<string>();
 
                 var query = SboCommands.GetAllLocationsForWA(null, Connection.DbCultureInfo);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                 {
                     while (!rs.EoF)
                     {
-                        if (!s_listOfAllWALocations.Contains(rs.GetTypedValue<String>("Code")))
+                        if (!listOfAllWALocations.Contains(rs.GetTypedValue<String>("Code")))
                         {
-                            s_listOfAllWALocations.Add(rs.GetTypedValue<String>("Code"));
+                            listOfAllWALocations.Add(rs.GetTypedValue<String>("Code"));
                         }
 
                         rs.MoveNext();
                     }
                 }
+                s_listOfAllWALocations = listOfAllWALocations;
             }
 
             return s_listOfAllWALocations;
@@ -1143,21 +1146,22 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // the process.
             if (s_listOfAllOutputLocationsForWA == null)
             {
-                s_listOfAllOutputLocationsForWA = new Collection<string>();
+                var listOfAllOutputLocationsForWA = new Collection<string>();
 
                 var query = SboCommands.GetAllLocationsForWA(null, Connection.DbCultureInfo);
                 using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                 {
                     while (!rs.EoF)
                     {
-                        if (!s_listOfAllOutputLocationsForWA.Contains(rs.GetTypedValue<String>("OutputLocationCode")))
+                        if (!listOfAllOutputLocationsForWA.Contains(rs.GetTypedValue<String>("OutputLocationCode")))
                         {
-                            s_listOfAllOutputLocationsForWA.Add(rs.GetTypedValue<String>("OutputLocationCode"));
+                            listOfAllOutputLocationsForWA.Add(rs.GetTypedValue<String>("OutputLocationCode"));
                         }
 
                         rs.MoveNext();
                     }
                 }
+                s_listOfAllOutputLocationsForWA = listOfAllOutputLocationsForWA;
             }
 
             return s_listOfAllOutputLocationsForWA;
