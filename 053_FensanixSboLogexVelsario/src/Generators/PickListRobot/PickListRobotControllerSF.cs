@@ -104,8 +104,9 @@ namespace Fensanix.Sbo.Logex.Velsario.Generators.PickListRobot
 						string objType = rs.GetTypedValue<string>("ObjType");
 
 						// Only sales-order rows are collected; rows of any other object type
-						// returned by the query are skipped.
-						if (objType == ((int)BoObjectTypes.oOrders).ToString())
+						// returned by the query, and order lines without a matching TORDENIA_OSWH
+						// row (NULL warehouse Code), are skipped.
+						if (objType == ((int)BoObjectTypes.oOrders).ToString() && rs.GetTypedValue<string>("Code") != null)
 						{
 							int docEntry = rs.GetTypedValue<int>("DocEntry");
 							string sapWhsCode = rs.GetTypedValue<string>("Code");
