@@ -204,6 +204,41 @@ namespace Fensanix.Tests.CustomersSelnerio
             }
         }
 
+        [Fact]
+        public void PeriodWithTheRequestedDatesIsUpdatedRatherThanAnEmptyPeriodBeforeIt()
+        {
+            string card = NewCode("C"), item = NewCode("I");
+            var stored = (SAPbobsCOM.SpecialPrices)m_addOn.SboConnection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oSpecialPrices);
+            stored.ItemCode = item;
+            stored.CardCode = card;
+            stored.SpecialPricesDataAreas.DateFrom = new DateTime(2024, 1, 1);
+            stored.SpecialPricesDataAreas.Dateto = new DateTime(2024, 12, 31);
+            stored.SpecialPricesDataAreas.Add();
+            stored.SpecialPricesDataAreas.DateFrom = new DateTime(2026, 1, 1);
+            stored.SpecialPricesDataAreas.Dateto = new DateTime(2026, 12, 31);
+            stored.SpecialPricesDataAreas.SpecialPrice = 11;
+            Assert.Equal(0, stored.Add());
+            Exec("DELETE FROM \"TORDENIA_SELNERIO_SPECIAL_PRICES\"");
+            Exec("INSERT INTO \"TORDENIA_SELNERIO_SPECIAL_PRICES\" VALUES ('" + card + "', '" + item + "', 'EUR', 12, 1, 0, 10, 1, 5, 10, 9, 10)");
+            try
+            {
+                var form = OpenGeneratePriceAgreements("20260101", "20261231", "", "");
+                m_user.PressButton(form.UniqueID, "TORDENIA_B_01");
+
+                var period = SpecialPrices(item, card).SpecialPricesDataAreas;
+                Assert.Equal(2, period.Count);
+                period.SetCurrentLine(0);
+                Assert.Equal(new DateTime(2024, 1, 1), period.DateFrom);
+                period.SetCurrentLine(1);
+                Assert.Equal(new DateTime(2026, 1, 1), period.DateFrom);
+                Assert.Equal(10, period.SpecialPrice);
+            }
+            finally
+            {
+                Exec("DELETE FROM \"TORDENIA_SELNERIO_SPECIAL_PRICES\"");
+            }
+        }
+
         // The purchase order (type 142): supplier (4), lines (38: item, quantity, price, discounts,
         // net price, price per thousand, totals, costs) and its header data source.
         private const string PurchaseOrderXml =
