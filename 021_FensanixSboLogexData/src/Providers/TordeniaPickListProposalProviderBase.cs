@@ -202,7 +202,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Existing reservations held by the customer, order or base line are moved into
             // temporary locks owned by this proposal line, up to the line quantity. This keeps
             // stock already reserved for the order from being counted twice.
-            CollectionWithDispose<TordeniaInventoryLockingDetail> detailLockings = provider.GetInventoryLockingDetailsByCustomerOrOrderOrBase(line.ItemCode, pickListProposal.CardCode, line.BaseType, line.BaseEntry.Value, line.BaseLine, line.ItemTransactionalInfoKey, true);
+            CollectionWithDispose<TordeniaInventoryLockingDetail> detailLockings = provider.GetInventoryLockingDetailsByCustomerOrOrderOrBase(line.ItemCode, pickListProposal.CardCode, line.BaseType, line.BaseEntry, line.BaseLine, line.ItemTransactionalInfoKey, true);
 
             // Quantities on a line are in its unit of measure; multiplying by QuantityPerUom gives
             // inventory units. For example, 3 boxes of 12 pieces reserve 36 pieces.
@@ -1168,7 +1168,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (lineInfo.HasSerialNumber || lineInfo.HasSAPSerialNumber)
                         {
                             var serialNumberList = linkProvider.GetLinkedDocumentSerialNumberObject(
-                                "TORDENIA_PLPH", line.DocEntry.Value, line.BaseLine);
+                                "TORDENIA_PLPH", line.DocEntry.Value, line.LineNum);
 
                             if (serialNumberList.Count > 0)
                             {
