@@ -94,9 +94,9 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             newAddedLine.QualityStatusCode = rs.GetTypedValue<string>("QualityStatusCode");
             newAddedLine.Uom = uom;
             newAddedLine.QuantityPerUom = quantityPerUom;
-            // The new line takes its logistic unit from the recordset, while matching above used
-            // the luid argument.
-            newAddedLine.LogisticUnitIdentKey = rs.GetTypedValue<int?>("LogUnitIdentKey");
+            // The new line takes its logistic unit from the luid argument, as the match above
+            // compares against it.
+            newAddedLine.LogisticUnitIdentKey = luid;
             // Catch-weight items start with a zero second-unit quantity so later additions have a
             // value to add to.
             if (itemInfo.IsCatchWeightItem)
