@@ -1739,7 +1739,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                                                 newProposalLine.QuantityUom2 = 0;
                                                             }
                                                             // Adds the weight of the quantity just planned.
-                                                            newProposalLine.QuantityUom2 += TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(newProposalLine.Quantity * newProposalLine.QuantityPerUom, itemInfo);
+                                                            newProposalLine.QuantityUom2 += TordeniaItemAllConnectionsProvider.CalculateWeightFromPieces(multiplicationQuantityForSerialNumber, itemInfo);
                                                             // The line keeps the item's second unit.
                                                             newProposalLine.Uom2 = itemInfo.Uom2;
                                                             // Forcing a batch only makes sense when the stock
