@@ -71,5 +71,43 @@ namespace Fensanix.Tests.CustomerJobs
                 Assert.Equal(pick.Substring(0, pick.Length - 1) + "B", Convert.ToString(line.Fields.Item(0).Value));
             }
         }
+
+        [Fact]
+        public void ReplenishmentGenerator_SpreadsOneRackBulkRowOverTwoRackPickLocationsWithoutMovingMoreThanItHolds()
+        {
+            string item;
+            using (var connection = RunQuery.OpenCompany())
+            {
+                CustomerScriptsTests.CreateViews(connection, typeof(ReplenishmentGeneratorPL).Assembly, "Fensanix.Sbo.Logex.CalvaRex.Scripts.Views.",
+                    "TORDENIA_PL_REPLENISHMENT_CLOSE_MOVE_ORDERS", "TORDENIA_PL_RACK_BULK_TO_RACK_PICK", "TORDENIA_PL_RACK_PICK_TO_DYNAMIC_PICK",
+                    "TORDENIA_PL_RACK_PICK_TO_PRODUCTION", "TORDENIA_PL_CONSIGNMENT_STOCK");
+                item = Views.ViewsCompany.AddItem(connection, "PL");
+                string whs = "W" + new Random().Next(1000000, 9999999), bulk = whs + "B", pick1 = whs + "P", pick2 = whs + "Q";
+                Views.ViewsCompany.AddLocations(connection, whs, bulk, pick1, pick2);
+                int key = new Random().Next(1000000, int.MaxValue - 3);
+                // both rack pick locations are empty, below their minimum of 5, and are refilled by 4s (8 each); rack bulk holds 10
+                Views.ViewsCompany.Exec(connection,
+                    "INSERT INTO \"OWHS\" (\"WhsCode\", \"WhsName\") VALUES ('" + whs + "', '" + whs + "')",
+                    "UPDATE \"TORDENIA_OSWH\" SET \"SboWhsCode\" = '" + whs + "' WHERE \"Code\" = '" + whs + "'",
+                    "UPDATE \"TORDENIA_OSSL\" SET \"LocationType\" = 'RACK_BULK' WHERE \"Code\" = '" + bulk + "'",
+                    "UPDATE \"TORDENIA_OSSL\" SET \"LocationType\" = 'RACK_PICK' WHERE \"Code\" IN ('" + pick1 + "', '" + pick2 + "')",
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (" + key + ", '" + pick1 + "', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_SLIT\" (\"InternalKey\", \"ParentCode\", \"ItemCode\", \"MinNumberOfItems\", \"MaxNumberOfItems\", \"NumberOfItemsToReplenish\") VALUES (" + (key + 1) + ", '" + pick2 + "', '" + item + "', 5, 20, 4)",
+                    "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") VALUES (" + key + ", '" + item + "', '" + bulk + "', 10, 'RELEASED', 'pc')");
+
+                var parameters = new TordeniaDictionary<string, TordeniaParameterValue>();
+                parameters.Add(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, new TordeniaParameterValue(ReplenishmentGeneratorPL.IDs.ExtMainTordeniaWhs, "PL_MPWHS", whs));
+                var generator = (IReplenishmentGenerator)Activator.CreateInstance(typeof(ReplenishmentGeneratorPL));
+                generator.Connection = connection;
+                Assert.Null(Record.Exception(() => generator.CreateReplenishOrders(parameters, new List<string>())));
+            }
+            using (var connection = RunQuery.OpenCompany())
+            {
+                // the first location gets its 8 and the second the 2 that are left, not 8 again
+                var moved = RunQuery.RunQuery(connection, "SELECT SUM(\"Quantity\"), COUNT(*) FROM \"TORDENIA_MOLI\" WHERE \"ItemCode\" = '" + item + "'");
+                Assert.Equal(10.0, Convert.ToDouble(moved.Fields.Item(0).Value));
+                Assert.Equal(2, Convert.ToInt32(moved.Fields.Item(1).Value));
+            }
+        }
     }
 }
