@@ -228,10 +228,10 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append("\r\n WHERE ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.LineStatus);
                 queryBuilder.Append(" = ", queryBuilder.AsString("O"));
-                // The first matching proposal line opens the bracket with AND and later ones
-                // switch to OR, so each proposal line adds one ObjType/DocEntry/LineNum triple to
-                // the filter.
-                String separator = "\r\n AND ( ";
+                // The first matching proposal line opens an outer bracket with AND and later ones
+                // join it with OR, so each proposal line adds one ObjType/DocEntry/LineNum triple to
+                // the filter, all under the open-line filter.
+                String separator = "\r\n AND ( ( ";
                 foreach (TordeniaPickListProposalLine proposalLine in list)
                 {
                     if (proposalLine.BaseType == ((Int32)DocType.delivery).ToString())
@@ -251,6 +251,8 @@ namespace Fensanix.Sbo.Logex.Data
                         separator = "\r\n OR ( ";
                     }
                 }
+                if (separator == "\r\n OR ( ")
+                    queryBuilder.Append(" ) ");
 
                 queryBuilder.Append("\r\n GROUP BY ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "RDR1", TordeniaPickListProposalLineColumnNames.ObjType);
