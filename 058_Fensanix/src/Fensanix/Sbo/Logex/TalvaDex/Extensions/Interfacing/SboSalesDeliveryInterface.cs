@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
                         break;
                     case "VATCode":
                         if (String.IsNullOrEmpty(mainNode.InnerText)) break;
-                        line.LineTotal = (Double)XmlConvert.ToDouble(mainNode.InnerText);
+                        line.VatCode = mainNode.InnerText;
                         break;
                         case "VATPercent":
                         if (String.IsNullOrEmpty(mainNode.InnerText)) break;
