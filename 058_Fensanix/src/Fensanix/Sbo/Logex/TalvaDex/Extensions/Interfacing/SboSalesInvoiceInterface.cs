@@ -357,7 +357,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 					
 					case "VATCode":
 						if( string.IsNullOrEmpty(currentNode.InnerText ) ) break;
-						docLine.LineTotal = XmlConvert.ToDouble( currentNode.InnerText );
+						docLine.VatCode = currentNode.InnerText;
 						break;
 					
 					case "VATPercent":
