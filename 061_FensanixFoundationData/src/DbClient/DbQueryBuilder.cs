@@ -766,15 +766,15 @@ namespace Fensanix.Foundation.Data.DbClient
                     }
 
                 case TypeCode.Single:
-                    // Tool.CultureInfo decides the decimal separator in the generated text, so it
-                    // must produce a separator the database accepts as a numeric literal.
-                    return ((Single)val).ToString(Tool.CultureInfo);
+                    // Fractional numbers are written in invariant culture, so the decimal separator
+                    // is always '.', which the database accepts in a numeric literal.
+                    return ((Single)val).ToString(CultureInfo.InvariantCulture);
 
                 case TypeCode.Double:
-                    return ((Double)val).ToString(Tool.CultureInfo);
+                    return ((Double)val).ToString(CultureInfo.InvariantCulture);
 
                 case TypeCode.Decimal:
-                    return ((Decimal)val).ToString(Tool.CultureInfo);
+                    return ((Decimal)val).ToString(CultureInfo.InvariantCulture);
 
                 case TypeCode.DateTime:
                     return SqlCommandHelper.FormatDateTimeColumnValue((DateTime)val, Tool.CultureInfo, m_useDateTimeMilliSec);
@@ -939,9 +939,9 @@ namespace Fensanix.Foundation.Data.DbClient
             {
                 case DbType.Int16:    return Convert.ToInt16(val).ToString(Tool.CultureInfo);
                 case DbType.Int32:    return Convert.ToInt32(val).ToString(Tool.CultureInfo);
-                case DbType.Single:   return Convert.ToSingle(val).ToString(Tool.CultureInfo);
-                case DbType.Double:   return Convert.ToDouble(val).ToString(Tool.CultureInfo);
-                case DbType.Decimal:  return Convert.ToDecimal(val).ToString(Tool.CultureInfo);
+                case DbType.Single:   return Convert.ToSingle(val).ToString(CultureInfo.InvariantCulture);
+                case DbType.Double:   return Convert.ToDouble(val).ToString(CultureInfo.InvariantCulture);
+                case DbType.Decimal:  return Convert.ToDecimal(val).ToString(CultureInfo.InvariantCulture);
                 // Unlike AsOwnType, this path always omits milliseconds and ignores
                 // m_useDateTimeMilliSec.
                 case DbType.DateTime: return SqlCommandHelper.FormatDateTimeColumnValue(Convert.ToDateTime(val), Tool.CultureInfo, false);

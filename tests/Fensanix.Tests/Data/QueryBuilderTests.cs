@@ -61,7 +61,7 @@ namespace Fensanix.Tests.Data
             Assert.Equal("TO_TIMESTAMP('2020-01-02 03:04:05.678','YYYY-MM-DD HH24:MI:SS.FF3')",
                 HanaTool().GetQueryBuilder(true).AsOwnType(new DateTime(2020, 1, 2, 3, 4, 5, 678)));
             Assert.Equal("1.5", qb.AsOwnType(1.5));
-            Assert.Equal("1,5", SqlTool("de-DE").GetQueryBuilder().AsOwnType(1.5));
+            Assert.Equal("1.5", SqlTool("de-DE").GetQueryBuilder().AsOwnType(1.5));
             Assert.Throws<ArgumentException>(() => qb.AsOwnType(Guid.Empty));
             Assert.Equal("12", qb.AsType("12", DbType.Int32));
             Assert.Throws<ArgumentException>(() => qb.AsType(1, DbType.Guid));
