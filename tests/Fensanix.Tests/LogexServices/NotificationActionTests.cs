@@ -93,6 +93,22 @@ namespace Fensanix.Tests.LogexServices
         }
 
         [Fact]
+        public void RunScript_TakesTheConnectionOfItsCompanyNotOfACompanyWhoseNameStartsWithIt()
+        {
+            string robot = WriteRobot("SBOTEST");
+            File.WriteAllText(robot + ".config", "<configuration><connectionStrings>" +
+                "<add name=\"Other\" connectionString=\"Server=x;CompanyDB=SBOTEST2;UserName=u\" />" +
+                "<add name=\"Robot\" connectionString=\"Server=x;CompanyDB=SBOTEST;UserName=u\" /></connectionStrings></configuration>");
+            var msg = new QueueMessage("SboToTordenia", "1", "SBOTEST", "17", "A", new[] { new QueueMessageKey("DocEntry", "15") });
+
+            Dispatch(RunScriptAction(robot, "ObjectType Action Key Column "), msg);
+
+            string[] args = WaitForArgs(robot, 15000);
+            Assert.NotNull(args);
+            Assert.Equal("/cs:Robot", args[args.Length - 1]);
+        }
+
+        [Fact]
         public void RunScript_DoesNotStartTheRobotWhenItsConfigHasNoConnectionForTheCompany()
         {
             string robot = WriteRobot("OTHERDB");
