@@ -159,6 +159,37 @@ namespace Fensanix.Tests.CustomersE
         }
 
         [Fact]
+        public void PartnerChosenForAFoundGlossaryIsLinkedOnOk()
+        {
+            string card = "GP" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var partner = (SAPbobsCOM.BusinessPartners)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = card;
+            Assert.Equal(0, partner.Add());
+            m_user.ObjectTables["2"] = "OCRD";
+            m_user.ClickMenu("GARRITIX_GLOSSARY_ADMINISTRATION");
+            var form = m_user.Application.Forms.ActiveForm;
+            string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            m_user.ClickMenu("1282");
+            m_user.TypeValue(form.UniqueID, "TORDENIA_0027", code);
+            m_user.PressButton(form.UniqueID, "1");
+            m_user.ClickMenu("1281");
+            m_user.TypeValue(form.UniqueID, "TORDENIA_0027", code);
+            m_user.PressButton(form.UniqueID, "1");
+
+            Assert.True(m_user.ChooseFromList(form.UniqueID, "TORDENIA_1111", row => (string)row["CardCode"] == card, "TORDENIA_1113", 1));
+            m_user.PressButton(form.UniqueID, "1");
+
+            using (var connection = Customers.IxneTorTests.OpenCompany())
+            using (var rs = SboRecordsetHelper.RunQuery(LogProvider.GetLogger(typeof(GarritixPlugInTests)),
+                "SELECT \"CardCode\" FROM \"TORDENIA_W_GLBP\" WHERE \"GlossaryCode\" = @1", connection,
+                new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("@1", code) }))
+            {
+                Assert.False(rs.EoF);
+                Assert.Equal(card, rs.GetTypedValue<string>("CardCode"));
+            }
+        }
+
+        [Fact]
         public void UnknownGlossaryIsReportedAndAFoundOneIsDeletedFromItsRightClickMenu()
         {
             m_user.ClickMenu("GARRITIX_GLOSSARY_ADMINISTRATION");
@@ -167,6 +198,7 @@ namespace Fensanix.Tests.CustomersE
             m_user.TypeValue(form.UniqueID, "TORDENIA_0027", code);
             m_user.PressButton(form.UniqueID, "1");
             Assert.Contains("NoResultsFound", m_user.Application.StatusBar.LastText);
+            Assert.Equal(UI.BoFormMode.fm_FIND_MODE, form.Mode);
 
             m_user.ClickMenu("1282");
             m_user.TypeValue(form.UniqueID, "TORDENIA_0027", code);
