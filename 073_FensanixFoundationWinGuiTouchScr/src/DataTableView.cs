@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.WinGui.TouchScreen
                 for (int columnIndex = 0; columnIndex < columns; columnIndex++)
                 {
                     StyledLabel l = new StyledLabel();
-                    l.Text = rowItems[columnIndex] as string;
+                    l.Text = Convert.ToString(rowItems[columnIndex]);
                     l.AutoSize = true;
                     if (columns == 1)
                     {
