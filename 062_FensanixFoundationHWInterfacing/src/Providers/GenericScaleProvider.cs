@@ -48,6 +48,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         private List<byte[]> m_tareCommands = new List<byte[]>();
         private byte[] m_rxMsg;
         private int m_rxMsgLen;
+        private bool m_rxDiscarding;
         private int m_wantedRunLevel;
         private Thread m_workThread;
         private ManualResetEvent m_workThreadStopEvent;
@@ -238,18 +239,20 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                             s_log.Debug("Hex representation: " + ConvertStringToHex(rxdMsgStr));
                         }
                     }
+                    m_rxDiscarding = false;
                 }
-                else
+                else if (!m_rxDiscarding)
                 {
                     m_rxMsg[m_rxMsgLen] = buffer[i];
 
-                    // A reply of RxBufSize bytes with no separator is thrown away, and collecting
-                    // starts over.
+                    // A reply of RxBufSize bytes with no separator is thrown away up to the next
+                    // separator.
                     if (++m_rxMsgLen >= Defs.RxBufSize)
                     {
                         s_log.WarnFormat("{0}: Rx'd msg too long: >>>{1}<<<", this.Name, Encoding.ASCII.GetString(m_rxMsg, 0, m_rxMsgLen));
                         s_log.Debug("Hex representation: " + ConvertByteArrayToHex(m_rxMsg));
                         m_rxMsgLen = 0;
+                        m_rxDiscarding = true;
                     }
                 }
             }
