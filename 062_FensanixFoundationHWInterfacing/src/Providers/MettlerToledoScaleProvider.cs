@@ -52,6 +52,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         private int m_activeRunLevel;
         private byte[] m_rxMsg;
         private int m_rxMsgLen;
+        private bool m_rxDiscarding;
         private int m_wantedRunLevel;
 
         private Thread m_workThread;
@@ -226,7 +227,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         /// <summary>
         /// Puts bytes together into lines. CR or LF ends a line, and empty lines are skipped, so a
         /// CR LF pair produces one message. A line that fills the 120-byte buffer is logged and
-        /// thrown away.
+        /// thrown away up to its end.
         /// </summary>
         private void ProcessRxdData(byte[] buffer, int count)
         {
@@ -251,14 +252,16 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                             s_log.Error(Name + ": error processing >>>" + msg + "<<<", ex);
                         }
                     }
+                    m_rxDiscarding = false;
                 }
-                else
+                else if (!m_rxDiscarding)
                 {
                     m_rxMsg[m_rxMsgLen] = buffer[i];
                     if (++m_rxMsgLen >= Defs.RxBufSize)
                     {
                         s_log.WarnFormat("{0}: Rx'd msg too long: >>>{1}<<<", Name, Encoding.ASCII.GetString(m_rxMsg, 0, m_rxMsgLen));
                         m_rxMsgLen = 0;
+                        m_rxDiscarding = true;
                     }
                 }
             }
