@@ -70,6 +70,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         private byte[] m_rxBuf;
         private byte[] m_rxMsg;
         private int m_rxMsgLen;
+        private bool m_rxDiscarding;
         private bool m_streamMode; //true - stream weight data. 
         
         /// <summary>
@@ -359,16 +360,18 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                             s_log.Error(this.Name + ": error processing >>>" + rxdMsgStr + "<<<", ex);
                         }
                     }
+                    m_rxDiscarding = false;
                 }
-                else 
+                else if (!m_rxDiscarding)
                 {
                     m_rxMsg[m_rxMsgLen] = buffer[i];
-                    // A message that reaches 120 bytes without a line end is logged and dropped;
-                    // the rest of the line is read as a new message.
+                    // A message that reaches 120 bytes without a line end is logged and dropped
+                    // with the rest of its line.
                     if (++m_rxMsgLen >= Defs.RxBufSize)
                     {
                         s_log.WarnFormat("{0}: Rx'd msg too long: >>>{1}<<<", this.Name, System.Text.Encoding.ASCII.GetString(m_rxMsg, 0, m_rxMsgLen));
                         m_rxMsgLen = 0;
+                        m_rxDiscarding = true;
                     }
                 }
             }
