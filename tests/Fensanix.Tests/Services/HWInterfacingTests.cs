@@ -166,6 +166,41 @@ namespace Fensanix.Tests.Services
         }
 
         [Fact]
+        public void Parser_ReadsACommandThatStartsWithAnXmlDeclaration()
+        {
+            var bytes = Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><dev cmd=\"cur-weight\" name=\"scale1\"/>");
+            var data = new XmlDataParser().BufferToData(bytes, 0, bytes.Length);
+            Assert.Equal("dev", data.GetName());
+            Assert.Equal("cur-weight", data.GetAttribute("cmd"));
+        }
+
+        [Fact]
+        public void DatagramSocket_DropsAMessageLongerThanItsBufferWhole()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var peer = new TcpClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
+                using (var server = listener.AcceptSocket())
+                {
+                    var socket = new ZsDatagramSocket(server);
+                    var messages = new List<string>();
+                    socket.OnDataReceived += (buf, offset, length) => messages.Add(Encoding.ASCII.GetString(buf, offset, length));
+                    var bytes = Encoding.ASCII.GetBytes(new string('a', 1500) + "\0<dev cmd=\"ok\"/>\0");
+                    peer.GetStream().Write(bytes, 0, bytes.Length);
+                    for (int i = 0; i < 100 && messages.Count < 2 && !messages.Contains("<dev cmd=\"ok\"/>"); i++)
+                    {
+                        Thread.Sleep(20);
+                        socket.Process();
+                    }
+                    Assert.Equal(new[] { "<dev cmd=\"ok\"/>" }, messages);
+                }
+            }
+            finally { listener.Stop(); }
+        }
+
+        [Fact]
         public void ActiveWeightScale_WithoutDriverIsNotReady()
         {
             var env = new HwEnvironment("mt");
