@@ -278,6 +278,21 @@ namespace Fensanix.Tests.WinGui
         }
 
         [Fact]
+        public void DataTableViewsShowNumbersAsText()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Columns.Add("Boxes", typeof(int));
+            table.Rows.Add("Pallet 1", 12);
+            var pocket = new PocketSize.DataTableView();
+            var touch = new TouchScreen.DataTableView();
+            pocket.DataTableToShow = table;
+            touch.DataTableToShow = table;
+            Assert.Equal(new[] { "Pallet 1", "12" }, pocket.Controls[0].Controls.OfType<System.Windows.Forms.Label>().Select(l => l.Text));
+            Assert.Equal(new[] { "Pallet 1", "12" }, touch.Controls[0].Controls.OfType<System.Windows.Forms.Label>().Select(l => l.Text));
+        }
+
+        [Fact]
         public void SboFormLoadsItsTitleBarImages()
         {
             using (var form = new WinSbo.Form())
