@@ -224,5 +224,30 @@ namespace Fensanix.Tests.Services
             }
             finally { env.Terminate(true); }
         }
+
+        [Fact]
+        public void ActiveWeightScale_InSimulatedModeIsNotReady()
+        {
+            var env = new HwEnvironment("mtsim");
+            var client = new InternalClient();
+            var replies = new List<IDataBlock>();
+            client.OnMsgReceived += (s, d) => { lock (replies) replies.Add(d); };
+            try
+            {
+                client.Environment = env;
+                var add = Command("env", "add-devices");
+                var dev = add.GetNewChild("dev");
+                dev.SetAttribute("name", "mt1");
+                dev.SetAttribute("provider", "MettlerToledoActiveWeightScale");
+                dev.SetAttribute("mode", "simulated");
+                client.ProcessCommand(add);
+                // the provider steps up one run level a second, to 500 in simulated mode
+                Thread.Sleep(3500);
+
+                client.ProcessCommand(Command("dev", "tare", "mt1"));
+                Assert.Equal(FensanixErrorCodes.ProviderNotReady.ToString(), Reply(replies, "tare").GetAttribute("error"));
+            }
+            finally { env.Terminate(true); }
+        }
     }
 }
