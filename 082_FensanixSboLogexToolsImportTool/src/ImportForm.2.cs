@@ -681,10 +681,17 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 				// when the copy failed or was aborted.
 				Fensanix.Sbo.Logex.Data.Providers.TordeniaStartUpProviderBase.BlockUpdateOfDisallowedLocations = false;
 
-				using (var destinationConnection = GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+				try
 				{
-					var ozProvider = new TordeniaStartUpProvider(destinationConnection);
-					ozProvider.CacheDisallowedLocationsForPicking();
+					using (var destinationConnection = GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+					{
+						var ozProvider = new TordeniaStartUpProvider(destinationConnection);
+						ozProvider.CacheDisallowedLocationsForPicking();
+					}
+				}
+				catch (Exception ex)
+				{
+					s_log.Error("", ex);
 				}
 			}
 
