@@ -566,9 +566,16 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             {
                 TordeniaStartUpProvider.BlockUpdateOfDisallowedLocations = false;
 
-                using (var tordeniaDbConnection = GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+                try
                 {
-                    new TordeniaStartUpProvider(tordeniaDbConnection).CacheDisallowedLocationsForPicking();
+                    using (var tordeniaDbConnection = GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+                    {
+                        new TordeniaStartUpProvider(tordeniaDbConnection).CacheDisallowedLocationsForPicking();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    s_log.Error("", ex);
                 }
             }
 
