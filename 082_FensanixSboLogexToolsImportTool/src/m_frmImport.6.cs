@@ -568,10 +568,17 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 				// attempt, whether the copy succeeded, was aborted or failed. This runs on a fresh
 				// connection outside the copy's transaction.
 				TordeniaStartUpProvider.BlockUpdateOfDisallowedLocations = false;
-				using (TordeniaDbConnection openTordeniaDbConnection2 = this.GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+				try
 				{
-					TordeniaStartUpProvider tordeniaStartUpProvider = new TordeniaStartUpProvider(openTordeniaDbConnection2);
-					tordeniaStartUpProvider.CacheDisallowedLocationsForPicking();
+					using (TordeniaDbConnection openTordeniaDbConnection2 = this.GetOpenTordeniaDbConnection(m_sboConnectionStringDestination))
+					{
+						TordeniaStartUpProvider tordeniaStartUpProvider = new TordeniaStartUpProvider(openTordeniaDbConnection2);
+						tordeniaStartUpProvider.CacheDisallowedLocationsForPicking();
+					}
+				}
+				catch (Exception e3)
+				{
+					m_frmImport.s_log.Error("", e3);
 				}
 			}
 			if (flag)
