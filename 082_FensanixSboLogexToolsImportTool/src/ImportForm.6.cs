@@ -341,7 +341,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 							NextContent(reader);
 							index++;
 						}
-						if (bo == null)
+						bool isNewConfig = bo == null;
+						if (isNewConfig)
 						{
 							bo = new TordeniaThreePLInvoicingConfig();
 							bo.Code = code;
@@ -354,7 +355,14 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 							bo.ItemCode = parameterValues[7];
 						}
 						bo.IsActive = parameterValues[8].Equals("Y");
-						provider.UpdateBO(bo, false, false);
+						if (isNewConfig)
+						{
+							provider.AddBO(bo);
+						}
+						else
+						{
+							provider.UpdateBO(bo, false, false);
+						}
 						// Steps past the config's end element to the next config, or to the
 						// section's end element, which ends the outer loop.
 						reader.Read();
