@@ -41,6 +41,22 @@ namespace Fensanix.Tests.ImportTool
         }
 
         [Fact]
+        public void ThreePLInvoicing_AConfigTheCompanyLacksIsAdded()
+        {
+            Company.Run("DELETE FROM \"TORDENIA_3PIC\" WHERE \"Code\" = 'ITPL1'");
+            string file = ImportToolRun.File_("<?xml version=\"1.0\" encoding=\"utf-8\"?>", "<Root>", "  <ThreePLInvoicingTab>", "    <ITPL1>",
+                "      <Code>ITPL1</Code><Name>Storage</Name><Canceled>N</Canceled><UserSign>1</UserSign><CreateDate>20261216</CreateDate>",
+                "      <CreateTime>0</CreateTime><Version>1</Version><ItemCode>NULL</ItemCode><IsActive>Y</IsActive>",
+                "    </ITPL1>", "  </ThreePLInvoicingTab>", "</Root>");
+
+            ImportToolRun window = ImportToolRun.Window;
+            window.Import(ImportForm.ImportTypes.OseSettings, file);
+
+            Assert.Empty(window.Dialogs);
+            Assert.Equal(new[] { "ITPL1|Storage|Y" }, Company.Rows("SELECT \"Code\", \"Name\", \"IsActive\" FROM \"TORDENIA_3PIC\" WHERE \"Code\" = 'ITPL1'"));
+        }
+
+        [Fact]
         public void LanguageFileToCsv_APropertyWithoutALanguageLeavesItsColumnEmpty()
         {
             // The first property has a text in language 3 only, the second in languages 3 and 8.
