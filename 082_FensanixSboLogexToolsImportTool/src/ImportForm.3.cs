@@ -398,7 +398,8 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
 
         /// <summary>
         /// The destination keeps a single serial shipping counter record. Its first record is
-        /// removed and the source's first record is added in its place.
+        /// removed and the source's first record is added in its place; a source without one
+        /// leaves the destination's as it is.
         /// </summary>
         private void AddSSCC(TordeniaDbConnection dbSourceConn, TordeniaDbConnection dbDestConn)
         {
@@ -406,17 +407,20 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
             Application.DoEvents();
             TordeniaSSCCProvider tordeniaSSCCProviderInSource = new TordeniaSSCCProvider(dbSourceConn);
             TordeniaSSCCProvider tordeniaSSCCProviderInDest = new TordeniaSSCCProvider(dbDestConn);
+            TordeniaSSCC sourceSSCC = tordeniaSSCCProviderInSource.GetFirstBO();
 
             // Delete current sscc
             TordeniaSSCC tordeniaSSCC = tordeniaSSCCProviderInDest.GetFirstBO();
-            if (tordeniaSSCC != null)
+            if (tordeniaSSCC != null && sourceSSCC != null)
             {
                 tordeniaSSCCProviderInDest.DeleteBO(tordeniaSSCC);
             }
 
             // Add the processed ones
-            tordeniaSSCC = tordeniaSSCCProviderInSource.GetFirstBO();
-            tordeniaSSCCProviderInDest.AddBO(tordeniaSSCC);
+            if (sourceSSCC != null)
+            {
+                tordeniaSSCCProviderInDest.AddBO(sourceSSCC);
+            }
         }
 
         /// <summary>
