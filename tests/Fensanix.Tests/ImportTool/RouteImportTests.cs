@@ -33,5 +33,21 @@ namespace Fensanix.Tests.ImportTool
             Assert.Equal(new[] { "IT-MON|Monday tour|1|IT-DOCK" }, Company.Rows("SELECT \"Code\", \"Name\", \"WeekDay\", \"StandardLoadingDock\" FROM \"TORDENIA_RTTH\" WHERE \"Code\" LIKE 'IT-%'"));
             Assert.Equal(new[] { "IT-R2|1", "IT-R1|2" }, Company.Rows("SELECT \"CardCode\", \"Sequence\" FROM \"TORDENIA_RTTL\" WHERE \"ParentCode\" LIKE 'IT-%' ORDER BY \"Sequence\""));
         }
+
+        [Fact]
+        public void RouteTemplates_ALineOfATemplateNotInTheHeaderFileStoresNothing()
+        {
+            OseImportTests.SeedWarehouse();
+            OseImportTests.SeedStorageLocation("IT-DOCK", "Dock", "DOCK", "TORDENIA_OSDO");
+            Company.Run("UPDATE \"TORDENIA_OSEL\" SET \"IsDestinationForPicking\" = 'Y' WHERE \"Code\" = 'IT-DOCK'",
+                "UPDATE \"TORDENIA_OSDO\" SET \"IsLoadingDock\" = 'Y' WHERE \"Code\" = 'IT-DOCK'",
+                "DELETE FROM \"OCRD\" WHERE \"CardCode\" = 'IT-R1'", "INSERT INTO \"OCRD\" (\"CardCode\", \"CardName\") VALUES ('IT-R1', 'Customer 1')");
+
+            string status = ImportToolRun.Window.ImportRoutes(ImportToolRun.File_("Code,Name,Weekday,StandardLoadingDock", "IT-TUE,Tuesday,2,IT-DOCK"),
+                ImportToolRun.File_("ParentCode,CardCode,Sequence", "IT-TUE,IT-R1,1", "IT-WED,IT-R1,2"));
+
+            Assert.Equal("Error", status);
+            Assert.Empty(Company.Rows("SELECT \"Code\" FROM \"TORDENIA_RTTH\" WHERE \"Code\" = 'IT-TUE'"));
+        }
     }
 }
