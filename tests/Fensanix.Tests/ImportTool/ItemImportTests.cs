@@ -63,6 +63,21 @@ namespace Fensanix.Tests.ImportTool
         }
 
         [Fact]
+        public void BatchAttributes_ACodeListedForOneItemIsStillDeletedFromAnother()
+        {
+            SeedItems();
+            Company.Run("DELETE FROM \"TORDENIA_IBAT\" WHERE \"ItemCode\" LIKE 'IT-%'");
+            ImportToolRun window = ImportToolRun.Window;
+            window.Import(ImportForm.ImportTypes.ItemBatchAttributes, ImportToolRun.File_("ItemCode,BatchAttributeCode,ValueEntryOption", "IT-ITEM1,LOT,OPTIONAL", "IT-ITEM2,LOT,OPTIONAL"));
+
+            string status = window.Import(ImportForm.ImportTypes.ItemBatchAttributes, ImportToolRun.File_("ItemCode,BatchAttributeCode,ValueEntryOption", "IT-ITEM1,LOT,OPTIONAL", "IT-ITEM2,COLOR,OPTIONAL"));
+
+            Assert.Equal("Import finished", status);
+            Assert.Equal(new[] { "IT-ITEM1|LOT", "IT-ITEM2|COLOR" },
+                Company.Rows("SELECT \"ItemCode\", \"BatchAttributeCode\" FROM \"TORDENIA_IBAT\" WHERE \"ItemCode\" LIKE 'IT-%' ORDER BY 1, 2"));
+        }
+
+        [Fact]
         public void FileWithoutItemCodeColumn_StopsWithItsMessageAndWritesNothing()
         {
             SeedItems();
