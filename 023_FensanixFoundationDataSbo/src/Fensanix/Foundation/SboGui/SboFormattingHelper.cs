@@ -74,7 +74,7 @@ namespace Fensanix.Foundation.SboGui
 
         public static string DateTimeToString(DateTime value)
         {
-            return value.ToString(GetDateFormat());
+            return value.ToString(GetDateFormat(), CultureInfo.InvariantCulture);
         }
 
         public static DateTime DateTimeParse(string value)
