@@ -272,8 +272,8 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
         /// <param name="backColor">Background color</param>
         public void SetBackColorForCell(int rowNumber, int columnIndex, Color backColor)
         {
-            // Swaps red and blue to the BGR integer order, as in the column font colour.
-            Color sboColor = System.Drawing.Color.FromArgb(backColor.B, backColor.G, backColor.R);
+            // Swaps red and blue to the BGR integer order and drops alpha, as in the column font colour.
+            Color sboColor = System.Drawing.Color.FromArgb(0, backColor.B, backColor.G, backColor.R);
             this.InternalSboGridObject.CommonSetting.SetCellBackColor(rowNumber, columnIndex, sboColor.ToArgb());
         }
 
@@ -285,14 +285,14 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
         /// <param name="fontColor">Font color</param>
         public void SetFontColorForCell(int rowNumber, int columnIndex, Color fontColor)
         {
-            Color sboColor = System.Drawing.Color.FromArgb(fontColor.B, fontColor.G, fontColor.R);
+            Color sboColor = System.Drawing.Color.FromArgb(0, fontColor.B, fontColor.G, fontColor.R);
             this.InternalSboGridObject.CommonSetting.SetCellFontColor(rowNumber, columnIndex, sboColor.ToArgb());
         }
 
         public void HideTextForCell(int row, int column)
         {
             // Text is hidden by painting it light grey at font size 1, not by clearing the value.
-            Color hideColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            Color hideColor = System.Drawing.Color.FromArgb(0, 231, 231, 231);
             this.InternalSboGridObject.CommonSetting.SetCellFontColor(row, column, hideColor.ToArgb());
             this.InternalSboGridObject.CommonSetting.SetCellFontSize(row, column, 1);
         }
