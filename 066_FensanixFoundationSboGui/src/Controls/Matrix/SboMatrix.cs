@@ -64,17 +64,17 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
 
         public void SetBackColorForCell(int rowNumber, int columnIndex, System.Drawing.Color backColor)
         {
-            // FromArgb(B, G, R) swaps red and blue, so the packed int holds red in its lowest byte
-            // and blue in the third, with alpha 255. Example: Color.Red (255, 0, 0) becomes
-            // 0xFF0000FF.
-            System.Drawing.Color backcolorModified = System.Drawing.Color.FromArgb(backColor.B, backColor.G, backColor.R);
+            // FromArgb(0, B, G, R) swaps red and blue, so the packed int holds red in its lowest byte
+            // and blue in the third, with alpha 0. Example: Color.Red (255, 0, 0) becomes
+            // 0x000000FF.
+            System.Drawing.Color backcolorModified = System.Drawing.Color.FromArgb(0, backColor.B, backColor.G, backColor.R);
             InternalSboMatrixObject.CommonSetting.SetCellBackColor(rowNumber, columnIndex, backcolorModified.ToArgb());
         }
 
         public void SetFontColorForCell(int rowNumber, int columnIndex, System.Drawing.Color fontColor)
         {
             // Same red and blue swap as SetBackColorForCell.
-            System.Drawing.Color fontColorModified = System.Drawing.Color.FromArgb(fontColor.B, fontColor.G, fontColor.R);
+            System.Drawing.Color fontColorModified = System.Drawing.Color.FromArgb(0, fontColor.B, fontColor.G, fontColor.R);
             InternalSboMatrixObject.CommonSetting.SetCellFontColor(rowNumber, columnIndex, fontColorModified.ToArgb());
         }
 
@@ -516,7 +516,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Matrix
         {
             // Hides text by drawing it light grey at font size 1, and leaves the cell value as is.
             // UnhideTextForCell must reset both settings.
-            System.Drawing.Color fontColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            System.Drawing.Color fontColor = System.Drawing.Color.FromArgb(0, 231, 231, 231);
 
             InternalSboMatrixObject.CommonSetting.SetCellFontColor(row, column, fontColor.ToArgb());
 
