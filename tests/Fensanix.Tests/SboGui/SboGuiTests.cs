@@ -190,6 +190,19 @@ namespace Fensanix.Tests.SboGui
         }
 
         [Fact]
+        public void ClearingAComboSelectionKeepsItsValuesInTheirOrder()
+        {
+            var combo = OpenXmlBuiltForm().Controls.Add<Fensanix.Foundation.SboGui.Controls.ComboBox.SboComboBox>("CB_WHS");
+            combo.ValidValues.Add("", "");
+            combo.ValidValues.Add("01", "Main");
+            combo.ValidValues.Add("02", "Second");
+            combo.SetSelection("01");
+
+            combo.ClearSelection();
+            Assert.Equal(new[] { "", "01", "02" }, new[] { combo.ValidValues[0].Value, combo.ValidValues[1].Value, combo.ValidValues[2].Value });
+        }
+
+        [Fact]
         public void StatusBarMessageKeepsTimeAndTypeAndAppendsArgumentsWithoutPlaceholders()
         {
             m_addOn.SetStatusBarMessage("Saved {0}", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Warning, "A1");
