@@ -46,6 +46,7 @@ namespace Fensanix.Tests.SboGui
     {
         public int Presses;
         public bool CancelPress;
+        public bool RefuseData;
 
         public XmlBuiltForm(SboAddOn parent, string formUID, SboForm parentForm) : base(parent, formUID, parentForm) { }
 
@@ -70,6 +71,11 @@ namespace Fensanix.Tests.SboGui
                 if (e.BeforeAction && Controls.Get<SboEditText>("ED_QTY").Value == "fail")
                     throw new InvalidOperationException("quantity refused");
             };
+        }
+
+        protected override void OnDataAdd(SboForm sboForm, FormDataEventArgs e)
+        {
+            e.Cancel = RefuseData;
         }
     }
 
@@ -200,6 +206,17 @@ namespace Fensanix.Tests.SboGui
 
             combo.ClearSelection();
             Assert.Equal(new[] { "", "01", "02" }, new[] { combo.ValidValues[0].Value, combo.ValidValues[1].Value, combo.ValidValues[2].Value });
+        }
+
+        [Fact]
+        public void DataAddRefusedByOneFormOfAUidIsNotLetThroughByTheNext()
+        {
+            var form = OpenXmlBuiltForm();
+            form.RefuseData = true;
+            // A second form of the same client form that finds the data valid.
+            m_addOn.AddSboForm(new XmlBuiltForm(m_addOn, form.UniqueID, null), false);
+
+            Assert.False(m_app.RaiseFormDataEvent(new UI.BusinessObjectInfo { FormUID = form.UniqueID, FormTypeEx = "TEST_0001", EventType = UI.BoEventTypes.et_FORM_DATA_ADD, BeforeAction = true }));
         }
 
         [Fact]
