@@ -89,7 +89,7 @@ namespace Fensanix.Tests.AddOnForms
 
         /// <summary>
         /// Closes an embedded .NET form as the user does (the close box of its client form, whose container
-        /// closes the form on the form's own thread), then ends that thread's message loop, which runs on
+        /// closes the form on the form's own thread), then ends that thread's message loop, should it run on
         /// after the form: Mono's Application.ExitThread would post the quit to the test host's first
         /// WinForms thread (see AddOnJobs.AddOnThread), so the quit goes to a window made on the form's thread.
         /// A user action given runs on the form's thread before the close box, which is left out when the
