@@ -1290,7 +1290,7 @@ namespace Fensanix.Foundation.SboGui
 			{
 				// This runs on the background thread started by HandleAutoMessageBox, not on the
 				// caller's thread, so the failure is logged there.
-				s_log.Error("Couldn't handle message box(es).", new FensanixException("Couldn't handle message box(es)."));
+				s_log.Error("Couldn't handle message box(es).");
 			}
 		}
 

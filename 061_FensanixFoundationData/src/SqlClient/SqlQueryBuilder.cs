@@ -97,8 +97,9 @@ namespace Fensanix.Foundation.Data.SqlClient
         public override string DateTimeAtOffset(double offsetInDays, params object[] expr)
         {
             // DATEADD truncates a fractional number, so the fraction of a day is added in milliseconds.
-            if (offsetInDays != Math.Truncate(offsetInDays))
-                return "DATEADD( millisecond, " + AsType((int)Math.Round((offsetInDays - Math.Truncate(offsetInDays)) * 86400000.0), DbType.Int32) + ", " + DateTimeAtOffset(Math.Truncate(offsetInDays), expr) + " )";
+            double wholeDays = Math.Truncate(offsetInDays);
+            if (offsetInDays != wholeDays)
+                return "DATEADD( millisecond, " + AsType((int)Math.Round((offsetInDays - wholeDays) * 86400000.0), DbType.Int32) + ", " + DateTimeAtOffset(wholeDays, expr) + " )";
 
             if (expr == null || expr.Length < 1)
             {
