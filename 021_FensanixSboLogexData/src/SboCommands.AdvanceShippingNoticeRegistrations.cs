@@ -170,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseLine");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)baseLine, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(baseLine, dbTool.CultureInfo));
             }
 
             if (userSign != null)
@@ -178,7 +178,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "UserSign");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)userSign, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(userSign, dbTool.CultureInfo));
             }
 
             return qb.ToString();
@@ -206,7 +206,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "UserSign");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((int)userSign, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(userSign, dbTool.CultureInfo));
             }
 
             return qb.ToString();
@@ -239,7 +239,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseEntry");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)baseEntry, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(baseEntry, dbTool.CultureInfo));
             }
             else
             {
@@ -264,7 +264,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseLine");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)baseLine, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(baseLine, dbTool.CultureInfo));
             }
 
 
@@ -336,7 +336,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append("\r\n  AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseEntry");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)baseEntry, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(baseEntry, dbTool.CultureInfo));
             }
             else
             {
@@ -358,7 +358,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qb.Append("\r\n  AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseLine");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)baseLine, dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(baseLine, dbTool.CultureInfo));
             }
             // Only open registration lines ('O') are read, the same rule the close query uses to
             // pick its rows.
@@ -383,7 +383,7 @@ namespace Fensanix.Sbo.Logex.Data
             qb.Append("\r\n  AND ");
             SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "UserSign");
             qb.Append(" = ");
-            qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((Int32)userID, dbTool.CultureInfo));
+            qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(userID, dbTool.CultureInfo));
             
             return qb.ToString();
         }

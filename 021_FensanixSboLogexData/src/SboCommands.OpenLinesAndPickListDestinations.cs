@@ -193,8 +193,8 @@ namespace Fensanix.Sbo.Logex.Data
                 And.EscTableColumnName("OQCN", "CatName").
                 Eq.AppendConstantValues(categoryName);
 
-            // The cast produces the finished SQL text from the builder.
-            return (string)queryBuilder;
+            // The builder converts implicitly to the finished SQL text.
+            return queryBuilder;
         }
 
         #endregion

@@ -37,8 +37,8 @@ namespace Fensanix.Sbo.Logex.Data
                 // an empty U_TORDENIA_BBDT yields DueDate.
                 qryBuilder.AppendFormat(", CASE WHEN {0} = {1} THEN current_timestamp WHEN {0} = {2} THEN " + qryBuilder.IFNULL + "( {3}, {4} ) ELSE {4} END AS {5}",
                     SqlCommandHelper.EscapeTableColumnName("WOR1", "U_TORDENIA_BBDO"),
-                    SqlCommandHelper.FormatAndEscapeColumnValue((object)"P", cultureDatabase),
-                    SqlCommandHelper.FormatAndEscapeColumnValue((object)"B", cultureDatabase),
+                    SqlCommandHelper.FormatAndEscapeColumnValue("P", cultureDatabase),
+                    SqlCommandHelper.FormatAndEscapeColumnValue("B", cultureDatabase),
                     SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_BBDT"),
                     SqlCommandHelper.EscapeTableColumnName("OWOR", "DueDate"),
                     SqlCommandHelper.EscapeColumnName("DocDueDate"));
@@ -145,7 +145,7 @@ namespace Fensanix.Sbo.Logex.Data
             // An empty U_TORDENIA_PLTY counts as missing, so both '' and NULL give 'PRD'.
             qryBuilder.AppendFormat(", " + qryBuilder.IFNULL + "( NULLIF( {0}, '' ), {1} ) AS {2} ",
                 SqlCommandHelper.EscapeTableColumnName("OWOR", "U_TORDENIA_PLTY"),
-                SqlCommandHelper.FormatAndEscapeColumnValue((object)"PRD", cultureDatabase),
+                SqlCommandHelper.FormatAndEscapeColumnValue("PRD", cultureDatabase),
                 SqlCommandHelper.EscapeColumnName("PickListType")
             );
             qryBuilder.Append(", ");
@@ -265,7 +265,7 @@ namespace Fensanix.Sbo.Logex.Data
             query.Append(" AND ");
             query.Append(SqlCommandHelper.EscapeTableColumnName("CRD1", "AdresType"));
             query.Append(" = ");
-            query.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object)"S", dbTool.CultureInfo));
+            query.Append(SqlCommandHelper.FormatAndEscapeColumnValue("S", dbTool.CultureInfo));
 
             // The helper's text ends before the ON clause, which is written right after it.
             // Batches are matched to the line by entry, line number and object type.

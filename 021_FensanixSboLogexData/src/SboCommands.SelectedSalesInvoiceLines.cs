@@ -108,7 +108,7 @@ namespace Fensanix.Sbo.Logex.Data
             qryBuilder.Append(" AND ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableColumnName("CRD1", "AdresType"));
             qryBuilder.Append(" = ");
-            qryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object)"S", dbTool.CultureInfo));
+            qryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("S", dbTool.CultureInfo));
             qryBuilder.Append("\r\n LEFT JOIN ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName("OSHP"));  // OSHP
             qryBuilder.Append(" ON ");
@@ -189,14 +189,14 @@ namespace Fensanix.Sbo.Logex.Data
                 qryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qryBuilder, "OINV", "PartSupply"); // OINV.PartSupply
                 qryBuilder.Append(" = ");
-                qryBuilder.Append(qryBuilder.AsOwnType((object)"N"));
+                qryBuilder.Append(qryBuilder.AsOwnType("N"));
             }
             if (getMissingLinesForSalesBoms) // filter components only
             {
                 qryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(qryBuilder, "INV1", "TreeType"); // INV1.TreeType
                 qryBuilder.Append(" = ");
-                qryBuilder.Append(qryBuilder.AsOwnType((object)"I"));
+                qryBuilder.Append(qryBuilder.AsOwnType("I"));
             }
             if (includeOrderBy)
             {

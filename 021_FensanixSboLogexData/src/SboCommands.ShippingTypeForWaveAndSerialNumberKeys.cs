@@ -1,6 +1,5 @@
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
-using DbQueryBuilderBase = Fensanix.Foundation.Data.DbClient.DbQueryBuilder;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System;
@@ -26,15 +25,15 @@ namespace Fensanix.Sbo.Logex.Data
       qb.Append("SELECT DISTINCT ");
       // The order-side shipping type is preferred over the invoice-side one. When neither join
       // matched, the flag comes back as 'N' rather than null, so callers always get a value.
-      qb.AppendFormat(" COALESCE( {0}, {1}, '{2}' ) AS {3} ", (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUSH"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUSH"), (object) "N", (object) SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUSH"));
-      qb.AppendFormat(", COALESCE( {0}, {1}, '{2}' ) AS {3} ", (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUIN"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUIN"), (object) "N", (object) SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUIN"));
+      qb.AppendFormat(" COALESCE( {0}, {1}, '{2}' ) AS {3} ", SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUSH"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUSH"), "N", SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUSH"));
+      qb.AppendFormat(", COALESCE( {0}, {1}, '{2}' ) AS {3} ", SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUIN"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUIN"), "N", SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUIN"));
       qb.Flags(QBF.NewLine);
       // There is no literal fallback here, so the code and name are null when neither the order
       // nor the invoice side resolved a shipping type.
-      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), (object) SqlCommandHelper.EscapeColumnName("TrnspCode"));
-      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), (object) SqlCommandHelper.EscapeColumnName("TrnspName"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), SqlCommandHelper.EscapeColumnName("TrnspCode"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), SqlCommandHelper.EscapeColumnName("TrnspName"));
       qb.Append(", ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_RTHE", "IsPOD");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_RTHE", "IsPOD");
       // This flag is set after the select list and the route column are written. Moving it earlier
       // changes how the quoted defaults in the select list are emitted.
       qb.Flags(QBF.ApostrophesToQuotes);
@@ -43,94 +42,94 @@ namespace Fensanix.Sbo.Logex.Data
       qb.Append(" INNER JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLHE"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLHE", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLHE", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "DocEntry");
       qb.Append(" INNER JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLPL"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "BaseEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "BaseEntry");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "LineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "LineNum");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "BaseLine");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "BaseLine");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "BaseType");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "BaseType");
       // Only pick list lines whose base type is the given constant are joined to proposal lines.
       // Lines of other base types are dropped by this inner join.
-      qb.Append(" = ", (object) qb.AsString("TORDENIA_PLPH"));
+      qb.Append(" = ", qb.AsString("TORDENIA_PLPH"));
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_RTHE"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_RTHE", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_RTHE", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLHE", "RouteKey");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLHE", "RouteKey");
       // This is a left join so that lines whose pick list has no route are still returned. For
       // those lines the proof-of-delivery column is null.
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("RDR1"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "RDR1", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "RDR1", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseEntry");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "RDR1", "LineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "RDR1", "LineNum");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseLine");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseLine");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "RDR1", "ObjType");
+      SqlCommandHelper.AddTableColumnName(qb, "RDR1", "ObjType");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseType");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseType");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("ORDR"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "RDR1", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "RDR1", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "ORDR", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "ORDR", "DocEntry");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("OSHP"));
-      qb.AppendFormat(" {0} ON ", (object) SqlCommandHelper.EscapeTableName("OSHP1"));
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "OSHP1", "TrnspCode");
+      qb.AppendFormat(" {0} ON ", SqlCommandHelper.EscapeTableName("OSHP1"));
+      SqlCommandHelper.AddTableColumnName(qb, "OSHP1", "TrnspCode");
       qb.Append(" = ");
       // The sales order line's transport code wins unless it equals -1; in that case the order
       // header's code is used. For example, a line code of 3 joins shipping type 3, and a line
       // code of -1 with a header code of 5 joins shipping type 5.
-      qb.AppendFormat("CASE WHEN {0} = {1} THEN {2} ELSE {0} END", (object) SqlCommandHelper.EscapeTableColumnName("RDR1", "TrnsCode"), (object) SqlCommandHelper.FormatAndEscapeColumnValue((object) -1, dbTool.CultureInfo), (object) SqlCommandHelper.EscapeTableColumnName("ORDR", "TrnspCode"));
+      qb.AppendFormat("CASE WHEN {0} = {1} THEN {2} ELSE {0} END", SqlCommandHelper.EscapeTableColumnName("RDR1", "TrnsCode"), SqlCommandHelper.FormatAndEscapeColumnValue(-1, dbTool.CultureInfo), SqlCommandHelper.EscapeTableColumnName("ORDR", "TrnspCode"));
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("INV1"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "INV1", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "INV1", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseEntry");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "INV1", "LineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "INV1", "LineNum");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseLine");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseLine");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "INV1", "ObjType");
+      SqlCommandHelper.AddTableColumnName(qb, "INV1", "ObjType");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLPL", "BaseType");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLPL", "BaseType");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("OINV"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "INV1", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "INV1", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "OINV", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "OINV", "DocEntry");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("OSHP"));
-      qb.AppendFormat(" {0} ON ", (object) SqlCommandHelper.EscapeTableName("OSHP2"));
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "OSHP2", "TrnspCode");
+      qb.AppendFormat(" {0} ON ", SqlCommandHelper.EscapeTableName("OSHP2"));
+      SqlCommandHelper.AddTableColumnName(qb, "OSHP2", "TrnspCode");
       qb.Append(" = ");
       // Same rule as the order join, applied to the invoice line and its header, so a pick list
       // line based on an invoice resolves its own shipping type.
-      qb.AppendFormat("CASE WHEN {0} = {1} THEN {2} ELSE {0} END", (object) SqlCommandHelper.EscapeTableColumnName("INV1", "TrnsCode"), (object) SqlCommandHelper.FormatAndEscapeColumnValue((object) -1, dbTool.CultureInfo), (object) SqlCommandHelper.EscapeTableColumnName("OINV", "TrnspCode"));
+      qb.AppendFormat("CASE WHEN {0} = {1} THEN {2} ELSE {0} END", SqlCommandHelper.EscapeTableColumnName("INV1", "TrnsCode"), SqlCommandHelper.FormatAndEscapeColumnValue(-1, dbTool.CultureInfo), SqlCommandHelper.EscapeTableColumnName("OINV", "TrnspCode"));
       qb.Append(" WHERE ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLHE", "WaveKey");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLHE", "WaveKey");
       // The wave key is passed as an int, so no text escaping is needed.
-      qb.Append(" = ", (object) waveKey);
-      return ((object) qb).ToString();
+      qb.Append(" = ", waveKey);
+      return qb.ToString();
     }
 
     /// <summary>
@@ -145,48 +144,48 @@ namespace Fensanix.Sbo.Logex.Data
     {
       DbQueryBuilder qb = dbTool.GetQueryBuilder(false);
       qb.Append("SELECT ");
-      SqlCommandHelper.AddTableColumnNameWithAs((DbQueryBuilderBase) qb, "TORDENIA_DLPL", "InternalKey", "InternalKey");
+      SqlCommandHelper.AddTableColumnNameWithAs(qb, "TORDENIA_DLPL", "InternalKey", "InternalKey");
       qb.Append(" FROM ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_DLPL"));
       qb.Append(" INNER JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_PLLI"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_DLPL", "PickListLineDocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_DLPL", "PickListLineDocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "DocEntry");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_DLPL", "PickListLineLineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_DLPL", "PickListLineLineNum");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "LineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "LineNum");
       qb.Append(" INNER JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("TORDENIA_MVLI"));
       // Move lines are read without shared locks, so rows from moves that are still in progress
       // can be seen.
       qb.Append(qb.WITH_NOLOCK);
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_DLPL", "MoveLineDocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_DLPL", "MoveLineDocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_MVLI", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_MVLI", "DocEntry");
       qb.Append(" AND ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_DLPL", "MoveLineLineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_DLPL", "MoveLineLineNum");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_MVLI", "LineNum");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_MVLI", "LineNum");
       qb.Append(" WHERE ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_PLLI", "LineStatus");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_PLLI", "LineStatus");
       qb.Append(" = ");
-      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object) "O", cultureDatabase));
+      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue("O", cultureDatabase));
       // The parentheses keep the OR between the destination and master unit inside the open-status
       // filter. Without them, closed lines with a matching master unit would also be returned.
       qb.Append(" AND (");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_MVLI", "DestLogUnitIdentKey");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_MVLI", "DestLogUnitIdentKey");
       qb.Append(" = ");
-      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object) luid, cultureDatabase));
+      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(luid, cultureDatabase));
       qb.Append(" OR ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "TORDENIA_MVLI", "MasterLUID");
+      SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_MVLI", "MasterLUID");
       qb.Append(" = ");
-      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object) luid, cultureDatabase));
+      qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(luid, cultureDatabase));
       qb.Append(" )");
-      return ((object) qb).ToString();
+      return qb.ToString();
     }
 
     internal static string GetQueryGetPurchaseOrder(
@@ -201,7 +200,7 @@ namespace Fensanix.Sbo.Logex.Data
       stringBuilder.Append(" WHERE ");
       SqlCommandHelper.AddTableColumnName(stringBuilder, "OPOR", "DocEntry");
       stringBuilder.Append(" = ");
-      stringBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object) docEntry, dbCultureInfo));
+      stringBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(docEntry, dbCultureInfo));
       return stringBuilder.ToString();
     }
 
@@ -219,34 +218,34 @@ namespace Fensanix.Sbo.Logex.Data
       qb.Append("SELECT DISTINCT ");
       // The nested null check gives the line's shipping type first, then the header's, then 'N'.
       // It uses the builder's dialect-specific IFNULL keyword.
-      qb.AppendFormat(" {0}( {1}, {0}({2}, 'N' )) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUSH"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUSH"), (object) SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUSH"));
-      qb.AppendFormat(", {0}( {1}, {0}({2}, 'N' )) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUIN"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUIN"), (object) SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUIN"));
-      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), (object) SqlCommandHelper.EscapeColumnName("TrnspCode"));
-      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", (object) qb.IFNULL, (object) SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), (object) SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), (object) SqlCommandHelper.EscapeColumnName("TrnspName"));
+      qb.AppendFormat(" {0}( {1}, {0}({2}, 'N' )) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUSH"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUSH"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUSH"));
+      qb.AppendFormat(", {0}( {1}, {0}({2}, 'N' )) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "U_TORDENIA_AUIN"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "U_TORDENIA_AUIN"), SqlCommandHelper.EscapeColumnName("U_TORDENIA_AUIN"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspCode"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspCode"), SqlCommandHelper.EscapeColumnName("TrnspCode"));
+      qb.AppendFormat(", {0}( {1}, {2}) AS {3} ", qb.IFNULL, SqlCommandHelper.EscapeTableColumnName("OSHP1", "TrnspName"), SqlCommandHelper.EscapeTableColumnName("OSHP2", "TrnspName"), SqlCommandHelper.EscapeColumnName("TrnspName"));
       qb.Append(" FROM ");
       qb.Append(SqlCommandHelper.EscapeTableName("ODLN"));
       qb.Append(" INNER JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("DLN1"));
       qb.Append(" ON ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "DLN1", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "DLN1", "DocEntry");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "ODLN", "DocEntry");
+      SqlCommandHelper.AddTableColumnName(qb, "ODLN", "DocEntry");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("OSHP"));
-      qb.AppendFormat(" {0} ON ", (object) SqlCommandHelper.EscapeTableName("OSHP1"));
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "OSHP1", "TrnspCode");
+      qb.AppendFormat(" {0} ON ", SqlCommandHelper.EscapeTableName("OSHP1"));
+      SqlCommandHelper.AddTableColumnName(qb, "OSHP1", "TrnspCode");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "DLN1", "TrnsCode");
+      SqlCommandHelper.AddTableColumnName(qb, "DLN1", "TrnsCode");
       qb.Append(" LEFT JOIN ");
       qb.Append(SqlCommandHelper.EscapeTableName("OSHP"));
-      qb.AppendFormat(" {0} ON ", (object) SqlCommandHelper.EscapeTableName("OSHP2"));
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "OSHP2", "TrnspCode");
+      qb.AppendFormat(" {0} ON ", SqlCommandHelper.EscapeTableName("OSHP2"));
+      SqlCommandHelper.AddTableColumnName(qb, "OSHP2", "TrnspCode");
       qb.Append(" = ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "ODLN", "TrnspCode");
+      SqlCommandHelper.AddTableColumnName(qb, "ODLN", "TrnspCode");
       qb.Append(" WHERE ");
-      SqlCommandHelper.AddTableColumnName((DbQueryBuilderBase) qb, "ODLN", "DocEntry");
-      qb.Append(" = ", (object) docEntry);
-      return ((object) qb).ToString();
+      SqlCommandHelper.AddTableColumnName(qb, "ODLN", "DocEntry");
+      qb.Append(" = ", docEntry);
+      return qb.ToString();
     }
 
     /// <summary>
@@ -265,7 +264,7 @@ namespace Fensanix.Sbo.Logex.Data
       stringBuilder.Append(" WHERE ");
       SqlCommandHelper.AddTableColumnName(stringBuilder, "RDOC", "DocCode");
       stringBuilder.Append(" = ");
-      stringBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue((object) code, dbCultureInfo));
+      stringBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(code, dbCultureInfo));
       return stringBuilder.ToString();
     }
 
@@ -304,7 +303,7 @@ namespace Fensanix.Sbo.Logex.Data
       DbTool dbTool)
     {
       DbQueryBuilder qb = dbTool.GetQueryBuilder(false);
-      qb.Select.EscTableColumnName("TORDENIA_SENU", "InternalKey").Comma.CRLF.EscTableColumnName("TORDENIA_SENU", "SerialNumber").Comma.CRLF.EscTableColumnName("OSRN", "SysNumber").CRLF.From.EscTableName("TORDENIA_SENU").CRLF.LeftJoin.EscTableName("OSRN").On.EscTableColumnName("OSRN", "ItemCode").Eq.EscTableColumnName("TORDENIA_SENU", "ItemCode").CRLF.And.EscTableColumnName("OSRN", "DistNumber").Eq.EscTableColumnName("TORDENIA_SENU", "SerialNumber").CRLF.Where.EscTableColumnName("TORDENIA_SENU", "ItemCode").Eq.AppendConstantValues((object) itemCode);
+      qb.Select.EscTableColumnName("TORDENIA_SENU", "InternalKey").Comma.CRLF.EscTableColumnName("TORDENIA_SENU", "SerialNumber").Comma.CRLF.EscTableColumnName("OSRN", "SysNumber").CRLF.From.EscTableName("TORDENIA_SENU").CRLF.LeftJoin.EscTableName("OSRN").On.EscTableColumnName("OSRN", "ItemCode").Eq.EscTableColumnName("TORDENIA_SENU", "ItemCode").CRLF.And.EscTableColumnName("OSRN", "DistNumber").Eq.EscTableColumnName("TORDENIA_SENU", "SerialNumber").CRLF.Where.EscTableColumnName("TORDENIA_SENU", "ItemCode").Eq.AppendConstantValues(itemCode);
       // A null or empty collection leaves out the serial number filter entirely, so every serial
       // of the item matches.
       if (serialNumbers != null && serialNumbers.Count > 0)
@@ -317,21 +316,21 @@ namespace Fensanix.Sbo.Logex.Data
           // ends with an empty IN list.
           if (serialNumber != null && !string.IsNullOrEmpty(serialNumber.SerialNumber))
           {
-            qb.Append(separator).AppendConstantValues((object) serialNumber.SerialNumber);
+            qb.Append(separator).AppendConstantValues(serialNumber.SerialNumber);
             separator = ", ";
           }
         }
         qb.Append(" )");
       }
       if (itriKey.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Eq.AppendConstantValues((object) itriKey.Value);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Eq.AppendConstantValues(itriKey.Value);
       else if (forceSpecificItri)
         qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Append(" IS NULL");
       if (inStock.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "InStock").Eq.AppendConstantValues((object) (inStock.Value ? "Y" : "N"));
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "InStock").Eq.AppendConstantValues(inStock.Value ? "Y" : "N");
       if (luid.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "LUID").Eq.AppendConstantValues((object) luid.Value);
-      return ((object) qb).ToString();
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "LUID").Eq.AppendConstantValues(luid.Value);
+      return qb.ToString();
     }
 
     /// <summary>
@@ -378,43 +377,43 @@ namespace Fensanix.Sbo.Logex.Data
         .CRLF.LeftJoin.EscTableName("OSRN").On.EscTableColumnName("OSRN", "ItemCode").Eq.EscTableColumnName("TORDENIA_SENU", "ItemCode")
         .And.EscTableColumnName("OSRN", "DistNumber").Eq.EscTableColumnName("TORDENIA_SENU", "SerialNumber")
         .CRLF.LeftJoin.EscTableName("ODLN").On.EscTableColumnName("ODLN", "DocEntry").Eq.EscTableColumnName("TORDENIA_SELD", "BaseEntry")
-        .And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) "15")
+        .And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues("15")
         .CRLF.Where.Append("1 = 1");
       if (serialKey.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "SerialKey").Eq.AppendConstantValues((object) serialKey.Value);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "SerialKey").Eq.AppendConstantValues(serialKey.Value);
       if (serialNumbers != null && serialNumbers.Count > 0)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "SerialNumber").In.Append(" ( ").AppendConstantValues((object) serialNumbers).Append(" ) ");
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "SerialNumber").In.Append(" ( ").AppendConstantValues(serialNumbers).Append(" ) ");
       if (itriKey.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Eq.AppendConstantValues((object) itriKey.Value);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItriKey").Eq.AppendConstantValues(itriKey.Value);
       if (!string.IsNullOrEmpty(baseType))
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) baseType);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues(baseType);
       if (baseEntry.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) baseEntry.Value);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues(baseEntry.Value);
       if (baseLine.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").Eq.AppendConstantValues((object) baseLine.Value);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").Eq.AppendConstantValues(baseLine.Value);
       if (inStock.HasValue)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "InStock").Eq.AppendConstantValues((object) (inStock.Value ? "Y" : "N"));
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "InStock").Eq.AppendConstantValues(inStock.Value ? "Y" : "N");
       if (!string.IsNullOrEmpty(tordeniaWarehouseCode))
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "TordeniaWhsCode").Eq.AppendConstantValues((object) tordeniaWarehouseCode);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "TordeniaWhsCode").Eq.AppendConstantValues(tordeniaWarehouseCode);
       if (!string.IsNullOrEmpty(itemCode))
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItemCode").Eq.AppendConstantValues((object) itemCode);
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SENU", "ItemCode").Eq.AppendConstantValues(itemCode);
       if (!string.IsNullOrEmpty(ignoreType))
       {
-        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) ignoreType);
+        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues(ignoreType);
         if (ignoreEntry.HasValue)
-          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) ignoreEntry.Value);
+          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues(ignoreEntry.Value);
         if (ignoreLineNums != null && ignoreLineNums.Count > 0)
-          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").In.Append(" ( ").AppendConstantValues((object) ignoreLineNums).Append(" ) ");
+          qb.And.EscTableColumnName("TORDENIA_SELD", "BaseLine").In.Append(" ( ").AppendConstantValues(ignoreLineNums).Append(" ) ");
         qb.Append(")");
       }
       if (linkStatuses != null && linkStatuses.Count > 0)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").In.Append(" ( ").AppendConstantValues((object) linkStatuses).Append(" ) ");
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").In.Append(" ( ").AppendConstantValues(linkStatuses).Append(" ) ");
       if (onlyOpenLinks)
-        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").NotEq.AppendConstantValues((object) "C");
+        qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "LinkStatus").NotEq.AppendConstantValues("C");
       if (ignoreDocEntry.HasValue && !string.IsNullOrEmpty(ignoreDocType))
-        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues((object) ignoreDocType)
-          .And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues((object) ignoreDocEntry.Value).Append(")");
-      return ((object) qb).ToString();
+        qb.CRLF.And.Not.Append("(").EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues(ignoreDocType)
+          .And.EscTableColumnName("TORDENIA_SELD", "BaseEntry").Eq.AppendConstantValues(ignoreDocEntry.Value).Append(")");
+      return qb.ToString();
     }
 
     /// <summary>
@@ -439,7 +438,7 @@ namespace Fensanix.Sbo.Logex.Data
       return SboCommands.GetQueryGetLinkedDocumentSerialNumberKey(serialKey, new Collection<string>()
       {
         serialNumber
-      }, itriKey, baseType, baseEntry, baseLine, inStock, tordeniaWarehouseCode, itemCode, ignoreType, ignoreEntry, ignoreLineNums, (Collection<string>) null, false, new int?(), (string) null, dbTool);
+      }, itriKey, baseType, baseEntry, baseLine, inStock, tordeniaWarehouseCode, itemCode, ignoreType, ignoreEntry, ignoreLineNums, null, false, null, null, dbTool);
     }
   }
 }
