@@ -8,8 +8,8 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
 namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
-    /// Queries the generators call that no part of the product holds, written from their callers:
-    /// the callers take the text and run it as it is, reading the columns named here.
+    /// Queries the generators call: the callers take the text and run it as it is, reading the
+    /// columns named here.
     /// </summary>
     public static partial class SboCommands
     {

@@ -13,7 +13,7 @@ namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
     /// Queries of cycle counting, inventory locking, storage items and warehouses that the
-    /// providers call and no part holds, written from their callers.
+    /// providers call.
     /// </summary>
     public static partial class SboCommands
     {

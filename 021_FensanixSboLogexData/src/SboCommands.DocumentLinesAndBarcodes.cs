@@ -11,9 +11,8 @@ using Fensanix.Foundation.Data.SqlClient;
 namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
-    /// Queries the document, container, packaging type and sales shipping providers call that no
-    /// part of the product holds, written from their callers: the callers take the text and run
-    /// it as it is, reading the columns named here.
+    /// Queries the document, container, packaging type and sales shipping providers call: the
+    /// callers take the text and run it as it is, reading the columns named here.
     /// </summary>
     public static partial class SboCommands
     {

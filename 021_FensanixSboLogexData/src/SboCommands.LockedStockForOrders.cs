@@ -5,9 +5,8 @@ using Fensanix.Sbo.Logex.Data.SearchParams;
 namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
-    /// Queries the pick list proposal helper calls that no part of the product holds, written from
-    /// their callers: the values go in as parameters, so the callers run the returned builder,
-    /// reading the columns named here.
+    /// Queries the pick list proposal helper calls: the values go in as parameters, so the callers
+    /// run the returned builder, reading the columns named here.
     /// </summary>
     public static partial class SboCommands
     {

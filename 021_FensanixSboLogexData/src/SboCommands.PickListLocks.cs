@@ -8,8 +8,8 @@ using Fensanix.Foundation.Data.SqlClient;
 namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
-    /// Queries the pick list controller and the pick list, wave and lock providers call that no
-    /// part of the product holds, written from their callers, which read the columns named here.
+    /// Queries the pick list controller and the pick list, wave and lock providers call; the
+    /// callers read the columns named here.
     /// The queries take their values as parameters; the where clauses, which the callers hand to
     /// the business object lookups as text, hold escaped values.
     /// </summary>

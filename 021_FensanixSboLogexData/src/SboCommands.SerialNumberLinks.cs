@@ -11,8 +11,7 @@ namespace Fensanix.Sbo.Logex.Data
 {
     /// <summary>
     /// Serial number and serial number link (TORDENIA_SENU, TORDENIA_SELD) queries the serial number
-    /// providers call that no part of the product holds, written from their callers: the callers run
-    /// the text as it is and read the columns named here.
+    /// providers call: the callers run the text as it is and read the columns named here.
     /// </summary>
     public static partial class SboCommands
     {
