@@ -5,6 +5,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Shared;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -325,14 +326,14 @@ namespace Fensanix.Sbo.Logex.Data
             // This BaseType test sits in the join condition, not in the WHERE, so registrations of
             // another base type still come back from the LEFT JOIN with NULL WTQ1 columns instead
             // of being dropped.
-            qb.AppendFormat("\r\n AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+            qb.AppendFormat("\r\n AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
             qb.AppendFormat("\r\n LEFT JOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("TORDENIA_ITRI"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_ITRI", "InternalKey"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "ItemTransactionalInfoKey"));
             qb.Append("\r\n  WHERE ");
             if (baseEntry != null)
             {
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseType");
                 qb.Append(" = ");
-                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+                qb.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
                 qb.Append("\r\n  AND ");
                 SqlCommandHelper.AddTableColumnName(qb, "TORDENIA_ASND", "BaseEntry");
                 qb.Append(" = ");

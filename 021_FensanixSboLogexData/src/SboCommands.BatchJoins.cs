@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data {
 	/// <summary>
@@ -245,9 +246,9 @@ namespace Fensanix.Sbo.Logex.Data {
 			string detectBatchesByBaseType = null;
 			// baseType picks the line table. 13 reads invoice lines, 202 reads production lines,
 			// and anything else falls back to RDR1.
-			if (baseType == "13") { // Base for A/R Invoice
+			if (baseType == SboObjectTypes.SalesInvoice) { // Base for A/R Invoice
 				baseTable = "INV1";
-			} else if (baseType == "202") { // Base for production document
+			} else if (baseType == SboObjectTypes.ProductionOrder) { // Base for production document
 				baseTable = "WOR1";
 				// For production documents the batch DocType is compared with the base type value
 				// itself rather than with the line table's ObjType column.

@@ -3,6 +3,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -221,8 +222,8 @@ namespace Fensanix.Sbo.Logex.Data
 
             switch (baseType)
             {
-                case "22":
-                case "17":
+                case SboObjectTypes.PurchaseOrder:
+                case SboObjectTypes.SalesOrder:
                     queryResult = GetAllContainerLinesForSAPDocuments(docEntry, baseType, dbTool.CultureInfo, dbTool);
                     break;
                 case "TORDENIA_RTHE":

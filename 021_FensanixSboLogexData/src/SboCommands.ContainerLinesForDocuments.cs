@@ -7,6 +7,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 
 using SAPbobsCOM;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -27,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Data
             // gets the kind picked by baseType in the first branch.
             string tableObj = "ORDR";
             string tableDetail = "RDR1";
-            if (baseType == "22")
+            if (baseType == SboObjectTypes.PurchaseOrder)
             {
                 tableObj = "OPOR";
                 tableDetail = "POR1";

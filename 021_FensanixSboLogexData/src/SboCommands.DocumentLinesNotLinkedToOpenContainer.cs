@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -23,12 +24,12 @@ namespace Fensanix.Sbo.Logex.Data
             var lineTable = "RDR1";
             // Matched against TORDENIA_COLI.BaseType in the subquery, so it must stay in step with the
             // header and line tables chosen here.
-            var baseTypeString = "17";
-            if (baseType == "22")
+            var baseTypeString = SboObjectTypes.SalesOrder;
+            if (baseType == SboObjectTypes.PurchaseOrder)
             {
                 headerTable = "OPOR";
                 lineTable = "POR1";
-                baseTypeString = "22";
+                baseTypeString = SboObjectTypes.PurchaseOrder;
             }
 
             queryBuilder.Append("SELECT ");
@@ -202,7 +203,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             // The reserve invoice part is added only for purchase queries with at least one
             // reserve invoice entry. Otherwise the statement ends after the order select.
-            if (baseType == "22" && reserveInvoiceDocEntries != null && reserveInvoiceDocEntries.Count > 0)
+            if (baseType == SboObjectTypes.PurchaseOrder && reserveInvoiceDocEntries != null && reserveInvoiceDocEntries.Count > 0)
             {
                 // UNION requires the same column count and order as the first select, and it also
                 // removes identical rows.
@@ -257,7 +258,7 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(SqlCommandHelper.EscapeTableName("TORDENIA_COLI"));
                 queryBuilder.AppendFormat("\r\n  WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "LineStatus"), SqlCommandHelper.FormatAndEscapeColumnValue("O", cultureInfo));
                 queryBuilder.AppendFormat("\r\n  AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_COLI", "BaseType"),
-                    SqlCommandHelper.FormatAndEscapeColumnValue("18", cultureInfo));
+                    SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.PurchaseInvoice, cultureInfo));
                 // Excludes the edited container here too, so both branches count availability the
                 // same way.
                 if (currentContainerDocEntry.HasValue)

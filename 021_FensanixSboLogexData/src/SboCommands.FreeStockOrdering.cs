@@ -5,6 +5,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using System.Globalization;
 using System.Linq;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -31,7 +32,7 @@ namespace Fensanix.Sbo.Logex.Data
             // Batch rows are matched to a delivery line on document entry, line number and object
             // type. Matching on DocEntry alone would attach the batches of one line to every line
             // of the delivery.
-            GetBatchJoinSelectPart(qry, "BATCH", docEntry, "15", null, true, false)
+            GetBatchJoinSelectPart(qry, "BATCH", docEntry, SboObjectTypes.SalesDelivery, null, true, false)
                 .On.EscTableColumnName("BATCH", "DocEntry").Eq.EscTableColumnName("DLN1", "DocEntry").And.EscTableColumnName("BATCH", "DocLine").Eq.EscTableColumnName("DLN1", "LineNum").And.EscTableColumnName("BATCH", "DocType").Eq.EscTableColumnName("DLN1", "ObjType").CRLF.Where.EscTableColumnName("ODLN", "DocEntry").Eq.Append(SqlCommandHelper.FormatColumnValue(docEntry, dbTool.CultureInfo));
             // Prepared statement parameters are replaced by their literal values, so the returned
             // string can run as a plain query without a parameter collection.

@@ -6,6 +6,7 @@ using System.Linq;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -229,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data
             // Only document type "202" triggers this filter. It drops every logistic unit that
             // another production order has reserved, i.e. one listed in TordeniaPopc under a different
             // DocEntry. Stock reserved by this order's own DocEntry stays in the result.
-            if (docRefFilter != null && docRefFilter.DocType == "202")
+            if (docRefFilter != null && docRefFilter.DocType == SboObjectTypes.ProductionOrder)
             {
                 // IFNULL maps stock without a logistic unit to 0, so the NOT IN test never
                 // compares against NULL. Stock with no LUID therefore passes unless a key of 0 is

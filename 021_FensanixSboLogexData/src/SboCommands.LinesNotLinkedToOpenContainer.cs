@@ -5,6 +5,7 @@ using Fensanix.Sbo.Logex.Shared;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data {
     public static partial class SboCommands
@@ -16,8 +17,8 @@ namespace Fensanix.Sbo.Logex.Data {
             // null query.
             switch (baseType)
             {
-                case "22":
-                case "17":
+                case SboObjectTypes.PurchaseOrder:
+                case SboObjectTypes.SalesOrder:
                 {
                     return GetAllSAPDocumentsLinesNotLinkedToOpenContainer(docEntries, reserveInvoiceDocEntries, currentContainerDocEntry, baseType, dbTool.CultureInfo, dbTool);
                 }

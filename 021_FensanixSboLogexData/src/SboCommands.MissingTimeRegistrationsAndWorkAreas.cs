@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -64,7 +65,7 @@ namespace Fensanix.Sbo.Logex.Data
       queryBuilder.Append(" = ");
       // Restricting BaseType to 202 keeps the join to time registrations of this document type
       // only; without it rows with the same BaseEntry from other document types would be joined.
-      queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("202", CultureInfo.InvariantCulture));
+      queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.ProductionOrder, CultureInfo.InvariantCulture));
 
       //filter by UFTR udf commonitem or labor
       queryBuilder.Append("\r\n WHERE ( ");

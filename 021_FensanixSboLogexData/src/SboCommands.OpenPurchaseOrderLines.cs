@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -19,13 +20,13 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder qry = dbTool.GetQueryBuilder(false);
 
             bool first = true;
-            if (purchaseDocRef == null || purchaseDocRef.DocType == "22")
+            if (purchaseDocRef == null || purchaseDocRef.DocType == SboObjectTypes.PurchaseOrder)
             {
                 AppendOpenPurchaseLines(qry, "OPOR", "POR1", false, purchaseDocRef, itemCode, cardCode, containerDocEntry, lineNum, quantityPerUom, sboWarehouseCode);
                 first = false;
             }
 
-            if (reserveInvoicesAreAllowed && (purchaseDocRef == null || purchaseDocRef.DocType == "18"))
+            if (reserveInvoicesAreAllowed && (purchaseDocRef == null || purchaseDocRef.DocType == SboObjectTypes.PurchaseInvoice))
             {
                 if (!first)
                 {

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -275,7 +276,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qryBuilder.AppendFormat( "\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocatEnt" ), SqlCommandHelper.EscapeTableColumnName( "WOR1", "DocEntry" ) );
                 qryBuilder.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocateLn" ), SqlCommandHelper.EscapeTableColumnName( "WOR1", "LineNum" ) );
                 // 202 is the same object type value used for the TORDENIA_DOLL join below.
-                qryBuilder.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocateTp" ), "202" );
+                qryBuilder.AppendFormat( " AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName( "BATCH", "AllocateTp" ), SboObjectTypes.ProductionOrder );
             }
 
             if ( forDisassembly )
@@ -293,7 +294,7 @@ namespace Fensanix.Sbo.Logex.Data
                 SqlCommandHelper.AddTableColumnName( qryBuilder, "TORDENIA_DOLL", "ObjType" );
                 // For disassembly the TORDENIA_DOLL row is keyed on the order with LineNum -1 and has
                 // no batch condition.
-                qryBuilder.Append( " = ", qryBuilder.AsString( "202" ) );
+                qryBuilder.Append( " = ", qryBuilder.AsString( SboObjectTypes.ProductionOrder ) );
             }
             else
             {
@@ -311,7 +312,7 @@ namespace Fensanix.Sbo.Logex.Data
                 SqlCommandHelper.AddTableColumnName( qryBuilder, "WOR1", "LineNum" );
                 qryBuilder.Append( " AND " );
                 SqlCommandHelper.AddTableColumnName( qryBuilder, "TORDENIA_DOLL", "ObjType" );
-                qryBuilder.Append( " = ", qryBuilder.AsString( "202" ) );
+                qryBuilder.Append( " = ", qryBuilder.AsString( SboObjectTypes.ProductionOrder ) );
                 // A line with no batch in TORDENIA_DOLL matches any BATCH row. Otherwise the batches
                 // must be equal, with a missing BATCH row counting as ''. Examples: BatchNum NULL
                 // matches every row. BatchNum 'B1' matches only DistNumber 'B1'. With no BATCH

@@ -4,6 +4,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using System;
 using System.Data.Common;
 using System.Globalization;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -20,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data
             qryBuilder.Append(" AS ");
             qryBuilder.Append(SqlCommandHelper.EscapeColumnName("NotLockedQty"));
             qryBuilder.Append(", ");
-            SqlCommandHelper.AddStringValueColumnWithName(qryBuilder, "ObjType", "202");
+            SqlCommandHelper.AddStringValueColumnWithName(qryBuilder, "ObjType", SboObjectTypes.ProductionOrder);
             qryBuilder.Append(", ");
             SqlCommandHelper.AddTableColumnNameWithAs(qryBuilder, "OWOR", "DocEntry", "DocEntry");
             qryBuilder.Append(", ");
@@ -210,7 +211,7 @@ namespace Fensanix.Sbo.Logex.Data
 
             // The alias "BATCH" must match the alias given to the batch join and to the quantity
             // filter below, so the three must change together.
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(query, "17", "BATCH");
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(query, SboObjectTypes.SalesOrder, "BATCH");
             query.Append(", ");
             // Appended after the view's columns, so it is the last column and the first sort key.
             SqlCommandHelper.AddTableColumnName(query, "TORDENIA_RTTL", "Sequence");

@@ -7,6 +7,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -63,7 +64,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
             queryBuilder.Append(" = ");
-            queryBuilder.Append(queryBuilder.AsString("202"));
+            queryBuilder.Append(queryBuilder.AsString(SboObjectTypes.ProductionOrder));
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "LineStatus");
             queryBuilder.Append(" = ");
@@ -79,7 +80,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
             queryBuilder.Append(" = ");
-            queryBuilder.Append(queryBuilder.AsString("1250000001"));
+            queryBuilder.Append(queryBuilder.AsString(SboObjectTypes.InventoryTransferRequest));
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "LineStatus");
             queryBuilder.Append(" = ");
@@ -160,7 +161,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
             queryBuilder.Append(" = ");
-            queryBuilder.Append(queryBuilder.AsString("202"));
+            queryBuilder.Append(queryBuilder.AsString(SboObjectTypes.ProductionOrder));
 
             queryBuilder.Append("\r\n WHERE ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "DocEntry");
@@ -260,7 +261,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(" = ");
             // Values go through FormatAndEscapeColumnValue with the database culture, because this
             // method builds its SQL with a plain StringBuilder.
-            queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("202", dbCultureInfo));
+            queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.ProductionOrder, dbCultureInfo));
 
             queryBuilder.Append("\r\n WHERE ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "DocEntry");

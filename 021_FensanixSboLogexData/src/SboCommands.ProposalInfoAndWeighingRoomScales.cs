@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -153,11 +154,11 @@ namespace Fensanix.Sbo.Logex.Data
                     .CRLF.Append(" )  AS ").EscTableName(TORDENIA_PLPL)
                 .On.EscTableColumnName(WOR1, "DocEntry").Eq.EscTableColumnName(TORDENIA_PLPL, "BaseEntry")
                     .And.EscTableColumnName(WOR1, "LineNum").Eq.EscTableColumnName(TORDENIA_PLPL, "BaseLine")
-                    .And.EscTableColumnName(TORDENIA_PLPL, "BaseType").Eq.Append(queryBuilder.AsOwnType("202"))
+                    .And.EscTableColumnName(TORDENIA_PLPL, "BaseType").Eq.Append(queryBuilder.AsOwnType(SboObjectTypes.ProductionOrder))
                 .CRLF.Append(GetAllocatedBatchJoinSelectPart(BATCH, null, null, null, dbTool.CultureInfo))
                     .AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocatEnt"), SqlCommandHelper.EscapeTableColumnName(WOR1, "DocEntry"))
                     .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateLn"), SqlCommandHelper.EscapeTableColumnName(WOR1, "LineNum"))
-                    .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateTp"), "202")
+                    .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName(BATCH, "AllocateTp"), SboObjectTypes.ProductionOrder)
                 .Where.Append("(").Append(string.Join(
                                                " OR ",
                                                listOfDocLines.Select(
@@ -222,7 +223,7 @@ namespace Fensanix.Sbo.Logex.Data
                     .CRLF.Append(" )  AS ").EscTableName(TORDENIA_PLPL)
                 .On.EscTableColumnName(OWOR, "DocEntry").Eq.EscTableColumnName(TORDENIA_PLPL, "BaseEntry")
                     .And.Append(" -1 ").Eq.EscTableColumnName(TORDENIA_PLPL, "BaseLine")
-                    .And.EscTableColumnName(TORDENIA_PLPL, "BaseType").Eq.Append(queryBuilder.AsOwnType("202"))
+                    .And.EscTableColumnName(TORDENIA_PLPL, "BaseType").Eq.Append(queryBuilder.AsOwnType(SboObjectTypes.ProductionOrder))
                 .CRLF.Where.Append("(").Append(string.Join(
                                                " OR ",
                                                listOfDocLines.Select(

@@ -4,6 +4,7 @@ using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -286,7 +287,7 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
                 queryBuilder.Append(" = ");
-                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
                 queryBuilder.Append(@"
  INNER JOIN ");
                 queryBuilder.Append(SqlCommandHelper.EscapeTableName("WTQ1"));
@@ -297,7 +298,7 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
                 queryBuilder.Append(" = ");
-                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseLine");
                 queryBuilder.Append(" = ");
@@ -322,7 +323,7 @@ namespace Fensanix.Sbo.Logex.Data
                 queryBuilder.Append(" AND ");
                 SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
                 queryBuilder.Append(" = ");
-                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("202", dbTool.CultureInfo));
+                queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.ProductionOrder, dbTool.CultureInfo));
             }
 
             queryBuilder.Append(@"
@@ -386,7 +387,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_PLPL", "BaseType");
             queryBuilder.Append(" = ");
-            queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue("202", dbTool.CultureInfo));
+            queryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.ProductionOrder, dbTool.CultureInfo));
 
             queryBuilder.Append(@"
  INNER JOIN ");

@@ -6,6 +6,7 @@ using Fensanix.Foundation.Collections;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Data;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -323,19 +324,19 @@ namespace Fensanix.Sbo.Logex.Data
                 // Only document types 17 and 13 are collected; any other DocType is dropped
                 // without notice, and if nothing matches the builder comes back holding only a
                 // possible hint.
-                if (item.DocType == "17") docEntriesOrd.Add(item.DocEntry);
-                else if (item.DocType == "13") docEntriesInv.Add(item.DocEntry);
+                if (item.DocType == SboObjectTypes.SalesOrder) docEntriesOrd.Add(item.DocEntry);
+                else if (item.DocType == SboObjectTypes.SalesInvoice) docEntriesInv.Add(item.DocEntry);
             }
             qryBuilder = dbTool.GetQueryBuilder(false);
             // Invoices are appended before orders. The flag passed for invoices is true only when
             // no order part follows, so only the last part built gets true.
             if (docEntriesInv.Count > 0)
             {
-                GetQueryGetAllSalesDocLinesForSalesDocDocEntries(qryBuilder, "13", docEntriesInv, (docEntriesOrd.Count <= 0), baseDocumentOrderBy, sboWarehouseCode, updateLock, dbTool);
+                GetQueryGetAllSalesDocLinesForSalesDocDocEntries(qryBuilder, SboObjectTypes.SalesInvoice, docEntriesInv, (docEntriesOrd.Count <= 0), baseDocumentOrderBy, sboWarehouseCode, updateLock, dbTool);
             }
             if (docEntriesOrd.Count > 0)
             {
-                GetQueryGetAllSalesDocLinesForSalesDocDocEntries(qryBuilder, "17", docEntriesOrd, true, baseDocumentOrderBy, sboWarehouseCode, updateLock, dbTool);
+                GetQueryGetAllSalesDocLinesForSalesDocDocEntries(qryBuilder, SboObjectTypes.SalesOrder, docEntriesOrd, true, baseDocumentOrderBy, sboWarehouseCode, updateLock, dbTool);
             }
             return SapHanaWorkaroundNoSubplanSharing(qryBuilder, dbTool);
         }

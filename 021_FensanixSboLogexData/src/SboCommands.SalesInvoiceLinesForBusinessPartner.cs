@@ -2,6 +2,7 @@ using Fensanix.Foundation.Data;
 using System;
 using SboDataCommon = Fensanix.Foundation.Data.SqlClient;
 using DbClient = Fensanix.Foundation.Data.DbClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -17,7 +18,7 @@ namespace Fensanix.Sbo.Logex.Data
         {
             DbClient.DbQueryBuilder query = dbTool.GetQueryBuilder();
 
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView( query, "13", DbConstants.BATCH_TABLE_ALIAS );
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView( query, SboObjectTypes.SalesInvoice, DbConstants.BATCH_TABLE_ALIAS );
             query.Append( $"\r\n FROM {SboDataCommon.SqlCommandHelper.EscapeTableName( DbConstants.SapTableNames.INV1 )}" );
             query.Append( $" \r\n INNER JOIN {SboDataCommon.SqlCommandHelper.EscapeTableName( DbConstants.SapTableNames.OINV )}" );
             query.Append( " ON " );

@@ -4,6 +4,7 @@ using System.Linq;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -19,7 +20,7 @@ namespace Fensanix.Sbo.Logex.Data
             DbQueryBuilder dbQueryBuilder = dbTool.GetQueryBuilder(false);
             // The same "BATCH" alias is used by the batch join and the quantity filter below, so
             // all three must stay identical.
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(dbQueryBuilder, "17", "BATCH");
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(dbQueryBuilder, SboObjectTypes.SalesOrder, "BATCH");
             dbQueryBuilder.Append(" FROM ");
             dbQueryBuilder.Append(SqlCommandHelper.EscapeTableName("RDR1"));
             dbQueryBuilder.Append(" INNER JOIN ");
@@ -184,7 +185,7 @@ namespace Fensanix.Sbo.Logex.Data
         internal static string GetQueryGetAllSalesOrderLinesForBusinessPartnerAndShipToAddress(string cardCode, string shipToAddress, DbTool dbTool)
         {
             DbQueryBuilder dbQueryBuilder = dbTool.GetQueryBuilder(false);
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(dbQueryBuilder, "17", "BATCH");
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(dbQueryBuilder, SboObjectTypes.SalesOrder, "BATCH");
             dbQueryBuilder.Append(" FROM ");
             dbQueryBuilder.Append(SqlCommandHelper.EscapeTableName("RDR1"));
             dbQueryBuilder.Append(" INNER JOIN ");

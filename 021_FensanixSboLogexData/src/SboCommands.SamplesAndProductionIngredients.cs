@@ -5,6 +5,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using System.Globalization;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -108,13 +109,13 @@ namespace Fensanix.Sbo.Logex.Data
             command.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("IBT1", "DocType"), SqlCommandHelper.EscapeTableColumnName("PDN1", "ObjType"));
             // Joins batch data of document type 17 under the alias IBT1_1; the ON conditions below
             // tie it to the partner in U_TORDENIA_LBPA and to the same item and batch.
-            GetBatchJoinSelectPart(command, "IBT1_1", null, "17", null, false, true);
+            GetBatchJoinSelectPart(command, "IBT1_1", null, SboObjectTypes.SalesOrder, null, false, true);
             command.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("OCRD", "U_TORDENIA_LBPA"), SqlCommandHelper.EscapeTableColumnName("IBT1_1", "CardCode"));
             command.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("IBT1", "ItemCode"), SqlCommandHelper.EscapeTableColumnName("IBT1_1", "ItemCode"));
             command.AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("IBT1", "DistNumber"), SqlCommandHelper.EscapeTableColumnName("IBT1_1", "DistNumber"));
             // Document type 17 is also named here in the join condition, so only matching rows of
             // that type count toward the allocated sum.
-            command.AppendFormat(" AND {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("IBT1_1", "DocType"), SqlCommandHelper.FormatAndEscapeColumnValue("17", dbTool.CultureInfo));
+            command.AppendFormat(" AND {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("IBT1_1", "DocType"), SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.SalesOrder, dbTool.CultureInfo));
             command.AppendFormat(" WHERE {0} = {1}", SqlCommandHelper.EscapeTableColumnName("PDN1", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(purchaseDocEntry, dbTool.CultureInfo));
             // Only items with a sample quantity above zero are listed; a null U_TORDENIA_SQTY counts as
             // zero, so items without a sample setting never appear.

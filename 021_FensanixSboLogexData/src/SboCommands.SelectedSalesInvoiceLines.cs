@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Resources;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -23,7 +24,7 @@ namespace Fensanix.Sbo.Logex.Data
             , bool getMissingLinesForNonPartialDelivery, bool getMissingLinesForSalesBoms
         , DbTool dbTool)
         {
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, "13", "BATCH");
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, SboObjectTypes.SalesInvoice, "BATCH");
             qryBuilder.Append("\r\n FROM ");
             qryBuilder.Append(SqlCommandHelper.EscapeTableName("INV1"));  // INV1
             if (updateLock) qryBuilder.Append(qryBuilder.TableUpdateLock);
@@ -166,7 +167,7 @@ namespace Fensanix.Sbo.Logex.Data
                 bool firstLine = true;
                 for (int nIndex = 0; nIndex < lineNumbers.Count; nIndex++)
                 {
-                    if (lineNumbers[nIndex].DocType == "13")
+                    if (lineNumbers[nIndex].DocType == SboObjectTypes.SalesInvoice)
                     {
                         if (!firstLine) qryBuilder.Append(" OR ");
                         qryBuilder.Append("( ");

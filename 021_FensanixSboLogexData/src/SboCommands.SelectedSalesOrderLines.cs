@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Fensanix.Sbo.Logex.Shared;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 namespace Fensanix.Sbo.Logex.Data
 {
     public static partial class SboCommands
@@ -42,7 +43,7 @@ namespace Fensanix.Sbo.Logex.Data
                 qryBuilder = qryBuilder.Union;
                 useGlobalUpdateLock = false;
             }
-            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, "17", "BATCH");
+            GetSelectPartForTordeniaSalesDocLinesWithNotLockedQuantityView(qryBuilder, SboObjectTypes.SalesOrder, "BATCH");
             qryBuilder
                 .Append($"\r\n FROM {SqlCommandHelper.EscapeTableName("RDR1")}{(updateLock ? qryBuilder.TableUpdateLock : "")}")
                 .Append($"\r\n INNER JOIN {SqlCommandHelper.EscapeTableName("ORDR")} ON ");
@@ -180,7 +181,7 @@ namespace Fensanix.Sbo.Logex.Data
                 {
                     // Only references of DocType 17 add a condition here. References to other
                     // document types are skipped.
-                    if (lineNumbers[i].DocType == "17")
+                    if (lineNumbers[i].DocType == SboObjectTypes.SalesOrder)
                     {
                         if (!firstCondition)
                         {
@@ -293,7 +294,7 @@ namespace Fensanix.Sbo.Logex.Data
             if (salesOrderFilter)
             {
                 versionQueryBuilder.Append("(").EscTableColumnName("TORDENIA_DOLL", "ObjType").Eq
-                    .Append(versionQueryBuilder.AsString("17"))
+                    .Append(versionQueryBuilder.AsString(SboObjectTypes.SalesOrder))
                     .And.EscTableColumnName("TORDENIA_DOLL", "DocEntry").In
                     .Append("(");
                 string separator = "";
@@ -315,7 +316,7 @@ namespace Fensanix.Sbo.Logex.Data
             if (salesInvoiceFilter)
             {
                 versionQueryBuilder.Append("(").EscTableColumnName("TORDENIA_DOLL", "ObjType").Eq
-                    .Append(versionQueryBuilder.AsString("13"))
+                    .Append(versionQueryBuilder.AsString(SboObjectTypes.SalesInvoice))
                     .And.EscTableColumnName("TORDENIA_DOLL", "DocEntry").In
                     .Append("(");
                 string separator = "";

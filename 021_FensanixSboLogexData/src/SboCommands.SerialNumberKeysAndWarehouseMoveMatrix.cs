@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Text;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -406,7 +407,7 @@ namespace Fensanix.Sbo.Logex.Data
                 .SelectTop1.CRLF.EscTableColumnName("TORDENIA_OSEL", "TordeniaWhsCode").CRLF.From.CRLF.EscTableName("TORDENIA_OSEL")
                 .CRLF.InnerJoin.EscTableName("TORDENIA_INVD").On.CRLF.EscTableColumnName("TORDENIA_INVD", "StorLocCode").Eq.EscTableColumnName("TORDENIA_OSEL", "Code").CRLF
                 .Where.CRLF.EscTableColumnName("TORDENIA_INVD", "DocEntry").Eq.ParameterWithValue(docEntry).CRLF
-                .And.EscTableColumnName("TORDENIA_INVD", "TransType").Eq.AppendConstantValues("67").CRLF
+                .And.EscTableColumnName("TORDENIA_INVD", "TransType").Eq.AppendConstantValues(SboObjectTypes.StockTransfer).CRLF
                 .And.EscTableColumnName("TORDENIA_INVD", "Quantity").Lt.AppendConstantValues(0).Append(")")
                 .Comma.Append("(").CRLF.SelectTop1.CRLF.EscTableColumnName("TORDENIA_OSEL", "TordeniaWhsCode").CRLF
                 .From.CRLF.EscTableName("TORDENIA_OSEL").CRLF.InnerJoin.EscTableName("WTR1").On.CRLF
@@ -417,7 +418,7 @@ namespace Fensanix.Sbo.Logex.Data
                 .EscTableName("TORDENIA_INVD").On.CRLF.EscTableColumnName("TORDENIA_INVD", "StorLocCode").Eq
                 .EscTableColumnName("TORDENIA_OSEL", "Code").CRLF.Where.CRLF.EscTableColumnName("TORDENIA_INVD", "DocEntry").Eq
                 .ParameterWithValue(docEntry).CRLF.And.EscTableColumnName("TORDENIA_INVD", "TransType").Eq
-                .AppendConstantValues("67").CRLF.And.EscTableColumnName("TORDENIA_INVD", "Quantity").Gt
+                .AppendConstantValues(SboObjectTypes.StockTransfer).CRLF.And.EscTableColumnName("TORDENIA_INVD", "Quantity").Gt
                 .AppendConstantValues(0).Append(")");
 
 

@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Sbo.Logex.Shared;
 using SAPbobsCOM;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -579,11 +580,11 @@ namespace Fensanix.Sbo.Logex.Data
             // so no query is built against an unknown table.
             switch (objType)
             {
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     objTypeString = "OPOR";
                     break;
 
-                case "18":
+                case SboObjectTypes.PurchaseInvoice:
                     objTypeString = "OPCH";
                     break;
 
@@ -607,11 +608,11 @@ namespace Fensanix.Sbo.Logex.Data
             // Object type 22 maps to the line table POR1 and 18 to PCH1. Unsupported types throw.
             switch (objType)
             {
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     objTypeString = "POR1";
                     break;
 
-                case "18":
+                case SboObjectTypes.PurchaseInvoice:
                     objTypeString = "PCH1";
                     break;
 
@@ -651,11 +652,11 @@ namespace Fensanix.Sbo.Logex.Data
             // 18 to PCH1.
             switch (objType)
             {
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     objTypeString = "POR1";
                     break;
 
-                case "18":
+                case SboObjectTypes.PurchaseInvoice:
                     objTypeString = "PCH1";
                     break;
 

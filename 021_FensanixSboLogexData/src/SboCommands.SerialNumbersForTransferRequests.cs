@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -86,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data
             qb.Append("\r\n  WHERE ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "LineStatus"),
                         " = ", SqlCommandHelper.FormatAndEscapeColumnValue('O', dbTool.CultureInfo));
             qb.Append("\r\n  AND ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "BaseType"),
-                                " = ", SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+                                " = ", SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
             // The alias reuses the name TORDENIA_SENU, so the outer column references
             // TORDENIA_SENU.SerialNumber refer to this derived table and not to the base table.
             qb.AppendFormat(" ) AS {0} ", SqlCommandHelper.EscapeTableName("TORDENIA_SENU"));
@@ -229,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data
             qb.Append("\r\n  WHERE ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "LineStatus"),
                         " = ", SqlCommandHelper.FormatAndEscapeColumnValue('O', dbTool.CultureInfo));
             qb.Append("\r\n  AND ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_ASND", "BaseType"),
-                            " = ", SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", dbTool.CultureInfo));
+                            " = ", SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, dbTool.CultureInfo));
             // The alias shadows the TORDENIA_SENU table name so that the later outer join and filters
             // read from the distinct ASN serial list.
             qb.AppendFormat(" ) AS {0} ", SqlCommandHelper.EscapeTableName("TORDENIA_SENU"));

@@ -8,6 +8,7 @@ namespace Fensanix.Sbo.Logex.Data {
     using Foundation.Data.SqlClient;
     using Fensanix.Foundation.Data.Sbo.DataObjects;
     using SAPbobsCOM;
+    using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
     /// <summary>
     /// Database related methods.
@@ -174,7 +175,7 @@ namespace Fensanix.Sbo.Logex.Data {
 
             query.AppendFormat("SELECT {0} FROM {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"), SqlCommandHelper.EscapeTableName("TORDENIA_PLPL"));
             query.AppendFormat("\r\nJOIN {0} ON {1} = {2}", SqlCommandHelper.EscapeTableName("WTQ1"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"), SqlCommandHelper.EscapeTableColumnName("WTQ1", "DocEntry"));
-            query.AppendFormat("\r\nWHERE {0} = {1} AND {2} = {3}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(whsTransferDocEntry, CultureInfo.InvariantCulture), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue("1250000001", CultureInfo.InvariantCulture));
+            query.AppendFormat("\r\nWHERE {0} = {1} AND {2} = {3}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(whsTransferDocEntry, CultureInfo.InvariantCulture), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseType"), SqlCommandHelper.FormatAndEscapeColumnValue(SboObjectTypes.InventoryTransferRequest, CultureInfo.InvariantCulture));
             query.AppendFormat("\r\nAND {0} = {1} AND {2} <> {3}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "LineStatus"), SqlCommandHelper.FormatAndEscapeColumnValue('O', CultureInfo.InvariantCulture), SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"), SqlCommandHelper.FormatAndEscapeColumnValue(proposalDocEntry, CultureInfo.InvariantCulture));
             query.AppendFormat("\r\nGROUP BY {0}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "DocEntry"));
 
@@ -367,7 +368,7 @@ namespace Fensanix.Sbo.Logex.Data {
             .CRLF.Append(GetAllocatedBatchJoinSelectPart("BATCH", default(int?), null, null, dbTool.CultureInfo))
             .AppendFormat("\r\n ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocatEnt"), SqlCommandHelper.EscapeTableColumnName("RDR1", "DocEntry"))
             .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocateLn"), SqlCommandHelper.EscapeTableColumnName("RDR1", "LineNum"))
-            .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocateTp"), "17")
+            .AppendFormat(" AND {0} = {1}", SqlCommandHelper.EscapeTableColumnName("BATCH", "AllocateTp"), SboObjectTypes.SalesOrder)
             // end get allocated batch numbers ---------------------
 
             #endregion

@@ -11,6 +11,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Licensing;
 using Fensanix.Sbo.Logex.Shared;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data {
     /// <summary>
@@ -26,10 +27,10 @@ namespace Fensanix.Sbo.Logex.Data {
         public static string GetSalesOrderDocNumFromPurchaseDocument(DocumentRef purchaseDocRef, int? lineNum, CultureInfo cultureDatabase) {
             string purchaseTableName;
             switch (purchaseDocRef.DocType) {
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     purchaseTableName = "POR1";
                     break;
-                case "18":
+                case SboObjectTypes.PurchaseInvoice:
                     purchaseTableName = "PCH1";
                     break;
                 default:
@@ -42,9 +43,9 @@ namespace Fensanix.Sbo.Logex.Data {
             // An invoice line is first joined back to the purchase order line it was based on.
             // That way the ORDR join below can always read POR1 base columns, whichever document
             // type came in.
-            if (purchaseDocRef.DocType == "22") {
+            if (purchaseDocRef.DocType == SboObjectTypes.PurchaseOrder) {
                 query.AppendFormat("\r\n FROM {0}", SqlCommandHelper.EscapeTableName("POR1"));
-            } else if (purchaseDocRef.DocType == "18") {
+            } else if (purchaseDocRef.DocType == SboObjectTypes.PurchaseInvoice) {
                 query.AppendFormat("\r\n FROM {0}", SqlCommandHelper.EscapeTableName("PCH1"));
                 query.AppendFormat("\r\n INNER JOIN {0}", SqlCommandHelper.EscapeTableName("POR1"));
                 query.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("POR1", "ObjType"), SqlCommandHelper.EscapeTableColumnName("PCH1", "BaseType"));

@@ -6,6 +6,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Text;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 #nullable disable
 namespace Fensanix.Sbo.Logex.Data
@@ -377,7 +378,7 @@ namespace Fensanix.Sbo.Logex.Data
         .CRLF.LeftJoin.EscTableName("OSRN").On.EscTableColumnName("OSRN", "ItemCode").Eq.EscTableColumnName("TORDENIA_SENU", "ItemCode")
         .And.EscTableColumnName("OSRN", "DistNumber").Eq.EscTableColumnName("TORDENIA_SENU", "SerialNumber")
         .CRLF.LeftJoin.EscTableName("ODLN").On.EscTableColumnName("ODLN", "DocEntry").Eq.EscTableColumnName("TORDENIA_SELD", "BaseEntry")
-        .And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues("15")
+        .And.EscTableColumnName("TORDENIA_SELD", "BaseType").Eq.AppendConstantValues(SboObjectTypes.SalesDelivery)
         .CRLF.Where.Append("1 = 1");
       if (serialKey.HasValue)
         qb.CRLF.And.EscTableColumnName("TORDENIA_SELD", "SerialKey").Eq.AppendConstantValues(serialKey.Value);

@@ -10,6 +10,7 @@ using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Sbo.Logex.Data.SearchParams;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -484,11 +485,11 @@ namespace Fensanix.Sbo.Logex.Data
             {
                 // Only sales orders ("17") and sales invoices ("13") are used. References of any
                 // other type are skipped without notice.
-                if (docRef.DocType == "17")
+                if (docRef.DocType == SboObjectTypes.SalesOrder)
                 {
                     sqOrderDocEntries.Add(docRef.DocEntry);
                 }
-                else if (docRef.DocType == "13")
+                else if (docRef.DocType == SboObjectTypes.SalesInvoice)
                 {
                     sqInvoiceDocEntries.Add(docRef.DocEntry);
                 }

@@ -5,6 +5,7 @@ using System.Text;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.SqlClient;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data
 {
@@ -399,7 +400,7 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddTableColumnName(queryBuilder, "WOR1", "ItemCode");
             queryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_TRHE", "BaseType");
-            queryBuilder.Append(" = ", queryBuilder.AsString("202"));
+            queryBuilder.Append(" = ", queryBuilder.AsString(SboObjectTypes.ProductionOrder));
             queryBuilder.Append(@"
  INNER JOIN ");
             queryBuilder.Append(SqlCommandHelper.EscapeTableName("OWHS"));
@@ -428,7 +429,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.Append(@"
  WHERE ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_TRHE", "BaseType");
-            queryBuilder.Append(" = ", queryBuilder.AsString("202"));
+            queryBuilder.Append(" = ", queryBuilder.AsString(SboObjectTypes.ProductionOrder));
             queryBuilder.Append(@"
  AND ");
             SqlCommandHelper.AddTableColumnName(queryBuilder, "TORDENIA_TRHE", "BaseEntry");
