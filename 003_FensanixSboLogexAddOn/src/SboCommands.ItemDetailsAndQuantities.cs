@@ -348,7 +348,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             return builder.ToString();
         }
 
-        // TORDENIA-9647 performance of IssueNotify in manual packing
+        // performance of IssueNotify in manual packing
         /// <summary>
         /// Show sum shippable quantity across all containing warehouse levels for an item in a specific warehouse
         /// </summary>
@@ -437,7 +437,7 @@ namespace Fensanix.Sbo.Logex.AddOn
             return builder.ToString();
         }
 
-        // TORDENIA-136 ItemIn - transaction quantity when packaging contains subquery
+        // ItemIn - transaction quantity when packaging contains subquery
         internal static string GetQueryGetTransactionalPackagingQuantity(int itriKey, CultureInfo cultureDatabase
             , Foundation.Data.DbClient.DbTool dbTool)
         {

@@ -13,7 +13,6 @@ namespace Fensanix.Sbo.Logex.Gui
     /// </summary>
     internal partial class SboCommands
     {
-        //#220945 the function got new parameters and the query got modified to use those
         internal static string GetTraceabilityMovements(DateTime? fromDate, DateTime? tillDate, string itemCode, string batchNumber, DateTime? bestBeforeDate, IList<string> sboWarehouses, Fensanix.Foundation.Data.DbClient.DbTool dbTool, ArchivingInfo archivingInfo)
         {
             var queryBuilder = dbTool.GetQueryBuilder(false);
@@ -200,7 +199,6 @@ namespace Fensanix.Sbo.Logex.Gui
                                 " AND ", queryBuilder.AsIdentifier("OWTR", "CANCELED"), 
                                 " = ", queryBuilder.AsString("N")
                     );
-            //#220945 start
             if (sboWarehouses != null && sboWarehouses.Count > 0)
             {
                 // A transfer row carries a single location, so it is joined directly, unlike the
@@ -213,7 +211,6 @@ namespace Fensanix.Sbo.Logex.Gui
             }
             queryBuilder.Append(
                 "\r\n "); 
-            //#220945 end
             queryBuilder.Append(
                                 "LEFT JOIN ", queryBuilder.AsIdentifier("TORDENIA_ITRI"),
                                    " ON ", queryBuilder.AsIdentifier("TORDENIA_ITRI", "InternalKey"), " = ", queryBuilder.AsIdentifier("TORDENIA_INVD", "ItemTransactionalInfoKey"), 
@@ -257,11 +254,11 @@ namespace Fensanix.Sbo.Logex.Gui
             }
             // Must match the join condition above, since the filter refers to tables only joined
             // when warehouses are given.
-            if (sboWarehouses != null && sboWarehouses.Count > 0) //#220945 start
+            if (sboWarehouses != null && sboWarehouses.Count > 0)
             {
                 queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_OSWH", "SboWhsCode"), " IN ( ", queryBuilder.AsOwnType(sboWarehouses), " )");
                 andTxt = " AND ";
-            } //#220945 end
+            }
 
             // Grouping by ABS of the quantities pairs the outgoing and incoming rows of one
             // transfer line, which carry opposite signs; rows with different absolute quantities
