@@ -304,9 +304,7 @@ namespace Fensanix.Sbo.Logex.AddOn
         internal static string GetQueryGetMaxQuantityForItem(string itemCode, Foundation.Data.DbClient.DbTool dbTool)
         {
             // This only forwards to the shared data-layer builder with the same arguments.
-            string query = Data.SboCommands.GetQueryGetMaxQuantityForItem(itemCode, dbTool);
-
-            return query;
+            return Data.SboCommands.GetQueryGetMaxQuantityForItem(itemCode, dbTool);
         }
 
         internal static string GetQueryGetPackagingQuantity(int itriKey, string itemCode, CultureInfo cultureDatabase

@@ -107,12 +107,12 @@ namespace Fensanix.Sbo.Logex.Gui
             string andTxt = " AND ";
             if (fromDate != null)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_MVHE", "CreateDate"), " >= ", (DateTime)fromDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_MVHE", "CreateDate"), " >= ", fromDate);
                 andTxt = " AND ";
             }
             if (tillDate != null)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_MVHE", "CreateDate"), " <= ", (DateTime)tillDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_MVHE", "CreateDate"), " <= ", tillDate);
                 andTxt = " AND ";
             }
             if (itemCode != null)
@@ -129,7 +129,7 @@ namespace Fensanix.Sbo.Logex.Gui
             }
             if (bestBeforeDate.HasValue)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_ITRI", "BestBeforeDate"), " = ", (DateTime)bestBeforeDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_ITRI", "BestBeforeDate"), " = ", bestBeforeDate);
                 andTxt = " AND ";
             }
             // Depends on the joins above being present; both checks use the same condition and
@@ -229,12 +229,12 @@ namespace Fensanix.Sbo.Logex.Gui
             // condition, so each filter can start with AND here as well.
             if (fromDate != null)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_INVD", "CreateDate"), " >= ", (DateTime)fromDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_INVD", "CreateDate"), " >= ", fromDate);
                 andTxt = " AND ";
             }
             if (tillDate != null)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_INVD", "CreateDate"), " <= ", (DateTime)tillDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_INVD", "CreateDate"), " <= ", tillDate);
                 andTxt = " AND ";
             }
             if (itemCode != null)
@@ -249,7 +249,7 @@ namespace Fensanix.Sbo.Logex.Gui
             }
             if (bestBeforeDate.HasValue)
             {
-                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_ITRI", "BestBeforeDate"), " = ", (DateTime)bestBeforeDate);
+                queryBuilder.Append(andTxt, queryBuilder.AsIdentifier("TORDENIA_ITRI", "BestBeforeDate"), " = ", bestBeforeDate);
                 andTxt = " AND ";
             }
             // Must match the join condition above, since the filter refers to tables only joined

@@ -223,7 +223,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         if (row.RowNumber == rowsCount - 1)
                             break;
 
-                        int? internalKey = Convert.ToInt32(row["InternalKey"].ToString());
+                        var internalKey = Convert.ToInt32(row["InternalKey"].ToString());
                         var cardCode = row["CardCode"].ToString();
                         var itemCode = m_itemCodeEditText.Value;
                         var whs = row["SboWhsCode"].ToString();
@@ -234,7 +234,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         if (string.IsNullOrEmpty(cardCode) || string.IsNullOrEmpty(itemCode) || string.IsNullOrEmpty(whs) || !(quantity > 0))
                             continue;
 
-                        using (var minimumCustomerStockLevelBO = minimumCustomerStockLevelProvider.GetBO((int)internalKey))
+                        using (var minimumCustomerStockLevelBO = minimumCustomerStockLevelProvider.GetBO(internalKey))
                         {
                             if (minimumCustomerStockLevelBO == null)
                             {
