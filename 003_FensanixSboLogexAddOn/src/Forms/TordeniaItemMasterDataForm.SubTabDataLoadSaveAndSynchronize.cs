@@ -142,7 +142,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 catch (Exception ex)
                 {
                     if (ex is FensanixException &&
-                        ((FensanixException)ex).Error.ErrorCode == 3000028)
+                        ((FensanixException)ex).Error.ErrorCode == Fensanix.Sbo.Logex.Data.FensanixErrorCodes.CompanyNotFound)
                     {
                         return false;
                     }
