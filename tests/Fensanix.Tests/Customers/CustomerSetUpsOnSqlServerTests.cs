@@ -10,7 +10,7 @@ using Xunit;
 namespace Fensanix.Tests.Customers
 {
     /// <summary>
-    /// Customer set-up and data programs written for SQL Server (issue 37 item 3, group A) on the test company served
+    /// Customer set-up and data programs written for SQL Server (group A) on the test company served
     /// as SQL Server: each program's connection string names the company with a SQL Server type (the DI API stand-in's
     /// SQL Server mode) and the SQL Server endpoint this class starts on a port of its own (its direct connection).
     /// Data is laid and read through the company's HANA-mode connection, on the same database.

@@ -10,7 +10,7 @@ using Xunit;
 namespace Fensanix.Tests.Customers
 {
     /// <summary>
-    /// The customer set-up and data programs written for SQL Server (issue 37 item 3, CUSTOMERS.md's group B) on the test
+    /// The customer set-up and data programs written for SQL Server (group B) on the test
     /// company served as SQL Server: each runs as the product's updater runs a script program, its CONNECTION_STRING set to
     /// its own string with the server pointed at an endpoint of the SQL Server stand-in that this class starts and the
     /// company and logins at the test company (FENSANIX_COMPANY_DB): its DI API part runs through the DI stand-in's SQL
