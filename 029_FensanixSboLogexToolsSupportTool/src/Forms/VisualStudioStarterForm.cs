@@ -188,11 +188,11 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 						this.m_rbBranch.Checked = true;
 						if (!string.IsNullOrEmpty(this.m_branchOrProject))
 						{
-							foreach (string text in VisualStudioStarterForm.s_branches)
+							foreach (string branch in VisualStudioStarterForm.s_branches)
 							{
-								if (text == this.m_branchOrProject)
+								if (branch == this.m_branchOrProject)
 								{
-									this.m_cmbBranch.SelectedItem = text;
+									this.m_cmbBranch.SelectedItem = branch;
 									break;
 								}
 							}
@@ -203,13 +203,13 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 						this.m_rbCustomProject.Checked = true;
 						if (!string.IsNullOrEmpty(this.m_branchOrProject))
 						{
-							foreach (string text2 in VisualStudioStarterForm.s_customProjects)
+							foreach (string customProject in VisualStudioStarterForm.s_customProjects)
 							{
 								// A custom project can be listed as the bare name or as "name -
 								// branchname", so both forms are matched.
-								if (text2 == this.m_branchOrProject || text2 == this.m_branchOrProject + " - " + this.m_cpBranch)
+								if (customProject == this.m_branchOrProject || customProject == this.m_branchOrProject + " - " + this.m_cpBranch)
 								{
-									this.m_cmbCustomProject.SelectedItem = text2;
+									this.m_cmbCustomProject.SelectedItem = customProject;
 									break;
 								}
 							}
@@ -225,9 +225,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 					this.m_rbBranch.Checked = true;
 					if (VisualStudioStarterForm.s_stringAttributes != null && VisualStudioStarterForm.s_stringAttributes.Count > 0 && !string.IsNullOrEmpty(VisualStudioStarterForm.s_stringAttributes[0]))
 					{
-						foreach (string text3 in VisualStudioStarterForm.s_branches)
+						foreach (string branch in VisualStudioStarterForm.s_branches)
 						{
-							if (text3 == VisualStudioStarterForm.s_stringAttributes[0])
+							if (branch == VisualStudioStarterForm.s_stringAttributes[0])
 							{
 								this.m_cmbBranch.SelectedItem = VisualStudioStarterForm.s_stringAttributes[0];
 								break;
@@ -240,9 +240,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 					this.m_rbCustomProject.Checked = true;
 					if (VisualStudioStarterForm.s_stringAttributes != null && VisualStudioStarterForm.s_stringAttributes.Count > 1 && !string.IsNullOrEmpty(VisualStudioStarterForm.s_stringAttributes[1]))
 					{
-						foreach (string text4 in VisualStudioStarterForm.s_customProjects)
+						foreach (string customProject in VisualStudioStarterForm.s_customProjects)
 						{
-							if (text4 == VisualStudioStarterForm.s_stringAttributes[1])
+							if (customProject == VisualStudioStarterForm.s_stringAttributes[1])
 							{
 								this.m_cmbCustomProject.SelectedItem = VisualStudioStarterForm.s_stringAttributes[1];
 								break;
@@ -284,20 +284,20 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 			VisualStudioStarterForm.s_customProjects = new List<string>();
 			if (Directory.Exists(Path.Combine(this.m_wmsDevRoot, "Projects")))
 			{
-				foreach (string path2 in Directory.GetDirectories(Path.Combine(this.m_wmsDevRoot, "Projects")))
+				foreach (string projectFolder in Directory.GetDirectories(Path.Combine(this.m_wmsDevRoot, "Projects")))
 				{
-					if (Directory.Exists(Path.Combine(path2, "trunk")) && Directory.Exists(Path.Combine(path2, "branch")))
+					if (Directory.Exists(Path.Combine(projectFolder, "trunk")) && Directory.Exists(Path.Combine(projectFolder, "branch")))
 					{
-						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(path2) + " - trunk");
-						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(path2) + " - branch");
+						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(projectFolder) + " - trunk");
+						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(projectFolder) + " - branch");
 					}
-					else if (Directory.Exists(Path.Combine(path2, "trunk")))
+					else if (Directory.Exists(Path.Combine(projectFolder, "trunk")))
 					{
-						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(path2));
+						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(projectFolder));
 					}
-					else if (Directory.Exists(Path.Combine(path2, "branch")))
+					else if (Directory.Exists(Path.Combine(projectFolder, "branch")))
 					{
-						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(path2) + " - branch");
+						VisualStudioStarterForm.s_customProjects.Add(Path.GetFileName(projectFolder) + " - branch");
 					}
 				}
 			}
@@ -316,28 +316,28 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				string text = "c:\\Program Files\\Microsoft Visual Studio\\";
 				if (Directory.Exists(text))
 				{
-					foreach (string text2 in Directory.EnumerateDirectories(text))
+					foreach (string folder in Directory.EnumerateDirectories(text))
 					{
-						string path = Path.Combine(text2, "Professional\\Common7\\IDE\\devenv.exe");
+						string path = Path.Combine(folder, "Professional\\Common7\\IDE\\devenv.exe");
 						if (File.Exists(path))
 						{
-							string text3 = "Visual Studio " + Path.GetFileName(text2);
-							VisualStudioStarterForm.s_VsList.Insert(0, text3);
-							VisualStudioStarterForm.s_visualStudios.Add(text3, path);
+							string name = "Visual Studio " + Path.GetFileName(folder);
+							VisualStudioStarterForm.s_VsList.Insert(0, name);
+							VisualStudioStarterForm.s_visualStudios.Add(name, path);
 						}
 					}
 				}
 				text = "c:\\Program Files (x86)\\Microsoft Visual Studio\\";
 				if (Directory.Exists(text))
 				{
-					foreach (string text4 in Directory.EnumerateDirectories(text))
+					foreach (string folder in Directory.EnumerateDirectories(text))
 					{
-						string text5 = Path.Combine(text4, "Professional\\Common7\\IDE\\devenv.exe");
-						if (File.Exists(text5))
+						string path = Path.Combine(folder, "Professional\\Common7\\IDE\\devenv.exe");
+						if (File.Exists(path))
 						{
-							string text6 = "Visual Studio " + Path.GetFileName(text4);
-							VisualStudioStarterForm.s_VsList.Add(text6);
-							VisualStudioStarterForm.s_visualStudios.Add(text6, text5);
+							string name = "Visual Studio " + Path.GetFileName(folder);
+							VisualStudioStarterForm.s_VsList.Add(name);
+							VisualStudioStarterForm.s_visualStudios.Add(name, path);
 						}
 					}
 				}
@@ -379,29 +379,29 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 		/// </summary>
 		public ChildForm GetSettings()
 		{
-			List<bool> list = new List<bool>();
-			List<int> list2 = new List<int>();
-			List<string> list3 = new List<string>();
+			List<bool> boolAttributes = new List<bool>();
+			List<int> intAttributes = new List<int>();
+			List<string> stringAttributes = new List<string>();
 			foreach (Fensanix.Foundation.CBool cbool in VisualStudioStarterForm.s_boolAttributes)
 			{
-				list.Add(cbool);
+				boolAttributes.Add(cbool);
 			}
 			foreach (Fensanix.Foundation.CInt cint in VisualStudioStarterForm.s_intAttributes)
 			{
-				list2.Add(cint);
+				intAttributes.Add(cint);
 			}
 			foreach (string item in VisualStudioStarterForm.s_stringAttributes)
 			{
-				list3.Add(item);
+				stringAttributes.Add(item);
 			}
 			return new ChildForm
 			{
 				FormId = "ScanDevStarter",
 				FormLocation = VisualStudioStarterForm.s_Location,
 				FormSize = VisualStudioStarterForm.s_Size,
-				BoolAttributes = list,
-				IntAttributes = list2,
-				StringAttributes = list3
+				BoolAttributes = boolAttributes,
+				IntAttributes = intAttributes,
+				StringAttributes = stringAttributes
 			};
 		}
 
@@ -459,48 +459,48 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 			// The visible tab decides which combo picks the Visual Studio. Its index is mapped to
 			// a display name and then to a devenv.exe path.
 			string fileName = VisualStudioStarterForm.s_visualStudios[VisualStudioStarterForm.s_VsList[this.tabPageScan.Visible ? this.m_cmbVisualStudioScan.SelectedIndex : this.m_cmbVisualStudioWms.SelectedIndex]];
-			int num = 0;
+			int delay = 0;
 			if (this.tabPageScan.Visible)
 			{
 				if (string.IsNullOrEmpty(this.m_tbRoot.Text))
 				{
 					return;
 				}
-				foreach (KeyValuePair<Fensanix.Foundation.WinGui.Sbo.CheckBox, string> keyValuePair in this.m_newVsSolutions)
+				foreach (KeyValuePair<Fensanix.Foundation.WinGui.Sbo.CheckBox, string> newVsSolution in this.m_newVsSolutions)
 				{
-					if (keyValuePair.Key.Checked)
+					if (newVsSolution.Key.Checked)
 					{
 						// Each launch after the first existing solution waits 2000 ms before
 						// starting the next instance. Solutions whose file is missing start
 						// nothing and add no delay.
-						if (num > 0)
+						if (delay > 0)
 						{
-							Thread.Sleep(num);
+							Thread.Sleep(delay);
 						}
-						string text = Path.Combine(this.m_tbRoot.Text, keyValuePair.Value);
-						if (File.Exists(text))
+						string solution = Path.Combine(this.m_tbRoot.Text, newVsSolution.Value);
+						if (File.Exists(solution))
 						{
-							num = 2000;
-							Process.Start(fileName, "\"" + text + "\"");
+							delay = 2000;
+							Process.Start(fileName, "\"" + solution + "\"");
 						}
 					}
 				}
-				foreach (KeyValuePair<Fensanix.Foundation.WinGui.Sbo.CheckBox, string> keyValuePair2 in this.m_Vs2008Solutions)
+				foreach (KeyValuePair<Fensanix.Foundation.WinGui.Sbo.CheckBox, string> vs2008Solution in this.m_Vs2008Solutions)
 				{
-					if (keyValuePair2.Key.Checked)
+					if (vs2008Solution.Key.Checked)
 					{
-						if (num > 0)
+						if (delay > 0)
 						{
-							Thread.Sleep(num);
+							Thread.Sleep(delay);
 						}
 						// With "no VS2008", the "_4" variant of the solution is opened in the
 						// selected Visual Studio instead, e.g. "BXMobileLMSClient.sln" becomes
 						// "BXMobileLMSClient_4.sln".
-						string text2 = Path.Combine(this.m_tbRoot.Text, this.m_chbNoVs2008.Checked ? (keyValuePair2.Value.Substring(0, keyValuePair2.Value.Length - 4) + "_4" + ".sln") : keyValuePair2.Value);
-						if (File.Exists(text2) && (this.m_chbNoVs2008.Checked || VisualStudioStarterForm.s_vs2008 != null))
+						string solution = Path.Combine(this.m_tbRoot.Text, this.m_chbNoVs2008.Checked ? (vs2008Solution.Value.Substring(0, vs2008Solution.Value.Length - 4) + "_4" + ".sln") : vs2008Solution.Value);
+						if (File.Exists(solution) && (this.m_chbNoVs2008.Checked || VisualStudioStarterForm.s_vs2008 != null))
 						{
-							num = 2000;
-							Process.Start(this.m_chbNoVs2008.Checked ? fileName : VisualStudioStarterForm.s_vs2008, "\"" + text2 + "\"");
+							delay = 2000;
+							Process.Start(this.m_chbNoVs2008.Checked ? fileName : VisualStudioStarterForm.s_vs2008, "\"" + solution + "\"");
 						}
 					}
 				}
