@@ -971,8 +971,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PicklistController
                 getFreeStockParams.LocationTypes = new List<string>{ locationType };
             }
 
-            var freeStock = new TordeniaInventoryProvider(Connection).GetFreeStock<TordeniaGetFreeStockDetailView>(getFreeStockParams);
-            return freeStock;
+            return new TordeniaInventoryProvider(Connection).GetFreeStock<TordeniaGetFreeStockDetailView>(getFreeStockParams);
         }
 
 

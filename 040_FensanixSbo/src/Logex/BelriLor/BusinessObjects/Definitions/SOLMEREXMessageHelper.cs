@@ -13,9 +13,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.BusinessObjects.Definitions
         private static string CreateMessageKey(string[] values)
         {
             // Always returns an empty string, whatever values are passed in.
-            string key = string.Empty;
-
-            return key;
+            return string.Empty;
         }
     }
 }

@@ -47,9 +47,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 		/// </summary>
 		public string[] GetFiles( string inputPath )
 		{
-			var fileNames = Directory.GetFiles(inputPath, "OINV_*.xml");
-
-			return fileNames;
+			return Directory.GetFiles(inputPath, "OINV_*.xml");
 		}
 
 		/// <summary>
@@ -91,7 +89,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 
 			// The connection must actually be a TordeniaDbConnection, otherwise this cast throws an
 			// InvalidCastException. The provider's result is returned unchanged.
-			return new TordeniaSalesInvoiceProvider( (TordeniaDbConnection)conn ).ImportSalesInvoiceData( salesInvoice );
+			return new TordeniaSalesInvoiceProvider( conn ).ImportSalesInvoiceData( salesInvoice );
 		}
 
 		private void ReadHeaderInfo( XmlNode headerNode, SboSalesInvoiceData salesInvoice, SboConnection conn )
