@@ -79,8 +79,8 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
       }
       // Count defaults to 1. A negative count only cancels the running repeat. A count of 0
       // repeats until cancelled or until no client listens.
-      int i= SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1, 1);
-      if (i<0)
+      int count= SystemInt32Convertor.ObjectToInt(data.GetAttribute("count"), 1, 1);
+      if (count<0)
       {
         lock (m_runLevel)
         {
@@ -89,20 +89,20 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         return;
       }
       // Delay defaults to 500 ms between repeated readings.
-      int num= SystemInt32Convertor.ObjectToInt(data.GetAttribute("delay"), 500, 500);
+      int delay= SystemInt32Convertor.ObjectToInt(data.GetAttribute("delay"), 500, 500);
       JobOnProvider job= new JobOnProvider(this, ActiveRequestJobExecute, null);
       lock (m_runLevel)
       {
         // Replacing Job supersedes any earlier weight job, which ends when it sees the mismatch.
         m_activeRequest.Job= job;
         m_activeRequest.Cmd= "CW";
-        m_activeRequest.Count= i;
-        m_activeRequest.Delay= num;
+        m_activeRequest.Count= count;
+        m_activeRequest.Delay= delay;
         // Without a sub-unit, the one from an earlier request stays in effect.
-        string text= data.GetAttribute("sub-unit");
-        if (!string.IsNullOrEmpty(text))
+        string subUnit= data.GetAttribute("sub-unit");
+        if (!string.IsNullOrEmpty(subUnit))
         {
-          m_activeRequest.SubUnit= text;
+          m_activeRequest.SubUnit= subUnit;
         }
       }
       Environment.SetJobStartTime(job, 0, false);
@@ -279,17 +279,17 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
     {
       short currentScale= m_mtActiveX.CurrentScale;
       // A sub-unit that isn't a number selects scale 0.
-      short num= (short)SystemInt32Convertor.ObjectToInt(subUnit, 0, 0);
-      if (currentScale!=num)
+      short scale= (short)SystemInt32Convertor.ObjectToInt(subUnit, 0, 0);
+      if (currentScale!=scale)
       {
-        s_log.DebugFormat("MTAWS Current scale {0}, selecting {1}", currentScale, num);
-        if (!m_mtActiveX.Scale(num))
+        s_log.DebugFormat("MTAWS Current scale {0}, selecting {1}", currentScale, scale);
+        if (!m_mtActiveX.Scale(scale))
         {
-          s_log.WarnFormat("MTAWS Selecting scale {0} failed", num);
+          s_log.WarnFormat("MTAWS Selecting scale {0} failed", scale);
           result.SetAttribute("error", FensanixErrorCodes.SubUnitNotAvailable.ToString());
           return false;
         }
-        s_log.DebugFormat("MTAWS Selecting scale {0} succeeded", num);
+        s_log.DebugFormat("MTAWS Selecting scale {0} succeeded", scale);
       }
       return true;
     }
