@@ -1068,7 +1068,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                                 newDocLineInfo = RuntimeHelper.DeepCopy(currentDocLine);
                                                 newDocLineInfo.BaseEntry = null;
                                                 newDocLineInfo.BaseLine = null;
-                                                newDocLineInfo.BaseType = (SboLinkDocumentType)(-1);
+                                                newDocLineInfo.BaseType = SboLinkDocumentType.NoLink;
                                                 newDocLineInfo.TordeniaBaseEntry = null;
                                                 newDocLineInfo.TordeniaBaseLine = null;
                                                 newDocLineInfo.TordeniaBaseType = null;

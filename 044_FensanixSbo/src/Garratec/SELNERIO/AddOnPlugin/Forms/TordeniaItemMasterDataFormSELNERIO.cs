@@ -86,7 +86,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                 SboFormAction.Type = "add";
 
                 SboXmlFormItem newTabButton = new SboXmlFormItem(SboFormAction);
-                newTabButton.Type = 99;
+                newTabButton.Type = (int)SAPbouiCOM.BoFormItemTypes.it_FOLDER;
                 newTabButton.Uid = "TORDENIA_M_001";
                 // The new tab sits right after tab "163" at the same top and height, and is twice
                 // as wide for its longer caption.
