@@ -84,8 +84,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
             TordeniaCommandProviderInternal tordeniaCommandProviderInternal = new TordeniaCommandProviderInternal(base.Connection);
             // The query text is built for the database culture of the connection.
             String query = SboCommands.GetQueryGetAllSelectableDocks(base.Connection.DbCultureInfo);
-            GarritixGetAllSelectableDocksView garritixGetAllSelectableDocksView = tordeniaCommandProviderInternal.RunQuery<GarritixGetAllSelectableDocksView>(query);
-            return garritixGetAllSelectableDocksView;
+            return tordeniaCommandProviderInternal.RunQuery<GarritixGetAllSelectableDocksView>(query);
         }
 
         public GarritixGetAllSelectableContainersView GetAllContainers(string shipmentNumber, bool onlyNotReceived)
@@ -94,8 +93,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
             TordeniaCommandProviderInternal tordeniaCommandProviderInternal = new TordeniaCommandProviderInternal(base.Connection);
             // The shipment number and the received filter are built into the query text itself.
             String query = SboCommands.GetQueryGetSelectableContainers(shipmentNumber, onlyNotReceived, base.Connection.DbCultureInfo);
-            GarritixGetAllSelectableContainersView garritixGetAllSelectableContainersView = tordeniaCommandProviderInternal.RunQuery<GarritixGetAllSelectableContainersView>(query);
-            return garritixGetAllSelectableContainersView;
+            return tordeniaCommandProviderInternal.RunQuery<GarritixGetAllSelectableContainersView>(query);
         }
 
         public void InsertSelectedCarrier(int docEntry, String carrier)

@@ -95,8 +95,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 
             // Nothing reaches the exchange tables until the whole file has been parsed. A parse
             // failure in any header or line field stops the import before the provider is called.
-            int salesDeliveryNoteDocEntry = provider.ImportSalesDeliveryData(salesDelivery);
-            return salesDeliveryNoteDocEntry;
+            return provider.ImportSalesDeliveryData(salesDelivery);
         }
 
         private void ReadHeaderInfo(XmlNode headerNode, SboSalesDeliveryData salesDelivery, SboConnection conn)
