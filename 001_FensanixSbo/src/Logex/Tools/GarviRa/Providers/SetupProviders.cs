@@ -232,7 +232,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
             {
                 // Each config file gets its own copy, because matched entries are removed to find
                 // which ones still need adding.
-                var cs = new TordeniaDictionary<string, SboConnectionString>((ITordeniaDictionary<string, SboConnectionString>)sboConnectionStrings);
+                var cs = new TordeniaDictionary<string, SboConnectionString>(sboConnectionStrings);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(configFile);
                 bool save = false;

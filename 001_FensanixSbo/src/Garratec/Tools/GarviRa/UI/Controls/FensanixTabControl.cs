@@ -204,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.Controls
 
             // These messages go to the native handle, so they are sent after base creation. They
             // are sent again whenever the handle is recreated.
-            SendMessage(this.Handle, 0x1300 + 49, (IntPtr)IntPtr.Zero, (IntPtr)(20));
+            SendMessage(this.Handle, 0x1300 + 49, IntPtr.Zero, (IntPtr)(20));
             // The last argument packs 10 into the high word and 24 into the low word: 655360 + 24
             // = 655384.
             SendMessage(this.Handle, 0x1300 + 43, (IntPtr)0, (IntPtr)((10 << 16) | 24));

@@ -279,7 +279,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.UI.ConfigurationPanels
                 var setting = (DataGridViewColumnSettingAttribute)Attribute.GetCustomAttribute(property, typeof(DataGridViewColumnSettingAttribute));
                 if (setting == null || !setting.Visible)
                     continue;
-                DataGridViewColumn column = property.PropertyType == typeof(bool) ? (DataGridViewColumn)new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
+                DataGridViewColumn column = property.PropertyType == typeof(bool) ? new DataGridViewCheckBoxColumn() : new DataGridViewTextBoxColumn();
                 column.DataPropertyName = property.Name;
                 column.HeaderText = setting.HeaderText;
                 column.ReadOnly = setting.ReadOnly;
