@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.TreeNodeTypes
       int topValue = MainFormProvider.GetTopValue(query.Top);
       // For example, a top value of 0 or -1 leaves TopRecordNum null, while 100 limits the grid to
       // 100 rows.
-      TableDetails.TopRecordNum = topValue <= 0 ? null : (int?)topValue;
+      TableDetails.TopRecordNum = topValue <= 0 ? null : topValue;
       TableDetails.IsTableFiltered = !string.IsNullOrWhiteSpace(query.Where);
       // The filter expression is only overwritten when the query has one, so an empty where keeps
       // any earlier expression but marks the table as unfiltered.
