@@ -79,8 +79,8 @@ namespace Fensanix.Sbo.Logex.QualaRex.AddOnPlugin
 
          // Both items are popups created under fixed unique IDs; the sub-menu hangs under the new
          // root rather than under rootMenuItem, so the root must be created first.
-         MenuItem newMainItem = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
-         MenuItem newMenuItem = SboApplicationHelper.AddMenuItem(application, newMainItem, "TORDENIA_0031", LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
+         MenuItem newMainItem = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage(this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
+         MenuItem newMenuItem = SboApplicationHelper.AddMenuItem(application, newMainItem, "TORDENIA_0031", LocalizerHelper.GetMessage(this.AddOn.ScreenLocalizer, "Garratec.AddOn.Menu.Root"), BoMenuType.mt_POPUP, false);
 
          try
          {
