@@ -157,7 +157,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             InternalSboFormObject.Settings.MatrixUID = m_linesMTX.ItemId;
             InternalSboFormObject.Settings.Enabled = true;
             // The initial rectangle height is stored here so that OnResize can restore it.
-            m_rectHeight = ((SboControl) Controls.Get<SboRectangle>("RECT_SL")).Height;
+            m_rectHeight = Controls.Get<SboRectangle>("RECT_SL").Height;
 
             // The form opens in add mode.
             FormMode = SboFormMode.Add;
@@ -169,7 +169,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         protected override void OnResize()
         {
-            ((SboControl)Controls.Get<SboRectangle>("RECT_SL")).Height = m_rectHeight;
+            Controls.Get<SboRectangle>("RECT_SL").Height = m_rectHeight;
             base.OnResize();
         }
 
