@@ -156,7 +156,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Providers
                                         listOfQuantityPerUom.Add(documentLineRef, documentLineInfo.QuantityPerUom);
                                     }
 
-                                    tordeniaSalesDeliveryNoteLine = (TordeniaSalesDeliveryNoteLine)DocumentInfoHelper.AddDocumentLineInfoToBO<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>(documentLineInfo, del, this, itemInfoInDictionary, ref serialNumbersWithDocumentTypeAndLogisticUnitIdentifier, ref reasonInfoWithDocumentTypeAndLogisticUnitIdentifier, ref itemListWithBO);
+                                    tordeniaSalesDeliveryNoteLine = DocumentInfoHelper.AddDocumentLineInfoToBO<TordeniaSalesDeliveryNote, TordeniaSalesDeliveryNoteLine>(documentLineInfo, del, this, itemInfoInDictionary, ref serialNumbersWithDocumentTypeAndLogisticUnitIdentifier, ref reasonInfoWithDocumentTypeAndLogisticUnitIdentifier, ref itemListWithBO);
 
                                     var shippingLineNum = rs.GetTypedValue<int?>("LineNum");
                                     if (shippingLineNum == null)
@@ -180,7 +180,7 @@ namespace Fensanix.Sbo.Logex.Selbenix.Providers
                                     // The shipping price is per UoM, so dividing by QuantityPerUom
                                     // gives a price per inventory unit. For example, 12.00 per box
                                     // of 6 becomes 2.00.
-                                    double? dblPrice = grossPrice == null ? (double?)null : grossPrice.Value / QuantityPerUoM;
+                                    double? dblPrice = grossPrice == null ? null : grossPrice.Value / QuantityPerUoM;
                                     SetCatchWeightPrice(tordeniaSalesDeliveryNodeLine, dblPrice, itemInfoInDictionary[tordeniaSalesDeliveryNoteLine.ItemCode]);
 
                                     tordeniaLinkSalesDeliveryNoteLinePickListLine = new TordeniaLinkSalesDeliveryNoteLinePickListLine();
