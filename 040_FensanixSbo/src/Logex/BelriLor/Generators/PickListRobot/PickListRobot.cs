@@ -1545,7 +1545,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
                         {
                             // A new wave is created when the group must be split away or has no
                             // wave. Otherwise the lists are added to the existing wave.
-                            int? waveCreatedKey = this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : (int?)waveKey);
+                            int? waveCreatedKey = this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : waveKey);
                             if (waveCreatedKey != null)
                             {
                                 listOfWaveCreated.Add(waveCreatedKey);
@@ -1616,7 +1616,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
 
                 if (mustReloadPickLists)
                 {
-                    int? waveCreatedKey = this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : (int?)waveKey);
+                    int? waveCreatedKey = this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : waveKey);
                     if (waveCreatedKey != null)
                     {
                         listOfWaveCreated.Add(waveCreatedKey);
@@ -1842,7 +1842,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
 
                             if (mustReloadPickLists)
                             {
-                                this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : (int?)waveKey);
+                                this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : waveKey);
                             }
 
                             listOfPickListGroup.Clear();
@@ -1889,7 +1889,7 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
 
                     if (mustReloadPickLists)
                     {
-                        this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : (int?)waveKey);
+                        this.GroupPickListsIntoWave(listOfPickListGroup, waveCreated || waveKey == -1 ? null : waveKey);
                     }
                 }
 
