@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin
 
             // The menu ID equals the permission ID registered in AddUpdateUserPermissions.
             SboApplicationHelper.AddMenuItem(application, selnerioMenuItemRoot,
-                "TORDENIA_SELNERIO_GPA", LocalizerHelper.GetMessage((Localizer)AddOn.ScreenLocalizer, "Garratec.AddOn.SELNERIO.Menu.GeneratePriceAgreements"), BoMenuType.mt_STRING);
+                "TORDENIA_SELNERIO_GPA", LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Garratec.AddOn.SELNERIO.Menu.GeneratePriceAgreements"), BoMenuType.mt_STRING);
         }
 
 

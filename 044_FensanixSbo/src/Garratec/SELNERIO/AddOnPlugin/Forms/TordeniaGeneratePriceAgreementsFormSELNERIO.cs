@@ -149,7 +149,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                         // transaction.
                         using (var dbConnection = Parent.GetOpenDbConnection(typeof(SboConnection), true))
                         {
-                            var generalProvider = new TordeniaGeneralSELNERIOProvider((TordeniaDbConnection)dbConnection);
+                            var generalProvider = new TordeniaGeneralSELNERIOProvider(dbConnection);
                             // The update dates stay null when their fields are empty, so the
                             // provider gets no update range.
                             DateTime? dateFrom = null;

@@ -42,7 +42,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                 this.m_fmtProvGui = (CultureInfo)this.Parent.Language.Clone();
                 // Database values are read and written with the connection's own culture, which
                 // may differ from the culture used for display.
-                this.m_fmtProvDb = ((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo;
+                this.m_fmtProvDb = this.Parent.SboConnection.DbCultureInfo;
                 this.m_fmtProvConvert = this.m_fmtProvDb;
                 this.m_localCurrency = Parent.CompanyAdminInfo.LocalCurrency;
 
@@ -103,7 +103,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                 newTabButton.Specific.AffectsFormMode = 0;
                 newTabButton.LocalizationKey = "Garratec.AddOn.ItemMasterDataForm.TabSELNERIOPrices";
 
-                ((Localizer)this.Parent.ScreenLocalizer).LocalizeObject(newTabButton);
+                this.Parent.ScreenLocalizer.LocalizeObject(newTabButton);
 
                 // Content starts 30 below the tab strip; every row position below is measured from
                 // here.

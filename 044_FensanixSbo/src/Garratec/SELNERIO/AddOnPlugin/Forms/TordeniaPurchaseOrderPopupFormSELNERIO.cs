@@ -403,7 +403,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
         {
             if (m_companyInfo == null)
             {
-                var tordeniaOseCompanyInfoProvider = new TordeniaOseCompanyProvider((Foundation.Data.Sbo.TordeniaDbConnection)this.Parent.SboConnection);
+                var tordeniaOseCompanyInfoProvider = new TordeniaOseCompanyProvider(this.Parent.SboConnection);
                 m_companyInfo = tordeniaOseCompanyInfoProvider.GetCompanyInfo();
             }
             return m_companyInfo;
