@@ -180,7 +180,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.Generators.PickListRobot
                                     // The existing wave key is passed only if the group has no
                                     // foreign pick lists in that wave and a key exists; otherwise
                                     // null asks for a new wave.
-                                    GroupPickListsIntoWave(currDocEntries, !hasOtherPickListsInWave ? (currWaveKey == -1 ? (int?)null : currWaveKey) : null);
+                                    GroupPickListsIntoWave(currDocEntries, !hasOtherPickListsInWave ? (currWaveKey == -1 ? null : currWaveKey) : null);
                                 }
                                 //Resetting
                                 currDocEntries.Clear();
@@ -233,7 +233,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.Generators.PickListRobot
                         //Processing
                         if (shouldGroupIntoWave)
                         {
-                            GroupPickListsIntoWave(currDocEntries, !hasOtherPickListsInWave ? (currWaveKey == -1 ? (int?)null : currWaveKey) : null);
+                            GroupPickListsIntoWave(currDocEntries, !hasOtherPickListsInWave ? (currWaveKey == -1 ? null : currWaveKey) : null);
                         }
                     }
                 }
@@ -340,7 +340,7 @@ namespace Fensanix.Sbo.Logex.Galdebex.Generators.PickListRobot
                                 i = rsGetOpenDocs.GetTypedValue<int>("DocEntry");
                                 int lineNum = rsGetOpenDocs.GetTypedValue<int>("LineNum");
                                 SboObjectType doctype = SboObjectType.StockTransferRequest;
-                                lines.Add(new DocumentLineRef((SboObjectType)doctype, i, lineNum));
+                                lines.Add(new DocumentLineRef(doctype, i, lineNum));
                                 // Lines are sent in batches of exactly MaxLinesInPickList, each in
                                 // its own transaction. Example: cap 5 and 12 open lines gives
                                 // batches of 5, 5 and 2.
