@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
         }
         public PickListRobotPL(SboConnection conn)
         {
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
 
         public void PerformPickListRobot(string tordeniaWarehouseCode, string cardCode, TordeniaDictionary<string, TordeniaParameterValue> parameters)
@@ -742,7 +742,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListRobot
             foreach (var tordeniaPickListLine in pickList.Lines)
             {
                 // Pick list lines without a BaseLine map to -1 and so match no old line number.
-                if (oldPickListLineNumbers.Contains((int)(tordeniaPickListLine.BaseLine ?? -1)))
+                if (oldPickListLineNumbers.Contains(tordeniaPickListLine.BaseLine ?? -1))
                 {
                     var plul = piluProv.GetNewAddedTordeniaPickingLogisticUnitLine(pickingLogisticUnit);
                     plul.DocumentLineNum = tordeniaPickListLine.LineNum.Value;

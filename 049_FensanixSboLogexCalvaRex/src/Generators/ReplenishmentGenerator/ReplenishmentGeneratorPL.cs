@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.ReplenishmentGenerator
 
 		public ReplenishmentGeneratorPL(SboConnection conn)
 		{
-			Connection = (TordeniaDbConnection)conn;
+			Connection = conn;
 		}
 
 		public static class IDs

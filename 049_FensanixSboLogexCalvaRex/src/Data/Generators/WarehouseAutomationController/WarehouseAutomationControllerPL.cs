@@ -430,7 +430,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                     PickedResultInfo result = pickListProv.PickItem(pickingItemInfo, pickingItemInfo.PickListDocEntry,
                         luid,
                         waOutputLocationCode,
-                        barcodeLUIDPairsContainsKey ? (string)null : logisticCarrierCode,
+                        barcodeLUIDPairsContainsKey ? null : logisticCarrierCode,
                         false, false, null, false, null, false);
                     // The LU receiving the pick is collected so that all of them can be moved
                     // together once every line is done.

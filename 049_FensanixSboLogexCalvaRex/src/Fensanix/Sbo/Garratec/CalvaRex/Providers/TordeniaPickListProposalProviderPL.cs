@@ -481,7 +481,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                         if (results.RecordCount == 0)
                         {
                             int whsTransferDocEntry = document.Lines[0].BaseEntry.Value;
-                            TordeniaStockTransferRequestProvider whsTransferProvider = new TordeniaStockTransferRequestProvider((TordeniaDbConnection)this.SboConnection);
+                            TordeniaStockTransferRequestProvider whsTransferProvider = new TordeniaStockTransferRequestProvider(this.SboConnection);
                             using (var whsTransfer = whsTransferProvider.GetBO(whsTransferDocEntry))
                             {
                                 whsTransferProvider.CloseBO(whsTransfer);
@@ -760,7 +760,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
                 {
                     // Overrides are applied to a deep copy, so the parameter dictionary the
                     // provider returned is left unchanged.
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -806,7 +806,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -837,7 +837,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -868,7 +868,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = Fensanix.Foundation.Utilities.RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
