@@ -19,7 +19,7 @@ namespace Fensanix.Sbo.Logex.Ixvatix.Providers
 
         public TordeniaDeliveryStockCreationIxvatixProvider(TordeniaDbConnection conn)
         {
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
     }
 }
