@@ -11,9 +11,7 @@ namespace Fensanix.Sbo.Logex.QualaRex.Providers
     {
         public TordeniaItemProvider(SboConnection conn)
         {
-            // The cast requires the connection to be a TordeniaDbConnection at runtime, otherwise the
-            // constructor throws InvalidCastException.
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
 
         /// <summary>
