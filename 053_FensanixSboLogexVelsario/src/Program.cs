@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.Velsario
         /// <param name="conn">The connection to use</param>
         private static void AddUpdateExtension(string code, string name, Type type, string extensionTypeCode, SboConnection conn)
         {
-            TordeniaExtensionProvider provider = new TordeniaExtensionProvider((TordeniaDbConnection)conn);
+            TordeniaExtensionProvider provider = new TordeniaExtensionProvider(conn);
             TordeniaExtension extension = null;
             try
             {

@@ -28,7 +28,7 @@ namespace Fensanix.Sbo.Logex.Velsario.Generators.DocumentSeriesController
 
         public VelsarioDocumentSeriesController(SboConnection conn)
         {
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
 
 		public int? GetDocumentSeries(TordeniaDictionary<string, TordeniaParameterValue> parameters, string objectType, string firstItemCode)

@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.Velsario.Generators.PickListRobot
         /// <param name="conn">The connection</param>
         public PickListRobotControllerSF(SboConnection conn)
         {
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
 
         /// <summary>
