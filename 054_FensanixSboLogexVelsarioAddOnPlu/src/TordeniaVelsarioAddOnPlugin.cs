@@ -87,12 +87,12 @@ namespace Fensanix.Sbo.Logex.Velsario.AddOnPlugin
             // Sales popup under the add-on menu; it must exist before the robot entry is attached
             // to it.
             MenuItem mnuSalesVelsario = SboApplicationHelper.AddMenuItem(application, addOnMenuItem , "TORDENIA_0031",
-              LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Sales"), BoMenuType.mt_POPUP , false);
+              LocalizerHelper.GetMessage(this.AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Sales"), BoMenuType.mt_POPUP , false);
 
             // The menu UID equals the form type, which ties this menu entry to the registered
             // form.
             SboApplicationHelper.AddMenuItem(application, mnuSalesVelsario, TordeniaMenuUIDSF.PICK_LIST_ROBOT,
-               LocalizerHelper.GetMessage((Localizer)this.AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Velsario.PickListRobot"),
+               LocalizerHelper.GetMessage(this.AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Velsario.PickListRobot"),
                BoMenuType.mt_STRING);
             
 
