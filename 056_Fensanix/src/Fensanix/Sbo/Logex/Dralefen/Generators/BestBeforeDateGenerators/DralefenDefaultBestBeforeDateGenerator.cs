@@ -107,9 +107,8 @@ namespace Fensanix.Sbo.Logex.Dralefen.Generators.BestBeforeDateGenerators
 
             DateTime? bestBeforeDate = null;
 
-            // This reads the item through SboConnection cast to TordeniaDbConnection, while the other
-            // method uses Connection. The cast throws if SboConnection is of another type.
-            bool hasBestBeforeDate = new TordeniaItemAllConnectionsProvider((TordeniaDbConnection)SboConnection).GetItemInfo(itemCode).HasBestBeforeDate;
+            // This reads the item through SboConnection, while the other method uses Connection.
+            bool hasBestBeforeDate = new TordeniaItemAllConnectionsProvider(SboConnection).GetItemInfo(itemCode).HasBestBeforeDate;
             
             if (hasBestBeforeDate)
             {
