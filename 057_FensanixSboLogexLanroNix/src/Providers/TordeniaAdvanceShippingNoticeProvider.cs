@@ -508,8 +508,8 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                 {
                     using (
                         DbDataReader dataReader =
-                            ((TordeniaDbConnection)this.SboConnection).CreateCommand(
-                                Data.SboCommands.GetQueryGetQualityStatusesAllowedForShipping(((TordeniaDbConnection)this.SboConnection).DbCultureInfo)).
+                            this.SboConnection.CreateCommand(
+                                Data.SboCommands.GetQueryGetQualityStatusesAllowedForShipping(this.SboConnection.DbCultureInfo)).
                                 ExecuteReader())
                     {
                         while (dataReader.Read())
@@ -833,7 +833,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                                         cardCode, containerDocEntry,
                                                         logisticUnitGoodsReceiptItem.
                                                             PurchaseDocumentLineNum,
-                                                        (logisticUnitGoodsReceiptItem.AutoSelectPO) ? null : (double?)logisticUnitGoodsReceiptItem.QuantityPerUom, reserveInvoicesAreAllowed, tordeniaWarehouse.SboWarehouseCode
+                                                        (logisticUnitGoodsReceiptItem.AutoSelectPO) ? null : logisticUnitGoodsReceiptItem.QuantityPerUom, reserveInvoicesAreAllowed, tordeniaWarehouse.SboWarehouseCode
                                                         , Connection.DbTool))
                                     )
                                 {
@@ -999,7 +999,7 @@ namespace  Fensanix.Sbo.Logex.LanroNix.Providers
                                         {
 
                                             keyListDelNoteItem.Add(keyCohListTodeliverey, 0);
-                                            keyListDelNoteItemWeight.Add(keyCohListTodeliverey, tordeniaInfo.IsCatchWeightItem ? (double?)0 : null);
+                                            keyListDelNoteItemWeight.Add(keyCohListTodeliverey, tordeniaInfo.IsCatchWeightItem ? 0 : null);
 
                                         }
                                         // When more open lines follow and this one cannot take
