@@ -70,16 +70,16 @@ namespace AddUpdateScript
 				if(extension == null)
 				{
 				    extension = extProvider.GetNewBO();
-					((TordeniaUserTableMasterData)(extension)).Code = code;
+					extension.Code = code;
 					add = true;
                 }
-                ((TordeniaUserTableMasterData)(extension)).Name = name;
+                extension.Name = name;
 				extension.ExtensionTypeCode = extensionTypeCode;
 				extension.Type = ReflectionHelper.GetTypeAndAssemblyName(type);
 
 				if (add)
 				{
-					extProvider.AddBO((TordeniaExtension)extension);
+					extProvider.AddBO(extension);
 					// Return skips UpdateBO so a newly added extension is not written twice.
 					return;
 				}
@@ -106,7 +106,7 @@ namespace AddUpdateScript
             TordeniaWorkflowScript wfs = null;
             if (wf == null)
             {
-                wfs = discProvider.GetNewBO() as TordeniaWorkflowScript;
+                wfs = discProvider.GetNewBO();
                 wfs.Name = name;
                 // Added first so the new script exists before its source is compiled below.
                 discProvider.AddBO(wfs);

@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
                 mainNode = mainNode.NextSibling;
             }
 
-            TordeniaSalesDeliveryNoteProvider provider = new TordeniaSalesDeliveryNoteProvider((TordeniaDbConnection)conn);
+            TordeniaSalesDeliveryNoteProvider provider = new TordeniaSalesDeliveryNoteProvider(conn);
 
             // Nothing reaches the exchange tables until the whole file has been parsed. A parse
             // failure in any header or line field stops the import before the provider is called.
