@@ -50,9 +50,8 @@ namespace Fensanix.Sbo.Logex.SboNotification.Actions
                 DelegateWithTordeniaDbConnection<object> method = (conn, subParameters) =>
 				{
 					Validate.IsOfType(conn, "Connection", typeof(SboConnection));
-                    // The connection passed in is cast to SboConnection and then to
-                    // TordeniaDbConnection.
-                    var provider = new TordeniaPurchaseDeliveryNoteProvider((TordeniaDbConnection) (SboConnection) conn);
+                    // The connection passed in is cast to SboConnection.
+                    var provider = new TordeniaPurchaseDeliveryNoteProvider((SboConnection) conn);
 				    provider.AddSampleOrder(purchaseDeliveryDocEntry.Value);
                     return null;
 				};
