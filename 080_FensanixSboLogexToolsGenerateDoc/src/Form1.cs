@@ -130,7 +130,7 @@ namespace Fensanix.Sbo.Logex.Tools.GenerateDocs
 
             var query = dbQueryBuilder.ToString();
 
-            System.Data.Common.DbDataReader rd = (System.Data.Common.DbDataReader)conn.CreateCommand(query).ExecuteReader();
+            System.Data.Common.DbDataReader rd = conn.CreateCommand(query).ExecuteReader();
             DbmUtil.TableDef tableDef = null;
             DbmUtil.ColumnDef columnDef = null;
             while (rd.Read())
