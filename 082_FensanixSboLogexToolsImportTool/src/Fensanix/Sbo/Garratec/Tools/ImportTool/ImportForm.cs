@@ -116,7 +116,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     {
                                         // Only missing zone types are added. An existing zone type
                                         // is only disposed, never updated.
-                                        TordeniaItemZoneType bo = zonetype != null ? zonetype : (TordeniaItemZoneType)itemZoneTypeProvider.GetNewBO();
+                                        TordeniaItemZoneType bo = zonetype != null ? zonetype : itemZoneTypeProvider.GetNewBO();
 
                                         if (zonetype == null)
                                         {
@@ -217,7 +217,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     {
                                         // The lookup returns an object even when no row matches. A
                                         // null ItemCode on it is what marks the row as absent.
-                                        TordeniaItemWarehouseDefaultLocation bo = locWarehouse.ItemCode != null ? locWarehouse : (TordeniaItemWarehouseDefaultLocation)itemWarehouseDefaultLocationProvider.GetNewBO();
+                                        TordeniaItemWarehouseDefaultLocation bo = locWarehouse.ItemCode != null ? locWarehouse : itemWarehouseDefaultLocationProvider.GetNewBO();
 
                                         if (locWarehouse.ItemCode == null)
                                         {
@@ -336,7 +336,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     }
                                     TordeniaItemPackagingType packagingType = dict[values[0]].Where(p => p.PackagingTypeCode == values[1]).FirstOrDefault();
 
-                                    TordeniaItemPackagingType bo = packagingType != null ? packagingType : (TordeniaItemPackagingType)itemPackagingTypeProvider.GetNewBO();
+                                    TordeniaItemPackagingType bo = packagingType != null ? packagingType : itemPackagingTypeProvider.GetNewBO();
 
                                     // A new packaging type is added only if some field other than
                                     // the item code is non-empty. Values equal to the item code
@@ -533,7 +533,7 @@ namespace Fensanix.Sbo.Logex.Tools.ImportTool
                                     }
                                     TordeniaItemBatchAttribute itemBatchAttr = dict[values[0]].Where(ba => ba.BatchAttributeCode == values[1]).FirstOrDefault();
 
-                                    TordeniaItemBatchAttribute bo = itemBatchAttr != null ? itemBatchAttr : (TordeniaItemBatchAttribute)itemBatchAttributeProvider.GetNewBO();
+                                    TordeniaItemBatchAttribute bo = itemBatchAttr != null ? itemBatchAttr : itemBatchAttributeProvider.GetNewBO();
 
 
                                     // The test looks only at the first field that differs from the
