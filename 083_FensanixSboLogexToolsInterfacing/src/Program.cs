@@ -58,8 +58,8 @@ namespace Fensanix.Sbo.Logex.Tools.InterfacingTool
                     // An empty direction gives null to both flags, which retries imports and
                     // exports alike; "import" gives true/false and "export" gives false/true. Any
                     // other direction gives false to both flags.
-                    bool? reprocessImports = string.IsNullOrEmpty(iDir) ? (bool?)null : (iDir.ToLower() == "import");
-                    bool? reprocessExports = string.IsNullOrEmpty(iDir) ? (bool?)null : (iDir.ToLower() == "export");
+                    bool? reprocessImports = string.IsNullOrEmpty(iDir) ? null : (iDir.ToLower() == "import");
+                    bool? reprocessExports = string.IsNullOrEmpty(iDir) ? null : (iDir.ToLower() == "export");
 
                     ReprocessFailedInterfacingsTool reprocessFailedTool = new ReprocessFailedInterfacingsTool(connectionString);
                     reprocessFailedTool.ReprocessFailed(reprocessImports, reprocessExports);
