@@ -415,18 +415,18 @@ namespace Fensanix.Sbo.Logex.Tools.UpdateDatabaseTool
 		{
 			// With no arguments the format is shown literally, so braces in it are not treated as
 			// placeholders.
-			m_lastPopupRequested = (((object[])e.Arg == null) ? e.Format : string.Format(e.Format, (object[])e.Arg));
+			m_lastPopupRequested = ((e.Arg == null) ? e.Format : string.Format(e.Format, e.Arg));
 			ShowPopup(m_lastPopupRequested);
 		}
 
 		private void updateProv_ConsoleWriteLine(object sender, StringFormatEventArgs e)
 		{
-			ConsoleWriteLine(e.Format, (object[])e.Arg);
+			ConsoleWriteLine(e.Format, e.Arg);
 		}
 
 		private void updateProv_ConsoleWrite(object sender, StringFormatEventArgs e)
 		{
-			ConsoleWrite(e.Format, (object[])e.Arg);
+			ConsoleWrite(e.Format, e.Arg);
 		}
 
 		private void ShowError(string message)
