@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin
 
             // The root popup is added with its final argument false, unlike the two string entries
             // below, and both entries are then hung under the item it returns.
-            menuItem = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage((Localizer)AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Root"), SAPbouiCOM.BoMenuType.mt_POPUP, false);
+            menuItem = SboApplicationHelper.AddMenuItem(application, rootMenuItem, "TORDENIA_ROOT", LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Logex.AddOn.Menu.Root"), SAPbouiCOM.BoMenuType.mt_POPUP, false);
             // A failed image load is logged and swallowed, so the root menu and its entries are
             // still added without the picture.
             try
@@ -93,8 +93,8 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin
                 s_log.Error("", e);
                 s_log.ErrorFormat("Load image failed. Path: '{0}'", Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Resources\\Fensanix.jpg"));
             }
-            SboApplicationHelper.AddMenuItem(application, menuItem, TordeniaMenuUID.GLOSSARY_ADMINISTRATION, LocalizerHelper.GetMessage((Localizer)AddOn.ScreenLocalizer, "Logex.Garritix.AddOn.Menu.GlossaryAdministration"), SAPbouiCOM.BoMenuType.mt_STRING);
-            SboApplicationHelper.AddMenuItem(application, menuItem, TordeniaMenuUID.PRINT_LABELS_ADMINISTRATION, LocalizerHelper.GetMessage((Localizer)AddOn.ScreenLocalizer, "Logex.Garritix.AddOn.Menu.PrintProductionLabels"), SAPbouiCOM.BoMenuType.mt_STRING);
+            SboApplicationHelper.AddMenuItem(application, menuItem, TordeniaMenuUID.GLOSSARY_ADMINISTRATION, LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Logex.Garritix.AddOn.Menu.GlossaryAdministration"), SAPbouiCOM.BoMenuType.mt_STRING);
+            SboApplicationHelper.AddMenuItem(application, menuItem, TordeniaMenuUID.PRINT_LABELS_ADMINISTRATION, LocalizerHelper.GetMessage(AddOn.ScreenLocalizer, "Logex.Garritix.AddOn.Menu.PrintProductionLabels"), SAPbouiCOM.BoMenuType.mt_STRING);
         }
         /// <summary>
         /// Nothing is saved here.

@@ -515,7 +515,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
                                                         // same base type code and the new document's key, so
                                                         // the serial numbers point at the goods receipt just
                                                         // added.
-                                                        serialNumberLinkToDocument.BaseEntry = (int) newPurchaseDeliveryNoteId;
+                                                        serialNumberLinkToDocument.BaseEntry = newPurchaseDeliveryNoteId;
                                                         serialNumberLinkToDocument.BaseLine = baseLine;
                                                         serialNumberLinkToDocument.BaseType = "20";
                                                         serialNumberLinkToDocument.SerialKey =
@@ -535,7 +535,7 @@ namespace Fensanix.Sbo.Logex.Garritix.AddOnPlugin.Forms
 
                                             {
                                                 var serialDocument =
-                                                    new DocumentRef("20", (int) newPurchaseDeliveryNoteId);
+                                                    new DocumentRef("20", newPurchaseDeliveryNoteId);
                                                 serialNumberProv.SerialNumbersAdded(serialCodes, serialDocument);
                                             }
                                         }
