@@ -146,7 +146,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
                 // If every number already exists, Update is skipped entirely.
                 if (serialNumbers != null && serialNumbers.Count > 0)
                 {
-                    GeneralService generalService = ((SboConnection)this.SboConnection).Company.GetCompanyService().GetGeneralService("LIFSNO");
+                    GeneralService generalService = this.SboConnection.Company.GetCompanyService().GetGeneralService("LIFSNO");
                     GeneralDataParams generalParams = (GeneralDataParams)generalService.GetDataInterface(GeneralServiceDataInterfaces.gsGeneralDataParams);
                     generalParams.SetProperty("DocEntry", docEntry);
                     GeneralData generalData = generalService.GetByParams(generalParams);
@@ -167,7 +167,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Providers
             else
             {
                 // add new
-                GeneralService generalService = ((SboConnection)this.SboConnection).Company.GetCompanyService().GetGeneralService("LIFSNO");
+                GeneralService generalService = this.SboConnection.Company.GetCompanyService().GetGeneralService("LIFSNO");
                 GeneralData generalData = (GeneralData)generalService.GetDataInterface(GeneralServiceDataInterfaces.gsGeneralData);
                 generalData.SetProperty("U_SrcNum", prodOrderDocNum);
                 // The source type is stored as "59" next to the production order number.

@@ -223,7 +223,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
                 }
             }
 
-            var tordeniaSalesOrderProvider = new TordeniaSalesOrderProvider((TordeniaDbConnection)conn);
+            var tordeniaSalesOrderProvider = new TordeniaSalesOrderProvider(conn);
             if (salesOrderList.Count > 0)
             {
                 List<int> results = new List<int>();
@@ -407,13 +407,13 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
             {
                 salesOrder.CardCode = cardCode;
 
-                var tordeniaBusinessPartnerProvider = new TordeniaBusinessPartnerProvider((TordeniaDbConnection)conn);
+                var tordeniaBusinessPartnerProvider = new TordeniaBusinessPartnerProvider(conn);
                 // The partner is loaded by code, and the query below uses the code as the provider
                 // returns it.
                 TordeniaBusinessPartner businessPartnerInfo = tordeniaBusinessPartnerProvider.GetBO(salesOrder.CardCode);
 
                 string query = GetQueryGetDefaultShipToAddressDetails(businessPartnerInfo.CardCode, conn.DbCultureInfo);
-                using (ISboRecordset oRs = SboRecordsetHelper.RunQuery(s_log, query, (TordeniaDbConnection) conn))
+                using (ISboRecordset oRs = SboRecordsetHelper.RunQuery(s_log, query, conn))
                 {
                     // When there is no default ship-to row, the ship-to fields keep whatever
                     // values they already had.
@@ -433,7 +433,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
                 // internal code; on a miss, the raw value is kept and tried as an item code
                 // itself.
                 query = GetQueryGetItemCodeByCatalogNumber(cardCode, line.ItemCode, conn.DbCultureInfo);
-                using (ISboRecordset oRs = SboRecordsetHelper.RunQuery(s_log, query, (TordeniaDbConnection) conn))
+                using (ISboRecordset oRs = SboRecordsetHelper.RunQuery(s_log, query, conn))
                 {
                     if (!oRs.EoF)
                     {
@@ -444,7 +444,7 @@ namespace Fensanix.Sbo.Logex.Garritix.Data.Extensions.Interfacing
 
                 if (!itemFound)
                 {
-                    var itemProvider = new TordeniaItemAllConnectionsProvider((TordeniaDbConnection)conn);
+                    var itemProvider = new TordeniaItemAllConnectionsProvider(conn);
                     itemFound = itemProvider.GetItemInfo(line.ItemCode) != null;
                 }
 
