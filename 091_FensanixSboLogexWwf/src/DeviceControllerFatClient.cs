@@ -68,7 +68,7 @@ namespace Fensanix.Sbo.Logex.Wwf
 
         void TordeniaDbConnectionMgr_OnGetSboConnectionStringForDirectConnection(SboConnection sboConn, ref SboConnectionString connStr)
         {
-            connStr = SboConnectionString.ParseStringToObject(((TordeniaDbConnection)sboConn).ConnectionStringObject.ToString(true, false), false);
+            connStr = SboConnectionString.ParseStringToObject(sboConn.ConnectionStringObject.ToString(true, false), false);
         }
 
         public ITordeniaDbConnectionProvider GetDbConnectionProvider()
