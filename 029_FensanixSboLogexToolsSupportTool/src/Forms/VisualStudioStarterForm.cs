@@ -104,8 +104,8 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 		/// </summary>
 		private void ScanDevStarterForm_Shown(object sender, EventArgs e)
 		{
-			bool flag = true;
-			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> list = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
+			bool allStoredChecked = true;
+			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> checkBoxes = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
 			{
 				this.m_chbBxFramework,
 				this.m_chbBxAddOn,
@@ -118,7 +118,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				this.m_chbMobileWms,
 				this.m_chbNoVs2008
 			};
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < checkBoxes.Count; i++)
 			{
 				if (i >= VisualStudioStarterForm.s_boolAttributes.Count)
 				{
@@ -126,10 +126,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				}
 				// Setting Checked fires the CheckedChanged handlers, which store the same value
 				// again.
-				list[i].Checked = VisualStudioStarterForm.s_boolAttributes[i];
+				checkBoxes[i].Checked = VisualStudioStarterForm.s_boolAttributes[i];
 				// "All" ends up checked only when all ten stored flags are true, including "no
 				// VS2008", even though the All box itself does not toggle that one.
-				flag = (flag && VisualStudioStarterForm.s_boolAttributes[i]);
+				allStoredChecked = (allStoredChecked && VisualStudioStarterForm.s_boolAttributes[i]);
 			}
 			this.m_newVsSolutions.Add(this.m_chbBxFramework, "BxFramework\\BXFramework.sln");
 			this.m_newVsSolutions.Add(this.m_chbBxAddOn, "BxMobileLMSAddon\\BxMobileLMS.sln");
@@ -154,7 +154,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				this.m_cmbVisualStudioWms.SelectedIndex = VisualStudioStarterForm.s_wmsSelectedVS;
 			}
 			this.m_tbRoot.Text = this.m_scanDevRoot;
-			if (flag)
+			if (allStoredChecked)
 			{
 				this.m_chbAll.Checked = true;
 			}
@@ -634,7 +634,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 		/// </summary>
 		private void m_chbAll_CheckedChanged(object sender, EventArgs e)
 		{
-			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> list = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
+			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> solutionBoxes = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
 			{
 				this.m_chbBxFramework,
 				this.m_chbBxAddOn,
@@ -647,9 +647,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				this.m_chbMobileWms
 			};
 			this.m_startMode = true;
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < solutionBoxes.Count; i++)
 			{
-				list[i].Checked = this.m_chbAll.Checked;
+				solutionBoxes[i].Checked = this.m_chbAll.Checked;
 			}
 			this.m_startMode = false;
 			this.SetStartButtonEnableOnAnyChecked();
@@ -670,7 +670,7 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				this.m_btnStartVs.Enabled = false;
 				return;
 			}
-			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> list = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
+			List<Fensanix.Foundation.WinGui.Sbo.CheckBox> solutionBoxes = new List<Fensanix.Foundation.WinGui.Sbo.CheckBox>
 			{
 				this.m_chbBxFramework,
 				this.m_chbBxAddOn,
@@ -683,9 +683,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 				this.m_chbMobileWms
 			};
 			bool enabled = false;
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < solutionBoxes.Count; i++)
 			{
-				if (list[i].Checked)
+				if (solutionBoxes[i].Checked)
 				{
 					enabled = true;
 					break;
@@ -805,10 +805,10 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
 		/// </summary>
 		private string ProjectDir(string cp)
 		{
-			int num = cp.IndexOf(" - ");
-			if (num >= 0)
+			int separator = cp.IndexOf(" - ");
+			if (separator >= 0)
 			{
-				return Path.Combine(cp.Substring(0, num), cp.Substring(num + 3));
+				return Path.Combine(cp.Substring(0, separator), cp.Substring(separator + 3));
 			}
 			return Path.Combine(cp, "trunk");
 		}
