@@ -656,13 +656,13 @@ namespace SqlServerStandIn
             {
                 case StatementType.Insert:
                 case StatementType.CreateTableAs:
-                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.InsertCommand, (long)statement.Rows);
+                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.InsertCommand, statement.Rows);
                     break;
                 case StatementType.Update:
-                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.UpdateCommand, (long)statement.Rows);
+                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.UpdateCommand, statement.Rows);
                     break;
                 case StatementType.Delete:
-                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.DeleteCommand, (long)statement.Rows);
+                    reply.DoneToken(doneToken, TdsOut.More | TdsOut.Count, TdsOut.DeleteCommand, statement.Rows);
                     break;
                 default:
                     reply.DoneToken(doneToken, TdsOut.More, 0, 0);
@@ -856,7 +856,7 @@ namespace SqlServerStandIn
                         Array.Copy(d, pos, data, 0, length);
                         pos += length;
                     }
-                    return t == 0xA5 || t == 0xAD ? data : (object)(t == 0xA7 || t == 0xAF ? Encoding.GetEncoding(1252) : Encoding.Unicode).GetString(data);
+                    return t == 0xA5 || t == 0xAD ? data : (t == 0xA7 || t == 0xAF ? Encoding.GetEncoding(1252) : Encoding.Unicode).GetString(data);
                 case 0x22: case 0x23: case 0x63:
                     pos += t == 0x22 ? 4 : 9;
                     type = t == 0x22 ? NpgsqlDbType.Bytea : NpgsqlDbType.Text;
