@@ -211,7 +211,7 @@ namespace SAPbouiCOM.Driver
             var comboBox = item.Specific as ComboBox;
             var buttonCombo = item.Specific as ButtonCombo;
             ActivateForm(formUid);
-            bool changed = (comboBox != null ? comboBox.Value : (string)buttonCombo.Selected?.Value) != value;
+            bool changed = (comboBox != null ? comboBox.Value : buttonCombo.Selected?.Value) != value;
             return Application.ItemAction(form, BoEventTypes.et_COMBO_SELECT, itemUid, () =>
             {
                 if (buttonCombo != null)
