@@ -183,7 +183,7 @@ namespace SAPbobsCOM
 
         public object GetDataInterface(BarCodesServiceDataInterfaces Interface)
         {
-            return Interface == BarCodesServiceDataInterfaces.bcsBarCode ? (object)New<BarCodeObject>() : New<BarCodeParamsObject>();
+            return Interface == BarCodesServiceDataInterfaces.bcsBarCode ? New<BarCodeObject>() : New<BarCodeParamsObject>();
         }
 
         public BarCodeParams Add(BarCode pIBarCode)
@@ -208,7 +208,7 @@ namespace SAPbobsCOM
         public object GetDataInterface(UnitOfMeasurementGroupsServiceDataInterfaces Interface)
         {
             return Interface == UnitOfMeasurementGroupsServiceDataInterfaces.uomgsUnitOfMeasurementGroup
-                ? (object)New<UnitOfMeasurementGroupObject>()
+                ? New<UnitOfMeasurementGroupObject>()
                 : New<UnitOfMeasurementGroupParamsObject>();
         }
 
@@ -235,7 +235,7 @@ namespace SAPbobsCOM
         public object GetDataInterface(UnitOfMeasurementsServiceDataInterfaces Interface)
         {
             return Interface == UnitOfMeasurementsServiceDataInterfaces.uomsdiUnitOfMeasurement
-                ? (object)New<UnitOfMeasurementObject>()
+                ? New<UnitOfMeasurementObject>()
                 : New<UnitOfMeasurementParamsObject>();
         }
 
@@ -261,7 +261,7 @@ namespace SAPbobsCOM
 
         public object GetDataInterface(ResourcesServiceDataInterfaces Interface)
         {
-            return Interface == ResourcesServiceDataInterfaces.rsResource ? (object)New<ResourceObject>() : New<ResourceParamsObject>();
+            return Interface == ResourcesServiceDataInterfaces.rsResource ? New<ResourceObject>() : New<ResourceParamsObject>();
         }
 
         public ResourceParams Add(Resource pIResource)

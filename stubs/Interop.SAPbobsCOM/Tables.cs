@@ -250,10 +250,10 @@ namespace SAPbobsCOM
                 if (value is DateTime)
                 {
                     var time = (DateTime)value;
-                    return time == Company.EmptyDate || time == DateTime.MinValue ? (object)DBNull.Value : time;
+                    return time == Company.EmptyDate || time == DateTime.MinValue ? DBNull.Value : time;
                 }
                 var text = Convert.ToString(value, CultureInfo.InvariantCulture);
-                return text.Length == 0 ? (object)DBNull.Value : DiObject.Coerce(text, typeof(DateTime));
+                return text.Length == 0 ? DBNull.Value : DiObject.Coerce(text, typeof(DateTime));
             }
             if (number)
             {
