@@ -30,9 +30,9 @@ namespace Fensanix.Sbo.Logex.SELNERIO.BusinessObjects.Convertors
             // Every setting other than Stuk is written as "1000".
             if (propValue == TordeniaPriceSettingSELNERIO.Stuk)
             {
-                return "Stuk".ToString();
+                return "Stuk";
             }
-            return "1000".ToString();
+            return "1000";
         }
     }
 }
