@@ -152,7 +152,7 @@ namespace Fensanix.Foundation
 			{
                 FensanixError error = obj as FensanixError;
 
-				if (error != (FensanixError)null)
+				if (error != null)
 				{
 					return (this == error);
 				}
@@ -202,7 +202,7 @@ namespace Fensanix.Foundation
         {
             // A null error never equals any int, not even 0, although the implicit int conversion
             // turns null into 0.
-            if (left == (FensanixError)null)
+            if (left == null)
             {
                 return false;
             }
@@ -211,7 +211,7 @@ namespace Fensanix.Foundation
 
         public static bool operator !=(FensanixError left, int right)
         {
-            if (left == (FensanixError)null)
+            if (left == null)
             {
                 return true;
             }
@@ -230,7 +230,7 @@ namespace Fensanix.Foundation
 
         public static implicit operator int(FensanixError error)
         {
-            if (error == (FensanixError)null)
+            if (error == null)
             {
                 return 0;
             }

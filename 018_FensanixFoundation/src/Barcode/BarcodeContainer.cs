@@ -110,7 +110,7 @@ public class BarcodeContainer
         PropertyInfo[] properties = typeof(BarcodeContainer).GetProperties();
         ExtractBarcodeProperties(tordeniaDictionary, this, properties, "Barcode.");
         GS1Data gS1Data = GS1DataObject ?? new GS1Data();
-        PropertyInfo[] properties2 = ((object)gS1Data).GetType().GetProperties();
+        PropertyInfo[] properties2 = gS1Data.GetType().GetProperties();
         ExtractBarcodeProperties(tordeniaDictionary, gS1Data, properties2, "Barcode.GS1.");
         return tordeniaDictionary;
     }
@@ -166,7 +166,7 @@ public class BarcodeContainer
             else
             {
                 double valueOrDefault2 = num3.GetValueOrDefault();
-                num2 = (decimal?)(decimal)valueOrDefault2;
+                num2 = (decimal)valueOrDefault2;
             }
             if (!num2.HasValue)
             {

@@ -75,7 +75,7 @@ public class SystemInt32Convertor : IConvertor
         try
         {
             int num = Convert.ToInt32(o);
-            return num == altNullValue ? ((int?)null) : num;
+            return num == altNullValue ? null : num;
         }
         catch (Exception ex)
         {

@@ -54,7 +54,7 @@ namespace Fensanix.Foundation.Utilities
                             {
                                 if ((temp & 1) == 1)
                                 {
-                                    temp = (uint)((temp >> 1) ^ poly);
+                                    temp = (temp >> 1) ^ poly;
                                 }
                                 else
                                 {
@@ -83,7 +83,7 @@ namespace Fensanix.Foundation.Utilities
                 // The low byte of the running CRC combined with the input byte picks the table
                 // entry.
                 byte index = (byte)(((crc) & 0xff) ^ bytes[i]);
-                crc = (uint)((crc >> 8) ^ m_table[index]);
+                crc = (crc >> 8) ^ m_table[index];
             }
             m_crc = crc;
             return this;
