@@ -496,6 +496,6 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
         /// documents.
         /// </summary>
         [XmlIgnore]
-        public TordeniaBOMBODocumentRow Head => (TordeniaBOMBODocumentRow)this.Documents[0];
+        public TordeniaBOMBODocumentRow Head => this.Documents[0];
     }
 }

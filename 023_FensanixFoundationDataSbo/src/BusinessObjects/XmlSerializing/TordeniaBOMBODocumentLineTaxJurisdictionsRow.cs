@@ -202,7 +202,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             // This is a lifted nullable comparison, so null == 0 is false and an unset field also
             // returns true. False comes back only when the field holds exactly 0 and the setter
             // never ran.
-            return !(jurisdictionTypeField == ((Int64)(0)));
+            return !(jurisdictionTypeField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeJurisdictionType. The comparison is exact double equality,
@@ -212,7 +212,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeTaxAmount) {
                 return true;
             }
-            return !(taxAmountField == ((double)(0)));
+            return !(taxAmountField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeJurisdictionType.
@@ -221,7 +221,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeDocEntry) {
                 return true;
             }
-            return !(docEntryField == ((Int64)(0)));
+            return !(docEntryField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeJurisdictionType.
@@ -230,7 +230,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeLineNumber) {
                 return true;
             }
-            return !(lineNumberField == ((Int64)(0)));
+            return !(lineNumberField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeJurisdictionType.
@@ -239,7 +239,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeRowSequence) {
                 return true;
             }
-            return !(rowSequenceField == ((Int64)(0)));
+            return !(rowSequenceField == 0);
         }
     }
 }

@@ -591,7 +591,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
 			{
 				// The cast to object makes this a plain reference test, so an overloaded == on
 				// TordeniaDictionary cannot change the outcome.
-				if ((object)userFields == null)
+				if (userFields == null)
 				{
 					// Created on first read, so callers can add entries without a null check.
 					// Every later read returns this same instance.

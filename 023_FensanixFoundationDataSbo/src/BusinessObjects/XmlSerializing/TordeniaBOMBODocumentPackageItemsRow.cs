@@ -162,7 +162,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializePackageNumber) {
                 return true;
             }
-            return !(packageNumberField == ((long)(0)));
+            return !(packageNumberField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializePackageNumber, using exact double equality.
@@ -171,7 +171,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeQuantity) {
                 return true;
             }
-            return !(quantityField == ((double)(0)));
+            return !(quantityField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializePackageNumber.
@@ -180,7 +180,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeUoMEntry) {
                 return true;
             }
-            return !(uoMEntryField == ((long)(0)));
+            return !(uoMEntryField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeQuantity.
@@ -189,7 +189,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeUnitsOfMeasurement) {
                 return true;
             }
-            return !(unitsOfMeasurementField == ((double)(0)));
+            return !(unitsOfMeasurementField == 0);
         }
     }
 }

@@ -158,7 +158,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeNumber) {
                 return true;
             }
-            return !(numberField == ((Int64)(0)));
+            return !(numberField == 0);
         }
         /// <summary>
         /// Same rule as ShouldSerializeNumber.
@@ -167,7 +167,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (_shouldSerializeUnits) {
                 return true;
             }
-            return !(unitsField == ((Int64)(0)));
+            return !(unitsField == 0);
         }
     }
 }

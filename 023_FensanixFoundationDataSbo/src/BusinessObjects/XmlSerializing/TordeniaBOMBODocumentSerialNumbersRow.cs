@@ -430,7 +430,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             // This is a lifted comparison. A null field compares unequal to 0 and yields true, so
             // for an unset value the Specified getter is what keeps the element out. A stored 0
             // that was never set through the property yields false.
-            return (this.systemSerialNumberField != ((long)(0)));
+            return (this.systemSerialNumberField != 0);
         }
         
         public virtual bool ShouldSerializeBaseLineNumber()
@@ -439,7 +439,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.baseLineNumberField != ((long)(0)));
+            return (this.baseLineNumberField != 0);
         }
         
         public virtual bool ShouldSerializeQuantity()
@@ -449,7 +449,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
                 return true;
             }
             // A double comparison against 0.0. Negative zero also compares equal and yields false.
-            return (this.quantityField != ((double)(0)));
+            return (this.quantityField != 0);
         }
         
         public virtual bool ShouldSerializeTrackingNote()
@@ -458,7 +458,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.trackingNoteField != ((long)(0)));
+            return (this.trackingNoteField != 0);
         }
         
         public virtual bool ShouldSerializeTrackingNoteLine()
@@ -467,7 +467,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.trackingNoteLineField != ((long)(0)));
+            return (this.trackingNoteLineField != 0);
         }
     }
 }

@@ -133,7 +133,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // A null field compares unequal to 0 here. Omission of an unset value then relies on
             // LineNumSpecified returning false.
-            return (this.lineNumField != ((long)(0)));
+            return (this.lineNumField != 0);
         }
         
         public virtual bool ShouldSerializeAfterLineNumber()
@@ -144,7 +144,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // Same rule as LineNum. A lifted null comparison returns true, and the Specified
             // property suppresses output.
-            return (this.afterLineNumberField != ((long)(0)));
+            return (this.afterLineNumberField != 0);
         }
     }
 }

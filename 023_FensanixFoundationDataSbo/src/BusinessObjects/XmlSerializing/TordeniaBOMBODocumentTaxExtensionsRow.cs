@@ -898,7 +898,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // A null field is unequal to 0 under lifted comparison, so this returns true and
             // PackQuantitySpecified does the suppressing.
-            return (this.packQuantityField != ((long)(0)));
+            return (this.packQuantityField != 0);
         }
         
         public virtual bool ShouldSerializeShipUnitNo()
@@ -907,7 +907,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.shipUnitNoField != ((long)(0)));
+            return (this.shipUnitNoField != 0);
         }
         
         public virtual bool ShouldSerializeNetWeight()
@@ -918,7 +918,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // A stored 0.0 that was never assigned through the property yields false, which omits
             // it.
-            return (this.netWeightField != ((double)(0)));
+            return (this.netWeightField != 0);
         }
         
         public virtual bool ShouldSerializeGrossWeight()
@@ -927,7 +927,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.grossWeightField != ((double)(0)));
+            return (this.grossWeightField != 0);
         }
         
         /// <summary>
@@ -939,7 +939,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.mainUsageField != ((long)(0)));
+            return (this.mainUsageField != 0);
         }
     }
 }

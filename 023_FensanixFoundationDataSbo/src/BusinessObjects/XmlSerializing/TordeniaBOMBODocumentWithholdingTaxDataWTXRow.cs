@@ -419,7 +419,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // When the field is null, the lifted comparison gives true. The Specified getter is
             // what keeps an unset amount out of the output.
-            return (this.wTAmountSysField != ((double)(0)));
+            return (this.wTAmountSysField != 0);
         }
         
         public virtual bool ShouldSerializeWTAmountFC()
@@ -428,7 +428,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.wTAmountFCField != ((double)(0)));
+            return (this.wTAmountFCField != 0);
         }
         
         public virtual bool ShouldSerializeWTAmount()
@@ -437,7 +437,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.wTAmountField != ((double)(0)));
+            return (this.wTAmountField != 0);
         }
         
         public virtual bool ShouldSerializeTaxableAmountinSys()
@@ -446,7 +446,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.taxableAmountinSysField != ((double)(0)));
+            return (this.taxableAmountinSysField != 0);
         }
         
         public virtual bool ShouldSerializeTaxableAmountFC()
@@ -455,7 +455,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.taxableAmountFCField != ((double)(0)));
+            return (this.taxableAmountFCField != 0);
         }
         
         public virtual bool ShouldSerializeTaxableAmount()
@@ -464,7 +464,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.taxableAmountField != ((double)(0)));
+            return (this.taxableAmountField != 0);
         }
         
         public virtual bool ShouldSerializeRate()
@@ -475,7 +475,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // Both a stored 0.0 and a stored -0.0 compare equal to 0 and yield false, unless the
             // rate was assigned through the property.
-            return (this.rateField != ((double)(0)));
+            return (this.rateField != 0);
         }
         
         public virtual bool ShouldSerializeLineNum()
@@ -486,7 +486,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // This is a long comparison and works the same way: a null field gives true, and
             // LineNumSpecified suppresses the output.
-            return (this.lineNumField != ((long)(0)));
+            return (this.lineNumField != 0);
         }
         
         public virtual bool ShouldSerializeExemptRate()
@@ -495,7 +495,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             {
                 return true;
             }
-            return (this.exemptRateField != ((double)(0)));
+            return (this.exemptRateField != 0);
         }
     }
 }

@@ -1100,7 +1100,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             }
             // For a never-assigned field, output follows the value alone: 0 is omitted, while 5 or
             // -1 is written.
-            return (this.m_lineNum != ((long)(0)));
+            return (this.m_lineNum != 0);
         }
         
         public virtual bool ShouldSerializeQuantity() {
@@ -1172,14 +1172,14 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (this._shouldSerializeBaseLine) {
                 return true;
             }
-            return (this.m_baseLine != ((long)(0)));
+            return (this.m_baseLine != 0);
         }
         
         public virtual bool ShouldSerializeBaseEntry() {
             if (this._shouldSerializeBaseEntry) {
                 return true;
             }
-            return (this.m_baseEntry != ((long)(0)));
+            return (this.m_baseEntry != 0);
         }
         
         public virtual bool ShouldSerializeUnitPrice() {
@@ -1193,7 +1193,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (this._shouldSerializeUoMEntry) {
                 return true;
             }
-            return (this.m_uoMEntry != ((long)(0)));
+            return (this.m_uoMEntry != 0);
         }
         
         public virtual bool ShouldSerializeInventoryQuantity() {
@@ -1214,42 +1214,42 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (this._shouldSerializeU_TORDENIA_BAEN) {
                 return true;
             }
-            return (this.m_u_TORDENIA_BAEN != ((long)(0)));
+            return (this.m_u_TORDENIA_BAEN != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_BALI() {
             if (this._shouldSerializeU_TORDENIA_BALI) {
                 return true;
             }
-            return (this.m_u_TORDENIA_BALI != ((long)(0)));
+            return (this.m_u_TORDENIA_BALI != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_PRDB() {
             if (this._shouldSerializeU_TORDENIA_PRDB) {
                 return true;
             }
-            return (this.m_u_TORDENIA_PRDB != ((long)(0)));
+            return (this.m_u_TORDENIA_PRDB != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_PRDR() {
             if (this._shouldSerializeU_TORDENIA_PRDR) {
                 return true;
             }
-            return (this.m_u_TORDENIA_PRDR != ((long)(0)));
+            return (this.m_u_TORDENIA_PRDR != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_PRDE() {
             if (this._shouldSerializeU_TORDENIA_PRDE) {
                 return true;
             }
-            return (this.m_u_TORDENIA_PRDE != ((long)(0)));
+            return (this.m_u_TORDENIA_PRDE != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_PRDL() {
             if (this._shouldSerializeU_TORDENIA_PRDL) {
                 return true;
             }
-            return (this.m_u_TORDENIA_PRDL != ((long)(0)));
+            return (this.m_u_TORDENIA_PRDL != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_IQTY() {
@@ -1291,7 +1291,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (this._shouldSerializeU_TORDENIA_SHLF) {
                 return true;
             }
-            return (this.m_u_TORDENIA_SHLF != ((long)(0)));
+            return (this.m_u_TORDENIA_SHLF != 0);
         }
         
         public virtual bool ShouldSerializeU_ToPick() {
@@ -1305,14 +1305,14 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
             if (this._shouldSerializeU_TORDENIA_DR_SAL_LINENUM) {
                 return true;
             }
-            return (this.m_u_TORDENIA_DR_SAL_LINENUM != ((long)(0)));
+            return (this.m_u_TORDENIA_DR_SAL_LINENUM != 0);
         }
         
         public virtual bool ShouldSerializeU_TORDENIA_DR_BAT_LINENUM() {
             if (this._shouldSerializeU_TORDENIA_DR_BAT_LINENUM) {
                 return true;
             }
-            return (this.m_u_TORDENIA_DR_BAT_LINENUM != ((long)(0)));
+            return (this.m_u_TORDENIA_DR_BAT_LINENUM != 0);
         }
         
         /// <summary>
@@ -1332,7 +1332,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
                 TordeniaStockTransferBOMBOLinesRow.Serializer.Serialize(xmlWriter, this);
                 // The writer leaves the stream position at its end. Without rewinding, ReadToEnd
                 // would return an empty string.
-                memoryStream.Seek(((long)(0)), System.IO.SeekOrigin.Begin);
+                memoryStream.Seek(0, System.IO.SeekOrigin.Begin);
                 // The same encoding is used here as for writing, so the bytes decode back into the
                 // same characters.
                 streamReader = new System.IO.StreamReader(memoryStream, encoding);

@@ -302,7 +302,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
         {
             if (!this._shouldSerializeSystemSerialNumber)
             {
-                return this.m_systemSerialNumber != (long)0;
+                return this.m_systemSerialNumber != 0;
             }
             else
             {
@@ -314,7 +314,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
         {
             if (!this._shouldSerializeBaseLineNumber)
             {
-                return this.m_baseLineNumber != (long)0;
+                return this.m_baseLineNumber != 0;
             }
             else
             {
@@ -342,7 +342,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
         {
             if (!this._shouldSerializeTrackingNote)
             {
-                return this.m_trackingNote != (long)0;
+                return this.m_trackingNote != 0;
             }
             else
             {
@@ -354,7 +354,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
         {
             if (!this._shouldSerializeTrackingNoteLine)
             {
-                return this.m_trackingNoteLine != (long)0;
+                return this.m_trackingNoteLine != 0;
             }
             else
             {
