@@ -273,7 +273,7 @@ namespace Fensanix.Foundation.Data.Sbo
                     }
 
                     // copy verbatim up to this point
-                    sb.Append(m_commandText, i, (int)(index - i));
+                    sb.Append(m_commandText, i, index - i);
 
                     // extract the parameter name and append the substituted parameter value
                     i = index + 1;

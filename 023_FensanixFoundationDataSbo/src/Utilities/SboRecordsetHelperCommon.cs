@@ -171,7 +171,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 
 		public static string ReplacePreparedStatementParametersToValues(DbQueryBuilder qryBuilder)
 		{
-			return ReplacePreparedStatementParametersToValues(((object)qryBuilder).ToString(), qryBuilder.DbTool, qryBuilder.ParameterValues);
+			return ReplacePreparedStatementParametersToValues(qryBuilder.ToString(), qryBuilder.DbTool, qryBuilder.ParameterValues);
 		}
 
 		public static string ReplacePreparedStatementParametersToValues(string query, DbTool dbTool, List<KeyValuePair<string, object>> parameterValues)
@@ -294,14 +294,14 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
 
 		public static ISboRecordset RunQuery(ILog log, DbQueryBuilder dbQueryBuilder, TordeniaDbConnection dbConn)
 		{
-			return RunQuery(log, ((object)dbQueryBuilder).ToString(), dbConn, dbQueryBuilder.ParameterValues);
+			return RunQuery(log, dbQueryBuilder.ToString(), dbConn, dbQueryBuilder.ParameterValues);
 		}
 
 		public static void RunQueryNoReturn(ILog log, DbQueryBuilder dbQueryBuilder, TordeniaDbConnection dbConn)
 		{
 			// Parameters are inlined as literal values, because the non-query path adds no command
 			// parameters.
-			string query = ReplacePreparedStatementParametersToValues(((object)dbQueryBuilder).ToString(), dbConn.DbTool, dbQueryBuilder.ParameterValues);
+			string query = ReplacePreparedStatementParametersToValues(dbQueryBuilder.ToString(), dbConn.DbTool, dbQueryBuilder.ParameterValues);
 			RunQueryNoReturn(log, query, dbConn);
 		}
 

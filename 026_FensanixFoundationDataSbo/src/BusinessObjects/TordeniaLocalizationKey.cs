@@ -201,7 +201,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             writer.WriteStartElement(LOCALIZATIONPROPERTIES_NAME);
             for (int i = 0; i < LocalizationProperties.Count; i++)
             {
-                ((TordeniaLocalizationProperty)LocalizationProperties[i]).WriteXml(writer);
+                LocalizationProperties[i].WriteXml(writer);
             }
             writer.WriteEndElement();
             #endregion

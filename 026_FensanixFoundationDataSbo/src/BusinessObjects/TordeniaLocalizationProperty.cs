@@ -188,7 +188,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             writer.WriteStartElement(LOCALIZATIONVALUES_NAME);
             for (int i = 0; i < LocalizationValues.Count; i++)
             {
-                ((TordeniaLocalizationValue)LocalizationValues[i]).WriteXml(writer);
+                LocalizationValues[i].WriteXml(writer);
             }
             writer.WriteEndElement();
 

@@ -87,7 +87,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
             try
             {
-                companyService = (SboConnection as SboConnection).Company.GetCompanyService();
+                companyService = SboConnection.Company.GetCompanyService();
                 batchNumberService =
                     companyService.GetBusinessService(ServiceTypes.BatchNumberDetailsService) as
                     SAPbobsCOM.BatchNumberDetailsService;

@@ -60,14 +60,14 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
         /// </summary>
         public SboCompanyAdminInfo GetAdminInfoRealtime()
         {
-            ICompanyService cs = (ICompanyService)((ICompany)(SboConnection as SboConnection).Company).GetCompanyService();
+            ICompanyService cs = (ICompanyService)((ICompany)SboConnection.Company).GetCompanyService();
             AdminInfo retVal = cs.GetAdminInfo();
             return new SboCompanyAdminInfo(retVal);
         }
 
         public void UpdateAdminInfo(SboCompanyAdminInfo adminInfo)
         {
-            ICompanyService cs = (ICompanyService)((ICompany)(SboConnection as SboConnection).Company).GetCompanyService();
+            ICompanyService cs = (ICompanyService)((ICompany)SboConnection.Company).GetCompanyService();
             cs.UpdateAdminInfo(adminInfo.SboObject);
             // The passed object becomes the cached value only after the update call returns, so a
             // failed update leaves the cache unchanged.
@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             // matches none of the cases below.
             if (string.IsNullOrEmpty(m_dateFormat))
             {
-                var dateSep = ((IAdminInfo) ((ICompanyService) ((ICompany)(SboConnection as SboConnection).Company).GetCompanyService()).GetAdminInfo()).DateSeparator;
+                var dateSep = ((IAdminInfo) ((ICompanyService) ((ICompany)SboConnection.Company).GetCompanyService()).GetAdminInfo()).DateSeparator;
                 try
                 {
                     var qb = Connection.DbTool.GetQueryBuilder(false);
@@ -139,7 +139,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
                     return m_dateFormat;
                 }
                 // Templates not listed here leave m_dateFormat null, and null is returned.
-                switch (((IAdminInfo)((ICompanyService)((ICompany)(SboConnection as SboConnection).Company).GetCompanyService()).GetAdminInfo()).DateTemplate)
+                switch (((IAdminInfo)((ICompanyService)((ICompany)SboConnection.Company).GetCompanyService()).GetAdminInfo()).DateTemplate)
                 {
                     // Example: dt_DDMMCCYY with separator "/" gives "dd/MM/yyyy".
                     case BoDateTemplate.dt_CCYYMMDD:
@@ -178,7 +178,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             {
                 // Only the two listed templates set a value; any other leaves Undefined, so it is
                 // read again on the next call.
-                switch (((IAdminInfo) ((ICompanyService) ((ICompany)(SboConnection as SboConnection).Company).GetCompanyService()).GetAdminInfo()).TimeTemplate)
+                switch (((IAdminInfo) ((ICompanyService) ((ICompany)SboConnection.Company).GetCompanyService()).GetAdminInfo()).TimeTemplate)
                 {
                     case BoTimeTemplate.tt_24H:
                         m_timeTemplate = AMPMTypes.AM;

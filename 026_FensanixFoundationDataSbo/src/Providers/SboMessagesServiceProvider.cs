@@ -45,7 +45,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
             {
                 // The messages service comes from the company service of the current
                 // SboConnection, so the message is sent under that session.
-                MessagesService oMessagesService = ((ICompanyService)((object)SboConnection as SboConnection).Company.GetCompanyService()).GetBusinessService(ServiceTypes.MessagesService) as MessagesService;
+                MessagesService oMessagesService = ((ICompanyService)SboConnection.Company.GetCompanyService()).GetBusinessService(ServiceTypes.MessagesService) as MessagesService;
 
                 comCollection.Push(oMessagesService);
 

@@ -77,7 +77,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 
             try
             {
-                companyService = (SboConnection as SboConnection).Company.GetCompanyService();
+                companyService = SboConnection.Company.GetCompanyService();
                 seriadlNumberService =
                     companyService.GetBusinessService(ServiceTypes.SerialNumberDetailsService) as
                     SAPbobsCOM.SerialNumberDetailsService;

@@ -244,7 +244,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 				// The field provider shares this connection, so its work stays inside the same
 				// transaction scope. The cast requires the connection to be a
 				// TordeniaDbConnection.
-				SboUserFieldMDProvider userFieldMDProvider = new SboUserFieldMDProvider((TordeniaDbConnection)this.SboConnection);
+				SboUserFieldMDProvider userFieldMDProvider = new SboUserFieldMDProvider(this.SboConnection);
 				userFieldMDProvider.AddUpdateUserFields(boType);
 				transactionScope.Complete();
 			}

@@ -73,7 +73,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
             
             // The item is fetched before base removal so it can still be disposed once it is out
             // of the list.
-            SboBusinessObject item = (SboBusinessObject)this[index];
+            SboBusinessObject item = this[index];
             base.RemoveItem(index);
             item.Dispose();
         }

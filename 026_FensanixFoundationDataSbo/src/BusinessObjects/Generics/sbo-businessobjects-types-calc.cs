@@ -37,7 +37,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Generics
 			m_docSpecialLines.Delete();
 			// The wrapper is read before base removal, because afterwards this[index] would refer
 			// to the next item.
-			SboBusinessObject businessObject = (SboBusinessObject)this[index];
+			SboBusinessObject businessObject = this[index];
 			base.RemoveItem(index);
 			businessObject.Dispose();
 		}

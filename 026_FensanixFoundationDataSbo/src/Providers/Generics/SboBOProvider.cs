@@ -95,7 +95,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         /// <returns>Existing base business object.</returns>
         public SboBusinessObject GetBaseBO(string key)
         {
-            return (SboBusinessObject)GetBO(key);
+            return GetBO(key);
         }
 
         /// <summary>

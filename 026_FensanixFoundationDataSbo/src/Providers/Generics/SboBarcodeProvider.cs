@@ -301,7 +301,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 				// The delete key comes from the wrapped BarCode's own AbsEntry, while bo.AbsEntry
 				// is used only in log and error text. An SboObject that is not a BarCode fails
 				// this cast before the flag is set, so it is reported as an unknown error.
-				SBOobjectKeys.AbsEntry = ((SAPbobsCOM.BarCode)(bo.SboObject)).AbsEntry;
+				SBOobjectKeys.AbsEntry = bo.SboObject.AbsEntry;
                 sboErrorOccured = true;
                 barSBOService.Delete(SBOobjectKeys);
             }

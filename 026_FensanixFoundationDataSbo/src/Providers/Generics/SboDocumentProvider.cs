@@ -594,7 +594,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         public SboDocumentLine GetNewAddedBaseDocumentLine(ISboDocument doc)
         {
             // Throws InvalidCastException if doc is not of this provider's document type T.
-            return (SboDocumentLine)GetNewAddedDocumentLine((T)doc);
+            return GetNewAddedDocumentLine((T)doc);
         }
 
         #endregion

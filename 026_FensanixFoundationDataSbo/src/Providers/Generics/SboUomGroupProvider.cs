@@ -307,7 +307,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // The delete key is taken from the wrapped UnitOfMeasurementGroup's AbsEntry, and
                 // bo.AbsEntry only feeds log and error text. A wrapped object of another type
                 // fails this cast before the flag is set and is reported as an unknown error.
-                SBOobjectKeys.AbsEntry = ((SAPbobsCOM.UnitOfMeasurementGroup)(bo.SboObject)).AbsEntry;
+                SBOobjectKeys.AbsEntry = bo.SboObject.AbsEntry;
                 sboErrorOccured = true;
                 uomGroupSBOService.Delete(SBOobjectKeys);
             }

@@ -188,7 +188,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // and description. A failure while getting the service is wrapped as an unknown
                 // error.
                 inService = true;
-                unitOfMeasurementService.Update(bo.SboObject as UnitOfMeasurement);
+                unitOfMeasurementService.Update(bo.SboObject);
             }
             catch (FensanixException)
             {
@@ -243,7 +243,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // with the company's last error code and description. Earlier failures are
                 // reported as unknown errors with the inner exception.
                 inService = true;
-                uomParams = unitOfMeasurementService.Add(bo.SboObject as UnitOfMeasurement);
+                uomParams = unitOfMeasurementService.Add(bo.SboObject);
 
                 // The entry comes from the params the service returns. Those params are released
                 // in the finally block after the string has been built.
@@ -311,7 +311,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 uomParams = (UnitOfMeasurementParams)unitOfMeasurementService.GetDataInterface(UnitOfMeasurementsServiceDataInterfaces.uomsdiUnitOfMeasurementParams);
                 // The entry to delete is read from the wrapped service object. bo.AbsEntry is used
                 // only for logging and error messages.
-                uomParams.AbsEntry = ((UnitOfMeasurement)bo.SboObject).AbsEntry;
+                uomParams.AbsEntry = bo.SboObject.AbsEntry;
 
                 // Set only after the params are built, so a failed cast or lookup of the entry is
                 // reported as an unknown error rather than a service error.
@@ -373,7 +373,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 }
             }
 
-            return (int)s_listOfUomEntriesByCode[uomCode];
+            return s_listOfUomEntriesByCode[uomCode];
         }
 
         /// <summary>
@@ -397,7 +397,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 }
             }
 
-            return (string)s_listOfUomCodesByEntry[uomEntry];
+            return s_listOfUomCodesByEntry[uomEntry];
         }
     }
 }

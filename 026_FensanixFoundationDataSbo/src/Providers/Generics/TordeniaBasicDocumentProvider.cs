@@ -265,7 +265,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
             // and numbering starts at 0. Lines saved at 0, 1 and 3 give 4.
             using (ISboRecordset reader = new TordeniaCommandProviderInternal(Connection).RunQuery(SboCommands.GetQueryNewItemNumber(docEntry, lineType, Connection.DbCultureInfo)))
             {
-                int? max = (int?)(object)reader["MAX"];
+                int? max = (int?)reader["MAX"];
                 if (max.HasValue)
                 {
                     return max.Value + 1;
