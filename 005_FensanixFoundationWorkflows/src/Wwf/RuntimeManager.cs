@@ -116,7 +116,7 @@ namespace Fensanix.Foundation.Workflows.Wwf
 
 		void m_workflowRuntime_WorkflowAborted(object sender, System.Workflow.Runtime.WorkflowEventArgs e)
 		{
-			Validate.IsNotNull((object)e, "e");
+			Validate.IsNotNull(e, "e");
 			Guid instanceId = e.WorkflowInstance.InstanceId;
 
 			WorkflowInstanceWwf workflowInstance = GetWorkflowInstance(instanceId);
@@ -129,7 +129,7 @@ namespace Fensanix.Foundation.Workflows.Wwf
 
 		void m_workflowRuntime_WorkflowCompleted(object sender, System.Workflow.Runtime.WorkflowCompletedEventArgs e)
 		{
-			Validate.IsNotNull((object)e, "e");
+			Validate.IsNotNull(e, "e");
 			Guid instanceId = e.WorkflowInstance.InstanceId;
 
 			WorkflowInstanceWwf workflowInstance = GetWorkflowInstance(instanceId);
@@ -141,7 +141,7 @@ namespace Fensanix.Foundation.Workflows.Wwf
 
 		void m_workflowRuntime_WorkflowTerminated(object sender, System.Workflow.Runtime.WorkflowTerminatedEventArgs e)
 		{
-			Validate.IsNotNull((object)e, "e");
+			Validate.IsNotNull(e, "e");
 			Guid instanceId = e.WorkflowInstance.InstanceId;
 
 			WorkflowInstanceWwf workflowInstance = GetWorkflowInstance(instanceId);

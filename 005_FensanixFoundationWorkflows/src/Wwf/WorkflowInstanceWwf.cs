@@ -255,7 +255,7 @@ namespace Fensanix.Foundation.Workflows.Wwf
 			{
 				var msgService = m_runtimeManager.GetRuntime().GetService<MessageService>();
 
-				Validate.IsNotNull((object)msgService, "messageService");
+				Validate.IsNotNull(msgService, "messageService");
 
 				msgService.SendMessageToWorkflow(this.m_wwfInstance.InstanceId, message);
 			}
