@@ -242,8 +242,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 					}
 				}
 				// The field provider shares this connection, so its work stays inside the same
-				// transaction scope. The cast requires the connection to be a
-				// TordeniaDbConnection.
+				// transaction scope.
 				SboUserFieldMDProvider userFieldMDProvider = new SboUserFieldMDProvider(this.SboConnection);
 				userFieldMDProvider.AddUpdateUserFields(boType);
 				transactionScope.Complete();

@@ -589,8 +589,6 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.XmlSerializing
 		{
 			get
 			{
-				// The cast to object makes this a plain reference test, so an overloaded == on
-				// TordeniaDictionary cannot change the outcome.
 				if (userFields == null)
 				{
 					// Created on first read, so callers can add entries without a null check.

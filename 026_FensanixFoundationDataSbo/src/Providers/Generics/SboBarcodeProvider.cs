@@ -299,8 +299,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 barSBOService = SboHelper.GetSBOCompanyService<SAPbobsCOM.IBarCodesService>(SboConnection, SAPbobsCOM.ServiceTypes.BarCodesService);
                 SBOobjectKeys = ((SAPbobsCOM.BarCodeParams)barSBOService.GetDataInterface(SAPbobsCOM.BarCodesServiceDataInterfaces.bcsBarCodeParams));
 				// The delete key comes from the wrapped BarCode's own AbsEntry, while bo.AbsEntry
-				// is used only in log and error text. An SboObject that is not a BarCode fails
-				// this cast before the flag is set, so it is reported as an unknown error.
+				// is used only in log and error text.
 				SBOobjectKeys.AbsEntry = bo.SboObject.AbsEntry;
                 sboErrorOccured = true;
                 barSBOService.Delete(SBOobjectKeys);

@@ -305,8 +305,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 uomGroupSBOService = SboHelper.GetSBOCompanyService<SAPbobsCOM.IUnitOfMeasurementGroupsService>(SboConnection, SAPbobsCOM.ServiceTypes.UnitOfMeasurementGroupsService);
                 SBOobjectKeys = ((SAPbobsCOM.UnitOfMeasurementGroupParams)uomGroupSBOService.GetDataInterface(SAPbobsCOM.UnitOfMeasurementGroupsServiceDataInterfaces.uomgsUnitOfMeasurementGroupParams));
                 // The delete key is taken from the wrapped UnitOfMeasurementGroup's AbsEntry, and
-                // bo.AbsEntry only feeds log and error text. A wrapped object of another type
-                // fails this cast before the flag is set and is reported as an unknown error.
+                // bo.AbsEntry only feeds log and error text.
                 SBOobjectKeys.AbsEntry = bo.SboObject.AbsEntry;
                 sboErrorOccured = true;
                 uomGroupSBOService.Delete(SBOobjectKeys);
