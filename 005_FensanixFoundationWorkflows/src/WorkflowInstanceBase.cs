@@ -282,8 +282,7 @@ namespace Fensanix.Foundation.Workflows
         /// </summary>
         public WorkflowInstanceBase Create(string flowName)
         {
-            WorkflowInstanceBase result = m_factory.Create(this, flowName);
-            return result;
+            return m_factory.Create(this, flowName);
         }
 
         public abstract void Start();
@@ -469,9 +468,7 @@ namespace Fensanix.Foundation.Workflows
 
             newParamArray[newParamArray.Length - 1] = new Parameter("CallingWorkflow", callingType);
 
-            var newParamlist = new ReadOnlyCollection<Parameter>(newParamArray);
-            
-            return newParamlist;
+            return new ReadOnlyCollection<Parameter>(newParamArray);
         }
 
         /// <summary>

@@ -19,8 +19,7 @@ namespace Fensanix.Foundation.Feedback
             des.Mode = CipherMode.CBC;
             des.Padding = PaddingMode.Zeros;
             
-            var wip = ByteArrayToString(des.CreateEncryptor().TransformFinalBlock(buffer, 0, buffer.Length));
-            return wip;
+            return ByteArrayToString(des.CreateEncryptor().TransformFinalBlock(buffer, 0, buffer.Length));
         }
 
         private static string ByteArrayToString(byte[] ba)
