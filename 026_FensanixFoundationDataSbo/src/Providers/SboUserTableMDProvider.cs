@@ -42,8 +42,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
 				s_log.Debug("Getting new user table");
 
 				// The new BO takes ownership of the COM object, so it is not released here.
-				SboUserTableMD newTable = new SboUserTableMD(SboHelper.GetSBOBusinessObject<IUserTablesMD>(SboConnection, BoObjectTypes.oUserTables));
-				return newTable;
+				return new SboUserTableMD(SboHelper.GetSBOBusinessObject<IUserTablesMD>(SboConnection, BoObjectTypes.oUserTables));
 			}
 			catch (FensanixException)
 			{ throw; }

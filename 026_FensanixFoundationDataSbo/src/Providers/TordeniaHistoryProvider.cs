@@ -128,8 +128,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
                 throw new FensanixException(FensanixErrors.BusinessObjectDoesNotHasOnePrimaryKey(s_log, boInfo.BusinessObjectType.ToString()));
             }
 	        object primaryKeyValue = primaryKeyProperties[0].PropertyInfo.GetValue(bo, null);
-	        string primaryKeyAsString = conv.ConvertObjectToString(primaryKeyValue);
-	        return primaryKeyAsString;
+	        return conv.ConvertObjectToString(primaryKeyValue);
 	    }
 
 	    public void AddHistory_Add(SboBusinessObject newBo)

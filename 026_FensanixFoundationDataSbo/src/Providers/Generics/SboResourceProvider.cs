@@ -208,8 +208,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 // releases the params.
                 sboResourceParams = sboResourceService.Add(bo.SboObject);
 
-                string newResourceCode = sboResourceParams.Code;
-                return newResourceCode;
+                return sboResourceParams.Code;
             }
             catch (FensanixException)
             {

@@ -38,9 +38,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
 		public override T GetNewBO()
 		{
-			T bo = new T();
-
-			return bo; 
+			return new T();
 		}
 
 		public override void UpdateBO(T bo, bool onlyUpdateHeader, bool baseDocumentIsClosing)
