@@ -42,8 +42,7 @@ namespace Fensanix.Foundation.Sbo.AddOnInstaller
             {
                 var stream = new MemoryStream(System.Text.Encoding.Unicode.GetBytes(xmlString));
                 var serializer = new XmlSerializer(typeof(AddOnInstallData));
-                var objectData = (AddOnInstallData)serializer.Deserialize(stream);
-                return objectData;
+                return (AddOnInstallData)serializer.Deserialize(stream);
             }
 
             public string WriteXml()
