@@ -139,8 +139,7 @@ public class BarcodeContainer
             decimal num = (decimal)value;
             return num.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
-        object obj = value;
-        decimal? num2 = (decimal?)((obj is decimal?) ? obj : null);
+        decimal? num2 = (decimal?)((value is decimal?) ? value : null);
         if (num2 != null)
         {
             if (!num2.HasValue)
@@ -155,8 +154,7 @@ public class BarcodeContainer
             decimal num = (decimal)((double)value);
             return num.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
-        object obj2 = value;
-        double? num3 = (double?)((obj2 is double?) ? obj2 : null);
+        double? num3 = (double?)((value is double?) ? value : null);
         if (num3 != null)
         {
             if (!num3.HasValue)
@@ -179,8 +177,7 @@ public class BarcodeContainer
         {
             return ((DateTime)value).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
-        object obj3 = value;
-        DateTime? dateTime = (DateTime?)((obj3 is DateTime?) ? obj3 : null);
+        DateTime? dateTime = (DateTime?)((value is DateTime?) ? value : null);
         if (dateTime != null)
         {
             if (!dateTime.HasValue)
