@@ -106,13 +106,13 @@ public class BarcodeContainer
 
     public TordeniaDictionary<string, string> GetBarcodeValues()
     {
-        TordeniaDictionary<string, string> tordeniaDictionary = new TordeniaDictionary<string, string>();
+        TordeniaDictionary<string, string> barcodeValues = new TordeniaDictionary<string, string>();
         PropertyInfo[] properties = typeof(BarcodeContainer).GetProperties();
-        ExtractBarcodeProperties(tordeniaDictionary, this, properties, "Barcode.");
-        GS1Data gS1Data = GS1DataObject ?? new GS1Data();
-        PropertyInfo[] properties2 = gS1Data.GetType().GetProperties();
-        ExtractBarcodeProperties(tordeniaDictionary, gS1Data, properties2, "Barcode.GS1.");
-        return tordeniaDictionary;
+        ExtractBarcodeProperties(barcodeValues, this, properties, "Barcode.");
+        GS1Data gs1Data = GS1DataObject ?? new GS1Data();
+        PropertyInfo[] gs1Properties = gs1Data.GetType().GetProperties();
+        ExtractBarcodeProperties(barcodeValues, gs1Data, gs1Properties, "Barcode.GS1.");
+        return barcodeValues;
     }
 
     private void ExtractBarcodeProperties(TordeniaDictionary<string, string> result, object parent, PropertyInfo[] dataProperties, string keyPrefix)
@@ -139,39 +139,39 @@ public class BarcodeContainer
             decimal num = (decimal)value;
             return num.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
-        decimal? num2 = (decimal?)((value is decimal?) ? value : null);
-        if (num2 != null)
+        decimal? nullableDecimal = (decimal?)((value is decimal?) ? value : null);
+        if (nullableDecimal != null)
         {
-            if (!num2.HasValue)
+            if (!nullableDecimal.HasValue)
             {
                 return null;
             }
-            decimal valueOrDefault = num2.GetValueOrDefault();
-            return valueOrDefault.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            decimal decimalValue = nullableDecimal.GetValueOrDefault();
+            return decimalValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         if (value.GetType() == typeof(double))
         {
             decimal num = (decimal)((double)value);
             return num.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
-        double? num3 = (double?)((value is double?) ? value : null);
-        if (num3 != null)
+        double? nullableDouble = (double?)((value is double?) ? value : null);
+        if (nullableDouble != null)
         {
-            if (!num3.HasValue)
+            if (!nullableDouble.HasValue)
             {
-                num2 = null;
+                nullableDecimal = null;
             }
             else
             {
-                double valueOrDefault2 = num3.GetValueOrDefault();
-                num2 = (decimal)valueOrDefault2;
+                double doubleValue = nullableDouble.GetValueOrDefault();
+                nullableDecimal = (decimal)doubleValue;
             }
-            if (!num2.HasValue)
+            if (!nullableDecimal.HasValue)
             {
                 return null;
             }
-            decimal valueOrDefault = num2.GetValueOrDefault();
-            return valueOrDefault.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            decimal decimalValue = nullableDecimal.GetValueOrDefault();
+            return decimalValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         if (value.GetType() == typeof(DateTime))
         {
@@ -184,8 +184,8 @@ public class BarcodeContainer
             {
                 return null;
             }
-            DateTime valueOrDefault3 = dateTime.GetValueOrDefault();
-            return valueOrDefault3.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            DateTime dateTimeValue = dateTime.GetValueOrDefault();
+            return dateTimeValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         return value.ToString();
     }
