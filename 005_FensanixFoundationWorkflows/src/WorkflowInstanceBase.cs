@@ -495,7 +495,7 @@ namespace Fensanix.Foundation.Workflows
         public static Exception ExtractExceptionAndTordeniaErrorForDisplay(Exception ex, out FensanixError tordeniaError)
         {
             tordeniaError = (ex as FensanixException)?.Error;
-            if (ex.InnerException != null && tordeniaError != null && tordeniaError.ErrorCode == 22001)
+            if (ex.InnerException != null && tordeniaError != null && tordeniaError.ErrorCode == FensanixErrorCodes.WorkflowTerminated)
             {
                 ex = ex.InnerException;
                 tordeniaError = (ex as FensanixException)?.Error;

@@ -233,10 +233,10 @@ namespace Fensanix.Foundation.Workflows
                 {
                     m_parent.UnregisterSubFlow(this);
                 }
-                // An error with code 22003 ends the flow through CallCompleted instead of
-                // CallTerminated, and it is not logged. Any other FensanixException is logged and
-                // reported as an unhandled termination.
-                if (ex.Error.ErrorCode == 22003)
+                // An error with code QuickAccessMenuButtonClicked ends the flow through CallCompleted
+                // instead of CallTerminated, and it is not logged. Any other FensanixException is logged
+                // and reported as an unhandled termination.
+                if (ex.Error.ErrorCode == FensanixErrorCodes.QuickAccessMenuButtonClicked)
                 {
                     CallCompleted();
                 }
