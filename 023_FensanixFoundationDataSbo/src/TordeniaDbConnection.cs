@@ -476,7 +476,7 @@ namespace Fensanix.Foundation.Data.Sbo
                         }
                         else if (exception is FensanixException prdxExc)
                         {
-                            if (prdxExc.Error != null && prdxExc.Error.ErrorCode == 41102) //TransactionCommitException
+                            if (prdxExc.Error != null && prdxExc.Error.ErrorCode == FensanixErrorCodes.StartTransactionIdDifferentFromEndTransactionId)
                                 retry = true;
                         }
                     }

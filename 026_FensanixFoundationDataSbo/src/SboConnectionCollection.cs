@@ -188,8 +188,8 @@ namespace Fensanix.Foundation.Data.Sbo
             {
                 // These two error codes are rethrown at once without using a retry. Any other
                 // FensanixException consumes one retry.
-                if (pex.Error.ErrorCode == 41082 ||
-                    pex.Error.ErrorCode == 41000)
+                if (pex.Error.ErrorCode == FensanixErrorCodes.InvalidUsernameOrPassword ||
+                    pex.Error.ErrorCode == FensanixErrorCodes.SboConnectingError)
                 {
                     // It is not possible to connect this error when using the SBO connection pool 
                     throw;

@@ -78,7 +78,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
                 {
                     // A FensanixException counts only through this error code. Its message was
                     // already tested above.
-                    if (pe.Error != null && pe.Error.ErrorCode == 41102)
+                    if (pe.Error != null && pe.Error.ErrorCode == FensanixErrorCodes.StartTransactionIdDifferentFromEndTransactionId)
                     {
                         hasDeadlockOrTimeout = true;
                     }
