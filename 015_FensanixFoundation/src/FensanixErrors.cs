@@ -15,32 +15,32 @@ namespace Fensanix.Foundation
         /// </summary>
         public static FensanixError ObjectIsNull(ILog log, String parameterName)
         {
-            return CreateError(log, 1000, "The parameter is not set to an object reference: {0}.", parameterName);
+            return CreateError(log, FensanixErrorCodes.ObjectIsNull, "The parameter is not set to an object reference: {0}.", parameterName);
         }
 
         public static FensanixError StringIsNullOrEmpty(ILog log, String parameterName)
         {
-            return CreateError(log, 1001, "The string is not set to an object reference or is empty: {0}.", parameterName);
+            return CreateError(log, FensanixErrorCodes.StringIsNullOrEmpty, "The string is not set to an object reference or is empty: {0}.", parameterName);
         }
 
         public static FensanixError ObjectHasUnexpectedType(ILog log, string parameterName, Type actualType)
         {
-            return CreateError(log, 1002, "The parameter '{0}' is of an unexpected type: '{1}'", parameterName, actualType);
+            return CreateError(log, FensanixErrorCodes.ObjectHasUnexpectedType, "The parameter '{0}' is of an unexpected type: '{1}'", parameterName, actualType);
         }
 
         public static FensanixError TypeIsNotAnInterface(ILog log, string parameterName)
         {
-            return CreateError(log, 1003, "The parameter '{0}' is not an interface", parameterName);
+            return CreateError(log, FensanixErrorCodes.TypeIsNotAnInterface, "The parameter '{0}' is not an interface", parameterName);
         }
 
         public static FensanixError StringHasInvalidFormat(ILog log, string parameterName)
         {
-            return CreateError(log, 1005, "The parameter '{0}' has an invalid format", parameterName);
+            return CreateError(log, FensanixErrorCodes.StringHasInvalidFormat, "The parameter '{0}' has an invalid format", parameterName);
         }
 
         public static FensanixError TypeIsNotGeneric( ILog log, string parameterName)
         {
-            return CreateError(log, 1006, "The parameter '{0}' is not a generic type", parameterName);
+            return CreateError(log, FensanixErrorCodes.TypeIsNotGeneric, "The parameter '{0}' is not a generic type", parameterName);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Fensanix.Foundation
         /// </summary>
         public static FensanixError GuidIsEmpty(ILog log, string parameterName)
         {
-            return CreateError(log, 1007, "The parameter '{0}' is an empty GUID", parameterName);
+            return CreateError(log, FensanixErrorCodes.GuidIsEmpty, "The parameter '{0}' is an empty GUID", parameterName);
         }
 
         #endregion
@@ -59,7 +59,7 @@ namespace Fensanix.Foundation
         /// </summary>
         public static FensanixError CompileErrorsWhileGeneratingMessageSinkAdapter(ILog log, string errors)
         {
-            return CreateError(log, 2000, "Failed to compile the MessageSinkAdapter instance:{0}", errors);
+            return CreateError(log, FensanixErrorCodes.CompileErrorsWhileGeneratingMessageSinkAdapter, "Failed to compile the MessageSinkAdapter instance:{0}", errors);
         }
 
         #endregion
@@ -69,7 +69,7 @@ namespace Fensanix.Foundation
         /// </summary>
         public static FensanixError ObjectHasUnexpectedValue(ILog log, string parameterName)
         {
-            return CreateError(log, 1004, "The object has an unexpected value: {0}", parameterName);
+            return CreateError(log, FensanixErrorCodes.ObjectHasUnexpectedValue, "The object has an unexpected value: {0}", parameterName);
         }
 
         #region "3xxx" are for File system related errors
@@ -80,7 +80,7 @@ namespace Fensanix.Foundation
         /// <returns></returns>
         public static FensanixError DirectoryNotFound(ILog log, string parameterName )
         {
-            return CreateError(log, 3000, "The specified Directory could not be found: {0}", parameterName);
+            return CreateError(log, FensanixErrorCodes.DirectoryNotFound, "The specified Directory could not be found: {0}", parameterName);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Fensanix.Foundation
         /// </summary>
         public static FensanixError FileNotFound(ILog log, string parameterName)
         {
-            return CreateError(log, 3001, "The specified File does not exist or could not be found: {0}", parameterName);
+            return CreateError(log, FensanixErrorCodes.FileNotFound, "The specified File does not exist or could not be found: {0}", parameterName);
         }
 
         #endregion
@@ -97,7 +97,7 @@ namespace Fensanix.Foundation
 
         public static FensanixError CannotCreateInstanceOfType(ILog log, Type actualType)
         {
-            return CreateError(log, 4000, "An instance of type {0} could not be created", actualType);
+            return CreateError(log, FensanixErrorCodes.CannotCreateInstanceOfType, "An instance of type {0} could not be created", actualType);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Fensanix.Foundation
                 }
             }
 
-            return CreateError(log, 4000, b.ToString(), actualType);
+            return CreateError(log, FensanixErrorCodes.CannotCreateInstanceOfType, b.ToString(), actualType);
         }
 
         #endregion
@@ -149,7 +149,7 @@ namespace Fensanix.Foundation
         public static FensanixError AppConfigKeyNotFound(ILog log, string key, Type type)
         {
             // A null type is shown as "<null>" rather than throwing.
-            return CreateError(log, 5000, "The specified key could not be found or could not be converted to the requested type does not exist or could not be found: {0} (Expected type = {1}", key, type == null ? "<null>" : type.FullName);
+            return CreateError(log, FensanixErrorCodes.AppConfigKeyNotFound, "The specified key could not be found or could not be converted to the requested type does not exist or could not be found: {0} (Expected type = {1}", key, type == null ? "<null>" : type.FullName);
         }
 
         #endregion
@@ -163,7 +163,7 @@ namespace Fensanix.Foundation
         /// <returns></returns>
         public static FensanixError NoConvertorForType(ILog log, string objectType)
         {
-            return CreateError(log, 6000, "No convertor found for converting string to object for object of type '{0}'.", objectType);
+            return CreateError(log, FensanixErrorCodes.NoConvertorForType, "No convertor found for converting string to object for object of type '{0}'.", objectType);
         }
 
         #endregion
