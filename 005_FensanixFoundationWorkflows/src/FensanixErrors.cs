@@ -11,14 +11,14 @@ namespace Fensanix.Foundation.Workflows
     {
         public static FensanixError UnknownWorkflowInstanceId(ILog log, Guid workflowInstanceId)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 22000,
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownWorkflowInstanceId,
                 "The requested workflow instance could not be found in the workflow run-time.  Workflow instance ID = {0}.",
                 workflowInstanceId);
         }
 
         public static FensanixError WorkflowTerminated(ILog log, EventArgs e)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 22001, "The workflow terminated. EventArgs = {0}.", e);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.WorkflowTerminated, "The workflow terminated. EventArgs = {0}.", e);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace Fensanix.Foundation.Workflows
         internal static FensanixError IncorrectAssemblyVersion(ILog log, string flowName, string assemblyName,
             string assemblyVersion, string availableVersion)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 22002,
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.IncorrectAssemblyVersion,
                 "The flow {0} requested (in)directly to load assembly {1} {2} while the available version is {3}.",
                 flowName, assemblyName, assemblyVersion, availableVersion);
         }
@@ -38,7 +38,7 @@ namespace Fensanix.Foundation.Workflows
         /// </summary>
         public static FensanixError QuickAccessMenuButtonClicked(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 22003, "Quick access menu button clicked");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.QuickAccessMenuButtonClicked, "Quick access menu button clicked");
         }
     }
 }
