@@ -19,7 +19,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The server and company arguments are passed company first, so {0} is the company and
             // {1} the server, the reverse of the parameter order.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41000, "Error when connecting to company '{0}' on server '{1}' of Sap Business One. The SBO error code is '{2}' and the description '{3}'", companyName, serverName, errorCode, errorDescription);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboConnectingError, "Error when connecting to company '{0}' on server '{1}' of Sap Business One. The SBO error code is '{2}' and the description '{3}'", companyName, serverName, errorCode, errorDescription);
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ConnectionAlreadyEnlistedToOtherTransaction(ILog  log, string transactionLocalIdentifier, string baseTransactionIdentifier)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41001, "The connection is already enlisted to an other transaction with local identifier '{0}'. The base identification of the transaction is '{1}'!", transactionLocalIdentifier, baseTransactionIdentifier);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ConnectionAlreadyEnlistedToOtherTransaction, "The connection is already enlisted to an other transaction with local identifier '{0}'. The base identification of the transaction is '{1}'!", transactionLocalIdentifier, baseTransactionIdentifier);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The connection string that failed is logged in full as {0}, followed by a literal
             // template of the expected keys.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41002, "There is an error in the connection string '{0}'. The format of the connection string is: ServerType=MSSQL;Server=server;CompanyDB=companyDB;UseTrusted=false;DbUserName=DBUser;DbPassword=DBPassword;UserName=UserName;Password=Password;Pooling=true;MinPoolSize=0;MaxPoolSize=50", connectionString);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ConnectionStringError, "There is an error in the connection string '{0}'. The format of the connection string is: ServerType=MSSQL;Server=server;CompanyDB=companyDB;UseTrusted=false;DbUserName=DBUser;DbPassword=DBPassword;UserName=UserName;Password=Password;Pooling=true;MinPoolSize=0;MaxPoolSize=50", connectionString);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // {1} is the unsupported parameter and {0} the full connection string, so the text
             // names the parameter before the string.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41003, "There is a parameter '{1}' in the connection string '{0}' that is not supported!", connectionString, notSupportedParameter);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NotSupportedParameterInConnectionString, "There is a parameter '{1}' in the connection string '{0}' that is not supported!", connectionString, notSupportedParameter);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // The arguments are passed key, value, connection string, so {0} is keyName and {2}
             // the connection string, unlike the parameter order. The whole exception is formatted
             // into {3}, not only its message.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41004, "There was an error when parsing the key '{0}' with value '{1}' of the connection string '{2}'. The error is {3}. ", keyName, value, connectionString, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorWhenParsingConnectionString, "There was an error when parsing the key '{0}' with value '{1}' of the connection string '{2}'. The error is {3}. ", keyName, value, connectionString, exception);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Placeholder {1} appears before {0} in the text. With 50 and a string S, the message
             // reads "...for the connection string 'S'. The maximum number of connections is 50."
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41005, "The maximum number of connections in the collection is reached for the connection string '{1}'. The maximum number of connections is {0}.", maximumNumberOfConnections, connectionString);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.MaximumNumberOfConnectionsReachedInCollection, "The maximum number of connections in the collection is reached for the connection string '{1}'. The maximum number of connections is {0}.", maximumNumberOfConnections, connectionString);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError UnknownSboServerType(ILog log, string sboServerType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41006, "The SBO server type '{0}' can not be converted to a known enumeration!", sboServerType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownSboServerType, "The SBO server type '{0}' can not be converted to a known enumeration!", sboServerType);
         }
 
         /// <summary>
@@ -84,14 +84,14 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError UnknownErrorWhenConnecting(ILog log, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41007, "Unknown error '{0}' when connection to SAP Business One.", exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorWhenConnecting, "Unknown error '{0}' when connection to SAP Business One.", exception);
         }
         /// <summary>
         /// Unknown error getting BO from SBO
         /// </summary>
         public static FensanixError UnknownErrorGettingBO(ILog log, string businessObjectType, string boKey, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41008, "Unknown error when getting BO '{0}' using key '{1}' in SBO. The exception '{2}'", businessObjectType, boKey, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorGettingBO, "Unknown error when getting BO '{0}' using key '{1}' in SBO. The exception '{2}'", businessObjectType, boKey, exception);
         }
         /// <summary>
         /// Error when updating a BO in SBO
@@ -101,7 +101,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // boKey is passed last and shown through {3}, so the key is printed first although it
             // is the fourth argument. For example, type "Orders", code 5 and key "12" give "...key
             // '12' of type 'Orders'...code '5'...".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41028, "SBO error when updating BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboErrorUpdatingBO, "SBO error when updating BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The errors collection is passed ahead of the format arguments, so {0} and {1} refer
             // to businessObjectType and boKey, not to the collection.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41009, "Error when updating BO with key '{1}' of type '{0}' in SBO.", errors, businessObjectType, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorUpdatingBO, "Error when updating BO with key '{1}' of type '{0}' in SBO.", errors, businessObjectType, boKey);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The exception is argument {1} and boKey is {2}. Keep this order if the wording
             // changes, or the key and the exception text swap places.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41026, "Unknown error when updating BO with key '{2}' of type '{0}' in SBO with exception '{1}'", businessObjectType, exception, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorUpdatingBO, "Unknown error when updating BO with key '{2}' of type '{0}' in SBO with exception '{1}'", businessObjectType, exception, boKey);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError SboErrorAddingBO(ILog log, string businessObjectType, string boKey, int errorCode, string errorDescription)
         {
             // Same argument layout as the update variant. boKey is last and appears through {3}.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41027, "SBO error when adding BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboErrorAddingBO, "SBO error when adding BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The collection comes before the format arguments. Here {0} is boKey and {1} the
             // type, the opposite of ErrorUpdatingBO.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41010, "Errors when adding BO with key '{0}' of type '{1}' to SBO.", errors, boKey, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorAddingBO, "Errors when adding BO with key '{0}' of type '{1}' to SBO.", errors, boKey, businessObjectType);
         }
 
         /// <summary>
@@ -150,14 +150,14 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Only exception.Message goes into the text, so a null exception throws a
             // NullReferenceException here before any error is created.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log,41025, "Unknown error when adding BO with key '{0}' of type '{1}' in SBO with exception message '{2}'.", boKey, businessObjectType, exception.Message);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log,FensanixErrorCodes.UnknownErrorAddingBO, "Unknown error when adding BO with key '{0}' of type '{1}' in SBO with exception message '{2}'.", boKey, businessObjectType, exception.Message);
         }
         /// <summary>
         /// Unknown error getting new BO from SBO
         /// </summary>
         public static FensanixError UnknownErrorGettingNewBO(ILog log, string businessObjectType, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41011, "Unknown error when getting new BO '{0}' in SBO. The exception is '{1}'", businessObjectType, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorGettingNewBO, "Unknown error when getting new BO '{0}' in SBO. The exception is '{1}'", businessObjectType, exception);
         }
         /// <summary>
         /// There are more BO's found in the SBO while there should only exist and be one BO
@@ -166,7 +166,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // {1} is the count and {0} the type, so with type "Items" and 3 the text reads "There
             // are 3 business objects found of type 'Items'".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41012, "There are {1} business objects found of type '{0}' in SBO. Normally maximum 1 business object could be found.", businessObjectType, numberOfBusinessObjectsFound);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.MoreThanOneBusinessObjectFound, "There are {1} business objects found of type '{0}' in SBO. Normally maximum 1 business object could be found.", businessObjectType, numberOfBusinessObjectsFound);
         }
         /// <summary>
         /// Error getting a BO using a recordset
@@ -175,7 +175,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The full exception object is formatted, so {1} shows whatever its ToString returns,
             // including the stack trace for standard exceptions.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41013, "Query for the SBO Internal Key: {0} has thrown the following exception {1}.", query, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorGettingBOUsingRecordset, "Query for the SBO Internal Key: {0} has thrown the following exception {1}.", query, exception);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // exception.Message is dereferenced, so a null exception fails inside this factory
             // instead of producing an error.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41016, "Error when inserting recordset '{0}' in SBO with exception message '{1}'", update, exception.Message);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorInsertingBOUsingRecordset, "Error when inserting recordset '{0}' in SBO with exception message '{1}'", update, exception.Message);
         }
         /// <summary>
         /// Error updating BO Using Recordset.
@@ -194,7 +194,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // As with the insert variant, only the message of the exception is formatted, and a
             // null exception throws here.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41015, "Error when updating recordset '{0}' in SBO with exception message '{1}'", update, exception.Message);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorUpdatingBOUsingRecordset, "Error when updating recordset '{0}' in SBO with exception message '{1}'", update, exception.Message);
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ErrorGettingEmptyRecordset(ILog log, string tableName, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41014, "Query for an empty recordset of table {0} resulted in the following exception {1}.", tableName, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorGettingEmptyRecordset, "Query for an empty recordset of table {0} resulted in the following exception {1}.", tableName, exception);
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ErrorGettingRecordset(ILog log, string query, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41017, "Error when running recordSet query '{0}'. Thrown the following exception {1}.", query, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorGettingRecordset, "Error when running recordSet query '{0}'. Thrown the following exception {1}.", query, exception);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The cardCode argument fills the slot labelled "document with number" ({2}), and the
             // type fills {3}. The two counts come first as {0} and {1}.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41018, "The number of BP Bank Accounts is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove BP bank accounts or maybe a new BP bank account was not added to the collection.", fensanixNumberOfBankAccounts, sboNumberOfBankAccounts, cardCode, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.BankAccountsCountInternalDifferentExternal, "The number of BP Bank Accounts is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove BP bank accounts or maybe a new BP bank account was not added to the collection.", fensanixNumberOfBankAccounts, sboNumberOfBankAccounts, cardCode, businessObjectType);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The same layout as the bank account message: counts as {0} and {1}, cardCode as {2},
             // type as {3}.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41019, "The number of contact employees is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove contact employees or maybe a new contact employee was not added to the collection.", fensanixNumberOfContactEmployees, sboNumberOfContactEmployees, cardCode, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ContactEmployeesCountInternalDifferentExternal, "The number of contact employees is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove contact employees or maybe a new contact employee was not added to the collection.", fensanixNumberOfContactEmployees, sboNumberOfContactEmployees, cardCode, businessObjectType);
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ErrorRunningRecordsetQuery(ILog log, string query, Exception exception)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41020, "There was an error when executing the query '{0}'. The error was '{1}'.", query, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorRunningRecordsetQuery, "There was an error when executing the query '{0}'. The error was '{1}'.", query, exception);
         }
 
         /// <summary>
@@ -248,14 +248,14 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // {0} is the query and {1} the number of objects returned. Exactly one object is
             // expected.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41021, "The query '{0}' for getting a business object has return '{1}' business objects while only 1 was expected.", query, numberOfObjectsFound);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.MoreThanOneBusinessObjectFoundByQuery, "The query '{0}' for getting a business object has return '{1}' business objects while only 1 was expected.", query, numberOfObjectsFound);
         }
         /// <summary>
         /// There are no records in the recordset
         /// </summary>
         public static FensanixError NoRecordsInRecordset(ILog log, string parameterName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41022, "There are no records in the recordset('{0}')", parameterName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoRecordsInRecordset, "There are no records in the recordset('{0}')", parameterName);
         }
         /// <summary>
         /// There is only expected 1 record in the recordset
@@ -264,7 +264,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Covers both zero records and more than one record, since only exactly one is
             // accepted.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41023, "The number of records in the recordset('{0}') is not one.", parameterName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NumberOfRecordsInRecordsetIsNotOne, "The number of records in the recordset('{0}') is not one.", parameterName);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The whole exception object, not only its message, is formatted into {1}, although
             // the text says "exception message".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41024, "Error when deleting recordset '{0}' in SBO with exception message '{1}'", delete, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorDeletingBOUsingRecordset, "Error when deleting recordset '{0}' in SBO with exception message '{1}'", delete, exception);
         }
         /// <summary>
         /// CodeValue of a UDO may not be changed
@@ -283,28 +283,28 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The code change is shown as "old->new". For example, "A1" to "B2" on type "X" gives
             // "('A1->B2') of business object 'X'".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41029, "It is not allowed to change the code value('{1}->{2}') of business object '{0}'.", businessObjectType, oldCode, newCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableNoObjectChanged, "It is not allowed to change the code value('{1}->{2}') of business object '{0}'.", businessObjectType, oldCode, newCode);
         }
         /// <summary>
         /// The code value is used for an other UDO there may not be any duplicate code values
         /// </summary>
         public static FensanixError CodeValueUserTableNoObjectAlreadyUsed(ILog log, string businessObjectType, string code)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41030, "The code '{1}' is already used for business object '{0}'. The code must be unique.", businessObjectType, code);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableNoObjectAlreadyUsed, "The code '{1}' is already used for business object '{0}'. The code must be unique.", businessObjectType, code);
         }
         /// <summary>
         /// The code has no value
         /// </summary>
         public static FensanixError CodeValueUserTableNoObjectIsEmpty(ILog log, string businessObjectType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41031, "The code field is empty or null for the new business object '{0}'.", businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableNoObjectIsEmpty, "The code field is empty or null for the new business object '{0}'.", businessObjectType);
         }
         /// <summary>
         /// The name has no value
         /// </summary>
         public static FensanixError NameValueUserTableNoObjectIsEmpty(ILog log, string businessObjectType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41032, "The name field is empty or null for the new business object '{0}'.", businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NameValueUserTableNoObjectIsEmpty, "The name field is empty or null for the new business object '{0}'.", businessObjectType);
         }
         /// <summary>
         /// Unknown error deleting BO from SBO
@@ -312,7 +312,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError UnknownErrorDeletingBO(ILog log, string businessObjectType, string boKey, Exception exception)
         {
             // The whole exception is formatted into {2}, although the text speaks of a message.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41033, "Unknown error when deleting BO '{0}' using key '{1}' in SBO. The exception message is '{2}'", businessObjectType, boKey, exception);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorDeletingBO, "Unknown error when deleting BO '{0}' using key '{1}' in SBO. The exception message is '{2}'", businessObjectType, boKey, exception);
         }
         /// <summary>
         /// Error when deleting a BO in SBO
@@ -320,14 +320,14 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError SboErrorDeletingBO(ILog log, string businessObjectType, string boKey, int errorCode, string errorDescription)
         {
             // boKey is passed last and rendered through {3}, ahead of the error code in the text.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41034, "SBO error when deleting BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboErrorDeletingBO, "SBO error when deleting BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
         }
         /// <summary>
         /// no internal key number found for the user defined object.
         /// </summary>
         public static FensanixError NoDocumentNumberDefined(ILog log, string objectCode, string docSubType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41035, "No document number defined for the user defined object with code '{0}' and document sub type '{1}'", objectCode, docSubType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoDocumentNumberDefined, "No document number defined for the user defined object with code '{0}' and document sub type '{1}'", objectCode, docSubType);
         }
         /// <summary>
         /// should only be 1 internal key number found for the user defined object.
@@ -336,14 +336,14 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The count is the first argument, so {0} is the number found and {1}, {2} the object
             // code and sub type.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41036, "There are {0} document numbers found for the user defined object '{1}' with document sub type '{2}'.", documentNumbersFound, objectCode, docSubType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.DocumentNumberIsNotDefinedUnique, "There are {0} document numbers found for the user defined object '{1}' with document sub type '{2}'.", documentNumbersFound, objectCode, docSubType);
         }
         /// <summary>
         /// Error when an user defined object attribute is missing.
         /// </summary>
         public static FensanixError NoSboUserDefinedObjectAttributeOnBusinessObject(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41037, "There is no SboUserDefinedObjectAttribute defined on the business object of type '{0}'.", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoSboUserDefinedObjectAttributeOnBusinessObject, "There is no SboUserDefinedObjectAttribute defined on the business object of type '{0}'.", boType);
         }
         /// <summary>
         /// key must be of type integer
@@ -353,7 +353,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // The key's runtime type is worked out here. A null key prints "null" for the type
             // instead of throwing, and otherwise the full type name, such as "System.String", is
             // used.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41038, "The key '{1}' of the business object of type '{0}' must be of the type integer. The type of the key is '{2}'", boType, key, key == null ? "null" : key.GetType().ToString());
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.KeyMustBeTypeInteger, "The key '{1}' of the business object of type '{0}' must be of the type integer. The type of the key is '{2}'", boType, key, key == null ? "null" : key.GetType().ToString());
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError InternalKeySboUserConnectionNotFound(ILog log, string userCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41039, "The internal key of the SBO user with code '{0}' could not be found.", userCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.InternalKeySboUserConnectionNotFound, "The internal key of the SBO user with code '{0}' could not be found.", userCode);
         }
 
         /// <summary>
@@ -369,7 +369,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError CanNotGetInternalKeySboUserIfConnectionNotOpen(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41040, "Can not get the internal key of the SBO user if the connection is not open.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CanNotGetInternalKeySboUserIfConnectionNotOpen, "Can not get the internal key of the SBO user if the connection is not open.");
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError UnknownSboDataSourceValue(ILog log, string sboDataSourceValue)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41041, "The value '{0}' of the DataSource is not known by the system.", sboDataSourceValue);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownSboDataSourceValue, "The value '{0}' of the DataSource is not known by the system.", sboDataSourceValue);
         }
 
         /// <summary>
@@ -385,7 +385,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError BusinessObjectChangedByOtherUser(ILog log, string boType, string key)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41042, "The business object of type '{0}' with code '{1}' was changed by an other user.", boType, key);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.BusinessObjectChangedByOtherUser, "The business object of type '{0}' with code '{1}' was changed by an other user.", boType, key);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // Same text as CodeValueUserTableNoObjectChanged, but a separate error number (41043)
             // for master data tables. Callers tell the two cases apart by the number, not the
             // wording.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41043, "It is not allowed to change the code value('{1}->{2}') of business object '{0}'.", businessObjectType, oldCode, newCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableMasterDataChanged, "It is not allowed to change the code value('{1}->{2}') of business object '{0}'.", businessObjectType, oldCode, newCode);
         }
         /// <summary>
         /// The code value is used for an other UDO there may not be any duplicate code values
@@ -405,7 +405,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Text identical to the no-object variant. Only the number 41044 marks it as the
             // master data case.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41044, "The code '{1}' is already used for business object '{0}'. The code must be unique.", businessObjectType, code);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableMasterDataAlreadyUsed, "The code '{1}' is already used for business object '{0}'. The code must be unique.", businessObjectType, code);
         }
         /// <summary>
         /// The code has no value
@@ -413,7 +413,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError CodeValueUserTableMasterDataIsEmpty(ILog log, string businessObjectType)
         {
             // Paired with 41031. The wording is shared and only the number differs.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41045, "The code field is empty or null for the new business object '{0}'.", businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CodeValueUserTableMasterDataIsEmpty, "The code field is empty or null for the new business object '{0}'.", businessObjectType);
         }
         /// <summary>
         /// The name has no value
@@ -421,7 +421,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError NameValueUserTableMasterDataIsEmpty(ILog log, string businessObjectType)
         {
             // Paired with 41032. The wording is shared and only the number differs.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41046, "The name field is empty or null for the new business object '{0}'.", businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NameValueUserTableMasterDataIsEmpty, "The name field is empty or null for the new business object '{0}'.", businessObjectType);
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // The rule in the text: TordeniaLinesAttribute is accepted only on a
             // CollectionWithDispose<T> property, and propertyType names the type that was found
             // instead.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41047, "The attribute TordeniaLinesAttribute can only be put on a CollectionWithDispose<T> property. The property can not have the type '{0}'.", propertyType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.TordeniaLinesAttributeMustBeDefinedOnACollection, "The attribute TordeniaLinesAttribute can only be put on a CollectionWithDispose<T> property. The property can not have the type '{0}'.", propertyType);
         }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError NoSboTableDefinitionAttributeOnBusinessObject(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41048, "There is no SboTableDefinitionAttribute defined on the business object of type '{0}'.", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoSboTableDefinitionAttributeOnBusinessObject, "There is no SboTableDefinitionAttribute defined on the business object of type '{0}'.", boType);
         }
 
         /// <summary>
@@ -450,7 +450,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Carries the number 4149 as written, which is outside the 41xxx sequence used by the
             // other errors.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 4149, "The business object with table name '{0}' is no SBO user table. To be a user table the property IsSboUserTable must be set in the attribute SboTableDefinitionAttribute of the type.", tableName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.IsNoSboUserTable, "The business object with table name '{0}' is no SBO user table. To be a user table the property IsSboUserTable must be set in the attribute SboTableDefinitionAttribute of the type.", tableName);
         }
         /// <summary>
         /// Raised for a user table whose table description is empty, since the description is
@@ -458,7 +458,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError HasNoTableDescription(ILog log, string tableName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41050, "The business object with table name  '{0}' of a user table has no table description. This is a mandatory field for a user table.", tableName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.HasNoTableDescription, "The business object with table name  '{0}' of a user table has no table description. This is a mandatory field for a user table.", tableName);
         }
         /// <summary>
         /// The database version number is not supported by the running software.
@@ -466,7 +466,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError DbVersionNumberNotSupported(ILog log, int dbVersionNumber)
         {
             // dbVersionNumber is an int and is shown as is, with no version formatting.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41051, "The database version number '{0}' is not supported by the system.", dbVersionNumber);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.DbVersionNumberNotSupported, "The database version number '{0}' is not supported by the system.", dbVersionNumber);
         }
         /// <summary>
         /// The database version number is not supported by the running software.
@@ -485,7 +485,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Only Master data and Document table types are valid for a UDO. wrongUserTableType is
             // formatted by its enum name.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41053, "The user defined object is of a wrong table type '{0}'. The type should be Master data or Document", wrongUserTableType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.WrongUserTableTypeForUdo, "The user defined object is of a wrong table type '{0}'. The type should be Master data or Document", wrongUserTableType);
         }
 
         /// <summary>
@@ -493,7 +493,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError CompanyAlreadySetOnSboConnection(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41054, "The company is already set on the SBO connection.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CompanyAlreadySetOnSboConnection, "The company is already set on the SBO connection.");
         }
 
         /// <summary>
@@ -501,7 +501,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError FensanixBusinessObjectHasNoIdentityColumnAsPrimaryKey(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41055, "The business object of type '{0}' has no identity column as primary key.", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.FensanixBusinessObjectHasNoIdentityColumnAsPrimaryKey, "The business object of type '{0}' has no identity column as primary key.", boType);
         }
 
         /// <summary>
@@ -511,14 +511,14 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // {1} is the count and {0} the type, so two keys on "Orders" read "There are 2 primary
             // keys found for type 'Orders'".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41056, "There are {1} primary keys found for type '{0}' in SBO. Only one is supported for this function.", businessObjectType, numberOfBusinessObjectsFound);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.MoreThenOnePrimaryKeyFound, "There are {1} primary keys found for type '{0}' in SBO. Only one is supported for this function.", businessObjectType, numberOfBusinessObjectsFound);
         }
         /// <summary>
         /// It is not allowed to edit the batch numbers after they are saved to the database.
         /// </summary>
         public static FensanixError BatchNumbersCanNotBeEditAfterSave(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41117, "Batch numbers can not be edit after a save to database.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.BatchNumbersCanNotBeEditAfterSave, "Batch numbers can not be edit after a save to database.");
         }
 
         /// <summary>
@@ -528,7 +528,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // docEntry is nullable. A null entry is formatted as an empty string, giving "entry
             // ''".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41057, "The document with entry '{0}' has no lines. A document must have at least one line.", docEntry);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.TordeniaDocumentHasNoLines, "The document with entry '{0}' has no lines. A document must have at least one line.", docEntry);
         }
 
         /// <summary>
@@ -536,14 +536,14 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError NoPrimaryKeyFound(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41058, "No primary key columns are found on the business object of type '{0}'. A Fensanix business object must have a column defined as primary key.", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoPrimaryKeyFound, "No primary key columns are found on the business object of type '{0}'. A Fensanix business object must have a column defined as primary key.", boType);
         }
         /// <summary>
         /// The business object has no parent link property specified.
         /// </summary>
         public static FensanixError NoParentLinkFound(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41059, "No parent link property is found on the business object of type '{0}'. A Fensanix business object line must have a parent link property.", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoParentLinkFound, "No parent link property is found on the business object of type '{0}'. A Fensanix business object line must have a parent link property.", boType);
         }
         /// <summary>
         /// More the 1 parent link property found.
@@ -551,7 +551,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError MoreThenOneParentLinkFound(ILog log, string businessObjectType, int numberOfParentLinksFound)
         {
             // {1} is the count and {0} the type. Exactly one parent link is allowed on a line.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41060, "There are {1} parent link properties found for type '{0}'. Only 1 parent link can be defined on a business object line.", businessObjectType, numberOfParentLinksFound);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.MoreThenOneParentLinkFound, "There are {1} parent link properties found for type '{0}'. Only 1 parent link can be defined on a business object line.", businessObjectType, numberOfParentLinksFound);
         }
         /// <summary>
         /// An error occurred when executing a transaction notification: SP_xx: error
@@ -560,7 +560,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Builds a compact "SP_<number>: <message>" text. For example, 10 and "Locked" give
             // "SP_10: Locked".
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41061, "SP_{0}: {1}", errorNumber, errorMessage);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorWhenExecutingTransactionNotification, "SP_{0}: {1}", errorNumber, errorMessage);
         }
         /// <summary>
         /// An error occurred when getting the result from a transaction notification: SP_xx: error
@@ -570,7 +570,7 @@ namespace Fensanix.Foundation.Data.Sbo
             // The expected result of SBO_SP_TransactionNotification is one recordset of two
             // fields: the error number first, then the error message. Any other shape is reported
             // here.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41062, "The returned recordset of SBO_SP_TransactionNotification is not in the correct format. The format should be 1 recordset with 2 fields. The first field the error number and the second field the error message.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoRecordSetReturnedWhenExecutingTransactionNotification, "The returned recordset of SBO_SP_TransactionNotification is not in the correct format. The format should be 1 recordset with 2 fields. The first field the error number and the second field the error message.");
         }
 
         /// <summary>
@@ -578,14 +578,14 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError NoObjectTypeDefinedOnBusinessObject(ILog log, string boType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41063, "There is no object type defined on the business object of type '{0}'", boType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.NoObjectTypeDefinedOnBusinessObject, "There is no object type defined on the business object of type '{0}'", boType);
         }
         /// <summary>
         /// The type of the primary key could not be handled.
         /// </summary>
         public static FensanixError UnsupportedTypeAsPrimaryKey(ILog log, string typePrimaryKey)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41064, "The type '{0}' is not supported as primary key.", typePrimaryKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnsupportedTypeAsPrimaryKey, "The type '{0}' is not supported as primary key.", typePrimaryKey);
         }
 
         /// <summary>
@@ -595,7 +595,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The base entry is mandatory once a base type is filled in. All three identifiers are
             // non-nullable ints here.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41065, "The base entry is not filled for document line of type '{0}' with docEntry '{1}' and lineNum '{2}'. This is mandatory if the base type if filled in.", docType, docEntry, docLineNum);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.BaseEntryNotFilledIn, "The base entry is not filled for document line of type '{0}' with docEntry '{1}' and lineNum '{2}'. This is mandatory if the base type if filled in.", docType, docEntry, docLineNum);
         }
 
         /// <summary>
@@ -614,7 +614,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError CanNotDeleteConsumedLine(ILog log, int? docEntry, int? docLineNum)
         {
             // Nullable ints. A missing entry or line number appears as '' in the text.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41066, "Can not delete a document line with docEntry '{0}' and lineNum '{1}' were a quantity is already consumed.", docEntry, docLineNum);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CanNotDeleteConsumedLine, "Can not delete a document line with docEntry '{0}' and lineNum '{1}' were a quantity is already consumed.", docEntry, docLineNum);
         }
 
         /// <summary>
@@ -623,7 +623,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError CanNotUpdateLineIfNoVersionColumn(ILog log, string lineType)
         {
             // Updating a line requires a version column on the line type.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41067, "Can not update line of type '{0}' because the line has no version column.", lineType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CanNotUpdateLineIfNoVersionColumn, "Can not update line of type '{0}' because the line has no version column.", lineType);
         }
 
         /// <summary>
@@ -631,7 +631,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError LocalizationKeyNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41068, "The localization key is not filled in.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LocalizationKeyNotFilledIn, "The localization key is not filled in.");
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError LocalizationPropertyCanNotBeNull(ILog log, string localizationKey)
         {
             // NULL is rejected, but an empty string is an accepted localization value.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41069, "The localization property of localization key '{0}' can not be NULL. An empty string is allowed.", localizationKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LocalizationPropertyCanNotBeNull, "The localization property of localization key '{0}' can not be NULL. An empty string is allowed.", localizationKey);
         }
 
         /// <summary>
@@ -650,7 +650,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Uniqueness is checked on the combination of localization key and application type
             // code.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41070, "The localization key with localizationKey '{0}' and applicationTypeCode '{1}' already exists in the system.", localizationkey, applicationTypeCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LocalizationKeyAlreadyExists, "The localization key with localizationKey '{0}' and applicationTypeCode '{1}' already exists in the system.", localizationkey, applicationTypeCode);
         }
 
         /// <summary>
@@ -658,7 +658,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ApplicationTypeNotFound(ILog log, string applicationTypeCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41071, "The application type with code '{0}' could not be found.", applicationTypeCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ApplicationTypeNotFound, "The application type with code '{0}' could not be found.", applicationTypeCode);
         }
 
         /// <summary>
@@ -666,7 +666,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ApplicationTypeCodeIsNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41072, "The application type could is not filled in and is a mandatory field.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ApplicationTypeCodeIsNotFilledIn, "The application type could is not filled in and is a mandatory field.");
         }
 
         /// <summary>
@@ -675,7 +675,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError LocalizationPropertyHasNoLocalizationValues(ILog log, string localizationKey, string localizationProperty)
         {
             // Each localization property needs at least one value.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41073, "The localization key '{0}' and property '{1}' have no localization values. The property should have at least one value.", localizationKey, localizationProperty);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LocalizationPropertyHasNoLocalizationValues, "The localization key '{0}' and property '{1}' have no localization values. The property should have at least one value.", localizationKey, localizationProperty);
         }
         /// <summary>
         /// The localization has no localization lines.
@@ -683,42 +683,42 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError LocalizationKeyHasNoLocalizationProperties(ILog log, string localizationKey)
         {
             // Each localization key needs at least one property.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41074, "The localization key '{0}' has no properties. At least one property should be defined for this localization key.", localizationKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LocalizationKeyHasNoLocalizationProperties, "The localization key '{0}' has no properties. At least one property should be defined for this localization key.", localizationKey);
         }
         /// <summary>
         /// The language could not be found in the system.
         /// </summary>
         public static FensanixError LanguageNotFoundWithCode(ILog log, int languageCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41075, "The language with code '{0}' could not be found!", languageCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.LanguageNotFoundWithCode, "The language with code '{0}' could not be found!", languageCode);
         }
         /// <summary>
         /// The extension could not be found in the database.
         /// </summary>
         public static FensanixError ExtensionNotFoundWithCode(ILog log, string extensionCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41076, "The extension with code '{0}' could not be found!", extensionCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ExtensionNotFoundWithCode, "The extension with code '{0}' could not be found!", extensionCode);
         }
         /// <summary>
         /// The interface type is not filled in
         /// </summary>
         public static FensanixError InterfaceTypeNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41077, "The interface type is not filled in. This property must always be filled in.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.InterfaceTypeNotFilledIn, "The interface type is not filled in. This property must always be filled in.");
         }
         /// <summary>
         /// The extension type is not filled in
         /// </summary>
         public static FensanixError ExtensionTypeNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41078, "The extension type is not filled in. This property must always be filled in.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ExtensionTypeNotFilledIn, "The extension type is not filled in. This property must always be filled in.");
         }
         /// <summary>
         /// The extension type could not be found in the database.
         /// </summary>
         public static FensanixError ExtensionTypeNotFoundWithCode(ILog log, string extensionTypeCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41079, "The extension type with code '{0}' could not be found!", extensionTypeCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ExtensionTypeNotFoundWithCode, "The extension type with code '{0}' could not be found!", extensionTypeCode);
         }
         /// <summary>
         /// There where some unknown errors that occurred during deleting business object
@@ -726,14 +726,14 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError ErrorDeletingBO(ILog log, string businessObjectType, string boKey, Collection<FensanixError> errors)
         {
             // The errors collection precedes the format arguments. {0} is boKey and {1} the type.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41080, "Errors when deleting BO with key '{0}' of type '{1}' to SBO.", errors, boKey, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ErrorDeletingBO, "Errors when deleting BO with key '{0}' of type '{1}' to SBO.", errors, boKey, businessObjectType);
         }
         /// <summary>
         /// The item could not be found in the system.
         /// </summary>
         public static FensanixError ItemNotFound(ILog log, string itemCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41081, "The item with code '{0}' could not be found.", itemCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ItemNotFound, "The item with code '{0}' could not be found.", itemCode);
         }
 
         /// <summary>
@@ -741,7 +741,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError InvalidUsernameOrPassword(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41082, "The username and/or password is invalid.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.InvalidUsernameOrPassword, "The username and/or password is invalid.");
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError SboParameterAlreadyAddedToCommand(ILog log, string parameterName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41083, "The parameter with name '{0}' is already added to the command.", parameterName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboParameterAlreadyAddedToCommand, "The parameter with name '{0}' is already added to the command.", parameterName);
         }
         
         /// <summary>
@@ -757,21 +757,21 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError DbVersionIncorrect(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41084, "The database version is incorrect. Please update database by running UpdateDatabaseTool.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.DbVersionIncorrect, "The database version is incorrect. Please update database by running UpdateDatabaseTool.");
         }
         /// <summary>
         /// Can not get the name of the SAP business one user if the connection is closed. Always open the connection first.
         /// </summary>
         public static FensanixError CanNotGetSboUserNameIfConnectionNotOpen(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41085, "Can not get the Sap Business One user name if the connection is not open.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CanNotGetSboUserNameIfConnectionNotOpen, "Can not get the Sap Business One user name if the connection is not open.");
         }
         /// <summary>
         /// The user has no authorization to for the permission
         /// </summary>
         public static FensanixError UserHasNoAuthorization(ILog log, string userName, string permissionID)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41086, "The user '{0}' has no authorization to do this for permission with ID '{1}' .", userName, permissionID);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UserHasNoAuthorization, "The user '{0}' has no authorization to do this for permission with ID '{1}' .", userName, permissionID);
         }
         /// <summary>
         /// The business object type can only handle a primary key if it has 1 primary key.
@@ -779,14 +779,14 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError BusinessObjectDoesNotHasOnePrimaryKey(ILog log, string businessObjectType)
         {
             // Raised for both a composite primary key and no primary key at all.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41087, "The business object of type '{0}' does not have one primary key. It has a composite primary key or no primary key.", businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.BusinessObjectDoesNotHasOnePrimaryKey, "The business object of type '{0}' does not have one primary key. It has a composite primary key or no primary key.", businessObjectType);
         }
         /// <summary>
         /// The transaction must be running to do an insert/update/delete on a business object
         /// </summary>
         public static FensanixError TransactionMustBeStarted(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41088, "When updating/inserting/deleting a business object then a transaction must be running. This is not the case.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.TransactionMustBeStarted, "When updating/inserting/deleting a business object then a transaction must be running. This is not the case.");
         }
 
         /// <summary>
@@ -794,7 +794,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError TableNameNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41089, "The table name property is not filled in. This is required field.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.TableNameNotFilledIn, "The table name property is not filled in. This is required field.");
         }
 
         /// <summary>
@@ -802,7 +802,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ColumnNameNotFilledIn(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41090, "The column name property is not filled in. This is required field.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ColumnNameNotFilledIn, "The column name property is not filled in. This is required field.");
         }
 
         /// <summary>
@@ -810,7 +810,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError AlreadyHistoryConfigForTableName(ILog log, string tableName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41091, "There is already a history configuration object for table with name '{0}'", tableName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.AlreadyHistoryConfigForTableName, "There is already a history configuration object for table with name '{0}'", tableName);
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError AlreadyHistoryConfigLineForColumnName(ILog log, string tableName, string columnName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41092, "There is already a history configuration line object for table with name '{0}' and column '{1}'", tableName, columnName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.AlreadyHistoryConfigLineForColumnName, "There is already a history configuration line object for table with name '{0}' and column '{1}'", tableName, columnName);
         }
 
         /// <summary>
@@ -843,14 +843,14 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Nullable entry and line number. A null prints as ''. The check is on open quantity
             // below zero.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41095, "Cannot change quantity on a document line with docEntry '{0}' and lineNum '{1}' because open quantity is lower than zero.", docEntry, docLineNum);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.OpenQuantityOnDocLineLowerThanZero, "Cannot change quantity on a document line with docEntry '{0}' and lineNum '{1}' because open quantity is lower than zero.", docEntry, docLineNum);
         }
         /// <summary>
         /// Cannot connect in desiered database
         /// </summary>
         public static FensanixError SAPDatabaseDoesNotExist(ILog log, string databaseName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41096, "The SAP database with name '{0}' does not exist.", databaseName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SAPDatabaseDoesNotExist, "The SAP database with name '{0}' does not exist.", databaseName);
         }
 
         /// <summary>
@@ -860,7 +860,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The text refers to the key as "ExtraDb=", which is absent from the connection string
             // in {0}.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41097, "The ExtraDb= is missing in the connection string '{0}'", connectionString);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ExternalDatabaseMissingInConnectionString, "The ExtraDb= is missing in the connection string '{0}'", connectionString);
         }
 
         /// <summary>
@@ -870,7 +870,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Both table types are formatted by their enum names. A user table's type is fixed
             // once it is created.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41098, "The table type of table '{0}' can not be changed from '{1}' to '{2}'. A type of a user defined table can not be changed.", userTableName, sourceType, destType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UserTableTypeCanNotBeChanged, "The table type of table '{0}' can not be changed from '{1}' to '{2}'. A type of a user defined table can not be changed.", userTableName, sourceType, destType);
         }
         /// <summary>
         /// Cannot change quantity for uom2 on a doc-line when open quantity is lower than zero.
@@ -878,7 +878,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError OpenQuantityUom2OnDocLineLowerThanZero(ILog log, int? docEntry, int? docLineNum)
         {
             // Same rule as 41095, but for the uom2 open quantity.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41100, "Cannot change quantity for uom2 on a document line with docEntry '{0}' and lineNum '{1}' because open quantity for uom2 is lower than zero.", docEntry, docLineNum);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.OpenQuantityUom2OnDocLineLowerThanZero, "Cannot change quantity for uom2 on a document line with docEntry '{0}' and lineNum '{1}' because open quantity for uom2 is lower than zero.", docEntry, docLineNum);
         }
 
         /// <summary>
@@ -886,7 +886,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError UnknownFailureRemovingUdoColumns(ILog log, string userDefinedObjectName, string tableName)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41101, "Unknown failure removing FormColumns or FindColumns from a user defined object '{0}' on table '{1}'.", userDefinedObjectName, tableName);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownFailureRemovingUdoColumns, "Unknown failure removing FormColumns or FindColumns from a user defined object '{0}' on table '{1}'.", userDefinedObjectName, tableName);
         }
 
         /// <summary>
@@ -895,7 +895,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError StartTransactionIdDifferentFromEndTransactionId(ILog log, long startTransactionId, long endTransactionId)
         {
             // Both IDs are longs, so values above int.MaxValue print in full.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41102, "The transaction ID '{0}' when we started is different from the transaction ID '{1}' when we stopped. This is not possible. This is maybe because of a bug in SAP when a deadlock occurs.", startTransactionId, endTransactionId);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.StartTransactionIdDifferentFromEndTransactionId, "The transaction ID '{0}' when we started is different from the transaction ID '{1}' when we stopped. This is not possible. This is maybe because of a bug in SAP when a deadlock occurs.", startTransactionId, endTransactionId);
         }
 
         /// <summary>
@@ -903,7 +903,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError RequestedDbConnectionTypeNotAvailable(ILog log, string dbConnType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41103, "The request DbConnection type '{0}' is not available.", dbConnType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.RequestedDbConnectionTypeNotAvailable, "The request DbConnection type '{0}' is not available.", dbConnType);
         }
 
         /// <summary>
@@ -911,7 +911,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ConvertorWithSboCodeNotFound(ILog log, string convertorCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41104, "The convertor with SAP Business One code '{0}' could not be found!", convertorCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ConvertorWithSboCodeNotFound, "The convertor with SAP Business One code '{0}' could not be found!", convertorCode);
         }
 
         /// <summary>
@@ -919,7 +919,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ConvertorTypeCouldNotBeCreated(ILog log, string convertorType)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41105, "The convertor of type '{0}' could not be created.", convertorType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ConvertorTypeCouldNotBeCreated, "The convertor of type '{0}' could not be created.", convertorType);
         }
 
         /// <summary>
@@ -927,7 +927,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError ParameterValueMissingForExtension(ILog log, string parameterCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41106, "The parameter value for parameter '{0}' is missing.", parameterCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.ParameterValueMissingForExtension, "The parameter value for parameter '{0}' is missing.", parameterCode);
         }
 
         /// <summary>
@@ -935,7 +935,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError GeneralSAPError(ILog log, string sapDescription)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41107, "SAP error occured. SAP description: {0}", sapDescription);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.GeneralSAPError, "SAP error occured. SAP description: {0}", sapDescription);
         }
 
         /// <summary>
@@ -943,7 +943,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError GeneralParameterCodeNotFoundForParameterValue(ILog log, string parameterCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41108, "The general parameter with code '{0}' for parametervalue cannot be found.", parameterCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.GeneralParameterCodeNotFoundForParameterValue, "The general parameter with code '{0}' for parametervalue cannot be found.", parameterCode);
         }
         /// <summary>
         /// Number of payment invoices is different between fensanix and sbo.
@@ -952,7 +952,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // docEntry fills {2} and the type {3}. The fensanix count is {0} and the SBO count is
             // {1}.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41109, "The number of payment invoices is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove invoices or maybe a new invoice was not added to the collection.", fensanixNumberOfInvoices, sboNumberOfInvoices, docEntry, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.PaymentInvoicesInternalDifferentExternal, "The number of payment invoices is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove invoices or maybe a new invoice was not added to the collection.", fensanixNumberOfInvoices, sboNumberOfInvoices, docEntry, businessObjectType);
         }
         /// <summary>
         /// Number of payment checks is different between fensanix and sbo.
@@ -961,7 +961,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // Same layout as the payment invoice message. The trailing sentence speaks of
             // invoices, though the counts here are checks.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41110, "The number of payment checks is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove invoices or maybe a new invoice was not added to the collection.", fensanixNumberOfChecks, sboNumberOfChecks, docEntry, businessObjectType);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.PaymentChecksInternalDifferentExternal, "The number of payment checks is different between the fensanix document object ({0}) and the SBO document object({1}) for the document with number '{2}' of type '{3}'. It is not allowed to remove invoices or maybe a new invoice was not added to the collection.", fensanixNumberOfChecks, sboNumberOfChecks, docEntry, businessObjectType);
         }
         /// <summary>
         /// Error closing BO in SBO
@@ -969,7 +969,7 @@ namespace Fensanix.Foundation.Data.Sbo
         public static FensanixError SboErrorClosingBO(ILog log, string businessObjectType, string boKey, int errorCode, string errorDescription)
         {
             // boKey is last and rendered through {3}, as in the add, update and delete SBO errors.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41111, "SBO error when closing BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SboErrorClosingBO, "SBO error when closing BO with key '{3}' of type '{0}' in SBO with error code '{1}' and description '{2}'", businessObjectType, errorCode, errorDescription, boKey);
         }
 
         /// <summary>
@@ -979,7 +979,7 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // The exception is {1} and boKey is {2}. The whole exception object is formatted, not
             // only its message.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41112, "Unknown error when closing BO with key '{2}' of type '{0}' in SBO with exception '{1}'", businessObjectType, exception, boKey);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UnknownErrorClosingBO, "Unknown error when closing BO with key '{2}' of type '{0}' in SBO with exception '{1}'", businessObjectType, exception, boKey);
         }
 
         /// <summary>
@@ -987,7 +987,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// </summary>
         public static FensanixError SoftwareVersionIncorrect(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41113, "The software version is incorrect. Please update the software on your local device.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.SoftwareVersionIncorrect, "The software version is incorrect. Please update the software on your local device.");
         }
         /// <summary>
         /// Number of special prices data area count is different between fensanix and sbo.
@@ -1005,21 +1005,21 @@ namespace Fensanix.Foundation.Data.Sbo
         {
             // A move order whose source storage location is a warehouse automation location cannot
             // be updated.
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41114, "The business object of type '{0}' with code '{1}' can not be updated, because it's source storage location is a warehouse automation location.", boType, key);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.CannotUpdateMoveOrderFromWarehouseAutomationLocation, "The business object of type '{0}' with code '{1}' can not be updated, because it's source storage location is a warehouse automation location.", boType, key);
         }
         /// <summary>
         /// The UOM could not be found in the system.
         /// </summary>
         public static FensanixError UomNotFound(ILog log, string uomCode)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41115, "The uom with code '{0}' could not be found.", uomCode);
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.UomNotFound, "The uom with code '{0}' could not be found.", uomCode);
         }
         /// <summary>
         /// DB is not connected
         /// </summary>
         public static FensanixError DirectConnectionDoesnotWork(ILog log)
         {
-            return Fensanix.Foundation.FensanixErrors.CreateError(log, 41116, "The database direct connection does not work.");
+            return Fensanix.Foundation.FensanixErrors.CreateError(log, FensanixErrorCodes.DirectConnectionDoesnotWork, "The database direct connection does not work.");
         }
     }
 }
