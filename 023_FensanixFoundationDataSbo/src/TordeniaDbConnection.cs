@@ -474,9 +474,9 @@ namespace Fensanix.Foundation.Data.Sbo
                                     break;
                             }
                         }
-                        else if (exception is FensanixException prdxExc)
+                        else if (exception is FensanixException fensanixExc)
                         {
-                            if (prdxExc.Error != null && prdxExc.Error.ErrorCode == FensanixErrorCodes.StartTransactionIdDifferentFromEndTransactionId)
+                            if (fensanixExc.Error != null && fensanixExc.Error.ErrorCode == FensanixErrorCodes.StartTransactionIdDifferentFromEndTransactionId)
                                 retry = true;
                         }
                     }
