@@ -42,10 +42,10 @@ namespace Fensanix.Foundation.Data.Sbo.DataObjects
             // Only types 22 and 18 get a readable name. Any other type prints its raw code.
             switch (this.DocType)
             {
-                case "22":
+                case SboObjectTypeValues.PurchaseOrder:
                     docTypeName = "order";
                     break;
-                case "18":
+                case SboObjectTypeValues.PurchaseInvoice:
                     docTypeName = "invoice";
                     break;
             }

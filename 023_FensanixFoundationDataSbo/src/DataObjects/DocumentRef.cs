@@ -34,19 +34,19 @@ namespace Fensanix.Foundation.Data.Sbo.DataObjects
             // Codes without a case here print as raw text.
             switch (this.DocType)
             {
-                case "22":
+                case SboObjectTypeValues.PurchaseOrder:
                     docTypeName = "PurchaseOrder";
                     break;
-                case "18":
+                case SboObjectTypeValues.PurchaseInvoice:
                     docTypeName = "PurchaseInvoice";
                     break;
-                case "67":
+                case SboObjectTypeValues.StockTransfer:
                     docTypeName = "StockTransfer";
                     break;
-                case "17":
+                case SboObjectTypeValues.SalesOrder:
                     docTypeName = "SalesOrder";
                     break;
-                case "13":
+                case SboObjectTypeValues.SalesInvoice:
                     docTypeName = "SalesInvoice";
                     break;
             }
