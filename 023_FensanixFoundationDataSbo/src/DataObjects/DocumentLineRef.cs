@@ -78,13 +78,13 @@ namespace Fensanix.Foundation.Data.Sbo.DataObjects
         /// </summary>
         public int CompareTo(DocumentLineRef other)
         {
-            var docTypeComparision = String.Compare(this.DocType, other.DocType, StringComparison.Ordinal);
-            if (docTypeComparision != 0)
-                return docTypeComparision;
+            var docTypeComparison = String.Compare(this.DocType, other.DocType, StringComparison.Ordinal);
+            if (docTypeComparison != 0)
+                return docTypeComparison;
 
-            var docEntryComparision = this.DocEntry.CompareTo(other.DocEntry);
-            if (docEntryComparision != 0)
-                return docEntryComparision;
+            var docEntryComparison = this.DocEntry.CompareTo(other.DocEntry);
+            if (docEntryComparison != 0)
+                return docEntryComparison;
 
             return this.LineNum.CompareTo(other.LineNum);
         }

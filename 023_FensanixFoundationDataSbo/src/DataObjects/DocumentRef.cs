@@ -76,10 +76,10 @@ namespace Fensanix.Foundation.Data.Sbo.DataObjects
         /// </summary>
         public int CompareTo(DocumentRef other)
         {
-            var typeComparision = String.Compare(this.DocType, other.DocType, StringComparison.Ordinal);
-            if (typeComparision == 0)
+            var typeComparison = String.Compare(this.DocType, other.DocType, StringComparison.Ordinal);
+            if (typeComparison == 0)
                 return this.DocEntry.CompareTo(other.DocEntry);
-            return typeComparision;
+            return typeComparison;
         }
 
         public bool Equals(DocumentRef other)

@@ -218,7 +218,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
         /// </summary>
         public bool IsItemInventoryItem(string itemCode)
         {
-            const string ItemInvenotyFlag = "Y";
+            const string ItemInventoryFlag = "Y";
             
             string query = SboCommands.GetQueryGetIsInventoryItem(itemCode, this.Connection.DbCultureInfo, this.Connection.DbTool);
             using (var recordSet = SboRecordsetHelper.RunQuery(s_log, query, this.Connection, default(List<KeyValuePair<string, object>>)))
@@ -231,7 +231,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
                 }
                 // The comparison is case-sensitive, so any other value, including a lowercase flag
                 // or null, gives false.
-                if (ItemInvenotyFlag.Equals((string)recordSet["InvntItem"]))
+                if (ItemInventoryFlag.Equals((string)recordSet["InvntItem"]))
                 {
                     return true;
                 }
