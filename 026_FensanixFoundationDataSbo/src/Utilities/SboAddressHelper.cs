@@ -12,7 +12,6 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
         public static string FormatAddress(string format, string street, string postalCode, string city, string countryCode, string country)
         {
 
-            string addressString = null;
             StringBuilder sb = new StringBuilder();
             int lastPos = 0;
             // Text between placeholders is copied verbatim. For example "$3 $2" with postal code
@@ -94,9 +93,7 @@ namespace Fensanix.Foundation.Data.Sbo.Utilities
             // last placeholder is appended here.
             if (lastPos < format.Length)
                 sb.Append(format, lastPos, format.Length - lastPos);
-            addressString = sb.ToString();
-
-            return addressString;
+            return sb.ToString();
         }
     }
 }
