@@ -59,8 +59,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         private void LoadCompanyBatchNumberGeneratorsReception()
         {
             var propertyProvider = new TordeniaPropertyProvider(Connection);
-            var bObj = (TordeniaProperty)propertyProvider.GetBO("BATCH1RC");
-            var bObj2 = (TordeniaProperty)propertyProvider.GetBO("BATCH2RC");
+            var bObj = propertyProvider.GetBO("BATCH1RC");
+            var bObj2 = propertyProvider.GetBO("BATCH2RC");
 
             s_companyBatchNumber1GeneratorReceptionType = GetBatchNumberGeneratorType(GetBatchNumberReceptionCode(bObj.ExtensionCode));
             s_companyBatchNumber2GeneratorReceptionType = GetBatchNumberGeneratorType(GetBatchNumberReceptionCode(bObj2.ExtensionCode));
@@ -72,7 +72,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (!s_batchNumberGeneratorReceptionTypes.TryGetValue(code, out type))
             {
                 var extenProvider = new TordeniaExtensionProvider(Connection);
-                var prop = (TordeniaExtension)extenProvider.GetBO(code);
+                var prop = extenProvider.GetBO(code);
                 if (prop == null)
                 { 
                     // An extension code with no extension record fails the whole generation

@@ -472,7 +472,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             ISboBusinessPartnerInterface intf;
             try
             {
-                TordeniaDbConnection conn = (TordeniaDbConnection)Connection;
+                TordeniaDbConnection conn = Connection;
                 TordeniaConfigProvider cfgProv = new TordeniaConfigProvider(conn);
                 var cfg = cfgProv.GetBO("IM_I_PTH");
                 IConvertor convertor = new TordeniaConvertorProvider(conn).GetConvertor(cfg.ConvertorCode);

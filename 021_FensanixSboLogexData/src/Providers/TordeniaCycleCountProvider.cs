@@ -383,11 +383,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private static void ExecuteDirectCycleCount_ManageMinusQuantityItem(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsIssue, ISboSerialNumberDetailProvider sndProv, ITordeniaProductionIssueProvider prdProv)
         {
-            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
-            TordeniaCycleCountProvider ccProv = new TordeniaCycleCountProvider(conn as TordeniaDbConnection);
-            TordeniaSerialNumberProvider snProv = new TordeniaSerialNumberProvider(conn as TordeniaDbConnection);
-            TordeniaSerialNumberLinkToDocumentProvider linkSnProv = new TordeniaSerialNumberLinkToDocumentProvider(conn as TordeniaDbConnection);
-            TordeniaItemTransactionalInfoProviderBase itiProv = new TordeniaItemTransactionalInfoProviderBase(conn as TordeniaDbConnection);
+            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn);
+            TordeniaCycleCountProvider ccProv = new TordeniaCycleCountProvider(conn);
+            TordeniaSerialNumberProvider snProv = new TordeniaSerialNumberProvider(conn);
+            TordeniaSerialNumberLinkToDocumentProvider linkSnProv = new TordeniaSerialNumberLinkToDocumentProvider(conn);
+            TordeniaItemTransactionalInfoProviderBase itiProv = new TordeniaItemTransactionalInfoProviderBase(conn);
 
             DocumentInfo docInfo;
             docInfo = new DocumentInfo();
@@ -462,7 +462,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 // onto existing document references.
                                 List<string> commonSerials = new List<string>(ccItem.ListOfSerialNumbers);
                                 query = SboCommands.GetQueryGetExistingSAPSerialNumbers(ccItem.ItemCode, commonSerials, ((ITordeniaDbConnection)conn).DbCultureInfo, ((ITordeniaDbConnection)conn).DbTool);
-                                using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn as TordeniaDbConnection, null))
+                                using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn, null))
                                 {
                                     while (!rs.EoF)
                                     {
@@ -486,7 +486,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     // shorter than the serial count.
                                     query = SboCommands.GetQueryGetDocumentReferencesToUpdateSerialNumbers(ccItem.ItemCode, oseInfo.SboWarehouseCode, commonSerials.Count, ((ITordeniaDbConnection)conn).DbCultureInfo, ((ITordeniaDbConnection)conn).DbTool);
 
-                                    using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn as TordeniaDbConnection, null))
+                                    using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn, null))
                                     {
                                         while (!rs.EoF)
                                         {
@@ -561,7 +561,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             List<int> listOfRefAbsEntry = new List<int>();
                             query = SboCommands.GetQueryGetDocumentReferencesToUpdateSerialNumbers(ccItem.ItemCode, oseInfo.SboWarehouseCode, Convert.ToInt32(sysQuantToBook), ((ITordeniaDbConnection)conn).DbCultureInfo, ((ITordeniaDbConnection)conn).DbTool);
 
-                            using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn as TordeniaDbConnection, null))
+                            using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn, null))
                             {
                                 while (!rs.EoF)
                                 {
@@ -579,7 +579,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             int lastDummyNr = 0;
                             query = SboCommands.GetLastDummySerialNumberForCycleCount(dummyFormat, ccItem.ItemCode, ((ITordeniaDbConnection)conn).DbTool);
 
-                            using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn as TordeniaDbConnection, null))
+                            using (ISboRecordset rs = Foundation.Data.Sbo.Utilities.SboRecordsetHelperCommon.RunQuery(TordeniaCycleCountProvider.s_log, query, conn, null))
                             {
                                 if (!rs.EoF)
                                 {
@@ -669,8 +669,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private static void ExecuteDirectCycleCount_ManageWeightDifference(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItems)
         {
-            TordeniaMoveProvider moveProv = new TordeniaMoveProvider(conn as TordeniaDbConnection);
-            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
+            TordeniaMoveProvider moveProv = new TordeniaMoveProvider(conn);
+            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn);
             using (TordeniaMove move = moveProv.GetNewBO())
             {
                 foreach (CycleCountInventoryItemInfo item in listOfItems)
@@ -737,13 +737,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private static void ExecuteDirectCycleCount_ManageAddQuantityItem(TordeniaDbConnection conn, Collection<CycleCountInventoryItemInfo> listOfItemsAdd, bool validateLuid, ITordeniaProductionReceiptProvider prdProv)
         {
-            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn as TordeniaDbConnection);
-            TordeniaLogisticUnitIDProvider luidProv = new TordeniaLogisticUnitIDProvider(conn as TordeniaDbConnection);
-            TordeniaCycleCountProvider ccProv = new TordeniaCycleCountProvider(conn as TordeniaDbConnection);
-            TordeniaItemTransactionalInfoProviderBase itiProv = new TordeniaItemTransactionalInfoProviderBase(conn as TordeniaDbConnection);
-            TordeniaItemTransactionalPackagingTypeProvider itidProv = new TordeniaItemTransactionalPackagingTypeProvider(conn as TordeniaDbConnection);
-            TordeniaSerialNumberProvider snProv = new TordeniaSerialNumberProvider(conn as TordeniaDbConnection);
-            TordeniaSerialNumberLinkToDocumentProvider linkSnProv = new TordeniaSerialNumberLinkToDocumentProvider(conn as TordeniaDbConnection);
+            TordeniaOseProvider oseProv = new TordeniaOseProvider(conn);
+            TordeniaLogisticUnitIDProvider luidProv = new TordeniaLogisticUnitIDProvider(conn);
+            TordeniaCycleCountProvider ccProv = new TordeniaCycleCountProvider(conn);
+            TordeniaItemTransactionalInfoProviderBase itiProv = new TordeniaItemTransactionalInfoProviderBase(conn);
+            TordeniaItemTransactionalPackagingTypeProvider itidProv = new TordeniaItemTransactionalPackagingTypeProvider(conn);
+            TordeniaSerialNumberProvider snProv = new TordeniaSerialNumberProvider(conn);
+            TordeniaSerialNumberLinkToDocumentProvider linkSnProv = new TordeniaSerialNumberLinkToDocumentProvider(conn);
 
             DocumentInfo docInfo;
             docInfo = new DocumentInfo();

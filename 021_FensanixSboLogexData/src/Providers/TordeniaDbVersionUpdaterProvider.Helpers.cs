@@ -641,7 +641,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 Connection.EnlistTransaction(Transaction.Current);
 
-                var categoryProvider = new SboUserQueryCategoryProvider(SboConnection as SboConnection);
+                var categoryProvider = new SboUserQueryCategoryProvider(SboConnection);
                 int categoryCode;
                 using (SboUserQueryCategory category = categoryProvider.GetUserQueryCategoryByName(TordeniaUserQueryCategoryName.TORDENIA_ADDON))
                 {
@@ -728,7 +728,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         public void AddUpdateFormattedSearch(string formType, string itemId, string columnId, int userQueryId, string refreshFieldId = null, bool forceRefresh = false)
         {
-            var provider = new SboFormattedSearchProvider(SboConnection as SboConnection);
+            var provider = new SboFormattedSearchProvider(SboConnection);
             string column = string.IsNullOrEmpty(columnId) ? "-1" : columnId;
 
             using (SboFormattedSearch existing = provider.GetFormattedSearchIndex(formType, itemId, column))

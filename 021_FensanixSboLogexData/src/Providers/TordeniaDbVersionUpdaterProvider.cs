@@ -240,16 +240,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public int AddUpdateUserQuery(String qryName, int categoryCode, String query)
         {
             int intResultKey = 0;
-            SboUserQueryProvider prov = new SboUserQueryProvider(SboConnection as SboConnection);
+            SboUserQueryProvider prov = new SboUserQueryProvider(SboConnection);
 
             // Lookup is by name only, so the name is the identity of a user query. A null result
             // means no query with that name exists, and disposing a null in a using block does
             // nothing.
-            using (SboUserQuery bo = (SboUserQuery)prov.GetUserQueryByName(qryName))
+            using (SboUserQuery bo = prov.GetUserQueryByName(qryName))
             {
                 if (bo == null)
                 {
-                    using (SboUserQuery newBo = (SboUserQuery)prov.GetNewBO())
+                    using (SboUserQuery newBo = prov.GetNewBO())
                     {
                         newBo.Name = qryName;
                         newBo.Category = categoryCode;
@@ -288,9 +288,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Returns null, not 0, when no user query with that name exists. Callers can tell
             // absence apart from a real key this way.
             int? intResultKey = null;
-            SboUserQueryProvider prov = new SboUserQueryProvider(SboConnection as SboConnection);
+            SboUserQueryProvider prov = new SboUserQueryProvider(SboConnection);
 
-            using (SboUserQuery bo = (SboUserQuery)prov.GetUserQueryByName(qryName))
+            using (SboUserQuery bo = prov.GetUserQueryByName(qryName))
             {
                 if (bo != null)
                 {

@@ -372,7 +372,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     // 12 per unit gives 36.
                     double quantity = moveLine.Quantity * moveLine.QuantityPerUom;
 
-                    CollectionWithDispose<TordeniaInventoryLockingDetail> locksForBase = (CollectionWithDispose<TordeniaInventoryLockingDetail>)GetInventoryLockingDetailsByBase(moveLine.BaseType, (int)moveLine.BaseEntry, moveLine.BaseLine, true);
+                    CollectionWithDispose<TordeniaInventoryLockingDetail> locksForBase = GetInventoryLockingDetailsByBase(moveLine.BaseType, (int)moveLine.BaseEntry, moveLine.BaseLine, true);
                     if (locksForBase.Count > 0)
                     {
                         TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(Connection);

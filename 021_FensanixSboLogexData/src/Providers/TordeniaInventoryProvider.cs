@@ -1872,7 +1872,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (!rs.EoF)
                 {
-                    locationCode = (string)rs.GetTypedValue<string>("StorLocCode");
+                    locationCode = rs.GetTypedValue<string>("StorLocCode");
                 }
             }
             return locationCode;

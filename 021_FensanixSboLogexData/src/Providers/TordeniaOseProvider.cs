@@ -105,8 +105,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     linksCache.SboWarehouseCode = (string)recordset["SboWhsCode"];
                     // These columns go through GetTypedValue, which the other string columns here
                     // do not.
-                    linksCache.StorageLocationCodeReturnableItem = (string)recordset.GetTypedValue<string>("StorLocRetItem");
-                    linksCache.StorageLocationCodeLostAndFound = (string)recordset.GetTypedValue<string>("StorLocLostAndFound");
+                    linksCache.StorageLocationCodeReturnableItem = recordset.GetTypedValue<string>("StorLocRetItem");
+                    linksCache.StorageLocationCodeLostAndFound = recordset.GetTypedValue<string>("StorLocLostAndFound");
                     linksCache.WarehouseName = recordset.GetTypedValue<string>("Name");
                     // Only the exact value "Y" counts as true. Null or any other value gives
                     // false.

@@ -55,7 +55,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
          if (!string.IsNullOrEmpty(bo.InputLocationCode))
          {
-            using (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseStorageLocationGeneral loc = ((TordeniaOseStorageLocationGeneralProvider)new TordeniaOseStorageLocationGeneralProvider(this.Connection)).GetBO(bo.InputLocationCode))
+            using (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseStorageLocationGeneral loc = new TordeniaOseStorageLocationGeneralProvider(this.Connection).GetBO(bo.InputLocationCode))
             {
                // The ordinal compare rejects a lookup that returned a row whose code differs from
                // the requested one, for instance only by case.
@@ -87,7 +87,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
          if (!string.IsNullOrEmpty(bo.OutputLocationCode))
          {
-            using (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseStorageLocationGeneral loc = ((TordeniaOseStorageLocationGeneralProvider)new TordeniaOseStorageLocationGeneralProvider(this.Connection)).GetBO(bo.OutputLocationCode))
+            using (Fensanix.Sbo.Logex.Data.BusinessObjects.TordeniaOseStorageLocationGeneral loc = new TordeniaOseStorageLocationGeneralProvider(this.Connection).GetBO(bo.OutputLocationCode))
             {
                if (loc == null || string.CompareOrdinal(loc.Code, bo.OutputLocationCode) != 0)
                {

@@ -184,7 +184,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (rs.RecordCount == 0)
                         {
                             int whsTransfEntry = (int)document.Lines[0].BaseEntry;
-                            TordeniaStockTransferRequestProvider transfProv = new TordeniaStockTransferRequestProvider(SboConnection as TordeniaDbConnection);
+                            TordeniaStockTransferRequestProvider transfProv = new TordeniaStockTransferRequestProvider(SboConnection);
                             using (var transf = transfProv.GetBO(whsTransfEntry))
                             {
                                 transfProv.CloseBO(transf);

@@ -724,7 +724,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // Overrides are applied to a deep copy, so the parameter dictionary the
                     // provider returned is left unchanged.
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -770,7 +770,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -801,7 +801,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;
@@ -832,7 +832,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 if (overruleParameters != null)
                 {
-                    var tmpParameters = (IDictionary<string, TordeniaParameterValue>)RuntimeHelper.DeepCopy(generatorParameters);
+                    var tmpParameters = RuntimeHelper.DeepCopy(generatorParameters);
                     foreach (var kvp in overruleParameters)
                     {
                         tmpParameters[kvp.Key] = kvp.Value;

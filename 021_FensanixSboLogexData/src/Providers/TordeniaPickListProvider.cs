@@ -597,7 +597,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                                 if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, pickListLine.BaseType))
                                 {
-                                    TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider((TordeniaDbConnection)SboConnection);
+                                    TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider(SboConnection);
                                     documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListLine(pickListLine);
                                 }
                                 // Lines are grouped by proposal, so each proposal's quantities are
@@ -651,7 +651,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             if (SboHelper.IsSameObjectType(SboObjectType.SalesOrder, line.BaseType))
             {
-                TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider((TordeniaDbConnection)SboConnection);
+                TordeniaDocumentLineLockProvider documentLineLockProvider = new TordeniaDocumentLineLockProvider(SboConnection);
                 documentLineLockProvider.UnlockQuantitySalesOrderLineByPickListLine(line);
             }
 

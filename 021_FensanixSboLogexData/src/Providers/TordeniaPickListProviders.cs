@@ -398,7 +398,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
             {
-                var issueProv = new TordeniaProductionIssueProvider((TordeniaDbConnection)this.SboConnection);
+                var issueProv = new TordeniaProductionIssueProvider(this.SboConnection);
                 var oseProvider = new TordeniaOseProvider(Connection);
                 var moveProvider = new TordeniaMoveProvider(Connection);
                 var cycleCountProvider = new TordeniaCycleCountProvider(Connection);

@@ -95,7 +95,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private DocumentRef AddProductionReceipt(TordeniaXmlProductionReceipt receipt)
         {
-            return new TordeniaProductionReceiptProvider((TordeniaDbConnection)this.SboConnection).AddProductionReceipt(receipt, null);
+            return new TordeniaProductionReceiptProvider(this.SboConnection).AddProductionReceipt(receipt, null);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// </summary>
         private DocumentRef AddProductionIssue(TordeniaXmlProductionIssue issue)
         {
-            return new TordeniaProductionIssueProvider((TordeniaDbConnection)this.SboConnection).AddProductionIssue(issue, null);
+            return new TordeniaProductionIssueProvider(this.SboConnection).AddProductionIssue(issue, null);
         }
 
         #endregion

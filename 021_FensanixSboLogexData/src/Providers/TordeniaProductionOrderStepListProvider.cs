@@ -112,7 +112,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             var result = new ProductionOrderStepListInputAndOutput();
             // The cast yields null if the connection is not a TordeniaDbConnection.
-            var productTreeProvider = new TordeniaProductTreeProvider(SboConnection as TordeniaDbConnection);
+            var productTreeProvider = new TordeniaProductTreeProvider(SboConnection);
             var itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
 
             // A null step list gives an empty result with no validation. The providers above are
@@ -388,7 +388,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             int numberOfProducts, TordeniaDictionary<string, double> producedIntermediateProducts, TordeniaDictionary<string, double> consumedOptionalProducts)
         {
             var result = new ProductionOrderStepListInputAndOutput();
-            var productTreeProvider = new TordeniaProductTreeProvider(SboConnection as TordeniaDbConnection);
+            var productTreeProvider = new TordeniaProductTreeProvider(SboConnection);
             var itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
 
             if (stepList == null)

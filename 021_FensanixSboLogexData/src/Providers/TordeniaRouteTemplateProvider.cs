@@ -39,7 +39,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             s_log.DebugFormat("Getting all route template stops with card name and address for template code '{0}'.", routeTemplateCode);
             TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(this.Connection);
             string query = SboCommands.GetQueryGetAllRouteTemplateStopsWithCardNameAndAddress(routeTemplateCode, this.Connection.DbTool);
-            return (TordeniaGetAllRouteTemplateStopsWithCardNameAndAddressView)commandProvider.RunQuery<TordeniaGetAllRouteTemplateStopsWithCardNameAndAddressView>(query);
+            return commandProvider.RunQuery<TordeniaGetAllRouteTemplateStopsWithCardNameAndAddressView>(query);
         }
 
         public TordeniaGetAllRouteTemplatesView GetAllRouteTemplates()
@@ -47,7 +47,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             s_log.Debug("Getting all route templates");
             TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(this.Connection);
             string query = SboCommands.GetQueryGetAllRouteTemplates(this.Connection.DbCultureInfo);
-            return (TordeniaGetAllRouteTemplatesView)commandProvider.RunQuery<TordeniaGetAllRouteTemplatesView>(query);
+            return commandProvider.RunQuery<TordeniaGetAllRouteTemplatesView>(query);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private void CheckInvalidAddressCodeForBusinessPartner(TordeniaRouteTemplate bo, System.Collections.ObjectModel.Collection<Foundation.FensanixError> errors)
         {
-            var businessPartnerProvider = new SboBusinessPartnerProvider(this.SboConnection as TordeniaDbConnection);
+            var businessPartnerProvider = new SboBusinessPartnerProvider(this.SboConnection);
             foreach (var stop in bo.Stops)
             {
                 // A stop without a ship-to code is not checked against the partner's addresses.
@@ -168,7 +168,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             s_log.DebugFormat("Getting route templates for business partner '{0}', ship to address '{1}' and weekday number '{2}' for template '{3}'", cardCode, shipToCode, weekday, currentTemplateCode);
             TordeniaCommandProviderInternal commandProvider = new TordeniaCommandProviderInternal(this.Connection);
             string query = SboCommands.GetQueryGetRouteTemplatesForCardCodeShipToCodeAndWeekday(cardCode, shipToCode, weekday, currentTemplateCode, this.Connection.DbCultureInfo);
-            return (TordeniaGetRouteTemplatesForCardCodeShipToCodeAndWeekdayView)commandProvider.RunQuery<TordeniaGetRouteTemplatesForCardCodeShipToCodeAndWeekdayView>(query);
+            return commandProvider.RunQuery<TordeniaGetRouteTemplatesForCardCodeShipToCodeAndWeekdayView>(query);
         }
 
         /// <inheritdoc />

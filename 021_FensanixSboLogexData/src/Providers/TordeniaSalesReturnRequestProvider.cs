@@ -30,7 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       public TordeniaSalesReturnRequestProvider(SboConnection conn)
       {
          // The cast throws if the connection given is not a TordeniaDbConnection.
-         Connection = (TordeniaDbConnection)conn;
+         Connection = conn;
       }
    }
 }

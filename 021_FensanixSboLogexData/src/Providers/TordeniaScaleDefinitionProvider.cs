@@ -36,11 +36,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             using (System.Transactions.TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                var sqlq = SboCommands.GetQueryGetScaleDefinition(scaleCode, (SboConnection as TordeniaDbConnection).DbTool);
+                var sqlq = SboCommands.GetQueryGetScaleDefinition(scaleCode, SboConnection.DbTool);
 
-                using (ISboRecordset oRecordset = SboRecordsetHelper.RunQuery(s_log, sqlq, (SboConnection as TordeniaDbConnection)))
+                using (ISboRecordset oRecordset = SboRecordsetHelper.RunQuery(s_log, sqlq, SboConnection))
                 {
-                    SboUserObjectMDProvider scaleMdProvider = new SboUserObjectMDProvider(SboConnection as SboConnection);
+                    SboUserObjectMDProvider scaleMdProvider = new SboUserObjectMDProvider(SboConnection);
 
                     if (!oRecordset.EoF)
                     {
@@ -73,7 +73,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // it to entry -1, no line and empty type.
                 var sqlq = SboCommands.GetQueryGetScales(objType, docEntry, lineNum, null, Connection.DbTool);
 
-                using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, sqlq, (SboConnection as TordeniaDbConnection)))
+                using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, sqlq, SboConnection))
                 {
                     while (!rs.EoF)
                     {

@@ -960,7 +960,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 string query = SboCommands.GetQueryReserveSerialNumbersForDocument(newNumberOfSerialNumbers, poolCode, itemCode, documentType, docEntry, Connection.InternalKeySboUser, Connection.DbCultureInfo , Connection.DbTool);
                 // The reservation runs on the SBO connection and not on Connection, so it can fall
                 // outside a transaction held on Connection.
-                SboRecordsetHelper.RunQueryNoReturn(s_log, query, (TordeniaDbConnection)SboConnection);
+                SboRecordsetHelper.RunQueryNoReturn(s_log, query, SboConnection);
             }
 
             // The result is read back from the database, so it can hold fewer than
@@ -977,7 +977,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             if (newNumberOfSerialNumbers > 0)
             {
                 string query = SboCommands.GetQueryReserveSerialNumbersForDocument(newNumberOfSerialNumbers, poolCode, itemCode, documentType, docEntry, Connection.InternalKeySboUser, Connection.DbCultureInfo, Connection.DbTool);
-                SboRecordsetHelper.RunQueryNoReturn(s_log, query, (TordeniaDbConnection)SboConnection);
+                SboRecordsetHelper.RunQueryNoReturn(s_log, query, SboConnection);
             }
 
             return GetReservedSerials(numberOfSerialNumbers, poolCode, itemCode, documentType, docEntry).Keys.ToList();

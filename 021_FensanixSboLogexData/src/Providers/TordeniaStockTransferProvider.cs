@@ -332,7 +332,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 //attach this connection to the current transaction
                 Connection.EnlistTransaction(System.Transactions.Transaction.Current);
 
-                TordeniaPickListProvider ppag = new TordeniaPickListProvider(Connection as TordeniaDbConnection);
+                TordeniaPickListProvider ppag = new TordeniaPickListProvider(Connection);
                 // The first failing pick list is logged and rethrown, which aborts the whole wave.
                 foreach (int pickListEntry in ppag.GetPickListEntriesForWave(waveKey))
                 {
@@ -377,7 +377,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 //attach this connection to the current transaction
                 Connection.EnlistTransaction(System.Transactions.Transaction.Current);
 
-                var plallp = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection as TordeniaDbConnection);
+                var plallp = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection);
                 var itemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
                 var serialProv = new TordeniaSerialNumberLinkToDocumentProvider(Connection);
                 var serialNumberProvider = new TordeniaSerialNumberProvider(Connection);
@@ -390,7 +390,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // applied once per pick list, not once per row.
                 var countedPickListsEntries = new Collection<int>();
 
-                var compInfo = new TordeniaOseCompanyProvider(SboConnection as TordeniaDbConnection).GetCompanyInfo();
+                var compInfo = new TordeniaOseCompanyProvider(SboConnection).GetCompanyInfo();
 
                 TordeniaDictionary<int, TordeniaDictionary<string, SerialNumberDetails>> serialToAdd = null;
                 TordeniaDictionary<int, TordeniaDictionary<string, Collection<ReasonInfo>>> cataloguingToAdd = null;
@@ -547,7 +547,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!countedPickListsEntries.Contains(row.PickListLineDocEntry))
                         {
 
-                            TordeniaPickListProvider pp = new TordeniaPickListProvider(SboConnection as TordeniaDbConnection);
+                            TordeniaPickListProvider pp = new TordeniaPickListProvider(SboConnection);
                             using (TordeniaPickList pickList = pp.GetBO(row.PickListLineDocEntry))
                             {
                                 #region - Update Pick List -

@@ -110,10 +110,10 @@ using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
             TordeniaUserFeedbackLink link = feedbackLinkProvider.GetLastLink();
             if (link != null)
             {
-                TordeniaUserFeedbackRecordProvider recordProvider = new TordeniaUserFeedbackRecordProvider(this.SboConnection as TordeniaDbConnection);
+                TordeniaUserFeedbackRecordProvider recordProvider = new TordeniaUserFeedbackRecordProvider(this.SboConnection);
                 // The user is taken from the connection's company UserSignature, so the connection
                 // must be an SboConnection.
-                isRecordFound = recordProvider.IsFeedbackRecordExists(link.InternalKey, (this.SboConnection as SboConnection).Company.UserSignature);
+                isRecordFound = recordProvider.IsFeedbackRecordExists(link.InternalKey, this.SboConnection.Company.UserSignature);
 
                 if (action != null)
                     action(isRecordFound, link, recordProvider);

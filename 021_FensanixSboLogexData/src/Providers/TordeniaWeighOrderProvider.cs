@@ -29,9 +29,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		/// </summary>
 		public int? GenerateWeighOrderForProductionOrder(int productionOrderDocEntry, string tordeniaWhsCode)
 		{
-			TordeniaItemProvider prov = new TordeniaItemProvider(SboConnection as TordeniaDbConnection);
+			TordeniaItemProvider prov = new TordeniaItemProvider(SboConnection);
 			TordeniaItemAllConnectionsProvider itemProvider = new TordeniaItemAllConnectionsProvider(this.Connection);
-			TordeniaProductionOrderProvider porp = new TordeniaProductionOrderProvider(SboConnection as TordeniaDbConnection);
+			TordeniaProductionOrderProvider porp = new TordeniaProductionOrderProvider(SboConnection);
 			TordeniaOseWeighingRoomProvider ormp = new TordeniaOseWeighingRoomProvider(Connection);
 			TordeniaPriorityProvider lPriorityProvider = new TordeniaPriorityProvider(Connection);
 

@@ -287,7 +287,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         //compress
                         CoderPropID[] properties = { CoderPropID.DictionarySize };
                         // The dictionary is 1 MiB (1 << 20 = 1,048,576 bytes).
-                        object[] values = { (int)(1 << 20) };
+                        object[] values = { 1 << 20 };
                         Encoder encoder = new Encoder();
                         encoder.SetCoderProperties(properties, values);
                         using (MemoryStream output = new MemoryStream())
