@@ -44,7 +44,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
         public AdditionalExpensesGenerator(SboConnection conn)
         {
             // Throws InvalidCastException if the connection is not a TordeniaDbConnection.
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
 
         public TordeniaSalesDeliveryNote GenerateAdditionalExpenses(TordeniaSalesDeliveryNote delNote)
@@ -272,7 +272,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.AdditionalExpensesGenerators
 
             // The as-cast yields null when SboConnection is not a TordeniaDbConnection, and the
             // provider then receives null.
-            var provider = new TordeniaPurchaseDeliveryNoteProvider(SboConnection as TordeniaDbConnection);
+            var provider = new TordeniaPurchaseDeliveryNoteProvider(SboConnection);
             var deliveryNoteEntries = new Collection<int>();
             var orderEntries = new Collection<int>();
             foreach (var line in delNote.Lines)

@@ -116,7 +116,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BestBeforeDateGenerators
 			DateTime? expiryDate = null;
 			// Uses SboConnection cast to TordeniaDbConnection here, while the other methods use
 			// Connection.
-			TordeniaItemAllConnectionsProvider provider = new TordeniaItemAllConnectionsProvider((TordeniaDbConnection)SboConnection);
+			TordeniaItemAllConnectionsProvider provider = new TordeniaItemAllConnectionsProvider(SboConnection);
 			if (provider.GetCachedItemInfo(itemCode).HasBestBeforeDate)
 			{
 				expiryDate = GetBestBeforeDateForProduction(itemCode);

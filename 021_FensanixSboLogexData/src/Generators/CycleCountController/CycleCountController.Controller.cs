@@ -1218,10 +1218,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
 
             using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                ((TordeniaDbConnection)Connection).EnlistTransaction(Transaction.Current);
-                TordeniaProductionIssueProvider proIssProv = new TordeniaProductionIssueProvider(SboConnection as TordeniaDbConnection);
-                TordeniaProductionReceiptProvider proRcpProv = new TordeniaProductionReceiptProvider(SboConnection as TordeniaDbConnection);
-                TordeniaCycleCountRegistrationProvider ccrProv = new TordeniaCycleCountRegistrationProvider(SboConnection as TordeniaDbConnection);
+                Connection.EnlistTransaction(Transaction.Current);
+                TordeniaProductionIssueProvider proIssProv = new TordeniaProductionIssueProvider(SboConnection);
+                TordeniaProductionReceiptProvider proRcpProv = new TordeniaProductionReceiptProvider(SboConnection);
+                TordeniaCycleCountRegistrationProvider ccrProv = new TordeniaCycleCountRegistrationProvider(SboConnection);
                 TordeniaInventoryProvider invProv = new TordeniaInventoryProvider(Connection);
                 TordeniaOseWarehouseInfo wws = new TordeniaOseProvider(Connection).GetTordeniaWarehouseInfo(tordeniaWarehouseCode);
                 TordeniaItemAllConnectionsProvider allConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);

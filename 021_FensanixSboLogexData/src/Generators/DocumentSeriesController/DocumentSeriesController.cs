@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController
 		{
 			// The cast only succeeds when the passed connection is a TordeniaDbConnection; any other
 			// SboConnection throws InvalidCastException here.
-			Connection = (TordeniaDbConnection)conn;
+			Connection = conn;
 		}
 
 		#endregion

@@ -97,7 +97,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                         {
                             //BEGIN Get Move docEntry, LineNum and Picklist DocEntry, LineNum
                             string query = SboCommands.GetQueryGetLinkPickListMove(docEntry, null, null, null, false, Connection.DbCultureInfo);
-                            DataSet dsData = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, SboRecordsetHelper.RunQuery(s_log, query, Connection as TordeniaDbConnection));
+                            DataSet dsData = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, SboRecordsetHelper.RunQuery(s_log, query, Connection));
                             //END
 
                             foreach (PackingItemInfo pi in packingItemInfos)
@@ -224,7 +224,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
 
                                     query = SboCommands.GetQueryGetMaxLineNum("TORDENIA_MVLI", row.Key, Connection.DbCultureInfo);
 
-                                    using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection as TordeniaDbConnection))
+                                    using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, query, Connection))
                                     {
                                         if (!rs.EoF)
                                         {
@@ -237,11 +237,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
 
                                     //Update Move Line Quantity
                                     query = SboCommands.GetQueryInsertMoveLineNewQuantity(row.Key, row.Value, lineNum, line.Quantity, Connection.DbCultureInfo, Connection.DbTool);
-                                    SboRecordsetHelperCommon.RunQueryNoReturn(s_log, query, Connection as TordeniaDbConnection);
+                                    SboRecordsetHelperCommon.RunQueryNoReturn(s_log, query, Connection);
 
                                     //Link move with pick list
                                     query = SboCommands.GetQueryInsertLinkPickListLastMove(userSign.Value, line.DocEntry.Value, line.LineNum.Value, row.Key, lineNum, line.Quantity, Connection.DbCultureInfo);
-                                    SboRecordsetHelperCommon.RunQueryNoReturn(s_log, query, Connection as TordeniaDbConnection);
+                                    SboRecordsetHelperCommon.RunQueryNoReturn(s_log, query, Connection);
                                 }
                             }
                         }

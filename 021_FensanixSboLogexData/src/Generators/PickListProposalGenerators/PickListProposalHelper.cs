@@ -416,7 +416,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             TordeniaCommandProviderInternal prov = new TordeniaCommandProviderInternal(base.Connection);
 
             string query = SboCommands.GetQueryGetAllSalesOrderLinesForBusinessPartnerAndShipToAddress(customer, shipToAddress, base.Connection.DbTool);
-            using (var rs = (TordeniaSalesOrderLinesWithNotLockedQuantityView)prov.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
+            using (var rs = prov.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
             {
                 while (!rs.EoF)
                 {
@@ -435,7 +435,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             // Invoices are read with the same view type and appended after orders, so orders come
             // first in the result.
             query = SboCommands.GetQueryGetAllSalesInvoiceLinesForBusinessPartnerAndShipToAddress(customer, shipToAddress, base.Connection.DbTool);
-            using (var rs = (TordeniaSalesOrderLinesWithNotLockedQuantityView)prov.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
+            using (var rs = prov.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
             {
                 while (!rs.EoF)
                 {

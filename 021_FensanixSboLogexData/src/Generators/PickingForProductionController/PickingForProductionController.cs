@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
             var result = new Collection<PickingItemInfo>();
 
             // This provider is built from SboConnection, while the other providers use Connection.
-            var prdOrderProvider = new TordeniaProductionOrderProvider(SboConnection as TordeniaDbConnection);
+            var prdOrderProvider = new TordeniaProductionOrderProvider(SboConnection);
             var invProvider = new TordeniaInventoryProvider(Connection);
             var itemProvider = new TordeniaItemAllConnectionsProvider(Connection);
 
@@ -412,7 +412,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickingForProductionController
 
             var result = new Collection<PickingItemInfo>();
 
-            var prdOrderProvider = new TordeniaProductionOrderProvider(SboConnection as TordeniaDbConnection);
+            var prdOrderProvider = new TordeniaProductionOrderProvider(SboConnection);
             var invProvider = new TordeniaInventoryProvider(Connection);
             var itemProvider = new TordeniaItemAllConnectionsProvider(Connection);
 

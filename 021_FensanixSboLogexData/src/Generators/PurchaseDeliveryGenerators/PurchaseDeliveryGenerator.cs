@@ -147,8 +147,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                 {
                     using (
                         DbDataReader dataReader =
-                            ((TordeniaDbConnection)this.SboConnection).CreateCommand(
-                                SboCommands.GetQueryGetQualityStatusesAllowedForShipping(((TordeniaDbConnection)this.SboConnection).DbCultureInfo)).
+                            this.SboConnection.CreateCommand(
+                                SboCommands.GetQueryGetQualityStatusesAllowedForShipping(this.SboConnection.DbCultureInfo)).
                                 ExecuteReader())
                     {
                         while (dataReader.Read())

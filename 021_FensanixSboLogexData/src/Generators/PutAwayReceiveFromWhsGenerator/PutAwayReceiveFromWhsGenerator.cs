@@ -33,7 +33,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PutAwayReceiveFromWhsGenerator
         /// Initializes a new instance of the PutAwayReceiveFromWhsGenerator class.
         /// </summary>
         /// <param name="conn">Holds a connection to the database.</param>
-        public PutAwayReceiveFromWhsGenerator(SboConnection conn) { this.Connection = (TordeniaDbConnection)conn; }
+        public PutAwayReceiveFromWhsGenerator(SboConnection conn) { this.Connection = conn; }
         #endregion
 
         #region Methods

@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ReplenishmentGenerators
 
         public ItemBasedReplenishmentGenerator(SboConnection conn)
         {
-            Connection = (TordeniaDbConnection)conn;
+            Connection = conn;
         }
         #endregion
 

@@ -76,8 +76,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     TordeniaSalesDeliveryNoteProvider delNoteProv = new TordeniaSalesDeliveryNoteProvider(Connection);
                     TordeniaExtensionProvider genCodeProvider = new TordeniaExtensionProvider(Connection);
-                    TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(SboConnection as TordeniaDbConnection);
-                    TordeniaBusinessPartnerProvider busPartnerProvider = new TordeniaBusinessPartnerProvider(SboConnection as TordeniaDbConnection);
+                    TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(SboConnection);
+                    TordeniaBusinessPartnerProvider busPartnerProvider = new TordeniaBusinessPartnerProvider(SboConnection);
                     TordeniaOseStorageLocationProvider storageLocationProvider = new TordeniaOseStorageLocationProvider(Connection);
 
                     Collection<int> listOfSourceSalesOrders = new Collection<int>();
@@ -347,13 +347,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             {
                 Connection.EnlistTransaction(Transaction.Current);
 
-                TordeniaLinkSalesDeliveryNoteLinePickListLineProvider lineLinkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection as TordeniaDbConnection);
+                TordeniaLinkSalesDeliveryNoteLinePickListLineProvider lineLinkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection);
                 lineLinkProv.LoadAllNonInventoryItems(pickListEntries);
 
                 ts.Complete();
             }
 
-            TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(SboConnection as TordeniaDbConnection);
+            TordeniaOseCompanyProvider companyProvider = new TordeniaOseCompanyProvider(SboConnection);
             TordeniaOseCompanyInfo companyInfo = companyProvider.GetCompanyInfo();
             TordeniaExtensionProvider genCodeProvider = new TordeniaExtensionProvider(Connection);
             Type expenseType = genCodeProvider.GetTypeForExpense(companyInfo.AdditionalExpensesGeneratorCode);
@@ -608,7 +608,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // not once per row.
                         if (!listOfPickListEntriesDoneExtraStuff.Contains(resView.PickListLineDocEntry))
                         {
-                            TordeniaPickListProvider pickListProv = new TordeniaPickListProvider(SboConnection as TordeniaDbConnection);
+                            TordeniaPickListProvider pickListProv = new TordeniaPickListProvider(SboConnection);
                             
                             using (var pickList = pickListProv.GetBO(resView.PickListLineDocEntry))
                             {
@@ -996,7 +996,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                         }
                                     }
 
-                                    SboSerialNumberDetailProvider serProv = new SboSerialNumberDetailProvider(SboConnection as SboConnection);
+                                    SboSerialNumberDetailProvider serProv = new SboSerialNumberDetailProvider(SboConnection);
                                     serProv.UpdateSerialNumbers(entryNumbers, systemSerialNumbers, true);
                                 }
                             }
@@ -1067,7 +1067,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
             if (returnDate != null)
             {
-                TordeniaSalesOrderProvider salPro = new TordeniaSalesOrderProvider(SboConnection as TordeniaDbConnection);
+                TordeniaSalesOrderProvider salPro = new TordeniaSalesOrderProvider(SboConnection);
                 foreach (int soEntry in listOfSourceSalesOrders)
                 {
                     using (TordeniaSalesOrder so = salPro.GetBO(soEntry))
@@ -1100,7 +1100,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
             // The controller is resolved outside the transaction. Its type is cached statically
             // across all generators.
-            IOnSalesDeliveryCreationController onSalesDeliveryCreationController = GetOnSalesDeliveryCreationController(SboConnection as SboConnection);
+            IOnSalesDeliveryCreationController onSalesDeliveryCreationController = GetOnSalesDeliveryCreationController(SboConnection);
 
             using (TransactionScope ts = TordeniaDbConnection.GetNewTransactionScope())
             {
@@ -1200,7 +1200,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
             TordeniaSalesShippingProvider delNoteProv = new TordeniaSalesShippingProvider(Connection);
 
-            TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection as TordeniaDbConnection);
+            TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection);
 
             TordeniaSerialNumberLinkToDocumentProvider seldProv = new TordeniaSerialNumberLinkToDocumentProvider(Connection);
             TordeniaSerialNumberProvider senuProv = new TordeniaSerialNumberProvider(Connection);
@@ -1321,7 +1321,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
             TordeniaSalesDeliveryNoteProvider delNoteProv = new TordeniaSalesDeliveryNoteProvider(Connection);
 
-            TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection as TordeniaDbConnection);
+            TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection);
 
             TordeniaSerialNumberLinkToDocumentProvider seldProv = new TordeniaSerialNumberLinkToDocumentProvider(Connection);
             TordeniaSerialNumberProvider senuProv = new TordeniaSerialNumberProvider(Connection);
@@ -1418,7 +1418,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                 salesDeliveryNotes.BO.AddressExtension,
                 delNoteProv, itemInfosCache, fillPackingInfo, listOfReferencedOriginalQuantities, listOfUoMEntries);
 
-            var authorisationGetter = SboConnection as SboConnection;
+            var authorisationGetter = SboConnection;
             SboDocumentHelper.AddReturnableItemsToDocument<TordeniaSalesDeliveryNote>(authorisationGetter, delNote, salesDeliveryNotes.BO.Document_Lines, itemInfosCache);
 
             delNoteProv.FillSalesEmployeeInDeliveryLines(salesDeliveryNotes.BO.Document_Lines,

@@ -57,7 +57,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
     { }
 
     public OneSalesDeliveryNoteForMultipleSalesOrdersGenerator(SboConnection conn)
-      : base((TordeniaDbConnection)conn)
+      : base(conn)
     { }
 
     protected override bool AddSalesDeliveryNoteFromWave_OneByOneWithErrorLog
@@ -98,11 +98,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
           TordeniaDictionary<DocumentLineRef, double> listOfQuantityPerUom = new TordeniaDictionary<DocumentLineRef, double>();
 
           TordeniaSalesDeliveryNoteProvider delNoteProv = new TordeniaSalesDeliveryNoteProvider(this.Connection);
-          TordeniaSalesOrderProvider salesOrderProv = new TordeniaSalesOrderProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaSalesOrderProvider salesOrderProv = new TordeniaSalesOrderProvider(this.SboConnection);
           TordeniaSalesInvoiceProvider salesInvProv = new TordeniaSalesInvoiceProvider(this.Connection);
           TordeniaExtensionProvider extProv = new TordeniaExtensionProvider(Connection);
-          TordeniaOseCompanyProvider companyProv = new TordeniaOseCompanyProvider(this.SboConnection as TordeniaDbConnection);
-          TordeniaBusinessPartnerProvider bpProv = new TordeniaBusinessPartnerProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaOseCompanyProvider companyProv = new TordeniaOseCompanyProvider(this.SboConnection);
+          TordeniaBusinessPartnerProvider bpProv = new TordeniaBusinessPartnerProvider(this.SboConnection);
           TordeniaOseStorageLocationProvider storLocProv = new TordeniaOseStorageLocationProvider(this.Connection);
 
           Collection<int> listOfSourceSalesOrders = new Collection<int>();
@@ -396,7 +396,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
           Connection.EnlistTransaction(Transaction.Current);
 
-          TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProvTmp = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProvTmp = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(this.SboConnection);
 
           linkProvTmp.LoadAllNonInventoryItems(pickListEntries);
 
@@ -411,10 +411,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
           Connection.EnlistTransaction(Transaction.Current);
 
-          TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaLinkSalesDeliveryNoteLinePickListLineProvider linkProv = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(this.SboConnection);
           TordeniaSalesDeliveryNoteProvider delNoteProv = new TordeniaSalesDeliveryNoteProvider(this.Connection);
           TordeniaItemAllConnectionsProvider itemProv = new TordeniaItemAllConnectionsProvider(Connection);
-          TordeniaSalesOrderProvider salesOrderProv = new TordeniaSalesOrderProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaSalesOrderProvider salesOrderProv = new TordeniaSalesOrderProvider(this.SboConnection);
           TordeniaSalesInvoiceProvider salesInvProv = new TordeniaSalesInvoiceProvider(this.Connection);
 
           Collection<int> listOfSourceSalesOrders = new Collection<int>();
@@ -430,7 +430,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
           Collection<int> listOfSourcePickLists = new Collection<int>();
 
-          TordeniaOseCompanyProvider companyProv = new TordeniaOseCompanyProvider(this.SboConnection as TordeniaDbConnection);
+          TordeniaOseCompanyProvider companyProv = new TordeniaOseCompanyProvider(this.SboConnection);
           TordeniaOseCompanyInfo compInfo = companyProv.GetCompanyInfo();
           Type expenseType = new TordeniaExtensionProvider(Connection).GetTypeForExpense(compInfo.AdditionalExpensesGeneratorCode);
 
@@ -613,7 +613,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
               // overwritten only with non-empty values, and it is saved only if one changed.
               if (!listOfSourcePickLists.Contains(recordset.PickListLineDocEntry))
               {
-                TordeniaPickListProvider pickListProv = new TordeniaPickListProvider(this.SboConnection as TordeniaDbConnection);
+                TordeniaPickListProvider pickListProv = new TordeniaPickListProvider(this.SboConnection);
 
                 using (var pickList = pickListProv.GetBO(recordset.PickListLineDocEntry))
                 {

@@ -78,10 +78,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                     Connection.EnlistTransaction(System.Transactions.Transaction.Current);
 
                     // Retrieving all necessary data for the generation of the sales shipping for the selected sales order lines
-                    var tordeniaSalesDeliveryNoteLinePickListLineProvider = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection as TordeniaDbConnection);
+                    var tordeniaSalesDeliveryNoteLinePickListLineProvider = new TordeniaLinkSalesDeliveryNoteLinePickListLineProvider(SboConnection);
                     var tordeniaSalesShippingProvider = new TordeniaSalesShippingProvider(Connection);
                     var tordeniaItemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(Connection);
-                    var tordeniaSalesOrderProvider = new TordeniaSalesOrderProvider(SboConnection as TordeniaDbConnection);
+                    var tordeniaSalesOrderProvider = new TordeniaSalesOrderProvider(SboConnection);
                     var tordeniaSalesInvoiceProvider = new TordeniaSalesInvoiceProvider(Connection);
                     var salesOrderEntriesToUpdate = new Collection<int>(); // These sales orders will be updated with the return date
                     var salesInvoiceEntriesToUpdate = new Collection<int>(); // These sales invoices will be updated with the return date
@@ -91,7 +91,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                     // The non-inventory items for all selected pick lists are loaded before the
                     // rows are read.
                     tordeniaSalesDeliveryNoteLinePickListLineProvider.LoadAllNonInventoryItems(pickListEntries);
-                    var companyInfo = new TordeniaOseCompanyProvider(SboConnection as TordeniaDbConnection).GetCompanyInfo();
+                    var companyInfo = new TordeniaOseCompanyProvider(SboConnection).GetCompanyInfo();
                     var tordeniaExtensionProvider = new TordeniaExtensionProvider(Connection);
 
                     var parsedDriverName = string.Empty;
@@ -344,7 +344,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                             // only keys that are not yet present, so the first value wins.
                             if (!pickListsToProcess.Contains(dbRec.PickListLineDocEntry))
                             {
-                                var tordeniaPickListProvider = new TordeniaPickListProvider(SboConnection as TordeniaDbConnection);
+                                var tordeniaPickListProvider = new TordeniaPickListProvider(SboConnection);
                                 using (var tordeniaPickList = tordeniaPickListProvider.GetBO(dbRec.PickListLineDocEntry))
                                 {
                                     if (reasonInfo != null)

@@ -21,7 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesReturnGenerators
 		public SalesReturnGenerator(Fensanix.Foundation.Data.Sbo.SboConnection conn)
 		{
 			// The cast throws InvalidCastException if the connection is not a TordeniaDbConnection.
-			Connection = (TordeniaDbConnection)conn;
+			Connection = conn;
 		}
 
 		#endregion

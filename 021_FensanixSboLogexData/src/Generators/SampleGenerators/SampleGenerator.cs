@@ -51,7 +51,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SampleGenerators
                     // without writing anything.
                     if (!rs.EoF)
                     {
-                        TordeniaSalesOrderProvider salesOrderProvider = new TordeniaSalesOrderProvider(SboConnection as TordeniaDbConnection);
+                        TordeniaSalesOrderProvider salesOrderProvider = new TordeniaSalesOrderProvider(SboConnection);
 
                         using (var salesOrder = salesOrderProvider.GetNewBO())
                         {
