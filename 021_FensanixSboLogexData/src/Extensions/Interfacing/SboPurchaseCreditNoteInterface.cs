@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             }
             // The connection is cast to TordeniaDbConnection here; a plain SboConnection of another
             // type throws InvalidCastException after the whole file has already been parsed.
-            TordeniaPurchaseCreditNoteProvider provider = new TordeniaPurchaseCreditNoteProvider((Foundation.Data.Sbo.TordeniaDbConnection)conn);
+            TordeniaPurchaseCreditNoteProvider provider = new TordeniaPurchaseCreditNoteProvider(conn);
             return provider.ImportPurchaseCreditNoteData(purchaseCreditNote);
         }
 

@@ -78,7 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             }
             // The cast throws InvalidCastException if the connection passed in is not a
             // TordeniaDbConnection.
-            TordeniaPurchaseDeliveryNoteProvider prov = new TordeniaPurchaseDeliveryNoteProvider((TordeniaDbConnection)conn);
+            TordeniaPurchaseDeliveryNoteProvider prov = new TordeniaPurchaseDeliveryNoteProvider(conn);
             // The import result comes straight from the provider. Nothing is persisted before this
             // call, so a parse failure above imports nothing from this file.
             return prov.ImportPurchaseDeliveryData(purchaseDelivery);

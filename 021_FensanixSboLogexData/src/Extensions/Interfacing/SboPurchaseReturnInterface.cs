@@ -66,7 +66,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             // The cast throws InvalidCastException if the connection is not a TordeniaDbConnection.
             // Nothing is imported until the whole file has been parsed, so a parse error stops the
             // import before any data reaches the provider.
-            TordeniaPurchaseReturnProvider prov = new TordeniaPurchaseReturnProvider((TordeniaDbConnection)conn);
+            TordeniaPurchaseReturnProvider prov = new TordeniaPurchaseReturnProvider(conn);
             var returnVal = prov.ImportPurchaseReturnData(purchaseReturn);
 
             return returnVal;

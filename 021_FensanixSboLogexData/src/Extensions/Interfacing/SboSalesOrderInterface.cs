@@ -85,7 +85,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
             // The cast throws InvalidCastException unless the caller passes a TordeniaDbConnection,
             // even though the parameter type is SboConnection.
-            TordeniaSalesOrderProvider provider = new TordeniaSalesOrderProvider((TordeniaDbConnection)conn);
+            TordeniaSalesOrderProvider provider = new TordeniaSalesOrderProvider(conn);
             return provider.ImportSalesOrderData(order);
         }
 

@@ -74,7 +74,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
             // The cast requires the caller to pass a connection that is actually a
             // TordeniaDbConnection; any other SboConnection throws InvalidCastException here.
-            TordeniaSalesReturnProvider returnProvider = new TordeniaSalesReturnProvider((TordeniaDbConnection)conn);
+            TordeniaSalesReturnProvider returnProvider = new TordeniaSalesReturnProvider(conn);
             return returnProvider.ImportSalesReturnData(salesReturn);
         }
 

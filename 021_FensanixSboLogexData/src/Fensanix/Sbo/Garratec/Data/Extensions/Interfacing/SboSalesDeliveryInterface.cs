@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             // The connection must really be a TordeniaDbConnection at runtime. Any other
             // SboConnection fails here with an InvalidCastException, after the whole file has
             // already been parsed.
-            TordeniaSalesDeliveryNoteProvider provider = new TordeniaSalesDeliveryNoteProvider((TordeniaDbConnection)conn);
+            TordeniaSalesDeliveryNoteProvider provider = new TordeniaSalesDeliveryNoteProvider(conn);
             return provider.ImportSalesDeliveryData(salesDelivery);
         }
 
