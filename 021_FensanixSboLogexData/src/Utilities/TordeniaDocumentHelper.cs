@@ -34,7 +34,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities {
             // one line per returnable.
             TordeniaDictionary<ReturnableItemInfo, Double> flattenReturnableItemsInDocument = new TordeniaDictionary<ReturnableItemInfo, double>();
             
-            TordeniaItemProvider itemProvider = new TordeniaItemProvider((TordeniaDbConnection)conn);
+            TordeniaItemProvider itemProvider = new TordeniaItemProvider(conn);
                     
             foreach (S line in document.Lines) {
                 // A line without an item code stops the whole call before any line has been added.

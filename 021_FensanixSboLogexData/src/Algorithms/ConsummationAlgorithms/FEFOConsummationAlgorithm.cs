@@ -25,7 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.Algorithms.ConsummationAlgorithms
       public FEFOConsummationAlgorithm(SboConnection conn)
       {
          // The cast throws if the connection is not a database connection of that type.
-         this.Connection = (TordeniaDbConnection) conn;
+         this.Connection = conn;
       }
 
       /// <param name="lockedByDocRefOrFree">Set to null to exclude locked stock from search, to a free document reference to return unlocked stock, or to retrieve stock locked by the doc reference</param>
