@@ -30,9 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public ISboRecordset GetBOByPickList(int pickListDocEntry, int? pickListLineNum)
         {
             var queryStr = SboCommands.GetQueryGetLinkPickListMove(pickListDocEntry: pickListDocEntry, pickListLineNum: pickListLineNum, moveLineNum: null, moveDocEntry: null, forceNULLForPickListLineNum: true, cultureDatabase: this.Connection.DbCultureInfo);
-            var recordset = this.GetViewProvider().RunQuery(queryStr);
-
-            return recordset;
+            return this.GetViewProvider().RunQuery(queryStr);
         }
 
         public TordeniaLinkPickListLastMove GetBODocumentByPickList(int pickListDocEntry, int? pickListLineNum = null)

@@ -107,9 +107,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             TordeniaParameterValueProvider pvProvider = new TordeniaParameterValueProvider(Connection);
             // Reads the parameter values of the same MCSLCTRL code that picks the controller.
-            TordeniaDictionary<string, TordeniaParameterValue> parameters = pvProvider.GetParameterValuesAsDictionary("MCSLCTRL", true, true, true, true);
-
-            return parameters;
+            return pvProvider.GetParameterValuesAsDictionary("MCSLCTRL", true, true, true, true);
         }
 
         /// <summary>

@@ -165,8 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		/// <returns>The parameters warehouse automation controller.</returns>
 		public TordeniaDictionary<string, TordeniaParameterValue> GetParametersWarehouseAutomationController()
 		{
-			var parameters = new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("WACONTR", true, true, true, true);
-			return parameters;
+			return new TordeniaParameterValueProvider(Connection).GetParameterValuesAsDictionary("WACONTR", true, true, true, true);
 		}
 
 		/// <summary>

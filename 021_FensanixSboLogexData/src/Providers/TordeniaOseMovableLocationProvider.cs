@@ -63,8 +63,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             string query = SboCommands.GetQueryGetAllMovableLocationsOfWarehouse(oseTordeniaWarehouseCode: oseTordeniaWarehouseCode, active: true, cultureDatabase: this.Connection.DbCultureInfo);
             
-            var movableLocationView = SboRecordsetHelper.RunQuery<TordeniaOseStorageLocationView>(s_log, query, Connection);
-            return movableLocationView;
+            return SboRecordsetHelper.RunQuery<TordeniaOseStorageLocationView>(s_log, query, Connection);
         }
 
         /// <summary>
@@ -79,8 +78,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Passing null for the active flag returns movable locations whether active or not.
             string query = SboCommands.GetQueryGetAllMovableLocationsOfWarehouse(oseTordeniaWarehouseCode, null, this.Connection.DbCultureInfo);
 
-            var movableLocationView = SboRecordsetHelper.RunQuery<TordeniaOseStorageLocationView>(s_log, query, Connection);
-            return movableLocationView;
+            return SboRecordsetHelper.RunQuery<TordeniaOseStorageLocationView>(s_log, query, Connection);
         }
 
 

@@ -142,8 +142,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			}
 
 			SetDocumentSeriesIfNeeded( document, generalProvider.GetDocumentSeries, docObjectType, ItemCodeToCheck );
-			string result = base.AddBOXml( document, documentLines, docObjectType, serializeBO );
-			return result;
+			return base.AddBOXml( document, documentLines, docObjectType, serializeBO );
 		}
 
 		/// <summary>

@@ -76,9 +76,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     SAPbobsCOM.BoObjectTypes.oPurchaseOrders.ToString(),
                     purchaseOrder.Serialize)); // No default value is passed to <see cref="AddBOXml{THead,TLines}"/>, because purchase order has no default UDFs.
 
-            DocumentRef purchaseOrderRef = new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString(), docEntry);
-
-            return purchaseOrderRef;
+            return new DocumentRef(((int)SAPbobsCOM.BoObjectTypes.oPurchaseOrders).ToString(), docEntry);
         }
         #endregion
 
@@ -940,8 +938,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // Only the DocEntry of the new order is returned. The object type is fixed as purchase
             // order in AddPurchaseOrder.
-            int docEntry = AddPurchaseOrder(purchaseOrders).DocEntry;
-            return docEntry;
+            return AddPurchaseOrder(purchaseOrders).DocEntry;
         }
         #endregion
 

@@ -863,8 +863,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			TordeniaParameterValueProvider parameterValueProvider = new TordeniaParameterValueProvider(Connection);
 			// RRCTRL supplies the release controller's parameters, and RTCTRL below supplies the
 			// route controller's parameters.
-			TordeniaDictionary<string, TordeniaParameterValue> parameters = parameterValueProvider.GetParameterValuesAsDictionary("RRCTRL", true, true, true, true);
-			return parameters;
+			return parameterValueProvider.GetParameterValuesAsDictionary("RRCTRL", true, true, true, true);
 		}
 
 		/// <summary>
@@ -873,8 +872,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public TordeniaDictionary<string, TordeniaParameterValue> GetParametersRouteController()
 		{
 			TordeniaParameterValueProvider parameterValueProvider = new TordeniaParameterValueProvider(Connection);
-			TordeniaDictionary<string, TordeniaParameterValue> parameters = parameterValueProvider.GetParameterValuesAsDictionary("RTCTRL", true, true, true, true);
-			return parameters;
+			return parameterValueProvider.GetParameterValuesAsDictionary("RTCTRL", true, true, true, true);
 		}
 
 		/// <summary>
@@ -944,8 +942,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public string GetLocalizationKeyForPicklistsAndProposalsWithoutRouteGrid()
 		{
 			TordeniaDictionary<string, TordeniaParameterValue> parametersRouteController = GetParametersRouteController();
-			string result = TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKOP", "Logex.AddOn.RoutePlanningControl.GrdPicklistsWithoutRoute");
-			return result;
+			return TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKOP", "Logex.AddOn.RoutePlanningControl.GrdPicklistsWithoutRoute");
 		}
 
 		/// <summary>
@@ -955,8 +952,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public string GetLocalizationKeyForRouteDetailGrid()
 		{
 			TordeniaDictionary<string, TordeniaParameterValue> parametersRouteController = GetParametersRouteController();
-			string result = TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKRD", "Logex.AddOn.RouteEditorControl.GrdRouteLines");
-			return result;
+			return TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKRD", "Logex.AddOn.RouteEditorControl.GrdRouteLines");
 		}
 
 		/// <summary>
@@ -966,8 +962,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public bool IsPODByDefault()
 		{
 			TordeniaDictionary<string, TordeniaParameterValue> parametersRouteController = GetParametersRouteController();
-			bool result = TordeniaParameterValueProvider.GetParameterValue(parametersRouteController, "RC-PODD", false);
-			return result;
+			return TordeniaParameterValueProvider.GetParameterValue(parametersRouteController, "RC-PODD", false);
 		}
 
 		/// <summary>
@@ -977,8 +972,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public string GetLocalizationKeyForOpentRoutesGrid()
 		{
 			TordeniaDictionary<string, TordeniaParameterValue> parametersRouteController = GetParametersRouteController();
-			string result = TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKOR", "Logex.AddOn.RoutePlanningControl.GrdOpenRoutes");
-			return result;
+			return TordeniaParameterValueProvider.GetParameterValue<string>(parametersRouteController, "RC-LKOR", "Logex.AddOn.RoutePlanningControl.GrdOpenRoutes");
 		}
 		#endregion
 	}

@@ -175,9 +175,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // Calls the controller directly, so a null result from GetThreePLInvoicingController
             // surfaces here as a NullReferenceException.
-            var invoices = GetThreePLInvoicingController().GetInvoicesToGenerate(fromDate, toDate, customerCodes);
-
-            return invoices;
+            return GetThreePLInvoicingController().GetInvoicesToGenerate(fromDate, toDate, customerCodes);
         }
         #endregion Public methods
 
