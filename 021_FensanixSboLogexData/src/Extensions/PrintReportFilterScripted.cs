@@ -135,8 +135,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions
             if (scriptMethod == null)
                 throw new Exception("Missing method with signature PrintReport(TordeniaPrintReportEventType eventType, TordeniaDictionary<string, object> parameters, TordeniaDbConnection dbConn)");
             // A non-bool return fails the cast and ends up as an execute error in the caller.
-            bool result = (bool)scriptMethod.Invoke(scriptObject, tempListParams);
-            return result;
+            return (bool)scriptMethod.Invoke(scriptObject, tempListParams);
         }
 
 

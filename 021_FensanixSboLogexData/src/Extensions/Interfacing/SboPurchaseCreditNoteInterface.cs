@@ -30,8 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             // Only files whose names start with ORPC_ and end in .xml are returned, which also
             // matches the names produced by Export. The order of the returned names is not
             // guaranteed by Directory.GetFiles.
-            string[] pcnFilenames = Directory.GetFiles(inputPath, "ORPC_*.xml");
-            return pcnFilenames;
+            return Directory.GetFiles(inputPath, "ORPC_*.xml");
         }
 
         /// <summary>

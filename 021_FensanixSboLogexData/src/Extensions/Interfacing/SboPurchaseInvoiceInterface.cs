@@ -30,8 +30,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
         /// </summary>
         public string[] GetFiles(string inputPath)
         {
-            string[] dirs = Directory.GetFiles(inputPath, "OPCH_" + "*.xml");
-            return dirs;
+            return Directory.GetFiles(inputPath, "OPCH_" + "*.xml");
         }
 
         /// <summary>

@@ -67,9 +67,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             // Nothing is imported until the whole file has been parsed, so a parse error stops the
             // import before any data reaches the provider.
             TordeniaPurchaseReturnProvider prov = new TordeniaPurchaseReturnProvider(conn);
-            var returnVal = prov.ImportPurchaseReturnData(purchaseReturn);
-
-            return returnVal;
+            return prov.ImportPurchaseReturnData(purchaseReturn);
         }
 
         /// <summary>

@@ -25,8 +25,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
       {
          // Only files whose names start with TORDENIA_MV_ and end in .csv are picked up; other files in
          // the folder are ignored.
-         string[] files = Directory.GetFiles(inputPath, "TORDENIA_MV_*.csv");
-         return files;
+         return Directory.GetFiles(inputPath, "TORDENIA_MV_*.csv");
       }
 
       //Import moves
@@ -422,9 +421,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
          }
 
          //if not create it
-         var newLine = moProv.GetNewAddedLine(mo);
-      
-         return newLine;
+         return moProv.GetNewAddedLine(mo);
       }
    }
 }
