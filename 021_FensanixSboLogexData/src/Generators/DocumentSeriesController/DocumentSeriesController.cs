@@ -60,10 +60,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController
 		/// </summary>
 		public Int32? GetDocumentSeries(TordeniaDictionary<String, TordeniaParameterValue> parameters, String objectType, String firstItemCode)
 		{
-            Int32? result = default(Int32?);
-
-
-			return result;
+			return default(Int32?);
 		}
 
         
