@@ -37,7 +37,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		public override TordeniaOseBin GetNewBO()
 		{
 			TordeniaOseBin bo = base.GetNewBO();
-			// #8608 Default bin type is free location
+			// Default bin type is free location
 			bo.IsFixedItem = false;
 			return bo;
 		}

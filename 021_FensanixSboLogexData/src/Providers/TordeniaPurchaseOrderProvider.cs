@@ -325,7 +325,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         purchaseOrderData.CardCode = recordset.GetTypedValue<string>("CardCode");
                         purchaseOrderData.NumAtCard = recordset.GetTypedValue<string>("NumAtCard");
                         purchaseOrderData.DocDueDate = recordset.GetTypedValue<DateTime>("DocDueDate");
-                        purchaseOrderData.DocDate = recordset.GetTypedValue<DateTime>("DocDate"); //#9284
+                        purchaseOrderData.DocDate = recordset.GetTypedValue<DateTime>("DocDate");
                         purchaseOrderData.DataExport.DocCurrency = recordset.GetTypedValue<string>("DocCur");
                         purchaseOrderData.BillTo.Street = recordset.GetTypedValue<string>("StreetB");
                         purchaseOrderData.BillTo.City = recordset.GetTypedValue<string>("CityB");

@@ -183,7 +183,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PutAwayGenerator
                                 moveOrderLine.QuantityUom2 = rs.GetTypedValue<double?>("QuantityUom2");
                                 moveOrderLine.Uom2 = rs.GetTypedValue<string>("Uom2");
 
-                                //0026318 - setting puaway destination lucided based on move in one time setting
+                                //setting puaway destination lucided based on move in one time setting
                                 foreach (TordeniaMoveOrderLine line in moveOrder.Lines)
                                 {
                                     if (moveOrder.MoveLogUnitIn1Time == TordeniaMoveInOneTime.CanBeInOneTime || moveOrder.MoveLogUnitIn1Time == TordeniaMoveInOneTime.MustBeMovedInOneTime)
