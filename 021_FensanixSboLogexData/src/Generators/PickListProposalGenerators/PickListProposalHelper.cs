@@ -46,25 +46,25 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             }
             foreach (TordeniaPickListProposalLine tordeniaPickListProposalLine in (Collection<TordeniaPickListProposalLine>)plProposal.Lines)
             {
-                int? baseEntry = tordeniaPickListProposalLine.BaseEntry;
-                int num = docEntry;
+                int? comparedValue = tordeniaPickListProposalLine.BaseEntry;
+                int wantedValue = docEntry;
                 // A line is reused only when base document, line, item, transactional-info key,
                 // quality status, unit, quantity per unit, forced-batch flag and logistic unit all
                 // match; any difference adds a new line.
-                if (baseEntry.GetValueOrDefault() == num & baseEntry.HasValue && tordeniaPickListProposalLine.BaseType == objType)
+                if (comparedValue.GetValueOrDefault() == wantedValue & comparedValue.HasValue && tordeniaPickListProposalLine.BaseType == objType)
                 {
-                    baseEntry = tordeniaPickListProposalLine.BaseLine;
-                    num = lineNum;
-                    if (baseEntry.GetValueOrDefault() == num & baseEntry.HasValue && tordeniaPickListProposalLine.ItemCode == itemCode)
+                    comparedValue = tordeniaPickListProposalLine.BaseLine;
+                    wantedValue = lineNum;
+                    if (comparedValue.GetValueOrDefault() == wantedValue & comparedValue.HasValue && tordeniaPickListProposalLine.ItemCode == itemCode)
                     {
-                        baseEntry = tordeniaPickListProposalLine.ItemTransactionalInfoKey;
+                        comparedValue = tordeniaPickListProposalLine.ItemTransactionalInfoKey;
                         int? transactionalInfoKey = rs.GetTypedValue<int?>("ItemTransactionalInfoKey");
                         // Nullable keys match when both are null or both hold the same value.
-                        if (baseEntry.GetValueOrDefault() == transactionalInfoKey.GetValueOrDefault() && baseEntry.HasValue == transactionalInfoKey.HasValue)
+                        if (comparedValue.GetValueOrDefault() == transactionalInfoKey.GetValueOrDefault() && comparedValue.HasValue == transactionalInfoKey.HasValue)
                         {
                             string qualityStatusCode = tordeniaPickListProposalLine.QualityStatusCode;
-                            string typedValue = rs.GetTypedValue<string>("QualityStatusCode");
-                            if (qualityStatusCode == typedValue && tordeniaPickListProposalLine.Uom == uom && tordeniaPickListProposalLine.QuantityPerUom == quantityPerUom)
+                            string stockQualityStatusCode = rs.GetTypedValue<string>("QualityStatusCode");
+                            if (qualityStatusCode == stockQualityStatusCode && tordeniaPickListProposalLine.Uom == uom && tordeniaPickListProposalLine.QuantityPerUom == quantityPerUom)
                             {
                                 bool forceBatch = tordeniaPickListProposalLine.ForceBatch;
                                 transactionalInfoKey = rs.GetTypedValue<int?>("ItemTransactionalInfoKey");
@@ -74,8 +74,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                                 if (forceBatch == (transactionalInfoKey.HasValue && 'Q'.ToString() != rs.GetTypedValue<string>("InvLockLevel")))
                                 {
                                     transactionalInfoKey = tordeniaPickListProposalLine.LogisticUnitIdentKey;
-                                    baseEntry = luid;
-                                    if (transactionalInfoKey.GetValueOrDefault() == baseEntry.GetValueOrDefault() & transactionalInfoKey.HasValue == baseEntry.HasValue)
+                                    comparedValue = luid;
+                                    if (transactionalInfoKey.GetValueOrDefault() == comparedValue.GetValueOrDefault() & transactionalInfoKey.HasValue == comparedValue.HasValue)
                                     {
                                         return tordeniaPickListProposalLine;
                                     }
@@ -104,8 +104,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 newAddedLine.QuantityUom2 = new double?(0.0);
                 newAddedLine.Uom2 = itemInfo.Uom2;
             }
-            int? transactionalInfoKey1 = rs.GetTypedValue<int?>("ItemTransactionalInfoKey");
-            newAddedLine.ForceBatch = transactionalInfoKey1.HasValue && 'Q'.ToString() != rs.GetTypedValue<string>("InvLockLevel");
+            int? stockTransactionalInfoKey = rs.GetTypedValue<int?>("ItemTransactionalInfoKey");
+            newAddedLine.ForceBatch = stockTransactionalInfoKey.HasValue && 'Q'.ToString() != rs.GetTypedValue<string>("InvLockLevel");
             return newAddedLine;
         }
 
@@ -122,25 +122,25 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
             // free-stock view and no forced-batch flag is compared.
             foreach (TordeniaPickListProposalLine tordeniaPickListProposalLine in (Collection<TordeniaPickListProposalLine>)plProposal.Lines)
             {
-                int? baseEntry = tordeniaPickListProposalLine.BaseEntry;
-                int num = docEntry;
-                if (baseEntry.GetValueOrDefault() == num & baseEntry.HasValue && tordeniaPickListProposalLine.BaseType == objType)
+                int? comparedValue = tordeniaPickListProposalLine.BaseEntry;
+                int wantedValue = docEntry;
+                if (comparedValue.GetValueOrDefault() == wantedValue & comparedValue.HasValue && tordeniaPickListProposalLine.BaseType == objType)
                 {
-                    baseEntry = tordeniaPickListProposalLine.BaseLine;
-                    num = lineNum;
-                    if (baseEntry.GetValueOrDefault() == num & baseEntry.HasValue && tordeniaPickListProposalLine.ItemCode == itemCode)
+                    comparedValue = tordeniaPickListProposalLine.BaseLine;
+                    wantedValue = lineNum;
+                    if (comparedValue.GetValueOrDefault() == wantedValue & comparedValue.HasValue && tordeniaPickListProposalLine.ItemCode == itemCode)
                     {
-                        baseEntry = tordeniaPickListProposalLine.ItemTransactionalInfoKey;
+                        comparedValue = tordeniaPickListProposalLine.ItemTransactionalInfoKey;
                         int? transactionalInfoKey = notExpiredStock.ItemTransactionalInfoKey;
-                        if (baseEntry.GetValueOrDefault() == transactionalInfoKey.GetValueOrDefault() && baseEntry.HasValue == transactionalInfoKey.HasValue)
+                        if (comparedValue.GetValueOrDefault() == transactionalInfoKey.GetValueOrDefault() && comparedValue.HasValue == transactionalInfoKey.HasValue)
                         {
                             string qualityStatusCode = tordeniaPickListProposalLine.QualityStatusCode;
-                            string qualityStatusCode1 = notExpiredStock.QualityStatusCode;
-                            if (qualityStatusCode == qualityStatusCode1 && tordeniaPickListProposalLine.Uom == uom && tordeniaPickListProposalLine.QuantityPerUom == quantityPerUom)
+                            string stockQualityStatusCode = notExpiredStock.QualityStatusCode;
+                            if (qualityStatusCode == stockQualityStatusCode && tordeniaPickListProposalLine.Uom == uom && tordeniaPickListProposalLine.QuantityPerUom == quantityPerUom)
                             {
                                 transactionalInfoKey = tordeniaPickListProposalLine.LogisticUnitIdentKey;
-                                baseEntry = luid;
-                                if (transactionalInfoKey.GetValueOrDefault() == baseEntry.GetValueOrDefault() & transactionalInfoKey.HasValue == baseEntry.HasValue)
+                                comparedValue = luid;
+                                if (transactionalInfoKey.GetValueOrDefault() == comparedValue.GetValueOrDefault() & transactionalInfoKey.HasValue == comparedValue.HasValue)
                                 {
                                     return tordeniaPickListProposalLine;
                                 }
