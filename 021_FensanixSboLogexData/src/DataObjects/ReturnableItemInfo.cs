@@ -52,15 +52,15 @@ namespace Fensanix.Sbo.Logex.Data.DataObjects
 
         public override bool Equals(object obj)
         {
-            ReturnableItemInfo obj2 = obj as ReturnableItemInfo;
-            if (obj2 == null)
+            ReturnableItemInfo other = obj as ReturnableItemInfo;
+            if (other == null)
             {
                 return false;
             }
 
             // Price is compared exactly as a double, so prices that differ only by rounding count
             // as different.
-            return string.Equals(ItemCode, obj2.ItemCode) && Price.Equals(obj2.Price) && string.Equals(Currency, obj2.Currency) && string.Equals(VatGroupSales, obj2.VatGroupSales) && string.Equals(VatGroupPurchase, obj2.VatGroupPurchase) && string.Equals(SapWhs, obj2.SapWhs);
+            return string.Equals(ItemCode, other.ItemCode) && Price.Equals(other.Price) && string.Equals(Currency, other.Currency) && string.Equals(VatGroupSales, other.VatGroupSales) && string.Equals(VatGroupPurchase, other.VatGroupPurchase) && string.Equals(SapWhs, other.SapWhs);
         }
 
         public override int GetHashCode()

@@ -117,10 +117,10 @@ namespace Fensanix.Sbo.Logex.Data.ViewObjects
         /// </summary>
         private int? NullableInt32(string column)
         {
-            string flag = SboRecordsetHelper.GetSpecialColumnNameForNullCheck(column);
+            string nullFlagColumn = SboRecordsetHelper.GetSpecialColumnNameForNullCheck(column);
             for (int i = 0; i < FieldCount; i++)
             {
-                if (GetFieldName(i) == flag && Convert.ToInt32(this[flag], CultureInfo.InvariantCulture) == 1)
+                if (GetFieldName(i) == nullFlagColumn && Convert.ToInt32(this[nullFlagColumn], CultureInfo.InvariantCulture) == 1)
                 {
                     return null;
                 }

@@ -615,8 +615,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PackingController
                                                         // from the caller takes priority over the one on the
                                                         // move row. Either value must be non-null, or .Value
                                                         // throws.
-                                                        double? item2 = packingItemInfo.IsMeasuredQuantityUom2 ? packingItemInfo.QuantityUom2.Value : quantityUom2.Value;
-                                                        line.QuantityUom2 = FormattingHelper.RoundSAPDecimal(item2.Value, iteminfos[line.ItemCode].Uom2Decimals);
+                                                        double? catchWeightQuantityUom2 = packingItemInfo.IsMeasuredQuantityUom2 ? packingItemInfo.QuantityUom2.Value : quantityUom2.Value;
+                                                        line.QuantityUom2 = FormattingHelper.RoundSAPDecimal(catchWeightQuantityUom2.Value, iteminfos[line.ItemCode].Uom2Decimals);
                                                     }
 
                                                     int? pickListDocEntry = rs.GetTypedValue<int?>("PickListDocEntry");
