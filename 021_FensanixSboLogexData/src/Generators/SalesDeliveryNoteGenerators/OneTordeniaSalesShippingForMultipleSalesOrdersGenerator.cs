@@ -792,13 +792,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
             foreach (var item in itemLineSalesItemQuantities.Values.ToList().Select(salesItemQuantity => salesItemQuantity.Key).ToHashSet())
             {
-                var item1 = item;
                 // A missing BaseEntry or BaseLine is passed as -1.
-                var quantity = GetCorrectSalesItemQuantity(keyQuantityPairs, itemInfosCache, item1.BaseEntry ?? -1, item1.BaseLine ?? -1, item1.BaseType, item1.ItemCode);
+                var quantity = GetCorrectSalesItemQuantity(keyQuantityPairs, itemInfosCache, item.BaseEntry ?? -1, item.BaseLine ?? -1, item.BaseType, item.ItemCode);
 
                 if (quantity != double.MaxValue)
                 {
-                    item1.Quantity = quantity;
+                    item.Quantity = quantity;
                 }
             }
         }
