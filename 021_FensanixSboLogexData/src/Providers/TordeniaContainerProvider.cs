@@ -14,6 +14,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Generators.ContainerManagementController;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Data.DataObjects;
@@ -186,8 +187,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // Purchase order and invoice lines are checked separately, each against
                         // its own header table. Each check can add its own error.
-                        List<int> purchaseOrderLineDocEntries = bo.Lines.Where(w => w.BaseType == "22" && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
-                        List<int> invoiceLineDocEntries = bo.Lines.Where(w => w.BaseType == "18" && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
+                        List<int> purchaseOrderLineDocEntries = bo.Lines.Where(w => w.BaseType == SboObjectTypes.PurchaseOrder && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
+                        List<int> invoiceLineDocEntries = bo.Lines.Where(w => w.BaseType == SboObjectTypes.PurchaseInvoice && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
                         string queryDifferentCardCodes;
                         if (purchaseOrderLineDocEntries.Count > 0)
                         {
@@ -219,7 +220,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     if (bo.ContainerType == TordeniaContainerType.Sales)
                     {
-                        List<int> salesOrderLineDocEntries = bo.Lines.Where(w => w.BaseType == "17" && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
+                        List<int> salesOrderLineDocEntries = bo.Lines.Where(w => w.BaseType == SboObjectTypes.SalesOrder && w.BaseEntry.HasValue).Select(x => x.BaseEntry.Value).Distinct().ToList();
                         if (salesOrderLineDocEntries.Count > 0)
                         {
                             string queryDifferentCardCodes = SboCommands.GetOrdersFromDifferentBusinessPartner(bo.CardCode, salesOrderLineDocEntries, "ORDR", Connection.DbTool);

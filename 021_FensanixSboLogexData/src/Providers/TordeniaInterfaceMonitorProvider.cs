@@ -9,6 +9,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
@@ -101,7 +102,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // Export types read LinkedDocEntry.Value; a null link throws, which the
                         // catch logs and records as false.
-                        case "15":
+                        case TordeniaInterfaceTypeCodes.SALES_DELIVERY:
                             // The connection is opened before the direction check, so it is opened
                             // and disposed even when the direction does not match.
                             using (TordeniaDbConnection tempConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
@@ -120,7 +121,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     reprocessingWasInitiated = true;
                                  }
                             break;
-                        case "20":
+                        case TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY:
                             using (TordeniaDbConnection tempConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
                                 if (direction == "E")
                                 {
@@ -160,7 +161,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             break;
                         // Imports use an SBO connection, while exports use a plain database
                         // connection.
-                        case "17":
+                        case TordeniaInterfaceTypeCodes.SALES_ORDER:
                             using (TordeniaDbConnection tempConnection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
                                 if (direction == "I")
                                 {
@@ -169,7 +170,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     reprocessingWasInitiated = true;
                                  }
                             break;
-                        case "24":
+                        case TordeniaInterfaceTypeCodes.INCOMING_PAYMENT:
                             using (TordeniaDbConnection tempConnection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
                                 if (direction == "I")
                                 {
@@ -178,7 +179,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     reprocessingWasInitiated = true;
                                 }
                             break;
-                        case "202.60":
+                        case TordeniaInterfaceTypeCodes.PRODUCTION_ISSUE:
                             using (TordeniaDbConnection tempConnection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
                                 if (direction == "I")
                                 {

@@ -21,6 +21,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 	using Fensanix.Foundation.Utilities;
 	using Fensanix.Sbo.Logex.Data;
 	using Fensanix.Sbo.Logex.Data.BusinessObjects;
+	using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 	using Fensanix.Sbo.Logex.Data.DataObjects;
 	using Fensanix.Sbo.Logex.Data.Generators.StockAllocationScreenController;
 	using Fensanix.Sbo.Logex.Data.SearchObjects;
@@ -594,7 +595,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 			// Only this one base type value is read through the Beas integration. Every other
 			// value, including null or empty, uses the normal where clause, ordered by base type
 			// descending.
-			if(string.IsNullOrEmpty(baseType) || baseType != "2147483000")
+			if(string.IsNullOrEmpty(baseType) || baseType != SboObjectTypes.BeasProductionOrder)
 			{
 				TordeniaInternalBusinessObjectHelper.GetBOsByWhereClause(s_log, Connection, typeof(TordeniaInventoryLockingDetail), SboCommands.GetWhereClauseGetInventoryLockingByCustomerOrOrderOrBase(cardCode, itemCode, baseType, baseEntry, baseLine, itriKey, Connection.DbTool), SqlCommandHelper.EscapeColumnName("BaseType") + " DESC ", updateLock, inventoryLockingDetails);
 			}

@@ -1238,11 +1238,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             switch (objType)
             {
-                case "202":
+                case SboObjectTypes.ProductionOrder:
                     return GetCountryCodeForProductionOrder(docEntry, true);
-                case "17":
+                case SboObjectTypes.SalesOrder:
                     return GetCountryCodeForSalesOrderLine(docEntry, lineNum, true);
-                case "13":
+                case SboObjectTypes.SalesInvoice:
                     return GetCountryCodeForSalesInvoiceLine(docEntry, lineNum, true);
                 default:
                     return null;

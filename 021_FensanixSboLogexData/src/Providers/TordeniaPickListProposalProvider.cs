@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -173,7 +174,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Only the first line is checked; the document is assumed to come from a single
                 // inventory transfer request, and "1250000001" is the object type it must match.
                 if (document.Lines[0].BaseEntry != null &&
-                    document.Lines[0].BaseType == "1250000001" &&
+                    document.Lines[0].BaseType == SboObjectTypes.InventoryTransferRequest &&
                     Connection is ISboConnection)
                 {
                     string query = SboCommands.GetAllPicklistProposalsLinkedToWhsTransfer((int)document.Lines[0].BaseEntry, document.Lines[0].DocEntry);

@@ -19,6 +19,7 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PicklistProposalManagerController;
 using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
@@ -1488,11 +1489,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             string query = null;
             // Shelf-life overrides are read only for types "17" and "13"; other types return null.
-            if (objType == "17")
+            if (objType == SboObjectTypes.SalesOrder)
             {
                 query = SboCommands.GetShelfLifeOverrideForSalesOrderLine(docEntry, lineNumber, this.Connection.DbCultureInfo, this.Connection.DbTool);
             }
-            else if (objType == "13")
+            else if (objType == SboObjectTypes.SalesInvoice)
             {
                 query = SboCommands.GetShelfLifeOverrideForARReserveInvoice(docEntry, lineNumber, this.Connection.DbCultureInfo, this.Connection.DbTool);
             }

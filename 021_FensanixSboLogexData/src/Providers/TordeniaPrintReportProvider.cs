@@ -8,6 +8,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Devices;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Foundation.Collections;
@@ -539,7 +540,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // to the stock transfer parameter, and any other type goes to the move parameter. The
             // parameter not filled gets -1 on MsSql and null otherwise, so both names are always
             // present.
-            if (docRef.DocType == 67.ToString())
+            if (docRef.DocType == SboObjectTypes.StockTransfer)
             {
                 parameters.Add(stockTransferDocEntry, docRef.DocEntry);
                 parameters.Add(moveDocEntry, doEntry);

@@ -71,7 +71,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			// An empty item code on the first line with base type 202 means the line was copied
 			// from a production order, so that order's item code decides the series. Only the
 			// first line is checked, and the method expects at least one line.
-			if (string.IsNullOrEmpty(ItemCodeToCheck) && (int)bo.Lines[0].BaseType == 202) {	
+			if (string.IsNullOrEmpty(ItemCodeToCheck) && (int)bo.Lines[0].BaseType == (int)SboLinkDocumentType.ProductionOrder) {	
 				int baseEntry = bo.Lines[0].BaseEntry;
 				using (ISboRecordset getOrderOnBaseEntry = this.GetQueryGetProductionOrderOnBaseEntryAndBaseObjectType(baseEntry)) {
 					if (!getOrderOnBaseEntry.EoF) {
@@ -127,7 +127,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 			bool itemSpecifiedOnBaseDoc = false;
 			// Same series rule as AddBO, applied to the XML rows; BaseEntry is cast to int, so the
 			// first row needs a base entry when its base type is 202.
-			if ( string.IsNullOrEmpty( ItemCodeToCheck ) && ( int )documentLines[0].BaseType == 202 ) {
+			if ( string.IsNullOrEmpty( ItemCodeToCheck ) && ( int )documentLines[0].BaseType == (int)SboLinkDocumentType.ProductionOrder ) {
 				int baseEntry = ( int )documentLines[0].BaseEntry;
 				using ( ISboRecordset getOrderOnBaseEntry = this.GetQueryGetProductionOrderOnBaseEntryAndBaseObjectType( baseEntry ) ) {
 					if ( !getOrderOnBaseEntry.EoF ) {

@@ -1062,14 +1062,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     lineInfo.BaseEntry = purchaseDeliveryLineData.BaseDocNum;
                     lineInfo.BaseLine = purchaseDeliveryLineData.BaseLine;
                     lineInfo.BaseType = (SboLinkDocumentType) purchaseDeliveryLineData.BaseType;
-                } else if (purchaseDeliveryLineData.BaseType == -1) {
-                    purchaseDeliveryLineData.BaseType = -1;
+                } else if (purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.NoLink) {
+                    purchaseDeliveryLineData.BaseType = (int)SboLinkDocumentType.NoLink;
                 }
 
                 if ((purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.PurchaseOrder || purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.PurchaseInvoice) ||
-                    purchaseDeliveryLineData.BaseType == -1) {
+                    purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.NoLink) {
                     // Retrieve Quantity per UOM
-                    if (purchaseDeliveryLineData.BaseType == -1) {
+                    if (purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.NoLink) {
                         // Free lines use 1 as the quantity per unit.
                         lineInfo.QuantityPerUom = 1;
                     } else if (purchaseDeliveryLineData.BaseType == (int)SboLinkDocumentType.PurchaseOrder) {

@@ -304,7 +304,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				TordeniaDictionary<string, TordeniaBOMBODocumentLinesRow> importedBatchesFromSSCCs = null;
 				// Base type 20 is handled as a delivery and 22 as an order, as the queries chosen
 				// for each show. Any other base type adds no invoice line at all.
-				if (sboPurchaseInvoiceLineData.BaseType == 20)
+				if (sboPurchaseInvoiceLineData.BaseType == (int)SboLinkDocumentType.PurchaseDeliveryNote)
 				{
 					string purchaseDeliveryQuantityPerUom = BuildQuery.GetPurchaseDeliveryQuantityPerUom(sboPurchaseInvoiceLineData.BaseDocNum, sboPurchaseInvoiceLineData.BaseLine, base.Connection.DbCultureInfo);
 					ISboRecordset sboRecordset = SboRecordsetHelper.RunQuery(s_log, purchaseDeliveryQuantityPerUom, base.Connection, null);
@@ -361,7 +361,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						continue;
 					}
 				}
-				if (sboPurchaseInvoiceLineData.BaseType == 22)
+				if (sboPurchaseInvoiceLineData.BaseType == (int)SboLinkDocumentType.PurchaseOrder)
 				{
 					string purchaseOrderQuantityPerUom = BuildQuery.GetPurchaseOrderQuantityPerUom(sboPurchaseInvoiceLineData.BaseDocNum, sboPurchaseInvoiceLineData.BaseLine, base.Connection.DbCultureInfo);
 					ISboRecordset sboRecordset3 = SboRecordsetHelper.RunQuery(s_log, purchaseOrderQuantityPerUom, base.Connection, null);

@@ -168,7 +168,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     // -1 marks an item with no base document; otherwise LinkDocEntry and
                     // LinkLineNum must have values, or .Value throws.
-                    if ((int)purchaseReturnItemInfo.LinkType != -1)
+                    if ((int)purchaseReturnItemInfo.LinkType != (int)SboLinkDocumentType.NoLink)
                     {
                         docLineInfo.BaseType = purchaseReturnItemInfo.LinkType;
                         docLineInfo.BaseEntry = purchaseReturnItemInfo.LinkDocEntry.Value;
@@ -688,7 +688,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 {
                     // For base type 20 the units per measure come from the base line; in every
                     // other case they default to 1.
-                    if (line.BaseType == 20)
+                    if (line.BaseType == (int)SboLinkDocumentType.PurchaseDeliveryNote)
                     {
                         string q = BuildQuery.GetPurchaseDeliveryQuantityPerUom(line.BaseDocNum, line.BaseLine, this.Connection.DbCultureInfo);
                         // These recordsets are not disposed, unlike the ones in the export.

@@ -485,7 +485,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 // BaseType -1 marks a line without a base document; such lines are left out of the
                 // link collection.
-                if ((int)docLine.BaseType != -1)
+                if ((int)docLine.BaseType != (int)SboLinkDocumentType.NoLink)
                 {
                     if (!linkedDocsByType.ContainsKey((int)docLine.BaseType))
                     {

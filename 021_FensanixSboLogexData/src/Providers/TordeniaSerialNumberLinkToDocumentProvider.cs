@@ -10,6 +10,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
@@ -368,7 +369,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // passes with just the base checks.
             switch (bo.BaseType)
             {
-                case "17":
+                case SboObjectTypes.SalesOrder:
                     string query = SboCommands.GetSerialNumbersLinkCountForSalesOrder(
                         bo.BaseEntry, bo.BaseLine, Connection.DbCultureInfo);
 
@@ -398,7 +399,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     break;
 
-                case "20":
+                case SboObjectTypes.PurchaseDelivery:
                     query = SboCommands.GetSerialNumbersLinkCountForSAPDocument(
                         bo.BaseEntry, bo.BaseLine, false, false, "PDN1", Connection.DbCultureInfo);
 
@@ -430,7 +431,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The batch check and the duplicate check apply only to base type "17". Errors are
             // added to the collection the caller passes in; nothing is thrown.
-            if (bo.BaseType == "17")
+            if (bo.BaseType == SboObjectTypes.SalesOrder)
             {
                 // Any row returned means this serial's ITRI differs from serials already linked to
                 // the sales order line, so mixing batches on one line is reported as an error.

@@ -446,7 +446,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                                             destinationStorageLocationCode, itemCode, srcLuid, listOfLineNumbers, fullListOfSerialNumbers, ref warnings);
 
                 case TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY:
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     return IsSerialNumberAllowedForPurchaseDelivery(serialKey, serialNumbers, itriKey, inStock, sourceTordeniaWarehouseCode, sourceStorageLocationCode,
                                                                     destinationStorageLocationCode, baseEntry, baseType, itemCode, fullListOfSerialNumbers, ref warnings);
 

@@ -6,6 +6,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System;
 using System.Collections.Generic;
@@ -193,7 +194,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 plProposalProvider.GetPickListProposalBaseType(docEntry, out baseType, out baseEntry, out baseLine);
                 // Pick list proposals whose base is one of these two types convert no locks; their
                 // temporary locks are only deleted below.
-                isPlannedWmsDoc = baseType == "2147483000" || baseType == "202";
+                isPlannedWmsDoc = baseType == SboObjectTypes.BeasProductionOrder || baseType == SboObjectTypes.ProductionOrder;
             }
             if (!isPlannedWmsDoc)
             {
@@ -205,7 +206,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         // Rows whose base type is 2147483000 are skipped one by one even when the
                         // document itself converts.
-                        if (temp.BaseType != "2147483000")
+                        if (temp.BaseType != SboObjectTypes.BeasProductionOrder)
                         {
                             using (TordeniaInventoryLockingDetail ILDTmp = detailProvider.GetNewBO())
                             {

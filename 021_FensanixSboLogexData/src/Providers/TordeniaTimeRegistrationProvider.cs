@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Fensanix.Foundation;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using System.Collections.ObjectModel;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
@@ -383,7 +384,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public Collection<ConsumeItemInfo> GetItemsToConsume(string baseType, int baseEntry, int? baseLine)
         {
             // Only production orders (object type 202) are supported; any other base type throws.
-            if (baseType == "202")
+            if (baseType == SboObjectTypes.ProductionOrder)
             {
                 return GetItemsToConsumeForProduction(baseEntry);
             }

@@ -17,6 +17,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
     using Fensanix.Foundation.Diagnostics;
     using Fensanix.Foundation.Utilities;
     using Fensanix.Sbo.Logex.Data.BusinessObjects;
+    using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
     using Fensanix.Sbo.Logex.Data.DataObjects;
     using Validate = Fensanix.Foundation.Data.Sbo.Validate;
     using FensanixErrors = Fensanix.Sbo.Logex.Data.FensanixErrors;
@@ -122,7 +123,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // Only the base entry of the first pick list line is read, so the first line
                 // decides how the description is built. This assumes the pick list has at least
                 // one line.
-                isBeasPickList = plpProvider.GetBO(pickList.Lines[0].BaseEntry.Value).Lines[0].BaseType == "2147483000";
+                isBeasPickList = plpProvider.GetBO(pickList.Lines[0].BaseEntry.Value).Lines[0].BaseType == SboObjectTypes.BeasProductionOrder;
 
                 // The query for the production info depends on the proposal line's base type
                 // compared with the fixed code above.
