@@ -13,6 +13,7 @@ using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Sbo.Logex.Data.SearchObjects;
@@ -181,12 +182,12 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 // entry, or for types 13 and 17 with both entry and line; otherwise it stays null.
                 switch (ignoreDocType)
                 {
-                    case "202":
+                    case SboObjectTypes.ProductionOrder:
                         if (!ignoreDocEntry.HasValue) break;
                         countryCode2 = countryCode;
                         break;
-                    case "13":
-                    case "17":
+                    case SboObjectTypes.SalesInvoice:
+                    case SboObjectTypes.SalesOrder:
                         if (ignoreDocEntry.HasValue && ignoreDocLine.HasValue)
                         {
                             countryCode2 = countryCode;

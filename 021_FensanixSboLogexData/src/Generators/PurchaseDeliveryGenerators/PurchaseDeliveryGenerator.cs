@@ -547,10 +547,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                                         {
                                             switch (logisticUnitGoodsReceiptItem.PurchaseDocRef.DocType)
                                             {
-                                                case "22":
+                                                case SboObjectTypes.PurchaseOrder:
                                                     currentDocLine.BaseType = SboLinkDocumentType.PurchaseOrder;
                                                     break;
-                                                case "18":
+                                                case SboObjectTypes.PurchaseInvoice:
                                                     currentDocLine.BaseType = SboLinkDocumentType.PurchaseInvoice;
                                                     break;
                                             }

@@ -18,6 +18,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Resources;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -368,7 +369,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.RouteGenerators
 
                                     // Object type 202 is passed as a separate flag when working
                                     // out the quality statuses that can be shipped.
-                                    addProposalLineUsingFreeStockData.QualityStatusesThatCanBeShipped = pickListProposalHelper.GetQualityStatusesThatCanBeShipped(salesOrderLines.ObjectType == "202", salesOrderLines.ShippingQualityOption, true, salesOrderLines.IsSampleOrder);
+                                    addProposalLineUsingFreeStockData.QualityStatusesThatCanBeShipped = pickListProposalHelper.GetQualityStatusesThatCanBeShipped(salesOrderLines.ObjectType == SboObjectTypes.ProductionOrder, salesOrderLines.ShippingQualityOption, true, salesOrderLines.IsSampleOrder);
                                     double remaingQtyInProposalLine;
                                     pickListProposalHelper.AddProposalLineUsingFreeStock(
                                         addProposalLineUsingFreeStockData,

@@ -212,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // A base type of -1 means no source type was given, and the line is then
                         // linked as a sales order. Line 209 uses "17" for the same case so the key
                         // matches.
-                        newLine.BaseType = ((int)addItem.BaseType) == -1 ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
+                        newLine.BaseType = ((int)addItem.BaseType) == (int)SboLinkDocumentType.NoLink ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
                         newLine.BaseEntry = addItem.DocEntry.Value;
 
                         if (newLine.BaseType == SboLinkDocumentType.SalesOrder && !listOfSourceSalesOrders.Contains(addItem.DocEntry.Value))
@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                             listOfSourceSalesInvoices.Add(addItem.DocEntry.Value);
                         }
 
-                        DocumentLineRef currentLineRef = new DocumentLineRef(((int)addItem.BaseType == -1 ? "17" : ((int)addItem.BaseType).ToString()), addItem.DocEntry.Value, addItem.LineNr.HasValue ? addItem.LineNr.Value : -1);
+                        DocumentLineRef currentLineRef = new DocumentLineRef(((int)addItem.BaseType == (int)SboLinkDocumentType.NoLink ? SboObjectTypes.SalesOrder : ((int)addItem.BaseType).ToString()), addItem.DocEntry.Value, addItem.LineNr.HasValue ? addItem.LineNr.Value : -1);
                         
                         // Only the first QuantityPerUom seen for a base line is kept; later lines
                         // with the same reference do not change it.
@@ -1719,7 +1719,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             {
                 // Only sales-order-based lines with second-UoM quantities are repriced. Those
                 // quantities are '|'-separated and parsed with invariant culture.
-                if (!string.IsNullOrEmpty(lines.TordeniaQuantityUOM2) && lines.BaseType == 17L)
+                if (!string.IsNullOrEmpty(lines.TordeniaQuantityUOM2) && lines.BaseType == (int)SboLinkDocumentType.SalesOrder)
                 {
                     string[] uom2s = lines.TordeniaQuantityUOM2.Split('|');
 

@@ -243,13 +243,13 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             // A base type of -1 is keyed the same way as a sales order, matching the BaseType the
             // line is given just below. A missing line number is keyed as -1. The first
             // QuantityPerUom seen for a key wins.
-            var key           = new DocumentLineRef((((int)addItem.BaseType == -1) ? 17 : (int)addItem.BaseType).ToString(), addItem.DocEntry.Value, addItem.LineNr ?? -1);
+            var key           = new DocumentLineRef((((int)addItem.BaseType == (int)SboLinkDocumentType.NoLink) ? (int)SboLinkDocumentType.SalesOrder : (int)addItem.BaseType).ToString(), addItem.DocEntry.Value, addItem.LineNr ?? -1);
             if (!listOfQuantityPerUom.ContainsKey(key))
             {
               listOfQuantityPerUom.Add(key, addItem.QuantityPerUom);
             }
 
-            salesDeliveryNoteLine.BaseType = ((int)addItem.BaseType == -1) ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
+            salesDeliveryNoteLine.BaseType = ((int)addItem.BaseType == (int)SboLinkDocumentType.NoLink) ? SboLinkDocumentType.SalesOrder : addItem.BaseType;
             salesDeliveryNoteLine.BaseEntry = addItem.DocEntry.Value;
 
             if (salesDeliveryNoteLine.BaseType == SboLinkDocumentType.SalesOrder && !listOfSourceSalesOrders.Contains(addItem.DocEntry.Value))
