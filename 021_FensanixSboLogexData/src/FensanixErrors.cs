@@ -3,6 +3,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using System;
 
 namespace Fensanix.Sbo.Logex.Data
@@ -58,10 +59,10 @@ namespace Fensanix.Sbo.Logex.Data
                 // the placeholder, and the raw docEntry is still shown through {1}.
                 switch (docEntry.DocType)
                 {
-                    case "22":
+                    case SboObjectTypes.PurchaseOrder:
                         baseDocName = "PurchaseOrder";
                         break;
-                    case "18":
+                    case SboObjectTypes.PurchaseInvoice:
                         baseDocName = "PurchaseInvoice";
                         break;
                     default:

@@ -2,6 +2,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Validate = Fensanix.Foundation.Data.Sbo.Validate;
 using Fensanix.Foundation.Data.Sbo.Attributes;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
 {
@@ -21,9 +22,9 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
             // An unknown code reads as Sales, the same as "17".
             switch (columnValue as string)
             {
-                case "17":
+                case SboObjectTypes.SalesOrder:
                     return TordeniaContainerType.Sales;
-                case "22":
+                case SboObjectTypes.PurchaseOrder:
                     return TordeniaContainerType.Purchase;
                 case "TORDENIA_RTHE":
                     return TordeniaContainerType.Route;
