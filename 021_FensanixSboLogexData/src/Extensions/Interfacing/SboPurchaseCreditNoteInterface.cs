@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Licensing;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System;
@@ -417,7 +418,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
             XmlElement objectType = xmlDocument.CreateElement("ObjectType");
             documentHeader.AppendChild(objectType);
-            objectType.AppendChild(xmlDocument.CreateTextNode("19"));
+            objectType.AppendChild(xmlDocument.CreateTextNode(SboObjectTypes.PurchaseCreditNote));
 
             XmlElement docNr = xmlDocument.CreateElement("DocumentNumber");
             documentHeader.AppendChild(docNr);

@@ -7,6 +7,7 @@ using Fensanix.Foundation.Convertors;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 
@@ -405,7 +406,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             headerNode.AppendChild(element1);  
             // Every export writes the same fixed ObjectType. Import ignores ObjectType,
             // DocumentNumber, DocumentDate, currency and totals.
-            element1.AppendChild(doc.CreateTextNode("20"));  
+            element1.AppendChild(doc.CreateTextNode(SboObjectTypes.PurchaseDelivery));  
 
             element1 = doc.CreateElement("DocumentNumber");  
             headerNode.AppendChild(element1);  

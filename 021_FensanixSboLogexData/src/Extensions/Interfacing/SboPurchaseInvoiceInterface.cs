@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Fensanix.Foundation;
@@ -431,7 +432,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             tmpNode = doc.CreateElement("ObjectType");
             headerNode.AppendChild(tmpNode);
             // ObjectType is written as the fixed value 18 on every export.
-            tmpNode.AppendChild(doc.CreateTextNode(("18")));
+            tmpNode.AppendChild(doc.CreateTextNode(SboObjectTypes.PurchaseInvoice));
 
             tmpNode = doc.CreateElement("DocumentNumber");
             headerNode.AppendChild(tmpNode);

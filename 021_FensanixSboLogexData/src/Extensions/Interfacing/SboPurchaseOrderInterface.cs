@@ -1,6 +1,7 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 using SAPbobsCOM;
@@ -261,7 +262,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             XmlElement child = doc.CreateElement("ObjectType");
             documentHeader.AppendChild(child);
             // This is a fixed value written into every export. It is not taken from the data.
-            child.AppendChild(doc.CreateTextNode("22"));
+            child.AppendChild(doc.CreateTextNode(SboObjectTypes.PurchaseOrder));
 
             child = doc.CreateElement("DocumentNumber");
             documentHeader.AppendChild(child);

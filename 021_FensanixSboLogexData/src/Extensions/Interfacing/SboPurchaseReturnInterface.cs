@@ -1,6 +1,7 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -403,7 +404,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             var prop = doc.CreateElement("ObjectType");
             header.AppendChild(prop);
             // The object type is written as a fixed "21" and is not read back by the import.
-            prop.AppendChild(doc.CreateTextNode("21"));
+            prop.AppendChild(doc.CreateTextNode(SboObjectTypes.PurchaseReturn));
 
             prop = doc.CreateElement("DocumentNumber");
             header.AppendChild(prop);

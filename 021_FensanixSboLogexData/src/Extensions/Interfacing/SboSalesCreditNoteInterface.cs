@@ -1,5 +1,6 @@
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System;
 using System.Globalization;
@@ -381,7 +382,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             XmlElement createdElement = doc.CreateElement("ObjectType");
             headerElement.AppendChild(createdElement);
             // Written as a fixed value for every export.
-            createdElement.AppendChild(doc.CreateTextNode("14"));
+            createdElement.AppendChild(doc.CreateTextNode(SboObjectTypes.SalesCreditNote));
 
             createdElement = doc.CreateElement("DocumentNumber");
             headerElement.AppendChild(createdElement);

@@ -2,6 +2,7 @@ using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
 using System;
 using System.IO;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
@@ -294,7 +295,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
             XmlElement nodeElement = xmldoc.CreateElement(SboInterfacingConstantsCommon.XmlTags.ObjectType);
             headerNode.AppendChild(nodeElement);
             // The object type is written as the fixed text 13 for every exported invoice.
-            nodeElement.AppendChild(xmldoc.CreateTextNode("13"));
+            nodeElement.AppendChild(xmldoc.CreateTextNode(SboObjectTypes.SalesInvoice));
 
 			nodeElement = xmldoc.CreateElement(SboInterfacingConstantsCommon.XmlTags.DocumentNumber);
             headerNode.AppendChild(nodeElement);

@@ -6,6 +6,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 
@@ -281,7 +282,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             XmlElement xHdrField = xmlDoc.CreateElement("ObjectType");
             xHdr.AppendChild(xHdrField);
             // 17 is written as a fixed ObjectType value for every exported document.
-            xHdrField.AppendChild(xmlDoc.CreateTextNode("17"));
+            xHdrField.AppendChild(xmlDoc.CreateTextNode(SboObjectTypes.SalesOrder));
 
             xHdrField = xmlDoc.CreateElement("DocumentNumber");
             xHdr.AppendChild(xHdrField);

@@ -10,6 +10,7 @@ using Fensanix.Foundation;
 using Fensanix.Foundation.Data;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 
@@ -369,7 +370,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             XmlElement e = xmldoc.CreateElement("ObjectType");
             headNode.AppendChild(e);
             // Object type is written as a fixed value for every exported sales return.
-            e.AppendChild(xmldoc.CreateTextNode("16"));
+            e.AppendChild(xmldoc.CreateTextNode(SboObjectTypes.SalesReturn));
 
             e = xmldoc.CreateElement("DocumentNumber");
             headNode.AppendChild(e);

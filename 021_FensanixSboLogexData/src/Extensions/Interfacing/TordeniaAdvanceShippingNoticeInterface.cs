@@ -16,6 +16,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.ImportExport.Files;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Providers;
 
@@ -164,7 +165,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
                     using (TordeniaAdvanceShippingNotice asn = asnProvider.GetNewBO())
                     {
-                        asn.BaseType = "22";
+                        asn.BaseType = SboObjectTypes.PurchaseOrder;
                         asn.BaseEntry = docEntry;
                         asn.BaseLine = GetInt(fieldValues, i, ColumnDefs.LineNum);
                         asn.CardCode = cardCodes[docEntry].Key;

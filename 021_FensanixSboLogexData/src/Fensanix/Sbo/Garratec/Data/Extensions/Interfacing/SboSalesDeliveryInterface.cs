@@ -1,6 +1,7 @@
 using Fensanix.Foundation;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Diagnostics;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Providers;
 using System;
@@ -379,7 +380,7 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
             var tmpNode = outputXmlDoc.CreateElement("ObjectType");
             documentHeaderElement.AppendChild(tmpNode);
             // A fixed ObjectType value is written on every export. Import does not read it back.
-            tmpNode.AppendChild(outputXmlDoc.CreateTextNode("15"));
+            tmpNode.AppendChild(outputXmlDoc.CreateTextNode(SboObjectTypes.SalesDelivery));
             tmpNode = outputXmlDoc.CreateElement("DocumentNumber");
             documentHeaderElement.AppendChild(tmpNode);
             tmpNode.AppendChild(outputXmlDoc.CreateTextNode(Convert.ToString(data.DocNum)));
