@@ -1482,7 +1482,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                         {
                                             if (!serialNumbers.ContainsKey(serial))
                                             {
-                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
+                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, SboObjectTypes.GoodsIssue, serial, null));
                                             }
                                         }
                                     }
@@ -1580,7 +1580,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                         {
                                             if (!dummySerialKeys.ContainsKey(serial))
                                             {
-                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
+                                                throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, SboObjectTypes.GoodsIssue, serial, null));
                                             }
                                         }
                                     }
@@ -1662,7 +1662,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.CycleCountController
                                     {
                                         if (!serialNumbers.ContainsKey(serial))
                                         {
-                                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, "60", serial, null));
+                                            throw new FensanixException(Fensanix.Sbo.Logex.Data.FensanixErrors.SerialNumberNotValid(s_log, SboObjectTypes.GoodsIssue, serial, null));
                                         }
                                     }
                                 }

@@ -914,7 +914,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                             generator.GenerateAdditionalExpenses(purchaseDeliveryNote);
                         }
                         purchaseDeliveryNoteListDocEntry = Convert.ToInt32(tordeniaPurchaseDeliveryNoteProv.AddBO(purchaseDeliveryNote));
-                        DocumentRef toAdd = new DocumentRef("20", purchaseDeliveryNoteListDocEntry);
+                        DocumentRef toAdd = new DocumentRef(SboObjectTypes.PurchaseDelivery, purchaseDeliveryNoteListDocEntry);
                         arrPurchaseDeliveryNoteListDoc.Add(toAdd);
 
                         #region add the quality   BOs
@@ -931,7 +931,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                                         using (TordeniaQualityValue qualityValue = tordeniaQualityValueProvider.GetNewBO())
                                         {
                                             qualityValue.BaseEntry = purchaseDeliveryNoteListDocEntry;
-                                            qualityValue.BaseType = "20";
+                                            qualityValue.BaseType = SboObjectTypes.PurchaseDelivery;
                                             qualityValue.MomentOfCapture = qualityValueInfo.MomentOfCapture;
                                             qualityValue.QualityTypeCode = qualityValueInfo.QualityTypeCode;
                                             qualityValue.QualityValue = qualityValueInfo.QualityValue;
@@ -963,7 +963,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                                     {
                                         serialLinkDoc.BaseEntry = purchaseDeliveryNoteListDocEntry;
                                         serialLinkDoc.BaseLine = lineNumber;
-                                        serialLinkDoc.BaseType = "20";
+                                        serialLinkDoc.BaseType = SboObjectTypes.PurchaseDelivery;
                                         serialLinkDoc.SerialKey = keyListSerialItem[lineNumber][serialKey].TordeniaInternalKey;
                                         serialNumberLinkToDocumentProv.AddBO(serialLinkDoc);
                                         if (!allSerialNumber.Contains(serialKey))
@@ -971,7 +971,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                                     }
                                 }
                             }
-                            DocumentRef Doc = new DocumentRef("20", purchaseDeliveryNoteListDocEntry);
+                            DocumentRef Doc = new DocumentRef(SboObjectTypes.PurchaseDelivery, purchaseDeliveryNoteListDocEntry);
                             serialNumberProv.SerialNumbersAdded(allSerialNumber, Doc);
                         }
 
@@ -994,7 +994,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PurchaseDeliveryGenerators
                                         {
                                             tordeniaQualityLog.DocEntry = purchaseDeliveryNoteListDocEntry;
                                             tordeniaQualityLog.DocLine = lineNumber;
-                                            tordeniaQualityLog.ObjectType = "20";
+                                            tordeniaQualityLog.ObjectType = SboObjectTypes.PurchaseDelivery;
                                             if (reason != null)
                                             {
                                                 tordeniaQualityLog.ReasonCode = reason.ReasonCode;

@@ -1442,7 +1442,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
         {
             // "15" is used both as the document type for the XML add and in the returned
             // reference. It is also passed as the target type at line 1215.
-            string docType = "15";
+            string docType = SboObjectTypes.SalesDelivery;
             string deliveryNoteEntry = delNoteProv.AddBOXml(delNote.BO.Head, delNote.BO.Document_Lines, docType, 
                                                             delNote.Serialize);
 
@@ -1499,7 +1499,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             }
 
             newDocEntry = Convert.ToInt32(delNoteProv.AddBO(delNote, itemInfosCache));
-            docRef = new DocumentRef("15", newDocEntry);
+            docRef = new DocumentRef(SboObjectTypes.SalesDelivery, newDocEntry);
 
             salesDeliveryDocRefs.Add(docRef);
         }
