@@ -10,6 +10,7 @@ using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
@@ -203,7 +204,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 CheckProposalInfo dl = new CheckProposalInfo();
                 dl.DocEntry = Convert.ToInt32(rs["DocEntry"]);
                 dl.LineNum = Convert.ToInt32(rs["LineNum"]);
-                dl.ObjectType = "2147483000";
+                dl.ObjectType = SboObjectTypes.BeasProductionOrder;
                 // The null-check column is 0 when Quantity is not null; only then is it
                 // subtracted. Example: NotLockedQty 10, Quantity 4 gives 6; Quantity null gives
                 // 10.

@@ -21,6 +21,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
@@ -847,7 +848,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         // The registrations are closed in the same scope, even when no transfer was created
         // because there were no lines.
-        CloseASN("1250000001", whsTransferRequestDocEntry, null, listOfASNkeys);
+        CloseASN(SboObjectTypes.InventoryTransferRequest, whsTransferRequestDocEntry, null, listOfASNkeys);
 
         // Complete transaction scope.
         ts.Complete();

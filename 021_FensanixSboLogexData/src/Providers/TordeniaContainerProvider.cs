@@ -167,15 +167,15 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // Sales and purchase containers are checked against the remaining open
                         // quantity of the source lines rather than against other containers. Each
                         // call pairs a header table, a line table and an object type.
-                        CheckOpenQuantity(errors, bo, listOfBaseEntries, "ORDR", "RDR1", "17");
+                        CheckOpenQuantity(errors, bo, listOfBaseEntries, "ORDR", "RDR1", SboObjectTypes.SalesOrder);
                     }
                     else if (bo.ContainerType == TordeniaContainerType.Purchase)
                     {
-                        CheckOpenQuantity(errors, bo, listOfBaseEntries, "OPOR", "POR1", "22");
+                        CheckOpenQuantity(errors, bo, listOfBaseEntries, "OPOR", "POR1", SboObjectTypes.PurchaseOrder);
 
                         if (CC_PRIA)
                         {
-                            CheckOpenQuantity(errors, bo, listOfBaseEntries, "OPCH", "PCH1", "18");
+                            CheckOpenQuantity(errors, bo, listOfBaseEntries, "OPCH", "PCH1", SboObjectTypes.PurchaseInvoice);
                         }
                     }
                 }

@@ -525,7 +525,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     if (!serials.ContainsKey(item))
                                     {
-                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, "60", item, new Collection<FensanixError>()));
+                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, SboObjectTypes.GoodsIssue, item, new Collection<FensanixError>()));
                                     }
                                 }
                             }
@@ -625,7 +625,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     if (!serials.ContainsKey(item))
                                     {
-                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, "60", item, new Collection<FensanixError>()));
+                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, SboObjectTypes.GoodsIssue, item, new Collection<FensanixError>()));
                                     }
                                 }
                             }
@@ -867,7 +867,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 {
                                     if (!serials.ContainsKey(item))
                                     {
-                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, "59", item, new Collection<FensanixError>()));
+                                        throw new FensanixException(FensanixErrors.SerialNumberNotValid(TordeniaCycleCountProvider.s_log, SboObjectTypes.GoodsReceipt, item, new Collection<FensanixError>()));
                                     }
                                 }
                             }

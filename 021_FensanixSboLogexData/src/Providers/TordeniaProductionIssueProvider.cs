@@ -23,6 +23,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 	using Fensanix.Foundation.Diagnostics;
 	using Fensanix.Foundation.Utilities;
 	using Fensanix.Sbo.Logex.Data.BusinessObjects;
+	using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 	using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 	using Fensanix.Sbo.Logex.Data.DataObjects;
 	using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
@@ -100,9 +101,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 		public DocumentRef AddProductionIssue( TordeniaXmlProductionIssue prodIssue, List<DocumentRef> prodIssueDocRefs ) {
 			// "60" is the object type used for the production issue, and the same value is stored
 			// in the returned DocumentRef.
-			int prodIssueDocEntry = Convert.ToInt32( this.AddBOXml( prodIssue.BO.Head, prodIssue.BO.Document_Lines, "60", prodIssue.Serialize ) );
+			int prodIssueDocEntry = Convert.ToInt32( this.AddBOXml( prodIssue.BO.Head, prodIssue.BO.Document_Lines, SboObjectTypes.GoodsIssue, prodIssue.Serialize ) );
 
-			DocumentRef prodIssueDocRef = new DocumentRef( "60", prodIssueDocEntry );
+			DocumentRef prodIssueDocRef = new DocumentRef( SboObjectTypes.GoodsIssue, prodIssueDocEntry );
 
 			// The caller may pass null when it does not need the references collected.
 			prodIssueDocRefs?.Add( prodIssueDocRef );
@@ -234,7 +235,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 					intfMon = intfMonProv.GetNewBO();
 					intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
 					intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-					intfMon.InterfaceTypeCode = "60";
+					intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.GOODS_ISSUE;
 					intfMon.LinkedDocEntry = docEntry;
 					intfMonProv.AddBO(intfMon);
 				} else {

@@ -17,6 +17,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
@@ -229,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "59";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.GOODS_RECEIPT;
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
                 }
@@ -511,7 +512,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     )
                 );
 
-            DocumentRef prodReceiptDocRef = new DocumentRef("59", prodReceiptDocEntry);
+            DocumentRef prodReceiptDocRef = new DocumentRef(SboObjectTypes.GoodsReceipt, prodReceiptDocEntry);
             // The reference list is optional; when it is null, the new reference is only returned.
             prodReceiptDocRefs?.Add(prodReceiptDocRef);
 

@@ -223,7 +223,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
-                            intfMon.InterfaceTypeCode = "19";
+                            intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.PURCHASE_CREDIT_NOTE;
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
                         }

@@ -398,9 +398,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
         /// type for these documents.
         /// </summary>
         public DocumentRef AddPurchaseDeliveryNote(TordeniaXmlPurchaseDeliveryNote delNote) {
-            int docEntry = Convert.ToInt32(AddBOXml(delNote.BO.Head, delNote.BO.Document_Lines, "20", delNote.Serialize));
+            int docEntry = Convert.ToInt32(AddBOXml(delNote.BO.Head, delNote.BO.Document_Lines, SboObjectTypes.PurchaseDelivery, delNote.Serialize));
 
-            return new DocumentRef("20", docEntry);
+            return new DocumentRef(SboObjectTypes.PurchaseDelivery, docEntry);
         }
 
         public override string AddBOXml(TordeniaBOMBODocumentRow document, List<TordeniaBOMBODocumentLinesRow> documentLines,
@@ -679,7 +679,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "20";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY;
                     intfMon.LinkedDocEntry = purchaseDeliveryDocEntry;
 
                     intfMonProv.AddBO(intfMon);
@@ -925,7 +925,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
-                            intfMon.InterfaceTypeCode = "20";
+                            intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.PURCHASE_DELIVERY;
                             intfMon.FileName = currentFile.Name;
 
                             intfMonProv.AddBO(intfMon);

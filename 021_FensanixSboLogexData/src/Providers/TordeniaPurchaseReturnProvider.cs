@@ -24,6 +24,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
@@ -346,7 +347,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             senLink.BaseEntry = newDocEntry;
                             senLink.BaseLine = listLines.Key;
-                            senLink.BaseType = "21";
+                            senLink.BaseType = SboObjectTypes.PurchaseReturn;
                             senLink.SerialKey = item.Value.TordeniaInternalKey;
                             seldProv.AddBO(senLink);
                             // A serial number used on several lines gets a link per line but
@@ -359,7 +360,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                     }
                 }
-                var docRef = new DocumentRef("21", docEntry);
+                var docRef = new DocumentRef(SboObjectTypes.PurchaseReturn, docEntry);
                 senuProv.SerialNumbersAdded(allSerialKeys, docRef);
             }
 
@@ -499,7 +500,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
-                            intfMon.InterfaceTypeCode = "21";
+                            intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.PURCHASE_RETURN;
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
                         }

@@ -21,6 +21,7 @@ using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
@@ -148,7 +149,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                             intfMon = intfMonProv.GetNewBO();
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
-                            intfMon.InterfaceTypeCode = "14";
+                            intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.SALES_CREDIT_NOTE;
                             intfMon.FileName = fi.Name;
                             intfMonProv.AddBO(intfMon);
                         }
@@ -509,7 +510,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "14";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.SALES_CREDIT_NOTE;
                     intfMon.LinkedDocEntry = salesCreditNoteDocEntry;
                     intfMonProv.AddBO(intfMon);
                 }

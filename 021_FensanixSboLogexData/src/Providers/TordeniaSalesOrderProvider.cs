@@ -22,6 +22,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
@@ -205,7 +206,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                             intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                             intfMon.Direction = TordeniaInterfaceMonitorDirection.Import;
-                            intfMon.InterfaceTypeCode = "17";
+                            intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.SALES_ORDER;
                             intfMon.FileName = fileInfo.Name;
                             intfMonProv.AddBO(intfMon);
                         }
@@ -515,16 +516,16 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         throw new FensanixException(
                             FensanixErrors.SerialNumberImportCountIncorrect(
-                                s_log, "17", documentLineInfo.ItemCode));
+                                s_log, SboObjectTypes.SalesOrder, documentLineInfo.ItemCode));
                     }
 
                     // At this point addedSalesOrderDocEntry is still -1, because the order does
                     // not exist yet.
-                    var err = serProv.IsSerialNumberAllowed("17", addedSalesOrderDocEntry, null, lineData.SerialNumbers, null, true, null, null, null, null, null, null, documentLineInfo.ItemCode, null, null, null);
+                    var err = serProv.IsSerialNumberAllowed(SboObjectTypes.SalesOrder, addedSalesOrderDocEntry, null, lineData.SerialNumbers, null, true, null, null, null, null, null, null, documentLineInfo.ItemCode, null, null, null);
                     if (err != null)
                     {
                         throw new FensanixException(FensanixErrors.SerialNumberNotValid(
-                            s_log, "17", "LIST", err));
+                            s_log, SboObjectTypes.SalesOrder, "LIST", err));
                     }
                     #endregion
                 }
@@ -567,7 +568,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         {
                             serLin.BaseEntry = addedSalesOrderDocEntry;
                             serLin.BaseLine = lNum;
-                            serLin.BaseType = "17";
+                            serLin.BaseType = SboObjectTypes.SalesOrder;
                             serLin.SerialKey = addedSerialsFromInterface[lNum][serialKey].TordeniaInternalKey;
                             serLinProv.AddBO(serLin);
                         }
@@ -596,7 +597,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "17";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.SALES_ORDER;
                     intfMon.LinkedDocEntry = salesOrderDocEntry;                    
                     intfMonProv.AddBO(intfMon);
                 }

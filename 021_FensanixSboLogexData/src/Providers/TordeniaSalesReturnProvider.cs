@@ -23,6 +23,7 @@ using Fensanix.Foundation.Data.SqlClient;
 using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.XmlSerializing;
 using Fensanix.Sbo.Logex.Data.DataObjects;
 using Fensanix.Sbo.Logex.Data.DataObjects.Interfacing;
@@ -290,10 +291,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // Validates the serials against the target warehouse and location, the
                         // base link and luid. Any returned error aborts the whole return. The
                         // error message shows the single serial, or "LIST" when there are several.
-                        Collection<FensanixError> errors = serProv.IsSerialNumberAllowed("16", null, null, listOfSerialNumbers, itriKey, true, whsInfo.TordeniaWarehouseCode, null, storageLocationCode, null, retInfo.LinkDocEntry, ((int)retInfo.LinkType).ToString(), retInfo.ItemCode, luid, null, null);
+                        Collection<FensanixError> errors = serProv.IsSerialNumberAllowed(SboObjectTypes.SalesReturn, null, null, listOfSerialNumbers, itriKey, true, whsInfo.TordeniaWarehouseCode, null, storageLocationCode, null, retInfo.LinkDocEntry, ((int)retInfo.LinkType).ToString(), retInfo.ItemCode, luid, null, null);
                         if (errors != null)
                         {
-                            throw new FensanixException(FensanixErrors.SerialNumberNotValid(s_log, "16",
+                            throw new FensanixException(FensanixErrors.SerialNumberNotValid(s_log, SboObjectTypes.SalesReturn,
                                 listOfSerialNumbers.Count == 1 ? listOfSerialNumbers[0] : "LIST", errors));
                         }
 

@@ -7,6 +7,7 @@ using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Providers.Generics;
 using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 using Fensanix.Sbo.Logex.Data.Extensions.Interfacing;
 using Fensanix.Sbo.Logex.Data.ViewObjects;
 using Fensanix.Foundation;
@@ -477,7 +478,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                             {
                                                 newSerialNumberToprint.BaseEntry = tordeniaStockTransferKey;
                                                 newSerialNumberToprint.BaseLine = docLineKey;
-                                                newSerialNumberToprint.BaseType = "67";
+                                                newSerialNumberToprint.BaseType = SboObjectTypes.StockTransfer;
                                                 newSerialNumberToprint.SerialKey = serialToAdd[docLineKey][serialNum].TordeniaInternalKey;
                                                 
                                                 serialProv.AddBO(newSerialNumberToprint);
@@ -780,7 +781,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                     {
                                         newSerialNumberToprint.BaseEntry = tordeniaStockTransferKey;
                                         newSerialNumberToprint.BaseLine = docLineKey;
-                                        newSerialNumberToprint.BaseType = "67";
+                                        newSerialNumberToprint.BaseType = SboObjectTypes.StockTransfer;
                                         newSerialNumberToprint.SerialKey = serialToAdd[docLineKey][serialNum].TordeniaInternalKey;
 
                                         serialProv.AddBO(newSerialNumberToprint);
@@ -901,7 +902,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "67";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.WHS_TRANSFER;
                     intfMon.LinkedDocEntry = docEntry;
                     intfMonProv.AddBO(intfMon);
                 }

@@ -13,6 +13,7 @@ using Fensanix.Foundation.Diagnostics;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors;
+using Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions;
 
 namespace Fensanix.Sbo.Logex.Data.Providers
 {
@@ -54,7 +55,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
 				TordeniaWeighOrder ooWeighOrder = GetNewBO();
 				ooWeighOrder.BaseEntry = ooProductionOrder.DocEntry;
-				ooWeighOrder.BaseType = "202";
+				ooWeighOrder.BaseType = SboObjectTypes.ProductionOrder;
 				ooWeighOrder.DueDate = ooProductionOrder.DueDate;
 				ooWeighOrder.Priority = lPriorityProvider.GetDefaultPriority().Sequence;
 				// The weighing room is chosen from the warehouse and the product item's weigh
