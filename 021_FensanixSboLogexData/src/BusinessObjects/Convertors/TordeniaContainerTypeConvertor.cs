@@ -9,8 +9,8 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
     /// <summary>
     /// "17" and "22" are stored as strings and matched exactly, not parsed as numbers.
     /// </summary>
-    [SboColumnValue("17", "Sales")]
-    [SboColumnValue("22", "Purchase")]
+    [SboColumnValue(SboObjectTypes.SalesOrder, "Sales")]
+    [SboColumnValue(SboObjectTypes.PurchaseOrder, "Purchase")]
     [SboColumnValue("TORDENIA_RTHE", "Route")]
     public class TordeniaContainerTypeConvertor : ISboBOPropertyColumnConvertor
     {
@@ -42,13 +42,13 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects.Convertors
             switch ((TordeniaContainerType)propertyValue)
             {
                 case TordeniaContainerType.Sales:
-                    return "17";
+                    return SboObjectTypes.SalesOrder;
                 case TordeniaContainerType.Purchase:
-                    return "22";
+                    return SboObjectTypes.PurchaseOrder;
                 case TordeniaContainerType.Route:
                     return "TORDENIA_RTHE";
                 default:
-                    return "17";
+                    return SboObjectTypes.SalesOrder;
             }
         }
     }
