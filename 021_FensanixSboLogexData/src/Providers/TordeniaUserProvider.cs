@@ -194,17 +194,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // A fresh list is built on every call; an empty list, not null, comes back when no
             // user is assigned to the device.
-            var tmp = new List<string>();
+            var userCodes = new List<string>();
             DbCommand command = dbConn.CreateCommand(SboCommands.GetAllAssignedUserOfDevice(deviceID, dbConn.DbTool));
             using (var reader = command.ExecuteReader())
             {
                 while (reader.Read())
                 {
-                    tmp.Add(Convert.ToString(reader["TordeniaUserCode"]));
+                    userCodes.Add(Convert.ToString(reader["TordeniaUserCode"]));
                 }
             }
 
-            return tmp;
+            return userCodes;
         }
     }
 }

@@ -207,11 +207,11 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
                             string itemCode = itemCodeItri[0];
                             int? itri = null;
 
-                            int temp;
+                            int parsedItri;
                             // A null key was written as an empty text, as in "ITEM1|". TryParse
                             // then fails, and itri stays null.
-                            if (int.TryParse(itemCodeItri[1], out temp)) {
-                                itri = temp;
+                            if (int.TryParse(itemCodeItri[1], out parsedItri)) {
+                                itri = parsedItri;
                             }
 
                             double quantity = 0;

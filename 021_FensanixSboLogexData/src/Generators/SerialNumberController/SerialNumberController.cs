@@ -207,18 +207,18 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SerialNumberController
                     // randomizationNumber). The base then advances by the full
                     // randomizationNumber, so the numbers rise strictly and never collide. The
                     // first one can equal the start number when the offset is 0.
-                    string tmp = numberSystem.IncrementString(lastSerialNumber, NextSecureInt(random, randomizationNumber));
+                    string newSerialNumber = numberSystem.IncrementString(lastSerialNumber, NextSecureInt(random, randomizationNumber));
 
                     // A result longer than the counter width means the length has run out of
                     // values. The whole call fails, and no partial list is returned.
-                    if (tmp.Length > trimmedTotalLength)
+                    if (newSerialNumber.Length > trimmedTotalLength)
                     {
                         s_log.Error(MethodBase.GetCurrentMethod().Name + Environment.NewLine + logParameters);
                         throw new FensanixException(FensanixErrors.NotEnoughSerialNumberForLength(s_log, totalLength));
                     }
 
 
-                    newSerialNumbers.Add(tmp);
+                    newSerialNumbers.Add(newSerialNumber);
                     lastSerialNumber = numberSystem.IncrementString(lastSerialNumber, randomizationNumber);
                     if (lastSerialNumber.Length > trimmedTotalLength)
                     {
