@@ -548,11 +548,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             // Returns a view object filled from one query, with no caching.
             var command = new TordeniaCommandProviderInternal(Connection);
-            TordeniaActiveStorageLocationsView view =
-                command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
+            return command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
                     SboCommands.GetQueryGetAllActiveStorageLocations(tordeniaWarehouseCode,
                                                                      Connection.DbCultureInfo));
-            return view;
         }
 
         /// <summary>
@@ -563,11 +561,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaActiveStorageLocationsView GetActiveCanBeLinedUpStorageLocations(string tordeniaWarehouseCode)
         {
             var command = new TordeniaCommandProviderInternal(Connection);
-            TordeniaActiveStorageLocationsView view =
-                command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
+            return command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
                     SboCommands.GetQueryGetAllActiveCanBeLinedUpStorageLocations(tordeniaWarehouseCode,
                                                                      Connection.DbCultureInfo));
-            return view;
         }
 
         /// <summary>
@@ -578,11 +574,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaActiveStorageLocationsView GetActiveCanBeInputLocationForASRS(string tordeniaWarehouseCode, string asrsCode, string parent)
         {
             var command = new TordeniaCommandProviderInternal(Connection);
-            TordeniaActiveStorageLocationsView view =
-                command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
+            return command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
                     SboCommands.GetQueryGetAllActiveCanBeInputLocationForASRS(tordeniaWarehouseCode, asrsCode, parent,
                                                                      Connection.DbTool));
-            return view;
         }
 
         /// <summary>
@@ -591,11 +585,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaActiveStorageLocationsView GetActiveCanBeOutputLocationForASRS(string tordeniaWarehouseCode, string parent)
         {
             var command = new TordeniaCommandProviderInternal(Connection);
-            TordeniaActiveStorageLocationsView view =
-                command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
+            return command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
                     SboCommands.GetQueryGetAllActiveCanBeOutputLocationForASRS(tordeniaWarehouseCode, parent,
                                                                      Connection.DbTool));
-            return view;
         }
 
         /// <summary>
@@ -606,11 +598,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaActiveStorageLocationsView GetActiveCanBeInputLocationForASRSReplenishment(string tordeniaWarehouseCode, string asrsCode)
         {
             var command = new TordeniaCommandProviderInternal(Connection);
-            TordeniaActiveStorageLocationsView view =
-                command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
+            return command.RunQuery<Fensanix.Sbo.Logex.Data.ViewObjects.TordeniaActiveStorageLocationsView>(
                     SboCommands.GetQueryGetAllActiveCanBeInputLocationForASRSReplenishment(tordeniaWarehouseCode, asrsCode,
                                                                      Connection.DbTool));
-            return view;
         }
 
         #region Code for retrieving consumption algorithms

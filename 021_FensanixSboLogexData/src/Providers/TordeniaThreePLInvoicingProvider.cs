@@ -142,10 +142,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public string GetCustomersRequiring3PLInvoicingQuery(DateTime fromDate, DateTime toDate)
         {
             // Only builds the query text; nothing is executed here.
-            string query = SboCommands.GetQueryCustomersRequiring3PLInvoicing(fromDate, toDate,
-                                                                              Connection.DbCultureInfo);
-
-            return query;
+            return SboCommands.GetQueryCustomersRequiring3PLInvoicing(fromDate, toDate,
+                                                                      Connection.DbCultureInfo);
         }
 
         /// <summary>
@@ -157,11 +155,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             TordeniaParameterValueProvider provider = new TordeniaParameterValueProvider(this.Connection);
 
             // Parameters are read under the same 3PLCTRL code used for the controller property.
-            TordeniaDictionary<string, TordeniaParameterValue> resultDict = provider.GetParameterValuesAsDictionary("3PLCTRL",
-                                                                                               true,
-                                                                                               true, true, true);
-
-            return resultDict;
+            return provider.GetParameterValuesAsDictionary("3PLCTRL",
+                                                           true,
+                                                           true, true, true);
         }
 
         /// <summary>

@@ -108,9 +108,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             // The script provider is tried first; only when it finds nothing is the WWF provider
             // asked, and null is returned if neither knows the key.
-            TordeniaWorkflowBase workflow = (TordeniaWorkflowBase)new TordeniaWorkflowScriptProvider(this.Connection).GetBO(key) ??
-                                       (TordeniaWorkflowBase)new TordeniaWorkflowWwfProvider(this.Connection).GetBO(key);
-            return workflow;
+            return (TordeniaWorkflowBase)new TordeniaWorkflowScriptProvider(this.Connection).GetBO(key) ??
+                   (TordeniaWorkflowBase)new TordeniaWorkflowWwfProvider(this.Connection).GetBO(key);
         }
 
         /// <summary>
