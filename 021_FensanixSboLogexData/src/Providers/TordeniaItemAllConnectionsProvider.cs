@@ -893,9 +893,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             if (s_qualityStatusReceptionControllerType.ContainsKey(itemInfo.ItemCode))
             {
-                var qualityStatusReceptionControllerName = (IQualityStatusReceptionController)Activator.CreateInstance(s_qualityStatusReceptionControllerType[itemInfo.ItemCode]);
-                qualityStatusReceptionControllerName.Connection = Connection;
-                return qualityStatusReceptionControllerName;
+                var qualityStatusReceptionController = (IQualityStatusReceptionController)Activator.CreateInstance(s_qualityStatusReceptionControllerType[itemInfo.ItemCode]);
+                qualityStatusReceptionController.Connection = Connection;
+                return qualityStatusReceptionController;
             }
 
             return null;
@@ -947,9 +947,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                     else
                     {
-                        var bestBeforeDateGeneratorClass = (IBestBeforeDateGenerator)Activator.CreateInstance(bestBeforeDateType);
-                        bestBeforeDateGeneratorClass.Connection = Connection;
-                        productionBestBeforeDate = bestBeforeDateGeneratorClass.GenerateProductionBestBeforeDate(itemCode, out isUserAllowedToChange);
+                        var bestBeforeDateGenerator = (IBestBeforeDateGenerator)Activator.CreateInstance(bestBeforeDateType);
+                        bestBeforeDateGenerator.Connection = Connection;
+                        productionBestBeforeDate = bestBeforeDateGenerator.GenerateProductionBestBeforeDate(itemCode, out isUserAllowedToChange);
                         s_log.DebugFormat("GenerateBestBeforeDate - The best before date of type '{0}' returned '{1}' for best before date.", bestBeforeDateGeneratorConfigValue, productionBestBeforeDate);
                     }
                 }
