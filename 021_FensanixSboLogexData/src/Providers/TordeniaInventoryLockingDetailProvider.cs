@@ -380,7 +380,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         cachedItemInfo = itemProvider.GetCachedItemInfo(moveLine.ItemCode);
                         // Rounding is done only when there are locks to move. If no item info is
                         // found, 6 decimals are used.
-                        quantity = FormattingHelper.RoundSAPDecimal(quantity, cachedItemInfo != null ? (int)cachedItemInfo.UomDecimals : 6);
+                        quantity = FormattingHelper.RoundSAPDecimal(quantity, cachedItemInfo != null ? cachedItemInfo.UomDecimals : 6);
                     }
 
                     foreach (TordeniaInventoryLockingDetail lockOnBase in locksForBase)

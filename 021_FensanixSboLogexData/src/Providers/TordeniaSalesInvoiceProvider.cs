@@ -878,7 +878,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
 
                 row.BatchNumber1 = Convert.ToString(salesDeliveryRow["DistNumber"]);
-                row.BestBeforeDate = (DateTime?)Convertor.ConvertToDateTimeNullable(salesDeliveryRow["ExpDate"]);
+                row.BestBeforeDate = Convertor.ConvertToDateTimeNullable(salesDeliveryRow["ExpDate"]);
 
                 DateTime bestBeforeDate;
                 // If the batch has no expiry date, the best before date falls back to U_TORDENIA_BBDT
