@@ -230,7 +230,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 ConsoleWriteLine();
 
-                var sboUserfieldMDProvider = new SboUserFieldMDProvider(SboConnection as TordeniaDbConnection);
+                var sboUserfieldMDProvider = new SboUserFieldMDProvider(SboConnection);
                 // This field on OCTG is defined here rather than through a business-object type.
                 // It is a one-character alpha field that defaults to "N" and is read through
                 // SboBooleanConvertor.

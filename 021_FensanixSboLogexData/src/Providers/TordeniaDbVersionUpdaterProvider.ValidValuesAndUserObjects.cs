@@ -94,7 +94,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         private void AddUpdateInventoryLockStatus( string code, string name )
         {
-            var provider = new TordeniaInventoryLockingStatusProvider( (TordeniaDbConnection)(this.SboConnection as SboConnection) );
+            var provider = new TordeniaInventoryLockingStatusProvider( this.SboConnection );
             TordeniaInventoryLockingStatus bo = null;
 
             try
@@ -397,7 +397,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="type">Type of business object</param>
         public void AddUpdateUserDefinedTable( Type type )
         {
-            new SboUserTableMDProvider( this.SboConnection as SboConnection ).AddUpdateBO( type );
+            new SboUserTableMDProvider( this.SboConnection ).AddUpdateBO( type );
         }
 
         /// <summary>
@@ -406,7 +406,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="type">Type of business object</param>
         public void AddUpdateUserDefinedObject( Type type )
         {
-            var userMDP = new SboUserObjectMDProvider( this.SboConnection as SboConnection );
+            var userMDP = new SboUserObjectMDProvider( this.SboConnection );
 
             // The second call runs only when the first one returns true, so a type that needs a
             // follow-up pass after creation gets it within this single call.
@@ -423,7 +423,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="searchValues">Values for the columns</param>
         public void AddUpdateUserDefinedObjectData( object bo, string[] searchColumns = null, object[] searchValues = null )
         {
-            new SboUserObjectMDProvider( this.SboConnection as SboConnection ).AddUpdateData( bo, searchColumns, searchValues );
+            new SboUserObjectMDProvider( this.SboConnection ).AddUpdateData( bo, searchColumns, searchValues );
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="types">Type of business object, not inlcuding those, which edit is forbidden (system database)</param>
         private void AddUpdateUserFieldsNotInTransaction( params Type[] types )
         {
-            SboUserFieldMDProvider userFieldMDP = new SboUserFieldMDProvider( (TordeniaDbConnection)(this.SboConnection as SboConnection) );
+            SboUserFieldMDProvider userFieldMDP = new SboUserFieldMDProvider( this.SboConnection );
 
             foreach (var type in types)
             {

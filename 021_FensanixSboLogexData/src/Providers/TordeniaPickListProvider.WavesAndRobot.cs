@@ -273,7 +273,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 }
                 continue;
               }
-              document.PackedLockedBy = (int?)this.Connection.InternalKeySboUser;
+              document.PackedLockedBy = this.Connection.InternalKeySboUser;
               this.UpdateBO(document, false, false);
               if (s_log.IsDebugEnabled)
               {
@@ -333,9 +333,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
       var retVal = new System.Collections.Generic.List<TordeniaPickList>();
 
       var whereClause = string.Format("{0} = {1}",
-            SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "WaveKey"), SqlCommandHelper.FormatAndEscapeColumnValue((int)waveKey, base.Connection.DbCultureInfo));
+            SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLHE", "WaveKey"), SqlCommandHelper.FormatAndEscapeColumnValue(waveKey, base.Connection.DbCultureInfo));
 
-      base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, (System.Collections.IList)retVal, true);
+      base.GetBOsByWhereClause(s_log, whereClause, null, -1, false, retVal, true);
 
       return retVal;
     }

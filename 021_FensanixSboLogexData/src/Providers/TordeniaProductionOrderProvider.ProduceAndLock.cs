@@ -36,7 +36,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             // Helper providers all share this provider's connection.
             var tordeniaInventoryProvider = new TordeniaInventoryProvider(this.Connection);
             var tordeniaOseStorageLocationProvider = new TordeniaOseStorageLocationProvider(this.Connection);
-            var tordeniaProductionOrderProvider = new TordeniaProductionOrderProvider((TordeniaDbConnection)this.SboConnection);
+            var tordeniaProductionOrderProvider = new TordeniaProductionOrderProvider(this.SboConnection);
             var tordeniaItemAllConnectionsProvider = new TordeniaItemAllConnectionsProvider(this.Connection);
             // Item info is fetched once per item code and reused for later request lines.
             var itemInfos = new TordeniaDictionary<string, TordeniaItemInfo>();

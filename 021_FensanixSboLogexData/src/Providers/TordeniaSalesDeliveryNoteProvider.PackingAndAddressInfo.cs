@@ -516,7 +516,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		/// </summary>
 		private void FillBillToAddressByBusinessPartnerDefaultAddress(TordeniaBOMBODocumentRow delNote, List<TordeniaBOMBODocumentAddressExtensionsRow> delNoteAddresses)
 		{
-			TordeniaBusinessPartnerProvider prov = new TordeniaBusinessPartnerProvider((TordeniaDbConnection)SboConnection);
+			TordeniaBusinessPartnerProvider prov = new TordeniaBusinessPartnerProvider(SboConnection);
 
 			TordeniaBusinessPartnerInfo bpInfo = prov.GetBusinessPartnerInfo(delNote.CardCode);
 

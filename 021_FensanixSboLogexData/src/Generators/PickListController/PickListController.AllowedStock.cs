@@ -108,11 +108,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 {
                     // Null allows any location; true restricts to pick locations unless bulk
                     // picking is allowed by the parameters.
-                    parameterss.IsPickLocation = !parameters.CanPickFromBulkForAdHocPicking ? true : (bool?)null;
+                    parameterss.IsPickLocation = !parameters.CanPickFromBulkForAdHocPicking ? true : null;
                 }
                 else
                 {
-                    parameterss.IsPickLocation = !parameters.CanPickAlternateStockFromBulk ? true : (bool?)null;
+                    parameterss.IsPickLocation = !parameters.CanPickAlternateStockFromBulk ? true : null;
                 }
                 parameterss.OrderBy = FreeStockOrderBy.FEFO_PickLocation;
                 parameterss.StorageLocationCode = invItemInfo.LocationCode;

@@ -158,7 +158,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 }
                 // The search is limited to pick locations only when none of the three bulk options
                 // is enabled. A null value leaves location type unfiltered.
-                freeStockParams.IsPickLocation = (!parameters.CanPickBulkQtyFromBulk && !parameters.CanPickFullLUFromBulk && !parameters.CanPickAlternateStockFromBulk) ? (bool?)true : null;
+                freeStockParams.IsPickLocation = (!parameters.CanPickBulkQtyFromBulk && !parameters.CanPickFullLUFromBulk && !parameters.CanPickAlternateStockFromBulk) ? true : null;
                 freeStockParams.OrderBy = parameters.MustFirstPickFullLUFromBulk ? FreeStockOrderBy.FIFO_Quantity_LUID : FreeStockOrderBy.FEFO_PickLocation;
 
                 TordeniaInventoryProvider invProvider = new TordeniaInventoryProvider(Connection);

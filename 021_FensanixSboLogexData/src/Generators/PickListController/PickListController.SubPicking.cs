@@ -372,7 +372,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListController
                 GroupingLevel = InventoryGroupingLevel.Detail,
                 ItemCode = nextItem.ItemCode,
                 QualityStatusCodes = { nextItem.QualityStatusCode },
-                IsPickLocation = !parameters.CanPickFullLUFromBulk ? (bool?)true : null,
+                IsPickLocation = !parameters.CanPickFullLUFromBulk ? true : null,
                 CardCode = nextItem.CustomerCode,
             };
 

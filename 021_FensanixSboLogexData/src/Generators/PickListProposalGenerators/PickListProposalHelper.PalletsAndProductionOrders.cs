@@ -442,7 +442,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 TordeniaStockTransferRequestProvider stProv;
                 using (var salesOrderLines = cmdProvider.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(GetAllProductionOrderLinesForProductionDocEntriesQuery))
                 {
-                    stProv = new TordeniaStockTransferRequestProvider(SboConnection as TordeniaDbConnection);
+                    stProv = new TordeniaStockTransferRequestProvider(SboConnection);
                     docEntries = stProv.AddStockTransferRequestForProductionOrder(parameters, salesOrderLines, warehouse, pickToLocationCodeForProdLine, newProposalForEachOrder: false);
                 }
 
@@ -572,7 +572,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
                 while (!recordSet.EoF)
                 {
                     DocumentLineRef documentLineRef = new DocumentLineRef(
-                       (SboObjectType)docType,
+                       docType,
                        recordSet.GetTypedValue<int>("DocEntry"),
                        recordSet.GetTypedValue<int>("LineNum"));
 

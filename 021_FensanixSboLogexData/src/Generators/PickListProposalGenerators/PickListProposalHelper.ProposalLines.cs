@@ -207,7 +207,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 									bool tempSboNotInLowestQuantityIsLocked = sboNotInLowestQuantityIsLocked;
 									foreach (PickListProposalData proposalData in listOfPickListProposalData)
 									{
-										for (int j = 0; j < (int)proposalData.Proposal.Lines.Count; j++)
+										for (int j = 0; j < proposalData.Proposal.Lines.Count; j++)
 										{
 											TordeniaPickListProposalLine proposalLine = proposalData.Proposal.Lines[j];
 											if (salesBomDocRef.Matches(proposalLine.BaseType, proposalLine.BaseEntry) &&
