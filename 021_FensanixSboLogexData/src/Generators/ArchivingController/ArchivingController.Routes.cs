@@ -75,7 +75,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
             // Selects routes that are closed and were last updated before the cutoff. A route is
             // excluded while any of its pick lists belongs to a wave that is not closed, so open
             // wave work is never moved.
-            companyDbCommand.CommandText = (string)builderComp
+            companyDbCommand.CommandText = builderComp
                 .Append("SELECT ", builderComp.AsIdentifier("DocEntry"), Environment.NewLine
                     , " FROM ", builderComp.AsIdentifier("TORDENIA_RTHE"), builderComp.WITH_NOLOCK, Environment.NewLine
                     , " WHERE ", builderComp.AsIdentifier("TORDENIA_RTHE", "UpdateDate"), " < ", m_maxDateSql, " AND "
@@ -149,7 +149,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             // movement, shipping link or inventory detail. Those empty columns
                             // come back as null and are skipped below. The join fans out, so one
                             // key can appear on many rows.
-                            companyDbCommand.CommandText = (string)builderComp
+                            companyDbCommand.CommandText = builderComp
                              .Append("SELECT ", builderComp.AsIdentifierWithAlias("TORDENIA_PLPH", "DocEntry", "TORDENIA_PLPH.DocEntry"), ", "
                                 , builderComp.AsIdentifierWithAlias("TORDENIA_PLHE", "DocEntry", "TORDENIA_PLHE.DocEntry"), ", "
                                 , builderComp.AsIdentifierWithAlias("TORDENIA_MVLI", "DocEntry", "TORDENIA_MVLI.DocEntry"), ", "
@@ -210,7 +210,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             while (mvheDocEntriesChildToArchive.Count > 0)
                             {
                                 builderComp.Clear();
-                                companyDbCommand.CommandText = (string)builderComp
+                                companyDbCommand.CommandText = builderComp
                                     .Append("SELECT ", builderComp.AsIdentifier("DocEntry"), Environment.NewLine
                                     , " FROM ", builderComp.AsIdentifier("TORDENIA_MVLI"), builderComp.WITH_NOLOCK, Environment.NewLine
                                     , " WHERE ", builderComp.AsIdentifier("BaseType"), " = ", builderComp.AsString("TORDENIA_MVHE")
@@ -246,7 +246,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             builderComp.Clear();
                             // Header rows are copied before their lines, and every copy runs
                             // before any delete of the same data in this transaction.
-                            companyDbCommand.CommandText = (string)builderComp
+                            companyDbCommand.CommandText = builderComp
                             .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_RTHE"), " ( ", commaSeparatedColumnsToCopy_Rouh, " )"
                             , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Rouh
                             , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_RTHE"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " = ", routeToArchive, "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -255,7 +255,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             Application.DoEvents();
 
                             builderComp.Clear();
-                            companyDbCommand.CommandText = (string)builderComp
+                            companyDbCommand.CommandText = builderComp
                             .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_RTLI"), " ( ", commaSeparatedColumnsToCopy_Routl, " )"
                             , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Routl
                             , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_RTLI"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " = ", routeToArchive, "  ORDER BY ", builderComp.AsIdentifier("DocEntry"), ", ", builderComp.AsIdentifier("LineNum")
@@ -269,7 +269,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             if (commaSeparatedPlphDocEntriesToArchive.Length > 0)
                             {
                                 builderComp.Clear();
-                                companyDbCommand.CommandText = (string)builderComp
+                                companyDbCommand.CommandText = builderComp
                                 .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLPH"), " ( ", commaSeparatedColumnsToCopy_Plph, " )"
                                 , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Plph
                                 , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLPH"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPlphDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -278,7 +278,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                 Application.DoEvents();
 
                                 builderComp.Clear();
-                                companyDbCommand.CommandText = (string)builderComp
+                                companyDbCommand.CommandText = builderComp
                                 .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLPL"), " ( ", commaSeparatedColumnsToCopy_Plpl, " )"
                                 , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Plpl
                                 , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLPL"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPlphDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry"), ", ", builderComp.AsIdentifier("LineNum")
@@ -289,7 +289,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                 if (commaSeparatedPllhDocEntriesToArchive.Length > 0)
                                 {
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                    .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLHE"), " ( ", commaSeparatedColumnsToCopy_Plhe, " )"
                                    , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Plhe
                                    , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLHE"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -299,7 +299,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLDD"), " ( ", commaSeparatedColumnsToCopy_Pldd, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Pldd
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLDD"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -308,7 +308,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLLI"), " ( ", commaSeparatedColumnsToCopy_Plli, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Plli
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLLI"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry"), ", ", builderComp.AsIdentifier("LineNum")
@@ -317,7 +317,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PLLO"), " ( ", commaSeparatedColumnsToCopy_Pllo, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Pllo
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PLLO"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("PickListDocEntry")
@@ -328,7 +328,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     if (commaSeparatedMvheDocEntriesToArchive.Length > 0)
                                     {
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_MVHE"), " ( ", commaSeparatedColumnsToCopy_Mvhe, " )"
                                         , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Mvhe
                                         , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_MVHE"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedMvheDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -337,7 +337,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                         Application.DoEvents();
 
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_MVLI"), " ( ", commaSeparatedColumnsToCopy_Mvli, " )"
                                         , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Mvli
                                         , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_MVLI"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedMvheDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry"), ", ", builderComp.AsIdentifier("LineNum")
@@ -357,7 +357,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     if (commaSeparatedDlplTordeniaDocEntriesToArchive.Length > 0)
                                     {
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_SSHH"), " ( ", commaSeparatedColumnsToCopy_Sshh, " )"
                                         , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Sshh
                                         , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_SSHH"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedDlplTordeniaDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry")
@@ -366,7 +366,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                         Application.DoEvents();
 
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_SSHL"), " ( ", commaSeparatedColumnsToCopy_Sshl, " )"
                                         , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Sshl
                                         , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_SSHL"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedDlplTordeniaDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("DocEntry"), ", ", builderComp.AsIdentifier("LineNum")
@@ -376,7 +376,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     }
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_PIOP"), " ( ", commaSeparatedColumnsToCopy_Piop, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Piop
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_PIOP"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("InternalKey")
@@ -387,14 +387,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     // These side tables are deleted right after being copied,
                                     // while the pick list keys are still in use.
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PIOP"), "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_LPLM"), " ( ", commaSeparatedColumnsToCopy_Lplm, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Lplm
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_LPLM"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("InternalKey")
@@ -403,14 +403,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_LPLM"), "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_DLPL"), " ( ", commaSeparatedColumnsToCopy_Dlpl, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Dlpl
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_DLPL"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("PickListLineDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )", "  ORDER BY ", builderComp.AsIdentifier("InternalKey")
@@ -419,7 +419,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_DLPL"), "  WHERE ", builderComp.AsIdentifier("PickListLineDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
@@ -428,7 +428,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     builderComp.Clear();
                                     // Only event rows of pick list type are copied and deleted,
                                     // matched by their pick list keys.
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("INSERT INTO ", m_archiveSchemaSql, builderComp.AsIdentifier("TORDENIA_AR_WDET"), " ( ", commaSeparatedColumnsToCopy_Wdet, " )"
                                     , Environment.NewLine, " SELECT ", commaSeparatedColumnsToCopy_Wdet
                                     , Environment.NewLine, " FROM ", builderComp.AsIdentifier("TORDENIA_WDET"), builderComp.WITH_NOLOCK, "  WHERE ", builderComp.AsIdentifier("ObjType"), " = ", builderComp.AsString("TORDENIA_PLHE"), " AND ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
@@ -438,7 +438,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_WDET"), "  WHERE ", builderComp.AsIdentifier("ObjType"), " = ", builderComp.AsString("TORDENIA_PLHE"), " AND ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
@@ -448,14 +448,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     if (commaSeparatedDlplTordeniaDocEntriesToArchive.Length > 0)
                                     {
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_SSHL"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedDlplTordeniaDocEntriesToArchive, " )"
                                         );
                                         companyDbCommand.ExecuteNonQuery();
                                         Application.DoEvents();
 
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_SSHH"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedDlplTordeniaDocEntriesToArchive, " )"
                                         );
                                         companyDbCommand.ExecuteNonQuery();
@@ -467,14 +467,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     if (commaSeparatedMvheDocEntriesToArchive.Length > 0)
                                     {
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_MVLI"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedMvheDocEntriesToArchive, " )"
                                         );
                                         companyDbCommand.ExecuteNonQuery();
                                         Application.DoEvents();
 
                                         builderComp.Clear();
-                                        companyDbCommand.CommandText = (string)builderComp
+                                        companyDbCommand.CommandText = builderComp
                                         .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_MVHE"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedMvheDocEntriesToArchive, " )"
                                         );
                                         companyDbCommand.ExecuteNonQuery();
@@ -484,28 +484,28 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                     // Pick list children go first, and the pick list headers are
                                     // deleted last in this group.
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLLO"), "  WHERE ", builderComp.AsIdentifier("PickListDocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLDD"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLLI"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
                                     Application.DoEvents();
 
                                     builderComp.Clear();
-                                    companyDbCommand.CommandText = (string)builderComp
+                                    companyDbCommand.CommandText = builderComp
                                     .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLHE"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPllhDocEntriesToArchive, " )"
                                     );
                                     companyDbCommand.ExecuteNonQuery();
@@ -515,14 +515,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                 // Proposal lines and headers are deleted only after the pick lists
                                 // that point at them are gone.
                                 builderComp.Clear();
-                                companyDbCommand.CommandText = (string)builderComp
+                                companyDbCommand.CommandText = builderComp
                                 .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLPL"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPlphDocEntriesToArchive, " )"
                                 );
                                 companyDbCommand.ExecuteNonQuery();
                                 Application.DoEvents();
 
                                 builderComp.Clear();
-                                companyDbCommand.CommandText = (string)builderComp
+                                companyDbCommand.CommandText = builderComp
                                 .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_PLPH"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " IN ( ", commaSeparatedPlphDocEntriesToArchive, " )"
                                 );
                                 companyDbCommand.ExecuteNonQuery();
@@ -532,14 +532,14 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                             // Route lines and then the route header are deleted last, after every
                             // row that references them.
                             builderComp.Clear();
-                            companyDbCommand.CommandText = (string)builderComp
+                            companyDbCommand.CommandText = builderComp
                             .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_RTLI"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " = ", routeToArchive
                             );
                             companyDbCommand.ExecuteNonQuery();
                             Application.DoEvents();
 
                             builderComp.Clear();
-                            companyDbCommand.CommandText = (string)builderComp
+                            companyDbCommand.CommandText = builderComp
                             .Append("DELETE FROM ", builderComp.AsIdentifier("TORDENIA_RTHE"), "  WHERE ", builderComp.AsIdentifier("DocEntry"), " = ", routeToArchive
                             );
                             companyDbCommand.ExecuteNonQuery();
