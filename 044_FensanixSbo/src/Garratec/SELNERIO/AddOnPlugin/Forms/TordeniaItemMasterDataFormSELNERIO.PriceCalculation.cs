@@ -35,7 +35,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
         {
             using (new Freezer(this))
             {
-                if (!string.IsNullOrEmpty(((SboEditTextBase)m_txt1QtyDiscountDiscount).Value))
+                if (!string.IsNullOrEmpty(m_txt1QtyDiscountDiscount.Value))
                 {
                     string integerCurrency = m_txtSupplierCurrency.Value;
                     // The rate stays 1 when no supplier is selected, the supplier has no known
@@ -57,74 +57,74 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                     // with a 10% discount gives 90, and a 5% cost gives a net of 94.5. Then 10%
                     // transport gives 103.95, 2% costs give 106.029, and a rate of 1.2 gives a
                     // landed cost of 127.2348.
-                    double val = ConvertToDouble(((SboEditTextBase)m_txt1GrossPurchasePrice).Value, m_fmtProvConvert);
-                    double disc = ConvertToDouble(((SboEditTextBase)m_txt1QtyDiscountDiscount).Value, m_fmtProvConvert);
+                    double val = ConvertToDouble(m_txt1GrossPurchasePrice.Value, m_fmtProvConvert);
+                    double disc = ConvertToDouble(m_txt1QtyDiscountDiscount.Value, m_fmtProvConvert);
                     val = val - ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt1QtyDiscountCost).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt1QtyDiscountCost.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    ((SboEditTextBase)m_txt1NetPurchasePrice).Value = val.ToString(m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt1Transport).Value, m_fmtProvConvert);
+                    m_txt1NetPurchasePrice.Value = val.ToString(m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt1Transport.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt1Costs).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt1Costs.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
                     val = val * integerRate;
-                    ((SboEditTextBase)m_txt1LandedCost).Value = val.ToString(m_fmtProvConvert);
+                    m_txt1LandedCost.Value = val.ToString(m_fmtProvConvert);
 
 
-                    val = ConvertToDouble(((SboEditTextBase)m_txt2GrossPurchasePrice).Value, m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt2QtyDiscountDiscount).Value, m_fmtProvConvert);
+                    val = ConvertToDouble(m_txt2GrossPurchasePrice.Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt2QtyDiscountDiscount.Value, m_fmtProvConvert);
                     val = val - ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt2QtyDiscountCost).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt2QtyDiscountCost.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    ((SboEditTextBase)m_txt2NetPurchasePrice).Value = val.ToString(m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt2Transport).Value, m_fmtProvConvert);
+                    m_txt2NetPurchasePrice.Value = val.ToString(m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt2Transport.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt2Costs).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt2Costs.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
                     val = val * integerRate;
-                    ((SboEditTextBase)m_txt2LandedCost).Value = val.ToString(m_fmtProvConvert);
+                    m_txt2LandedCost.Value = val.ToString(m_fmtProvConvert);
 
 
-                    val = ConvertToDouble(((SboEditTextBase)m_txt3GrossPurchasePrice).Value, m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt3QtyDiscountDiscount).Value, m_fmtProvConvert);
+                    val = ConvertToDouble(m_txt3GrossPurchasePrice.Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt3QtyDiscountDiscount.Value, m_fmtProvConvert);
                     val = val - ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt3QtyDiscountCost).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt3QtyDiscountCost.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    ((SboEditTextBase)m_txt3NetPurchasePrice).Value = val.ToString(m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt3Transport).Value, m_fmtProvConvert);
+                    m_txt3NetPurchasePrice.Value = val.ToString(m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt3Transport.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt3Costs).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt3Costs.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
                     val = val * integerRate;
-                    ((SboEditTextBase)m_txt3LandedCost).Value = val.ToString(m_fmtProvConvert);
+                    m_txt3LandedCost.Value = val.ToString(m_fmtProvConvert);
 
 
-                    val = ConvertToDouble(((SboEditTextBase)m_txt4GrossPurchasePrice).Value, m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt4QtyDiscountDiscount).Value, m_fmtProvConvert);
+                    val = ConvertToDouble(m_txt4GrossPurchasePrice.Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt4QtyDiscountDiscount.Value, m_fmtProvConvert);
                     val = val - ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt4QtyDiscountCost).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt4QtyDiscountCost.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    ((SboEditTextBase)m_txt4NetPurchasePrice).Value = val.ToString(m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt4Transport).Value, m_fmtProvConvert);
+                    m_txt4NetPurchasePrice.Value = val.ToString(m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt4Transport.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt4Costs).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt4Costs.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
                     val = val * integerRate;
-                    ((SboEditTextBase)m_txt4LandedCost).Value = val.ToString(m_fmtProvConvert);
+                    m_txt4LandedCost.Value = val.ToString(m_fmtProvConvert);
 
 
-                    val = ConvertToDouble(((SboEditTextBase)m_txt5GrossPurchasePrice).Value, m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt5QtyDiscountDiscount).Value, m_fmtProvConvert);
+                    val = ConvertToDouble(m_txt5GrossPurchasePrice.Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt5QtyDiscountDiscount.Value, m_fmtProvConvert);
                     val = val - ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt5QtyDiscountCost).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt5QtyDiscountCost.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    ((SboEditTextBase)m_txt5NetPurchasePrice).Value = val.ToString(m_fmtProvConvert);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt5Transport).Value, m_fmtProvConvert);
+                    m_txt5NetPurchasePrice.Value = val.ToString(m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt5Transport.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
-                    disc = ConvertToDouble(((SboEditTextBase)m_txt5Costs).Value, m_fmtProvConvert);
+                    disc = ConvertToDouble(m_txt5Costs.Value, m_fmtProvConvert);
                     val = val + ((val * disc) / 100);
                     val = val * integerRate;
-                    ((SboEditTextBase)m_txt5LandedCost).Value = val.ToString(m_fmtProvConvert);
+                    m_txt5LandedCost.Value = val.ToString(m_fmtProvConvert);
 
                     // Copies the recalculated values of whichever tier is marked as default into
                     // the default row.

@@ -301,7 +301,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             textFormItem.Specific = new SboXmlFormItemSpecific();
             textFormItem.Specific.Caption = defaultCaption;
             textFormItem.LocalizationKey = localizationKey;
-            ((Fensanix.Foundation.Globalization.Localizer)base.Parent.ScreenLocalizer).LocalizeObject(textFormItem);
+            base.Parent.ScreenLocalizer.LocalizeObject(textFormItem);
             return editFormItem;
         }
 
@@ -345,7 +345,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             textFormItem.Specific = new SboXmlFormItemSpecific();
             textFormItem.Specific.Caption = defaultCaption;
             textFormItem.LocalizationKey = localizationKey;
-            ((Fensanix.Foundation.Globalization.Localizer)base.Parent.ScreenLocalizer).LocalizeObject(textFormItem);
+            base.Parent.ScreenLocalizer.LocalizeObject(textFormItem);
             return textFormItem;
         }
 
