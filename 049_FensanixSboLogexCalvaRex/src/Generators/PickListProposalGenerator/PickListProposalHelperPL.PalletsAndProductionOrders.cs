@@ -462,7 +462,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator
                 string query = isBeas ? Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllProductionOrderLinesForProductionDocEntriesForBeas(prodIds, null, orderBy, Connection.DbTool) : Fensanix.Sbo.Logex.CalvaRex.SboCommands.GetQueryGetAllManualProductionOrderLinesForProductionDocEntries(prodIds, orderBy, sboWarehouse, Connection.DbTool);
                 using (var productionOrderLines = cmdProv.RunQuery<TordeniaSalesOrderLinesWithNotLockedQuantityView>(query))
                 {
-                    var stockTransferRequestProvider = new TordeniaStockTransferRequestProvider((TordeniaDbConnection)SboConnection);
+                    var stockTransferRequestProvider = new TordeniaStockTransferRequestProvider(SboConnection);
                     docEntryProposals = stockTransferRequestProvider.AddStockTransferRequestForProductionOrder(parameters, productionOrderLines, warehouse, inputLoc, false);
                 }
 
