@@ -117,7 +117,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 };
                 // Base type 17 takes the units per measure from the sales order line, 13 from the
                 // sales invoice line. When the base line is not found the factor stays 1.0.
-                if (line.BaseType == 17)
+                if (line.BaseType == (int)SboLinkDocumentType.SalesOrder)
                 {
                     var quantityPerUomSql = BuildQuery.GetSalesOrderQuantityPerUom(line.BaseDocNum, line.BaseLine, base.Connection.DbCultureInfo);
                     var quantityPerUomRecordSet = SboRecordsetHelper.RunQuery(TordeniaSalesDeliveryNoteProvider.s_log, quantityPerUomSql, base.Connection);
@@ -130,7 +130,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         documentLineInfo.QuantityPerUom = 1.0;
                     }
                 }
-                else if (line.BaseType == 13)
+                else if (line.BaseType == (int)SboLinkDocumentType.SalesInvoice)
                 {
                     var quantityPerUomSql = BuildQuery.GetSalesInvoiceQuantityPerUom(line.BaseDocNum, line.BaseLine, base.Connection.DbCultureInfo);
                     var quantityPerUomRecordSet = SboRecordsetHelper.RunQuery(TordeniaSalesDeliveryNoteProvider.s_log, quantityPerUomSql, base.Connection);
