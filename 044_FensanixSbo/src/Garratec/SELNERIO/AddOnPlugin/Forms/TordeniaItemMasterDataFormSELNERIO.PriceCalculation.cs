@@ -276,7 +276,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             {
                 // Focus moves off a field before it is disabled, but only on pane 14, where tier 1
                 // is shown.
-                if (ActiveControl != m_txt1GrossPurchasePrice && PaneLevel == 14)
+                if (ActiveControl != m_txt1GrossPurchasePrice && PaneLevel == Definitions.SELNERIO_PRICES_PANE_LEVEL_VALUE)
                 {
                     ActiveControl = m_txt1GrossPurchasePrice;
                 }

@@ -293,7 +293,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                             // Default options are visible only on pane level 14; the hidden option
                             // is kept invisible in every case.
                             foreach (var opt in m_listIsDefault)
-                                opt.Visible = (PaneLevel == 14);
+                                opt.Visible = (PaneLevel == Definitions.SELNERIO_PRICES_PANE_LEVEL_VALUE);
                             m_cbDefaultHidden.Visible = false;
                         }
 

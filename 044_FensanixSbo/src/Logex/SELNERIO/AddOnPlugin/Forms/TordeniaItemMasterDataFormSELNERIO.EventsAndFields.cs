@@ -201,7 +201,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
                 {
                     // Pane level 14 is forced on every tab click and the enabled state is
                     // re-applied afterwards.
-                    this.PaneLevel = 14;
+                    this.PaneLevel = Definitions.SELNERIO_PRICES_PANE_LEVEL_VALUE;
                     this.DisableControls();
                     foreach (SboOptionButton radioButton in m_listIsDefault)
                     {
@@ -260,7 +260,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             // Uses a label area of 200 and an edit width of 150. For example, left 10 puts the
             // label at 20 with width 190 and the edit at 210 with width 150.
             return AddStaticTextAndEditField(formItemAction, controlType, uidStaticText, uidEditField, tableName, columnAlias, left, top,
-                200, 150, defaultCaption, localizationKey, paneLevel);
+                Definitions.LEFT_EDIT_FIELD, Definitions.WIDTH_EDIT_FIELD, defaultCaption, localizationKey, paneLevel);
         }
 
         private SboXmlFormItem AddStaticTextAndEditField(SboXmlFormItemAction formItemAction, SboControlType controlType, string uidStaticText, string uidEditField, string tableName,
@@ -275,7 +275,7 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             editFormItem.Left = left + leftEdit;
             editFormItem.Top = top;
             editFormItem.Width = widthEdit;
-            editFormItem.Height = 14;
+            editFormItem.Height = Definitions.HEIGHT_EDIT_FIELD;
             editFormItem.Specific = new SboXmlFormItemSpecific();
             // With no table name the field does not affect the form mode, so typing in it does not
             // mark the form as changed.
@@ -317,8 +317,8 @@ namespace Fensanix.Sbo.Logex.SELNERIO.AddOnPlugin.Forms
             editFormItem.Left = left;
             editFormItem.Top = top;
             // The width is 150 plus widthEdit. For example, widthEdit 50 gives a width of 200.
-            editFormItem.Width = 150 + widthEdit;
-            editFormItem.Height = 14;
+            editFormItem.Width = Definitions.WIDTH_EDIT_FIELD + widthEdit;
+            editFormItem.Height = Definitions.HEIGHT_EDIT_FIELD;
             editFormItem.Specific = new SboXmlFormItemSpecific();
             // Same rule as above: an empty table name leaves the form mode unaffected.
             editFormItem.Specific.AffectsFormMode = string.IsNullOrEmpty(tableName) ? 0 : 1;
