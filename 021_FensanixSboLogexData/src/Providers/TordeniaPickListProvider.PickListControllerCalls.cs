@@ -398,9 +398,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         public TordeniaDictionary<string, TordeniaParameterValue> GetParametersPickListController()
         {
             TordeniaParameterValueProvider provider = new TordeniaParameterValueProvider(this.Connection);
-            TordeniaDictionary<string, TordeniaParameterValue> parameters = provider.GetParameterValuesAsDictionary("PLCONTR", true, true, true, true);
-
-            return parameters;
+            return provider.GetParameterValuesAsDictionary("PLCONTR", true, true, true, true);
         }
 
         public PickListControllerParameters GetPickListControllerParameters()
