@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Cyc
 {
-    // Needs 021 src/SboCommands.Cyc.cs (with src/SboCommands.49.cs and
-    // src/DataObjects/CycleCountSelectLocationInfo.cs).
+    // Needs Logex.Data's src/SboCommands.CycleCountAndStorageItems.cs (with
+    // src/SboCommands.DisallowedLocationsAndCycleCountInfo.cs and src/DataObjects/CycleCountSelectLocationInfo.cs).
     public class CycleCountAndLockingQueriesTests
     {
         private static DbTool Hana() => new HanaTool(null, CultureInfo.InvariantCulture);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Plc
 {
-    // Needs 021 src/SboCommands.Plc.cs.
+    // Needs Logex.Data's src/SboCommands.PickListLocks.cs.
     public class PickListQueriesTests
     {
         private static DbTool Hana() => new HanaTool(null, CultureInfo.InvariantCulture);

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Plp
 {
-    // Needs 021 src/SboCommands.Plp.cs (with src/SearchParams/SearchParams.cs and
+    // Needs Logex.Data's src/SboCommands.LockedStockForOrders.cs (with src/SearchParams/SearchParams.cs and
     // src/BusinessObjects/Convertors/TordeniaFreeStockOrderByConvertor.cs).
     public class PickListProposalQueriesTests
     {
