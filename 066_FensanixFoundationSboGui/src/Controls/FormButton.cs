@@ -14,9 +14,9 @@ namespace Fensanix.Foundation.SboGui.Controls
         public FormButton(SboForm form, string buttonId, string localizationKey = null)
             : base (buttonId)
         {
-            // The cast repeats the generic type; a control of another type under this id would
+            // Get<T> casts to the requested type; a control of another type under this id would
             // fail here.
-            SboButton = (SboButton)form.Controls.Get<SboButton>(ItemId);
+            SboButton = form.Controls.Get<SboButton>(ItemId);
             SboButton.LocalizationKey = localizationKey;            
         }        
     }

@@ -19,7 +19,7 @@ namespace Fensanix.Foundation.SboGui.Controls
         {
             ChooseFromListId = chooseFromListId;
             // The base constructor has already set ItemId, so the lookup can use it.
-            SboEditText = (SboEditText)form.Controls.Get<SboEditText>(ItemId);
+            SboEditText = form.Controls.Get<SboEditText>(ItemId);
         }
 
         public FormEditText(SboForm form, string editTextId, string staticTextId, string localizationKey, string userDatasourceId)

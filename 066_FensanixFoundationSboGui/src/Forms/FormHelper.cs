@@ -33,7 +33,7 @@ namespace Fensanix.Foundation.SboGui.Forms
 		/// are translated, and data loads last.
 		/// </summary>
 		public Form CreateForm(IFormControl formControl) {
-			var form = (m_sboStyle) ? (Form) new Foundation.WinGui.Sbo.Form() : new Form();
+			var form = (m_sboStyle) ? new Foundation.WinGui.Sbo.Form() : new Form();
 			form.StartPosition = FormStartPosition.CenterScreen;
 
 			// A connection is opened only to read the back color and is disposed right after.

@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
         public static SboControlType? GetControlType(Type control)
         {
             var attribute = GetSboControlAttribute(control);
-            return attribute == null ? (SboControlType?)null : attribute.ControlType;
+            return attribute == null ? null : attribute.ControlType;
         }
         #endregion
 

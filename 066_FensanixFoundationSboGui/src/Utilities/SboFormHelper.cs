@@ -166,7 +166,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
                 System.Globalization.NumberStyles.Number,
                 m_fmtProvGui,
                 out ret)
-                ? (double?)ret : null;
+                ? ret : null;
         }
 
         public static int? ConvertStringValueFromGridToIntGUI(string value)
@@ -176,7 +176,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
                 System.Globalization.NumberStyles.Number,
                 m_fmtProvGui,
                 out ret)
-                ? (int?)ret : null;
+                ? ret : null;
         }
     }
 }

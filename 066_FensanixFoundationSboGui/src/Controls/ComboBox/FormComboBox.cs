@@ -10,7 +10,7 @@ namespace Fensanix.Foundation.SboGui.Controls.ComboBox
         public FormComboBox(SboForm form, string comboBoxId, string staticTextId, string localizationKey, string userDataSourceId) : 
             base(form,comboBoxId,staticTextId,localizationKey, userDataSourceId)
         {
-            SboComboBox = (SboComboBox)form.Controls.Get<SboComboBox>(ItemId);
+            SboComboBox = form.Controls.Get<SboComboBox>(ItemId);
         }
     }
 }

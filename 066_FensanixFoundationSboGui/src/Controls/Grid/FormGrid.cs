@@ -15,7 +15,7 @@ namespace Fensanix.Foundation.SboGui.Controls.Grid
             : base(gridId)
         {
             this.DataTableId = dataTableId;
-            SboGrid = (SboGrid)form.Controls.Get<SboGrid>(ItemId);
+            SboGrid = form.Controls.Get<SboGrid>(ItemId);
 
             // With a null or empty data table id, SboDataTable stays null.
             if (!string.IsNullOrEmpty(this.DataTableId))
