@@ -100,7 +100,7 @@ namespace Fensanix.Foundation.SlimScreen.Interfaces.Definitions.DataObjects
         public double? StillToProduceCurrentProdBatch
         {
             // Negative remainders read back as 0. A null stored value reads back as null.
-            get { return m_stillToProducteCurrentProdBatch == null ? (double?)null : Math.Max(0, m_stillToProducteCurrentProdBatch.Value); }
+            get { return m_stillToProducteCurrentProdBatch == null ? null : Math.Max(0, m_stillToProducteCurrentProdBatch.Value); }
             set { m_stillToProducteCurrentProdBatch = value; }
         }
 
