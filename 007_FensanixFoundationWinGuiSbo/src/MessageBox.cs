@@ -177,7 +177,7 @@ namespace Fensanix.Foundation.WinGui.Sbo
                 {
                     // The cast throws InvalidCastException if the store returns something other
                     // than a string.
-                    value = (string)(object)localizer.ResourceStore.GetValue(localizationKey);
+                    value = (string)localizer.ResourceStore.GetValue(localizationKey);
                     // A null or empty lookup falls back to the key, so the caption is never blank
                     // when a key was given.
                     if (string.IsNullOrEmpty(value))
