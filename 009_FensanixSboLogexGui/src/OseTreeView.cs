@@ -275,7 +275,7 @@ namespace Fensanix.Sbo.Logex.Gui
         {
             using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
             {
-                TordeniaOseProvider genericProvider = (TordeniaOseProvider)new TordeniaOseProvider() { Connection = conn};
+                TordeniaOseProvider genericProvider = new TordeniaOseProvider() { Connection = conn};
                 return genericProvider.GetOrganizationalStructureViewAll();
             }
         }

@@ -311,7 +311,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         }
                         else if (m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
                         {
-                            ((System.Windows.Forms.ComboBox)(WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = attributeValue;
+                            ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = attributeValue;
                         }
                         else if (m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag is NumericEdit)
                         {
@@ -371,7 +371,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
                                 {
-                                    ((System.Windows.Forms.ComboBox)(WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = selectionInfo.StringValueFrom;
+                                    ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = selectionInfo.StringValueFrom;
                                 }
                                 else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is NumericEdit)
                                 {
@@ -407,7 +407,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                             }
                             else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.ComboBox)
                             {
-                                ((System.Windows.Forms.ComboBox)(WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).SelectedItem = selectionInfo.StringValueTo;
+                                ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).SelectedItem = selectionInfo.StringValueTo;
                             }
                             else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is NumericEdit)
                             {
@@ -1032,13 +1032,13 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_tlp.SuspendLayout();
             m_pnl.SuspendLayout();
             SuspendLayout();
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).AllowUserToResizeRows = false;
+            m_dgBatchAttributes.AllowUserToResizeRows = false;
             ((Control)(object)m_dgBatchAttributes)!.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).BackgroundColor = System.Drawing.Color.White;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).BorderStyle = BorderStyle.None;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).ClipboardCopyMode = DataGridViewClipboardCopyMode.Disable;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
+            m_dgBatchAttributes.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            m_dgBatchAttributes.BackgroundColor = System.Drawing.Color.White;
+            m_dgBatchAttributes.BorderStyle = BorderStyle.None;
+            m_dgBatchAttributes.ClipboardCopyMode = DataGridViewClipboardCopyMode.Disable;
+            m_dgBatchAttributes.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             dataGridViewCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle.BackColor = System.Drawing.Color.FromArgb(229, 229, 229);
             dataGridViewCellStyle.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -1046,9 +1046,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             dataGridViewCellStyle.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             dataGridViewCellStyle.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
             dataGridViewCellStyle.WrapMode = DataGridViewTriState.True;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).ColumnHeadersDefaultCellStyle = dataGridViewCellStyle;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).Columns.AddRange(m_colBatchAttribute, m_colBatchAttributeValueFrom, m_colBatchAttributeValueTo, m_colInternalKey, m_colIsLinkedToBatch, m_colValueEntryOption);
+            m_dgBatchAttributes.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle;
+            m_dgBatchAttributes.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            m_dgBatchAttributes.Columns.AddRange(m_colBatchAttribute, m_colBatchAttributeValueFrom, m_colBatchAttributeValueTo, m_colInternalKey, m_colIsLinkedToBatch, m_colValueEntryOption);
             dataGridViewCellStyle2.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -1056,13 +1056,13 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             dataGridViewCellStyle2.SelectionBackColor = System.Drawing.Color.FromArgb(252, 221, 130);
             dataGridViewCellStyle2.SelectionForeColor = System.Drawing.Color.Black;
             dataGridViewCellStyle2.WrapMode = DataGridViewTriState.False;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).DefaultCellStyle = dataGridViewCellStyle2;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).EditMode = DataGridViewEditMode.EditOnEnter;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).GridColor = System.Drawing.Color.FromArgb(204, 204, 204);
+            m_dgBatchAttributes.DefaultCellStyle = dataGridViewCellStyle2;
+            m_dgBatchAttributes.EditMode = DataGridViewEditMode.EditOnEnter;
+            m_dgBatchAttributes.GridColor = System.Drawing.Color.FromArgb(204, 204, 204);
             m_dgBatchAttributes.LocalizationKey = "Logex.AddOn.BatchAttributeSelectionControl.GrdBatchAttributes";
             ((Control)(object)m_dgBatchAttributes).Location = new System.Drawing.Point(3, 83);
             ((Control)(object)m_dgBatchAttributes).Name = "m_dgBatchAttributes";
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
+            m_dgBatchAttributes.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             dataGridViewCellStyle3.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle3.BackColor = System.Drawing.Color.FromArgb(229, 229, 229);
             dataGridViewCellStyle3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -1070,17 +1070,17 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             dataGridViewCellStyle3.SelectionBackColor = System.Drawing.Color.FromArgb(202, 209, 214);
             dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
             dataGridViewCellStyle3.WrapMode = DataGridViewTriState.True;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).RowHeadersWidth = 20;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).RowTemplate.Height = 20;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).SelectionMode = DataGridViewSelectionMode.CellSelect;
+            m_dgBatchAttributes.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
+            m_dgBatchAttributes.RowHeadersWidth = 20;
+            m_dgBatchAttributes.RowTemplate.Height = 20;
+            m_dgBatchAttributes.SelectionMode = DataGridViewSelectionMode.CellSelect;
             ((Control)(object)m_dgBatchAttributes)!.Size = new System.Drawing.Size(721, 178);
             ((Control)(object)m_dgBatchAttributes).TabIndex = 17;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).CellValueChanged += m_dgBatchAttributes_CellValueChanged;
+            m_dgBatchAttributes.CellValueChanged += m_dgBatchAttributes_CellValueChanged;
             ((Control)(object)m_dgBatchAttributes).MouseClick += m_dgBatchAttributes_MouseClick;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).CurrentCellDirtyStateChanged += m_dgBatchAttributes_CurrentCellDirtyStateChanged;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).RowsRemoved += m_dgBatchAttributes_RowsRemoved;
-            ((System.Windows.Forms.DataGridView)m_dgBatchAttributes).ColumnWidthChanged += m_dgBatchAttributes_ColumnWidthChanged;
+            m_dgBatchAttributes.CurrentCellDirtyStateChanged += m_dgBatchAttributes_CurrentCellDirtyStateChanged;
+            m_dgBatchAttributes.RowsRemoved += m_dgBatchAttributes_RowsRemoved;
+            m_dgBatchAttributes.ColumnWidthChanged += m_dgBatchAttributes_ColumnWidthChanged;
             m_colBatchAttribute.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             m_colBatchAttribute.FillWeight = 50f;
             m_colBatchAttribute.HeaderText = "Batch attribute";
@@ -1105,7 +1105,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             ((Control)(object)m_btnOk)!.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
             m_btnOk.GradientColorOne = System.Drawing.Color.FromArgb(245, 231, 188);
             m_btnOk.GradientColorTwo = System.Drawing.Color.FromArgb(240, 209, 98);
-            ((WinGui.Sbo.Button)m_btnOk).Image = null;
+            m_btnOk.Image = null;
             m_btnOk.LocalizationKey = "Logex.AddOn.BatchAttributesSelection.BtnOk";
             ((Control)(object)m_btnOk).Location = new System.Drawing.Point(6, 276);
             ((Control)(object)m_btnOk).Margin = new Padding(0, 0, 0, 1);
@@ -1221,7 +1221,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             ((Control)(object)m_btnCancel)!.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
             m_btnCancel.GradientColorOne = System.Drawing.Color.FromArgb(245, 231, 188);
             m_btnCancel.GradientColorTwo = System.Drawing.Color.FromArgb(240, 209, 98);
-            ((WinGui.Sbo.Button)m_btnCancel).Image = null;
+            m_btnCancel.Image = null;
             m_btnCancel.LocalizationKey = "Logex.AddOn.BatchAttributesSelection.BtnCancel";
             ((Control)(object)m_btnCancel).Location = new System.Drawing.Point(106, 276);
             ((Control)(object)m_btnCancel).Margin = new Padding(0, 0, 0, 1);

@@ -254,7 +254,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
             {
                 this.m_selectedKey = Convert.ToString(this.m_currentDataSet.Tables[0].Rows[0][this.m_keyColumnName]);
                 this.m_selectedDescription = Convert.ToString(this.m_currentDataSet.Tables[0].Rows[0][this.m_descriptionColumnName]);
-                this.m_selectedLineNum = this.m_isLookUpForLine ? (int?)Convert.ToInt32(this.m_currentDataSet.Tables[0].Rows[0][this.m_lineNumColumnName]) : null;
+                this.m_selectedLineNum = this.m_isLookUpForLine ? Convert.ToInt32(this.m_currentDataSet.Tables[0].Rows[0][this.m_lineNumColumnName]) : null;
                 result = DialogResult.OK;
             }
 
