@@ -426,7 +426,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
 
 		private void UpdateScaleWeightTextBox()
 		{
-			m_txtScaleWeight.Text = Foundation.Utilities.FormattingHelper.FormatQuantity(m_scaleWeight, (int)ScaleDecimals, "", "---");
+			m_txtScaleWeight.Text = Foundation.Utilities.FormattingHelper.FormatQuantity(m_scaleWeight, ScaleDecimals, "", "---");
 		}
         #endregion Handlers implementing UI behavior
 
@@ -459,7 +459,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
                 // For example, 120 rows with 49 buttons give ceil(120/49) = 3 pages, and at most
                 // 49 buttons per page. The page is clamped when a narrower filter leaves fewer
                 // pages.
-                numberOfPages = Convert.ToInt32(Math.Ceiling((double)numberOfrows / (double)m_maxButtons));
+                numberOfPages = Convert.ToInt32(Math.Ceiling(numberOfrows / (double)m_maxButtons));
                 numberOfrows = m_maxButtons;
 
                 if (m_buttonPaging > numberOfPages) {
@@ -475,7 +475,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             }
 
             // calculate number rows
-            int numberOfRows = (int)Math.Ceiling((float)numberOfrows / (float)numberOfColumns) + 1; // + 1 for search and paging button on top
+            int numberOfRows = (int)Math.Ceiling(numberOfrows / (float)numberOfColumns) + 1; // + 1 for search and paging button on top
             if (numberOfPages > 1) { numberOfRows++; }
 
             m_tlpButtons.Controls.Clear();

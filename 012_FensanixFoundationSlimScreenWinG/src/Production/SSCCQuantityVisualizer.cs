@@ -48,7 +48,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             this.m_lblSSCCDescription.Text = SSCC;
             // Coeficient scales the quantity, e.g. 12.5 × 2 shows 25; without it Quantity is shown
             // as is. A null Quantity stays null after multiplying.
-            this.m_lblQuantity.Text = FormattingHelper.FormatQuantity((object)(Coeficient != null ? Quantity * Coeficient : Quantity), (object)UomDecimals, Uom, "-");
+            this.m_lblQuantity.Text = FormattingHelper.FormatQuantity(Coeficient != null ? Quantity * Coeficient : Quantity, UomDecimals, Uom, "-");
         }
 
         #endregion

@@ -99,7 +99,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Production
             this.m_lblBestBeforeDate.Text = string.Format("{0:d}", BestBeforeDate);
             this.m_lblSSCC.Text = SSCC;
             this.m_lblQtyAvailable.Text = FormattingHelper.FormatQuantity(QuantityAvailable, UomDecimals, Uom, new double?(0d));
-            this.m_lblQtyDone.Text = FormattingHelper.FormatQuantity((object)totalQuantity, UomDecimals, Uom, new double?(0d));
+            this.m_lblQtyDone.Text = FormattingHelper.FormatQuantity(totalQuantity, UomDecimals, Uom, new double?(0d));
             this.m_lblQtyPlanned.Text = FormattingHelper.FormatQuantity(QuantityPlanned, UomDecimals, Uom, new double?(0d));
 
             int uomDecimals = SystemInt32Convertor.ObjectToInt(UomDecimals, 0, 0);

@@ -478,7 +478,7 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 			{
 				// For example, 120 matching lines with 49 buttons give ceil(2.45) = 3 pages. The
 				// page is clamped when a narrower filter leaves fewer pages.
-				noOfPages = Convert.ToInt32(Math.Ceiling(((double)noOfElements / (double)m_maxButtons)));
+				noOfPages = Convert.ToInt32(Math.Ceiling((noOfElements / (double)m_maxButtons)));
 				noOfElements = m_maxButtons;
 				if (m_buttonPaging > noOfPages) m_buttonPaging = noOfPages;
 			}
@@ -487,7 +487,7 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 			// keeps the column count from being 0 when nothing matches.
 			int columnCount = (int)Math.Sqrt(noOfElements);
 			if (noOfElements <= 6) columnCount = 1;
-			int rowCount = (int)Math.Ceiling(((float)noOfElements / (float)columnCount)) + 1;
+			int rowCount = (int)Math.Ceiling((noOfElements / (float)columnCount)) + 1;
 			if (noOfPages > 1) rowCount++;
 			ClearItemButtons();
 			// tb is re-added on every rebuild, and this method runs from its own TextChanged.

@@ -592,7 +592,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         for (int j = 0; j < TargetLuidDS.Tables[0].Rows.Count; j++)
         {
           selected = SystemInt32Convertor.ObjectToIntOrNull(TargetLuidDS.Tables[0].Rows[j]["InternalKey"]);
-          if (selected == (int?)SelectedLuid)
+          if (selected == SelectedLuid)
           {
             i = j;
           }
