@@ -22,7 +22,7 @@ namespace Fensanix.Foundation.WinGui
             uint nAffectedTimeout = 20000;
             // Saves the current timeout so it can be put back afterwards.
             NativeMethods.SystemParametersInfoGet((uint)NativeMethods.SPI.SPI_GETFOREGROUNDLOCKTIMEOUT, 0, ref nAffectedTimeout, 0U);
-            NativeMethods.SystemParametersInfoSet((uint)NativeMethods.SPI.SPI_SETFOREGROUNDLOCKTIMEOUT, 0, (uint)0, (uint)(NativeMethods.SPIF.SPIF_UPDATEINIFILE | NativeMethods.SPIF.SPIF_SENDCHANGE));
+            NativeMethods.SystemParametersInfoSet((uint)NativeMethods.SPI.SPI_SETFOREGROUNDLOCKTIMEOUT, 0, 0, (uint)(NativeMethods.SPIF.SPIF_UPDATEINIFILE | NativeMethods.SPIF.SPIF_SENDCHANGE));
             NativeMethods.SetForegroundWindow(form.Handle);
             // Puts the saved timeout back. Both set calls update the user profile and broadcast
             // the change, so without this the timeout would stay at zero.

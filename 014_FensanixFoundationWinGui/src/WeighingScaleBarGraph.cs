@@ -153,8 +153,8 @@ namespace Fensanix.Foundation.WinGui
             {
                 if (this.m_barMax != this.m_barMin)
                 {
-                    int tolLeft = (int)((double)width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
-                    int tolRight = (int)((double)width * (this.m_barTargets[i].UpperTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
+                    int tolLeft = (int)(width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
+                    int tolRight = (int)(width * (this.m_barTargets[i].UpperTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
                     // Tolerance bands are drawn before the bar, so the bar covers them up to the
                     // current reading.
                     e.Graphics.FillRectangle(
@@ -189,7 +189,7 @@ namespace Fensanix.Foundation.WinGui
             // Maps BarPos to pixels, rounded to nearest. With BarMin 0, BarMax 100 and an inner
             // width of 778, BarPos 50 gives 389. The result is clamped to -1..width, so below
             // BarMin the fill is zero wide and above BarMax it spans the full width.
-            int pos = Math.Max(-1, Math.Min((int)((double)width * (this.m_barPos - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5), width));
+            int pos = Math.Max(-1, Math.Min((int)(width * (this.m_barPos - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5), width));
             e.Graphics.FillRectangle(
                 brush,
                 left,
@@ -202,9 +202,9 @@ namespace Fensanix.Foundation.WinGui
             {
                 if (this.m_barMax != this.m_barMin)
                 {
-                    int tolLeft = (int)((double)width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
-                    int setpoint = (int)((double)width * (this.m_barTargets[i].SetPoint - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
-                    int tolRight = (int)((double)width * (this.m_barTargets[i].UpperTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
+                    int tolLeft = (int)(width * (this.m_barTargets[i].LowerTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
+                    int setpoint = (int)(width * (this.m_barTargets[i].SetPoint - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
+                    int tolRight = (int)(width * (this.m_barTargets[i].UpperTolerance - this.m_barMin) / (this.m_barMax - this.m_barMin) + 0.5);
 
                     // Labels and tick marks are drawn after the bar so they stay visible on top of
                     // it.
