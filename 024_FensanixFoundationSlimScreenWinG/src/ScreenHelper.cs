@@ -125,7 +125,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                                 {
                                     // With a variable GTIN the measured amount is added rather
                                     // than set, and GoForward stays false.
-                                    sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, (BarcodeContainer)barcodeContainer, 1).Value;
+                                    sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, barcodeContainer, 1).Value;
                                 }
                             }
                             else
@@ -177,7 +177,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                             // instead.
                             if (barcodeContainer.GS1DataObject != null && !string.IsNullOrEmpty(barcodeContainer.GS1DataObject.VariableGTIN) && itemBarcode == barcodeProductID)
                             {
-                                sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, (BarcodeContainer)barcodeContainer, 1).Value;
+                                sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, barcodeContainer, 1).Value;
 
                             }
                             else if (barcodesAndUomQuantities != null && barcodesAndUomQuantities.ContainsKey(barcodeProductID))
@@ -232,7 +232,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui
                                         // dictionary pack sizes are not used here.
                                         if (!string.IsNullOrEmpty(gs1Data.VariableGTIN))
                                         {
-                                            sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, (BarcodeContainer)barcodeContainer, 1).Value;
+                                            sqResult.QuantityToIncrement = BarcodeHelper.GetQuantityForMeasureType(gs1WeightAI, barcodeContainer, 1).Value;
                                         }
                                         else
                                         {
