@@ -292,7 +292,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 					else
 					{
 						//the grid row itself was requested, so send back the whole row
-						m_replyChannel.RowSelected((DataRow) ((DataRowView) m_dgProduct.DataGridView.SelectedRows[0].DataBoundItem).Row, this.BarcodeContainerObject);
+						m_replyChannel.RowSelected(((DataRowView) m_dgProduct.DataGridView.SelectedRows[0].DataBoundItem).Row, this.BarcodeContainerObject);
 					}
 				}
 			}

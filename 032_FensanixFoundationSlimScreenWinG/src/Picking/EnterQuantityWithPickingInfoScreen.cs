@@ -410,7 +410,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Picking
             // total. For example, entered 3 and still 10 shows 3 of 10. Without an entered
             // quantity, still-to-pick is shown alone with no total.
             m_nextItemVisualizer.Quantity = m_qtyEntered.HasValue ? m_qtyEntered.Value : m_stillToPick;
-            m_nextItemVisualizer.QuantityTotal = m_qtyEntered.HasValue ? (Nullable<double>)m_stillToPick : null;
+            m_nextItemVisualizer.QuantityTotal = m_qtyEntered.HasValue ? m_stillToPick : null;
             m_nextItemVisualizer.ItemUOM = m_uom;
             m_nextItemVisualizer.ItemDescription = m_itemDescription;
             m_nextItemVisualizer.ItemBarcode = m_itemBarcode;

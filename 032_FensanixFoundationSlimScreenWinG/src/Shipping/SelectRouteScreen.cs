@@ -290,7 +290,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Shipping
 
                 // Reads the DOC_ENTRY cell by column name, so that column must stay in the grid's
                 // data source.
-                m_replyChannel.RouteSelected((int)Convert.ToInt32(m_dgRoute.DataGridView.SelectedRows[0].Cells[KnownDataSets.RouteDataSet.Columns.DOC_ENTRY.Name].Value));
+                m_replyChannel.RouteSelected(Convert.ToInt32(m_dgRoute.DataGridView.SelectedRows[0].Cells[KnownDataSets.RouteDataSet.Columns.DOC_ENTRY.Name].Value));
             }
             else
             {
