@@ -277,7 +277,7 @@ namespace Fensanix.Sbo.Logex.AddOn
                                         // The control is created on the new thread, so its window
                                         // handle belongs to that thread and must only be used from
                                         // there.
-                                        var control = new ProductionOverviewGridControl((SboAddOn)m_parent);
+                                        var control = new ProductionOverviewGridControl(m_parent);
                                         Application.Run(((FormHelper)formHelper).CreateForm(control));
                                     });
                                     // Windows Forms needs a single-threaded apartment for
@@ -378,7 +378,7 @@ namespace Fensanix.Sbo.Logex.AddOn
 
                 t = new Thread(delegate (object formHelper)
                 {
-                    var control = new CycleCountProcessingControl((SboAddOn)m_parent);
+                    var control = new CycleCountProcessingControl(m_parent);
                     Application.Run(((FormHelper)formHelper).CreateForm(control));
                 });
                 t.SetApartmentState(ApartmentState.STA);

@@ -89,32 +89,32 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.Initialize();
             this.FormMode = SboFormMode.Add;
-            this.m_gridPackagingQuantity = (SboGrid) this.Controls.Get<SboGrid>(Definitions.GRID_ID);
+            this.m_gridPackagingQuantity = this.Controls.Get<SboGrid>(Definitions.GRID_ID);
             this.m_gridPackagingQuantity.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.Grid";
-            this.m_packagingQuantityDataTable = (SboDataTable) this.DataTables.Get(Definitions.DATA_TABLE_PACKAGING_QUANTITY_ID);
-            this.m_btnCancel = (SboButton) this.Controls.Get<SboButton>(Definitions.BTN_CANCEL_ID);
+            this.m_packagingQuantityDataTable = this.DataTables.Get(Definitions.DATA_TABLE_PACKAGING_QUANTITY_ID);
+            this.m_btnCancel = this.Controls.Get<SboButton>(Definitions.BTN_CANCEL_ID);
             this.m_btnCancel.Click += new EventHandler<SboButtonEventArgs>(m_btnCancelClick);
             this.m_btnCancel.Enabled = true;
 
-            m_lblItem = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.ITEM_EDIT_TEXT_ID);
+            m_lblItem = this.Controls.Get<SboStaticText>(Definitions.ITEM_EDIT_TEXT_ID);
             m_lblItem.Caption = m_itemCode + " - " + m_itemDescription;
-            m_lblItemLabel = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.ITEM_STATIC_TEXT_ID);
+            m_lblItemLabel = this.Controls.Get<SboStaticText>(Definitions.ITEM_STATIC_TEXT_ID);
             m_lblItemLabel.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.Item";
 
-            m_lblBatch = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BATCH_EDIT_TEXT_ID);
+            m_lblBatch = this.Controls.Get<SboStaticText>(Definitions.BATCH_EDIT_TEXT_ID);
             m_lblBatch.Caption = m_batchNumber;
-            m_lblBatchLabel = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BATCH_STATIC_TEXT_ID);
+            m_lblBatchLabel = this.Controls.Get<SboStaticText>(Definitions.BATCH_STATIC_TEXT_ID);
             m_lblBatchLabel.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.BatchNumber";
 
-            m_lblBatch2 = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BATCH2_EDIT_TEXT_ID);
+            m_lblBatch2 = this.Controls.Get<SboStaticText>(Definitions.BATCH2_EDIT_TEXT_ID);
             m_lblBatch2.Caption = m_batchNumber2;
-            m_lblBatch2Label = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BATCH2_STATIC_TEXT_ID);
+            m_lblBatch2Label = this.Controls.Get<SboStaticText>(Definitions.BATCH2_STATIC_TEXT_ID);
             m_lblBatch2Label.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.BatchNumber2";
 
-            m_lblBestBeforeDate = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BESTBEFORE_EDIT_TEXT_ID);
+            m_lblBestBeforeDate = this.Controls.Get<SboStaticText>(Definitions.BESTBEFORE_EDIT_TEXT_ID);
             // A missing best-before date shows as an empty caption.
             m_lblBestBeforeDate.Caption = m_bestBeforeDate == null ? ""  : ((DateTime)m_bestBeforeDate).ToString(DateTimeHelper.DateTimeFormat);
-            m_lblBestBeforeDateLabel = (SboStaticText)this.Controls.Get<SboStaticText>(Definitions.BESTBEFORE_STATIC_TEXT_ID);
+            m_lblBestBeforeDateLabel = this.Controls.Get<SboStaticText>(Definitions.BESTBEFORE_STATIC_TEXT_ID);
             m_lblBestBeforeDateLabel.LocalizationKey = "Logex.AddOn.ChangePackagingQuantityForm.BestBeforeDate";
 
             this.DisableMenu("1290");
@@ -215,7 +215,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             }
             catch (Exception ex)
             {
-                s_log.Debug((object)ex.Message, ex);
+                s_log.Debug(ex.Message, ex);
                 this.Parent.SetStatusBarMessage(ex.Message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.Error);
             }
         }
@@ -225,7 +225,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         private void SetColumns()
         {
-            this.Parent.ScreenLocalizer.LocalizeSboControl((SboControl) this.m_gridPackagingQuantity);
+            this.Parent.ScreenLocalizer.LocalizeSboControl(this.m_gridPackagingQuantity);
             // Key columns are hidden with width 0 rather than removed, because the OK handler
             // still reads them from the data table.
             this.m_gridPackagingQuantity.Columns[Definitions.GRID_COLUMN_INDEX_ITEM].Width = 0;

@@ -224,7 +224,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 using (TransactionScope scope = TordeniaDbConnection.GetNewTransactionScope())
                 {
                     // store & update credentials globaly
-                    TordeniaOseCompanyProvider oseCompanyProvider = new TordeniaOseCompanyProvider((TordeniaDbConnection)TordeniaDbConnectionMgr.GI.GetOpenDirectConnection(false));
+                    TordeniaOseCompanyProvider oseCompanyProvider = new TordeniaOseCompanyProvider(TordeniaDbConnectionMgr.GI.GetOpenDirectConnection(false));
                     // Only the first company record is updated, so the credentials apply to the
                     // whole company rather than to a single user.
                     var osCompany = oseCompanyProvider.GetFirstBO();

@@ -251,7 +251,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         // The typed price is reset to zero, formatted in the database culture so
                         // that it parses back the same way the calculation parses it.
-                        m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_PRICEBYWEIGHT_COLUMN_ID, e.Row).Value = 0d.ToString(((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo);
+                        m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_PRICEBYWEIGHT_COLUMN_ID, e.Row).Value = 0d.ToString(this.Parent.SboConnection.DbCultureInfo);
                         this.Parent.SetStatusBarMessageLocalized(@"Logex.AddOn.TordeniaInventoryRevaluationForm.Messages.PriceByWeightCalculationNeedsCatchWeightItem");
                         return;
                     }
@@ -273,7 +273,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         // Items valued by serial/batch get their price per weight in the lower
                         // serial/batch grid instead, so the value in this grid is cleared.
-                        m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_PRICEBYWEIGHT_COLUMN_ID, e.Row).Value = 0d.ToString(((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo);
+                        m_informArrayMatrix.GetCell<SboMatrixEditTextCell>(Defs.INFORM_ARRAY_PRICEBYWEIGHT_COLUMN_ID, e.Row).Value = 0d.ToString(this.Parent.SboConnection.DbCultureInfo);
                         this.Parent.SetStatusBarMessageLocalized(@"Logex.AddOn.TordeniaInventoryRevaluationForm.Messages.SetPriceByWeightInSnbGrid");
                         return;
                     }
@@ -407,7 +407,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (new Freezer(this))
             {
-                CultureInfo cultureInfo = ((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo;
+                CultureInfo cultureInfo = this.Parent.SboConnection.DbCultureInfo;
                 // Text that does not parse in the database culture leaves the new cost unchanged,
                 // and no message is shown.
                 if (double.TryParse(priceByWeightStr, NumberStyles.Number, cultureInfo, out double priceByWeight))
@@ -460,7 +460,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (new Freezer(this))
             {
-                CultureInfo cultureInfo = ((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo;
+                CultureInfo cultureInfo = this.Parent.SboConnection.DbCultureInfo;
                 if (double.TryParse(priceByWeightStr, NumberStyles.Number, cultureInfo, out double priceByWeight))
                 {
                     int realSelectedRow = m_informArrayMatrix.GetRealSelectedRow(this);
@@ -507,7 +507,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             using (new Freezer(this))
             {
-                CultureInfo cultureInfo = ((TordeniaDbConnection)this.Parent.SboConnection).DbCultureInfo;
+                CultureInfo cultureInfo = this.Parent.SboConnection.DbCultureInfo;
                 if (double.TryParse(priceByWeightStr, NumberStyles.Number, cultureInfo, out double priceByWeight))
                 {
                     int realSelectedRow = m_informArrayMatrix.GetRealSelectedRow(this);

@@ -498,7 +498,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // while "0", "-1", "" or text all give null.
                 if (Int32.TryParse(_docNum, out _docNumInt))
                 {
-                    _adjustFrm.SalesDocEntry = _docNumInt <= 0 ? (int?)null : _docNumInt;
+                    _adjustFrm.SalesDocEntry = _docNumInt <= 0 ? null : _docNumInt;
                 }
                 else
                 {

@@ -355,8 +355,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				m_itemsMatrix.FlushToDataSource();
 
-				string itemCode = (string)e.SelectedCodeValue;
-				string itemName = (string)e.SelectedNameValue;
+				string itemCode = e.SelectedCodeValue;
+				string itemName = e.SelectedNameValue;
 
 				m_itemsDataTable.SetValue("ItemCode", e.Row - 1, itemCode);
 				m_itemsDataTable.SetValue("Dscription", e.Row - 1, itemName);

@@ -331,10 +331,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_lblMoveOrderType.Caption = "Move order type";
             
             m_lblMoveOrderType.LocalizationKey = "Logex.AddOn.MoveOrderForm.LblMoveOrderType";
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Move).ToString(), "Logex.AddOn.MoveOrderType." + 'M', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.WarehouseTransfer).ToString(), "Logex.AddOn.MoveOrderType." + 'W', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Replenish).ToString(), "Logex.AddOn.MoveOrderType." + 'R', (Localizer)Parent.ScreenLocalizer);
-            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.PutAway).ToString(), "Logex.AddOn.MoveOrderType." + 'A', (Localizer)Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Move).ToString(), "Logex.AddOn.MoveOrderType." + 'M', Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.WarehouseTransfer).ToString(), "Logex.AddOn.MoveOrderType." + 'W', Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.Replenish).ToString(), "Logex.AddOn.MoveOrderType." + 'R', Parent.ScreenLocalizer);
+            m_cmbMoveOrderType.ValidValues.AddLocalizedDescription(((int)TordeniaMoveOrderType.PutAway).ToString(), "Logex.AddOn.MoveOrderType." + 'A', Parent.ScreenLocalizer);
             top += Definitions.NEXT_CONTROL_HEIGHT;
             
             // Whs from - combo
@@ -396,14 +396,14 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_okButton = Controls.Add<SboButton>(Definitions.OK_BUTTON_ID);
             m_okButton.Location = new Point(Definitions.LEFT_STATIC, Size.Height - 60);
             m_okButton.Size = new Size(65, 19);
-            ((SboButtonBase)m_okButton).Click += new EventHandler<SboButtonEventArgs>(m_okButton_Click);
+            m_okButton.Click += new EventHandler<SboButtonEventArgs>(m_okButton_Click);
             this.DefButton = Definitions.OK_BUTTON_ID;
 
             // Cancel button                        
             m_cancelButton = Controls.Add<SboButton>(Definitions.CANCEL_BUTTON_ID);
             m_cancelButton.Location = new Point(80, m_okButton.Top);
             m_cancelButton.Size = new Size(65, 19);
-            ((SboButtonBase)m_cancelButton).Click += new EventHandler<SboButtonEventArgs>(m_cancelButton_Click);
+            m_cancelButton.Click += new EventHandler<SboButtonEventArgs>(m_cancelButton_Click);
 
             m_itemChooseFromList = this.ChooseFromLists.Add(Definitions.ITEM_CODE_CHOOSE_FROM_LIST_ID, SboBusinessObjectType.Items, false);
             // This restricts the item list to inventory items. When item groups are visible, it
@@ -545,9 +545,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_itemsMatrixStockLevelColumn.Editable = false;
             m_itemsMatrixStockLevelColumn.RightJustified = false;
             m_itemsMatrixStockLevelColumn.DisplayValidValueDescription = true;
-            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('D'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'D', (Localizer)this.Parent.ScreenLocalizer);
-            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('I'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'I', (Localizer)this.Parent.ScreenLocalizer);
-            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('M'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'M', (Localizer)this.Parent.ScreenLocalizer);
+            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('D'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'D', this.Parent.ScreenLocalizer);
+            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('I'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'I', this.Parent.ScreenLocalizer);
+            m_itemsMatrixStockLevelColumn.ValidValues.AddLocalizedDescription('M'.ToString(), "Logex.AddOn.MoveOrderStockLevel." + 'M', this.Parent.ScreenLocalizer);
 
             // Remarks edit
             top = 5;
@@ -588,7 +588,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                        
                         // Each priority's Sequence is the combo value. SaveFormData converts it
                         // back with Convert.ToInt32, so the values must stay numeric.
-                        m_priorityComboBox.ValidValues.AddLocalizedDescription(tordeniaPriority.Sequence.ToString(), "TordeniaPriority." + tordeniaPriority.Sequence.ToString(), (Localizer)this.Parent.ScreenLocalizer, tordeniaPriority.Name);
+                        m_priorityComboBox.ValidValues.AddLocalizedDescription(tordeniaPriority.Sequence.ToString(), "TordeniaPriority." + tordeniaPriority.Sequence.ToString(), this.Parent.ScreenLocalizer, tordeniaPriority.Name);
                        
                     }
 
@@ -641,7 +641,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // read here. They take effect only when set before Initialize runs.
                     if (CurrentMoveOrderDocEntry.HasValue)
                     {
-                        using (TordeniaMoveOrder moveOrder = ((TordeniaDocumentProvider<TordeniaMoveOrder, TordeniaMoveOrderLine>)new TordeniaMoveOrderProvider(dbConn)).GetBO(CurrentMoveOrderDocEntry.Value))
+                        using (TordeniaMoveOrder moveOrder = new TordeniaMoveOrderProvider(dbConn).GetBO(CurrentMoveOrderDocEntry.Value))
                         {
                             if (moveOrder != null)
                             {
@@ -1189,7 +1189,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TordeniaDbConnection transactionalConn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    using (var bo = ((TordeniaDocumentProvider<TordeniaMoveOrder, TordeniaMoveOrderLine>)new TordeniaMoveOrderProvider(transactionalConn)).GetBO(docEntry))
+                    using (var bo = new TordeniaMoveOrderProvider(transactionalConn).GetBO(docEntry))
                     {
                         if (bo != null)
                         {
@@ -1336,7 +1336,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             {
                                 if (tempMove.DocEntry.HasValue)
                                 {
-                                    bo = ((TordeniaDocumentProvider<TordeniaMoveOrder, TordeniaMoveOrderLine>)provider).GetBO(tempMove.DocEntry.Value);
+                                    bo = provider.GetBO(tempMove.DocEntry.Value);
                                     // This is an optimistic concurrency check. The order is read
                                     // again inside this transaction, and its Version is compared
                                     // with the one held since the form loaded it. A mismatch
@@ -1738,7 +1738,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         SboApplicationHelper.AddMenuItem(this.InternalSboApplicationObject,
                                                         editItem,
                                                         "TORDENIA_0042",
-                                                        LocalizerHelper.GetMessage((Localizer)this.Parent.ScreenLocalizer,
+                                                        LocalizerHelper.GetMessage(this.Parent.ScreenLocalizer,
                                                                     "Logex.AddOn.MoveOrderForm.Menu.Duplicate"),
                                                         BoMenuType.mt_STRING);
                         return;

@@ -214,42 +214,42 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 switch ((OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)openDocumentsScreenDocumentType)
                 {
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Container:
-                        m_resultsDataTableContainer = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_CONTAINER);
+                        m_resultsDataTableContainer = DataTables.Add(Definitions.DATA_TABLE_ID_CONTAINER);
 
-                        m_resultsGridContainer = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_CONTAINER);
+                        m_resultsGridContainer = Controls.Add<SboGrid>(Definitions.GRID_ID_CONTAINER);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridContainer, m_resultsDataTableContainer));
 
                         break;
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.WeighOrder:
-                        m_resultsDataTableWeighOrder = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_WEIGH_ORDER);
+                        m_resultsDataTableWeighOrder = DataTables.Add(Definitions.DATA_TABLE_ID_WEIGH_ORDER);
 
-                        m_resultsGridWeighOrder = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_WEIGH_ORDER);
+                        m_resultsGridWeighOrder = Controls.Add<SboGrid>(Definitions.GRID_ID_WEIGH_ORDER);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridWeighOrder, m_resultsDataTableWeighOrder));
 
                         break;
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.MoveOrder:
-                        m_resultsDataTableMoves = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_MOVES);
+                        m_resultsDataTableMoves = DataTables.Add(Definitions.DATA_TABLE_ID_MOVES);
 
-                        m_resultsGridMoves = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_MOVES);
+                        m_resultsGridMoves = Controls.Add<SboGrid>(Definitions.GRID_ID_MOVES);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridMoves, m_resultsDataTableMoves));
 
                         break;
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickList:
-                        m_resultsDataTablePickList = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_PICK_LIST);
+                        m_resultsDataTablePickList = DataTables.Add(Definitions.DATA_TABLE_ID_PICK_LIST);
 
-                        m_resultsGridPickList = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_PICK_LIST);
+                        m_resultsGridPickList = Controls.Add<SboGrid>(Definitions.GRID_ID_PICK_LIST);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridPickList, m_resultsDataTablePickList));
 
                         break;
 
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickListProposal:
-                        m_resultsDataTablePickListProposal = (SboDataTable) DataTables.Add(Definitions.DATA_TABLE_ID_PICK_LIST_PROPOSAL);
+                        m_resultsDataTablePickListProposal = DataTables.Add(Definitions.DATA_TABLE_ID_PICK_LIST_PROPOSAL);
 
-                        m_resultsGridPickListProposal = (SboGrid) Controls.Add<SboGrid>(Definitions.GRID_ID_PICK_LIST_PROPOSAL);
+                        m_resultsGridPickListProposal = Controls.Add<SboGrid>(Definitions.GRID_ID_PICK_LIST_PROPOSAL);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridPickListProposal, m_resultsDataTablePickListProposal));
 
@@ -259,9 +259,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                  
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.TordeniaSalesShipping:
-                        m_resultsDataTableTordeniaSalesShipping = (SboDataTable)DataTables.Add(Definitions.DATA_TABLE_ID_TORDENIA_SALES_SHIPPING);
+                        m_resultsDataTableTordeniaSalesShipping = DataTables.Add(Definitions.DATA_TABLE_ID_TORDENIA_SALES_SHIPPING);
 
-                        m_resultsGridTordeniaSalesShipping = (SboGrid)Controls.Add<SboGrid>(Definitions.GRID_ID_TORDENIA_SALES_SHIPPING);
+                        m_resultsGridTordeniaSalesShipping = Controls.Add<SboGrid>(Definitions.GRID_ID_TORDENIA_SALES_SHIPPING);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid, SboDataTable>(m_resultsGridTordeniaSalesShipping, m_resultsDataTableTordeniaSalesShipping));
 
@@ -270,9 +270,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     #endregion
 
                     case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.Route:
-                        m_resultsDataTableRoute = (SboDataTable) DataTables.Add(Definitions.DATA_TABLE_ID_ROUTE);
+                        m_resultsDataTableRoute = DataTables.Add(Definitions.DATA_TABLE_ID_ROUTE);
 
-                        m_resultsGridRoute = (SboGrid) Controls.Add<SboGrid>(Definitions.GRID_ID_ROUTE);
+                        m_resultsGridRoute = Controls.Add<SboGrid>(Definitions.GRID_ID_ROUTE);
 
                         m_listOfGrids.Add(openDocumentsScreenDocumentType.ToString(), new KeyValuePair<SboGrid,SboDataTable>(m_resultsGridRoute, m_resultsDataTableRoute));
 
@@ -1288,7 +1288,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         var row = m_resultsGridCurrent.GetDataTableRowIndex(e.Row);
                         // The value comes from the clicked column, not always from DocEntry. That
                         // is how the RouteKey and RouteLineDocEntry links open routes.
-                        int docEntry = Convert.ToInt32(m_resultsDataTableCurrent.GetValue(e.ColumnID, (int) row));
+                        int docEntry = Convert.ToInt32(m_resultsDataTableCurrent.GetValue(e.ColumnID, row));
                         OpenDocumentsScreenController.OpenDocumentsScreenDocumentType documentType =
                                                     (OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)
                                         Convert.ToInt32(this.m_documentTypeComboBox.Selected.Value);
@@ -1303,7 +1303,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 {
                                     // For pick lists, the column decides the form: DocEntry opens
                                     // the pick list, and RouteKey opens the route.
-                                    TordeniaFormFactory.Me.CreateTordeniaPickListForm(this, (ArchiveUse?)null, docEntry);
+                                    TordeniaFormFactory.Me.CreateTordeniaPickListForm(this, null, docEntry);
                                 }
 
                                 if (String.Compare(e.ColumnID, "RouteKey", StringComparison.Ordinal) == 0)
@@ -1315,7 +1315,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                             case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickListProposal:
                                 if (String.Compare(e.ColumnID, "DocEntry", StringComparison.Ordinal) == 0)
                                 {
-                                    TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(this, (ArchiveUse?)null, docEntry);
+                                    TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(this, null, docEntry);
                                 }
 
                                 if (String.Compare(e.ColumnID, "RouteLineDocEntry", StringComparison.Ordinal) == 0)
@@ -1433,7 +1433,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // The DocEntry column of the current data table gives the document. The grid
                     // row stored in OnRightClick is mapped to its data table row first.
                     var row = m_resultsGridCurrent.GetDataTableRowIndex(m_rightClickRowNumber);
-                    int docEntryToClose = Convert.ToInt32(m_resultsDataTableCurrent.GetValue("DocEntry", (int) row));
+                    int docEntryToClose = Convert.ToInt32(m_resultsDataTableCurrent.GetValue("DocEntry", row));
                     OpenDocumentsScreenController.OpenDocumentsScreenDocumentType documentType = (OpenDocumentsScreenController.OpenDocumentsScreenDocumentType)Convert.ToInt32(this.m_documentTypeComboBox.Selected.Value);
                     using (TordeniaDbConnection dbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                     {

@@ -520,9 +520,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         col = grid.Columns[i];
                         ((SboGridComboBoxColumn)col).DisplayValidValueDescription = true;
                         ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(17.ToString(),
-                            string.Format("SboObjectType.{0}", 17), (Localizer)Parent.ScreenLocalizer);
+                            string.Format("SboObjectType.{0}", 17), Parent.ScreenLocalizer);
                         ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(13.ToString(),
-                            string.Format("SboObjectType.{0}", 13), (Localizer)Parent.ScreenLocalizer);
+                            string.Format("SboObjectType.{0}", 13), Parent.ScreenLocalizer);
                         break;
                     case ("DocDueDate"):
                         // this is a column with dates in it
@@ -705,7 +705,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
         private void InitializeGrid()
         {
-            TordeniaSalesOrderProvider provider = new TordeniaSalesOrderProvider((TordeniaDbConnection)Parent.SboConnection);
+            TordeniaSalesOrderProvider provider = new TordeniaSalesOrderProvider(Parent.SboConnection);
             string query = provider.GetOpenSalesOrdersQuery(m_warehouse);
 
             // The provider returns several statements joined by a line holding only GO, with CRLF

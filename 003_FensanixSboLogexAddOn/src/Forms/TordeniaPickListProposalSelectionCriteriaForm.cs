@@ -285,7 +285,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 m_customerUserDataSource.Value = e.SelectedCodeValue;
 
-                SboSalesOrderProvider soProvider = new SboSalesOrderProvider((TordeniaDbConnection)Parent.SboConnection);
+                SboSalesOrderProvider soProvider = new SboSalesOrderProvider(Parent.SboConnection);
                 m_shipToAddressComboBox.ValidValues.Clear();
                 m_shipToAddressList.Clear();
                 using (SboGetDistinctShipToAddressesForCustomerView view = soProvider.GetDistinctShipToAddressesForCustomer(m_customerUserDataSource.Value))

@@ -195,7 +195,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_cmbPrinter.DisplayValidValueDescription = true;
             // Must be set before the loaders below: LoadLabelLayoutComboBox casts it to
             // CultureInfo, and the matrix values are parsed and formatted with it.
-            m_fmtProvDb = ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo;
+            m_fmtProvDb = Parent.SboConnection.DbCultureInfo;
 
             LoadLabelLayoutComboBox();
             LoadPrinterComboBox();
@@ -988,7 +988,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (m_companyInfo == null)
             {
-                TordeniaOseCompanyProvider provider = new TordeniaOseCompanyProvider((TordeniaDbConnection)Parent.SboConnection);
+                TordeniaOseCompanyProvider provider = new TordeniaOseCompanyProvider(Parent.SboConnection);
                 m_companyInfo = provider.GetCompanyInfo();
             }
 

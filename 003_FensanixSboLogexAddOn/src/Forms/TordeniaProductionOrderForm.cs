@@ -1278,7 +1278,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 							// The best-before value is read from the data source in the fixed
 							// yyyyMMdd layout with invariant culture. The earlier empty check
 							// guarantees it is present whenever it is parsed here.
-							DateTime? bestBeforeDate = itemInfo.HasBestBeforeDate ? DateTime.ParseExact(bestBefore, "yyyyMMdd", m_fmtProvDb) : (DateTime?)null;
+							DateTime? bestBeforeDate = itemInfo.HasBestBeforeDate ? DateTime.ParseExact(bestBefore, "yyyyMMdd", m_fmtProvDb) : null;
 							itemTransactionalInfoKey = tordeniaItemTransactionalInfoProviderBase.GetCreateItemTransactionalInfoKey(itemCode, lotNumber, serialBatchNumber, bestBeforeDate);
 						}
 						TordeniaAdvanceShippingNoticeProvider tordeniaAdvanceShippingNoticeProvider = new TordeniaAdvanceShippingNoticeProvider(dbConn);
@@ -1696,7 +1696,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			if (e.BeforeAction)
 			{
-				if (m_cmbStepList.Selected != null && !string.IsNullOrEmpty(m_cmbStepList.Selected.Value) && m_isLoaded && double.TryParse(m_plannedQuantityEditText.Value, NumberStyles.Float, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, out var val))
+				if (m_cmbStepList.Selected != null && !string.IsNullOrEmpty(m_cmbStepList.Selected.Value) && m_isLoaded && double.TryParse(m_plannedQuantityEditText.Value, NumberStyles.Float, Parent.SboConnection.DbCultureInfo, out var val))
 				{
 					DialogResult dialogResult = DialogResult.Yes;
 					// Confirmation is asked only when row 1 already has an item and an optional
@@ -1712,7 +1712,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					}
 				}
 			}
-			else if (m_cmbStepList.Selected != null && !string.IsNullOrEmpty(m_cmbStepList.Selected.Value) && m_isLoaded && double.TryParse(m_plannedQuantityEditText.Value, NumberStyles.Float, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, out var quantity))
+			else if (m_cmbStepList.Selected != null && !string.IsNullOrEmpty(m_cmbStepList.Selected.Value) && m_isLoaded && double.TryParse(m_plannedQuantityEditText.Value, NumberStyles.Float, Parent.SboConnection.DbCultureInfo, out var quantity))
 			{
 				FillMatrixLinesWithStepList(quantity);
 			}
@@ -1845,7 +1845,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 							// ChildNum. When there are more rows than BOM lines, the last BOM line
 							// is reused: three rows against two lines map to lines 1, 2, 2.
 							object bomValue = bomLines[Math.Min(occurrence, bomLines.Length) - 1][columnId];
-							string bomValueText = Convert.ToString(bomValue, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo);
+							string bomValueText = Convert.ToString(bomValue, Parent.SboConnection.DbCultureInfo);
 							// xmlNodeList is zero-based while matrix rows start at 1, so matrix row
 							// j is XML row j - 1. This mapping must be kept in step with the row
 							// loop.

@@ -545,7 +545,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                   }
                   else
                   {
-                     previousStepList = productionOrderStepListProvider.GetPreviousBO(((TordeniaDataInternalKey)this.CurrentStepList).InternalKey.ToString());;
+                     previousStepList = productionOrderStepListProvider.GetPreviousBO(this.CurrentStepList.InternalKey.ToString());;
                   }
 
                   if (previousStepList != null)
@@ -585,7 +585,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                   }
                   else
                   {
-                     nextStepList = productionOrderStepListProvider.GetNextBO(((TordeniaDataInternalKey)this.CurrentStepList).InternalKey.ToString());;
+                     nextStepList = productionOrderStepListProvider.GetNextBO(this.CurrentStepList.InternalKey.ToString());;
                   }
 
                   if (nextStepList != null)
@@ -786,7 +786,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                TordeniaProductionOrderStepListProvider provider = new TordeniaProductionOrderStepListProvider(connection);
                // Each load replaces the lines table with a fresh one, so unsaved line edits are
                // dropped.
-               using (var allLines = provider.GetAllStepListLines(((TordeniaDataInternalKey)stepList).InternalKey))
+               using (var allLines = provider.GetAllStepListLines(stepList.InternalKey))
                {
                   this.CurrentStepListLines = SboRecordsetHelper.ConvertRecordsetToDataSet(s_log, allLines).Tables[0];
 
@@ -851,7 +851,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                      // The break skips the lines just added above.
                      foreach (TordeniaProductionOrderStepListLine line in this.CurrentStepList.Lines)
                      {
-                        int? internalKey = ((TordeniaBusinessObjectLine)line).InternalKey;
+                        int? internalKey = line.InternalKey;
                         if (internalKey == null)
                         {
                            // all lines with internal key has been proceesed so we can exit

@@ -31,7 +31,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// </summary>
         protected override void SetParentSboForm(SboForm sboForm)
         {
-            ((TordeniaStandardControlForm)m_dotNetForm).ParentSboForm = (SboForm)sboForm;
+            ((TordeniaStandardControlForm)m_dotNetForm).ParentSboForm = sboForm;
         }
 
         public TordeniaProductionOverviewSboForm(SboAddOn parent, string formUID, SboForm parentForm, params object[] winFormInstanceParams)

@@ -229,7 +229,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 m_stepList = "2";
                 // The business object is disposed once the header fields are filled. Its values
                 // are copied into the edit texts, so they stay after disposal.
-                using (var step = new TordeniaProductionOrderStepListProvider((TordeniaDbConnection)Parent.SboConnection).GetBO(m_stepList))
+                using (var step = new TordeniaProductionOrderStepListProvider(Parent.SboConnection).GetBO(m_stepList))
                 {
 
                     m_itemCodeEditText.Value = step.ParentItemCode;
@@ -237,7 +237,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // The query is built with the connection's culture and database tool, so the SQL
                 // matches the connected database type.
-                var query = SboCommands.GetQueryGetAllProductionSteps(m_stepList, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, ((TordeniaDbConnection)Parent.SboConnection).DbTool);
+                var query = SboCommands.GetQueryGetAllProductionSteps(m_stepList, Parent.SboConnection.DbCultureInfo, Parent.SboConnection.DbTool);
 
                     // Running the query only fills the data table. The matrix shows nothing until
                     // it is loaded from the data source.

@@ -81,7 +81,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int docEntry;
                 // An empty or non-numeric DocEntry means the document is not saved yet, so there
                 // is nothing to link serial numbers to.
-                if (!int.TryParse(DBDataSources.Get("OPDN").GetValue((object)Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
+                if (!int.TryParse(DBDataSources.Get("OPDN").GetValue(Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
                 {
                     return;
                 }
@@ -137,7 +137,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int docEntry;
                 // Without a numeric DocEntry there is no document to report on, so the click does
                 // nothing.
-                if (!int.TryParse(DBDataSources.Get("OPDN").GetValue((object)Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
+                if (!int.TryParse(DBDataSources.Get("OPDN").GetValue(Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
                 {
                     return;
                 }
@@ -153,7 +153,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             // A new, unsaved delivery has no DocEntry yet, so printing is turned off and the
             // serial number check is skipped.
-            if (string.IsNullOrEmpty(DBDataSources.Get("OPDN").GetValue((object) Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0)))
+            if (string.IsNullOrEmpty(DBDataSources.Get("OPDN").GetValue(Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0)))
             {
                 m_printPurchaseDeliveryDocument.Enabled = false;
                 return;
@@ -162,7 +162,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             m_printPurchaseDeliveryDocument.Enabled = true;
 
             int docEntry;
-            if (int.TryParse(DBDataSources.Get("OPDN").GetValue((object)Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
+            if (int.TryParse(DBDataSources.Get("OPDN").GetValue(Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
             {
                 using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                 {

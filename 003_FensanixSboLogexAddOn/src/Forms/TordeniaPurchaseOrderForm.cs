@@ -79,7 +79,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             using (new Freezer(this))
             {
                 int docEntry;
-                if (!int.TryParse(DBDataSources.Get("OPOR").GetValue((object)Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
+                if (!int.TryParse(DBDataSources.Get("OPOR").GetValue(Definitions.DOC_ENTRY_DATA_TABLE_INDEX, 0), out docEntry))
                 {
                     return;
                 }

@@ -570,7 +570,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                     // The duplicate-weekday check runs only when a weekday is set; templates
                     // without a weekday never warn.
-                    int? weekday = this.CurrentRouteTemplate.Weekday != null ? (int?)this.CurrentRouteTemplate.Weekday : null;
+                    int? weekday = this.CurrentRouteTemplate.Weekday != null ? this.CurrentRouteTemplate.Weekday : null;
                     if (weekday != null)
                     {
                         using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Sbo))
@@ -701,7 +701,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // Values are DayOfWeek numbers, 0 for Sunday to 6 for Saturday, as added in
                 // Initialize.
-                this.CurrentRouteTemplate.Weekday = (short?)Convert.ToInt16(this.m_weekdayComboBox.Selected.Value);
+                this.CurrentRouteTemplate.Weekday = Convert.ToInt16(this.m_weekdayComboBox.Selected.Value);
             }
         }
 
@@ -725,7 +725,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 {
                     // The same duplicate check as for customer selection, this time for the newly
                     // chosen ship-to code against the row's existing customer.
-                    int? weekday = this.CurrentRouteTemplate.Weekday != null ? (int?)this.CurrentRouteTemplate.Weekday : null;
+                    int? weekday = this.CurrentRouteTemplate.Weekday != null ? this.CurrentRouteTemplate.Weekday : null;
 
                     int selectedRow = this.m_stopsMatrix.GetFirstSelectedMatrixRow();
                     int sequence = (int)this.m_stopsDataTable.GetValue(Definitions.DATA_TABLE_COLUMN_1_ID, selectedRow);
@@ -1595,7 +1595,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // changes and the header add or update commit or roll back together.
                         using (TransactionScope transaction = TordeniaDbConnection.GetNewTransactionScope())
                         {
-                            ((System.Data.Common.DbConnection)this.Parent.SboConnection).EnlistTransaction(Transaction.Current);
+                            this.Parent.SboConnection.EnlistTransaction(Transaction.Current);
 
                             // Get the provider for business objects.
                             TordeniaRouteTemplateProvider provider = new TordeniaRouteTemplateProvider(this.Parent.SboConnection);

@@ -199,7 +199,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				double parsedLeft;
 				// When parsing fails, parsedLeft is 0. A blank or unreadable quantity therefore
 				// counts as zero in the comparison below.
-				double.TryParse(quantityLeftCell.Value, System.Globalization.NumberStyles.Float, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, out parsedLeft);
+				double.TryParse(quantityLeftCell.Value, System.Globalization.NumberStyles.Float, Parent.SboConnection.DbCultureInfo, out parsedLeft);
 				if (activeRowNumber > 0)
 				{
 					// The secondary grid is read with the lines grid's quantity and item-code
@@ -207,7 +207,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					// their rows aligned.
 					SboMatrixEditTextCell quantityRightCell = m_secondaryMatrix.GetCell<SboMatrixEditTextCell>(m_linesMatrixQuantityColumnID, activeRowNumber);
 					double parsedRight;
-					double.TryParse(quantityRightCell.Value, System.Globalization.NumberStyles.Float, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, out parsedRight);
+					double.TryParse(quantityRightCell.Value, System.Globalization.NumberStyles.Float, Parent.SboConnection.DbCultureInfo, out parsedRight);
 					SboMatrixEditTextCell itemCodeRightCell = m_secondaryMatrix.GetCell<SboMatrixEditTextCell>(m_linesMatrixItemCodeColumnID, activeRowNumber);
 					if (!string.IsNullOrEmpty(itemCodeRightCell.Value))
 					{

@@ -82,7 +82,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
 			using (new Freezer(this))
 			{
-				var query = SboCommands.GetSerialNumbersNotLinkedInStockFreeByItemBatchNumberLuid(((TordeniaDbConnection)Parent.SboConnection).DbTool, m_itemCode, m_batchNumber, m_luid);
+				var query = SboCommands.GetSerialNumbersNotLinkedInStockFreeByItemBatchNumberLuid(Parent.SboConnection.DbTool, m_itemCode, m_batchNumber, m_luid);
 				m_grid.SboDataTable.ExecuteQuery(query);
 				// InternalKey stays in the data table for row comparison but is hidden from the
 				// user.

@@ -970,7 +970,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             // Company info is read once and kept for the life of the form.
             if (this.m_companyInfo == null)
             {
-                var oseCompanyProvider = new TordeniaOseCompanyProvider((TordeniaDbConnection)this.Parent.SboConnection);
+                var oseCompanyProvider = new TordeniaOseCompanyProvider(this.Parent.SboConnection);
                 m_companyInfo = oseCompanyProvider.GetCompanyInfo();
             }
             return m_companyInfo;

@@ -138,7 +138,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
                 this.m_codeEditText.UserDataSource.Value = this.m_serialNumberPoolBO.Code;
                 this.m_sortingSequenceEditText.UserDataSource.Value = Convert.ToString(this.m_serialNumberPoolBO.SortingSequence);
                 this.m_itemCodeEditText.UserDataSource.Value = this.m_serialNumberPoolBO.ItemCode;
-                TordeniaItemProvider itemProv = new TordeniaItemProvider((TordeniaDbConnection)this.Parent.SboConnection);
+                TordeniaItemProvider itemProv = new TordeniaItemProvider(this.Parent.SboConnection);
                 this.m_itemNameEditText.UserDataSource.Value = itemProv.GetBO(this.m_serialNumberPoolBO.ItemCode).ItemName;
                 this.m_docStatusComboBox.UserDataSource.Value = Convert.ToString(new TordeniaDocumentStatusConvertor().ConvertBOPropertyToColumn(m_serialNumberPoolBO.DocStatus));
             }
@@ -197,7 +197,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
         }
 
         private string GetWhereClauseForFind() {
-            DbQueryBuilder clauseBuilder = ((TordeniaDbConnection)this.Parent.SboConnection).DbTool.GetQueryBuilder();
+            DbQueryBuilder clauseBuilder = this.Parent.SboConnection.DbTool.GetQueryBuilder();
             if (!string.IsNullOrEmpty(this.m_codeEditText.SboEditText.Value)) {
                 // A '*' typed by the user becomes the SQL wildcard, and a trailing '%' makes the
                 // filter a prefix match. For example, "AB*1" becomes LIKE 'AB%1%'.
@@ -228,7 +228,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms {
         }
 
         private void ShowChooseFromList() {
-            string query = SboCommands.GetSerialNumberPoolsByWhere(((TordeniaDbConnection)Parent.SboConnection).DbTool, this.GetWhereClauseForFind());
+            string query = SboCommands.GetSerialNumberPoolsByWhere(Parent.SboConnection.DbTool, this.GetWhereClauseForFind());
             // The list is keyed on the Code column. The selected value is passed back to
             // LoadFormDataByCode.
             TordeniaChooseFromListForm listOfDocuments = new TordeniaChooseFromListForm(this.Parent, this, "Logex.AddOn.Forms.ListOfSerialNumberPools", query, "Code", this.LoadFormDataByCode, ChooseFromListColumnLocalizationKeys);

@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 // If AddOn is not an SboAddOn, m_sboAddOn stays null and the tree is set up with
                 // null.
-                m_sboAddOn = m_parameters.AddOn as SboAddOn;
+                m_sboAddOn = m_parameters.AddOn;
             }
 
             // Must run after InitializeComponent, which creates m_traceabilityMain.

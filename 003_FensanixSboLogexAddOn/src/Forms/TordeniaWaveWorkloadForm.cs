@@ -631,16 +631,16 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // get matrix columns
                 this.m_matrixWaveStatusColumn = this.m_matrixWaves.Columns.Get<SboMatrixComboBoxColumn>(Definitions.COLUMN_WAVE_STATUS);
-                this.m_matrixWaveStatusColumn.ValidValues.AddLocalizedDescription("O", "Logex.AddOn.TordeniaWaveWorkloadForm.DocStatus.Open", (Localizer)this.Parent.ScreenLocalizer);
-                this.m_matrixWaveStatusColumn.ValidValues.AddLocalizedDescription("C", "Logex.AddOn.TordeniaWaveWorkloadForm.DocStatus.Closed", (Localizer)this.Parent.ScreenLocalizer);
+                this.m_matrixWaveStatusColumn.ValidValues.AddLocalizedDescription("O", "Logex.AddOn.TordeniaWaveWorkloadForm.DocStatus.Open", this.Parent.ScreenLocalizer);
+                this.m_matrixWaveStatusColumn.ValidValues.AddLocalizedDescription("C", "Logex.AddOn.TordeniaWaveWorkloadForm.DocStatus.Closed", this.Parent.ScreenLocalizer);
                 // The matrix shows the localized description instead of the raw one-letter code. A
                 // code not listed here has no description to show.
                 this.m_matrixWaveStatusColumn.DisplayValidValueDescription = true;
 
                 this.m_matrixPickStatusColumn = this.m_matrixWaves.Columns.Get<SboMatrixComboBoxColumn>(Definitions.COLUMN_PICK_STATUS);
-                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("I", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.InProgress", (Localizer)this.Parent.ScreenLocalizer);
-                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("N", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.NotStarted", (Localizer)this.Parent.ScreenLocalizer);
-                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("S", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.Shipped", (Localizer)this.Parent.ScreenLocalizer);
+                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("I", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.InProgress", this.Parent.ScreenLocalizer);
+                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("N", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.NotStarted", this.Parent.ScreenLocalizer);
+                this.m_matrixPickStatusColumn.ValidValues.AddLocalizedDescription("S", "Logex.AddOn.TordeniaWaveWorkloadForm.PickStatus.Shipped", this.Parent.ScreenLocalizer);
                 this.m_matrixPickStatusColumn.DisplayValidValueDescription = true;
 
                 this.m_lblFromDueDate = this.Controls.Get<SboStaticText>(Definitions.STATIC_TEXT_FROMDUEDATE);
@@ -706,8 +706,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                 // The unit strings are read once from the localized resources here and then
                 // appended to the volume and weight totals.
-                this.m_weightNotation = ((Localizer)this.Parent.ScreenLocalizer).ResourceStore.GetValue("Logex.AddOn.TordeniaWaveWorkloadForm.TotalWeightNotation").ToString();
-                this.m_volumeNotation = ((Localizer)this.Parent.ScreenLocalizer).ResourceStore.GetValue("Logex.AddOn.TordeniaWaveWorkloadForm.TotalVolumeNotation").ToString();
+                this.m_weightNotation = this.Parent.ScreenLocalizer.ResourceStore.GetValue("Logex.AddOn.TordeniaWaveWorkloadForm.TotalWeightNotation").ToString();
+                this.m_volumeNotation = this.Parent.ScreenLocalizer.ResourceStore.GetValue("Logex.AddOn.TordeniaWaveWorkloadForm.TotalVolumeNotation").ToString();
 
                 // This runs while isLoading is still true. It uses m_fromDueDate as set above, not
                 // the values typed into the date fields.
@@ -884,7 +884,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     var query = string.Empty;
 
                     // get query.
-                    query = SboCommands.GetWaveWorkLoad(m_fromDueDate, m_toDueDate, m_orderByFields, ((TordeniaDbConnection)Parent.SboConnection).DbCultureInfo, ((TordeniaDbConnection)Parent.SboConnection).DbTool);
+                    query = SboCommands.GetWaveWorkLoad(m_fromDueDate, m_toDueDate, m_orderByFields, Parent.SboConnection.DbCultureInfo, Parent.SboConnection.DbTool);
 
                     using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
                     {

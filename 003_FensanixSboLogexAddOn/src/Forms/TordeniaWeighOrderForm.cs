@@ -897,7 +897,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         this.m_printWeighOrderButton.Enabled = false;
                         // The line query is still run, with entry 0, so the matrix stays bound to
                         // a data table with the expected columns.
-                        String query = SboCommands.GetAllWeighOrderLines( 0, ((TordeniaDbConnection)Parent.SboConnection).DbTool , ArchivingInfo.GI.Derive(m_loadedFrom));
+                        String query = SboCommands.GetAllWeighOrderLines( 0, Parent.SboConnection.DbTool , ArchivingInfo.GI.Derive(m_loadedFrom));
                         m_itemsDataTable.ExecuteQuery(query);
                         this.m_itemsMatrix.LoadFromDataSource();
                         this.m_productionOrderLink.Visible = false;
@@ -912,7 +912,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                     // Production order, item and weigh strategy come from a separate query, whose
                     // table choice follows the source database.
-                    String productionOrderSql = SboCommands.GetWeighOrder(weighOrder.DocEntry.Value, ((TordeniaDbConnection)Parent.SboConnection).DbTool, ArchivingInfo.GI.Derive(m_loadedFrom));
+                    String productionOrderSql = SboCommands.GetWeighOrder(weighOrder.DocEntry.Value, Parent.SboConnection.DbTool, ArchivingInfo.GI.Derive(m_loadedFrom));
                     String warehouse = null;
                     String weighStrategy = null;
 
@@ -983,7 +983,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     this.m_closeButton.Enabled = (weighOrder.DocStatus == TordeniaDocumentStatus.Open);
                     this.m_printWeighOrderButton.Enabled = true;
 
-                    String whColumn = SboCommands.GetAllWeighOrderLines(weighOrder.DocEntry.Value, ((TordeniaDbConnection)Parent.SboConnection).DbTool, ArchivingInfo.GI.Derive(m_loadedFrom));
+                    String whColumn = SboCommands.GetAllWeighOrderLines(weighOrder.DocEntry.Value, Parent.SboConnection.DbTool, ArchivingInfo.GI.Derive(m_loadedFrom));
                     m_itemsDataTable.ExecuteQuery(whColumn);
                     this.m_itemsMatrix.LoadFromDataSource();
                     this.m_itemLinkedButton.Visible = true;

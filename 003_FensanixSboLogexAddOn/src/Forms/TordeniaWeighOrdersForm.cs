@@ -165,9 +165,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			// text user data sources added in Initialize. LoadFormData writes the display texts
 			// for status, strategy and priority into their cells.
 			m_weighOrdersMatrix.SelectionMode = Foundation.SboGui.Controls.Matrix.SboMatrixSelectionMode.Auto;
-			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_STRATEGY_COL_ID)).BindSource(string.Empty, "StrategyT");
-			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_DOCUMENT_STATUS_COL_ID)).BindSource(string.Empty, "StatusT");
-			((SboMatrixColumn)m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_PRIORITY_COL_ID)).BindSource(string.Empty, "PriorityT");
+            m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_STRATEGY_COL_ID).BindSource(string.Empty, "StrategyT");
+            m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_DOCUMENT_STATUS_COL_ID).BindSource(string.Empty, "StatusT");
+            m_weighOrdersMatrix.Columns.Get<SboMatrixEditTextColumn>(Defs.WEIGH_ORDERS_GRID_PRIORITY_COL_ID).BindSource(string.Empty, "PriorityT");
 
 			LoadFormData();
 		}

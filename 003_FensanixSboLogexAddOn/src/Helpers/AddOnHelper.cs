@@ -32,10 +32,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Helpers {
       if( s_connectionString == null ) {
         lock( s_lockObject ) {
           if( s_connectionString == null ) {
-            TordeniaOseCompany oseCompany = new TordeniaOseCompanyProvider( (TordeniaDbConnection)addon.SboConnection )
+            TordeniaOseCompany oseCompany = new TordeniaOseCompanyProvider(addon.SboConnection)
               .GetCompany( );
             SboConnectionString connectionString = SboConnectionString.ParseStringToObject( 
-              ( (TordeniaDbConnection)addon.SboConnection ).ConnectionStringObject.ToString( true, false ), false );
+              addon.SboConnection.ConnectionStringObject.ToString( true, false ), false );
             connectionString.DbUserName = oseCompany.DbUserName;
             connectionString.DbPassword = oseCompany.DbPassword;
             connectionString.UseTrusted = false;

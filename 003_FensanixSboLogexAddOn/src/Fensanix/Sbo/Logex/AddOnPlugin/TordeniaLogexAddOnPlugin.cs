@@ -724,14 +724,14 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 			switch (e.TordeniaObjectType)
 			{
 				case "TORDENIA_PLHE":
-					e.NewForm = TordeniaFormFactory.Me.CreateTordeniaPickListForm(null, (ArchiveUse?)null, e.DocEntry);
+					e.NewForm = TordeniaFormFactory.Me.CreateTordeniaPickListForm(null, null, e.DocEntry);
 					if ((sender as System.Windows.Forms.Form) != null && !this.AddOn.IsDotNetFormEmbeddingEnabled)
 					{
 						(sender as System.Windows.Forms.Form).WindowState = FormWindowState.Minimized;
 					}
 					break;
 				case "TORDENIA_PLPH":
-					e.NewForm = TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(null, (ArchiveUse?)null, e.DocEntry);
+					e.NewForm = TordeniaFormFactory.Me.CreateTordeniaPickListProposalForm(null, null, e.DocEntry);
 					if ((sender as System.Windows.Forms.Form) != null && !this.AddOn.IsDotNetFormEmbeddingEnabled)
 					{
 						(sender as System.Windows.Forms.Form).WindowState = FormWindowState.Minimized;
