@@ -134,7 +134,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 base.ScreenLocalizer = value;
                 if (base.Parent is WinGui.Sbo.Form)
                 {
-                    ((WinGui.Sbo.Form)(object)base.Parent).LocalizationKey = "Logex.AddOn.BatchAttributeSelectionControl";
+                    ((WinGui.Sbo.Form)base.Parent).LocalizationKey = "Logex.AddOn.BatchAttributeSelectionControl";
                 }
             }
         }
@@ -295,18 +295,18 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 dateTimePicker.Value = (DateTime)provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(attributeValue);
                                 if (Convert.ToString(m_dgBatchAttributes.Rows[index].Cells[m_colValueEntryOption.Index].Value) == "REQUIRED")
                                 {
-                                    ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).Checked = true;
-                                    ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).ShowCheckBox = false;
+                                    dateTimePicker.Checked = true;
+                                    dateTimePicker.ShowCheckBox = false;
                                 }
                             }
                             else if (Convert.ToString(m_dgBatchAttributes.Rows[index].Cells[m_colValueEntryOption.Index].Value) == "REQUIRED")
                             {
-                                ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).Checked = true;
-                                ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).ShowCheckBox = false;
+                                dateTimePicker.Checked = true;
+                                dateTimePicker.ShowCheckBox = false;
                             }
                             else
                             {
-                                ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).Checked = false;
+                                dateTimePicker.Checked = false;
                             }
                         }
                         else if (m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
@@ -324,7 +324,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         }
                         else if (m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.TextBox && !string.IsNullOrEmpty(attributeValue))
                         {
-                            ((WinGui.Sbo.TextBox)(Control)m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = attributeValue;
+                            ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[index].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = attributeValue;
                         }
                     }
                     recordset.MoveNext();
@@ -366,7 +366,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                     }
                                     else
                                     {
-                                        ((System.Windows.Forms.DateTimePicker)(object)dateTimePickerFrom).Checked = false;
+                                        dateTimePickerFrom.Checked = false;
                                     }
                                 }
                                 else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
@@ -383,7 +383,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.TextBox)
                                 {
-                                    ((WinGui.Sbo.TextBox)(Control)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = selectionInfo.StringValueFrom;
+                                    ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = selectionInfo.StringValueFrom;
                                 }
                             }
                             // Skip the To side when the column is hidden or the attribute has no
@@ -402,7 +402,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 else
                                 {
-                                    ((System.Windows.Forms.DateTimePicker)(object)dateTimePickerTo).Checked = false;
+                                    dateTimePickerTo.Checked = false;
                                 }
                             }
                             else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.ComboBox)
@@ -419,7 +419,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                             }
                             else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.TextBox)
                             {
-                                ((WinGui.Sbo.TextBox)(Control)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).Text = selectionInfo.StringValueTo;
+                                ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).Text = selectionInfo.StringValueTo;
                             }
                         }
                     }
@@ -668,14 +668,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         WinGui.Sbo.DateTimePicker dateTimePicker = new WinGui.Sbo.DateTimePicker();
                         dataGridViewCell.Tag = dateTimePicker;
                         dateTimePicker.Tag = dataGridViewCell;
-                        ((Control)(object)dateTimePicker).Visible = true;
-                        ((Control)(object)dateTimePicker).Enabled = true;
-                        ((Control)(object)dateTimePicker).Leave += dtp_Leave;
-                        ((Control)(object)dateTimePicker).Enter += control_Enter;
-                        ((Control)(object)dateTimePicker)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)dateTimePicker)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).ShowCheckBox = true;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)dateTimePicker);
+                        dateTimePicker.Visible = true;
+                        dateTimePicker.Enabled = true;
+                        dateTimePicker.Leave += dtp_Leave;
+                        dateTimePicker.Enter += control_Enter;
+                        dateTimePicker.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        dateTimePicker.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        dateTimePicker.ShowCheckBox = true;
+                        m_dgBatchAttributes.Controls.Add(dateTimePicker);
                         TordeniaConvertorProvider tordeniaConvertorProvider = new TordeniaConvertorProvider();
                         // The cell gets the picker's initial value at once, so a new date row is
                         // never left empty unless the user unchecks the box.
@@ -687,14 +687,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         WinGui.Sbo.DateTimePicker dateTimePicker2 = new WinGui.Sbo.DateTimePicker();
                         dataGridViewCell2.Tag = dateTimePicker2;
                         dateTimePicker2.Tag = dataGridViewCell2;
-                        ((Control)(object)dateTimePicker2).Visible = true;
-                        ((Control)(object)dateTimePicker2).Enabled = true;
-                        ((Control)(object)dateTimePicker2).Leave += dtp_Leave;
-                        ((Control)(object)dateTimePicker2).Enter += control_Enter;
-                        ((Control)(object)dateTimePicker2)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)dateTimePicker2)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        ((System.Windows.Forms.DateTimePicker)(object)dateTimePicker2).ShowCheckBox = true;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)dateTimePicker2);
+                        dateTimePicker2.Visible = true;
+                        dateTimePicker2.Enabled = true;
+                        dateTimePicker2.Leave += dtp_Leave;
+                        dateTimePicker2.Enter += control_Enter;
+                        dateTimePicker2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
+                        dateTimePicker2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
+                        dateTimePicker2.ShowCheckBox = true;
+                        m_dgBatchAttributes.Controls.Add(dateTimePicker2);
                         dataGridViewCell2.Value = tordeniaConvertorProvider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertObjectToString(dateTimePicker2.Value);
                         break;
                     }
@@ -707,16 +707,16 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         // be left open. In single-value mode only real valid values can be chosen.
                         if (m_colBatchAttributeValueTo.Visible)
                         {
-                            ((System.Windows.Forms.ComboBox)(object)comboBox).Items.Add("");
+                            comboBox.Items.Add("");
                         }
-                        ((System.Windows.Forms.ComboBox)(object)comboBox).Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
-                        ((Control)(object)comboBox).Enabled = true;
-                        ((System.Windows.Forms.ComboBox)(object)comboBox).SelectionChangeCommitted += cmb_SelectionChangeCommitted;
-                        ((Control)(object)comboBox).Enter += control_Enter;
-                        ((Control)(object)comboBox).Focus();
-                        ((Control)(object)comboBox)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)comboBox)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)comboBox);
+                        comboBox.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
+                        comboBox.Enabled = true;
+                        comboBox.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
+                        comboBox.Enter += control_Enter;
+                        comboBox.Focus();
+                        comboBox.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        comboBox.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(comboBox);
                         if (!m_colBatchAttributeValueTo.Visible)
                         {
                             break;
@@ -724,14 +724,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         WinGui.Sbo.ComboBox comboBox2 = new WinGui.Sbo.ComboBox();
                         dataGridViewCell2.Tag = comboBox2;
                         comboBox2.Tag = dataGridViewCell2;
-                        ((System.Windows.Forms.ComboBox)(object)comboBox2).Items.Add("");
-                        ((System.Windows.Forms.ComboBox)(object)comboBox2).Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
-                        ((Control)(object)comboBox2).Visible = ((Control)(object)comboBox).Visible = true;
-                        ((System.Windows.Forms.ComboBox)(object)comboBox2).SelectionChangeCommitted += cmb_SelectionChangeCommitted;
-                        ((Control)(object)comboBox2).Enter += control_Enter;
-                        ((Control)(object)comboBox2)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)comboBox2)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)comboBox2);
+                        comboBox2.Items.Add("");
+                        comboBox2.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
+                        comboBox2.Visible = comboBox.Visible = true;
+                        comboBox2.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
+                        comboBox2.Enter += control_Enter;
+                        comboBox2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
+                        comboBox2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(comboBox2);
                         break;
                     }
                 case "CONVINT":
@@ -750,14 +750,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         {
                             numericEdit.InputType = NumEditType.Integer;
                         }
-                        ((Control)(object)numericEdit).Visible = true;
-                        ((Control)(object)numericEdit).Enabled = true;
-                        ((Control)(object)numericEdit).Leave += ne_Leave;
-                        ((Control)(object)numericEdit).Enter += control_Enter;
-                        ((Control)(object)numericEdit).Focus();
-                        ((Control)(object)numericEdit)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)numericEdit)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)numericEdit);
+                        numericEdit.Visible = true;
+                        numericEdit.Enabled = true;
+                        numericEdit.Leave += ne_Leave;
+                        numericEdit.Enter += control_Enter;
+                        numericEdit.Focus();
+                        numericEdit.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        numericEdit.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(numericEdit);
                         if (!m_colBatchAttributeValueTo.Visible)
                         {
                             break;
@@ -773,40 +773,40 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                         {
                             numericEdit2.InputType = NumEditType.Integer;
                         }
-                        ((Control)(object)numericEdit2).Visible = true;
-                        ((Control)(object)numericEdit2).Enabled = true;
-                        ((Control)(object)numericEdit2).Leave += ne_Leave;
-                        ((Control)(object)numericEdit2).Enter += control_Enter;
-                        ((Control)(object)numericEdit2)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)numericEdit2)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)numericEdit2);
+                        numericEdit2.Visible = true;
+                        numericEdit2.Enabled = true;
+                        numericEdit2.Leave += ne_Leave;
+                        numericEdit2.Enter += control_Enter;
+                        numericEdit2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
+                        numericEdit2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(numericEdit2);
                         break;
                     }
                 case "CONVSTR":
                     {
                         WinGui.Sbo.TextBox textBox = new WinGui.Sbo.TextBox();
                         dataGridViewCell.Tag = textBox;
-                        ((Control)(object)textBox).Tag = dataGridViewCell;
-                        ((Control)(object)textBox).Visible = true;
-                        ((Control)(object)textBox).Enabled = true;
-                        ((Control)(object)textBox).Leave += txt_Leave;
-                        ((Control)(object)textBox).Enter += control_Enter;
-                        ((Control)(object)textBox).Focus();
-                        ((Control)(object)textBox)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        ((Control)(object)textBox)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add((Control)(object)textBox);
+                        textBox.Tag = dataGridViewCell;
+                        textBox.Visible = true;
+                        textBox.Enabled = true;
+                        textBox.Leave += txt_Leave;
+                        textBox.Enter += control_Enter;
+                        textBox.Focus();
+                        textBox.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        textBox.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(textBox);
                         if (m_colBatchAttributeValueTo.Visible)
                         {
                             WinGui.Sbo.TextBox textBox2 = new WinGui.Sbo.TextBox();
                             dataGridViewCell2.Tag = textBox2;
-                            ((Control)(object)textBox2).Tag = dataGridViewCell2;
-                            ((Control)(object)textBox2).Visible = true;
-                            ((Control)(object)textBox2).Enabled = true;
-                            ((Control)(object)textBox2).Leave += txt_Leave;
-                            ((Control)(object)textBox2).Enter += control_Enter;
-                            ((Control)(object)textBox2)!.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                            ((Control)(object)textBox2)!.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                            m_dgBatchAttributes.Controls.Add((Control)(object)textBox2);
+                            textBox2.Tag = dataGridViewCell2;
+                            textBox2.Visible = true;
+                            textBox2.Enabled = true;
+                            textBox2.Leave += txt_Leave;
+                            textBox2.Enter += control_Enter;
+                            textBox2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
+                            textBox2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
+                            m_dgBatchAttributes.Controls.Add(textBox2);
                         }
                         break;
                     }
@@ -829,9 +829,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private void txt_Leave(object sender, EventArgs e)
         {
             WinGui.Sbo.TextBox textBox = (WinGui.Sbo.TextBox)sender;
-            if (((Control)(object)textBox).Tag is DataGridViewCell)
+            if (textBox.Tag is DataGridViewCell)
             {
-                ((DataGridViewCell)((Control)(object)textBox).Tag).Value = ((Control)(object)textBox).Text;
+                ((DataGridViewCell)textBox.Tag).Value = textBox.Text;
             }
         }
 
@@ -861,14 +861,14 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private void ne_Leave(object sender, EventArgs e)
         {
             NumericEdit numericEdit = (NumericEdit)sender;
-            if (((Control)(object)numericEdit).Tag is DataGridViewCell)
+            if (numericEdit.Tag is DataGridViewCell)
             {
-                DataGridViewCell cell = (DataGridViewCell)((Control)(object)numericEdit).Tag;
+                DataGridViewCell cell = (DataGridViewCell)numericEdit.Tag;
                 string attributeCode = Convert.ToString(m_dgBatchAttributes.Rows[cell.RowIndex].Cells[m_colBatchAttribute.Index].Value);
                 TordeniaConvertorProvider tordeniaConvertorProvider = new TordeniaConvertorProvider();
                 // Empty input stores an empty string. Any other input is stored in the convertor's
                 // string format.
-                if (string.IsNullOrEmpty(((Control)(object)numericEdit).Text))
+                if (string.IsNullOrEmpty(numericEdit.Text))
                 {
                     cell.Value = "";
                 }
@@ -882,10 +882,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private void dtp_Leave(object sender, EventArgs e)
         {
             WinGui.Sbo.DateTimePicker dateTimePicker = (WinGui.Sbo.DateTimePicker)sender;
-            if (((Control)(object)dateTimePicker).Tag is DataGridViewCell)
+            if (dateTimePicker.Tag is DataGridViewCell)
             {
-                DataGridViewCell cell = (DataGridViewCell)((Control)(object)dateTimePicker).Tag;
-                if (((System.Windows.Forms.DateTimePicker)(object)dateTimePicker).Checked)
+                DataGridViewCell cell = (DataGridViewCell)dateTimePicker.Tag;
+                if (dateTimePicker.Checked)
                 {
                     string attributeCode = Convert.ToString(m_dgBatchAttributes.Rows[cell.RowIndex].Cells[m_colBatchAttribute.Index].Value);
                     TordeniaConvertorProvider tordeniaConvertorProvider = new TordeniaConvertorProvider();
@@ -905,9 +905,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         private void cmb_SelectionChangeCommitted(object sender, EventArgs e)
         {
             WinGui.Sbo.ComboBox comboBox = (WinGui.Sbo.ComboBox)sender;
-            if (((Control)(object)comboBox).Tag is DataGridViewCell)
+            if (comboBox.Tag is DataGridViewCell)
             {
-                ((DataGridViewCell)((Control)(object)comboBox).Tag).Value = (((System.Windows.Forms.ComboBox)(object)comboBox).SelectedItem.ToString());
+                ((DataGridViewCell)comboBox.Tag).Value = (comboBox.SelectedItem.ToString());
             }
         }
 
@@ -1033,7 +1033,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_pnl.SuspendLayout();
             SuspendLayout();
             m_dgBatchAttributes.AllowUserToResizeRows = false;
-            ((Control)(object)m_dgBatchAttributes)!.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+            m_dgBatchAttributes.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
             m_dgBatchAttributes.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             m_dgBatchAttributes.BackgroundColor = System.Drawing.Color.White;
             m_dgBatchAttributes.BorderStyle = BorderStyle.None;
@@ -1060,8 +1060,8 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_dgBatchAttributes.EditMode = DataGridViewEditMode.EditOnEnter;
             m_dgBatchAttributes.GridColor = System.Drawing.Color.FromArgb(204, 204, 204);
             m_dgBatchAttributes.LocalizationKey = "Logex.AddOn.BatchAttributeSelectionControl.GrdBatchAttributes";
-            ((Control)(object)m_dgBatchAttributes).Location = new System.Drawing.Point(3, 83);
-            ((Control)(object)m_dgBatchAttributes).Name = "m_dgBatchAttributes";
+            m_dgBatchAttributes.Location = new System.Drawing.Point(3, 83);
+            m_dgBatchAttributes.Name = "m_dgBatchAttributes";
             m_dgBatchAttributes.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
             dataGridViewCellStyle3.Alignment = DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle3.BackColor = System.Drawing.Color.FromArgb(229, 229, 229);
@@ -1074,10 +1074,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_dgBatchAttributes.RowHeadersWidth = 20;
             m_dgBatchAttributes.RowTemplate.Height = 20;
             m_dgBatchAttributes.SelectionMode = DataGridViewSelectionMode.CellSelect;
-            ((Control)(object)m_dgBatchAttributes)!.Size = new System.Drawing.Size(721, 178);
-            ((Control)(object)m_dgBatchAttributes).TabIndex = 17;
+            m_dgBatchAttributes.Size = new System.Drawing.Size(721, 178);
+            m_dgBatchAttributes.TabIndex = 17;
             m_dgBatchAttributes.CellValueChanged += m_dgBatchAttributes_CellValueChanged;
-            ((Control)(object)m_dgBatchAttributes).MouseClick += m_dgBatchAttributes_MouseClick;
+            m_dgBatchAttributes.MouseClick += m_dgBatchAttributes_MouseClick;
             m_dgBatchAttributes.CurrentCellDirtyStateChanged += m_dgBatchAttributes_CurrentCellDirtyStateChanged;
             m_dgBatchAttributes.RowsRemoved += m_dgBatchAttributes_RowsRemoved;
             m_dgBatchAttributes.ColumnWidthChanged += m_dgBatchAttributes_ColumnWidthChanged;
@@ -1102,20 +1102,20 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_colValueEntryOption.HeaderText = "Option";
             m_colValueEntryOption.Name = "m_colValueEntryOption";
             m_colValueEntryOption.Visible = false;
-            ((Control)(object)m_btnOk)!.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
+            m_btnOk.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
             m_btnOk.GradientColorOne = System.Drawing.Color.FromArgb(245, 231, 188);
             m_btnOk.GradientColorTwo = System.Drawing.Color.FromArgb(240, 209, 98);
             m_btnOk.Image = null;
             m_btnOk.LocalizationKey = "Logex.AddOn.BatchAttributesSelection.BtnOk";
-            ((Control)(object)m_btnOk).Location = new System.Drawing.Point(6, 276);
-            ((Control)(object)m_btnOk).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_btnOk).Name = "m_btnOk";
-            ((Control)(object)m_btnOk)!.Size = new System.Drawing.Size(94, 20);
-            ((Control)(object)m_btnOk).TabIndex = 18;
-            ((Control)(object)m_btnOk).Text = "OK";
-            ((ButtonBase)(object)m_btnOk).UseMnemonic = false;
-            ((ButtonBase)(object)m_btnOk).UseVisualStyleBackColor = true;
-            ((Control)(object)m_btnOk).Click += m_btnOk_Click;
+            m_btnOk.Location = new System.Drawing.Point(6, 276);
+            m_btnOk.Margin = new Padding(0, 0, 0, 1);
+            m_btnOk.Name = "m_btnOk";
+            m_btnOk.Size = new System.Drawing.Size(94, 20);
+            m_btnOk.TabIndex = 18;
+            m_btnOk.Text = "OK";
+            m_btnOk.UseMnemonic = false;
+            m_btnOk.UseVisualStyleBackColor = true;
+            m_btnOk.Click += m_btnOk_Click;
             m_tlp.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
             m_tlp.ColumnCount = 1;
             m_tlp.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
@@ -1142,96 +1142,96 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             m_pnl.Name = "m_pnl";
             m_pnl.Size = new System.Drawing.Size(727, 80);
             m_pnl.TabIndex = 18;
-            ((Control)(object)m_txtBBD)!.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
-            ((Control)(object)m_txtBBD).BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
-            ((TextBoxBase)(object)m_txtBBD).BorderStyle = BorderStyle.FixedSingle;
-            ((Control)(object)m_txtBBD).Location = new System.Drawing.Point(121, 60);
-            ((Control)(object)m_txtBBD).Margin = new Padding(0, 1, 1, 1);
-            ((TextBoxBase)(object)m_txtBBD).Multiline = true;
-            ((Control)(object)m_txtBBD).Name = "m_txtBBD";
-            ((TextBoxBase)(object)m_txtBBD).ReadOnly = true;
-            ((Control)(object)m_txtBBD)!.Size = new System.Drawing.Size(400, 18);
-            ((Control)(object)m_txtBBD).TabIndex = 59;
-            ((Control)(object)m_txtBatch2)!.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
-            ((Control)(object)m_txtBatch2).BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
-            ((TextBoxBase)(object)m_txtBatch2).BorderStyle = BorderStyle.FixedSingle;
-            ((Control)(object)m_txtBatch2).Location = new System.Drawing.Point(121, 41);
-            ((Control)(object)m_txtBatch2).Margin = new Padding(0, 1, 1, 1);
-            ((TextBoxBase)(object)m_txtBatch2).Multiline = true;
-            ((Control)(object)m_txtBatch2).Name = "m_txtBatch2";
-            ((TextBoxBase)(object)m_txtBatch2).ReadOnly = true;
-            ((Control)(object)m_txtBatch2)!.Size = new System.Drawing.Size(400, 18);
-            ((Control)(object)m_txtBatch2).TabIndex = 58;
-            ((Control)(object)m_txtBatch)!.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
-            ((Control)(object)m_txtBatch).BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
-            ((TextBoxBase)(object)m_txtBatch).BorderStyle = BorderStyle.FixedSingle;
-            ((Control)(object)m_txtBatch).Location = new System.Drawing.Point(121, 22);
-            ((Control)(object)m_txtBatch).Margin = new Padding(0, 5, 1, 1);
-            ((TextBoxBase)(object)m_txtBatch).Multiline = true;
-            ((Control)(object)m_txtBatch).Name = "m_txtBatch";
-            ((TextBoxBase)(object)m_txtBatch).ReadOnly = true;
-            ((Control)(object)m_txtBatch)!.Size = new System.Drawing.Size(400, 18);
-            ((Control)(object)m_txtBatch).TabIndex = 57;
-            ((Control)(object)m_txtItem)!.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
-            ((Control)(object)m_txtItem).BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
-            ((TextBoxBase)(object)m_txtItem).BorderStyle = BorderStyle.FixedSingle;
-            ((Control)(object)m_txtItem).Location = new System.Drawing.Point(121, 3);
-            ((Control)(object)m_txtItem).Margin = new Padding(0, 1, 1, 1);
-            ((TextBoxBase)(object)m_txtItem).Multiline = true;
-            ((Control)(object)m_txtItem).Name = "m_txtItem";
-            ((TextBoxBase)(object)m_txtItem).ReadOnly = true;
-            ((Control)(object)m_txtItem)!.Size = new System.Drawing.Size(400, 18);
-            ((Control)(object)m_txtItem).TabIndex = 56;
+            m_txtBBD.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            m_txtBBD.BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            m_txtBBD.BorderStyle = BorderStyle.FixedSingle;
+            m_txtBBD.Location = new System.Drawing.Point(121, 60);
+            m_txtBBD.Margin = new Padding(0, 1, 1, 1);
+            m_txtBBD.Multiline = true;
+            m_txtBBD.Name = "m_txtBBD";
+            m_txtBBD.ReadOnly = true;
+            m_txtBBD.Size = new System.Drawing.Size(400, 18);
+            m_txtBBD.TabIndex = 59;
+            m_txtBatch2.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            m_txtBatch2.BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            m_txtBatch2.BorderStyle = BorderStyle.FixedSingle;
+            m_txtBatch2.Location = new System.Drawing.Point(121, 41);
+            m_txtBatch2.Margin = new Padding(0, 1, 1, 1);
+            m_txtBatch2.Multiline = true;
+            m_txtBatch2.Name = "m_txtBatch2";
+            m_txtBatch2.ReadOnly = true;
+            m_txtBatch2.Size = new System.Drawing.Size(400, 18);
+            m_txtBatch2.TabIndex = 58;
+            m_txtBatch.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            m_txtBatch.BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            m_txtBatch.BorderStyle = BorderStyle.FixedSingle;
+            m_txtBatch.Location = new System.Drawing.Point(121, 22);
+            m_txtBatch.Margin = new Padding(0, 5, 1, 1);
+            m_txtBatch.Multiline = true;
+            m_txtBatch.Name = "m_txtBatch";
+            m_txtBatch.ReadOnly = true;
+            m_txtBatch.Size = new System.Drawing.Size(400, 18);
+            m_txtBatch.TabIndex = 57;
+            m_txtItem.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
+            m_txtItem.BackColor = System.Drawing.Color.FromArgb(231, 231, 231);
+            m_txtItem.BorderStyle = BorderStyle.FixedSingle;
+            m_txtItem.Location = new System.Drawing.Point(121, 3);
+            m_txtItem.Margin = new Padding(0, 1, 1, 1);
+            m_txtItem.Multiline = true;
+            m_txtItem.Name = "m_txtItem";
+            m_txtItem.ReadOnly = true;
+            m_txtItem.Size = new System.Drawing.Size(400, 18);
+            m_txtItem.TabIndex = 56;
             m_lblBBD.LocalizationKey = "Logex.AddOn.ChangeBatchAttributesForm.BestBeforeDate";
-            ((Control)(object)m_lblBBD).Location = new System.Drawing.Point(1, 62);
-            ((Control)(object)m_lblBBD).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBBD).Name = "m_lblBBD";
-            ((Control)(object)m_lblBBD).Padding = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBBD)!.Size = new System.Drawing.Size(120, 16);
-            ((Control)(object)m_lblBBD).TabIndex = 55;
-            ((Control)(object)m_lblBBD).Text = "BBD:";
+            m_lblBBD.Location = new System.Drawing.Point(1, 62);
+            m_lblBBD.Margin = new Padding(0, 0, 0, 1);
+            m_lblBBD.Name = "m_lblBBD";
+            m_lblBBD.Padding = new Padding(0, 0, 0, 1);
+            m_lblBBD.Size = new System.Drawing.Size(120, 16);
+            m_lblBBD.TabIndex = 55;
+            m_lblBBD.Text = "BBD:";
             ((global::System.Windows.Forms.Label)(object)m_lblBBD).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             m_lblBatch2.LocalizationKey = "Logex.AddOn.ChangeBatchAttributesForm.BatchNumber2";
-            ((Control)(object)m_lblBatch2).Location = new System.Drawing.Point(1, 43);
-            ((Control)(object)m_lblBatch2).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBatch2).Name = "m_lblBatch2";
-            ((Control)(object)m_lblBatch2).Padding = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBatch2)!.Size = new System.Drawing.Size(120, 16);
-            ((Control)(object)m_lblBatch2).TabIndex = 54;
-            ((Control)(object)m_lblBatch2).Text = "Batch 2:";
+            m_lblBatch2.Location = new System.Drawing.Point(1, 43);
+            m_lblBatch2.Margin = new Padding(0, 0, 0, 1);
+            m_lblBatch2.Name = "m_lblBatch2";
+            m_lblBatch2.Padding = new Padding(0, 0, 0, 1);
+            m_lblBatch2.Size = new System.Drawing.Size(120, 16);
+            m_lblBatch2.TabIndex = 54;
+            m_lblBatch2.Text = "Batch 2:";
             ((global::System.Windows.Forms.Label)(object)m_lblBatch2).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             m_lblBatch.LocalizationKey = "Logex.AddOn.ChangeBatchAttributesForm.BatchNumber";
-            ((Control)(object)m_lblBatch).Location = new System.Drawing.Point(1, 24);
-            ((Control)(object)m_lblBatch).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBatch).Name = "m_lblBatch";
-            ((Control)(object)m_lblBatch).Padding = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblBatch)!.Size = new System.Drawing.Size(120, 16);
-            ((Control)(object)m_lblBatch).TabIndex = 53;
-            ((Control)(object)m_lblBatch).Text = "Batch:";
+            m_lblBatch.Location = new System.Drawing.Point(1, 24);
+            m_lblBatch.Margin = new Padding(0, 0, 0, 1);
+            m_lblBatch.Name = "m_lblBatch";
+            m_lblBatch.Padding = new Padding(0, 0, 0, 1);
+            m_lblBatch.Size = new System.Drawing.Size(120, 16);
+            m_lblBatch.TabIndex = 53;
+            m_lblBatch.Text = "Batch:";
             ((global::System.Windows.Forms.Label)(object)m_lblBatch).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             m_lblItem.LocalizationKey = "Logex.AddOn.ChangeBatchAttributesForm.Item";
-            ((Control)(object)m_lblItem).Location = new System.Drawing.Point(1, 5);
-            ((Control)(object)m_lblItem).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblItem).Name = "m_lblItem";
-            ((Control)(object)m_lblItem).Padding = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_lblItem)!.Size = new System.Drawing.Size(120, 16);
-            ((Control)(object)m_lblItem).TabIndex = 52;
-            ((Control)(object)m_lblItem).Text = "Item:";
+            m_lblItem.Location = new System.Drawing.Point(1, 5);
+            m_lblItem.Margin = new Padding(0, 0, 0, 1);
+            m_lblItem.Name = "m_lblItem";
+            m_lblItem.Padding = new Padding(0, 0, 0, 1);
+            m_lblItem.Size = new System.Drawing.Size(120, 16);
+            m_lblItem.TabIndex = 52;
+            m_lblItem.Text = "Item:";
             ((global::System.Windows.Forms.Label)(object)m_lblItem).TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            ((Control)(object)m_btnCancel)!.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
+            m_btnCancel.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
             m_btnCancel.GradientColorOne = System.Drawing.Color.FromArgb(245, 231, 188);
             m_btnCancel.GradientColorTwo = System.Drawing.Color.FromArgb(240, 209, 98);
             m_btnCancel.Image = null;
             m_btnCancel.LocalizationKey = "Logex.AddOn.BatchAttributesSelection.BtnCancel";
-            ((Control)(object)m_btnCancel).Location = new System.Drawing.Point(106, 276);
-            ((Control)(object)m_btnCancel).Margin = new Padding(0, 0, 0, 1);
-            ((Control)(object)m_btnCancel).Name = "m_btnCancel";
-            ((Control)(object)m_btnCancel)!.Size = new System.Drawing.Size(94, 20);
-            ((Control)(object)m_btnCancel).TabIndex = 18;
-            ((Control)(object)m_btnCancel).Text = "Cancel";
-            ((ButtonBase)(object)m_btnCancel).UseMnemonic = false;
-            ((ButtonBase)(object)m_btnCancel).UseVisualStyleBackColor = true;
-            ((Control)(object)m_btnCancel).Click += m_btnCancel_Click;
+            m_btnCancel.Location = new System.Drawing.Point(106, 276);
+            m_btnCancel.Margin = new Padding(0, 0, 0, 1);
+            m_btnCancel.Name = "m_btnCancel";
+            m_btnCancel.Size = new System.Drawing.Size(94, 20);
+            m_btnCancel.TabIndex = 18;
+            m_btnCancel.Text = "Cancel";
+            m_btnCancel.UseMnemonic = false;
+            m_btnCancel.UseVisualStyleBackColor = true;
+            m_btnCancel.Click += m_btnCancel_Click;
             base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.Controls.Add(m_tlp);
