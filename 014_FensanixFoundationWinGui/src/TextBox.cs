@@ -448,8 +448,7 @@ namespace Fensanix.Foundation.WinGui
             // Records the inner box's unprefixed name in Utilities.ControlToFocus before moving
             // focus.
             Utilities.ControlToFocus = Name;
-            bool result = m_textBox.Focus();
-            return result;
+            return m_textBox.Focus();
         }
 
         public void AppendText(string text)

@@ -682,8 +682,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 using (TordeniaDbConnection conn = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
                 {
-                    TordeniaReport tordeniaReport = new TordeniaReportProvider(conn).GetBO(m_cmbLayout.Selected.Value);
-                    return tordeniaReport;
+                    return new TordeniaReportProvider(conn).GetBO(m_cmbLayout.Selected.Value);
                 }
             }
             return null;

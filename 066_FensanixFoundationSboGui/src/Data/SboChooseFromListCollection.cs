@@ -86,8 +86,7 @@ namespace Fensanix.Foundation.SboGui.Data
       public SboChooseFromList Get(string uniqueID)
       {
          // Every call builds a new wrapper, so two lookups of the same UID give distinct objects.
-         SboChooseFromList foundChooseFromList = new SboChooseFromList(InternalSboChooseFromListCollectionObject.Item(uniqueID));
-         return foundChooseFromList;
+         return new SboChooseFromList(InternalSboChooseFromListCollectionObject.Item(uniqueID));
       }
 
       public bool IsReadOnly
