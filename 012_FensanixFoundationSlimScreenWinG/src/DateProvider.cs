@@ -213,7 +213,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             Fensanix.Foundation.Validate.IsNotNull(e, "e");
 
             // only enter numbers
-            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != 8)
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != (char)Keys.Back)
             {
                 e.Handled = true;
                 return;

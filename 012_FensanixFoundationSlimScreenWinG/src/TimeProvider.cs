@@ -156,7 +156,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
 
             // Only digits, backspace (8) and Enter get through. All three boxes share this
             // handler, so focus tells which one is being typed in.
-            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != 8 && e.KeyChar != '\r')
+            if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar != (char)Keys.Back && e.KeyChar != '\r')
             {
                 e.Handled = true;
                 return;

@@ -453,10 +453,10 @@ namespace Fensanix.Foundation.WinGui
             if ((e.KeyChar >= '0' && e.KeyChar <= '9') ||
                 ((NumbersOfDigitsAfterDecimal != 0) && (e.KeyChar == '.' || e.KeyChar == ',' ||
                   e.KeyChar == LocalizerHelper.GetDefaultCulture(null, true).NumberFormat.NumberDecimalSeparator[0]) &&
-                isDecimalSeparatorNotPresent) || e.KeyChar == 8 || e.KeyChar == '-')                    
+                isDecimalSeparatorNotPresent) || e.KeyChar == (char)Keys.Back || e.KeyChar == '-')                    
             {
 
-                if (e.KeyChar == 8)
+                if (e.KeyChar == (char)Keys.Back)
                 {
                     m_backKeyPressed = true;
                 }

@@ -37,7 +37,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
         /// <summary>
         /// Zero means no buttons were configured; OnLoad then picks the defaults.
         /// </summary>
-        private ToolBarButtons m_enabledToolBarButtons = (ToolBarButtons)0;
+        private ToolBarButtons m_enabledToolBarButtons = ToolBarButtons.None;
         #endregion
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 
         protected override void OnLoad(EventArgs e)
         {
-            const ToolBarButtons toolBarDefaultValue = (ToolBarButtons)0;
+            const ToolBarButtons toolBarDefaultValue = ToolBarButtons.None;
             ToolBarButtons finalButtons = m_enabledToolBarButtons;
             // Defaults apply only when no buttons were configured: Forward always, plus Back if
             // going back is allowed. An explicit set is used as given, so AllowToGoBack has no

@@ -153,7 +153,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize {
         private void m_txt_KeyPress( object sender, KeyPressEventArgs e ) {
             Fensanix.Foundation.Validate.IsNotNull( e, "e" );
             // Only digits, backspace (8) and Enter pass. Every other key is swallowed.
-            if ( ( e.KeyChar < '0' || e.KeyChar > '9' ) && e.KeyChar != 8 && e.KeyChar != '\r' ) {
+            if ( ( e.KeyChar < '0' || e.KeyChar > '9' ) && e.KeyChar != (char)Keys.Back && e.KeyChar != '\r' ) {
                 e.Handled = true;
                 return;
             }

@@ -179,7 +179,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing {
 
                     this.m_recordedQuantityToPack = new StringBuilder();
                 }
-                else if (e.KeyChar == 8) //backspace
+                else if (e.KeyChar == (char)Keys.Back)
                 {
                     newValue = this.m_recordedQuantityToPack.ToString();
                     if (newValue.Length > 0)

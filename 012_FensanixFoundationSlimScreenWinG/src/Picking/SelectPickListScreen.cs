@@ -187,7 +187,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Picking
 
             // Enter (char 13) in the search box selects only when exactly one row matches. In
             // every other case the key is swallowed without selecting anything.
-            if (m_txtPickList.Focused && e.KeyChar == (char)13)
+            if (m_txtPickList.Focused && e.KeyChar == (char)Keys.Enter)
             {
                 if (m_dgPickList.DataSource is DataTable &&
                     ((DataTable)m_dgPickList.DataSource).Rows.Count == 1)

@@ -91,7 +91,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Shipping
             Fensanix.Foundation.Validate.IsNotNull(e, nameof(e));
 
             // KeyChar 13 is Enter. It is only acted on while the filter box has focus.
-            if (this.m_txtRoute.Focused && e.KeyChar == 13)
+            if (this.m_txtRoute.Focused && e.KeyChar == (char)Keys.Enter)
             {
                 // Enter accepts only when the filter leaves exactly one row. With zero or several
                 // rows nothing is sent.

@@ -279,7 +279,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
                     UpdateScaleWeightTextBox();
                 }
             }
-            else if ((m_txtScaleWeight.Text.Length <= 1 && e.KeyChar == 0x08))
+            else if ((m_txtScaleWeight.Text.Length <= 1 && e.KeyChar == (char)Keys.Back))
             {
                 overrideValue = false;
             }

@@ -413,7 +413,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
           UpdateScaleWeightTextBox();
         }
       }
-      else if (e.KeyChar == 27)
+      else if (e.KeyChar == (char)Keys.Escape)
       {
         // Undo
         if (m_txtScaleWeight.CanUndo)

@@ -83,7 +83,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize.Reception
 
 			// Enter, as a scanner typically sends after a barcode, confirms the line only when the
 			// filter leaves exactly one row. Otherwise it is swallowed and nothing is sent.
-			if ( m_txtFilter.Focused && e.KeyChar == 13 ) //Received enter key
+			if ( m_txtFilter.Focused && e.KeyChar == (char)System.Windows.Forms.Keys.Enter )
 			{
 				//If there is only 1 item in the list
 				if ( m_dgProduct.DataSource is System.Data.DataTable && ( m_dgProduct.DataSource as System.Data.DataTable ).Rows.Count == 1 )
