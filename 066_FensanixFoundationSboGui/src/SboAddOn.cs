@@ -1504,14 +1504,14 @@ namespace Fensanix.Foundation.SboGui
                 switch (objectType)
                 {
                     case SboObjectType.PurchaseDelivery:
-                        this.m_application.ActivateMenuItem("2306");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PURCHASE_GOODS_RECEIVED);
                         var FormPDlvr = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPDlvr.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.PurchaseReturn:
-                        this.m_application.ActivateMenuItem("2307");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PURCHASE_GOODS_RETURNS);
                         var FormPRtrn = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPRtrn.Items.Item("8").Specific).Value = key;
@@ -1520,11 +1520,11 @@ namespace Fensanix.Foundation.SboGui
                     case SboObjectType.oInventoryGenEntry:
 						if (baseType == SboObjectType.ProductionOrders)
 						{
-							this.m_application.ActivateMenuItem("4370");
+							this.m_application.ActivateMenuItem(SboMenuUID.PRODUCTION_RECEIPT);
 						}
 						else
 						{
-							this.m_application.ActivateMenuItem("3078");
+							this.m_application.ActivateMenuItem(SboMenuUID.INVENTORY_GOODS_RECEIPT);
 						}
                         var FormGr = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
@@ -1534,11 +1534,11 @@ namespace Fensanix.Foundation.SboGui
                     case SboObjectType.oInventoryGenExit:
 						if (baseType == SboObjectType.ProductionOrders)
 						{
-							this.m_application.ActivateMenuItem("4371");
+							this.m_application.ActivateMenuItem(SboMenuUID.PRODUCTION_ISSUE);
 						}
 						else
 						{
-							this.m_application.ActivateMenuItem("3079");
+							this.m_application.ActivateMenuItem(SboMenuUID.INVENTORY_GOODS_ISSUE);
 						}
                         var FormGi = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
@@ -1546,28 +1546,28 @@ namespace Fensanix.Foundation.SboGui
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.SalesOrder:
-                        this.m_application.ActivateMenuItem("2050");
+                        this.m_application.ActivateMenuItem(SboMenuUID.SALES_ORDER);
                         var FormSO = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormSO.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.PurchaseOrder:
-                        this.m_application.ActivateMenuItem("2305");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PURCHASE_ORDER);
                         var FormPO = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPO.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.SalesDelivery:
-                        this.m_application.ActivateMenuItem("2051");
+                        this.m_application.ActivateMenuItem(SboMenuUID.SALES_DELIVERY);
                         var FormSDlvr = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormSDlvr.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.SalesReturn:
-                        this.m_application.ActivateMenuItem("2052");
+                        this.m_application.ActivateMenuItem(SboMenuUID.SALES_GOODS_RETURNS);
                         var FormSRtrn = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormSRtrn.Items.Item("8").Specific).Value = key;
@@ -1576,11 +1576,11 @@ namespace Fensanix.Foundation.SboGui
                     case SboObjectType.SalesInvoice:
                         if (isReserve)
                         {
-                            this.m_application.ActivateMenuItem("2056");
+                            this.m_application.ActivateMenuItem(SboMenuUID.SALES_RESERVE_INVOICE);
                         }
                         else
                         {
-                            this.m_application.ActivateMenuItem("2053");
+                            this.m_application.ActivateMenuItem(SboMenuUID.SALES_INVOICE);
                         }
                         var FormSI = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
@@ -1588,49 +1588,49 @@ namespace Fensanix.Foundation.SboGui
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.SalesCreditNote:
-                        this.m_application.ActivateMenuItem("2055");
+                        this.m_application.ActivateMenuItem(SboMenuUID.SALES_CREDIT_NOTE);
                         var FormSICrdt = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormSICrdt.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.PurchaseInvoice:
-                        this.m_application.ActivateMenuItem("2308");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PURCHASE_INVOICE);
                         var FormPI = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPI.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.PurchaseCreditNote:
-                        this.m_application.ActivateMenuItem("2309");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PURCHASE_CREDIT_NOTE);
                         var FormPICrdt = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPICrdt.Items.Item("8").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.oItems:
-                        this.m_application.ActivateMenuItem("3073");
+                        this.m_application.ActivateMenuItem(SboMenuUID.ITEM_MASTER_DATA);
                         var FormIt = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormIt.Items.Item("5").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.BusinessPartner:
-                        this.m_application.ActivateMenuItem("2561");
+                        this.m_application.ActivateMenuItem(SboMenuUID.BUSINESS_PARTNER_MASTER_DATA);
                         var FormBp = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormBp.Items.Item("5").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.StockTransfer:
-                        this.m_application.ActivateMenuItem("3080");
+                        this.m_application.ActivateMenuItem(SboMenuUID.STOCK_TRANSFER);
                         var FormStTrnsfr = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormStTrnsfr.Items.Item("11").Specific).Value = key;
                         this.m_application.SendKeys("{ENTER}");
                         break;
                     case SboObjectType.ProductionOrders:
-                        this.m_application.ActivateMenuItem("4369");
+                        this.m_application.ActivateMenuItem(SboMenuUID.PRODUCTION_ORDER);
                         var FormPO2 = this.m_application.Forms.ActiveForm;
                         this.m_application.SendKeys("^F");
                         ((EditText)FormPO2.Items.Item("18").Specific).Value = key;
@@ -1648,7 +1648,7 @@ namespace Fensanix.Foundation.SboGui
             {
                 using(new CursorHelper(Cursors.WaitCursor))
                 {
-                    this.m_application.ActivateMenuItem("1304");
+                    this.m_application.ActivateMenuItem(SboMenuUID.REFRESH);
                 }
                 
             }
@@ -1661,7 +1661,7 @@ namespace Fensanix.Foundation.SboGui
         public void ShowAvailableToPromise(SboForm salesForm, SboForm callerForm)
         {
             salesForm.Select();
-            this.ActivateMenuItem("5961");
+            this.ActivateMenuItem(SboMenuUID.AVAILABLE_TO_PROMISE);
             var available = this.m_application.Forms.ActiveForm;
             callerForm.Select();
             available.Select();
@@ -1669,7 +1669,7 @@ namespace Fensanix.Foundation.SboGui
 
 	    public void AddRightClickMenuItem(string menuID, string localizationKey)
 		{
-			SAPbouiCOM.MenuItem mnItemSystem = m_application.Menus.Item("1280");
+			SAPbouiCOM.MenuItem mnItemSystem = m_application.Menus.Item(SboMenuUID.DATA);
 			SboApplicationHelper.AddMenuItem(m_application, mnItemSystem, menuID, LocalizerHelper.GetMessage(ScreenLocalizer, localizationKey), BoMenuType.mt_STRING);
 		}
 
@@ -1683,12 +1683,12 @@ namespace Fensanix.Foundation.SboGui
 
 		public void ShowAvailableToPromise(string itemCode)
         {
-            this.ActivateMenuItem("3073");
+            this.ActivateMenuItem(SboMenuUID.ITEM_MASTER_DATA);
             var FormIt = this.m_application.Forms.ActiveForm;
             this.m_application.SendKeys("^F");
             ((EditText)FormIt.Items.Item("5").Specific).Value = itemCode;
             this.m_application.SendKeys("{ENTER}");
-            this.ActivateMenuItem("5961");
+            this.ActivateMenuItem(SboMenuUID.AVAILABLE_TO_PROMISE);
             this.m_application.Forms.ActiveForm.Select();
             FormIt.Close();
         }

@@ -111,7 +111,7 @@ namespace Fensanix.Foundation.SboGui
             try {
                 SboApplicationHelper.FreezeMenu(this.InternalSboApplicationObject, true);
 
-                MenuItem menuItemCreator = InternalSboApplicationObject.Menus.Item("43520");
+                MenuItem menuItemCreator = InternalSboApplicationObject.Menus.Item(SboMenuUID.MODULES);
 
                 // add root tordenia menu entry
                 pluginToCreateRootMenu.CreateAddOnMenu(this.InternalSboApplicationObject, menuItemCreator, ref m_tordeniaRootMenu);
@@ -204,7 +204,7 @@ namespace Fensanix.Foundation.SboGui
 
         private void RemoveMenuItems() {
             try {
-                MenuItem SboMenu = InternalSboApplicationObject.Menus.Item("43520");
+                MenuItem SboMenu = InternalSboApplicationObject.Menus.Item(SboMenuUID.MODULES);
 
                 foreach (ISboAddOnPlugin addOnPlugin in AddOnPlugins) {
                     addOnPlugin.RemoveMenuItems(SboMenu);

@@ -805,7 +805,7 @@ namespace Fensanix.Foundation.SboGui
 			if (openedByMe)
 			{
 				//Opens UDF Form
-				Parent.ActivateMenuItem("6913");
+				Parent.ActivateMenuItem(SboMenuUID.USER_DEFINED_FIELDS);
 			}
 
 			if (UDFForm != null)

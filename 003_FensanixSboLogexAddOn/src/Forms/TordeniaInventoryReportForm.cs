@@ -2067,7 +2067,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 if (e.BeforeAction)
                 {
                     SAPbouiCOM.MenuItem parent = null;
-                    parent = this.InternalSboApplicationObject.Menus.Item("1280");
+                    parent = this.InternalSboApplicationObject.Menus.Item(SboMenuUID.DATA);
                     // The entry is added under menu 1280 before the context menu opens and removed
                     // again after the click. This keeps it from piling up across right-clicks.
                     SboApplicationHelper.AddMenuItem(this.InternalSboApplicationObject, parent, "TORDENIA_0022", LocalizerHelper.GetMessage(this.Parent.ScreenLocalizer, "Logex.AddOn.InventoryReportForm.Menu.ShowLockedQuantity"), SAPbouiCOM.BoMenuType.mt_STRING);

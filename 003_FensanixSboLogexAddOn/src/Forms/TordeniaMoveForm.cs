@@ -726,7 +726,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.OnAllMenuEvents(e);
 
-		    if (e.MenuUID == "1293" && !e.BeforeAction)
+		    if (e.MenuUID == SboMenuUID.DELETE_ROW && !e.BeforeAction)
 		    {
 		        m_itemsDataTable.Rows[m_itemsMatrix.ActiveRow - 1].Remove();
 		        RefreshFormData();

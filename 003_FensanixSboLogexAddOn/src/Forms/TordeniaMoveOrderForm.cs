@@ -1113,7 +1113,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             base.OnAllMenuEvents(e);
 
-            if (e.MenuUID == "1293" && e.BeforeAction &&
+            if (e.MenuUID == SboMenuUID.DELETE_ROW && e.BeforeAction &&
                 this.InternalSboApplicationObject.Forms.ActiveForm.UniqueID == this.UniqueID)
             {
                 // GetFirstSelectedMatrixRow returns -1 when no row is selected, and then nothing
@@ -1733,7 +1733,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         this.m_moveOrder.MoveOrderType == TordeniaMoveOrderType.WarehouseTransfer)
                     {
                         SAPbouiCOM.MenuItem editItem = null;
-                        editItem = (SAPbouiCOM.MenuItem)InternalSboApplicationObject.Menus.Item("1280"); // Data            
+                        editItem = (SAPbouiCOM.MenuItem)InternalSboApplicationObject.Menus.Item(SboMenuUID.DATA);
 
                         SboApplicationHelper.AddMenuItem(this.InternalSboApplicationObject,
                                                         editItem,

@@ -1370,7 +1370,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 SAPbouiCOM.MenuItem parent = null;
 
-                parent = ((SAPbouiCOM.IApplication)InternalSboApplicationObject).Menus.Item("1280");
+                parent = ((SAPbouiCOM.IApplication)InternalSboApplicationObject).Menus.Item(SboMenuUID.DATA);
 
 
                 switch (documentType)

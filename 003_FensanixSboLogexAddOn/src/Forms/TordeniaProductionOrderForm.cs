@@ -611,7 +611,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			{
 				if (e.BeforeAction)
 				{
-					SAPbouiCOM.MenuItem menuItem = base.InternalSboApplicationObject.Menus.Item("1280");
+					SAPbouiCOM.MenuItem menuItem = base.InternalSboApplicationObject.Menus.Item(SboMenuUID.DATA);
 					SboApplicationHelper.AddMenuItem(base.InternalSboApplicationObject, menuItem, "TORDENIA_0055", LocalizerHelper.GetMessage(Parent.ScreenLocalizer, "Logex.AddOn.ProductionOrderForm.Menu.RemoveLockings"), BoMenuType.mt_STRING);
 				}
 				else

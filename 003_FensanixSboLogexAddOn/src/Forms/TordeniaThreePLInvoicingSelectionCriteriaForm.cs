@@ -678,7 +678,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 				// This activates SAP menu item 2053, which opens the sales invoice form that reads
 				// the static values set above.
-				Parent.ActivateMenuItem("2053");
+				Parent.ActivateMenuItem(SboMenuUID.SALES_INVOICE);
 			}
 
 			// The partner list is refreshed after generation, using the same period.

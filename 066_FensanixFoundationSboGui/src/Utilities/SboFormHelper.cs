@@ -109,7 +109,7 @@ namespace Fensanix.Foundation.SboGui.Utilities
             SboForm form = addOn.GetSboFormByUID(formID);
             if (form == null && formID.StartsWith("-"))
             {
-                addOn.ActivateMenuItem("6913");
+                addOn.ActivateMenuItem(SboMenuUID.USER_DEFINED_FIELDS);
                 form = addOn.GetSboFormByUID(formID);
             }
             if (form == null)

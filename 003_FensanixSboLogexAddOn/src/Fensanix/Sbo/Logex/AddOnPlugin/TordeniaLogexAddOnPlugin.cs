@@ -820,7 +820,7 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 				mcrt.AddMenuItem("TORDENIA_ANPO", "TEST_ANPO");
 				mcrt.AddMenuItem("TORDENIA_EXIT", "STOP WMS Add-On");
 
-				msc = new SboMenuCreator(application, application.Menus.Item("4864"), this.AddOn.ScreenLocalizer);
+				msc = new SboMenuCreator(application, application.Menus.Item(SboMenuUID.TOOLS), this.AddOn.ScreenLocalizer);
 				msc.AddMenuItem("TORDENIA_EXIT2", "STOP WMS Add-On");
 			}
 		}
