@@ -126,7 +126,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             SboXmlForm form = new SboXmlForm(new SboXmlFormAction(formsXml))
             {
                 Action = {Type = "update"},
-                FormType = "134",
+                FormType = SboFormType.BUSINESS_PARTNER_MASTER_DATA,
                 Uid = UniqueID
             };
 

@@ -1180,17 +1180,17 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 				{
 					switch (e.ItemEventArgs.FormType)
 					{
-                        case "149":
-                        case "140":
-                        case "139":
-                        case "133":
-                        case "180":
-                        case "179":
-                        case "65300":
-                        case "60090":
-                        case "60091":
-                        case "70008":
-                        case "70012":
+                        case SboFormType.SALES_QUOTATION:
+                        case SboFormType.SALES_DELIVERY:
+                        case SboFormType.SALES_ORDER:
+                        case SboFormType.SALES_INVOICE:
+                        case SboFormType.SALES_RETURN:
+                        case SboFormType.SALES_CREDIT_MEMO:
+                        case SboFormType.SALES_DOWN_PAYMENT_INVOICE:
+                        case SboFormType.SALES_INVOICE_WITH_PAYMENT:
+                        case SboFormType.SALES_RESERVE_INVOICE:
+                        case SboFormType.SALES_CORRECTION_INVOICE:
+                        case SboFormType.SALES_CORRECTION_INVOICE_REVERSAL:
 							// SBO - Doc with TORDENIA tab
 							if (TordeniaSalesDocLineDetailForm.Config.ShowForFormTypes != null && TordeniaSalesDocLineDetailForm.Config.ShowForFormTypes.Contains(e.ItemEventArgs.FormType))
 							{
@@ -1204,15 +1204,15 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 				{
 					switch (e.ItemEventArgs.FormType)
 					{
-						case "142":
-						case "143":
-						case "141":
-						case "182":
-						case "181":
-						case "65301":
-						case "70011":
-						case "60092":
-						case "70002":
+						case SboFormType.PURCHASE_ORDER:
+						case SboFormType.PURCHASE_GOODS_RECEIVED:
+						case SboFormType.PURCHASE_INVOICE:
+						case SboFormType.PURCHASE_GOODS_RETURNS:
+						case SboFormType.PURCHASE_CREDIT_MEMO:
+						case SboFormType.PURCHASE_DOWN_PAYMENT_INVOICE:
+						case SboFormType.PURCHASE_CORRECTION_INVOICE_REVERSAL:
+						case SboFormType.PURCHASE_RESERVE_INVOICE:
+						case SboFormType.PURCHASE_CORRECTION_INVOICE:
 							{
 								if (e.ItemEventArgs.ItemUID == "4" || e.ItemEventArgs.ItemUID == "54")
 								{
@@ -1234,17 +1234,17 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 							}
 							break;
 
-                        case "149":
-                        case "140":
-                        case "180":
-                        case "139":
-                        case "133":
-                        case "179":
-                        case "60091":
-                        case "70012":
-                        case "65300":
-                        case "60090":
-                        case "70008":
+                        case SboFormType.SALES_QUOTATION:
+                        case SboFormType.SALES_DELIVERY:
+                        case SboFormType.SALES_RETURN:
+                        case SboFormType.SALES_ORDER:
+                        case SboFormType.SALES_INVOICE:
+                        case SboFormType.SALES_CREDIT_MEMO:
+                        case SboFormType.SALES_RESERVE_INVOICE:
+                        case SboFormType.SALES_CORRECTION_INVOICE_REVERSAL:
+                        case SboFormType.SALES_DOWN_PAYMENT_INVOICE:
+                        case SboFormType.SALES_INVOICE_WITH_PAYMENT:
+                        case SboFormType.SALES_CORRECTION_INVOICE:
 							{
 								if (e.ItemEventArgs.ItemUID == "4" || e.ItemEventArgs.ItemUID == "54")
 								{
@@ -1291,13 +1291,13 @@ namespace Fensanix.Sbo.Logex.AddOnPlugin
 
 			switch (typeEx)
 			{
-                case "142":
-                case "143":
-                case "182":
-                case "65301":
-                case "141":
-                case "181":
-                case "60092":
+                case SboFormType.PURCHASE_ORDER:
+                case SboFormType.PURCHASE_GOODS_RECEIVED:
+                case SboFormType.PURCHASE_GOODS_RETURNS:
+                case SboFormType.PURCHASE_DOWN_PAYMENT_INVOICE:
+                case SboFormType.PURCHASE_INVOICE:
+                case SboFormType.PURCHASE_CREDIT_MEMO:
+                case SboFormType.PURCHASE_RESERVE_INVOICE:
 				case "70002":
 				case "70011":
 					if (e.ItemUID == "38" && e.ColumnUID == "1" && e.Row > 0)
