@@ -96,14 +96,14 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Packing
 				// Joins the numbers with ", ", e.g. {12, 15, 20} gives "12, 15, 20". Null or an
 				// empty collection gives "".
 				string text = "";
-				string text2 = "";
+				string separator = "";
 				if (value != null)
 				{
 					foreach (int item in value)
 					{
-						text += text2;
+						text += separator;
 						text += item;
-						text2 = ", ";
+						separator = ", ";
 					}
 				}
 				m_docNums = text;
