@@ -345,21 +345,21 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 {
                     foreach (BatchAttributeSelectionInfo selectionInfo in m_listOfBatchAttributesToSend[attributeCode])
                     {
-                        int index2 = m_dgBatchAttributes.Rows.Count - 1;
+                        int rowIndex = m_dgBatchAttributes.Rows.Count - 1;
                         m_dgBatchAttributes.Rows.Add();
                         // The row is added before this check. A code that is no longer among the
                         // item's attribute types therefore leaves a blank row, not a lost one.
                         if (m_listOfBatchAttributeInfos.ContainsKey(attributeCode))
                         {
-                            m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttribute.Index].Value = attributeCode;
-                            m_dgBatchAttributes.CurrentCell = m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index];
-                            m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Value = selectionInfo.StringValueFrom;
-                            m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Value = selectionInfo.StringValueTo;
-                            if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is Control)
+                            m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttribute.Index].Value = attributeCode;
+                            m_dgBatchAttributes.CurrentCell = m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index];
+                            m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Value = selectionInfo.StringValueFrom;
+                            m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Value = selectionInfo.StringValueTo;
+                            if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is Control)
                             {
-                                if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.DateTimePicker)
+                                if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.DateTimePicker)
                                 {
-                                    WinGui.Sbo.DateTimePicker dateTimePickerFrom = (WinGui.Sbo.DateTimePicker)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag;
+                                    WinGui.Sbo.DateTimePicker dateTimePickerFrom = (WinGui.Sbo.DateTimePicker)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag;
                                     if (!string.IsNullOrEmpty(selectionInfo.StringValueFrom))
                                     {
                                         dateTimePickerFrom.Value = (DateTime)provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueFrom);
@@ -369,33 +369,33 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                         dateTimePickerFrom.Checked = false;
                                     }
                                 }
-                                else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
+                                else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.ComboBox)
                                 {
-                                    ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = selectionInfo.StringValueFrom;
+                                    ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag).SelectedItem = selectionInfo.StringValueFrom;
                                 }
-                                else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is NumericEdit)
+                                else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is NumericEdit)
                                 {
-                                    NumericEdit numericEdit = (NumericEdit)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag;
+                                    NumericEdit numericEdit = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag;
                                     if (!string.IsNullOrEmpty(selectionInfo.StringValueFrom))
                                     {
                                         numericEdit.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueFrom));
                                     }
                                 }
-                                else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.TextBox)
+                                else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.TextBox)
                                 {
-                                    ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = selectionInfo.StringValueFrom;
+                                    ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag).Text = selectionInfo.StringValueFrom;
                                 }
                             }
                             // Skip the To side when the column is hidden or the attribute has no
                             // overlay control. A plain text cell already holds the To value set
                             // above.
-                            if (!m_colBatchAttributeValueTo.Visible || !(m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is Control))
+                            if (!m_colBatchAttributeValueTo.Visible || !(m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is Control))
                             {
                                 continue;
                             }
-                            if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.DateTimePicker)
+                            if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.DateTimePicker)
                             {
-                                WinGui.Sbo.DateTimePicker dateTimePickerTo = (WinGui.Sbo.DateTimePicker)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag;
+                                WinGui.Sbo.DateTimePicker dateTimePickerTo = (WinGui.Sbo.DateTimePicker)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag;
                                 if (!string.IsNullOrEmpty(selectionInfo.StringValueTo))
                                 {
                                     dateTimePickerTo.Value = (DateTime)provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueTo);
@@ -405,21 +405,21 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                     dateTimePickerTo.Checked = false;
                                 }
                             }
-                            else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.ComboBox)
+                            else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.ComboBox)
                             {
-                                ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).SelectedItem = selectionInfo.StringValueTo;
+                                ((WinGui.Sbo.ComboBox)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag).SelectedItem = selectionInfo.StringValueTo;
                             }
-                            else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is NumericEdit)
+                            else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is NumericEdit)
                             {
-                                NumericEdit numericEdit2 = (NumericEdit)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag;
+                                NumericEdit numericEdit2 = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag;
                                 if (!string.IsNullOrEmpty(selectionInfo.StringValueTo))
                                 {
                                     numericEdit2.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueTo));
                                 }
                             }
-                            else if (m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.TextBox)
+                            else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.TextBox)
                             {
-                                ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[index2].Cells[m_colBatchAttributeValueTo.Index].Tag).Text = selectionInfo.StringValueTo;
+                                ((WinGui.Sbo.TextBox)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag).Text = selectionInfo.StringValueTo;
                             }
                         }
                     }
@@ -590,9 +590,9 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                     item.AttributeValue = "";
                                 }
                             }
-                            catch (Exception ex2)
+                            catch (Exception ex)
                             {
-                                s_log.Error(ex2);
+                                s_log.Error(ex);
                                 m_sboAddOn.SetStatusBarMessageLocalized("Logex.AddOn.TordeniaChangeBatchAttributesForm.Errors.ValueNotValid", SboStatusBarMessageTime.Long, SboStatusBarMessageType.Error, cellValue, cellCode);
                                 // No row has been written yet, since the save runs only after the
                                 // loop. The dialog stays open so the user can correct the value
@@ -630,33 +630,33 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
             {
                 return;
             }
-            DataGridViewCell dataGridViewCell = m_dgBatchAttributes.Rows[e.RowIndex].Cells[m_colBatchAttributeValueFrom.Index];
-            DataGridViewCell dataGridViewCell2 = m_dgBatchAttributes.Rows[e.RowIndex].Cells[m_colBatchAttributeValueTo.Index];
+            DataGridViewCell valueFromCell = m_dgBatchAttributes.Rows[e.RowIndex].Cells[m_colBatchAttributeValueFrom.Index];
+            DataGridViewCell valueToCell = m_dgBatchAttributes.Rows[e.RowIndex].Cells[m_colBatchAttributeValueTo.Index];
             // Each value cell may carry an overlay control in its Tag, and that control points
             // back to the cell through its own Tag. Both old overlays must leave the grid's
             // Controls before new ones are made, or stale controls stay drawn over the row.
-            if (dataGridViewCell.Tag is Control)
+            if (valueFromCell.Tag is Control)
             {
-                m_dgBatchAttributes.Controls.Remove((Control)dataGridViewCell.Tag);
-                dataGridViewCell.Tag = null;
+                m_dgBatchAttributes.Controls.Remove((Control)valueFromCell.Tag);
+                valueFromCell.Tag = null;
             }
-            if (dataGridViewCell2.Tag is Control)
+            if (valueToCell.Tag is Control)
             {
-                m_dgBatchAttributes.Controls.Remove((Control)dataGridViewCell2.Tag);
-                dataGridViewCell2.Tag = null;
+                m_dgBatchAttributes.Controls.Remove((Control)valueToCell.Tag);
+                valueToCell.Tag = null;
             }
             // Changing the attribute always clears both values. This is why callers set the
             // attribute code before writing the value cells.
-            dataGridViewCell.Value = null;
-            dataGridViewCell2.Value = null;
+            valueFromCell.Value = null;
+            valueToCell.Value = null;
             string attributeCode = m_dgBatchAttributes[0, e.RowIndex].Value.ToString();
             if (string.IsNullOrEmpty(attributeCode) || !m_listOfBatchAttributeInfos.ContainsKey(attributeCode))
             {
                 return;
             }
-            int valueFromColumnIndex = dataGridViewCell.ColumnIndex;
-            int columnIndex = dataGridViewCell2.ColumnIndex;
-            int rowIndex = dataGridViewCell.RowIndex;
+            int valueFromColumnIndex = valueFromCell.ColumnIndex;
+            int valueToColumnIndex = valueToCell.ColumnIndex;
+            int rowIndex = valueFromCell.RowIndex;
             // The convertor code decides the overlay control. Any convertor not listed gets none,
             // and the cell keeps the grid's plain text editing.
             switch (m_listOfBatchAttributeInfos[attributeCode].ConvertorCode)
@@ -665,148 +665,148 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                     return;
                 case "CONVDTTM":
                     {
-                        WinGui.Sbo.DateTimePicker dateTimePicker = new WinGui.Sbo.DateTimePicker();
-                        dataGridViewCell.Tag = dateTimePicker;
-                        dateTimePicker.Tag = dataGridViewCell;
-                        dateTimePicker.Visible = true;
-                        dateTimePicker.Enabled = true;
-                        dateTimePicker.Leave += dtp_Leave;
-                        dateTimePicker.Enter += control_Enter;
-                        dateTimePicker.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        dateTimePicker.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        dateTimePicker.ShowCheckBox = true;
-                        m_dgBatchAttributes.Controls.Add(dateTimePicker);
+                        WinGui.Sbo.DateTimePicker dateTimePickerFrom = new WinGui.Sbo.DateTimePicker();
+                        valueFromCell.Tag = dateTimePickerFrom;
+                        dateTimePickerFrom.Tag = valueFromCell;
+                        dateTimePickerFrom.Visible = true;
+                        dateTimePickerFrom.Enabled = true;
+                        dateTimePickerFrom.Leave += dtp_Leave;
+                        dateTimePickerFrom.Enter += control_Enter;
+                        dateTimePickerFrom.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        dateTimePickerFrom.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        dateTimePickerFrom.ShowCheckBox = true;
+                        m_dgBatchAttributes.Controls.Add(dateTimePickerFrom);
                         TordeniaConvertorProvider tordeniaConvertorProvider = new TordeniaConvertorProvider();
                         // The cell gets the picker's initial value at once, so a new date row is
                         // never left empty unless the user unchecks the box.
-                        dataGridViewCell.Value = tordeniaConvertorProvider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertObjectToString(dateTimePicker.Value);
+                        valueFromCell.Value = tordeniaConvertorProvider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertObjectToString(dateTimePickerFrom.Value);
                         if (!m_colBatchAttributeValueTo.Visible)
                         {
                             break;
                         }
-                        WinGui.Sbo.DateTimePicker dateTimePicker2 = new WinGui.Sbo.DateTimePicker();
-                        dataGridViewCell2.Tag = dateTimePicker2;
-                        dateTimePicker2.Tag = dataGridViewCell2;
-                        dateTimePicker2.Visible = true;
-                        dateTimePicker2.Enabled = true;
-                        dateTimePicker2.Leave += dtp_Leave;
-                        dateTimePicker2.Enter += control_Enter;
-                        dateTimePicker2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        dateTimePicker2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        dateTimePicker2.ShowCheckBox = true;
-                        m_dgBatchAttributes.Controls.Add(dateTimePicker2);
-                        dataGridViewCell2.Value = tordeniaConvertorProvider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertObjectToString(dateTimePicker2.Value);
+                        WinGui.Sbo.DateTimePicker dateTimePickerTo = new WinGui.Sbo.DateTimePicker();
+                        valueToCell.Tag = dateTimePickerTo;
+                        dateTimePickerTo.Tag = valueToCell;
+                        dateTimePickerTo.Visible = true;
+                        dateTimePickerTo.Enabled = true;
+                        dateTimePickerTo.Leave += dtp_Leave;
+                        dateTimePickerTo.Enter += control_Enter;
+                        dateTimePickerTo.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Size;
+                        dateTimePickerTo.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Location;
+                        dateTimePickerTo.ShowCheckBox = true;
+                        m_dgBatchAttributes.Controls.Add(dateTimePickerTo);
+                        valueToCell.Value = tordeniaConvertorProvider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertObjectToString(dateTimePickerTo.Value);
                         break;
                     }
                 case "CONVVL":
                     {
-                        WinGui.Sbo.ComboBox comboBox = new WinGui.Sbo.ComboBox();
-                        dataGridViewCell.Tag = comboBox;
-                        comboBox.Tag = dataGridViewCell;
+                        WinGui.Sbo.ComboBox comboBoxFrom = new WinGui.Sbo.ComboBox();
+                        valueFromCell.Tag = comboBoxFrom;
+                        comboBoxFrom.Tag = valueFromCell;
                         // The blank entry appears only in range mode, so one side of a range can
                         // be left open. In single-value mode only real valid values can be chosen.
                         if (m_colBatchAttributeValueTo.Visible)
                         {
-                            comboBox.Items.Add("");
+                            comboBoxFrom.Items.Add("");
                         }
-                        comboBox.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
-                        comboBox.Enabled = true;
-                        comboBox.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
-                        comboBox.Enter += control_Enter;
-                        comboBox.Focus();
-                        comboBox.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        comboBox.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add(comboBox);
+                        comboBoxFrom.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
+                        comboBoxFrom.Enabled = true;
+                        comboBoxFrom.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
+                        comboBoxFrom.Enter += control_Enter;
+                        comboBoxFrom.Focus();
+                        comboBoxFrom.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        comboBoxFrom.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(comboBoxFrom);
                         if (!m_colBatchAttributeValueTo.Visible)
                         {
                             break;
                         }
-                        WinGui.Sbo.ComboBox comboBox2 = new WinGui.Sbo.ComboBox();
-                        dataGridViewCell2.Tag = comboBox2;
-                        comboBox2.Tag = dataGridViewCell2;
-                        comboBox2.Items.Add("");
-                        comboBox2.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
-                        comboBox2.Visible = comboBox.Visible = true;
-                        comboBox2.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
-                        comboBox2.Enter += control_Enter;
-                        comboBox2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        comboBox2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add(comboBox2);
+                        WinGui.Sbo.ComboBox comboBoxTo = new WinGui.Sbo.ComboBox();
+                        valueToCell.Tag = comboBoxTo;
+                        comboBoxTo.Tag = valueToCell;
+                        comboBoxTo.Items.Add("");
+                        comboBoxTo.Items.AddRange(m_listOfBatchAttributeInfos[attributeCode].ValidValues.ToArray());
+                        comboBoxTo.Visible = comboBoxFrom.Visible = true;
+                        comboBoxTo.SelectionChangeCommitted += cmb_SelectionChangeCommitted;
+                        comboBoxTo.Enter += control_Enter;
+                        comboBoxTo.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Size;
+                        comboBoxTo.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(comboBoxTo);
                         break;
                     }
                 case "CONVINT":
                 case "CONVDBL":
                     {
-                        NumericEdit numericEdit = new NumericEdit();
-                        dataGridViewCell.Tag = numericEdit;
-                        numericEdit.Tag = dataGridViewCell;
+                        NumericEdit numericEditFrom = new NumericEdit();
+                        valueFromCell.Tag = numericEditFrom;
+                        numericEditFrom.Tag = valueFromCell;
                         // CONVDBL allows decimals through Money input; CONVINT uses whole-number
                         // input.
                         if (m_listOfBatchAttributeInfos[attributeCode].ConvertorCode == "CONVDBL")
                         {
-                            numericEdit.InputType = NumEditType.Money;
+                            numericEditFrom.InputType = NumEditType.Money;
                         }
                         else
                         {
-                            numericEdit.InputType = NumEditType.Integer;
+                            numericEditFrom.InputType = NumEditType.Integer;
                         }
-                        numericEdit.Visible = true;
-                        numericEdit.Enabled = true;
-                        numericEdit.Leave += ne_Leave;
-                        numericEdit.Enter += control_Enter;
-                        numericEdit.Focus();
-                        numericEdit.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        numericEdit.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add(numericEdit);
+                        numericEditFrom.Visible = true;
+                        numericEditFrom.Enabled = true;
+                        numericEditFrom.Leave += ne_Leave;
+                        numericEditFrom.Enter += control_Enter;
+                        numericEditFrom.Focus();
+                        numericEditFrom.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        numericEditFrom.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(numericEditFrom);
                         if (!m_colBatchAttributeValueTo.Visible)
                         {
                             break;
                         }
-                        NumericEdit numericEdit2 = new NumericEdit();
-                        dataGridViewCell2.Tag = numericEdit2;
-                        numericEdit2.Tag = dataGridViewCell2;
+                        NumericEdit numericEditTo = new NumericEdit();
+                        valueToCell.Tag = numericEditTo;
+                        numericEditTo.Tag = valueToCell;
                         if (m_listOfBatchAttributeInfos[attributeCode].ConvertorCode == "CONVDBL")
                         {
-                            numericEdit2.InputType = NumEditType.Money;
+                            numericEditTo.InputType = NumEditType.Money;
                         }
                         else
                         {
-                            numericEdit2.InputType = NumEditType.Integer;
+                            numericEditTo.InputType = NumEditType.Integer;
                         }
-                        numericEdit2.Visible = true;
-                        numericEdit2.Enabled = true;
-                        numericEdit2.Leave += ne_Leave;
-                        numericEdit2.Enter += control_Enter;
-                        numericEdit2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                        numericEdit2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add(numericEdit2);
+                        numericEditTo.Visible = true;
+                        numericEditTo.Enabled = true;
+                        numericEditTo.Leave += ne_Leave;
+                        numericEditTo.Enter += control_Enter;
+                        numericEditTo.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Size;
+                        numericEditTo.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(numericEditTo);
                         break;
                     }
                 case "CONVSTR":
                     {
-                        WinGui.Sbo.TextBox textBox = new WinGui.Sbo.TextBox();
-                        dataGridViewCell.Tag = textBox;
-                        textBox.Tag = dataGridViewCell;
-                        textBox.Visible = true;
-                        textBox.Enabled = true;
-                        textBox.Leave += txt_Leave;
-                        textBox.Enter += control_Enter;
-                        textBox.Focus();
-                        textBox.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
-                        textBox.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
-                        m_dgBatchAttributes.Controls.Add(textBox);
+                        WinGui.Sbo.TextBox textBoxFrom = new WinGui.Sbo.TextBox();
+                        valueFromCell.Tag = textBoxFrom;
+                        textBoxFrom.Tag = valueFromCell;
+                        textBoxFrom.Visible = true;
+                        textBoxFrom.Enabled = true;
+                        textBoxFrom.Leave += txt_Leave;
+                        textBoxFrom.Enter += control_Enter;
+                        textBoxFrom.Focus();
+                        textBoxFrom.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Size;
+                        textBoxFrom.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueFromColumnIndex, rowIndex, cutOverflow: true).Location;
+                        m_dgBatchAttributes.Controls.Add(textBoxFrom);
                         if (m_colBatchAttributeValueTo.Visible)
                         {
-                            WinGui.Sbo.TextBox textBox2 = new WinGui.Sbo.TextBox();
-                            dataGridViewCell2.Tag = textBox2;
-                            textBox2.Tag = dataGridViewCell2;
-                            textBox2.Visible = true;
-                            textBox2.Enabled = true;
-                            textBox2.Leave += txt_Leave;
-                            textBox2.Enter += control_Enter;
-                            textBox2.Size = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Size;
-                            textBox2.Location = m_dgBatchAttributes.GetCellDisplayRectangle(columnIndex, rowIndex, cutOverflow: true).Location;
-                            m_dgBatchAttributes.Controls.Add(textBox2);
+                            WinGui.Sbo.TextBox textBoxTo = new WinGui.Sbo.TextBox();
+                            valueToCell.Tag = textBoxTo;
+                            textBoxTo.Tag = valueToCell;
+                            textBoxTo.Visible = true;
+                            textBoxTo.Enabled = true;
+                            textBoxTo.Leave += txt_Leave;
+                            textBoxTo.Enter += control_Enter;
+                            textBoxTo.Size = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Size;
+                            textBoxTo.Location = m_dgBatchAttributes.GetCellDisplayRectangle(valueToColumnIndex, rowIndex, cutOverflow: true).Location;
+                            m_dgBatchAttributes.Controls.Add(textBoxTo);
                         }
                         break;
                     }
