@@ -375,10 +375,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                                 }
                                 else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is NumericEdit)
                                 {
-                                    NumericEdit numericEdit = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag;
+                                    NumericEdit numericEditFrom = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag;
                                     if (!string.IsNullOrEmpty(selectionInfo.StringValueFrom))
                                     {
-                                        numericEdit.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueFrom));
+                                        numericEditFrom.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueFrom));
                                     }
                                 }
                                 else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueFrom.Index].Tag is WinGui.Sbo.TextBox)
@@ -411,10 +411,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                             }
                             else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is NumericEdit)
                             {
-                                NumericEdit numericEdit2 = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag;
+                                NumericEdit numericEditTo = (NumericEdit)m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag;
                                 if (!string.IsNullOrEmpty(selectionInfo.StringValueTo))
                                 {
-                                    numericEdit2.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueTo));
+                                    numericEditTo.SetValue(provider.GetConvertor(m_listOfBatchAttributeInfos[attributeCode].ConvertorCode).ConvertStringToObject(selectionInfo.StringValueTo));
                                 }
                             }
                             else if (m_dgBatchAttributes.Rows[rowIndex].Cells[m_colBatchAttributeValueTo.Index].Tag is WinGui.Sbo.TextBox)
