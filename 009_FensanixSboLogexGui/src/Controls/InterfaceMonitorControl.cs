@@ -115,10 +115,10 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
         public override void LoadData(TordeniaDbConnection connection)
         {
             // All loads use this AppDb connection, which is disposed when the block ends.
-            using (TordeniaDbConnection connection2 = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
+            using (TordeniaDbConnection appDbConnection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Default))
             {
                 //Show only active record types
-                LoadInterfaceTypeCombo(connection2);
+                LoadInterfaceTypeCombo(appDbConnection);
                 // Order matters: LoadInterfaceMonitor reads SelectedItem from both filter combos.
                 // LoadInterfaceTypeCombo selects index 0 ("All"). LoadStatusCombo selects index 1
                 // ("E"), so the screen first shows only rows with that status.
@@ -131,7 +131,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls
                 this.m_dtpTo.Value = DateTime.Now;
                 this.m_dtpFrom.Value = DateTime.Now.AddDays(-NUMBER_OF_DAYS_FROM_DATE);
 
-                this.LoadInterfaceMonitor(connection2);
+                this.LoadInterfaceMonitor(appDbConnection);
             }
         }
 
