@@ -88,15 +88,15 @@ namespace Fensanix.Foundation.SboGui {
 					break;
 					
 				case SAPbouiCOM.BoProgressBarEventTypes.pbet_ProgressBarRelease:
-					SboProgressBarEventArgs eventArgs2 = new SboProgressBarEventArgs(e);
-					OnProgressBarReleased(eventArgs2);
-					result = !eventArgs2.Cancel;
+					SboProgressBarEventArgs releaseEventArgs = new SboProgressBarEventArgs(e);
+					OnProgressBarReleased(releaseEventArgs);
+					result = !releaseEventArgs.Cancel;
 					break;
 
 				case SAPbouiCOM.BoProgressBarEventTypes.pbet_ProgressBarStop:
-					SboProgressBarEventArgs eventArgs3 = new SboProgressBarEventArgs(e);
-					OnProgressBarStopped(eventArgs3);
-					result = !eventArgs3.Cancel;
+					SboProgressBarEventArgs stopEventArgs = new SboProgressBarEventArgs(e);
+					OnProgressBarStopped(stopEventArgs);
+					result = !stopEventArgs.Cancel;
 					break;
 
                 default:
