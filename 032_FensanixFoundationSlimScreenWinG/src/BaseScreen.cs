@@ -418,11 +418,11 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.PocketSize
 		{
 			// Each flag sets one button; flags not set disable their button. Example: 0x5 enables
 			// Back and Refresh only.
-			m_btnBack.Enabled = ((int)buttonsToEnable & 0x1) == 0x1;
-			m_btnForward.Enabled = ((int)buttonsToEnable & 0x2) == 0x2;
-			m_btnRefreshContent.Enabled = ((int)buttonsToEnable & 0x4) == 0x4;
-			m_btnStop.Enabled = ((int)buttonsToEnable & 0x8) == 0x8;
-			m_btnDelete.Enabled = ((int)buttonsToEnable & 0x20) == 0x20;
+			m_btnBack.Enabled = (buttonsToEnable & ToolBarButtons.Back) == ToolBarButtons.Back;
+			m_btnForward.Enabled = (buttonsToEnable & ToolBarButtons.Forward) == ToolBarButtons.Forward;
+			m_btnRefreshContent.Enabled = (buttonsToEnable & ToolBarButtons.RefreshContent) == ToolBarButtons.RefreshContent;
+			m_btnStop.Enabled = (buttonsToEnable & ToolBarButtons.Stop) == ToolBarButtons.Stop;
+			m_btnDelete.Enabled = (buttonsToEnable & ToolBarButtons.DeleteContent) == ToolBarButtons.DeleteContent;
 		}
 
 		/// <summary>
