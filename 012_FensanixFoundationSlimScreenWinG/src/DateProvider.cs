@@ -222,7 +222,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             // on enter got to the next box
             if (m_txtFirst.Focused)
             {
-                if (e.KeyChar == (Char)13)
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     m_txtSecond.Focus();
                     e.Handled = true;
@@ -230,7 +230,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             }
             else if (m_txtSecond.Focused)
             {
-                if (e.KeyChar == (Char)13)
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     m_txtThird.Focus();
                     e.Handled = true;
@@ -238,7 +238,7 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen
             }
             else if (m_txtThird.Focused)
             {
-                if (e.KeyChar == (Char)13)
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     SetDate();
                     e.Handled = true;
