@@ -179,11 +179,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 			SboFormAttribute attrib = SboAttributeHelper.GetSboFormAttribute(GetType());
 			string formType = attrib.FormType;
 			// With a secondary grid, any form type other than 70008 or 70002 opens no picker.
-			if (formType == "70008")
+			if (formType == SboFormType.SALES_CORRECTION_INVOICE)
 			{
 				ShowSelectStockForCorrectionInvoice(activeRowNumber, itemCode, formType, sboWhsCode, lineUomCode);	
 			}
-			else if (formType == "70002")
+			else if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
 			{
 				ShowSelectStockForCorrectionInvoice(activeRowNumber, itemCode, formType, sboWhsCode, lineUomCode);	
 			}
@@ -226,7 +226,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 							// Show selectStock screen only if it is neccessary -> see a cases below.
 							if (parsedRight > parsedLeft)
 							{
-								if (formType == "70008")
+								if (formType == SboFormType.SALES_CORRECTION_INVOICE)
 								{
 									// Only batch or serial managed items get the base document selection.
 									if (itemInfo.HasBatchnumber || itemInfo.HasSAPSerialNumber)
@@ -234,18 +234,18 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 										ShowSelectStockFromCorrectionInvoiceBaseDocument(activeRowNumber, sboWhsCode, parsedRight, "CSI1", itemInfo, lineUomCode);
 									}
 								}
-								else if (formType == "70002")
+								else if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
 								{
 									ShowSelectStockBasedOnCurrentStock(activeRowNumber, itemCode, sboWhsCode, parsedRight, lineUomCode);
 								}
 							}
 							else if (parsedRight < parsedLeft)
 							{
-								if (formType == "70008")
+								if (formType == SboFormType.SALES_CORRECTION_INVOICE)
 								{
 									ShowSelectStockBasedOnCurrentStock(activeRowNumber, itemCode, sboWhsCode, parsedRight, lineUomCode);
 								}
-								else if (formType == "70002")
+								else if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
 								{
 									// Only batch or serial managed items get the base document selection.
 									if (itemInfo.HasBatchnumber || itemInfo.HasSAPSerialNumber)

@@ -1103,7 +1103,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         if (this.ShowCurrentStockForIssue)
                         {
-                            if (formType == "70002")
+                            if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
                             {
                                 // On issue, form 70002 subtracts the picked total from the
                                 // original quantity and 70008 adds it. In receive mode below the
@@ -1111,7 +1111,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                                 // unchanged.
                                 m_parentMatrix.GetCell<SboMatrixEditTextCell>(ParentItemGridQuantityID, m_parentMatrixRowNumber).Value = (originalQty - totalQuantitySelected).ToString(m_fmtProvDb);
                             }
-                            else if (formType == "70008")
+                            else if (formType == SboFormType.SALES_CORRECTION_INVOICE)
                             {
                                 m_parentMatrix.GetCell<SboMatrixEditTextCell>(ParentItemGridQuantityID, m_parentMatrixRowNumber).Value = (originalQty + totalQuantitySelected).ToString(m_fmtProvDb);
                             }
@@ -1122,11 +1122,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         }
                         else
                         {
-                            if (formType == "70002")
+                            if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
                             {
                                 m_parentMatrix.GetCell<SboMatrixEditTextCell>(ParentItemGridQuantityID, m_parentMatrixRowNumber).Value = (originalQty + totalQuantitySelected).ToString(m_fmtProvDb);
                             }
-                            else if (formType == "70008")
+                            else if (formType == SboFormType.SALES_CORRECTION_INVOICE)
                             {
                                 m_parentMatrix.GetCell<SboMatrixEditTextCell>(ParentItemGridQuantityID, m_parentMatrixRowNumber).Value = (originalQty - totalQuantitySelected).ToString(m_fmtProvDb);
                             }
@@ -1167,7 +1167,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Issue flows and receive on form 70008 hand their serials to the serial
                     // selection form. Other receive flows hand them to the serial setup form.
                     // SetBatchesInParentDocument splits batches the same way.
-                    if (this.ShowCurrentStockForIssue || (!this.ShowCurrentStockForIssue && formType == "70008"))
+                    if (this.ShowCurrentStockForIssue || (!this.ShowCurrentStockForIssue && formType == SboFormType.SALES_CORRECTION_INVOICE))
                     {
                         // Empty serials are skipped and duplicates are ignored, but serialStepQty
                         // still counts them, so blank selected rows count toward the total.
@@ -1200,7 +1200,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             String batchKey = m_matrixLines.GetCell<SboMatrixEditTextCell>(Definitions.COLUMN_BATCH, rowNumber).Value;
             var formType = SboAttributeHelper.GetSboFormAttribute(this.ParentForm.GetType()).FormType;
-            if (this.ShowCurrentStockForIssue || (!this.ShowCurrentStockForIssue && formType == "70008"))
+            if (this.ShowCurrentStockForIssue || (!this.ShowCurrentStockForIssue && formType == SboFormType.SALES_CORRECTION_INVOICE))
             {
                 // Empty batch keys are never stored, so rows without a batch add nothing here.
                 if (!TordeniaBatchNumberSelectionForm.BatchQuantitiesToSelect.ContainsKey(batchKey))
@@ -1286,8 +1286,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     // Form types 140 and 133 allow statuses that can be shipped, with or without
                     // quarantine, and check disallowed locations. Form type 65213 allows
                     // production statuses. For other forms the list stays empty.
-                    if (formType == "140" ||
-                        formType == "133")
+                    if (formType == SboFormType.SALES_DELIVERY ||
+                        formType == SboFormType.SALES_INVOICE)
                     {
                         if (qualityStatusProvider.GetQualityStatusesCanBeShippedUnderQuarantineAsCollection() != null)
                         {
@@ -1312,7 +1312,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                         checkDisallowedLocations = true;
                     }
-                    else if (formType == "65213")
+                    else if (formType == SboFormType.ISSUE_FOR_PRODUCTION)
                     {
                         if (qualityStatusProvider.GetQualityStatusesCanBeUsedForProductionAsCollection() != null)
                         {
@@ -1357,12 +1357,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             string correctionQueryBaseDocumentInfo = null;
             if (this.BaseType != null && this.BaseEntry != null && this.BaseLine != null)
             {
-                if (formType == "70008")
+                if (formType == SboFormType.SALES_CORRECTION_INVOICE)
                 {
                     // For an AR invoice base, the delivery line behind the invoice line is looked
                     // up first. If no rows come back, the invoice line itself (INV1) is used as
                     // the fallback below.
-                    if (this.BaseType == 13) // AR invoice
+                    if (this.BaseType == (int)SboObjectType.SalesInvoice) // AR invoice
                     {
                         correctionQueryBaseDocumentInfo = GetDeliveryLineInfoForInvoiceQuery(conn, SboObjectType.SalesInvoice, "INV1", SboObjectType.SalesDelivery, "DLN1");
                     }
@@ -1386,7 +1386,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 // When delivery note related to AR invoice was not found, we try processing of base document.
                 if (m_currentStockSelection == null || m_currentStockSelection.Rows.Count == 0)
                 {
-                    if (formType == "70008")
+                    if (formType == SboFormType.SALES_CORRECTION_INVOICE)
                     {
                         correctionQueryBaseDocumentInfo = SboCommands.GetDocumentLineInfoForSelectStock(this.BaseEntry.Value, this.BaseLine, "INV1", conn.DbCultureInfo);
                     }
@@ -1442,8 +1442,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// <param name="conn">Connection.</param>
         private void ShowBatchesFromCorrectionInvoiceBaseDocument(string formType, TordeniaDbConnection conn)
         {
-            if (formType == "70008" ||
-                formType == "70002")
+            if (formType == SboFormType.SALES_CORRECTION_INVOICE ||
+                formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
             {
                 if (m_itemInfo.HasBatchnumber)
                 {
@@ -1515,12 +1515,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             TordeniaParameterValueProvider paramValueProvider = new TordeniaParameterValueProvider(conn);
             bool result = false;
-            if (formType == "70008")
+            if (formType == SboFormType.SALES_CORRECTION_INVOICE)
             {
                 string sParamValue = paramValueProvider.GetParameterValueByFilteringOnCodes(InvoiceController.IDs.ExtParamSalesAllowReceptionOfNewBatchNumbersInSelectStockScreen, "DEFAULT")?.ParameterValue;
                 result = sParamValue == "True";
             }
-            else if (formType == "70002")
+            else if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
             {
                 // On 70002, new batches are allowed only in receive mode. On other forms they are
                 // never allowed.
@@ -1537,8 +1537,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         /// <param name="conn">Connection.</param>
         private void ShowSerialsFromCorrectionInvoiceBaseDocument(string formType, TordeniaDbConnection conn)
         {
-            if (formType == "70008" ||
-                formType == "70002")
+            if (formType == SboFormType.SALES_CORRECTION_INVOICE ||
+                formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
             {
                 if (m_itemInfo.HasSAPSerialNumber)
                 {
@@ -1570,7 +1570,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     m_currentSerialStockSelection.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_ID);
                     m_currentSerialStockSelection.Columns.Add(Definitions.DATA_TABLE_COL_SERIAL_NUMBER_LUID_ID);
 
-                    if (formType == "70008")
+                    if (formType == SboFormType.SALES_CORRECTION_INVOICE)
                     {
                         if (TordeniaSerialNumberSelectionForm.SerialsAvailable != null)
                         {
@@ -1622,12 +1622,12 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             TordeniaParameterValueProvider paramValueProvider = new TordeniaParameterValueProvider(conn);
             bool allowReceptionOfNewSerialNumbersInSelectStockScreen= false;
-            if (formType == "70008")
+            if (formType == SboFormType.SALES_CORRECTION_INVOICE)
             {
                 string sParamValue = paramValueProvider.GetParameterValueByFilteringOnCodes(InvoiceController.IDs.ExtParamSalesAllowReceptionOfNewSerialNumbersInSelectStockScreen, "DEFAULT")?.ParameterValue;
                 allowReceptionOfNewSerialNumbersInSelectStockScreen = sParamValue == "True";
             }
-            else if (formType == "70002")
+            else if (formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
             {
                 allowReceptionOfNewSerialNumbersInSelectStockScreen = true;
             }
@@ -1829,8 +1829,8 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 }
             }
 
-            if (formType == "70008" ||
-                formType == "70002")
+            if (formType == SboFormType.SALES_CORRECTION_INVOICE ||
+                formType == SboFormType.PURCHASE_CORRECTION_INVOICE)
             {
                 if (m_itemInfo.HasSAPSerialNumber)
                 {
