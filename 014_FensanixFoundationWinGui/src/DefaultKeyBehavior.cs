@@ -16,16 +16,16 @@ namespace Fensanix.Foundation.WinGui
 	/// </summary>
 	public static class DefaultKeyBehavior
 	{
-		private static IDictionary<int, KeyBehavior> s_quertyNormal;
-		private static IDictionary<int, KeyBehavior> s_quertyShift;
+		private static IDictionary<int, KeyBehavior> s_qwertyNormal;
+		private static IDictionary<int, KeyBehavior> s_qwertyShift;
 		private static IDictionary<int, KeyBehavior> s_numericNormal;
 
-		public static IDictionary<int, KeyBehavior> QuertyNormal
+		public static IDictionary<int, KeyBehavior> QwertyNormal
 		{
 			get
 			{
 				// Built on first access and then shared by every keyboard that uses this layout.
-				if (s_quertyNormal == null)
+				if (s_qwertyNormal == null)
 				{
 					TordeniaDictionary<int, KeyBehavior> mapping = new TordeniaDictionary<int, KeyBehavior>();
 
@@ -88,18 +88,18 @@ namespace Fensanix.Foundation.WinGui
 					// used above.
 					AddImmutableBehaviors(mapping);
 
-					s_quertyNormal = mapping;
+					s_qwertyNormal = mapping;
 				}
 
-				return s_quertyNormal;
+				return s_qwertyNormal;
 			}
 		}
 
-		public static IDictionary<int, KeyBehavior> QuertyShift
+		public static IDictionary<int, KeyBehavior> QwertyShift
 		{
 			get
 			{
-				if (s_quertyShift == null)
+				if (s_qwertyShift == null)
 				{
 					TordeniaDictionary<int, KeyBehavior> mapping = new TordeniaDictionary<int, KeyBehavior>();
 
@@ -159,10 +159,10 @@ namespace Fensanix.Foundation.WinGui
 					mapping.Add(55, new KeyBehavior('?'));
 					AddImmutableBehaviors(mapping);
 
-					s_quertyShift = mapping;
+					s_qwertyShift = mapping;
 				}
 
-				return s_quertyShift;
+				return s_qwertyShift;
 			}
 		}
 

@@ -16,8 +16,8 @@ namespace Fensanix.Foundation.WinGui.PocketSize
         {
             // Both layouts are registered before InitializeComponent builds the buttons, one entry
             // for each state per instance.
-            KeyMappings.Add(KeyboardStates.None, DefaultKeyBehavior.QuertyNormal);
-            KeyMappings.Add(KeyboardStates.Shift, DefaultKeyBehavior.QuertyShift);            
+            KeyMappings.Add(KeyboardStates.None, DefaultKeyBehavior.QwertyNormal);
+            KeyMappings.Add(KeyboardStates.Shift, DefaultKeyBehavior.QwertyShift);            
 
             InitializeComponent();
         }

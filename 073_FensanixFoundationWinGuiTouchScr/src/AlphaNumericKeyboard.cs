@@ -10,8 +10,8 @@ namespace Fensanix.Foundation.WinGui.TouchScreen
         public AlphaNumericKeyboard()
         {
             // Maps the no-modifier state and the Shift state to their key layouts.
-            KeyMappings.Add(KeyboardStates.None, DefaultKeyBehavior.QuertyNormal);
-            KeyMappings.Add(KeyboardStates.Shift, DefaultKeyBehavior.QuertyShift);
+            KeyMappings.Add(KeyboardStates.None, DefaultKeyBehavior.QwertyNormal);
+            KeyMappings.Add(KeyboardStates.Shift, DefaultKeyBehavior.QwertyShift);
             InitializeComponent();
         }
 
