@@ -9,6 +9,7 @@ using System.Drawing;
 
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions;
 using Fensanix.Foundation.Data.Sbo.DataObjects;
 using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.Sbo.Utilities;
@@ -519,10 +520,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         // below act on the new column type.
                         col = grid.Columns[i];
                         ((SboGridComboBoxColumn)col).DisplayValidValueDescription = true;
-                        ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(17.ToString(),
-                            string.Format("SboObjectType.{0}", 17), Parent.ScreenLocalizer);
-                        ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(13.ToString(),
-                            string.Format("SboObjectType.{0}", 13), Parent.ScreenLocalizer);
+                        ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(((int)SboObjectType.SalesOrder).ToString(),
+                            string.Format("SboObjectType.{0}", (int)SboObjectType.SalesOrder), Parent.ScreenLocalizer);
+                        ((SboGridComboBoxColumn)col).ValidValues.AddLocalizedDescription(((int)SboObjectType.SalesInvoice).ToString(),
+                            string.Format("SboObjectType.{0}", (int)SboObjectType.SalesInvoice), Parent.ScreenLocalizer);
                         break;
                     case ("DocDueDate"):
                         // this is a column with dates in it
