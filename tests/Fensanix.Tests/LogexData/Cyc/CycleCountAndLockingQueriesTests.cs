@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Cyc
 {
-    // Needs Logex.Data's src/SboCommands.CycleCountAndStorageItems.cs (with
-    // src/SboCommands.DisallowedLocationsAndCycleCountInfo.cs and src/DataObjects/CycleCountSelectLocationInfo.cs).
+    // Needs src/Fensanix.Sbo.Logex.Data/SboCommands.CycleCountAndStorageItems.cs (with
+    // src/Fensanix.Sbo.Logex.Data/SboCommands.DisallowedLocationsAndCycleCountInfo.cs and src/Fensanix.Sbo.Logex.Data/DataObjects/CycleCountSelectLocationInfo.cs).
     public class CycleCountAndLockingQueriesTests
     {
         private static DbTool Hana() => new HanaTool(null, CultureInfo.InvariantCulture);

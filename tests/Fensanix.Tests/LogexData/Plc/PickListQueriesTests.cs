@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Plc
 {
-    // Needs Logex.Data's src/SboCommands.PickListLocks.cs.
+    // Needs src/Fensanix.Sbo.Logex.Data/SboCommands.PickListLocks.cs.
     public class PickListQueriesTests
     {
         private static DbTool Hana() => new HanaTool(null, CultureInfo.InvariantCulture);

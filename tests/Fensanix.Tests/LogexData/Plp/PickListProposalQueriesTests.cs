@@ -15,8 +15,8 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Plp
 {
-    // Needs Logex.Data's src/SboCommands.LockedStockForOrders.cs (with src/SearchParams/SearchParams.cs and
-    // src/BusinessObjects/Convertors/TordeniaFreeStockOrderByConvertor.cs).
+    // Needs src/Fensanix.Sbo.Logex.Data/SboCommands.LockedStockForOrders.cs (with src/Fensanix.Sbo.Logex.Data/SearchParams/SearchParams.cs and
+    // src/Fensanix.Sbo.Logex.Data/BusinessObjects/Convertors/TordeniaFreeStockOrderByConvertor.cs).
     public class PickListProposalQueriesTests
     {
         private static DbTool Hana() => new HanaTool(null, CultureInfo.InvariantCulture);

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Fensanix.Tests.LogexData.Prod
 {
-    // Needs Logex.Data's src/SboCommands.Production.cs and src/Providers/TordeniaProductionOrderProvider.Production.cs
+    // Needs src/Fensanix.Sbo.Logex.Data/SboCommands.Production.cs and src/Fensanix.Sbo.Logex.Data/Providers/TordeniaProductionOrderProvider.Production.cs
     // (with the other TordeniaProductionOrderProvider pieces).
     public class ProductionQueriesTests
     {
