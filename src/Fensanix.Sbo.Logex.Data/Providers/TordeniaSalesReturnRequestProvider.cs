@@ -29,7 +29,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
       public TordeniaSalesReturnRequestProvider(SboConnection conn)
       {
-         // The cast throws if the connection given is not a TordeniaDbConnection.
          Connection = conn;
       }
    }

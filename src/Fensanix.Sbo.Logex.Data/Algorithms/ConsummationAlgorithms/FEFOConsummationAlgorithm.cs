@@ -24,7 +24,6 @@ namespace Fensanix.Sbo.Logex.Data.Algorithms.ConsummationAlgorithms
 
       public FEFOConsummationAlgorithm(SboConnection conn)
       {
-         // The cast throws if the connection is not a database connection of that type.
          this.Connection = conn;
       }
 

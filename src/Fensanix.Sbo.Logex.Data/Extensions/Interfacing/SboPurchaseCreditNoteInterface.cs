@@ -76,8 +76,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                         break;
                 }
             }
-            // The connection is cast to TordeniaDbConnection here; a plain SboConnection of another
-            // type throws InvalidCastException after the whole file has already been parsed.
             TordeniaPurchaseCreditNoteProvider provider = new TordeniaPurchaseCreditNoteProvider(conn);
             return provider.ImportPurchaseCreditNoteData(purchaseCreditNote);
         }

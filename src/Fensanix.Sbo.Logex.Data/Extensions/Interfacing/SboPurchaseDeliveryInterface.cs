@@ -77,8 +77,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                         break;
                 }
             }
-            // The cast throws InvalidCastException if the connection passed in is not a
-            // TordeniaDbConnection.
             TordeniaPurchaseDeliveryNoteProvider prov = new TordeniaPurchaseDeliveryNoteProvider(conn);
             // The import result comes straight from the provider. Nothing is persisted before this
             // call, so a parse failure above imports nothing from this file.

@@ -73,8 +73,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 }
             }
 
-            // The connection must actually be a TordeniaDbConnection. Otherwise this cast throws
-            // InvalidCastException, after the whole file has already been parsed.
             var tordeniaPicProvider = new TordeniaPurchaseInvoiceProvider(conn);
 
             return tordeniaPicProvider.ImportPurchaseInvoiceData( purchaseInvoice);

@@ -74,9 +74,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 }
             }
 
-            // The cast means this only works when the connection passed in is really a
-            // TordeniaDbConnection. Any other SboConnection makes the cast throw before anything is
-            // imported.
             TordeniaPurchaseOrderProvider provider = new TordeniaPurchaseOrderProvider(conn);
             return provider.ImportPurchaseOrderData(purchaseOrder);
         }

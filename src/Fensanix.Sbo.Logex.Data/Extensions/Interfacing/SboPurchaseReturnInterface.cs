@@ -64,7 +64,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 }
             }
 
-            // The cast throws InvalidCastException if the connection is not a TordeniaDbConnection.
             // Nothing is imported until the whole file has been parsed, so a parse error stops the
             // import before any data reaches the provider.
             TordeniaPurchaseReturnProvider prov = new TordeniaPurchaseReturnProvider(conn);

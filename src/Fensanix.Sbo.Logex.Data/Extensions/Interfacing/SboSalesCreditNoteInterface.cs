@@ -73,9 +73,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
 
             }
             
-            // The cast requires conn to actually be a TordeniaDbConnection at runtime. Any other
-            // SboConnection throws InvalidCastException here, after the file has already been
-            // parsed.
             var purchaseProvider = new TordeniaSalesCreditNoteProvider(conn);
             return purchaseProvider.ImportSalesCreditNoteData(salesCreditNote);
         }

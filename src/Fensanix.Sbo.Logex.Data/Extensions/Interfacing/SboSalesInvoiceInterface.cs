@@ -60,8 +60,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing {
 					case SboInterfacingConstantsCommon.XmlTags.DocumentLineList: ReadDocumentLineListInfo(childNode, salesInvoice, conn); break;
 				}
 			}
-            // The cast assumes the caller passed a TordeniaDbConnection; any other SboConnection
-            // throws InvalidCastException here, after the whole file has already been parsed.
             TordeniaSalesInvoiceProvider provider = new TordeniaSalesInvoiceProvider(conn);
             // The returned int is whatever the provider reports for the import; this class adds
             // nothing to it.

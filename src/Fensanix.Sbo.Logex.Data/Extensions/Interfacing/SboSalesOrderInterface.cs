@@ -84,8 +84,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 }
             }
 
-            // The cast throws InvalidCastException unless the caller passes a TordeniaDbConnection,
-            // even though the parameter type is SboConnection.
             TordeniaSalesOrderProvider provider = new TordeniaSalesOrderProvider(conn);
             return provider.ImportSalesOrderData(order);
         }

@@ -73,8 +73,6 @@ namespace Fensanix.Sbo.Logex.Data.Extensions.Interfacing
                 }
             }
 
-            // The cast requires the caller to pass a connection that is actually a
-            // TordeniaDbConnection; any other SboConnection throws InvalidCastException here.
             TordeniaSalesReturnProvider returnProvider = new TordeniaSalesReturnProvider(conn);
             return returnProvider.ImportSalesReturnData(salesReturn);
         }

@@ -114,8 +114,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.BestBeforeDateGenerators
 			isUserAllowedToChange = true;
 
 			DateTime? expiryDate = null;
-			// Uses SboConnection cast to TordeniaDbConnection here, while the other methods use
-			// Connection.
+			// Uses SboConnection here, while the other methods use Connection.
 			TordeniaItemAllConnectionsProvider provider = new TordeniaItemAllConnectionsProvider(SboConnection);
 			if (provider.GetCachedItemInfo(itemCode).HasBestBeforeDate)
 			{

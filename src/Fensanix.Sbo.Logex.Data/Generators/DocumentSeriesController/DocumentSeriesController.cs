@@ -23,8 +23,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.DocumentSeriesController
 
 		public DocumentSeriesController(Fensanix.Foundation.Data.Sbo.SboConnection conn)
 		{
-			// The cast only succeeds when the passed connection is a TordeniaDbConnection; any other
-			// SboConnection throws InvalidCastException here.
 			Connection = conn;
 		}
 

@@ -20,7 +20,6 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesReturnGenerators
 
 		public SalesReturnGenerator(Fensanix.Foundation.Data.Sbo.SboConnection conn)
 		{
-			// The cast throws InvalidCastException if the connection is not a TordeniaDbConnection.
 			Connection = conn;
 		}
 

@@ -87,8 +87,7 @@ namespace Fensanix.Sbo.Logex.TalvaDex.Extensions.Interfacing
 				currentNode = currentNode.NextSibling;
 			}
 
-			// The connection must actually be a TordeniaDbConnection, otherwise this cast throws an
-			// InvalidCastException. The provider's result is returned unchanged.
+			// The provider's result is returned unchanged.
 			return new TordeniaSalesInvoiceProvider( conn ).ImportSalesInvoiceData( salesInvoice );
 		}
 
