@@ -194,6 +194,43 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void CycleCountSerialNumbersListsTheSerialsOfTheItemChosenFromItsList()
+        {
+            // Two items whose product serial numbers track their location, each with two serials still in
+            // stock on a logistic unit that holds no stock (its SSCC the item code's number with the check
+            // digit the product accepts).
+            var company = m_user.Application.Company.DataCompany;
+            string[] items = { "CC" + Guid.NewGuid().ToString("N").Substring(0, 8), "CC" + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                foreach (string code in items)
+                {
+                    var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    item.ItemCode = code;
+                    item.ItemName = "Serials " + code;
+                    item.UserFields.Fields.Item("U_TORDENIA_HSER").Value = "Y";
+                    item.UserFields.Fields.Item("U_TORDENIA_TLSN").Value = "Y";
+                    Assert.Equal(0, item.Add());
+                    Fensanix.Tests.Stock.StockTests.InTransaction(connection, () =>
+                    {
+                        string sscc = Enumerable.Range(0, 10).Select(d => Convert.ToInt64(code.Substring(2), 16).ToString("D17") + d)
+                            .First(Fensanix.Sbo.Logex.Data.Providers.TordeniaSSCCProvider.IsValidChecksumSSCC);
+                        int unit = new Fensanix.Sbo.Logex.Data.Providers.TordeniaLogisticUnitIDProvider(connection).NewLogisticUnitID(sscc);
+                        new Fensanix.Sbo.Logex.Data.Providers.TordeniaSerialNumberProvider(connection).GetCreateSerialNumberKeyList(code,
+                            new System.Collections.ObjectModel.Collection<string> { code + "-1", code + "-2" }, null, true, false, unit, null);
+                    });
+                }
+            }
+            m_user.ObjectTables["4"] = "OITM";
+
+            var form = TordeniaFormFactory.Me.CreateTordeniaCycleCountTordeniaSerialNumbersForm();
+
+            Assert.True(m_user.ChooseFromList(form.UniqueID, "TORDENIA_E_02", row => (string)row["ItemCode"] == items[1]));
+            var serials = ClientForm(form).DataSources.DataTables.Item("TORDENIA_D_01");
+            Assert.Equal(new[] { items[1] + "-1", items[1] + "-2" }, Enumerable.Range(0, serials.Rows.Count).Select(i => (string)serials.GetValue("SerialNumber", i)));
+        }
+
+        [Fact]
         public void NewsBrowserOpensInsideAClientFormWhenTheCompanyEmbedsDotNetForms()
         {
             m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
