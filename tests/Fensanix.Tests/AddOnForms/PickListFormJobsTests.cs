@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.SboGui;
 using Fensanix.Foundation.Utilities;
 using Fensanix.Foundation.SboGui.Utilities;
@@ -160,6 +162,63 @@ namespace Fensanix.Tests.AddOnForms
 
             Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"TORDENIA_PLHE\" h JOIN \"TORDENIA_PLLI\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
                 "WHERE h.\"PickListProposalEntry\" = " + proposal) ?? 0d), StatusBar);
+        }
+
+        [Fact]
+        public void GeneratePickListOnTheOpenSalesOrdersListsTheOrdersThatGotNoProposal()
+        {
+            // two orders of an item without stock, shown on the open sales orders with "Show undeliverable orders" on
+            string item = "X" + Code;
+            var orders = new System.Collections.Generic.List<string>();
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                var items = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                items.ItemCode = item;
+                Assert.Equal(0, items.Add());
+                for (int i = 0; i < 2; i++)
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = Code;
+                    order.DocDueDate = DateTime.Today;
+                    order.Lines.ItemCode = item;
+                    order.Lines.Quantity = 3;
+                    order.Lines.WarehouseCode = Code;
+                    Assert.Equal(0, order.Add());
+                    orders.Add(connection.Company.GetNewObjectKey());
+                }
+            }
+            var showUndeliverable = new TordeniaParameterValue("OSORWSSC.OSO-SUDL", "OSO-SUDL", true, "DEFAULT") { PropertyCode = "OSOCTRL" };
+            Action<Action<TordeniaParameterValueProvider>> change = action =>
+            {
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                {
+                    action(new TordeniaParameterValueProvider(connection));
+                    scope.Complete();
+                }
+                TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+            };
+            change(provider => provider.AddBO(showUndeliverable));
+            try
+            {
+                var form = OpenMenuForm<TordeniaOpenSalesOrderForm>();
+                Assert.True(m_user.SelectValue(form.UniqueID, "CMB_WH", Code), StatusBar);
+                var list = ClientForm(form).DataSources.DataTables.Item("DT_OSO");
+                for (int row = 0; row < list.Rows.Count; row++)
+                    if (orders.Contains(Convert.ToString(list.GetValue("DocEntry", row))))
+                        ((SAPbouiCOM.Grid)ClientForm(form).Items.Item("GRID_SO").Specific).Rows.SelectedRows.Add(row);
+
+                m_user.PressButton(form.UniqueID, "BTN_GEN_PL");
+
+                var report = m_user.Application.Forms.ActiveForm;
+                Assert.True(report.TypeEx == "TORDENIA_0047", StatusBar);
+                var headers = (SAPbouiCOM.Matrix)report.Items.Item("TORDENIA_0002").Specific;
+                Assert.Equal(orders.OrderBy(d => d), Enumerable.Range(1, headers.RowCount).Select(r => ((SAPbouiCOM.EditText)headers.GetCellSpecific("V_0", r)).Value).OrderBy(d => d));
+            }
+            finally
+            {
+                change(provider => provider.DeleteBO(showUndeliverable));
+            }
         }
 
         [Fact]
