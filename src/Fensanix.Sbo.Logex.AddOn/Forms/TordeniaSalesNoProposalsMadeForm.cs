@@ -341,10 +341,25 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             Close();
         }
 
+        /// <summary>
+        /// The queries hand the document's object type code (ObjType "17", "13"); the type columns and the links take
+        /// its BoObjectTypes name ("oOrders", "oInvoices").
+        /// </summary>
+        private static void SetObjectTypeNames(System.Data.DataTable table)
+        {
+            foreach (DataRow row in table.Rows)
+            {
+                row["ObjType"] = ((SAPbobsCOM.BoObjectTypes)Convert.ToInt32(row["ObjType"])).ToString();
+            }
+        }
+
         private void LoadFormData()
         {
             try
             {
+                SetObjectTypeNames(m_salesHeaders);
+                SetObjectTypeNames(m_salesLines);
+
                 // Headers
                 m_dtSalesHeaders.SetDataSourceAndLoad(m_salesHeaders);
                 m_matrixSalesHeaders.Clear();

@@ -214,6 +214,8 @@ namespace Fensanix.Tests.AddOnForms
                 Assert.True(report.TypeEx == "TORDENIA_0047", StatusBar);
                 var headers = (SAPbouiCOM.Matrix)report.Items.Item("TORDENIA_0002").Specific;
                 Assert.Equal(orders.OrderBy(d => d), Enumerable.Range(1, headers.RowCount).Select(r => ((SAPbouiCOM.EditText)headers.GetCellSpecific("V_0", r)).Value).OrderBy(d => d));
+                // the type as its BoObjectTypes name, which the type column describes and the link reads
+                Assert.Equal("oOrders", ((SAPbouiCOM.ComboBox)headers.GetCellSpecific("V_2", 1)).Selected?.Value);
             }
             finally
             {
