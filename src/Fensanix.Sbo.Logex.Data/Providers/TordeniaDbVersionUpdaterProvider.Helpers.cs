@@ -198,6 +198,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         scope.Complete();
                     }
 
+                    // A company installed before a user query was added gets it here.
+                    AddUserQueries();
                     UpdatingForeignKeys();
                     UpdatingIndices();
 
@@ -632,8 +634,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <summary>
         /// The add-on's user query category and the user queries its forms look up by name: the move and
         /// perform move forms' formatted search on the storage locations ("TORDENIA: Active locations"), the
-        /// audit trail search's on its user (TORDENIA_USER) and the route template form's on its code
-        /// ("TORDENIA_ROUTE_TEMPLATES").
+        /// audit trail search's on its user (TORDENIA_USER), the route template form's on its code
+        /// ("TORDENIA_ROUTE_TEMPLATES") and the inventory report selection's on its locations, inactive
+        /// ones too (TORDENIA_LOCATIONS).
         /// </summary>
         private void AddUserQueries()
         {
@@ -662,6 +665,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 AddUpdateUserQuery(TordeniaUserQueryName.ACTIVE_LOCATIONS, categoryCode, SboCommands.GetQuerySelectLocation(true));
                 AddUpdateUserQuery(TordeniaUserQueryName.USERS, categoryCode, SboCommands.GetQuerySelectUsers());
                 AddUpdateUserQuery(TordeniaUserQueryName.ROUTE_TEMPLATES, categoryCode, SboCommands.GetQuerySelectRouteTemplates());
+                AddUpdateUserQuery(TordeniaUserQueryName.LOCATIONS, categoryCode, SboCommands.GetQuerySelectLocation(false));
                 scope.Complete();
             }
         }

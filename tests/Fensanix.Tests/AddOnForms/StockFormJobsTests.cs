@@ -153,14 +153,19 @@ namespace Fensanix.Tests.AddOnForms
         [Fact]
         public void TheInventoryReportListsTheItemsStockPerBin()
         {
-            // as its selection criteria form asks for one item's details
-            var parameters = new Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportParams
-            {
-                ItemCodeFrom = m_item, ItemCodeTo = m_item, GroupBy = Fensanix.Sbo.Logex.Data.SearchParams.InventoryReportGroupByParameter.Detail
-            };
-            var form = TordeniaFormFactory.Me.CreateTordeniaInventoryReportForm(null, parameters);
+            // Its selection criteria as its menu (TORDENIA_0003) opens them; their location fields search with
+            // the update tool's user query TORDENIA_LOCATIONS. One item, the range of its first bin, then of both.
+            var criteria = new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaInventoryReportSelectionCriteriaForm(m_addOn, Fensanix.Foundation.SboGui.Utilities.SboApplicationHelper.GetUniqueID(), null);
+            m_addOn.AddUserForm(criteria);
+            string uid = criteria.UniqueID;
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0006", m_item) && m_user.TypeValue(uid, "TORDENIA_0029", m_item));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0013", m_stock.LocationA) && m_user.TypeValue(uid, "TORDENIA_0049", m_stock.LocationA));
+            Assert.True(m_user.PressButton(uid, "1"));
+            Assert.Equal(1, m_user.Application.Forms.ActiveForm.DataSources.DataTables.Item("TORDENIA_0003").Rows.Count);
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_0049", m_stock.LocationB));
+            Assert.True(m_user.PressButton(uid, "1"));
 
-            var rows = m_user.Application.Forms.Item(form.UniqueID).DataSources.DataTables.Item("TORDENIA_0003");
+            var rows = m_user.Application.Forms.ActiveForm.DataSources.DataTables.Item("TORDENIA_0003");
             Assert.True(rows.Rows.Count == 2, string.Join(" / ", m_user.Application.StatusBar.Texts));
             var stock = Enumerable.Range(0, 2).ToDictionary(i => (string)rows.GetValue(10, i), i => Convert.ToDouble(rows.GetValue(13, i)));
             Assert.Equal(12.0, stock[m_stock.LocationA]);

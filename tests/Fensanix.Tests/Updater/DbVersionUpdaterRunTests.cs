@@ -184,6 +184,12 @@ namespace Fensanix.Tests.Updater
                     company.LanguageCode = 3;
                     companies.AddBO(company);
                 }
+                // as on a company brought up to date before the updater added this user query
+                var queries = new Fensanix.Foundation.Data.Sbo.Providers.SboUserQueryProvider(connection);
+                using (var query = queries.GetUserQueryByName(TordeniaUserQueryName.LOCATIONS))
+                {
+                    queries.DeleteBO(query);
+                }
                 scope.Complete();
             }
 
@@ -192,6 +198,7 @@ namespace Fensanix.Tests.Updater
             {
                 Assert.True(TordeniaDbVersionUpdaterProvider.HasLatestVersion(out TordeniaDbVersion version, out int current, out int branch, connection));
                 version.Dispose();
+                Assert.NotNull(new Fensanix.Foundation.Data.Sbo.Providers.SboUserQueryProvider(connection).GetUserQueryByName(TordeniaUserQueryName.LOCATIONS));
             }
         }
     }
