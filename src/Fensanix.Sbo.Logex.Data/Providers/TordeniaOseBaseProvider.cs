@@ -132,8 +132,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         }
 
         /// <summary>
-        /// Deletes the element and then, through AfterBaseDeleting, its general record, in one
-        /// transaction.
+        /// Deletes the element, then what AfterBaseDeleting deletes, and last its general record,
+        /// which the rows of the element's kind reference, in one transaction.
         /// </summary>
         public override void DeleteBO(T bo)
         {
@@ -141,17 +141,17 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             {
                 base.DeleteBO(bo);
                 this.AfterBaseDeleting(bo);
+                new TordeniaOseGeneralProvider(this.Connection).DeleteBO(bo.Ose);
                 transactionScope.Complete();
             }
         }
 
         /// <summary>
-        /// Hook run after the element itself is deleted, before the transaction commits: deletes
-        /// its general record.
+        /// Hook run after the element itself is deleted, before its general record is deleted and
+        /// the transaction commits.
         /// </summary>
         protected virtual void AfterBaseDeleting(T bo)
         {
-            new TordeniaOseGeneralProvider(this.Connection).DeleteBO(bo.Ose);
         }
 
         /// <summary>

@@ -206,6 +206,68 @@ namespace Fensanix.Tests.Ose
             });
         }
 
+        [Fact]
+        public void StorageLocationsAreDeletedThroughTheirProviders_UnlessInUse()
+        {
+            string company = Build();
+            Save(company, connection =>
+            {
+                var docks = new TordeniaOseDockProvider(connection);
+                using (TordeniaOseDock dock = docks.GetNewBO())
+                {
+                    dock.Code = Code("D");
+                    dock.Name = "Dock";
+                    dock.ParentCode = Code("WA");
+                    dock.IsActive = true;
+                    docks.AddBO(dock);
+                }
+            });
+
+            // A fresh bin and dock, as the structure editor's Delete deletes them: the element, its location, its general record.
+            Save(company, connection =>
+            {
+                var bins = new TordeniaOseBinProvider(connection);
+                bins.DeleteBO(bins.GetBO(Code("B3")));
+                var docks = new TordeniaOseDockProvider(connection);
+                docks.DeleteBO(docks.GetBO(Code("D")));
+            });
+            Save(company, connection =>
+            {
+                Assert.Null(new TordeniaOseBinProvider(connection).GetBO(Code("B3")));
+                Assert.Null(new TordeniaOseDockProvider(connection).GetBO(Code("D")));
+            });
+
+            // A bin a move order uses is refused.
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                var sboItem = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                sboItem.ItemCode = Code("I");
+                sboItem.ItemName = "Moved item";
+                Assert.Equal(0, sboItem.Add());
+            }
+            Save(company, connection =>
+            {
+                var orders = new TordeniaMoveOrderProvider(connection);
+                using (TordeniaMoveOrder order = orders.CreateMoveOrder(Code("WA"), Code("WA"), 1, "Uses " + Code("B1"), DateTime.Today))
+                {
+                    TordeniaMoveOrderLine line = orders.GetNewAddedLine(order);
+                    line.ItemCode = Code("I");
+                    line.Quantity = 1;
+                    line.QuantityPerUom = 1;
+                    line.QualityStatusCode = "RELEASED";
+                    line.SourceStorageLocationCode = Code("B1");
+                    line.DestinationStorageLocationCode = Code("B2");
+                    orders.AddBO(order);
+                }
+            });
+            var refused = Assert.Throws<FensanixException>(() => Save(company, connection =>
+            {
+                var bins = new TordeniaOseBinProvider(connection);
+                bins.DeleteBO(bins.GetBO(Code("B1")));
+            }));
+            Assert.Contains("3000129", refused.ToString());
+        }
+
         private static void AddWarehouseAutomation(TordeniaDbConnection connection, string code, string parent, bool active)
         {
             var automations = new TordeniaOseWarehouseAutomationProvider(connection);
