@@ -576,7 +576,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     intfMon = intfMonProv.GetNewBO();
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.New;
                     intfMon.Direction = TordeniaInterfaceMonitorDirection.Export;
-                    intfMon.InterfaceTypeCode = "14";
+                    intfMon.InterfaceTypeCode = TordeniaInterfaceTypeCodes.PURCHASE_CREDIT_NOTE;
                     intfMon.LinkedDocEntry = purchaseCreditNoteDocEntry;
                     intfMonProv.AddBO(intfMon);
                 }

@@ -199,6 +199,45 @@ namespace Fensanix.Tests.Notification
         }
 
         [Fact]
+        public void PurchaseCreditNote_IsMonitoredAsAPurchaseCreditNoteExport()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string folder = Path.Combine(Path.GetTempPath(), "fensanix-notification-" + Guid.NewGuid().ToString("N"));
+            string docEntry;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DEPCINT' WHERE \"Code\" = 'ISBOPCN'");
+
+                SAPbobsCOM.Company sbo = connection.Company;
+                string code = Partner(sbo, null);
+                var note = (SAPbobsCOM.Documents)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oPurchaseCreditNotes);
+                note.CardCode = code;
+                note.DocDueDate = DateTime.Today;
+                note.Lines.ItemCode = code;
+                note.Lines.Quantity = 3;
+                note.Lines.WarehouseCode = "01";
+                note.Lines.Add();
+                note.Lines.ItemCode = code;
+                note.Lines.Quantity = 1;
+                note.Lines.WarehouseCode = "01";
+                Assert.Equal(0, note.Add());
+                docEntry = sbo.GetNewObjectKey();
+            }
+            Listen(company, "19", "SboPurchaseCreditNoteExportAction");
+
+            Assert.Single(Directory.GetFiles(folder));
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            using (var rs = SboRecordsetHelper.RunQuery(LogProvider.GetLogger(typeof(NotificationExportTests)),
+                "SELECT \"InterfaceTypeCode\" FROM \"TORDENIA_IMHE\" WHERE \"Direction\" = 'E' AND \"LinkedDocEntry\" = @1 AND \"InterfaceTypeCode\" IN ('14', '19')", connection,
+                new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("@1", int.Parse(docEntry)) }))
+            {
+                Assert.Equal("19", rs.GetTypedValue<string>("InterfaceTypeCode"));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void FractionalQuantityIsExportedAsTheImportReadsIt()
         {
             // a company whose database culture writes a decimal comma
