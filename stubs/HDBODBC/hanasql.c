@@ -6,11 +6,11 @@
  * in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE, a sequence's RESET BY, a table name on UPDATE's
  * SET targets and the target table in UPDATE ... FROM, a table named unquoted in upper case, WITH HINT (...),
  * RENAME INDEX, CREATE TYPE ... AS TABLE, a CALL's number arguments, a quoted qualifier naming an unquoted alias,
- * ALTER TABLE ... DROP PRIMARY KEY, CREATE GLOBAL TEMPORARY TABLE,
+ * ALTER TABLE ... DROP PRIMARY KEY, CREATE GLOBAL TEMPORARY TABLE, HH (the hour of the day) in a format,
  * WHILE ... DO ... END WHILE and DO BEGIN ... END blocks (their
  * results come back through cursors the block opens); here only, as the product sends them over the
  * direct connection alone, SQLScript's CREATE PROCEDURE / CREATE FUNCTION.
- * Text in literals, quoted names and comments stays as it is. */
+ * Other text in literals, quoted names and comments stays as it is. */
 #include <ctype.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -1161,6 +1161,44 @@ static char *rewrite_call_numbers(char *sql)
     return t.s;
 }
 
+/* HANA reads HH in a format (the second argument of TO_TIMESTAMP, TO_DATE, TO_VARCHAR ...) as the hour of
+ * the day, PostgreSQL as the 12-hour clock's: it becomes HH24 (HH12 and HH24 stay). */
+static char *rewrite_format_hours(char *sql)
+{
+    static const char *const functions[] = { "TO_DATE", "TO_TIME", "TO_SECONDDATE", "TO_TIMESTAMP", "TO_VARCHAR", "TO_NVARCHAR" };
+    size_t n = strlen(sql), i, e, f, copied = 0;
+    char *mask = code_mask(sql), *hour = calloc(n + 1, 1);
+    text t = {0};
+    for (i = 0; sql[i]; i++) {
+        int depth = 0;
+        for (e = 0, f = 0; mask[i] && !e && f < sizeof functions / sizeof functions[0]; f++)
+            e = word(sql, i, functions[f]);
+        if (!e || sql[e = ws(sql, e)] != '(')
+            continue;
+        /* the end of the first argument, then the literal after its comma */
+        for (e++; sql[e] && !(mask[e] && !depth && (sql[e] == ',' || sql[e] == ')')); e++)
+            if (mask[e])
+                depth += (sql[e] == '(') - (sql[e] == ')');
+        if (sql[e] != ',' || sql[e = ws(sql, e + 1)] != '\'')
+            continue;
+        for (e++; sql[e] && !mask[e]; e++)
+            if (!strncasecmp(sql + e, "HH", 2) && strncmp(sql + e + 2, "12", 2) && strncmp(sql + e + 2, "24", 2))
+                hour[e++ + 2] = 1;
+    }
+    puts_(&t, "");
+    for (i = 0; i <= n; i++)
+        if (hour[i]) {
+            put(&t, sql + copied, i - copied);
+            puts_(&t, "24");
+            copied = i;
+        }
+    puts_(&t, sql + copied);
+    free(hour);
+    free(mask);
+    free(sql);
+    return t.s;
+}
+
 /* HANA's ALTER TABLE t DROP PRIMARY KEY: PostgreSQL drops a key by its constraint's name, which a DO block
  * looks up (an unquoted table name in upper case, as HANA folds it). */
 static char *rewrite_drop_primary_key(char *sql)
@@ -1216,6 +1254,7 @@ char *fensanix_hana_rewrite(const char *statement)
     sql = rewrite_rename_index(sql);
     sql = rewrite_table_type(sql);
     sql = rewrite_call_numbers(sql);
+    sql = rewrite_format_hours(sql);
     sql = rewrite_while(sql);
     return rewrite_drop_primary_key(rewrite_do_block(sql));
 }

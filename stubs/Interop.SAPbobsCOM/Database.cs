@@ -472,8 +472,8 @@ namespace SAPbobsCOM
     /// N'…' literals, COLUMN TABLE and HANA's type names in definitions, CURRENT_UTCTIMESTAMP/CURRENT_UTCDATE,
     /// a sequence's RESET BY, a table name on UPDATE's SET targets, a table named unquoted in upper case,
     /// WITH HINT (…), RENAME INDEX,
-    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks, a CALL's number arguments, a quoted qualifier naming an unquoted alias and ALTER TABLE … DROP PRIMARY KEY.
-    /// Text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
+    /// CREATE TYPE … AS TABLE, DO BEGIN … END blocks, a CALL's number arguments, a quoted qualifier naming an unquoted alias, ALTER TABLE … DROP PRIMARY KEY
+    /// and HH (the hour of the day) in a format. Other text in literals, quoted names and comments stays as it is. The HANA ODBC driver stand-in does
     /// the same in C (stubs/HDBODBC/hanasql.c); tests/Fensanix.Tests/HanaOdbc/hana-sql-pairs.txt checks both.
     /// </summary>
     internal static class HanaSql
@@ -501,6 +501,8 @@ namespace SAPbobsCOM
         private static readonly Regex s_into = new Regex(@"\bINTO\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_loopWords = new Regex(@"\bEND\s+WHILE\b|\bWHILE\b|\bDO\b", RegexOptions.IgnoreCase);
         private static readonly Regex s_globalTemporary = new Regex(@"^((?:\s*--[^\n]*\n)*\s*CREATE\s+)GLOBAL\s+TEMPORARY\s+(?:(?:COLUMN|ROW)\s+)?(TABLE\b.*?)(?:\s+ON\s+COMMIT\s+PRESERVE\s+ROWS)?(\s*;?\s*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex s_formatFunction = new Regex(@"\bTO_(?:DATE|TIME|SECONDDATE|TIMESTAMP|N?VARCHAR)\s*\(", RegexOptions.IgnoreCase);
+        private static readonly Regex s_formatHour = new Regex(@"HH(?!12|24)", RegexOptions.IgnoreCase);
         private static readonly Regex s_callNumber = new Regex(@"(?<=\bCALL\s+(?:""(?:[^""]|"""")+""|[A-Za-z_][A-Za-z0-9_$.]*)\s*\((?:[^;]*?[(,])?\s*)(-?\d+(?:\.\d+)?)(?=\s*[,)])", RegexOptions.IgnoreCase);
 
         // A table's definition, whose non-national VARCHAR and CHAR columns keep the collation mssql."varchar" (stubs/db/mssql.sql):
@@ -602,7 +604,53 @@ namespace SAPbobsCOM
             // HANA converts a procedure's arguments to its parameters' types (15 to NVARCHAR); PostgreSQL
             // picks a procedure by the arguments' types, so a CALL's number arguments go as untyped literals
             sql = Replace(sql, s_callNumber, m => "'" + m.Groups[1].Value + "'");
+            sql = RewriteFormatHours(sql);
             return RewriteDropPrimaryKey(RewriteDoBlock(RewriteWhile(s_tableType.Replace(sql, "$1"))));
+        }
+
+        /// <summary>
+        /// HANA reads HH in a format (the second argument of TO_TIMESTAMP, TO_DATE, TO_VARCHAR …) as the hour
+        /// of the day, PostgreSQL as the 12-hour clock's: it becomes HH24 (HH12 and HH24 stay).
+        /// </summary>
+        private static string RewriteFormatHours(string sql)
+        {
+            var mask = CodeMask(sql);
+            var hours = new List<int>();
+            foreach (Match match in s_formatFunction.Matches(sql))
+            {
+                if (!mask[match.Index])
+                {
+                    continue;
+                }
+                // the end of the first argument, then the literal after its comma
+                int i = match.Index + match.Length, depth = 0, end;
+                for (; i < sql.Length && !(mask[i] && depth == 0 && (sql[i] == ',' || sql[i] == ')')); i++)
+                {
+                    depth += !mask[i] ? 0 : sql[i] == '(' ? 1 : sql[i] == ')' ? -1 : 0;
+                }
+                int start = i + 1;
+                while (start < sql.Length && char.IsWhiteSpace(sql[start]))
+                {
+                    start++;
+                }
+                if (i >= sql.Length || sql[i] != ',' || start >= sql.Length || sql[start] != '\'')
+                {
+                    continue;
+                }
+                for (end = start + 1; end < sql.Length && !mask[end]; end++)
+                {
+                }
+                foreach (Match hour in s_formatHour.Matches(sql.Substring(start, end - start)))
+                {
+                    hours.Add(start + hour.Index + hour.Length);
+                }
+            }
+            hours.Sort();
+            for (int h = hours.Count - 1; h >= 0; h--)
+            {
+                sql = sql.Insert(hours[h], "24");
+            }
+            return sql;
         }
 
         /// <summary>
