@@ -413,6 +413,9 @@ namespace SAPbouiCOM
         /// <summary>The SQL of the last ExecuteQuery.</summary>
         public string Query { get; private set; }
 
+        /// <summary>The result of the last ExecuteQuery, from which a grid on the table builds its columns.</summary>
+        internal object Result { get; private set; }
+
         public object GetValue(object Column, int rowIndex)
         {
             int c = Columns.IndexOf(Column);
@@ -444,6 +447,7 @@ namespace SAPbouiCOM
             var application = m_form.Application;
             var handler = application.QueryHandler;
             this.Query = Query;
+            Result = new object();
             Load(handler != null ? handler(Query) : application.Company.Query(Query));
         }
 

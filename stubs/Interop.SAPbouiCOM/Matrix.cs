@@ -620,6 +620,7 @@ namespace SAPbouiCOM
     {
         private readonly Grid m_grid;
         private readonly Dictionary<string, GridColumn> m_columns = new Dictionary<string, GridColumn>();
+        private object m_result;
 
         internal GridColumns(Grid grid)
         {
@@ -633,6 +634,12 @@ namespace SAPbouiCOM
         {
             if (m_grid.DataTable == null)
                 throw new InvalidOperationException("The grid has no data table.");
+            // As in the client, the columns are built anew from each result of the data table's query.
+            if (m_result != m_grid.DataTable.Result)
+            {
+                m_columns.Clear();
+                m_result = m_grid.DataTable.Result;
+            }
             string uid = m_grid.DataTable.Columns.Item(Index).Name;
             GridColumn column;
             if (!m_columns.TryGetValue(uid, out column))

@@ -43,7 +43,7 @@ namespace Fensanix.Tests.AddOnForms5
         private string Texts => string.Join(" / ", m_user.Application.StatusBar.Texts) + " " + string.Join(" / ", m_user.Application.MessageBoxTexts);
 
         [Fact]
-        public void TheOpenDocumentsReportListsAnOpenMoveOrderAndClosesIt()
+        public void TheOpenDocumentsReportListsAnOpenMoveOrderOnEachRefreshAndClosesIt()
         {
             int moveOrder;
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
@@ -63,6 +63,11 @@ namespace Fensanix.Tests.AddOnForms5
             Assert.True(m_user.SelectValue(uid, "TORDENIA_0004", "3"));
             var rows = m_user.Application.Forms.Item(uid).DataSources.DataTables.Item("TORDENIA_03_5");
             Assert.True(Enumerable.Range(0, rows.Rows.Count).Any(i => Convert.ToInt32(rows.GetValue("DocEntry", i)) == moveOrder), Texts);
+
+            // Refreshed twice: the grid's columns come anew from each query, and its layout is made again on them.
+            m_user.ClickMenu("1304");
+            m_user.ClickMenu("1304");
+            Assert.DoesNotContain("already exists", Texts);
 
             // Close with the move order's row selected, Yes to the question: the move order is closed.
             var client = m_user.Application.Forms.Item(uid);
