@@ -198,8 +198,6 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         scope.Complete();
                     }
 
-                    // A company installed before a user query was added gets it here.
-                    AddUserQueries();
                     UpdatingForeignKeys();
                     UpdatingIndices();
 

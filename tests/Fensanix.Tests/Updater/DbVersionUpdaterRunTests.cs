@@ -184,12 +184,6 @@ namespace Fensanix.Tests.Updater
                     company.LanguageCode = 3;
                     companies.AddBO(company);
                 }
-                // as on a company brought up to date before the updater added this user query
-                var queries = new Fensanix.Foundation.Data.Sbo.Providers.SboUserQueryProvider(connection);
-                using (var query = queries.GetUserQueryByName(TordeniaUserQueryName.LOCATIONS))
-                {
-                    queries.DeleteBO(query);
-                }
                 scope.Complete();
             }
 
@@ -198,7 +192,6 @@ namespace Fensanix.Tests.Updater
             {
                 Assert.True(TordeniaDbVersionUpdaterProvider.HasLatestVersion(out TordeniaDbVersion version, out int current, out int branch, connection));
                 version.Dispose();
-                Assert.NotNull(new Fensanix.Foundation.Data.Sbo.Providers.SboUserQueryProvider(connection).GetUserQueryByName(TordeniaUserQueryName.LOCATIONS));
             }
         }
     }
