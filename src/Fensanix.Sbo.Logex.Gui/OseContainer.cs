@@ -118,10 +118,12 @@ namespace Fensanix.Sbo.Logex.Gui
         {
             m_designerType = designerType;
             m_isNew = isNew;
-            m_designer = (OseBaseDesigner)Activator.CreateInstance(designerType);
+            // A type without a designer of its own shows the base designer (its code and name).
+            m_designer = (OseBaseDesigner)Activator.CreateInstance(designerType ?? typeof(OseBaseDesigner));
             m_designer.SboAddOn = SboAddOn;
             m_designer.Initialize(this);
             m_designer.OseBaseObject = ose;
+            m_designer.ShowCodeAndName(isNew);
             m_designer.Dock = DockStyle.Fill;
             m_pnlDesigner.Controls.Add(m_designer);
             ScreenLocalizer?.LocalizeControl(m_designer);
@@ -156,7 +158,9 @@ namespace Fensanix.Sbo.Logex.Gui
                 using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
                 {
                     provider.Connection = connection;
-                    Collection<FensanixError> errors = m_isNew ? provider.IsNewBaseBOValid(ose) : provider.IsBaseBOValid(ose);
+                    // A new element is checked by its provider's add, after the general record it adds
+                    // first (a location's checks read that record); a stored one is checked here.
+                    Collection<FensanixError> errors = m_isNew ? null : provider.IsBaseBOValid(ose);
                     if (errors != null && errors.Count > 0)
                     {
                         MessageBox.Show(ScreenLocalizer, "Logex.AddOn.OseContainer.Error.Save", errors[0]);
@@ -189,6 +193,7 @@ namespace Fensanix.Sbo.Logex.Gui
                 }
                 TordeniaOseBase ose = m_designer.OseBaseObject;
                 m_isNew = false;
+                m_designer.ShowCodeAndName(false);
                 IsCurrentBusinessObjectChanged = false;
                 SetButtons();
 
