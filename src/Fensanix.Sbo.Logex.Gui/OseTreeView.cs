@@ -764,8 +764,9 @@ namespace Fensanix.Sbo.Logex.Gui
                 // Selecting it raises BeforeOseSelected before NewOse is raised.
                 this.m_treeView.SelectedNode = newOseNode;
 
+                // An element under the root (the company) has no parent, as the tree loads it.
                 OseNewTreeNodeEventArgs eventArgs = new OseNewTreeNodeEventArgs(newOseNode.DesignerType,
-                    newOseNode.OseType, newOseNode.ParentCode);
+                    newOseNode.OseType, selectedNode.OseCode == OseTreeView.Definitions.ROOT_NODE_KEY ? null : newOseNode.ParentCode);
                 this.OnNewOse(eventArgs);
             }
             catch (Exception exc)
