@@ -9,6 +9,8 @@ using Fensanix.Foundation.Utilities;
 using Fensanix.Sbo.Logex.AddOn;
 using Fensanix.Sbo.Logex.AddOnPlugin.Forms;
 using Fensanix.Sbo.Logex.Data.BusinessObjects;
+using Fensanix.Sbo.Logex.Data.Providers;
+using Fensanix.Sbo.Logex.Gui;
 using Fensanix.Sbo.Logex.Gui.Designers;
 using SAPbouiCOM.Driver;
 using Xunit;
@@ -250,6 +252,92 @@ namespace Fensanix.Tests.AddOnForms
                 var box = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm"));
                 Assert.Contains("41032", (string)box.GetType().GetField("msgbox_text", Members).GetValue(box));
                 Assert.Equal(companies, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM \"TORDENIA_OSEL\" WHERE \"TypeCode\" = 'COMPANY'")));
+            }
+            finally
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    box.BeginInvoke(new Action(box.Close));
+                CloseEmbedded(m_user, m_addOn, uid);
+            }
+        }
+
+        [Fact]
+        public void StructureEditorMakesADockAndABinUnderAWarehouseAndRefusesAnEmptyName()
+        {
+            // A warehouse element on an ERP warehouse of its own under the company element (Setting up a warehouse).
+            string id = Guid.NewGuid().ToString("N").Substring(0, 7).ToUpperInvariant(), warehouse = "W" + id, company;
+            var sboWarehouse = (SAPbobsCOM.Warehouses)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oWarehouses);
+            sboWarehouse.WarehouseCode = id;
+            sboWarehouse.WarehouseName = "Editor " + id;
+            Assert.Equal(0, sboWarehouse.Add());
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (TordeniaDbConnection connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection())
+            {
+                var companies = new TordeniaOseCompanyProvider(connection);
+                using (TordeniaOseCompany element = companies.GetCompany() ?? companies.GetNewBO())
+                {
+                    if (element.Code == null)
+                    {
+                        element.Code = element.Name = "CO";
+                        element.LanguageCode = 3;
+                        companies.AddBO(element);
+                    }
+                    company = element.Code;
+                }
+                var warehouses = new TordeniaOseWarehouseProvider(connection);
+                using (TordeniaOseWarehouse element = warehouses.GetNewBO())
+                {
+                    element.Code = element.Name = warehouse;
+                    element.ParentCode = company;
+                    element.SboWarehouseCode = id;
+                    warehouses.AddBO(element);
+                }
+                scope.Complete();
+            }
+            m_addOn.SetShouldEmbedDotNetFormsDelegate(() => true);
+            TordeniaFormFactory.Me.CreateTordeniaOseForm(new TordeniaOseFormParameters(null));
+            string uid = m_user.Application.Forms.ActiveForm.UniqueID;
+            var container = m_addOn.GetSboFormByUID(uid);
+            var editor = WaitFor(() => typeof(Fensanix.Foundation.SboGui.Forms.TordeniaDotNetContainerForm).GetField("m_dotNetForm", Members).GetValue(container) is Form f && f.IsHandleCreated ? f : null);
+            Func<string, Control> find = name => editor.Controls.Find(name, true).Single();
+            Func<TreeNode, string, TreeNode> open = (parent, code) => { parent.Expand(); return parent.Nodes.OfType<OseTreeNode>().Single(n => n.OseCode == code); };
+            // The user picks New and the type on the warehouse (or stays on the element shown), types its code and
+            // name and presses Save: the box's text, or null once saved.
+            Func<string, string, string, string> save = (type, code, name) =>
+            {
+                Button button = null;
+                editor.Invoke(new Action(() =>
+                {
+                    if (type != null)
+                    {
+                        var structure = find("m_osTreeView");
+                        var tree = (TreeView)find("m_treeView");
+                        tree.SelectedNode = open(open(tree.Nodes[0], company), warehouse);
+                        var menu = (ContextMenuStrip)structure.GetType().GetField("m_contextMenuStrip", Members).GetValue(structure);
+                        structure.GetType().GetMethod("m_contextMenuStrip_Opening", Members).Invoke(structure, new object[] { menu, new CancelEventArgs() });
+                        ((ToolStripMenuItem)menu.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => (i.Tag as TordeniaOseType)?.Code == type).PerformClick();
+                        find("m_txtOseCode").Text = code;
+                    }
+                    find("m_txtOseName").Text = name;
+                    button = (Button)find("m_btnSave");
+                }));
+                editor.BeginInvoke(new Action(button.PerformClick));
+                var box = WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm") ?? (button.Enabled ? null : editor));
+                if (box == editor)
+                    return null;
+                box.Invoke(new Action(box.Close));
+                return (string)box.GetType().GetField("msgbox_text", Members).GetValue(box);
+            };
+            Func<string, object> stored = code => Scalar("SELECT \"TypeCode\" || ' ' || \"Name\" FROM \"TORDENIA_OSEL\" WHERE \"Code\" = '" + code + "' AND \"ParentCode\" = '" + warehouse + "'");
+            try
+            {
+                Assert.Null(save("DOCK", "D" + id, "Dock"));
+                // A bin's type has no designer of its own: the base designer shows its code and name.
+                Assert.Contains("41032", save("BIN", "B" + id, ""));
+                Assert.Null(save(null, null, "Bin"));
+                Assert.Equal(typeof(OseBaseDesigner), editor.Invoke(new Func<Type>(() => find("m_pnlDesigner").Controls[0].GetType())));
+                Assert.Equal("DOCK Dock", stored("D" + id));
+                Assert.Equal("BIN Bin", stored("B" + id));
             }
             finally
             {
