@@ -2512,3 +2512,5 @@ ALTER TABLE "OWHS" ADD COLUMN IF NOT EXISTS "Street" VARCHAR(100), ADD COLUMN IF
 -- default issue method).
 ALTER TABLE "OWOR" ALTER COLUMN "Type" SET DEFAULT 'S';
 ALTER TABLE "WOR1" ALTER COLUMN "IssueType" SET DEFAULT 'M';
+-- A sales credit note line's "without inventory movement" (Y/N), which the credit note export reads.
+ALTER TABLE "RIN1" ADD COLUMN IF NOT EXISTS "NoInvtryMv" VARCHAR(1) DEFAULT 'N';

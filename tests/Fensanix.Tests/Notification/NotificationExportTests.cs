@@ -199,6 +199,45 @@ namespace Fensanix.Tests.Notification
         }
 
         [Fact]
+        public void SalesCreditNote_IsExportedWithBothLines()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string folder = Path.Combine(Path.GetTempPath(), "fensanix-notification-" + Guid.NewGuid().ToString("N"));
+            string docNum;
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = 'IM_O_PTH'", folder);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = 'DESCINT' WHERE \"Code\" = 'ISBOSCN'");
+
+                SAPbobsCOM.Company sbo = connection.Company;
+                string code = Partner(sbo, null);
+                var creditNote = (SAPbobsCOM.Documents)sbo.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oCreditNotes);
+                creditNote.CardCode = code;
+                creditNote.DocDueDate = DateTime.Today;
+                // two lines: 2 x 5.00 and 3 x 7.50
+                foreach (var line in new[] { new[] { 2, 5d }, new[] { 3, 7.5 } })
+                {
+                    if (line[0] == 3)
+                        creditNote.Lines.Add();
+                    creditNote.Lines.ItemCode = code;
+                    creditNote.Lines.Quantity = line[0];
+                    creditNote.Lines.UnitPrice = line[1];
+                    creditNote.Lines.WarehouseCode = "01";
+                }
+                Assert.Equal(0, creditNote.Add());
+                Assert.True(creditNote.GetByKey(int.Parse(sbo.GetNewObjectKey())));
+                docNum = creditNote.DocNum.ToString();
+            }
+            Listen(company, "14", "SboSalesCreditNoteExportAction");
+
+            var xml = new System.Xml.XmlDocument();
+            xml.Load(Directory.GetFiles(folder, "ORIN_" + docNum + "_*.XML").Single());
+            Assert.Equal(2, xml.SelectNodes("//DocumentLine").Count);
+            Assert.Equal(32.5, System.Xml.XmlConvert.ToDouble(xml.SelectSingleNode("//TotalBruto").InnerText));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void FractionalQuantityIsExportedAsTheImportReadsIt()
         {
             // a company whose database culture writes a decimal comma
