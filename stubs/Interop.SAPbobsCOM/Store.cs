@@ -21,6 +21,10 @@ namespace SAPbobsCOM
 
         private string[] KeyColumns => Array.ConvertAll(KeyProperties, p => DbTable.Column(p, false));
 
+        /// <summary>A reserve invoice: it moves no stock, its open quantities are committed and its inventory status open until delivered.</summary>
+        private bool Reserve => ObjectType == BoObjectTypes.oInvoices && Values.ContainsKey("ReserveInvoice")
+            && Convert.ToString(DiTables.ToDb(Values["ReserveInvoice"], "character varying"), CultureInfo.InvariantCulture) == "Y";
+
         private string KeyWhere()
         {
             var columns = KeyColumns;
@@ -69,6 +73,10 @@ namespace SAPbobsCOM
                 Default(header, "DocDate", DateTime.Today);
                 Default(header, "CreateDate", DateTime.Today);
                 Default(header, "UserSign", Company.UserSignature);
+                if (Reserve)
+                {
+                    Default(header, "InvntSttus", "O");
+                }
                 if (ObjectType == BoObjectTypes.oItems)
                 {
                     foreach (var flag in new[] { "InvntItem", "SellItem", "PrchseItem", "validFor" })
@@ -178,6 +186,10 @@ namespace SAPbobsCOM
                 Default(row, "CodeBars", barCode);
                 Default(row, "ObjType", ObjectCode);
                 Default(row, "LineStatus", closed ? "C" : "O");
+                if (Reserve)
+                {
+                    Default(row, "InvntSttus", "O");
+                }
                 Default(row, "ShipDate", Values.ContainsKey("DocDueDate") ? Values["DocDueDate"] : null);
                 object quantity;
                 row.TryGetValue("Quantity", out quantity);
@@ -219,6 +231,8 @@ namespace SAPbobsCOM
             AddressesAndTotal(db, table, entry);
             var current = lines.CurrentIndex;
             var rows = Company.Rows(db, "SELECT * FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0 ORDER BY \"LineNum\"", entry);
+            var stock = Reserve ? 0 : table.Stock;
+            var committed = Reserve ? "IsCommited" : table.OpenQuantityColumn;
             for (int i = 0; i < rows.Count && i < lines.Count; i++)
             {
                 lines.SetCurrentLine(i);
@@ -235,18 +249,18 @@ namespace SAPbobsCOM
                     MoveBatchesAndSerials(db, lines, item, from, -1, entry, line, 1);
                     MoveBatchesAndSerials(db, lines, item, warehouse, 1, entry, line, 1);
                 }
-                else if (table.Stock != 0)
+                else if (stock != 0)
                 {
-                    Company.AddStock(db, item, warehouse, "OnHand", table.Stock * quantity);
-                    MoveBatchesAndSerials(db, lines, item, warehouse, table.Stock, entry, line, 1);
+                    Company.AddStock(db, item, warehouse, "OnHand", stock * quantity);
+                    MoveBatchesAndSerials(db, lines, item, warehouse, stock, entry, line, 1);
                 }
-                else if (table.OpenQuantityColumn == "IsCommited" || ObjectType == BoObjectTypes.oInventoryTransferRequest)
+                else if (committed == "IsCommited" || ObjectType == BoObjectTypes.oInventoryTransferRequest)
                 {
                     MoveBatchesAndSerials(db, lines, item, warehouse, 0, entry, line, 2);
                 }
-                if (table.OpenQuantityColumn != null && Text(row, "LineStatus") == "O")
+                if (committed != null && Text(row, "LineStatus") == "O")
                 {
-                    Company.AddStock(db, item, warehouse, table.OpenQuantityColumn, Number(row, "OpenQty"));
+                    Company.AddStock(db, item, warehouse, committed, Number(row, "OpenQty"));
                 }
                 if (Number(row, "BaseEntry") > 0)
                 {
@@ -590,7 +604,8 @@ namespace SAPbobsCOM
         /// <summary>
         /// A line based on another document's line takes its quantity from the base line's open quantity;
         /// a base line with nothing open is closed, and so is a base document with no open line. Lines of
-        /// production orders count what was issued (goods issues) or completed (goods receipts).
+        /// production orders count what was issued (goods issues) or completed (goods receipts). A delivery
+        /// takes a reserve invoice's line out of its committed stock, closing its inventory status when all is delivered.
         /// </summary>
         internal void CloseBaseLine(NpgsqlConnection db, int baseType, int baseEntry, int baseLine, double quantity, string targetType, int targetEntry)
         {
@@ -624,11 +639,18 @@ namespace SAPbobsCOM
                 throw new DiException(-10, "The base document line " + baseEntry.ToString(CultureInfo.InvariantCulture) + "/" + baseLine.ToString(CultureInfo.InvariantCulture) + " is closed.");
             }
             var left = Math.Max(0, open - quantity);
+            var reserve = baseType == (int)BoObjectTypes.oInvoices && targetType == ((int)BoObjectTypes.oDeliveryNotes).ToString(CultureInfo.InvariantCulture)
+                && Convert.ToString(Scalar(db, "SELECT \"isIns\" FROM \"OINV\" WHERE \"DocEntry\" = @p0", baseEntry), CultureInfo.InvariantCulture) == "Y";
             Execute(db, "UPDATE \"" + table.Lines + "\" SET \"OpenQty\" = @p2, \"LineStatus\" = @p3, \"TargetType\" = @p4, \"TrgetEntry\" = @p5 WHERE \"DocEntry\" = @p0 AND \"LineNum\" = @p1",
                 baseEntry, baseLine, (decimal)left, left <= 0 ? "C" : "O", int.Parse(targetType, CultureInfo.InvariantCulture), targetEntry);
-            if (table.OpenQuantityColumn != null)
+            if (table.OpenQuantityColumn != null || reserve)
             {
-                AddStock(db, (string)row["ItemCode"], row.ContainsKey("WhsCode") ? (string)row["WhsCode"] : null, table.OpenQuantityColumn, -(open - left));
+                AddStock(db, (string)row["ItemCode"], row.ContainsKey("WhsCode") ? (string)row["WhsCode"] : null, reserve ? "IsCommited" : table.OpenQuantityColumn, -(open - left));
+            }
+            if (reserve && left <= 0)
+            {
+                Execute(db, "UPDATE \"INV1\" SET \"InvntSttus\" = 'C' WHERE \"DocEntry\" = @p0 AND \"LineNum\" = @p1", baseEntry, baseLine);
+                Execute(db, "UPDATE \"OINV\" SET \"InvntSttus\" = 'C' WHERE \"DocEntry\" = @p0 AND NOT EXISTS (SELECT 1 FROM \"INV1\" WHERE \"DocEntry\" = @p0 AND \"InvntSttus\" = 'O')", baseEntry);
             }
             if (Scalar(db, "SELECT 1 FROM \"" + table.Lines + "\" WHERE \"DocEntry\" = @p0 AND \"LineStatus\" = 'O'", baseEntry) == null)
             {

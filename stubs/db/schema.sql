@@ -2290,12 +2290,13 @@ END
 $do$;
 
 -- The attachments (OATC, one per attached set; ATC1, its files: folder, name and extension) a document
--- names in AtcEntry; a purchase or sales order added without approval is confirmed.
+-- names in AtcEntry; a purchase or sales order or a sales invoice added without approval is confirmed.
 CREATE TABLE IF NOT EXISTS "OATC" ("AbsEntry" INTEGER PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS "ATC1" ("AbsEntry" INTEGER, "Line" INTEGER, "srcPath" VARCHAR(254), "trgtPath" VARCHAR(254),
     "FileName" VARCHAR(254), "FileExt" VARCHAR(8), "Date" TIMESTAMP, PRIMARY KEY ("AbsEntry", "Line"));
 ALTER TABLE "OPOR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 ALTER TABLE "ORDR" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
+ALTER TABLE "OINV" ALTER COLUMN "Confirmed" SET DEFAULT 'Y';
 
 -- The company's default length and weight units (OLGT/OWGT codes), branches, batch unit display and
 -- whether item costs are kept per warehouse (PriceSys).
