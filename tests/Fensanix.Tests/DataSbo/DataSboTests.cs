@@ -209,6 +209,26 @@ namespace Fensanix.Tests.DataSbo
         }
 
         [Fact]
+        public void PooledSessionOfAConnectionEnlistedInTwoTransactionsInARow_IsHandedOutOnce()
+        {
+            // A pool of its own (the pool size is part of its key), as the update tool's connection commits its steps.
+            string pool = ToolsJobs.ToolJob.ConnectionString + ";MaxPoolSize=9";
+            using (var held = new SboConnection(pool))
+            {
+                held.Open();
+                Stock.StockTests.InTransaction(held, () => { });
+                Stock.StockTests.InTransaction(held, () => { });
+                using (var first = new SboConnection(pool))
+                using (var second = new SboConnection(pool))
+                {
+                    first.Open();
+                    second.Open();
+                    Assert.NotSame(first.Company, second.Company);
+                }
+            }
+        }
+
+        [Fact]
         public void ParameterValuesOfAPropertyComeFilledAfterAnUnfilledRead()
         {
             using (var connection = ToolsJobs.ToolJob.OpenCompany())
