@@ -649,6 +649,13 @@ namespace Fensanix.Foundation.Data.Sbo
             // all wrappers in one transaction share a single enlistment.
             if (m_sboConnectionPooling != null)
             {
+                // A session that the end of an earlier transaction gave back to the pool is taken from the pool
+                // again, as Open takes it, so that no other user is handed it while this transaction holds it.
+                if (m_sboConnectionPooling.TransactionIdentifier == null)
+                {
+                    m_sboConnectionPooling = SboConnectionPool.GetConnection(ConnectionStringObject);
+                }
+
                 // transaction is enlist to the main connection. So set the transaction for the main connection.
                 m_sboConnectionPooling.EnlistTransaction(transaction);
 

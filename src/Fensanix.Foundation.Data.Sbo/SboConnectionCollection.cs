@@ -253,12 +253,7 @@ namespace Fensanix.Foundation.Data.Sbo
         /// <param name="conn">The connection.</param>
         private void AddConnectionToFreeConnections(SboConnection conn)
         {
-            // A session that its wrapper enlisted again after its commit returned it comes back once more: it is
-            // queued once, so a free session is never handed out twice.
-            if (!this.m_freeConnections.Contains(conn))
-            {
-                this.m_freeConnections.Enqueue(conn);
-            }
+            this.m_freeConnections.Enqueue(conn);
 
             s_log.DebugFormat("Added connection to the free connections list for the connection string '{1}'. Number of free connections is now ={0}", this.m_freeConnections.Count, this.m_connectionString);
         }
