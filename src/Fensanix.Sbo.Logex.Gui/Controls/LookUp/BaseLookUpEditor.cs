@@ -406,7 +406,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                     // again.
                     Key = usc.SelectedKey;
                     m_lastKey = Key;
-                    m_lastLineNum = LineNum;
+                    m_lastLineNum = usc.SelectedLineNum;
                     Description = usc.SelectedDescription;
                     LineNum = usc.SelectedLineNum;
                     m_justLookedUp = true;

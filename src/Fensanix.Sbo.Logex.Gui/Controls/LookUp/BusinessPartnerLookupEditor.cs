@@ -43,12 +43,12 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
 
         protected override void SetWhereClause()
         {
-            // Each set condition is joined with " OR ". If none is set the clause stays empty and
-            // only ExtendedWhereClause applies.
+            // Each flag set to true adds its card type, joined with " OR ". If none is true the
+            // clause stays empty and only ExtendedWhereClause applies.
             m_whereClause = "";
             string where = "";
             StringBuilder bldr = new StringBuilder();
-            if (IsCustomers != null)
+            if (IsCustomers == true)
             {
                 bldr.Append(where);
                 bldr.Append(SqlCommandHelper.EscapeColumnName("CardType"));
@@ -56,7 +56,7 @@ namespace Fensanix.Sbo.Logex.Gui.Controls.LookUp
                 bldr.Append(SqlCommandHelper.FormatAndEscapeColumnValue("C", CultureInfo.InvariantCulture));
                 where = " OR ";
             }
-            if (IsSupplier != null)
+            if (IsSupplier == true)
             {
                 bldr.Append(where);
                 bldr.Append(SqlCommandHelper.EscapeColumnName("CardType"));
