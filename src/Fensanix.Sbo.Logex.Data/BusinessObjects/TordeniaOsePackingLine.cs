@@ -110,10 +110,6 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 			base.WriteXml(writer);
 			// Written after the base fields, matching the order ReadXml expects.
 			writer.WriteElementString(SEQUENCE_NAME, this.Sequence.ToString());
-
-			// Closes an element that must have been opened earlier in the write, most likely by
-			// the base WriteXml; removing this leaves the XML unbalanced.
-			writer.WriteEndElement();
 		}
 
 
