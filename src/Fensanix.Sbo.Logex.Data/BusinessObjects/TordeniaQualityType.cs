@@ -70,7 +70,7 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
         /// </summary>
         [SboColumnDefinition("U_MomentOfCapture", "Moment of capture", SboFieldType.Alpha, 8, SboBOColumnConverterType = typeof(TordeniaMomentOfCaptureConvertor), IsMandatory=true, DefaultValue="START")]
         [SboUserDefinedObjectField(showInDefaultForm: true, showInFindForm: true)]
-        public TordeniaMomentOfCaptureConvertor MomentOfCapture { get; set; }
+        public TordeniaMomentOfCapture MomentOfCapture { get; set; }
 
         /// <summary>
         /// TranslationKey

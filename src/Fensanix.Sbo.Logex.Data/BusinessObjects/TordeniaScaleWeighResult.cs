@@ -26,6 +26,6 @@ namespace Fensanix.Sbo.Logex.Data.BusinessObjects
 
 		[SboColumnDefinition("U_TORDENIA_WUOM", "Uom", SboFieldType.Alpha, 10, SboFieldSubType.None)]
 		[SboUserDefinedObjectField(true)]
-		public double Uom { get; set; }
+		public string Uom { get; set; }
 	}
 }

@@ -95,6 +95,41 @@ namespace Fensanix.Tests.LogexData.Objects
         }
 
         [Fact]
+        public void OsePackingLineIsWrittenByTheSerializerAndReadBack()
+        {
+            var line = Fensanix.Foundation.Utilities.XmlHelper.ReadXml<TordeniaOsePackingLine>(
+                "<TordeniaOsePackingLine><Code>IT-PA1</Code><Name>Packing 1</Name><ParentCode>IT_WH</ParentCode><Active>True</Active><Sequence>3</Sequence></TordeniaOsePackingLine>");
+
+            string xml = Fensanix.Foundation.Utilities.XmlHelper.WriteXml(line, true, false);
+
+            var read = Fensanix.Foundation.Utilities.XmlHelper.ReadXml<TordeniaOsePackingLine>(xml);
+            Assert.Equal("IT-PA1", read.Code);
+            Assert.Equal("IT_WH", read.ParentCode);
+            Assert.Equal(3, read.Sequence);
+        }
+
+        [Fact]
+        public void QualityTypeAndWeighResultAreSavedWithTheirTextColumns()
+        {
+            using (var connection = ToolsJobs.ToolJob.OpenCompany(ToolsJobs.ToolJob.UpToDateCompany))
+            {
+                var provider = new Fensanix.Foundation.Data.Sbo.Providers.SboUserObjectMDProvider(connection);
+                string code = "T" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+                provider.AddUpdateData(new TordeniaQualityType { Code = code, Name = "Moisture", Sequence = 1, MomentOfCapture = Fensanix.Sbo.Logex.Data.BusinessObjects.Definitions.TordeniaMomentOfCapture.End });
+                provider.AddUpdateData(new TordeniaScaleWeighResult { Code = code, Name = "Scale 1", Weigh = 12.5, Uom = "kg" });
+
+                using (var rs = Fensanix.Foundation.Data.Sbo.Utilities.SboRecordsetHelper.RunQuery(Fensanix.Foundation.Diagnostics.LogProvider.GetLogger(typeof(LogexDataObjectsTests)),
+                    "SELECT Q.\"U_MomentOfCapture\", W.\"U_TORDENIA_WUOM\" FROM \"@TORDENIA_QUTY\" Q, \"@TORDENIA_SCWR\" W WHERE Q.\"Code\" = @1 AND W.\"Code\" = @1",
+                    connection, new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> { new System.Collections.Generic.KeyValuePair<string, object>("@1", code) }))
+                {
+                    Assert.False(rs.EoF);
+                    Assert.Equal("END", rs.GetTypedValue<string>("U_MomentOfCapture"));
+                    Assert.Equal("kg", rs.GetTypedValue<string>("U_TORDENIA_WUOM"));
+                }
+            }
+        }
+
+        [Fact]
         public void MoveInOneTimeConvertorMapsTheCodesBothWays()
         {
             var convertor = TordeniaMoveInOneTimeConvertor.Me;
