@@ -281,13 +281,10 @@ namespace Fensanix.Sbo.Logex.Data.Generators.ArchivingController
                                             }
                                         }
                                         Application.DoEvents();
-                                        // The level is swapped after each chunk, not after the
-                                        // whole level. A level larger than IN_CLAUSE_LENGTH
-                                        // therefore ends the for loop early, because list.Count is
-                                        // re-read against a smaller set.
-                                        list = newList;
-                                        newList = new HashSet<int>();
                                     }
+                                    // The level is swapped once all its chunks are queried.
+                                    list = newList;
+                                    newList = new HashSet<int>();
                                 }
 
                                 // The return value is discarded. The proposal keys are passed to
