@@ -182,31 +182,29 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 						// so the order of these checks decides which reason is reported.
 						if(freeStockView.RecordCount == 0)
 						{
-							// Same query with the shelf-life list dropped. A row here means stock
-							// exists only in quality statuses that cannot be shipped.
+							// Same query with the shelf-life list dropped: stock still good on the due
+							// date. A row here means shelf life blocked the line.
 							using(TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockView1 = GetFreeStock(propInfo.QualityStatusesThatCanBeShipped,
 																	 propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate,
-																	 propInfo.BatchNumber1, propInfo.LUID, false, null, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
+																	 propInfo.BatchNumber1, propInfo.LUID, true, null, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
 					propInfo.ListOfBatchAttributes, true, false))
 							{
 								if(freeStockView1.RecordCount > 0)
 								{
-									errorLines.Add(SetErrorLine(propInfo, errorLine, reasonInfo, "MSG_ERROR_REASON_PROPOSAL_QUALITY_STATUS"));
+									errorLines.Add(SetErrorLine(propInfo, errorLine, reasonInfo, "MSG_ERROR_REASON_PROPOSAL_SHELF_LIFE"));
 									continue;
 								}
 							}
 							// Quality statuses are no longer restricted from here on. Stock found
-							// here means the quality status filter was what blocked the line, yet
-							// the code reports shelf life; the reason code is tied to this
-							// position in the chain.
+							// here means the quality status filter was what blocked the line.
 							using(TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockView2 = GetFreeStock(new List<string>(),
 																	 propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate,
-																	 propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, null, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
+																	 propInfo.BatchNumber1, propInfo.LUID, true, propInfo.ListOfShelfLifes, propInfo.OrderBy, null, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
 					propInfo.ListOfBatchAttributes, out freeStockResult))
 							{
 								if(freeStockView2.RecordCount > 0)
 								{
-									errorLines.Add(SetErrorLine(propInfo, errorLine, reasonInfo, "MSG_ERROR_REASON_PROPOSAL_SHELF_LIFE"));
+									errorLines.Add(SetErrorLine(propInfo, errorLine, reasonInfo, "MSG_ERROR_REASON_PROPOSAL_QUALITY_STATUS"));
 									continue;
 								}
 							}
@@ -214,7 +212,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 							// overload; stock found here is reported as a disallowed location.
 							using(TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockView3 = GetFreeStock(new List<string>(),
 																	 propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate,
-																	 propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
+																	 propInfo.BatchNumber1, propInfo.LUID, true, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
 					propInfo.ListOfBatchAttributes, false, true))
 							{
 								if(freeStockView3.RecordCount > 0)
@@ -227,7 +225,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators
 							// selection is ignored means the requested attributes excluded it.
 							using(TordeniaGetFreeStockBatchNumberBestBeforeDateView freeStockView4 = GetFreeStock(new List<string>(),
 																	 propInfo.TordeniaWarehouseCode, propInfo.ItemCode, propInfo.CardCode, propInfo.CountryCode, propInfo.ShelfLifeOverride, propInfo.DocDueDate,
-																	 propInfo.BatchNumber1, propInfo.LUID, false, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
+																	 propInfo.BatchNumber1, propInfo.LUID, true, propInfo.ListOfShelfLifes, propInfo.OrderBy, propInfo.SerialNumberOrderBy, propInfo.DocEntry, propInfo.LineNum, propInfo.BaseType.ToString(),
 					null, false, true))
 							{
 								if(freeStockView4.RecordCount > 0)
