@@ -546,7 +546,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                  (groupingFilterValue ?? string.Empty) != (currentFilterValue ?? string.Empty)))
                             {
                                 FillAndAddDeliveryNote(listOfSalesDeliveryNotes, deliveryHeaderData, copyHeaderTexts, delNote, currentSalesItemComponentToAdd, ref currentSalesItemLastComponent,
-                                                       expenseType, resView.SboWhsCode, itemInfosCache,
+                                                       expenseType, currentWarehouseCode, itemInfosCache,
                                                        listOfLinkDeliveryLinePickListLine, itemLineSalesItemQuantities,
                                                        listOfUnitPriceByBaseRef, fillPackingInfo, returnDate, listOfSourceSalesOrders, listOfSourceSalesInvoices,
                                                        useTordeniaSalesShipping);
@@ -670,7 +670,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         // are added to the delivery before this row.
                         if (!listOfInsertedItemInfoByPickListLineRef.ContainsKey(docInfoForKey))
                         {
-                            AddDeliveryLinesForNotPickedComponents(delNote, currentSalesItemComponentToAdd, ref currentSalesItemLastComponent, resView.SboWhsCode,
+                            AddDeliveryLinesForNotPickedComponents(delNote, currentSalesItemComponentToAdd, ref currentSalesItemLastComponent, currentWarehouseCode,
                                 itemInfosCache);
                         }
 
