@@ -64,9 +64,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
         public TordeniaPickObjectType? GetPickObjectTypeByDocEntry(int docEntry)
         {
-            ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetPicklistStatusByDocEntry(docEntry, Connection.DbTool), Connection);
+            ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, SboCommands.GetPicklistPickObjectTypeByDocEntry(docEntry, Connection.DbTool), Connection);
 
-            string pickListStatus = rs.EoF ? null : rs.GetTypedValue<string>("PickListStatus");
+            string pickListStatus = rs.EoF ? null : rs.GetTypedValue<string>("PickObjType");
 
             if (pickListStatus != null)
             {

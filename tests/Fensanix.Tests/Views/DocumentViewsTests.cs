@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Fensanix.Foundation.Data.Sbo;
 using Fensanix.Foundation.Data.Sbo.Utilities;
+using Fensanix.Sbo.Logex.Data.BusinessObjects;
 using Fensanix.Sbo.Logex.Data.Generators.OpenDocumentsScreenController;
 using Fensanix.Sbo.Logex.Data.Providers;
 using Xunit;
@@ -87,6 +88,21 @@ namespace Fensanix.Tests.Views
 
                 var provider = new TordeniaPickListProvider(connection);
                 Assert.Equal(new[] { true, true, false }, new[] { provider.IsPickListLocked(9511), provider.IsPickListLocked(9512), provider.IsPickListLocked(9513) });
+            }
+        }
+
+        [Fact]
+        public void APickListGivesItsPickObjectType()
+        {
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"PickObjType\") VALUES (9521, 1, CURRENT_DATE, 'O', 'O', 'Production')",
+                    "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"PickObjType\") VALUES (9522, 1, CURRENT_DATE, 'O', 'O', 'WhsTransfer')");
+
+                var provider = new TordeniaPickListProvider(connection);
+                Assert.Equal(new TordeniaPickObjectType?[] { TordeniaPickObjectType.Production, TordeniaPickObjectType.WhsTransfer, null },
+                    new[] { provider.GetPickObjectTypeByDocEntry(9521), provider.GetPickObjectTypeByDocEntry(9522), provider.GetPickObjectTypeByDocEntry(9529) });
             }
         }
     }
