@@ -551,7 +551,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 parameters.Add(moveDocEntry, docRef.DocEntry);
             }
 
-            return this.PrintReportsForEventWithParameters(TordeniaPrintReportEventType.WarehouseMoveAdded, locationCode, deviceID, parameters, false, out askReprint, selectPrinter);
+            return this.PrintReportsForEventWithParameters(TordeniaPrintReportEventType.WarehouseMoveAdded, locationCode, deviceID, parameters, printInSync, out askReprint, selectPrinter);
         }
 
         /// <summary>
