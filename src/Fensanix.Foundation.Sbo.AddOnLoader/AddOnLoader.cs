@@ -416,11 +416,10 @@ namespace Fensanix.Foundation.Sbo.AddOnLoader
                         TableColumnInfo tableColumnInfoFromDB;
                         if (!TableColumnInfos.TryGetValue(pair.Key, out tableColumnInfoFromDB))
                         {
-                            sql = string.Format("ALTER TABLE [{0}] ADD COLUMN [{1}][{2}]{3}", pair.Value.TableName, pair.Value.ColumnName, pair.Value.DataType, (pair.Value.MaxCharLength > 0) ? "(" + pair.Value.MaxCharLength + ")" : "");
+                            sql = string.Format("ALTER TABLE [{0}] ADD [{1}][{2}]{3}", pair.Value.TableName, pair.Value.ColumnName, pair.Value.DataType, (pair.Value.MaxCharLength > 0) ? "(" + pair.Value.MaxCharLength + ")" : (pair.Value.MaxCharLength < 0) ? "(max)" : "");
                             try
                             {
-                                sql = string.Format("CREATE TABLE [{0}] ( COLUMN [{1}][{2}]{3} )", pair.Value.TableName, pair.Value.ColumnName, pair.Value.DataType, (pair.Value.MaxCharLength > 0) ? "(" + pair.Value.MaxCharLength + ")" : "");
-                                rs.DoQuery(sql);
+                                rs.DoQuery(string.Format("CREATE TABLE [{0}] ( COLUMN [{1}][{2}]{3} )", pair.Value.TableName, pair.Value.ColumnName, pair.Value.DataType, (pair.Value.MaxCharLength > 0) ? "(" + pair.Value.MaxCharLength + ")" : ""));
                             }
                             catch
                             {

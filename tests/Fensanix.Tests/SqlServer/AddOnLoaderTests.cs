@@ -113,6 +113,13 @@ namespace Fensanix.Tests.SqlServer
                 }));
             }
 
+            /// <summary>Presses the window's button of that text, without waiting for its handler.</summary>
+            public void Press(string type, string button)
+            {
+                var window = Window(type);
+                window.BeginInvoke(new Action(() => All<WinForms.Button>(window).First(b => b.Text == button).PerformClick()));
+            }
+
             /// <summary>
             /// Types the login into the loader's credentials window and presses OK where the window shows it; gives the
             /// message it showed, or where OK was when the window did not show it.
@@ -236,13 +243,51 @@ namespace Fensanix.Tests.SqlServer
             }
         }
 
+        /// <summary>
+        /// On a company of its own (the test company's name and _LDR, made anew by stubs/db/setup.sh) whose
+        /// TORDENIA_ADDON lacks DbPassword, the start-up check opens the manager window; its Update database adds
+        /// the column (and creates TORDENIA_FILES), and the window then says the database is up to date.
+        /// </summary>
+        [Fact]
+        public void UpdateDatabaseAddsTheColumnAnExistingTableLacks()
+        {
+            string company = SqlServerCompany.Company + "_LDR";
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "db", "setup.sh")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            foreach (var command in new[] { "su postgres -c 'dropdb --if-exists --force " + company + "'", "bash '" + Path.Combine(root, "stubs", "db", "setup.sh") + "' " + company })
+            {
+                using (var process = Process.Start(new ProcessStartInfo("bash", "-c \"" + command + "\"") { UseShellExecute = false }))
+                {
+                    process.WaitForExit();
+                    Assert.Equal(0, process.ExitCode);
+                }
+            }
+            string connectionString = SqlServerCompany.UiConnectionString(company);
+            var client = User.StartClient(connectionString).Application.Company;
+            var rs = (SAPbobsCOM.Recordset)client.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            rs.DoQuery("CREATE TABLE [TORDENIA_ADDON] ([DbUserName] nvarchar(100) NOT NULL)");
+
+            Run(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Fensanix.Foundation.Sbo.AddOnLoader.exe"), program =>
+            {
+                Assert.True(Wait(() => program.Labels("AddOnManagerForm") != null, 60), "No manager window: " + program.Error + program.Boxes);
+                Assert.Contains("The database needs an update.", program.Labels("AddOnManagerForm"));
+                // pressed without waiting: a failed update shows its error in a box of the window
+                program.Press("AddOnManagerForm", "Update database");
+                Assert.True(Wait(() => program.Labels("AddOnManagerForm").Contains("The database is up to date."), 60), string.Join(" | ", program.Labels("AddOnManagerForm")));
+                program.Close("AddOnManagerForm");
+            }, connectionString);
+        }
+
         /// <summary>Starts the loader's program, runs the user's steps, then shuts the client down.</summary>
-        private static void Run(string exe, Action<LoaderProgram> steps)
+        private static void Run(string exe, Action<LoaderProgram> steps, string connectionString = null)
         {
             var program = new LoaderProgram();
             try
             {
-                program.Start(ConnectionString, exe);
+                program.Start(connectionString ?? ConnectionString, exe);
                 steps(program);
                 Assert.True(program.ShutDown(), "The loader did not end: " + program.Boxes);
                 Assert.Null(program.Error);
