@@ -226,7 +226,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 		{
             try
             {
-                m_stepList = "2";
                 // The business object is disposed once the header fields are filled. Its values
                 // are copied into the edit texts, so they stay after disposal.
                 using (var step = new TordeniaProductionOrderStepListProvider(Parent.SboConnection).GetBO(m_stepList))

@@ -126,6 +126,40 @@ namespace Fensanix.Tests.AddOnForms3
                 "JOIN \"TORDENIA_PSLL\" L ON L.\"ParentKey\" = H.\"InternalKey\" WHERE H.\"ParentItemCode\" = '" + m_item + "'"), Status);
         }
 
+        [Fact]
+        public void TheProductionStepListFormShowsTheStepListItsCallerNames()
+        {
+            var component = (SAPbobsCOM.Items)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            component.ItemCode = "S" + m_item;
+            component.ItemName = "Step of " + m_item;
+            Assert.Equal(0, component.Add());
+            string key;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaProductionOrderStepListProvider(connection);
+                using (var stepList = provider.GetNewBO())
+                {
+                    stepList.ParentItemCode = m_item;
+                    stepList.Description = "Steps of " + m_item;
+                    var line = provider.GetNewAddedProductionOrderStepListLine(stepList);
+                    line.ChildItemCode = component.ItemCode;
+                    line.Sequence = 1;
+                    provider.AddBO(stepList);
+                    key = stepList.InternalKey.ToString();
+                }
+                scope.Complete();
+            }
+
+            // The caller names the step list, then opens the form: its header shows that step list's item and description.
+            var form = new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaProductionStepListForm(m_addOn, Fensanix.Foundation.SboGui.Utilities.SboApplicationHelper.GetUniqueID(), null) { StepList = key };
+            m_addOn.AddUserForm(form);
+            var client = m_user.Application.Forms.Item(form.UniqueID);
+            Assert.Equal(m_item, ((SAPbouiCOM.EditText)client.Items.Item("TORDENIA_0027").Specific).Value);
+            Assert.Equal("Steps of " + m_item, ((SAPbouiCOM.EditText)client.Items.Item("TORDENIA_0029").Specific).Value);
+        }
+
         /// <summary>The client's goods issue (720): its header table, its QR code text and its lines (item, warehouse, quantity and the product's stock fields).</summary>
         private const string GoodsIssueXml =
             "<Application><forms><action type=\"add\"><form FormType=\"720\">" +
