@@ -111,6 +111,15 @@ namespace Fensanix.Sbo.Logex.AddOn
                     }
 
                     #endregion
+
+                    if (string.IsNullOrEmpty(orderByFields))
+                    {
+                        queryBuilder.AppendFormat("\r\n ORDER BY {0}", SqlCommandHelper.EscapeTableColumnName(viewName, "DocEntry"));
+                    }
+                    else
+                    {
+                        queryBuilder.AppendFormat("\r\n ORDER BY {0}", orderByFields);
+                    }
                     break;
                 case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.PickList:
                     queryBuilder.Clear();

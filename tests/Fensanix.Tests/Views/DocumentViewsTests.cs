@@ -23,11 +23,11 @@ namespace Fensanix.Tests.Views
             Assert.True(company.RunsEnded);
         }
 
-        private static List<int> DocEntries(SboConnection connection, OpenDocumentsScreenDocumentType type, string itemCode)
+        private static List<int> DocEntries(SboConnection connection, OpenDocumentsScreenDocumentType type, string itemCode, string orderBy = null)
         {
             string view = new TordeniaGeneralProvider(connection).GetOpenDocumentScreenViewName(type);
             MethodInfo report = typeof(Fensanix.Sbo.Logex.AddOn.SboCommands).GetMethod("GetOpenDocumentsReportQuery", BindingFlags.Static | BindingFlags.NonPublic);
-            var query = (string)report.Invoke(null, new object[] { type, view, null, connection.DbTool, null, itemCode, null, false });
+            var query = (string)report.Invoke(null, new object[] { type, view, orderBy, connection.DbTool, null, itemCode, null, false });
             var entries = new List<int>();
             using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, query, connection))
             {
@@ -70,6 +70,22 @@ namespace Fensanix.Tests.Views
                 {
                     Assert.Empty(DocEntries(connection, other, item));
                 }
+            }
+        }
+
+        [Fact]
+        public void TheRouteGridIsSortedByTheGivenFieldsElseByDocEntry()
+        {
+            using (var connection = m_company.Open())
+            {
+                ViewsCompany.AddLocations(connection, "VWW6", "VWD6");
+                ViewsCompany.Exec(connection,
+                    "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"LoadingDock\", \"DocStatus\") VALUES (9702, 1, 'VWD6', 'O')",
+                    "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"LoadingDock\", \"DocStatus\") VALUES (9701, 1, 'VWD6', 'O')",
+                    "INSERT INTO \"TORDENIA_RTHE\" (\"DocEntry\", \"Version\", \"LoadingDock\", \"DocStatus\") VALUES (9703, 1, 'VWD6', 'O')");
+
+                Assert.Equal(new[] { 9701, 9702, 9703 }, DocEntries(connection, OpenDocumentsScreenDocumentType.Route, null).FindAll(e => e > 9700 && e < 9704));
+                Assert.Equal(new[] { 9703, 9702, 9701 }, DocEntries(connection, OpenDocumentsScreenDocumentType.Route, null, "\"DocEntry\" DESC").FindAll(e => e > 9700 && e < 9704));
             }
         }
 
