@@ -32,11 +32,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             public const string OK_BUTTON_ID = "1";
             public const string CANCEL_BUTTON_ID = "2";
             public const string STEPS_DATA_TABLE_ID = "TORDENIA_0002";
-            public const string STEPS_DATA_TABLE_LINE_NUM_COLUMN_ID = "TORDENIA_0003";
-            public const string STEPS_DATA_TABLE_ITEM_CODE_COLUMN_ID = "TORDENIA_0004";
-            public const string STEPS_DATA_TABLE_ITEM_NAME_COLUMN_ID = "TORDENIA_0005";
-            public const string STEPS_DATA_TABLE_DISASSEMBLY_COLUMN_ID = "TORDENIA_0006";
-            public const string STEPS_DATA_TABLE_INTERNAL_KEY_COLUMN_ID = "TORDENIA_0007";
+            public const string STEPS_DATA_TABLE_LINE_NUM_COLUMN_ID = "Sequence";
+            public const string STEPS_DATA_TABLE_ITEM_CODE_COLUMN_ID = "ChildItemCode";
+            public const string STEPS_DATA_TABLE_ITEM_NAME_COLUMN_ID = "ItemName";
+            public const string STEPS_DATA_TABLE_DISASSEMBLY_COLUMN_ID = "IsDisassembly";
+            public const string STEPS_DATA_TABLE_INTERNAL_KEY_COLUMN_ID = "InternalKey";
             public const string STEPS_MATRIX_ID = "TORDENIA_0013";
             public const string STEPS_MATRIX_LINE_NUM_COLUMN_ID = "TORDENIA_0014";
             public const string STEPS_MATRIX_ITEM_CODE_COLUMN_ID = "TORDENIA_0015";

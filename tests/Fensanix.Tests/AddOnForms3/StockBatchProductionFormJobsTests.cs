@@ -158,6 +158,10 @@ namespace Fensanix.Tests.AddOnForms3
             var client = m_user.Application.Forms.Item(form.UniqueID);
             Assert.Equal(m_item, ((SAPbouiCOM.EditText)client.Items.Item("TORDENIA_0027").Specific).Value);
             Assert.Equal("Steps of " + m_item, ((SAPbouiCOM.EditText)client.Items.Item("TORDENIA_0029").Specific).Value);
+            // Its grid lists the step list's step: the child item's code and name.
+            var steps = (SAPbouiCOM.Matrix)client.Items.Item("TORDENIA_0013").Specific;
+            Assert.Equal(component.ItemCode, ((SAPbouiCOM.EditText)steps.Columns.Item("TORDENIA_0015").Cells.Item(1).Specific).Value);
+            Assert.Equal(component.ItemName, ((SAPbouiCOM.EditText)steps.Columns.Item("TORDENIA_0016").Cells.Item(1).Specific).Value);
         }
 
         /// <summary>The client's goods issue (720): its header table, its QR code text and its lines (item, warehouse, quantity and the product's stock fields).</summary>
