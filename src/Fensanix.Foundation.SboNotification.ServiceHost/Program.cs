@@ -101,8 +101,9 @@ namespace Fensanix.Foundation.SboNotification.ServiceHost
                     {
                         var assembly = Assembly.LoadFrom(service);
 
-                        // Actions are keyed by Logic, so output is ordered by that key within each
-                        // assembly only.
+                        // Actions are keyed by Logic and their number in the listing, so output is
+                        // ordered by Logic within each assembly only, and each of a type's default
+                        // actions keeps its own entry.
                         var sortedActions = new TordeniaSortedDictionary<string, string>();
 
                         foreach (var assemblyType in assembly.GetTypes())
@@ -123,7 +124,7 @@ namespace Fensanix.Foundation.SboNotification.ServiceHost
                                         action.SenderType = "SboToTordenia";
                                         action.Logic = assemblyType.FullName + ", " + assembly.GetName().Name;
 
-                                        sortedActions.Add(action.Logic, XmlHelper.WriteXml(action, true, true));
+                                        sortedActions.Add(action.Logic + ", " + sortedActions.Count.ToString("D6"), XmlHelper.WriteXml(action, true, true));
                                     }
                                 }
                                 else

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Fensanix.Foundation.SboNotification;
+using Fensanix.Foundation.SboNotification.Config;
+using Fensanix.Foundation.SboNotification.Messages;
 using Fensanix.Sbo.Logex.SboNotification.Actions;
 using Xunit;
 
@@ -14,25 +16,43 @@ namespace Fensanix.Tests.Notification
     /// </summary>
     public class ServiceHostActionsTests
     {
-        [Fact]
-        public void Actions_ListsEveryActionOfTheProductsAssemblyBesideTheHost()
+        /// <summary>An action type that supplies two default actions.</summary>
+        public sealed class TwoDefaultActions : INotificationAction
         {
-            string testBin = Path.GetDirectoryName(new Uri(typeof(ServiceHostActionsTests).Assembly.CodeBase).LocalPath);
-            string bin = Path.GetFullPath(Path.Combine(testBin, "..", "..", "..", "bin"));
+            public static NotificationAction[] GetDefaultActions()
+            {
+                return new[] { new NotificationAction { ObjectType = "13", TransactionType = "A" }, new NotificationAction { ObjectType = "13", TransactionType = "U" } };
+            }
+
+            public void Execute(NotificationAction action, QueueMessage msg, string connStrSbo) { }
+        }
+
+        static string ListActions(string folder, string monoPath = null)
+        {
             var startInfo = new ProcessStartInfo("mono", "Fensanix.Foundation.SboNotification.ServiceHost.exe /actions /silent")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = bin,
+                WorkingDirectory = folder,
             };
             startInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
-            string output;
+            if (monoPath != null) startInfo.EnvironmentVariables["MONO_PATH"] = monoPath;
             using (Process process = Process.Start(startInfo))
             {
-                output = process.StandardOutput.ReadToEnd();
+                string output = process.StandardOutput.ReadToEnd();
                 Assert.True(process.WaitForExit(120000), output);
                 Assert.Equal(0, process.ExitCode);
+                return output;
             }
+        }
+
+        static readonly string s_testBin = Path.GetDirectoryName(new Uri(typeof(ServiceHostActionsTests).Assembly.CodeBase).LocalPath);
+        static readonly string s_bin = Path.GetFullPath(Path.Combine(s_testBin, "..", "..", "..", "bin"));
+
+        [Fact]
+        public void Actions_ListsEveryActionOfTheProductsAssemblyBesideTheHost()
+        {
+            string output = ListActions(s_bin);
 
             var actions = typeof(TordeniaQCChangeQualityStatus).Assembly.GetTypes().Where(t => typeof(INotificationAction).IsAssignableFrom(t) && !t.IsInterface).ToList();
             Assert.Contains(actions, t => t == typeof(NewSalesCreatePickListProposal));
@@ -40,6 +60,21 @@ namespace Fensanix.Tests.Notification
             {
                 Assert.Contains("logic=\"" + action.FullName + ", Fensanix.Sbo.Logex.SboNotification\"", output);
             }
+        }
+
+        [Fact]
+        public void Actions_ListsEachOfATypesDefaultActions()
+        {
+            // the host beside a dll whose action type supplies two default actions
+            string folder = Path.Combine(Path.GetTempPath(), "actions-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string file in new[] { Path.Combine(s_bin, "Fensanix.Foundation.SboNotification.ServiceHost.exe"), Path.Combine(s_bin, "Fensanix.Foundation.SboNotification.ServiceHost.exe.config"), typeof(TwoDefaultActions).Assembly.Location })
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            string output = ListActions(folder, s_bin + Path.PathSeparator + s_testBin);
+            Directory.Delete(folder, true);
+
+            Assert.Contains("objectType=\"13\" transactionType=\"A\" logic=\"" + typeof(TwoDefaultActions).FullName + ", Fensanix.Tests\"", output);
+            Assert.Contains("objectType=\"13\" transactionType=\"U\" logic=\"" + typeof(TwoDefaultActions).FullName + ", Fensanix.Tests\"", output);
         }
     }
 }
