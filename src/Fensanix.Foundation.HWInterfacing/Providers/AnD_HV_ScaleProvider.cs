@@ -56,6 +56,10 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
             /// </summary>
             public volatile JobOnProvider Job; //Job is used for synchronisation...
             public string Cmd;
+            /// <summary>
+            /// Set when a "Q" is sent, cleared by its reply or its time-out.
+            /// </summary>
+            public bool Waiting;
             public int Count;
             public int Delay;
             public int Timeout;
@@ -63,7 +67,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         
         /// <summary>
         /// Struct field: its members are changed in place, while ProcessJobExecute and
-        /// ProcessRxdMsg read Cmd and Timeout without the lock.
+        /// ProcessRxdMsg read Cmd, Waiting and Timeout without the lock.
         /// </summary>
         private Request m_activeRequest;
         private RunLevelHandler m_runLevel;
@@ -270,6 +274,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                 // Deadline in TickCount milliseconds; ProcessJobExecute compares it by
                 // subtraction, so it keeps working when TickCount wraps.
                 m_activeRequest.Timeout = System.Environment.TickCount + Defs.CmdTimeoutMs;
+                m_activeRequest.Waiting = true;
                 this.Connector.Write(Defs.CurrentWeightCmd, 0, Defs.CurrentWeightCmd.Length);
             }
 
@@ -311,14 +316,13 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                     this.ProcessRxdData(m_rxBuf, count);
                 }
 
-                // Clears Cmd 500 ms after the last "Q" whether or not a reply arrived. A running
-                // poll job sets a new deadline on its next send, so only a request without a reply
-                // is logged.
-                if ((m_activeRequest.Cmd != null) && ((System.Environment.TickCount - m_activeRequest.Timeout) >= 0))
+                // Ends the wait 500 ms after a "Q" that got no reply; Cmd stays, so a running poll
+                // job sends its next request as usual.
+                if (m_activeRequest.Waiting && ((System.Environment.TickCount - m_activeRequest.Timeout) >= 0))
                 {
                     //time-out waiting for response            
                     s_log.WarnFormat("{0}: Time-out waiting for complete response to '{1}'", this.Name, m_activeRequest.Cmd);
-                    m_activeRequest.Cmd = null;
+                    m_activeRequest.Waiting = false;
                 }
                 this.Environment.SetJobStartTime(job, 100); //Read again in 100 ms...
                 return true;
@@ -381,7 +385,7 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
         {
             // Outside stream mode a reply is only accepted while a request is outstanding; a late
             // reply after the 500 ms timeout is dropped.
-            if (!m_streamMode && (m_activeRequest.Cmd == null))
+            if (!m_streamMode && !m_activeRequest.Waiting)
             {
                 s_log.WarnFormat("{0}: Rx'd msg while no request active: >>>{1}<<<", this.Name, rxdMsgStr);
                 return;
@@ -447,6 +451,8 @@ namespace Fensanix.Foundation.HWInterfacing.Providers
                     break;
             }
 
+            // The reply ends the wait for its request, so no time-out is logged for it.
+            m_activeRequest.Waiting = false;
             int sendCount = this.Environment.SendToClients(eventData);
 
             //Unless request override was received, cleanup if no clients

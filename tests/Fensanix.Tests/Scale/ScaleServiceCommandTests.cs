@@ -125,6 +125,12 @@ namespace Fensanix.Tests.Scale
                         weight = client.Weight("scale1");
                         Assert.Equal("+0007.500", (string)weight.Attribute("net"));
                         Assert.Equal("unstable", (string)weight.Attribute("state"));
+
+                        // a poll of two requests a second apart gets a weight for each
+                        scale.SetWeight("3.25");
+                        client.Send("<dev cmd=\"cur-weight\" name=\"scale1\" count=\"2\" delay=\"1000\" />");
+                        for (int i = 0; i < 2; i++)
+                            Assert.NotNull(client.Receive(m => (string)m.Attribute("cmd") == "event:cur-weight" && (string)m.Attribute("net") == "+0003.250"));
                     }
                 }
                 finally
