@@ -117,8 +117,8 @@ namespace Fensanix.Sbo.Logex.Data
             query.Append(" = ");
             SqlCommandHelper.AddTableColumnName(query, TordeniaLogisticsPollMatrix.TordeniaLogisticsPollMatrixTable, TordeniaLogisticsPollMatrix.ColumnNames.PickListLineNum);
 
-            query.AppendFormat(" LEFT JOIN {0} ON ", SqlCommandHelper.EscapeTableName(TordeniaMoveLine.TordeniaMoveLineTable));
-            query.Append(query.WITH_NOLOCK);
+            query.AppendFormat(" LEFT JOIN {0}", SqlCommandHelper.EscapeTableName(TordeniaMoveLine.TordeniaMoveLineTable));
+            query.Append(query.WITH_NOLOCK, " ON ");
             SqlCommandHelper.AddTableColumnName(query, TordeniaLogisticsPollMatrix.TordeniaLogisticsPollMatrixTable, TordeniaLogisticsPollMatrix.ColumnNames.MoveDocEntry);
             query.Append(" = ");
             SqlCommandHelper.AddTableColumnName(query, TordeniaMoveLine.TordeniaMoveLineTable, TordeniaMoveLine.ColumnNames.DocEntry);

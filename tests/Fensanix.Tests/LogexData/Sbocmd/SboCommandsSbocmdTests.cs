@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Reflection;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.HanaClient;
 using Fensanix.Foundation.Data.SqlClient;
@@ -47,6 +49,16 @@ namespace Fensanix.Tests.LogexData.Sbocmd
             Assert.Null(noZonePreQuery);
             Assert.DoesNotContain("Locations", noZone);
             Assert.DoesNotContain("TORDENIA_WALO", noZone);
+        }
+
+        [Fact]
+        public void OpenRoutesOnSqlServerGiveTheMoveLinesTheirHintBeforeTheJoinCondition()
+        {
+            var method = typeof(SboCommands).GetMethod("GetQueryGetOpenRoutes", BindingFlags.Static | BindingFlags.NonPublic, null,
+                new[] { typeof(IList<string>), typeof(CultureInfo), typeof(DbTool) }, null);
+            string query = (string)method.Invoke(null, new object[] { null, CultureInfo.InvariantCulture, MsSql() });
+            Assert.Contains("WITH (NOLOCK)", query);
+            Assert.DoesNotMatch(@"\bON\s+WITH\b", query);
         }
     }
 }
