@@ -26,8 +26,8 @@ namespace Fensanix.Sbo.Logex.Data
             builder.Append("" + SqlCommandHelper.EscapeTableColumnNameWithAlias("TORDENIA_COLI", "LineNum", "LineNum") + ", ");
             builder.Append("" + SqlCommandHelper.EscapeTableColumnNameWithAlias("TORDENIA_COLI", "BaseEntry", "BaseEntry") + ", ");
             builder.Append("" + SqlCommandHelper.EscapeTableColumnNameWithAlias("TORDENIA_RTHE", "Description", "BaseDocNum") + ", ");
-            // These constant empty-string columns keep the names CardCode, CardName, ItemCode,
-            // ItemName and Uom present in the result without reading any table.
+            // These constant empty-string columns keep the names CardCode, CardName, ItemCode and
+            // ItemName present in the result without reading any table.
             SqlCommandHelper.AddEmptyStringColumnWithName(builder, "CardCode");
             builder.Append(", ");
             SqlCommandHelper.AddEmptyStringColumnWithName(builder, "CardName");
@@ -35,8 +35,6 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddEmptyStringColumnWithName(builder, "ItemCode");
             builder.Append(", ");
             SqlCommandHelper.AddEmptyStringColumnWithName(builder, "ItemName");
-            builder.Append(", ");
-            SqlCommandHelper.AddEmptyStringColumnWithName(builder, "Uom");
             builder.Append(", ");
             // BaseLine is returned as a constant 0 rather than read from a table.
             SqlCommandHelper.AddIntQuantityColumnWithName(builder, "BaseLine", 0);

@@ -184,6 +184,32 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void ContainerManagementLoadsTheLinesOfARouteContainer()
+        {
+            int entry = 0;
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                var containers = new TordeniaContainerProvider(connection);
+                Fensanix.Tests.Stock.StockTests.InTransaction(connection, () =>
+                {
+                    using (TordeniaContainer container = containers.GetNewBO())
+                    {
+                        container.ContainerCode = "RC" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                        container.ContainerDescription = "Route container";
+                        container.ContainerType = TordeniaContainerType.Route;
+                        containers.AddBO(container);
+                        entry = container.DocEntry.Value;
+                    }
+                });
+            }
+
+            var form = TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(null, entry, null);
+
+            Assert.Equal("", string.Join(" / ", m_user.Application.StatusBar.Texts));
+            Assert.Equal(SAPbouiCOM.BoFormMode.fm_OK_MODE, ClientForm(form).Mode);
+        }
+
+        [Fact]
         public void KpiSelectionOpensWithTheCompanysKpiReportTypes()
         {
             Scalar("INSERT INTO \"TORDENIA_RPTY\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Locked\") " +
