@@ -396,7 +396,7 @@ namespace Fensanix.Sbo.Logex.Data
             queryBuilder.AppendFormat(" ON {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOH", "InternalKey"), SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOL", "ParentKey"));
             queryBuilder.AppendFormat(" WHERE {0} <> 'Y' ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOH", "Canceled"));
             queryBuilder.AppendFormat(" AND {0} <> 'Y' ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOL", "Canceled"));
-            queryBuilder.AppendFormat(" AND {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOL", "Canceled"), SqlCommandHelper.FormatAndEscapeColumnValue(tableName, cultureDatabase));
+            queryBuilder.AppendFormat(" AND {0} = {1} ", SqlCommandHelper.EscapeTableColumnName("TORDENIA_HCOH", "TableName"), SqlCommandHelper.FormatAndEscapeColumnValue(tableName, cultureDatabase));
             return queryBuilder.ToString();
         }
         /// <summary>

@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Reflection;
+using System.Transactions;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Providers;
 using Fensanix.Foundation.Data.DbClient;
 using Fensanix.Foundation.Data.HanaClient;
 using Fensanix.Sbo.Logex.Data;
@@ -44,6 +48,32 @@ namespace Fensanix.Tests.LogexData.Prod
             var serialUnits = (List<InventoryItemInfo>)split.Invoke(new TordeniaProductionOrderProvider(), new object[] { 3.0, null, 2, new TordeniaItemInfo { ItemCode = "P1", UomDecimals = 0 }, serials });
             Assert.Equal(new[] { "S1", "S2" }, serialUnits[0].ListOfSerialNumbers);
             Assert.Equal(new[] { "S3" }, serialUnits[1].ListOfSerialNumbers);
+        }
+
+        /// <summary>
+        /// Production's lock takes the locking table's audit trail from the history configuration of that table
+        /// (added as its form saves it, and rolled back).
+        /// </summary>
+        [Fact]
+        public void TheLockingTableHasAnAuditTrailOnceItsHistoryIsConfigured()
+        {
+            using (var connection = ToolsJobs.ToolJob.OpenCompany())
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(Transaction.Current);
+                var configs = new TordeniaHistoryConfigProvider(connection);
+                if (configs.GetHistoryConfigForTableName("TORDENIA_INLD") == null)
+                {
+                    using (TordeniaHistoryConfig config = configs.GetNewBO())
+                    {
+                        config.TableName = "TORDENIA_INLD";
+                        configs.GetNewAddedHistoryConfigLine(config).ColumnName = "Quantity";
+                        configs.AddBO(config);
+                    }
+                }
+
+                Assert.True(new TordeniaInventoryLockingDetailProvider(connection).AuditTrailExistsOnLockingTable());
+            }
         }
     }
 }
