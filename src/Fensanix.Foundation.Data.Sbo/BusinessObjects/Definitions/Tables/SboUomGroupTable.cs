@@ -21,8 +21,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
 		public class Columns
 		{
 			/// <summary>
-			/// UpgEntry uses the "Upg" prefix, whereas the line table uses
-			/// UgpEntry. The constants must be kept exactly as written.
+			/// The class names use the "Upg" prefix, whereas the column names
+			/// use "Ugp", as the line table's UgpEntry does.
 			/// </summary>
 			public Columns() { }
 
@@ -56,7 +56,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.Tables
                 ///<summary>
 				///Column name
 				///</summary>
-				public const string NAME = "UpgEntry";
+				public const string NAME = "UgpEntry";
 			}
 
 			///<summary>
