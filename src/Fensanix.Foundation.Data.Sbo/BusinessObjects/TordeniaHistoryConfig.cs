@@ -9,7 +9,7 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
   /// <summary>
   /// This class represents the TordeniaHistoryConfig entity.
   /// </summary>
-  [SboObjectType("TORDENIA_LOKY")]
+  [SboObjectType("TORDENIA_HCOH")]
   [SboTableDefinition("TORDENIA_HCOH")]
   [SboBusinessObject(typeof(TordeniaHistoryConfigProvider), true)]
   public class TordeniaHistoryConfig : TordeniaDataInternalKey
