@@ -378,7 +378,8 @@ namespace Fensanix.Foundation.Data.Sbo
 
         /// <summary>
         /// Drops the transaction's entry so later transactions never reuse its connections. The map
-        /// lock is not taken here.
+        /// lock is taken here as in GetOpenDbConnection, since the transaction may complete on
+        /// another thread.
         /// </summary>
         void Current_TransactionCompleted(object sender, TransactionEventArgs e)
         {
@@ -386,9 +387,12 @@ namespace Fensanix.Foundation.Data.Sbo
 
             TransactionConnections existing;
 
-            if (m_openDbConnections.TryGetValue(e.Transaction.TransactionInformation.LocalIdentifier, out existing))
+            lock (m_openDbConnections)
             {
-                m_openDbConnections.Remove(e.Transaction.TransactionInformation.LocalIdentifier);
+                if (m_openDbConnections.TryGetValue(e.Transaction.TransactionInformation.LocalIdentifier, out existing))
+                {
+                    m_openDbConnections.Remove(e.Transaction.TransactionInformation.LocalIdentifier);
+                }
             }
         }
 
