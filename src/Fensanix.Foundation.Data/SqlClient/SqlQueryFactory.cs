@@ -35,9 +35,10 @@ namespace Fensanix.Foundation.Data.SqlClient
 
             SELECT @type = c_t.name, @maxLength = c.max_length, @precision = c.precision, @scale = c.scale, @isNullable = c.is_nullable
                 , @typeDef = c_t.name + CASE
-                    WHEN @type IN ( 'varchar', 'nvarchar' ) AND @maxLength = -1 THEN '(MAX)'
-                    WHEN @type IN ( 'char', 'varchar' ) THEN '(' + CAST( @maxLength AS SYSNAME ) + ')'
-                    WHEN @type IN ( 'nchar', 'nvarchar' ) THEN '(' + CAST( @maxLength / 2 AS SYSNAME ) + ')'
+                    WHEN c_t.name IN ( 'varchar', 'nvarchar', 'varbinary' ) AND c.max_length = -1 THEN '(MAX)'
+                    WHEN c_t.name IN ( 'char', 'varchar', 'varbinary' ) THEN '(' + CAST( c.max_length AS SYSNAME ) + ')'
+                    WHEN c_t.name IN ( 'nchar', 'nvarchar' ) THEN '(' + CAST( c.max_length / 2 AS SYSNAME ) + ')'
+                    WHEN c_t.name IN ( 'decimal', 'numeric' ) THEN '(' + CAST( c.precision AS SYSNAME ) + ',' + CAST( c.scale AS SYSNAME ) + ')'
                     ELSE '' END
             FROM sys.tables t
             INNER JOIN sys.columns c ON c.object_id = t.object_id

@@ -62,7 +62,7 @@ namespace Fensanix.Tests.Customers
         }
 
         [Fact]
-        public void TableTool_LeavesAnUnchangedMaxLengthColumnAsItIs()
+        public void TableTool_LeavesAnUnchangedMaxLengthOrNumericColumnAsItIs()
         {
             string connectionString = ConnectionStringOf("AddUpdateScript.Solmeto", "AddUpdateScript.Program", m_endpoint.Port);
             using (TordeniaDbConnection.GetNewTransactionScope())
@@ -75,6 +75,10 @@ namespace Fensanix.Tests.Customers
 
                 Assert.Equal(Fensanix.Foundation.Data.DbClient.DbTool.Result.Exists, connection.DbTool.AddUpdateColumn("TEST_MAXCOL", "Note",
                     new Fensanix.Foundation.Data.DbClient.DbTypeDef(System.Data.DbType.String, -1), Fensanix.Foundation.Data.DbClient.ColumnFlags.Nullable, null));
+                // a numeric(19,6) column that the tool made: its precision and scale are those asked for
+                var numeric = new Fensanix.Foundation.Data.DbClient.DbTypeDef(new Fensanix.Foundation.Data.DatabaseModeling.ColumnDefXml { Type = "NUMERIC" });
+                foreach (var expected in new[] { Fensanix.Foundation.Data.DbClient.DbTool.Result.Created, Fensanix.Foundation.Data.DbClient.DbTool.Result.Exists })
+                    Assert.Equal(expected, connection.DbTool.AddUpdateColumn("TEST_MAXCOL", "Qty", numeric, Fensanix.Foundation.Data.DbClient.ColumnFlags.Nullable, null));
             }
         }
 
