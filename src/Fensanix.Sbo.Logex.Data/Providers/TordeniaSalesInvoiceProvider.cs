@@ -347,14 +347,14 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         salesItemLineNumsAdded.Remove(itemToAdd);
                     }
 
-                    if (!salesDocEntries.Contains(currentSalesOrderEntry))
+                    if (!salesDocEntries.Contains(currentSalesOrder))
                     {
-                        salesDocEntries.Add(currentSalesOrderEntry);
+                        salesDocEntries.Add(currentSalesOrder);
                     }
 
                     var invoiceLine = new DocumentLineInfo();
                     invoiceLine.BaseType = SboLinkDocumentType.SalesOrder;
-                    invoiceLine.BaseEntry = currentSalesOrderEntry;
+                    invoiceLine.BaseEntry = currentSalesOrder;
                     invoiceLine.BaseLine = Convert.ToInt32(line["SalesLineNum"]);
                     invoiceLine.ItemCode = Convert.ToString(line["ItemCode"]);
                     invoiceLine.Quantity = Convert.ToDouble(line["Quantity"]);
@@ -420,6 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (invoice != null)
                 {
                     SetCorrectSalesItemQuantity(itemLineSalesItemQuantities, itemInfosCache);
+                    listOfAddedNonInventoryItems = CopyNonInventoryItemsToReserveInvoice(invoice, listOfAddedNonInventoryItems, salesDocEntries);
                     var invoiceBO = ConvertDocumentInfoToTordeniaBOM(invoice, itemInfosCache);
                     invoiceBO.BO.Head.ReserveInvoice = BoYesNoEnum.tYES.ToString();
                     SetCatchWeightPrice(invoiceBO, itemByBaseLine, itemInfosCache);

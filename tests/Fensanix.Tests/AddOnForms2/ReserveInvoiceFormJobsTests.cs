@@ -16,7 +16,8 @@ namespace Fensanix.Tests.AddOnForms2
     /// <summary>
     /// Reserve invoices from pick lists, behind the licence refusal, opened through the add-on's form factory
     /// on the test company (FENSANIX_COMPANY_DB): a customer's sales order of stock on a bin, its proposal
-    /// (made by the notification service's action in a process of its own) and the pick list made of it.
+    /// (made by the notification service's action in a process of its own) and the pick list made of it; the
+    /// pick-list controller copies the orders' non-inventory lines to the reserve invoice (PC-CNIRI).
     /// </summary>
     [Collection("SboGui")]
     public class ReserveInvoiceFormJobsTests : IDisposable
@@ -33,6 +34,18 @@ namespace Fensanix.Tests.AddOnForms2
             {
                 m_stock.Setup(connection);
                 m_stock.Order(connection);
+                // the pick-list controller's setting that copies the orders' non-inventory lines to the reserve invoice (off by default)
+                var values = new Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider(connection);
+                using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                {
+                    connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                    if (values.GetParameterValueByFilteringOnCodes("DPLCONTR.PC-CNIRI") == null)
+                    {
+                        values.AddBO(new Fensanix.Foundation.Data.Sbo.BusinessObjects.TordeniaParameterValue("DPLCONTR.PC-CNIRI", "PC-CNIRI", true, "DEFAULT") { PropertyCode = "PLCONTR" });
+                    }
+                    scope.Complete();
+                }
+                Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
             }
         }
 
@@ -78,6 +91,25 @@ namespace Fensanix.Tests.AddOnForms2
             "        System.Console.WriteLine(\"PROPOSED\");\n" +
             "    }\n}\n";
 
+        /// <summary>The proposals of the orders given (a list) by the product's generator that groups them by customer and ship-to address.</summary>
+        private const string OrdersProposalScript =
+            "using System.Linq;\n" +
+            "using Fensanix.Foundation.Data.Sbo;\n" +
+            "using Fensanix.Foundation.Data.Sbo.DataObjects;\n" +
+            "using Fensanix.Foundation.Data.Sbo.BusinessObjects;\n" +
+            "class Program\n{\n    static string CONNECTION_STRING;\n\n" +
+            "    static void Main(string[] args)\n    {\n" +
+            "        string[] a = args[0].Split(';');\n" +
+            "        TordeniaDbConnectionMgr.GI.SetConnectionSource(CONNECTION_STRING);\n" +
+            "        using (var scope = TordeniaDbConnection.GetNewTransactionScope())\n" +
+            "        using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDirectConnection())\n        {\n" +
+            "            System.Collections.ObjectModel.Collection<DocumentRef> failed;\n" +
+            "            var proposals = new Fensanix.Sbo.Logex.Data.Generators.PickListProposalGenerators.CustomerShipToAddressPickListProposalGenerator(connection).GeneratePickListProposalsForSalesDocs(\n" +
+            "                new Fensanix.Foundation.Collections.TordeniaDictionary<string, TordeniaParameterValue>(), new System.Collections.ObjectModel.Collection<DocumentRef>(a.Skip(1).Select(e => new DocumentRef(\"17\", int.Parse(e))).ToList()), null, a[0], null, out failed);\n" +
+            "            scope.Complete();\n" +
+            "            System.Console.WriteLine(\"PROPOSED \" + proposals.Count);\n" +
+            "        }\n    }\n}\n";
+
         /// <summary>The company's SSCC range, which an administrator sets up, for new units' numbers (where it has none).</summary>
         internal static void SsccRange(SAPbobsCOM.Company company)
         {
@@ -98,32 +130,29 @@ namespace Fensanix.Tests.AddOnForms2
             return -1;
         }
 
-        [Fact]
-        public void PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice()
+        /// <summary>The customer's open proposal made a pick list, made ready.</summary>
+        private int ReadyPickList()
         {
-            Propose(Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"ORDR\" WHERE \"CardCode\" = @code")));
             // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
             // picking (PLC-CABQ and the like, all off by default): the bin is made a pick location.
             Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B' || @code");
             int proposal = Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
-            int pickList;
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
-                pickList = new PickListProposalToPickListGenerator(connection).GeneratePickList(proposal).Value;
-                bool ready = new TordeniaPickListProvider(connection).MakePicklistReadyFromDocEntry(pickList);
-                Assert.True(ready);
+                int pickList = new PickListProposalToPickListGenerator(connection).GeneratePickList(proposal).Value;
+                Assert.True(new TordeniaPickListProvider(connection).MakePicklistReadyFromDocEntry(pickList));
                 scope.Complete();
+                return pickList;
             }
-            var form = TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm();
-            var client = m_user.Application.Forms.Item(form.UniqueID);
-            int row = Row(client, pickList);
-            Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
-            SsccRange(m_user.Application.Company.DataCompany);
-            // the picker takes the ready line's 4 pieces from the bin onto a cart (a movable location of the
-            // warehouse), on a new unit numbered from the range, as the handheld's picking does: picked, not packed
+        }
+
+        /// <summary>The ready lines' 4 pieces each picked from the bin onto a new cart, whose code is returned.</summary>
+        private string PickReadyLines(int pickList)
+        {
             string cart = "M" + m_stock.m_code;
-            int line = Convert.ToInt32(Scalar("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'"));
+            var lines = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
+            lines.DoQuery("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'");
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
@@ -135,14 +164,33 @@ namespace Fensanix.Tests.AddOnForms2
                     element.IsActive = true;
                     carts.AddBO(element);
                 }
-                var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
+                for (; !lines.EoF; lines.MoveNext())
                 {
-                    PickListDocEntry = pickList, PickListLineID = line, ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
-                    LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
-                };
-                new TordeniaPickListProvider(connection).PickItem(item, pickList, null, cart, null, false, false, null, false, null, false);
+                    var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
+                    {
+                        PickListDocEntry = pickList, PickListLineID = Convert.ToInt32(lines.Fields.Item(0).Value), ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
+                        LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
+                    };
+                    new TordeniaPickListProvider(connection).PickItem(item, pickList, null, cart, null, false, false, null, false, null, false);
+                }
                 scope.Complete();
             }
+            return cart;
+        }
+
+        [Fact]
+        public void PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice()
+        {
+            Propose(Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"ORDR\" WHERE \"CardCode\" = @code")));
+            int pickList = ReadyPickList();
+            var form = TordeniaFormFactory.Me.CreateTordeniaCreateReserveInvoicesFromPickListsForm();
+            var client = m_user.Application.Forms.Item(form.UniqueID);
+            int row = Row(client, pickList);
+            Assert.True(row >= 0, string.Join("\n", m_user.Application.StatusBar.Texts));
+            SsccRange(m_user.Application.Company.DataCompany);
+            // the picker takes the ready line's 4 pieces from the bin onto a cart (a movable location of the
+            // warehouse), on a new unit numbered from the range, as the handheld's picking does: picked, not packed
+            string cart = PickReadyLines(pickList);
             Assert.Equal("P", Convert.ToString(Scalar("SELECT \"PickListStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList)));
             Assert.NotNull(Scalar("SELECT 1 FROM \"TORDENIA_INVT\" i JOIN \"TORDENIA_LUID\" u ON u.\"InternalKey\" = i.\"LogUnitIdentKey\" WHERE i.\"ItemCode\" = @code AND i.\"StorLocCode\" = '" + cart + "' AND u.\"SSCC\" LIKE '354%'"));
 
@@ -153,11 +201,66 @@ namespace Fensanix.Tests.AddOnForms2
             m_user.PressButton(form.UniqueID, "1");
 
             Assert.True(4d == Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
-                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y'") ?? 0d), string.Join("\n", m_user.Application.StatusBar.Texts));
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y' AND l.\"ItemCode\" = @code") ?? 0d), string.Join("\n", m_user.Application.StatusBar.Texts));
             // the generated reserve invoices list it
             var generated = m_user.Application.Forms.ActiveForm;
             Assert.Equal("TORDENIA_0031", generated.TypeEx);
             Assert.Equal(Convert.ToInt32(Scalar("SELECT MAX(\"DocEntry\") FROM \"OINV\" WHERE \"CardCode\" = @code")), Convert.ToInt32(generated.DataSources.DataTables.Item("DT_RES_INV").GetValue("DocEntry", 0)));
+        }
+
+        [Fact]
+        public void NonInventoryLineOfTheOrderGoesOntoTheReserveInvoiceOfItsPickList()
+        {
+            // the order also bills a service item, which has no stock to pick
+            var company = m_user.Application.Company.DataCompany;
+            var service = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            service.ItemCode = "F" + m_stock.m_code;
+            service.InventoryItem = SAPbobsCOM.BoYesNoEnum.tNO;
+            Assert.Equal(0, service.Add());
+            var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+            Assert.True(order.GetByKey(Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"ORDR\" WHERE \"CardCode\" = @code"))));
+            order.Lines.Add();
+            order.Lines.ItemCode = service.ItemCode;
+            order.Lines.Quantity = 1;
+            order.Lines.Price = 7;
+            order.Lines.WarehouseCode = m_stock.m_code;
+            order.Lines.TreeType = SAPbobsCOM.BoItemTreeTypes.iNotATree; // as the host marks a line of no product tree
+            Assert.Equal(0, order.Update());
+
+            PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice();
+            Assert.Equal(1d, Convert.ToDouble(Scalar("SELECT SUM(l.\"Quantity\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y' AND l.\"ItemCode\" = 'F' || @code") ?? 0d));
+        }
+
+        [Fact]
+        public void PickListOfTwoOrdersGetsAReserveInvoiceLineOnEachOrder()
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                m_stock.Order(connection);
+            }
+            using (var job = new ToolJob())
+            {
+                System.IO.Directory.CreateDirectory(job.Folder);
+                string script = System.IO.Path.Combine(job.Folder, "propose.cs");
+                System.IO.File.WriteAllText(script, OrdersProposalScript);
+                string output = job.Run(typeof(Fensanix.Sbo.Logex.Tools.Robot.RobotToolCommandLineSettings).Assembly, s_company, null, "-t:csscript", "-a1:" + script,
+                    "-a2:" + m_stock.m_code + ";" + Scalar("SELECT MIN(\"DocEntry\") FROM \"ORDR\" WHERE \"CardCode\" = @code") + ";" + Scalar("SELECT MAX(\"DocEntry\") FROM \"ORDR\" WHERE \"CardCode\" = @code"));
+                Assert.True(output.Contains("PROPOSED 1"), output);
+            }
+            int pickList = ReadyPickList();
+            SsccRange(m_user.Application.Company.DataCompany);
+            PickReadyLines(pickList);
+
+            // reserve invoices by pick list, as the form makes them with "group by sales order" unticked
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                new TordeniaSalesInvoiceProvider(connection).GenerateReserveInvoices(new[] { pickList }, false);
+                scope.Complete();
+            }
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(DISTINCT l.\"BaseEntry\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y'")));
         }
     }
 }
