@@ -185,6 +185,7 @@ namespace SAPbobsCOM
                 Default(row, "VisOrder", i);
                 Default(row, "CodeBars", barCode);
                 Default(row, "ObjType", ObjectCode);
+                Default(row, "TreeType", "N"); // as the host marks a line of no product tree
                 Default(row, "LineStatus", closed ? "C" : "O");
                 if (Reserve)
                 {

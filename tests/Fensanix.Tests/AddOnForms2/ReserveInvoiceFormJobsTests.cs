@@ -224,7 +224,6 @@ namespace Fensanix.Tests.AddOnForms2
             order.Lines.Quantity = 1;
             order.Lines.Price = 7;
             order.Lines.WarehouseCode = m_stock.m_code;
-            order.Lines.TreeType = SAPbobsCOM.BoItemTreeTypes.iNotATree; // as the host marks a line of no product tree
             Assert.Equal(0, order.Update());
 
             PickListOfStockOnAPickLocationIsMadeReadyPickedAndGetsItsReserveInvoice();
