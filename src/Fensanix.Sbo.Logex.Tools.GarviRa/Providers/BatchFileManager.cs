@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Fensanix.Foundation.Collections;
 using Fensanix.Sbo.Logex.Tools.GarviRa.Business.BatchFiles;
 
@@ -50,7 +51,8 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 if (pathEnd != -1)
                     batchFileContents = "\"\"" + batchFileContents.Substring(pathEnd + 1);
             }
-            string[] arguments = batchFileContents.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // A quoted value keeps its spaces: tokens are split on spaces outside quotes.
+            string[] arguments = Regex.Matches(batchFileContents, "(?:\"[^\"]*\"|[^ ])+").Cast<Match>().Select(m => m.Value).ToArray();
 
             TordeniaDictionary<string, string> readArguments = new TordeniaDictionary<string, string>();
             T batchFile = Activator.CreateInstance<T>();
@@ -77,6 +79,8 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                             value = argument.Substring(name.Length + 2);
                         else
                             value = argument.Substring(name.Length + 1);
+                        if (value != null)
+                            value = value.Replace("\"", "");
                         // Writing joins lists with ", ", which splits into tokens such as "1," and
                         // "2"; a trailing comma pulls in the next token to rejoin them.
                         while (value != null && value.EndsWith(","))
@@ -166,8 +170,8 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 throw new ArgumentNullException("batchFile");
 
             List<string> arguments = new List<string>();
-            // The executable path is quoted so a path with spaces stays one token; argument values
-            // themselves are not quoted.
+            // The executable path is quoted so a path with spaces stays one token; so is a string
+            // value with a space.
             arguments.Add(string.Format("\"{0}\"", pathToExecute));
             foreach (PropertyInfo property in typeof(T).GetProperties())
             {
@@ -177,7 +181,7 @@ namespace Fensanix.Sbo.Logex.Tools.GarviRa.Providers
                 string value = null;
                 if (property.PropertyType == typeof(string))
                 {
-                    value = propertyValue.ToString();
+                    value = propertyValue.ToString().Contains(" ") ? string.Format("\"{0}\"", propertyValue) : propertyValue.ToString();
                 }
                 else if (property.PropertyType == typeof(List<string>))
                 {

@@ -108,6 +108,22 @@ namespace Fensanix.Tests.Tools
             Assert.Equal("Scanner", read.DeviceType);
         }
 
+        [Fact]
+        public void BatchFile_StringWithASpace_ReadsBackWhole()
+        {
+            var manager = new BatchFileManager<FatClientBatchFile>();
+            FatClientBatchFile batch = manager.CreateDefaultBatchFile();
+            batch.DeviceType = "Hand Scanner";
+            string path = Path.Combine(m_dir, "client.bat");
+            var errors = new List<Exception>();
+
+            manager.WriteBatchFile(path, batch, @"C:\Fensanix\FatClient.exe", ref errors);
+            FatClientBatchFile read = manager.ReadBatchFile(path, ref errors);
+
+            Assert.Empty(errors);
+            Assert.Equal("Hand Scanner", read.DeviceType);
+        }
+
         #endregion
 
         #region Install configuration file
