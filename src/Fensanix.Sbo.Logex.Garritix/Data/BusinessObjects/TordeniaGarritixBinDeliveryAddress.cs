@@ -6,7 +6,7 @@ using Fensanix.Sbo.Logex.Data.Providers;
 
 namespace Fensanix.Sbo.Logex.Garritix.Data.BusinessObjects
 {
-    [Foundation.Data.Sbo.Attributes.SboTableDefinition("@TORDENIA_BDAD", "Fensanix bin location's delivery address.", Foundation.Data.Sbo.BusinessObjects.Definitions.SboUserTableType.Document)]
+    [Foundation.Data.Sbo.Attributes.SboTableDefinition("@TORDENIA_BDAD", "Fensanix bin location's delivery address.", Foundation.Data.Sbo.BusinessObjects.Definitions.SboUserTableType.MasterData)]
     [Foundation.Data.Sbo.Attributes.SboUserDefinedObject("@TORDENIA_BDAD", "Fensanix bin location's delivery address.", CanCreateDefaultForm = true, CanFind = true)]
     public class TordeniaGarritixBinDeliveryAddress
     {
