@@ -588,8 +588,8 @@ namespace Fensanix.Sbo.Logex.BelriLor.Extensions.Interfacing
 						{
 							updBuilder.Clear();
 
-							//if Item action is Add or Update
-							if (actionsPerItemCode.Value.MainAction == "A" || actionsPerItemCode.Value.MainAction == "U")
+							//if Item action is Add or Update, or unchanged with box type or compartment changes
+							if (actionsPerItemCode.Value.MainAction == "A" || actionsPerItemCode.Value.MainAction == "U" || actionsPerItemCode.Value.MainAction == "=")
 							{
 								// Resets the item's action to blank, which removes it from the
 								// next unfiltered run. If no WAIS row exists for the item, this
