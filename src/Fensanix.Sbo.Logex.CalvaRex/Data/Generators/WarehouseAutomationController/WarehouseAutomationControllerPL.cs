@@ -350,11 +350,11 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
 
                 }
 
-                // When the item has no free stock on the machine, this and all later lines are
-                // skipped, and no not-enough-stock error is thrown.
+                // When the item has no free stock on the machine, the file fails with the
+                // not-enough-stock error, as a line only partly covered does below.
                 if (luids.Count == 0)
                 {
-                    break;
+                    throw new Exception("There is not enough stock for " + itemCode + " on " + waLocationCode);
                 }
 
                 while (quantity > 0 && luids.Count > 0)
