@@ -930,8 +930,8 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
                         listOfProposalsByWarehouse.Add(tordeniaWarehouseCode, new Collection<int>());
                     }
 
-                    // A proposal appearing on several rows (one per line) adds its value only on
-                    // its first row, because later rows are skipped by this check.
+                    // A proposal appearing on several rows (one per line) is listed and sets the
+                    // priority on its first row only; every row adds its line's value below.
                     if (!listOfProposalsByWarehouse[tordeniaWarehouseCode].Contains(recordset.GetTypedValue<int>("DocEntry")))
                     {
                         int salesOrderPriority = recordset.GetTypedValue<int>("U_TORDENIA_SEQU");
@@ -943,38 +943,38 @@ namespace Fensanix.Sbo.Logex.BelriLor.Generators.PickListRobot
                         }
 
                         listOfProposalsByWarehouse[tordeniaWarehouseCode].Add(recordset.GetTypedValue<int>("DocEntry"));
+                    }
 
-                        int docEntry = recordset.GetTypedValue<int>("DocEntry");
-                        if (!linesAlreadyUsedForPickListLineTotal.ContainsKey(docEntry))
-                        {
-                            linesAlreadyUsedForPickListLineTotal.Add(docEntry, new List<int>());
-                        }
+                    int docEntry = recordset.GetTypedValue<int>("DocEntry");
+                    if (!linesAlreadyUsedForPickListLineTotal.ContainsKey(docEntry))
+                    {
+                        linesAlreadyUsedForPickListLineTotal.Add(docEntry, new List<int>());
+                    }
 
-                        // For "I" rows, the parent line's total is prorated by quantity. Example:
-                        // LineTotal 120, proposal Quantity 2, order quantity 6 gives 40. A zero
-                        // order quantity gives infinity or NaN.
-                        if (recordset.GetTypedValue<string>("TreeType") == "I")
+                    // For "I" rows, the parent line's total is prorated by quantity. Example:
+                    // LineTotal 120, proposal Quantity 2, order quantity 6 gives 40. A zero
+                    // order quantity gives infinity or NaN.
+                    if (recordset.GetTypedValue<string>("TreeType") == "I")
+                    {
+                        int lineNum = recordset.GetTypedValue<int>(pickListProposalPrefix + "LineNum");
+                        if (!linesAlreadyUsedForPickListLineTotal[docEntry].Contains(lineNum))
                         {
-                            int lineNum = recordset.GetTypedValue<int>(pickListProposalPrefix + "LineNum");
-                            if (!linesAlreadyUsedForPickListLineTotal[docEntry].Contains(lineNum))
-                            {
-                                price += recordset.GetTypedValue<double>(pickListProposalPrefix + "LineTotal") * recordset.GetTypedValue<double>("Quantity") /
-                                         recordset.GetTypedValue<double>(quantityAlias);
-                                linesAlreadyUsedForPickListLineTotal[docEntry].Add(lineNum);
-                            }
+                            price += recordset.GetTypedValue<double>(pickListProposalPrefix + "LineTotal") * recordset.GetTypedValue<double>("Quantity") /
+                                     recordset.GetTypedValue<double>(quantityAlias);
+                            linesAlreadyUsedForPickListLineTotal[docEntry].Add(lineNum);
                         }
-                        else
-                        {
-                            price += recordset.GetTypedValue<double>("LineTotal") * recordset.GetTypedValue<double>("Quantity") / recordset.GetTypedValue<double>(quantityAlias);
-                        }
+                    }
+                    else
+                    {
+                        price += recordset.GetTypedValue<double>("LineTotal") * recordset.GetTypedValue<double>("Quantity") / recordset.GetTypedValue<double>(quantityAlias);
+                    }
 
-                        // Remembers whether any row has a zero unit price. CreatePickLists then
-                        // gives the back-order priority to low-value delivered groups that have
-                        // one.
-                        if (!hasLineWithPriceZero && recordset.GetTypedValue<double>("Price") == 0)
-                        {
-                            hasLineWithPriceZero = true;
-                        }
+                    // Remembers whether any row has a zero unit price. CreatePickLists then
+                    // gives the back-order priority to low-value delivered groups that have
+                    // one.
+                    if (!hasLineWithPriceZero && recordset.GetTypedValue<double>("Price") == 0)
+                    {
+                        hasLineWithPriceZero = true;
                     }
 
                     recordset.MoveNext();
