@@ -420,7 +420,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 if (invoice != null)
                 {
                     SetCorrectSalesItemQuantity(itemLineSalesItemQuantities, itemInfosCache);
-                    listOfAddedNonInventoryItems = CopyNonInventoryItemsToReserveInvoice(invoice, listOfAddedNonInventoryItems, salesDocEntries);
+                    CopyNonInventoryItemsToReserveInvoice(invoice, listOfAddedNonInventoryItems, salesDocEntries);
                     var invoiceBO = ConvertDocumentInfoToTordeniaBOM(invoice, itemInfosCache);
                     invoiceBO.BO.Head.ReserveInvoice = BoYesNoEnum.tYES.ToString();
                     SetCatchWeightPrice(invoiceBO, itemByBaseLine, itemInfosCache);
