@@ -230,18 +230,21 @@ namespace Fensanix.Foundation.Data.Sbo
 
         public void RenameTransactionIdentifierLocalConnection(string originalTransactionIdentifier, string newTransactionIdentifier)
         {
-            // This runs outside the collection lock, while the caller enlists. A missing key is
-            // only logged.
-            if (m_usedConnections.Contains(originalTransactionIdentifier))
+            // This runs under the collection lock, as getting and returning a connection do. A
+            // missing key is only logged.
+            lock (this)
             {
-                s_log.DebugFormat("Renaming the transaction identifier from '{0}' to '{1}'.", originalTransactionIdentifier, newTransactionIdentifier);
-                object conn = m_usedConnections[originalTransactionIdentifier];
-                m_usedConnections.Remove(originalTransactionIdentifier);
-                m_usedConnections.Add(newTransactionIdentifier, conn);
-            }
-            else
-            {
-                s_log.WarnFormat("Can not rename the transaction identifier from '{0}' to '{1}' because '{0}' can not be found in the used connections.", originalTransactionIdentifier, newTransactionIdentifier);
+                if (m_usedConnections.Contains(originalTransactionIdentifier))
+                {
+                    s_log.DebugFormat("Renaming the transaction identifier from '{0}' to '{1}'.", originalTransactionIdentifier, newTransactionIdentifier);
+                    object conn = m_usedConnections[originalTransactionIdentifier];
+                    m_usedConnections.Remove(originalTransactionIdentifier);
+                    m_usedConnections.Add(newTransactionIdentifier, conn);
+                }
+                else
+                {
+                    s_log.WarnFormat("Can not rename the transaction identifier from '{0}' to '{1}' because '{0}' can not be found in the used connections.", originalTransactionIdentifier, newTransactionIdentifier);
+                }
             }
         }
 

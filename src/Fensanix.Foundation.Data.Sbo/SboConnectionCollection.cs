@@ -297,20 +297,23 @@ namespace Fensanix.Foundation.Data.Sbo
         /// <param name="newTransactionIdentifier">The new transaction identifier.</param>
         public void RenameTransactionIdentifierLocalConnection(string originalTransactionIdentifier, string newTransactionIdentifier)
         {
-            // The same connection object moves to the new key. An unknown original key only logs a
-            // warning.
-            if (this.m_usedConnections.Contains(originalTransactionIdentifier))
+            // The same connection object moves to the new key, under the lock that getting and
+            // returning a connection take. An unknown original key only logs a warning.
+            lock (this)
             {
-                s_log.DebugFormat("Renaming the transaction identifier from '{0}' to '{1}'.", originalTransactionIdentifier, newTransactionIdentifier);
+                if (this.m_usedConnections.Contains(originalTransactionIdentifier))
+                {
+                    s_log.DebugFormat("Renaming the transaction identifier from '{0}' to '{1}'.", originalTransactionIdentifier, newTransactionIdentifier);
 
-                object connection = this.m_usedConnections[originalTransactionIdentifier];
+                    object connection = this.m_usedConnections[originalTransactionIdentifier];
 
-                this.m_usedConnections.Remove(originalTransactionIdentifier);
-                this.m_usedConnections.Add(newTransactionIdentifier, connection);
-            }
-            else
-            {
-                s_log.WarnFormat("Can not rename the transaction identifier from '{0}' to '{1}' because '{0}' can not be found in the used connections.", originalTransactionIdentifier, newTransactionIdentifier);
+                    this.m_usedConnections.Remove(originalTransactionIdentifier);
+                    this.m_usedConnections.Add(newTransactionIdentifier, connection);
+                }
+                else
+                {
+                    s_log.WarnFormat("Can not rename the transaction identifier from '{0}' to '{1}' because '{0}' can not be found in the used connections.", originalTransactionIdentifier, newTransactionIdentifier);
+                }
             }
         }
 

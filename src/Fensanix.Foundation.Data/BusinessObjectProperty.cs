@@ -157,8 +157,9 @@ namespace Fensanix.Foundation.Data {
         }
 
         public override string ToString () {
-            // Throws when Value is null, for example for a reference type with neither value set.
-            return this.Value.ToString ();
+            // A null Value, for example for a reference type with neither value set, gives an empty
+            // string, as string.Format writes null.
+            return this.Value == null ? string.Empty : this.Value.ToString ();
         }
         #endregion
 

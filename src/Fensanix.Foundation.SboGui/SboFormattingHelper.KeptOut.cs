@@ -60,7 +60,7 @@ namespace Fensanix.Foundation.SboGui
         /// </summary>
         public static string DoubleToString(double value, SboFieldSubType subType)
         {
-            return value.ToString(GetNFI(subType));
+            return value.ToString("F", GetNFI(subType));
         }
 
         /// <summary>

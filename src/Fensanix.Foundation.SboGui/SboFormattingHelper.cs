@@ -59,7 +59,7 @@ namespace Fensanix.Foundation.SboGui
         /// </summary>
         public static string DoubleToString(double value, SboFieldSubType subType)
         {
-            return value.ToString(SboFormattingHelper.GetNFI(subType));
+            return value.ToString("F", SboFormattingHelper.GetNFI(subType));
         }
 
         public static string DoubleToString(int value)

@@ -297,9 +297,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         }
 
         /// <summary>
-        /// Releases this wrapper's reference to the COM collection and then always runs the base
-        /// dispose, even if the release throws. Nulling the field means any later property use
-        /// fails.
+        /// Drops this wrapper's reference to the COM collection and then always runs the base
+        /// dispose. Nulling the field means any later property use of this wrapper fails.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -307,7 +306,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_specialPricesDataAreas != null)
                 {
-                    Marshal.ReleaseComObject(m_specialPricesDataAreas);
+                    // The collection belongs to the special price and is shared with the other row
+                    // wrappers, so only this reference is dropped here.
                     m_specialPricesDataAreas = null;
                 }
             }

@@ -166,7 +166,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
                         m_timeTemplate = AMPMTypes.H24;
                         break;
                     case BoTimeTemplate.tt_12H:
-                        m_timeTemplate = AMPMTypes.A;
+                        m_timeTemplate = AMPMTypes.AM_PM;
                         break;
                 }
             }

@@ -181,10 +181,10 @@ namespace Fensanix.Foundation.Data.Sbo.Providers
                 switch (((IAdminInfo) ((ICompanyService) ((ICompany)SboConnection.Company).GetCompanyService()).GetAdminInfo()).TimeTemplate)
                 {
                     case BoTimeTemplate.tt_24H:
-                        m_timeTemplate = AMPMTypes.AM;
+                        m_timeTemplate = AMPMTypes.Format_24;
                         break;
                     case BoTimeTemplate.tt_12H:
-                        m_timeTemplate = AMPMTypes.PM;
+                        m_timeTemplate = AMPMTypes.AM_PM;
                         break;
                 }
             }

@@ -76,11 +76,22 @@ namespace Fensanix.Foundation.Messages
 
             StringBuilder methods = new StringBuilder();
 
+            // GetMethods of an interface gives only its own methods, so those of the interfaces it
+            // inherits are added.
+            List<Type> interfaceTypes = new List<Type>( interfaceType.GetInterfaces() );
+            interfaceTypes.Insert( 0, interfaceType );
+
             // Every method is emitted as returning void and as public, so interfaces whose methods
-            // return values will not compile.
-            MethodInfo[] methodInfos = interfaceType.GetMethods();
-            foreach ( MethodInfo mi in methodInfos )
+            // return values will not compile. Property accessors are written with their property
+            // below.
+            foreach ( Type declaringType in interfaceTypes )
+            foreach ( MethodInfo mi in declaringType.GetMethods() )
             {
+                if ( mi.IsSpecialName )
+                {
+                    continue;
+                }
+
                 methods.Append(   "        public void " + mi.Name + "( " );
 
                 string paramSeparator = "";
@@ -99,7 +110,7 @@ namespace Fensanix.Foundation.Messages
                 // The message name matches the one from Message.FromInterfaceMethod, so a server
                 // can build the same message from the interface itself.
                 methods.Append(   "            TYPENAME_MESSAGE_TOKEN msg = new TYPENAME_MESSAGE_TOKEN( \"" 
-                                                                                                    + interfaceType.FullName + "." + mi.Name + "\" );"                   + Environment.NewLine );
+                                                                                                    + declaringType.FullName + "." + mi.Name + "\" );"                   + Environment.NewLine );
                 if ( mi.GetParameters().Length != 0 )
                 {
                     methods.AppendLine(   "            Fensanix.Foundation.Messages.Parameter param;" );
@@ -113,6 +124,34 @@ namespace Fensanix.Foundation.Messages
                     }
                 }
                 methods.AppendLine(   "            m_sink.ProcessMessage( msg );"                           );
+                methods.AppendLine(   "        }"                                                       );
+                methods.AppendLine();
+            }
+
+            // A property's set accessor sends its value as the parameter "value" under the
+            // accessor's name; its get accessor sends a message under its name and returns the
+            // type's default, as the sink returns nothing.
+            foreach ( Type declaringType in interfaceTypes )
+            foreach ( PropertyInfo pi in declaringType.GetProperties() )
+            {
+                string typeName = GetTypeNameAsString( pi.PropertyType );
+                methods.AppendLine(   "        public " + typeName + " " + pi.Name                     );
+                methods.AppendLine(   "        {"                                                       );
+                if ( pi.CanRead )
+                {
+                    methods.AppendLine(   "            get { m_sink.ProcessMessage( new TYPENAME_MESSAGE_TOKEN( \"" + declaringType.FullName + ".get_" + pi.Name + "\" ) ); return default( " + typeName + " ); }" );
+                }
+                if ( pi.CanWrite )
+                {
+                    methods.AppendLine(   "            set"                                                 );
+                    methods.AppendLine(   "            {"                                                   );
+                    methods.AppendLine(   "                TYPENAME_MESSAGE_TOKEN msg = new TYPENAME_MESSAGE_TOKEN( \"" + declaringType.FullName + ".set_" + pi.Name + "\" );" );
+                    methods.AppendLine(   "                Fensanix.Foundation.Messages.Parameter param = new Fensanix.Foundation.Messages.Parameter( \"value\", typeof( " + typeName + " ) );" );
+                    methods.AppendLine(   "                param.Value = value;"                                );
+                    methods.AppendLine(   "                msg.Parameters.Add( param );"                        );
+                    methods.AppendLine(   "                m_sink.ProcessMessage( msg );"                       );
+                    methods.AppendLine(   "            }"                                                   );
+                }
                 methods.AppendLine(   "        }"                                                       );
                 methods.AppendLine();
             }

@@ -23,7 +23,8 @@ namespace Fensanix.Foundation.Messages
         /// <summary>
         /// Returns the type only; it is constructed with the sink as its single constructor
         /// argument. Every interface method must return void, because each generated method is
-        /// declared void and any other return type fails compilation.
+        /// declared void and any other return type fails compilation. Properties are written as
+        /// properties.
         /// </summary>
         public static Type Create( Type interfaceType )
         {
@@ -81,11 +82,23 @@ METHODS_AREA_TOKEN
 
             StringBuilder methods = new StringBuilder();
 
+            // GetMethods of an interface gives only its own methods, so those of the interfaces it
+            // inherits are added.
+            List<Type> interfaceTypes = new List<Type>( interfaceType.GetInterfaces() );
+            interfaceTypes.Insert( 0, interfaceType );
+
             // One method per interface method, with parameters in declared order. The message name
-            // is the interface full name plus the method name, the format
-            // Message.FromInterfaceMethod also uses, e.g. "Shop.IOrders.Place".
-            foreach ( MethodInfo mi in interfaceType.GetMethods() )
+            // is the full name of the interface that declares the method plus the method name, the
+            // format Message.FromInterfaceMethod also uses, e.g. "Shop.IOrders.Place". Property
+            // accessors are written with their property below.
+            foreach ( Type declaringType in interfaceTypes )
+            foreach ( MethodInfo mi in declaringType.GetMethods() )
             {
+                if ( mi.IsSpecialName )
+                {
+                    continue;
+                }
+
                 methods.Append( "        public void " + mi.Name + "( " );
 
                 string sep = "";
@@ -100,7 +113,7 @@ METHODS_AREA_TOKEN
 
                 methods.AppendLine( "        {" );
 
-                methods.AppendLine( "            TYPENAME_MESSAGE_TOKEN msg = new TYPENAME_MESSAGE_TOKEN( \"" + interfaceType.FullName +
+                methods.AppendLine( "            TYPENAME_MESSAGE_TOKEN msg = new TYPENAME_MESSAGE_TOKEN( \"" + declaringType.FullName +
                                     "." + mi.Name + "\" );" );
 
                 if ( mi.GetParameters().Length > 0 )
@@ -119,6 +132,40 @@ METHODS_AREA_TOKEN
                 }
 
                 methods.AppendLine( "            m_sink.ProcessMessage( msg );" );
+
+                methods.AppendLine( "        }" );
+
+                methods.AppendLine();
+            }
+
+            // A property's set accessor sends its value as the parameter "value" under the
+            // accessor's name, e.g. "Shop.IOrders.set_Note"; its get accessor sends the message
+            // "Shop.IOrders.get_Note" and returns the type's default, as the sink returns nothing.
+            foreach ( Type declaringType in interfaceTypes )
+            foreach ( PropertyInfo pi in declaringType.GetProperties() )
+            {
+                string typeName = GetTypeNameAsString( pi.PropertyType );
+
+                methods.AppendLine( "        public " + typeName + " " + pi.Name );
+                methods.AppendLine( "        {" );
+
+                if ( pi.CanRead )
+                {
+                    methods.AppendLine( "            get { m_sink.ProcessMessage( new TYPENAME_MESSAGE_TOKEN( \"" + declaringType.FullName + ".get_" + pi.Name +
+                                        "\" ) ); return default( " + typeName + " ); }" );
+                }
+
+                if ( pi.CanWrite )
+                {
+                    methods.AppendLine( "            set" );
+                    methods.AppendLine( "            {" );
+                    methods.AppendLine( "                TYPENAME_MESSAGE_TOKEN msg = new TYPENAME_MESSAGE_TOKEN( \"" + declaringType.FullName + ".set_" + pi.Name + "\" );" );
+                    methods.AppendLine( "                Fensanix.Foundation.Messages.Parameter param = new Fensanix.Foundation.Messages.Parameter( \"value\", typeof( " + typeName + " ) );" );
+                    methods.AppendLine( "                param.Value = value;" );
+                    methods.AppendLine( "                msg.Parameters.Add( param );" );
+                    methods.AppendLine( "                m_sink.ProcessMessage( msg );" );
+                    methods.AppendLine( "            }" );
+                }
 
                 methods.AppendLine( "        }" );
 

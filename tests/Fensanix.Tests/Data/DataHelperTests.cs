@@ -126,6 +126,15 @@ namespace Fensanix.Tests.Data
         }
 
         [Fact]
+        public void PropertyWithoutAValueReadsAsEmptyText()
+        {
+            var text = new BusinessObjectProperty<string>();
+            Assert.Equal("", text.ToString());
+            text.OldValue = null;
+            Assert.Equal("[]", string.Format("[{0}]", text));
+        }
+
+        [Fact]
         public void ConvertorTreatsDbNullAsMissing()
         {
             Assert.Null(Convertor.ConvertToDateTimeNullable(DBNull.Value));

@@ -229,6 +229,31 @@ namespace Fensanix.Tests.DataSbo
         }
 
         [Fact]
+        public void CompanysTimeTemplateGivesItsClockFormat()
+        {
+            // The company of stubs/db/setup.sh has the 24-hour time template.
+            using (var connection = ToolsJobs.ToolJob.OpenCompany())
+            {
+                Assert.Equal(Fensanix.Foundation.Utilities.AMPMTypes.Format_24, new Fensanix.Foundation.Data.Sbo.Providers.SboCompanyProvider(connection).GetTimeTemplate());
+            }
+        }
+
+        [Fact]
+        public void RenamingAPooledSessionsIdentifierWaitsForThePoolsLock()
+        {
+            Type type = typeof(SboConnection).Assembly.GetType("Fensanix.Foundation.Data.Sbo.SboConnectionCollection");
+            object collection = Activator.CreateInstance(type, new object[] { null, 0, 1 });
+            System.Threading.Tasks.Task renaming;
+            // The collection hands out and takes back sessions under this lock.
+            lock (collection)
+            {
+                renaming = System.Threading.Tasks.Task.Run(() => type.GetMethod("RenameTransactionIdentifierLocalConnection").Invoke(collection, new object[] { "a", "b" }));
+                Assert.False(renaming.Wait(500));
+            }
+            Assert.True(renaming.Wait(10000));
+        }
+
+        [Fact]
         public void ParameterValuesOfAPropertyComeFilledAfterAnUnfilledRead()
         {
             using (var connection = ToolsJobs.ToolJob.OpenCompany())

@@ -199,11 +199,38 @@ namespace Fensanix.Tests.FoundationCore
 
             Assert.True(typeof(IItemListReply).IsAssignableFrom(proxyType));
         }
+
+        [Fact]
+        public void MessageSinkProxyFactory_ImplementsInheritedMethodsAndProperties()
+        {
+            var sink = new RecordingSink();
+            var proxy = (IItemListReplyWithNote)Activator.CreateInstance(Fensanix.Foundation.Messages.MessageSinkProxyFactory.Create(typeof(IItemListReplyWithNote)), sink);
+
+            proxy.ItemsSelected(null, 2);
+            proxy.Note = "n";
+
+            Assert.Equal(typeof(IItemListReply).FullName + ".ItemsSelected", sink.Messages[0].Name);
+            Assert.Equal(typeof(IItemListReplyWithNote).FullName + ".set_Note", sink.Messages[1].Name);
+            Assert.Equal("n", sink.Messages[1].Parameters[0].Value);
+        }
+
+        private class RecordingSink : Fensanix.Foundation.Messages.IMessageSink
+        {
+            public readonly System.Collections.Generic.List<Fensanix.Foundation.Messages.Message> Messages = new System.Collections.Generic.List<Fensanix.Foundation.Messages.Message>();
+
+            public void ProcessMessage(Fensanix.Foundation.Messages.Message message) { Messages.Add(message); }
+        }
     }
 
     /// <summary>A screen's reply with a list of item codes.</summary>
     public interface IItemListReply
     {
         void ItemsSelected(System.Collections.Generic.List<string> itemCodes, int? quantity);
+    }
+
+    /// <summary>A reply that adds a note to the item list reply.</summary>
+    public interface IItemListReplyWithNote : IItemListReply
+    {
+        string Note { get; set; }
     }
 }

@@ -231,6 +231,13 @@ namespace Fensanix.Tests.SboGui
             Assert.Equal("Saved (A1, 2)", m_app.StatusBar.LastText);
         }
 
+        [Fact]
+        public void DoubleIsFormattedWithTheCompanysDecimalsOfItsSubType()
+        {
+            // The company of stubs/db/setup.sh keeps 3 decimals for quantities and ',' as decimal separator.
+            Assert.Equal("0,333", SboFormattingHelper.DoubleToString(1.0 / 3, Fensanix.Foundation.Data.Sbo.BusinessObjects.Definitions.SboFieldSubType.Quantity));
+        }
+
     }
 
     public class SboXmlTests
