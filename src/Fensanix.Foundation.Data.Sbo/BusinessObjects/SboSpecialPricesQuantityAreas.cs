@@ -197,8 +197,8 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
         #region IDisposable Members
 
         /// <summary>
-        /// Releases the collection that is shared with the parent data area. Sibling tier wrappers
-        /// hold their own references, so they are not affected.
+        /// Drops this wrapper's reference to the collection, which belongs to the parent data area
+        /// and is shared with the sibling tier wrappers.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -206,7 +206,6 @@ namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
             {
                 if (m_specialPricesQuantityAreas != null)
                 {
-                    Marshal.ReleaseComObject(m_specialPricesQuantityAreas);
                     m_specialPricesQuantityAreas = null;
                 }
             }
