@@ -224,10 +224,13 @@ using KnownDataSets = Fensanix.Foundation.SlimScreen.Interfaces.Definitions.Know
 		{
 			double tempScaleWeight;
 			// The unedited display reads as "number unit", so the first word parsing back to
-			// m_weight means nothing was typed and the weight is sent as it is. Otherwise the text
-			// is typed input without a unit: it is parsed whole, rounded to ScaleUomDecimals (0
-			// when null), and stored before the request runs.
-			if (double.TryParse(m_txtScaleWeight.Text.Split(' ')[0], out tempScaleWeight) && tempScaleWeight == m_weight)
+			// m_weight, or the text being m_weight as shown (rounded to ScaleUomDecimals, with or
+			// without the unit), means nothing was typed and the weight is sent as it is. Otherwise
+			// the text is typed input without a unit: it is parsed whole, rounded to
+			// ScaleUomDecimals (0 when null), and stored before the request runs.
+			if ((double.TryParse(m_txtScaleWeight.Text.Split(' ')[0], out tempScaleWeight) && tempScaleWeight == m_weight)
+				|| m_txtScaleWeight.Text == m_weight.FormatQuantity(ScaleUomDecimals, ScaleUom, "---")
+				|| m_txtScaleWeight.Text == m_weight.FormatQuantity(ScaleUomDecimals, null, 0))
 			{
 				requestMethod();
 			}

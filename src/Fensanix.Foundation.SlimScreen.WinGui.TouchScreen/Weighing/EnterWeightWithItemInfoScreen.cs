@@ -170,9 +170,12 @@ namespace Fensanix.Foundation.SlimScreen.WinGui.TouchScreen.Weighing
         {
             double result;
             // The shown text may carry a unit after a space, so only its first token is compared;
-            // if it still equals m_weight, the live or already accepted value is sent unchanged.
+            // if it still equals m_weight, or is m_weight as shown (rounded to ScaleUomDecimals,
+            // with or without the unit), the live or already accepted value is sent unchanged.
             // Otherwise the whole text is treated as a typed weight and must parse without a unit.
-            if (double.TryParse(m_txtScaleWeight.Text.Split(new char[]{' '})[0], out result) && result == m_weight)
+            if ((double.TryParse(m_txtScaleWeight.Text.Split(new char[]{' '})[0], out result) && result == m_weight)
+                || m_txtScaleWeight.Text == m_weight.FormatQuantity(ScaleUomDecimals, ScaleUom, "---")
+                || m_txtScaleWeight.Text == m_weight.FormatQuantity(ScaleUomDecimals, null, 0))
             {
                 requestMethod();
                 return;

@@ -114,6 +114,53 @@ namespace Fensanix.Tests.SlimScreen
             }
         }
 
+        [Theory]
+        [InlineData("EnterWeightWithItemInfoScreen", "m_btnForward")]
+        [InlineData("EnterWeightItemQuantityCombinedScreen", "m_btn_0")]
+        public void TouchWeightScreenSendsTheScalesWeightShownWithFewerDecimals(string screenName, string button)
+        {
+            var parameters = new List<Parameter>
+            {
+                new Parameter("ScaleProviderType", "MettlerToledoScale"),
+                new Parameter("ScaleUomDecimals", 2),
+                new Parameter("ScaleUom", "kg")
+            };
+            if (screenName == "EnterWeightItemQuantityCombinedScreen")
+            {
+                // one production order line, its button m_btn_0
+                var lines = new System.Data.DataSet();
+                lines.Tables.Add();
+                foreach (string column in new[] { "DocEntry", "ProductionOrderLineNum", "ItemCode", "ItemDescription", "Quantity", "IsOptional", "Uom", "Uom2" })
+                {
+                    lines.Tables[0].Columns.Add(column, column == "DocEntry" || column == "ProductionOrderLineNum" ? typeof(int) : column == "Quantity" ? typeof(decimal) : typeof(string));
+                }
+                lines.Tables[0].Rows.Add(7, 1, "A1", "Flour", 5m, "N", "kg", null);
+                parameters.Add(new Parameter("ProductionOrderLineDS", lines));
+            }
+            var controller = new TestController(null);
+            using (var scale = new Fensanix.Tests.Scale.ScaleStandInProcess("12.345"))
+            using (Form container = ScreenAssemblies.CreateContainer(new TestResourceStore(), controller))
+            {
+                parameters.Add(new Parameter("ScaleSettings", scale.ConnStr));
+                controller.LoadScreenAssembly("Fensanix.Foundation.SlimScreen.WinGui.TouchScreen");
+                controller.ShowScreen(ScreenAssemblies.GetType("Fensanix.Foundation.SlimScreen.Interfaces", "Fensanix.Foundation.SlimScreen.Interfaces.Weighing.I" + screenName), null, false,
+                    parameters.AsReadOnly(), "WF", "S1");
+                Control screen = FindByName(container, screenName);
+                Control weight = FindByName(screen, "m_txtScaleWeight");
+
+                // the scale's 12.345 kg is shown with two decimals; pressed without typing, the screen sends it
+                string shown = 12.35.ToString("F2") + " kg";
+                for (DateTime until = DateTime.Now.AddSeconds(15); weight.Text != shown && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                }
+                Assert.Equal(shown, weight.Text);
+                Click(FindByName(screen, button));
+
+                Assert.Equal(12.345, (double)controller.Messages.Single().Parameters.First().Value);
+            }
+        }
+
         [Fact]
         public void ZoneTypeScreenWithoutZoneTypesLoadsToItsEnd()
         {
