@@ -71,6 +71,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
                 return;
             }
 
+            // The user name typed is taken here too: Enter presses OK without leaving its field.
+            m_loginData[cbxServer.Text].UserName = tbUserName.Text;
+
             // The password is kept only when "Remember password" is checked. Otherwise the stored
             // value is set to null, so an older remembered password is dropped.
             m_loginData[cbxServer.Text].RememberPassword = chboxRemeberPwd.Checked;
@@ -261,8 +264,9 @@ namespace Fensanix.Sbo.Logex.Tools.SupportTool.Forms
         void tbUserName_Leave(object sender, EventArgs e)
         {
             // The user name is stored on the entry for the current server text right away, before
-            // OK is pressed.
-            m_loginData[cbxServer.Text].UserName = tbUserName.Text;
+            // OK is pressed; an empty server text has no entry yet.
+            if (m_loginData[cbxServer.Text] != null)
+                m_loginData[cbxServer.Text].UserName = tbUserName.Text;
             pbAutoFill.Visible = tbUserName.Text != XmlLoginData.GetDefaultSystemUser();
         }
 

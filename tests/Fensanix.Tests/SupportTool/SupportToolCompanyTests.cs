@@ -194,6 +194,45 @@ namespace Fensanix.Tests.SupportTool
         }
 
         [Fact]
+        public void Logon_EnterInTheUserNameField_LogsOnWithTheUserNameTypedAndStoresIt()
+        {
+            // the login list of an earlier start: the server with another user
+            var logins = new XmlLoginData { LastSelectedServer = m_server };
+            logins.Connections.Add(new ConnectionData { ServerName = m_server, UserName = "nobody" });
+            new XMLStorage<XmlLoginData>(true).Save(logins);
+            using (var user = new User(Yes))
+            using (var form = new LoginForm())
+            {
+                form.Show();
+                Field<TextBox>(form, "tbPassword").Text = m_password;
+                Field<TextBox>(form, "tbUserName").Text = "sa";
+
+                // Enter presses OK (the form's accept button) while the user name field keeps the focus
+                Call(form, "btnOk_Click", null, EventArgs.Empty);
+
+                Assert.Empty(user.Said);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("sa", new XMLStorage<XmlLoginData>(true).Load()[m_server].UserName);
+            }
+        }
+
+        [Fact]
+        public void Logon_WithNoServerInTheList_AUserNameTypedIsKeptWhenItsFieldIsLeft()
+        {
+            new XMLStorage<XmlLoginData>(true).Save(new XmlLoginData());
+            using (var form = new LoginForm())
+            {
+                form.Show();
+                Assert.Equal(string.Empty, Field<ComboBox>(form, "cbxServer").Text);
+                Field<TextBox>(form, "tbUserName").Text = "sa";
+
+                Call(form, "tbUserName_Leave", null, EventArgs.Empty);
+
+                Assert.Equal("sa", Field<TextBox>(form, "tbUserName").Text);
+            }
+        }
+
+        [Fact]
         public void ServerNode_ListsTheRegistrationCommonCompanyAndExtraDatabases_AndTheRegistryTableIsEditedInTheGrid()
         {
             using (MainForm form = Window())
