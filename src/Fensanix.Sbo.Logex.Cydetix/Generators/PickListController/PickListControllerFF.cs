@@ -208,11 +208,12 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
         {
             // The type lists are loaded once per process into static fields and never reloaded, so
             // changes to the pick type setup only show up after a restart. This check only tests
-            // the item-pick list, so both fields must always be assigned together.
+            // the item-pick list, so both fields are assigned together, once the query has been
+            // read; a failed read leaves them null and the next call reads again.
             if (s_listOfItemPickTypes == null)
             {
-                s_listOfItemPickTypes = new List<string>();
-                s_listOfBulkPickTypes = new TordeniaDictionary<string, string>();
+                var listOfItemPickTypes = new List<string>();
+                var listOfBulkPickTypes = new TordeniaDictionary<string, string>();
                 string query = SboCommands.GetPickTypes(base.Connection.DbTool);
                 using (ISboRecordset recordset = SboRecordsetHelper.RunQuery(s_log, query, this.Connection))  
                 {
@@ -222,21 +223,23 @@ namespace Fensanix.Sbo.Logex.Cydetix.Generators.PickListController
                         string fullPalletPLTY = recordset.GetTypedValue<string>("U_TORDENIA_FullPalletPLTY");
                         // Duplicates are skipped, so the list order follows the first row in which
                         // each type appears. Index 0 is the fallback target further down.
-                        if (!string.IsNullOrEmpty(itemPickPLTY) && !s_listOfItemPickTypes.Contains(itemPickPLTY))
+                        if (!string.IsNullOrEmpty(itemPickPLTY) && !listOfItemPickTypes.Contains(itemPickPLTY))
                         {
-                            s_listOfItemPickTypes.Add(itemPickPLTY);
+                            listOfItemPickTypes.Add(itemPickPLTY);
                         }
 
                         // Maps each full pallet type to the item-pick type on the same row. If a
                         // full pallet type appears on several rows, the first row wins. The mapped
                         // value can be empty, and then no switch happens.
-                        if (!string.IsNullOrEmpty(fullPalletPLTY) && !s_listOfBulkPickTypes.ContainsKey(fullPalletPLTY))
+                        if (!string.IsNullOrEmpty(fullPalletPLTY) && !listOfBulkPickTypes.ContainsKey(fullPalletPLTY))
                         {
-                            s_listOfBulkPickTypes.Add(fullPalletPLTY, itemPickPLTY);
+                            listOfBulkPickTypes.Add(fullPalletPLTY, itemPickPLTY);
                         }
                         recordset.MoveNext();
                     }
                 }
+                s_listOfBulkPickTypes = listOfBulkPickTypes;
+                s_listOfItemPickTypes = listOfItemPickTypes;
             }
         }
     }
