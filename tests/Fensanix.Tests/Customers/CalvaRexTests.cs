@@ -1,5 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Fensanix.Foundation.Data.Sbo;
+using Fensanix.Foundation.Data.Sbo.BusinessObjects;
+using Fensanix.Foundation.Data.Sbo.Utilities;
 using Fensanix.Sbo.Logex.CalvaRex.BusinessObjects;
+using Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationController;
 using Fensanix.Sbo.Logex.CalvaRex.Providers;
+using Fensanix.Tests.ToolsJobs;
 using Xunit;
 using UsedFreeStock = Fensanix.Sbo.Logex.CalvaRex.Generators.PickListProposalGenerator.PickListProposalHelperPL.UsedFreeStock;
 
@@ -7,8 +15,10 @@ namespace Fensanix.Tests.Customers
 {
     /// <summary>
     /// CalvaRex's pick-list proposals: the tally of stock already taken while proposals are
-    /// generated, and the copy of a proposal the split-up works on.
+    /// generated, and the copy of a proposal the split-up works on; the picking confirmation of its
+    /// warehouse automation (on the up-to-date company, whose interface folders it sets).
     /// </summary>
+    [Collection("UpToDateCompanyInterfaces")]
     public class CalvaRexTests
     {
         [Fact]
@@ -48,6 +58,57 @@ namespace Fensanix.Tests.Customers
             Assert.Equal("A", copy.Lines[0].ItemCode);
             Assert.Equal(4, copy.Lines[0].Quantity);
             Assert.Equal(5, copy.Lines[0].BaseEntry);
+        }
+
+        [Fact]
+        public void PickingConfirmation_ALineThatPickedNothingDoesNotEndTheFile()
+        {
+            string company = ToolJob.UpToDateCompany;
+            string code = "WA" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+            string folder = Path.Combine(Path.GetTempPath(), code);
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+            {
+                SboHelper.SboUsername = connection.SboUserName;
+                // a pick list of two lines to a dock; the machine picked nothing of the first, and the second's item has no stock on it
+                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                foreach (string item in new[] { code + "0", code + "1" })
+                {
+                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                    master.ItemCode = item;
+                    Assert.Equal(0, master.Add());
+                }
+                int pickList = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_PLHE_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"DestStorLocCode\") VALUES (@1, 1, CURRENT_DATE, 'O', 'R', @2)", pickList, code + "D");
+                foreach (int line in new[] { 0, 1 })
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QuantityPerUom\", \"QualityStatusCode\", \"PickListLineStatus\") " +
+                        "VALUES (\"TORDENIA_PLLI_S\".NEXTVAL, @1, @2, 1, @3, 2, 2, 1, 'RELEASED', 'R')", pickList, line, code + line);
+                Directory.CreateDirectory(folder);
+                File.WriteAllLines(Path.Combine(folder, "KARDEX_PLHE_" + pickList + "_1.csv"), new[] {
+                    pickList + ",0,1,C,1," + code + "0," + code + "0,,0", pickList + ",1,1,C,1," + code + "1," + code + "1,,2" });
+                var paths = new Dictionary<string, string> { { "IW_I_PTH", folder }, { "IW_I_A_P", Path.Combine(folder, "Archive") }, { "IW_I_E_P", Path.Combine(folder, "Error") } };
+                var before = new Dictionary<string, string>();
+                foreach (var path in paths)
+                {
+                    before[path.Key] = Convert.ToString(ToolJob.Query(connection, "SELECT \"ConfigValue\" FROM \"TORDENIA_CNFG\" WHERE \"Code\" = '" + path.Key + "'").Fields.Item(0).Value);
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", path.Value, path.Key);
+                }
+                try
+                {
+                    using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                        new WarehouseAutomationControllerPL().ImportMessages(null, new Dictionary<string, TordeniaParameterValue>(), direct);
+                }
+                finally
+                {
+                    foreach (var value in before)
+                        ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", value.Value, value.Key);
+                }
+
+                // the second line is still taken up, and its failure fails the file
+                Assert.True(File.Exists(Path.Combine(folder, "Error", "KARDEX_PLHE_" + pickList + "_1.csv")));
+                Assert.Equal("E", Convert.ToString(ToolJob.Query(connection, "SELECT \"InterfaceStatus\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = 'KARDEX_PLHE_" + pickList + "_1.csv'").Fields.Item(0).Value));
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

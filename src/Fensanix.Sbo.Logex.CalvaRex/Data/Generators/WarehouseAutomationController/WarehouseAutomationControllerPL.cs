@@ -288,10 +288,10 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
             {
                 components = StringHelper.SplitCsvLine(rowAsString, ',');
                 double quantity = double.Parse(components[8]);
-                // A zero quantity stops processing of this and all later lines, not just this one.
+                // A line with zero quantity picks nothing; the lines after it are still booked.
                 if (quantity == 0)
                 {
-                    break;
+                    continue;
                 }
 
                 int plLineNum = int.Parse(components[1]);
