@@ -319,10 +319,10 @@ namespace Fensanix.Sbo.Logex.SelvoRix.Providers
                   break;
                 }
               case ExportType.Article: {
-                  // Index 19 appears twice, widths 5 and 4, so the later arguments shift one place
-                  // against the named columns.
+                  // Each of the 31 columns has its own width; the new line argument (index 31)
+                  // ends the row.
                   writer.WriteLine(string.Format(
-                    "{0,-12}{1,-24}{2,-2}{3,-2}{4,-30}{5,-3}{6,-8}{7,-11}{8,-3}{9,-10}{10,-15}{11,-30}{12,-78}{13,-78}{14,-78}{15,-8}{16,-10}{17,-35}{18,-4}{19,-5}{19,-4}{20,-4}{21,-30}{22,-4}{23,-13}{24,-30}{25,-8}{26,-4}{27,-15}{28,-30}{29,-8}{30}",
+                    "{0,-12}{1,-24}{2,-2}{3,-2}{4,-30}{5,-3}{6,-8}{7,-11}{8,-3}{9,-10}{10,-15}{11,-30}{12,-78}{13,-78}{14,-78}{15,-8}{16,-10}{17,-35}{18,-4}{19,-5}{20,-4}{21,-4}{22,-30}{23,-4}{24,-13}{25,-30}{26,-8}{27,-4}{28,-15}{29,-30}{30,-8}{31}",
                     dataTable.GetTypedValue<string>("Account number"),
                     dataTable.GetTypedValue<int>("Delivery ID"),
                     dataTable.GetTypedValue<int>("Package Seq"),

@@ -125,6 +125,45 @@ namespace Fensanix.Tests.CustomersC
         }
 
         [Fact]
+        public void ArticleFile_PadsEachColumnToItsWidthAndEndsEachRowWithItsNewLine()
+        {
+            using (var connection = Customers.IxneTorTests.OpenCompany())
+            {
+                using (var sqlServer = SqlServer.SqlServerCompany.Open(SqlServer.SqlServerCompany.Company))
+                    CustomerJobs.CustomerScriptsTests.CreateViews(sqlServer, typeof(Fensanix.Sbo.Logex.SelvoRix.BusinessObjects.PelsaliaBoxType).Assembly, "Fensanix.Sbo.Logex.SelvoRix.Scripts.Views.", "TORDENIA_PELSALIA_TNT_ARTICLE");
+                // a delivery of one line to a customer whose code fits the article file's customer id (4 characters)
+                string code = "A" + new Random().Next(0x100, 0xfff).ToString("X");
+                var customer = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                if (!customer.GetByKey(code))
+                {
+                    customer.CardCode = code;
+                    Assert.Equal(0, customer.Add());
+                }
+                var item = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                if (!item.GetByKey(code))
+                {
+                    item.ItemCode = code;
+                    item.ItemName = "Article";
+                    Assert.Equal(0, item.Add());
+                }
+                var delivery = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oDeliveryNotes);
+                delivery.CardCode = code;
+                delivery.Lines.ItemCode = code;
+                delivery.Lines.Quantity = 2;
+                delivery.Lines.WarehouseCode = "01";
+                Assert.Equal(0, delivery.Add());
+
+                new TordeniaGeneralProvider(connection).ExportFile(int.Parse(connection.Company.GetNewObjectKey()), TordeniaGeneralProvider.ExportType.Article, out byte[] bytes, out string fileName, connection);
+
+                // 31 columns, 596 characters, the last two the package and article sequence (30 and 8 wide), then the row's new line
+                string text = new System.IO.StreamReader(new System.IO.MemoryStream(bytes)).ReadToEnd();
+                Assert.Equal("tntartcl.txt", fileName);
+                Assert.Equal(596 + 2 * Environment.NewLine.Length, text.Length);
+                Assert.EndsWith("1".PadRight(30) + "1".PadRight(8) + Environment.NewLine + Environment.NewLine, text);
+            }
+        }
+
+        [Fact]
         public void BoxTypeLink_KeepsTheBoxTypeAndQuantityOfALogisticUnit()
         {
             using (var connection = Customers.IxneTorTests.OpenCompany())
