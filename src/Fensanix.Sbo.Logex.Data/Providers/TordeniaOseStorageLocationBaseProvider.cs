@@ -51,6 +51,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
             using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
                 boKey = base.AddBO(bo);
+                // The picking cache is rebuilt once the location's own row exists, because that
+                // row may name locations that may not be picked from (a line's input location).
+                var startupProvider = new TordeniaStartUpProvider(this.Connection);
+                startupProvider.CacheDisallowedLocationsForPicking();
+
                 // A new location that needs counting gets a log at once. The flag passed with the
                 // code is sent as true.
                 if (bo.NeedsToBeCounted)
@@ -74,13 +79,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         /// <param name="bo">The BusinessObject.</param>
         protected override void BeforeBaseAdding(T bo)
         {
-            // The general record and the picking cache are written before the base add. The cache
-            // runs inside the caller's transaction scope, so a failed add also discards them.
+            // The general record is written before the base add. It runs inside the caller's
+            // transaction scope, so a failed add also discards it.
             base.BeforeBaseAdding(bo);
             this.AddOseStorageLocationToTable(bo);
-
-            var startupProvider = new TordeniaStartUpProvider(this.Connection);
-            startupProvider.CacheDisallowedLocationsForPicking();
         }
 
         /// <summary>
@@ -215,12 +217,12 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         {
             using (var transactionScope = TordeniaDbConnection.GetNewTransactionScope())
             {
-                var startupProvider = new TordeniaStartUpProvider(this.Connection);
-                // The cache is refreshed with true before the base delete, inside the same scope,
-                // so a failed delete rolls it back too.
-                startupProvider.CacheDisallowedLocationsForPicking(true);
-
                 base.DeleteBO(bo);
+
+                var startupProvider = new TordeniaStartUpProvider(this.Connection);
+                // The cache is refreshed with true after the base delete, inside the same scope,
+                // so the deleted location is left out and a failed refresh rolls the delete back.
+                startupProvider.CacheDisallowedLocationsForPicking(true);
 
                 transactionScope.Complete();
             }

@@ -268,6 +268,43 @@ namespace Fensanix.Tests.Ose
             Assert.Contains("3000129", refused.ToString());
         }
 
+        /// <summary>Whether the cache of locations not to pick from (TORDENIA_CDLP) holds the location.</summary>
+        private static bool CachedNotForPicking(string company, string location)
+        {
+            using (SboConnection connection = ToolJob.OpenCompany(company))
+                return Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_CDLP\" WHERE \"Code\" = '" + location + "'").Fields.Item(0).Value) == 1;
+        }
+
+        [Fact]
+        public void ProductionLine_KeepsItsInputLocationFromPickingUntilItIsDeleted()
+        {
+            string company = Build();
+            Save(company, connection =>
+            {
+                AddType(connection, "PRODLINE", typeof(TordeniaOseProductionLine));
+                var lines = new TordeniaOseProductionLineProvider(connection);
+                using (TordeniaOseProductionLine line = lines.GetNewBO())
+                {
+                    line.Code = line.Name = Code("PL");
+                    line.ParentCode = Code("WA");
+                    line.IsActive = true;
+                    line.InputLocationCode = Code("B1");
+                    line.OutputLocationCode = Code("B2");
+                    lines.AddBO(line);
+                }
+            });
+            Assert.True(CachedNotForPicking(company, Code("B1")));
+
+            // The structure editor's Delete (OsMain.DeleteOse): the element's cached row, then the element.
+            Save(company, connection =>
+            {
+                new TordeniaOseProvider(connection).DeleteCachedDisallowedLocationsForPicking(Code("PL"));
+                var lines = new TordeniaOseProductionLineProvider(connection);
+                lines.DeleteBaseBO(lines.GetBaseBO(Code("PL")));
+            });
+            Assert.False(CachedNotForPicking(company, Code("B1")));
+        }
+
         private static void AddWarehouseAutomation(TordeniaDbConnection connection, string code, string parent, bool active)
         {
             var automations = new TordeniaOseWarehouseAutomationProvider(connection);
