@@ -191,6 +191,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         // The price map is reset per invoice, because SetCatchWeightPrice looks up
                         // only the lines of the invoice being posted.
                         itemByBaseLine = new TordeniaDictionary<DocumentLineRef, double>();
+                        // The sales item lines and their quantities belong to the invoice being
+                        // built, so a sales item picked again in a later group gets its own line.
+                        salesItemLines = new TordeniaDictionary<string, DocumentLineInfo>();
+                        itemLineSalesItemQuantities = new TordeniaDictionary<string, KeyValuePair<DocumentLineInfo, double>>();
 
                         invoice = new DocumentInfo();
                     }
@@ -210,8 +214,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     Collection<string> removeItems;
                     // An ingredient row belongs to a sales item (BOM parent). The parent line is
-                    // created once per sales order line and shared by all of its ingredients
-                    // through salesItemLines.
+                    // created once per sales order line on each invoice and shared by all of its
+                    // ingredients there through salesItemLines.
                     if (line["TreeType"] as string == TordeniaPropertiesConstants.TreeTypeValueIngredientUpper)
                     {
                         // salesItemLinenum.Value requires SalesItemLineNum to be filled on every
