@@ -92,7 +92,8 @@ namespace Fensanix.Tests.ToolsJobs
                         }
                         scope.Complete();
                     }
-                    // The pick list's shipping, with the product's sales shipping switched on (SDG-UPSH).
+                    // The pick list's shipping, with the product's sales shipping switched on (SDG-UPSH); its header data
+                    // name the driver and give no track number (null), which leaves the shipping's empty.
                     ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
                         "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, 'SDNCSOGE.SDG-UPSH', 'SALDELGE', 'True', 'SDG-UPSH', 'DEFAULT', 1 FROM DUMMY");
                     try
@@ -101,7 +102,8 @@ namespace Fensanix.Tests.ToolsJobs
                         using (var scope = TordeniaDbConnection.GetNewTransactionScope())
                         {
                             connection.EnlistTransaction(Transaction.Current);
-                            DocumentRef shipped = Assert.Single(new TordeniaSalesDeliveryNoteProvider(connection).ShipAllItemsForPickList(pickList, null));
+                            var header = new Fensanix.Foundation.Collections.TordeniaDictionary<string, object> { { "U_TORDENIA_DRNA", "D. Driver" }, { "TrackNo", null } };
+                            DocumentRef shipped = Assert.Single(new TordeniaSalesDeliveryNoteProvider(connection).ShipAllItemsForPickList(pickList, header));
                             Assert.Equal("TORDENIA_SSHH", shipped.DocType);
                             shipping = shipped.DocEntry;
                             scope.Complete();
@@ -135,6 +137,7 @@ namespace Fensanix.Tests.ToolsJobs
                         Convert.ToDouble(rs.Fields.Item(4).Value), Convert.ToDouble(rs.Fields.Item(5).Value) });
                     Assert.Equal(0, Convert.ToInt32(ToolJob.Query(connection, "SELECT COUNT(*) FROM \"TORDENIA_INVT\" WHERE \"StorLocCode\" = '" + code + "D'").Fields.Item(0).Value));
                     Assert.Equal("C", Convert.ToString(ToolJob.Query(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_SSHH\" WHERE \"DocEntry\" = " + shipping).Fields.Item(0).Value));
+                    Assert.Equal("D. Driver", Convert.ToString(ToolJob.Query(connection, "SELECT \"U_TORDENIA_DRNA\" FROM \"TORDENIA_SSHH\" WHERE \"DocEntry\" = " + shipping).Fields.Item(0).Value));
                 }
                 Assert.DoesNotContain("AddSboSalesDeliveryFromTordeniaSalesShipping(" + shipping + ")", job.Run(typeof(SalesDeliveryToolCommandLineSettings).Assembly, company, null));
             }

@@ -1510,23 +1510,23 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
             {
                 object val;
                 // Only these four keys are used for a shipping document. Other header data is
-                // ignored here.
-                if (deliveryHeaderData.TryGetValue("TrackNo", out val))
+                // ignored here, and null values are skipped as on a delivery.
+                if (deliveryHeaderData.TryGetValue("TrackNo", out val) && val != null)
                 {
                     delNote.TrackNo = val.ToString();
                 }
 
-                if (deliveryHeaderData.TryGetValue("U_TORDENIA_LIPL", out val))
+                if (deliveryHeaderData.TryGetValue("U_TORDENIA_LIPL", out val) && val != null)
                 {
                     delNote.LicensePlate = val.ToString();
                 }
 
-                if (deliveryHeaderData.TryGetValue("U_TORDENIA_DRNA", out val))
+                if (deliveryHeaderData.TryGetValue("U_TORDENIA_DRNA", out val) && val != null)
                 {
                     delNote.DriverName = val.ToString();
                 }
 
-                if (deliveryHeaderData.TryGetValue("U_TORDENIA_TRNR", out val))
+                if (deliveryHeaderData.TryGetValue("U_TORDENIA_TRNR", out val) && val != null)
                 {
                     delNote.TrailerNumber = val.ToString();
                 }

@@ -100,7 +100,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                     var parsedTrailerNumber = string.Empty;
 
                     // deliveryHeaderData may be null on entry. Only the four known keys are read
-                    // from it, and values that are not strings go through ToString.
+                    // from it, and values that are not strings go through Convert.ToString (a null
+                    // value leaves the empty default).
                     if (deliveryHeaderData == null)
                     {
                         deliveryHeaderData = new TordeniaDictionary<string, object>();
@@ -108,22 +109,22 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     if ( deliveryHeaderData.ContainsKey( "U_TORDENIA_DRNA" ) )
                     {
-                        parsedDriverName = deliveryHeaderData["U_TORDENIA_DRNA"].ToString();
+                        parsedDriverName = Convert.ToString(deliveryHeaderData["U_TORDENIA_DRNA"]);
                     }
 
                     if ( deliveryHeaderData.ContainsKey( "U_TORDENIA_LIPL" ))
                     {
-                        parsedLicensePlate = deliveryHeaderData["U_TORDENIA_LIPL"].ToString();
+                        parsedLicensePlate = Convert.ToString(deliveryHeaderData["U_TORDENIA_LIPL"]);
                     }
 
                     if (deliveryHeaderData.ContainsKey("TrackNo"))
                     {
-                        parsedTrackNo = deliveryHeaderData["TrackNo"].ToString();
+                        parsedTrackNo = Convert.ToString(deliveryHeaderData["TrackNo"]);
                     }
 
                     if (deliveryHeaderData.ContainsKey("U_TORDENIA_TRNR"))
                     {
-                        parsedTrailerNumber = deliveryHeaderData["U_TORDENIA_TRNR"].ToString();
+                        parsedTrailerNumber = Convert.ToString(deliveryHeaderData["U_TORDENIA_TRNR"]);
                     }
 
                     var queryGetItemsToAddAllDataOnSalesDeliveryNote = SqlCommands.GetQueryGetItemsToAddOnSalesDeliveryNote(pickListEntries, groupingTupleColumnsStartsWithDollarSign, splittedGroupingTupleList, joinClause, joinGroupAdditionOnOrderByValue, isJoinGroupFilterAdditionOnHeaderLevel, Connection.DbTool);
