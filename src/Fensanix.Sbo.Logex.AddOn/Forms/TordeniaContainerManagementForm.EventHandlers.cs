@@ -46,7 +46,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", e.Row).Value);
                 int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", e.Row).Value);
-                string docType = Convert.ToString(m_currentContainerLines.Select(string.Format("{0} = {1} and {2} = {3}", "BaseLine", baseLine, "BaseEntry", baseEntry))[0]["DocumentType"]);
+                string docType = Convert.ToString(m_dataTable.GetValue("DocumentTypeHidden", e.Row - 1));
                 m_itemsMatrixBaseEntryColumn.LinkedBusinessObject = (SboBusinessObjectType)Convert.ToInt32(docType);
             }
         }
@@ -61,11 +61,11 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
             {
                 int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", e.Row).Value);
                 int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", e.Row).Value);
-                // The line's document type is not shown in the matrix, so it is read from the
-                // first DataTable row matching the base entry and line; it then becomes part of
-                // the filter, because the same base entry and line can come from documents of
-                // different types.
-                string docType = Convert.ToString(m_currentContainerLines.Select(string.Format("{0} = {1} and {2} = {3}", "BaseLine", baseLine, "BaseEntry", baseEntry))[0]["DocumentType"]);
+                // The line's document type is not shown in the matrix (a purchase container shows
+                // its localized name), so it is read from the data table row behind the matrix
+                // row; it then becomes part of the filter, because the same base entry and line
+                // can come from documents of different types.
+                string docType = Convert.ToString(m_dataTable.GetValue("DocumentTypeHidden", e.Row - 1));
                 string filter = string.Format("{0} = {1} and {2} = {3} and {4} = {5}", "BaseLine", baseLine, "BaseEntry", baseEntry, "DocumentType", docType);
 
                 // The cell text is parsed with the database culture, not the UI culture, so the
@@ -284,6 +284,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                 int lineNum = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_000", selectedRow).Value);
                 int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", selectedRow).Value);
                 int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", selectedRow).Value);                
+                string docType = Convert.ToString(m_dataTable.GetValue("DocumentTypeHidden", selectedRow - 1));
                         
                 // Only lines that already have a saved line number are remembered for deletion in
                 // the database; unsaved lines (-1) are just dropped from the DataTable.
@@ -292,9 +293,9 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     m_listOfDeletedLines.Add(lineNum);
 
                 }
-                // The DataTable row is found by base entry and line only, without the document
-                // type, so the first match is removed.
-                DataRow drToDelete = m_currentContainerLines.Select(string.Format("{0} = {1} AND {2} = {3}", "BaseEntry", baseEntry.ToString(), "BaseLine", baseLine.ToString()))[0];
+                // The DataTable row is found by base entry, line and document type, because the
+                // same base entry and line can come from documents of different types.
+                DataRow drToDelete = m_currentContainerLines.Select(string.Format("{0} = {1} AND {2} = {3} AND {4} = '{5}'", "BaseEntry", baseEntry.ToString(), "BaseLine", baseLine.ToString(), "DocumentType", docType))[0];
                 m_currentContainerLines.Rows.Remove(drToDelete);
                 selectedRow = m_itemsMatrix.GetNextSelectedMatrixRow(selectedRow);
             }

@@ -223,11 +223,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                         int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", i).Value);
                         int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", i).Value);
                         string docEntry = m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_002", i).Value;
-                        // Finds the DataTable row whose BaseDocNum equals the matrix value in
-                        // TORDENIA_C_002 and whose BaseEntry equals baseEntry. Single quotes are
-                        // doubled so the value stays a valid filter literal, for example O'Neil
-                        // becomes O''Neil. Indexing [0] throws if no row matches.
-                        string baseType = Convert.ToString(m_currentContainerLines.Select(string.Format("{0} = '{1}' and {2} = {3}", "BaseDocNum", (docEntry ?? string.Empty).Replace("'", "''"), "BaseEntry", baseEntry))[0]["DocumentType"]);
+                        // The document type is read from the data table row behind the matrix
+                        // row, because documents of different types can share base entry and
+                        // number.
+                        string baseType = Convert.ToString(m_dataTable.GetValue("DocumentTypeHidden", i - 1));
 
                         // Only matrix rows whose TORDENIA_C_000 cell is -1 get a new container line.
                         // Other rows keep their existing line and only have OpenQuantity refreshed

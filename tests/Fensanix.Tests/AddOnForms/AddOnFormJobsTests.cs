@@ -210,6 +210,74 @@ namespace Fensanix.Tests.AddOnForms
         }
 
         [Fact]
+        public void ContainerManagementKeepsTheDocumentTypeOfLinesSharingTheirBaseEntry()
+        {
+            // A supplier's purchase order (5 pieces) and reserve invoice (two lines of 8) of the same entry and number.
+            var company = m_user.Application.Company.DataCompany;
+            string code = "CM" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var partner = (SAPbobsCOM.BusinessPartners)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+            partner.CardCode = code;
+            partner.CardType = SAPbobsCOM.BoCardTypes.cSupplier;
+            Assert.Equal(0, partner.Add());
+            var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = code;
+            Assert.Equal(0, item.Add());
+            var entries = new System.Collections.Generic.Dictionary<string, int>();
+            foreach (var (type, prefix, count) in new[] { (SAPbobsCOM.BoObjectTypes.oPurchaseOrders, "POR", 1), (SAPbobsCOM.BoObjectTypes.oPurchaseInvoices, "PCH", 2) })
+            {
+                var document = (SAPbobsCOM.Documents)company.GetBusinessObject(type);
+                document.CardCode = code;
+                document.DocDueDate = DateTime.Today;
+                for (int i = 0; i < count; i++)
+                {
+                    if (i > 0)
+                        document.Lines.Add();
+                    document.Lines.ItemCode = code;
+                    document.Lines.Quantity = count == 1 ? 5 : 8;
+                    document.Lines.WarehouseCode = "01";
+                }
+                Assert.Equal(0, document.Add());
+                entries[prefix] = int.Parse(company.GetNewObjectKey());
+            }
+            int entry = entries.Values.Max();
+            foreach (var document in entries)
+            {
+                Scalar("UPDATE \"O" + document.Key + "\" SET \"DocEntry\" = " + entry + ", \"DocNum\" = " + entry + " WHERE \"DocEntry\" = " + document.Value);
+                Scalar("UPDATE \"" + document.Key + "1\" SET \"DocEntry\" = " + entry + " WHERE \"DocEntry\" = " + document.Value);
+            }
+            var form = TordeniaFormFactory.Me.CreateTordeniaContainerManagementForm(null, null, TordeniaContainerType.Purchase);
+            string uid = form.UniqueID;
+            // The user picks the order, then the reserve invoice, in the selection list.
+            foreach (string type in new[] { "22", "18" })
+            {
+                var selected = new System.Data.DataTable();
+                selected.Columns.Add("DocEntry");
+                selected.Columns.Add("ObjTHidden");
+                selected.Rows.Add(entry, type);
+                form.GetType().GetMethod("tordeniaSelectionListDialog_ItemsSelected", Members).Invoke(form, new object[] { null,
+                    new Fensanix.Foundation.SboGui.Forms.TordeniaSelectionListDialog.ItemsSelectedEventArgs(selected) });
+            }
+            var lines = ClientForm(form).DataSources.DataTables.Item("TORDENIA_0002");
+            var matrix = (SAPbouiCOM.Matrix)ClientForm(form).Items.Item("TORDENIA_MATRIX").Specific;
+            Func<string, int, int> row = (type, line) => Enumerable.Range(0, lines.Rows.Count)
+                .Single(r => (string)lines.GetValue("DocumentTypeHidden", r) == type && Convert.ToInt32(lines.GetValue("BaseLine", r)) == line) + 1;
+
+            // The invoice's first line takes 7 (more than the order holds), then it is deleted.
+            Assert.True(m_user.TypeCell(uid, "TORDENIA_MATRIX", "TORDENIA_C_018", row("18", 0), "7"), string.Join(" / ", m_user.Application.StatusBar.Texts));
+            matrix.SelectRow(row("18", 0), true, false);
+            Assert.True(m_user.PressButton(uid, "TORDENIA_BTN_DE"));
+            Assert.Equal(new[] { "18 1", "22 0" }, Enumerable.Range(0, lines.Rows.Count)
+                .Select(r => lines.GetValue("DocumentTypeHidden", r) + " " + lines.GetValue("BaseLine", r)).OrderBy(s => s));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_E_004", code));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_E_005", "Shared entry"));
+            Assert.True(m_user.TypeValue(uid, "TORDENIA_E_008", "1"));
+            m_user.PressButton(uid, "1");
+
+            Assert.Equal("18 1 8, 22 0 5", Scalar("SELECT STRING_AGG(L.\"BaseType\" || ' ' || TO_VARCHAR(L.\"BaseLine\") || ' ' || TO_VARCHAR(CAST(L.\"OpenQuantity\" AS INT)), ', ' ORDER BY L.\"BaseType\") " +
+                "FROM \"TORDENIA_COLI\" L JOIN \"TORDENIA_COHE\" H ON H.\"DocEntry\" = L.\"DocEntry\" WHERE H.\"ContainerCode\" = '" + code + "'"));
+        }
+
+        [Fact]
         public void KpiSelectionOpensWithTheCompanysKpiReportTypes()
         {
             Scalar("INSERT INTO \"TORDENIA_RPTY\" (\"Code\", \"Name\", \"UserSign\", \"CreateDate\", \"CreateTime\", \"Version\", \"Locked\") " +
