@@ -205,14 +205,18 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
 		#region stepsMatrix
 		/// <summary>
-		/// Shows the clicked cell's value in the status bar, using the row index the matrix
-		/// reports.
+		/// Shows the clicked cell's value in the status bar, read from the data table row behind
+		/// the matrix row the event reports (matrix rows count from 1, data table rows from 0).
 		/// </summary>
 		private void m_stepsMatrix_Click(object sender, SboMatrixEventArgs e)
 		{
-			// The value is read from the data table and not from the matrix cell. It must
-			// therefore be convertible to string, or the cast throws.
-			string message = (string)m_stepsDataTable.Rows[e.Row][e.ColumnID];
+			// The value is read from the data table and not from the matrix cell, in the data
+			// table column the clicked matrix column is bound to (their IDs differ).
+			string column = e.ColumnID == Definitions.STEPS_MATRIX_LINE_NUM_COLUMN_ID ? Definitions.STEPS_DATA_TABLE_LINE_NUM_COLUMN_ID
+				: e.ColumnID == Definitions.STEPS_MATRIX_ITEM_CODE_COLUMN_ID ? Definitions.STEPS_DATA_TABLE_ITEM_CODE_COLUMN_ID
+				: e.ColumnID == Definitions.STEPS_MATRIX_DISASSEMBLY_COLUMN_ID ? Definitions.STEPS_DATA_TABLE_DISASSEMBLY_COLUMN_ID
+				: Definitions.STEPS_DATA_TABLE_ITEM_NAME_COLUMN_ID;
+			string message = Convert.ToString(m_stepsDataTable.Rows[e.Row - 1][column]);
 
 			Parent.SetStatusBarMessage(message, SboStatusBarMessageTime.Medium, SboStatusBarMessageType.None);
 		}

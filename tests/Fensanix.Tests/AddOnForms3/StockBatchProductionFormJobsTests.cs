@@ -162,6 +162,11 @@ namespace Fensanix.Tests.AddOnForms3
             var steps = (SAPbouiCOM.Matrix)client.Items.Item("TORDENIA_0013").Specific;
             Assert.Equal(component.ItemCode, ((SAPbouiCOM.EditText)steps.Columns.Item("TORDENIA_0015").Cells.Item(1).Specific).Value);
             Assert.Equal(component.ItemName, ((SAPbouiCOM.EditText)steps.Columns.Item("TORDENIA_0016").Cells.Item(1).Specific).Value);
+            // A click on a step's cell shows its value on the status bar.
+            Assert.True(m_user.ClickCell(form.UniqueID, "TORDENIA_0013", "TORDENIA_0016", 1));
+            Assert.Equal(component.ItemName, m_user.Application.StatusBar.Texts.Last());
+            Assert.True(m_user.ClickCell(form.UniqueID, "TORDENIA_0013", "TORDENIA_0014", 1));
+            Assert.Equal("1", m_user.Application.StatusBar.Texts.Last());
         }
 
         /// <summary>The client's goods issue (720): its header table, its QR code text and its lines (item, warehouse, quantity and the product's stock fields).</summary>
