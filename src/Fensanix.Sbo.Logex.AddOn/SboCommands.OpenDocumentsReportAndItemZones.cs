@@ -246,7 +246,9 @@ namespace Fensanix.Sbo.Logex.AddOn
                     }
                     break;
                 case OpenDocumentsScreenController.OpenDocumentsScreenDocumentType.MoveOrder:
-                    queryBuilder.AppendFormat(" SELECT  {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
+                    // DISTINCT is needed because the warehouse join below gives one row per
+                    // matching warehouse, so a move between two listed warehouses would show twice.
+                    queryBuilder.AppendFormat(" SELECT DISTINCT {0}.* FROM {0} ", SqlCommandHelper.EscapeTableName(viewName));
                     if (sboWarehouses != null && sboWarehouses.Count > 0)
                     {
                         // The warehouse join matches on either the source or the destination

@@ -24,11 +24,11 @@ namespace Fensanix.Tests.Views
             Assert.True(company.RunsEnded);
         }
 
-        private static List<int> DocEntries(SboConnection connection, OpenDocumentsScreenDocumentType type, string itemCode, string orderBy = null)
+        private static List<int> DocEntries(SboConnection connection, OpenDocumentsScreenDocumentType type, string itemCode, string orderBy = null, IList<string> warehouses = null)
         {
             string view = new TordeniaGeneralProvider(connection).GetOpenDocumentScreenViewName(type);
             MethodInfo report = typeof(Fensanix.Sbo.Logex.AddOn.SboCommands).GetMethod("GetOpenDocumentsReportQuery", BindingFlags.Static | BindingFlags.NonPublic);
-            var query = (string)report.Invoke(null, new object[] { type, view, orderBy, connection.DbTool, null, itemCode, null, false });
+            var query = (string)report.Invoke(null, new object[] { type, view, orderBy, connection.DbTool, null, itemCode, warehouses, false });
             var entries = new List<int>();
             using (var rs = SboRecordsetHelper.RunQuery(ViewsCompany.Log, query, connection))
             {
@@ -67,6 +67,8 @@ namespace Fensanix.Tests.Views
                 List<int> moveOrders = DocEntries(connection, OpenDocumentsScreenDocumentType.MoveOrder, null);
                 Assert.Contains(9601, moveOrders);
                 Assert.DoesNotContain(9602, moveOrders);
+                // both its warehouses among the user's (on the company's warehouse 01): listed once
+                Assert.Single(DocEntries(connection, OpenDocumentsScreenDocumentType.MoveOrder, null, null, new[] { "01" }), e => e == 9601);
                 foreach (OpenDocumentsScreenDocumentType other in new[] { OpenDocumentsScreenDocumentType.Route, OpenDocumentsScreenDocumentType.PickListProposal, OpenDocumentsScreenDocumentType.Container, OpenDocumentsScreenDocumentType.WeighOrder })
                 {
                     Assert.Empty(DocEntries(connection, other, item));
