@@ -958,10 +958,10 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 
                             //No need to calculate if quantity is 0
                             double orderQuantity = 0;
-                            // The open quantity is parsed with the invariant culture, not the
-                            // client's decimal separator. A value that fails to parse, a row with
-                            // no item and a zero open quantity all skip the row.
-                            if (!double.TryParse(m_orderLinesMatrix.GetCell<SboMatrixEditTextCell>(Defs.ORDER_LINES_OPEN_QTY_COLUMN_ID, row == null ? i + 1 : row.Value).Value, NumberStyles.Float, CultureInfo.InvariantCulture, out orderQuantity)
+                            // The open quantity is parsed as the client shows it, with the
+                            // company's decimal and thousands separators. A value that fails to
+                            // parse, a row with no item and a zero open quantity all skip the row.
+                            if (!double.TryParse(m_orderLinesMatrix.GetCell<SboMatrixEditTextCell>(Defs.ORDER_LINES_OPEN_QTY_COLUMN_ID, row == null ? i + 1 : row.Value).Value, NumberStyles.Float | NumberStyles.AllowThousands, SboFormattingHelper.GetNFI(SboFieldSubType.Quantity), out orderQuantity)
                                 || string.IsNullOrEmpty(itemCode)
                                 || orderQuantity == 0)
                             {

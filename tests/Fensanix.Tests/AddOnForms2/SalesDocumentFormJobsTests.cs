@@ -88,10 +88,17 @@ namespace Fensanix.Tests.AddOnForms2
             ((SAPbouiCOM.EditText)lines.GetCellSpecific("32", 1)).Value = "4";
             ((SAPbouiCOM.ComboBox)lines.GetCellSpecific("U_TORDENIA_SQOP", 1)).Select("RELEASED", SAPbouiCOM.BoSearchKey.psk_ByValue);
             Assert.True(m_user.TypeCell(order.UniqueID, "38", "1", 1, stock.m_code));
+            // a second line of 2.5, its open quantity shown with the company's decimal comma
+            lines.AddRow();
+            ((SAPbouiCOM.EditText)lines.GetCellSpecific("24", 2)).Value = stock.m_code;
+            ((SAPbouiCOM.EditText)lines.GetCellSpecific("32", 2)).Value = "2,5";
+            ((SAPbouiCOM.ComboBox)lines.GetCellSpecific("U_TORDENIA_SQOP", 2)).Select("RELEASED", SAPbouiCOM.BoSearchKey.psk_ByValue);
+            Assert.True(m_user.TypeCell(order.UniqueID, "38", "1", 2, stock.m_code));
 
             Assert.True(m_user.PressButton(order.UniqueID, "TORDENIA_B_06"), string.Join("\n", m_user.Application.StatusBar.Texts));
 
             Assert.Equal(10d, Convert.ToDouble(((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_FREE", 1)).Value, System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal(10d, Convert.ToDouble(((SAPbouiCOM.EditText)lines.GetCellSpecific("U_TORDENIA_FREE", 2)).Value, System.Globalization.CultureInfo.InvariantCulture));
 
             // The shipping of 4 picked pieces of the customer's order on the loading dock, as closing its pick list
             // leaves it: the open documents report lists it, and its link opens the shipping with its line.
