@@ -158,7 +158,8 @@ namespace Fensanix.Sbo.Logex.Data
                                                           SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseLine"));
 
             // This is a left join, so lines that are not components of a sales item are kept.
-            // Their TORDENIA_COMPONENT_SALES_ITEM columns are null, and so is VisOrder in the ORDER BY.
+            // Their TORDENIA_COMPONENT_SALES_ITEM columns are null, and so is VisOrder in the ORDER BY,
+            // except on a sales item's own line, which the view lists with a null SalesItemLineNum.
             sqlCommandText.AppendFormat("\r\n LEFT JOIN {0}", SqlCommandHelper.EscapeTableName("TORDENIA_COMPONENT_SALES_ITEM"));
             sqlCommandText.AppendFormat(" ON {0} = {1}", SqlCommandHelper.EscapeTableColumnName("TORDENIA_PLPL", "BaseEntry"),
                                                          SqlCommandHelper.EscapeTableColumnName("TORDENIA_COMPONENT_SALES_ITEM", "DocEntry"));

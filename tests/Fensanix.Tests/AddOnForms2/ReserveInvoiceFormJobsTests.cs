@@ -130,13 +130,14 @@ namespace Fensanix.Tests.AddOnForms2
             return -1;
         }
 
-        /// <summary>The customer's open proposal made a pick list, made ready.</summary>
-        private int ReadyPickList()
+        /// <summary>The customer's open proposal (to the dock of the warehouse of the stock given, else the test's) made a pick list, made ready.</summary>
+        private int ReadyPickList(NotificationPickingTests stock = null)
         {
+            string code = (stock ?? m_stock).m_code;
             // The pick-list controller takes stock from pick locations only unless its parameters allow bulk
             // picking (PLC-CABQ and the like, all off by default): the bin is made a pick location.
-            Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B' || @code");
-            int proposal = Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O'"));
+            Scalar("UPDATE \"TORDENIA_OSSL\" SET \"IsPickLoc\" = 'Y' WHERE \"Code\" = 'B" + code + "'");
+            int proposal = Convert.ToInt32(Scalar("SELECT \"DocEntry\" FROM \"TORDENIA_PLPH\" WHERE \"CardCode\" = @code AND \"DocStatus\" = 'O' AND \"DestStorLocCode\" = 'D" + code + "'"));
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
             using (var connection = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
             {
@@ -147,10 +148,11 @@ namespace Fensanix.Tests.AddOnForms2
             }
         }
 
-        /// <summary>The ready lines' 4 pieces each picked from the bin onto a new cart, whose code is returned.</summary>
-        private string PickReadyLines(int pickList)
+        /// <summary>The ready lines' 4 pieces each picked from the bin (of the stock given, else the test's) onto a new cart, whose code is returned.</summary>
+        private string PickReadyLines(int pickList, NotificationPickingTests stock = null)
         {
-            string cart = "M" + m_stock.m_code;
+            string code = (stock ?? m_stock).m_code;
+            string cart = "M" + code;
             var lines = (SAPbobsCOM.Recordset)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.BoRecordset);
             lines.DoQuery("SELECT \"LineNum\" FROM \"TORDENIA_PLLI\" WHERE \"DocEntry\" = " + pickList + " AND \"PickListLineStatus\" = 'R'");
             using (var scope = TordeniaDbConnection.GetNewTransactionScope())
@@ -160,7 +162,7 @@ namespace Fensanix.Tests.AddOnForms2
                 using (var element = carts.GetNewBO())
                 {
                     element.Code = element.Name = cart;
-                    element.ParentCode = m_stock.m_code;
+                    element.ParentCode = code;
                     element.IsActive = true;
                     carts.AddBO(element);
                 }
@@ -168,8 +170,8 @@ namespace Fensanix.Tests.AddOnForms2
                 {
                     var item = new Fensanix.Sbo.Logex.Data.DataObjects.PickingItemInfo
                     {
-                        PickListDocEntry = pickList, PickListLineID = Convert.ToInt32(lines.Fields.Item(0).Value), ItemCode = m_stock.m_code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
-                        LocationCode = "B" + m_stock.m_code, QualityStatusCode = "RELEASED"
+                        PickListDocEntry = pickList, PickListLineID = Convert.ToInt32(lines.Fields.Item(0).Value), ItemCode = code, Quantity = 4, QuantityPerUom = 1, Uom = "pc",
+                        LocationCode = "B" + code, QualityStatusCode = "RELEASED"
                     };
                     new TordeniaPickListProvider(connection).PickItem(item, pickList, null, cart, null, false, false, null, false, null, false);
                 }
@@ -260,6 +262,51 @@ namespace Fensanix.Tests.AddOnForms2
             }
             Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(DISTINCT l.\"BaseEntry\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
                 "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y'")));
+        }
+
+        [Fact]
+        public void SalesItemOnTwoPickListsGetsItsLineOnEachReserveInvoice()
+        {
+            // the order sells 2 of a sales item: its own line (TreeType S), then its components' lines (I), 8 of each
+            // warehouse's item, so that its proposals and pick lists are two (4 of each picked), invoiced in one run
+            var other = new NotificationPickingTests();
+            using (SboConnection connection = ToolJob.OpenCompany(s_company))
+            {
+                other.Setup(connection);
+            }
+            var company = m_user.Application.Company.DataCompany;
+            var item = (SAPbobsCOM.Items)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            item.ItemCode = "P" + m_stock.m_code;
+            item.InventoryItem = SAPbobsCOM.BoYesNoEnum.tNO;
+            Assert.Equal(0, item.Add());
+            var order = (SAPbobsCOM.Documents)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+            order.CardCode = m_stock.m_code;
+            order.DocDueDate = DateTime.Today;
+            foreach (string code in new[] { item.ItemCode, m_stock.m_code, other.m_code })
+            {
+                if (code != item.ItemCode)
+                    order.Lines.Add();
+                order.Lines.ItemCode = code;
+                order.Lines.TreeType = code == item.ItemCode ? SAPbobsCOM.BoItemTreeTypes.iSalesTree : SAPbobsCOM.BoItemTreeTypes.iIngredient;
+                order.Lines.Quantity = code == item.ItemCode ? 2 : 8;
+                order.Lines.Price = code == item.ItemCode ? 10 : 0;
+                order.Lines.WarehouseCode = code == other.m_code ? code : m_stock.m_code;
+            }
+            Assert.Equal(0, order.Add());
+            Propose(int.Parse(company.GetNewObjectKey()));
+            int first = ReadyPickList(), second = ReadyPickList(other);
+            SsccRange(company);
+            PickReadyLines(first);
+            PickReadyLines(second, other);
+
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            using (var connection = TordeniaDbConnectionMgr.GI.GetOpenSboConnection())
+            {
+                new TordeniaSalesInvoiceProvider(connection).GenerateReserveInvoices(new[] { first, second }, false);
+                scope.Complete();
+            }
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(DISTINCT h.\"DocEntry\") FROM \"OINV\" h JOIN \"INV1\" l ON l.\"DocEntry\" = h.\"DocEntry\" " +
+                "WHERE h.\"CardCode\" = @code AND h.\"isIns\" = 'Y' AND l.\"ItemCode\" = 'P' || @code")));
         }
     }
 }
