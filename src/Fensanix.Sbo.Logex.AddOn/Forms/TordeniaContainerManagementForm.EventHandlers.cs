@@ -44,8 +44,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
         {
             if (e.BeforeAction && e.ColumnID == m_itemsMatrixBaseEntryColumn.UniqueID)
             {
-                int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", e.Row).Value);
-                int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", e.Row).Value);
                 string docType = Convert.ToString(m_dataTable.GetValue("DocumentTypeHidden", e.Row - 1));
                 m_itemsMatrixBaseEntryColumn.LinkedBusinessObject = (SboBusinessObjectType)Convert.ToInt32(docType);
             }

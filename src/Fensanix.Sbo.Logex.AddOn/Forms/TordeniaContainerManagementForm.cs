@@ -222,7 +222,6 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
                     {
                         int baseEntry = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_001", i).Value);
                         int baseLine = Convert.ToInt32(m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_007", i).Value);
-                        string docEntry = m_itemsMatrix.GetCell<SboMatrixEditTextCell>("TORDENIA_C_002", i).Value;
                         // The document type is read from the data table row behind the matrix
                         // row, because documents of different types can share base entry and
                         // number.
