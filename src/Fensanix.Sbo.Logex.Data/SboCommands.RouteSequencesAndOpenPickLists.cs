@@ -256,9 +256,10 @@ namespace Fensanix.Sbo.Logex.Data
         /// <summary>
         /// Unlike GetQueryGetOpenPickListsForRoute, this one filters on the TORDENIA_PLPH DocStatus
         /// being 'O' and also returns each pick list's status and destination location, ordered by
-        /// DocEntry.
+        /// DocEntry. With ofRouteLine, only the pick lists of the route line given as parameter @1
+        /// (its LineNum) are returned.
         /// </summary>
-        public static string GetQueryGetPickListsForRoute(int routeEntry, CultureInfo cultureDatabase)
+        public static string GetQueryGetPickListsForRoute(int routeEntry, bool ofRouteLine, CultureInfo cultureDatabase)
         {
             var qryBuilder = new StringBuilder();
             qryBuilder.Append("SELECT DISTINCT ");
@@ -297,6 +298,12 @@ namespace Fensanix.Sbo.Logex.Data
             SqlCommandHelper.AddTableColumnName(qryBuilder, "TORDENIA_PLPH", "RouteLineDocEntry");
             qryBuilder.Append(" = ");
             qryBuilder.Append(SqlCommandHelper.FormatAndEscapeColumnValue(routeEntry, cultureDatabase));
+            if (ofRouteLine)
+            {
+                qryBuilder.Append(" AND ");
+                SqlCommandHelper.AddTableColumnName(qryBuilder, "TORDENIA_PLPH", "RouteLineLineNum");
+                qryBuilder.Append(" = @1");
+            }
             qryBuilder.Append(" AND ");
             SqlCommandHelper.AddTableColumnName(qryBuilder, "TORDENIA_PLPH", "DocStatus");
             qryBuilder.Append(" = ");

@@ -562,9 +562,9 @@ namespace Fensanix.Foundation.Wwf.Sbo.LocalServices
                 }
 
 				SboUserInfo sboUser = new SboUserInfo() { Username = username, Password = password };
-				// Runs after a successful open. Add on an existing session id, such as a second
-				// LogOn without a LogOff, may throw, and that exception is not caught below.
-				m_sessions.Add( sessionId, sboUser );
+				// Runs after a successful open. A second LogOn without a LogOff on the same session id
+				// replaces its user, as it replaced the shared credentials above.
+				m_sessions[sessionId] = sboUser;
 
                 // log usage duration
 				m_startupDurationSecondsString = swatch.Elapsed.TotalSeconds.ToString( "N", System.Globalization.CultureInfo.InvariantCulture );

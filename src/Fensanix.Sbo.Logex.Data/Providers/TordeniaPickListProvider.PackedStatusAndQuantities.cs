@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Transactions;
@@ -312,8 +313,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
         //gets main data of picklists created for route line 
         public ISboRecordset GetPickListsOfRouteLine(int routeDocEntry, int? routeLineNum)
         {
-            string commandText = SboCommands.GetQueryGetPickListsForRoute(routeDocEntry, Connection.DbCultureInfo);
-            return SboRecordsetHelper.RunQuery(s_log, commandText, Connection);
+            string commandText = SboCommands.GetQueryGetPickListsForRoute(routeDocEntry, routeLineNum.HasValue, Connection.DbCultureInfo);
+            return SboRecordsetHelper.RunQuery(s_log, commandText, Connection, routeLineNum.HasValue ? new List<KeyValuePair<string, object>> { new KeyValuePair<string, object>("@1", routeLineNum.Value) } : null);
         }
 
         #region Private methods

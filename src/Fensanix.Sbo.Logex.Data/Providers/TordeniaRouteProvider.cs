@@ -525,7 +525,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 		{
 			List<int> result = new List<int>();
 
-			string queryStr = SboCommands.GetQueryGetPickListsForRoute(routeKey, Connection.DbCultureInfo);
+			string queryStr = SboCommands.GetQueryGetPickListsForRoute(routeKey, false, Connection.DbCultureInfo);
 			using (ISboRecordset rs = SboRecordsetHelper.RunQuery(s_log, queryStr, Connection))
 			{
 				while (!rs.EoF)

@@ -334,6 +334,24 @@ namespace Fensanix.Tests.Customers
             }
         }
 
+        [Fact]
+        public void PickListsOfARouteLine_AreThoseOfThatLineAlone()
+        {
+            // the route of two customers' stops, a pick list on each of its lines
+            var routed = RoutedPickLists("PLR" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant());
+            using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+            {
+                int line;
+                using (var route = new Fensanix.Sbo.Logex.Data.Providers.TordeniaRouteProvider(direct).GetBO(routed.Item1))
+                    line = route.Lines.Max(l => l.LineNum.Value);
+                var pickLists = new System.Collections.Generic.List<int>();
+                using (var rs = new Fensanix.Sbo.Logex.Data.Providers.TordeniaPickListProvider(direct).GetPickListsOfRouteLine(routed.Item1, line))
+                    for (; !rs.EoF; rs.MoveNext())
+                        pickLists.Add(Convert.ToInt32(rs["DocEntry"]));
+                Assert.Equal(new[] { routed.Item2[1] }, pickLists);
+            }
+        }
+
         /// <summary>
         /// Two customers (code A, B; ship-to Gent) with orders (A of two items, B of the second) on a warehouse (code) with a
         /// loading dock (D) and a cart (M), the items received on its bin; a route template with the customers' stops, today's

@@ -42,5 +42,18 @@ namespace Fensanix.Tests.SboNotification
             Assert.Contains(Guid.Empty.ToString(), ex.Error.ToString());
             Assert.Equal(21001, Assert.Throws<FensanixException>(() => (object)service.GetCurrentUserWithSessionId("terminal 1")).Error.ErrorCode);
         }
+
+        [Fact]
+        public void ProviderService_LogOnAgainWithoutLogOff_KeepsTheUserLoggedOn()
+        {
+            Type serviceType = s_wwfSbo.GetType("Fensanix.Foundation.Wwf.Sbo.LocalServices.SboProviderService", true);
+            dynamic service = Activator.CreateInstance(serviceType, Fensanix.Tests.ToolsJobs.ToolJob.ConnectionString);
+            string user = SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_USER", "manager"), password = SqlServer.SqlServerCompany.Setting("FENSANIX_SBO_PASSWORD", "manager");
+
+            Assert.Null((object)service.LogOn(user, password));
+            // the device's flow logs on again, without logging off first
+            Assert.Null((object)service.LogOn(user, password));
+            Assert.Equal(user, (string)service.GetCurrentUser().Username);
+        }
     }
 }
