@@ -1274,8 +1274,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                 TordeniaBOMBODocumentLinesRow invoiceBOLine;
                 // Lines based on a delivery get the delivery line's units per UoM, or 1 if the
-                // line is not found. There is one invoice line per warehouse line of the delivery,
-                // each with its own batch data.
+                // line is not found, and the DocEntry of the delivery its DocNum names. There is one
+                // invoice line per warehouse line of the delivery, each with its own batch data.
                 if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.SalesDeliveryNote)
                 {
                     var qtyPerUomQuery = BuildQuery.GetSalesDeliveryQuantityPerUom(salesInvoiceLineData.BaseDocNum, salesInvoiceLineData.BaseLine, Connection.DbCultureInfo);
@@ -1284,6 +1284,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!qtyPerUomRecordset.EoF)
                     {
                         invoiceLine.QuantityPerUom = qtyPerUomRecordset.GetTypedValue<double>("NumPerMsr");
+                        invoiceLine.BaseEntry = qtyPerUomRecordset.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {
@@ -1334,9 +1335,10 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     }
                 }
 
-                // Lines based on a sales order get one invoice line per detail line, each with its
-                // own quantity, quality status, logistic unit, location and batch. Lines based on
-                // other document types add nothing to the invoice.
+                // Lines based on a sales order get the DocEntry of the order its DocNum names, and
+                // one invoice line per detail line, each with its own quantity, quality status,
+                // logistic unit, location and batch. Lines based on other document types add
+                // nothing to the invoice.
                 if (salesInvoiceLineData.BaseType == (int)SboLinkDocumentType.SalesOrder)
                 {
                     var qtyPerUomQuery = BuildQuery.GetSalesOrderQuantityPerUom(salesInvoiceLineData.BaseDocNum, salesInvoiceLineData.BaseLine, Connection.DbCultureInfo);
@@ -1345,6 +1347,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!qtyPerUomRecordset.EoF)
                     {
                         invoiceLine.QuantityPerUom = qtyPerUomRecordset.GetTypedValue<double>("NumPerMsr");
+                        invoiceLine.BaseEntry = qtyPerUomRecordset.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {
@@ -1735,7 +1738,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             /// <summary>
             /// Returns the delivery line filtered on ODLN.DocNum and LineNum. The caller reads
-            /// NumPerMsr from it.
+            /// NumPerMsr and DocEntry from it.
             /// </summary>
             internal static string GetSalesDeliveryQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {
@@ -1751,7 +1754,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             /// <summary>
             /// Returns the sales order line filtered on ORDR.DocNum and LineNum. The caller reads
-            /// NumPerMsr from it.
+            /// NumPerMsr and DocEntry from it.
             /// </summary>
             internal static string GetSalesOrderQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {

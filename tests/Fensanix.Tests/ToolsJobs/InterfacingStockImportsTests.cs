@@ -96,6 +96,40 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        /// <summary>An invoice line names its order by number (an order of a manual number, other than its entry): it is based on that order.</summary>
+        [Fact]
+        public void SalesInvoice_IsBasedOnTheOrderItsDocNumNames()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISN" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                int docNum = 700000 + new Random().Next(100000), orderEntry;
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                {
+                    var order = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                    order.CardCode = "C" + code;
+                    order.DocNum = docNum;
+                    order.DocDueDate = DateTime.Today;
+                    order.Lines.ItemCode = code;
+                    order.Lines.Quantity = 2;
+                    order.Lines.WarehouseCode = code;
+                    Assert.Equal(0, order.Add());
+                    orderEntry = int.Parse(connection.Company.GetNewObjectKey());
+                }
+
+                int invoice = Import(job, input, "OINV", code, "salesinvoice", "ISBOSINV", "DESIINT", 13, "<CardCode>C" + code + "</CardCode>" + Address,
+                    "<BaseType>17</BaseType><BaseDocNum>" + docNum + "</BaseDocNum><BaseLine>0</BaseLine>", 1);
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                {
+                    var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oInvoices);
+                    Assert.True(document.GetByKey(invoice));
+                    Assert.Equal(orderEntry, document.Lines.BaseEntry);
+                }
+            }
+        }
+
         /// <summary>
         /// A supplier (V + code) and a customer (C + code) with the file's ship-to address, an item (code) in the host's
         /// manual unit group, a warehouse (code, on an ERP warehouse code) with a bin (code + B) set up through the
