@@ -151,12 +151,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     foreach (var item in line.Lines)
                     {
                         // documentLineInfo is reused across sub-lines. Quantity, batch numbers,
-                        // storage location, quality status are overwritten each pass, but BestBeforeDate
-                        // and LogisticUnitIdentKey are only set when present, so a sub-line
-                        // without them keeps the previous sub-line's values.
+                        // best-before date, storage location, quality status and logistic unit
+                        // are set again each pass, so a sub-line without them does not keep the
+                        // previous sub-line's values.
                         documentLineInfo.Quantity = item.Quantity;
                         documentLineInfo.BatchNumber1 = item.BatchNumber;
                         documentLineInfo.BatchNumber2 = item.BatchNumber2;
+                        documentLineInfo.BestBeforeDate = null;
                         if (item.ExpiryDate != null)
                         {
                             // A DateTime of 0001-01-01 is treated as no expiry date and not

@@ -61,6 +61,25 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        /// <summary>A delivery file's line of two stock lines, the first with an expiry date, the second without: the second's delivery line has no best-before date.</summary>
+        [Fact]
+        public void Delivery_StockLineWithoutExpiryDate_TakesNoneOfTheOneBefore()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISE" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                Import(job, input, "OPDN", code, "purchasedelivery", "ISBOPDLN", "DEPDINT", 20, "<CardCode>V" + code + "</CardCode>", "<BaseType>-1</BaseType>", 4);
+                string stockLine = "<TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>1</Quantity><QualityStatusCode>RELEASED</QualityStatusCode>";
+
+                int delivery = Import(job, input, "ODLN", code, "salesdelivery", "ISBOSDLN", "DESDINT", 15, "<CardCode>C" + code + "</CardCode>" + Address, "<BaseType>-1</BaseType>", 2,
+                    stockLine + "<ExpiryDate>20270101</ExpiryDate></TordeniaDocumentLine>" + stockLine + "</TordeniaDocumentLine>");
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                    Assert.Equal("", Convert.ToString(ToolJob.Query(connection, "SELECT \"U_TORDENIA_BBDT\" FROM \"DLN1\" WHERE \"DocEntry\" = " + delivery + " AND \"LineNum\" = 1").Fields.Item(0).Value));
+            }
+        }
+
         [Fact]
         public void SalesInvoice_OfAnOrderLineFromItsBin()
         {
@@ -188,9 +207,9 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
-        /// <summary>Imports a file of one line of the item from the bin (its stock line), with the type's default interface; returns the document made.</summary>
+        /// <summary>Imports a file of one line of the item from the bin (its stock line, or the stock lines given), with the type's default interface; returns the document made.</summary>
         private static int Import(ToolJob job, string input, string table, string code, string type, string property, string extension, int objectType,
-            string header, string lineBase, double quantity)
+            string header, string lineBase, double quantity, string stockLines = null)
         {
             using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
                 ToolJob.Run(connection, "UPDATE \"TORDENIA_PROP\" SET \"ExtensionCode\" = @1 WHERE \"Code\" = @2", extension, property);
@@ -198,8 +217,8 @@ namespace Fensanix.Tests.ToolsJobs
             File.WriteAllText(Path.Combine(input, file), "<?xml version=\"1.0\" encoding=\"utf-8\"?><Document><DocumentHeader><ObjectType>" + objectType + "</ObjectType>" +
                 "<DocumentDueDate>20261220</DocumentDueDate><NumAtCard>" + table + "-" + code + "</NumAtCard>" + header + "</DocumentHeader><DocumentLineList><DocumentLine>" +
                 "<LineNumber>0</LineNumber>" + lineBase + "<ItemCode>" + code + "</ItemCode><Quantity>" + quantity + "</Quantity><UnitPrice>2</UnitPrice><WarehouseCode>" + code +
-                "</WarehouseCode><TordeniaDocumentLineList><TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>" + quantity +
-                "</Quantity><QualityStatusCode>RELEASED</QualityStatusCode></TordeniaDocumentLine></TordeniaDocumentLineList></DocumentLine></DocumentLineList></Document>");
+                "</WarehouseCode><TordeniaDocumentLineList>" + (stockLines ?? "<TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>" + quantity +
+                "</Quantity><QualityStatusCode>RELEASED</QualityStatusCode></TordeniaDocumentLine>") + "</TordeniaDocumentLineList></DocumentLine></DocumentLineList></Document>");
 
             string output = job.Run(typeof(InterfaceToolCommandLineSettings).Assembly, ToolJob.UpToDateCompany, null, "-d:import", "-t:" + type);
 

@@ -562,14 +562,11 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                                 listOfLinkDeliveryLinePickListLine = new List<LinkDeliveryPickList>();
                                 listOfInsertedItemInfoByPickListLineRef = new TordeniaDictionary<string, DocumentLineInfo>();
                                 itemLineSalesItemQuantities = new TordeniaDictionary<string, KeyValuePair<DocumentLineInfo, double>>();
+                                listOfUnitPriceByBaseRef = new TordeniaDictionary<DocumentLineRef, double>();
 
                                 sourceDoc = null;
                                 delNote = null;
                             }
-
-                            // Unit prices are reset on every group change, even when delNote was
-                            // not flushed and keeps its lines.
-                            listOfUnitPriceByBaseRef = new TordeniaDictionary<DocumentLineRef, double>();
 
                             if (delNote == null)
                             {
@@ -1011,8 +1008,8 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
                         if (!listOfUnitPriceByBaseRef.ContainsKey(newDocumentLineRef))
                         {
                             // The unit price is stored per base unit, once per base line. For
-                            // example, 12 per box of 6 gives 2. This map resets at each group
-                            // change (line 508).
+                            // example, 12 per box of 6 gives 2. This map resets when the
+                            // delivery is flushed.
                             listOfUnitPriceByBaseRef.Add(newDocumentLineRef, resView.UnitPrice / resView.QuantityPerUom);
                         }
 
@@ -1731,8 +1728,7 @@ namespace Fensanix.Sbo.Logex.Data.Generators.SalesDeliveryNoteGenerators
 
                     int sourceDepth = (int)lines.BaseType;
                     DocumentLineRef newDocumentLineRef = new DocumentLineRef(sourceDepth.ToString(), (int)lines.BaseEntry, (int)lines.BaseLine);
-                    // This throws if no unit price was stored for the base line, for example after
-                    // the reset at line 508.
+                    // This throws if no unit price was stored for the base line.
                     double sourceUnitPrice = listOfUnitPriceByBaseLineRef[newDocumentLineRef];
 
                     // The price is the source price per piece converted to price per weight, times
