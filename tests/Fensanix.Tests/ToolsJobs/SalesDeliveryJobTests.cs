@@ -196,6 +196,108 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        /// <summary>
+        /// An order's pick list of a catch-weight item priced by weight and a later one made the customer's reserve
+        /// invoice, shipped together in pick list order (SDG-GFOB) onto one delivery: the order line is priced by its weight.
+        /// </summary>
+        [Fact]
+        public void OrderAndReserveInvoicePickLists_OneDelivery_OrderLinePricedByWeight()
+        {
+            using (var job = new ToolJob())
+            {
+                string company = ToolJob.UpToDateCompany;
+                string code = "SDW" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                var pickLists = new System.Collections.ObjectModel.Collection<int>();
+                TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    var partner = (SAPbobsCOM.BusinessPartners)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oBusinessPartners);
+                    partner.CardCode = code;
+                    partner.CardName = "Weighed customer";
+                    Assert.Equal(0, partner.Add());
+                    InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+                    ReserveInvoiceFormJobsTests.SsccRange(connection.Company);
+                }
+                foreach (string item in new[] { code + "1", code + "2" })
+                {
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                    {
+                        // Item 1 is weighed (0.5 kg a piece by default) and sold at 10 a piece's weight.
+                        var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                        master.ItemCode = item;
+                        if (item == code + "1")
+                            foreach (var field in new[] { Tuple.Create("U_TORDENIA_ICAW", (object)"Y"), Tuple.Create("U_TORDENIA_PCSA", (object)"W"), Tuple.Create("U_TORDENIA_DQUM", (object)0.5), Tuple.Create("U_TORDENIA_UOM2", (object)"kg") })
+                                master.UserFields.Fields.Item(field.Item1).Value = field.Item2;
+                        Assert.Equal(0, master.Add());
+                        ToolJob.Run(connection, "INSERT INTO \"TORDENIA_INVT\" (\"InternalKey\", \"ItemCode\", \"StorLocCode\", \"Quantity\", \"QualityStatusCode\", \"Uom\") " +
+                            "SELECT \"TORDENIA_INVT_S\".NEXTVAL, @1, @2, 10, 'RELEASED', '' FROM DUMMY", item, code + "B");
+                        var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oOrders);
+                        document.CardCode = code;
+                        document.DocDueDate = DateTime.Today;
+                        document.Lines.ItemCode = item;
+                        document.Lines.Quantity = 2;
+                        document.Lines.Price = 10;
+                        document.Lines.WarehouseCode = code;
+                        Assert.Equal(0, document.Add());
+                        RobotTasksJobTests.SwitchOn(connection, true);
+                    }
+                    try
+                    {
+                        Assert.Contains("Generated", job.Run(typeof(RobotToolCommandLineSettings).Assembly, company, null, "-t:picklist", "-a1:" + code));
+                    }
+                    finally
+                    {
+                        using (SboConnection connection = ToolJob.OpenCompany(company))
+                            RobotTasksJobTests.SwitchOn(connection, false);
+                    }
+                    using (SboConnection connection = ToolJob.OpenCompany(company))
+                    {
+                        SboHelper.SboUsername = connection.SboUserName;
+                        int pickList = Convert.ToInt32(ToolJob.Query(connection, "SELECT MAX(\"DocEntry\") FROM \"TORDENIA_PLHE\" WHERE \"DestStorLocCode\" = '" + code + "D'").Fields.Item(0).Value);
+                        pickLists.Add(pickList);
+                        using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                        using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                        {
+                            var provider = new TordeniaPickListProvider(direct);
+                            Assert.True(provider.MakePicklistReadyFromDocEntry(pickList));
+                            provider.PickItem(new PickingItemInfo { PickListDocEntry = pickList, PickListLineID = 0, ItemCode = item, Quantity = 2, QuantityPerUom = 1,
+                                QuantityUom2 = item == code + "1" ? (double?)1.2 : null, LocationCode = code + "B", QualityStatusCode = "RELEASED" }, pickList, null, code + "D", null, false, false, null, false, null, false);
+                            scope.Complete();
+                        }
+                    }
+                }
+                using (SboConnection connection = ToolJob.OpenCompany(company))
+                {
+                    using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                    {
+                        connection.EnlistTransaction(Transaction.Current);
+                        Assert.Single(new TordeniaSalesInvoiceProvider(connection).GenerateReserveInvoices(new[] { pickLists[1] }, true));
+                        scope.Complete();
+                    }
+                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PAVA\" (\"InternalKey\", \"CreateDateTime\", \"Version\", \"ParameterCode\", \"PropertyCode\", \"ParameterValue\", \"GeneralParameterCode\", \"ParameterSet\", \"UserSign\") " +
+                        "SELECT \"TORDENIA_PAVA_S\".NEXTVAL, CURRENT_TIMESTAMP, 1, 'SDNCSOGE.SDG-GFOB', 'SALDELGE', '$\"GROUPED_TABLE\".\"PickListLineDocEntry\"', 'SDG-GFOB', 'DEFAULT', 1 FROM DUMMY");
+                    DocumentRef delivery;
+                    try
+                    {
+                        TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                        using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+                        {
+                            connection.EnlistTransaction(Transaction.Current);
+                            delivery = Assert.Single(new TordeniaSalesDeliveryNoteProvider(connection).ShipAllItemsForPickList(pickLists, null, null));
+                            scope.Complete();
+                        }
+                    }
+                    finally
+                    {
+                        ToolJob.Run(connection, "DELETE FROM \"TORDENIA_PAVA\" WHERE \"ParameterCode\" = 'SDNCSOGE.SDG-GFOB'");
+                        TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                    }
+                    // 10 a piece of 0.5 kg is 20 a kg; 1.2 kg over 2 pieces gives 12 a piece.
+                    Assert.Equal(12.0, Convert.ToDouble(ToolJob.Query(connection, "SELECT \"Price\" FROM \"DLN1\" WHERE \"DocEntry\" = " + delivery.DocEntry + " AND \"ItemCode\" = '" + code + "1'").Fields.Item(0).Value), 6);
+                }
+            }
+        }
+
             /// <summary>The company's element of the organisation structure, which deliveries read their settings from, where it is missing.</summary>
         internal static void AddCompanyElement(SboConnection connection, string company)
         {
