@@ -1466,7 +1466,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				}
 				// When the PC-CPOFS parameter does not disable the check, a status change to R is
 				// cancelled while the extension status is "S".
-				if (!skipStartedCheck && m_cmbStatus.Selected != null && string.CompareOrdinal(m_cmbStatus.Selected.Value, "R") == 0 && string.CompareOrdinal(m_cmbTordeniaStatus.Selected.Value, "S") == 0)
+				if (!skipStartedCheck && m_cmbStatus.Selected != null && string.CompareOrdinal(m_cmbStatus.Selected.Value, "R") == 0 && string.CompareOrdinal(m_cmbTordeniaStatus.Selected?.Value, "S") == 0)
 				{
 					e.Cancel = true;
 				}
@@ -1701,7 +1701,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 					DialogResult dialogResult = DialogResult.Yes;
 					// Confirmation is asked only when row 1 already has an item and an optional
 					// flag. Declining cancels the selection.
-					if (m_componentsMatrix.RowCount > 0 && !string.IsNullOrEmpty(m_componentsMatrix.GetCell<SboMatrixEditTextCell>("4", 1).Value) && !string.IsNullOrEmpty(m_componentsMatrix.GetCell<SboMatrixComboBoxCell>("U_TORDENIA_OPTI", 1).Selected.Value))
+					if (m_componentsMatrix.RowCount > 0 && !string.IsNullOrEmpty(m_componentsMatrix.GetCell<SboMatrixEditTextCell>("4", 1).Value) && !string.IsNullOrEmpty(m_componentsMatrix.GetCell<SboMatrixComboBoxCell>("U_TORDENIA_OPTI", 1).Selected?.Value))
 					{
 						dialogResult = base.Parent.ShowMessageBoxLocalized("Logex.AddOn.ProductionOrderForm.Messages.DeleteComponents", MessageBoxButtons.YesNo);
 					}
@@ -2127,6 +2127,7 @@ namespace Fensanix.Sbo.Logex.AddOn.Forms
 				EnableControl(m_cmbStepList, enabled: true);
 				m_plannedQuantityEditText.Enabled = true;
 				m_warehouseEditText.Enabled = true;
+				m_itemCodeEditText.Enabled = true;
 				m_parentProdOrderDocNumEditText.Enabled = true;
 				m_parentProdOrderButton.Enabled = true;
 				EnableControl(m_nrOfProdBatchesText, enabled: true);

@@ -327,6 +327,113 @@ namespace Fensanix.Tests.AddOnForms3
             Assert.Equal(100, Convert.ToInt32(Scalar("SELECT \"Priority\" FROM \"TORDENIA_WOHE\" WHERE \"DocEntry\" = " + weighOrder)));
         }
 
+        /// <summary>The client's production order (65211): its header (type, status, item, quantity, warehouse), its components and the routing date the extension places its own beside.</summary>
+        private const string ProductionOrderXml =
+            "<Application><forms><action type=\"add\"><form FormType=\"65211\" width=\"700\" height=\"500\">" +
+            "<datasources><dbdatasources><action type=\"add\"><datasource tablename=\"OWOR\"/><datasource tablename=\"WOR1\"/></action></dbdatasources></datasources>" +
+            "<items><action type=\"add\"><item uid=\"1\" type=\"4\"/><item uid=\"2\" type=\"4\"/><item uid=\"36\" type=\"99\"/><item uid=\"255000116\" type=\"8\"/><item uid=\"255000117\" type=\"16\"/>" +
+            "<item uid=\"20\" type=\"113\"><specific><databind databound=\"1\" table=\"OWOR\" alias=\"Type\"/><ValidValues><action type=\"add\"><ValidValue value=\"S\"/><ValidValue value=\"P\"/></action></ValidValues></specific></item>" +
+            "<item uid=\"10\" type=\"113\"><specific><databind databound=\"1\" table=\"OWOR\" alias=\"Status\"/><ValidValues><action type=\"add\"><ValidValue value=\"P\"/><ValidValue value=\"R\"/><ValidValue value=\"L\"/></action></ValidValues></specific></item>" +
+            "<item uid=\"6\" type=\"16\"><specific><databind databound=\"1\" table=\"OWOR\" alias=\"ItemCode\"/></specific></item>" +
+            "<item uid=\"12\" type=\"16\"><specific><databind databound=\"1\" table=\"OWOR\" alias=\"PlannedQty\"/></specific></item>" +
+            "<item uid=\"78\" type=\"16\"><specific><databind databound=\"1\" table=\"OWOR\" alias=\"Warehouse\"/></specific></item>" +
+            "<item uid=\"37\" type=\"127\"><specific><columns><action type=\"add\"><column uid=\"0\"/><column uid=\"4\"><databind databound=\"1\" table=\"WOR1\" alias=\"ItemCode\"/></column><column uid=\"U_TORDENIA_QTYP\"/>" +
+            "<column uid=\"U_TORDENIA_OPTI\" type=\"113\"><ValidValues><action type=\"add\"><ValidValue value=\"Y\"/><ValidValue value=\"N\"/></action></ValidValues></column>" +
+            "</action></columns></specific></item></action></items></form></action></forms></Application>";
+
+        /// <summary>The client's production order form on a new order, with the extension attached as at its load.</summary>
+        private SAPbouiCOM.Form OpenProductionOrder()
+        {
+            m_user.Application.SystemFormXml["65211"] = ProductionOrderXml;
+            var client = m_user.Application.OpenSystemForm("65211");
+            client.Mode = SAPbouiCOM.BoFormMode.fm_ADD_MODE;
+            // the licence client, as the add-on's plug-in starts it (the form asks it for its modules)
+            m_addOn.EnableLicensing("127.0.0.1");
+            m_addOn.AddSboForm(new Fensanix.Sbo.Logex.AddOn.Forms.TordeniaProductionOrderForm(m_addOn, client.UniqueID, null), false);
+            return client;
+        }
+
+        /// <summary>A production order of the item (a rework: its line takes the item itself) added with the status and step list given; the client shows it with its lines (data load before and after).</summary>
+        private void ShowProductionOrder(SAPbouiCOM.Form form, SAPbobsCOM.BoProductionOrderStatusEnum status, string stepList = "")
+        {
+            var company = m_user.Application.Company.DataCompany;
+            var order = (SAPbobsCOM.ProductionOrders)company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oProductionOrders);
+            order.ItemNo = m_item;
+            order.DueDate = DateTime.Today;
+            order.ProductionOrderStatus = status;
+            order.Lines.ItemNo = m_item;
+            order.Lines.Warehouse = m_stock.Warehouse;
+            order.UserFields.Fields.Item("U_TORDENIA_PSLK").Value = stepList;
+            Assert.True(0 == order.Add(), company.GetLastErrorDescription());
+            var conditions = new SAPbouiCOM.Conditions();
+            var condition = conditions.Add();
+            condition.Alias = "DocEntry";
+            condition.Operation = SAPbouiCOM.BoConditionOperation.co_EQUAL;
+            condition.CondVal = company.GetNewObjectKey();
+            form.DataSources.DBDataSources.Item("OWOR").Query(conditions);
+            form.DataSources.DBDataSources.Item("WOR1").Query(conditions);
+            ((SAPbouiCOM.Matrix)form.Items.Item("37").Specific).LoadFromDataSource();
+            form.Mode = SAPbouiCOM.BoFormMode.fm_OK_MODE;
+            foreach (bool before in new[] { true, false })
+                m_user.Application.RaiseFormDataEvent(new SAPbouiCOM.BusinessObjectInfo { FormUID = form.UniqueID, FormTypeEx = form.TypeEx,
+                    EventType = SAPbouiCOM.BoEventTypes.et_FORM_DATA_LOAD, BeforeAction = before, ActionSuccess = !before, Type = "202" });
+        }
+
+        [Fact]
+        public void AReleasedProductionOrderWhoseProductionStatusShowsNoneIsClosed()
+        {
+            var form = OpenProductionOrder();
+            ShowProductionOrder(form, SAPbobsCOM.BoProductionOrderStatusEnum.boposReleased);
+            // Its production status combo has no selection (the field's values are not in it here); the user closes the order.
+            Assert.True(m_user.SelectValue(form.UniqueID, "10", "L"), Status);
+            Assert.DoesNotContain(m_user.Application.StatusBar.Texts, t => t.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void AStepListIsChosenAgainForAPlannedProductionOrderWhoseFirstLineHasNoOptionalFlag()
+        {
+            // a step list of the item with one step of another item, as its form adds it
+            var component = (SAPbobsCOM.Items)m_user.Application.Company.DataCompany.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+            component.ItemCode = "S" + m_item;
+            component.ItemName = "Step of " + m_item;
+            Assert.Equal(0, component.Add());
+            string stepList;
+            using (SboConnection connection = ToolJob.OpenCompany(ToolJob.Company))
+            using (var scope = TordeniaDbConnection.GetNewTransactionScope())
+            {
+                connection.EnlistTransaction(System.Transactions.Transaction.Current);
+                var provider = new Fensanix.Sbo.Logex.Data.Providers.TordeniaProductionOrderStepListProvider(connection);
+                using (var steps = provider.GetNewBO())
+                {
+                    steps.ParentItemCode = m_item;
+                    steps.Description = "Steps of " + m_item;
+                    var line = provider.GetNewAddedProductionOrderStepListLine(steps);
+                    line.ChildItemCode = component.ItemCode;
+                    line.Sequence = 1;
+                    provider.AddBO(steps);
+                    stepList = steps.InternalKey.ToString();
+                }
+                scope.Complete();
+            }
+            // A planned order with that step list and a first line whose optional flag is unset: the user types
+            // the quantity and chooses the step list again to have its components.
+            var form = OpenProductionOrder();
+            ShowProductionOrder(form, SAPbobsCOM.BoProductionOrderStatusEnum.boposPlanned, stepList);
+            Assert.True(m_user.TypeValue(form.UniqueID, "12", "10"), Status);
+            Assert.True(m_user.SelectValue(form.UniqueID, "TORDENIA_00001", stepList), Status);
+            Assert.DoesNotContain(m_user.Application.StatusBar.Texts, t => t.StartsWith("Error"));
+        }
+
+        [Fact]
+        public void BrowsingFromAReleasedToAPlannedProductionOrderLetsItsItemBeChanged()
+        {
+            var form = OpenProductionOrder();
+            ShowProductionOrder(form, SAPbobsCOM.BoProductionOrderStatusEnum.boposReleased);
+            Assert.False(form.Items.Item("6").Enabled);
+            ShowProductionOrder(form, SAPbobsCOM.BoProductionOrderStatusEnum.boposPlanned);
+            Assert.True(form.Items.Item("6").Enabled, Status);
+        }
+
         /// <summary>The client's inventory revaluation (70001): its items, FIFO and serial/batch matrices with the product's price by weight.</summary>
         private const string RevaluationXml =
             "<Application><forms><action type=\"add\"><form FormType=\"70001\">" +
