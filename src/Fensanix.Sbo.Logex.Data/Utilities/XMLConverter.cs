@@ -59,6 +59,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities
                 outputFile = new StreamWriter(csvFile, false, Encoding.UTF8);
 
                 m_line1 = Definitions.COLUMN_HEADER;
+                m_languages.Clear();
 
 				var doc = new XmlDocument();
 				reader = new XmlTextReader(xmlFilename);
@@ -265,6 +266,10 @@ namespace Fensanix.Sbo.Logex.Data.Utilities
                         lines.Add(sr.ReadLine());
                     }
                     sr.Close();
+                }
+                else
+                {
+                    throw new FileNotFoundException("The CSV file does not exist.", csvFileName);
                 }
 
                 // This sentinel never equals a real key, so the first row always opens a new key
@@ -517,7 +522,7 @@ namespace Fensanix.Sbo.Logex.Data.Utilities
             catch (Exception ex)
             {
                 s_log.Error(ex);
-                // Any failure, including a missing first line in the CSV, is logged and reported
+                // Any failure, including a missing CSV file or first line, is logged and reported
                 // as true, the same result as a content warning.
                 returnBoolean = true;
             }

@@ -63,51 +63,92 @@ namespace Fensanix.Tests.Customers
         [Fact]
         public void PickingConfirmation_ALineThatPickedNothingDoesNotEndTheFile()
         {
-            string company = ToolJob.UpToDateCompany;
             string code = "WA" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
             string folder = Path.Combine(Path.GetTempPath(), code);
-            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(company));
-            using (SboConnection connection = ToolJob.OpenCompany(company))
+            using (SboConnection connection = OpenCompany())
             {
-                SboHelper.SboUsername = connection.SboUserName;
                 // a pick list of two lines to a dock; the machine picked nothing of the first, and the second's item has no stock on it
-                InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
-                foreach (string item in new[] { code + "0", code + "1" })
-                {
-                    var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
-                    master.ItemCode = item;
-                    Assert.Equal(0, master.Add());
-                }
-                int pickList = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_PLHE_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
-                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"DestStorLocCode\") VALUES (@1, 1, CURRENT_DATE, 'O', 'R', @2)", pickList, code + "D");
-                foreach (int line in new[] { 0, 1 })
-                    ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QuantityPerUom\", \"QualityStatusCode\", \"PickListLineStatus\") " +
-                        "VALUES (\"TORDENIA_PLLI_S\".NEXTVAL, @1, @2, 1, @3, 2, 2, 1, 'RELEASED', 'R')", pickList, line, code + line);
+                int pickList = AddPickList(connection, code, 2);
                 Directory.CreateDirectory(folder);
                 File.WriteAllLines(Path.Combine(folder, "KARDEX_PLHE_" + pickList + "_1.csv"), new[] {
                     pickList + ",0,1,C,1," + code + "0," + code + "0,,0", pickList + ",1,1,C,1," + code + "1," + code + "1,,2" });
-                var paths = new Dictionary<string, string> { { "IW_I_PTH", folder }, { "IW_I_A_P", Path.Combine(folder, "Archive") }, { "IW_I_E_P", Path.Combine(folder, "Error") } };
-                var before = new Dictionary<string, string>();
-                foreach (var path in paths)
-                {
-                    before[path.Key] = Convert.ToString(ToolJob.Query(connection, "SELECT \"ConfigValue\" FROM \"TORDENIA_CNFG\" WHERE \"Code\" = '" + path.Key + "'").Fields.Item(0).Value);
-                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", path.Value, path.Key);
-                }
-                try
-                {
-                    using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
-                        new WarehouseAutomationControllerPL().ImportMessages(null, new Dictionary<string, TordeniaParameterValue>(), direct);
-                }
-                finally
-                {
-                    foreach (var value in before)
-                        ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", value.Value, value.Key);
-                }
+                ImportFrom(connection, folder);
 
                 // the second line is still taken up, and its failure fails the file
                 Assert.True(File.Exists(Path.Combine(folder, "Error", "KARDEX_PLHE_" + pickList + "_1.csv")));
                 Assert.Equal("E", Convert.ToString(ToolJob.Query(connection, "SELECT \"InterfaceStatus\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = 'KARDEX_PLHE_" + pickList + "_1.csv'").Fields.Item(0).Value));
                 Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// A picking file whose name the archive already holds: the pick list is closed, the file cannot be archived,
+        /// and the entry stays processed, so a retry of the failed files (-rf) takes it up no second time.
+        /// </summary>
+        [Fact]
+        public void PickingConfirmation_ThatCannotBeArchived_StaysProcessed()
+        {
+            string code = "WA" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+            string folder = Path.Combine(Path.GetTempPath(), code);
+            using (SboConnection connection = OpenCompany())
+            {
+                int pickList = AddPickList(connection, code, 1);
+                string file = "KARDEX_PLHE_" + pickList + "_1.csv";
+                Directory.CreateDirectory(Path.Combine(folder, "Archive"));
+                File.WriteAllText(Path.Combine(folder, "Archive", file), "an earlier file of the same name");
+                File.WriteAllLines(Path.Combine(folder, file), new[] { pickList + ",0,1,C,1," + code + "0," + code + "0,,0" });
+                ImportFrom(connection, folder);
+
+                Assert.Equal("C", Convert.ToString(ToolJob.Query(connection, "SELECT \"DocStatus\" FROM \"TORDENIA_PLHE\" WHERE \"DocEntry\" = " + pickList).Fields.Item(0).Value));
+                Assert.Equal("P", Convert.ToString(ToolJob.Query(connection, "SELECT \"InterfaceStatus\" FROM \"TORDENIA_IMHE\" WHERE \"FileName\" = '" + file + "'").Fields.Item(0).Value));
+                Directory.Delete(folder, true);
+            }
+        }
+
+        static SboConnection OpenCompany()
+        {
+            TordeniaDbConnectionMgr.GI.SetConnectionSource(ToolJob.ConnectionStringOf(ToolJob.UpToDateCompany));
+            SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany);
+            SboHelper.SboUsername = connection.SboUserName;
+            return connection;
+        }
+
+        /// <summary>A released pick list to the dock of a new warehouse, one line of 2 per new item (code + line number).</summary>
+        static int AddPickList(SboConnection connection, string code, int lines)
+        {
+            InterfacingStockImportsTests.AddStructureWarehouse(connection, code, true);
+            int pickList = Convert.ToInt32(ToolJob.Query(connection, "SELECT \"TORDENIA_PLHE_S\".NEXTVAL FROM DUMMY").Fields.Item(0).Value);
+            ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLHE\" (\"DocEntry\", \"Version\", \"DueDate\", \"DocStatus\", \"PickListStatus\", \"DestStorLocCode\") VALUES (@1, 1, CURRENT_DATE, 'O', 'R', @2)", pickList, code + "D");
+            for (int line = 0; line < lines; line++)
+            {
+                var master = (SAPbobsCOM.Items)connection.Company.GetBusinessObject(SAPbobsCOM.BoObjectTypes.oItems);
+                master.ItemCode = code + line;
+                Assert.Equal(0, master.Add());
+                ToolJob.Run(connection, "INSERT INTO \"TORDENIA_PLLI\" (\"InternalKey\", \"DocEntry\", \"LineNum\", \"Version\", \"ItemCode\", \"Quantity\", \"OpenQty\", \"QuantityPerUom\", \"QualityStatusCode\", \"PickListLineStatus\") " +
+                    "VALUES (\"TORDENIA_PLLI_S\".NEXTVAL, @1, @2, 1, @3, 2, 2, 1, 'RELEASED', 'R')", pickList, line, code + line);
+            }
+            return pickList;
+        }
+
+        /// <summary>The controller's import with the company's interface folders set to the folder (Archive, Error under it) for the run.</summary>
+        static void ImportFrom(SboConnection connection, string folder)
+        {
+            var paths = new Dictionary<string, string> { { "IW_I_PTH", folder }, { "IW_I_A_P", Path.Combine(folder, "Archive") }, { "IW_I_E_P", Path.Combine(folder, "Error") } };
+            var before = new Dictionary<string, string>();
+            foreach (var path in paths)
+            {
+                before[path.Key] = Convert.ToString(ToolJob.Query(connection, "SELECT \"ConfigValue\" FROM \"TORDENIA_CNFG\" WHERE \"Code\" = '" + path.Key + "'").Fields.Item(0).Value);
+                ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", path.Value, path.Key);
+            }
+            try
+            {
+                using (var direct = TordeniaDbConnectionMgr.GI.GetOpenDbConnection(TordeniaDbConnectionType.Direct))
+                    new WarehouseAutomationControllerPL().ImportMessages(null, new Dictionary<string, TordeniaParameterValue>(), direct);
+            }
+            finally
+            {
+                foreach (var value in before)
+                    ToolJob.Run(connection, "UPDATE \"TORDENIA_CNFG\" SET \"ConfigValue\" = @1 WHERE \"Code\" = @2", value.Value, value.Key);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using Fensanix.Sbo.Logex.Data.Utilities;
 using Fensanix.Sbo.Logex.Tools.ImportTool;
 using Xunit;
 
@@ -8,7 +9,8 @@ namespace Fensanix.Tests.ImportTool
     /// The import tool's OSE settings file: each property is linked to the extension it names;
     /// a property the company lacks is made (a missing controller), one whose extension the
     /// company lacks (an obsolete or custom generator) is skipped, and both are counted in the
-    /// status line after "Import finished". A language file converted to CSV gives each property one row.
+    /// status line after "Import finished". A language file converted to CSV gives each property one row,
+    /// also on the window's next conversion; a CSV file that is not there converts to no XML file.
     /// </summary>
     [Collection("ImportTool")]
     public class OseSettingsImportTests
@@ -74,9 +76,22 @@ namespace Fensanix.Tests.ImportTool
             string csv = Path.ChangeExtension(xml, ".out.csv");
 
             ImportToolRun.Window.ConvertXmlToCsv(xml, csv);
+            string[] first = File.ReadAllLines(csv);
+            // the same file once more in the same window
+            ImportToolRun.Window.ConvertXmlToCsv(xml, csv);
 
             Assert.Equal(new[] { "LocalizationKey;ApplicationTypeCode;LocalizationProperty;ExtensionCode;3;8",
-                "IT.Key;SBOGUIAP;Title;CONVSTR;Weight;", "IT.Key;SBOGUIAP;Text;CONVSTR;Volume;Volumen" }, File.ReadAllLines(csv));
+                "IT.Key;SBOGUIAP;Title;CONVSTR;Weight;", "IT.Key;SBOGUIAP;Text;CONVSTR;Volume;Volumen" }, first);
+            Assert.Equal(first, File.ReadAllLines(csv));
+        }
+
+        [Fact]
+        public void CsvToLanguageFile_OfACsvFileThatIsNotThere_FailsAndLeavesTheXmlFile()
+        {
+            string xml = ImportToolRun.File_("<Root />");
+
+            Assert.True(new XMLConverter().ConvertCsvToXml(xml + ".missing.csv", xml));
+            Assert.Equal("<Root />", File.ReadAllText(xml).Trim());
         }
     }
 }

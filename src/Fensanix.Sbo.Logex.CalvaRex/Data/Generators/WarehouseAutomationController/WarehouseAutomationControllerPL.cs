@@ -168,6 +168,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                 }
 
                 string pathToBeMoved;
+                bool committed = false;
                 try
                 {
                     string[] lines = File.ReadAllLines(filePath, Encoding.UTF8);
@@ -198,6 +199,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                         // archived as a success without being processed.
                         scope.Complete();
                     }
+                    committed = true;
 
                     // Success is set only after the scope is disposed, so the status is never
                     // recorded for work that was rolled back.
@@ -210,8 +212,8 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                     //successfull
                     pathToBeMoved = Path.Combine(archivePath, fileName);
 
-                    // The file is moved only after the commit, so a file still in the import
-                    // folder has not been committed as a success.
+                    // The file is moved only after the commit; if that move fails, the entry
+                    // stays processed (below), so a retry of failed files does not book it again.
                     File.Move(filePath, pathToBeMoved);
 
                 }
@@ -219,7 +221,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                 {
                     s_log.Error(e);
 
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                    intfMon.InterfaceStatus = committed ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                     TordeniaInterfaceMonitorLine intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
                     intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -236,7 +238,7 @@ namespace Fensanix.Sbo.Logex.CalvaRex.Data.Generators.WarehouseAutomationControl
                     {
                         s_log.Error("", innerException);
 
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                        intfMon.InterfaceStatus = committed ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                         TordeniaInterfaceMonitorLine intfMonLine1 = intfMonProv.GetNewAddedLine(intfMon, true);
                         intfMonLine1.CreateDateTime = DateTime.Now;
                         intfMonLine1.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
