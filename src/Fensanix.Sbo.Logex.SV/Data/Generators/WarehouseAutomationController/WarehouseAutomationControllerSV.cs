@@ -163,6 +163,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     intfMon.NumberOfRetries++;
                 }
 
+                bool committed = false;
                 try
                 {
                     var allLines = File.ReadAllLines(filePath, Encoding.UTF8);
@@ -236,9 +237,12 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
 
                         transactionScope.Complete();
                     }
+                    committed = true;
 
                     // The status and monitor line are only set in memory here. They are persisted
-                    // further down in a separate transaction, after the file has been moved.
+                    // further down in a separate transaction, after the file has been moved; if
+                    // that move fails, the entry stays processed (below), so a retry of failed
+                    // files does not book it again.
                     intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Processed;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
@@ -249,7 +253,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                 catch (Exception ex)
                 {
                     s_log.Error(ex);
-                    intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                    intfMon.InterfaceStatus = committed ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                     var intfMonLine = intfMonProv.GetNewAddedLine(intfMon, true);
                     intfMonLine.CreateDateTime = DateTime.Now;
                     intfMonLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
@@ -268,7 +272,7 @@ namespace Fensanix.Sbo.Logex.SV.Data.Generators.WarehouseAutomationController
                     catch (Exception moveEx)
                     {
                         s_log.Error("", moveEx);
-                        intfMon.InterfaceStatus = TordeniaInterfaceMonitorStatus.Error;
+                        intfMon.InterfaceStatus = committed ? TordeniaInterfaceMonitorStatus.Processed : TordeniaInterfaceMonitorStatus.Error;
                         var moveErrorLine = intfMonProv.GetNewAddedLine(intfMon, true);
                         moveErrorLine.CreateDateTime = DateTime.Now;
                         moveErrorLine.ProcessType = TordeniaInterfaceMonitorProcessType.Error;
