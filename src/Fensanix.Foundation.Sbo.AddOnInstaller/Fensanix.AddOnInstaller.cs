@@ -223,6 +223,8 @@ namespace Fensanix.Foundation.Sbo.AddOnInstaller
 
             List<string> failedFiles = new List<string>();
             UnZip(stream, InstallFolder, true, failedFiles);
+            if (failedFiles.Count > 0)
+                throw new Exception("Extracting " + failedFiles.Count + " file(s) failed:" + "\r\n" + string.Join("\r\n", failedFiles));
         }
 
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)

@@ -61,9 +61,8 @@ namespace Fensanix.Foundation.Data.SqlClient
         }
 
         /// <summary>
-        /// The flag is never read: strings always have '*' turned into '%' after quote escaping, so
-        /// "ab*" becomes "ab%". Callers that need a literal asterisk should use the one-argument
-        /// overload.
+        /// With the flag set, strings have '*' turned into '%' after quote escaping, so "ab*"
+        /// becomes "ab%"; without it, the asterisk stays literal.
         /// </summary>
         public static object EscapeColumnValue(object columnValue, bool replaceWildCharacters)
         {
@@ -71,7 +70,7 @@ namespace Fensanix.Foundation.Data.SqlClient
             if (resultEscape == null)
                 return null;
 
-            if (resultEscape.GetType().ToString() == Definitions.TYPE_SYSTEM_STRING)
+            if (replaceWildCharacters && resultEscape.GetType().ToString() == Definitions.TYPE_SYSTEM_STRING)
             {
                 return ((string)resultEscape).Replace("*", "%");
             }

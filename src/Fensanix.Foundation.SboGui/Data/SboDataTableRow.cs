@@ -26,9 +26,10 @@ namespace Fensanix.Foundation.SboGui.Data
 
       public void ClearData()
       {
-         // The offset is set to this row before the native clear.
+         // The native Rows.Clear empties every row, so only this row's cells are emptied here.
          m_parent.InternalSboDataTableObject.Rows.Offset = m_rowNumber;
-         m_parent.InternalSboDataTableObject.Rows.Clear();
+         for (int i = 0; i < m_parent.InternalSboDataTableObject.Columns.Count; i++)
+            m_parent.SetValue(i, m_rowNumber, "");
       }
 
       public object this[int index]

@@ -49,6 +49,12 @@ namespace Fensanix.Tests.Data
         }
 
         [Fact]
+        public void AsteriskStaysLiteralWithoutTheWildcardFlag()
+        {
+            Assert.Equal("N'a*'", SqlCommandHelper.FormatAndEscapeColumnValue("a*", false, Inv));
+        }
+
+        [Fact]
         public void ScriptsSplitOnlyOnCrLfGoAndDropBlankBatches()
         {
             ILog log = LogProvider.GetLogger(typeof(DataHelperTests));

@@ -209,6 +209,19 @@ namespace Fensanix.Tests.SboGui
         }
 
         [Fact]
+        public void ClearingOneDataTableRowKeepsTheOtherRows()
+        {
+            var table = OpenXmlBuiltForm().DataTables.Add("DT_ROWS");
+            table.Columns.Add("Code", SboDataTableColumnType.AlphaNumeric);
+            table.Rows.Add(2);
+            table.Rows[0]["Code"] = "A";
+            table.Rows[1]["Code"] = "B";
+
+            table.Rows[0].ClearData();
+            Assert.Equal(new object[] { "", "B" }, new[] { table.Rows[0]["Code"], table.Rows[1]["Code"] });
+        }
+
+        [Fact]
         public void DataAddRefusedByOneFormOfAUidIsNotLetThroughByTheNext()
         {
             var form = OpenXmlBuiltForm();
