@@ -425,9 +425,11 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
                     if (!rs.EoF)
                     {
-                        // NumPerMsr is the base line's quantity per unit of measure. When no base
-                        // line is found, 1.0 is used, so quantities are taken as they stand.
+                        // NumPerMsr is the base line's quantity per unit of measure, and DocEntry
+                        // that of the document its DocNum names. When no base line is found, 1.0
+                        // is used, so quantities are taken as they stand.
                         docLineInfo.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
+                        docLineInfo.BaseEntry = rs.GetTypedValue<int>("DocEntry");
                     }
                     else { docLineInfo.QuantityPerUom = 1.0; }
 
@@ -498,6 +500,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!rs.EoF)
                     {
                         docLineInfo.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
+                        docLineInfo.BaseEntry = rs.GetTypedValue<int>("DocEntry");
                     }
                     else { docLineInfo.QuantityPerUom = 1.0; }
 

@@ -1056,8 +1056,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                     UnitPrice = purchaseDeliveryLineData.UnitPrice
                 };
 
-                // A positive BaseType links the line to its base document. A line with -1 is a
-                // free line, and other types are skipped at line 925.
+                // A positive BaseType links the line to its base document, whose DocEntry is read
+                // below from the base line its DocNum names. A line with -1 is a free line, and
+                // other types are skipped at line 925.
                 if (purchaseDeliveryLineData.BaseType > 0) {
                     lineInfo.BaseEntry = purchaseDeliveryLineData.BaseDocNum;
                     lineInfo.BaseLine = purchaseDeliveryLineData.BaseLine;
@@ -1079,6 +1080,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 
                         if (!rs.EoF) {
                             lineInfo.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
+                            lineInfo.BaseEntry = rs.GetTypedValue<int>("DocEntry");
                         } else {
                             // When no base line is found, 1 is used as the quantity per unit.
                             lineInfo.QuantityPerUom = 1;
@@ -1090,6 +1092,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 
                         if (!rs.EoF) {
                             lineInfo.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
+                            lineInfo.BaseEntry = rs.GetTypedValue<int>("DocEntry");
                         } else {
                             lineInfo.QuantityPerUom = 1;
                         }

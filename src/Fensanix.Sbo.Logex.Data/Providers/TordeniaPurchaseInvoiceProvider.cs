@@ -308,11 +308,13 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 				{
 					string purchaseDeliveryQuantityPerUom = BuildQuery.GetPurchaseDeliveryQuantityPerUom(sboPurchaseInvoiceLineData.BaseDocNum, sboPurchaseInvoiceLineData.BaseLine, base.Connection.DbCultureInfo);
 					ISboRecordset sboRecordset = SboRecordsetHelper.RunQuery(s_log, purchaseDeliveryQuantityPerUom, base.Connection, null);
-					// When the base line is not found, the units-per-measure factor defaults to
-					// 1.0, so quantities are taken as already in stock units.
+					// The base line found gives the DocEntry of the delivery its DocNum names. When
+					// the base line is not found, the units-per-measure factor defaults to 1.0, so
+					// quantities are taken as already in stock units.
 					if (!sboRecordset.EoF)
 					{
 						docLineInfo.QuantityPerUom = sboRecordset.GetTypedValue<double>("NumPerMsr");
+						docLineInfo.BaseEntry = new int?(sboRecordset.GetTypedValue<int>("DocEntry"));
 					}
 					else
 					{
@@ -368,6 +370,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 					if (!sboRecordset3.EoF)
 					{
 						docLineInfo.QuantityPerUom = sboRecordset3.GetTypedValue<double>("NumPerMsr");
+						docLineInfo.BaseEntry = new int?(sboRecordset3.GetTypedValue<int>("DocEntry"));
 					}
 					else
 					{

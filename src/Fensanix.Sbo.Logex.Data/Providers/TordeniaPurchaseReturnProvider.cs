@@ -687,8 +687,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // A data line with no sub-lines adds nothing to the document.
                 if (line.Lines.Count > 0)
                 {
-                    // For base type 20 the units per measure come from the base line; in every
-                    // other case they default to 1.
+                    // For base type 20 the units per measure and the DocEntry of the delivery its
+                    // DocNum names come from the base line; in every other case they default to 1.
                     if (line.BaseType == (int)SboLinkDocumentType.PurchaseDeliveryNote)
                     {
                         string q = BuildQuery.GetPurchaseDeliveryQuantityPerUom(line.BaseDocNum, line.BaseLine, this.Connection.DbCultureInfo);
@@ -697,6 +697,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!rs.EoF)
                         {
                             newSalesReturnLine.QuantityPerUom = rs.GetTypedValue<double>("NumPerMsr");
+                            newSalesReturnLine.BaseEntry = rs.GetTypedValue<int>("DocEntry");
                         }
                         else
                         {

@@ -361,7 +361,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 };
 
                 // QuantityPerUom is taken from the invoice line because the interface data does
-                // not carry it. It falls back to 1 when the line is not found.
+                // not carry it, and so is the DocEntry of the invoice its DocNum names. It falls
+                // back to 1 when the line is not found.
                 if (line.BaseType == (int)SboLinkDocumentType.SalesInvoice)
                 {
                     //get sales invoice item qualtity per uom, fensanix ui does not provide this value
@@ -370,6 +371,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!rs2.EoF)
                     {
                         lineInfo.QuantityPerUom = rs2.GetTypedValue<double>("NumPerMsr");
+                        lineInfo.BaseEntry = rs2.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {
@@ -426,7 +428,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         }
                     }
                 }
-                // For returns, QuantityPerUom comes from the return line and falls back to 1.
+                // For returns, QuantityPerUom and the return's DocEntry come from the return line;
+                // QuantityPerUom falls back to 1.
                 if (line.BaseType == (int)SboLinkDocumentType.SalesReturn)
                 {
                     string salesRetQuery = BuildQuery.GetSalesReturnQuantityPerUom(line.BaseDocNum, line.BaseLine, base.Connection.DbCultureInfo);
@@ -434,6 +437,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!salesRetRs.EoF)
                     {
                         lineInfo.QuantityPerUom = salesRetRs.GetTypedValue<double>("NumPerMsr");
+                        lineInfo.BaseEntry = salesRetRs.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {
@@ -833,7 +837,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             /// <summary>
             /// Reads the invoice line whose DocNum and LineNum equal the given values. The caller
-            /// takes NumPerMsr from it.
+            /// takes NumPerMsr and DocEntry from it.
             /// </summary>
             internal static string GetSalesInvoiceQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {
@@ -849,7 +853,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 
             /// <summary>
             /// Reads the return line whose DocNum and LineNum equal the given values. The caller
-            /// takes NumPerMsr from it.
+            /// takes NumPerMsr and DocEntry from it.
             /// </summary>
             internal static string GetSalesReturnQuantityPerUom(int docNum, int lineNr, CultureInfo cultInfo)
             {

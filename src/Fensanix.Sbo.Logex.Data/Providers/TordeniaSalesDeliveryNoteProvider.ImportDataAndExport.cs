@@ -124,6 +124,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!quantityPerUomRecordSet.EoF)
                     {
                         documentLineInfo.QuantityPerUom = quantityPerUomRecordSet.GetTypedValue<double>("NumPerMsr");
+                        documentLineInfo.BaseEntry = quantityPerUomRecordSet.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {
@@ -137,6 +138,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     if (!quantityPerUomRecordSet.EoF)
                     {
                         documentLineInfo.QuantityPerUom = quantityPerUomRecordSet.GetTypedValue<double>("NumPerMsr");
+                        documentLineInfo.BaseEntry = quantityPerUomRecordSet.GetTypedValue<int>("DocEntry");
                     }
                     else
                     {

@@ -895,8 +895,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                 // becomes its own document line with its own batch, location, SSCC and quantity.
                 if (line.Lines.Count > 0)
                 {
-                    // For a delivery base, the UoM factor is taken from the delivery line. If the
-                    // delivery line is not found, or the base is not a delivery, 1 is used.
+                    // For a delivery base, the UoM factor and the DocEntry of the delivery its DocNum
+                    // names are taken from the delivery line. If the delivery line is not found, or
+                    // the base is not a delivery, 1 is used.
                     if (line.BaseType == (int)(SboLinkDocumentType.SalesDeliveryNote))
                     {
                         var query1 = BuildQuery.GetSalesDeliveryQuantityPerUom(line.BaseDocNum, line.BaseLine, Connection.DbCultureInfo);
@@ -904,6 +905,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         if (!recSet.EoF)
                         {
                             docLine.QuantityPerUom = recSet.GetTypedValue<double>("NumPerMsr");
+                            docLine.BaseEntry = recSet.GetTypedValue<int>("DocEntry");
                         }
                         else
                         {

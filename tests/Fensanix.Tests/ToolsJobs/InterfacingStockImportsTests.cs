@@ -131,6 +131,48 @@ namespace Fensanix.Tests.ToolsJobs
         }
 
         /// <summary>
+        /// Each import's line names its base document by number (one of a manual number, other than its entry): it is based on that
+        /// document. A delivery or purchase return takes its stock from the bin, put there first by a free purchase delivery.
+        /// </summary>
+        [Theory]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oPurchaseOrders, 22, "OPDN", "purchasedelivery", "ISBOPDLN", "DEPDINT", 20)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oOrders, 17, "ODLN", "salesdelivery", "ISBOSDLN", "DESDINT", 15)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oDeliveryNotes, 15, "ORDN", "salesreturn", "ISBOSR", "DESRINT", 16)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oPurchaseDeliveryNotes, 20, "ORPD", "purchasereturn", "ISBOPRTN", "DEPRINT", 21)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oInvoices, 13, "ORIN", "salescreditnote", "ISBOSCN", "DESCINT", 14)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oPurchaseInvoices, 18, "ORPC", "purchasecreditnote", "ISBOPCN", "DEPCINT", 19)]
+        [InlineData(SAPbobsCOM.BoObjectTypes.oPurchaseOrders, 22, "OPCH", "purchaseinvoice", "ISBOPINV", "DEPIINT", 18)]
+        public void Import_IsBasedOnTheDocumentItsBaseDocNumNames(SAPbobsCOM.BoObjectTypes baseObject, int baseType, string table, string type, string property, string extension, int objectType)
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "IBN" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code), card = (objectType == 14 || objectType == 15 || objectType == 16 ? "C" : "V") + code;
+                int docNum = 700000 + new Random().Next(100000), baseEntry;
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                {
+                    var document = (SAPbobsCOM.Documents)connection.Company.GetBusinessObject(baseObject);
+                    document.CardCode = card;
+                    document.DocNum = docNum;
+                    document.DocDueDate = DateTime.Today;
+                    document.Lines.ItemCode = code;
+                    document.Lines.Quantity = 2;
+                    document.Lines.WarehouseCode = code;
+                    Assert.Equal(0, document.Add());
+                    baseEntry = int.Parse(connection.Company.GetNewObjectKey());
+                }
+                if (objectType == 15 || objectType == 21)
+                    Import(job, input, "OPDN", code, "purchasedelivery", "ISBOPDLN", "DEPDINT", 20, "<CardCode>V" + code + "</CardCode>", "<BaseType>-1</BaseType>", 1);
+
+                int imported = Import(job, input, table, code, type, property, extension, objectType, "<CardCode>" + card + "</CardCode>" + (card[0] == 'C' ? Address : ""),
+                    "<BaseType>" + baseType + "</BaseType><BaseDocNum>" + docNum + "</BaseDocNum><BaseLine>0</BaseLine>", 1);
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                    Assert.Equal(baseEntry, Convert.ToInt32(ToolJob.Query(connection, "SELECT \"BaseEntry\" FROM \"" + table.Substring(1) + "1\" WHERE \"DocEntry\" = " + imported).Fields.Item(0).Value));
+            }
+        }
+
+        /// <summary>
         /// A supplier (V + code) and a customer (C + code) with the file's ship-to address, an item (code) in the host's
         /// manual unit group, a warehouse (code, on an ERP warehouse code) with a bin (code + B) set up through the
         /// structure's providers as its editor saves them, and the company's input folders; returns the input folder.
