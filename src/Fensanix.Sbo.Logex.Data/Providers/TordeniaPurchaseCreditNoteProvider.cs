@@ -454,6 +454,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         docLineInfo.StorageLocationCode = lineInfo.StorageLocationCode;
                         docLineInfo.BatchNumber1 = lineInfo.BatchNumber;
                         docLineInfo.BatchNumber2 = lineInfo.BatchNumber2;
+                        docLineInfo.BestBeforeDate = null;
 
                         if (lineInfo.ExpiryDate.HasValue)
                         {
@@ -519,6 +520,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         docLineInfo.StorageLocationCode = lineInfo.StorageLocationCode;
                         docLineInfo.BatchNumber1 = lineInfo.BatchNumber;
                         docLineInfo.BatchNumber2 = lineInfo.BatchNumber2;
+                        docLineInfo.BestBeforeDate = null;
 
                         // Same rule as for invoice-based lines: an expiry date of
                         // DateTime.MinValue counts as no date.

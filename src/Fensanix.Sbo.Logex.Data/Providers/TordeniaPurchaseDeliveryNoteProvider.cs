@@ -1106,6 +1106,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
                         lineInfo.Quantity = tordeniaLine.Quantity;
                         lineInfo.BatchNumber1 = tordeniaLine.BatchNumber;
                         lineInfo.BatchNumber2 = tordeniaLine.BatchNumber2;
+                        lineInfo.BestBeforeDate = null;
                         if (tordeniaLine.ExpiryDate != null) {
                             // The default DateTime value (year 1) counts as "no best-before date".
                             if (!((DateTime)tordeniaLine.ExpiryDate).ToString("yyyyMMdd").Equals("00010101")) {

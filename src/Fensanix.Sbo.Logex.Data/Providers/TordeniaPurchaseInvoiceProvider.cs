@@ -394,9 +394,9 @@ namespace Fensanix.Sbo.Logex.Data.Providers
 						docLineInfo.StorageLocationCode = tordeniaDocumentLineData.StorageLocationCode;
 						docLineInfo.BatchNumber1 = tordeniaDocumentLineData.BatchNumber;
 						docLineInfo.BatchNumber2 = tordeniaDocumentLineData.BatchNumber2;
-						// A default DateTime value (0001-01-01) is treated as no expiry date. In
-						// that case the best-before date from the previous detail line stays in
-						// place.
+						// A default DateTime value (0001-01-01) is treated as no expiry date, and
+						// the line then has no best-before date.
+						docLineInfo.BestBeforeDate = null;
 						if (tordeniaDocumentLineData.ExpiryDate != null && !tordeniaDocumentLineData.ExpiryDate.Value.ToString("yyyyMMdd").Equals("00010101"))
 						{
 							docLineInfo.BestBeforeDate = tordeniaDocumentLineData.ExpiryDate;

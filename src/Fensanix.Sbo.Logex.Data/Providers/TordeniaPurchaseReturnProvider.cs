@@ -716,6 +716,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         newSalesReturnLine.BatchNumber1 = lineData.BatchNumber;
                         newSalesReturnLine.BatchNumber2 = lineData.BatchNumber2;
+                        newSalesReturnLine.BestBeforeDate = null;
                         if (lineData.ExpiryDate.HasValue)
                         {
                             // DateTime.MinValue (0001-01-01) means no expiry, so it leaves the

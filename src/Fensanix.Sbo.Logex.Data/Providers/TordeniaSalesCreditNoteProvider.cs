@@ -404,6 +404,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                                 DateTime bestBefore = rs3.GetTypedValue<DateTime>("BestBeforeDate");
                                 // A default DateTime (1 January of year 1) means no best-before
                                 // date is stored, so the field is left unset.
+                                lineInfo.BestBeforeDate = null;
                                 if (bestBefore.ToString("yyyyMMdd") != "00010101")
                                 {
                                     lineInfo.BestBeforeDate = bestBefore;
@@ -465,8 +466,8 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         lineInfo.BatchNumber1 = percheaseDocLine.BatchNumber;
                         lineInfo.BatchNumber2 = percheaseDocLine.BatchNumber2;
 
-                        // A null or default expiry date leaves the best-before date as it already
-                        // is.
+                        // A null or default expiry date leaves the best-before date unset.
+                        lineInfo.BestBeforeDate = null;
                         if (percheaseDocLine.ExpiryDate != null)
                         {
                             if (percheaseDocLine.ExpiryDate.Value.ToString("yyyyMMdd") != "00010101")

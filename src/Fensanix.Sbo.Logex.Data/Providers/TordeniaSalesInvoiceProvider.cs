@@ -1374,6 +1374,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                         invoiceLine.StorageLocationCode = tordeniaDocumentLineData.StorageLocationCode;
                         invoiceLine.BatchNumber1 = tordeniaDocumentLineData.BatchNumber;
                         invoiceLine.BatchNumber2 = tordeniaDocumentLineData.BatchNumber2;
+                        invoiceLine.BestBeforeDate = null;
                         if (tordeniaDocumentLineData.ExpiryDate.HasValue)
                         {
                             // An expiry date of 0001-01-01 (DateTime.MinValue) is treated as

@@ -922,6 +922,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers
                     {
                         docLine.BatchNumber1 = batch.BatchNumber;
                         docLine.BatchNumber2 = batch.BatchNumber2;
+                        docLine.BestBeforeDate = null;
                         if (batch.ExpiryDate != null)
                         {
                             // The year-1 date (DateTime.MinValue) counts as "no expiry date" and

@@ -80,6 +80,42 @@ namespace Fensanix.Tests.ToolsJobs
             }
         }
 
+        /// <summary>A purchase delivery file's line of two stock lines, the first with an expiry date, the second without: the second's line has no best-before date.</summary>
+        [Fact]
+        public void PurchaseDelivery_StockLineWithoutExpiryDate_TakesNoneOfTheOneBefore()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISP" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                string stockLine = "<TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>1</Quantity><QualityStatusCode>RELEASED</QualityStatusCode>";
+
+                int delivery = Import(job, input, "OPDN", code, "purchasedelivery", "ISBOPDLN", "DEPDINT", 20, "<CardCode>V" + code + "</CardCode>", "<BaseType>-1</BaseType>", 2,
+                    stockLine + "<ExpiryDate>20270101</ExpiryDate></TordeniaDocumentLine>" + stockLine + "</TordeniaDocumentLine>");
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                    Assert.Equal("", Convert.ToString(ToolJob.Query(connection, "SELECT \"U_TORDENIA_BBDT\" FROM \"PDN1\" WHERE \"DocEntry\" = " + delivery + " AND \"LineNum\" = 1").Fields.Item(0).Value));
+            }
+        }
+
+        /// <summary>A sales return file's line of two stock lines, the first with an expiry date, the second without: the second's line has no best-before date.</summary>
+        [Fact]
+        public void SalesReturn_StockLineWithoutExpiryDate_TakesNoneOfTheOneBefore()
+        {
+            using (var job = new ToolJob())
+            {
+                string code = "ISR" + Guid.NewGuid().ToString("N").Substring(0, 5).ToUpperInvariant();
+                string input = Setup(job, code);
+                string stockLine = "<TordeniaDocumentLine><StorageLocationCode>" + code + "B</StorageLocationCode><Quantity>1</Quantity><QualityStatusCode>RELEASED</QualityStatusCode>";
+
+                int salesReturn = Import(job, input, "ORDN", code, "salesreturn", "ISBOSR", "DESRINT", 16, "<CardCode>C" + code + "</CardCode>" + Address, "<BaseType>-1</BaseType>", 2,
+                    stockLine + "<ExpiryDate>20270101</ExpiryDate></TordeniaDocumentLine>" + stockLine + "</TordeniaDocumentLine>");
+
+                using (SboConnection connection = ToolJob.OpenCompany(ToolJob.UpToDateCompany))
+                    Assert.Equal("", Convert.ToString(ToolJob.Query(connection, "SELECT \"U_TORDENIA_BBDT\" FROM \"RDN1\" WHERE \"DocEntry\" = " + salesReturn + " AND \"LineNum\" = 1").Fields.Item(0).Value));
+            }
+        }
+
         [Fact]
         public void SalesInvoice_OfAnOrderLineFromItsBin()
         {
