@@ -26,10 +26,9 @@ namespace Fensanix.Foundation.SboGui.Data
 
       public void ClearData()
       {
-         // The native Rows.Clear empties every row, so only this row's cells are emptied here.
-         m_parent.InternalSboDataTableObject.Rows.Offset = m_rowNumber;
-         for (int i = 0; i < m_parent.InternalSboDataTableObject.Columns.Count; i++)
-            m_parent.SetValue(i, m_rowNumber, "");
+         // Only this row's cells are emptied: the native Rows.Clear empties every row.
+         for (int i = 0; i < m_parent.Columns.Count; i++)
+            this[i] = "";
       }
 
       public object this[int index]

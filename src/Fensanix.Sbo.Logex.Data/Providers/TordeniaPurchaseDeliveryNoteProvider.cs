@@ -1058,7 +1058,7 @@ namespace Fensanix.Sbo.Logex.Data.Providers {
 
                 // A positive BaseType links the line to its base document, whose DocEntry is read
                 // below from the base line its DocNum names. A line with -1 is a free line, and
-                // other types are skipped at line 925.
+                // other types are skipped below.
                 if (purchaseDeliveryLineData.BaseType > 0) {
                     lineInfo.BaseEntry = purchaseDeliveryLineData.BaseDocNum;
                     lineInfo.BaseLine = purchaseDeliveryLineData.BaseLine;
