@@ -46,6 +46,8 @@ namespace Fensanix.Tests.AddOnForms2
                     scope.Complete();
                 }
                 Fensanix.Foundation.Data.Sbo.Providers.TordeniaParameterValueProvider.ClearPropertyParameterValuesByParameterCodeCache();
+                // the invoice provider reads the setting once a process: a test run before may have read it unset on another company
+                typeof(TordeniaSalesInvoiceProvider).GetField("s_copyNonInventoryItemsToReserveInvoice", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             }
         }
 
